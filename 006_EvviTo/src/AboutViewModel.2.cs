@@ -1,0 +1,11 @@
+using Caliburn.Micro;
+
+namespace EvviTo
+{
+    /// <summary>
+    /// Has no members of its own; the screen relies on its view.
+    /// </summary>
+    public class AboutViewModel : Screen
+    {
+    }
+}

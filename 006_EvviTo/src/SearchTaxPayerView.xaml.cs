@@ -1,0 +1,34 @@
+using System.Windows;
+using System.Windows.Controls;
+using Caliburn.Micro;
+using EvviTo.Controls.Common;
+using EvviTo.Core.ViewModel;
+using EvviTo.Core;
+using System.Windows.Forms;
+using Syncfusion.XlsIO;
+using Syncfusion.UI.Xaml.Grid;
+using Syncfusion.UI.Xaml.Grid.Converter;
+using Syncfusion.UI.Xaml.Editors;
+using System.ComponentModel.Composition;
+using Syncfusion.XlsIO.Parser.Biff_Records;
+
+namespace EvviTo
+{
+    /// <summary>
+    /// Interaction logic for SearchTaxPayerView.xaml
+    /// </summary>
+    
+    public partial class SearchTaxPayerView : System.Windows.Controls.UserControl
+    {
+
+        /// <summary>
+        /// Code-behind only; the view's behaviour comes from its bound view model, none of it set
+        /// here.
+        /// </summary>
+        public SearchTaxPayerView()
+        {
+            
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,51 @@
+#region NameSpaces
+
+using GenerateUDIN;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Syncfusion.Data;
+using Syncfusion.Data.Extensions;
+using Syncfusion.SfGrid.WPF;
+using Syncfusion.Shared.Wpf;
+using Syncfusion.XlsIO.Implementation.PivotAnalysis;
+using Syncfusion.XlsIO.Implementation.XmlSerialization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using EvviTo.API.Model;
+using EvviTo.Common;
+using EvviTo.Controls.Models.GSTR;
+using EvviTo.Core.Common;
+using EvviTo.Core.ViewModel;
+using EvviTo.Helix;
+using static EvviTo.Common.Enums;
+using GSTN = EvviTo.Core.ViewModel.CommonViewModel.GSTN;
+using HTML = EvviTo.Core.ViewModel.CommonViewModel.HTML;
+using SearchReturn = EvviTo.Core.ViewModel.CommonViewModel.SearchReturn;
+using UserControl = System.Windows.Controls.UserControl;
+
+#endregion NameSpaces
+
+namespace EvviTo.Controls.GSTR
+{
+    /// <summary>
+    /// Interaction logic for GSTR1Upload.xaml
+    /// </summary>
+    public partial class GSTR1Upload : ApiUCBase
+    {
+        #region Event
+
+        /// <summary>
+        /// Handles Click rather than Checked/Unchecked, so one handler covers both ticking and
+        /// unticking the option.
+        /// </summary>
+        private void chkShowSezTransactionInZeroRated_Click(object sender, RoutedEventArgs e)
+        {
+            // Re-runs the comparison with the summary return so its figures follow the new
+            // checkbox state, which controls whether SEZ sales are counted as zero-rated supplies.
+            ReconcileGSTR3BData();
+        }
+
+        #endregion Event
+    }
+}

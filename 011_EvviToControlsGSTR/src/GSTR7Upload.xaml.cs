@@ -1,0 +1,821 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using EvviTo.Core;
+using EvviTo.GSPApi;
+using Excel = Microsoft.Office.Interop.Excel;
+using Newtonsoft.Json;
+using System.Timers;
+using System.Collections.ObjectModel;
+using SHDocVw;
+using mshtml;
+using Word = Microsoft.Office.Interop.Word;
+using System.Drawing.Imaging;
+using EvviTo.Core.ReturnStatusModel;
+using System.Xml.Schema;
+using EvviTo.API;
+using System.Threading.Tasks;
+using EvviTo.Core.SharedModel;
+using Syncfusion.Data.Extensions;
+using System.Net.Http;
+using Syncfusion.XlsIO;
+using System.IO;
+using EvviTo.Core.GenerateJsonInputModel;
+using EvviTo.Core.Json.MasterDataVerify;
+using System.Media;
+using System.Windows.Threading;
+using System.Data;
+using EvviTo.Controls.Common;
+using GenerateUDIN;
+
+namespace EvviTo.Controls.GSTR
+{
+    /// <summary>
+    /// Interaction logic for GSTR7Upload.xaml
+    /// </summary>
+    public partial class GSTR7Upload : ApiUCBase
+    {
+        private GSTSession _Session { get; set; }
+        private InternetExplorer wb { get; set; }
+        /// <summary>
+        /// The timer interval is 1000 ms, so it ticks once per second.
+        /// </summary>
+        private Timer timOTP = new Timer(1000);
+        int FetchOTPAttempt;
+        /// <summary>
+        /// This is a countdown in seconds: 300 seconds is 5 minutes.
+        /// </summary>
+        private int SecondsElapsed = 300; //Time in seconds => 5 Minutes
+        private TimeSpan tSpan;
+        private bool OTPFetchInProgress;
+        private string EvcOTPTxnID;
+        public ObservableCollection<APICallingLog> DsAPICallingLog { get; set; } = new ObservableCollection<APICallingLog>();
+        #region declare schedule list for api
+
+        private List<string> lstUploadSchedules;
+        private List<string> lstMarkAsUploadedSchedules;
+        private List<string> lstUnmarkAsUploadedSchedules;
+        private List<string> lstGenerateSchedules;
+        private List<string> lstDownloadSchedules;
+        private List<string> lstDownloadLateReturnSchedules;
+
+        #endregion declare schedule list for api
+
+        private int Gstr7ID;
+        private int Gstr7RetId;
+
+        #region Layout Controls
+
+        internal Grid GSTR7LayoutRoot;
+        internal ComboBox cboYear;
+        internal ComboBox cboMonth;
+        internal Syncfusion.Windows.Tools.Controls.ComboBoxAdv cboViewMode;
+        internal ComboBox cboSignName;
+        internal TextBox txtSignID;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetEVCOTP;
+        internal TextBox txtEVCOTP;
+        internal TextBox txtAckNo;
+        internal Button btnSendWhatsApp;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnSave;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnImportJson;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnValidateGSTIN;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnImportErrorFile;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetNameFromGSTIN;
+        internal Syncfusion.Windows.Tools.Controls.DropDownButtonAdv btnUpload;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetGSTR7FileSummary;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnFreezeGSTR7;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetLiability;
+        internal ComboBox cboSignType;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnFileGSTR7;
+        internal ProgressControl prgBar;
+        internal Syncfusion.Windows.Tools.Controls.TabControlExt MainTab;
+        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnCheckReturnStatus;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfReturnStatus;
+        internal TextBox txtGSTIN;
+        internal TextBox txtLegalName;
+        internal TextBox txtTradeName;
+        internal Syncfusion.Windows.Tools.Controls.TabItemExt TabTDS;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sftdsinv;
+        internal Syncfusion.Windows.Tools.Controls.TabItemExt TabTDSA;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sftdsainv;
+        internal Syncfusion.Windows.Tools.Controls.TabItemExt TabPaymentOfTax;
+        internal Button btnAutoSetOffWithAPI;
+        internal ListView lstTaxPayment;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadedSummary;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadedtdsSummary;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadedtdsaSummary;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfoffsetSummary;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfTaxPayableSummary;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfTaxPaidSummary;
+        internal DockPanel docSchemaValidationError;
+        internal ListBox ErrorList;
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadLog;
+
+        #endregion Layout Controls
+
+        /// <summary>
+        /// The license registration failure is ignored so the control can still build. The view
+        /// starts on tab 1 with DSC signing.
+        /// </summary>
+        public GSTR7Upload()
+        {
+            InitializeComponent();
+
+            try
+            {
+                Syncfusion.Licensing.SyncfusionLicenseProvider.RegisterLicense(EvviTo.Controls.SFLicense.SFLicenseKey);
+            }
+            catch { }
+
+            this.selectedTabIndex = 1;
+            this.SignType = "DSC";
+            this.ProgressPanel = new ProgressControlModel();
+            GSTR7LayoutRoot.DataContext = this;
+            this.GstSession = new GSTSession(this, fromTaxPayer: true, fromContribPayer: true);
+            this.ValidationErrorList = new ObservableCollection<EvviTo.Core.SharedModel.ErrorModel>();
+            this.GstrErrorDetails = new ObservableCollection<ReturnStatusErrorDetail>();
+        }
+
+        #region Public Property
+        private bool blnPreventLoadDataEvent;
+        private EvviTo.Core.GSTR7 _DataSource { get; set; }
+        public bool DownloadDataPresent { get; set; }
+
+        private Style GroupAreaBackground
+        {
+            get { return (Style)GetValue(GroupAreaBackgroundProperty); }
+            set { SetValue(GroupAreaBackgroundProperty, value); }
+        }
+
+        public bool IsWhatsAppEnabled
+        {
+            get { return (bool)GetValue(IsWhatsAppEnabledProperty); }
+            set { SetValue(IsWhatsAppEnabledProperty, value); }
+        }
+
+        public string ReturnDate
+        {
+            get { return (string)GetValue(ReturnDateProperty); }
+            set { SetValue(ReturnDateProperty, value); }
+        }
+
+
+        public IList<string> SchemaErrorList { get; set; }
+
+        public ObservableCollection<ErrorModel> ValidationErrorList { get; set; }
+
+        #endregion                
+
+        #region Header Properties
+        public EvviTo.Core.GSTR7.ITCCashBalanceDetails ITCCashBalance
+        {
+            get { return (EvviTo.Core.GSTR7.ITCCashBalanceDetails)GetValue(ITCCashBalanceProperty); }
+            set { SetValue(ITCCashBalanceProperty, value); }
+        }
+
+
+        public string FY
+        {
+            get { return (string)GetValue(FYProperty); }
+            set { SetValue(FYProperty, value); }
+        }
+
+        /// <summary>
+        /// Changing the year recomputes the filing period from the current Month and FY. If the
+        /// form holds unsaved edits, return status is saved first, then the return data, each
+        /// between its Begin and Completed events. The session's FY is updated only after these
+        /// saves.
+        /// </summary>
+        private async static void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+            control.FilingPeriod = Shared.GetReturnFilingPeriod(control.Month, control.FY);
+
+            // These saves run after FilingPeriod has already been reassigned, so the period-change
+            // callback may also see IsFormDataChanged and start its own save.
+            if (control.IsFormDataChanged)
+            {
+                control.SaveReturnStatusDataBegin?.Invoke(control, null);
+                await control.SaveReturnStatusData();
+                control.SaveReturnStatusDataCompleted?.Invoke(control, null);
+
+                control.SaveDataBegin?.Invoke(control, null);
+                await control.SaveGSTR7Data();
+                control.SaveDataCompleted?.Invoke(control, null);
+            }
+            if (control.GstSession != null)
+            {
+                control.GstSession.ReturnFilingFY = control.FY;
+            }
+        }
+        public string LicenseYear
+        {
+            get { return (string)GetValue(LicenseYearProperty); }
+            set { SetValue(LicenseYearProperty, value); }
+        }
+
+        public string Month
+        {
+            get { return (string)GetValue(MonthProperty); }
+            set { SetValue(MonthProperty, value); }
+        }
+
+        private static void MonthCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+            control.FilingPeriod = Shared.GetReturnFilingPeriod(control.Month, control.FY);
+        }
+
+        public string FilingPeriod
+        {
+            get { return (string)GetValue(FilingPeriodProperty); }
+            set { SetValue(FilingPeriodProperty, value); }
+        }
+
+        /// <summary>
+        /// When the period changes, pending edits are saved before anything loads, so the old
+        /// period's edits are not overwritten. Loading runs only when LoadEventOnlyOnButtonClick is
+        /// false, and return data loads before return status.
+        /// </summary>
+        private async static void FilingPeriodCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+
+            if (control.IsFormDataChanged)
+            {
+                control.SaveReturnStatusDataBegin?.Invoke(control, null);
+                await control.SaveReturnStatusData();
+                control.SaveReturnStatusDataCompleted?.Invoke(control, null);
+
+                control.SaveDataBegin?.Invoke(control, null);
+                await control.SaveGSTR7Data();
+                control.SaveDataCompleted?.Invoke(control, null);
+            }
+
+            if (!control.LoadEventOnlyOnButtonClick)
+            {
+                control.LoadDataBegin?.Invoke(control, new EventArgs());
+                await control.LoadGSTR7Data();
+                control.LoadDataCompleted?.Invoke(control, new EventArgs());
+
+                control.LoadReturnStatusDataBegin?.Invoke(control, new EventArgs());
+                await control.LoadReturnStatusData();
+                control.LoadReturnStatusDataCompleted?.Invoke(control, new EventArgs());
+            }
+        }
+
+
+        public string ViewMode
+        {
+            get { return (string)GetValue(ViewModeProperty); }
+            set { SetValue(ViewModeProperty, value); }
+        }
+
+        /// <summary>
+        /// The callback returns at once when the old and new text match, so setting the same mode
+        /// again recolours nothing and triggers no save or load.
+        /// </summary>
+        private async static void ViewModeCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var GSTR7Upload = (GSTR7Upload)d;
+
+            if (e.NewValue?.ToString() == e.OldValue?.ToString()) return;
+
+            switch (GSTR7Upload.ViewMode)
+            {
+                case "Download Data":
+                    GSTR7Upload.GroupAreaBackground = Application.Current.FindResource("GroupDropAreaStyleYellow") as Style;
+                    GSTR7Upload.HideTaxPayerAction = false;
+                    GSTR7Upload.cboViewMode.Background = Brushes.Yellow;
+                    break;
+                case "Reconcilation Data":
+                    GSTR7Upload.GroupAreaBackground = Application.Current.FindResource("GroupDropAreaStyleBlue") as Style;
+                    GSTR7Upload.HideTaxPayerAction = false;
+                    GSTR7Upload.cboViewMode.Background = Brushes.PaleTurquoise;
+                    break;
+                default:
+                    GSTR7Upload.GroupAreaBackground = Application.Current.FindResource("GroupDropAreaStyleDefault") as Style;
+                    // Only the default mode hides the taxpayer actions. Download and
+                    // reconciliation modes show them.
+                    GSTR7Upload.HideTaxPayerAction = true;
+                    var bc = new BrushConverter();
+                    Brush brush = (Brush)bc.ConvertFromString("#FFBF93F3");
+                    GSTR7Upload.cboViewMode.Background = brush;
+                    break;
+            }
+
+
+            // blnPreventLoadDataEvent is true while DataSourceCallBack copies ViewMode from a
+            // newly assigned data source. That stops the copy from saving and reloading the data
+            // that was just assigned.
+            if (!GSTR7Upload.blnPreventLoadDataEvent)
+            {
+                if (GSTR7Upload.IsFormDataChanged)
+                {
+                    GSTR7Upload.SaveReturnStatusDataBegin?.Invoke(GSTR7Upload, null);
+                    await GSTR7Upload.SaveReturnStatusData();
+                    GSTR7Upload.SaveReturnStatusDataCompleted?.Invoke(GSTR7Upload, null);
+
+                    GSTR7Upload.SaveDataBegin?.Invoke(GSTR7Upload, null);
+                    await GSTR7Upload.SaveGSTR7Data();
+                    GSTR7Upload.SaveDataCompleted?.Invoke(GSTR7Upload, null);
+                }
+
+
+                if (!GSTR7Upload.LoadEventOnlyOnButtonClick)
+                {
+                    GSTR7Upload.LoadDataBegin?.Invoke(GSTR7Upload, new EventArgs());
+                    await GSTR7Upload.LoadGSTR7Data();
+                    GSTR7Upload.LoadDataCompleted?.Invoke(GSTR7Upload, new EventArgs());
+
+                    GSTR7Upload.LoadReturnStatusDataBegin?.Invoke(GSTR7Upload, new EventArgs());
+                    await GSTR7Upload.LoadReturnStatusData();
+                    GSTR7Upload.LoadReturnStatusDataCompleted?.Invoke(GSTR7Upload, new EventArgs());
+                }
+            }
+        }
+
+        #endregion
+
+        public EvviTo.Core.GSTR7Context DatabaseContext
+        {
+            get { return (GSTR7Context)GetValue(DatabaseContextProperty); }
+            set { SetValue(DatabaseContextProperty, value); }
+        }
+
+        /// <summary>
+        /// The flag is set to true here and is not cleared in this method. It stays true until
+        /// DataSourceCallBack resets it, so view-mode changes in the meantime skip save and load.
+        /// </summary>
+        private async static void DatabaseContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var GSTR7Upload = (GSTR7Upload)d;
+            GSTR7Upload.blnPreventLoadDataEvent = true;
+            GSTR7Upload.LoadDataBegin?.Invoke(GSTR7Upload, new EventArgs());
+            await GSTR7Upload.LoadGSTR7Data();
+            GSTR7Upload.LoadDataCompleted?.Invoke(GSTR7Upload, new EventArgs());
+        }
+
+        public MasterContext SearchTaxPayerDBContext
+        {
+            get { return (MasterContext)GetValue(SearchTaxPayerDBContextProperty); }
+            set { SetValue(SearchTaxPayerDBContextProperty, value); }
+        }
+
+        public ReturnStatusContext DatabaseReturnStatusContext
+        {
+            get { return (ReturnStatusContext)GetValue(DatabaseReturnStatusContextProperty); }
+            set { SetValue(DatabaseReturnStatusContextProperty, value); }
+        }
+
+
+        private async static void DatabaseReturnStatusContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var GSTR7Upload = (GSTR7Upload)d;
+            GSTR7Upload.LoadReturnStatusDataBegin?.Invoke(GSTR7Upload, new EventArgs());
+            await GSTR7Upload.LoadReturnStatusData();
+            GSTR7Upload.LoadReturnStatusDataCompleted?.Invoke(GSTR7Upload, new EventArgs());
+        }
+
+        public EvviTo.Core.GSTR7 DataSource
+        {
+            get { return (EvviTo.Core.GSTR7)GetValue(DataSourceProperty); }
+            set { SetValue(DataSourceProperty, value); }
+        }
+
+        /// <summary>
+        /// The flag is raised only around the ViewMode assignment. A null new value leaves ViewMode
+        /// unchanged, and the flag is cleared in either case.
+        /// </summary>
+        private static void DataSourceCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var GSTR7Upload = (GSTR7Upload)d;
+            GSTR7Upload.blnPreventLoadDataEvent = true;
+
+            if ((EvviTo.Core.GSTR7)e.NewValue != null)
+            {
+                GSTR7Upload.ViewMode = ((EvviTo.Core.GSTR7)e.NewValue).ViewMode;
+            };
+
+            GSTR7Upload.blnPreventLoadDataEvent = false;
+        }
+
+        public EvviTo.Core.GSTR7Return DataSourceReturn
+        {
+            get { return (EvviTo.Core.GSTR7Return)GetValue(DataSourceReturnProperty); }
+            set { SetValue(DataSourceReturnProperty, value); }
+        }
+
+
+        public ObservableCollection<EvviTo.Core.ReturnStatusModel> DataSourceReturnStatus
+        {
+            get { return (ObservableCollection<EvviTo.Core.ReturnStatusModel>)GetValue(DataSourceReturnStatusProperty); }
+            set { SetValue(DataSourceReturnStatusProperty, value); }
+        }
+
+        public ObservableCollection<ReturnStatusErrorDetail> GstrErrorDetails
+        {
+            get { return (ObservableCollection<ReturnStatusErrorDetail>)GetValue(GstrErrorDetailsProperty); }
+            set { SetValue(GstrErrorDetailsProperty, value); }
+        }
+
+
+        public bool IsFormDataChanged
+        {
+            get { return (bool)GetValue(IsFormDataChangedProperty); }
+            set { SetValue(IsFormDataChangedProperty, value); }
+        }
+
+
+        public bool LogUploadDownloadJson
+        {
+            get { return (bool)GetValue(LogUploadDownloadJsonProperty); }
+            set { SetValue(LogUploadDownloadJsonProperty, value); }
+        }
+
+
+        #region Controls VisibilityRule
+
+        public bool HideTaxPayerAction
+        {
+            get { return (bool)GetValue(HideTaxPayerActionProperty); }
+            set { SetValue(HideTaxPayerActionProperty, value); }
+        }
+
+
+        public bool LoadEventOnlyOnButtonClick
+        {
+            get { return (bool)GetValue(LoadEventOnlyOnButtonClickProperty); }
+            set { SetValue(LoadEventOnlyOnButtonClickProperty, value); }
+        }
+
+        public int selectedTabIndex
+        {
+            get { return (int)GetValue(selectedTabIndexProperty); }
+            set { SetValue(selectedTabIndexProperty, value); }
+        }
+
+        public bool IsCorporateVersion
+        {
+            get { return (bool)GetValue(IsCorporateVersionProperty); }
+            set { SetValue(IsCorporateVersionProperty, value); }
+        }
+
+        public bool LicenseVersion
+        {
+            get { return (bool)GetValue(LicenseVersionProperty); }
+            set { SetValue(LicenseVersionProperty, value); }
+        }
+
+        #endregion
+
+        #region Auth Person
+        public string SignType
+        {
+            get { return (string)GetValue(SignTypeProperty); }
+            set { SetValue(SignTypeProperty, value); }
+        }
+
+        /// <summary>
+        /// ESIGN takes the Aadhaar number as the sign ID. EVC, DSC and any other type take the PAN.
+        /// The comparison ignores case, but AuthPANCallback and AuthPersonAadhaarCallBack compare
+        /// the exact strings "DSC", "EVC" and "ESign".
+        /// </summary>
+        private static void SignTypeCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+
+            // A repeated value exits early, so the label and sign ID keep their current values.
+            if (e.NewValue?.ToString() == e.OldValue?.ToString()) return;
+
+            switch (control.SignType?.ToUpper())
+            {
+                case "ESIGN":
+                    control.signIDDesc = "Auth. Person Aadhar No.";
+                    control.SignID = control.AuthPersonAadhaar;
+                    break;
+                case "EVC":
+                    control.signIDDesc = "Auth. Person PAN";
+                    control.SignID = control.AuthPersonPAN;
+                    break;
+                default:
+                    control.signIDDesc = "Auth. Person PAN";
+                    control.SignID = control.AuthPersonPAN;
+                    break;
+            }
+        }
+
+        public ObservableCollection<ListCodeItem> AuthSignatory
+        {
+            get { return (ObservableCollection<ListCodeItem>)GetValue(AuthSignatoryProperty); }
+            set { SetValue(AuthSignatoryProperty, value); }
+        }
+
+        private string SignID
+        {
+            get { return (string)GetValue(SignIDProperty); }
+            set { SetValue(SignIDProperty, value); }
+        }
+
+        private string EVCOTP
+        {
+            get { return (string)GetValue(EVCOTPProperty); }
+            set { SetValue(EVCOTPProperty, value); }
+        }
+        public string BranchName
+        {
+            get { return (string)GetValue(BranchNameProperty); }
+            set { SetValue(BranchNameProperty, value); }
+        }
+        public string Constitution
+        {
+            get { return (string)GetValue(ConstitutionProperty); }
+            set { SetValue(ConstitutionProperty, value); }
+        }
+
+        private string AuthName
+        {
+            get { return (string)GetValue(AuthNameProperty); }
+            set { SetValue(AuthNameProperty, value); }
+        }
+
+        public string AuthPersonName
+        {
+            get { return (string)GetValue(AuthPersonNameProperty); }
+            set { SetValue(AuthPersonNameProperty, value); }
+        }
+
+        private static void AuthPersonNameCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+            control.cboSignName.SelectedValue = control.SignID;
+        }
+
+        private void PANFromName_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The signatory is matched by name and the sign ID becomes that entry's Code. If no
+            // entry has that name, the sign ID becomes null.
+            SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name).Select(x => x.Code).FirstOrDefault();
+        }
+
+        public string AuthPersonPAN
+        {
+            get { return (string)GetValue(AuthPersonPANProperty); }
+            set { SetValue(AuthPersonPANProperty, value); }
+        }
+
+        /// <summary>
+        /// When the PAN changes, the sign ID follows it only for DSC or EVC signing. For any other
+        /// sign type the sign ID keeps its current value.
+        /// </summary>
+        private static void AuthPANCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+            if (control.SignType == "DSC" || control.SignType == "EVC")
+            {
+                control.SignID = control.AuthPersonPAN;
+            }
+        }
+
+        public string AuthPersonAadhaar
+        {
+            get { return (string)GetValue(AuthPersonAadhaarProperty); }
+            set { SetValue(AuthPersonAadhaarProperty, value); }
+        }
+
+        /// <summary>
+        /// When the Aadhaar number changes, the sign ID follows it only when SignType is exactly
+        /// "ESign".
+        /// </summary>
+        private static void AuthPersonAadhaarCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (GSTR7Upload)d;
+            if (control.SignType == "ESign")
+            {
+                control.SignID = control.AuthPersonAadhaar;
+            }
+        }
+        #endregion
+
+        #region File Summary Properties
+        public string RegistrationDate
+        {
+            get { return (string)GetValue(RegistrationDateProperty); }
+            set { SetValue(RegistrationDateProperty, value); }
+        }
+        public string SummaryAsOnDate
+        {
+            get { return (string)GetValue(SummaryAsOnDateProperty); }
+            set { SetValue(SummaryAsOnDateProperty, value); }
+        }
+        #endregion
+        #region Return Properties
+        public string ReturnAckNo
+        {
+            get { return (string)GetValue(ReturnAckNoProperty); }
+            set { SetValue(ReturnAckNoProperty, value); }
+        }
+        public string ReturnStatus
+        {
+            get { return (string)GetValue(ReturnStatusProperty); }
+            set { SetValue(ReturnStatusProperty, value); }
+        }
+
+        private static void ReturnStatusCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var gstr7Control = (GSTR7Upload)d;
+
+            // A status containing "Return Filed" or "Submitted" locks both entry grids. Any other
+            // status, or a null one, unlocks them.
+            if (gstr7Control?.ReturnStatus?.Contains("Return Filed") == true || gstr7Control?.ReturnStatus?.Contains("Submitted") == true)
+            {
+                gstr7Control.sftdsinv.AllowEditing = false;
+                gstr7Control.sftdsainv.AllowEditing = false;
+            }
+            else
+            {
+                gstr7Control.sftdsinv.AllowEditing = true;
+                gstr7Control.sftdsainv.AllowEditing = true;
+            }
+        }
+        private string signIDDesc
+        {
+            get { return (string)GetValue(signIDDescProperty); }
+            set { SetValue(signIDDescProperty, value); }
+        }
+        #endregion
+
+
+
+        public event EventHandler SendWhatsApp;
+
+        public event EventHandler SaveDataBegin;
+        public event EventHandler SaveDataCompleted;
+        public event EventHandler LoadDataBegin;
+        public event EventHandler LoadDataCompleted;
+
+        public event EventHandler FYChanged;
+        public event EventHandler CheckReturnStatusCompleted;
+        public event EventHandler SaveReturnStatusDataBegin;
+        public event EventHandler SaveReturnStatusDataCompleted;
+
+        public event EventHandler LoadReturnStatusDataBegin;
+        public event EventHandler LoadReturnStatusDataCompleted;
+
+        public event EventHandler DownloadDataCompleted;
+        public event EventHandler GetActionRequiredDataCompleted;
+        public event EventHandler GetITCCashBalanceCompleted;
+
+        public event EventHandler OpenGSTR7Return;
+        public event EventHandler UploadGstr7OnPortal;
+        public event EventHandler UploadDataCompleted;
+        public event EventHandler SubmitGSTR7Completed;
+        public event EventHandler FileGstr7DataCompleted;
+        public event EventHandler LoadReturnAckNo;
+        public event EventHandler MonthChanged;
+        public event EventHandler ViewModeChanged;
+
+        #region Save,Export
+
+        /// <summary>
+        /// Return status is saved before the return data, and blank rows are added only after both
+        /// saves finish. An exception at any point is logged, and the steps after it are skipped.
+        /// </summary>
+        private async void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                this.SaveReturnStatusDataBegin?.Invoke(sender, e);
+                await this.SaveReturnStatusData();
+                this.SaveReturnStatusDataCompleted?.Invoke(sender, e);
+
+                this.SaveDataBegin?.Invoke(sender, e);
+                await this.SaveGSTR7Data();
+                this.SaveDataCompleted?.Invoke(sender, e);
+
+                //add blank rows after each save.
+                AddBlankRows(this);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
+        }
+
+
+
+        /// <summary>
+        /// The session receives the current period and FY when the control is loaded, because those
+        /// dependency properties may already have values by then.
+        /// </summary>
+        private void ApiUCBase_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (GstSession != null)
+            {
+                GstSession.ReturnPeriod = FilingPeriod;
+                GstSession.ReturnFilingFY = FY;
+            }
+        }
+
+        private async void GSTR1Return_Click(object sender, RoutedEventArgs e)
+        {
+            await Task.Delay(10);
+
+            var objFormInfo = new EvviTo.Core.SharedModel.TPFormInfo
+            {
+                FormName = "GSTR-7 Return",
+                TaxPayerID = TaxPayerID,
+                TaxPayerName = TaxPayerName,
+                GSTIN = GSTIN,
+                SelMonth = Month,
+                SelYear = FY,
+                TradeName = TradeName,
+                LicenseYear = LicenseYear
+            };
+            OpenGSTR7Return?.Invoke(this, objFormInfo);
+        }
+
+        #endregion
+
+        #region AddBlankRows
+        /// <summary>
+        /// After every save each table gets trailing blank rows for entry: 10 when the table is
+        /// missing or empty, otherwise 1. For example, 3 saved TDS rows gain one blank row, and 0
+        /// rows gain ten. A null table is first replaced with a new collection.
+        /// </summary>
+        private static void AddBlankRows(GSTR7Upload gstr7upload)
+        {
+            try
+            {
+                // Schedules are marked before any blank rows are added, so the new blank rows
+                // never count as data. A failure here is logged and the blank rows are still
+                // added.
+                gstr7upload.MarkSchedulesWithData(gstr7upload.DataSource);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
+
+            try
+            {
+                int RowsToAdd;
+                if (gstr7upload.DataSource.Tds == null)
+                {
+                    gstr7upload.DataSource.Tds = new System.Collections.ObjectModel.ObservableCollection<Core.GSTR7.TDS>();
+                    RowsToAdd = 10;
+                }
+                else
+                {
+                    // A populated table gets only one blank row per save, so repeated saves keep
+                    // adding one row each time rather than a full block.
+                    RowsToAdd = gstr7upload.DataSource.Tds.Count > 0 ? 1 : 10;
+                }
+
+                for (int i = 0; i < RowsToAdd; i++)
+                {
+                    var TableItem = new EvviTo.Core.GSTR7.TDS();
+
+                    // Each blank row carries the Gstr7Id of the current return so it saves under
+                    // the same parent as the loaded rows.
+                    TableItem.Gstr7Id = gstr7upload.DataSource.Gstr7Id;
+                    // An empty upload flag leaves the blank row not yet marked for upload.
+                    TableItem.ctlUploadFlag = "";
+                    gstr7upload.DataSource.Tds.Add(TableItem);
+                }
+
+                // The amendment table follows the same 10-or-1 rule on its own count, independent
+                // of the TDS table.
+                if (gstr7upload.DataSource.Tdsa == null)
+                {
+                    gstr7upload.DataSource.Tdsa = new System.Collections.ObjectModel.ObservableCollection<Core.GSTR7.TDSA>();
+                    RowsToAdd = 10;
+                }
+                else
+                {
+                    RowsToAdd = gstr7upload.DataSource.Tdsa.Count > 0 ? 1 : 10;
+                }
+
+                for (int i = 0; i < RowsToAdd; i++)
+                {
+                    var TableItem = new EvviTo.Core.GSTR7.TDSA();
+
+                    TableItem.Gstr7Id = gstr7upload.DataSource.Gstr7Id;
+                    TableItem.ctlUploadFlag = "";
+                    gstr7upload.DataSource.Tdsa.Add(TableItem);
+                }
+            }
+            catch (Exception)
+            { }
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using EvviTo.BAL;
+using EvviTo.BAL.Model;
+using EvviTo.BusinessEntity.Model;
+using System.Data.Entity;
+using EvviTo.Controls.Common.GSTNAPIControl;
+using EvviTo.Common;
+using EvviTo.Common.Interface;
+using Syncfusion.UI.Xaml.Grid.Helpers;
+using Syncfusion.Windows.Shared;
+using EvviTo.Controls.Common;
+using Syncfusion.UI.Xaml.Grid;
+using Newtonsoft.Json;
+using EvviTo.Controls.GSTR;
+using GenerateUDIN;
+using Syncfusion.XlsIO;
+using Syncfusion.XlsIO.Implementation;
+using Syncfusion.Windows.Tools.Controls;
+using Syncfusion.UI.Xaml.Grid.Converter;
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocIO;
+using Syncfusion.DocToPDFConverter;
+using Syncfusion.Pdf;
+using Syncfusion.UpdateEdition.License;
+
+namespace EvviTo.Controls.GSTR
+{
+    /// <summary>
+    /// Interaction logic for GSTR9Upload.xaml
+    /// </summary>
+    public partial class GSTR9Upload : ApiUCBase
+    {
+
+        #region Properties
+        private int FetchOTPAttempt;
+
+        private System.TimeSpan tSpan;
+
+        private bool OTPFetchInProgress;
+
+        private string EvcOTPTxnID;
+
+        private bool blnPreventLoadDataEvent;
+
+        private bool IsSummaryMatch;
+
+        private int Gstr9ID;
+
+
+        #endregion
+
+        #region Constructor
+
+        public GSTR9Upload()
+        {
+            // InitializeComponent must run first; cboViewMode is null until the XAML is loaded.
+            InitializeComponent();
+
+            // The control binds to itself, so XAML bindings resolve against this class's own
+            // members.
+            this.DataContext = this;
+            // Selecting the first view mode here fires any SelectionChanged handler during
+            // construction, so handlers must tolerate a partly initialised control.
+            cboViewMode.SelectedIndex = 0;
+
+        }
+        #endregion
+    }
+}

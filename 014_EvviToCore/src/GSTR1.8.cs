@@ -1,0 +1,839 @@
+#region Using
+using System;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity;
+using System.Data.Entity.ModelConfiguration.Conventions;
+#endregion
+
+// Gstr1 POCO Classes
+namespace EvviTo.Core
+{
+    #region GSTR1
+    
+    public partial class Gstr1 : INotifyPropertyChanged
+    {
+        #region Export Invoice Amendment
+
+        public partial class ExportInvAmedment : INotifyPropertyChanged
+        {
+            /// <summary>
+            /// Validation flags are NotMapped, so they are never written to the database. A row
+            /// loaded from the store starts with every flag at 0 and must be validated again.
+            /// </summary>
+            [NotMapped]
+            public int OriginalInvoiceDateValidationFlag
+            {
+                get { return qdz; }
+                set
+                {
+                    // Every setter in this row returns early when the value is unchanged, so
+                    // assigning the same value twice raises no notification and listeners fire
+                    // only on real changes.
+                    if (qdz == value) return;
+                    qdz = value;
+                    OnPropertyChanged(nameof(OriginalInvoiceDateValidationFlag));
+                }
+            }
+
+            public string InvoiceNo
+            {
+                get { return qea; }
+                set
+                {
+                    // string.Equals is ordinal and case-sensitive here, so changing "ab" to "AB"
+                    // counts as a change and raises the event, while null to null does not.
+                    if (string.Equals(qea, value)) return;
+                    qea = value;
+                    OnPropertyChanged(nameof(InvoiceNo));
+                }
+            }
+
+            [NotMapped]
+            public int InvoiceNoValidationFlag
+            {
+                get { return qeb; }
+                set
+                {
+                    if (qeb == value) return;
+                    qeb = value;
+                    OnPropertyChanged(nameof(InvoiceNoValidationFlag));
+                }
+            }
+
+            public DateTime? InvoiceDate
+            {
+                get { return qec; }
+                set
+                {
+                    // Nullable comparison treats null and a value as different, so going from null
+                    // to a date raises the event, and two nulls compare equal.
+                    if (qec == value) return;
+                    qec = value;
+                    OnPropertyChanged(nameof(InvoiceDate));
+                }
+            }
+
+            [NotMapped]
+            public int InvoiceDateValidationFlag
+            {
+                get { return qed; }
+                set
+                {
+                    if (qed == value) return;
+                    qed = value;
+                    OnPropertyChanged(nameof(InvoiceDateValidationFlag));
+                }
+            }
+
+            /// <summary>
+            /// DefaultValue is metadata for designers and serializers only. It does not initialise
+            /// the field, so InvoiceValue stays null until something assigns it.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? InvoiceValue
+            {
+                get { return qee; }
+                set
+                {
+                    // For double? the check uses ==, so null to 0 counts as a change, and NaN
+                    // never equals itself, so assigning NaN raises the event on every call.
+                    if (qee == value) return;
+                    qee = value;
+                    OnPropertyChanged(nameof(InvoiceValue));
+                }
+            }
+
+            [NotMapped]
+            public int InvoiceValueValidationFlag
+            {
+                get { return qef; }
+                set
+                {
+                    if (qef == value) return;
+                    qef = value;
+                    OnPropertyChanged(nameof(InvoiceValueValidationFlag));
+                }
+            }
+
+            public string ShippingBillPortCode
+            {
+                get { return qeg; }
+                set
+                {
+                    if (string.Equals(qeg, value)) return;
+                    qeg = value;
+                    OnPropertyChanged(nameof(ShippingBillPortCode));
+                }
+            }
+
+            [NotMapped]
+            public int ShippingBillPortCodeValidationFlag
+            {
+                get { return qeh; }
+                set
+                {
+                    if (qeh == value) return;
+                    qeh = value;
+                    OnPropertyChanged(nameof(ShippingBillPortCodeValidationFlag));
+                }
+            }
+
+            public string ShippingBillNo
+            {
+                get { return qei; }
+                set
+                {
+                    if (string.Equals(qei, value)) return;
+                    qei = value;
+                    OnPropertyChanged(nameof(ShippingBillNo));
+                }
+            }
+
+            [NotMapped]
+            public int ShippingBillNoValidationFlag
+            {
+                get { return qej; }
+                set
+                {
+                    if (qej == value) return;
+                    qej = value;
+                    OnPropertyChanged(nameof(ShippingBillNoValidationFlag));
+                }
+            }
+
+            public DateTime? ShippingBillDate
+            {
+                get { return qek; }
+                set
+                {
+                    if (qek == value) return;
+                    qek = value;
+                    OnPropertyChanged(nameof(ShippingBillDate));
+                }
+            }
+
+            [NotMapped]
+            public int ShippingBillDateValidationFlag
+            {
+                get { return qel; }
+                set
+                {
+                    if (qel == value) return;
+                    qel = value;
+                    OnPropertyChanged(nameof(ShippingBillDateValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? DifferentialPercent
+            {
+                get { return qem; }
+                set
+                {
+                    if (qem == value) return;
+                    qem = value;
+                    OnPropertyChanged(nameof(DifferentialPercent));
+                }
+            }
+
+            [NotMapped]
+            public int DifferentialPercentValidationFlag
+            {
+                get { return qen; }
+                set
+                {
+                    if (qen == value) return;
+                    qen = value;
+                    OnPropertyChanged(nameof(DifferentialPercentValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Rate
+            {
+                get { return qeo; }
+                set
+                {
+                    if (qeo == value) return;
+                    qeo = value;
+                    OnPropertyChanged(nameof(Rate));
+                }
+            }
+
+            [NotMapped]
+            public int RateValidationFlag
+            {
+                get { return qep; }
+                set
+                {
+                    if (qep == value) return;
+                    qep = value;
+                    OnPropertyChanged(nameof(RateValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? TaxableValue
+            {
+                get { return qeq; }
+                set
+                {
+                    if (qeq == value) return;
+                    qeq = value;
+                    OnPropertyChanged(nameof(TaxableValue));
+                }
+            }
+
+            [NotMapped]
+            public int TaxableValueValidationFlag
+            {
+                get { return qer; }
+                set
+                {
+                    if (qer == value) return;
+                    qer = value;
+                    OnPropertyChanged(nameof(TaxableValueValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? IGSTAmt
+            {
+                get { return qes; }
+                set
+                {
+                    if (qes == value) return;
+                    qes = value;
+                    OnPropertyChanged(nameof(IGSTAmt));
+                }
+            }
+
+            [NotMapped]
+            public int IGSTAmtValidationFlag
+            {
+                get { return qet; }
+                set
+                {
+                    if (qet == value) return;
+                    qet = value;
+                    OnPropertyChanged(nameof(IGSTAmtValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? InvCessAmt
+            {
+                get { return qeu; }
+                set
+                {
+                    if (qeu == value) return;
+                    qeu = value;
+                    OnPropertyChanged(nameof(InvCessAmt));
+                }
+            }
+
+            [NotMapped]
+            public int InvCessAmtValidationFlag
+            {
+                get { return qev; }
+                set
+                {
+                    if (qev == value) return;
+                    qev = value;
+                    OnPropertyChanged(nameof(InvCessAmtValidationFlag));
+                }
+            }
+
+            /// <summary>
+            /// TotalAmount has no matching validation flag in this row, unlike the other amount
+            /// fields.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? TotalAmount
+            {
+                get { return qew; }
+                set
+                {
+                    if (qew == value) return;
+                    qew = value;
+                    OnPropertyChanged(nameof(TotalAmount));
+                }
+            }
+
+            /// <summary>
+            /// ErrorMessage and ErrorCode carry no NotMapped attribute, so the last error details
+            /// are persisted with the row and survive a reload.
+            /// </summary>
+            public string ErrorMessage
+            {
+                get { return qex; }
+                set
+                {
+                    if (string.Equals(qex, value)) return;
+                    qex = value;
+                    OnPropertyChanged(nameof(ErrorMessage));
+                }
+            }
+
+            public string ErrorCode
+            {
+                get { return qey; }
+                set
+                {
+                    if (string.Equals(qey, value)) return;
+                    qey = value;
+                    OnPropertyChanged(nameof(ErrorCode));
+                }
+            }
+
+            /// <summary>
+            /// PayLoadGeneratedFlag is NotMapped, so it resets to 0 whenever a row is loaded from
+            /// the database.
+            /// </summary>
+            [NotMapped]
+            public int PayLoadGeneratedFlag
+            {
+                get { return qez; }
+                set
+                {
+                    if (qez == value) return;
+                    qez = value;
+                    OnPropertyChanged(nameof(PayLoadGeneratedFlag));
+                }
+            }
+
+            /// <summary>
+            /// Subscriptions are kept in a private delegate field through explicit add and remove
+            /// accessors, so OnPropertyChanged must read that field rather than the event.
+            /// </summary>
+            public event PropertyChangedEventHandler PropertyChanged
+            {
+                add { qfa += value; }
+                remove { qfa -= value; }
+            }
+            
+            /// <summary>
+            /// Raises PropertyChanged for the given name. The handler is copied to a local first,
+            /// so a listener that unsubscribes on another thread between the null check and the
+            /// call cannot cause a null dereference. It is virtual so a derived row can hook or
+            /// suppress notifications.
+            /// </summary>
+            public virtual void OnPropertyChanged(string propertyName)
+            {
+                var handler = this.qfa;
+                if (handler != null)
+                    handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+
+        #region HSN Summary
+
+        /// <summary>
+        /// Maps this row to the FormGSTR1HsnSummary table instead of the table name Entity
+        /// Framework would build from the class name.
+        /// </summary>
+        [Table("FormGSTR1HsnSummary")]
+        public class HsnSummary : INotifyPropertyChanged
+        {
+            private int _hsnSumId;
+            private int _gstr1Id;
+            private string _ctlUploadFlag;
+            private string _actionFlag;
+            private int _actionFlagValidationFlag;
+            private string _checkSum;
+            private int? _sno;
+            private int _snoValidationFlag;
+            private string _hsnSac;
+            private int _hsnSacValidationFlag;
+            private string _description;
+            private int _descriptionValidationFlag;
+            private string _unitOfMeasure;
+            private int _unitOfMeasureValidationFlag;
+            private double? _quantity;
+            private int _quantityValidationFlag;
+            private double? _totalValue;
+            private int _totalValueValidationFlag;
+            private double? _rate;
+            private int _rateValidationFlag;
+            private double? _taxableValue;
+            private int _taxableValueValidationFlag;
+            private double? _igstamt;
+            private double? _cgstamt;
+            private double? _sgstamt;
+            private double? _invCessAmt;
+            private double? _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
+            private int _payLoadGeneratedFlag;
+
+            /// <summary>
+            /// A single int primary key is treated as store-generated by Entity Framework by
+            /// default, so the value assigned before insert is replaced by the database value after
+            /// SaveChanges.
+            /// </summary>
+            [Key]
+            public int HsnSumId
+            {
+                get { return _hsnSumId; }
+                set
+                {
+                    if (_hsnSumId == value) return;
+                    _hsnSumId = value;
+                    OnPropertyChanged(nameof(HsnSumId));
+                }
+            }
+
+            /// <summary>
+            /// Links the row to its parent return. Because int is a value type it always holds a
+            /// value, so an unassigned row carries 0 here.
+            /// </summary>
+            [Required]
+            public int Gstr1Id
+            {
+                get { return _gstr1Id; }
+                set
+                {
+                    if (_gstr1Id == value) return;
+                    _gstr1Id = value;
+                    OnPropertyChanged(nameof(Gstr1Id));
+                }
+            }
+
+            public string ctlUploadFlag
+            {
+                get { return _ctlUploadFlag; }
+                set
+                {
+                    // Ordinal, case-sensitive comparison. A change in letter case alone raises the
+                    // notification.
+                    if (string.Equals(_ctlUploadFlag, value)) return;
+                    _ctlUploadFlag = value;
+                    OnPropertyChanged(nameof(ctlUploadFlag));
+                }
+            }
+
+            public string ActionFlag
+            {
+                get { return _actionFlag; }
+                set
+                {
+                    if (string.Equals(_actionFlag, value)) return;
+                    _actionFlag = value;
+                    OnPropertyChanged(nameof(ActionFlag));
+                }
+            }
+
+            /// <summary>
+            /// NotMapped like the other validation flags. It is held only in memory and resets to 0
+            /// when the row is reloaded.
+            /// </summary>
+            [NotMapped]
+            public int ActionFlagValidationFlag
+            {
+                get { return _actionFlagValidationFlag; }
+                set
+                {
+                    if (_actionFlagValidationFlag == value) return;
+                    _actionFlagValidationFlag = value;
+                    OnPropertyChanged(nameof(ActionFlagValidationFlag));
+                }
+            }
+
+            public string CheckSum
+            {
+                get { return _checkSum; }
+                set
+                {
+                    if (string.Equals(_checkSum, value)) return;
+                    _checkSum = value;
+                    OnPropertyChanged(nameof(CheckSum));
+                }
+            }
+            
+            /// <summary>
+            /// DefaultValue(0) does not set the field. SNo starts as null, and assigning 0
+            /// afterwards counts as a change and raises the event.
+            /// </summary>
+            [DefaultValue(0)]
+            public int? SNo
+            {
+                get { return _sno; }
+                set
+                {
+                    if (_sno == value) return;
+                    _sno = value;
+                    OnPropertyChanged(nameof(SNo));
+                }
+            }
+
+            [NotMapped]
+            public int SNoValidationFlag
+            {
+                get { return _snoValidationFlag; }
+                set
+                {
+                    if (_snoValidationFlag == value) return;
+                    _snoValidationFlag = value;
+                    OnPropertyChanged(nameof(SNoValidationFlag));
+                }
+            }
+
+            public string HsnSac
+            {
+                get { return _hsnSac; }
+                set
+                {
+                    if (string.Equals(_hsnSac, value)) return;
+                    _hsnSac = value;
+                    OnPropertyChanged(nameof(HsnSac));
+                }
+            }
+
+            [NotMapped]
+            public int HsnSacValidationFlag
+            {
+                get { return _hsnSacValidationFlag; }
+                set
+                {
+                    if (_hsnSacValidationFlag == value) return;
+                    _hsnSacValidationFlag = value;
+                    OnPropertyChanged(nameof(HsnSacValidationFlag));
+                }
+            }
+
+            public string Description
+            {
+                get { return _description; }
+                set
+                {
+                    if (string.Equals(_description, value)) return;
+                    _description = value;
+                    OnPropertyChanged(nameof(Description));
+                }
+            }
+
+            [NotMapped]
+            public int DescriptionValidationFlag
+            {
+                get { return _descriptionValidationFlag; }
+                set
+                {
+                    if (_descriptionValidationFlag == value) return;
+                    _descriptionValidationFlag = value;
+                    OnPropertyChanged(nameof(DescriptionValidationFlag));
+                }
+            }
+            
+            public string UnitOfMeasure
+            {
+                get { return _unitOfMeasure; }
+                set
+                {
+                    if (string.Equals(_unitOfMeasure, value)) return;
+                    _unitOfMeasure = value;
+                    OnPropertyChanged(nameof(UnitOfMeasure));
+                }
+            }
+
+            [NotMapped]
+            public int UnitOfMeasureValidationFlag
+            {
+                get { return _unitOfMeasureValidationFlag; }
+                set
+                {
+                    if (_unitOfMeasureValidationFlag == value) return;
+                    _unitOfMeasureValidationFlag = value;
+                    OnPropertyChanged(nameof(UnitOfMeasureValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Quantity
+            {
+                get { return _quantity; }
+                set
+                {
+                    // Nullable double comparison. Null to 0 raises the event, and NaN is never
+                    // equal to itself, so NaN assignments always notify.
+                    if (_quantity == value) return;
+                    _quantity = value;
+                    OnPropertyChanged(nameof(Quantity));
+                }
+            }
+
+            [NotMapped]
+            public int QuantityValidationFlag
+            {
+                get { return _quantityValidationFlag; }
+                set
+                {
+                    if (_quantityValidationFlag == value) return;
+                    _quantityValidationFlag = value;
+                    OnPropertyChanged(nameof(QuantityValidationFlag));
+                }
+            }
+            
+            [DefaultValue(0)]
+            public double? TotalValue
+            {
+                get { return _totalValue; }
+                set
+                {
+                    if (_totalValue == value) return;
+                    _totalValue = value;
+                    OnPropertyChanged(nameof(TotalValue));
+                }
+            }
+
+            [NotMapped]
+            public int TotalValueValidationFlag
+            {
+                get { return _totalValueValidationFlag; }
+                set
+                {
+                    if (_totalValueValidationFlag == value) return;
+                    _totalValueValidationFlag = value;
+                    OnPropertyChanged(nameof(TotalValueValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Rate
+            {
+                get { return _rate; }
+                set
+                {
+                    if (_rate == value) return;
+                    _rate = value;
+                    OnPropertyChanged(nameof(Rate));
+                }
+            }
+
+            [NotMapped]
+            public int RateValidationFlag
+            {
+                get { return _rateValidationFlag; }
+                set
+                {
+                    if (_rateValidationFlag == value) return;
+                    _rateValidationFlag = value;
+                    OnPropertyChanged(nameof(RateValidationFlag));
+                }
+            }
+            
+            [DefaultValue(0)]
+            public double? TaxableValue
+            {
+                get { return _taxableValue; }
+                set
+                {
+                    if (_taxableValue == value) return;
+                    _taxableValue = value;
+                    OnPropertyChanged(nameof(TaxableValue));
+                }
+            }
+
+            [NotMapped]
+            public int TaxableValueValidationFlag
+            {
+                get { return _taxableValueValidationFlag; }
+                set
+                {
+                    if (_taxableValueValidationFlag == value) return;
+                    _taxableValueValidationFlag = value;
+                    OnPropertyChanged(nameof(TaxableValueValidationFlag));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? IGSTAmt
+            {
+                get { return _igstamt; }
+                set
+                {
+                    if (_igstamt == value) return;
+                    _igstamt = value;
+                    OnPropertyChanged(nameof(IGSTAmt));
+                }
+            }
+
+            /// <summary>
+            /// The three tax amounts and the cess are all nullable. Code that sums them must decide
+            /// how null is treated, because null plus any value yields null in C# lifted
+            /// arithmetic. For example, 10 + null gives null, not 10.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? CGSTAmt
+            {
+                get { return _cgstamt; }
+                set
+                {
+                    if (_cgstamt == value) return;
+                    _cgstamt = value;
+                    OnPropertyChanged(nameof(CGSTAmt));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? SGSTAmt
+            {
+                get { return _sgstamt; }
+                set
+                {
+                    if (_sgstamt == value) return;
+                    _sgstamt = value;
+                    OnPropertyChanged(nameof(SGSTAmt));
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? InvCessAmt
+            {
+                get { return _invCessAmt; }
+                set
+                {
+                    if (_invCessAmt == value) return;
+                    _invCessAmt = value;
+                    OnPropertyChanged(nameof(InvCessAmt));
+                }
+            }
+
+            /// <summary>
+            /// TotalAmount is stored as given. Nothing in this class derives it from the other
+            /// amounts, so it can disagree with them.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? TotalAmount
+            {
+                get { return _totalAmount; }
+                set
+                {
+                    if (_totalAmount == value) return;
+                    _totalAmount = value;
+                    OnPropertyChanged(nameof(TotalAmount));
+                }
+            }
+
+            public string ErrorMessage
+            {
+                get { return _errorMessage; }
+                set
+                {
+                    if (string.Equals(_errorMessage, value)) return;
+                    _errorMessage = value;
+                    OnPropertyChanged(nameof(ErrorMessage));
+                }
+            }
+
+            public string ErrorCode
+            {
+                get { return _errorCode; }
+                set
+                {
+                    if (string.Equals(_errorCode, value)) return;
+                    _errorCode = value;
+                    OnPropertyChanged(nameof(ErrorCode));
+                }
+            }
+
+            /// <summary>
+            /// NotMapped, so this flag is never persisted and starts at 0 on every loaded row.
+            /// </summary>
+            [NotMapped]
+            public int PayLoadGeneratedFlag
+            {
+                get { return _payLoadGeneratedFlag; }
+                set
+                {
+                    if (_payLoadGeneratedFlag == value) return;
+                    _payLoadGeneratedFlag = value;
+                    OnPropertyChanged(nameof(PayLoadGeneratedFlag));
+                }
+            }
+            
+            /// <summary>
+            /// The event's backing field is excluded from binary serialization, so subscribers such
+            /// as UI objects are not serialized with the row, and a deserialized row starts with no
+            /// listeners.
+            /// </summary>
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+            
+            public virtual void OnPropertyChanged(string propertyName)
+            {
+                // The handler is copied to a local before the null check, so a listener removed
+                // concurrently cannot turn the call into a null dereference.
+                var handler = this.PropertyChanged;
+                if (handler != null)
+                    handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+    }
+    #endregion
+}

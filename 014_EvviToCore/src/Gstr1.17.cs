@@ -1,0 +1,994 @@
+namespace EvviTo.Core
+{
+    using System;
+    using System.ComponentModel;
+    using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
+    using System.Data.Entity;
+    using System.Data.Entity.Infrastructure;
+
+    public partial class Gstr1 : INotifyPropertyChanged
+    {
+        public partial class DBEcomUrpToCDetail : INotifyPropertyChanged
+        {
+            /// <summary>
+            /// DefaultValue is metadata only and does not set the field, so this stays null until
+            /// assigned; null and 0 are different values here.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? IGSTAmt
+            {
+                get { return this.raf; }
+
+                set
+                {
+                    // Nullable.Equals treats two nulls as equal and null versus 0 as different, so
+                    // clearing a 0 amount still raises the event. Setting the same value again
+                    // raises nothing, which keeps bound screens from refreshing in a loop.
+                    if (Nullable.Equals(this.raf, value)) return;
+
+                    this.raf = value;
+                    // The name passed here must match the property name exactly, or bindings
+                    // listening for it will not refresh.
+                    this.OnPropertyChanged("IGSTAmt");
+                }
+            }
+
+            /// <summary>
+            /// NotMapped flags are not saved to the database, so a record loaded again has 0 here
+            /// until validation runs again.
+            /// </summary>
+            [NotMapped]
+            public byte IGSTAmtMismatchFlag
+            {
+                get { return this.rag; }
+
+                set
+                {
+                    // The setter exits early when the value is unchanged, so only real changes
+                    // reach listeners.
+                    if (this.rag == value) return;
+
+                    this.rag = value;
+                    this.OnPropertyChanged("IGSTAmtMismatchFlag");
+                }
+            }
+
+            /// <summary>
+            /// This is an int while the mismatch flags are bytes, so the two kinds of flag can hold
+            /// different ranges of values.
+            /// </summary>
+            [NotMapped]
+            public int IGSTAmtValidationFlag
+            {
+                get { return this.rah; }
+
+                set
+                {
+                    if (this.rah == value) return;
+
+                    this.rah = value;
+                    this.OnPropertyChanged("IGSTAmtValidationFlag");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? CGSTAmt
+            {
+                get { return this.rai; }
+
+                set
+                {
+                    // For doubles, 0.0 and -0.0 count as equal and raise no event. A NaN set over
+                    // a NaN also raises none.
+                    if (Nullable.Equals(this.rai, value)) return;
+
+                    this.rai = value;
+                    this.OnPropertyChanged("CGSTAmt");
+                }
+            }
+
+            [NotMapped]
+            public byte CGSTAmtMismatchFlag
+            {
+                get { return this.raj; }
+
+                set
+                {
+                    if (this.raj == value) return;
+
+                    this.raj = value;
+                    this.OnPropertyChanged("CGSTAmtMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int CGSTAmtValidationFlag
+            {
+                get { return this.rak; }
+
+                set
+                {
+                    if (this.rak == value) return;
+
+                    this.rak = value;
+                    this.OnPropertyChanged("CGSTAmtValidationFlag");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? SGSTAmt
+            {
+                get { return this.ral; }
+
+                set
+                {
+                    if (Nullable.Equals(this.ral, value)) return;
+
+                    this.ral = value;
+                    this.OnPropertyChanged("SGSTAmt");
+                }
+            }
+
+            [NotMapped]
+            public byte SGSTAmtMismatchFlag
+            {
+                get { return this.ram; }
+
+                set
+                {
+                    if (this.ram == value) return;
+
+                    this.ram = value;
+                    this.OnPropertyChanged("SGSTAmtMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int SGSTAmtValidationFlag
+            {
+                get { return this.ran; }
+
+                set
+                {
+                    if (this.ran == value) return;
+
+                    this.ran = value;
+                    this.OnPropertyChanged("SGSTAmtValidationFlag");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? InvCessAmt
+            {
+                get { return this.rao; }
+
+                set
+                {
+                    if (Nullable.Equals(this.rao, value)) return;
+
+                    this.rao = value;
+                    this.OnPropertyChanged("InvCessAmt");
+                }
+            }
+
+            [NotMapped]
+            public byte InvCessAmtMismatchFlag
+            {
+                get { return this.rap; }
+
+                set
+                {
+                    if (this.rap == value) return;
+
+                    this.rap = value;
+                    this.OnPropertyChanged("InvCessAmtMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int InvCessAmtValidationFlag
+            {
+                get { return this.raq; }
+
+                set
+                {
+                    if (this.raq == value) return;
+
+                    this.raq = value;
+                    this.OnPropertyChanged("InvCessAmtValidationFlag");
+                }
+            }
+
+            /// <summary>
+            /// This field is not computed from the tax amounts, so it can disagree with them until
+            /// something else sets it.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? TotalAmount
+            {
+                get { return this.rar; }
+
+                set
+                {
+                    if (Nullable.Equals(this.rar, value)) return;
+
+                    this.rar = value;
+                    this.OnPropertyChanged("TotalAmount");
+                }
+            }
+
+            /// <summary>
+            /// This total has a mismatch flag but no validation flag, unlike the tax amounts above.
+            /// </summary>
+            [NotMapped]
+            public byte TotalAmountMismatchFlag
+            {
+                get { return this.ras; }
+
+                set
+                {
+                    if (this.ras == value) return;
+
+                    this.ras = value;
+                    this.OnPropertyChanged("TotalAmountMismatchFlag");
+                }
+            }
+
+            /// <summary>
+            /// This message is stored, not computed, so it keeps the last value written even after
+            /// the amounts are corrected.
+            /// </summary>
+            public string ErrorMessage
+            {
+                get { return this.rat; }
+
+                set
+                {
+                    // The comparison is ordinal, so a change only in letter case still counts as a
+                    // change and raises the event. Going from null to an empty string also counts
+                    // as a change.
+                    if (string.Equals(this.rat, value, System.StringComparison.Ordinal)) return;
+
+                    this.rat = value;
+                    this.OnPropertyChanged("ErrorMessage");
+                }
+            }
+
+            public string ErrorCode
+            {
+                get { return this.rau; }
+
+                set
+                {
+                    if (string.Equals(this.rau, value, System.StringComparison.Ordinal)) return;
+
+                    this.rau = value;
+                    this.OnPropertyChanged("ErrorCode");
+                }
+            }
+
+            [NotMapped]
+            public int PayLoadGeneratedFlag
+            {
+                get { return this.rav; }
+
+                set
+                {
+                    if (this.rav == value) return;
+
+                    this.rav = value;
+                    this.OnPropertyChanged("PayLoadGeneratedFlag");
+                }
+            }
+
+            [NotMapped]
+            public byte ReconcilationFlag
+            {
+                get { return this.raw; }
+
+                set
+                {
+                    if (this.raw == value) return;
+
+                    this.raw = value;
+                    this.OnPropertyChanged("ReconcilationFlag");
+                }
+            }
+
+            /// <summary>
+            /// This string is not stored, so its value is lost on reload.
+            /// </summary>
+            [NotMapped]
+            public string Flag
+            {
+                get { return this.rax; }
+
+                set
+                {
+                    if (string.Equals(this.rax, value, System.StringComparison.Ordinal)) return;
+
+                    this.rax = value;
+                    this.OnPropertyChanged("Flag");
+                }
+            }
+
+            [NotMapped]
+            public string ViewMode
+            {
+                get { return this.ray; }
+
+                set
+                {
+                    if (string.Equals(this.ray, value, System.StringComparison.Ordinal)) return;
+
+                    this.ray = value;
+                    this.OnPropertyChanged("ViewMode");
+                }
+            }
+
+            /// <summary>
+            /// SupplyType is mapped and stored, but its validation flag below is not.
+            /// </summary>
+            public string SupplyType
+            {
+                get { return this.raz; }
+
+                set
+                {
+                    if (string.Equals(this.raz, value, System.StringComparison.Ordinal)) return;
+
+                    this.raz = value;
+                    this.OnPropertyChanged("SupplyType");
+                }
+            }
+
+            [NotMapped]
+            public int SupplyTypeValidationFlag
+            {
+                get { return this.rba; }
+
+                set
+                {
+                    if (this.rba == value) return;
+
+                    this.rba = value;
+                    this.OnPropertyChanged("SupplyTypeValidationFlag");
+                }
+            }
+
+            /// <summary>
+            /// Subscriptions go straight to the backing delegate. Adding the same handler twice
+            /// makes it run twice per change, and removing it once leaves one copy subscribed.
+            /// </summary>
+            public event PropertyChangedEventHandler PropertyChanged
+            {
+                add { this.rbb += value; }
+
+                remove { this.rbb -= value; }
+            }
+
+            /// <summary>
+            /// This method is virtual, so a subclass can override it. An override that does not
+            /// call this base version stops the event for every property on the record.
+            /// </summary>
+            public virtual void OnPropertyChanged(string propertyName)
+            {
+                // The handler is copied to a local first, so a listener that unsubscribes between
+                // the null check and the call cannot cause a null reference.
+                var ev = this.rbb;
+
+                if (ev != null)
+                {
+                    // The sender is this record, and the event runs on the thread that set the
+                    // property.
+                    ev(this, new PropertyChangedEventArgs(propertyName));
+                }
+            }
+        }
+
+        [Table("FormGSTR1EcomB2baDetail")]
+        [Serializable]
+        public partial class DBEcomB2baDetail : INotifyPropertyChanged
+        {
+            private int id;
+            private int gstr1Id;
+            private string ctlUploadFlagValue;
+            private string rTIN;
+            private byte rTINMismatchFlag;
+            private int rTINValidationFlag;
+            private string rTINTradeName;
+            private string sTIN;
+            private byte sTINMismatchFlag;
+            private int sTINValidationFlag;
+            private string sTINTradeName;
+            private string actionFlag;
+            private double? supplierInvoiceVal;
+            private int supplierInvoiceValValidationFlag;
+            private byte supplierInvoiceValMismatchFlag;
+            private string invoiceType;
+            private byte invoiceTypeMismatchFlag;
+            private int invoiceTypeValidationFlag;
+            private string supplyType;
+            private byte supplyTypeMismatchFlag;
+            private int supplyTypeValidationFlag;
+            private string pOS;
+            private byte pOSMismatchFlag;
+            private int pOSValidationFlag;
+            private DateTime? invoiceDate;
+            private byte invoiceDateMismatchFlag;
+            private int invoiceDateValidationFlag;
+            private string invNo;
+            private byte invNoMismatchFlag;
+            private int invNoValidationFlag;
+            private string originalInvNo;
+            private byte originalInvNoMismatchFlag;
+            private int originalInvNoValidationFlag;
+            private DateTime? originalInvoiceDate;
+            private byte originalInvoiceDateMismatchFlag;
+            private int originalInvoiceDateValidationFlag;
+            private string applicableTaxRate;
+            private int? itemNumber;
+            private double? rate;
+            private byte rateMismatchFlag;
+            private int rateValidationFlag;
+            private double? taxableValue;
+            private byte taxableValueMismatchFlag;
+            private int taxableValueValidationFlag;
+            private double? igstAmt;
+            private byte igstAmtMismatchFlag;
+            private int igstAmtValidationFlag;
+            private double? cgstAmt;
+            private byte cgstAmtMismatchFlag;
+            private int cgstAmtValidationFlag;
+            private double? sgstAmt;
+            private byte sgstAmtMismatchFlag;
+            private int sgstAmtValidationFlag;
+            private double? invCessAmt;
+            private byte invCessAmtMismatchFlag;
+            private int invCessAmtValidationFlag;
+            private double? totalAmount;
+            private byte totalAmountMismatchFlag;
+            private string errorMessage;
+            private string errorCode;
+            private int payLoadGeneratedFlag;
+            private byte reconcilationFlag;
+            private string flag;
+            private string viewMode;
+            /// <summary>
+            /// NonSerialized keeps screen listeners out of the serialized data. A deserialized copy
+            /// starts with no subscribers and raises events to no one until it is bound again.
+            /// </summary>
+            [NonSerialized]
+            private PropertyChangedEventHandler propertyChanged;
+
+            /// <summary>
+            /// Id is the primary key. Changing it on a record the context already tracks makes
+            /// Entity Framework treat it as a different row or refuse the save.
+            /// </summary>
+            [Key]
+            public int Id
+            {
+                get { return this.id; }
+
+                set
+                {
+                    if (this.id == value) return;
+
+                    this.id = value;
+                    this.OnPropertyChanged("Id");
+                }
+            }
+
+            /// <summary>
+            /// Gstr1Id is a non-nullable int, so Required cannot catch a missing value. An unset
+            /// parent id saves as 0 unless it is assigned.
+            /// </summary>
+            [Required]
+            public int Gstr1Id
+            {
+                get { return this.gstr1Id; }
+
+                set
+                {
+                    if (this.gstr1Id == value) return;
+
+                    this.gstr1Id = value;
+                    this.OnPropertyChanged("Gstr1Id");
+                }
+            }
+
+            /// <summary>
+            /// The property name starts with a lowercase letter, and the event string matches it
+            /// exactly. Renaming one without the other breaks binding refresh.
+            /// </summary>
+            public string ctlUploadFlag
+            {
+                get { return this.ctlUploadFlagValue; }
+
+                set
+                {
+                    if (string.Equals(this.ctlUploadFlagValue, value, System.StringComparison.Ordinal)) return;
+
+                    this.ctlUploadFlagValue = value;
+                    // The event name here is the property name, not the name of the backing field.
+                    this.OnPropertyChanged("ctlUploadFlag");
+                }
+            }
+
+            /// <summary>
+            /// RTIN and STIN are compared ordinally, so a difference only in letter case counts as
+            /// a change.
+            /// </summary>
+            public string RTIN
+            {
+                get { return this.rTIN; }
+
+                set
+                {
+                    if (string.Equals(this.rTIN, value, System.StringComparison.Ordinal)) return;
+
+                    this.rTIN = value;
+                    this.OnPropertyChanged("RTIN");
+                }
+            }
+
+            [NotMapped]
+            public byte RTINMismatchFlag
+            {
+                get { return this.rTINMismatchFlag; }
+
+                set
+                {
+                    if (this.rTINMismatchFlag == value) return;
+
+                    this.rTINMismatchFlag = value;
+                    this.OnPropertyChanged("RTINMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int RTINValidationFlag
+            {
+                get { return this.rTINValidationFlag; }
+
+                set
+                {
+                    if (this.rTINValidationFlag == value) return;
+
+                    this.rTINValidationFlag = value;
+                    this.OnPropertyChanged("RTINValidationFlag");
+                }
+            }
+
+            /// <summary>
+            /// The trade names are not mapped, so they are lost on reload unless filled in again.
+            /// </summary>
+            [NotMapped]
+            public string RTINTradeName
+            {
+                get { return this.rTINTradeName; }
+
+                set
+                {
+                    if (string.Equals(this.rTINTradeName, value, System.StringComparison.Ordinal)) return;
+
+                    this.rTINTradeName = value;
+                    this.OnPropertyChanged("RTINTradeName");
+                }
+            }
+
+            public string STIN
+            {
+                get { return this.sTIN; }
+
+                set
+                {
+                    if (string.Equals(this.sTIN, value, System.StringComparison.Ordinal)) return;
+
+                    this.sTIN = value;
+                    this.OnPropertyChanged("STIN");
+                }
+            }
+
+            [NotMapped]
+            public byte STINMismatchFlag
+            {
+                get { return this.sTINMismatchFlag; }
+
+                set
+                {
+                    if (this.sTINMismatchFlag == value) return;
+
+                    this.sTINMismatchFlag = value;
+                    this.OnPropertyChanged("STINMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int STINValidationFlag
+            {
+                get { return this.sTINValidationFlag; }
+
+                set
+                {
+                    if (this.sTINValidationFlag == value) return;
+
+                    this.sTINValidationFlag = value;
+                    this.OnPropertyChanged("STINValidationFlag");
+                }
+            }
+
+            [NotMapped]
+            public string STINTradeName
+            {
+                get { return this.sTINTradeName; }
+
+                set
+                {
+                    if (string.Equals(this.sTINTradeName, value, System.StringComparison.Ordinal)) return;
+
+                    this.sTINTradeName = value;
+                    this.OnPropertyChanged("STINTradeName");
+                }
+            }
+
+            /// <summary>
+            /// ActionFlag is stored as free text, and any string is accepted here.
+            /// </summary>
+            public string ActionFlag
+            {
+                get { return this.actionFlag; }
+
+                set
+                {
+                    if (string.Equals(this.actionFlag, value, System.StringComparison.Ordinal)) return;
+
+                    this.actionFlag = value;
+                    this.OnPropertyChanged("ActionFlag");
+                }
+            }
+
+            /// <summary>
+            /// This value is kept apart from TotalAmount, and nothing here keeps the two equal.
+            /// </summary>
+            public double? SupplierInvoiceVal
+            {
+                get { return this.supplierInvoiceVal; }
+
+                set
+                {
+                    if (Nullable.Equals(this.supplierInvoiceVal, value)) return;
+
+                    this.supplierInvoiceVal = value;
+                    this.OnPropertyChanged("SupplierInvoiceVal");
+                }
+            }
+
+            /// <summary>
+            /// In this class the validation flag is declared before the mismatch flag, but the
+            /// order has no effect on behavior.
+            /// </summary>
+            [NotMapped]
+            public int SupplierInvoiceValValidationFlag
+            {
+                get { return this.supplierInvoiceValValidationFlag; }
+
+                set
+                {
+                    if (this.supplierInvoiceValValidationFlag == value) return;
+
+                    this.supplierInvoiceValValidationFlag = value;
+                    this.OnPropertyChanged("SupplierInvoiceValValidationFlag");
+                }
+            }
+
+            [NotMapped]
+            public byte SupplierInvoiceValMismatchFlag
+            {
+                get { return this.supplierInvoiceValMismatchFlag; }
+
+                set
+                {
+                    if (this.supplierInvoiceValMismatchFlag == value) return;
+
+                    this.supplierInvoiceValMismatchFlag = value;
+                    this.OnPropertyChanged("SupplierInvoiceValMismatchFlag");
+                }
+            }
+
+            public string InvoiceType
+            {
+                get { return this.invoiceType; }
+
+                set
+                {
+                    if (string.Equals(this.invoiceType, value, System.StringComparison.Ordinal)) return;
+
+                    this.invoiceType = value;
+                    this.OnPropertyChanged("InvoiceType");
+                }
+            }
+
+            [NotMapped]
+            public byte InvoiceTypeMismatchFlag
+            {
+                get { return this.invoiceTypeMismatchFlag; }
+
+                set
+                {
+                    if (this.invoiceTypeMismatchFlag == value) return;
+
+                    this.invoiceTypeMismatchFlag = value;
+                    this.OnPropertyChanged("InvoiceTypeMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int InvoiceTypeValidationFlag
+            {
+                get { return this.invoiceTypeValidationFlag; }
+
+                set
+                {
+                    if (this.invoiceTypeValidationFlag == value) return;
+
+                    this.invoiceTypeValidationFlag = value;
+                    this.OnPropertyChanged("InvoiceTypeValidationFlag");
+                }
+            }
+
+            public string SupplyType
+            {
+                get { return this.supplyType; }
+
+                set
+                {
+                    if (string.Equals(this.supplyType, value, System.StringComparison.Ordinal)) return;
+
+                    this.supplyType = value;
+                    this.OnPropertyChanged("SupplyType");
+                }
+            }
+
+            [NotMapped]
+            public byte SupplyTypeMismatchFlag
+            {
+                get { return this.supplyTypeMismatchFlag; }
+
+                set
+                {
+                    if (this.supplyTypeMismatchFlag == value) return;
+
+                    this.supplyTypeMismatchFlag = value;
+                    this.OnPropertyChanged("SupplyTypeMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int SupplyTypeValidationFlag
+            {
+                get { return this.supplyTypeValidationFlag; }
+
+                set
+                {
+                    if (this.supplyTypeValidationFlag == value) return;
+
+                    this.supplyTypeValidationFlag = value;
+                    this.OnPropertyChanged("SupplyTypeValidationFlag");
+                }
+            }
+
+            public string POS
+            {
+                get { return this.pOS; }
+
+                set
+                {
+                    if (string.Equals(this.pOS, value, System.StringComparison.Ordinal)) return;
+
+                    this.pOS = value;
+                    this.OnPropertyChanged("POS");
+                }
+            }
+
+            [NotMapped]
+            public byte POSMismatchFlag
+            {
+                get { return this.pOSMismatchFlag; }
+
+                set
+                {
+                    if (this.pOSMismatchFlag == value) return;
+
+                    this.pOSMismatchFlag = value;
+                    this.OnPropertyChanged("POSMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int POSValidationFlag
+            {
+                get { return this.pOSValidationFlag; }
+
+                set
+                {
+                    if (this.pOSValidationFlag == value) return;
+
+                    this.pOSValidationFlag = value;
+                    this.OnPropertyChanged("POSValidationFlag");
+                }
+            }
+
+            /// <summary>
+            /// DisplayFormat only changes how the date is shown. The stored DateTime keeps any time
+            /// of day, so two dates on the same day with different times compare as unequal.
+            /// </summary>
+            [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
+            public DateTime? InvoiceDate
+            {
+                get { return this.invoiceDate; }
+
+                set
+                {
+                    // The lifted == treats two nulls as equal and compares the full DateTime,
+                    // including ticks, when both have a value.
+                    if (this.invoiceDate == value) return;
+
+                    this.invoiceDate = value;
+                    this.OnPropertyChanged("InvoiceDate");
+                }
+            }
+
+            [NotMapped]
+            public byte InvoiceDateMismatchFlag
+            {
+                get { return this.invoiceDateMismatchFlag; }
+
+                set
+                {
+                    if (this.invoiceDateMismatchFlag == value) return;
+
+                    this.invoiceDateMismatchFlag = value;
+                    this.OnPropertyChanged("InvoiceDateMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int InvoiceDateValidationFlag
+            {
+                get { return this.invoiceDateValidationFlag; }
+
+                set
+                {
+                    if (this.invoiceDateValidationFlag == value) return;
+
+                    this.invoiceDateValidationFlag = value;
+                    this.OnPropertyChanged("InvoiceDateValidationFlag");
+                }
+            }
+
+            public string InvNo
+            {
+                get { return this.invNo; }
+
+                set
+                {
+                    if (string.Equals(this.invNo, value, System.StringComparison.Ordinal)) return;
+
+                    this.invNo = value;
+                    this.OnPropertyChanged("InvNo");
+                }
+            }
+
+            [NotMapped]
+            public byte InvNoMismatchFlag
+            {
+                get { return this.invNoMismatchFlag; }
+
+                set
+                {
+                    if (this.invNoMismatchFlag == value) return;
+
+                    this.invNoMismatchFlag = value;
+                    this.OnPropertyChanged("InvNoMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int InvNoValidationFlag
+            {
+                get { return this.invNoValidationFlag; }
+
+                set
+                {
+                    if (this.invNoValidationFlag == value) return;
+
+                    this.invNoValidationFlag = value;
+                    this.OnPropertyChanged("InvNoValidationFlag");
+                }
+            }
+
+            /// <summary>
+            /// The original invoice number is stored apart from InvNo, and nothing here requires
+            /// the two to differ or be filled in together.
+            /// </summary>
+            public string OriginalInvNo
+            {
+                get { return this.originalInvNo; }
+
+                set
+                {
+                    if (string.Equals(this.originalInvNo, value, System.StringComparison.Ordinal)) return;
+
+                    this.originalInvNo = value;
+                    this.OnPropertyChanged("OriginalInvNo");
+                }
+            }
+
+            [NotMapped]
+            public byte OriginalInvNoMismatchFlag
+            {
+                get { return this.originalInvNoMismatchFlag; }
+
+                set
+                {
+                    if (this.originalInvNoMismatchFlag == value) return;
+
+                    this.originalInvNoMismatchFlag = value;
+                    this.OnPropertyChanged("OriginalInvNoMismatchFlag");
+                }
+            }
+
+            [NotMapped]
+            public int OriginalInvNoValidationFlag
+            {
+                get { return this.originalInvNoValidationFlag; }
+
+                set
+                {
+                    if (this.originalInvNoValidationFlag == value) return;
+
+                    this.originalInvNoValidationFlag = value;
+                    this.OnPropertyChanged("OriginalInvNoValidationFlag");
+                }
+            }
+
+            /// <summary>
+            /// The same display-only formatting applies here as on InvoiceDate. The stored value
+            /// keeps its time of day.
+            /// </summary>
+            [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
+            public DateTime? OriginalInvoiceDate
+            {
+                get { return this.originalInvoiceDate; }
+
+                set
+                {
+                    if (this.originalInvoiceDate == value) return;
+
+                    this.originalInvoiceDate = value;
+                    this.OnPropertyChanged("OriginalInvoiceDate");
+                }
+            }
+
+            /// <summary>
+            /// This flag is not stored, so after a reload it reads 0 until reconciliation sets it
+            /// again.
+            /// </summary>
+            [NotMapped]
+            public byte OriginalInvoiceDateMismatchFlag
+            {
+                get { return this.originalInvoiceDateMismatchFlag; }
+
+                set
+                {
+                    if (this.originalInvoiceDateMismatchFlag == value) return;
+
+                    this.originalInvoiceDateMismatchFlag = value;
+                    this.OnPropertyChanged("OriginalInvoiceDateMismatchFlag");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,838 @@
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace EvviTo.Core
+{
+    public partial class Gstr2B : INotifyPropertyChanged
+    {
+        /// <summary>
+        /// The collection properties are virtual so Entity Framework can build proxies that
+        /// override them for lazy loading. The guard uses object.Equals, and ObservableCollection
+        /// does not override Equals, so this is a reference check. Assigning the same instance
+        /// raises no event. Assigning a new collection with identical items still raises one.
+        /// </summary>
+        public virtual ObservableCollection<CpItcReversalCdnrRejSummy> CpItcReversalCdnrRejectedSummary
+        {
+            get { return this.rsz; }
+            set
+            {
+                if (object.Equals((object)this.rsz, (object)value))
+                    return;
+                this.rsz = value;
+                this.OnPropertyChanged(nameof(CpItcReversalCdnrRejectedSummary));
+            }
+        }
+
+        public virtual ObservableCollection<CpItcReversalCdnraRejSummy> CpItcReversalCdnraRejectedSummary
+        {
+            get { return this.rta; }
+            set
+            {
+                if (object.Equals((object)this.rta, (object)value))
+                    return;
+                this.rta = value;
+                this.OnPropertyChanged(nameof(CpItcReversalCdnraRejectedSummary));
+            }
+        }
+
+        /// <summary>
+        /// Unlike the summary properties above, this one and the rest raise their event with a
+        /// literal name. Renaming the property without updating the string leaves bindings
+        /// listening for a name that is never raised.
+        /// </summary>
+        public virtual ObservableCollection<DocItcReversalB2bData> DocItcReversalB2b
+        {
+            get { return this.rtb; }
+            set
+            {
+                if (object.Equals((object)this.rtb, (object)value))
+                    return;
+                this.rtb = value;
+                this.OnPropertyChanged("DocItcReversalB2b");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalB2baData> DocItcReversalB2ba
+        {
+            get { return this.rtc; }
+            set
+            {
+                if (object.Equals((object)this.rtc, (object)value))
+                    return;
+                this.rtc = value;
+                this.OnPropertyChanged("DocItcReversalB2ba");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalCdnrData> DocItcReversalCdnr
+        {
+            get { return this.rtd; }
+            set
+            {
+                if (object.Equals((object)this.rtd, (object)value))
+                    return;
+                this.rtd = value;
+                this.OnPropertyChanged("DocItcReversalCdnr");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalCdnraData> DocItcReversalCdnra
+        {
+            get { return this.rte; }
+            set
+            {
+                if (object.Equals((object)this.rte, (object)value))
+                    return;
+                this.rte = value;
+                this.OnPropertyChanged("DocItcReversalCdnra");
+            }
+        }
+
+        public virtual ObservableCollection<DocB2bRejData> DocB2bRejected
+        {
+            get { return this.rtf; }
+            set
+            {
+                if (object.Equals((object)this.rtf, (object)value))
+                    return;
+                this.rtf = value;
+                this.OnPropertyChanged("DocB2bRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocB2baRejData> DocB2baRejected
+        {
+            get { return this.rtg; }
+            set
+            {
+                if (object.Equals((object)this.rtg, (object)value))
+                    return;
+                this.rtg = value;
+                this.OnPropertyChanged("DocB2baRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocCdnrRejData> DocCdnrRejected
+        {
+            get { return this.rth; }
+            set
+            {
+                if (object.Equals((object)this.rth, (object)value))
+                    return;
+                this.rth = value;
+                this.OnPropertyChanged("DocCdnrRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocCdnraRejData> DocCdnraRejected
+        {
+            get { return this.rti; }
+            set
+            {
+                if (object.Equals((object)this.rti, (object)value))
+                    return;
+                this.rti = value;
+                this.OnPropertyChanged("DocCdnraRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocIsdRejData> DocIsdRejected
+        {
+            get { return this.rtj; }
+            set
+            {
+                if (object.Equals((object)this.rtj, (object)value))
+                    return;
+                this.rtj = value;
+                this.OnPropertyChanged("DocIsdRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocIsdaRejData> DocIsdaRejected
+        {
+            get { return this.rtk; }
+            set
+            {
+                if (object.Equals((object)this.rtk, (object)value))
+                    return;
+                this.rtk = value;
+                this.OnPropertyChanged("DocIsdaRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocImpgRejData> DocImpgRejected
+        {
+            get { return this.rtl; }
+            set
+            {
+                if (object.Equals((object)this.rtl, (object)value))
+                    return;
+                this.rtl = value;
+                this.OnPropertyChanged("DocImpgRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocImpgSezRejData> DocImpgSezRejected
+        {
+            get { return this.rtm; }
+            set
+            {
+                if (object.Equals((object)this.rtm, (object)value))
+                    return;
+                this.rtm = value;
+                this.OnPropertyChanged("DocImpgSezRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocEcomRejData> DocEcomRejected
+        {
+            get { return this.rtn; }
+            set
+            {
+                if (object.Equals((object)this.rtn, (object)value))
+                    return;
+                this.rtn = value;
+                this.OnPropertyChanged("DocEcomRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocEcomaRejData> DocEcomaRejected
+        {
+            get { return this.rto; }
+            set
+            {
+                if (object.Equals((object)this.rto, (object)value))
+                    return;
+                this.rto = value;
+                this.OnPropertyChanged("DocEcomaRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalB2bRejData> DocItcReversalB2bRejected
+        {
+            get { return this.rtp; }
+            set
+            {
+                if (object.Equals((object)this.rtp, (object)value))
+                    return;
+                this.rtp = value;
+                this.OnPropertyChanged("DocItcReversalB2bRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalB2baRejData> DocItcReversalB2baRejected
+        {
+            get { return this.rtq; }
+            set
+            {
+                if (object.Equals((object)this.rtq, (object)value))
+                    return;
+                this.rtq = value;
+                this.OnPropertyChanged("DocItcReversalB2baRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalCdnrRejData> DocItcReversalCdnrRejected
+        {
+            get { return this.rtr; }
+            set
+            {
+                if (object.Equals((object)this.rtr, (object)value))
+                    return;
+                this.rtr = value;
+                this.OnPropertyChanged("DocItcReversalCdnrRejected");
+            }
+        }
+
+        public virtual ObservableCollection<DocItcReversalCdnraRejData> DocItcReversalCdnraRejected
+        {
+            get { return this.rts; }
+            set
+            {
+                if (object.Equals((object)this.rts, (object)value))
+                    return;
+                this.rts = value;
+                this.OnPropertyChanged("DocItcReversalCdnraRejected");
+            }
+        }
+
+        public Gstr2B()
+        {
+        }
+
+        /// <summary>
+        /// Subscribers are stored in a plain delegate field. Clients such as bindings attach
+        /// through this event, and OnPropertyChanged reads that same field. So a handler added here
+        /// is exactly the one invoked when a property changes.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add { this.rtt += value; }
+            remove { this.rtt -= value; }
+        }
+
+        /// <summary>
+        /// Each setter in this class calls this only after its guard finds a real change. When no
+        /// handler is attached it returns without allocating event arguments. Being virtual, a
+        /// subclass can intercept every notification.
+        /// </summary>
+        public virtual void OnPropertyChanged(string propertyName)
+        {
+            // The delegate is copied to a local before the null check. If the last handler
+            // unsubscribes after the check, the call still goes to the copied list instead of
+            // throwing on a null field.
+            PropertyChangedEventHandler propertyChanged = this.rtt;
+            if (propertyChanged == null)
+                return;
+            propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// ITC Available Summary
+        /// </summary>
+        [Table("FormGSTR2BItcAvailableSummary")]
+        public class ItcAvailableSumry : INotifyPropertyChanged
+        {
+            private int id;
+            private int gstr2BId;
+            private string srNo;
+            private string heading;
+            private string gstr3BTable;
+            private double? igst;
+            private double? cgst;
+            private double? sgst;
+            private double? cess;
+            private string advisory;
+
+            /// <summary>
+            /// Key makes Id the primary key of the mapped table. The setter guard means reassigning
+            /// the same key raises no notification.
+            /// </summary>
+            [Key]
+            public int Id
+            {
+                get { return this.id; }
+                set
+                {
+                    if (this.id == value)
+                        return;
+                    this.id = value;
+                    this.OnPropertyChanged("Id");
+                }
+            }
+
+            /// <summary>
+            /// Required marks the link to the parent statement for validation. Since int cannot be
+            /// null, an unset value is 0, and Required does not reject it.
+            /// </summary>
+            [Required]
+            public int Gstr2BId
+            {
+                get { return this.gstr2BId; }
+                set
+                {
+                    if (this.gstr2BId == value)
+                        return;
+                    this.gstr2BId = value;
+                    this.OnPropertyChanged("Gstr2BId");
+                }
+            }
+
+            public string SrNo
+            {
+                get { return this.srNo; }
+                set
+                {
+                    // The comparison is ordinal, so "1a" and "1A" differ and raise a change, while
+                    // two nulls count as equal. An empty string and null are different values and
+                    // raise a change.
+                    if (string.Equals(this.srNo, value, StringComparison.Ordinal))
+                        return;
+                    this.srNo = value;
+                    this.OnPropertyChanged("SrNo");
+                }
+            }
+
+            public string Heading
+            {
+                get { return this.heading; }
+                set
+                {
+                    if (string.Equals(this.heading, value, StringComparison.Ordinal))
+                        return;
+                    this.heading = value;
+                    this.OnPropertyChanged("Heading");
+                }
+            }
+
+            public string Gstr3BTable
+            {
+                get { return this.gstr3BTable; }
+                set
+                {
+                    if (string.Equals(this.gstr3BTable, value, StringComparison.Ordinal))
+                        return;
+                    this.gstr3BTable = value;
+                    this.OnPropertyChanged("Gstr3BTable");
+                }
+            }
+
+            /// <summary>
+            /// DefaultValue is metadata only and does not initialise the field. A new row reads
+            /// null here until a value is assigned, not 0. Code that sums these amounts must treat
+            /// null explicitly.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? Igst
+            {
+                get { return this.igst; }
+                set
+                {
+                    // Nullable Equals treats null and null as equal and compares values otherwise.
+                    // Setting 5.0 twice raises one event, and setting null then 0 raises two.
+                    // Because double.Equals counts NaN equal to NaN, assigning NaN again raises
+                    // nothing.
+                    if (this.igst.Equals(value))
+                        return;
+                    this.igst = value;
+                    this.OnPropertyChanged("Igst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Cgst
+            {
+                get { return this.cgst; }
+                set
+                {
+                    if (this.cgst.Equals(value))
+                        return;
+                    this.cgst = value;
+                    this.OnPropertyChanged("Cgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Sgst
+            {
+                get { return this.sgst; }
+                set
+                {
+                    if (this.sgst.Equals(value))
+                        return;
+                    this.sgst = value;
+                    this.OnPropertyChanged("Sgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Cess
+            {
+                get { return this.cess; }
+                set
+                {
+                    if (this.cess.Equals(value))
+                        return;
+                    this.cess = value;
+                    this.OnPropertyChanged("Cess");
+                }
+            }
+
+            public string Advisory
+            {
+                get { return this.advisory; }
+                set
+                {
+                    if (string.Equals(this.advisory, value, StringComparison.Ordinal))
+                        return;
+                    this.advisory = value;
+                    this.OnPropertyChanged("Advisory");
+                }
+            }
+
+            public ItcAvailableSumry()
+            {
+            }
+
+            /// <summary>
+            /// NonSerialized on the compiler-generated event field keeps handlers, usually screen
+            /// objects, out of any binary serialization of a row. A deserialized row therefore
+            /// starts with no subscribers.
+            /// </summary>
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            public virtual void OnPropertyChanged(string propertyName)
+            {
+                PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+                if (propertyChanged == null)
+                    return;
+                propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
+        /// ITC Not Available Summary
+        /// </summary>
+        [Table("FormGSTR2BItcNotAvailableSummary")]
+        public class ItcNotAvailableSumry : INotifyPropertyChanged
+        {
+            private int id;
+            private int gstr2BId;
+            private string srNo;
+            private string heading;
+            private string gstr3BTable;
+            private double? igst;
+            private double? cgst;
+            private double? sgst;
+            private double? cess;
+            private string advisory;
+
+            [Key]
+            public int Id
+            {
+                get { return this.id; }
+                set
+                {
+                    if (this.id == value)
+                        return;
+                    this.id = value;
+                    this.OnPropertyChanged("Id");
+                }
+            }
+
+            [Required]
+            public int Gstr2BId
+            {
+                get { return this.gstr2BId; }
+                set
+                {
+                    if (this.gstr2BId == value)
+                        return;
+                    this.gstr2BId = value;
+                    this.OnPropertyChanged("Gstr2BId");
+                }
+            }
+
+            public string SrNo
+            {
+                get { return this.srNo; }
+                set
+                {
+                    if (string.Equals(this.srNo, value, StringComparison.Ordinal))
+                        return;
+                    this.srNo = value;
+                    this.OnPropertyChanged("SrNo");
+                }
+            }
+
+            public string Heading
+            {
+                get { return this.heading; }
+                set
+                {
+                    if (string.Equals(this.heading, value, StringComparison.Ordinal))
+                        return;
+                    this.heading = value;
+                    this.OnPropertyChanged("Heading");
+                }
+            }
+
+            public string Gstr3BTable
+            {
+                get { return this.gstr3BTable; }
+                set
+                {
+                    if (string.Equals(this.gstr3BTable, value, StringComparison.Ordinal))
+                        return;
+                    this.gstr3BTable = value;
+                    this.OnPropertyChanged("Gstr3BTable");
+                }
+            }
+
+            /// <summary>
+            /// Starts as null, not 0, because DefaultValue does not set the field. Repeated equal
+            /// values, including null or NaN, raise no event.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? Igst
+            {
+                get { return this.igst; }
+                set
+                {
+                    if (this.igst.Equals(value))
+                        return;
+                    this.igst = value;
+                    this.OnPropertyChanged("Igst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Cgst
+            {
+                get { return this.cgst; }
+                set
+                {
+                    if (this.cgst.Equals(value))
+                        return;
+                    this.cgst = value;
+                    this.OnPropertyChanged("Cgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Sgst
+            {
+                get { return this.sgst; }
+                set
+                {
+                    if (this.sgst.Equals(value))
+                        return;
+                    this.sgst = value;
+                    this.OnPropertyChanged("Sgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? Cess
+            {
+                get { return this.cess; }
+                set
+                {
+                    if (this.cess.Equals(value))
+                        return;
+                    this.cess = value;
+                    this.OnPropertyChanged("Cess");
+                }
+            }
+
+            public string Advisory
+            {
+                get { return this.advisory; }
+                set
+                {
+                    if (string.Equals(this.advisory, value, StringComparison.Ordinal))
+                        return;
+                    this.advisory = value;
+                    this.OnPropertyChanged("Advisory");
+                }
+            }
+
+            public ItcNotAvailableSumry()
+            {
+            }
+
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            public virtual void OnPropertyChanged(string propertyName)
+            {
+                PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+                if (propertyChanged == null)
+                    return;
+                propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
+        /// CP B2B Summary
+        /// </summary>
+        [Table("FormGSTR2BCpB2bSummary")]
+        public partial class CpB2bSummy : INotifyPropertyChanged
+        {
+            private int id;
+            private int gstr2BId;
+            private string ctin;
+            private string tradeName;
+            private string supplierFilingPeriod;
+            private DateTime? supplierFilingDate;
+            private int totalDocuments;
+            private double? totalTaxableValue;
+            private double? totalIgst;
+            private double? totalCgst;
+            private double? totalSgst;
+            private double? totalCess;
+
+            [Key]
+            public int Id
+            {
+                get { return this.id; }
+                set
+                {
+                    if (this.id == value)
+                        return;
+                    this.id = value;
+                    this.OnPropertyChanged("Id");
+                }
+            }
+
+            [Required]
+            public int Gstr2BId
+            {
+                get { return this.gstr2BId; }
+                set
+                {
+                    if (this.gstr2BId == value)
+                        return;
+                    this.gstr2BId = value;
+                    this.OnPropertyChanged("Gstr2BId");
+                }
+            }
+
+            /// <summary>
+            /// Compared ordinally, so a change of letter case alone counts as a new value and
+            /// notifies the screen.
+            /// </summary>
+            public string Ctin
+            {
+                get { return this.ctin; }
+                set
+                {
+                    if (string.Equals(this.ctin, value, StringComparison.Ordinal))
+                        return;
+                    this.ctin = value;
+                    this.OnPropertyChanged("Ctin");
+                }
+            }
+
+            public string TradeName
+            {
+                get { return this.tradeName; }
+                set
+                {
+                    if (string.Equals(this.tradeName, value, StringComparison.Ordinal))
+                        return;
+                    this.tradeName = value;
+                    this.OnPropertyChanged("TradeName");
+                }
+            }
+
+            public string SupplierFilingPeriod
+            {
+                get { return this.supplierFilingPeriod; }
+                set
+                {
+                    if (string.Equals(this.supplierFilingPeriod, value, StringComparison.Ordinal))
+                        return;
+                    this.supplierFilingPeriod = value;
+                    this.OnPropertyChanged("SupplierFilingPeriod");
+                }
+            }
+
+            /// <summary>
+            /// DateTime equality compares ticks and ignores Kind. A date reassigned with the same
+            /// ticks but a different Kind raises no change and keeps the earlier Kind.
+            /// </summary>
+            public DateTime? SupplierFilingDate
+            {
+                get { return this.supplierFilingDate; }
+                set
+                {
+                    if (this.supplierFilingDate.Equals(value))
+                        return;
+                    this.supplierFilingDate = value;
+                    this.OnPropertyChanged("SupplierFilingDate");
+                }
+            }
+
+            /// <summary>
+            /// Non-nullable, so a supplier row with no documents reads 0 rather than null, unlike
+            /// the amount totals below.
+            /// </summary>
+            public int TotalDocuments
+            {
+                get { return this.totalDocuments; }
+                set
+                {
+                    if (this.totalDocuments == value)
+                        return;
+                    this.totalDocuments = value;
+                    this.OnPropertyChanged("TotalDocuments");
+                }
+            }
+
+            /// <summary>
+            /// Totals start as null until assigned, because DefaultValue does not set the field. A
+            /// row with TotalDocuments 3 can still show a null taxable value if the amount was
+            /// never set.
+            /// </summary>
+            [DefaultValue(0)]
+            public double? TotalTaxableValue
+            {
+                get { return this.totalTaxableValue; }
+                set
+                {
+                    if (this.totalTaxableValue.Equals(value))
+                        return;
+                    this.totalTaxableValue = value;
+                    this.OnPropertyChanged("TotalTaxableValue");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? TotalIgst
+            {
+                get { return this.totalIgst; }
+                set
+                {
+                    if (this.totalIgst.Equals(value))
+                        return;
+                    this.totalIgst = value;
+                    this.OnPropertyChanged("TotalIgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? TotalCgst
+            {
+                get { return this.totalCgst; }
+                set
+                {
+                    if (this.totalCgst.Equals(value))
+                        return;
+                    this.totalCgst = value;
+                    this.OnPropertyChanged("TotalCgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? TotalSgst
+            {
+                get { return this.totalSgst; }
+                set
+                {
+                    if (this.totalSgst.Equals(value))
+                        return;
+                    this.totalSgst = value;
+                    this.OnPropertyChanged("TotalSgst");
+                }
+            }
+
+            [DefaultValue(0)]
+            public double? TotalCess
+            {
+                get { return this.totalCess; }
+                set
+                {
+                    if (this.totalCess.Equals(value))
+                        return;
+                    this.totalCess = value;
+                    this.OnPropertyChanged("TotalCess");
+                }
+            }
+
+            public CpB2bSummy()
+            {
+            }
+
+            /// <summary>
+            /// Handlers are excluded from serialization, as in the other row types.
+            /// </summary>
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+        }
+    }
+}
