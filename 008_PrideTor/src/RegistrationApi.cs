@@ -3,7 +3,6 @@ using System;
 using System.Threading.Tasks;
 
 using RestSharp;
-using RestSharp.Extensions.MonoHttp;
 using System.Net;
 
 using Newtonsoft.Json;
