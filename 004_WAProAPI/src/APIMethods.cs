@@ -138,9 +138,9 @@ namespace WAProAPI
         /// </summary>
         /// <param name="phoneNumber">Phone to get received messages</param>
         /// <param name="includeSentMsg">Include Sent messages also </param>
-        /// <param name="limit">Limit</param>
+        /// <param name="quantity">Limit</param>
         /// <returns>TxnRespWithReceivedMessageDtls Instance</returns>
-        public static async Task<TxnRespWithReceivedMessageDtls> GetMessagesAsync(string phoneNumber, bool includeSentMsg, int limit)
+        public static async Task<TxnRespWithReceivedMessageDtls> GetMessagesAsync(string phoneNumber, bool includeSentMsg, int quantity)
         {
             TxnRespWithReceivedMessageDtls txnResponse = new TxnRespWithReceivedMessageDtls { success = false };
             // The phone number goes straight into the URL path without escaping, so it must
@@ -150,7 +150,7 @@ namespace WAProAPI
             // The boolean is sent lowercased, as "true" or "false", rather than .NET's "True" or
             // "False".
             request.AddParameter("includeSentMsg", includeSentMsg.ToString().ToLower(), ParameterType.QueryString);
-            request.AddParameter("limit", limit, ParameterType.QueryString);
+            request.AddParameter("limit", quantity, ParameterType.QueryString);
             var response = await client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK && !string.IsNullOrEmpty(response.Content))
             {
@@ -179,9 +179,9 @@ namespace WAProAPI
         /// </summary>
         /// <param name="phoneNumber">Phone to get received messages</param>
         /// <param name="includeSentMsg">Include Sent messages also </param>
-        /// <param name="limit">Limit</param>
+        /// <param name="quantity">Limit</param>
         /// <returns>TxnRespWithReceivedMessageDtls Instance</returns>
-        public static TxnRespWithReceivedMessageDtls GetMessages(string phoneNumber, bool includeSentMsg, int limit)
+        public static TxnRespWithReceivedMessageDtls GetMessages(string phoneNumber, bool includeSentMsg, int quantity)
         {
             TxnRespWithReceivedMessageDtls txnResponse = new TxnRespWithReceivedMessageDtls { success = false };
             var client = new RestSharp.RestClient($"{APIMethods.BaseURL}/{phoneNumber}/messages/");
@@ -189,7 +189,7 @@ namespace WAProAPI
             // The boolean is sent lowercased, as "true" or "false", rather than .NET's "True" or
             // "False".
             request.AddParameter("includeSentMsg", includeSentMsg.ToString().ToLower(), ParameterType.QueryString);
-            request.AddParameter("limit", limit, ParameterType.QueryString);
+            request.AddParameter("limit", quantity, ParameterType.QueryString);
             var response = client.Execute(request);
             if (response.StatusCode == HttpStatusCode.OK && !string.IsNullOrEmpty(response.Content))
             {

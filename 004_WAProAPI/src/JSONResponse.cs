@@ -117,5 +117,23 @@ namespace WAProAPI
         public String contactName { get; set; }
         public bool fromContacts { get; set; }
     }
+    /// <summary>
+    /// Attachment to send: the file content as base64 text and the name it is sent under, as the
+    /// WhatsApp settings hold them (Attachment, AttachmentFileName).
+    /// </summary>
+    public class SendMediaMsgJson
+    {
+        public String base64data { get; set; }
+        public String fileName { get; set; }
+    }
+    /// <summary>
+    /// One message as the gateway returns it. base64data is null for a text message and holds the
+    /// file content for a media message.
+    /// </summary>
+    public class MessageDetail
+    {
+        public String body { get; set; }
+        public String base64data { get; set; }
+    }
  
 }
