@@ -1,0 +1,104 @@
+// Stand-in for Caliburn.Micro 1.x: Bootstrapper, Bootstrapper<TRootModel> and IoC. Created with
+// useApplication = true (006's ShellBootstrapper lives in App.xaml's resources), it starts at once: captures the
+// UI dispatcher, fills AssemblySource, hooks the application's Startup, runs Configure and routes IoC to
+// GetInstance / GetAllInstances / BuildUp. On Startup it shows the view of TRootModel as the main window.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+
+namespace Caliburn.Micro
+{
+    /// <summary>The service lookups that the bootstrapper provides.</summary>
+    public static class IoC
+    {
+        public static Func<Type, string, object> GetInstance = (service, key) => throw new InvalidOperationException("IoC is not initialized.");
+        public static Func<Type, IEnumerable<object>> GetAllInstances = service => throw new InvalidOperationException("IoC is not initialized.");
+        public static Action<object> BuildUp = instance => throw new InvalidOperationException("IoC is not initialized.");
+
+        public static T Get<T>(string key = null) => (T)GetInstance(typeof(T), key);
+
+        public static IEnumerable<T> GetAll<T>() => GetAllInstances(typeof(T)).Cast<T>();
+    }
+
+    public class Bootstrapper
+    {
+        private readonly bool useApplication;
+        private bool isInitialized;
+
+        public Bootstrapper(bool useApplication = true)
+        {
+            this.useApplication = useApplication;
+            Start();
+        }
+
+        protected Application Application { get; set; }
+
+        protected void Start()
+        {
+            if (isInitialized)
+                return;
+            isInitialized = true;
+            if (Execute.InDesignMode)
+                return;
+            Execute.InitializeWithDispatcher();
+            foreach (var assembly in SelectAssemblies().Where(a => a != null && !AssemblySource.Instance.Contains(a)))
+                AssemblySource.Instance.Add(assembly);
+            if (useApplication && Application.Current != null)
+            {
+                Application = Application.Current;
+                Application.Startup += OnStartup;
+                Application.DispatcherUnhandledException += (s, e) => OnUnhandledException(s, e);
+                Application.Exit += OnExit;
+            }
+            Configure();
+            IoC.GetInstance = GetInstance;
+            IoC.GetAllInstances = GetAllInstances;
+            IoC.BuildUp = BuildUp;
+        }
+
+        protected virtual IEnumerable<Assembly> SelectAssemblies()
+        {
+            return new[] { Assembly.GetEntryAssembly() };
+        }
+
+        protected virtual void Configure() { }
+
+        protected virtual object GetInstance(Type service, string key)
+        {
+            return Activator.CreateInstance(service);
+        }
+
+        protected virtual IEnumerable<object> GetAllInstances(Type service)
+        {
+            return new[] { Activator.CreateInstance(service) };
+        }
+
+        protected virtual void BuildUp(object instance) { }
+
+        protected virtual void OnStartup(object sender, StartupEventArgs e) { }
+
+        protected virtual void OnExit(object sender, EventArgs e) { }
+
+        protected virtual void OnUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e) { }
+
+        /// <summary>Shows the view of the given view model type, taken from IoC, as a window.</summary>
+        protected void DisplayRootViewFor(Type viewModelType, IDictionary<string, object> settings = null)
+        {
+            var windowManager = IoC.Get<IWindowManager>();
+            windowManager.ShowWindow(IoC.GetInstance(viewModelType, null), null, settings);
+        }
+    }
+
+    /// <summary>A bootstrapper whose main window shows TRootModel.</summary>
+    public class Bootstrapper<TRootModel> : Bootstrapper
+    {
+        public Bootstrapper(bool useApplication = true) : base(useApplication) { }
+
+        protected override void OnStartup(object sender, StartupEventArgs e)
+        {
+            DisplayRootViewFor(typeof(TRootModel));
+        }
+    }
+}
