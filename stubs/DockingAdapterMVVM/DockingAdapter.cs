@@ -1,0 +1,126 @@
+// Stand-in for DockingAdapterMVVM: DockingAdapter, the control that shows a collection of Workspaces (its
+// ItemsSource) as panes. Panes in State Dock sit at their SideInDockMode with their desired width; all others
+// are tabs of a document area that fills the rest. Each pane is a ContentControl whose Content is the
+// Workspace, shown through its view, found by name (Some.NameViewModel -> Some.NameView).
+// The adapter's Content is a Grid holding the pane area as its first child.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace DockingAdapterMVVM
+{
+    public class DockingAdapter : ContentControl
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(DockingAdapter), new PropertyMetadata(null, OnItemsSourceChanged));
+
+        private readonly DockPanel panes = new DockPanel { LastChildFill = true };
+        private readonly TabControl documents = new TabControl();
+        private readonly Dictionary<Workspace, HeaderedContentControl> hosts = new Dictionary<Workspace, HeaderedContentControl>();
+
+        public DockingAdapter()
+        {
+            panes.Children.Add(documents);
+            var grid = new Grid();
+            grid.Children.Add(panes);
+            Content = grid;
+        }
+
+        /// <summary>The Workspaces to show.</summary>
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        private static void OnItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var adapter = (DockingAdapter)d;
+            if (e.OldValue is INotifyCollectionChanged oldCollection)
+                oldCollection.CollectionChanged -= adapter.OnCollectionChanged;
+            adapter.Reset();
+            if (e.NewValue is INotifyCollectionChanged newCollection)
+                newCollection.CollectionChanged += adapter.OnCollectionChanged;
+        }
+
+        private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                Reset();
+                return;
+            }
+            if (e.OldItems != null)
+                foreach (var item in e.OldItems.OfType<Workspace>())
+                    RemovePane(item);
+            if (e.NewItems != null)
+                foreach (var item in e.NewItems.OfType<Workspace>())
+                    AddPane(item);
+        }
+
+        private void Reset()
+        {
+            foreach (var workspace in hosts.Keys.ToList())
+                RemovePane(workspace);
+            if (ItemsSource != null)
+                foreach (var workspace in ItemsSource.OfType<Workspace>())
+                    AddPane(workspace);
+        }
+
+        private void AddPane(Workspace workspace)
+        {
+            if (hosts.ContainsKey(workspace))
+                return;
+            HeaderedContentControl host;
+            if (workspace.State == DockState.Dock)
+            {
+                host = new GroupBox();
+                if (!double.IsNaN(workspace.DesiredWidthInDockedMode))
+                    host.Width = workspace.DesiredWidthInDockedMode;
+                if (!double.IsNaN(workspace.DesiredHeightInDockedMode))
+                    host.Height = workspace.DesiredHeightInDockedMode;
+                DockPanel.SetDock(host, workspace.SideInDockMode == DockSide.Right ? Dock.Right : Dock.Left);
+                panes.Children.Insert(panes.Children.Count - 1, host);
+            }
+            else
+            {
+                host = new TabItem();
+                documents.Items.Add(host);
+                ((TabItem)host).IsSelected = true;
+            }
+            host.SetBinding(HeaderedContentControl.HeaderProperty, new Binding(nameof(Workspace.Header)) { Source = workspace });
+            host.ContentTemplate = ViewTemplate(workspace.GetType());
+            host.Content = workspace;
+            hosts[workspace] = host;
+        }
+
+        private void RemovePane(Workspace workspace)
+        {
+            if (!hosts.TryGetValue(workspace, out var host))
+                return;
+            hosts.Remove(workspace);
+            if (host is TabItem)
+                documents.Items.Remove(host);
+            else
+                panes.Children.Remove(host);
+            host.Content = null;
+        }
+
+        /// <summary>A template creating the view named after the Workspace type, or null when there is none.</summary>
+        private static DataTemplate ViewTemplate(Type workspaceType)
+        {
+            var name = workspaceType.FullName;
+            if (!name.EndsWith("ViewModel", StringComparison.Ordinal))
+                return null;
+            var viewType = workspaceType.Assembly.GetType(name.Substring(0, name.Length - "Model".Length), false);
+            if (viewType == null || !typeof(FrameworkElement).IsAssignableFrom(viewType))
+                return null;
+            return new DataTemplate(workspaceType) { VisualTree = new FrameworkElementFactory(viewType) };
+        }
+    }
+}
