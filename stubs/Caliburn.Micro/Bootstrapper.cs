@@ -87,7 +87,12 @@ namespace Caliburn.Micro
         protected void DisplayRootViewFor(Type viewModelType, IDictionary<string, object> settings = null)
         {
             var windowManager = IoC.Get<IWindowManager>();
-            windowManager.ShowWindow(IoC.GetInstance(viewModelType, null), null, settings);
+            var rootModel = IoC.GetInstance(viewModelType, null);
+            windowManager.ShowWindow(rootModel, null, settings);
+            // The root view's window is the main window, even when another window (a login dialog) was created first.
+            var window = Application?.Windows.OfType<Window>().LastOrDefault(w => ReferenceEquals(w.DataContext, rootModel));
+            if (window != null)
+                Application.MainWindow = window;
         }
     }
 

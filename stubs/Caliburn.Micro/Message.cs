@@ -9,9 +9,13 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Interactivity;
+using System.Windows.Markup;
 using TriggerBase = System.Windows.Interactivity.TriggerBase;
 using TriggerAction = System.Windows.Interactivity.TriggerAction;
 using System.Windows.Media;
+
+[assembly: XmlnsDefinition("http://www.caliburnproject.org", "Caliburn.Micro")]
+[assembly: XmlnsPrefix("http://www.caliburnproject.org", "cal")]
 
 namespace Caliburn.Micro
 {

@@ -4,13 +4,10 @@
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using System.Reflection;
-using System.Runtime.Serialization;
 
 namespace Caliburn.Micro
 {
     /// <summary>Base of objects that tell bound views about property changes.</summary>
-    [DataContract]
     public class PropertyChangedBase : INotifyPropertyChanged
     {
         public PropertyChangedBase()
