@@ -1,0 +1,127 @@
+// Stand-in for Syncfusion.XlsIO workbooks and worksheets (IWorkbook, IWorksheets, IWorksheet,
+// IAutoFilters), handing on to a ClosedXML workbook.
+using System.IO;
+using ClosedXML.Excel;
+
+namespace Syncfusion.XlsIO
+{
+    public interface IWorkbook
+    {
+        IWorksheets Worksheets { get; }
+
+        /// <summary>The version the workbook is saved as. ClosedXML writes only the xlsx format,
+        /// so a workbook set to Excel97to2003 is still written as xlsx content.</summary>
+        ExcelVersion Version { get; set; }
+
+        void SaveAs(Stream stream);
+
+        void SaveAs(string fileName);
+
+        void Close();
+    }
+
+    public interface IWorksheets
+    {
+        IWorksheet this[int index] { get; }
+    }
+
+    public interface IWorksheet
+    {
+        /// <summary>The whole sheet; index it by address, e.g. Range["B2"].</summary>
+        IRange Range { get; }
+
+        /// <summary>The block from the first to the last used cell.</summary>
+        IRange UsedRange { get; }
+
+        IAutoFilters AutoFilters { get; }
+    }
+
+    public interface IAutoFilters
+    {
+        /// <summary>Setting it turns on the filter buttons over the range.</summary>
+        IRange FilterRange { get; set; }
+    }
+
+    internal class Workbook : IWorkbook, IWorksheets
+    {
+        private XLWorkbook xl;
+
+        internal Workbook(XLWorkbook xl, ExcelVersion version)
+        {
+            this.xl = xl;
+            Version = version;
+        }
+
+        public IWorksheets Worksheets
+        {
+            get { return this; }
+        }
+
+        public IWorksheet this[int index]
+        {
+            get { return new Worksheet(xl.Worksheet(index + 1)); }
+        }
+
+        public ExcelVersion Version { get; set; }
+
+        public void SaveAs(Stream stream)
+        {
+            xl.SaveAs(stream);
+        }
+
+        public void SaveAs(string fileName)
+        {
+            // Through a stream, so the file name's extension (.xls too) is kept as given.
+            using (var stream = File.Create(fileName))
+                xl.SaveAs(stream);
+        }
+
+        public void Close()
+        {
+            if (xl != null)
+                xl.Dispose();
+            xl = null;
+        }
+    }
+
+    internal class Worksheet : IWorksheet, IAutoFilters
+    {
+        private readonly IXLWorksheet sheet;
+
+        internal Worksheet(IXLWorksheet sheet)
+        {
+            this.sheet = sheet;
+        }
+
+        public IRange Range
+        {
+            get { return new Range(sheet, null); }
+        }
+
+        public IRange UsedRange
+        {
+            get { return new Range(sheet, sheet.RangeUsed() ?? sheet.Range("A1")); }
+        }
+
+        public IAutoFilters AutoFilters
+        {
+            get { return this; }
+        }
+
+        public IRange FilterRange
+        {
+            get
+            {
+                var filter = sheet.AutoFilter;
+                return filter != null && filter.IsEnabled ? new Range(sheet, filter.Range) : null;
+            }
+            set
+            {
+                if (value == null)
+                    sheet.AutoFilter.Clear();
+                else
+                    ((Range)value).XLRange.SetAutoFilter();
+            }
+        }
+    }
+}
