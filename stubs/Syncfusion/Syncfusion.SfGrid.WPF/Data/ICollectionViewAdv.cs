@@ -1,0 +1,55 @@
+// Stand-in for Syncfusion.Data.ICollectionViewAdv: the view of the grid's rows (sorted, filtered)
+// that SfDataGrid.View returns and the Excel export reads.
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace Syncfusion.Data
+{
+    public interface ICollectionViewAdv : ICollectionView
+    {
+    }
+
+    /// <summary>An ICollectionViewAdv over a WPF collection view.</summary>
+    internal class CollectionViewAdv : ICollectionViewAdv
+    {
+        private readonly ICollectionView inner;
+
+        internal CollectionViewAdv(ICollectionView inner)
+        {
+            this.inner = inner;
+        }
+
+        public bool CanFilter => inner.CanFilter;
+        public bool CanGroup => inner.CanGroup;
+        public bool CanSort => inner.CanSort;
+        public CultureInfo Culture { get => inner.Culture; set => inner.Culture = value; }
+        public object CurrentItem => inner.CurrentItem;
+        public int CurrentPosition => inner.CurrentPosition;
+        public Predicate<object> Filter { get => inner.Filter; set => inner.Filter = value; }
+        public System.Collections.ObjectModel.ObservableCollection<GroupDescription> GroupDescriptions => inner.GroupDescriptions;
+        public System.Collections.ObjectModel.ReadOnlyObservableCollection<object> Groups => inner.Groups;
+        public bool IsCurrentAfterLast => inner.IsCurrentAfterLast;
+        public bool IsCurrentBeforeFirst => inner.IsCurrentBeforeFirst;
+        public bool IsEmpty => inner.IsEmpty;
+        public SortDescriptionCollection SortDescriptions => inner.SortDescriptions;
+        public IEnumerable SourceCollection => inner.SourceCollection;
+
+        public event EventHandler CurrentChanged { add { inner.CurrentChanged += value; } remove { inner.CurrentChanged -= value; } }
+        public event CurrentChangingEventHandler CurrentChanging { add { inner.CurrentChanging += value; } remove { inner.CurrentChanging -= value; } }
+        public event NotifyCollectionChangedEventHandler CollectionChanged { add { inner.CollectionChanged += value; } remove { inner.CollectionChanged -= value; } }
+
+        public bool Contains(object item) => inner.Contains(item);
+        public IDisposable DeferRefresh() => inner.DeferRefresh();
+        public IEnumerator GetEnumerator() => inner.GetEnumerator();
+        public bool MoveCurrentTo(object item) => inner.MoveCurrentTo(item);
+        public bool MoveCurrentToFirst() => inner.MoveCurrentToFirst();
+        public bool MoveCurrentToLast() => inner.MoveCurrentToLast();
+        public bool MoveCurrentToNext() => inner.MoveCurrentToNext();
+        public bool MoveCurrentToPosition(int position) => inner.MoveCurrentToPosition(position);
+        public bool MoveCurrentToPrevious() => inner.MoveCurrentToPrevious();
+        public void Refresh() => inner.Refresh();
+    }
+}
