@@ -2,6 +2,7 @@
 // the open workbooks. Workbooks are ClosedXML workbooks underneath, so files are really read and written.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using ClosedXML.Excel;
 
 namespace Syncfusion.XlsIO
@@ -53,7 +54,8 @@ namespace Syncfusion.XlsIO
 
         public IWorkbook Open(string fileName)
         {
-            var book = new Workbook(new XLWorkbook(fileName), ExcelVersion.Excel2007);
+            // Through a stream, so a file saved under an .xls name opens as well.
+            var book = new Workbook(new XLWorkbook(new MemoryStream(File.ReadAllBytes(fileName))), ExcelVersion.Excel2007);
             books.Add(book);
             return book;
         }
