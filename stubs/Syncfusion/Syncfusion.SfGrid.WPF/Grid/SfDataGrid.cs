@@ -95,6 +95,26 @@ namespace Syncfusion.UI.Xaml.Grid
 
         public FilterRowPosition FilterRowPosition { get; set; }
 
+        /// <summary>Whether whole rows or single cells are selected.</summary>
+        public new GridSelectionUnit SelectionUnit
+        {
+            get
+            {
+                switch (base.SelectionUnit)
+                {
+                    case DataGridSelectionUnit.Cell: return GridSelectionUnit.Cell;
+                    case DataGridSelectionUnit.CellOrRowHeader: return GridSelectionUnit.Any;
+                    default: return GridSelectionUnit.Row;
+                }
+            }
+            set
+            {
+                base.SelectionUnit = value == GridSelectionUnit.Cell ? DataGridSelectionUnit.Cell
+                    : value == GridSelectionUnit.Any ? DataGridSelectionUnit.CellOrRowHeader
+                    : DataGridSelectionUnit.FullRow;
+            }
+        }
+
         /// <summary>The grid's columns as declared in XAML; also shown in the DataGrid.</summary>
         public new Columns Columns
         {
