@@ -61,6 +61,7 @@ namespace FarPoint.Win.Spread
         public FpSpread()
         {
             Sheets = new SheetViewCollection(this);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             DoubleBuffered = true;
         }
 
