@@ -305,6 +305,8 @@ namespace QuadeRex
             cmb_bd_proofConsBusiness.DataSource = Constants.DocUploadTypeList;
             cmb_ppb_NatPosPremises.DataSource = Constants.NaturePremisesList;
             cmb_ppb_ProofPPB.DataSource = Constants.DocUploadTypeList;
+            LoadHSNCodesList();
+            LoadSACCodeList();
             // Index 0 is selected before the first load because SearchTP calls
             // SelectedItem.ToString(), which would throw if nothing were selected.
             cmbSearchBy.SelectedIndex = 0;
