@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.GSTR3BJsonModel;
-using EvviTo.JsonModels.ReturnComplianceDRC01CJsonModel;
+using static EvviTo.JsonModels.ReturnComplianceDRC01CJsonModel;
 using System.Security;
-using static EvviTo.API.GSTAPIConstant;
-using static DRC01CModel;
+using static EvviTo.Core.DRC01CModel;
 
 namespace EvviTo.Core
 {

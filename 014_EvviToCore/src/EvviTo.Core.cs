@@ -4,7 +4,7 @@ using EvviTo.API;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Fills the CDNRA summary panel for one return. The two flags pick one of four filter

@@ -3,7 +3,7 @@ using System.Linq;
 using EvviTo.API;
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Builds the summary panel for amended credit notes, debit notes and refund vouchers

@@ -8,7 +8,7 @@ namespace EvviTo.Core
     /// Each method fills one list on the return from one section of the parsed file. Each returns
     /// the number of source entries it read.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         public static int ExtractB2BAFromJSon(Gstr1AJson jGSTR1A, Gstr1 gstr1A)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EvviTo.API;
-using EvviTo.Database;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Core
@@ -12,7 +11,7 @@ namespace EvviTo.Core
     /// Each method replaces its target collection before reading, so calling it twice never
     /// duplicates rows. A missing or empty section leaves an empty collection and returns 0.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Reads advance tax amendments. An entry with items gives one row per item; an entry

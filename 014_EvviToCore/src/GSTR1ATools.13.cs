@@ -5,11 +5,10 @@ using System.Security.Policy;
 
 using EvviTo.JsonModels;
 using EvviTo.API;
-using EvviTo.DBCore;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Copies every operator collection entry in supeco.clttx into one row each. The section

@@ -6,7 +6,7 @@ using EvviTo.JsonModels;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Copies the first stored declaration onto jGSTR1A and always returns 0; missing strings

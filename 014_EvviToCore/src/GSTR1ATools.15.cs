@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using EvviTo.JsonModels;
-using Gstr1;
+using static EvviTo.Core.Gstr1;
 namespace EvviTo.Core
 {
     public static partial class GSTR1ATools

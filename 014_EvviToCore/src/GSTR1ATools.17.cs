@@ -8,7 +8,7 @@ namespace EvviTo.Core
     /// change to one branch has to be copied into the other three, or the options will give
     /// inconsistent panels.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// GSTR 1A b2ba - Sumamry Panel Handler

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.API.GSTRFileModels;
 
 namespace EvviTo.Core
 {

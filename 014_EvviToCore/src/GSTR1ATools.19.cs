@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Builds the B2CLA summary from gstr1A. With a null gstr1A or null B2CLAInvs, every count

@@ -4,7 +4,7 @@ using EvviTo.API;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// gstr1A may be null. Every figure is returned as a string, and the supplier count and

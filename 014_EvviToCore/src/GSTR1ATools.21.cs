@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
 
         /// <summary>

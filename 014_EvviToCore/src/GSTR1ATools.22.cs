@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-	public static class GSTR1ATools
+	public static partial class GSTR1ATools
 	{
 		/// <summary>
 		/// Counts distinct invoices and totals their value, taxable value and integrated tax.

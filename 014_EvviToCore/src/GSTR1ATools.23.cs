@@ -4,7 +4,7 @@ using EvviTo.API;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Builds the advances-received summary panel from gstr1A's tax liabilities. With

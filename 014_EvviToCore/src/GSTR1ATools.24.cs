@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Builds the amended-advances panel. A null return or a null amendment list gives "0" for

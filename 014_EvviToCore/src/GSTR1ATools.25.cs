@@ -6,7 +6,7 @@ using EvviTo.API;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         public static GSTRSummaryPanelModel GetTxpdSummary(Gstr1 gstr1A, bool IncludeRejectedDeletedRecord = false)
         {

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Produces the HSN section summary. Rows are kept only if at least one of TotalValue,

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         public static GSTRSummaryPanelModel GetHSNB2BSummary(Gstr1 gstr1A, bool IncludeRejectedDeletedRecord = false)
         {

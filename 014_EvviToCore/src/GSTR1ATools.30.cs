@@ -7,7 +7,7 @@ namespace EvviTo.Core
     /// Static helpers that turn an amended outward-supplies return into summary panel figures. They
     /// hold no state between calls.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
 	{
 		/// <summary>
 		/// Builds the net CDNR panel. Each money figure is the debit side minus the credit side,

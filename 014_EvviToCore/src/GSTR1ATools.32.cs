@@ -3,10 +3,8 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    using GSTREntities;
-    using Runtime;
 
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Produces the CDNRA summary panel for one return. Both flags only widen the row filter.

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
-using EvviTo.Core.GSTRObjectModels;
-using EvviTo.Core.Summary;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         public static GSTRSummaryPanelModel GetCdnurSummary(Gstr1 gstr1A, bool IncludeRejectedDeletedRecord = false)
         {

@@ -8,7 +8,7 @@ namespace EvviTo.Core
     /// Static helpers that turn an amended return into summary-panel models; every value is written
     /// as a display string, and "NA" marks a figure that does not apply to the section.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Builds the CDNURA panel for one note type. NoteType is matched exactly against each

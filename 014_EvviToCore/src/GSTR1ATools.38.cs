@@ -10,7 +10,7 @@ namespace EvviTo.Core
     /// Summary builders for the amended outward-supplies return; each returns a panel whose figures
     /// are already formatted as strings.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// Reads SupEcoSec9Of5Detail from gstr1A; a null gstr1A yields a panel with zero or null

@@ -1,17 +1,13 @@
 using System;
 using System.Data;
 using System.Linq;
-using EvviTo.Core.Classes.GSTR1A;
-using EvviTo.Core.Class;
-using EvviTo.Core.DataModels.Common;
-using EvviTo.Utility.Utility;
 
 namespace EvviTo.Core
 {
     /// <summary>
     /// Builds the summary-panel figures for the SUPECOA-Sec52 section of a GSTR1 return.
     /// </summary>
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         /// <summary>
         /// With IncludeRejectedDeletedRecord false, rows whose ActionFlag is exactly "R" or "D" are

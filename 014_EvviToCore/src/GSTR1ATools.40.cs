@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-	public static class GSTR1ATools
+	public static partial class GSTR1ATools
 	{
 		/// <summary>
 		/// Builds the summary panel for the SUPECOA-Sec9(5) section of an amended return. When

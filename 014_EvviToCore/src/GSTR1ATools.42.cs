@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-	public static class GSTR1ATools
+	public static partial class GSTR1ATools
 	{
 		/// <summary>
 		/// Builds the ECOM - B2C summary panel from the e-commerce business-to-consumer detail rows

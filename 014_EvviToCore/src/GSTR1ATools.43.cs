@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.API.GSTR1;
 
 namespace EvviTo.Core
 {

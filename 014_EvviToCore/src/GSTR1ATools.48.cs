@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1ATools
+    public static partial class GSTR1ATools
     {
         public class ListCodeIntItem
         {
@@ -23,7 +23,7 @@ namespace EvviTo.Core
         /// A null gstr1A or detail list leaves ViewMode null, the record count null and every total
         /// "0".
         /// </summary>
-        public static GSTRSummaryPanelModel GetEcomUrpToCaDetailSummary(EvviTo.API.Gstr1 gstr1A, bool IncludeRejectedDeletedRecord = false)
+        public static GSTRSummaryPanelModel GetEcomUrpToCaDetailSummary(Gstr1 gstr1A, bool IncludeRejectedDeletedRecord = false)
         {
             GSTRSummaryPanelModel reportCategorySummaryModel = new GSTRSummaryPanelModel();
             reportCategorySummaryModel.SectionTitle = "ECOM - URP2CA";

@@ -5,8 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Data.Entity;
 using System.Data.Entity.Migrations;
 using System.Linq;
-using EvviTo.API.GSTN;
-using EvviTo.API.GSTN.Auth;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Core

@@ -1,15 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.ComponentContract.Pagging;
-using EvviTo.Data;
-using EvviTo.Data.CommonData;
-using static EvviTo.Utility.ChangeClassName;
-using static EvviTo.Utility.Enums;
-using EvviTo.ExceptionHan;
-using EvviTo.Logger;
-using static EvviTo.ApplicationConstant.Constant;
-using static EvviTo.ApplicationConstant.ErrorCodes;
-using static EvviTo.ApplicationConstant.ErrorMessages;
 namespace EvviTo.Core
 {
     public static partial class GSTR1Tools

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         public static GSTRSummaryPanelModel GetB2baSummary(Gstr1 gstr1, bool IncludeRejectedDeletedRecord = false, bool IncludeReverseChargeRecord = false)
         {

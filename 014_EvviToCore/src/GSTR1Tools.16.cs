@@ -7,7 +7,7 @@ using EvviTo;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Builds the B2CLA panel. When the flag is false, rows whose ActionFlag is "R" or "D" are

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Builds the export panel. Rows whose ExportType, InvoiceNo, Rate and InvoiceValue are all

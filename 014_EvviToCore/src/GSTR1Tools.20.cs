@@ -3,7 +3,7 @@ using System.Linq;
 namespace EvviTo.Core {
 
 
-public static class GSTR1Tools {
+public static partial class GSTR1Tools {
     /// <summary>
     /// Summary figures for amended export invoices; CGST, SGST and Cess are always "NA" because
     /// only integrated tax applies here. A null gstr1 or list leaves counts null and money totals

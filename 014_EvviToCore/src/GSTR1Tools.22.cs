@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.Core.Models.GSTModels.GSTModelsMain.Gstr1Models.AT_Adv_Received_V3_2;
 
 namespace EvviTo.Core
 {

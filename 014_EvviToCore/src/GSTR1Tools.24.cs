@@ -5,13 +5,13 @@ using EvviTo.Core;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Every total is rounded to a whole number and returned as text; NoOfSupplier and the
         /// invoice value are always "NA".
         /// </summary>
-        public static API.GSTRSummaryPanelModel GetTxpdASummary(EvviTo.API.Gstr1 gstr1,bool IncludeRejectedDeletedRecord=false)
+        public static GSTRSummaryPanelModel GetTxpdASummary(Gstr1 gstr1,bool IncludeRejectedDeletedRecord=false)
         {
             GSTRSummaryPanelModel obj = new GSTRSummaryPanelModel();
             obj.SectionTitle = "Tax Paid - Adv. AdjustedA";

@@ -1,4 +1,3 @@
-using EvviTo.API.GSTR1;
 using System;
 using System.Linq;
 namespace EvviTo.Core

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using EvviTo.API;
-using EvviTo.API.Models.GSTR1;
-using EvviTo.Core.Models.API;
 
 namespace EvviTo.Core
 {
-  public static class GSTR1Tools
+  public static partial class GSTR1Tools
   {
     /// <summary>
     /// Builds the summary row for unregistered-buyer notes of one note type. Every total is rounded

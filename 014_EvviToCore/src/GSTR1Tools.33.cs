@@ -4,7 +4,7 @@ using EvviTo.Core;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
             /// <summary>
             /// Builds the net CDNURA panel. When gstr1 or its amendment list is null, the count is

@@ -7,7 +7,7 @@ namespace EvviTo.Core
   /// <summary>
   /// Contains methods for the Gstr1 related tasks
   /// </summary>
-  public static class GSTR1Tools
+  public static partial class GSTR1Tools
   {
     /// <summary>
     /// NoteType is matched by exact equality, so only records carrying that same note type are

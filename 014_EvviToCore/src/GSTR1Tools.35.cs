@@ -5,7 +5,7 @@ using EvviTo.API;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         public static GSTRSummaryPanelModel GetSupEcoSec52DetailSummary(Gstr1 gstr1, bool IncludeRejectedDeletedRecord = false) 
         {

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Data.Entity;
-using EvviTo.API.GSTR1.EXPBOND;
-using EvviTo.API.GSTR1;
 using System.ComponentModel.DataAnnotations;
 
 namespace EvviTo.Core

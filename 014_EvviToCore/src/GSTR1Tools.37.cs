@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
-using GSTR1;
 using EvviTo.API;
-using static GSTR1.GSTR1Tools;
-using static EvviTo.Core.SharedTools;
+using static EvviTo.Core.GSTR1Tools;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Summarises the e-commerce operator section. By default, rows flagged "R" or "D" are left

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-	public static class GSTR1Tools
+	public static partial class GSTR1Tools
 	{
 		/// <summary>
 		/// Builds the panel for the SUPECOA-Sec9(5) section. A record counts only if it has an

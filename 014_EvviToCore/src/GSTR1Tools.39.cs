@@ -3,7 +3,7 @@ namespace EvviTo.Core
     using System;
     using System.Linq;
 
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Builds the ECOM - B2B summary panel. When IncludeRejectedDeletedRecord is false, rows

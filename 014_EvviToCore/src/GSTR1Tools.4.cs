@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using EvviTo.JsonModels;
 using EvviTo.API;
-using EvviTo.API.GSTR1;
-using Results;
 
 
 namespace EvviTo.Core

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         #region Summary Tab for Ecom Sales B2C
         /// <summary>

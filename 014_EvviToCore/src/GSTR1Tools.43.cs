@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using OfflineGST_MISA.NETFrameWork.DAL;
 using System.Data;
 using System.Collections.Concurrent;
 

@@ -7,7 +7,7 @@ namespace EvviTo.Core
     /// Summary panels for GSTR-1 sections. Each total is shown as a whole-number string, so the
     /// panel can also hold "NA" for figures that do not apply to this section.
     /// </summary>
-    public  static  class  GSTR1Tools
+    public  static  partial class  GSTR1Tools
     {
         /// <summary>
         /// Returns a panel even when gstr1 or its EcomB2caDetail list is null. In that case

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
-using EvviTo.Connect;
 using System.Data;
-using EvviTo.Database;
-using EvviTo.Model;
 using System.Windows;
 namespace EvviTo.Core
 {

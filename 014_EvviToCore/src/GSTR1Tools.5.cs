@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvviTo;
-using EvviTo.AccountManager;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Enums;
-using EvviTo.InwardManager;
-using EvviTo.Interface;
 using EvviTo.JsonModels;
-using EvviTo.Logs;
 using static EvviTo.JsonModels.Gstr1Json.SupEcoDetail;
 
 namespace EvviTo.Core

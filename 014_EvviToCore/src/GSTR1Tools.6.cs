@@ -10,7 +10,6 @@ using System.Diagnostics.Eventing.Reader;
 using System.Collections.Generic;
 using EvviTo.JsonModels;
 using EvviTo.API;
-using EvviTo.Objects;
 
 namespace EvviTo.Core
 {

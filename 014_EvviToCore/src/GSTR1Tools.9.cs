@@ -11,7 +11,7 @@ namespace EvviTo.Core
     /// empty section clears what the model held before. The value returned counts source invoices
     /// or entries, not the rows added.
     /// </summary>
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Reads the e-invoice form of the JSON, whose dates arrive as "dd-MM-yyyy" strings rather

@@ -1,4 +1,3 @@
-using GSTR.API.GSTR02;
 using System;
 using System.Linq;
 

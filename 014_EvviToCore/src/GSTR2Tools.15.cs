@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvviTo.JsonModels;
-using EvviTo.Services;
 
 namespace EvviTo.Core
 {

@@ -8,7 +8,7 @@ namespace EvviTo.Core
     /// Each panel ignores rows where every identifying field is null, so blank placeholder rows
     /// never affect counts or totals.
     /// </summary>
-    public static class GSTR2Tools
+    public static partial class GSTR2Tools
     {
         /// <summary>
         /// Returns the B2BA Summary Panel Model based on the provided GSTR2 data.

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.API.Calculations.GSTRFileData.GSTR2;
 
 
 namespace EvviTo.Core

@@ -9,7 +9,6 @@ namespace EvviTo.Core
     public partial class GSTR3B : INotifyPropertyChanged
     {
 
-        [Table("FormGstr3bAutoPopulationDetails")]
         public partial class Gstr3BAutoPopulationDtls : INotifyPropertyChanged
         {
             /// <summary>

@@ -8,7 +8,6 @@ namespace EvviTo.Core
     public partial class GSTR3B
     {
         #region ITC component classes
-        [Table("FormGstr3BOffsetLiability")]
         public partial class Form3BOffsetLiabilityPanelModel : INotifyPropertyChanged
         {
             /// <summary>

@@ -8,34 +8,6 @@ namespace EvviTo.Core
 
     public partial class GSTR3B : INotifyPropertyChanged
     {
-        /// <summary>
-        /// DefaultValue is metadata only and does not set the backing field. A new instance reads
-        /// null here, not 0, until something assigns a value. Code that sums these amounts has to
-        /// handle null, because null plus a number gives null with nullable doubles.
-        /// </summary>
-        [DefaultValue(0)]
-        public double? OtherRevInvCessAmt
-        {
-            get
-            {
-                return uvj;
-            }
-            set
-            {
-                // object.Equals on two double? values compares by value. Null equals null, and a
-                // value never equals null. Double.Equals also treats NaN as equal to NaN. So
-                // assigning NaN over NaN, or null over null, raises no notification, while a
-                // change from null to 0 does raise one.
-                if (Equals(uvj, value))
-                {
-                    return;
-                }
-                uvj = value;
-                // The notification is raised only after the field is written. A listener that
-                // reads the property back therefore sees the new value.
-                OnPropertyChanged("OtherRevInvCessAmt");
-            }
-        }
 
         [DefaultValue(0)]
         public double? NetIGSTAmt
@@ -916,42 +888,6 @@ namespace EvviTo.Core
                 }
                 uxe = value;
                 OnPropertyChanged("ItcCashBalDetails");
-            }
-        }
-
-        [ForeignKey("Gstr3BId")]
-        public virtual ObservableCollection<EstimateTaxCalculation> EstimateTaxCalculations
-        {
-            get
-            {
-                return uxf;
-            }
-            set
-            {
-                if (Equals(uxf, value))
-                {
-                    return;
-                }
-                uxf = value;
-                OnPropertyChanged("EstimateTaxCalculations");
-            }
-        }
-
-        [ForeignKey("Gstr3BId")]
-        public virtual ObservableCollection<Gstr3BAutoPopulationDtls> Gstr3BAutoPopulationDetails
-        {
-            get
-            {
-                return uxg;
-            }
-            set
-            {
-                if (Equals(uxg, value))
-                {
-                    return;
-                }
-                uxg = value;
-                OnPropertyChanged("Gstr3BAutoPopulationDetails");
             }
         }
 

@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace EvviTo.Core
 {
-    [Table("FormGSTR3B")]
     public partial class GSTR3B : INotifyPropertyChanged
     {
         #region 3.1 Collection
@@ -643,13 +642,6 @@ namespace EvviTo.Core
         }
         #endregion
         #region INotifyPropertyChanged Members
-        /// <summary>
-        /// Marking the compiler-generated backing field as NonSerialized keeps subscribed handlers,
-        /// such as screens, out of any binary serialization of this record. After deserialization
-        /// the event has no subscribers until listeners attach again.
-        /// </summary>
-        [field: NonSerialized]
-        public event PropertyChangedEventHandler PropertyChanged;
         #endregion
     }
 }

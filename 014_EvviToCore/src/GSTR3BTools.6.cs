@@ -1,5 +1,4 @@
 using System;
-using EvviTo.Response;
 using EvviTo.API;
 using EvviTo.JsonModels;
 

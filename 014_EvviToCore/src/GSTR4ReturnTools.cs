@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using EvviTo.API;
 using EvviTo.JsonModels;
-using EvviTo.DBModels;
 
 namespace EvviTo.Core
 {

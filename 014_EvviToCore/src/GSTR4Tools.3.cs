@@ -8,7 +8,7 @@ namespace EvviTo.Core
     /// Each Extract method always replaces that collection with a new one, so a section that is
     /// absent or empty leaves the Gstr4 with an empty collection rather than its earlier contents.
     /// </summary>
-    public static class GSTR4Tools
+    public static partial class GSTR4Tools
     {
         /// <summary>
         /// Returns the number of counterparty groups in cdnr, not the number of notes or rows

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.API.Models.Gstr4Table;
-using static EvviTo.API.Models.Gstr4Table.Gstr4;
 
 namespace EvviTo.Core
 {

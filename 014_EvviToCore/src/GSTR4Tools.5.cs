@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Security.Cryptography;
-using EvviTo.Core.Model;
 
 namespace EvviTo.Core
 {

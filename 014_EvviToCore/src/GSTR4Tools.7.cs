@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using EvviTo.API.Model;
-using EvviTo.API.ViewModel;
 
 namespace EvviTo.Core
 {

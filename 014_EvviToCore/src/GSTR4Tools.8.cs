@@ -1,9 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using EvviTo.API.Client.Services;
-using EvviTo.API.Entities;
-using EvviTo.API.Models;
 
 namespace EvviTo.Core
 {

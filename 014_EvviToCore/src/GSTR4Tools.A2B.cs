@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvviTo.Models;
 using System.Data.Entity;
-using EvviTo.Models.Repository;
-using EvviTo.BankLinx;
-using EvviTo.Helpers;
 using EvviTo.JsonModels;
 using System.Diagnostics.Eventing.Reader;
-using EvviTo.Messages;
-using EvviTo.Models.Constants;
 
 namespace EvviTo.Core
 {

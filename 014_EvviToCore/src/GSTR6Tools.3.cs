@@ -5,10 +5,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Collections.ObjectModel;
 
 using EvviTo.API;
-using EvviTo.API.Models;
 using EvviTo.JsonModels;
-using Gstr6 = EvviTo.API.Models.Gstr6;
-using EvviTo.API.Enums;
 
 
 namespace EvviTo.Core

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using static EvviTo.Core.Gstr6;
-using static EvviTo.Core.Gstr6B2BMapper;
-using static EvviTo.Core.Gstr6Mapper;
 using System.Data.Entity;
 using System.Data;
 using System.ComponentModel.DataAnnotations;

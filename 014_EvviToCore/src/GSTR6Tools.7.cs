@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using CONSTANTS = EvviTo.Core.Utilities.CONSTANTS;
-using Utils = EvviTo.Core.Utilities;
 
 namespace EvviTo.Core
 {

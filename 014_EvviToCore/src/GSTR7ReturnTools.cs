@@ -1,12 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using EvviTo.Interface;
-using EvviTo.Model;
-using EvviTo.DLL;
-using EvviTo.DAC;
-using EvviTo.Resources;
 using System.Security.AccessControl;
-using EvviTo.Filters;
 using EvviTo.JsonModels;
 using EvviTo.API;
 namespace EvviTo.Core

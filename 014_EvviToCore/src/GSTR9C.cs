@@ -6,7 +6,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace EvviTo.Core
 {
-    [Table("FormGSTR9C")]
     public partial class Gstr9C : INotifyPropertyChanged
     {
         [Table("FormGstr9CTable5ReconciliationOfGrossTurnover")]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.GSTR9CJson;
+using static EvviTo.JsonModels.GSTR9CJson;
 using static EvviTo.JsonModels.GSTR9CJson.GSTR9CData.GSTR9CCertificate;
 using static EvviTo.JsonModels.GSTR9CGenerateCertificateJson;
 
@@ -14,14 +14,14 @@ namespace EvviTo.Core
     /// string field is normalised so that null becomes "", and only the first stored row of each
     /// one-to-one detail collection is used.
     /// </summary>
-    public static class GSTR9CTools
+    public static partial class GSTR9CTools
     {
         #region cert data
         /// <summary>
         /// Builds both halves of the certificate. cert_data and cert_text are always replaced with
         /// fresh objects, so any values already on them are discarded before filling.
         /// </summary>
-        public static void AssignCertificateDetails(Models.Gstr9C gstr9C, GSTR9CData.GSTR9CCertificate jGSTR9CCertificateDetails)
+        public static void AssignCertificateDetails(Gstr9C gstr9C, GSTR9CData.GSTR9CCertificate jGSTR9CCertificateDetails)
         {
             //certificate data
             jGSTR9CCertificateDetails.cert_data = new GSTR9CData.GSTR9CCertificate.CertData();
@@ -37,7 +37,7 @@ namespace EvviTo.Core
         /// the model is null or has no certificate rows; in that case the target keeps whatever it
         /// already held.
         /// </summary>
-        public static void AssignCertificateData(Models.Gstr9C gstr9C, GSTR9CData.GSTR9CCertificate.CertData jGSTR9CCertData)
+        public static void AssignCertificateData(Gstr9C gstr9C, GSTR9CData.GSTR9CCertificate.CertData jGSTR9CCertData)
         {
             if (gstr9C != null)
             {
@@ -270,7 +270,7 @@ namespace EvviTo.Core
         /// certificate data, the part object is created only when generated text rows exist, so it
         /// stays null otherwise.
         /// </summary>
-        public static void AssignCertificateText(Models.Gstr9C gstr9C, GSTR9CData.GSTR9CCertificate.CertText jGSTR9CCertText)
+        public static void AssignCertificateText(Gstr9C gstr9C, GSTR9CData.GSTR9CCertificate.CertText jGSTR9CCertText)
         {
             if (gstr9C != null)
             {
@@ -394,7 +394,7 @@ namespace EvviTo.Core
         /// Sorts uploaded documents into the submission buckets by their DocumentType text. Lists
         /// are appended to, so calling this twice on the same target duplicates entries.
         /// </summary>
-        public static void AssignDocumentUploadData(Models.Gstr9C gstr9C, GSTR9CDocumentUploadDetails jGSTR9CDocUpload)
+        public static void AssignDocumentUploadData(Gstr9C gstr9C, GSTR9CDocumentUploadDetails jGSTR9CDocUpload)
         {
             
             if (gstr9C != null)
@@ -493,7 +493,7 @@ namespace EvviTo.Core
         /// copied as text (null becomes ""), then the certificate data is filled by the shared
         /// routine.
         /// </summary>
-        public static void AssignDataForGenerateCertificate(Models.Gstr9C gstr9C, GSTR9CGenerateCertificateJson jGSTR9CCertificate)
+        public static void AssignDataForGenerateCertificate(Gstr9C gstr9C, GSTR9CGenerateCertificateJson jGSTR9CCertificate)
         {
             if (gstr9C != null)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvviTo.JsonModels;
-using EvviTo.Entities;
 using EvviTo.Core;
 
 namespace EvviTo.Core

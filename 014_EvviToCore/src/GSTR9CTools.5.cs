@@ -1,11 +1,10 @@
 using System;
-using EvviTo.API.Repository;
-using EvviTo.JsonModels.GSTR9CJson;
+using static EvviTo.JsonModels.GSTR9CJson;
 using static EvviTo.JsonModels.GSTR9CJson.GSTR9CData.GSTR9CAuditedData;
 
 namespace EvviTo.Core
 {
-    public static class GSTR9CTools
+    public static partial class GSTR9CTools
     {
         /// <summary>
         /// Fills gstr9C in place from the audited section of a filing. Nothing happens when the

@@ -1,4 +1,4 @@
-using EvviTo.JsonModels.GSTR9CJson;
+using static EvviTo.JsonModels.GSTR9CJson;
 
 using System.Collections.ObjectModel;
 

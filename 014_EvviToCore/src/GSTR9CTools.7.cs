@@ -4,7 +4,7 @@ using EvviTo.JsonModels;
 
 namespace EvviTo.Core
 {
-    public static class GSTR9CTools
+    public static partial class GSTR9CTools
     {
         /// <summary>
         /// Copies the figures a GSTR-9 reply carries into the first row of each matching GSTR-9C

@@ -1,10 +1,6 @@
 using System;
 using System.Linq;
-using GSP;
 using System.Security.Cryptography;
-using EvviTo.ViewModels.SystemFunctions;
-using EvviTo.API.Models;
-using EvviTo.Representations;
 
 namespace EvviTo.Core
 {

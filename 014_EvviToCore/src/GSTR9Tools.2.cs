@@ -2,9 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using EvviTo.API;
-using EvviTo.Context;
 using EvviTo.JsonModels;
-using static EvviTo.Core.GSTR3Util;
 
 namespace EvviTo.Core
 {

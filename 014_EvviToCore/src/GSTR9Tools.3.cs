@@ -1,4 +1,4 @@
-using Gstr9;
+using static EvviTo.Core.Gstr9;
 using System;
 using EvviTo.JsonModels;
 

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using Gstr9;
+using static EvviTo.Core.Gstr9;
 using EvviTo.JsonModels;
-using static Gstr9.GSTR9SummaryModel;
 
 namespace EvviTo.Core
 {

@@ -11,7 +11,7 @@ namespace EvviTo.Core
     /// Compares amended GSTR-9 table 8A records against originals and writes the unmatched
     /// amendments to the console; nothing is returned.
     /// </summary>
-    public class GSTR9Tools
+    public partial class GSTR9Tools
     {
         public void fnCom8AfromCDNA(GSTR9Get8ADetailsJson.CDN[] cdn, GSTR9Get8ADetailsJson.CDNA[] cdna, DateTime dtfrom, DateTime dtto)
         {

@@ -1,15 +1,7 @@
 using System;
 using System.Dynamic;
 using System.Linq;
-using EvviTo.API.DataLayer.Contracts.Models;
-using EvviTo.Core.Lib;
 using EvviTo.JsonModels;
-using static EvviTo.Core.ViewModels.GalreRenViewModel;
-using GalreRen.Core.HelperClasses;
-using EvviTo.API.DataLayer.Contracts.Models;
-using EvviTo.Core.Classes;
-using EvviTo.Core.ObservableModels;
-using EvviTo.Unity;
 
 namespace EvviTo.Core
 {

@@ -35,7 +35,6 @@ namespace EvviTo.Core
             }
 
 
-            private int _TaxableValueValidationFlag;
 
             [NotMapped]
             public int TaxableValueValidationFlag
@@ -54,7 +53,6 @@ namespace EvviTo.Core
             /// Nullable so that "not entered" stays distinct from zero. DefaultValue(0) is only
             /// metadata and does not set this field, so a new record starts at null, not 0.
             /// </summary>
-            private double? _IGSTAmt;
 
             [DefaultValue(0)]
             public double? IGSTAmt
@@ -78,7 +76,6 @@ namespace EvviTo.Core
             /// Byte flag, range 0 to 255. It is separate from the int validation flag below, so a
             /// mismatch and a validation result can be shown at the same time.
             /// </summary>
-            private byte _IGSTAmtMismatchFlag;
 
             [NotMapped]
             public byte IGSTAmtMismatchFlag
@@ -99,7 +96,6 @@ namespace EvviTo.Core
             /// Int validation state for the IGST amount. Like the other NotMapped members it exists
             /// only in memory.
             /// </summary>
-            private int _IGSTAmtValidationFlag;
 
             [NotMapped]
             public int IGSTAmtValidationFlag
@@ -114,7 +110,6 @@ namespace EvviTo.Core
                     }
                 }
             }
-            private double? _CGSTAmt;
 
             [DefaultValue(0)]
             public double? CGSTAmt
@@ -130,7 +125,6 @@ namespace EvviTo.Core
                 }
             }
 
-            private byte _CGSTAmtMismatchFlag;
 
             [NotMapped]
             public byte CGSTAmtMismatchFlag
@@ -147,7 +141,6 @@ namespace EvviTo.Core
             }
 
 
-            private int _CGSTAmtValidationFlag;
 
             [NotMapped]
             public int CGSTAmtValidationFlag
@@ -162,7 +155,6 @@ namespace EvviTo.Core
                     }
                 }
             }
-            private double? _SGSTAmt;
 
             [DefaultValue(0)]
             public double? SGSTAmt
@@ -178,7 +170,6 @@ namespace EvviTo.Core
                 }
             }
 
-            private byte _SGSTAmtMismatchFlag;
 
             [NotMapped]
             public byte SGSTAmtMismatchFlag
@@ -195,7 +186,6 @@ namespace EvviTo.Core
             }
 
 
-            private int _SGSTAmtValidationFlag;
 
             [NotMapped]
             public int SGSTAmtValidationFlag
@@ -210,7 +200,6 @@ namespace EvviTo.Core
                     }
                 }
             }
-            private double? _InvCessAmt;
 
             [DefaultValue(0)]
             public double? InvCessAmt
@@ -226,7 +215,6 @@ namespace EvviTo.Core
                 }
             }
 
-            private byte _InvCessAmtMismatchFlag;
 
             [NotMapped]
             public byte InvCessAmtMismatchFlag
@@ -243,7 +231,6 @@ namespace EvviTo.Core
             }
 
 
-            private int _InvCessAmtValidationFlag;
 
             [NotMapped]
             public int InvCessAmtValidationFlag
@@ -262,7 +249,6 @@ namespace EvviTo.Core
             /// The total is stored as given. No setter here recomputes it from the taxable value,
             /// tax amounts or cess, so it changes only when it is assigned.
             /// </summary>
-            private double? _TotalAmount;
 
             [DefaultValue(0)]
             public double? TotalAmount
@@ -278,7 +264,6 @@ namespace EvviTo.Core
                 }
             }
 
-            private byte _TotalAmountMismatchFlag;
 
             [NotMapped]
             public byte TotalAmountMismatchFlag
@@ -298,7 +283,6 @@ namespace EvviTo.Core
             /// String comparison with != is by value. A null message and an empty one count as
             /// different, so switching between them raises the event.
             /// </summary>
-            private string _ErrorMessage;
 
             public string ErrorMessage
             {
@@ -312,7 +296,6 @@ namespace EvviTo.Core
                     }
                 }
             }
-            private string _ErrorCode;
 
             public string ErrorCode
             {
@@ -330,7 +313,6 @@ namespace EvviTo.Core
             /// Upload state kept only in memory. After a reload it starts at 0 again, whatever was
             /// generated before.
             /// </summary>
-            private int _PayLoadGeneratedFlag;
 
             [NotMapped]
             public int PayLoadGeneratedFlag
@@ -346,7 +328,6 @@ namespace EvviTo.Core
                 }
             }
 
-            private byte _ReconcilationFlag;
 
             [NotMapped]
             public byte ReconcilationFlag
@@ -366,7 +347,6 @@ namespace EvviTo.Core
             /// Free-form string flag, not mapped. Null and empty are different values for the
             /// change check.
             /// </summary>
-            private string _Flag;
 
             [NotMapped]
             public string Flag
@@ -382,7 +362,6 @@ namespace EvviTo.Core
                 }
             }
 
-            private string _ViewMode;
 
             [NotMapped]
             public string ViewMode

@@ -96,6 +96,9 @@ namespace EvviTo.Core {
 
             #region Public Methods
 
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
+
             /// <summary>
             /// Copies the delegate to a local before the null check, so a subscriber that detaches
             /// between the check and the call cannot leave a null handler to be invoked.
@@ -448,16 +451,6 @@ namespace EvviTo.Core {
 
             #endregion Public Properties
 
-            #region Events
-
-            /// <summary>
-            /// This partial part declares the event and calls OnPropertyChanged, so that method
-            /// must be defined in another part of the class for the setters to compile.
-            /// </summary>
-            [field: NonSerialized]
-            public event PropertyChangedEventHandler PropertyChanged;
-
-            #endregion Events
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading;
 using System.Data.Entity.Core.Objects;
-using EvviTo.API.Extensions;
 
 namespace EvviTo.Core
 {

@@ -6,7 +6,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace EvviTo.Core
 {
-    [Table("FormGSTR2B")]
     public partial class Gstr2B : INotifyPropertyChanged
     {
         /// <summary>
@@ -685,12 +684,5 @@ namespace EvviTo.Core
             }
         }
 
-        /// <summary>
-        /// NonSerialized on the backing field keeps subscribers, such as bound screens, out of
-        /// binary serialization. Without it, serializing a record would also try to serialize every
-        /// handler's target, and fail if that target cannot be serialized.
-        /// </summary>
-        [field: NonSerialized()]
-        public event PropertyChangedEventHandler PropertyChanged;
     }
 }

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.ComponentModel.DataAnnotations.Schema;
 using EvviTo.Core;
-using EvviTo.Core.Annotations;
 using System.Windows;
 
 namespace EvviTo.Core

@@ -303,7 +303,7 @@ namespace EvviTo.Core
             /// only after the backing field already holds the new value, so a handler that reads
             /// the property sees the updated figure.
             /// </summary>
-            public virtual void OnPropertyChanged(string propertyName)
+            public virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
             {
                 // The handler is copied to a local first so a concurrent unsubscribe that sets the
                 // field to null between the check and the call cannot cause a null dereference.

@@ -9,7 +9,6 @@ namespace EvviTo.Core
 {
     public partial class Gstr9 : INotifyPropertyChanged
     {
-        [Table("FormGSTR9Table16")]
         public partial class Table16SuppRecFromCompositionTaxPayerDeemedSupplyEtc : INotifyPropertyChanged
         {
             /// <summary>

@@ -5,7 +5,6 @@ namespace EvviTo.Core
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
 
-	using EvviTo.API.Response;
 
     public partial class Gstr9C : global::System.ComponentModel.INotifyPropertyChanged
     {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Diagnostics.CodeAnalysis;
-using Table = System.ComponentModel.DataAnnotations.Schema.TableAttribute;
 
 namespace EvviTo.Core
 {

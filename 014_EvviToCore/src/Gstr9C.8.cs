@@ -10,28 +10,6 @@ namespace EvviTo.Core
     {
         public partial class AuditorRecommendationOnAdditionalLiability:INotifyPropertyChanged
         {
-            public event PropertyChangedEventHandler PropertyChanged
-            {
-                // The add and remove accessors route subscriptions to the backing delegate zwi,
-                // the same one OnPropertyChanged reads.
-                add { zwi += value; }
-                remove { zwi -= value; }
-            }
-            
-            /// <summary>
-            /// Raises PropertyChanged with the given name. Each setter passes its own property name
-            /// as a literal, so a renamed property must have its literal updated by hand, or bound
-            /// views stop refreshing for it.
-            /// </summary>
-            public virtual void OnPropertyChanged(string propertyName)
-            {
-                // The handler is copied to a local first, so a subscriber removed on another
-                // thread between the null check and the call cannot leave a null delegate to
-                // invoke. With no subscribers, nothing is raised.
-                var handler = zwi;
-                if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
-            }
-
             /// <summary>
             /// DefaultValue is only metadata for designers and serializers; it does not set the
             /// field. A new instance starts with null here, not 0, until something assigns a value.

@@ -5,12 +5,10 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace EvviTo.Core
 {
-    [Table("FormGSTR9C")]
     public partial class Gstr9C : INotifyPropertyChanged
     {
         #region Table9 - ReconciliationOfRateWiseLiabilityAndAmtPayable
 
-        [Table("FormGstr9CTable9ReconciliationOfRateWiseLiabilityAndAmtPayable")]
         public partial class Table9ReconciliationOfRateWiseLiabilityAndAmtPayable : INotifyPropertyChanged
         {
             /// <summary>

@@ -5,10 +5,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace EvviTo.Core
 {
-    [Table("FormGSTR9")]
     public partial class Gstr9 : INotifyPropertyChanged
     {
-        [Table("FormGstr9Get8ADetails")]
         public partial class Get8ADetails : INotifyPropertyChanged
         {
             /// <summary>

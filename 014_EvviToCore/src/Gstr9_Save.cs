@@ -7,10 +7,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Runtime.CompilerServices;
-using EvviTo.Api;
-using EvviTo.Api.Logging;
-using EvviTo.Api.Misc;
-using EvviTo.Core.Annotations;
 
 #endregion
 
@@ -299,17 +295,6 @@ namespace EvviTo.Core
             private string _cgstRemark;
             private string _sgstRemark;
            
-            #endregion
-
-            #region Private backing fields
-
-            /// <summary>
-            /// Excluded from binary serialization so bound screens are not serialized with the row.
-            /// </summary>
-            [field: NonSerialized]
-            // ReSharper disable once MemberCanBePrivate.Global
-            public event PropertyChangedEventHandler PropertyChanged;
-
             #endregion
 
             /// <summary>

@@ -6,7 +6,6 @@ namespace EvviTo.Core
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using EvviTo.API.Model;
     
     /// <summary>
     /// Header row for one download. Every line record in the eight collections points back here

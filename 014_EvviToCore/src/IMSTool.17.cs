@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvviTo.Core.Models;
-using EvviTo.DataRepository;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using EvviTo.JsonModels;
-using EvviTo.Services;
 
 namespace EvviTo.Core
 {

@@ -2,38 +2,9 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using EntityModel = EvviTo.Models;
-using EvviTo.EWB;
-using EvviTo.Core.Models;
-using EWBLib;
-using EvviTo.Constants;
-using EvviTo.Logger;
-using GSTLogon;
-using EvviTo.TaxReportDownload;
-using EvviTo.GSTR1Upload;
-using EvviTo.Blocked.ITC;
-using EvviTo.Transaction;
-using EvviTo.Email;
-using EvviTo.TaxReportDownload.GSTR8;
-using EvviTo.WatsApp;
-using EvviTo.GstIntegration;
-using GalreRenUtility;
-using EvviTo.GSTR3BReturn;
-using EvviTo.QR;
-using EvviTo.GSTR1EInvoice;
-using EvviTo.Auth;
-using EvviTo.SAP;
 using System.Xml.Serialization;
-using System.Text.Json;
-using EvviTo.Core.Models.TaxModels;
-using EvviTo.Constants.Interfaces;
-using EvviTo.CustomMultipleLineException;
-using EvviTo.TransFileImport;
 using EvviTo.JsonModels;
 using Newtonsoft.Json;
-using EvviTo.IMS;
-using EvviTo.DataManager;
-using EvviTo.API.JsonModels;
 
 namespace EvviTo.Core
 {

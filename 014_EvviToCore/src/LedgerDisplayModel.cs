@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using GSTAPI.Model.AspUserManagement;
 
 namespace EvviTo.Core
 {

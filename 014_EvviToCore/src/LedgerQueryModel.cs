@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.ObjectModel;
-using GSTAPI.Model.AspUserManagement;
 using System.ComponentModel;
 
 namespace EvviTo.Core

@@ -1,4 +1,3 @@
-using GSTAPI.Model.Notices;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,8 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using EvviTo.API.Models;
-using EvviTo.API.Response;
-using static EvviTo.API.Models.RegisterUser;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
@@ -10,7 +7,7 @@ using System.Runtime.Remoting.Contexts;
 
 namespace EvviTo.Core
 {
-    public static class GSTR1Tools
+    public static partial class GSTR1Tools
     {
         /// <summary>
         /// Four branches cover each combination of the two flags and differ only in their Where
