@@ -1,0 +1,114 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using global::JalneLin;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+namespace EvviTo.Tests.JalneLin
+{
+    /// <summary>
+    /// DBUpdate and restore against MariaDB on 127.0.0.1, with settings that name this part's own databases.
+    /// </summary>
+    public class DBToolsTests : IDisposable
+    {
+        const string Master = "t001_master", Year = "t001_formgstr2425";
+        const string ServerCnStr = "Server=127.0.0.1;Port=3306;User Id=root;Password=evvito";
+        readonly string dir = Path.Combine(Path.GetTempPath(), "t001_" + Guid.NewGuid().ToString("N"));
+        readonly string schemaDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBSchema");
+        readonly DBSetting setting;
+
+        public DBToolsTests()
+        {
+            Drop();
+            Directory.CreateDirectory(Path.Combine(dir, "Settings"));
+            File.WriteAllText(Path.Combine(dir, "Settings", "DbSetting.json"),
+                "{\"HostID\":\"H1\",\"dbConfigs\":[" + Config("Master", Master) + "," + Config("2024-2025", Year) + "]}");
+            setting = DBTools.LoadDBSetting(dir);
+        }
+
+        static string Config(string dbFor, string name) =>
+            "{\"DBFor\":\"" + dbFor + "\",\"DBHost\":\"127.0.0.1\",\"DBName\":\"" + name + "\",\"DBUserID\":\"root\",\"DBPassword\":\"evvito\",\"Port\":\"3306\"}";
+
+        public void Dispose()
+        {
+            Drop();
+            Directory.Delete(dir, true);
+        }
+
+        static void Drop() => Sql("DROP DATABASE IF EXISTS `" + Master + "`; DROP DATABASE IF EXISTS `" + Year + "`");
+
+        static object Sql(string sql)
+        {
+            using (var con = new MySqlConnection(ServerCnStr))
+            {
+                con.Open();
+                return new MySqlCommand(sql, con).ExecuteScalar();
+            }
+        }
+
+        static string Snapshot() => Convert.ToString(Sql(
+            "SELECT CONCAT(COUNT(*), ':', SUM(CRC32(CONCAT(TABLE_SCHEMA, TABLE_NAME, COLUMN_NAME, COLUMN_TYPE)))) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA IN ('" + Master + "','" + Year + "')"))
+            + "|" + Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion");
+
+        static long Tables(string db) => Convert.ToInt64(Sql("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + db + "'"));
+
+        [Fact]
+        public void DBUpdate_CreatesDatabasesTablesAndVersion_AndASecondRunChangesNothing()
+        {
+            DBTools.UpdateAllDatabases(setting, schemaDir);
+
+            Assert.Equal(58, Tables(Master));
+            Assert.Equal(367, Tables(Year));
+            Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM `" + Master + "`.usermanagement")));
+            Assert.Equal(DBTools.ProgramVersion + "N1", Convert.ToString(Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion")));
+            Assert.Null(Sql("SELECT LogDateTime FROM `" + Master + "`.databaseversion") as DateTime?);
+
+            string before = Snapshot();
+            Sql("DROP TABLE `" + Year + "`.formgstr3b");
+            DBTools.UpdateAllDatabases(setting, schemaDir);
+            Assert.Equal(before, Snapshot());
+        }
+
+        [Fact]
+        public void Restore_FromAllDatabasesBackupZip_BringsBackADroppedTablesRows_OfThatDatabaseOnly()
+        {
+            DBTools.UpdateAllDatabases(setting, schemaDir);
+            Sql("INSERT INTO `" + Year + "`.formgstr3b (ClientId, GSTIN, FilingPeriod) VALUES (1, '27AAAAA0000A1Z5', '042024'); INSERT INTO `" + Master + "`.usermanagement (UserName, AllowDeletion) VALUES ('Admin', 1)");
+            string zip = Backup();
+            Sql("DROP TABLE `" + Year + "`.formgstr3b; DROP TABLE `" + Master + "`.usermanagement");
+
+            DBTools.RestoreDatabase(setting.dbConfigs.Single(x => x.DBName == Year), zip);
+
+            Assert.Equal("042024", Sql("SELECT FilingPeriod FROM `" + Year + "`.formgstr3b WHERE GSTIN = '27AAAAA0000A1Z5'"));
+            Assert.Equal(367, Tables(Year));
+            Assert.Equal(57, Tables(Master));
+        }
+
+        [Fact]
+        public void Restore_FromABackupWithoutTheDatabase_Throws()
+        {
+            string sql = "-- dump\n--\n-- Current Database: `other`\n--\nCREATE TABLE t (i int);\n";
+            Assert.Throws<InvalidDataException>(() => DBTools.GetDatabasePart(sql, Year));
+            Assert.Contains("CREATE TABLE", DBTools.GetDatabasePart(sql, "other"));
+        }
+
+        /// <summary>
+        /// What EvviToBackup does for all databases: one mysqldump --databases file in a dated folder, zipped.
+        /// </summary>
+        string Backup()
+        {
+            string folder = Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + " EvviTo_AllDatabaseBackup");
+            Directory.CreateDirectory(folder);
+            var p = Process.Start(new ProcessStartInfo("mysqldump",
+                "--host=127.0.0.1 --user=root --password=evvito --port=3306 --single-transaction --quick --databases " + Master + " " + Year
+                + " --result-file=\"" + Path.Combine(folder, "EvviTo_AllDatabaseBackup.sql") + "\"") { UseShellExecute = false });
+            p.WaitForExit();
+            Assert.Equal(0, p.ExitCode);
+            ZipFile.CreateFromDirectory(folder, folder + ".zip");
+            return folder + ".zip";
+        }
+    }
+}
