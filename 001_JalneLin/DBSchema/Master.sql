@@ -991,6 +991,7 @@ CREATE TABLE IF NOT EXISTS `taxpayerinfo` (
   `WebAccessPermission` longtext NULL,
   `ReturnPeriod` longtext NULL,
   `ReturnApplicable` longtext NULL,
+  `HaveAddationalPlacesOfBus` tinyint(1) NULL,
   PRIMARY KEY (`TPClientId`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
@@ -1034,4 +1035,18 @@ CREATE TABLE IF NOT EXISTS `usermanagement` (
   `DeletionPassword` longtext NULL,
   `GroupPermission` longtext NULL,
   PRIMARY KEY (`UID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Read by EvviToRegistration's (012) own SQL beside the EF models: the column HaveAddationalPlacesOfBus
+-- of taxpayerinfo above, and the HSN and SAC lists below.
+CREATE TABLE IF NOT EXISTS `hsnmaster` (
+  `HSNCode` varchar(10) NOT NULL,
+  `Description` longtext NULL,
+  PRIMARY KEY (`HSNCode`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS `sacmaster` (
+  `Code` varchar(10) NOT NULL,
+  `Description` longtext NULL,
+  PRIMARY KEY (`Code`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -53,6 +53,9 @@ namespace EvviTo.Tests.JalneLin
             "SELECT CONCAT(COUNT(*), ':', SUM(CRC32(CONCAT(TABLE_SCHEMA, TABLE_NAME, COLUMN_NAME, COLUMN_TYPE)))) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA IN ('" + Master + "','" + Year + "')"))
             + "|" + Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion");
 
+        /// <summary>The number of tables the shipped schema file creates.</summary>
+        long InSchema(string file) => System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(Path.Combine(schemaDir, file)), "CREATE TABLE").Count;
+
         static long Tables(string db) => Convert.ToInt64(Sql("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + db + "'"));
 
         [Fact]
@@ -60,8 +63,8 @@ namespace EvviTo.Tests.JalneLin
         {
             DBTools.UpdateAllDatabases(setting, schemaDir);
 
-            Assert.Equal(58, Tables(Master));
-            Assert.Equal(367, Tables(Year));
+            Assert.Equal(InSchema(DBTools.MasterSchemaFile), Tables(Master));
+            Assert.Equal(InSchema(DBTools.FinancialYearSchemaFile), Tables(Year));
             Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM `" + Master + "`.usermanagement")));
             Assert.Equal(DBTools.ProgramVersion + "N1", Convert.ToString(Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion")));
             Assert.Null(Sql("SELECT LogDateTime FROM `" + Master + "`.databaseversion") as DateTime?);
@@ -83,8 +86,8 @@ namespace EvviTo.Tests.JalneLin
             DBTools.RestoreDatabase(setting.dbConfigs.Single(x => x.DBName == Year), zip);
 
             Assert.Equal("042024", Sql("SELECT FilingPeriod FROM `" + Year + "`.formgstr3b WHERE GSTIN = '27AAAAA0000A1Z5'"));
-            Assert.Equal(367, Tables(Year));
-            Assert.Equal(57, Tables(Master));
+            Assert.Equal(InSchema(DBTools.FinancialYearSchemaFile), Tables(Year));
+            Assert.Equal(InSchema(DBTools.MasterSchemaFile) - 1, Tables(Master));
         }
 
         [Fact]
