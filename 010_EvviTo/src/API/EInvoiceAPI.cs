@@ -6,6 +6,7 @@ using System.Net;
 using System.Threading.Tasks;
 using RestSharp;
 using EvviTo.JsonModels;
+using static EvviTo.JsonModels.IrnListJson.IrnListRespJson;
 
 
 namespace EvviTo.API

@@ -1,4 +1,3 @@
-using EvcHelper;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

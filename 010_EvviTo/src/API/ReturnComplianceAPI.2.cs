@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Threading.Tasks;
-using EvviTo.JsonModels.ReturnComplianceDRC01CJsonModel;
+using static EvviTo.JsonModels.ReturnComplianceDRC01CJsonModel;
 
 namespace EvviTo.API
 {

@@ -6,7 +6,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
-using EvviTo.JsonModels.ReturnComplianceDRC01BJsonModel;
+using static EvviTo.JsonModels.ReturnComplianceDRC01BJsonModel;
 
 namespace EvviTo.API
 {

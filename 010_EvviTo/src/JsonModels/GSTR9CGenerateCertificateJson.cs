@@ -1,4 +1,3 @@
-using EvviTo.Model;
 
 
 namespace EvviTo.JsonModels
