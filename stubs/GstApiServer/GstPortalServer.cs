@@ -1,0 +1,696 @@
+// Stand-in for the GST portal (taxpayer API: authenticate, returns, ledgers), the GSP's utility
+// services and the public search API, as the 010 client (EvviTo.API) speaks them. It listens on
+// 127.0.0.1 only and keeps everything in memory:
+//  - auth: OTPREQUEST (app key under the GSTN public key, whose private half only this server
+//    holds), AUTHTOKEN (OTP encrypted with the app key; answers an auth token and the session key
+//    SEK encrypted with the app key), REFRESHTOKEN, LOGOUT, EVCOTP. OTPs are random and handed to
+//    whoever listens to OtpIssued / asks OtpFor (they stand for the SMS / mail to the taxpayer).
+//  - returns: every request carries username / auth-token / gstin headers of a live session.
+//    Bodies are {action, data = AES(SEK), hmac}; replies {status_cd, rek = AES(SEK, key),
+//    data = AES(key, Base64(json))}. Saves are stored per GSTIN / return / period and section,
+//    section downloads and summaries are computed from what was saved, proceed-to-file / submit
+//    give references whose status can be asked, filing (EVC) answers an acknowledgement number.
+//  - ledgers and public search answer from the data the server holds (SetLedger / AddTaxpayer).
+//  - errors are answered as {"status_cd":"0","error":{"error_cd":..,"message":..}}.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GstApiServer
+{
+    public class GstPortalServer : IDisposable
+    {
+        private readonly HttpListener Listener = new HttpListener();
+        private readonly RSACryptoServiceProvider Rsa = new RSACryptoServiceProvider(2048);
+        private readonly object Sync = new object();
+        private readonly Random Rnd = new Random();
+        private Thread Worker;
+        private int RefCounter;
+
+        /// <summary>Sessions by auth token.</summary>
+        private readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
+        /// <summary>OTP requests waiting for their token request, by user name.</summary>
+        private readonly Dictionary<string, PendingOtp> PendingOtps = new Dictionary<string, PendingOtp>();
+        /// <summary>EVC OTPs issued, by GSTIN.</summary>
+        private readonly Dictionary<string, string> EvcOtps = new Dictionary<string, string>();
+        /// <summary>Saved return data by GSTIN|FORM|period: section name -> JSON.</summary>
+        private readonly Dictionary<string, JObject> Returns = new Dictionary<string, JObject>();
+        /// <summary>Filed returns by GSTIN|FORM|period.</summary>
+        private readonly Dictionary<string, FiledReturn> Filed = new Dictionary<string, FiledReturn>();
+        /// <summary>Processing status by reference id.</summary>
+        private readonly Dictionary<string, JObject> RefStatus = new Dictionary<string, JObject>();
+        /// <summary>Ledger data by GSTIN|ACTION.</summary>
+        private readonly Dictionary<string, JToken> Ledgers = new Dictionary<string, JToken>();
+        /// <summary>Registered taxpayers for the public search, by GSTIN.</summary>
+        private readonly Dictionary<string, JObject> Taxpayers = new Dictionary<string, JObject>();
+        /// <summary>Portal users: user name -> GSTIN.</summary>
+        private readonly Dictionary<string, string> Users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        public int Port { get; private set; }
+        public string BaseUrl => "http://127.0.0.1:" + Port;
+        public string UrlAuth => BaseUrl + "/taxpayerapi/v0.2/authenticate";
+        public string UrlReturn => BaseUrl + "/taxpayerapi/v0.3/returns";
+        public string UrlLedger => BaseUrl + "/taxpayerapi/v0.3/ledgers";
+        public string UrlAspUtil => BaseUrl + "/aspapi/v1.0";
+        public string UrlPublicSearch => BaseUrl + "/commonapi/v1.1/search";
+        public string UrlPublicReturns => BaseUrl + "/commonapi/v1.0/returns";
+
+        /// <summary>The GSTN public key (RSA key XML) the client encrypts its app key with.</summary>
+        public string PublicKeyXml => Rsa.ToXmlString(false);
+
+        /// <summary>Minutes an auth token lives.</summary>
+        public int TokenValidityMins { get; set; } = 360;
+
+        /// <summary>Number of requests received (any path).</summary>
+        public int RequestCount;
+
+        /// <summary>Raised when an OTP is sent to a user (user name or GSTIN, OTP).</summary>
+        public event Action<string, string> OtpIssued;
+
+        public GstPortalServer(int port = 0)
+        {
+            Port = port == 0 ? FreePort() : port;
+            Listener.Prefixes.Add(BaseUrl + "/");
+        }
+
+        public void Start()
+        {
+            Listener.Start();
+            Worker = new Thread(Loop) { IsBackground = true, Name = "GstApiServer" };
+            Worker.Start();
+        }
+
+        public void Dispose()
+        {
+            try { Listener.Stop(); Listener.Close(); } catch { }
+        }
+
+        #region Data the server holds
+        /// <summary>A portal user of the GSTIN.</summary>
+        public void AddUser(string userName, string gstin)
+        {
+            lock (Sync) Users[userName] = gstin;
+        }
+
+        /// <summary>The last OTP sent to the user name (auth) or to the GSTIN (EVC).</summary>
+        public string OtpFor(string userOrGstin)
+        {
+            lock (Sync)
+            {
+                if (PendingOtps.TryGetValue(userOrGstin, out var p)) return p.Otp;
+                if (EvcOtps.TryGetValue(userOrGstin, out var e)) return e;
+                return null;
+            }
+        }
+
+        public void SetLedger(string gstin, string action, string json)
+        {
+            lock (Sync) Ledgers[gstin + "|" + action.ToUpper()] = JToken.Parse(json);
+        }
+
+        /// <summary>A taxpayer the public search finds (the search reply JSON).</summary>
+        public void AddTaxpayer(string json)
+        {
+            var j = JObject.Parse(json);
+            lock (Sync) Taxpayers[(string)j["gstin"]] = j;
+        }
+
+        /// <summary>The saved data of a return period (null when nothing was saved).</summary>
+        public string SavedReturn(string gstin, string form, string period)
+        {
+            lock (Sync) return Returns.TryGetValue(Key(gstin, form, period), out var j) ? j.ToString(Formatting.None) : null;
+        }
+        #endregion
+
+        private void Loop()
+        {
+            while (Listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = Listener.GetContext(); }
+                catch { return; }
+                ThreadPool.QueueUserWorkItem(_ => Handle(ctx));
+            }
+        }
+
+        private void Handle(HttpListenerContext ctx)
+        {
+            Interlocked.Increment(ref RequestCount);
+            Reply reply;
+            try
+            {
+                string body;
+                using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
+                reply = Route(ctx.Request, body);
+            }
+            catch (PortalError pe)
+            {
+                reply = Error(pe.Status, pe.Code, pe.Message);
+            }
+            catch (Exception ex)
+            {
+                reply = Error(500, "SYS500", "Internal error: " + ex.Message);
+            }
+            try
+            {
+                var bytes = Encoding.UTF8.GetBytes(reply.Body);
+                ctx.Response.StatusCode = reply.Status;
+                ctx.Response.ContentType = "application/json";
+                ctx.Response.ContentLength64 = bytes.Length;
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.OutputStream.Close();
+            }
+            catch { }
+        }
+
+        private Reply Route(HttpListenerRequest req, string body)
+        {
+            string path = req.Url.AbsolutePath.TrimEnd('/').ToLower();
+            var q = req.QueryString;
+            string action = (q["action"] ?? "").ToUpper();
+            JObject jBody = null;
+            if (!String.IsNullOrWhiteSpace(body) && body.TrimStart().StartsWith("{")) jBody = JObject.Parse(body);
+            if (action == "" && jBody?["action"] != null) action = ((string)jBody["action"]).ToUpper();
+
+            var segs = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "authenticate")
+                return Authenticate(req, action, jBody);
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "returns")
+            {
+                string form = segs.Length >= 4 ? segs[3].ToUpper() : "";
+                return ReturnCall(req, form, action, jBody);
+            }
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers")
+                return LedgerCall(req, action);
+            if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "search")
+                return PublicSearch(q);
+            if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "returns")
+                return PublicReturns(q, action);
+            throw new PortalError(404, "RES404", "Resource " + req.Url.AbsolutePath + " not Found");
+        }
+
+        #region Authentication
+        private Reply Authenticate(HttpListenerRequest req, string action, JObject jBody)
+        {
+            switch (action)
+            {
+                case "OTPREQUEST":
+                    {
+                        string user = (string)jBody?["username"] ?? "";
+                        string gstin = RequireUser(user);
+                        string appKey = RsaDecryptKey((string)jBody["app_key"]);
+                        string otp = Rnd.Next(100000, 999999).ToString();
+                        lock (Sync) PendingOtps[user] = new PendingOtp { AppKey = appKey, Otp = otp, Gstin = gstin };
+                        OtpIssued?.Invoke(user, otp);
+                        return Ok(new JObject { ["status_cd"] = "1" });
+                    }
+                case "AUTHTOKEN":
+                    {
+                        string user = (string)jBody?["username"] ?? "";
+                        RequireUser(user);
+                        PendingOtp p;
+                        lock (Sync) PendingOtps.TryGetValue(user, out p);
+                        if (p == null) throw new PortalError(400, "AUTH4033", "Invalid Session");
+                        string appKey = RsaDecryptKey((string)jBody["app_key"]);
+                        if (appKey != p.AppKey) throw new PortalError(400, "AUTH4033", "Invalid Session");
+                        string otp;
+                        try { otp = Encoding.UTF8.GetString(Aes(Convert.FromBase64String((string)jBody["otp"]), Convert.FromBase64String(appKey), false)); }
+                        catch { throw new PortalError(400, "AUTH4033", "Invalid Session"); }
+                        if (otp != p.Otp) throw new PortalError(400, "AUTH4038", "Invalid OTP");
+                        var s = NewSession(user, p.Gstin);
+                        lock (Sync) PendingOtps.Remove(user);
+                        return Ok(new JObject
+                        {
+                            ["status_cd"] = "1",
+                            ["auth_token"] = s.AuthToken,
+                            ["expiry"] = TokenValidityMins.ToString(),
+                            ["sek"] = Convert.ToBase64String(Aes(s.Sek, Convert.FromBase64String(appKey), true))
+                        });
+                    }
+                case "REFRESHTOKEN":
+                    {
+                        var s = SessionOf((string)jBody?["username"], (string)jBody?["auth_token"]);
+                        byte[] newAppKey = Aes(Convert.FromBase64String((string)jBody["app_key"]), s.Sek, false);
+                        var ns = NewSession(s.User, s.Gstin);
+                        lock (Sync) Sessions.Remove(s.AuthToken);
+                        return Ok(new JObject
+                        {
+                            ["status_cd"] = "1",
+                            ["auth_token"] = ns.AuthToken,
+                            ["expiry"] = TokenValidityMins.ToString(),
+                            ["sek"] = Convert.ToBase64String(Aes(ns.Sek, newAppKey, true))
+                        });
+                    }
+                case "LOGOUT":
+                    {
+                        var s = SessionOf((string)jBody?["username"], (string)jBody?["auth_token"]);
+                        lock (Sync) Sessions.Remove(s.AuthToken);
+                        return Ok(new JObject { ["status_cd"] = "1" });
+                    }
+                case "EVCOTP":
+                    {
+                        var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+                        string gstin = req.QueryString["gstin"] ?? s.Gstin;
+                        if (gstin != s.Gstin) throw new PortalError(400, "AUTH4039", "GSTIN does not belong to the user");
+                        string otp = Rnd.Next(100000, 999999).ToString();
+                        lock (Sync) EvcOtps[gstin] = otp;
+                        OtpIssued?.Invoke(gstin, otp);
+                        return Ok(new JObject { ["status_cd"] = "1" });
+                    }
+            }
+            throw new PortalError(400, "AUTH4000", "Invalid action " + action);
+        }
+
+        private string RequireUser(string user)
+        {
+            lock (Sync)
+            {
+                if (!String.IsNullOrEmpty(user) && Users.TryGetValue(user, out var gstin)) return gstin;
+            }
+            throw new PortalError(400, "AUTH4037", "Invalid user name");
+        }
+
+        private string RsaDecryptKey(string b64)
+        {
+            try { return Convert.ToBase64String(Rsa.Decrypt(Convert.FromBase64String(b64), false)); }
+            catch { throw new PortalError(400, "AUTH4034", "Invalid app key"); }
+        }
+
+        private Session NewSession(string user, string gstin)
+        {
+            var s = new Session
+            {
+                User = user,
+                Gstin = gstin,
+                AuthToken = Guid.NewGuid().ToString("N"),
+                Sek = RandomKey(),
+                Expiry = DateTime.Now.AddMinutes(TokenValidityMins)
+            };
+            lock (Sync) Sessions[s.AuthToken] = s;
+            return s;
+        }
+
+        private Session SessionOf(string user, string token)
+        {
+            Session s = null;
+            lock (Sync) if (!String.IsNullOrEmpty(token)) Sessions.TryGetValue(token, out s);
+            if (s == null || !String.Equals(s.User, user, StringComparison.OrdinalIgnoreCase) || s.Expiry < DateTime.Now)
+                throw new PortalError(401, "AUTH4037", "Invalid Session or Auth Token expired");
+            return s;
+        }
+        #endregion
+
+        #region Returns
+        private Reply ReturnCall(HttpListenerRequest req, string form, string action, JObject jBody)
+        {
+            var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+            string gstin = req.QueryString["gstin"] ?? (string)jBody?["gstin"] ?? req.Headers["gstin"];
+            string period = req.QueryString["ret_period"] ?? req.Headers["ret_period"];
+            if (String.IsNullOrEmpty(gstin)) gstin = s.Gstin;
+            if (gstin != s.Gstin) throw new PortalError(403, "RET11402", "GSTIN does not belong to the user");
+
+            string method = req.HttpMethod.ToUpper();
+            if (method == "GET")
+            {
+                switch (action)
+                {
+                    case "RETSUM": return EncryptedOk(s, Summary(gstin, form, period));
+                    case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
+                    case "FILEDET": throw new PortalError(400, "RET11430", "Invalid token");
+                    default:
+                        return EncryptedOk(s, Section(gstin, form, period, action));
+                }
+            }
+
+            string payload = DecryptPayload(s, jBody);
+            JObject jPayload = JObject.Parse(payload);
+            if (String.IsNullOrEmpty(period)) period = (string)jPayload["fp"] ?? (string)jPayload["ret_period"];
+            string key = Key(gstin, form, period);
+            switch (action)
+            {
+                case "RETSAVE":
+                    {
+                        RequireNotFiled(key);
+                        lock (Sync)
+                        {
+                            if (!Returns.TryGetValue(key, out var saved)) Returns[key] = saved = new JObject();
+                            foreach (var prop in jPayload.Properties())
+                            {
+                                if (prop.Name == "gstin" || prop.Name == "fp" || prop.Name == "ret_period") continue;
+                                saved[prop.Name] = prop.Value;
+                            }
+                        }
+                        return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
+                    }
+                case "RESET":
+                    RequireNotFiled(key);
+                    lock (Sync) Returns.Remove(key);
+                    return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
+                case "RETNEWPTF":
+                case "RETSUBMIT":
+                case "GENSUM":
+                case "GENERATE":
+                    {
+                        RequireNotFiled(key);
+                        lock (Sync)
+                        {
+                            if (!Returns.ContainsKey(key)) return EncryptedOk(s, NewReference(gstin, form, period, action, "ER", "RET13509", "No data saved for the return period"));
+                            Returns[key]["__state"] = action;
+                        }
+                        return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
+                    }
+                case "RETFILE":
+                    return EncryptedOk(s, FileReturn(s, gstin, form, period, key, jBody));
+            }
+            throw new PortalError(400, "RET11400", "Invalid action " + action);
+        }
+
+        private void RequireNotFiled(string key)
+        {
+            lock (Sync) if (Filed.ContainsKey(key)) throw new PortalError(400, "RET191106", "Return is already filed for the period");
+        }
+
+        /// <summary>The saved rows of one section, e.g. action B2B -> {"b2b":[...]}.</summary>
+        private JObject Section(string gstin, string form, string period, string action)
+        {
+            string sec = action.ToLower();
+            lock (Sync)
+            {
+                if (Returns.TryGetValue(Key(gstin, form, period), out var saved) && saved[sec] != null)
+                {
+                    var result = new JObject { [sec] = saved[sec].DeepClone() };
+                    return result;
+                }
+            }
+            throw new PortalError(200, "RET13509", "No data found for " + action + " for the return period " + period);
+        }
+
+        /// <summary>
+        /// The summary of the saved data: per section the record count, the totals of value,
+        /// taxable value and taxes, and per counterparty the same.
+        /// </summary>
+        private JObject Summary(string gstin, string form, string period)
+        {
+            JObject saved;
+            lock (Sync)
+            {
+                Returns.TryGetValue(Key(gstin, form, period), out saved);
+                saved = (JObject)saved?.DeepClone();
+            }
+            var secSum = new JArray();
+            if (saved != null)
+            {
+                foreach (var prop in saved.Properties().Where(p => !p.Name.StartsWith("__")))
+                {
+                    var sec = Totals(prop.Value);
+                    sec.AddFirst(new JProperty("sec_nm", prop.Name.ToUpper()));
+                    sec["chksum"] = Hash(prop.Value.ToString(Formatting.None));
+                    if (prop.Value is JArray rows && rows.Any(r => r["ctin"] != null))
+                    {
+                        var cpty = new JArray();
+                        foreach (var row in rows.Where(r => r["ctin"] != null))
+                        {
+                            var c = Totals(row);
+                            c.AddFirst(new JProperty("ctin", (string)row["ctin"]));
+                            c["chksum"] = Hash(row.ToString(Formatting.None));
+                            cpty.Add(c);
+                        }
+                        sec["cpty_sum"] = cpty;
+                    }
+                    secSum.Add(sec);
+                }
+            }
+            return new JObject
+            {
+                ["gstin"] = gstin,
+                ["ret_period"] = period,
+                ["chksum"] = Hash(saved?.ToString(Formatting.None) ?? ""),
+                ["summ_typ"] = "L",
+                ["sec_sum"] = secSum
+            };
+        }
+
+        private static JObject Totals(JToken section)
+        {
+            int rec = 0;
+            double val = 0, tax = 0, igst = 0, cgst = 0, sgst = 0, cess = 0;
+            foreach (var doc in Documents(section))
+            {
+                rec++;
+                val += Num(doc["val"]);
+                foreach (var amt in (doc as JContainer)?.Descendants().OfType<JProperty>() ?? Enumerable.Empty<JProperty>())
+                {
+                    switch (amt.Name)
+                    {
+                        case "txval": tax += Num(amt.Value); break;
+                        case "iamt": igst += Num(amt.Value); break;
+                        case "camt": cgst += Num(amt.Value); break;
+                        case "samt": sgst += Num(amt.Value); break;
+                        case "csamt": cess += Num(amt.Value); break;
+                    }
+                }
+            }
+            return new JObject
+            {
+                ["ttl_rec"] = rec,
+                ["ttl_val"] = Math.Round(val, 2),
+                ["ttl_tax"] = Math.Round(tax, 2),
+                ["ttl_igst"] = Math.Round(igst, 2),
+                ["ttl_cgst"] = Math.Round(cgst, 2),
+                ["ttl_sgst"] = Math.Round(sgst, 2),
+                ["ttl_cess"] = Math.Round(cess, 2)
+            };
+        }
+
+        /// <summary>The documents of a section: invoices (inv) / notes (nt) where rows hold them, else the rows.</summary>
+        private static IEnumerable<JToken> Documents(JToken section)
+        {
+            var rows = section is JArray a ? (IEnumerable<JToken>)a : new[] { section };
+            foreach (var row in rows)
+            {
+                var docs = row["inv"] as JArray ?? row["nt"] as JArray;
+                if (docs != null) foreach (var d in docs) yield return d;
+                else yield return row;
+            }
+        }
+
+        private static double Num(JToken t)
+        {
+            if (t == null || t.Type == JTokenType.Null) return 0;
+            return t.Type == JTokenType.Float || t.Type == JTokenType.Integer ? (double)t : Double.TryParse((string)t, out var d) ? d : 0;
+        }
+
+        private JObject NewReference(string gstin, string form, string period, string action, string status, string errCd = null, string errMsg = null)
+        {
+            string refId;
+            lock (Sync)
+            {
+                refId = "LAPN" + DateTime.Now.ToString("ddMMyy") + (++RefCounter).ToString("D6");
+                var st = new JObject { ["status_cd"] = status, ["form_typ"] = form, ["action"] = action, ["gstin"] = gstin, ["fp"] = period };
+                if (errCd != null) st["error_report"] = new JObject { ["error_cd"] = errCd, ["error_msg"] = errMsg };
+                RefStatus[refId] = st;
+            }
+            return new JObject { ["reference_id"] = refId, ["trans_id"] = Guid.NewGuid().ToString("N").Substring(0, 16) };
+        }
+
+        private JObject Status(string refId)
+        {
+            lock (Sync)
+            {
+                if (refId != null && RefStatus.TryGetValue(refId, out var st)) return (JObject)st.DeepClone();
+            }
+            throw new PortalError(200, "RET11417", "No record found for the reference id " + refId);
+        }
+
+        /// <summary>
+        /// Files the return. EVC: sid is "PAN|OTP" with the OTP last sent to the GSTIN, sign the
+        /// HMAC-SHA256 of the payload under the OTP. The payload must be the summary of what is saved.
+        /// </summary>
+        private JObject FileReturn(Session s, string gstin, string form, string period, string key, JObject jBody)
+        {
+            RequireNotFiled(key);
+            string st = ((string)jBody["st"] ?? "").ToUpper();
+            string sid = (string)jBody["sid"] ?? "";
+            string sign = (string)jBody["sign"] ?? "";
+            string plainData = Encoding.UTF8.GetString(Aes(Convert.FromBase64String((string)jBody["data"]), s.Sek, false));
+            if (st == "EVC")
+            {
+                string otp;
+                lock (Sync) EvcOtps.TryGetValue(gstin, out otp);
+                var parts = sid.Split('|');
+                if (otp == null || parts.Length != 2 || parts[1] != otp)
+                    throw new PortalError(400, "RET11451", "Invalid EVC OTP");
+                using (var h = new HMACSHA256(Encoding.UTF8.GetBytes(otp)))
+                {
+                    if (Convert.ToBase64String(h.ComputeHash(Encoding.UTF8.GetBytes(plainData))) != sign)
+                        throw new PortalError(400, "RET11452", "Signature does not match the payload");
+                }
+                lock (Sync) EvcOtps.Remove(gstin);
+            }
+            else
+            {
+                throw new PortalError(400, "RET11453", "DSC of the signatory is not registered");
+            }
+            lock (Sync)
+            {
+                if (!Returns.ContainsKey(key)) throw new PortalError(400, "RET13509", "No data saved for the return period");
+                string ack = "AA" + gstin.Substring(0, 2) + period + (++RefCounter).ToString("D7");
+                Filed[key] = new FiledReturn { Ack = ack, Form = form, Gstin = gstin, Period = period, FiledOn = DateTime.Now };
+                return new JObject { ["ack_num"] = ack };
+            }
+        }
+
+        private string DecryptPayload(Session s, JObject jBody)
+        {
+            if (jBody?["data"] == null) throw new PortalError(400, "RET11401", "Request data missing");
+            byte[] plain;
+            try { plain = Aes(Convert.FromBase64String((string)jBody["data"]), s.Sek, false); }
+            catch { throw new PortalError(400, "RET11403", "Unable to decrypt the request data"); }
+            if (jBody["hmac"] != null)
+            {
+                using (var h = new HMACSHA256(s.Sek))
+                {
+                    if (Convert.ToBase64String(h.ComputeHash(plain)) != (string)jBody["hmac"])
+                        throw new PortalError(400, "RET11404", "HMAC does not match the request data");
+                }
+            }
+            string text = Encoding.UTF8.GetString(plain);
+            try { return Encoding.UTF8.GetString(Convert.FromBase64String(text)); }
+            catch { throw new PortalError(400, "RET11403", "Request data is not Base64"); }
+        }
+        #endregion
+
+        #region Ledgers and public
+        private Reply LedgerCall(HttpListenerRequest req, string action)
+        {
+            var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+            string gstin = req.QueryString["gstin"] ?? s.Gstin;
+            if (gstin != s.Gstin) throw new PortalError(403, "LG9001", "GSTIN does not belong to the user");
+            JToken data;
+            lock (Sync) Ledgers.TryGetValue(gstin + "|" + action, out data);
+            if (data == null) throw new PortalError(200, "LG9002", "No ledger data found for " + action);
+            return EncryptedOk(s, data);
+        }
+
+        private Reply PublicSearch(System.Collections.Specialized.NameValueCollection q)
+        {
+            string search = q["searchgstin"] ?? q["gstin"];
+            lock (Sync)
+            {
+                if (search != null && Taxpayers.TryGetValue(search.Trim(), out var tp)) return Ok(tp);
+            }
+            throw new PortalError(200, "SWEB_9035", "Invalid GSTIN / UID");
+        }
+
+        private Reply PublicReturns(System.Collections.Specialized.NameValueCollection q, string action)
+        {
+            string gstin = q["gstin"];
+            if (action != "RETTRACK") throw new PortalError(400, "RT9000", "Invalid action " + action);
+            var list = new JArray();
+            lock (Sync)
+            {
+                foreach (var f in Filed.Values.Where(f => f.Gstin == gstin).OrderBy(f => f.FiledOn))
+                    list.Add(new JObject { ["valid"] = "Y", ["mof"] = "ONLINE", ["dof"] = f.FiledOn.ToString("dd-MM-yyyy"), ["rtntype"] = f.Form, ["ret_prd"] = f.Period, ["arn"] = f.Ack, ["status"] = "Filed" });
+            }
+            return Ok(new JObject { ["EFiledlist"] = list });
+        }
+        #endregion
+
+        #region Replies and crypto
+        private Reply EncryptedOk(Session s, JToken data)
+        {
+            byte[] rek = RandomKey();
+            string b64Json = Convert.ToBase64String(Encoding.UTF8.GetBytes(data.ToString(Formatting.None)));
+            byte[] plain = Encoding.UTF8.GetBytes(b64Json);
+            return Ok(new JObject
+            {
+                ["status_cd"] = "1",
+                ["rek"] = Convert.ToBase64String(Aes(rek, s.Sek, true)),
+                ["data"] = Convert.ToBase64String(Aes(plain, rek, true)),
+                ["hmac"] = Convert.ToBase64String(new HMACSHA256(rek).ComputeHash(plain))
+            });
+        }
+
+        private static Reply Ok(JToken body) => new Reply { Status = 200, Body = body.ToString(Formatting.None) };
+
+        private static Reply Error(int status, string code, string message)
+        {
+            return new Reply
+            {
+                Status = status,
+                Body = new JObject { ["status_cd"] = "0", ["error"] = new JObject { ["error_cd"] = code, ["message"] = message } }.ToString(Formatting.None)
+            };
+        }
+
+        private static byte[] Aes(byte[] data, byte[] key, bool encrypt)
+        {
+            using (var aes = new AesManaged { Mode = CipherMode.ECB, Padding = PaddingMode.PKCS7, Key = key })
+            using (var t = encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor())
+                return t.TransformFinalBlock(data, 0, data.Length);
+        }
+
+        private static byte[] RandomKey()
+        {
+            var k = new byte[32];
+            using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(k);
+            return k;
+        }
+
+        private static string Hash(string s)
+        {
+            using (var sha = SHA256.Create()) return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(s)));
+        }
+
+        private static string Key(string gstin, string form, string period) => gstin + "|" + form + "|" + period;
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+        #endregion
+
+        private class Session
+        {
+            public string User, Gstin, AuthToken;
+            public byte[] Sek;
+            public DateTime Expiry;
+        }
+
+        private class PendingOtp
+        {
+            public string AppKey, Otp, Gstin;
+        }
+
+        private class FiledReturn
+        {
+            public string Ack, Form, Gstin, Period;
+            public DateTime FiledOn;
+        }
+
+        private class Reply
+        {
+            public int Status;
+            public string Body;
+        }
+
+        private class PortalError : Exception
+        {
+            public int Status { get; }
+            public string Code { get; }
+            public PortalError(int status, string code, string message) : base(message) { Status = status; Code = code; }
+        }
+    }
+}
