@@ -409,7 +409,7 @@ namespace GstApiServer
             var secSum = new JArray();
             if (saved != null)
             {
-                foreach (var prop in saved.Properties().Where(p => !p.Name.StartsWith("__")))
+                foreach (var prop in saved.Properties().Where(p => !p.Name.StartsWith("__") && p.Value is JContainer))
                 {
                     var sec = Totals(prop.Value);
                     sec.AddFirst(new JProperty("sec_nm", prop.Name.ToUpper()));
@@ -475,7 +475,7 @@ namespace GstApiServer
         private static IEnumerable<JToken> Documents(JToken section)
         {
             var rows = section is JArray a ? (IEnumerable<JToken>)a : new[] { section };
-            foreach (var row in rows)
+            foreach (var row in rows.OfType<JObject>())
             {
                 var docs = row["inv"] as JArray ?? row["nt"] as JArray;
                 if (docs != null) foreach (var d in docs) yield return d;

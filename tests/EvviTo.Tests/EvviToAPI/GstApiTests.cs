@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using EvviTo.API;
+using EvviTo.JsonModels;
+using GstApiServer;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToAPI
+{
+    /// <summary>
+    /// The GST API client (010) against the portal stand-in (stubs/GstApiServer) on 127.0.0.1.
+    /// </summary>
+    public class GstApiTests : IDisposable
+    {
+        private const string Gstin = "27AAAPL1234C1ZV";
+        private const string User = "tp_user01";
+        private const string Period = "042024";
+        private readonly GstPortalServer Server;
+
+        public GstApiTests()
+        {
+            Server = new GstPortalServer();
+            Server.Start();
+            Server.AddUser(User, Gstin);
+            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
+
+        private APISession NewSession()
+        {
+            var setting = new APISetting
+            {
+                ASPName = "TESTGSP",
+                IsActive = true,
+                IsDefault = true,
+                UrlAuth = Server.UrlAuth,
+                UrlReturn = Server.UrlReturn,
+                UrlLedger = Server.UrlLedger,
+                UrlAspUtil = Server.UrlAspUtil
+            };
+            return new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
+        }
+
+        private async Task<APISession> LoggedInSession()
+        {
+            var session = NewSession();
+            Assert.True((await AuthAPI.GetOTPAsync(session)).IsSuccess);
+            var token = await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User));
+            Assert.True(token.IsSuccess, token.TxnOutcome);
+            return session;
+        }
+
+        private static Gstr1Json OneB2bInvoice()
+        {
+            return new Gstr1Json
+            {
+                gstin = Gstin,
+                fp = Period,
+                b2b = new List<Gstr1Json.B2b>
+                {
+                    new Gstr1Json.B2b
+                    {
+                        ctin = "29AABCR1718E1ZL",
+                        inv = new List<Gstr1Json.B2b.Inv>
+                        {
+                            new Gstr1Json.B2b.Inv
+                            {
+                                inum = "INV-001", idt = new DateTime(2024, 4, 15), val = 11800, pos = "29", rchrg = "N", inv_typ = "R",
+                                itms = new List<Gstr1Json.B2b.Inv.Itm>
+                                {
+                                    new Gstr1Json.B2b.Inv.Itm { num = 1, itm_det = new Gstr1Json.B2b.Inv.Itm.ItmDet { rt = 18, txval = 10000, iamt = 1800 } }
+                                }
+                            }
+                        }
+                    }
+                }
+            };
+        }
+
+        [Fact]
+        public async Task AuthFlow_OtpThenToken_SetsTokenAndSessionKey()
+        {
+            var session = NewSession();
+
+            var otpResp = await AuthAPI.GetOTPAsync(session);
+            var tokenResp = await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User));
+
+            Assert.True(otpResp.IsSuccess, otpResp.TxnOutcome);
+            Assert.True(tokenResp.IsSuccess, tokenResp.TxnOutcome);
+            Assert.False(string.IsNullOrEmpty(session.ApiLoginDetails.AuthToken));
+            Assert.Equal(32, Convert.FromBase64String(session.ApiLoginDetails.SessionEK).Length);
+            Assert.True(session.ApiLoginDetails.TokenExp > DateTime.Now.AddMinutes(300));
+        }
+
+        [Fact]
+        public async Task SaveThenDownload_ReturnsTheSavedSectionAndItsSummary()
+        {
+            var session = await LoggedInSession();
+
+            var save = await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
+            var b2b = await GSTR1API.GetGstr1DataScheduleAsync(session, "B2B", "Get B2B", Gstin, Period, "", "", "");
+            var summary = await GSTR1API.GetGstr1SummaryAsync(session, Gstin, Period, false);
+
+            Assert.True(save.IsSuccess, save.TxnOutcome);
+            Assert.False(string.IsNullOrEmpty(save.ReferenceID));
+            Assert.True(b2b.IsSuccess, b2b.TxnOutcome);
+            var inv = b2b.RespObj.b2b.Single().inv.Single();
+            Assert.Equal("INV-001", inv.inum);
+            Assert.Equal(new DateTime(2024, 4, 15), inv.idt);
+            Assert.Equal(1800, inv.itms.Single().itm_det.iamt);
+            Assert.True(summary.IsSuccess, summary.TxnOutcome);
+            var sec = summary.RespObj.sec_sum.Single(s => s.sec_nm == "B2B");
+            Assert.Equal(1, sec.ttl_rec);
+            Assert.Equal(11800, sec.ttl_val);
+            Assert.Equal(10000, sec.ttl_tax);
+            Assert.Equal("29AABCR1718E1ZL", sec.cpty_sum.Single().ctin);
+        }
+
+        [Fact]
+        public async Task FileAndStatus_ProceedGivesReferenceAndEvcFilingGivesAck()
+        {
+            var session = await LoggedInSession();
+            await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
+
+            var ptf = await SharedAPI.ProceedToFileGSTRAsync(session, "GSTR1", Period, new SubmitGSTR { gstin = Gstin, ret_period = Period });
+            var status = await SharedAPI.GetReturnStatusAsync<Gstr1ReturnStatusJson>(session, "GSTR1", Gstin, Period, ptf.ReferenceID);
+            var summary = await GSTR1API.GetGstr1SummaryPayloadAsync(session, Gstin, Period);
+            await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1", "AAAPL1234C");
+            var filed = await GSTR1API.FileGstr1WithPayloadAsync(session, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
+            await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1", "AAAPL1234C");
+            var again = await GSTR1API.FileGstr1WithPayloadAsync(session, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
+
+            Assert.True(ptf.IsSuccess, ptf.TxnOutcome);
+            Assert.True(status.IsSuccess, status.TxnOutcome);
+            Assert.Equal("P", status.RespObj.status_cd);
+            Assert.True(filed.IsSuccess, filed.TxnOutcome);
+            Assert.StartsWith("AA27" + Period, filed.RefOrAckNo);
+            Assert.False(again.IsSuccess);
+            Assert.Equal("RET191106", again.ErrorCode);
+        }
+
+        [Fact]
+        public async Task ErrorReply_ReachesCallerAsErrorCodeAndOutcome()
+        {
+            var session = await LoggedInSession();
+
+            var b2cl = await GSTR1API.GetGstr1DataScheduleAsync(session, "B2CL", "Get B2CL", Gstin, Period, "", "", "");
+
+            Assert.False(b2cl.IsSuccess);
+            Assert.Null(b2cl.RespObj);
+            Assert.Equal("RET13509", b2cl.ErrorCode);
+            Assert.StartsWith("RET13509 No data found for B2CL", b2cl.TxnOutcome);
+        }
+
+        [Fact]
+        public async Task CancelFlag_StopsTheCallBeforeAnyRequest()
+        {
+            var session = NewSession();
+            session.StartingApiTxn += (s, e) => { session.CancelApiMsg = "API not allowed."; session.CancleApiTxn = true; };
+            int before = Server.RequestCount;
+
+            var otpResp = await AuthAPI.GetOTPAsync(session);
+
+            Assert.False(otpResp.IsSuccess);
+            Assert.Contains("API not allowed.", otpResp.TxnOutcome);
+            Assert.Equal(before, Server.RequestCount);
+            Assert.Null(Server.OtpFor(User));
+        }
+    }
+}
