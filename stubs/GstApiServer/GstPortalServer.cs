@@ -578,6 +578,19 @@ namespace GstApiServer
             JToken data;
             lock (Sync) Ledgers.TryGetValue(gstin + "|" + action, out data);
             if (data == null) throw new PortalError(200, "LG9002", "No ledger data found for " + action);
+            data = data.DeepClone();
+            string fr = req.QueryString["fr_dt"], to = req.QueryString["to_dt"];
+            if (fr != null && to != null && data is JObject jl && jl["tr"] is JArray tr)
+            {
+                DateTime from = ParseDate(fr), upto = ParseDate(to);
+                foreach (var t in tr.ToList())
+                {
+                    DateTime d = ParseDate((string)t["dpt_dt"] ?? (string)t["dt"]);
+                    if (d < from || d > upto) t.Remove();
+                }
+                jl["fr_dt"] = fr;
+                jl["to_dt"] = to;
+            }
             return EncryptedOk(s, data);
         }
 
@@ -648,6 +661,12 @@ namespace GstApiServer
         private static string Hash(string s)
         {
             using (var sha = SHA256.Create()) return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(s)));
+        }
+
+        private static DateTime ParseDate(string ddMMyyyy)
+        {
+            try { return DateTime.ParseExact(ddMMyyyy, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture); }
+            catch { throw new PortalError(400, "LG9003", "Invalid date " + ddMMyyyy + ", expected dd-MM-yyyy"); }
         }
 
         private static string Key(string gstin, string form, string period) => gstin + "|" + form + "|" + period;

@@ -34,8 +34,6 @@ namespace EvviTo.API
         public event EventHandler RefreshSessionCompleted;
         /// <summary>Raised after the auth token was refreshed (ApiLoginDetails holds the new one).</summary>
         public event EventHandler RefreshAuthTokenCompleted;
-        /// <summary>Raised when the auth token has expired and could not be refreshed.</summary>
-        public event EventHandler AuthTokenExpired;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -45,7 +43,6 @@ namespace EvviTo.API
         {
             ApiSetting = new APISetting();
             ApiLoginDetails = new APILoginDetails();
-            AuthTokenExpired += ReEstablisingOTPandAuthToken;
         }
 
         public APISession(APISetting apiSetting, APILoginDetails apiLoginDetails) : this()
@@ -99,28 +96,20 @@ namespace EvviTo.API
                 RefreshSessionCompleted?.Invoke(this, EventArgs.Empty);
             }
 
-            if (IsAuthToken && !InAutoRefresh && !String.IsNullOrEmpty(ApiLoginDetails?.AuthToken) && ApiLoginDetails.TokenExp < DateTime.Now)
+            if (IsAuthToken && EnableAutoRefreshTokenOnApiCall && !InAutoRefresh && !String.IsNullOrEmpty(ApiLoginDetails?.AuthToken) && ApiLoginDetails.TokenExp < DateTime.Now)
             {
-                bool Refreshed = false;
-                if (EnableAutoRefreshTokenOnApiCall)
+                string CallTxnID = TxnID;
+                InAutoRefresh = true;
+                try
                 {
-                    InAutoRefresh = true;
-                    try
-                    {
-                        var RefreshResp = await AuthAPI.RefreshAuthTokenAsync(this);
-                        Refreshed = RefreshResp.IsSuccess;
-                    }
-                    finally
-                    {
-                        InAutoRefresh = false;
-                    }
-                    if (Refreshed) RefreshAuthTokenCompleted?.Invoke(this, EventArgs.Empty);
+                    if ((await AuthAPI.RefreshAuthTokenAsync(this)).IsSuccess)
+                        RefreshAuthTokenCompleted?.Invoke(this, EventArgs.Empty);
                 }
-                if (!Refreshed)
+                finally
                 {
-                    AuthTokenExpired?.Invoke(this, EventArgs.Empty);
+                    InAutoRefresh = false;
                 }
-                TxnID = "GalreRen" + ((ApiLoginDetails?.GSTIN?.Length ?? 0) >= 4 ? ApiLoginDetails.GSTIN.Substring(0, 4) : "0000") + DateTime.Now.ToString("ddMMyHHmmssfff");
+                TxnID = CallTxnID;
             }
 
             return new TxnResp { IsSuccess = true, TxnOutcome = "" };
@@ -185,6 +174,10 @@ namespace EvviTo.API
         {
         }
 
+        /// <summary>
+        /// Handler the program's sessions attach where an expired token has to be obtained again
+        /// (OTP and token); it does nothing here.
+        /// </summary>
         public virtual void ReEstablisingOTPandAuthToken(object sender, EventArgs e)
         {
         }

@@ -159,6 +159,37 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task CashLedger_ReturnsTheEntriesOfThePeriodAsked()
+        {
+            Server.SetLedger(Gstin, "CASH", "{\"gstin\":\"" + Gstin + "\",\"tr\":[" +
+                "{\"dpt_dt\":\"10-04-2024\",\"desc\":\"Deposit\",\"refNo\":\"CPIN1\",\"tot_tr_amt\":5000,\"tr_typ\":\"Cr\"}," +
+                "{\"dpt_dt\":\"20-05-2024\",\"desc\":\"Deposit\",\"refNo\":\"CPIN2\",\"tot_tr_amt\":700,\"tr_typ\":\"Cr\"}]}");
+            var session = await LoggedInSession();
+
+            var ledger = await LedgerAPI.GetCashLedgerAsync(session, "01-04-2024", "30-04-2024");
+
+            Assert.True(ledger.IsSuccess, ledger.TxnOutcome);
+            Assert.Equal("CPIN1", ledger.RespObj.tr.Single().refNo);
+        }
+
+        [Fact]
+        public async Task SearchTaxpayer_FindsTheRegisteredGstin()
+        {
+            Server.AddTaxpayer("{\"gstin\":\"29AABCR1718E1ZL\",\"lgnm\":\"RIVERSIDE TRADERS\",\"sts\":\"Active\",\"pradr\":{\"addr\":{\"city\":\"Bengaluru\",\"stcd\":\"Karnataka\"}}}");
+            APITools.PublicAPIUrl = Server.UrlPublicSearch;
+            var session = NewSession();
+
+            var found = await PublicAPI.SearchTaxPayerAsync(session, "29AABCR1718E1ZL");
+            var missing = await PublicAPI.SearchTaxPayerAsync(session, "29AAAAA0000A1Z5");
+
+            Assert.True(found.IsSuccess, found.TxnOutcome);
+            Assert.Equal("RIVERSIDE TRADERS", found.RespObj.lgnm);
+            Assert.Equal("Bengaluru", found.RespObj.pradr.addr.city);
+            Assert.False(missing.IsSuccess);
+            Assert.Equal("SWEB_9035", missing.ErrorCode);
+        }
+
+        [Fact]
         public async Task CancelFlag_StopsTheCallBeforeAnyRequest()
         {
             var session = NewSession();
