@@ -52,6 +52,10 @@ namespace GstApiServer
         private readonly Dictionary<string, JToken> Ledgers = new Dictionary<string, JToken>();
         /// <summary>Registered taxpayers for the public search, by GSTIN.</summary>
         private readonly Dictionary<string, JObject> Taxpayers = new Dictionary<string, JObject>();
+        /// <summary>Large downloads waiting by token: the section JSON.</summary>
+        private readonly Dictionary<string, LargeDownload> Tokens = new Dictionary<string, LargeDownload>();
+        /// <summary>Prepared download files by path (/files/token/name.tar.gz).</summary>
+        private readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
         /// <summary>Portal users: user name -> GSTIN.</summary>
         private readonly Dictionary<string, string> Users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -69,6 +73,12 @@ namespace GstApiServer
 
         /// <summary>Minutes an auth token lives.</summary>
         public int TokenValidityMins { get; set; } = 360;
+
+        /// <summary>
+        /// A section download with more documents than this is answered with a token; its data
+        /// then comes as an encrypted .tar.gz file (FILEDET, downloadgstrfile).
+        /// </summary>
+        public int LargeDownloadThreshold { get; set; } = 500;
 
         /// <summary>Number of requests received (any path).</summary>
         public int RequestCount;
@@ -162,9 +172,9 @@ namespace GstApiServer
             }
             try
             {
-                var bytes = Encoding.UTF8.GetBytes(reply.Body);
+                var bytes = reply.Bytes ?? Encoding.UTF8.GetBytes(reply.Body);
                 ctx.Response.StatusCode = reply.Status;
-                ctx.Response.ContentType = "application/json";
+                ctx.Response.ContentType = reply.Bytes != null ? "application/octet-stream" : "application/json";
                 ctx.Response.ContentLength64 = bytes.Length;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 ctx.Response.OutputStream.Close();
@@ -191,6 +201,13 @@ namespace GstApiServer
             }
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers")
                 return LedgerCall(req, action);
+            if (segs.Length >= 3 && segs[0] == "aspapi" && segs[2] == "downloadgstrfile")
+            {
+                SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+                return FileBytes(new Uri((string)jBody?["ul"] ?? "http://x/").AbsolutePath);
+            }
+            if (segs.Length >= 1 && segs[0] == "files")
+                return FileBytes(req.Url.AbsolutePath);
             if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "search")
                 return PublicSearch(q);
             if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "returns")
@@ -325,7 +342,7 @@ namespace GstApiServer
                 {
                     case "RETSUM": return EncryptedOk(s, Summary(gstin, form, period));
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
-                    case "FILEDET": throw new PortalError(400, "RET11430", "Invalid token");
+                    case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, action));
                 }
@@ -388,6 +405,13 @@ namespace GstApiServer
                 if (Returns.TryGetValue(Key(gstin, form, period), out var saved) && saved[sec] != null)
                 {
                     var result = new JObject { [sec] = saved[sec].DeepClone() };
+                    int count = Documents(saved[sec]).Count();
+                    if (count > LargeDownloadThreshold)
+                    {
+                        string token = Guid.NewGuid().ToString("N").Substring(0, 20);
+                        Tokens[token] = new LargeDownload { Gstin = gstin, Data = result, Count = count };
+                        return new JObject { ["token"] = token, ["est"] = "1" };
+                    }
                     return result;
                 }
             }
@@ -569,6 +593,66 @@ namespace GstApiServer
         }
         #endregion
 
+        /// <summary>
+        /// The files of a token: one .tar.gz holding the data, encrypted with the key ek given here.
+        /// </summary>
+        private JObject FileDetails(string gstin, string token)
+        {
+            LargeDownload dl;
+            lock (Sync) Tokens.TryGetValue(token ?? "", out dl);
+            if (dl == null || dl.Gstin != gstin) throw new PortalError(200, "RET11430", "Invalid token " + token);
+            byte[] ek = RandomKey();
+            string name = token + "_1";
+            string b64Json = Convert.ToBase64String(Encoding.UTF8.GetBytes(dl.Data.ToString(Formatting.None)));
+            string content = Convert.ToBase64String(Aes(Encoding.UTF8.GetBytes(b64Json), ek, true));
+            byte[] tarGz = TarGz(name + ".json", Encoding.UTF8.GetBytes(content));
+            string path = "/files/" + token + "/" + name + ".tar.gz";
+            lock (Sync) Files[path] = tarGz;
+            return new JObject
+            {
+                ["fc"] = 1,
+                ["ek"] = Convert.ToBase64String(ek),
+                ["urls"] = new JArray { new JObject { ["ul"] = BaseUrl + path, ["hash"] = Hash(Convert.ToBase64String(tarGz)), ["ic"] = dl.Count } }
+            };
+        }
+
+        private Reply FileBytes(string path)
+        {
+            lock (Sync)
+            {
+                if (Files.TryGetValue(path, out var bytes)) return new Reply { Status = 200, Bytes = bytes };
+            }
+            throw new PortalError(404, "RES404", "Resource " + path + " not Found");
+        }
+
+        /// <summary>A .tar.gz archive (ustar) holding one file.</summary>
+        private static byte[] TarGz(string name, byte[] content)
+        {
+            var tar = new MemoryStream();
+            var header = new byte[512];
+            Encoding.ASCII.GetBytes(name).CopyTo(header, 0);
+            Encoding.ASCII.GetBytes("0000644\0").CopyTo(header, 100);
+            Encoding.ASCII.GetBytes("0000000\0").CopyTo(header, 108);
+            Encoding.ASCII.GetBytes("0000000\0").CopyTo(header, 116);
+            Encoding.ASCII.GetBytes(Convert.ToString(content.Length, 8).PadLeft(11, '0') + "\0").CopyTo(header, 124);
+            Encoding.ASCII.GetBytes(Convert.ToString((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, 8).PadLeft(11, '0') + "\0").CopyTo(header, 136);
+            header[156] = (byte)'0';
+            Encoding.ASCII.GetBytes("ustar\0" + "00").CopyTo(header, 257);
+            for (int i = 148; i < 156; i++) header[i] = (byte)' ';
+            int sum = header.Sum(b => (int)b);
+            Encoding.ASCII.GetBytes(Convert.ToString(sum, 8).PadLeft(6, '0') + "\0 ").CopyTo(header, 148);
+            tar.Write(header, 0, 512);
+            tar.Write(content, 0, content.Length);
+            tar.Write(new byte[(512 - content.Length % 512) % 512 + 1024], 0, (512 - content.Length % 512) % 512 + 1024);
+            var gz = new MemoryStream();
+            using (var z = new System.IO.Compression.GZipStream(gz, System.IO.Compression.CompressionMode.Compress, true))
+            {
+                var t = tar.ToArray();
+                z.Write(t, 0, t.Length);
+            }
+            return gz.ToArray();
+        }
+
         #region Ledgers and public
         private Reply LedgerCall(HttpListenerRequest req, string action)
         {
@@ -703,6 +787,14 @@ namespace GstApiServer
         {
             public int Status;
             public string Body;
+            public byte[] Bytes;
+        }
+
+        private class LargeDownload
+        {
+            public string Gstin;
+            public JObject Data;
+            public int Count;
         }
 
         private class PortalError : Exception

@@ -123,6 +123,38 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task LargeDownload_TokenThenFileGivesTheSavedSection()
+        {
+            Server.LargeDownloadThreshold = 0;
+            var session = await LoggedInSession();
+            session.ApiSetting.AspAccountPassword = "asp-secret";
+            await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
+
+            var b2b = await GSTR1API.GetGstr1DataScheduleAsync(session, "B2B", "Get B2B", Gstin, Period, "", "", "");
+            var details = await SharedAPI.GetAllFileDetailsFromToken(session, Gstin, Period, b2b.TokenNumber);
+            var file = await AspAPI.DownloadGstrLargeFile(session, details.RespObj.urls.Single());
+
+            Assert.True(b2b.IsSuccess, b2b.TxnOutcome);
+            Assert.Null(b2b.RespObj);
+            Assert.True(file.IsSuccess, file.TxnOutcome);
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t010_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            try
+            {
+                string tarGz = System.IO.Path.Combine(dir, "data.tar.gz");
+                System.IO.File.WriteAllBytes(tarGz, file.RespObj);
+                Tar.ExtractTarGz(tarGz, dir);
+                string content = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(dir, "*.json").Single());
+                var data = Newtonsoft.Json.JsonConvert.DeserializeObject<Gstr1Json>(TPCrypto.DecryptDownloadedFileContent(content, details.RespObj.ek), APITools.jsonSettings);
+                Assert.Equal("INV-001", data.b2b.Single().inv.Single().inum);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public async Task FileAndStatus_ProceedGivesReferenceAndEvcFilingGivesAck()
         {
             var session = await LoggedInSession();
