@@ -56,6 +56,10 @@ namespace GstApiServer
         private readonly Dictionary<string, LargeDownload> Tokens = new Dictionary<string, LargeDownload>();
         /// <summary>Prepared download files by path (/files/token/name.tar.gz).</summary>
         private readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        /// <summary>Registered ASPs (GSP clients) by ASP id.</summary>
+        private readonly Dictionary<string, Asp> Asps = new Dictionary<string, Asp>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Taxpayer API calls made through an ASP: (ASP id, txn, GSTIN, action, time).</summary>
+        private readonly List<JObject> AspTxns = new List<JObject>();
         /// <summary>Portal users: user name -> GSTIN.</summary>
         private readonly Dictionary<string, string> Users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -109,6 +113,15 @@ namespace GstApiServer
         public void AddUser(string userName, string gstin)
         {
             lock (Sync) Users[userName] = gstin;
+        }
+
+        /// <summary>
+        /// An ASP registered with the GSP: its id, account password, the AES key (Base64) the
+        /// session key is sent under (AspPassword in the client setting) and its API balance.
+        /// </summary>
+        public void AddAsp(string aspId, string accountPassword, string passwordKeyB64, decimal apiBalance)
+        {
+            lock (Sync) Asps[aspId] = new Asp { Id = aspId, AccountPassword = accountPassword, PasswordKey = passwordKeyB64, Balance = apiBalance, BalanceExp = DateTime.Today.AddYears(1) };
         }
 
         /// <summary>The last OTP sent to the user name (auth) or to the GSTIN (EVC).</summary>
@@ -192,6 +205,7 @@ namespace GstApiServer
             if (action == "" && jBody?["action"] != null) action = ((string)jBody["action"]).ToUpper();
 
             var segs = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (segs.Length >= 1 && segs[0] == "taxpayerapi") CountAspTxn(req, action);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "authenticate")
                 return Authenticate(req, action, jBody);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "returns")
@@ -201,6 +215,8 @@ namespace GstApiServer
             }
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers")
                 return LedgerCall(req, action);
+            if (segs.Length >= 3 && segs[0] == "aspapi" && segs[2] != "downloadgstrfile")
+                return AspUtil(req, String.Join("/", segs.Skip(2)), jBody, body);
             if (segs.Length >= 3 && segs[0] == "aspapi" && segs[2] == "downloadgstrfile")
             {
                 SessionOf(req.Headers["username"], req.Headers["auth-token"]);
@@ -653,6 +669,111 @@ namespace GstApiServer
             return gz.ToArray();
         }
 
+        #region GSP utility services
+        private void CountAspTxn(HttpListenerRequest req, string action)
+        {
+            string aspId = req.Headers["aspid"];
+            lock (Sync)
+            {
+                if (String.IsNullOrEmpty(aspId) || !Asps.TryGetValue(aspId, out var asp)) return;
+                asp.Balance -= 1;
+                AspTxns.Add(new JObject { ["AspId"] = asp.Id, ["TxnID"] = req.Headers["txn"], ["Gstin"] = req.Headers["gstin"] ?? req.QueryString["gstin"], ["ApiAction"] = action, ["TxnDateTime"] = DateTime.Now, ["TxnCount"] = 1 });
+            }
+        }
+
+        private Reply AspUtil(HttpListenerRequest req, string service, JObject jBody, string body)
+        {
+            Asp asp;
+            lock (Sync) Asps.TryGetValue(req.Headers["aspid"] ?? "", out asp);
+            if (asp == null) throw new PortalError(401, "ASP401", "ASP id not registered");
+            switch (service)
+            {
+                case "getkey":
+                    {
+                        if (asp.Cert == null) throw new PortalError(400, "ASP402", "ASP certificate not registered");
+                        string ts = (string)jBody?["timestamp"] ?? "";
+                        byte[] sig;
+                        try { sig = Convert.FromBase64String((string)jBody?["signed_content"] ?? ""); }
+                        catch { throw new PortalError(400, "ASP403", "Invalid signature"); }
+                        var rsa = (RSA)asp.Cert.PublicKey.Key;
+                        if (!rsa.VerifyData(Encoding.UTF8.GetBytes(asp.Id + ts), sig, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1))
+                            throw new PortalError(400, "ASP403", "Invalid signature");
+                        byte[] ek = RandomKey();
+                        lock (Sync)
+                        {
+                            asp.SessionId = Guid.NewGuid().ToString("N");
+                            asp.Ek = ek;
+                            asp.SessionExp = DateTime.Now.AddMinutes(360);
+                        }
+                        return Ok(new JObject
+                        {
+                            ["status_cd"] = "1",
+                            ["enc_key"] = Convert.ToBase64String(Aes(ek, Convert.FromBase64String(asp.PasswordKey), true)),
+                            ["session_id"] = asp.SessionId,
+                            ["validity_min"] = 360,
+                            ["txn"] = req.Headers["txn"]
+                        });
+                    }
+                case "setasppubcer":
+                    {
+                        RequireAspSecret(req, asp);
+                        var der = Convert.FromBase64String(JToken.Parse(body).ToString());
+                        lock (Sync) asp.Cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(der);
+                        return Ok(new JObject { ["status_cd"] = "1" });
+                    }
+                case "getapisetting":
+                    return Ok(new JObject
+                    {
+                        ["ASPName"] = "GSTAPI_STANDIN",
+                        ["IsActive"] = true,
+                        ["IsDefault"] = true,
+                        ["AspWebsite"] = "127.0.0.1",
+                        ["UrlAuth"] = UrlAuth,
+                        ["AuthVer"] = "0.2",
+                        ["UrlReturn"] = UrlReturn,
+                        ["ReturnVer"] = "0.3",
+                        ["UrlLedger"] = UrlLedger,
+                        ["LedgerVer"] = "0.3",
+                        ["UrlAspUtil"] = UrlAspUtil
+                    });
+                case "getapibalance":
+                    RequireAspSecret(req, asp);
+                    lock (Sync) return Ok(new JObject { ["ApiBal"] = asp.Balance, ["ApiBalExpDt"] = asp.BalanceExp });
+                case "getemailfwdotp":
+                    {
+                        string key = req.Headers["gstin"] ?? "";
+                        string otp = OtpFor(key);
+                        if (otp == null) throw new PortalError(200, "ASP404", "No forwarded OTP mail for " + key);
+                        return new Reply { Status = 200, Body = otp };
+                    }
+                case "apitxn/dailytxn":
+                    {
+                        DateTime day = ParseDate(req.QueryString["TxnDate"] ?? "");
+                        lock (Sync)
+                            return Ok(new JObject { ["TxnList"] = new JArray(AspTxns.Where(t => (string)t["AspId"] == asp.Id && ((DateTime)t["TxnDateTime"]).Date == day)) });
+                    }
+                case "apitxn/dailysummary":
+                case "apitxn/monthlysummary":
+                    {
+                        DateTime from = ParseDate(req.QueryString["FromDate"] ?? ""), to = ParseDate(req.QueryString["ToDate"] ?? "");
+                        bool monthly = service.EndsWith("monthlysummary");
+                        lock (Sync)
+                        {
+                            var groups = AspTxns.Where(t => (string)t["AspId"] == asp.Id && ((DateTime)t["TxnDateTime"]).Date >= from && ((DateTime)t["TxnDateTime"]).Date <= to)
+                                .GroupBy(t => new { Gstin = (string)t["Gstin"], Day = monthly ? new DateTime(((DateTime)t["TxnDateTime"]).Year, ((DateTime)t["TxnDateTime"]).Month, 1) : ((DateTime)t["TxnDateTime"]).Date });
+                            return Ok(new JObject { ["TxnList"] = new JArray(groups.Select(g => new JObject { ["Gstin"] = g.Key.Gstin, ["TxnDateTime"] = g.Key.Day, ["TxnCount"] = g.Count() })) });
+                        }
+                    }
+            }
+            throw new PortalError(404, "RES404", "Resource /aspapi/v1.0/" + service + " not Found");
+        }
+
+        private static void RequireAspSecret(HttpListenerRequest req, Asp asp)
+        {
+            if (req.Headers["asp-secret"] != asp.AccountPassword) throw new PortalError(401, "ASP401", "Invalid ASP password");
+        }
+        #endregion
+
         #region Ledgers and public
         private Reply LedgerCall(HttpListenerRequest req, string action)
         {
@@ -788,6 +909,15 @@ namespace GstApiServer
             public int Status;
             public string Body;
             public byte[] Bytes;
+        }
+
+        private class Asp
+        {
+            public string Id, AccountPassword, PasswordKey, SessionId;
+            public decimal Balance;
+            public DateTime BalanceExp, SessionExp;
+            public byte[] Ek;
+            public System.Security.Cryptography.X509Certificates.X509Certificate2 Cert;
         }
 
         private class LargeDownload

@@ -222,6 +222,41 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task GspSession_IsOpenedWithTheDscBeforeTheFirstCall()
+        {
+            string aspKey = TPCrypto.GenAesKey();
+            Server.AddAsp("ASPTEST0001", "asp-secret", aspKey, 1000);
+            byte[] pfx = Convert.FromBase64String(TestDsc.PfxBase64);
+            byte[] cer = new System.Security.Cryptography.X509Certificates.X509Certificate2(pfx, TestDsc.Password).Export(System.Security.Cryptography.X509Certificates.X509ContentType.Cert);
+            string cerFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t010_" + Guid.NewGuid().ToString("N") + ".cer");
+            System.IO.File.WriteAllBytes(cerFile, cer);
+            var session = NewSession();
+            session.ApiSetting.AspUserId = "ASPTEST0001";
+            session.ApiSetting.AspAccountPassword = "asp-secret";
+            session.ApiSetting.AspPassword = aspKey;
+            bool renewed = false;
+            session.RefreshSessionCompleted += (s, e) => renewed = true;
+            try
+            {
+                Assert.True((await GspAPI.SetAspPublicCertAsync(session, cerFile)).IsSuccess);
+            }
+            finally
+            {
+                System.IO.File.Delete(cerFile);
+            }
+            session.ApiSetting.AspDscPfx = pfx;
+            session.ApiSetting.AspDscPassword = TestDsc.Password;
+
+            var otpResp = await AuthAPI.GetOTPAsync(session);
+
+            Assert.True(otpResp.IsSuccess, otpResp.TxnOutcome);
+            Assert.True(renewed);
+            Assert.False(string.IsNullOrEmpty(session.ApiSetting.AspSessionID));
+            Assert.Equal(32, Convert.FromBase64String(session.ApiSetting.AspEK).Length);
+            Assert.True(session.ApiSetting.AspSessionExp > DateTime.Now.AddMinutes(300));
+        }
+
+        [Fact]
         public async Task CancelFlag_StopsTheCallBeforeAnyRequest()
         {
             var session = NewSession();
