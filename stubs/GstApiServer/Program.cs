@@ -1,5 +1,6 @@
 // Stand-in for the GST portal and the GSP (ASP) API that EvviTo.API calls: starts the server on
-// 127.0.0.1 and prints the addresses and the public key to put in the API setting.
+// 127.0.0.1 with the portal users given as user=GSTIN, and prints the addresses and the public
+// key to put in the API setting.
 using System;
 
 namespace GstApiServer
@@ -8,9 +9,15 @@ namespace GstApiServer
     {
         public static void Main(string[] args)
         {
-            int port = args.Length > 0 ? int.Parse(args[0]) : 0;
+            // Arguments: [port] [portaluser=GSTIN ...]
+            int port = args.Length > 0 && !args[0].Contains("=") ? int.Parse(args[0]) : 0;
             using (var server = new GstPortalServer(port))
             {
+                foreach (var arg in args)
+                {
+                    var kv = arg.Split('=');
+                    if (kv.Length == 2) server.AddUser(kv[0], kv[1]);
+                }
                 server.Start();
                 Console.WriteLine("GST API stand-in on " + server.BaseUrl);
                 Console.WriteLine("UrlAuth   = " + server.UrlAuth);
