@@ -60,6 +60,8 @@ namespace GstApiServer
         private readonly Dictionary<string, Asp> Asps = new Dictionary<string, Asp>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Taxpayer API calls made through an ASP: (ASP id, txn, GSTIN, action, time).</summary>
         private readonly List<JObject> AspTxns = new List<JObject>();
+        /// <summary>Filing preferences by GSTIN|FY: quarter -> preference.</summary>
+        private readonly Dictionary<string, SortedDictionary<string, string>> Prefs = new Dictionary<string, SortedDictionary<string, string>>();
         /// <summary>Portal users: user name -> GSTIN.</summary>
         private readonly Dictionary<string, string> Users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -400,6 +402,16 @@ namespace GstApiServer
                             Returns[key]["__state"] = action;
                         }
                         return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
+                    }
+                case "SAVEPREF":
+                    {
+                        string fy = (string)jPayload["fy"] ?? "";
+                        lock (Sync)
+                        {
+                            if (!Prefs.TryGetValue(gstin + "|" + fy, out var pref)) Prefs[gstin + "|" + fy] = pref = new SortedDictionary<string, string>();
+                            pref[(string)jPayload["quarter"] ?? ""] = (string)jPayload["preference"] ?? "";
+                        }
+                        return EncryptedOk(s, NewReference(gstin, "PREFERENCE", fy, action, "P"));
                     }
                 case "RETFILE":
                     return EncryptedOk(s, FileReturn(s, gstin, form, period, key, jBody));
@@ -811,7 +823,18 @@ namespace GstApiServer
 
         private Reply PublicReturns(System.Collections.Specialized.NameValueCollection q, string action)
         {
-            string gstin = q["gstin"];
+            string gstin = q["searchgstin"] ?? q["gstin"];
+            if (action == "GETPREF")
+            {
+                var resp = new JArray();
+                lock (Sync)
+                {
+                    if (Prefs.TryGetValue(gstin + "|" + q["fy"], out var pref))
+                        foreach (var kv in pref) resp.Add(new JObject { ["quarter"] = kv.Key, ["preference"] = kv.Value });
+                }
+                if (resp.Count == 0) throw new PortalError(200, "RT9002", "No preference found for " + gstin + " and " + q["fy"]);
+                return Ok(new JObject { ["response"] = resp });
+            }
             if (action != "RETTRACK") throw new PortalError(400, "RT9000", "Invalid action " + action);
             var list = new JArray();
             lock (Sync)
