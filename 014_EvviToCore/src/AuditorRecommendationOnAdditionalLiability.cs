@@ -14,6 +14,73 @@ namespace EvviTo.Core
 
         public partial class AuditorRecommendationOnAdditionalLiability : System.ComponentModel.INotifyPropertyChanged
         {
+            private double? zuo;
+            private double? zup;
+            private double? zuq;
+            private double? zur;
+            private double? zus;
+            private double? zsr;
+            private double? zut;
+            private double? zuu;
+            private double? zuv;
+            private double? zuw;
+            private double? zux;
+            private double? zuy;
+            private double? zuz;
+            private double? zva;
+            private double? zvb;
+            private double? zss;
+            private double? zvc;
+            private double? zst;
+            private double? zsu;
+            private double? zsv;
+            private double? zsw;
+            private double? zsx;
+            private double? zsy;
+            private double? zsz;
+            private double? zta;
+            private double? ztb;
+            private double? ztc;
+            private double? ztd;
+            private double? zso;
+            private double? zte;
+            private double? ztf;
+            private double? ztg;
+            private double? zth;
+            private double? zti;
+            private double? ztj;
+            private double? ztk;
+            private double? ztl;
+            private double? ztm;
+            private double? ztn;
+            private double? zto;
+            private double? ztp;
+            private double? ztq;
+            private double? ztr;
+            private double? zts;
+            private double? ztt;
+            private double? ztu;
+            private double? ztv;
+            private double? zsp;
+            private double? ztw;
+            private double? ztx;
+            private double? zty;
+            private double? ztz;
+            private double? zua;
+            private double? zub;
+            private double? zuc;
+            private double? zud;
+            private double? zue;
+            private double? zuf;
+            private double? zug;
+            private double? zuh;
+            private double? zsq;
+            private double? zui;
+            private double? zuj;
+            private double? zuk;
+            private double? zul;
+            private double? zum;
+            private double? zun;
 
             /// <summary>
             /// Every amount in this class follows the same pattern: a nullable double backing

@@ -18,6 +18,34 @@ namespace EvviTo.Core
 
         public partial class ExportInvAmedment : INotifyPropertyChanged
         {
+            private double? qee;
+            private int qef;
+            private string qeg;
+            private int qeh;
+            private string qei;
+            private int qej;
+            private DateTime? qek;
+            private int qel;
+            private double? qem;
+            private int qen;
+            private double? qeo;
+            private int qep;
+            private double? qeq;
+            private int qer;
+            private double? qes;
+            private int qet;
+            private int qdz;
+            private double? qeu;
+            private int qev;
+            private double? qew;
+            private string qex;
+            private string qey;
+            private int qez;
+            [NonSerialized] private PropertyChangedEventHandler qfa;
+            private string qea;
+            private int qeb;
+            private DateTime? qec;
+            private int qed;
             /// <summary>
             /// Validation flags are NotMapped, so they are never written to the database. A row
             /// loaded from the store starts with every flag at 0 and must be validated again.

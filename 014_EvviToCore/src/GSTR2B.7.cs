@@ -11,6 +11,12 @@ namespace EvviTo.Core
 
         public partial class DocEcomaData : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler skl;
+            private double? skg;
+            private double? skh;
+            private double? ski;
+            private double? skj;
+            private string skk;
             #region Properties
             /// <summary>
             /// DefaultValue is metadata for designers and serializers only. It never assigns the

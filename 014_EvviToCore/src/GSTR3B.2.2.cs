@@ -10,6 +10,65 @@ namespace EvviTo.Core
     {
         public partial class EstimateTaxCalculation : INotifyPropertyChanged
         {
+            private double? vgc;
+            private double? vgd;
+            private double? vge;
+            private double? vgf;
+            private double? vgg;
+            private double? vgh;
+            private double? vgi;
+            private double? vgj;
+            private double? vgk;
+            private double? vgl;
+            private double? vfv;
+            private double? vgm;
+            private double? vgn;
+            private double? vgo;
+            private double? vgp;
+            private double? vgq;
+            private double? vgr;
+            private double? vgs;
+            private double? vgt;
+            private double? vgu;
+            private double? vgv;
+            private double? vgw;
+            private double? vgx;
+            private double? vgy;
+            private double? vgz;
+            private double? vha;
+            private double? vfw;
+            private double? vhb;
+            private double? vhc;
+            private double? vhd;
+            private double? vhe;
+            private double? vhf;
+            private double? vhg;
+            private double? vhh;
+            private double? vhi;
+            private double? vhj;
+            private double? vfx;
+            private double? vhk;
+            private double? vhl;
+            private double? vhm;
+            private double? vhn;
+            private double? vho;
+            private double vhp;
+            private double vhq;
+            private double vhr;
+            private double vhs;
+            private double? vfy;
+            private double vht;
+            private double vhu;
+            private double vhv;
+            private double vhw;
+            private double vhx;
+            private double vhy;
+            private double vhz;
+            private double via;
+            [NonSerialized] private PropertyChangedEventHandler vib;
+            private double? vfz;
+            private double? vga;
+            private double? vgb;
             /// <summary>
             /// Every mapped amount below is a nullable double. Null means no value was entered,
             /// which is different from 0. A column left null stays null in the database instead of

@@ -16,6 +16,7 @@ namespace EvviTo.Core
 
         public partial class B2BARejInv : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler uyf;
             #region Properties
 
             /// <summary>

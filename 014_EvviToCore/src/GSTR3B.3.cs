@@ -10,6 +10,25 @@ namespace EvviTo.Core
     {
             public partial class EcomaRejInv : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler vak;
+            private int uzs;
+            private int uzt;
+            private double? uzu;
+            private double? uzv;
+            private double? uzw;
+            private double? uzx;
+            private double? uzy;
+            private string uzz;
+            private string vaa;
+            private string vab;
+            private string vac;
+            private string vad;
+            private string vae;
+            private string vaf;
+            private string vag;
+            private DateTime? vah;
+            private string vai;
+            private DateTime? vaj;
             #region Properties
             /// <summary>
             /// Each property raises PropertyChanged with its own name taken from nameof, so

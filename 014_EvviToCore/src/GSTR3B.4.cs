@@ -11,6 +11,39 @@ namespace EvviTo.Core
     {
         public partial class ITCCashBalanceDetails : INotifyPropertyChanged
         {
+            private double? vdw;
+            private double? vdx;
+            private double? vdy;
+            private double? vdz;
+            private double? vea;
+            private double? veb;
+            private double? vec;
+            private double? ved;
+            private double? vee;
+            [NonSerialized] private PropertyChangedEventHandler vey;
+            private double? vef;
+            private double? veg;
+            private double? veh;
+            private double? vei;
+            private double? vej;
+            private double? vek;
+            private double? vel;
+            private double? vem;
+            private double? ven;
+            private double? veo;
+            private double? vep;
+            private double? veq;
+            private double? ver;
+            private double? ves;
+            private double? vet;
+            private double? veu;
+            private double? vev;
+            private double? vew;
+            private double? vex;
+            private double? vds;
+            private double? vdt;
+            private double? vdu;
+            private double? vdv;
             /// <summary>
             /// The subscribe and unsubscribe accessors route every handler through the single
             /// delegate field that OnPropertyChanged invokes. Anything that raises change

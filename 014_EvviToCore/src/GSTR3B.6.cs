@@ -12,6 +12,31 @@ namespace EvviTo.Core
         #region 3.1 and 3.2 GSTR TABLE
         public partial class Gstr3BAutoPopulationDtls : INotifyPropertyChanged
         {
+            private ObservableCollection<Gstr3BAutoDetailsEligibleItcReversedOther> vja;
+            [NonSerialized] private PropertyChangedEventHandler vjb;
+            private int vid;
+            private string vie;
+            private string vif;
+            private Nullable<DateTime> vig;
+            private Nullable<DateTime> vih;
+            private Nullable<DateTime> vii;
+            private ObservableCollection<Gstr3BAutoOutSupplyAndInSupplyLiableToRevCharge> vij;
+            private ObservableCollection<Gstr3BAutoInterStateSupplyUnReg> vik;
+            private ObservableCollection<Gstr3BAutoInterStateSupplyComposition> vil;
+            private ObservableCollection<Gstr3BAutoInterStateSupplyUIN> vim;
+            private ObservableCollection<Gstr3BAutoEligibleITC> vin;
+            private ObservableCollection<Gstr3BAutoDetailsOfOutSupplyOtherThanZeroNilExempt> vio;
+            private ObservableCollection<Gstr3BAutoDetailsOfZeroRated> vip;
+            private ObservableCollection<Gstr3BAutoDetailsOfNilRatedExempted> viq;
+            private ObservableCollection<Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge> vir;
+            private ObservableCollection<Gstr3BAutoDetailsOfNonGstOutSupply> vis;
+            private ObservableCollection<Gstr3BAutoDetailsOfInterStateSupplyUnReg> vit;
+            private ObservableCollection<Gstr3BAutoDetailsOfInterStateSupplyComposition> viu;
+            private ObservableCollection<Gstr3BAutoDetailsOfInterStateSupplyUIN> viv;
+            private ObservableCollection<Gstr3BAutoDetailsEligibleItcImportOfGoods> viw;
+            private ObservableCollection<Gstr3BAutoDetailsEligibleItcInSupplyLiableToRevCharge> vix;
+            private ObservableCollection<Gstr3BAutoDetailsEligibleItcInSupplyISD> viy;
+            private ObservableCollection<Gstr3BAutoDetailsEligibleItcAllOtherItc> viz;
             #region Raw auto populated tang from Gstr1
             //////////////////// outward supply liable to reverse charge (3.1a,3.1b, 3.1c and 3.1d)
             [Table("FormGstr3bAutoOutSupplyAndInSupplyLiableToRevCharge")]

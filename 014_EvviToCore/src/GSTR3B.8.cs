@@ -13,6 +13,16 @@ namespace EvviTo.Core
         {
             public partial class Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge : INotifyPropertyChanged
             {
+                private double? vlu;
+                private double? vlv;
+                private double? vlw;
+                private double? vlx;
+                [NonSerialized] private PropertyChangedEventHandler vly;
+                private int vlp;
+                private int vlq;
+                private string vlr;
+                private string vls;
+                private double? vlt;
                 /// <summary>
                 /// The key is usually assigned by the store on insert. Raising the change here lets
                 /// bound views pick up the new Id after a save.

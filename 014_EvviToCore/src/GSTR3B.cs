@@ -8,6 +8,59 @@ namespace EvviTo.Core
 
     public partial class GSTR3B : INotifyPropertyChanged
     {
+        [NonSerialized] private PropertyChangedEventHandler uxm;
+        private double? uvp;
+        private double? uvq;
+        private double? uvr;
+        private double? uvs;
+        private double? uvk;
+        private double? uvt;
+        private double? uvu;
+        private double? uvv;
+        private double? uvw;
+        private double? uvx;
+        private double? uvy;
+        private double? uvz;
+        private double? uwa;
+        private double? uwb;
+        private double? uwc;
+        private double? uvl;
+        private double? uwd;
+        private double? uwe;
+        private double? uwf;
+        private double? uwg;
+        private double? uwh;
+        private double? uwi;
+        private double? uwj;
+        private double? uwk;
+        private double? uwl;
+        private double? uvm;
+        private double? uwm;
+        private double? uwn;
+        private double? uwo;
+        private double? uwp;
+        private double? uwq;
+        private double? uwr;
+        private double? uws;
+        private double? uwt;
+        private double? uwu;
+        private double? uwv;
+        private double? uvn;
+        private double? uww;
+        private double? uwx;
+        private double? uwy;
+        private double? uwz;
+        private double? uxa;
+        private double? uxb;
+        private ObservableCollection<InterUnregisteredDetail> uxc;
+        private ObservableCollection<Form3BOffsetLiabilityPanelModel> uxd;
+        private ObservableCollection<ITCCashBalanceDetails> uxe;
+        private double? uvo;
+        private ObservableCollection<B2BARejInv> uxh;
+        private ObservableCollection<CDNRRejDetail> uxi;
+        private ObservableCollection<CDNRARejDetail> uxj;
+        private ObservableCollection<EcomaRejInv> uxk;
+        private ObservableCollection<Gstr3BPastLiabilityBreakup> uxl;
 
         [DefaultValue(0)]
         public double? NetIGSTAmt

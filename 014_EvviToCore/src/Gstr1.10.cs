@@ -17,6 +17,11 @@ namespace EvviTo.Core
 
         public partial class HsnB2CSummaryDetail : INotifyPropertyChanged
         {
+            private int qiq;
+            [NonSerialized] private PropertyChangedEventHandler qir;
+            private Nullable<double> qin;
+            private string qio;
+            private string qip;
 
             #region TotalAmount
 

@@ -9,6 +9,18 @@ namespace EvviTo.Core
     {
         public partial class DBSupEcoSec9Of5Detail: INotifyPropertyChanged
         {
+            private byte qpf;
+            private string qpg;
+            private string qph;
+            private int qpi;
+            private byte qpj;
+            private string qpk;
+            private string qpl;
+            private double? qpb;
+            [NonSerialized] private PropertyChangedEventHandler qpm;
+            private byte qpc;
+            private int qpd;
+            private double? qpe;
             /// <summary>
             /// DefaultValue only informs designers and serializers. It does not assign anything, so
             /// this amount starts as null until set.

@@ -10,6 +10,9 @@ namespace EvviTo.Core
     {
         public partial class DBSupEcoASec52Detail : INotifyPropertyChanged
         {
+            private string qto;
+            private int qtp;
+            [NonSerialized] private PropertyChangedEventHandler qtq;
             #region 
             /// <summary>
             /// Only the month value is stored here. The validation flag below is excluded from the

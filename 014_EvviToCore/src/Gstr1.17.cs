@@ -11,6 +11,29 @@ namespace EvviTo.Core
     {
         public partial class DBEcomUrpToCDetail : INotifyPropertyChanged
         {
+            private byte raj;
+            private int rak;
+            private double? ral;
+            private byte ram;
+            private int ran;
+            private double? rao;
+            private byte rap;
+            private int raq;
+            private double? raf;
+            private double? rar;
+            private byte ras;
+            private string rat;
+            private string rau;
+            private int rav;
+            private byte raw;
+            private string rax;
+            private string ray;
+            private string raz;
+            private int rba;
+            [NonSerialized] private PropertyChangedEventHandler rbb;
+            private byte rag;
+            private int rah;
+            private double? rai;
             /// <summary>
             /// DefaultValue is metadata only and does not set the field, so this stays null until
             /// assigned; null and 0 are different values here.

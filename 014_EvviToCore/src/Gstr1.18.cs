@@ -9,6 +9,21 @@ namespace EvviTo.Core
     {
         public partial class DBEcomB2caDetail : INotifyPropertyChanged
         {
+            private int rfb;
+            private double? rfc;
+            private byte rfd;
+            private string rfe;
+            private string rff;
+            private int rfg;
+            private double? rew;
+            private byte rfh;
+            private string rfi;
+            private string rfj;
+            [NonSerialized] private PropertyChangedEventHandler rfk;
+            private byte rex;
+            private int rey;
+            private double? rez;
+            private byte rfa;
             /// <summary>
             /// DefaultValue(0) only annotates the property for designers and serializers; it does
             /// not set the field, so a new record still reads null here until something assigns it.

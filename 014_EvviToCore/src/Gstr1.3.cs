@@ -13,6 +13,7 @@ namespace EvviTo.Core
 
         public partial class B2BAInv : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler pmo;
             /// <summary>
             /// Subscriptions are kept in the delegate that OnPropertyChanged reads, so handlers
             /// added here are the ones raised on change.

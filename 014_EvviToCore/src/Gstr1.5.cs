@@ -10,6 +10,77 @@ namespace EvviTo.Core
 	{
 		public partial class CreditDebitRegistredDealer : INotifyPropertyChanged
 		{
+		    private byte puv;
+		    private byte psu;
+		    private string puw;
+		    private string pux;
+		    private int puy;
+		    private string puz;
+		    private string pva;
+		    private DateTime? pvb;
+		    private int psv;
+		    private string pvc;
+		    private string pvd;
+		    private string pve;
+		    private byte pvf;
+		    private string pvg;
+		    private string pvh;
+		    [NonSerialized] private PropertyChangedEventHandler pvi;
+		    private DateTime? psw;
+		    private byte psx;
+		    private int psy;
+		    private string psq;
+		    private string psz;
+		    private int pta;
+		    private string ptb;
+		    private int ptc;
+		    private string ptd;
+		    private byte pte;
+		    private int ptf;
+		    private DateTime? ptg;
+		    private byte pth;
+		    private int pti;
+		    private string ptj;
+		    private byte ptk;
+		    private int ptl;
+		    private string ptm;
+		    private int ptn;
+		    private byte psr;
+		    private int pto;
+		    private string ptp;
+		    private byte ptq;
+		    private int ptr;
+		    private string pts;
+		    private double? ptt;
+		    private byte ptu;
+		    private int ptv;
+		    private double? ptw;
+		    private byte ptx;
+		    private int pss;
+		    private int pty;
+		    private int? ptz;
+		    private double? pua;
+		    private byte pub;
+		    private int puc;
+		    private double? pud;
+		    private byte pue;
+		    private int puf;
+		    private double? pug;
+		    private byte puh;
+		    private string pst;
+		    private int pui;
+		    private double? puj;
+		    private byte puk;
+		    private int pul;
+		    private double? pum;
+		    private byte pun;
+		    private int puo;
+		    private double? pup;
+		    private byte puq;
+		    private int pur;
+		    private string pus;
+		    private string put;
+		    private double? puu;
 			public string NoteType
 			{
 				get

@@ -9,6 +9,7 @@ namespace EvviTo.Core
     {
         public partial class CreditDebitRegistredDealerAmendment : System.ComponentModel.INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler pxs;
             /// <summary>
             /// The event has custom add and remove accessors that store handlers in pxs.
             /// OnPropertyChanged reads that same field, so subscribing and raising must keep using

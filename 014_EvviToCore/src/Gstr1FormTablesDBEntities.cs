@@ -12,6 +12,56 @@ namespace EvviTo.Core
         #region 4.E-Commerce UR to B Tab
         public partial class DBEcomUrpToBDetail : INotifyPropertyChanged
         {
+            private int qxx;
+            private byte qxy;
+            private string qxz;
+            private byte qya;
+            private int qyb;
+            private string qyc;
+            private byte qyd;
+            private int qye;
+            private string qyf;
+            private byte qyg;
+            private int qxt;
+            private int qyh;
+            private DateTime? qyi;
+            private byte qyj;
+            private int qyk;
+            private string qyl;
+            private byte qym;
+            private int qyn;
+            private string qyo;
+            private int? qyp;
+            private double? qyq;
+            private byte qyr;
+            private int qys;
+            private double? qyt;
+            private byte qyu;
+            private string qxu;
+            private int qyv;
+            private double? qyw;
+            private byte qyx;
+            private int qyy;
+            private double? qyz;
+            private byte qza;
+            private int qzb;
+            private double? qzc;
+            private byte qzd;
+            private string qxv;
+            private int qze;
+            private double? qzf;
+            private byte qzg;
+            private int qzh;
+            private double? qzi;
+            private byte qzj;
+            private string qzk;
+            private string qzl;
+            private int qzm;
+            private byte qzn;
+            private string qzo;
+            private string qzp;
+            private double? qxw;
+            [NonSerialized] private PropertyChangedEventHandler qzq;
            
             /// <summary>
             /// Members marked NotMapped are left out of the Entity Framework model. They are never

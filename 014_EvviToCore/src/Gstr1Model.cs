@@ -11,6 +11,17 @@ namespace EvviTo.Core
 
         public partial class B2BInv : INotifyPropertyChanged
         {
+            private string pkd;
+            private int pke;
+            private string pkf;
+            private string pkg;
+            private DateTime? pkh;
+            private string pki;
+            private string pkj;
+            private string pkk;
+            private byte pkl;
+            private string pkm;
+            private string pkn;
             public string ErrorCode
             {
                 get { return pkd; }

@@ -9,6 +9,11 @@ namespace EvviTo.Core
     {
         public partial class B2BInv : INotifyPropertyChanged
         {
+            private double? tql;
+            private string tqm;
+            private string tqn;
+            private DateTime? tqo;
+            [NonSerialized] private PropertyChangedEventHandler tqp;
             /// <summary>
             /// The [DefaultValue(0)] attribute is only metadata for designers and serializers. It
             /// never assigns a value, so this property reads null until something sets it, and the

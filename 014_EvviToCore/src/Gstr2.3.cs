@@ -15,6 +15,16 @@ namespace EvviTo.Core
 
         public partial class ImpgDetail: INotifyPropertyChanged
         {
+            private Nullable<System.DateTime> tva;
+            private Nullable<double> tvb;
+            private Nullable<double> tvc;
+            private Nullable<double> tvd;
+            private string tve;
+            private string tuw;
+            private Nullable<System.DateTime> tux;
+            private string tuy;
+            private string tuz;
+            [NonSerialized] private PropertyChangedEventHandler tvf;
             /// <summary>
             /// Every setter in this file follows one pattern: compare with the stored value, and
             /// only if it differs, store it and raise PropertyChanged. Assigning the same value

@@ -13,6 +13,13 @@ namespace EvviTo.Core
      {
         public partial class CreditDebit : INotifyPropertyChanged
         {
+            private string tzd;
+            private string tze;
+            private string tzf;
+            private DateTime? tzg;
+            [NonSerialized] private PropertyChangedEventHandler tzh;
+            private string tzb;
+            private string tzc;
 
             /// <summary>
             /// Subscriptions are stored in the tzh delegate field, so OnPropertyChanged raises

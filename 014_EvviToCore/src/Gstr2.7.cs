@@ -11,6 +11,16 @@ namespace EvviTo.Core
 
         public partial class TaxPaid : INotifyPropertyChanged
         {
+            private string udr;
+            private double? uds;
+            private string udt;
+            private string udu;
+            [NonSerialized] private PropertyChangedEventHandler udv;
+            private double? udm;
+            private double? udn;
+            private double? udo;
+            private double? udp;
+            private double? udq;
             /// <summary>
             /// DefaultValue is metadata for designers and serializers only. It does not set the
             /// backing value, so Rate reads as null until something assigns it.

@@ -12,6 +12,7 @@ public partial class Gstr2B : INotifyPropertyChanged
 
     public partial class CpItcReversalB2bRejSummy : INotifyPropertyChanged
     {
+        [NonSerialized] private PropertyChangedEventHandler ssi;
         public virtual void OnPropertyChanged(string propertyName)
         {
             // The handler is copied to a local first so a subscriber removed on another thread

@@ -12,6 +12,43 @@ namespace EvviTo.Core
     {
         public partial class DocCdnrRejData : INotifyPropertyChanged
         {
+            private string tbe;
+            private string tbf;
+            private string tbg;
+            private string tbh;
+            private DateTime? tbi;
+            private double? tbj;
+            private string tbk;
+            private string tbl;
+            private int taz;
+            private string tbm;
+            private string tbn;
+            private double? tbo;
+            private int tbp;
+            private double? tbq;
+            private double? tbr;
+            private double? tbs;
+            private double? tbt;
+            private double? tbu;
+            private double? tbv;
+            private byte tbw;
+            private double? tbx;
+            private string tby;
+            private string tbz;
+            private int tba;
+            private string tca;
+            private DateTime? tcb;
+            private string tcc;
+            private string tcd;
+            private double? tce;
+            private double? tcf;
+            private double? tcg;
+            private double? tch;
+            private string tbb;
+            private string tci;
+            [NonSerialized] private PropertyChangedEventHandler tcj;
+            private string tbc;
+            private DateTime? tbd;
             /// <summary>
             /// Id is the key Entity Framework uses to track the row. Changing it on an attached
             /// entity changes which row the context believes it holds.

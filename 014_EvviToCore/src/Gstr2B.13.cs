@@ -7,6 +7,19 @@ namespace EvviTo.Core {
     [Table("FormGSTR2B")]
     public partial class Gstr2B : INotifyPropertyChanged {
         public partial class DocEcomRejData : INotifyPropertyChanged {
+            private double? _taxableValue;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private Byte _reconcilationFlag;
+            private double? _TotalAmount;
+            private string _flag;
+            private string _InvoiceSourceType;
+            private string _IRN;
+            private DateTime? _IrnGenDate;
+            private string _ImsStatus;
+            private string _remarks;
             #region Public Properties
 
             /// <summary>

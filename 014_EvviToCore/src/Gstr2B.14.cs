@@ -10,6 +10,27 @@ namespace EvviTo.Core
         #region Property
         public partial class DocItcReversalB2bRejData : INotifyPropertyChanged
         {
+            private double? tkj;
+            private int tkk;
+            private double? tkl;
+            private double? tkm;
+            private double? tkn;
+            private double? tko;
+            private double? tkp;
+            private double? tkq;
+            private DateTime? tkd;
+            private byte tkr;
+            private double? tks;
+            private string tkt;
+            private string tku;
+            private string tkv;
+            private DateTime? tkw;
+            [NonSerialized] private PropertyChangedEventHandler tkx;
+            private double? tke;
+            private string tkf;
+            private string tkg;
+            private string tkh;
+            private string tki;
             #region Attributes
             /// <summary>
             /// Every setter in these rows follows one rule. It returns early when the new value

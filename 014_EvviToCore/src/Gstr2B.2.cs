@@ -8,6 +8,27 @@ namespace EvviTo.Core
 {
     public partial class Gstr2B : INotifyPropertyChanged
     {
+        private ObservableCollection<DocB2bRejData> rtf;
+        private ObservableCollection<DocB2baRejData> rtg;
+        private ObservableCollection<DocCdnrRejData> rth;
+        private ObservableCollection<DocCdnraRejData> rti;
+        private ObservableCollection<DocIsdRejData> rtj;
+        private ObservableCollection<DocIsdaRejData> rtk;
+        private ObservableCollection<DocImpgRejData> rtl;
+        private ObservableCollection<DocImpgSezRejData> rtm;
+        private ObservableCollection<CpItcReversalCdnrRejSummy> rsz;
+        private ObservableCollection<DocEcomRejData> rtn;
+        private ObservableCollection<DocEcomaRejData> rto;
+        private ObservableCollection<DocItcReversalB2bRejData> rtp;
+        private ObservableCollection<DocItcReversalB2baRejData> rtq;
+        private ObservableCollection<DocItcReversalCdnrRejData> rtr;
+        private ObservableCollection<DocItcReversalCdnraRejData> rts;
+        [NonSerialized] private PropertyChangedEventHandler rtt;
+        private ObservableCollection<CpItcReversalCdnraRejSummy> rta;
+        private ObservableCollection<DocItcReversalB2bData> rtb;
+        private ObservableCollection<DocItcReversalB2baData> rtc;
+        private ObservableCollection<DocItcReversalCdnrData> rtd;
+        private ObservableCollection<DocItcReversalCdnraData> rte;
         /// <summary>
         /// The collection properties are virtual so Entity Framework can build proxies that
         /// override them for lazy loading. The guard uses object.Equals, and ObservableCollection

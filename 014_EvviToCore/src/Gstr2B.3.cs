@@ -12,6 +12,7 @@ namespace EvviTo.Core
     {
         public partial class CpIsdSummy : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler rxe;
             /// <summary>
             /// Notification wiring for this part of CpIsdSummy. The backing field rxe is declared
             /// where the rest of this partial class is, and it must keep being the field that

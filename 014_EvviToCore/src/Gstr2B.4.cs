@@ -7,6 +7,12 @@ namespace EvviTo.Core
     {
         public partial class DocB2baData : System.ComponentModel.INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler sbp;
+            private double? sbk;
+            private double? sbl;
+            private double? sbm;
+            private double? sbn;
+            private string sbo;
             /// <summary>
             /// DefaultValue only records 0 as metadata for designers and serializers. It does not
             /// set the backing value, so a new instance still reads null here until something

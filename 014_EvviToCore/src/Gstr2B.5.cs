@@ -9,6 +9,31 @@ namespace EvviTo.Core
     {
         public partial class DocCdnraData : INotifyPropertyChanged
         {
+            private string sdr;
+            private string sds;
+            private double? sdt;
+            private int sdu;
+            private DateTime? sdn;
+            private double? sdv;
+            private double? sdw;
+            private double? sdx;
+            private double? sdy;
+            private double? sdz;
+            private double? sea;
+            private byte seb;
+            private double? sec;
+            private string sed;
+            private string see;
+            private string sef;
+            private double? seg;
+            private double? seh;
+            private double? sei;
+            private double? sej;
+            private string sek;
+            private double? sdo;
+            [NonSerialized] private PropertyChangedEventHandler sel;
+            private string sdp;
+            private string sdq;
             public DateTime? NoteDate
             {
                 get

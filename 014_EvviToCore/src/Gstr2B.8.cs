@@ -17,6 +17,7 @@ namespace EvviTo.Core
     {
         public partial class CpItcReversalB2baSummy : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler smh;
             #region NotifyPropertyChange
 
             /// <summary>

@@ -10,6 +10,9 @@ namespace EvviTo.Core
     {
         public partial class CpIsdaRejSummy : INotifyPropertyChanged
         {
+            private double? sqj;
+            private double? sqk;
+            [NonSerialized] private PropertyChangedEventHandler sql;
             /// <summary>
             /// DefaultValue only describes the default to designers and serializers. It does not
             /// assign the backing field, so TotalSgst reads null until something sets it.

@@ -19,6 +19,25 @@ namespace EvviTo.Core
         /// <summary>Rejected IMPG data</summary>
         public partial class DocImpgRejData : INotifyPropertyChanged
         {
+            private double? tfw;
+            private double? tfx;
+            private double? tfy;
+            private byte tfz;
+            private double? tga;
+            private string tgb;
+            private double tgc;
+            private double tgd;
+            private string tge;
+            private string tgf;
+            private string tgg;
+            private string tgh;
+            private DateTime? tfq;
+            [NonSerialized] private PropertyChangedEventHandler tgi;
+            private string tfr;
+            private string tfs;
+            private string tft;
+            private DateTime? tfu;
+            private string tfv;
             /// <summary>Date of receipt in the GST system</summary>
             public DateTime? ReceivedDateInGstSystem
             {

@@ -9,6 +9,25 @@ namespace EvviTo.Core
         #region b2b table definitions
         public partial class DocItcReversalB2bData : INotifyPropertyChanged
         {
+            private int sun;
+            private double? suo;
+            private double? sup;
+            private double? suq;
+            private string sui;
+            private double? sur;
+            private double? sus;
+            private double? sut;
+            private byte suu;
+            private double? suv;
+            private string suw;
+            private string sux;
+            private string suy;
+            private DateTime? suz;
+            [NonSerialized] private PropertyChangedEventHandler sva;
+            private string suj;
+            private string suk;
+            private string sul;
+            private double? sum;
             public string PlaceOfSupply
             {
                 get

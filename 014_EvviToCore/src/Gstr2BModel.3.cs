@@ -19,6 +19,27 @@ namespace EvviTo.Core
 
         public partial class DocB2bRejData : INotifyPropertyChanged
         {
+            private int sza;
+            private double? szb;
+            private double? szc;
+            private double? szd;
+            private double? sze;
+            private double? szf;
+            private double? szg;
+            private byte szh;
+            private double? szi;
+            private string szj;
+            private string szk;
+            private string szl;
+            private DateTime? szm;
+            private string szn;
+            private string syv;
+            private string szo;
+            [NonSerialized] private PropertyChangedEventHandler szp;
+            private string syw;
+            private string syx;
+            private string syy;
+            private double? syz;
             /// <summary>
             /// Each setter returns early when the value is unchanged, so PropertyChanged fires only
             /// on a real change and bound screens do not refresh for nothing. The string compare is

@@ -10,6 +10,27 @@ namespace EvviTo.Core
     {
         public partial class DocItcReversalCdnrRejData : INotifyPropertyChanged
         {
+            private string tmn;
+            private string tmo;
+            private double? tmp;
+            private int tmq;
+            private DateTime? tmj;
+            private double? tmr;
+            private double? tms;
+            private double? tmt;
+            private double? tmu;
+            private double? tmv;
+            private double? tmw;
+            private byte tmx;
+            private double? tmy;
+            private string tmz;
+            private string tna;
+            private string tnb;
+            private DateTime? tnc;
+            [NonSerialized] private PropertyChangedEventHandler tnd;
+            private double? tmk;
+            private string tml;
+            private string tmm;
             public DateTime? NoteDate
             {
                 get

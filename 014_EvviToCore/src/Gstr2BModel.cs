@@ -8,6 +8,8 @@ namespace EvviTo.Core
     {
         public partial class CpB2baRejSummy : INotifyPropertyChanged
         {
+            private double? soi;
+            [NonSerialized] private PropertyChangedEventHandler soj;
             /// <summary>
             /// DefaultValue only describes the value to designers and serializers; it does not set
             /// the stored total, so an unset TotalCess reads as whatever soi holds.

@@ -14,6 +14,7 @@ namespace EvviTo.Core
         /// </summary>
         public partial class CpB2bSummy : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler rvc;
             /// <summary>
             /// This raises the change notification for the named property using the delegate held
             /// in rvc.

@@ -21,6 +21,18 @@ namespace EvviTo.Core
         /// </summary>
         public partial class B2BInv : INotifyPropertyChanged
         {
+            private double? wko;
+            private int wkp;
+            private double? wkq;
+            private int wkr;
+            private double? wks;
+            private int wkt;
+            private double? wku;
+            private int wkv;
+            private double? wkw;
+            private string wkx;
+            private string wky;
+            [System.NonSerialized] private PropertyChangedEventHandler wkz;
             #region Properties
             /// <summary>
             /// DefaultValue is metadata only and does not initialise the property. An object that

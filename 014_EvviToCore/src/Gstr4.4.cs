@@ -8,6 +8,10 @@ namespace EvviTo.Core
 	{
 		public partial class B2BUrA : INotifyPropertyChanged
 		{
+		    [System.NonSerialized] private PropertyChangedEventHandler wpg;
+		    private double? wpd;
+		    private string wpe;
+		    private string wpf;
 			/// <summary>
 			/// Same nullable-amount rule as the other records: DefaultValue does not assign 0, so a
 			/// new instance holds null here.

@@ -11,6 +11,42 @@ namespace EvviTo.Core
     {
         public partial class CDNurA : System.ComponentModel.INotifyPropertyChanged
         {
+            private string wxr;
+            private int wxs;
+            private System.Nullable<System.DateTime> wxt;
+            private int wxu;
+            private string wxv;
+            private int wxw;
+            private string wxx;
+            private int wxy;
+            [NonSerialized] private PropertyChangedEventHandler wyx;
+            private string wxz;
+            private int wya;
+            private string wyb;
+            private int wyc;
+            private string wyd;
+            private int wye;
+            private System.Nullable<double> wyf;
+            private int wyg;
+            private int wyh;
+            private int wxo;
+            private System.Nullable<double> wyi;
+            private int wyj;
+            private System.Nullable<double> wyk;
+            private int wyl;
+            private System.Nullable<double> wym;
+            private int wyn;
+            private System.Nullable<double> wyo;
+            private int wyp;
+            private System.Nullable<double> wyq;
+            private int wyr;
+            private System.Nullable<double> wys;
+            private System.Nullable<System.DateTime> wxp;
+            private int wyt;
+            private System.Nullable<double> wyu;
+            private string wyv;
+            private string wyw;
+            private int wxq;
             /// <summary>
             /// The handlers are kept in wyx rather than in a field-like event, so OnPropertyChanged
             /// must read wyx. Subscribing and unsubscribing have to go through the same field or

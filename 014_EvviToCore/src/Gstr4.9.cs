@@ -11,6 +11,18 @@ namespace EvviTo.Core
     {
 		public partial class TXOSA : INotifyPropertyChanged
 		{
+		    private int xad;
+		    private double? xae;
+		    private int xaf;
+		    private double? xag;
+		    private string xah;
+		    private string xai;
+		    [NonSerialized] private PropertyChangedEventHandler xaj;
+		    private int wzy;
+		    private double? wzz;
+		    private int xaa;
+		    private double? xab;
+		    private double? xac;
 			/// <summary>
 			/// NotMapped keeps this flag out of the table; it lives only in memory, so a row
 			/// reloaded from the database always starts with 0 here.

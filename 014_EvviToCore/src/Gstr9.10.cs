@@ -7,6 +7,14 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace EvviTo.Core {
     public partial class Gstr9 : INotifyPropertyChanged {
         public partial class TaxPayableAndOffsetLiability : INotifyPropertyChanged {
+            private double? _sgstPenaltyPayable;
+            private double? _sgstPenaltyPaid;
+            private double? _sgstFeesPayable;
+            private double? _sgstFeesPaid;
+            private double? _sgstOtherPayable;
+            private double? _sgstOtherPaid;
+            private double? _sgstTotalPayable;
+            private double? _sgstTotalPaid;
             /// <summary>
             /// DefaultValue is metadata only. It does not set the backing field, so a new instance
             /// still reads null here until something assigns a value.

@@ -12,6 +12,23 @@ namespace EvviTo.Core
         {
             public partial class B2BInvoices : INotifyPropertyChanged
             {
+                private double? abax;
+                private double? abay;
+                private double? abaz;
+                private string abba;
+                private string abbb;
+                private string abbc;
+                private string abbd;
+                private string abbe;
+                private string abau;
+                private string abbf;
+                private double? abbg;
+                private double? abbh;
+                private double? abbi;
+                private double? abbj;
+                [NonSerialized] private PropertyChangedEventHandler abbk;
+                private double? abav;
+                private double? abaw;
                 /// <summary>
                 /// Setters in this class follow one rule. Skip equal values, store the new value,
                 /// then raise PropertyChanged under the property's exact name, which binding code

@@ -14,6 +14,67 @@ namespace EvviTo.Core
 
         public partial class Table4DetailsOfAdvInOutDuringFyTaxPayable : INotifyPropertyChanged
         {
+            private double? aaed;
+            private double? aaee;
+            private double? aaef;
+            private double? aaeg;
+            private double? aaeh;
+            private double? aaei;
+            private double? aaej;
+            private double? aaek;
+            private double? aael;
+            private double? aaem;
+            private double? aaen;
+            private double? aaeo;
+            private double? aaep;
+            private double? aady;
+            private double? aaeq;
+            private double? aaer;
+            private double? aaes;
+            private double? aaet;
+            private double? aaeu;
+            private double? aaev;
+            private double? aaew;
+            private double? aaex;
+            private double? aaey;
+            private double? aaez;
+            private double? aafa;
+            private double? aafb;
+            private double? aafc;
+            private double? aafd;
+            private double? aafe;
+            private double? aaff;
+            private double? aadz;
+            private double? aafg;
+            private double? aafh;
+            private double? aafi;
+            private double? aafj;
+            private double? aafk;
+            private double? aafl;
+            private double? aafm;
+            private double? aafn;
+            private double? aafo;
+            private double? aafp;
+            private double? aafq;
+            private double? aafr;
+            private double? aaea;
+            private double? aafs;
+            private double? aaft;
+            private double? aafu;
+            private double? aafv;
+            private double? aafw;
+            private double? aafx;
+            private double? aafy;
+            private double? aafz;
+            private double? aaga;
+            private double? aagb;
+            private double? aagc;
+            private double? aaeb;
+            private double? aagd;
+            private string aage;
+            private string aagf;
+            [NonSerialized] private PropertyChangedEventHandler aagg;
+            private double? aaec;
 
             /// <summary>
             /// DefaultValue is only metadata read by designers and serializers. It does not

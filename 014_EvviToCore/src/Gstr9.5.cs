@@ -10,6 +10,24 @@ namespace EvviTo.Core
     {
         public partial class Table8OtherItcRelatedInfo : INotifyPropertyChanged
         {
+            private double? aaos;
+            private double? aaot;
+            private double? aaou;
+            private double? aaov;
+            private double? aaow;
+            private double? aaox;
+            private double? aaoy;
+            private double? aaoz;
+            private double? aaom;
+            private double? aapa;
+            private string aapb;
+            private string aapc;
+            [NonSerialized] private PropertyChangedEventHandler aapd;
+            private double? aaon;
+            private double? aaoo;
+            private double? aaop;
+            private double? aaoq;
+            private double? aaor;
             /// <summary>
             /// Every amount is a nullable double, so null means the figure was never entered and is
             /// kept apart from an entered zero; DefaultValue(0) is only metadata for designers and

@@ -10,6 +10,9 @@ namespace EvviTo.Core
     {
         public partial class QualificationPartB2 : INotifyPropertyChanged
         {
+            private string zzt;
+            private string zzu;
+            [NonSerialized] private PropertyChangedEventHandler zzv;
             /// <summary>
             /// Setters here and throughout raise a notification only when the value really changes.
             /// Writing the same value twice stays silent, which keeps bound screens from refreshing

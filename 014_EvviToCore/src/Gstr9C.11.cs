@@ -11,6 +11,12 @@ namespace EvviTo.Core
     {
         public partial class GeneratedCertTextPartB2 : INotifyPropertyChanged
         {
+            private string aabw;
+            private string aabx;
+            private string aaby;
+            private string aabz;
+            private string aaca;
+            [NonSerialized] private PropertyChangedEventHandler aacb;
             /// <summary>
             /// Each string property below follows the same rule: the field is assigned and a
             /// notification raised only when the new value differs by ordinal comparison.

@@ -14,6 +14,61 @@ namespace EvviTo.Core
         [System.ComponentModel.DataAnnotations.Schema.Table("FormGstr9CTable9ReconciliationOfRateWiseLiabilityAndAmtPayable")]
         public partial class Table9ReconciliationOfRateWiseLiabilityAndAmtPayable : INotifyPropertyChanged
         {
+            [NonSerialized] private PropertyChangedEventHandler zit;
+            private double? zgv;
+            private double? zgw;
+            private double? zgx;
+            private double? zgy;
+            private double? zgz;
+            private double? zha;
+            private double? zhb;
+            private double? zhc;
+            private double? zhd;
+            private double? zgr;
+            private double? zhe;
+            private double? zhf;
+            private double? zhg;
+            private double? zhh;
+            private double? zhi;
+            private double? zhj;
+            private double? zhk;
+            private double? zhl;
+            private double? zhm;
+            private double? zhn;
+            private double? zho;
+            private double? zhp;
+            private double? zhq;
+            private double? zhr;
+            private double? zhs;
+            private double? zht;
+            private double? zhu;
+            private double? zgs;
+            private double? zhv;
+            private double? zhw;
+            private double? zhx;
+            private double? zhy;
+            private double? zhz;
+            private double? zia;
+            private double? zib;
+            private double? zic;
+            private double? zid;
+            private double? zie;
+            private double? zgt;
+            private double? zif;
+            private double? zig;
+            private double? zih;
+            private double? zii;
+            private double? zij;
+            private double? zik;
+            private double? zil;
+            private double? zim;
+            private double? zin;
+            private double? zgu;
+            private double? zio;
+            private double? zip;
+            private double? ziq;
+            private string zir;
+            private string zis;
             // 3% Rate
             [DefaultValue(0)]
             public double? TaxableValue3Percent

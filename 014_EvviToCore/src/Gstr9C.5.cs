@@ -12,6 +12,50 @@ namespace EvviTo.Core
 
         public partial class Table14ReconciliationOfItcDeclInGstr9WithItcAvail : INotifyPropertyChanged
         {
+            private Nullable<double> zmz;
+            private Nullable<double> zna;
+            private Nullable<double> znb;
+            private Nullable<double> znc;
+            private Nullable<double> znd;
+            private Nullable<double> zne;
+            private Nullable<double> znf;
+            private Nullable<double> zng;
+            private Nullable<double> zmw;
+            private Nullable<double> znh;
+            private Nullable<double> zni;
+            private Nullable<double> znj;
+            private Nullable<double> znk;
+            private Nullable<double> znl;
+            private Nullable<double> znm;
+            private Nullable<double> znn;
+            private Nullable<double> zno;
+            private Nullable<double> znp;
+            private Nullable<double> znq;
+            private Nullable<double> znr;
+            private Nullable<double> zns;
+            private Nullable<double> znt;
+            private Nullable<double> zmx;
+            private Nullable<double> znu;
+            private Nullable<double> znv;
+            private Nullable<double> znw;
+            private Nullable<double> znx;
+            private Nullable<double> zny;
+            private Nullable<double> znz;
+            private Nullable<double> zoa;
+            private Nullable<double> zob;
+            private Nullable<double> zoc;
+            private Nullable<double> zod;
+            private Nullable<double> zmy;
+            private Nullable<double> zoe;
+            private Nullable<double> zof;
+            private Nullable<double> zog;
+            private Nullable<double> zoh;
+            private Nullable<double> zoi;
+            private Nullable<double> zoj;
+            private Nullable<double> zok;
+            private string zol;
+            private string zom;
+            [NonSerialized] private PropertyChangedEventHandler zon;
             /// <summary>
             /// DefaultValue(0) is only metadata for designers and serializers; the backing field
             /// still starts as null, so a new record reads null here until something assigns a

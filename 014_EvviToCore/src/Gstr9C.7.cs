@@ -10,6 +10,14 @@ namespace EvviTo.Core
     {
         public partial class TaxPayableAndOffsetLiability : INotifyPropertyChanged
         {
+            private double? zrj;
+            [NonSerialized] private PropertyChangedEventHandler zrk;
+            private double? zrd;
+            private double? zre;
+            private double? zrf;
+            private double? zrg;
+            private double? zrh;
+            private double? zri;
             [DefaultValue(0)]
             public double? SgstPenaltyPaid
             {

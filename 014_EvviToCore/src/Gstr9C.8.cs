@@ -10,6 +10,37 @@ namespace EvviTo.Core
     {
         public partial class AuditorRecommendationOnAdditionalLiability:INotifyPropertyChanged
         {
+            private double? zvh;
+            private double? zvi;
+            private double? zvj;
+            private double? zvk;
+            private double? zvl;
+            private double? zvm;
+            private double? zvn;
+            private double? zvd;
+            private double? zvo;
+            private double? zvp;
+            private double? zvq;
+            private double? zvr;
+            private string zvs;
+            private string zvt;
+            private string zvu;
+            private string zvv;
+            private string zvw;
+            private string zvx;
+            private string zvy;
+            private string zvz;
+            private string zwa;
+            private string zwb;
+            private double? zve;
+            private string zwc;
+            private string zwd;
+            private string zwe;
+            private string zwf;
+            private string zwg;
+            private string zwh;
+            private double? zvf;
+            private double? zvg;
             /// <summary>
             /// DefaultValue is only metadata for designers and serializers; it does not set the
             /// field. A new instance starts with null here, not 0, until something assigns a value.

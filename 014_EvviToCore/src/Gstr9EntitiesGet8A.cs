@@ -12,6 +12,28 @@ namespace EvviTo.Core
         {
             public partial class CreditDebitNotesAmended : INotifyPropertyChanged
             {
+                [NonSerialized] private PropertyChangedEventHandler propertyChanged;
+                private string reasonForNonAccounting;
+                private string dateOfFilingGstr1or5ofSupplier;
+                private string errorMessage;
+                private string noteSupplyType;
+                private string placeOfSupply;
+                private string reverseCharge;
+                private string gstr2bPrd;
+                private string fYAsPer2BPeriod;
+                private string itcRedReq;
+                private double? sgstAmount;
+                private double? declIgst;
+                private double? declSgst;
+                private double? declCgst;
+                private double? declCess;
+                private double? actualITCIgst;
+                private double? actualITCCgst;
+                private double? actualITCSgst;
+                private double? actualITCCess;
+                private double? cessAmount;
+                private double? taxableValue;
+                private string itcEligible;
                 #region Properties
                 /// <summary>
                 /// DefaultValue is metadata for designers and serializers only. It does not

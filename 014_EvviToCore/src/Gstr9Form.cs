@@ -14,6 +14,71 @@ namespace EvviTo.Core
 
         public partial class Table6DetailsOfItcAvailedDuringFY : INotifyPropertyChanged
         {
+            private double? aaia;
+            private double? aaib;
+            private double? aaic;
+            private double? aaid;
+            private double? aaie;
+            private double? aaif;
+            private double? aaig;
+            private double? aaih;
+            private double? aaii;
+            private double? aaij;
+            private double? aaik;
+            private double? aail;
+            private double? aahw;
+            private double? aaim;
+            private double? aain;
+            private double? aaio;
+            private double? aaip;
+            private double? aaiq;
+            private double? aair;
+            private double? aais;
+            private double? aait;
+            private double? aaiu;
+            private double? aaiv;
+            private double? aaiw;
+            private double? aaix;
+            private double? aaiy;
+            private double? aaiz;
+            private double? aaja;
+            private double? aajb;
+            private double? aajc;
+            private double? aajd;
+            private double? aaje;
+            private double? aahx;
+            private double? aajf;
+            private double? aajg;
+            private double? aajh;
+            private double? aaji;
+            private double? aajj;
+            private double? aajk;
+            private double? aajl;
+            private double? aajm;
+            private double? aajn;
+            private double? aajo;
+            private double? aajp;
+            private double? aajq;
+            private double? aajr;
+            private double? aahy;
+            private double? aajs;
+            private double? aajt;
+            private double? aaju;
+            private double? aajv;
+            private double? aajw;
+            private double? aajx;
+            private double? aajy;
+            private double? aajz;
+            private double? aaka;
+            private double? aahz;
+            private double? aakb;
+            private double? aakc;
+            private double? aakd;
+            private double? aake;
+            private double? aakf;
+            private double? aakg;
+            private double? aakh;
+            private double? aaki;
             /// <summary>
             /// DefaultValue(0) is only metadata for designers and serializers. It does not set the
             /// backing field, so a new instance reads null here until something assigns a value.

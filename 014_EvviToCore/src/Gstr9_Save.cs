@@ -18,6 +18,10 @@ namespace EvviTo.Core
 
         public partial class Table7DetailsOfItcReversedAndIneligibleItc : INotifyPropertyChanged
         {
+            private string aamo;
+            private string aamp;
+            private ObservableCollection<Table7OtherReversal> aamq;
+            [NonSerialized] private PropertyChangedEventHandler aamr;
             /// <summary>
             /// Each setter returns early when the value is unchanged, so assigning the same text
             /// twice raises no change notification. string.Equals compares ordinally and is

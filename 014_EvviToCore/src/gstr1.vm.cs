@@ -11,6 +11,36 @@ namespace EvviTo.Core
     {
         public partial class DBEcomB2baDetail : INotifyPropertyChanged
         {
+            private byte rcs;
+            private int rct;
+            private double? rcu;
+            private byte rcv;
+            private int rcw;
+            private double? rcx;
+            private byte rcy;
+            private int rcz;
+            private double? rda;
+            private byte rdb;
+            private int rdc;
+            private double? rdd;
+            private byte rde;
+            private int rdf;
+            private int rcl;
+            private double? rdg;
+            private byte rdh;
+            private string rdi;
+            private string rdj;
+            private int rdk;
+            private byte rdl;
+            private string rdm;
+            private string rdn;
+            [NonSerialized] private PropertyChangedEventHandler rdo;
+            private string rcm;
+            private int? rcn;
+            private double? rco;
+            private byte rcp;
+            private int rcq;
+            private double? rcr;
             /// <summary>
             /// Not mapped, so Entity Framework never stores this flag. A row loaded from the
             /// database starts at 0, and any value set here is lost on reload.
