@@ -153,9 +153,9 @@ namespace EvviTo.Core
                         // Partial Properties
                         doc_det.doc_num = docNo;
 
-                        // The first matching row's NatureOfDocument is mapped to its display name
+                        // The first matching row's DocumentNo (the nature-of-document code) is mapped to its display name
                         // through DocIssuedNatureOfDocList. An unknown id gives an empty doc_typ.
-                        string doc_typ = DocIssuedNatureOfDocList.Where(x => x.Id == gstr1A.DocIssued.Where(y => (y.DocumentNo == docNo) && (y.ctlUploadFlag == doc.ctlUploadFlag && y.ActionFlag == doc.ActionFlag && y.CheckSum == doc.CheckSum)).Select(x => x.NatureOfDocument).FirstOrDefault()).Select(x => x.Name).FirstOrDefault() ?? "";
+                        string doc_typ = DocIssuedNatureOfDocList.Where(x => x.Code == gstr1A.DocIssued.Where(y => (y.DocumentNo == docNo) && (y.ctlUploadFlag == doc.ctlUploadFlag && y.ActionFlag == doc.ActionFlag && y.CheckSum == doc.CheckSum)).Select(x => x.DocumentNo).FirstOrDefault()).Select(x => x.Name).FirstOrDefault() ?? "";
                         doc_det.doc_typ = doc_typ;
                         doc_det.docs = new List<Gstr1AJson.DocIssue.Doc_Det.Doc>();
                         // Ordering by SerialNo makes the docs list follow serial order.

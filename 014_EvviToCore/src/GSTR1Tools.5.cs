@@ -304,7 +304,7 @@ namespace EvviTo.Core
                 // An existing supeco object is kept, so other parts already on it survive. The
                 // paytx list is always replaced.
                 if (jGSTR1.supeco == null)
-                    jGSTR1.supeco = new SupEcoDetail();
+                    jGSTR1.supeco = new Gstr1Json.SupEcoDetail();
                 jGSTR1.supeco.paytx = new List<InvoiceDetail>();
                 foreach (var item in gstr1.SupEcoSec9Of5Detail.Where(x => x.ctlUploadFlag != "U").ToList())
                 {

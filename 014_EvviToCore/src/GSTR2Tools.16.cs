@@ -150,7 +150,7 @@ namespace EvviTo.Core
                     // ActionFlag and ctlUploadFlag. Rows that differ in any of them produce
                     // separate invoice entries.
                     var inner = gstr2.EcomInvs.
-                                Where(x => x.CTIN == ecomeCTin && (GSTRFlags)int.Parse(x.ctlUploadFlag) != GSTRFlags.UploadSuccess).
+                                Where(x => x.CTIN == ecomeCTin && x.ctlUploadFlag != "U").
                                 Select(x => new
                                 {
                                     x.InvoiceType,
@@ -189,7 +189,7 @@ namespace EvviTo.Core
                         // CheckSum is part of the match, so a row whose checksum differs from the
                         // header is not attached.
                         foreach (var b2bInv in gstr2.B2BInvs.Where(x => x.CTIN == ecomeCTin
-                                    && (GSTRFlags)int.Parse(x.ctlUploadFlag) != GSTRFlags.UploadSuccess &&
+                                    && x.ctlUploadFlag != "U" &&
                                     x.InvoiceNum == ecomInv.InvoiceNum &&
                                     x.InvoiceDate == ecomInv.InvoiceDate &&
                                     x.InvoiceType == ecomInv.InvoiceType &&
@@ -249,7 +249,7 @@ namespace EvviTo.Core
                     ecoma.inv = new List<Gstr2Json.ECOMA.Inv>();
 
                     var inner = gstr2.EcomaInvs.
-                                Where(x => x.CTIN == ecomaCTin && (GSTRFlags)int.Parse(x.ctlUploadFlag) != GSTRFlags.UploadSuccess).Select(x => new
+                                Where(x => x.CTIN == ecomaCTin && x.ctlUploadFlag != "U").Select(x => new
                                 {
                                     x.InvoiceType,
                                     x.InvoiceDate,
@@ -292,7 +292,7 @@ namespace EvviTo.Core
                         // rows split off by Distinct may attach the same items to more than one
                         // header.
                         foreach (var b2baInv in gstr2.EcomaInvs.Where(x => x.CTIN == ecomaCTin
-                                    && (GSTRFlags)int.Parse(x.ctlUploadFlag) != GSTRFlags.UploadSuccess &&
+                                    && x.ctlUploadFlag != "U" &&
                                     x.InvoiceNum == ecomaInv.InvoiceNum &&
                                     x.InvoiceDate == ecomaInv.InvoiceDate &&
                                     x.InvoiceType == ecomaInv.InvoiceType &&

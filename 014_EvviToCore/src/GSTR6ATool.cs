@@ -368,13 +368,13 @@ namespace EvviTo.Core
             // Extraction always fills Ctin and InvoiceValue, so in practice every extracted row
             // passes this filter. Suppliers are counted as distinct Ctin values.
             b2bSummary.NoOfSupplier = gstr6A?.B2B?.Where(x=> x.Ctin !=null || x.InvoiceValue !=null || x.InvoiceNumber !=null)?.
-                                                        Select(x=> x.Ctin)?.Distinct()?.Count()?.ToString();
+                                                        Select(x=> x.Ctin)?.Distinct()?.Count().ToString();
 
             // Rows are projected to invoice-level fields before Distinct, so several item rows of
             // one invoice count as one record. Anonymous types compare by value, which is what
             // makes this deduplication work.
             b2bSummary.NoOfRecords = gstr6A?.B2B?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.InvoiceNumber != null)?.
-                                                            Select(x => new { x.Ctin, x.InvoiceNumber, x.InvoiceDate, x.InvoiceValue, x.PlaceOfSupply ,x.InvoiceType})?.Distinct()?.Count()?.ToString();
+                                                            Select(x => new { x.Ctin, x.InvoiceNumber, x.InvoiceDate, x.InvoiceValue, x.PlaceOfSupply ,x.InvoiceType})?.Distinct()?.Count().ToString();
 
             // InvoiceValue is repeated on every item row, so it is deduplicated per invoice before
             // summing. For example, an invoice of 1180 with two items adds 1180, not 2360. Two
@@ -404,12 +404,12 @@ namespace EvviTo.Core
             b2baSummary.SectionTitle = "B2BA";
             b2baSummary.ViewMode = gstr6A?.ViewMode;
             b2baSummary.NoOfSupplier = gstr6A?.B2BA?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.InvoiceNumber != null)?.
-                                                        Select(x => x.Ctin)?.Distinct()?.Count()?.ToString();
+                                                        Select(x => x.Ctin)?.Distinct()?.Count().ToString();
 
             // The record key is the amended invoice's own number, date, value, place and type. The
             // original invoice fields are not part of it.
             b2baSummary.NoOfRecords = gstr6A?.B2BA?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.InvoiceNumber != null)?.
-                                                            Select(x => new { x.Ctin, x.InvoiceNumber, x.InvoiceDate, x.InvoiceValue, x.PlaceOfSupply, x.InvoiceType })?.Distinct()?.Count()?.ToString();
+                                                            Select(x => new { x.Ctin, x.InvoiceNumber, x.InvoiceDate, x.InvoiceValue, x.PlaceOfSupply, x.InvoiceType })?.Distinct()?.Count().ToString();
 
             // The invoice value is deduplicated per invoice before summing, as in B2B, so item
             // rows do not multiply it.
@@ -437,11 +437,11 @@ namespace EvviTo.Core
             // Extraction always sets NoteNumber and InvoiceValue, so every extracted note row
             // passes this filter.
             cdnSummary.NoOfSupplier = gstr6A?.CDN?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.NoteNumber != null)?.
-                                                        Select(x => x.Ctin)?.Distinct()?.Count()?.ToString() ?? "0";
+                                                        Select(x => x.Ctin)?.Distinct()?.Count().ToString() ?? "0";
             // A note record is identified by supplier, note number and date, pre-GST flag, linked
             // invoice, note type and value. Item rows of one note collapse to a single record.
             cdnSummary.NoOfRecords = gstr6A?.CDN?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.NoteNumber != null)?.
-                                                            Select(x => new { x.Ctin, x.NoteNumber, x.NoteDate, x.PreGSTRegime, x.InvoiceNumber, x.InvoiceDate, x.NoteType, x.InvoiceValue })?.Distinct()?.Count()?.ToString() ?? "0";
+                                                            Select(x => new { x.Ctin, x.NoteNumber, x.NoteDate, x.PreGSTRegime, x.InvoiceNumber, x.InvoiceDate, x.NoteType, x.InvoiceValue })?.Distinct()?.Count().ToString() ?? "0";
 
             // Note values are summed once per distinct note, so a note of 500 with three items
             // adds 500.
@@ -467,11 +467,11 @@ namespace EvviTo.Core
             cdnaSummary.SectionTitle = "CDNA";
             cdnaSummary.ViewMode = gstr6A?.ViewMode;
             cdnaSummary.NoOfSupplier = gstr6A?.CDNA?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.NoteNumber != null)?.
-                                                        Select(x => x.Ctin)?.Distinct()?.Count()?.ToString() ?? "0";
+                                                        Select(x => x.Ctin)?.Distinct()?.Count().ToString() ?? "0";
             // The record key uses the amended note's number and date. The original note number and
             // date do not take part.
             cdnaSummary.NoOfRecords = gstr6A?.CDNA?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.NoteNumber != null)?.
-                                                            Select(x => new { x.Ctin, x.NoteNumber, x.NoteDate, x.PreGSTRegime, x.InvoiceNumber, x.InvoiceDate, x.NoteType, x.InvoiceValue })?.Distinct()?.Count()?.ToString() ?? "0";
+                                                            Select(x => new { x.Ctin, x.NoteNumber, x.NoteDate, x.PreGSTRegime, x.InvoiceNumber, x.InvoiceDate, x.NoteType, x.InvoiceValue })?.Distinct()?.Count().ToString() ?? "0";
 
             // Each amended note's value is summed once, however many item rows it has.
             cdnaSummary.TotalInvoiceNoteVoucherValue = Math.Round(Convert.ToDouble(gstr6A?.CDNA?.Where(x => x.Ctin != null || x.InvoiceValue != null || x.NoteNumber != null)?.

@@ -14,7 +14,7 @@ namespace EvviTo.Core
         {
             // The match is against the in-memory collection, so a null argument matches only a
             // null field and the "U" exclusion still applies when ctlUploadFlag is itself "U".
-            var existCDNx = tbl.CDNs.Where(delegate(Gstr6.CDN x)
+            var existCDNx = tbl.CreditDebit.Where(delegate(Gstr6.CDN x)
             {
                 return x.CTIN == cdnCtin && x.ctlUploadFlag == ctlUploadFlag && x.ActionFlag == ActionFlag && x.Checksum == Checksum && x.NoteType == NoteType && x.NoteNum == NoteNum && x.NoteDate == NoteDate && x.Reason == Reason && x.InvoiceValue == InvoiceValue && x.PreGSTRegime == PreGSTRegime && x.InvoiceNum == InvoiceNum && x.InvoiceDate == InvoiceDate && x.ctlUploadFlag != "U";
             }).ToList();
@@ -22,7 +22,7 @@ namespace EvviTo.Core
             // so callers may get several unrelated notes rather than an empty list.
             if (existCDNx.Count == 0)
             {
-                existCDNx = tbl.CDNs.Where(x => x.CTIN == cdnCtin && x.ctlUploadFlag != "U").ToList();
+                existCDNx = tbl.CreditDebit.Where(x => x.CTIN == cdnCtin && x.ctlUploadFlag != "U").ToList();
             }
             return existCDNx;
         }
@@ -33,14 +33,14 @@ namespace EvviTo.Core
         /// </summary>
         public static List<Gstr6.CDNA> AddCDNAnoteItem(Gstr6 tbl, string cdnaCtin, string ctlUploadFlag, string ActionFlag, string Checksum, string NoteType, string ctinOriginal, string OriginalNoteNum, DateTime? OriginalNoteDate, string NoteNum, DateTime? NoteDate, string Reason, DateTime? InvoiceDate, double? InvoiceValue, string PreGSTRegime, string InvoiceNum)
         {
-            var existCDNAx = tbl.CDNAs.Where(delegate(Gstr6.CDNA x)
+            var existCDNAx = tbl.CreditDebitAmedment.Where(delegate(Gstr6.CDNA x)
             {
                 return x.CTIN == cdnaCtin && x.ctlUploadFlag == ctlUploadFlag && x.ActionFlag == ActionFlag && x.Checksum == Checksum && x.NoteType == NoteType && x.OriginalNoteNum == OriginalNoteNum && x.OriginalNoteDate == OriginalNoteDate && x.NoteNum == NoteNum && x.NoteDate == NoteDate && x.Reason == Reason && x.PreGSTRegime == PreGSTRegime && x.InvoiceValue == InvoiceValue && x.InvoiceNum == InvoiceNum && x.InvoiceDate == InvoiceDate && x.ctlUploadFlag != "U";
             }).ToList();
             // Fallback again keys only on CTIN, ignoring the original note number and date.
             if (existCDNAx.Count == 0)
             {
-                existCDNAx = tbl.CDNAs.Where(x => x.CTIN == cdnaCtin && x.ctlUploadFlag != "U").ToList();
+                existCDNAx = tbl.CreditDebitAmedment.Where(x => x.CTIN == cdnaCtin && x.ctlUploadFlag != "U").ToList();
             }
             return existCDNAx;
         }
@@ -53,7 +53,7 @@ namespace EvviTo.Core
         public static List<Gstr6.ISD> AddISDAllTypegrid(Gstr6 tbl, string item)
         {
             List<Gstr6.ISD> existISDx = default(List<Gstr6.ISD>);
-            existISDx = tbl.IsDs.Where(x => x.ctlUploadFlag != "U" && x.DocumentListType == item.ToString()).ToList();
+            existISDx = tbl.Isd.Where(x => x.ctlUploadFlag != "U" && x.DocumentListType == item.ToString()).ToList();
             return existISDx;
         }
 
@@ -64,20 +64,20 @@ namespace EvviTo.Core
         public static List<Gstr6.ISD> AddISDelg(Gstr6 tbl, string item, string TypeofUser, string GSTIN)
         {
             List<Gstr6.ISD> existISDx = default(List<Gstr6.ISD>);
-            existISDx = tbl.IsDs.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.GSTIN == GSTIN).ToList();
+            existISDx = tbl.Isd.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.GSTIN == GSTIN).ToList();
             return existISDx;
         }
 
         public static List<Gstr6.ISD> ISDePayment(Gstr6 tbl, string item, string TypeofUser, string StateCode)
         {
             List<Gstr6.ISD> existISDx = default(List<Gstr6.ISD>);
-            existISDx = tbl.IsDs.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode).ToList();
+            existISDx = tbl.Isd.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode).ToList();
             return existISDx;
         }
 
         public static List<Gstr6.ISDA> AddISDAAllTypegrid(Gstr6 tbl, string item)
         {
-            var existISDAx = tbl.ISDAs.Where(x => x.ctlUploadFlag != "U" && x.DocumentListType == item.ToString()).ToList();
+            var existISDAx = tbl.Isda.Where(x => x.ctlUploadFlag != "U" && x.DocumentListType == item.ToString()).ToList();
             return existISDAx;
         }
 
@@ -87,13 +87,13 @@ namespace EvviTo.Core
         /// </summary>
         public static List<Gstr6.ISDA> ISDApayment(Gstr6 tbl, string item, string TypeofUser, string StateCode, string GSTIN, string ReceiverStateCode, string ReceiverGSTIN)
         {
-            var existISDAx = tbl.ISDAs.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode && x.GSTIN == GSTIN && x.ReceiverStateCode == ReceiverStateCode && x.ReceiverGSTIN == ReceiverGSTIN).ToList();
+            var existISDAx = tbl.Isda.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode && x.GSTIN == GSTIN && x.ReceiverStateCode == ReceiverStateCode && x.ReceiverGSTIN == ReceiverGSTIN).ToList();
             return existISDAx;
         }
 
         public static List<Gstr6.ISDA> ISDAFreeMentations(Gstr6 tbl, string item, string TypeofUser, string StateCode, string ReceiverStateCode)
         {
-            var existISDAx = tbl.ISDAs.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode && x.ReceiverStateCode == ReceiverStateCode).ToList();
+            var existISDAx = tbl.Isda.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode && x.ReceiverStateCode == ReceiverStateCode).ToList();
             return existISDAx;
         }
     }

@@ -46,8 +46,7 @@ namespace EvviTo.Core
 
             foreach (var item in missingTdsFromCdna)
             {
-                // Prints ctin, while the match above was made on stin.
-                Console.WriteLine($"Missing: {item.ctin} in Period {item.rtnPrd}");
+                Console.WriteLine($"Missing: {item.stin} in Period {item.rtnPrd}");
             }
         }
 
@@ -76,8 +75,7 @@ namespace EvviTo.Core
 
             foreach (var item in missingTdsFromCdna)
             {
-                // Prints etin, while the match above was made on stin.
-                Console.WriteLine($"Missing: {item.etin} in Period {item.rtnPrd}");
+                Console.WriteLine($"Missing: {item.stin} in Period {item.rtnPrd}");
             }
         }
     }

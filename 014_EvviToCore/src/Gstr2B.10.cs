@@ -12,13 +12,12 @@ public partial class Gstr2B : INotifyPropertyChanged
 
     public partial class CpItcReversalB2bRejSummy : INotifyPropertyChanged
     {
-        [NonSerialized] private PropertyChangedEventHandler ssi;
         public virtual void OnPropertyChanged(string propertyName)
         {
             // The handler is copied to a local first so a subscriber removed on another thread
             // between the null check and the call cannot cause a null reference; the local still
             // holds the list as it was when copied.
-            var handler = this.ssi;
+            var handler = this.PropertyChanged;
             handler?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }

@@ -14,16 +14,15 @@ namespace EvviTo.Core
         /// </summary>
         public partial class CpB2bSummy : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler rvc;
             /// <summary>
             /// This raises the change notification for the named property using the delegate held
-            /// in rvc.
+            /// by the PropertyChanged event.
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
                 // The delegate is read once into a local, so the null check and the invocation act
                 // on the same delegate even if subscribers change meanwhile.
-                var handler = rvc;
+                var handler = PropertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

@@ -4,6 +4,7 @@ namespace EvviTo.Core
 	{
 		public partial class CertData : System.ComponentModel.INotifyPropertyChanged
 		{
+			[System.NonSerialized] private System.ComponentModel.PropertyChangedEventHandler zxr;
 			public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
 			{
 				add
