@@ -10,6 +10,24 @@ namespace EvviTo.Core
     {
         public partial class Table8OtherItcRelatedInfo : INotifyPropertyChanged
         {
+            private double? aaos;
+            private double? aaot;
+            private double? aaou;
+            private double? aaov;
+            private double? aaow;
+            private double? aaox;
+            private double? aaoy;
+            private double? aaoz;
+            private double? aaom;
+            private double? aapa;
+            private string aapb;
+            private string aapc;
+            [NonSerialized] private PropertyChangedEventHandler aapd;
+            private double? aaon;
+            private double? aaoo;
+            private double? aaop;
+            private double? aaoq;
+            private double? aaor;
             /// <summary>
             /// Every amount is a nullable double, so null means the figure was never entered and is
             /// kept apart from an entered zero; DefaultValue(0) is only metadata for designers and
@@ -303,7 +321,7 @@ namespace EvviTo.Core
             /// only after the backing field already holds the new value, so a handler that reads
             /// the property sees the updated figure.
             /// </summary>
-            public virtual void OnPropertyChanged(string propertyName)
+            public virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
             {
                 // The handler is copied to a local first so a concurrent unsubscribe that sets the
                 // field to null between the check and the call cannot cause a null dereference.

@@ -10,28 +10,37 @@ namespace EvviTo.Core
     {
         public partial class AuditorRecommendationOnAdditionalLiability:INotifyPropertyChanged
         {
-            public event PropertyChangedEventHandler PropertyChanged
-            {
-                // The add and remove accessors route subscriptions to the backing delegate zwi,
-                // the same one OnPropertyChanged reads.
-                add { zwi += value; }
-                remove { zwi -= value; }
-            }
-            
-            /// <summary>
-            /// Raises PropertyChanged with the given name. Each setter passes its own property name
-            /// as a literal, so a renamed property must have its literal updated by hand, or bound
-            /// views stop refreshing for it.
-            /// </summary>
-            public virtual void OnPropertyChanged(string propertyName)
-            {
-                // The handler is copied to a local first, so a subscriber removed on another
-                // thread between the null check and the call cannot leave a null delegate to
-                // invoke. With no subscribers, nothing is raised.
-                var handler = zwi;
-                if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
-            }
-
+            private double? zvh;
+            private double? zvi;
+            private double? zvj;
+            private double? zvk;
+            private double? zvl;
+            private double? zvm;
+            private double? zvn;
+            private double? zvd;
+            private double? zvo;
+            private double? zvp;
+            private double? zvq;
+            private double? zvr;
+            private string zvs;
+            private string zvt;
+            private string zvu;
+            private string zvv;
+            private string zvw;
+            private string zvx;
+            private string zvy;
+            private string zvz;
+            private string zwa;
+            private string zwb;
+            private double? zve;
+            private string zwc;
+            private string zwd;
+            private string zwe;
+            private string zwf;
+            private string zwg;
+            private string zwh;
+            private double? zvf;
+            private double? zvg;
             /// <summary>
             /// DefaultValue is only metadata for designers and serializers; it does not set the
             /// field. A new instance starts with null here, not 0, until something assigns a value.
