@@ -12,31 +12,9 @@ namespace EvviTo.Core
         #region 3.1 and 3.2 GSTR TABLE
         public partial class Gstr3BAutoPopulationDtls : INotifyPropertyChanged
         {
-            private ObservableCollection<Gstr3BAutoDetailsEligibleItcReversedOther> vja;
-            [NonSerialized] private PropertyChangedEventHandler vjb;
-            private int vid;
-            private string vie;
-            private string vif;
             private Nullable<DateTime> vig;
             private Nullable<DateTime> vih;
             private Nullable<DateTime> vii;
-            private ObservableCollection<Gstr3BAutoOutSupplyAndInSupplyLiableToRevCharge> vij;
-            private ObservableCollection<Gstr3BAutoInterStateSupplyUnReg> vik;
-            private ObservableCollection<Gstr3BAutoInterStateSupplyComposition> vil;
-            private ObservableCollection<Gstr3BAutoInterStateSupplyUIN> vim;
-            private ObservableCollection<Gstr3BAutoEligibleITC> vin;
-            private ObservableCollection<Gstr3BAutoDetailsOfOutSupplyOtherThanZeroNilExempt> vio;
-            private ObservableCollection<Gstr3BAutoDetailsOfZeroRated> vip;
-            private ObservableCollection<Gstr3BAutoDetailsOfNilRatedExempted> viq;
-            private ObservableCollection<Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge> vir;
-            private ObservableCollection<Gstr3BAutoDetailsOfNonGstOutSupply> vis;
-            private ObservableCollection<Gstr3BAutoDetailsOfInterStateSupplyUnReg> vit;
-            private ObservableCollection<Gstr3BAutoDetailsOfInterStateSupplyComposition> viu;
-            private ObservableCollection<Gstr3BAutoDetailsOfInterStateSupplyUIN> viv;
-            private ObservableCollection<Gstr3BAutoDetailsEligibleItcImportOfGoods> viw;
-            private ObservableCollection<Gstr3BAutoDetailsEligibleItcInSupplyLiableToRevCharge> vix;
-            private ObservableCollection<Gstr3BAutoDetailsEligibleItcInSupplyISD> viy;
-            private ObservableCollection<Gstr3BAutoDetailsEligibleItcAllOtherItc> viz;
             #region Raw auto populated tang from Gstr1
             //////////////////// outward supply liable to reverse charge (3.1a,3.1b, 3.1c and 3.1d)
             [Table("FormGstr3bAutoOutSupplyAndInSupplyLiableToRevCharge")]
@@ -547,12 +525,12 @@ namespace EvviTo.Core
             [Required]
             public int Gstr3BId
             {
-                get { return vid; }
+                get { return gstr3BId; }
                 set
                 {
-                    if (vid != value)
+                    if (gstr3BId != value)
                     {
-                        vid = value;
+                        gstr3BId = value;
                         OnPropertyChanged("Gstr3BId");
                     }
                 }
@@ -564,12 +542,12 @@ namespace EvviTo.Core
             /// </summary>
             public string GSTIN
             {
-                get { return vie; }
+                get { return gstin; }
                 set
                 {
-                    if (!string.Equals(vie, value, StringComparison.Ordinal))
+                    if (!string.Equals(gstin, value, StringComparison.Ordinal))
                     {
-                        vie = value;
+                        gstin = value;
                         OnPropertyChanged("GSTIN");
                     }
                 }
@@ -580,12 +558,12 @@ namespace EvviTo.Core
             /// </summary>
             public string ReturnPeriod
             {
-                get { return vif; }
+                get { return returnPeriod; }
                 set
                 {
-                    if (!string.Equals(vif, value, StringComparison.Ordinal))
+                    if (!string.Equals(returnPeriod, value, StringComparison.Ordinal))
                     {
-                        vif = value;
+                        returnPeriod = value;
                         OnPropertyChanged("ReturnPeriod");
                     }
                 }
@@ -652,7 +630,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vij;
+                    return outSupplyAndInSupplyLiableToRevCharge;
                 }
                 set
                 {
@@ -660,9 +638,9 @@ namespace EvviTo.Core
                     // with another instance holding the same rows still notifies, while adding or
                     // removing items in place raises no event here; bound views must observe the
                     // collection's own change events for those.
-                    if (!object.Equals(vij, value))
+                    if (!object.Equals(outSupplyAndInSupplyLiableToRevCharge, value))
                     {
-                        vij = value;
+                        outSupplyAndInSupplyLiableToRevCharge = value;
                         OnPropertyChanged("OutwardAndInwardSupplyLiableToRevercharge");
                     }
                 }
@@ -678,13 +656,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vik;
+                    return interStateSupplyUnReg;
                 }
                 set
                 {
-                    if (!object.Equals(vik, value))
+                    if (!object.Equals(interStateSupplyUnReg, value))
                     {
-                        vik = value;
+                        interStateSupplyUnReg = value;
                         OnPropertyChanged("InterStateSupplyToUnRegisteredPerson");
                     }
                 }
@@ -700,13 +678,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vil;
+                    return interStateSupplyComposition;
                 }
                 set
                 {
-                    if (!object.Equals(vil, value))
+                    if (!object.Equals(interStateSupplyComposition, value))
                     {
-                        vil = value;
+                        interStateSupplyComposition = value;
                         OnPropertyChanged("InterStateSupplyToComposition");
                     }
                 }
@@ -722,13 +700,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vim;
+                    return interStateSupplyUin;
                 }
                 set
                 {
-                    if (!object.Equals(vim, value))
+                    if (!object.Equals(interStateSupplyUin, value))
                     {
-                        vim = value;
+                        interStateSupplyUin = value;
                         OnPropertyChanged("InterStateSupplyToUinHolder");
                     }
                 }
@@ -741,12 +719,12 @@ namespace EvviTo.Core
             public virtual ObservableCollection<Gstr3BAutoEligibleITC>
                 EligibleItcDetails
             {
-                get { return vin; }
+                get { return eligibleItc; }
                 set
                 {
-                    if (!object.Equals(vin, value))
+                    if (!object.Equals(eligibleItc, value))
                     {
-                        vin = value;
+                        eligibleItc = value;
                         OnPropertyChanged("EligibleItcDetails");
                     }
                 }
@@ -762,13 +740,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vio;
+                    return detailsOfOutSupplyOtherThanZeroNilExempt;
                 }
                 set
                 {
-                    if (!object.Equals(vio, value))
+                    if (!object.Equals(detailsOfOutSupplyOtherThanZeroNilExempt, value))
                     {
-                        vio = value;
+                        detailsOfOutSupplyOtherThanZeroNilExempt = value;
                         OnPropertyChanged("DetailsOfOutSupplyOtherThanZeroNilExempt");
                     }
                 }
@@ -784,13 +762,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vip;
+                    return detailsOfZeroRated;
                 }
                 set
                 {
-                    if (!object.Equals(vip, value))
+                    if (!object.Equals(detailsOfZeroRated, value))
                     {
-                        vip = value;
+                        detailsOfZeroRated = value;
                         OnPropertyChanged("DetailsOfZeroRated");
                     }
                 }
@@ -806,13 +784,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return viq;
+                    return detailsOfNilRatedExempted;
                 }
                 set
                 {
-                    if (!object.Equals(viq, value))
+                    if (!object.Equals(detailsOfNilRatedExempted, value))
                     {
-                        viq = value;
+                        detailsOfNilRatedExempted = value;
                         OnPropertyChanged("DetailsOfNilRatedExempted");
                     }
                 }
@@ -829,13 +807,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vir;
+                    return detailsOfInwardSupplyLiableToRevCharge;
                 }
                 set
                 {
-                    if (!object.Equals(vir, value))
+                    if (!object.Equals(detailsOfInwardSupplyLiableToRevCharge, value))
                     {
-                        vir = value;
+                        detailsOfInwardSupplyLiableToRevCharge = value;
                         OnPropertyChanged("DetailsOfInwardSupplyLiableToRevCharge");
                     }
                 }
@@ -851,13 +829,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vis;
+                    return detailsOfNonGstOutSupply;
                 }
                 set
                 {
-                    if (!object.Equals(vis, value))
+                    if (!object.Equals(detailsOfNonGstOutSupply, value))
                     {
-                        vis = value;
+                        detailsOfNonGstOutSupply = value;
                         OnPropertyChanged("DetailsOfNonGstOutSupply");
                     }
                 }
@@ -873,13 +851,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vit;
+                    return detailsOfInterStateSupplyUnReg;
                 }
                 set
                 {
-                    if (!object.Equals(vit, value))
+                    if (!object.Equals(detailsOfInterStateSupplyUnReg, value))
                     {
-                        vit = value;
+                        detailsOfInterStateSupplyUnReg = value;
                         OnPropertyChanged("DetailsOfInterStateSupplyToUnRegisteredPerson");
                     }
                 }
@@ -895,13 +873,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return viu;
+                    return detailsOfInterStateSupplyComposition;
                 }
                 set
                 {
-                    if (!object.Equals(viu, value))
+                    if (!object.Equals(detailsOfInterStateSupplyComposition, value))
                     {
-                        viu = value;
+                        detailsOfInterStateSupplyComposition = value;
                         OnPropertyChanged("DetailsOfInterStateSupplyToComposition");
                     }
                 }
@@ -917,13 +895,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return viv;
+                    return detailsOfInterStateSupplyUin;
                 }
                 set
                 {
-                    if (!object.Equals(viv, value))
+                    if (!object.Equals(detailsOfInterStateSupplyUin, value))
                     {
-                        viv = value;
+                        detailsOfInterStateSupplyUin = value;
                         OnPropertyChanged("DetailsOfInterStateSupplyToUinHolder");
                     }
                 }
@@ -939,13 +917,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return viw;
+                    return detailsEligibleItcImportOfGoods;
                 }
                 set
                 {
-                    if (!object.Equals(viw, value))
+                    if (!object.Equals(detailsEligibleItcImportOfGoods, value))
                     {
-                        viw = value;
+                        detailsEligibleItcImportOfGoods = value;
                         OnPropertyChanged("DetailsEligibleItcImportOfGoods");
                     }
                 }
@@ -961,13 +939,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vix;
+                    return detailsEligibleItcInSupplyLiableToRevCharge;
                 }
                 set
                 {
-                    if (!object.Equals(vix, value))
+                    if (!object.Equals(detailsEligibleItcInSupplyLiableToRevCharge, value))
                     {
-                        vix = value;
+                        detailsEligibleItcInSupplyLiableToRevCharge = value;
                         OnPropertyChanged("DetailsEligibleItcInSupplyLiableToRevCharge");
                     }
                 }
@@ -983,13 +961,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return viy;
+                    return detailsEligibleItcInSupplyIsd;
                 }
                 set
                 {
-                    if (!object.Equals(viy, value))
+                    if (!object.Equals(detailsEligibleItcInSupplyIsd, value))
                     {
-                        viy = value;
+                        detailsEligibleItcInSupplyIsd = value;
                         OnPropertyChanged("DetailsEligibleItcInSupplyISD");
                     }
                 }
@@ -1005,13 +983,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return viz;
+                    return detailsEligibleItcAllOtherItc;
                 }
                 set
                 {
-                    if (!object.Equals(viz, value))
+                    if (!object.Equals(detailsEligibleItcAllOtherItc, value))
                     {
-                        viz = value;
+                        detailsEligibleItcAllOtherItc = value;
                         OnPropertyChanged("DetailsEligibleItcAllOtherItc");
                     }
                 }
@@ -1027,13 +1005,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return vja;
+                    return detailsEligibleItcReversedOther;
                 }
                 set
                 {
-                    if (!object.Equals(vja, value))
+                    if (!object.Equals(detailsEligibleItcReversedOther, value))
                     {
-                        vja = value;
+                        detailsEligibleItcReversedOther = value;
                         OnPropertyChanged("DetailsEligibleItcReversedOther");
                     }
                 }
@@ -1063,7 +1041,7 @@ namespace EvviTo.Core
             {
                 // Same copy-then-test pattern as in the nested types: the local copy keeps a
                 // concurrent unsubscribe from nulling the handler between the check and the call.
-                PropertyChangedEventHandler handler = vjb;
+                PropertyChangedEventHandler handler = propertyChanged;
                 bool hasHandler = handler != null;
                 if (hasHandler)
                 {
@@ -1074,7 +1052,7 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    PropertyChangedEventHandler original = vjb;
+                    PropertyChangedEventHandler original = propertyChanged;
                     PropertyChangedEventHandler comparand;
                     do
                     {
@@ -1083,18 +1061,18 @@ namespace EvviTo.Core
                         // Compare-and-swap retry loop. The loop ends only when the field still
                         // held the list this pass combined from, so subscriptions made at the same
                         // time on other threads are all kept.
-                        original = System.Threading.Interlocked.CompareExchange(ref vjb, combined, comparand);
+                        original = System.Threading.Interlocked.CompareExchange(ref propertyChanged, combined, comparand);
                     } while (original != comparand);
                 }
                 remove
                 {
-                    PropertyChangedEventHandler original = vjb;
+                    PropertyChangedEventHandler original = propertyChanged;
                     PropertyChangedEventHandler comparand;
                     do
                     {
                         comparand = original;
                         PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Remove(comparand, value);
-                        original = System.Threading.Interlocked.CompareExchange(ref vjb, combined, comparand);
+                        original = System.Threading.Interlocked.CompareExchange(ref propertyChanged, combined, comparand);
                     } while (original != comparand);
                 }
             }
