@@ -75,7 +75,7 @@ namespace EvviTo.Controls.Common
             // The binding root is the layout grid, not the control, so the date pickers and the
             // grid bind to this control's own properties.
             CreditReversalAndReclaimedLedgerLayout.DataContext = this;
-            GstSession = new GSTSession(this, isStartDateRequired: true, isEndDateRequired: true);
+            GstSession = new GSTSession(this, true, true);
             // This range cannot be picked in either date picker, so only dates after it can be
             // chosen.
             dtStartDate.BlackoutDates.Add(new CalendarDateRange(new DateTime(1990, 1, 1), new DateTime(2023, 8, 31)));

@@ -52,7 +52,7 @@ namespace EvviTo.Controls.Common
             // Only the layout grid gets this control as its context, which is what the date
             // pickers and the grid bind to.
             ITCLedgerLayout.DataContext = this;
-            GstSession = new GSTSession(this, emailVerified: true, phoneverified: true);
+            GstSession = new GSTSession(this, true, true);
         }
 
         public List<LedgerDisplayModel> ITCLedgerData

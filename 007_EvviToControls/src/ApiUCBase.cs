@@ -2,8 +2,6 @@ namespace EvviTo.Controls
 {
     using System.Windows;
     using System.Windows.Controls;
-    using EvviTo.Model;
-    using EvviTo.Utility;
     using Syncfusion.UI.Xaml.Grid;
 
     /// <summary>
@@ -15,6 +13,11 @@ namespace EvviTo.Controls
         public ApiUCBase()
         {
         }
+
+        /// <summary>
+        /// The errors the screen's own data validation found; screens fill and show it.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<EvviTo.Core.SharedModel.ErrorModel> ValidationErrorList { get; set; }
 
         public static readonly DependencyProperty InProgressProperty =
             DependencyProperty.Register("InProgress", typeof(bool), typeof(ApiUCBase), new PropertyMetadata(false, InProgressCallback));

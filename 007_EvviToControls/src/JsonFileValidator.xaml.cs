@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Windows.Media.Animation;
 using EvviTo.API;
 using MessageBox = System.Windows.MessageBox;
+using ValidationError = Newtonsoft.Json.Schema.ValidationError;
 
 namespace EvviTo.Controls
 {

@@ -1,12 +1,28 @@
 using NLog;
 using System;
-using EvviTo.Core;
 
 namespace EvviTo.Controls
 {
     public class NLogLogger
     {
         private readonly Logger _innerLogger;
+
+        /// <summary>
+        /// One logger shared by callers that keep no logger of their own.
+        /// </summary>
+        public static NLogLogger Instance { get; } = new NLogLogger(typeof(NLogLogger));
+
+        /// <summary>
+        /// Names the logger after the class whose code creates it (e.g. its static field initializer).
+        /// </summary>
+        public NLogLogger() : this(new System.Diagnostics.StackFrame(1).GetMethod()?.DeclaringType ?? typeof(NLogLogger))
+        {
+        }
+
+        public NLogLogger(string name)
+        {
+            _innerLogger = LogManager.GetLogger(name);
+        }
 
         public NLogLogger(Type type)
         {
@@ -18,6 +34,17 @@ namespace EvviTo.Controls
         public void Error(Exception ex)
         {
             _innerLogger.Error(ex);
+        }
+
+        /// <summary>
+        /// Logs the message as an error; the flag travels with the event as the "SendEmail"
+        /// property, so the NLog configuration can route those errors to a mail target.
+        /// </summary>
+        public void LogError(string message, bool sendEmail = false)
+        {
+            var logEvent = new LogEventInfo(LogLevel.Error, _innerLogger.Name, message);
+            logEvent.Properties["SendEmail"] = sendEmail;
+            _innerLogger.Log(logEvent);
         }
 
 

@@ -29,6 +29,15 @@ namespace EvviTo.Controls
             }
         }
 
+        /// <summary>
+        /// The busy flag under the name other screens use; it is inProgress.
+        /// </summary>
+        public bool IsBusy
+        {
+            get { return inProgress; }
+            set { inProgress = value; }
+        }
+
         public string progressText
         {
             get

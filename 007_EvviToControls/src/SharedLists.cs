@@ -7,7 +7,7 @@ namespace EvviTo.Controls
     /// <summary>
     /// List Code Item
     /// </summary>
-    public class ListCodeItem
+    public partial class ListCodeItem
     {
         /// <summary>
         /// Gets or sets the name.
@@ -16,6 +16,10 @@ namespace EvviTo.Controls
         /// The name.
         /// </value>
         public string Name { get; set; }
+        /// <summary>
+        /// The name under the other name callers use for it.
+        /// </summary>
+        public string Text { get { return Name; } set { Name = value; } }
         /// <summary>
         /// Gets or sets the code.
         /// </summary>
@@ -113,6 +117,10 @@ namespace EvviTo.Controls
         /// </value>
         public string Name { get; set; }
         /// <summary>
+        /// The name under the other name callers use for it.
+        /// </summary>
+        public string Text { get { return Name; } set { Name = value; } }
+        /// <summary>
         /// Gets or sets the code.
         /// </summary>
         /// <value>
@@ -145,7 +153,7 @@ namespace EvviTo.Controls
     /// <summary>
     /// Shared Lists
     /// </summary>
-    public static class SharedLists
+    public static partial class SharedLists
     {
         /// <summary>
         /// This is a public field, unlike the other lists here, which are properties; data binding

@@ -25,8 +25,8 @@ namespace EvviTo.Controls
             dict.Source = new Uri("/EvviTo.Controls;component/Resources/ResourceDictionary.xaml", UriKind.Relative);
             _wpfApp.Resources.MergedDictionaries.Add(dict);
 
-            // The same dictionary object is re-pointed and added twice; setting Source reloads its
-            // contents, so both entries end up referencing the style dictionary.
+            // A second dictionary object holds the styles, so the first keeps its own contents.
+            dict = new ResourceDictionary();
             dict.Source = new Uri("/EvviTo.Controls;component/Resources/StyleDictionary.xaml", UriKind.Relative);
             _wpfApp.Resources.MergedDictionaries.Add(dict);
         }

@@ -315,7 +315,7 @@ namespace EvviTo.Controls.GSTR
             SignType = "DSC";
             ProgressPanel = new ProgressControlModel();
             DRC01BLayoutRoot.DataContext = this;
-            GstSession = new GSTSession(this, needAuth: true, isDownloadEditable: true);
+            GstSession = new GSTSession(this, true, true);
         }
         private void ApiUCBase_Loaded(object sender, RoutedEventArgs e)
         {

@@ -350,7 +350,7 @@ namespace EvviTo.Controls.GSTR
             GSTR1AReturnLayoutRoot.DataContext = this;
             // The session is created after InitializeComponent, so callbacks that fire while the
             // XAML loads see a null GstSession.
-            base.GstSession = new GSTSession(this, atBookDB: true, atTransDB: true);
+            base.GstSession = new GSTSession(this, true, true);
         }
         /// <summary>
         /// Pushes the current period and year into the session once loading is done, covering

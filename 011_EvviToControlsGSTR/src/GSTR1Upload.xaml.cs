@@ -144,7 +144,7 @@ namespace EvviTo.Controls.GSTR
             GSTR1LayoutRoot.DataContext = this;
             // The session is created after DataContext is set and before the HSN checks, which
             // read FY, FilingPeriod and Month, apparently filled from the session's period.
-            GstSession = new GSTSession(this, fetchPeriodFromDS: true, chkPeriodValidation: true);
+            GstSession = new GSTSession(this, true, true);
             try
             {
                 // FY is expected as "YYYY-YYYY"; its first four characters are parsed as the

@@ -57,7 +57,7 @@ namespace EvviTo.Controls.GSTR
             selectedTabIndex = 3;
             spReconcilation.Opacity = 0d;
             GSTR2LayoutRoot.DataContext = this;
-            GstSession = new GSTSession(this, updateYearFromConfigg: true, updateMonthFromConfig: true);
+            GstSession = new GSTSession(this, true, true);
             IsReconcilationMode = false;
             (Resources["SlideLeftAnimation"] as Storyboard).Begin(GSTR2Main);
             sbPageNext = Resources["PageNextAnimation"] as Storyboard;

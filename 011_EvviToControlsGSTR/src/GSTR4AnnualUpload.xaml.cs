@@ -90,7 +90,7 @@ namespace EvviTo.Controls.GSTR
 			// Bindings in the layout root resolve against this control's own properties.
 			GSTR4AnnualLayoutRoot.DataContext = this;
 			// The session is created with error and history logging both on.
-			base.GstSession = new GSTSession(this, LogError: true, LogHistory: true);
+			base.GstSession = new GSTSession(this, true, true);
 			base.ValidationErrorList = new ObservableCollection<SharedModel.ErrorModelNewReturn>();
 			GstrErrorDetails = new ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>();
 		}

@@ -136,7 +136,7 @@ namespace EvviTo.Controls.GSTR
             this.SignType = "DSC";
             this.ProgressPanel = new ProgressControlModel();
             GSTR7LayoutRoot.DataContext = this;
-            this.GstSession = new GSTSession(this, fromTaxPayer: true, fromContribPayer: true);
+            this.GstSession = new GSTSession(this, true, true);
             this.ValidationErrorList = new ObservableCollection<EvviTo.Core.SharedModel.ErrorModel>();
             this.GstrErrorDetails = new ObservableCollection<ReturnStatusErrorDetail>();
         }

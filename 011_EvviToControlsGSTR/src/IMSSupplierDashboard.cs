@@ -53,7 +53,7 @@ namespace EvviTo.Controls.GSTR
             IMSSuplierViewLayoutRoot.DataContext = this;
 
             //If you want the changes to DependancyProperty Such as Date Selection or GSTIN or clientID should be created in the GSTSESSION as well
-            GstSession = new GSTSession(this, UseReturnPeriodFY: true, UseReturnStatus: true);
+            GstSession = new GSTSession(this, true, true);
         }
         int SummaryLoadCallNo = 0;
         int ImsId;
