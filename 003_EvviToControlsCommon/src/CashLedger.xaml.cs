@@ -13,7 +13,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using static EvviTo.Controls.ucDateSelector;
 using Syncfusion.UI.Xaml.Grid;
 
 namespace EvviTo.Controls.Common
@@ -233,7 +232,7 @@ namespace EvviTo.Controls.Common
         {
             if (e.NodeEntry == null)
                 return;
-            if (e.NodeEntry is Syncfusion.Data.RecordEntry == false && (e.NodeEntry as LedgerDisplayModel).Desc.Contains("Balance"))
+            if (e.NodeEntry is Syncfusion.Data.RecordEntry && ((e.NodeEntry as Syncfusion.Data.RecordEntry).Data as LedgerDisplayModel)?.Desc?.Contains("Balance") == true)
             {
                 e.Range.CellStyle.ColorIndex = Syncfusion.XlsIO.ExcelKnownColors.Sky_blue;
                 e.Range.CellStyle.Font.Color = Syncfusion.XlsIO.ExcelKnownColors.Black;

@@ -1,4 +1,3 @@
-using Syncfusion.Data.Extensions;
 using Syncfusion.Licensing;
 using System;
 using System.Threading.Tasks;

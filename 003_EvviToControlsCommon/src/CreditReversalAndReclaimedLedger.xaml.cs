@@ -1,6 +1,5 @@
 using Syncfusion.Data;
 using Syncfusion.Licensing;
-using Syncfusion.SfBusyIndicator;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
@@ -319,7 +318,7 @@ namespace EvviTo.Controls.Common
             {
                 return;
             }
-            if (!(e.NodeEntry is RecordEntry) && (e.NodeEntry as CreditRevAndReclaimedLedgerItem).Description.Contains("Balance"))
+            if (e.NodeEntry is RecordEntry && ((e.NodeEntry as RecordEntry).Data as CreditRevAndReclaimedLedgerItem)?.Description?.Contains("Balance") == true)
             {
                 // Rows whose description contains "Balance" get a blue-grey fill and white text.
                 e.Range.CellStyle.ColorIndex = ExcelKnownColors.Blue_grey;

@@ -248,7 +248,7 @@ namespace EvviTo.Controls.Common
             //Apply cell style
             if (e.NodeEntry == null) return;
             // Rows whose Description contains "Balance" are shaded dark grey with white text.
-            if (!(e.NodeEntry is RecordEntry) && (e.NodeEntry as CreditRevAndReclaimedLedgerItem).Description.Contains("Balance"))
+            if (e.NodeEntry is RecordEntry && ((e.NodeEntry as RecordEntry).Data as Gstr3BNegativeLiabilityLedgerItem)?.Description?.Contains("Balance") == true)
             {
                 e.Range.CellStyle.ColorIndex = ExcelKnownColors.Grey_80_percent;
                 e.Range.CellStyle.Font.Color = ExcelKnownColors.White;

@@ -17,12 +17,11 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Helper;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.Common
 {
-    public  class ITCLedger : ApiUCBase
+    public partial class ITCLedger : ApiUCBase
     {
         public static readonly DependencyProperty ITCLedgerDataProperty =
             DependencyProperty.Register("ITCLedgerData",
@@ -31,11 +30,11 @@ namespace EvviTo.Controls.Common
         public static readonly DependencyProperty FromDateProperty =
             DependencyProperty.Register("FromDate",
                                         typeof(DateTime), typeof(ITCLedger),
-                                        new PropertyMetadata(null));
+                                        new PropertyMetadata(default(DateTime)));
         public static readonly DependencyProperty ToDateProperty =
           DependencyProperty.Register("ToDate",
                                       typeof(DateTime), typeof(ITCLedger),
-                                      new PropertyMetadata(null));
+                                      new PropertyMetadata(default(DateTime)));
         public string decSummary;
 
         public string Gstin { get; set; }

@@ -91,7 +91,7 @@ namespace EvviTo.Controls.Common
         /// From Date.
         /// </summary>  
         public static readonly DependencyProperty FromDateProperty = DependencyProperty.Register("FromDate", typeof(DateTime), typeof(LiabilityLedger),
-        new PropertyMetadata(null));
+        new PropertyMetadata(default(DateTime)));
 
         /// <summary>
         /// The DatePicker binds SelectedDate (a nullable DateTime) two-way to this non-nullable
@@ -107,7 +107,7 @@ namespace EvviTo.Controls.Common
         /// To Date.
         /// </summary>  
         public static readonly DependencyProperty ToDateProperty = DependencyProperty.Register("ToDate", typeof(DateTime), typeof(LiabilityLedger),
-        new PropertyMetadata(null));
+        new PropertyMetadata(default(DateTime)));
 
         public DateTime ToDate
         {
@@ -292,7 +292,7 @@ namespace EvviTo.Controls.Common
         {
             if (e.NodeEntry == null)
                 return;
-            else if (!(e.NodeEntry is Syncfusion.Data.RecordEntry) && (e.NodeEntry as LedgerDisplayModel).Desc.Contains("Balance")) // balance row need to alter.
+            else if (e.NodeEntry is Syncfusion.Data.RecordEntry && ((e.NodeEntry as Syncfusion.Data.RecordEntry).Data as LedgerDisplayModel)?.Desc?.Contains("Balance") == true) // balance row need to alter.
             {
                 e.Range.CellStyle.ColorIndex = ExcelKnownColors.Yellow;
                 e.Range.CellStyle.Font.Color = ExcelKnownColors.Black;

@@ -34,10 +34,10 @@ namespace EvviTo.Controls.Common
         /// 24-Aug-2024 before any request.
         /// </summary>
         public static readonly DependencyProperty FromDateProperty =
-            DependencyProperty.Register("FromDate", typeof(DateTime), typeof(RCMLiabilityLedger), new PropertyMetadata(null));
+            DependencyProperty.Register("FromDate", typeof(DateTime), typeof(RCMLiabilityLedger), new PropertyMetadata(default(DateTime)));
 
         public static readonly DependencyProperty ToDateProperty =
-            DependencyProperty.Register("ToDate", typeof(DateTime), typeof(RCMLiabilityLedger), new PropertyMetadata(null));
+            DependencyProperty.Register("ToDate", typeof(DateTime), typeof(RCMLiabilityLedger), new PropertyMetadata(default(DateTime)));
 
         #region Constructor
         /// <summary>
@@ -96,7 +96,7 @@ namespace EvviTo.Controls.Common
         {
             // A fresh progress model is created on every click, so status text from an earlier
             // fetch is discarded before validation messages are shown.
-            this.ProgressPanel = new Core.ProgressControlModel();
+            this.ProgressPanel = new ProgressControlModel();
             // An unset date still holds default(DateTime), 01-Jan-0001, so comparing with new
             // DateTime() detects a picker the user never filled in.
             if (FromDate == new DateTime() || ToDate == new DateTime())
@@ -421,11 +421,10 @@ namespace EvviTo.Controls.Common
                 return;
             }
 
-            // Only non-record entries are restyled, and among them only those whose Description
-            // contains "Balance".
-            if (!(e.NodeEntry is RecordEntry))
+            // Only record rows whose Description contains "Balance" are restyled.
+            if (e.NodeEntry is RecordEntry)
             {
-                if ((e.NodeEntry as CreditRevAndReclaimedLedgerItem).Description.Contains("Balance"))
+                if (((e.NodeEntry as RecordEntry).Data as RCMLiabilityLedgerItem)?.Description?.Contains("Balance") == true)
                 {
                     e.Range.CellStyle.ColorIndex = ExcelKnownColors.Blue_grey;
                     e.Range.CellStyle.Font.Color = ExcelKnownColors.White;

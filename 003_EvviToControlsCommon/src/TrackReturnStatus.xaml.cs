@@ -134,7 +134,7 @@ namespace EvviTo.Controls.Common
 		private void CopyTrackARNFromJson(RetStatusByAckNoJson.ARNSts Src, ARNStsItem Dest)
 		{
 			Dest.APIStatus = Src.status;
-			Dest.Reference_id = Src.status;
+			Dest.Reference_id = Src.ref_id;
 		}
 	}
 }
