@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using EvviTo.Controls;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToControls
+{
+    /// <summary>
+    /// Validation of a return JSON against Schema\&lt;form&gt;.json beside the program.
+    /// </summary>
+    public class JsonValidationTests
+    {
+        public JsonValidationTests()
+        {
+            // The code reads BaseDirectory + "Schema\\"; under the Mono test host BaseDirectory has no
+            // trailing separator, so the schema folder copied beside the tests is also put where
+            // that concatenation points.
+            var baseDir = AppDomain.CurrentDomain.BaseDirectory;
+            var wanted = baseDir + "Schema";
+            var copied = Path.Combine(baseDir, "Schema");
+            if (wanted != copied && !Directory.Exists(wanted))
+            {
+                Directory.CreateDirectory(wanted);
+                foreach (var file in Directory.GetFiles(copied))
+                    File.Copy(file, Path.Combine(wanted, Path.GetFileName(file)), true);
+            }
+        }
+
+        [Fact]
+        public void ValidReturnJson_PassesWithNoErrors()
+        {
+            var result = Shared.ValidateJson("GSTR3B", "{\"gstin\":\"27AAACB1234C1Z5\",\"ret_period\":\"042024\",\"sup_details\":{}}");
+            Assert.True(result.Valid);
+            Assert.Empty(result.ErrorList);
+        }
+
+        [Fact]
+        public void InvalidReturnJson_FailsWithLineAndPathOfEachError()
+        {
+            var result = Shared.ValidateJson("GSTR3B", "{\"gstin\":\"27-BAD\"}");
+            Assert.False(result.Valid);
+            Assert.Contains(result.ErrorList, e => e.Contains("ret_period"));
+            Assert.Contains(result.ErrorList, e => e.Contains("Path : gstin") && e.StartsWith("Line Number : 1"));
+        }
+
+        [Fact]
+        public void UnreadableInput_IsInvalidWithNoErrorList()
+        {
+            Assert.Null(Shared.ValidateJson("GSTR3B", "not json").ErrorList);
+            Assert.False(Shared.ValidateJson("NOSUCHFORM", "{}").Valid);
+        }
+
+        [Fact]
+        public void ResolverValidation_ReturnsPlainMessages()
+        {
+            var result = Shared.ValidateJsonAgainstSchema("GSTR1", "{\"gstin\":\"27AAACB1234C1Z5\"}");
+            Assert.False(result.Valid);
+            Assert.Contains("fp", result.ErrorList.Single());
+        }
+    }
+}
