@@ -1,0 +1,114 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using EvviTo.API;
+using EvviTo.Core;
+using EvviTo.JsonModels;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToCore
+{
+    public class Gstr1ToolsTests
+    {
+        private static Gstr1.B2BInv B2bRow(string inum, int line, double txval, string upload = "", string flag = "")
+        {
+            return new Gstr1.B2BInv
+            {
+                CTIN = "27AAAAA0000A1Z5", InvoiceNum = inum, InvoiceDate = new DateTime(2024, 4, 5), InvoiceValue = 2360, InvoiceType = "R",
+                POS = "27", ReverseCharge = "N", LineNo = line, Rate = 18, TaxableValue = txval, CGSTAmt = txval * 0.09, SGSTAmt = txval * 0.09,
+                ctlUploadFlag = upload, ActionFlag = flag
+            };
+        }
+
+        private static JObject Serialize(object json)
+        {
+            return JObject.Parse(JsonConvert.SerializeObject(json, APITools.jsonSettings));
+        }
+
+        [Fact]
+        public void B2b_ModelToPortalJson_OneInvoicePerHeaderWithItsLines()
+        {
+            var gstr1 = new Gstr1 { B2BInvs = new ObservableCollection<Gstr1.B2BInv> { B2bRow("INV-1", 1, 1000), B2bRow("INV-1", 2, 1000), B2bRow("INV-2", 1, 500, upload: "U") } };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            GSTR1Tools.AssignB2BtoJson(gstr1, jGstr1, ref processed, 500);
+            var inv = Serialize(jGstr1)["b2b"].Single()["inv"].Single();
+
+            Assert.Equal(1, processed);
+            Assert.Equal("INV-1", (string)inv["inum"]);
+            Assert.Equal(2, inv["itms"].Count());
+            var det = inv["itms"][0]["itm_det"];
+            Assert.Equal(90.0, (double)det["camt"], 2);
+            Assert.Null(det["iamt"]);                 // intra-state: IGST is not sent beside CGST/SGST
+            Assert.Null(inv["diff_percent"]);         // no differential percentage
+            Assert.All(gstr1.B2BInvs.Take(2), r => Assert.Equal(1, r.PayLoadGeneratedFlag));
+
+            var full = new Gstr1Json();
+            processed = 500;
+            GSTR1Tools.AssignB2BtoJson(gstr1, full, ref processed, 500);
+            Assert.Empty(full.b2b);                   // the payload limit is already reached
+        }
+
+        [Fact]
+        public void B2b_DownloadedJsonToModel_RepeatsTheHeaderOnEachLine_AndSummaryTotals()
+        {
+            var jGstr1 = JsonConvert.DeserializeObject<Gstr1Json>(
+                "{\"b2b\":[{\"ctin\":\"27AAAAA0000A1Z5\",\"inv\":[{\"inum\":\"S-9\",\"idt\":\"05-04-2024\",\"val\":1770,\"pos\":\"29\",\"rchrg\":\"N\",\"inv_typ\":\"R\"," +
+                "\"itms\":[{\"num\":1,\"itm_det\":{\"rt\":18,\"txval\":1000,\"iamt\":180}},{\"num\":2,\"itm_det\":{\"rt\":18,\"txval\":500,\"iamt\":90}}]}]}]}", APITools.jsonSettings);
+            var gstr1 = new Gstr1();
+
+            GSTR1Tools.ExtractB2BFromJSon(jGstr1, gstr1);
+
+            Assert.Equal(2, gstr1.B2BInvs.Count);
+            Assert.All(gstr1.B2BInvs, r => { Assert.Equal("S-9", r.InvoiceNum); Assert.Equal(new DateTime(2024, 4, 5), r.InvoiceDate); });
+            Assert.Equal(90.0, gstr1.B2BInvs[1].IGSTAmt);
+
+            var summary = GSTR1Tools.GetB2bSummary(gstr1);
+            Assert.Equal("1", summary.NoOfRecords);
+            Assert.Equal("1770", summary.TotalInvoiceNoteVoucherValue);   // the invoice value counts once, not per line
+            Assert.Equal("1500", summary.TotalTaxableValue);
+            Assert.Equal("270", summary.TotalIGST);
+        }
+
+        [Fact]
+        public void AdvanceAmendments_TaxPaidAndHsn_ModelToPortalJson()
+        {
+            var gstr1 = new Gstr1
+            {
+                FilingPeriod = "052024",
+                TaxLiabilitiesAmedment = new ObservableCollection<Gstr1.TaxLiabilityAmedment>
+                {
+                    new Gstr1.TaxLiabilityAmedment { OriginalMonth = "042024", POS = "29", SupplyType = "INTER", Rate = 18, AdvanceReceivedAmt = 1000, IGSTAmt = 180, ctlUploadFlag = "" },
+                    new Gstr1.TaxLiabilityAmedment { OriginalMonth = "032024", POS = "29", SupplyType = "INTER", Rate = 18, AdvanceReceivedAmt = 50, IGSTAmt = 9, ctlUploadFlag = "" },
+                },
+                taxPaid = new ObservableCollection<Gstr1.TaxPaid>
+                {
+                    new Gstr1.TaxPaid { POS = "27", SupplyType = "INTRA", Rate = 5, AdvanceAdjustedAmount = 200, CGSTAmt = 5, SGSTAmt = 5, ctlUploadFlag = "" },
+                    new Gstr1.TaxPaid { POS = "27", SupplyType = "INTRA", Rate = 5, AdvanceAdjustedAmount = 300, CGSTAmt = 7.5, SGSTAmt = 7.5, ctlUploadFlag = "U" },
+                },
+                HsnB2BSummary = new ObservableCollection<Gstr1.HsnB2BSummaryDetail>
+                {
+                    new Gstr1.HsnB2BSummaryDetail { SNo = 1, HsnSac = "8471 ", Description = "Computers", UnitOfMeasure = "NOS", Quantity = 2, TotalValue = 1180, TaxableValue = 1000, Rate = 18, IGSTAmt = 180, ctlUploadFlag = "" },
+                },
+            };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            Assert.Equal(2, GSTR1Tools.AssignATAtoJson(gstr1, jGstr1, ref processed, 500));
+            Assert.Equal(1, GSTR1Tools.AssignTaxPaidtoJson(gstr1, jGstr1, ref processed, 500));
+            Assert.Equal(1, GSTR1Tools.AssignHsnSactoJson(gstr1, jGstr1, ref processed, 500, true));
+            var json = Serialize(jGstr1);
+
+            Assert.Equal(new[] { "042024", "032024" }, json["ata"].Select(a => (string)a["omon"]));
+            Assert.Equal(180.0, (double)json["ata"][0]["itms"].Single()["iamt"]);
+            Assert.Equal(200.0, (double)json["txpd"].Single()["itms"].Single()["ad_amt"]);   // the uploaded row stays out
+            var hsn = json["hsn"]["hsn_b2b"].Single();
+            Assert.Equal("8471", (string)hsn["hsn_sc"]);
+            Assert.Equal(18.0, (double)hsn["rt"]);                                            // rate is sent after April 2021
+            Assert.Null(json["hsn"]["data"]);
+        }
+    }
+}

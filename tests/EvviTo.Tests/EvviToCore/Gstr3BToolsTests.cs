@@ -1,0 +1,37 @@
+using System.Linq;
+using EvviTo.API;
+using EvviTo.Core;
+using EvviTo.JsonModels;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToCore
+{
+    public class Gstr3BToolsTests
+    {
+        [Fact]
+        public void AutoPopulatedLiabilityAndItc_JsonToModel_RowsTheReturnScreenLooksUp()
+        {
+            var json = JsonConvert.DeserializeObject<Gstr3bAutoPopulatedJson>(
+                "{\"r3bautopop\":{\"r1fildt\":\"11-05-2024\",\"liabitc\":{\"gstin\":\"29AAAAA0000A1Z5\",\"ret_period\":\"042024\"," +
+                "\"sup_details\":{\"osup_3_1a\":{\"subtotal\":{\"txval\":1000,\"iamt\":180}},\"isup_3_1d\":{\"subtotal\":{\"txval\":200,\"camt\":18,\"samt\":18}}}," +
+                "\"inter_sup\":{\"osup_unreg_3_2\":{\"subtotal\":[{\"pos\":\"27\",\"txval\":400,\"iamt\":72}]}}," +
+                "\"elgitc\":{\"itc4a5\":{\"subtotal\":{\"iamt\":50,\"camt\":4,\"samt\":4}},\"itc4d2\":{\"subtotal\":{\"iamt\":7}}}}}}", APITools.jsonSettings);
+            var auto = new GSTR3B.Gstr3BAutoPopulationDtls();
+
+            GSTR3BTools.ExtractAutoPopulationDetail(json, auto);
+
+            Assert.Equal("042024", auto.ReturnPeriod);
+            var outward = auto.OutwardAndInwardSupplyLiableToRevercharge.Single(x => x.NatureOfSupply == "(a)Outward taxable supplies (other than zero rated, nil rated and exempted)");
+            Assert.Equal(1000, outward.TaxableValue);
+            Assert.Equal(180, outward.Igst);
+            Assert.Equal(18, auto.OutwardAndInwardSupplyLiableToRevercharge.Single(x => x.NatureOfSupply == "(d)Inward supplies(liable to revers charge)").Cgst);
+            Assert.Equal(2, auto.OutwardAndInwardSupplyLiableToRevercharge.Count);      // sections absent from the JSON give no row
+            Assert.Equal("27", auto.InterStateSupplyToUnRegisteredPerson.Single().PlaceOfSupply);
+            Assert.Equal(72, auto.InterStateSupplyToUnRegisteredPerson.Single().Igst);
+            Assert.Empty(auto.InterStateSupplyToComposition);
+            Assert.Equal(50, auto.EligibleItcDetails.Single(x => x.PointNo == "4A5").Igst);
+            Assert.Equal(7, auto.EligibleItcDetails.Single(x => x.PointNo == "4D2").Igst);
+        }
+    }
+}

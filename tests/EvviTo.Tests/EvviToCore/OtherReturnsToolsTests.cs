@@ -1,0 +1,83 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using EvviTo.Core;
+using EvviTo.JsonModels;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToCore
+{
+    public class OtherReturnsToolsTests
+    {
+        [Fact]
+        public void Gstr1A_DocumentsIssued_NameTheNatureOfDocument_AndExportSummaryLeavesOutRejectedRows()
+        {
+            var gstr1A = new Gstr1
+            {
+                DocIssued = new ObservableCollection<Gstr1.DocumentIssued>
+                {
+                    new Gstr1.DocumentIssued { DocumentNo = 5, SerialNo = 1, FromSerailNo = "CN1", ToSerialNo = "CN9", TotalNo = 9, Cancelled = 1, NetIssue = 8, ctlUploadFlag = "" }
+                },
+                Export = new ObservableCollection<Gstr1.ExportInv>
+                {
+                    new Gstr1.ExportInv { ExportType = "WPAY", InvoiceNo = "E-1", InvoiceValue = 1180, Rate = 18, TaxableValue = 1000, IGSTAmt = 180 },
+                    new Gstr1.ExportInv { ExportType = "WPAY", InvoiceNo = "E-2", InvoiceValue = 500, Rate = 18, TaxableValue = 420, IGSTAmt = 76, ActionFlag = "R" },
+                },
+            };
+            var jGstr1A = new Gstr1AJson();
+            int processed = 0;
+
+            GSTR1ATools.AsignDocIssuedToJson(gstr1A, jGstr1A, ref processed, 500);
+            var det = jGstr1A.doc_issue.doc_det.Single();
+            Assert.Equal("Credit Note", det.doc_typ);
+            Assert.Equal(8, det.docs.Single().net_issue);
+
+            var exp = GSTR1ATools.GetExpSummary(gstr1A);
+            Assert.Equal("1", exp.NoOfRecords);
+            Assert.Equal("1180", exp.TotalInvoiceNoteVoucherValue);
+            Assert.Equal("180", exp.TotalIGST);
+        }
+
+        [Fact]
+        public void Gstr2_EcommerceInvoices_SkipUploadedRowsByTheirLetterFlag()
+        {
+            var date = new DateTime(2024, 7, 1);
+            var gstr2 = new Gstr2
+            {
+                EcomInvs = new ObservableCollection<Gstr2.EcomDetails>
+                {
+                    new Gstr2.EcomDetails { CTIN = "07CCCCC0000C1Z5", InvoiceNum = "EC-1", InvoiceDate = date, InvoiceValue = 118, InvoiceType = "R", POS = "07", ReverseCharge = "N", ctlUploadFlag = "V" },
+                    new Gstr2.EcomDetails { CTIN = "07CCCCC0000C1Z5", InvoiceNum = "EC-0", InvoiceDate = date, InvoiceValue = 59, InvoiceType = "R", POS = "07", ReverseCharge = "N", ctlUploadFlag = "U" },
+                },
+                B2BInvs = new ObservableCollection<Gstr2.B2BInv>
+                {
+                    new Gstr2.B2BInv { CTIN = "07CCCCC0000C1Z5", InvoiceNum = "EC-1", InvoiceDate = date, InvoiceType = "R", POS = "07", ReverseCharge = "N", ctlUploadFlag = "V", LineNo = 1, Rate = 18, TaxableValue = 100, IGSTAmt = 18 },
+                },
+            };
+            var jGstr2 = new Gstr2Json();
+
+            GSTR2Tools.GenerateEcomtoJson(gstr2, jGstr2);
+
+            var inv = jGstr2.ecom.Single().inv.Single();
+            Assert.Equal("EC-1", inv.inum);
+            Assert.Single(inv.itms);
+        }
+
+        [Fact]
+        public void Gstr6_CreditDebitNoteLookup_FallsBackToTheCounterpartysOpenNotes()
+        {
+            var gstr6 = new Gstr6
+            {
+                CreditDebit = new ObservableCollection<Gstr6.CDN>
+                {
+                    new Gstr6.CDN { CTIN = "33DDDDD0000D1Z5", NoteNum = "N-1", NoteType = "C", ctlUploadFlag = "" },
+                    new Gstr6.CDN { CTIN = "33DDDDD0000D1Z5", NoteNum = "N-2", NoteType = "C", ctlUploadFlag = "U" },
+                },
+            };
+
+            var notes = GSTR6Tools.AddCDNnoteItem(gstr6, "33DDDDD0000D1Z5", "", null, null, "C", "N-9", null, null, null, null, null, null);
+
+            Assert.Equal("N-1", notes.Single().NoteNum);
+        }
+    }
+}
