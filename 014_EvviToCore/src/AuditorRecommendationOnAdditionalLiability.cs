@@ -14,12 +14,6 @@ namespace EvviTo.Core
 
         public partial class AuditorRecommendationOnAdditionalLiability : System.ComponentModel.INotifyPropertyChanged
         {
-            private double? zuo;
-            private double? zup;
-            private double? zuq;
-            private double? zur;
-            private double? zus;
-            private double? zsr;
             private double? zut;
             private double? zuu;
             private double? zuv;
@@ -29,26 +23,7 @@ namespace EvviTo.Core
             private double? zuz;
             private double? zva;
             private double? zvb;
-            private double? zss;
             private double? zvc;
-            private double? zst;
-            private double? zsu;
-            private double? zsv;
-            private double? zsw;
-            private double? zsx;
-            private double? zsy;
-            private double? zsz;
-            private double? zta;
-            private double? ztb;
-            private double? ztc;
-            private double? ztd;
-            private double? zso;
-            private double? zte;
-            private double? ztf;
-            private double? ztg;
-            private double? zth;
-            private double? zti;
-            private double? ztj;
             private double? ztk;
             private double? ztl;
             private double? ztm;
@@ -61,7 +36,6 @@ namespace EvviTo.Core
             private double? ztt;
             private double? ztu;
             private double? ztv;
-            private double? zsp;
             private double? ztw;
             private double? ztx;
             private double? zty;
@@ -70,17 +44,6 @@ namespace EvviTo.Core
             private double? zub;
             private double? zuc;
             private double? zud;
-            private double? zue;
-            private double? zuf;
-            private double? zug;
-            private double? zuh;
-            private double? zsq;
-            private double? zui;
-            private double? zuj;
-            private double? zuk;
-            private double? zul;
-            private double? zum;
-            private double? zun;
 
             /// <summary>
             /// Every amount in this class follows the same pattern: a nullable double backing
@@ -97,7 +60,7 @@ namespace EvviTo.Core
                 // is never turned into 0 on the way out.
                 get
                 {
-                    return zso;
+                    return _igstPaidByCash6Percent;
                 }
 
                 // Assigning null to a field that holds 0 counts as a change and raises the event,
@@ -111,11 +74,11 @@ namespace EvviTo.Core
                     // treats NaN as equal to NaN, so writing NaN over NaN is silent. Without this
                     // early return, every assignment would notify, and a handler that writes back
                     // to this property could loop.
-                    if (object.Equals(zso, value))
+                    if (object.Equals(_igstPaidByCash6Percent, value))
                         return;
                     // The field is assigned before the event is raised, so handlers that read the
                     // property see the new value and not the old one.
-                    zso = value;
+                    _igstPaidByCash6Percent = value;
                     // The string must match the property name exactly. Listeners and bindings
                     // match on this text, and a mismatch silently stops their updates.
                     OnPropertyChanged("IgstPaidByCash6Percent");
@@ -130,15 +93,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsp;
+                    return _cessPaidByCash6Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsp, value))
+                    if (object.Equals(_cessPaidByCash6Percent, value))
                         return;
-                    zsp = value;
+                    _cessPaidByCash6Percent = value;
                     OnPropertyChanged("CessPaidByCash6Percent");
                 }
             }
@@ -152,15 +115,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsq;
+                    return _value12Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsq, value))
+                    if (object.Equals(_value12Percent, value))
                         return;
-                    zsq = value;
+                    _value12Percent = value;
                     OnPropertyChanged("Value12Percent");
                 }
             }
@@ -173,15 +136,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsr;
+                    return _cgstPaidByCash12Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsr, value))
+                    if (object.Equals(_cgstPaidByCash12Percent, value))
                         return;
-                    zsr = value;
+                    _cgstPaidByCash12Percent = value;
                     OnPropertyChanged("CgstPaidByCash12Percent");
                 }
             }
@@ -190,15 +153,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zss;
+                    return _sgstPaidByCash12Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zss, value))
+                    if (object.Equals(_sgstPaidByCash12Percent, value))
                         return;
-                    zss = value;
+                    _sgstPaidByCash12Percent = value;
                     OnPropertyChanged("SgstPaidByCash12Percent");
                 }
             }
@@ -207,15 +170,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zst;
+                    return _igstPaidByCash12Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zst, value))
+                    if (object.Equals(_igstPaidByCash12Percent, value))
                         return;
-                    zst = value;
+                    _igstPaidByCash12Percent = value;
                     OnPropertyChanged("IgstPaidByCash12Percent");
                 }
             }
@@ -224,15 +187,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsu;
+                    return _cessPaidByCash12Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsu, value))
+                    if (object.Equals(_cessPaidByCash12Percent, value))
                         return;
-                    zsu = value;
+                    _cessPaidByCash12Percent = value;
                     OnPropertyChanged("CessPaidByCash12Percent");
                 }
             }
@@ -246,15 +209,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsv;
+                    return _value18Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsv, value))
+                    if (object.Equals(_value18Percent, value))
                         return;
-                    zsv = value;
+                    _value18Percent = value;
                     OnPropertyChanged("Value18Percent");
                 }
             }
@@ -263,15 +226,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsw;
+                    return _cgstPaidByCash18Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsw, value))
+                    if (object.Equals(_cgstPaidByCash18Percent, value))
                         return;
-                    zsw = value;
+                    _cgstPaidByCash18Percent = value;
                     OnPropertyChanged("CgstPaidByCash18Percent");
                 }
             }
@@ -280,15 +243,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsx;
+                    return _sgstPaidByCash18Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsx, value))
+                    if (object.Equals(_sgstPaidByCash18Percent, value))
                         return;
-                    zsx = value;
+                    _sgstPaidByCash18Percent = value;
                     OnPropertyChanged("SgstPaidByCash18Percent");
                 }
             }
@@ -297,15 +260,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsy;
+                    return _igstPaidByCash18Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsy, value))
+                    if (object.Equals(_igstPaidByCash18Percent, value))
                         return;
-                    zsy = value;
+                    _igstPaidByCash18Percent = value;
                     OnPropertyChanged("IgstPaidByCash18Percent");
                 }
             }
@@ -314,15 +277,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zsz;
+                    return _cessPaidByCash18Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zsz, value))
+                    if (object.Equals(_cessPaidByCash18Percent, value))
                         return;
-                    zsz = value;
+                    _cessPaidByCash18Percent = value;
                     OnPropertyChanged("CessPaidByCash18Percent");
                 }
             }
@@ -335,15 +298,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zta;
+                    return _value28Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zta, value))
+                    if (object.Equals(_value28Percent, value))
                         return;
-                    zta = value;
+                    _value28Percent = value;
                     OnPropertyChanged("Value28Percent");
                 }
             }
@@ -352,15 +315,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztb;
+                    return _cgstPaidByCash28Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztb, value))
+                    if (object.Equals(_cgstPaidByCash28Percent, value))
                         return;
-                    ztb = value;
+                    _cgstPaidByCash28Percent = value;
                     OnPropertyChanged("CgstPaidByCash28Percent");
                 }
             }
@@ -369,15 +332,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztc;
+                    return _sgstPaidByCash28Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztc, value))
+                    if (object.Equals(_sgstPaidByCash28Percent, value))
                         return;
-                    ztc = value;
+                    _sgstPaidByCash28Percent = value;
                     OnPropertyChanged("SgstPaidByCash28Percent");
                 }
             }
@@ -386,15 +349,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztd;
+                    return _igstPaidByCash28Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztd, value))
+                    if (object.Equals(_igstPaidByCash28Percent, value))
                         return;
-                    ztd = value;
+                    _igstPaidByCash28Percent = value;
                     OnPropertyChanged("IgstPaidByCash28Percent");
                 }
             }
@@ -403,15 +366,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zte;
+                    return _cessPaidByCash28Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zte, value))
+                    if (object.Equals(_cessPaidByCash28Percent, value))
                         return;
-                    zte = value;
+                    _cessPaidByCash28Percent = value;
                     OnPropertyChanged("CessPaidByCash28Percent");
                 }
             }
@@ -424,15 +387,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztf;
+                    return _value3Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztf, value))
+                    if (object.Equals(_value3Percent, value))
                         return;
-                    ztf = value;
+                    _value3Percent = value;
                     OnPropertyChanged("Value3Percent");
                 }
             }
@@ -441,15 +404,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztg;
+                    return _cgstPaidByCash3Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztg, value))
+                    if (object.Equals(_cgstPaidByCash3Percent, value))
                         return;
-                    ztg = value;
+                    _cgstPaidByCash3Percent = value;
                     OnPropertyChanged("CgstPaidByCash3Percent");
                 }
             }
@@ -458,15 +421,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zth;
+                    return _sgstPaidByCash3Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zth, value))
+                    if (object.Equals(_sgstPaidByCash3Percent, value))
                         return;
-                    zth = value;
+                    _sgstPaidByCash3Percent = value;
                     OnPropertyChanged("SgstPaidByCash3Percent");
                 }
             }
@@ -475,15 +438,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zti;
+                    return _igstPaidByCash3Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zti, value))
+                    if (object.Equals(_igstPaidByCash3Percent, value))
                         return;
-                    zti = value;
+                    _igstPaidByCash3Percent = value;
                     OnPropertyChanged("IgstPaidByCash3Percent");
                 }
             }
@@ -492,15 +455,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztj;
+                    return _cessPaidByCash3Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztj, value))
+                    if (object.Equals(_cessPaidByCash3Percent, value))
                         return;
-                    ztj = value;
+                    _cessPaidByCash3Percent = value;
                     OnPropertyChanged("CessPaidByCash3Percent");
                 }
             }
@@ -881,15 +844,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zue;
+                    return _valueInterest;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zue, value))
+                    if (object.Equals(_valueInterest, value))
                         return;
-                    zue = value;
+                    _valueInterest = value;
                     OnPropertyChanged("ValueInterest");
                 }
             }
@@ -899,15 +862,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuf;
+                    return _cgstPaidByCashInterest;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuf, value))
+                    if (object.Equals(_cgstPaidByCashInterest, value))
                         return;
-                    zuf = value;
+                    _cgstPaidByCashInterest = value;
                     OnPropertyChanged("CgstPaidByCashInterest");
                 }
             }
@@ -916,15 +879,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zug;
+                    return _sgstPaidByCashInterest;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zug, value))
+                    if (object.Equals(_sgstPaidByCashInterest, value))
                         return;
-                    zug = value;
+                    _sgstPaidByCashInterest = value;
                     OnPropertyChanged("SgstPaidByCashInterest");
                 }
             }
@@ -933,15 +896,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuh;
+                    return _igstPaidByCashInterest;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuh, value))
+                    if (object.Equals(_igstPaidByCashInterest, value))
                         return;
-                    zuh = value;
+                    _igstPaidByCashInterest = value;
                     OnPropertyChanged("IgstPaidByCashInterest");
                 }
             }
@@ -950,15 +913,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zui;
+                    return _cessPaidByCashInterest;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zui, value))
+                    if (object.Equals(_cessPaidByCashInterest, value))
                         return;
-                    zui = value;
+                    _cessPaidByCashInterest = value;
                     OnPropertyChanged("CessPaidByCashInterest");
                 }
             }
@@ -972,15 +935,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuj;
+                    return _valueLateFee;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuj, value))
+                    if (object.Equals(_valueLateFee, value))
                         return;
-                    zuj = value;
+                    _valueLateFee = value;
                     OnPropertyChanged("ValueLateFee");
                 }
             }
@@ -990,15 +953,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuk;
+                    return _cgstPaidByCashLateFee;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuk, value))
+                    if (object.Equals(_cgstPaidByCashLateFee, value))
                         return;
-                    zuk = value;
+                    _cgstPaidByCashLateFee = value;
                     OnPropertyChanged("CgstPaidByCashLateFee");
                 }
             }
@@ -1007,15 +970,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zul;
+                    return _sgstPaidByCashLateFee;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zul, value))
+                    if (object.Equals(_sgstPaidByCashLateFee, value))
                         return;
-                    zul = value;
+                    _sgstPaidByCashLateFee = value;
                     OnPropertyChanged("SgstPaidByCashLateFee");
                 }
             }
@@ -1024,15 +987,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zum;
+                    return _igstPaidByCashLateFee;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zum, value))
+                    if (object.Equals(_igstPaidByCashLateFee, value))
                         return;
-                    zum = value;
+                    _igstPaidByCashLateFee = value;
                     OnPropertyChanged("IgstPaidByCashLateFee");
                 }
             }
@@ -1041,15 +1004,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zun;
+                    return _cessPaidByCashLateFee;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zun, value))
+                    if (object.Equals(_cessPaidByCashLateFee, value))
                         return;
-                    zun = value;
+                    _cessPaidByCashLateFee = value;
                     OnPropertyChanged("CessPaidByCashLateFee");
                 }
             }
@@ -1063,15 +1026,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuo;
+                    return _valuePenalty;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuo, value))
+                    if (object.Equals(_valuePenalty, value))
                         return;
-                    zuo = value;
+                    _valuePenalty = value;
                     OnPropertyChanged("ValuePenalty");
                 }
             }
@@ -1081,15 +1044,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zup;
+                    return _cgstPaidByCashPenalty;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zup, value))
+                    if (object.Equals(_cgstPaidByCashPenalty, value))
                         return;
-                    zup = value;
+                    _cgstPaidByCashPenalty = value;
                     OnPropertyChanged("CgstPaidByCashPenalty");
                 }
             }
@@ -1098,15 +1061,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuq;
+                    return _sgstPaidByCashPenalty;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuq, value))
+                    if (object.Equals(_sgstPaidByCashPenalty, value))
                         return;
-                    zuq = value;
+                    _sgstPaidByCashPenalty = value;
                     OnPropertyChanged("SgstPaidByCashPenalty");
                 }
             }
@@ -1115,15 +1078,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zur;
+                    return _igstPaidByCashPenalty;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zur, value))
+                    if (object.Equals(_igstPaidByCashPenalty, value))
                         return;
-                    zur = value;
+                    _igstPaidByCashPenalty = value;
                     OnPropertyChanged("IgstPaidByCashPenalty");
                 }
             }
@@ -1132,15 +1095,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zus;
+                    return _cessPaidByCashPenalty;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zus, value))
+                    if (object.Equals(_cessPaidByCashPenalty, value))
                         return;
-                    zus = value;
+                    _cessPaidByCashPenalty = value;
                     OnPropertyChanged("CessPaidByCashPenalty");
                 }
             }

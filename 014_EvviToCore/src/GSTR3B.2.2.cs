@@ -14,7 +14,6 @@ namespace EvviTo.Core
             private double? vgd;
             private double? vge;
             private double? vgf;
-            private double? vgg;
             private double? vgh;
             private double? vgi;
             private double? vgj;
@@ -201,11 +200,11 @@ namespace EvviTo.Core
             /// </summary>
             public double? SGSTPayable
             {
-                get { return vgg; }
+                get { return _sGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vgg, value)) return;
-                    vgg = value;
+                    if (Nullable.Equals(_sGSTPayable, value)) return;
+                    _sGSTPayable = value;
                     OnPropertyChanged("SGSTPayable");
                 }
             }

@@ -13,16 +13,7 @@ namespace EvviTo.Core
         {
             public partial class Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge : INotifyPropertyChanged
             {
-                private double? vlu;
-                private double? vlv;
-                private double? vlw;
-                private double? vlx;
                 [NonSerialized] private PropertyChangedEventHandler vly;
-                private int vlp;
-                private int vlq;
-                private string vlr;
-                private string vls;
-                private double? vlt;
                 /// <summary>
                 /// The key is usually assigned by the store on insert. Raising the change here lets
                 /// bound views pick up the new Id after a save.
@@ -30,12 +21,12 @@ namespace EvviTo.Core
                 [Key]
                 public int Id
                 {
-                    get => vlp;
+                    get => id;
                     set
                     {
-                        if (vlp != value)
+                        if (id != value)
                         {
-                            vlp = value;
+                            id = value;
                             OnPropertyChanged(nameof(Id));
                         }
                     }
@@ -48,12 +39,12 @@ namespace EvviTo.Core
                 [Required]
                 public int Gstr3BAutoPopulationId
                 {
-                    get => vlq;
+                    get => gstr3BAutoPopulationId;
                     set
                     {
-                        if (vlq != value)
+                        if (gstr3BAutoPopulationId != value)
                         {
-                            vlq = value;
+                            gstr3BAutoPopulationId = value;
                             OnPropertyChanged(nameof(Gstr3BAutoPopulationId));
                         }
                     }
@@ -61,15 +52,15 @@ namespace EvviTo.Core
 
                 public string PointNo
                 {
-                    get => vlr;
+                    get => pointNo;
                     set
                     {
                         // This is an ordinal, case-sensitive comparison, so "a" to "A" raises a
                         // change. Null and "" count as different values, so switching between them
                         // raises a change.
-                        if(!string.Equals(vlr, value, StringComparison.Ordinal))
+                        if(!string.Equals(pointNo, value, StringComparison.Ordinal))
                         {
-                            vlr = value;
+                            pointNo = value;
                             OnPropertyChanged(nameof(PointNo));
                         }
                     }
@@ -77,12 +68,12 @@ namespace EvviTo.Core
 
                 public string Description
                 {
-                    get => vls;
+                    get => description;
                     set
                     {
-                        if(!string.Equals(vls, value, StringComparison.Ordinal))
+                        if(!string.Equals(description, value, StringComparison.Ordinal))
                         {
-                            vls = value;
+                            description = value;
                             OnPropertyChanged(nameof(Description));
                         }
 
@@ -97,16 +88,16 @@ namespace EvviTo.Core
                 [DefaultValue(0)]
                 public double? TaxableValue
                 {
-                    get => vlt;
+                    get => taxableValue;
                     set
                     {
                         // Nullable.Equals treats two nulls as equal, and null as different from 0.
                         // Clearing a figure to null therefore raises a change, and so does filling
                         // an empty figure with 0. Double.Equals also treats NaN as equal to NaN,
                         // so assigning NaN twice raises only once.
-                        if(!Nullable.Equals(vlt, value))
+                        if(!Nullable.Equals(taxableValue, value))
                         {
-                            vlt = value;
+                            taxableValue = value;
                             OnPropertyChanged(nameof(TaxableValue));
                         }
 
@@ -116,12 +107,12 @@ namespace EvviTo.Core
                 [DefaultValue(0)]
                 public double? Igst
                 {
-                    get => vlu;
+                    get => igst;
                     set
                     {
-                        if(!Nullable.Equals(vlu, value))
+                        if(!Nullable.Equals(igst, value))
                         {
-                            vlu = value;
+                            igst = value;
                             OnPropertyChanged(nameof(Igst));
                         }
 
@@ -131,12 +122,12 @@ namespace EvviTo.Core
                 [DefaultValue(0)]
                 public double? Cgst
                 {
-                    get => vlv;
+                    get => cgst;
                     set
                     {
-                        if(!Nullable.Equals(vlv, value))
+                        if(!Nullable.Equals(cgst, value))
                         {
-                            vlv = value;
+                            cgst = value;
                             OnPropertyChanged(nameof(Cgst));
                         }
 
@@ -146,12 +137,12 @@ namespace EvviTo.Core
                 [DefaultValue(0)]
                 public double? Sgst
                 {
-                    get => vlw;
+                    get => sgst;
                     set
                     {
-                        if(!Nullable.Equals(vlw, value))
+                        if(!Nullable.Equals(sgst, value))
                         {
-                            vlw = value;
+                            sgst = value;
                             OnPropertyChanged(nameof(Sgst));
                         }
                     }
@@ -160,12 +151,12 @@ namespace EvviTo.Core
                 [DefaultValue(0)]
                 public double? Cess
                 {
-                    get => vlx;
+                    get => cess;
                     set
                     {
-                        if(!Nullable.Equals(vlx, value))
+                        if(!Nullable.Equals(cess, value))
                         {
-                            vlx = value;
+                            cess = value;
                             OnPropertyChanged(nameof(Cess));
                         }
                     }

@@ -17,11 +17,7 @@ namespace EvviTo.Core
 
         public partial class HsnB2CSummaryDetail : INotifyPropertyChanged
         {
-            private int qiq;
             [NonSerialized] private PropertyChangedEventHandler qir;
-            private Nullable<double> qin;
-            private string qio;
-            private string qip;
 
             #region TotalAmount
 
@@ -33,23 +29,23 @@ namespace EvviTo.Core
             public Nullable<double> TotalAmount
             {
                 // TotalAmount, ErrorMessage, ErrorCode and PayLoadGeneratedFlag keep their values
-                // in qin, qio, qip and qiq, and the event keeps its handlers in qir. None of these
+                // in _totalAmount, _errorMessage, _errorCode and _payLoadGeneratedFlag, and the event keeps its handlers in qir. None of these
                 // fields is declared in this part of the class, so they must exist in another part
                 // of the partial class HsnB2CSummaryDetail.
                 get
                 {
-                    return qin;
+                    return _totalAmount;
                 }
                 set
                 {
                     // Every setter returns early when the new value equals the stored one. This
                     // keeps a write of the same value from raising a change event, so bound views
                     // and listeners are not refreshed for nothing.
-                    if (Nullable.Equals(qin, value))
+                    if (Nullable.Equals(_totalAmount, value))
                     {
                         return;
                     }
-                    qin = value;
+                    _totalAmount = value;
                     // The name passed to OnPropertyChanged must match the property name exactly,
                     // because listeners compare the strings. Renaming the property without
                     // changing this literal would silently stop notifications for it.
@@ -66,18 +62,18 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qio;
+                    return _errorMessage;
                 }
                 set
                 {
                     // The string setters compare with StringComparison.Ordinal. A value that
                     // differs only in letter case therefore counts as a change and raises the
                     // event. Two nulls count as equal, so setting null again raises nothing.
-                    if (String.Equals(qio, value, StringComparison.Ordinal))
+                    if (String.Equals(_errorMessage, value, StringComparison.Ordinal))
                     {
                         return;
                     }
-                    qio = value;
+                    _errorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -90,15 +86,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qip;
+                    return _errorCode;
                 }
                 set
                 {
-                    if (String.Equals(qip, value, StringComparison.Ordinal))
+                    if (String.Equals(_errorCode, value, StringComparison.Ordinal))
                     {
                         return;
                     }
-                    qip = value;
+                    _errorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }
@@ -119,15 +115,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qiq;
+                    return _payLoadGeneratedFlag;
                 }
                 set
                 {
-                    if (qiq == value)
+                    if (_payLoadGeneratedFlag == value)
                     {
                         return;
                     }
-                    qiq = value;
+                    _payLoadGeneratedFlag = value;
                     OnPropertyChanged("PayLoadGeneratedFlag");
                 }
             }

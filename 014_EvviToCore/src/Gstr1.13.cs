@@ -9,10 +9,6 @@ namespace EvviTo.Core
     {
         public partial class DBSupEcoSec9Of5Detail: INotifyPropertyChanged
         {
-            private byte qpf;
-            private string qpg;
-            private string qph;
-            private int qpi;
             private byte qpj;
             private string qpk;
             private string qpl;
@@ -20,7 +16,6 @@ namespace EvviTo.Core
             [NonSerialized] private PropertyChangedEventHandler qpm;
             private byte qpc;
             private int qpd;
-            private double? qpe;
             /// <summary>
             /// DefaultValue only informs designers and serializers. It does not assign anything, so
             /// this amount starts as null until set.
@@ -103,12 +98,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpe;
+                    return _TotalAmount;
                 }
                 set
                 {
-                    if (Nullable.Equals(qpe, value)) return;
-                    qpe = value;
+                    if (Nullable.Equals(_TotalAmount, value)) return;
+                    _TotalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
@@ -121,12 +116,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpf;
+                    return _TotalAmountMismatchFlag;
                 }
                 set
                 {
-                    if (qpf == value) return;
-                    qpf = value;
+                    if (_TotalAmountMismatchFlag == value) return;
+                    _TotalAmountMismatchFlag = value;
                     OnPropertyChanged("TotalAmountMismatchFlag");
                 }
             }
@@ -139,12 +134,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpg;
+                    return _ErrorMessage;
                 }
                 set
                 {
-                    if (qpg == value) return;
-                    qpg = value;
+                    if (_ErrorMessage == value) return;
+                    _ErrorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -153,12 +148,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qph;
+                    return _ErrorCode;
                 }
                 set
                 {
-                    if (qph == value) return;
-                    qph = value;
+                    if (_ErrorCode == value) return;
+                    _ErrorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }
@@ -175,12 +170,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpi;
+                    return _payLoadGeneratedFlag;
                 }
                 set
                 {
-                    if (qpi == value) return;
-                    qpi = value;
+                    if (_payLoadGeneratedFlag == value) return;
+                    _payLoadGeneratedFlag = value;
                     OnPropertyChanged("PayLoadGeneratedFlag");
                 }
             }

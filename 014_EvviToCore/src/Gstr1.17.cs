@@ -11,29 +11,9 @@ namespace EvviTo.Core
     {
         public partial class DBEcomUrpToCDetail : INotifyPropertyChanged
         {
-            private byte raj;
-            private int rak;
-            private double? ral;
-            private byte ram;
-            private int ran;
-            private double? rao;
-            private byte rap;
-            private int raq;
-            private double? raf;
-            private double? rar;
-            private byte ras;
-            private string rat;
-            private string rau;
-            private int rav;
-            private byte raw;
-            private string rax;
-            private string ray;
             private string raz;
             private int rba;
             [NonSerialized] private PropertyChangedEventHandler rbb;
-            private byte rag;
-            private int rah;
-            private double? rai;
             /// <summary>
             /// DefaultValue is metadata only and does not set the field, so this stays null until
             /// assigned; null and 0 are different values here.
@@ -41,16 +21,16 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IGSTAmt
             {
-                get { return this.raf; }
+                get { return this._iGSTAmt; }
 
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null versus 0 as different, so
                     // clearing a 0 amount still raises the event. Setting the same value again
                     // raises nothing, which keeps bound screens from refreshing in a loop.
-                    if (Nullable.Equals(this.raf, value)) return;
+                    if (Nullable.Equals(this._iGSTAmt, value)) return;
 
-                    this.raf = value;
+                    this._iGSTAmt = value;
                     // The name passed here must match the property name exactly, or bindings
                     // listening for it will not refresh.
                     this.OnPropertyChanged("IGSTAmt");
@@ -64,15 +44,15 @@ namespace EvviTo.Core
             [NotMapped]
             public byte IGSTAmtMismatchFlag
             {
-                get { return this.rag; }
+                get { return this._iGSTAmtMismatchFlag; }
 
                 set
                 {
                     // The setter exits early when the value is unchanged, so only real changes
                     // reach listeners.
-                    if (this.rag == value) return;
+                    if (this._iGSTAmtMismatchFlag == value) return;
 
-                    this.rag = value;
+                    this._iGSTAmtMismatchFlag = value;
                     this.OnPropertyChanged("IGSTAmtMismatchFlag");
                 }
             }
@@ -84,13 +64,13 @@ namespace EvviTo.Core
             [NotMapped]
             public int IGSTAmtValidationFlag
             {
-                get { return this.rah; }
+                get { return this._iGSTAmtValidationFlag; }
 
                 set
                 {
-                    if (this.rah == value) return;
+                    if (this._iGSTAmtValidationFlag == value) return;
 
-                    this.rah = value;
+                    this._iGSTAmtValidationFlag = value;
                     this.OnPropertyChanged("IGSTAmtValidationFlag");
                 }
             }
@@ -98,15 +78,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CGSTAmt
             {
-                get { return this.rai; }
+                get { return this._cGSTAmt; }
 
                 set
                 {
                     // For doubles, 0.0 and -0.0 count as equal and raise no event. A NaN set over
                     // a NaN also raises none.
-                    if (Nullable.Equals(this.rai, value)) return;
+                    if (Nullable.Equals(this._cGSTAmt, value)) return;
 
-                    this.rai = value;
+                    this._cGSTAmt = value;
                     this.OnPropertyChanged("CGSTAmt");
                 }
             }
@@ -114,13 +94,13 @@ namespace EvviTo.Core
             [NotMapped]
             public byte CGSTAmtMismatchFlag
             {
-                get { return this.raj; }
+                get { return this._cGSTAmtMismatchFlag; }
 
                 set
                 {
-                    if (this.raj == value) return;
+                    if (this._cGSTAmtMismatchFlag == value) return;
 
-                    this.raj = value;
+                    this._cGSTAmtMismatchFlag = value;
                     this.OnPropertyChanged("CGSTAmtMismatchFlag");
                 }
             }
@@ -128,13 +108,13 @@ namespace EvviTo.Core
             [NotMapped]
             public int CGSTAmtValidationFlag
             {
-                get { return this.rak; }
+                get { return this._cGSTAmtValidationFlag; }
 
                 set
                 {
-                    if (this.rak == value) return;
+                    if (this._cGSTAmtValidationFlag == value) return;
 
-                    this.rak = value;
+                    this._cGSTAmtValidationFlag = value;
                     this.OnPropertyChanged("CGSTAmtValidationFlag");
                 }
             }
@@ -142,13 +122,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SGSTAmt
             {
-                get { return this.ral; }
+                get { return this._sGSTAmt; }
 
                 set
                 {
-                    if (Nullable.Equals(this.ral, value)) return;
+                    if (Nullable.Equals(this._sGSTAmt, value)) return;
 
-                    this.ral = value;
+                    this._sGSTAmt = value;
                     this.OnPropertyChanged("SGSTAmt");
                 }
             }
@@ -156,13 +136,13 @@ namespace EvviTo.Core
             [NotMapped]
             public byte SGSTAmtMismatchFlag
             {
-                get { return this.ram; }
+                get { return this._sGSTAmtMismatchFlag; }
 
                 set
                 {
-                    if (this.ram == value) return;
+                    if (this._sGSTAmtMismatchFlag == value) return;
 
-                    this.ram = value;
+                    this._sGSTAmtMismatchFlag = value;
                     this.OnPropertyChanged("SGSTAmtMismatchFlag");
                 }
             }
@@ -170,13 +150,13 @@ namespace EvviTo.Core
             [NotMapped]
             public int SGSTAmtValidationFlag
             {
-                get { return this.ran; }
+                get { return this._sGSTAmtValidationFlag; }
 
                 set
                 {
-                    if (this.ran == value) return;
+                    if (this._sGSTAmtValidationFlag == value) return;
 
-                    this.ran = value;
+                    this._sGSTAmtValidationFlag = value;
                     this.OnPropertyChanged("SGSTAmtValidationFlag");
                 }
             }
@@ -184,13 +164,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return this.rao; }
+                get { return this._invCessAmt; }
 
                 set
                 {
-                    if (Nullable.Equals(this.rao, value)) return;
+                    if (Nullable.Equals(this._invCessAmt, value)) return;
 
-                    this.rao = value;
+                    this._invCessAmt = value;
                     this.OnPropertyChanged("InvCessAmt");
                 }
             }
@@ -198,13 +178,13 @@ namespace EvviTo.Core
             [NotMapped]
             public byte InvCessAmtMismatchFlag
             {
-                get { return this.rap; }
+                get { return this._invCessAmtMismatchFlag; }
 
                 set
                 {
-                    if (this.rap == value) return;
+                    if (this._invCessAmtMismatchFlag == value) return;
 
-                    this.rap = value;
+                    this._invCessAmtMismatchFlag = value;
                     this.OnPropertyChanged("InvCessAmtMismatchFlag");
                 }
             }
@@ -212,13 +192,13 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvCessAmtValidationFlag
             {
-                get { return this.raq; }
+                get { return this._invCessAmtValidationFlag; }
 
                 set
                 {
-                    if (this.raq == value) return;
+                    if (this._invCessAmtValidationFlag == value) return;
 
-                    this.raq = value;
+                    this._invCessAmtValidationFlag = value;
                     this.OnPropertyChanged("InvCessAmtValidationFlag");
                 }
             }
@@ -230,13 +210,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalAmount
             {
-                get { return this.rar; }
+                get { return this._totalAmount; }
 
                 set
                 {
-                    if (Nullable.Equals(this.rar, value)) return;
+                    if (Nullable.Equals(this._totalAmount, value)) return;
 
-                    this.rar = value;
+                    this._totalAmount = value;
                     this.OnPropertyChanged("TotalAmount");
                 }
             }
@@ -247,13 +227,13 @@ namespace EvviTo.Core
             [NotMapped]
             public byte TotalAmountMismatchFlag
             {
-                get { return this.ras; }
+                get { return this._totalAmountMismatchFlag; }
 
                 set
                 {
-                    if (this.ras == value) return;
+                    if (this._totalAmountMismatchFlag == value) return;
 
-                    this.ras = value;
+                    this._totalAmountMismatchFlag = value;
                     this.OnPropertyChanged("TotalAmountMismatchFlag");
                 }
             }
@@ -264,29 +244,29 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return this.rat; }
+                get { return this._errorMessage; }
 
                 set
                 {
                     // The comparison is ordinal, so a change only in letter case still counts as a
                     // change and raises the event. Going from null to an empty string also counts
                     // as a change.
-                    if (string.Equals(this.rat, value, System.StringComparison.Ordinal)) return;
+                    if (string.Equals(this._errorMessage, value, System.StringComparison.Ordinal)) return;
 
-                    this.rat = value;
+                    this._errorMessage = value;
                     this.OnPropertyChanged("ErrorMessage");
                 }
             }
 
             public string ErrorCode
             {
-                get { return this.rau; }
+                get { return this._errorCode; }
 
                 set
                 {
-                    if (string.Equals(this.rau, value, System.StringComparison.Ordinal)) return;
+                    if (string.Equals(this._errorCode, value, System.StringComparison.Ordinal)) return;
 
-                    this.rau = value;
+                    this._errorCode = value;
                     this.OnPropertyChanged("ErrorCode");
                 }
             }
@@ -294,13 +274,13 @@ namespace EvviTo.Core
             [NotMapped]
             public int PayLoadGeneratedFlag
             {
-                get { return this.rav; }
+                get { return this._payLoadGeneratedFlag; }
 
                 set
                 {
-                    if (this.rav == value) return;
+                    if (this._payLoadGeneratedFlag == value) return;
 
-                    this.rav = value;
+                    this._payLoadGeneratedFlag = value;
                     this.OnPropertyChanged("PayLoadGeneratedFlag");
                 }
             }
@@ -308,13 +288,13 @@ namespace EvviTo.Core
             [NotMapped]
             public byte ReconcilationFlag
             {
-                get { return this.raw; }
+                get { return this._reconcilationFlag; }
 
                 set
                 {
-                    if (this.raw == value) return;
+                    if (this._reconcilationFlag == value) return;
 
-                    this.raw = value;
+                    this._reconcilationFlag = value;
                     this.OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -325,13 +305,13 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return this.rax; }
+                get { return this._flag; }
 
                 set
                 {
-                    if (string.Equals(this.rax, value, System.StringComparison.Ordinal)) return;
+                    if (string.Equals(this._flag, value, System.StringComparison.Ordinal)) return;
 
-                    this.rax = value;
+                    this._flag = value;
                     this.OnPropertyChanged("Flag");
                 }
             }
@@ -339,13 +319,13 @@ namespace EvviTo.Core
             [NotMapped]
             public string ViewMode
             {
-                get { return this.ray; }
+                get { return this._viewMode; }
 
                 set
                 {
-                    if (string.Equals(this.ray, value, System.StringComparison.Ordinal)) return;
+                    if (string.Equals(this._viewMode, value, System.StringComparison.Ordinal)) return;
 
-                    this.ray = value;
+                    this._viewMode = value;
                     this.OnPropertyChanged("ViewMode");
                 }
             }

@@ -9,21 +9,7 @@ namespace EvviTo.Core
     {
         public partial class DBEcomB2caDetail : INotifyPropertyChanged
         {
-            private int rfb;
-            private double? rfc;
-            private byte rfd;
-            private string rfe;
-            private string rff;
-            private int rfg;
-            private double? rew;
-            private byte rfh;
-            private string rfi;
-            private string rfj;
             [NonSerialized] private PropertyChangedEventHandler rfk;
-            private byte rex;
-            private int rey;
-            private double? rez;
-            private byte rfa;
             /// <summary>
             /// DefaultValue(0) only annotates the property for designers and serializers; it does
             /// not set the field, so a new record still reads null here until something assigns it.
@@ -31,15 +17,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SGSTAmt
             {
-                get { return rew; }
+                get { return _sgstAmt; }
                 set
                 {
                     // Comparing two double? values is true when both are null, so setting null
                     // over null stays silent; a null over 0 is a change and notifies. NaN never
                     // equals itself, so assigning NaN raises the event every time, even over NaN.
-                    if (rew != value)
+                    if (_sgstAmt != value)
                     {
-                        rew = value;
+                        _sgstAmt = value;
                         OnPropertyChanged("SGSTAmt");
                     }
                 }
@@ -53,12 +39,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte SGSTAmtMismatchFlag
             {
-                get { return rex; }
+                get { return _sgstAmtMismatchFlag; }
                 set
                 {
-                    if (rex != value)
+                    if (_sgstAmtMismatchFlag != value)
                     {
-                        rex = value;
+                        _sgstAmtMismatchFlag = value;
                         OnPropertyChanged("SGSTAmtMismatchFlag");
                     }
                 }
@@ -72,12 +58,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int SGSTAmtValidationFlag
             {
-                get { return rey; }
+                get { return _sgstAmtValidationFlag; }
                 set
                 {
-                    if (rey != value)
+                    if (_sgstAmtValidationFlag != value)
                     {
-                        rey = value;
+                        _sgstAmtValidationFlag = value;
                         OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -86,12 +72,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return rez; }
+                get { return _invCessAmt; }
                 set
                 {
-                    if (rez != value)
+                    if (_invCessAmt != value)
                     {
-                        rez = value;
+                        _invCessAmt = value;
                         OnPropertyChanged("InvCessAmt");
                     }
                 }
@@ -100,12 +86,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte InvCessAmtMismatchFlag
             {
-                get { return rfa; }
+                get { return _invCessAmtMismatchFlag; }
                 set
                 {
-                    if (rfa != value)
+                    if (_invCessAmtMismatchFlag != value)
                     {
-                        rfa = value;
+                        _invCessAmtMismatchFlag = value;
                         OnPropertyChanged("InvCessAmtMismatchFlag");
                     }
                 }
@@ -114,12 +100,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvCessAmtValidationFlag
             {
-                get { return rfb; }
+                get { return _invCessAmtValidationFlag; }
                 set
                 {
-                    if (rfb != value)
+                    if (_invCessAmtValidationFlag != value)
                     {
-                        rfb = value;
+                        _invCessAmtValidationFlag = value;
                         OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -128,12 +114,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalAmount
             {
-                get { return rfc; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (rfc != value)
+                    if (_totalAmount != value)
                     {
-                        rfc = value;
+                        _totalAmount = value;
                         OnPropertyChanged("TotalAmount");
                     }
                 }
@@ -142,12 +128,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte TotalAmountMismatchFlag
             {
-                get { return rfd; }
+                get { return _totalAmountMismatchFlag; }
                 set
                 {
-                    if (rfd != value)
+                    if (_totalAmountMismatchFlag != value)
                     {
-                        rfd = value;
+                        _totalAmountMismatchFlag = value;
                         OnPropertyChanged("TotalAmountMismatchFlag");
                     }
                 }
@@ -159,15 +145,15 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return rfe; }
+                get { return _errorMessage; }
                 set
                 {
                     // CompareOrdinal treats two nulls as equal and a null as less than any string,
                     // so assigning null over null raises nothing, while null over an empty string
                     // still counts as a change and notifies.
-                    if (String.CompareOrdinal(rfe, value) != 0)
+                    if (String.CompareOrdinal(_errorMessage, value) != 0)
                     {
-                        rfe = value;
+                        _errorMessage = value;
                         OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -175,12 +161,12 @@ namespace EvviTo.Core
 
             public string ErrorCode
             {
-                get { return rff; }
+                get { return _errorCode; }
                 set
                 {
-                    if (String.CompareOrdinal(rff, value) != 0)
+                    if (String.CompareOrdinal(_errorCode, value) != 0)
                     {
-                        rff = value;
+                        _errorCode = value;
                         OnPropertyChanged("ErrorCode");
                     }
                 }
@@ -193,12 +179,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int PayLoadGeneratedFlag
             {
-                get { return rfg; }
+                get { return _payLoadGeneratedFlag; }
                 set
                 {
-                    if (rfg != value)
+                    if (_payLoadGeneratedFlag != value)
                     {
-                        rfg = value;
+                        _payLoadGeneratedFlag = value;
                         OnPropertyChanged("PayLoadGeneratedFlag");
                     }
                 }
@@ -207,12 +193,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte ReconcilationFlag
             {
-                get { return rfh; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (rfh != value)
+                    if (_reconcilationFlag != value)
                     {
-                        rfh = value;
+                        _reconcilationFlag = value;
                         OnPropertyChanged("ReconcilationFlag");
                     }
                 }
@@ -221,12 +207,12 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return rfi; }
+                get { return _flag; }
                 set
                 {
-                    if (String.CompareOrdinal(rfi, value) != 0)
+                    if (String.CompareOrdinal(_flag, value) != 0)
                     {
-                        rfi = value;
+                        _flag = value;
                         OnPropertyChanged("Flag");
                     }
                 }
@@ -235,12 +221,12 @@ namespace EvviTo.Core
             [NotMapped]
             public string ViewMode
             {
-                get { return rfj; }
+                get { return _viewMode; }
                 set
                 {
-                    if (String.CompareOrdinal(rfj, value) != 0)
+                    if (String.CompareOrdinal(_viewMode, value) != 0)
                     {
-                        rfj = value;
+                        _viewMode = value;
                         OnPropertyChanged("ViewMode");
                     }
                 }

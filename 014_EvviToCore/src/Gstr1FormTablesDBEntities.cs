@@ -17,48 +17,14 @@ namespace EvviTo.Core
             private string qxz;
             private byte qya;
             private int qyb;
-            private string qyc;
-            private byte qyd;
-            private int qye;
-            private string qyf;
-            private byte qyg;
-            private int qxt;
-            private int qyh;
             private DateTime? qyi;
             private byte qyj;
             private int qyk;
             private string qyl;
             private byte qym;
             private int qyn;
-            private string qyo;
-            private int? qyp;
-            private double? qyq;
-            private byte qyr;
-            private int qys;
-            private double? qyt;
             private byte qyu;
             private string qxu;
-            private int qyv;
-            private double? qyw;
-            private byte qyx;
-            private int qyy;
-            private double? qyz;
-            private byte qza;
-            private int qzb;
-            private double? qzc;
-            private byte qzd;
-            private string qxv;
-            private int qze;
-            private double? qzf;
-            private byte qzg;
-            private int qzh;
-            private double? qzi;
-            private byte qzj;
-            private string qzk;
-            private string qzl;
-            private int qzm;
-            private byte qzn;
-            private string qzo;
             private string qzp;
             private double? qxw;
             [NonSerialized] private PropertyChangedEventHandler qzq;
@@ -74,7 +40,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxt;
+                    return _RTINValidationFlag;
                 }
                 set
                 {
@@ -82,9 +48,9 @@ namespace EvviTo.Core
                     // only when the new value differs from the stored one, so assigning the same
                     // value twice gives a single notification. Bindings that refresh on this event
                     // will therefore not refresh on a repeated assignment.
-                    if (qxt != value)
+                    if (_RTINValidationFlag != value)
                     {
-                        qxt = value;
+                        _RTINValidationFlag = value;
                         // The string passed to OnPropertyChanged must match the property name
                         // exactly, including case, or bound controls listening for that name will
                         // not update. Renaming a property means renaming this literal too.
@@ -112,13 +78,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxv;
+                    return _actionFlag;
                 }
                 set
                 {
-                    if (qxv != value)
+                    if (_actionFlag != value)
                     {
-                        qxv = value;
+                        _actionFlag = value;
                         OnPropertyChanged("ActionFlag");
                     }
                 }
@@ -238,13 +204,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyc;
+                    return _supplyType;
                 }
                 set
                 {
-                    if (qyc != value)
+                    if (_supplyType != value)
                     {
-                        qyc = value;
+                        _supplyType = value;
                         OnPropertyChanged("SupplyType");
                     }
                 }
@@ -254,13 +220,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyd;
+                    return _supplyTypeMismatchFlag;
                 }
                 set
                 {
-                    if (qyd != value)
+                    if (_supplyTypeMismatchFlag != value)
                     {
-                        qyd = value;
+                        _supplyTypeMismatchFlag = value;
                         OnPropertyChanged("SupplyTypeMismatchFlag");
                     }
                 }
@@ -270,13 +236,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qye;
+                    return _SupplyTypeValidationFlag;
                 }
                 set
                 {
-                    if (qye != value)
+                    if (_SupplyTypeValidationFlag != value)
                     {
-                        qye = value;
+                        _SupplyTypeValidationFlag = value;
                         OnPropertyChanged("SupplyTypeValidationFlag");
                     }
                 }
@@ -285,13 +251,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyf;
+                    return _pos;
                 }
                 set
                 {
-                    if (qyf != value)
+                    if (_pos != value)
                     {
-                        qyf = value;
+                        _pos = value;
                         OnPropertyChanged("POS");
                     }
                 }
@@ -302,13 +268,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyg;
+                    return _POSMismatchFlag;
                 }
                 set
                 {
-                    if (qyg != value)
+                    if (_POSMismatchFlag != value)
                     {
-                        qyg = value;
+                        _POSMismatchFlag = value;
                         OnPropertyChanged("POSMismatchFlag");
                     }
                 }
@@ -318,13 +284,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyh;
+                    return _POSValidationFlag;
                 }
                 set
                 {
-                    if (qyh != value)
+                    if (_POSValidationFlag != value)
                     {
-                        qyh = value;
+                        _POSValidationFlag = value;
                         OnPropertyChanged("POSValidationFlag");
                     }
                 }
@@ -437,13 +403,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyo;
+                    return _checkSum;
                 }
                 set
                 {
-                    if (qyo != value)
+                    if (_checkSum != value)
                     {
-                        qyo = value;
+                        _checkSum = value;
                         OnPropertyChanged("Checksum");
                     }
                 }
@@ -452,13 +418,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyp;
+                    return _SrNo;
                 }
                 set
                 {
-                    if (qyp != value)
+                    if (_SrNo != value)
                     {
-                        qyp = value;
+                        _SrNo = value;
                         OnPropertyChanged("SrNo");
                     }
                 }
@@ -473,13 +439,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyq;
+                    return _rate;
                 }
                 set
                 {
-                    if (qyq != value)
+                    if (_rate != value)
                     {
-                        qyq = value;
+                        _rate = value;
                         OnPropertyChanged("Rate");
                     }
                 }
@@ -489,13 +455,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyr;
+                    return _RateMismatchFlag;
                 }
                 set
                 {
-                    if (qyr != value)
+                    if (_RateMismatchFlag != value)
                     {
-                        qyr = value;
+                        _RateMismatchFlag = value;
                         OnPropertyChanged("RateMismatchFlag");
                     }
                 }
@@ -505,13 +471,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qys;
+                    return _RateValidationFlag;
                 }
                 set
                 {
-                    if (qys != value)
+                    if (_RateValidationFlag != value)
                     {
-                        qys = value;
+                        _RateValidationFlag = value;
                         OnPropertyChanged("RateValidationFlag");
                     }
                 }
@@ -521,13 +487,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyt;
+                    return _taxableValue;
                 }
                 set
                 {
-                    if (qyt != value)
+                    if (_taxableValue != value)
                     {
-                        qyt = value;
+                        _taxableValue = value;
                         OnPropertyChanged("TaxableValue");
                     }
                 }
@@ -559,13 +525,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyv;
+                    return _TaxableValueValidationFlag;
                 }
                 set
                 {
-                    if (qyv != value)
+                    if (_TaxableValueValidationFlag != value)
                     {
-                        qyv = value;
+                        _TaxableValueValidationFlag = value;
                         OnPropertyChanged("TaxableValueValidationFlag");
                     }
                 }
@@ -581,13 +547,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyw;
+                    return _iGSTAmt;
                 }
                 set
                 {
-                    if (qyw != value)
+                    if (_iGSTAmt != value)
                     {
-                        qyw = value;
+                        _iGSTAmt = value;
                         OnPropertyChanged("IGSTAmt");
                     }
                 }
@@ -597,13 +563,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyx;
+                    return _IGSTAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qyx != value)
+                    if (_IGSTAmtMismatchFlag != value)
                     {
-                        qyx = value;
+                        _IGSTAmtMismatchFlag = value;
                         OnPropertyChanged("IGSTAmtMismatchFlag");
                     }
                 }
@@ -613,13 +579,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyy;
+                    return _IGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (qyy != value)
+                    if (_IGSTAmtValidationFlag != value)
                     {
-                        qyy = value;
+                        _IGSTAmtValidationFlag = value;
                         OnPropertyChanged("IGSTAmtValidationFlag");
                     }
                 }
@@ -629,13 +595,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyz;
+                    return _cGSTAmt;
                 }
                 set
                 {
-                    if (qyz != value)
+                    if (_cGSTAmt != value)
                     {
-                        qyz = value;
+                        _cGSTAmt = value;
                         OnPropertyChanged("CGSTAmt");
                     }
                 }
@@ -645,13 +611,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qza;
+                    return _CGSTAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qza != value)
+                    if (_CGSTAmtMismatchFlag != value)
                     {
-                        qza = value;
+                        _CGSTAmtMismatchFlag = value;
                         OnPropertyChanged("CGSTAmtMismatchFlag");
                     }
                 }
@@ -661,13 +627,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzb;
+                    return _CGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (qzb != value)
+                    if (_CGSTAmtValidationFlag != value)
                     {
-                        qzb = value;
+                        _CGSTAmtValidationFlag = value;
                         OnPropertyChanged("CGSTAmtValidationFlag");
                     }
                 }
@@ -677,13 +643,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzc;
+                    return _sGSTAmt;
                 }
                 set
                 {
-                    if (qzc != value)
+                    if (_sGSTAmt != value)
                     {
-                        qzc = value;
+                        _sGSTAmt = value;
                         OnPropertyChanged("SGSTAmt");
                     }
                 }
@@ -693,13 +659,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzd;
+                    return _SGSTAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qzd != value)
+                    if (_SGSTAmtMismatchFlag != value)
                     {
-                        qzd = value;
+                        _SGSTAmtMismatchFlag = value;
                         OnPropertyChanged("SGSTAmtMismatchFlag");
                     }
                 }
@@ -709,13 +675,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qze;
+                    return _SGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (qze != value)
+                    if (_SGSTAmtValidationFlag != value)
                     {
-                        qze = value;
+                        _SGSTAmtValidationFlag = value;
                         OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -725,13 +691,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzf;
+                    return _invCessAmt;
                 }
                 set
                 {
-                    if (qzf != value)
+                    if (_invCessAmt != value)
                     {
-                        qzf = value;
+                        _invCessAmt = value;
                         OnPropertyChanged("InvCessAmt");
                     }
                 }
@@ -741,13 +707,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzg;
+                    return _InvCessAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qzg != value)
+                    if (_InvCessAmtMismatchFlag != value)
                     {
-                        qzg = value;
+                        _InvCessAmtMismatchFlag = value;
                         OnPropertyChanged("InvCessAmtMismatchFlag");
                     }
                 }
@@ -757,13 +723,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzh;
+                    return _InvCessAmtValidationFlag;
                 }
                 set
                 {
-                    if (qzh != value)
+                    if (_InvCessAmtValidationFlag != value)
                     {
-                        qzh = value;
+                        _InvCessAmtValidationFlag = value;
                         OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -778,13 +744,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzi;
+                    return _totalAmount;
                 }
                 set
                 {
-                    if (qzi != value)
+                    if (_totalAmount != value)
                     {
-                        qzi = value;
+                        _totalAmount = value;
                         OnPropertyChanged("TotalAmount");
                     }
                 }
@@ -794,13 +760,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzj;
+                    return _TotalAmountMismatchFlag;
                 }
                 set
                 {
-                    if (qzj != value)
+                    if (_TotalAmountMismatchFlag != value)
                     {
-                        qzj = value;
+                        _TotalAmountMismatchFlag = value;
                         OnPropertyChanged("TotalAmountMismatchFlag");
                     }
                 }
@@ -813,13 +779,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzk;
+                    return _ErrorMessage;
                 }
                 set
                 {
-                    if (qzk != value)
+                    if (_ErrorMessage != value)
                     {
-                        qzk = value;
+                        _ErrorMessage = value;
                         OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -828,13 +794,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzl;
+                    return _ErrorCode;
                 }
                 set
                 {
-                    if (qzl != value)
+                    if (_ErrorCode != value)
                     {
-                        qzl = value;
+                        _ErrorCode = value;
                         OnPropertyChanged("ErrorCode");
                     }
                 }
@@ -849,13 +815,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzm;
+                    return _PayLoadGeneratedFlag;
                 }
                 set
                 {
-                    if (qzm != value)
+                    if (_PayLoadGeneratedFlag != value)
                     {
-                        qzm = value;
+                        _PayLoadGeneratedFlag = value;
                         OnPropertyChanged("PayLoadGeneratedFlag");
                     }
                 }
@@ -865,13 +831,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzn;
+                    return _ReconcilationFlag;
                 }
                 set
                 {
-                    if (qzn != value)
+                    if (_ReconcilationFlag != value)
                     {
-                        qzn = value;
+                        _ReconcilationFlag = value;
                         OnPropertyChanged("ReconcilationFlag");
                     }
                 }
@@ -881,13 +847,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzo;
+                    return _flag;
                 }
                 set
                 {
-                    if (qzo != value)
+                    if (_flag != value)
                     {
-                        qzo = value;
+                        _flag = value;
                         OnPropertyChanged("Flag");
                     }
                 }

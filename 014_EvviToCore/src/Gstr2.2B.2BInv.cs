@@ -9,9 +9,7 @@ namespace EvviTo.Core
     {
         public partial class B2BInv : INotifyPropertyChanged
         {
-            private double? tql;
             private string tqm;
-            private string tqn;
             private DateTime? tqo;
             [NonSerialized] private PropertyChangedEventHandler tqp;
             /// <summary>
@@ -22,14 +20,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferentialPercentage
             {
-                get { return tql; }
+                get { return _differentialPercentage; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and a null against a value as
                     // unequal. So null to null raises no notification, while null to 0 does.
-                    if (!Nullable.Equals(tql, value))
+                    if (!Nullable.Equals(_differentialPercentage, value))
                     {
-                        tql = value;
+                        _differentialPercentage = value;
                         OnPropertyChanged("DifferentialPercentage");
                     }
                 }
@@ -53,12 +51,12 @@ namespace EvviTo.Core
 
             public string IRN
             {
-                get { return tqn; }
+                get { return _irn; }
                 set
                 {
-                    if (!string.Equals(tqn, value, StringComparison.Ordinal))
+                    if (!string.Equals(_irn, value, StringComparison.Ordinal))
                     {
-                        tqn = value;
+                        _irn = value;
                         OnPropertyChanged("IRN");
                     }
                 }

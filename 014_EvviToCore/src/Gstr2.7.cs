@@ -11,16 +11,7 @@ namespace EvviTo.Core
 
         public partial class TaxPaid : INotifyPropertyChanged
         {
-            private string udr;
-            private double? uds;
-            private string udt;
-            private string udu;
             [NonSerialized] private PropertyChangedEventHandler udv;
-            private double? udm;
-            private double? udn;
-            private double? udo;
-            private double? udp;
-            private double? udq;
             /// <summary>
             /// DefaultValue is metadata for designers and serializers only. It does not set the
             /// backing value, so Rate reads as null until something assigns it.
@@ -28,7 +19,7 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Rate
             {
-                get { return udm; }
+                get { return _Rate; }
                 set
                 {
                     // Boolean.Equals here is the static object.Equals reached through Boolean.
@@ -36,9 +27,9 @@ namespace EvviTo.Core
                     // equal, null against any number counts as different, and NaN against NaN
                     // counts as equal. Matching values return early, so no PropertyChanged event
                     // is raised for a no-op assignment.
-                    if (Boolean.Equals(udm, value))
+                    if (Boolean.Equals(_Rate, value))
                         return;
-                    udm = value;
+                    _Rate = value;
                     // The event name must match the property name exactly, or bound screens will
                     // not refresh. Renaming the property means renaming this string too.
                     OnPropertyChanged("Rate");
@@ -48,12 +39,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IGSTAmt
             {
-                get { return udn; }
+                get { return _IGSTAmt; }
                 set
                 {
-                    if (Boolean.Equals(udn, value))
+                    if (Boolean.Equals(_IGSTAmt, value))
                         return;
-                    udn = value;
+                    _IGSTAmt = value;
                     OnPropertyChanged("IGSTAmt");
                 }
             }
@@ -61,12 +52,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CGSTAmt
             {
-                get { return udo; }
+                get { return _CGSTAmt; }
                 set
                 {
-                    if (Boolean.Equals(udo, value))
+                    if (Boolean.Equals(_CGSTAmt, value))
                         return;
-                    udo = value;
+                    _CGSTAmt = value;
                     OnPropertyChanged("CGSTAmt");
                 }
             }
@@ -74,12 +65,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SGSTAmt
             {
-                get { return udp; }
+                get { return _SGSTAmt; }
                 set
                 {
-                    if (Boolean.Equals(udp, value))
+                    if (Boolean.Equals(_SGSTAmt, value))
                         return;
-                    udp = value;
+                    _SGSTAmt = value;
                     OnPropertyChanged("SGSTAmt");
                 }
             }
@@ -87,12 +78,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return udq; }
+                get { return _InvCessAmt; }
                 set
                 {
-                    if (Boolean.Equals(udq, value))
+                    if (Boolean.Equals(_InvCessAmt, value))
                         return;
-                    udq = value;
+                    _InvCessAmt = value;
                     OnPropertyChanged("InvCessAmt");
                 }
             }
@@ -103,15 +94,15 @@ namespace EvviTo.Core
             /// </summary>
             public string AdvAdApplicableTo
             {
-                get { return udr; }
+                get { return _AdvAdApplicableTo; }
                 set
                 {
                     // String.Equals(string, string) is ordinal, case-sensitive and null-safe. Two
                     // nulls are equal, but null and an empty string are not, so switching between
                     // them raises a change.
-                    if (String.Equals(udr, value))
+                    if (String.Equals(_AdvAdApplicableTo, value))
                         return;
-                    udr = value;
+                    _AdvAdApplicableTo = value;
                     OnPropertyChanged("AdvAdApplicableTo");
                 }
             }
@@ -119,36 +110,36 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalAmount
             {
-                get { return uds; }
+                get { return _TotalAmount; }
                 set
                 {
-                    if (Boolean.Equals(uds, value))
+                    if (Boolean.Equals(_TotalAmount, value))
                         return;
-                    uds = value;
+                    _TotalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
 
             public string ErrorMessage
             {
-                get { return udt; }
+                get { return _ErrorMessage; }
                 set
                 {
-                    if (String.Equals(udt, value))
+                    if (String.Equals(_ErrorMessage, value))
                         return;
-                    udt = value;
+                    _ErrorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
 
             public string ErrorCode
             {
-                get { return udu; }
+                get { return _ErrorCode; }
                 set
                 {
-                    if (String.Equals(udu, value))
+                    if (String.Equals(_ErrorCode, value))
                         return;
-                    udu = value;
+                    _ErrorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }

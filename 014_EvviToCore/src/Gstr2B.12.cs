@@ -12,43 +12,8 @@ namespace EvviTo.Core
     {
         public partial class DocCdnrRejData : INotifyPropertyChanged
         {
-            private string tbe;
-            private string tbf;
-            private string tbg;
-            private string tbh;
-            private DateTime? tbi;
-            private double? tbj;
-            private string tbk;
             private string tbl;
-            private int taz;
-            private string tbm;
-            private string tbn;
-            private double? tbo;
-            private int tbp;
-            private double? tbq;
-            private double? tbr;
-            private double? tbs;
-            private double? tbt;
-            private double? tbu;
-            private double? tbv;
-            private byte tbw;
-            private double? tbx;
-            private string tby;
-            private string tbz;
-            private int tba;
-            private string tca;
-            private DateTime? tcb;
-            private string tcc;
-            private string tcd;
-            private double? tce;
-            private double? tcf;
-            private double? tcg;
-            private double? tch;
-            private string tbb;
-            private string tci;
             [NonSerialized] private PropertyChangedEventHandler tcj;
-            private string tbc;
-            private DateTime? tbd;
             /// <summary>
             /// Id is the key Entity Framework uses to track the row. Changing it on an attached
             /// entity changes which row the context believes it holds.
@@ -56,17 +21,17 @@ namespace EvviTo.Core
             [Key]
             public int Id
             {
-                get { return taz; }
+                get { return _id; }
                 set
                 {
                     // Each setter returns early on an equal value. This avoids redundant
                     // notifications and stops change-tracking loops when a bound screen writes
                     // back the value it just read.
-                    if (taz == value)
+                    if (_id == value)
                     {
                         return;
                     }
-                    taz = value;
+                    _id = value;
                     OnPropertyChanged(nameof(Id));
                 }
             }
@@ -77,73 +42,73 @@ namespace EvviTo.Core
             [Required]
             public int Gstr2BId
             {
-                get { return tba; }
+                get { return _gstr2BId; }
                 set
                 {
-                    if (tba == value)
+                    if (_gstr2BId == value)
                     {
                         return;
                     }
-                    tba = value;
+                    _gstr2BId = value;
                     OnPropertyChanged(nameof(Gstr2BId));
                 }
             }
             public string Ctin
             {
-                get { return tbb; }
+                get { return _ctin; }
                 set
                 {
                     // string.Equals accepts nulls on both sides. Null to null raises nothing, but
                     // null to empty counts as a change and notifies.
-                    if (string.Equals(tbb, value))
+                    if (string.Equals(_ctin, value))
                     {
                         return;
                     }
 
-                    tbb = value;
+                    _ctin = value;
                     OnPropertyChanged(nameof(Ctin));
 
                 }
             }
             public string TradeName
             {
-                get { return tbc; }
+                get { return _tradeName; }
                 set
                 {
-                    if (string.Equals(tbc, value))
+                    if (string.Equals(_tradeName, value))
                     {
                         return;
                     }
-                    tbc = value;
+                    _tradeName = value;
                     OnPropertyChanged(nameof(TradeName));
 
                 }
             }
             public DateTime? SupplierFilingDate
             {
-                get { return tbd; }
+                get { return _supplierFilingDate; }
                 set
                 {
                     // Nullable DateTime equality treats two nulls as equal and null against any
                     // date as different. Clearing a date raises one notification.
-                    if (tbd == value)
+                    if (_supplierFilingDate == value)
                     {
                         return;
                     }
-                    tbd = value;
+                    _supplierFilingDate = value;
                     OnPropertyChanged(nameof(SupplierFilingDate));
                 }
             }
             public string SupplierFilingPeriod
             {
-                get { return tbe; }
+                get { return _supplierFilingPeriod; }
                 set
                 {
-                    if (string.Equals(tbe, value))
+                    if (string.Equals(_supplierFilingPeriod, value))
                     {
                         return;
                     }
-                    tbe = value;
+                    _supplierFilingPeriod = value;
                     OnPropertyChanged(nameof(SupplierFilingPeriod));
 
                 }
@@ -151,28 +116,28 @@ namespace EvviTo.Core
 
             public string NoteNumber
             {
-                get { return tbf; }
+                get { return _noteNumber; }
                 set
                 {
-                    if (string.Equals(tbf, value))
+                    if (string.Equals(_noteNumber, value))
                     {
                         return;
                     }
-                    tbf = value;
+                    _noteNumber = value;
                     OnPropertyChanged(nameof(NoteNumber));
 
                 }
             }
             public string NoteType
             {
-                get { return tbg; }
+                get { return _noteType; }
                 set
                 {
-                    if (string.Equals(tbg, value))
+                    if (string.Equals(_noteType, value))
                     {
                         return;
                     }
-                    tbg = value;
+                    _noteType = value;
                     OnPropertyChanged(nameof(NoteType));
 
                 }
@@ -180,28 +145,28 @@ namespace EvviTo.Core
 
             public string NoteSupplyType
             {
-                get { return tbh; }
+                get { return _noteSupplyType; }
                 set
                 {
-                    if (string.Equals(tbh, value))
+                    if (string.Equals(_noteSupplyType, value))
                     {
                         return;
                     }
-                    tbh = value;
+                    _noteSupplyType = value;
                     OnPropertyChanged(nameof(NoteSupplyType));
 
                 }
             }
             public DateTime? NoteDate
             {
-                get { return tbi; }
+                get { return _noteDate; }
                 set
                 {
-                    if (tbi == value)
+                    if (_noteDate == value)
                     {
                         return;
                     }
-                    tbi = value;
+                    _noteDate = value;
                     OnPropertyChanged(nameof(NoteDate));
 
                 }
@@ -213,16 +178,16 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? NoteValue
             {
-                get { return tbj; }
+                get { return _noteValue; }
                 set
                 {
                     // Lifted double? equality is false whenever either side is NaN, so assigning
                     // NaN notifies every time.
-                    if (tbj == value)
+                    if (_noteValue == value)
                     {
                         return;
                     }
-                    tbj = value;
+                    _noteValue = value;
 
                     OnPropertyChanged(nameof(NoteValue));
 
@@ -230,14 +195,14 @@ namespace EvviTo.Core
             }
             public string PlaceOfSupply
             {
-                get { return tbk; }
+                get { return _placeOfSupply; }
                 set
                 {
-                    if (string.Equals(tbk, value))
+                    if (string.Equals(_placeOfSupply, value))
                     {
                         return;
                     }
-                    tbk = value;
+                    _placeOfSupply = value;
                     OnPropertyChanged(nameof(PlaceOfSupply));  //PlaceOfSupply
                 }
             }
@@ -257,27 +222,27 @@ namespace EvviTo.Core
             }
             public string ITCAvailability
             {
-                get { return tbm; }
+                get { return _itcAvailability; }
                 set
                 {
-                    if (string.Equals(tbm, value))
+                    if (string.Equals(_itcAvailability, value))
                     {
                         return;
                     }
-                    tbm = value;
+                    _itcAvailability = value;
                     OnPropertyChanged(nameof(ITCAvailability));
                 }
             }
             public string ReasonItcUnavailability
             {
-                get { return tbn; }
+                get { return _reasonItcUnavailability; }
                 set
                 {
-                    if (string.Equals(tbn, value))
+                    if (string.Equals(_reasonItcUnavailability, value))
                     {
                         return;
                     }
-                    tbn = value;
+                    _reasonItcUnavailability = value;
                     OnPropertyChanged(nameof(ReasonItcUnavailability));
                 }
             }
@@ -285,14 +250,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferentialPercentage
             {
-                get { return tbo; }
+                get { return _differentialPercentage; }
                 set
                 {
-                    if (tbo == value)
+                    if (_differentialPercentage == value)
                     {
                         return;
                     }
-                    tbo = value;
+                    _differentialPercentage = value;
                     OnPropertyChanged(nameof(DifferentialPercentage));
                 }
             }
@@ -302,14 +267,14 @@ namespace EvviTo.Core
             /// </summary>
             public int ItemNumber
             {
-                get { return tbp; }
+                get { return _itemNumber; }
                 set
                 {
-                    if (tbp == value)
+                    if (_itemNumber == value)
                     {
                         return;
                     }
-                    tbp = value;
+                    _itemNumber = value;
                     OnPropertyChanged(nameof(ItemNumber));
                 }
             }
@@ -320,28 +285,28 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Rate
             {
-                get { return tbq; }
+                get { return _rate; }
                 set
                 {
-                    if (tbq == value)
+                    if (_rate == value)
                     {
                         return;
                     }
-                    tbq = value;
+                    _rate = value;
                     OnPropertyChanged(nameof(Rate));
                 }
             }
             [DefaultValue(0)]
             public double? TaxableValue
             {
-                get { return tbr; }
+                get { return _taxableValue; }
                 set
                 {
-                    if (tbr == value)
+                    if (_taxableValue == value)
                     {
                         return;
                     }
-                    tbr = value;
+                    _taxableValue = value;
                     OnPropertyChanged(nameof(TaxableValue));
                 }
             }
@@ -353,56 +318,56 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Igst
             {
-                get { return tbs; }
+                get { return _igst; }
                 set
                 {
-                    if (tbs == value)
+                    if (_igst == value)
                     {
                         return;
                     }
-                    tbs = value;
+                    _igst = value;
                     OnPropertyChanged(nameof(Igst));
                 }
             }
             [DefaultValue(0)]
             public double? Cgst
             {
-                get { return tbt; }
+                get { return _cgst; }
                 set
                 {
-                    if (tbt == value)
+                    if (_cgst == value)
                     {
                         return;
                     }
-                    tbt = value;
+                    _cgst = value;
                     OnPropertyChanged(nameof(Cgst));
                 }
             }
             [DefaultValue(0)]
             public double? Sgst
             {
-                get { return tbu; }
+                get { return _sgst; }
                 set
                 {
-                    if (tbu == value)
+                    if (_sgst == value)
                     {
                         return;
                     }
-                    tbu = value;
+                    _sgst = value;
                     OnPropertyChanged(nameof(Sgst));
                 }
             }
             [DefaultValue(0)]
             public double? Cess
             {
-                get { return tbv; }
+                get { return _cess; }
                 set
                 {
-                    if (tbv == value)
+                    if (_cess == value)
                     {
                         return;
                     }
-                    tbv = value;
+                    _cess = value;
                     OnPropertyChanged(nameof(Cess));
                 }
             }
@@ -412,14 +377,14 @@ namespace EvviTo.Core
             /// </summary>
             public byte ReconcilationFlag
             {
-                get { return tbw; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (tbw == value)
+                    if (_reconcilationFlag == value)
                     {
                         return;
                     }
-                    tbw = value;
+                    _reconcilationFlag = value;
                     OnPropertyChanged(nameof(ReconcilationFlag));
                 }
             }
@@ -430,14 +395,14 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get { return tbx; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (tbx == value)
+                    if (_totalAmount == value)
                     {
                         return;
                     }
-                    tbx = value;
+                    _totalAmount = value;
                     OnPropertyChanged(nameof(TotalAmount));
                 }
             }
@@ -447,28 +412,28 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return tby; }
+                get { return _flag; }
                 set
                 {
-                    if (string.Equals(tby, value))
+                    if (string.Equals(_flag, value))
                     {
                         return;
                     }
-                    tby = value;
+                    _flag = value;
                     OnPropertyChanged(nameof(Flag));
 
                 }
             }
             public string InvoiceSourceType
             {
-                get { return tbz; }
+                get { return _invoiceSourceType; }
                 set
                 {
-                    if (string.Equals(tbz, value))
+                    if (string.Equals(_invoiceSourceType, value))
                     {
                         return;
                     }
-                    tbz = value;
+                    _invoiceSourceType = value;
                     OnPropertyChanged(nameof(InvoiceSourceType));
 
                 }
@@ -477,29 +442,29 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tca;
+                    return _irn;
                 }
                 set
                 {
-                    if (string.Equals(tca, value))
+                    if (string.Equals(_irn, value))
                     {
                         return;
                     }
-                    tca = value;
+                    _irn = value;
                     OnPropertyChanged(nameof(IRN));
 
                 }
             }
             public DateTime? IrnGenDate
             {
-                get { return tcb; }
+                get { return _irnGenDate; }
                 set
                 {
-                    if (tcb == value)
+                    if (_irnGenDate == value)
                     {
                         return;
                     }
-                    tcb = value;
+                    _irnGenDate = value;
                     OnPropertyChanged(nameof(IrnGenDate));
                 }
             }
@@ -507,15 +472,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tcc;
+                    return _imsStatus;
                 }
                 set
                 {
-                    if (string.Equals(tcc, value))
+                    if (string.Equals(_imsStatus, value))
                     {
                         return;
                     }
-                    tcc = value;
+                    _imsStatus = value;
                     OnPropertyChanged(nameof(ImsStatus));
 
                 }
@@ -524,15 +489,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tcd;
+                    return _itcRedReq;
                 }
                 set
                 {
-                    if (string.Equals(tcd, value))
+                    if (string.Equals(_itcRedReq, value))
                     {
                         return;
                     }
-                    tcd = value;
+                    _itcRedReq = value;
                     OnPropertyChanged(nameof(ItcRedReq));
                 }
             }
@@ -543,14 +508,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeclIgst
             {
-                get { return tce; }
+                get { return _declIgst; }
                 set
                 {
-                    if (tce == value)
+                    if (_declIgst == value)
                     {
                         return;
                     }
-                    tce = value;
+                    _declIgst = value;
                     OnPropertyChanged(nameof(DeclIgst));
                 }
             }
@@ -558,28 +523,28 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeclSgst
             {
-                get { return tcf; }
+                get { return _declSgst; }
                 set
                 {
-                    if (tcf == value)
+                    if (_declSgst == value)
                     {
                         return;
                     }
-                    tcf = value;
+                    _declSgst = value;
                     OnPropertyChanged(nameof(DeclSgst));
                 }
             }
             [DefaultValue(0)]
             public double? DeclCgst
             {
-                get { return tcg; }
+                get { return _declCgst; }
                 set
                 {
-                    if (tcg == value)
+                    if (_declCgst == value)
                     {
                         return;
                     }
-                    tcg = value;
+                    _declCgst = value;
                     OnPropertyChanged(nameof(DeclCgst));
                 }
             }
@@ -590,27 +555,27 @@ namespace EvviTo.Core
             /// </summary>
             public double? DeclCess
             {
-                get { return tch; }
+                get { return _declCess; }
                 set
                 {
-                    if (tch == value)
+                    if (_declCess == value)
                     {
                         return;
                     }
-                    tch = value;
+                    _declCess = value;
                     OnPropertyChanged(nameof(DeclCess));
                 }
             }
             public string Remarks
             {
-                get { return tci; }
+                get { return _remarks; }
                 set
                 {
-                    if (string.Equals(tci, value))
+                    if (string.Equals(_remarks, value))
                     {
                         return;
                     }
-                    tci = value;
+                    _remarks = value;
                     OnPropertyChanged(nameof(Remarks));
                 }
             }

@@ -10,25 +10,10 @@ namespace EvviTo.Core
         #region Property
         public partial class DocItcReversalB2bRejData : INotifyPropertyChanged
         {
-            private double? tkj;
-            private int tkk;
-            private double? tkl;
-            private double? tkm;
-            private double? tkn;
-            private double? tko;
-            private double? tkp;
-            private double? tkq;
-            private DateTime? tkd;
-            private byte tkr;
-            private double? tks;
-            private string tkt;
             private string tku;
             private string tkv;
             private DateTime? tkw;
             [NonSerialized] private PropertyChangedEventHandler tkx;
-            private double? tke;
-            private string tkf;
-            private string tkg;
             private string tkh;
             private string tki;
             #region Attributes
@@ -39,14 +24,14 @@ namespace EvviTo.Core
             /// </summary>
             public DateTime? InvoiceDate
             {
-                get => tkd;
+                get => _InvoiceDate;
                 set
                 {
                     // DateTime? equality compares ticks only and ignores Kind. A local and a UTC
                     // value with the same ticks count as unchanged and raise no event.
-                    if (tkd == value)
+                    if (_InvoiceDate == value)
                         return;
-                    tkd = value;
+                    _InvoiceDate = value;
                     OnPropertyChanged(nameof(InvoiceDate));
                 }
             }
@@ -58,42 +43,42 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvoiceValue
             {
-                get => tke;
+                get => _InvoiceValue;
                 set
                 {
                     // This uses lifted equality on double?. Null equals null, so clearing an
                     // already empty value stays silent. NaN never equals NaN, so assigning NaN
                     // raises the event every time.
-                    if (tke == value)
+                    if (_InvoiceValue == value)
                         return;
-                    tke = value;
+                    _InvoiceValue = value;
                     OnPropertyChanged(nameof(InvoiceValue));
                 }
             }
 
             public string PlaceOfSupply
             {
-                get => tkf;
+                get => _PlaceOfSupply;
                 set
                 {
                     // String == compares contents ordinally and with case. "ab" replacing "AB"
                     // raises the event. A null replacing an empty string also raises it, because
                     // the two are not equal.
-                    if (tkf == value)
+                    if (_PlaceOfSupply == value)
                         return;
-                    tkf = value;
+                    _PlaceOfSupply = value;
                     OnPropertyChanged(nameof(PlaceOfSupply));
                 }
             }
 
             public string ReverseCharge
             {
-                get => tkg;
+                get => _ReverseCharge;
                 set
                 {
-                    if (tkg == value)
+                    if (_ReverseCharge == value)
                         return;
-                    tkg = value;
+                    _ReverseCharge = value;
                     OnPropertyChanged(nameof(ReverseCharge));
                 }
             }
@@ -125,12 +110,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferentialPercentage
             {
-                get => tkj;
+                get => _DifferentialPercentage;
                 set
                 {
-                    if (tkj == value)
+                    if (_DifferentialPercentage == value)
                         return;
-                    tkj = value;
+                    _DifferentialPercentage = value;
                     OnPropertyChanged(nameof(DifferentialPercentage));
                 }
             }
@@ -140,12 +125,12 @@ namespace EvviTo.Core
             /// </summary>
             public int ItemNumber
             {
-                get => tkk;
+                get => _ItemNumber;
                 set
                 {
-                    if (tkk == value)
+                    if (_ItemNumber == value)
                         return;
-                    tkk = value;
+                    _ItemNumber = value;
                     OnPropertyChanged(nameof(ItemNumber));
                 }
             }
@@ -153,12 +138,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Rate
             {
-                get => tkl;
+                get => _Rate;
                 set
                 {
-                    if (tkl == value)
+                    if (_Rate == value)
                         return;
-                    tkl = value;
+                    _Rate = value;
                     OnPropertyChanged(nameof(Rate));
                 }
             }
@@ -166,12 +151,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TaxableValue
             {
-                get => tkm;
+                get => _TaxableValue;
                 set
                 {
-                    if (tkm == value)
+                    if (_TaxableValue == value)
                         return;
-                    tkm = value;
+                    _TaxableValue = value;
                     OnPropertyChanged(nameof(TaxableValue));
                 }
             }
@@ -179,12 +164,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Igst
             {
-                get => tkn;
+                get => _Igst;
                 set
                 {
-                    if (tkn == value)
+                    if (_Igst == value)
                         return;
-                    tkn = value;
+                    _Igst = value;
                     OnPropertyChanged(nameof(Igst));
                 }
             }
@@ -192,12 +177,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Cgst
             {
-                get => tko;
+                get => _Cgst;
                 set
                 {
-                    if (tko == value)
+                    if (_Cgst == value)
                         return;
-                    tko = value;
+                    _Cgst = value;
                     OnPropertyChanged(nameof(Cgst));
                 }
             }
@@ -205,12 +190,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Sgst
             {
-                get => tkp;
+                get => _Sgst;
                 set
                 {
-                    if (tkp == value)
+                    if (_Sgst == value)
                         return;
-                    tkp = value;
+                    _Sgst = value;
                     OnPropertyChanged(nameof(Sgst));
                 }
             }
@@ -218,12 +203,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Cess
             {
-                get => tkq;
+                get => _Cess;
                 set
                 {
-                    if (tkq == value)
+                    if (_Cess == value)
                         return;
-                    tkq = value;
+                    _Cess = value;
                     OnPropertyChanged(nameof(Cess));
                 }
             }
@@ -234,12 +219,12 @@ namespace EvviTo.Core
             /// </summary>
             public byte ReconcilationFlag
             {
-                get => tkr;
+                get => _ReconcilationFlag;
                 set
                 {
-                    if (tkr == value)
+                    if (_ReconcilationFlag == value)
                         return;
-                    tkr = value;
+                    _ReconcilationFlag = value;
                     OnPropertyChanged(nameof(ReconcilationFlag));
                 }
             }
@@ -251,12 +236,12 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get => tks;
+                get => _TotalAmount;
                 set
                 {
-                    if (tks == value)
+                    if (_TotalAmount == value)
                         return;
-                    tks = value;
+                    _TotalAmount = value;
                     OnPropertyChanged(nameof(TotalAmount));
                 }
             }
@@ -267,12 +252,12 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get => tkt;
+                get => _flag;
                 set
                 {
-                    if (tkt == value)
+                    if (_flag == value)
                         return;
-                    tkt = value;
+                    _flag = value;
                     OnPropertyChanged(nameof(Flag));
                 }
             }

@@ -8,27 +8,7 @@ namespace EvviTo.Core
 {
     public partial class Gstr2B : INotifyPropertyChanged
     {
-        private ObservableCollection<DocB2bRejData> rtf;
-        private ObservableCollection<DocB2baRejData> rtg;
-        private ObservableCollection<DocCdnrRejData> rth;
-        private ObservableCollection<DocCdnraRejData> rti;
-        private ObservableCollection<DocIsdRejData> rtj;
-        private ObservableCollection<DocIsdaRejData> rtk;
-        private ObservableCollection<DocImpgRejData> rtl;
-        private ObservableCollection<DocImpgSezRejData> rtm;
-        private ObservableCollection<CpItcReversalCdnrRejSummy> rsz;
-        private ObservableCollection<DocEcomRejData> rtn;
-        private ObservableCollection<DocEcomaRejData> rto;
-        private ObservableCollection<DocItcReversalB2bRejData> rtp;
-        private ObservableCollection<DocItcReversalB2baRejData> rtq;
-        private ObservableCollection<DocItcReversalCdnrRejData> rtr;
-        private ObservableCollection<DocItcReversalCdnraRejData> rts;
         [NonSerialized] private PropertyChangedEventHandler rtt;
-        private ObservableCollection<CpItcReversalCdnraRejSummy> rta;
-        private ObservableCollection<DocItcReversalB2bData> rtb;
-        private ObservableCollection<DocItcReversalB2baData> rtc;
-        private ObservableCollection<DocItcReversalCdnrData> rtd;
-        private ObservableCollection<DocItcReversalCdnraData> rte;
         /// <summary>
         /// The collection properties are virtual so Entity Framework can build proxies that
         /// override them for lazy loading. The guard uses object.Equals, and ObservableCollection
@@ -37,24 +17,24 @@ namespace EvviTo.Core
         /// </summary>
         public virtual ObservableCollection<CpItcReversalCdnrRejSummy> CpItcReversalCdnrRejectedSummary
         {
-            get { return this.rsz; }
+            get { return this._cpItcReversalCdnrRejectedSummary; }
             set
             {
-                if (object.Equals((object)this.rsz, (object)value))
+                if (object.Equals((object)this._cpItcReversalCdnrRejectedSummary, (object)value))
                     return;
-                this.rsz = value;
+                this._cpItcReversalCdnrRejectedSummary = value;
                 this.OnPropertyChanged(nameof(CpItcReversalCdnrRejectedSummary));
             }
         }
 
         public virtual ObservableCollection<CpItcReversalCdnraRejSummy> CpItcReversalCdnraRejectedSummary
         {
-            get { return this.rta; }
+            get { return this._cpItcReversalCdnraRejectedSummary; }
             set
             {
-                if (object.Equals((object)this.rta, (object)value))
+                if (object.Equals((object)this._cpItcReversalCdnraRejectedSummary, (object)value))
                     return;
-                this.rta = value;
+                this._cpItcReversalCdnraRejectedSummary = value;
                 this.OnPropertyChanged(nameof(CpItcReversalCdnraRejectedSummary));
             }
         }
@@ -66,216 +46,216 @@ namespace EvviTo.Core
         /// </summary>
         public virtual ObservableCollection<DocItcReversalB2bData> DocItcReversalB2b
         {
-            get { return this.rtb; }
+            get { return this._docItcReversalB2b; }
             set
             {
-                if (object.Equals((object)this.rtb, (object)value))
+                if (object.Equals((object)this._docItcReversalB2b, (object)value))
                     return;
-                this.rtb = value;
+                this._docItcReversalB2b = value;
                 this.OnPropertyChanged("DocItcReversalB2b");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalB2baData> DocItcReversalB2ba
         {
-            get { return this.rtc; }
+            get { return this._docItcReversalB2ba; }
             set
             {
-                if (object.Equals((object)this.rtc, (object)value))
+                if (object.Equals((object)this._docItcReversalB2ba, (object)value))
                     return;
-                this.rtc = value;
+                this._docItcReversalB2ba = value;
                 this.OnPropertyChanged("DocItcReversalB2ba");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalCdnrData> DocItcReversalCdnr
         {
-            get { return this.rtd; }
+            get { return this._docItcReversalCdnr; }
             set
             {
-                if (object.Equals((object)this.rtd, (object)value))
+                if (object.Equals((object)this._docItcReversalCdnr, (object)value))
                     return;
-                this.rtd = value;
+                this._docItcReversalCdnr = value;
                 this.OnPropertyChanged("DocItcReversalCdnr");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalCdnraData> DocItcReversalCdnra
         {
-            get { return this.rte; }
+            get { return this._docItcReversalCdnra; }
             set
             {
-                if (object.Equals((object)this.rte, (object)value))
+                if (object.Equals((object)this._docItcReversalCdnra, (object)value))
                     return;
-                this.rte = value;
+                this._docItcReversalCdnra = value;
                 this.OnPropertyChanged("DocItcReversalCdnra");
             }
         }
 
         public virtual ObservableCollection<DocB2bRejData> DocB2bRejected
         {
-            get { return this.rtf; }
+            get { return this._docB2bRejected; }
             set
             {
-                if (object.Equals((object)this.rtf, (object)value))
+                if (object.Equals((object)this._docB2bRejected, (object)value))
                     return;
-                this.rtf = value;
+                this._docB2bRejected = value;
                 this.OnPropertyChanged("DocB2bRejected");
             }
         }
 
         public virtual ObservableCollection<DocB2baRejData> DocB2baRejected
         {
-            get { return this.rtg; }
+            get { return this._docB2baRejected; }
             set
             {
-                if (object.Equals((object)this.rtg, (object)value))
+                if (object.Equals((object)this._docB2baRejected, (object)value))
                     return;
-                this.rtg = value;
+                this._docB2baRejected = value;
                 this.OnPropertyChanged("DocB2baRejected");
             }
         }
 
         public virtual ObservableCollection<DocCdnrRejData> DocCdnrRejected
         {
-            get { return this.rth; }
+            get { return this._docCdnrRejected; }
             set
             {
-                if (object.Equals((object)this.rth, (object)value))
+                if (object.Equals((object)this._docCdnrRejected, (object)value))
                     return;
-                this.rth = value;
+                this._docCdnrRejected = value;
                 this.OnPropertyChanged("DocCdnrRejected");
             }
         }
 
         public virtual ObservableCollection<DocCdnraRejData> DocCdnraRejected
         {
-            get { return this.rti; }
+            get { return this._docCdnraRejected; }
             set
             {
-                if (object.Equals((object)this.rti, (object)value))
+                if (object.Equals((object)this._docCdnraRejected, (object)value))
                     return;
-                this.rti = value;
+                this._docCdnraRejected = value;
                 this.OnPropertyChanged("DocCdnraRejected");
             }
         }
 
         public virtual ObservableCollection<DocIsdRejData> DocIsdRejected
         {
-            get { return this.rtj; }
+            get { return this._docIsdRejected; }
             set
             {
-                if (object.Equals((object)this.rtj, (object)value))
+                if (object.Equals((object)this._docIsdRejected, (object)value))
                     return;
-                this.rtj = value;
+                this._docIsdRejected = value;
                 this.OnPropertyChanged("DocIsdRejected");
             }
         }
 
         public virtual ObservableCollection<DocIsdaRejData> DocIsdaRejected
         {
-            get { return this.rtk; }
+            get { return this._docIsdaRejected; }
             set
             {
-                if (object.Equals((object)this.rtk, (object)value))
+                if (object.Equals((object)this._docIsdaRejected, (object)value))
                     return;
-                this.rtk = value;
+                this._docIsdaRejected = value;
                 this.OnPropertyChanged("DocIsdaRejected");
             }
         }
 
         public virtual ObservableCollection<DocImpgRejData> DocImpgRejected
         {
-            get { return this.rtl; }
+            get { return this._docImpgRejected; }
             set
             {
-                if (object.Equals((object)this.rtl, (object)value))
+                if (object.Equals((object)this._docImpgRejected, (object)value))
                     return;
-                this.rtl = value;
+                this._docImpgRejected = value;
                 this.OnPropertyChanged("DocImpgRejected");
             }
         }
 
         public virtual ObservableCollection<DocImpgSezRejData> DocImpgSezRejected
         {
-            get { return this.rtm; }
+            get { return this._docImpgSezRejected; }
             set
             {
-                if (object.Equals((object)this.rtm, (object)value))
+                if (object.Equals((object)this._docImpgSezRejected, (object)value))
                     return;
-                this.rtm = value;
+                this._docImpgSezRejected = value;
                 this.OnPropertyChanged("DocImpgSezRejected");
             }
         }
 
         public virtual ObservableCollection<DocEcomRejData> DocEcomRejected
         {
-            get { return this.rtn; }
+            get { return this._docEcomRejected; }
             set
             {
-                if (object.Equals((object)this.rtn, (object)value))
+                if (object.Equals((object)this._docEcomRejected, (object)value))
                     return;
-                this.rtn = value;
+                this._docEcomRejected = value;
                 this.OnPropertyChanged("DocEcomRejected");
             }
         }
 
         public virtual ObservableCollection<DocEcomaRejData> DocEcomaRejected
         {
-            get { return this.rto; }
+            get { return this._docEcomaRejected; }
             set
             {
-                if (object.Equals((object)this.rto, (object)value))
+                if (object.Equals((object)this._docEcomaRejected, (object)value))
                     return;
-                this.rto = value;
+                this._docEcomaRejected = value;
                 this.OnPropertyChanged("DocEcomaRejected");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalB2bRejData> DocItcReversalB2bRejected
         {
-            get { return this.rtp; }
+            get { return this._docItcReversalB2bRejected; }
             set
             {
-                if (object.Equals((object)this.rtp, (object)value))
+                if (object.Equals((object)this._docItcReversalB2bRejected, (object)value))
                     return;
-                this.rtp = value;
+                this._docItcReversalB2bRejected = value;
                 this.OnPropertyChanged("DocItcReversalB2bRejected");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalB2baRejData> DocItcReversalB2baRejected
         {
-            get { return this.rtq; }
+            get { return this._docItcReversalB2baRejected; }
             set
             {
-                if (object.Equals((object)this.rtq, (object)value))
+                if (object.Equals((object)this._docItcReversalB2baRejected, (object)value))
                     return;
-                this.rtq = value;
+                this._docItcReversalB2baRejected = value;
                 this.OnPropertyChanged("DocItcReversalB2baRejected");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalCdnrRejData> DocItcReversalCdnrRejected
         {
-            get { return this.rtr; }
+            get { return this._docItcReversalCdnrRejected; }
             set
             {
-                if (object.Equals((object)this.rtr, (object)value))
+                if (object.Equals((object)this._docItcReversalCdnrRejected, (object)value))
                     return;
-                this.rtr = value;
+                this._docItcReversalCdnrRejected = value;
                 this.OnPropertyChanged("DocItcReversalCdnrRejected");
             }
         }
 
         public virtual ObservableCollection<DocItcReversalCdnraRejData> DocItcReversalCdnraRejected
         {
-            get { return this.rts; }
+            get { return this._docItcReversalCdnraRejected; }
             set
             {
-                if (object.Equals((object)this.rts, (object)value))
+                if (object.Equals((object)this._docItcReversalCdnraRejected, (object)value))
                     return;
-                this.rts = value;
+                this._docItcReversalCdnraRejected = value;
                 this.OnPropertyChanged("DocItcReversalCdnraRejected");
             }
         }

@@ -12,7 +12,6 @@ namespace EvviTo.Core
             private double? sbl;
             private double? sbm;
             private double? sbn;
-            private string sbo;
             /// <summary>
             /// DefaultValue only records 0 as metadata for designers and serializers. It does not
             /// set the backing value, so a new instance still reads null here until something
@@ -83,13 +82,13 @@ namespace EvviTo.Core
             }
             public string Remarks {
                 get {
-                    return sbo;
+                    return remarks;
                 }
                 set {
                     // string.Equals is ordinal and case-sensitive. Changing only the letter case
                     // counts as a change, and null against null does not.
-                    if ((string.Equals(sbo, value) != true)) {
-                        sbo= value;
+                    if ((string.Equals(remarks, value) != true)) {
+                        remarks= value;
                         OnPropertyChanged("Remarks");
                     }
                 }

@@ -9,36 +9,13 @@ namespace EvviTo.Core
     {
         public partial class DocCdnraData : INotifyPropertyChanged
         {
-            private string sdr;
-            private string sds;
-            private double? sdt;
-            private int sdu;
-            private DateTime? sdn;
-            private double? sdv;
-            private double? sdw;
-            private double? sdx;
-            private double? sdy;
-            private double? sdz;
-            private double? sea;
-            private byte seb;
             private double? sec;
-            private string sed;
-            private string see;
-            private string sef;
-            private double? seg;
-            private double? seh;
-            private double? sei;
-            private double? sej;
-            private string sek;
-            private double? sdo;
             [NonSerialized] private PropertyChangedEventHandler sel;
-            private string sdp;
-            private string sdq;
             public DateTime? NoteDate
             {
                 get
                 {
-                    return sdn;
+                    return _NoteDate;
                 }
 
                 set
@@ -46,9 +23,9 @@ namespace EvviTo.Core
                     // Nullable Equals compares by value and does not throw when the stored date is
                     // null. Null to null counts as equal and raises nothing, while null to a date
                     // or a date to null raises NoteDate.
-                    if (sdn.Equals(value)) return;
+                    if (_NoteDate.Equals(value)) return;
 
-                    sdn = value;
+                    _NoteDate = value;
                     // The name passed must match the property name exactly, because bound screens
                     // look up the changed member by this string. Renaming the property without
                     // renaming the string leaves the screen stale.
@@ -65,16 +42,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdo;
+                    return _NoteValue;
                 }
 
                 set
                 {
                     // Nullable<double>.Equals treats NaN as equal to NaN, unlike ==. Assigning NaN
                     // twice therefore raises the event only once.
-                    if (sdo.Equals(value)) return;
+                    if (_NoteValue.Equals(value)) return;
 
-                    sdo = value;
+                    _NoteValue = value;
                     OnPropertyChanged("NoteValue");
                 }
             }
@@ -83,7 +60,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdp;
+                    return _PlaceOfSupply;
                 }
 
                 set
@@ -91,9 +68,9 @@ namespace EvviTo.Core
                     // String == compares by value and ordinal, so a new but identical string
                     // raises nothing. Null and empty string count as different, so switching
                     // between them does raise the event.
-                    if (sdp == value) return;
+                    if (_PlaceOfSupply == value) return;
 
-                    sdp = value;
+                    _PlaceOfSupply = value;
                     OnPropertyChanged("PlaceOfSupply");
                 }
             }
@@ -102,14 +79,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdq;
+                    return _ReverseCharge;
                 }
 
                 set
                 {
-                    if (sdq == value) return;
+                    if (_ReverseCharge == value) return;
 
-                    sdq = value;
+                    _ReverseCharge = value;
                     OnPropertyChanged("ReverseCharge");
                 }
             }
@@ -118,14 +95,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdr;
+                    return _ITCAvailability;
                 }
 
                 set
                 {
-                    if (sdr == value) return;
+                    if (_ITCAvailability == value) return;
 
-                    sdr = value;
+                    _ITCAvailability = value;
                     OnPropertyChanged("ITCAvailability");
                 }
             }
@@ -134,14 +111,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sds;
+                    return _ReasonItcUnavailability;
                 }
 
                 set
                 {
-                    if (sds == value) return;
+                    if (_ReasonItcUnavailability == value) return;
 
-                    sds = value;
+                    _ReasonItcUnavailability = value;
                     OnPropertyChanged("ReasonItcUnavailability");
                 }
             }
@@ -151,14 +128,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdt;
+                    return _DifferentialPercentage;
                 }
 
                 set
                 {
-                    if (sdt.Equals(value)) return;
+                    if (_DifferentialPercentage.Equals(value)) return;
 
-                    sdt = value;
+                    _DifferentialPercentage = value;
                     OnPropertyChanged("DifferentialPercentage");
                 }
             }
@@ -171,14 +148,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdu;
+                    return _ItemNumber;
                 }
 
                 set
                 {
-                    if (sdu == value) return;
+                    if (_ItemNumber == value) return;
 
-                    sdu = value;
+                    _ItemNumber = value;
                     OnPropertyChanged("ItemNumber");
                 }
             }
@@ -188,14 +165,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdv;
+                    return _Rate;
                 }
 
                 set
                 {
-                    if (sdv.Equals(value)) return;
+                    if (_Rate.Equals(value)) return;
 
-                    sdv = value;
+                    _Rate = value;
                     OnPropertyChanged("Rate");
                 }
             }
@@ -205,14 +182,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdw;
+                    return _TaxableValue;
                 }
 
                 set
                 {
-                    if (sdw.Equals(value)) return;
+                    if (_TaxableValue.Equals(value)) return;
 
-                    sdw = value;
+                    _TaxableValue = value;
                     OnPropertyChanged("TaxableValue");
                 }
             }
@@ -222,14 +199,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdx;
+                    return _Igst;
                 }
 
                 set
                 {
-                    if (sdx.Equals(value)) return;
+                    if (_Igst.Equals(value)) return;
 
-                    sdx = value;
+                    _Igst = value;
                     OnPropertyChanged("Igst");
                 }
             }
@@ -239,13 +216,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdy;
+                    return _Cgst;
                 }
                 set
                 {
-                    if (sdy.Equals(value)) return;
+                    if (_Cgst.Equals(value)) return;
 
-                    sdy = value;
+                    _Cgst = value;
                     OnPropertyChanged("Cgst");
                 }
             }
@@ -255,14 +232,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sdz;
+                    return _Sgst;
                 }
 
                 set
                 {
-                    if (sdz.Equals(value)) return;
+                    if (_Sgst.Equals(value)) return;
 
-                    sdz = value;
+                    _Sgst = value;
                     OnPropertyChanged("Sgst");
                 }
             }
@@ -272,14 +249,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sea;
+                    return _Cess;
                 }
 
                 set
                 {
-                    if (sea.Equals(value)) return;
+                    if (_Cess.Equals(value)) return;
 
-                    sea = value;
+                    _Cess = value;
                     OnPropertyChanged("Cess");
                 }
             }
@@ -291,14 +268,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return seb;
+                    return _ReconcilationFlag;
                 }
 
                 set
                 {
-                    if (seb == value) return;
+                    if (_ReconcilationFlag == value) return;
 
-                    seb = value;
+                    _ReconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -333,14 +310,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sed;
+                    return _Flag;
                 }
 
                 set
                 {
-                    if (sed == value) return;
+                    if (_Flag == value) return;
 
-                    sed = value;
+                    _Flag = value;
                     OnPropertyChanged("Flag");
                 }
             }
@@ -349,14 +326,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return see;
+                    return _ImsStatus;
                 }
 
                 set
                 {
-                    if (see == value) return;
+                    if (_ImsStatus == value) return;
 
-                    see = value;
+                    _ImsStatus = value;
                     OnPropertyChanged("ImsStatus");
                 }
             }
@@ -365,14 +342,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sef;
+                    return _ItcRedReq;
                 }
 
                 set
                 {
-                    if (sef == value) return;
+                    if (_ItcRedReq == value) return;
 
-                    sef = value;
+                    _ItcRedReq = value;
                     OnPropertyChanged("ItcRedReq");
                 }
             }
@@ -382,14 +359,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return seg;
+                    return _DeclIgst;
                 }
 
                 set
                 {
-                    if (seg.Equals(value)) return;
+                    if (_DeclIgst.Equals(value)) return;
 
-                    seg = value;
+                    _DeclIgst = value;
                     OnPropertyChanged("DeclIgst");
                 }
             }
@@ -399,14 +376,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return seh;
+                    return _DeclSgst;
                 }
 
                 set
                 {
-                    if (seh.Equals(value)) return;
+                    if (_DeclSgst.Equals(value)) return;
 
-                    seh = value;
+                    _DeclSgst = value;
                     OnPropertyChanged("DeclSgst");
                 }
             }
@@ -416,14 +393,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sei;
+                    return _DeclCgst;
                 }
 
                 set
                 {
-                    if (sei.Equals(value)) return;
+                    if (_DeclCgst.Equals(value)) return;
 
-                    sei = value;
+                    _DeclCgst = value;
                     OnPropertyChanged("DeclCgst");
                 }
             }
@@ -432,14 +409,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sej;
+                    return _DeclCess;
                 }
 
                 set
                 {
-                    if (sej.Equals(value)) return;
+                    if (_DeclCess.Equals(value)) return;
 
-                    sej = value;
+                    _DeclCess = value;
                     OnPropertyChanged("DeclCess");
                 }
             }
@@ -448,14 +425,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sek;
+                    return _Remarks;
                 }
 
                 set
                 {
-                    if (sek == value) return;
+                    if (_Remarks == value) return;
 
-                    sek = value;
+                    _Remarks = value;
                     OnPropertyChanged("Remarks");
                 }
             }

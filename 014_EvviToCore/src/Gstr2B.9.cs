@@ -10,8 +10,6 @@ namespace EvviTo.Core
     {
         public partial class CpIsdaRejSummy : INotifyPropertyChanged
         {
-            private double? sqj;
-            private double? sqk;
             [NonSerialized] private PropertyChangedEventHandler sql;
             /// <summary>
             /// DefaultValue only describes the default to designers and serializers. It does not
@@ -20,14 +18,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalSgst
             {
-                get { return sqj; }
+                get { return _TotalSgst; }
                 set
                 {
                     // Object Equals on two nullable doubles treats null and null as equal. It also
                     // treats NaN as equal to NaN, so repeating either value raises no event. Null
                     // versus 0 counts as a change and does notify.
-                    if (Equals(sqj, value)) { return; }
-                    sqj = value;
+                    if (Equals(_TotalSgst, value)) { return; }
+                    _TotalSgst = value;
                     OnPropertyChanged(nameof(TotalSgst));
                 }
             }
@@ -39,11 +37,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalCess
             {
-                get { return sqk; }
+                get { return _TotalCess; }
                 set
                 {
-                    if (Equals(sqk, value)) { return; }
-                    sqk = value;
+                    if (Equals(_TotalCess, value)) { return; }
+                    _TotalCess = value;
                     OnPropertyChanged(nameof(TotalCess));
                 }
             }

@@ -22,8 +22,6 @@ namespace EvviTo.Core
             private double? tfw;
             private double? tfx;
             private double? tfy;
-            private byte tfz;
-            private double? tga;
             private string tgb;
             private double tgc;
             private double tgd;
@@ -161,11 +159,11 @@ namespace EvviTo.Core
             /// <summary>Reconciled (0) / Misssing from 2A (1)/ Reconciled with differences (2) / Actual taxable value is less than 2A (3) / Additional Record In 2B (4)</summary>
             public byte ReconcilationFlag
             {
-                get { return tfz; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (tfz == value) return;
-                    tfz = value;
+                    if (_reconcilationFlag == value) return;
+                    _reconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -174,11 +172,11 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get { return tga; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (Nullable.Equals(tga, value)) return;
-                    tga = value;
+                    if (Nullable.Equals(_totalAmount, value)) return;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }

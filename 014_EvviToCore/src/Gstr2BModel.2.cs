@@ -13,7 +13,6 @@ namespace EvviTo.Core
             private double? suo;
             private double? sup;
             private double? suq;
-            private string sui;
             private double? sur;
             private double? sus;
             private double? sut;
@@ -24,7 +23,6 @@ namespace EvviTo.Core
             private string suy;
             private DateTime? suz;
             [NonSerialized] private PropertyChangedEventHandler sva;
-            private string suj;
             private string suk;
             private string sul;
             private double? sum;
@@ -32,15 +30,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sui;
+                    return placeOfSupply;
                 }
                 set
                 {
                     // Every string setter compares ordinally, so a change in letter case alone,
                     // such as "y" to "Y", counts as a change and notifies. Null equals null, so
                     // assigning null twice raises nothing the second time.
-                    if (string.Equals(sui, value, StringComparison.Ordinal)) return;
-                    sui = value;
+                    if (string.Equals(placeOfSupply, value, StringComparison.Ordinal)) return;
+                    placeOfSupply = value;
                     OnPropertyChanged("PlaceOfSupply");
                 }
             }
@@ -49,12 +47,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suj;
+                    return reverseCharge;
                 }
                 set
                 {
-                    if (string.Equals(suj, value, StringComparison.Ordinal)) return;
-                    suj = value;
+                    if (string.Equals(reverseCharge, value, StringComparison.Ordinal)) return;
+                    reverseCharge = value;
                     OnPropertyChanged("ReverseCharge");
                 }
             }

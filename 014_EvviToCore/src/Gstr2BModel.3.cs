@@ -19,27 +19,19 @@ namespace EvviTo.Core
 
         public partial class DocB2bRejData : INotifyPropertyChanged
         {
-            private int sza;
-            private double? szb;
             private double? szc;
             private double? szd;
             private double? sze;
             private double? szf;
             private double? szg;
-            private byte szh;
-            private double? szi;
-            private string szj;
             private string szk;
             private string szl;
-            private DateTime? szm;
             private string szn;
-            private string syv;
             private string szo;
             [NonSerialized] private PropertyChangedEventHandler szp;
             private string syw;
             private string syx;
             private string syy;
-            private double? syz;
             /// <summary>
             /// Each setter returns early when the value is unchanged, so PropertyChanged fires only
             /// on a real change and bound screens do not refresh for nothing. The string compare is
@@ -48,13 +40,13 @@ namespace EvviTo.Core
             /// </summary>
             public string PlaceOfSupply
             {
-                get { return syv; }
+                get { return placeOfSupply; }
 
                 set
                 {
-                    if (string.Equals(syv, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(placeOfSupply, value, StringComparison.Ordinal)) return;
 
-                    syv = value;
+                    placeOfSupply = value;
 
                     // The name passed here must match the property name exactly, or bound screens
                     // will not refresh. Renaming the property means renaming this literal too.
@@ -108,15 +100,15 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? DifferentialPercentage
             {
-                get { return syz; }
+                get { return differentialPercentage; }
 
                 set
                 {
                     // Nullable.Equals compares through double.Equals, so NaN equals NaN here and
                     // assigning NaN twice notifies only once.
-                    if (System.Nullable.Equals(syz, value)) return;
+                    if (System.Nullable.Equals(differentialPercentage, value)) return;
 
-                    syz = value;
+                    differentialPercentage = value;
 
                     OnPropertyChanged("DifferentialPercentage");
                 }
@@ -127,13 +119,13 @@ namespace EvviTo.Core
             /// </summary>
             public int ItemNumber
             {
-                get { return sza; }
+                get { return itemNumber; }
 
                 set
                 {
-                    if (sza == value) return;
+                    if (itemNumber == value) return;
 
-                    sza = value;
+                    itemNumber = value;
 
                     OnPropertyChanged("ItemNumber");
                 }
@@ -141,13 +133,13 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? Rate
             {
-                get { return szb; }
+                get { return rate; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szb, value)) return;
+                    if (System.Nullable.Equals(rate, value)) return;
 
-                    szb = value;
+                    rate = value;
 
                     OnPropertyChanged("Rate");
                 }
@@ -227,13 +219,13 @@ namespace EvviTo.Core
             /// </summary>
             public byte ReconcilationFlag
             {
-                get { return szh; }
+                get { return reconcilationFlag; }
 
                 set
                 {
-                    if (szh == value) return;
+                    if (reconcilationFlag == value) return;
 
-                    szh = value;
+                    reconcilationFlag = value;
 
                     OnPropertyChanged("ReconcilationFlag");
                 }
@@ -245,13 +237,13 @@ namespace EvviTo.Core
             [System.ComponentModel.DataAnnotations.Schema.NotMapped]
             public double? TotalAmount
             {
-                get { return szi; }
+                get { return totalAmount; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szi, value)) return;
+                    if (System.Nullable.Equals(totalAmount, value)) return;
 
-                    szi = value;
+                    totalAmount = value;
 
                     OnPropertyChanged("TotalAmount");
                 }
@@ -263,13 +255,13 @@ namespace EvviTo.Core
             [System.ComponentModel.DataAnnotations.Schema.NotMapped]
             public string Flag
             {
-                get { return szj; }
+                get { return flag; }
 
                 set
                 {
-                    if (string.Equals(szj, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(flag, value, StringComparison.Ordinal)) return;
 
-                    szj = value;
+                    flag = value;
 
                     OnPropertyChanged("Flag");
                 }
@@ -302,13 +294,13 @@ namespace EvviTo.Core
             }
             public DateTime? IrnGenDate
             {
-                get { return szm; }
+                get { return irnGenDate; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szm, value)) return;
+                    if (System.Nullable.Equals(irnGenDate, value)) return;
 
-                    szm = value;
+                    irnGenDate = value;
 
                     OnPropertyChanged("IrnGenDate");
                 }

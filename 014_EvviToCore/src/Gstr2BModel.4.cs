@@ -10,43 +10,25 @@ namespace EvviTo.Core
     {
         public partial class DocItcReversalCdnrRejData : INotifyPropertyChanged
         {
-            private string tmn;
-            private string tmo;
             private double? tmp;
-            private int tmq;
-            private DateTime? tmj;
-            private double? tmr;
-            private double? tms;
-            private double? tmt;
-            private double? tmu;
-            private double? tmv;
-            private double? tmw;
             private byte tmx;
-            private double? tmy;
-            private string tmz;
-            private string tna;
-            private string tnb;
-            private DateTime? tnc;
             [NonSerialized] private PropertyChangedEventHandler tnd;
-            private double? tmk;
-            private string tml;
-            private string tmm;
             public DateTime? NoteDate
             {
                 get
                 {
-                    return this.tmj;
+                    return this._NoteDate;
                 }
                 set
                 {
                     // The lifted == on DateTime? is true when both are null and otherwise compares
                     // ticks only. Two values at the same instant with different Kind count as
                     // equal and raise no change.
-                    if ((this.tmj == value))
+                    if ((this._NoteDate == value))
                     {
                         return;
                     }
-                    this.tmj = value;
+                    this._NoteDate = value;
                     // The name passed must match the property name exactly. Bindings listen for
                     // this string, so renaming the property without updating it silently stops
                     // screen refreshes.
@@ -63,18 +45,18 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmk;
+                    return this._NoteValue;
                 }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null as different from 0.
                     // Replacing null with 0 raises a change, while assigning 12.5 over 12.5 does
                     // not.
-                    if (Nullable.Equals(this.tmk, value))
+                    if (Nullable.Equals(this._NoteValue, value))
                     {
                         return;
                     }
-                    this.tmk = value;
+                    this._NoteValue = value;
                     this.OnPropertyChanged("NoteValue");
                 }
             }
@@ -83,18 +65,18 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tml;
+                    return this._PlaceOfSupply;
                 }
                 set
                 {
                     // Static string.Equals accepts null on either side and compares ordinally and
                     // case-sensitively. "abc" to "ABC" raises a change, while null to null does
                     // not.
-                    if ((string.Equals(this.tml, value) == true))
+                    if ((string.Equals(this._PlaceOfSupply, value) == true))
                     {
                         return;
                     }
-                    this.tml = value;
+                    this._PlaceOfSupply = value;
                     this.OnPropertyChanged("PlaceOfSupply");
                 }
             }
@@ -103,15 +85,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmm;
+                    return this._ReverseCharge;
                 }
                 set
                 {
-                    if ((string.Equals(this.tmm, value) == true))
+                    if ((string.Equals(this._ReverseCharge, value) == true))
                     {
                         return;
                     }
-                    this.tmm = value;
+                    this._ReverseCharge = value;
                     this.OnPropertyChanged("ReverseCharge");
                 }
             }
@@ -119,15 +101,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmn;
+                    return this._ITCAvailability;
                 }
                 set
                 {
-                    if ((string.Equals(this.tmn, value) == true))
+                    if ((string.Equals(this._ITCAvailability, value) == true))
                     {
                         return;
                     }
-                    this.tmn = value;
+                    this._ITCAvailability = value;
                     this.OnPropertyChanged("ITCAvailability");
                 }
             }
@@ -136,15 +118,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmo;
+                    return this._ReasonItcUnavailability;
                 }
                 set
                 {
-                    if ((string.Equals(this.tmo, value) == true))
+                    if ((string.Equals(this._ReasonItcUnavailability, value) == true))
                     {
                         return;
                     }
-                    this.tmo = value;
+                    this._ReasonItcUnavailability = value;
                     this.OnPropertyChanged("ReasonItcUnavailability");
                 }
             }
@@ -175,15 +157,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmq;
+                    return this._ItemNumber;
                 }
                 set
                 {
-                    if ((this.tmq == value))
+                    if ((this._ItemNumber == value))
                     {
                         return;
                     }
-                    this.tmq = value;
+                    this._ItemNumber = value;
                     this.OnPropertyChanged("ItemNumber");
                 }
             }
@@ -193,15 +175,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmr;
+                    return this._Rate;
                 }
                 set
                 {
-                    if (Nullable.Equals(this.tmr, value))
+                    if (Nullable.Equals(this._Rate, value))
                     {
                         return;
                     }
-                    this.tmr = value;
+                    this._Rate = value;
                     this.OnPropertyChanged("Rate");
                 }
             }
@@ -211,15 +193,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tms;
+                    return this._TaxableValue;
                 }
                 set
                 {
-                    if (Nullable.Equals(this.tms, value))
+                    if (Nullable.Equals(this._TaxableValue, value))
                     {
                         return;
                     }
-                    this.tms = value;
+                    this._TaxableValue = value;
                     this.OnPropertyChanged("TaxableValue");
                 }
             }
@@ -229,15 +211,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmt;
+                    return this._Igst;
                 }
                 set
                 {
-                    if (Nullable.Equals(this.tmt, value))
+                    if (Nullable.Equals(this._Igst, value))
                     {
                         return;
                     }
-                    this.tmt = value;
+                    this._Igst = value;
                     this.OnPropertyChanged("Igst");
                 }
             }
@@ -247,15 +229,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmu;
+                    return this._Cgst;
                 }
                 set
                 {
-                    if (Nullable.Equals(this.tmu, value))
+                    if (Nullable.Equals(this._Cgst, value))
                     {
                         return;
                     }
-                    this.tmu = value;
+                    this._Cgst = value;
                     this.OnPropertyChanged("Cgst");
                 }
             }
@@ -265,15 +247,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmv;
+                    return this._Sgst;
                 }
                 set
                 {
-                    if (Nullable.Equals(this.tmv, value))
+                    if (Nullable.Equals(this._Sgst, value))
                     {
                         return;
                     }
-                    this.tmv = value;
+                    this._Sgst = value;
                     this.OnPropertyChanged("Sgst");
                 }
             }
@@ -283,15 +265,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmw;
+                    return this._Cess;
                 }
                 set
                 {
-                    if (Nullable.Equals(this.tmw, value))
+                    if (Nullable.Equals(this._Cess, value))
                     {
                         return;
                     }
-                    this.tmw = value;
+                    this._Cess = value;
                     this.OnPropertyChanged("Cess");
                 }
             }
@@ -323,13 +305,13 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get { return this.tmy; }
+                get { return this._TotalAmount; }
                 set
                 {
                     // Same null-aware comparison as the mapped amounts, even though this value is
                     // never stored.
-                    if (Nullable.Equals(this.tmy, value)) { return; }
-                    this.tmy = value;
+                    if (Nullable.Equals(this._TotalAmount, value)) { return; }
+                    this._TotalAmount = value;
                     this.OnPropertyChanged("TotalAmount");
                 }
             }
@@ -342,15 +324,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmz;
+                    return this._Flag;
                 }
                 set
                 {
-                    if ((string.Equals(this.tmz, value) == true))
+                    if ((string.Equals(this._Flag, value) == true))
                     {
                         return;
                     }
-                    this.tmz = value;
+                    this._Flag = value;
                     this.OnPropertyChanged("Flag");
                 }
             }
@@ -363,15 +345,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tna;
+                    return this._InvoiceSourceType;
                 }
                 set
                 {
-                    if ((string.Equals(this.tna, value) == true))
+                    if ((string.Equals(this._InvoiceSourceType, value) == true))
                     {
                         return;
                     }
-                    this.tna = value;
+                    this._InvoiceSourceType = value;
                     this.OnPropertyChanged("InvoiceSourceType");
                 }
             }
@@ -379,15 +361,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tnb;
+                    return this._IRN;
                 }
                 set
                 {
-                    if ((string.Equals(this.tnb, value) == true))
+                    if ((string.Equals(this._IRN, value) == true))
                     {
                         return;
                     }
-                    this.tnb = value;
+                    this._IRN = value;
                     this.OnPropertyChanged("IRN");
                 }
             }
@@ -401,15 +383,15 @@ namespace EvviTo.Core
 
                 get
                 {
-                    return this.tnc;
+                    return this._IrnGenDate;
                 }
                 set
                 {
-                    if ((this.tnc == value))
+                    if ((this._IrnGenDate == value))
                     {
                         return;
                     }
-                    this.tnc = value;
+                    this._IrnGenDate = value;
                     this.OnPropertyChanged("IrnGenDate");
                 }
             }

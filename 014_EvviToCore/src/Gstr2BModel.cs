@@ -8,29 +8,28 @@ namespace EvviTo.Core
     {
         public partial class CpB2baRejSummy : INotifyPropertyChanged
         {
-            private double? soi;
             [NonSerialized] private PropertyChangedEventHandler soj;
             /// <summary>
             /// DefaultValue only describes the value to designers and serializers; it does not set
-            /// the stored total, so an unset TotalCess reads as whatever soi holds.
+            /// the stored total, so an unset TotalCess reads as whatever totalCess holds.
             /// </summary>
             [DefaultValue(0)]
             public double? TotalCess
             {
                 get
                 {
-                    return soi;
+                    return totalCess;
                 }
                 set
                 {
                     // Nullable.Equals treats null and 0 as different, so moving from null to 0
                     // raises a change. Two NaN values count as equal, so storing NaN again stays
                     // silent.
-                    if (!Nullable.Equals(soi, value))
+                    if (!Nullable.Equals(totalCess, value))
                     {
                         // The value is stored before the notification goes out, so handlers that
                         // read TotalCess get the new total.
-                        soi = value;
+                        totalCess = value;
                         OnPropertyChanged("TotalCess");
                     }
                 }

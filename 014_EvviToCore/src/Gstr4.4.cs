@@ -9,9 +9,6 @@ namespace EvviTo.Core
 		public partial class B2BUrA : INotifyPropertyChanged
 		{
 		    [System.NonSerialized] private PropertyChangedEventHandler wpg;
-		    private double? wpd;
-		    private string wpe;
-		    private string wpf;
 			/// <summary>
 			/// Same nullable-amount rule as the other records: DefaultValue does not assign 0, so a
 			/// new instance holds null here.
@@ -21,7 +18,7 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.wpd;
+					return this.totalAmount;
 				}
 				set
 				{
@@ -29,11 +26,11 @@ namespace EvviTo.Core
 					// clearing a zero amount still notifies. It compares through double.Equals, so
 					// assigning NaN twice raises only the first time, unlike ==, where NaN never
 					// equals NaN.
-					if (System.Nullable.Equals(this.wpd, value))
+					if (System.Nullable.Equals(this.totalAmount, value))
 					{
 						return;
 					}
-                    this.wpd = value;
+                    this.totalAmount = value;
                     this.OnPropertyChanged("TotalAmount");
 				}
 			}
@@ -43,18 +40,18 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.wpe;
+					return this.errorMessage;
 				}
 				set
 				{
 					// The comparison is ordinal and case-sensitive. Changing "abc" to "ABC" is a
 					// change and raises a notification, and a null replacing an empty string also
 					// raises one.
-					if (string.Equals(this.wpe, value, System.StringComparison.Ordinal))
+					if (string.Equals(this.errorMessage, value, System.StringComparison.Ordinal))
 					{
 						return;
 					}
-                    this.wpe = value;
+                    this.errorMessage = value;
                     this.OnPropertyChanged("ErrorMessage");
 				}
 			}
@@ -64,15 +61,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.wpf;
+					return this.errorCode;
 				}
 				set
 				{
-					if (string.Equals(this.wpf, value, System.StringComparison.Ordinal))
+					if (string.Equals(this.errorCode, value, System.StringComparison.Ordinal))
 					{
 						return;
 					}
-                    this.wpf = value;
+                    this.errorCode = value;
                     this.OnPropertyChanged("ErrorCode");
 				}
 			}

@@ -11,42 +11,7 @@ namespace EvviTo.Core
     {
         public partial class CDNurA : System.ComponentModel.INotifyPropertyChanged
         {
-            private string wxr;
-            private int wxs;
-            private System.Nullable<System.DateTime> wxt;
-            private int wxu;
-            private string wxv;
-            private int wxw;
-            private string wxx;
-            private int wxy;
             [NonSerialized] private PropertyChangedEventHandler wyx;
-            private string wxz;
-            private int wya;
-            private string wyb;
-            private int wyc;
-            private string wyd;
-            private int wye;
-            private System.Nullable<double> wyf;
-            private int wyg;
-            private int wyh;
-            private int wxo;
-            private System.Nullable<double> wyi;
-            private int wyj;
-            private System.Nullable<double> wyk;
-            private int wyl;
-            private System.Nullable<double> wym;
-            private int wyn;
-            private System.Nullable<double> wyo;
-            private int wyp;
-            private System.Nullable<double> wyq;
-            private int wyr;
-            private System.Nullable<double> wys;
-            private System.Nullable<System.DateTime> wxp;
-            private int wyt;
-            private System.Nullable<double> wyu;
-            private string wyv;
-            private string wyw;
-            private int wxq;
             /// <summary>
             /// The handlers are kept in wyx rather than in a field-like event, so OnPropertyChanged
             /// must read wyx. Subscribing and unsubscribing have to go through the same field or
@@ -73,17 +38,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxo;
+                    return this._noteNumValidationFlag;
                 }
                 set
                 {
                     // The guard keeps the event from firing when the value is unchanged. This
                     // stops a handler that writes the same value back from looping.
-                    if ((this.wxo == value))
+                    if ((this._noteNumValidationFlag == value))
                     {
                         return;
                     }
-                    this.wxo = value;
+                    this._noteNumValidationFlag = value;
                     // The name passed must match the property name exactly. Bindings match on this
                     // string, and a mismatch fails without any error.
                     this.OnPropertyChanged("NoteNumValidationFlag");
@@ -94,18 +59,18 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxp;
+                    return this._noteDate;
                 }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal, so setting null again raises
                     // nothing. A null and a value compare unequal, so clearing a date raises
                     // NoteDate.
-                    if (System.Nullable.Equals<System.DateTime>(this.wxp, value))
+                    if (System.Nullable.Equals<System.DateTime>(this._noteDate, value))
                     {
                         return;
                     }
-                    this.wxp = value;
+                    this._noteDate = value;
                     this.OnPropertyChanged("NoteDate");
                 }
             }
@@ -115,15 +80,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxq;
+                    return this._noteDateValidationFlag;
                 }
                 set
                 {
-                    if ((this.wxq == value))
+                    if ((this._noteDateValidationFlag == value))
                     {
                         return;
                     }
-                    this.wxq = value;
+                    this._noteDateValidationFlag = value;
                     this.OnPropertyChanged("NoteDateValidationFlag");
                 }
             }
@@ -132,17 +97,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxr;
+                    return this._invoiceNum;
                 }
                 set
                 {
                     // String == compares contents ordinally. "abc" over "abc" raises nothing, but
                     // "ABC" over "abc" and "" over null both raise.
-                    if ((this.wxr == value))
+                    if ((this._invoiceNum == value))
                     {
                         return;
                     }
-                    this.wxr = value;
+                    this._invoiceNum = value;
                     this.OnPropertyChanged("InvoiceNum");
                 }
             }
@@ -152,15 +117,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxs;
+                    return this._invoiceNumValidationFlag;
                 }
                 set
                 {
-                    if ((this.wxs == value))
+                    if ((this._invoiceNumValidationFlag == value))
                     {
                         return;
                     }
-                    this.wxs = value;
+                    this._invoiceNumValidationFlag = value;
                     this.OnPropertyChanged("InvoiceNumValidationFlag");
                 }
             }
@@ -169,15 +134,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxt;
+                    return this._invoiceDate;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<System.DateTime>(this.wxt, value))
+                    if (System.Nullable.Equals<System.DateTime>(this._invoiceDate, value))
                     {
                         return;
                     }
-                    this.wxt = value;
+                    this._invoiceDate = value;
                     this.OnPropertyChanged("InvoiceDate");
                 }
             }
@@ -187,15 +152,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxu;
+                    return this._invoiceDateValidationFlag;
                 }
                 set
                 {
-                    if ((this.wxu == value))
+                    if ((this._invoiceDateValidationFlag == value))
                     {
                         return;
                     }
-                    this.wxu = value;
+                    this._invoiceDateValidationFlag = value;
                     this.OnPropertyChanged("InvoiceDateValidationFlag");
                 }
             }
@@ -204,15 +169,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxv;
+                    return this._preGSTRegime;
                 }
                 set
                 {
-                    if ((this.wxv == value))
+                    if ((this._preGSTRegime == value))
                     {
                         return;
                     }
-                    this.wxv = value;
+                    this._preGSTRegime = value;
                     this.OnPropertyChanged("PreGSTRegime");
                 }
             }
@@ -222,15 +187,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxw;
+                    return this._preGSTRegimeValidationFlag;
                 }
                 set
                 {
-                    if ((this.wxw == value))
+                    if ((this._preGSTRegimeValidationFlag == value))
                     {
                         return;
                     }
-                    this.wxw = value;
+                    this._preGSTRegimeValidationFlag = value;
                     this.OnPropertyChanged("PreGSTRegimeValidationFlag");
                 }
             }
@@ -239,15 +204,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxx;
+                    return this._noteType;
                 }
                 set
                 {
-                    if ((this.wxx == value))
+                    if ((this._noteType == value))
                     {
                         return;
                     }
-                    this.wxx = value;
+                    this._noteType = value;
                     this.OnPropertyChanged("NoteType");
                 }
             }
@@ -257,15 +222,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxy;
+                    return this._noteTypeValidationFlag;
                 }
                 set
                 {
-                    if ((this.wxy == value))
+                    if ((this._noteTypeValidationFlag == value))
                     {
                         return;
                     }
-                    this.wxy = value;
+                    this._noteTypeValidationFlag = value;
                     this.OnPropertyChanged("NoteTypeValidationFlag");
                 }
             }
@@ -274,15 +239,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wxz;
+                    return this._reason;
                 }
                 set
                 {
-                    if ((this.wxz == value))
+                    if ((this._reason == value))
                     {
                         return;
                     }
-                    this.wxz = value;
+                    this._reason = value;
                     this.OnPropertyChanged("Reason");
                 }
             }
@@ -292,15 +257,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wya;
+                    return this._reasonValidationFlag;
                 }
                 set
                 {
-                    if ((this.wya == value))
+                    if ((this._reasonValidationFlag == value))
                     {
                         return;
                     }
-                    this.wya = value;
+                    this._reasonValidationFlag = value;
                     this.OnPropertyChanged("ReasonValidationFlag");
                 }
             }
@@ -309,15 +274,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyb;
+                    return this._invoiceType;
                 }
                 set
                 {
-                    if ((this.wyb == value))
+                    if ((this._invoiceType == value))
                     {
                         return;
                     }
-                    this.wyb = value;
+                    this._invoiceType = value;
                     this.OnPropertyChanged("InvoiceType");
                 }
             }
@@ -327,15 +292,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyc;
+                    return this._invoiceTypeValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyc == value))
+                    if ((this._invoiceTypeValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyc = value;
+                    this._invoiceTypeValidationFlag = value;
                     this.OnPropertyChanged("InvoiceTypeValidationFlag");
                 }
             }
@@ -344,15 +309,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyd;
+                    return this._supplyType;
                 }
                 set
                 {
-                    if ((this.wyd == value))
+                    if ((this._supplyType == value))
                     {
                         return;
                     }
-                    this.wyd = value;
+                    this._supplyType = value;
                     this.OnPropertyChanged("SupplyType");
                 }
             }
@@ -362,15 +327,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wye;
+                    return this._supplyTypeValidationFlag;
                 }
                 set
                 {
-                    if ((this.wye == value))
+                    if ((this._supplyTypeValidationFlag == value))
                     {
                         return;
                     }
-                    this.wye = value;
+                    this._supplyTypeValidationFlag = value;
                     this.OnPropertyChanged("SupplyTypeValidationFlag");
                 }
             }
@@ -379,7 +344,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyf;
+                    return this._noteValue;
                 }
                 set
                 {
@@ -387,11 +352,11 @@ namespace EvviTo.Core
                     // nothing, and setting NaN over NaN raises nothing because NaN equals itself
                     // here. Setting 0 over null does raise, so callers can tell "zero" apart from
                     // "not entered".
-                    if (System.Nullable.Equals<double>(this.wyf, value))
+                    if (System.Nullable.Equals<double>(this._noteValue, value))
                     {
                         return;
                     }
-                    this.wyf = value;
+                    this._noteValue = value;
                     this.OnPropertyChanged("NoteValue");
                 }
             }
@@ -401,15 +366,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyg;
+                    return this._noteValueValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyg == value))
+                    if ((this._noteValueValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyg = value;
+                    this._noteValueValidationFlag = value;
                     this.OnPropertyChanged("NoteValueValidationFlag");
                 }
             }
@@ -423,15 +388,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyh;
+                    return this._lineNo;
                 }
                 set
                 {
-                    if ((this.wyh == value))
+                    if ((this._lineNo == value))
                     {
                         return;
                     }
-                    this.wyh = value;
+                    this._lineNo = value;
                     this.OnPropertyChanged("LineNo");
                 }
             }
@@ -445,15 +410,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyi;
+                    return this._rate;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wyi, value))
+                    if (System.Nullable.Equals<double>(this._rate, value))
                     {
                         return;
                     }
-                    this.wyi = value;
+                    this._rate = value;
                     this.OnPropertyChanged("Rate");
                 }
             }
@@ -463,15 +428,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyj;
+                    return this._rateValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyj == value))
+                    if ((this._rateValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyj = value;
+                    this._rateValidationFlag = value;
                     this.OnPropertyChanged("RateValidationFlag");
                 }
             }
@@ -481,15 +446,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyk;
+                    return this._taxableValue;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wyk, value))
+                    if (System.Nullable.Equals<double>(this._taxableValue, value))
                     {
                         return;
                     }
-                    this.wyk = value;
+                    this._taxableValue = value;
                     this.OnPropertyChanged("TaxableValue");
                 }
             }
@@ -499,15 +464,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyl;
+                    return this._taxableValueValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyl == value))
+                    if ((this._taxableValueValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyl = value;
+                    this._taxableValueValidationFlag = value;
                     this.OnPropertyChanged("TaxableValueValidationFlag");
                 }
             }
@@ -517,15 +482,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wym;
+                    return this._iGSTAmt;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wym, value))
+                    if (System.Nullable.Equals<double>(this._iGSTAmt, value))
                     {
                         return;
                     }
-                    this.wym = value;
+                    this._iGSTAmt = value;
                     this.OnPropertyChanged("IGSTAmt");
                 }
             }
@@ -535,15 +500,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyn;
+                    return this._iGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyn == value))
+                    if ((this._iGSTAmtValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyn = value;
+                    this._iGSTAmtValidationFlag = value;
                     this.OnPropertyChanged("IGSTAmtValidationFlag");
                 }
             }
@@ -553,15 +518,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyo;
+                    return this._cGSTAmt;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wyo, value))
+                    if (System.Nullable.Equals<double>(this._cGSTAmt, value))
                     {
                         return;
                     }
-                    this.wyo = value;
+                    this._cGSTAmt = value;
                     this.OnPropertyChanged("CGSTAmt");
                 }
             }
@@ -571,15 +536,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyp;
+                    return this._cGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyp == value))
+                    if ((this._cGSTAmtValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyp = value;
+                    this._cGSTAmtValidationFlag = value;
                     this.OnPropertyChanged("CGSTAmtValidationFlag");
                 }
             }
@@ -589,15 +554,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyq;
+                    return this._sGSTAmt;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wyq, value))
+                    if (System.Nullable.Equals<double>(this._sGSTAmt, value))
                     {
                         return;
                     }
-                    this.wyq = value;
+                    this._sGSTAmt = value;
                     this.OnPropertyChanged("SGSTAmt");
                 }
             }
@@ -607,15 +572,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyr;
+                    return this._sGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyr == value))
+                    if ((this._sGSTAmtValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyr = value;
+                    this._sGSTAmtValidationFlag = value;
                     this.OnPropertyChanged("SGSTAmtValidationFlag");
                 }
             }
@@ -625,15 +590,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wys;
+                    return this._invCessAmt;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wys, value))
+                    if (System.Nullable.Equals<double>(this._invCessAmt, value))
                     {
                         return;
                     }
-                    this.wys = value;
+                    this._invCessAmt = value;
                     this.OnPropertyChanged("InvCessAmt");
                 }
             }
@@ -643,15 +608,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyt;
+                    return this._invCessAmtValidationFlag;
                 }
                 set
                 {
-                    if ((this.wyt == value))
+                    if ((this._invCessAmtValidationFlag == value))
                     {
                         return;
                     }
-                    this.wyt = value;
+                    this._invCessAmtValidationFlag = value;
                     this.OnPropertyChanged("InvCessAmtValidationFlag");
                 }
             }
@@ -666,15 +631,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyu;
+                    return this._totalAmount;
                 }
                 set
                 {
-                    if (System.Nullable.Equals<double>(this.wyu, value))
+                    if (System.Nullable.Equals<double>(this._totalAmount, value))
                     {
                         return;
                     }
-                    this.wyu = value;
+                    this._totalAmount = value;
                     this.OnPropertyChanged("TotalAmount");
                 }
             }
@@ -687,15 +652,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyv;
+                    return this._errorMessage;
                 }
                 set
                 {
-                    if ((this.wyv == value))
+                    if ((this._errorMessage == value))
                     {
                         return;
                     }
-                    this.wyv = value;
+                    this._errorMessage = value;
                     this.OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -704,15 +669,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.wyw;
+                    return this._errorCode;
                 }
                 set
                 {
-                    if ((this.wyw == value))
+                    if ((this._errorCode == value))
                     {
                         return;
                     }
-                    this.wyw = value;
+                    this._errorCode = value;
                     this.OnPropertyChanged("ErrorCode");
                 }
             }

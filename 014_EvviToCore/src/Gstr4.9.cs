@@ -11,18 +11,7 @@ namespace EvviTo.Core
     {
 		public partial class TXOSA : INotifyPropertyChanged
 		{
-		    private int xad;
-		    private double? xae;
-		    private int xaf;
-		    private double? xag;
-		    private string xah;
-		    private string xai;
 		    [NonSerialized] private PropertyChangedEventHandler xaj;
-		    private int wzy;
-		    private double? wzz;
-		    private int xaa;
-		    private double? xab;
-		    private double? xac;
 			/// <summary>
 			/// NotMapped keeps this flag out of the table; it lives only in memory, so a row
 			/// reloaded from the database always starts with 0 here.
@@ -30,13 +19,13 @@ namespace EvviTo.Core
 			[NotMapped]
 			public int OriginalRateValidationFlag
 			{
-			    get { return wzy; }
+			    get { return _OriginalRateValidationFlag; }
 			    set
 			    {
-			        if (wzy == value)
+			        if (_OriginalRateValidationFlag == value)
 			            return;
 
-			        wzy = value;
+			        _OriginalRateValidationFlag = value;
 			        OnPropertyChanged(nameof(OriginalRateValidationFlag));
 			    }
 			}
@@ -49,16 +38,16 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? Rate
 			{
-			    get { return wzz; }
+			    get { return _Rate; }
 			    set
 			    {
 			        // Nullable.Equals treats two nulls as equal and a null against a number as
 			        // different, so clearing an already-empty rate raises no event while clearing
 			        // a set one does.
-			        if (Nullable.Equals(wzz, value))
+			        if (Nullable.Equals(_Rate, value))
 			            return;
 
-			        wzz = value;
+			        _Rate = value;
 			        OnPropertyChanged(nameof(Rate));
 			    }
 			}
@@ -67,13 +56,13 @@ namespace EvviTo.Core
 			[NotMapped]
 			public int RateValidationFlag
 			{
-			    get { return xaa; }
+			    get { return _RateValidationFlag; }
 			    set
 			    {
-			        if (xaa == value)
+			        if (_RateValidationFlag == value)
 			            return;
 
-			        xaa = value;
+			        _RateValidationFlag = value;
 			        OnPropertyChanged(nameof(RateValidationFlag));
 			    }
 			}
@@ -82,13 +71,13 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? Turnover
 			{
-			    get { return xab; }
+			    get { return _Turnover; }
 			    set
 			    {
-			        if (Nullable.Equals(xab, value))
+			        if (Nullable.Equals(_Turnover, value))
 			            return;
 
-			        xab = value;
+			        _Turnover = value;
 			        OnPropertyChanged(nameof(Turnover));
 			    }
 			}
@@ -97,13 +86,13 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? CGSTAmt
 			{
-			    get { return xac; }
+			    get { return _CGSTAmt; }
 			    set
 			    {
-			        if (Nullable.Equals(xac, value))
+			        if (Nullable.Equals(_CGSTAmt, value))
 			            return;
 
-			        xac = value;
+			        _CGSTAmt = value;
 			        OnPropertyChanged(nameof(CGSTAmt));
 			    }
 			}
@@ -112,13 +101,13 @@ namespace EvviTo.Core
 			[NotMapped]
 			public int CGSTAmtValidationFlag
 			{
-			    get { return xad; }
+			    get { return _CGSTAmtValidationFlag; }
 			    set
 			    {
-			        if (xad == value)
+			        if (_CGSTAmtValidationFlag == value)
 			            return;
 
-			        xad = value;
+			        _CGSTAmtValidationFlag = value;
 			        OnPropertyChanged(nameof(CGSTAmtValidationFlag));
 			    }
 			}
@@ -127,13 +116,13 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? SGSTAmt
 			{
-			    get { return xae; }
+			    get { return _SGSTAmt; }
 			    set
 			    {
-			        if (Nullable.Equals(xae, value))
+			        if (Nullable.Equals(_SGSTAmt, value))
 			            return;
 
-			        xae = value;
+			        _SGSTAmt = value;
 			        OnPropertyChanged(nameof(SGSTAmt));
 			    }
 			}
@@ -142,13 +131,13 @@ namespace EvviTo.Core
 			[NotMapped]
 			public int SGSTAmtValidationFlag
 			{
-			    get { return xaf; }
+			    get { return _SGSTAmtValidationFlag; }
 			    set
 			    {
-			        if (xaf == value)
+			        if (_SGSTAmtValidationFlag == value)
 			            return;
 
-			        xaf = value;
+			        _SGSTAmtValidationFlag = value;
 			        OnPropertyChanged(nameof(SGSTAmtValidationFlag));
 			    }
 			}
@@ -157,13 +146,13 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? TotalAmount
 			{
-			    get { return xag; }
+			    get { return _TotalAmount; }
 			    set
 			    {
-			        if (Nullable.Equals(xag, value))
+			        if (Nullable.Equals(_TotalAmount, value))
 			            return;
 
-			        xag = value;
+			        _TotalAmount = value;
 			        OnPropertyChanged(nameof(TotalAmount));
 			    }
 			}
@@ -171,15 +160,15 @@ namespace EvviTo.Core
 			
 			public string ErrorMessage
 			{
-			    get { return xah; }
+			    get { return _ErrorMessage; }
 			    set
 			    {
 			        // Ordinal comparison means a change in letter case alone counts as a change
 			        // and raises the event; null and null compare equal.
-			        if (string.Equals(xah, value, StringComparison.Ordinal))
+			        if (string.Equals(_ErrorMessage, value, StringComparison.Ordinal))
 			            return;
 
-			        xah = value;
+			        _ErrorMessage = value;
 			        OnPropertyChanged(nameof(ErrorMessage));
 			    }
 			}
@@ -187,13 +176,13 @@ namespace EvviTo.Core
 			
 			public string ErrorCode
 			{
-			    get { return xai; }
+			    get { return _ErrorCode; }
 			    set
 			    {
-			        if (string.Equals(xai, value, StringComparison.Ordinal))
+			        if (string.Equals(_ErrorCode, value, StringComparison.Ordinal))
 			            return;
 
-			        xai = value;
+			        _ErrorCode = value;
 			        OnPropertyChanged(nameof(ErrorCode));
 			    }
 			}

@@ -13,14 +13,11 @@ namespace EvviTo.Core
             public partial class B2BInvoices : INotifyPropertyChanged
             {
                 private double? abax;
-                private double? abay;
-                private double? abaz;
                 private string abba;
                 private string abbb;
                 private string abbc;
                 private string abbd;
                 private string abbe;
-                private string abau;
                 private string abbf;
                 private double? abbg;
                 private double? abbh;
@@ -38,18 +35,18 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abau;
+                        return  _invoiceType;
                     }
                     set
                     {
                         // The comparison is ordinal and case-sensitive. null and "" are different
                         // values, so switching between them raises the event.
-                        if ( String.Equals(abau, value))
+                        if ( String.Equals(_invoiceType, value))
                         {
                             return;
                         }
                     
-						abau = value;
+						_invoiceType = value;
                     
 						OnPropertyChanged("InvoiceType");
                     }
@@ -126,16 +123,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abay;
+                        return  _cessAmount;
                     }
                     set
                     {
-                        if ( abay.Equals(value))
+                        if ( _cessAmount.Equals(value))
                         {
                             return;
                         }
                     
-						abay = value;
+						_cessAmount = value;
                     
 						OnPropertyChanged("CessAmount");
                     }
@@ -146,16 +143,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abaz;
+                        return  _taxableValue;
                     }
                     set
                     {
-                        if ( abaz.Equals(value))
+                        if ( _taxableValue.Equals(value))
                         {
                             return;
                         }
                     
-						abaz = value;
+						_taxableValue = value;
                     
 						OnPropertyChanged("TaxableValue");
                     }

@@ -15,8 +15,6 @@ namespace EvviTo.Core
         public partial class Table4DetailsOfAdvInOutDuringFyTaxPayable : INotifyPropertyChanged
         {
             private double? aaed;
-            private double? aaee;
-            private double? aaef;
             private double? aaeg;
             private double? aaeh;
             private double? aaei;
@@ -69,7 +67,6 @@ namespace EvviTo.Core
             private double? aaga;
             private double? aagb;
             private double? aagc;
-            private double? aaeb;
             private double? aagd;
             private string aage;
             private string aagf;
@@ -137,12 +134,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeemedExportTaxableValue
             {
-                get { return aaeb; }
+                get { return deemedExportTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aaeb, value))
+                    if (System.Object.Equals(deemedExportTaxableValue, value))
                         return;
-                    aaeb = value;
+                    deemedExportTaxableValue = value;
                     OnPropertyChanged("DeemedExportTaxableValue");
                 }
             }
@@ -176,12 +173,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeemedExportIgst
             {
-                get { return aaee; }
+                get { return deemedExportIgst; }
                 set
                 {
-                    if (System.Object.Equals(aaee, value))
+                    if (System.Object.Equals(deemedExportIgst, value))
                         return;
-                    aaee = value;
+                    deemedExportIgst = value;
                     OnPropertyChanged("DeemedExportIgst");
                 }
             }
@@ -189,12 +186,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeemedExportCess
             {
-                get { return aaef; }
+                get { return deemedExportCess; }
                 set
                 {
-                    if (System.Object.Equals(aaef, value))
+                    if (System.Object.Equals(deemedExportCess, value))
                         return;
-                    aaef = value;
+                    deemedExportCess = value;
                     OnPropertyChanged("DeemedExportCess");
                 }
             }

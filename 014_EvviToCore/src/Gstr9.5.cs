@@ -10,24 +10,13 @@ namespace EvviTo.Core
     {
         public partial class Table8OtherItcRelatedInfo : INotifyPropertyChanged
         {
-            private double? aaos;
             private double? aaot;
             private double? aaou;
             private double? aaov;
             private double? aaow;
-            private double? aaox;
-            private double? aaoy;
-            private double? aaoz;
-            private double? aaom;
-            private double? aapa;
             private string aapb;
             private string aapc;
             [NonSerialized] private PropertyChangedEventHandler aapd;
-            private double? aaon;
-            private double? aaoo;
-            private double? aaop;
-            private double? aaoq;
-            private double? aaor;
             /// <summary>
             /// Every amount is a nullable double, so null means the figure was never entered and is
             /// kept apart from an entered zero; DefaultValue(0) is only metadata for designers and
@@ -36,17 +25,17 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcAvailedNextFYSgst
             {
-                get { return aaom; }
+                get { return _importOfGoodsItcAvailedNextFySgst; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and a null and a number as
                     // different, so going from null to 0 still raises a notification while
                     // rewriting the same value raises none.
-                    if (Nullable.Equals(aaom, value))
+                    if (Nullable.Equals(_importOfGoodsItcAvailedNextFySgst, value))
                         return;
                     // The field is written before the notification so listeners never read the old
                     // value.
-                    aaom = value;
+                    _importOfGoodsItcAvailedNextFySgst = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcAvailedNextFYSgst));
                 }
             }
@@ -54,12 +43,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcAvailedNextFYIgst
             {
-                get { return aaon; }
+                get { return _importOfGoodsItcAvailedNextFyIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaon, value))
+                    if (Nullable.Equals(_importOfGoodsItcAvailedNextFyIgst, value))
                         return;
-                    aaon = value;
+                    _importOfGoodsItcAvailedNextFyIgst = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcAvailedNextFYIgst));
                 }
             }
@@ -67,12 +56,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcAvailedNextFYCess
             {
-                get { return aaoo; }
+                get { return _importOfGoodsItcAvailedNextFyCess; }
                 set
                 {
-                    if (Nullable.Equals(aaoo, value))
+                    if (Nullable.Equals(_importOfGoodsItcAvailedNextFyCess, value))
                         return;
-                    aaoo = value;
+                    _importOfGoodsItcAvailedNextFyCess = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcAvailedNextFYCess));
                 }
             }
@@ -83,12 +72,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceGHCgst
             {
-                get { return aaop; }
+                get { return _differenceGhCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaop, value))
+                    if (Nullable.Equals(_differenceGhCgst, value))
                         return;
-                    aaop = value;
+                    _differenceGhCgst = value;
                     OnPropertyChanged(nameof(DifferenceGHCgst));
                 }
             }
@@ -96,12 +85,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceGHSgst
             {
-                get { return aaoq; }
+                get { return _differenceGhSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaoq, value))
+                    if (Nullable.Equals(_differenceGhSgst, value))
                         return;
-                    aaoq = value;
+                    _differenceGhSgst = value;
                     OnPropertyChanged(nameof(DifferenceGHSgst));
                 }
             }
@@ -109,12 +98,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceGHIgst
             {
-                get { return aaor; }
+                get { return _differenceGhIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaor, value))
+                    if (Nullable.Equals(_differenceGhIgst, value))
                         return;
-                    aaor = value;
+                    _differenceGhIgst = value;
                     OnPropertyChanged(nameof(DifferenceGHIgst));
                 }
             }
@@ -122,12 +111,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceGHCess
             {
-                get { return aaos; }
+                get { return _differenceGhCess; }
                 set
                 {
-                    if (Nullable.Equals(aaos, value))
+                    if (Nullable.Equals(_differenceGhCess, value))
                         return;
-                    aaos = value;
+                    _differenceGhCess = value;
                     OnPropertyChanged(nameof(DifferenceGHCess));
                 }
             }
@@ -195,12 +184,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalItcLapsedCgst
             {
-                get { return aaox; }
+                get { return _totalItcLapsedCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaox, value))
+                    if (Nullable.Equals(_totalItcLapsedCgst, value))
                         return;
-                    aaox = value;
+                    _totalItcLapsedCgst = value;
                     OnPropertyChanged(nameof(TotalItcLapsedCgst));
                 }
             }
@@ -208,12 +197,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalItcLapsedSgst
             {
-                get { return aaoy; }
+                get { return _totalItcLapsedSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaoy, value))
+                    if (Nullable.Equals(_totalItcLapsedSgst, value))
                         return;
-                    aaoy = value;
+                    _totalItcLapsedSgst = value;
                     OnPropertyChanged(nameof(TotalItcLapsedSgst));
                 }
             }
@@ -221,12 +210,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalItcLapsedIgst
             {
-                get { return aaoz; }
+                get { return _totalItcLapsedIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaoz, value))
+                    if (Nullable.Equals(_totalItcLapsedIgst, value))
                         return;
-                    aaoz = value;
+                    _totalItcLapsedIgst = value;
                     OnPropertyChanged(nameof(TotalItcLapsedIgst));
                 }
             }
@@ -234,12 +223,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalItcLapsedCess
             {
-                get { return aapa; }
+                get { return _totalItcLapsedCess; }
                 set
                 {
-                    if (Nullable.Equals(aapa, value))
+                    if (Nullable.Equals(_totalItcLapsedCess, value))
                         return;
-                    aapa = value;
+                    _totalItcLapsedCess = value;
                     OnPropertyChanged(nameof(TotalItcLapsedCess));
                 }
             }

@@ -10,8 +10,6 @@ namespace EvviTo.Core
     {
         public partial class QualificationPartB2 : INotifyPropertyChanged
         {
-            private string zzt;
-            private string zzu;
             [NonSerialized] private PropertyChangedEventHandler zzv;
             /// <summary>
             /// Setters here and throughout raise a notification only when the value really changes.
@@ -20,27 +18,27 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return zzt; }
+                get { return _errorMessage; }
                 set
                 {
                     // Strings compare by content, not by reference. Assigning an equal string from
                     // another source therefore raises no event. Going from null to an empty string
                     // does count as a change and is announced.
-                    if (zzt == value)
+                    if (_errorMessage == value)
                         return;
-                    zzt = value;
+                    _errorMessage = value;
                     OnPropertyChanged(nameof(ErrorMessage));
                 }
             }
 
             public string ErrorCode
             {
-                get { return zzu; }
+                get { return _errorCode; }
                 set
                 {
-                    if (zzu == value)
+                    if (_errorCode == value)
                         return;
-                    zzu = value;
+                    _errorCode = value;
                     OnPropertyChanged(nameof(ErrorCode));
                 }
             }

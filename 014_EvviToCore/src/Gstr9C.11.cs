@@ -11,11 +11,7 @@ namespace EvviTo.Core
     {
         public partial class GeneratedCertTextPartB2 : INotifyPropertyChanged
         {
-            private string aabw;
             private string aabx;
-            private string aaby;
-            private string aabz;
-            private string aaca;
             [NonSerialized] private PropertyChangedEventHandler aacb;
             /// <summary>
             /// Each string property below follows the same rule: the field is assigned and a
@@ -23,15 +19,15 @@ namespace EvviTo.Core
             /// </summary>
             public string SignaturePlace
             {
-                get { return aabw; }
+                get { return signaturePlace; }
                 set
                 {
                     // Ordinal comparison treats values differing only in case or culture-specific
                     // form as changes, so each such edit raises a notification; setting the same
                     // value, or null over null, raises none.
-                    if (string.Equals(aabw, value, StringComparison.Ordinal))
+                    if (string.Equals(signaturePlace, value, StringComparison.Ordinal))
                         return;
-                    aabw = value;
+                    signaturePlace = value;
                     OnPropertyChanged("SignaturePlace");
                 }
             }
@@ -50,36 +46,36 @@ namespace EvviTo.Core
 
             public string MembershipNo
             {
-                get { return aaby; }
+                get { return membershipNo; }
                 set
                 {
-                    if (string.Equals(aaby, value, StringComparison.Ordinal))
+                    if (string.Equals(membershipNo, value, StringComparison.Ordinal))
                         return;
-                    aaby = value;
+                    membershipNo = value;
                     OnPropertyChanged("MembershipNo");
                 }
             }
 
             public string SignDate
             {
-                get { return aabz; }
+                get { return signDate; }
                 set
                 {
-                    if (string.Equals(aabz, value, StringComparison.Ordinal))
+                    if (string.Equals(signDate, value, StringComparison.Ordinal))
                         return;
-                    aabz = value;
+                    signDate = value;
                     OnPropertyChanged("SignDate");
                 }
             }
 
             public string FullAddress
             {
-                get { return aaca; }
+                get { return fullAddress; }
                 set
                 {
-                    if (string.Equals(aaca, value, StringComparison.Ordinal))
+                    if (string.Equals(fullAddress, value, StringComparison.Ordinal))
                         return;
-                    aaca = value;
+                    fullAddress = value;
                     OnPropertyChanged("FullAddress");
                 }
             }

@@ -26,7 +26,6 @@ namespace EvviTo.Core
             private double? aaij;
             private double? aaik;
             private double? aail;
-            private double? aahw;
             private double? aaim;
             private double? aain;
             private double? aaio;
@@ -88,18 +87,18 @@ namespace EvviTo.Core
             {
                 // The getter returns the stored value exactly as it is. Nothing is rounded or
                 // computed on read, so null stays null and never turns into 0.
-                get { return aahw; }
+                get { return _netItcFYCess; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and compares non-null values with
                     // double.Equals. Assigning the same value again therefore raises no event.
                     // Under double.Equals, NaN equals NaN, so a repeated NaN is also skipped. A
                     // change from null to 0 counts as a change and does notify.
-                    if (Nullable.Equals(aahw, value))
+                    if (Nullable.Equals(_netItcFYCess, value))
                         return;
                     // The field is written before the event fires, so a handler that reads the
                     // property back sees the new value.
-                    aahw = value;
+                    _netItcFYCess = value;
                     // The name passed here must match the property name exactly. Bindings compare
                     // it as a string, so renaming the property without renaming this literal
                     // silently breaks change updates.

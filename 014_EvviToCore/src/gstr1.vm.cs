@@ -12,34 +12,19 @@ namespace EvviTo.Core
         public partial class DBEcomB2baDetail : INotifyPropertyChanged
         {
             private byte rcs;
-            private int rct;
             private double? rcu;
-            private byte rcv;
-            private int rcw;
             private double? rcx;
-            private byte rcy;
-            private int rcz;
             private double? rda;
-            private byte rdb;
-            private int rdc;
             private double? rdd;
-            private byte rde;
-            private int rdf;
-            private int rcl;
             private double? rdg;
-            private byte rdh;
             private string rdi;
             private string rdj;
-            private int rdk;
-            private byte rdl;
             private string rdm;
             private string rdn;
             [NonSerialized] private PropertyChangedEventHandler rdo;
             private string rcm;
             private int? rcn;
             private double? rco;
-            private byte rcp;
-            private int rcq;
             private double? rcr;
             /// <summary>
             /// Not mapped, so Entity Framework never stores this flag. A row loaded from the
@@ -50,15 +35,15 @@ namespace EvviTo.Core
             {
                 // The backing field is declared in another part of this partial class. The
                 // property only wraps it.
-                get { return this.rcl; }
+                get { return this.originalInvoiceDateValidationFlag; }
                 set
                 {
                     // Setting the same value again raises no event. Without this check, a bound
                     // screen that writes a value back in its own change handler would keep
                     // refreshing itself.
-                    if (this.rcl != value)
+                    if (this.originalInvoiceDateValidationFlag != value)
                     {
-                        this.rcl = value;
+                        this.originalInvoiceDateValidationFlag = value;
                         // The string passed here must match the property name exactly, including
                         // case. Bindings match on this name, so a wrong spelling means the screen
                         // never refreshes.
@@ -90,12 +75,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte RateMismatchFlag
             {
-                get { return this.rcp; }
+                get { return this.rateMismatchFlag; }
                 set
                 {
-                    if (this.rcp != value)
+                    if (this.rateMismatchFlag != value)
                     {
-                        this.rcp = value;
+                        this.rateMismatchFlag = value;
                         OnPropertyChanged("RateMismatchFlag");
                     }
                 }
@@ -103,12 +88,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int RateValidationFlag
             {
-                get { return this.rcq; }
+                get { return this.rateValidationFlag; }
                 set
                 {
-                    if (this.rcq != value)
+                    if (this.rateValidationFlag != value)
                     {
-                        this.rcq = value;
+                        this.rateValidationFlag = value;
                         OnPropertyChanged("RateValidationFlag");
                     }
                 }
@@ -135,12 +120,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int TaxableValueValidationFlag
             {
-                get { return this.rct; }
+                get { return this.taxableValueValidationFlag; }
                 set
                 {
-                    if (this.rct != value)
+                    if (this.taxableValueValidationFlag != value)
                     {
-                        this.rct = value;
+                        this.taxableValueValidationFlag = value;
                         OnPropertyChanged("TaxableValueValidationFlag");
                     }
                 }
@@ -150,12 +135,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte IGSTAmtMismatchFlag
             {
-                get { return this.rcv; }
+                get { return this.igstAmtMismatchFlag; }
                 set
                 {
-                    if (this.rcv != value)
+                    if (this.igstAmtMismatchFlag != value)
                     {
-                        this.rcv = value;
+                        this.igstAmtMismatchFlag = value;
                         OnPropertyChanged("IGSTAmtMismatchFlag");
                     }
                 }
@@ -163,12 +148,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int IGSTAmtValidationFlag
             {
-                get { return this.rcw; }
+                get { return this.igstAmtValidationFlag; }
                 set
                 {
-                    if (this.rcw != value)
+                    if (this.igstAmtValidationFlag != value)
                     {
-                        this.rcw = value;
+                        this.igstAmtValidationFlag = value;
                         OnPropertyChanged("IGSTAmtValidationFlag");
                     }
                 }
@@ -178,12 +163,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte CGSTAmtMismatchFlag
             {
-                get { return this.rcy; }
+                get { return this.cgstAmtMismatchFlag; }
                 set
                 {
-                    if (this.rcy != value)
+                    if (this.cgstAmtMismatchFlag != value)
                     {
-                        this.rcy = value;
+                        this.cgstAmtMismatchFlag = value;
                         OnPropertyChanged("CGSTAmtMismatchFlag");
                     }
                 }
@@ -191,12 +176,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int CGSTAmtValidationFlag
             {
-                get { return this.rcz; }
+                get { return this.cgstAmtValidationFlag; }
                 set
                 {
-                    if (this.rcz != value)
+                    if (this.cgstAmtValidationFlag != value)
                     {
-                        this.rcz = value;
+                        this.cgstAmtValidationFlag = value;
                         OnPropertyChanged("CGSTAmtValidationFlag");
                     }
                 }
@@ -206,12 +191,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte SGSTAmtMismatchFlag
             {
-                get { return this.rdb; }
+                get { return this.sgstAmtMismatchFlag; }
                 set
                 {
-                    if (this.rdb != value)
+                    if (this.sgstAmtMismatchFlag != value)
                     {
-                        this.rdb = value;
+                        this.sgstAmtMismatchFlag = value;
                         OnPropertyChanged("SGSTAmtMismatchFlag");
                     }
                 }
@@ -219,12 +204,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int SGSTAmtValidationFlag
             {
-                get { return this.rdc; }
+                get { return this.sgstAmtValidationFlag; }
                 set
                 {
-                    if (this.rdc != value)
+                    if (this.sgstAmtValidationFlag != value)
                     {
-                        this.rdc = value;
+                        this.sgstAmtValidationFlag = value;
                         OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -234,12 +219,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte InvCessAmtMismatchFlag
             {
-                get { return this.rde; }
+                get { return this.invCessAmtMismatchFlag; }
                 set
                 {
-                    if (this.rde != value)
+                    if (this.invCessAmtMismatchFlag != value)
                     {
-                        this.rde = value;
+                        this.invCessAmtMismatchFlag = value;
                         OnPropertyChanged("InvCessAmtMismatchFlag");
                     }
                 }
@@ -247,12 +232,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvCessAmtValidationFlag
             {
-                get { return this.rdf; }
+                get { return this.invCessAmtValidationFlag; }
                 set
                 {
-                    if (this.rdf != value)
+                    if (this.invCessAmtValidationFlag != value)
                     {
-                        this.rdf = value;
+                        this.invCessAmtValidationFlag = value;
                         OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -266,12 +251,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte TotalAmountMismatchFlag
             {
-                get { return this.rdh; }
+                get { return this.totalAmountMismatchFlag; }
                 set
                 {
-                    if (this.rdh != value)
+                    if (this.totalAmountMismatchFlag != value)
                     {
-                        this.rdh = value;
+                        this.totalAmountMismatchFlag = value;
                         OnPropertyChanged("TotalAmountMismatchFlag");
                     }
                 }
@@ -285,12 +270,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int PayLoadGeneratedFlag
             {
-                get { return this.rdk; }
+                get { return this.payLoadGeneratedFlag; }
                 set
                 {
-                    if (this.rdk != value)
+                    if (this.payLoadGeneratedFlag != value)
                     {
-                        this.rdk = value;
+                        this.payLoadGeneratedFlag = value;
                         OnPropertyChanged("PayLoadGeneratedFlag");
                     }
                 }
@@ -298,12 +283,12 @@ namespace EvviTo.Core
             [NotMapped]
             public byte ReconcilationFlag
             {
-                get { return this.rdl; }
+                get { return this.reconcilationFlag; }
                 set
                 {
-                    if (this.rdl != value)
+                    if (this.reconcilationFlag != value)
                     {
-                        this.rdl = value;
+                        this.reconcilationFlag = value;
                         OnPropertyChanged("ReconcilationFlag");
                     }
                 }
