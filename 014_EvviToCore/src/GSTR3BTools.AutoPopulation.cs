@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Core
@@ -10,7 +12,10 @@ namespace EvviTo.Core
         /// Copies the portal's auto-calculated liability and ITC summary (liabitc) into the
         /// auto-population record: the 3.1 and 3.1.1 rows keyed by their NatureOfSupply caption,
         /// the 3.2 inter-state rows per place of supply, and the table 4 rows keyed by PointNo
-        /// (4A1, 4A3, 4A4, 4A5, 4B2, 4D2). Rows already held in these lists are replaced.
+        /// (4A1, 4A3, 4A4, 4A5, 4B2, 4D2). The GSTR-1 tables behind the outward and inter-state rows
+        /// become detail rows whose PointNo is the table number ("4A", "9C", "15B2B", "14b", ...); a
+        /// quarterly filer's rows carry the form they came from after a dash ("4A-GSTR1"). Rows
+        /// already held in these lists are replaced.
         /// </summary>
         private static void ExtractLiablityITCDetails(Gstr3bAutoCalcGstr1LiabilityJson jLiabItc, GSTR3B.Gstr3BAutoPopulationDtls gstr3b, string sRetPeriod)
         {
@@ -47,6 +52,21 @@ namespace EvviTo.Core
             }
             gstr3b.OutwardAndInwardSupplyLiableToRevercharge = supplies;
 
+            var outDetails = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfOutSupplyOtherThanZeroNilExempt>();
+            AddDetailRows(outDetails, sup?.osup_3_1a?.det, sup?.osup_3_1a?.det_q);
+            AddDetailRows(outDetails, sup?.esup_3_1_1a?.det, sup?.esup_3_1_1a?.det_q);
+            AddDetailRows(outDetails, sup?.esup_3_1_1b?.det, sup?.esup_3_1_1b?.det_q);
+            gstr3b.DetailsOfOutSupplyOtherThanZeroNilExempt = outDetails;
+            var zeroRated = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfZeroRated>();
+            AddDetailRows(zeroRated, sup?.osup_3_1b?.det, sup?.osup_3_1b?.det_q);
+            gstr3b.DetailsOfZeroRated = zeroRated;
+            var nilExempt = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfNilRatedExempted>();
+            AddDetailRows(nilExempt, sup?.osup_3_1c?.det, sup?.osup_3_1c?.det_q);
+            gstr3b.DetailsOfNilRatedExempted = nilExempt;
+            var nonGst = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfNonGstOutSupply>();
+            AddDetailRows(nonGst, sup?.osup_3_1e?.det, sup?.osup_3_1e?.det_q);
+            gstr3b.DetailsOfNonGstOutSupply = nonGst;
+
             var unreg = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoInterStateSupplyUnReg>();
             foreach (var row in jLiabItc.inter_sup?.osup_unreg_3_2?.subtotal ?? new List<TaxableValueWithPosAndIgst>())
                 unreg.Add(new GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoInterStateSupplyUnReg { NatureOfSupply = "Supplies made to Unregistered Persons", PlaceOfSupply = row.pos, TaxableValue = row.txval, Igst = row.iamt });
@@ -61,6 +81,16 @@ namespace EvviTo.Core
             foreach (var row in jLiabItc.inter_sup?.osup_uin_3_2?.subtotal ?? new List<TaxableValueWithPosAndIgst>())
                 uin.Add(new GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoInterStateSupplyUIN { NatureOfSupply = "Supplies made to UIN holders", PlaceOfSupply = row.pos, TaxableValue = row.txval, Igst = row.iamt });
             gstr3b.InterStateSupplyToUinHolder = uin;
+
+            var unregDetails = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfInterStateSupplyUnReg>();
+            AddDetailRows(unregDetails, jLiabItc.inter_sup?.osup_unreg_3_2?.det, jLiabItc.inter_sup?.osup_unreg_3_2?.det_q);
+            gstr3b.DetailsOfInterStateSupplyToUnRegisteredPerson = unregDetails;
+            var compDetails = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfInterStateSupplyComposition>();
+            AddDetailRows(compDetails, jLiabItc.inter_sup?.osup_comp_3_2?.det, jLiabItc.inter_sup?.osup_comp_3_2?.det_q);
+            gstr3b.DetailsOfInterStateSupplyToComposition = compDetails;
+            var uinDetails = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfInterStateSupplyUIN>();
+            AddDetailRows(uinDetails, jLiabItc.inter_sup?.osup_uin_3_2?.det, jLiabItc.inter_sup?.osup_uin_3_2?.det_q);
+            gstr3b.DetailsOfInterStateSupplyToUinHolder = uinDetails;
 
             var itc = new ObservableCollection<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoEligibleITC>();
             var elg = jLiabItc.elgitc;
@@ -80,6 +110,80 @@ namespace EvviTo.Core
                     itc.Add(NewItcRow("4D2", "(2) Ineligible ITC under section 16(4) & ITC restricted due to PoS rules", elg.itc4d2.subtotal.iamt, elg.itc4d2.subtotal.camt, elg.itc4d2.subtotal.samt, elg.itc4d2.subtotal.csamt));
             }
             gstr3b.EligibleItcDetails = itc;
+        }
+
+        /// <summary>
+        /// Adds one detail row per GSTR-1 table of det (monthly) and per form entry of det_q
+        /// (quarterly). Every table property (tbl4a, tbl15b2b, ims_9b_cn ...) carries the same amount
+        /// names (txval, iamt, camt, samt, csamt), and the inter-state tables a pos per row, so the
+        /// tables are read by name rather than one by one.
+        /// </summary>
+        private static void AddDetailRows<T>(ObservableCollection<T> rows, object det, object detQ) where T : new()
+        {
+            foreach (var table in det?.GetType().GetProperties() ?? new System.Reflection.PropertyInfo[0])
+            {
+                object value = table.GetValue(det);
+                if (value is string)
+                    continue;
+                foreach (object entry in value is IEnumerable list ? list.Cast<object>() : new[] { value })
+                    if (entry != null)
+                        rows.Add(NewDetailRow<T>(PointNoOf(table.Name), entry));
+            }
+            foreach (var table in detQ?.GetType().GetProperties() ?? new System.Reflection.PropertyInfo[0])
+            {
+                object value = table.GetValue(detQ);
+                if (value is string)
+                    continue;
+                foreach (object entry in value is IEnumerable list ? list.Cast<object>() : new[] { value })
+                {
+                    if (entry == null)
+                        continue;
+                    string pointNo = PointNoOf(table.Name) + "-" + JsonValue(entry, "form");
+                    if (JsonValue(entry, "pos_det") is IEnumerable posRows)
+                        foreach (object posRow in posRows)
+                            rows.Add(NewDetailRow<T>(pointNo, posRow));
+                    else
+                        rows.Add(NewDetailRow<T>(pointNo, entry));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The table number of a JSON table name as the return screens look it up: "tbl4a" is 4A,
+        /// "tbl7a_1" 7A_1, "tbl11_i_a_1" 11_I_A1, while the e-commerce table 14(b) stays "14b".
+        /// </summary>
+        private static string PointNoOf(string tableName)
+        {
+            string name = tableName.StartsWith("tbl") ? tableName.Substring(3) : tableName;
+            if (name.StartsWith("14b"))
+                return name;
+            if (name.StartsWith("11_i_"))
+                return name.Substring(0, name.Length - 2).ToUpper() + name.Substring(name.Length - 1);
+            return name.ToUpper();
+        }
+
+        private static object JsonValue(object entry, string name)
+        {
+            return entry.GetType().GetProperty(name)?.GetValue(entry);
+        }
+
+        private static T NewDetailRow<T>(string pointNo, object entry) where T : new()
+        {
+            var row = new T();
+            void Set(string property, object value)
+            {
+                var target = typeof(T).GetProperty(property);
+                if (target != null && value != null)
+                    target.SetValue(row, value);
+            }
+            Set("PointNo", pointNo);
+            Set("PlaceOfSupply", JsonValue(entry, "pos"));
+            Set("TaxableValue", JsonValue(entry, "txval"));
+            Set("Igst", JsonValue(entry, "iamt"));
+            Set("Cgst", JsonValue(entry, "camt"));
+            Set("Sgst", JsonValue(entry, "samt"));
+            Set("Cess", JsonValue(entry, "csamt"));
+            return row;
         }
 
         private static GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoOutSupplyAndInSupplyLiableToRevCharge NewSupplyRow(string natureOfSupply, double? taxableValue, double? igst, double? cgst, double? sgst, double? cess)

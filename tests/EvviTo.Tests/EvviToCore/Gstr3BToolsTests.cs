@@ -14,8 +14,9 @@ namespace EvviTo.Tests.EvviToCore
         {
             var json = JsonConvert.DeserializeObject<Gstr3bAutoPopulatedJson>(
                 "{\"r3bautopop\":{\"r1fildt\":\"11-05-2024\",\"liabitc\":{\"gstin\":\"29AAAAA0000A1Z5\",\"ret_period\":\"042024\"," +
-                "\"sup_details\":{\"osup_3_1a\":{\"subtotal\":{\"txval\":1000,\"iamt\":180}},\"isup_3_1d\":{\"subtotal\":{\"txval\":200,\"camt\":18,\"samt\":18}}}," +
-                "\"inter_sup\":{\"osup_unreg_3_2\":{\"subtotal\":[{\"pos\":\"27\",\"txval\":400,\"iamt\":72}]}}," +
+                "\"sup_details\":{\"osup_3_1a\":{\"subtotal\":{\"txval\":1000,\"iamt\":180},\"det\":{\"tbl4a\":{\"txval\":700,\"iamt\":126},\"tbl11_i_a_2\":{\"txval\":300,\"iamt\":54}}," +
+                "\"det_q\":{\"tbl4a\":[{\"form\":\"IFF\",\"txval\":100,\"iamt\":18}]}},\"isup_3_1d\":{\"subtotal\":{\"txval\":200,\"camt\":18,\"samt\":18}}}," +
+                "\"inter_sup\":{\"osup_unreg_3_2\":{\"subtotal\":[{\"pos\":\"27\",\"txval\":400,\"iamt\":72}],\"det\":{\"tbl5a\":[{\"pos\":\"27\",\"txval\":400,\"iamt\":72}]}}}," +
                 "\"elgitc\":{\"itc4a5\":{\"subtotal\":{\"iamt\":50,\"camt\":4,\"samt\":4}},\"itc4d2\":{\"subtotal\":{\"iamt\":7}}}}}}", APITools.jsonSettings);
             var auto = new GSTR3B.Gstr3BAutoPopulationDtls();
 
@@ -32,6 +33,12 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Empty(auto.InterStateSupplyToComposition);
             Assert.Equal(50, auto.EligibleItcDetails.Single(x => x.PointNo == "4A5").Igst);
             Assert.Equal(7, auto.EligibleItcDetails.Single(x => x.PointNo == "4D2").Igst);
+            // the GSTR-1 tables behind the figures: monthly by table number, quarterly with the form after a dash
+            Assert.Equal(new[] { "4A", "11_I_A2", "4A-IFF" }, auto.DetailsOfOutSupplyOtherThanZeroNilExempt.Select(x => x.PointNo));
+            Assert.Equal(126, auto.DetailsOfOutSupplyOtherThanZeroNilExempt[0].Igst);
+            var unregDetail = auto.DetailsOfInterStateSupplyToUnRegisteredPerson.Single();
+            Assert.Equal("5A", unregDetail.PointNo);
+            Assert.Equal("27", unregDetail.PlaceOfSupply);
         }
     }
 }
