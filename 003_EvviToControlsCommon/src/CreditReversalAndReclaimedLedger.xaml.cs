@@ -1,6 +1,5 @@
 using Syncfusion.Data;
 using Syncfusion.Licensing;
-using Syncfusion.SfBusyIndicator;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
@@ -75,7 +74,7 @@ namespace EvviTo.Controls.Common
             // The binding root is the layout grid, not the control, so the date pickers and the
             // grid bind to this control's own properties.
             CreditReversalAndReclaimedLedgerLayout.DataContext = this;
-            GstSession = new GSTSession(this, isStartDateRequired: true, isEndDateRequired: true);
+            GstSession = new GSTSession(this, true, true);
             // This range cannot be picked in either date picker, so only dates after it can be
             // chosen.
             dtStartDate.BlackoutDates.Add(new CalendarDateRange(new DateTime(1990, 1, 1), new DateTime(2023, 8, 31)));
@@ -319,7 +318,7 @@ namespace EvviTo.Controls.Common
             {
                 return;
             }
-            if (!(e.NodeEntry is RecordEntry) && (e.NodeEntry as CreditRevAndReclaimedLedgerItem).Description.Contains("Balance"))
+            if (e.NodeEntry is RecordEntry && ((e.NodeEntry as RecordEntry).Data as CreditRevAndReclaimedLedgerItem)?.Description?.Contains("Balance") == true)
             {
                 // Rows whose description contains "Balance" get a blue-grey fill and white text.
                 e.Range.CellStyle.ColorIndex = ExcelKnownColors.Blue_grey;

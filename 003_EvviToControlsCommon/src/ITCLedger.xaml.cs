@@ -17,12 +17,11 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Helper;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.Common
 {
-    public  class ITCLedger : ApiUCBase
+    public partial class ITCLedger : ApiUCBase
     {
         public static readonly DependencyProperty ITCLedgerDataProperty =
             DependencyProperty.Register("ITCLedgerData",
@@ -31,11 +30,11 @@ namespace EvviTo.Controls.Common
         public static readonly DependencyProperty FromDateProperty =
             DependencyProperty.Register("FromDate",
                                         typeof(DateTime), typeof(ITCLedger),
-                                        new PropertyMetadata(null));
+                                        new PropertyMetadata(default(DateTime)));
         public static readonly DependencyProperty ToDateProperty =
           DependencyProperty.Register("ToDate",
                                       typeof(DateTime), typeof(ITCLedger),
-                                      new PropertyMetadata(null));
+                                      new PropertyMetadata(default(DateTime)));
         public string decSummary;
 
         public string Gstin { get; set; }
@@ -52,7 +51,7 @@ namespace EvviTo.Controls.Common
             // Only the layout grid gets this control as its context, which is what the date
             // pickers and the grid bind to.
             ITCLedgerLayout.DataContext = this;
-            GstSession = new GSTSession(this, emailVerified: true, phoneverified: true);
+            GstSession = new GSTSession(this, true, true);
         }
 
         public List<LedgerDisplayModel> ITCLedgerData

@@ -12,6 +12,22 @@ namespace EvviTo.Core
         #region 4.E-Commerce UR to B Tab
         public partial class DBEcomUrpToBDetail : INotifyPropertyChanged
         {
+            private int qxx;
+            private byte qxy;
+            private string qxz;
+            private byte qya;
+            private int qyb;
+            private DateTime? qyi;
+            private byte qyj;
+            private int qyk;
+            private string qyl;
+            private byte qym;
+            private int qyn;
+            private byte qyu;
+            private string qxu;
+            private string qzp;
+            private double? qxw;
+            [NonSerialized] private PropertyChangedEventHandler qzq;
            
             /// <summary>
             /// Members marked NotMapped are left out of the Entity Framework model. They are never
@@ -24,7 +40,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxt;
+                    return _RTINValidationFlag;
                 }
                 set
                 {
@@ -32,9 +48,9 @@ namespace EvviTo.Core
                     // only when the new value differs from the stored one, so assigning the same
                     // value twice gives a single notification. Bindings that refresh on this event
                     // will therefore not refresh on a repeated assignment.
-                    if (qxt != value)
+                    if (_RTINValidationFlag != value)
                     {
-                        qxt = value;
+                        _RTINValidationFlag = value;
                         // The string passed to OnPropertyChanged must match the property name
                         // exactly, including case, or bound controls listening for that name will
                         // not update. Renaming a property means renaming this literal too.
@@ -62,13 +78,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxv;
+                    return _actionFlag;
                 }
                 set
                 {
-                    if (qxv != value)
+                    if (_actionFlag != value)
                     {
-                        qxv = value;
+                        _actionFlag = value;
                         OnPropertyChanged("ActionFlag");
                     }
                 }
@@ -188,13 +204,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyc;
+                    return _supplyType;
                 }
                 set
                 {
-                    if (qyc != value)
+                    if (_supplyType != value)
                     {
-                        qyc = value;
+                        _supplyType = value;
                         OnPropertyChanged("SupplyType");
                     }
                 }
@@ -204,13 +220,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyd;
+                    return _supplyTypeMismatchFlag;
                 }
                 set
                 {
-                    if (qyd != value)
+                    if (_supplyTypeMismatchFlag != value)
                     {
-                        qyd = value;
+                        _supplyTypeMismatchFlag = value;
                         OnPropertyChanged("SupplyTypeMismatchFlag");
                     }
                 }
@@ -220,13 +236,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qye;
+                    return _SupplyTypeValidationFlag;
                 }
                 set
                 {
-                    if (qye != value)
+                    if (_SupplyTypeValidationFlag != value)
                     {
-                        qye = value;
+                        _SupplyTypeValidationFlag = value;
                         OnPropertyChanged("SupplyTypeValidationFlag");
                     }
                 }
@@ -235,13 +251,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyf;
+                    return _pos;
                 }
                 set
                 {
-                    if (qyf != value)
+                    if (_pos != value)
                     {
-                        qyf = value;
+                        _pos = value;
                         OnPropertyChanged("POS");
                     }
                 }
@@ -252,13 +268,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyg;
+                    return _POSMismatchFlag;
                 }
                 set
                 {
-                    if (qyg != value)
+                    if (_POSMismatchFlag != value)
                     {
-                        qyg = value;
+                        _POSMismatchFlag = value;
                         OnPropertyChanged("POSMismatchFlag");
                     }
                 }
@@ -268,13 +284,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyh;
+                    return _POSValidationFlag;
                 }
                 set
                 {
-                    if (qyh != value)
+                    if (_POSValidationFlag != value)
                     {
-                        qyh = value;
+                        _POSValidationFlag = value;
                         OnPropertyChanged("POSValidationFlag");
                     }
                 }
@@ -387,13 +403,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyo;
+                    return _checkSum;
                 }
                 set
                 {
-                    if (qyo != value)
+                    if (_checkSum != value)
                     {
-                        qyo = value;
+                        _checkSum = value;
                         OnPropertyChanged("Checksum");
                     }
                 }
@@ -402,13 +418,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyp;
+                    return _SrNo;
                 }
                 set
                 {
-                    if (qyp != value)
+                    if (_SrNo != value)
                     {
-                        qyp = value;
+                        _SrNo = value;
                         OnPropertyChanged("SrNo");
                     }
                 }
@@ -423,13 +439,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyq;
+                    return _rate;
                 }
                 set
                 {
-                    if (qyq != value)
+                    if (_rate != value)
                     {
-                        qyq = value;
+                        _rate = value;
                         OnPropertyChanged("Rate");
                     }
                 }
@@ -439,13 +455,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyr;
+                    return _RateMismatchFlag;
                 }
                 set
                 {
-                    if (qyr != value)
+                    if (_RateMismatchFlag != value)
                     {
-                        qyr = value;
+                        _RateMismatchFlag = value;
                         OnPropertyChanged("RateMismatchFlag");
                     }
                 }
@@ -455,13 +471,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qys;
+                    return _RateValidationFlag;
                 }
                 set
                 {
-                    if (qys != value)
+                    if (_RateValidationFlag != value)
                     {
-                        qys = value;
+                        _RateValidationFlag = value;
                         OnPropertyChanged("RateValidationFlag");
                     }
                 }
@@ -471,13 +487,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyt;
+                    return _taxableValue;
                 }
                 set
                 {
-                    if (qyt != value)
+                    if (_taxableValue != value)
                     {
-                        qyt = value;
+                        _taxableValue = value;
                         OnPropertyChanged("TaxableValue");
                     }
                 }
@@ -509,13 +525,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyv;
+                    return _TaxableValueValidationFlag;
                 }
                 set
                 {
-                    if (qyv != value)
+                    if (_TaxableValueValidationFlag != value)
                     {
-                        qyv = value;
+                        _TaxableValueValidationFlag = value;
                         OnPropertyChanged("TaxableValueValidationFlag");
                     }
                 }
@@ -531,13 +547,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyw;
+                    return _iGSTAmt;
                 }
                 set
                 {
-                    if (qyw != value)
+                    if (_iGSTAmt != value)
                     {
-                        qyw = value;
+                        _iGSTAmt = value;
                         OnPropertyChanged("IGSTAmt");
                     }
                 }
@@ -547,13 +563,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyx;
+                    return _IGSTAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qyx != value)
+                    if (_IGSTAmtMismatchFlag != value)
                     {
-                        qyx = value;
+                        _IGSTAmtMismatchFlag = value;
                         OnPropertyChanged("IGSTAmtMismatchFlag");
                     }
                 }
@@ -563,13 +579,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyy;
+                    return _IGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (qyy != value)
+                    if (_IGSTAmtValidationFlag != value)
                     {
-                        qyy = value;
+                        _IGSTAmtValidationFlag = value;
                         OnPropertyChanged("IGSTAmtValidationFlag");
                     }
                 }
@@ -579,13 +595,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyz;
+                    return _cGSTAmt;
                 }
                 set
                 {
-                    if (qyz != value)
+                    if (_cGSTAmt != value)
                     {
-                        qyz = value;
+                        _cGSTAmt = value;
                         OnPropertyChanged("CGSTAmt");
                     }
                 }
@@ -595,13 +611,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qza;
+                    return _CGSTAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qza != value)
+                    if (_CGSTAmtMismatchFlag != value)
                     {
-                        qza = value;
+                        _CGSTAmtMismatchFlag = value;
                         OnPropertyChanged("CGSTAmtMismatchFlag");
                     }
                 }
@@ -611,13 +627,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzb;
+                    return _CGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (qzb != value)
+                    if (_CGSTAmtValidationFlag != value)
                     {
-                        qzb = value;
+                        _CGSTAmtValidationFlag = value;
                         OnPropertyChanged("CGSTAmtValidationFlag");
                     }
                 }
@@ -627,13 +643,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzc;
+                    return _sGSTAmt;
                 }
                 set
                 {
-                    if (qzc != value)
+                    if (_sGSTAmt != value)
                     {
-                        qzc = value;
+                        _sGSTAmt = value;
                         OnPropertyChanged("SGSTAmt");
                     }
                 }
@@ -643,13 +659,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzd;
+                    return _SGSTAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qzd != value)
+                    if (_SGSTAmtMismatchFlag != value)
                     {
-                        qzd = value;
+                        _SGSTAmtMismatchFlag = value;
                         OnPropertyChanged("SGSTAmtMismatchFlag");
                     }
                 }
@@ -659,13 +675,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qze;
+                    return _SGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (qze != value)
+                    if (_SGSTAmtValidationFlag != value)
                     {
-                        qze = value;
+                        _SGSTAmtValidationFlag = value;
                         OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -675,13 +691,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzf;
+                    return _invCessAmt;
                 }
                 set
                 {
-                    if (qzf != value)
+                    if (_invCessAmt != value)
                     {
-                        qzf = value;
+                        _invCessAmt = value;
                         OnPropertyChanged("InvCessAmt");
                     }
                 }
@@ -691,13 +707,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzg;
+                    return _InvCessAmtMismatchFlag;
                 }
                 set
                 {
-                    if (qzg != value)
+                    if (_InvCessAmtMismatchFlag != value)
                     {
-                        qzg = value;
+                        _InvCessAmtMismatchFlag = value;
                         OnPropertyChanged("InvCessAmtMismatchFlag");
                     }
                 }
@@ -707,13 +723,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzh;
+                    return _InvCessAmtValidationFlag;
                 }
                 set
                 {
-                    if (qzh != value)
+                    if (_InvCessAmtValidationFlag != value)
                     {
-                        qzh = value;
+                        _InvCessAmtValidationFlag = value;
                         OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -728,13 +744,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzi;
+                    return _totalAmount;
                 }
                 set
                 {
-                    if (qzi != value)
+                    if (_totalAmount != value)
                     {
-                        qzi = value;
+                        _totalAmount = value;
                         OnPropertyChanged("TotalAmount");
                     }
                 }
@@ -744,13 +760,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzj;
+                    return _TotalAmountMismatchFlag;
                 }
                 set
                 {
-                    if (qzj != value)
+                    if (_TotalAmountMismatchFlag != value)
                     {
-                        qzj = value;
+                        _TotalAmountMismatchFlag = value;
                         OnPropertyChanged("TotalAmountMismatchFlag");
                     }
                 }
@@ -763,13 +779,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzk;
+                    return _ErrorMessage;
                 }
                 set
                 {
-                    if (qzk != value)
+                    if (_ErrorMessage != value)
                     {
-                        qzk = value;
+                        _ErrorMessage = value;
                         OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -778,13 +794,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzl;
+                    return _ErrorCode;
                 }
                 set
                 {
-                    if (qzl != value)
+                    if (_ErrorCode != value)
                     {
-                        qzl = value;
+                        _ErrorCode = value;
                         OnPropertyChanged("ErrorCode");
                     }
                 }
@@ -799,13 +815,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzm;
+                    return _PayLoadGeneratedFlag;
                 }
                 set
                 {
-                    if (qzm != value)
+                    if (_PayLoadGeneratedFlag != value)
                     {
-                        qzm = value;
+                        _PayLoadGeneratedFlag = value;
                         OnPropertyChanged("PayLoadGeneratedFlag");
                     }
                 }
@@ -815,13 +831,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzn;
+                    return _ReconcilationFlag;
                 }
                 set
                 {
-                    if (qzn != value)
+                    if (_ReconcilationFlag != value)
                     {
-                        qzn = value;
+                        _ReconcilationFlag = value;
                         OnPropertyChanged("ReconcilationFlag");
                     }
                 }
@@ -831,13 +847,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzo;
+                    return _flag;
                 }
                 set
                 {
-                    if (qzo != value)
+                    if (_flag != value)
                     {
-                        qzo = value;
+                        _flag = value;
                         OnPropertyChanged("Flag");
                     }
                 }

@@ -19,6 +19,23 @@ namespace EvviTo.Core
         /// <summary>Rejected IMPG data</summary>
         public partial class DocImpgRejData : INotifyPropertyChanged
         {
+            private double? tfw;
+            private double? tfx;
+            private double? tfy;
+            private string tgb;
+            private double tgc;
+            private double tgd;
+            private string tge;
+            private string tgf;
+            private string tgg;
+            private string tgh;
+            private DateTime? tfq;
+            [NonSerialized] private PropertyChangedEventHandler tgi;
+            private string tfr;
+            private string tfs;
+            private string tft;
+            private DateTime? tfu;
+            private string tfv;
             /// <summary>Date of receipt in the GST system</summary>
             public DateTime? ReceivedDateInGstSystem
             {
@@ -142,11 +159,11 @@ namespace EvviTo.Core
             /// <summary>Reconciled (0) / Misssing from 2A (1)/ Reconciled with differences (2) / Actual taxable value is less than 2A (3) / Additional Record In 2B (4)</summary>
             public byte ReconcilationFlag
             {
-                get { return tfz; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (tfz == value) return;
-                    tfz = value;
+                    if (_reconcilationFlag == value) return;
+                    _reconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -155,11 +172,11 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get { return tga; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (Nullable.Equals(tga, value)) return;
-                    tga = value;
+                    if (Nullable.Equals(_totalAmount, value)) return;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }

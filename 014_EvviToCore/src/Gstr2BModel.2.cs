@@ -9,19 +9,36 @@ namespace EvviTo.Core
         #region b2b table definitions
         public partial class DocItcReversalB2bData : INotifyPropertyChanged
         {
+            private int sun;
+            private double? suo;
+            private double? sup;
+            private double? suq;
+            private double? sur;
+            private double? sus;
+            private double? sut;
+            private byte suu;
+            private double? suv;
+            private string suw;
+            private string sux;
+            private string suy;
+            private DateTime? suz;
+            [NonSerialized] private PropertyChangedEventHandler sva;
+            private string suk;
+            private string sul;
+            private double? sum;
             public string PlaceOfSupply
             {
                 get
                 {
-                    return sui;
+                    return placeOfSupply;
                 }
                 set
                 {
                     // Every string setter compares ordinally, so a change in letter case alone,
                     // such as "y" to "Y", counts as a change and notifies. Null equals null, so
                     // assigning null twice raises nothing the second time.
-                    if (string.Equals(sui, value, StringComparison.Ordinal)) return;
-                    sui = value;
+                    if (string.Equals(placeOfSupply, value, StringComparison.Ordinal)) return;
+                    placeOfSupply = value;
                     OnPropertyChanged("PlaceOfSupply");
                 }
             }
@@ -30,12 +47,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suj;
+                    return reverseCharge;
                 }
                 set
                 {
-                    if (string.Equals(suj, value, StringComparison.Ordinal)) return;
-                    suj = value;
+                    if (string.Equals(reverseCharge, value, StringComparison.Ordinal)) return;
+                    reverseCharge = value;
                     OnPropertyChanged("ReverseCharge");
                 }
             }

@@ -14,6 +14,70 @@ namespace EvviTo.Core
 
         public partial class Table6DetailsOfItcAvailedDuringFY : INotifyPropertyChanged
         {
+            private double? aaia;
+            private double? aaib;
+            private double? aaic;
+            private double? aaid;
+            private double? aaie;
+            private double? aaif;
+            private double? aaig;
+            private double? aaih;
+            private double? aaii;
+            private double? aaij;
+            private double? aaik;
+            private double? aail;
+            private double? aaim;
+            private double? aain;
+            private double? aaio;
+            private double? aaip;
+            private double? aaiq;
+            private double? aair;
+            private double? aais;
+            private double? aait;
+            private double? aaiu;
+            private double? aaiv;
+            private double? aaiw;
+            private double? aaix;
+            private double? aaiy;
+            private double? aaiz;
+            private double? aaja;
+            private double? aajb;
+            private double? aajc;
+            private double? aajd;
+            private double? aaje;
+            private double? aahx;
+            private double? aajf;
+            private double? aajg;
+            private double? aajh;
+            private double? aaji;
+            private double? aajj;
+            private double? aajk;
+            private double? aajl;
+            private double? aajm;
+            private double? aajn;
+            private double? aajo;
+            private double? aajp;
+            private double? aajq;
+            private double? aajr;
+            private double? aahy;
+            private double? aajs;
+            private double? aajt;
+            private double? aaju;
+            private double? aajv;
+            private double? aajw;
+            private double? aajx;
+            private double? aajy;
+            private double? aajz;
+            private double? aaka;
+            private double? aahz;
+            private double? aakb;
+            private double? aakc;
+            private double? aakd;
+            private double? aake;
+            private double? aakf;
+            private double? aakg;
+            private double? aakh;
+            private double? aaki;
             /// <summary>
             /// DefaultValue(0) is only metadata for designers and serializers. It does not set the
             /// backing field, so a new instance reads null here until something assigns a value.
@@ -23,18 +87,18 @@ namespace EvviTo.Core
             {
                 // The getter returns the stored value exactly as it is. Nothing is rounded or
                 // computed on read, so null stays null and never turns into 0.
-                get { return aahw; }
+                get { return _netItcFYCess; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and compares non-null values with
                     // double.Equals. Assigning the same value again therefore raises no event.
                     // Under double.Equals, NaN equals NaN, so a repeated NaN is also skipped. A
                     // change from null to 0 counts as a change and does notify.
-                    if (Nullable.Equals(aahw, value))
+                    if (Nullable.Equals(_netItcFYCess, value))
                         return;
                     // The field is written before the event fires, so a handler that reads the
                     // property back sees the new value.
-                    aahw = value;
+                    _netItcFYCess = value;
                     // The name passed here must match the property name exactly. Bindings compare
                     // it as a string, so renaming the property without renaming this literal
                     // silently breaks change updates.
