@@ -37,16 +37,23 @@ namespace EvviTo.JsonModels
             public double cess { get; set; }
         }
 
+        public class DocumentDetail
+        {
+            public string doc_id { get; set; }
+            public string doc_nam { get; set; }
+        }
+
+        /// <summary>Uploaded documents, one list per document kind.</summary>
         public class GSTR9CDocumentUploadDetails
         {
             [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-            public List<Document> balance_sheet { get; set; }
-
-            public class Document
-            {
-                public string doc_id { get; set; }
-                public string doc_nam { get; set; }
-            }
+            public List<DocumentDetail> balance_sheet { get; set; }
+            [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+            public List<DocumentDetail> profitloss { get; set; }
+            [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+            public List<DocumentDetail> otherdoc1 { get; set; }
+            [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+            public List<DocumentDetail> otherdoc2 { get; set; }
         }
 
         public class GSTR9CData
@@ -101,6 +108,47 @@ namespace EvviTo.JsonModels
                 public AdditionalLiability add_liab { get; set; }
                 [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
                 public List<OffsetDetail> offset { get; set; }
+                [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                public List<TaxPay> tax_pay_9c { get; set; }
+                [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                public TaxPaid tax_paid_9c { get; set; }
+
+                /// <summary>Tax heads of a liability or cash payment row.</summary>
+                public class TaxDetail
+                {
+                    public double tx { get; set; }
+                    public double intr { get; set; }
+                    public double pen { get; set; }
+                    public double fee { get; set; }
+                    public double oth { get; set; }
+                    public double tot { get; set; }
+                }
+
+                /// <summary>One liability row of the statement (dates dd-MM-yyyy).</summary>
+                public class TaxPay
+                {
+                    public int liab_id { get; set; }
+                    public int trancd { get; set; }
+                    public string trandate { get; set; }
+                    public TaxDetail cgst { get; set; }
+                    public TaxDetail sgst { get; set; }
+                }
+
+                /// <summary>Amounts paid, cash debits only (dates dd/MM/yyyy).</summary>
+                public class TaxPaid
+                {
+                    public List<PaidByCash> pd_by_cash { get; set; }
+
+                    public class PaidByCash
+                    {
+                        public string debit_id { get; set; }
+                        public int liab_id { get; set; }
+                        public int trancd { get; set; }
+                        public string trandate { get; set; }
+                        public TaxDetail cgst { get; set; }
+                        public TaxDetail sgst { get; set; }
+                    }
+                }
 
                 /// <summary>Table 5: reconciliation of gross turnover.</summary>
                 public class Table5
@@ -347,40 +395,174 @@ namespace EvviTo.JsonModels
                     public class CertTextPartB1
                     {
                         public string gstin { get; set; }
-                        public string principal_addr { get; set; }
-                        public string add_addr { get; set; }
+                        public AddressDetails principal_addr { get; set; }
+                        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                        public AddressDetails add_addr { get; set; }
                         public string info_stat { get; set; }
                         public string isagree { get; set; }
                         public string ishave { get; set; }
-                        public string qualifications { get; set; }
+                        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                        public List<Qualification> qualifications { get; set; }
+
+                        public class Qualification
+                        {
+                            public string qual_type { get; set; }
+                            public string value { get; set; }
+                        }
                     }
 
                     public class CertTextPartB2
                     {
-                        public string conducted_by { get; set; }
+                        public ConductedBy conducted_by { get; set; }
                         public string member_no { get; set; }
                         public string audit_date { get; set; }
                         public string audit_typ { get; set; }
-                        public string qualifications { get; set; }
+                        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                        public List<Qualification> qualifications { get; set; }
+
+                        public class ConductedBy
+                        {
+                            public string name { get; set; }
+                            public AddressDetails addr { get; set; }
+                        }
+
+                        public class Qualification
+                        {
+                            public string qual_type { get; set; }
+                            public string value { get; set; }
+                        }
                     }
                 }
 
+                /// <summary>The certificate wording the portal generates, section by section.</summary>
                 public class CertText
                 {
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-                    public TextPart cert_text_partb1 { get; set; }
+                    public PartB1 cert_text_partb1 { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
-                    public TextPart cert_text_partb2 { get; set; }
+                    public PartB2 cert_text_partb2 { get; set; }
 
-                    public class TextPart
+                    public class PartB1
                     {
-                        public string section1 { get; set; }
-                        public string section2 { get; set; }
-                        public string section3 { get; set; }
-                        public string section4 { get; set; }
-                        public string section5 { get; set; }
-                        public string qualifications { get; set; }
-                        public string signature { get; set; }
+                        public Section1 section1 { get; set; }
+                        public Section2 section2 { get; set; }
+                        public Section3 section3 { get; set; }
+                        public Section4 section4 { get; set; }
+                        public Section5 section5 { get; set; }
+                        public Signature signature { get; set; }
+                        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                        public List<Qualification> qualifications { get; set; }
+
+                        public class Section1
+                        {
+                            public string line0 { get; set; }
+                            public string line1 { get; set; }
+                            public string line2 { get; set; }
+                            public string line3 { get; set; }
+                        }
+
+                        public class Section2
+                        {
+                            public string line0 { get; set; }
+                            public string line1 { get; set; }
+                        }
+
+                        public class Section3
+                        {
+                            public Sec3A sec_3a { get; set; }
+                            public Sec3B sec_3b { get; set; }
+
+                            public class Sec3A
+                            {
+                                public string line0 { get; set; }
+                            }
+
+                            public class Sec3B
+                            {
+                                public string line0 { get; set; }
+                                public string line1 { get; set; }
+                                public string line2 { get; set; }
+                                public string line3 { get; set; }
+                            }
+                        }
+
+                        public class Section4
+                        {
+                            public string line0 { get; set; }
+                        }
+
+                        public class Section5
+                        {
+                            public string line0 { get; set; }
+                        }
+
+                        public class Signature
+                        {
+                            public string line0 { get; set; }
+                            public string place { get; set; }
+                            public string nameOfTheSignatory { get; set; }
+                            public string membershipNo { get; set; }
+                            public string date { get; set; }
+                            public string fullAddress { get; set; }
+                        }
+
+                        public class Qualification
+                        {
+                            public string qual_type { get; set; }
+                            public string value { get; set; }
+                        }
+                    }
+
+                    public class PartB2
+                    {
+                        public Section1 section1 { get; set; }
+                        public Section2 section2 { get; set; }
+                        public Section3 section3 { get; set; }
+                        public Section4 section4 { get; set; }
+                        public Signature signature { get; set; }
+                        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                        public List<Qualification> qualifications { get; set; }
+
+                        public class Section1
+                        {
+                            public string line0 { get; set; }
+                            public string line1 { get; set; }
+                            public string line2 { get; set; }
+                            public string line3 { get; set; }
+                            public string line4 { get; set; }
+                        }
+
+                        public class Section2
+                        {
+                            public string line0 { get; set; }
+                            public string line1 { get; set; }
+                        }
+
+                        public class Section3
+                        {
+                            public string line0 { get; set; }
+                        }
+
+                        public class Section4
+                        {
+                            public string line0 { get; set; }
+                        }
+
+                        public class Signature
+                        {
+                            public string line0 { get; set; }
+                            public string place { get; set; }
+                            public string nameOfTheSignatory { get; set; }
+                            public string membershipNo { get; set; }
+                            public string date { get; set; }
+                            public string fullAddress { get; set; }
+                        }
+
+                        public class Qualification
+                        {
+                            public string qual_type { get; set; }
+                            public string value { get; set; }
+                        }
                     }
                 }
             }

@@ -4,7 +4,8 @@ using Newtonsoft.Json;
 namespace EvviTo.JsonModels
 {
     /// <summary>
-    /// E-invoices of a GSTR1 period (EINV): B2B by counterparty and exports, dates as dd-MM-yyyy text.
+    /// E-invoices of a GSTR1 period (EINV): B2B by counterparty, exports, credit/debit notes to
+    /// registered (by counterparty) and unregistered buyers; dates as dd-MM-yyyy text.
     /// </summary>
     public class Gstr1EInvoiceJson
     {
@@ -12,6 +13,10 @@ namespace EvviTo.JsonModels
         public List<B2B> b2b { get; set; }
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public List<Exp> exp { get; set; }
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public List<CdnrJson> cdnr { get; set; }
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public List<Cdnur> cdnur { get; set; }
 
         public class B2B
         {
@@ -24,6 +29,54 @@ namespace EvviTo.JsonModels
         {
             public string exp_typ { get; set; }
             public List<Inv> inv { get; set; }
+        }
+
+        public class CdnrJson
+        {
+            public string ctin { get; set; }
+            public string trdname { get; set; }
+            public List<Note> nt { get; set; }
+
+            public class Note
+            {
+                public string chksum { get; set; }
+                public string ntty { get; set; }
+                public string nt_num { get; set; }
+                public string nt_dt { get; set; }
+                public double? val { get; set; }
+                public string pos { get; set; }
+                public string rchrg { get; set; }
+                public string inv_typ { get; set; }
+                public string srctyp { get; set; }
+                public string irn { get; set; }
+                public string irngendate { get; set; }
+                public string autodft { get; set; }
+                public string autodftdt { get; set; }
+                public List<Itms> itms { get; set; }
+
+                public class Itms
+                {
+                    public int? num { get; set; }
+                    public ItmDet itm_det { get; set; }
+                }
+            }
+        }
+
+        public class Cdnur
+        {
+            public string chksum { get; set; }
+            public string typ { get; set; }
+            public string ntty { get; set; }
+            public string nt_num { get; set; }
+            public string nt_dt { get; set; }
+            public double? val { get; set; }
+            public string pos { get; set; }
+            public string srctyp { get; set; }
+            public string irn { get; set; }
+            public string irngendate { get; set; }
+            public string autodft { get; set; }
+            public string autodftdt { get; set; }
+            public List<Itm> itms { get; set; }
         }
 
         public class Inv

@@ -26,31 +26,46 @@ namespace EvviTo.JsonModels
         public Pradr pradr { get; set; }
         public List<Adadr> adadr { get; set; }
 
-        public class Addr
-        {
-            public string bnm { get; set; }
-            public string bno { get; set; }
-            public string flno { get; set; }
-            public string st { get; set; }
-            public string loc { get; set; }
-            public string city { get; set; }
-            public string dst { get; set; }
-            public string stcd { get; set; }
-            public string pncd { get; set; }
-            public string lt { get; set; }
-            public string lg { get; set; }
-        }
-
         public class Pradr
         {
             public Addr addr { get; set; }
             public string ntr { get; set; }
+
+            public class Addr
+            {
+                public string bnm { get; set; }
+                public string bno { get; set; }
+                public string flno { get; set; }
+                public string st { get; set; }
+                public string loc { get; set; }
+                public string city { get; set; }
+                public string dst { get; set; }
+                public string stcd { get; set; }
+                public string pncd { get; set; }
+                public string lt { get; set; }
+                public string lg { get; set; }
+            }
         }
 
         public class Adadr
         {
             public Addr addr { get; set; }
             public string ntr { get; set; }
+
+            public class Addr
+            {
+                public string bnm { get; set; }
+                public string bno { get; set; }
+                public string flno { get; set; }
+                public string st { get; set; }
+                public string loc { get; set; }
+                public string city { get; set; }
+                public string dst { get; set; }
+                public string stcd { get; set; }
+                public string pncd { get; set; }
+                public string lt { get; set; }
+                public string lg { get; set; }
+            }
         }
     }
 }
