@@ -1,0 +1,62 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using EvviTo.API;
+using EvviTo.Core;
+using EvviTo.JsonModels;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToCore
+{
+    public class Gstr9CToolsTests
+    {
+        [Fact]
+        public void Reconciliation_CertificateAndDocuments_ToPortalJsonAndBack()
+        {
+            var gstr9C = new Gstr9C
+            {
+                GSTIN = "27AAAAA0000A1Z5",
+                FilingPeriod = "032020",
+                IsAuditor = "Y",
+                CertificateDetails = new ObservableCollection<Gstr9C.CertData>
+                {
+                    new Gstr9C.CertData { Pronoun = "I", TaxPayerName = "Alpha Traders", TaxPayerCity = "Pune", TaxPayerPincode = "411001", CashFlowFromDate = "__/__/____" }
+                },
+                CertificateTextDetailsPartB1 = new ObservableCollection<Gstr9C.CertTextPartB1>
+                {
+                    new Gstr9C.CertTextPartB1 { GSTIN = "27AAAAA0000A1Z5", PrincipalAddrPincode = "411001", IsHave = "Y" }
+                },
+                CertPartB1Qualifications = new ObservableCollection<Gstr9C.QualificationPartB1>
+                {
+                    new Gstr9C.QualificationPartB1 { Id = 1, QualificationType = "O", QualificationValue = "Stock not verified" },
+                    new Gstr9C.QualificationPartB1 { Id = 2, QualificationType = "O" },                    // incomplete: dropped
+                },
+                DocumentUploadDetails = new ObservableCollection<Gstr9C.DocumentUpload>
+                {
+                    new Gstr9C.DocumentUpload { Id = 1, DocumentID = "D1", DocumentName = "bs.pdf", DocumentType = "Balance Sheet" },
+                    new Gstr9C.DocumentUpload { Id = 2, DocumentID = "D2", DocumentName = "pan.pdf", DocumentType = "PAN" },
+                },
+            };
+            var jGstr9C = new GSTR9CJson();
+
+            GSTR9CTools.AssignDetailstoJson(gstr9C, jGstr9C);
+            string text = JsonConvert.SerializeObject(jGstr9C, APITools.jsonSettings);
+            var json = JObject.Parse(text);
+
+            var certData = json["gstr9cdata"]["certificate"]["cert_data"];
+            Assert.Equal("DD/MM/YYYY", (string)certData["cash_from_date"]);                   // an empty date mask is sent as the placeholder
+            Assert.Equal(411001, (int)certData["addr"]["pin_code"]);
+            Assert.Equal("Stock not verified", (string)certData["cert_textpartb1"]["qualifications"].Single()["value"]);
+            Assert.Null(certData["cert_textpartb2"]);                                          // only the part IsAuditor selects
+            Assert.Equal("D2", (string)json["dcupdtls"]["otherdoc1"].Single()["doc_id"]);      // PAN goes with the first other documents
+
+            var back = new Gstr9C { FilingPeriod = "032020" };
+            GSTR9CTools.ExtractDetailsFromJson(JsonConvert.DeserializeObject<GSTR9CJson>(text, APITools.jsonSettings), back);
+            var cert = back.CertificateDetails.Single();
+            Assert.Equal(("Alpha Traders", "Pune", "411001", ""), (cert.TaxPayerName, cert.TaxPayerCity, cert.TaxPayerPincode, cert.CashFlowFromDate));
+            Assert.Equal("Y", back.CertificateTextDetailsPartB1.Single().IsHave);
+            Assert.Equal(new[] { ("Balance Sheet", "D1"), ("Otherdocument Details 1", "D2") }, back.DocumentUploadDetails.Select(d => (d.DocumentType, d.DocumentID)));
+        }
+    }
+}
