@@ -203,4 +203,14 @@ namespace EvviTo.API
             return await SharedAPI.GetReturnStatusAsync<T>(ApiSession, FormNo, Gstin, ReturnPeriod, RefID, LogResponseJson);
         }
     }
+
+    /// <summary>
+    /// Request to (re)generate GSTR-2B after IMS actions: recipient GSTIN and ITC period. A wire
+    /// DTO of this API (its caller, the IMS dashboard, reads it from EvviTo.API).
+    /// </summary>
+    public class GenerateGstr2BJson
+    {
+        public string rtin { get; set; }
+        public string itcprd { get; set; }
+    }
 }

@@ -399,11 +399,4 @@ namespace EvviTo.JsonModels
             }
         }
     }
-
-    /// <summary>Request to (re)generate GSTR-2B after IMS actions: recipient GSTIN and ITC period.</summary>
-    public class GenerateGstr2BJson
-    {
-        public string rtin { get; set; }
-        public string itcprd { get; set; }
-    }
 }
