@@ -10,6 +10,9 @@
 //    data = AES(key, Base64(json))}. Saves are stored per GSTIN / return / period and section,
 //    section downloads and summaries are computed from what was saved, proceed-to-file / submit
 //    give references whose status can be asked, filing (EVC) answers an acknowledgement number.
+//  - GSTR-2B (GET2B) is built for the recipient from the GSTR-1s its suppliers filed for the
+//    period: their B2B invoices and credit / debit notes naming it, with supplier totals and the
+//    ITC summary.
 //  - ledgers and public search answer from the data the server holds (SetLedger / AddTaxpayer).
 //  - errors are answered as {"status_cd":"0","error":{"error_cd":..,"message":..}}.
 using System;
@@ -361,6 +364,7 @@ namespace GstApiServer
                     case "RETSUM": return EncryptedOk(s, Summary(gstin, form, period));
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
                     case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
+                    case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, action));
                 }
@@ -489,6 +493,107 @@ namespace GstApiServer
                 ["summ_typ"] = "L",
                 ["sec_sum"] = secSum
             };
+        }
+
+        /// <summary>
+        /// GSTR-2B of the recipient for the period, from the GSTR-1s filed for that period by other
+        /// GSTINs: their B2B invoices and credit / debit notes whose ctin is the recipient, grouped
+        /// by supplier, with the supplier-wise totals and the ITC summary. All ITC is taken as
+        /// available: invoices and debit notes under reverse charge go to revsup, the others to
+        /// nonrevsup, credit notes to othersup (Part B).
+        /// </summary>
+        private JObject Gstr2BStatement(string gstin, string period)
+        {
+            var b2b = new JArray();
+            var cdnr = new JArray();
+            var cpB2b = new JArray();
+            var cpCdnr = new JArray();
+            var nonrevsup = TaxTotal(); var nonrevB2b = TaxTotal(); var nonrevCdnr = TaxTotal();
+            var revsup = TaxTotal(); var revB2b = TaxTotal(); var revCdnr = TaxTotal();
+            var othersup = TaxTotal(); var otherCdnr = TaxTotal();
+            lock (Sync)
+            {
+                foreach (var f in Filed.Values.Where(x => x.Form == "GSTR1" && x.Period == period && x.Gstin != gstin).OrderBy(x => x.Gstin))
+                {
+                    Returns.TryGetValue(Key(f.Gstin, "GSTR1", period), out var saved);
+                    string filedOn = f.FiledOn.ToString("dd-MM-yyyy");
+                    var invs = (saved?["b2b"] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r["inv"] as JArray ?? new JArray()).ToList();
+                    if (invs.Count > 0)
+                    {
+                        var cp = Supplier(f.Gstin, filedOn, period);
+                        var docs = new JArray();
+                        foreach (var inv in invs)
+                        {
+                            bool rc = (string)inv["rchrg"] == "Y";
+                            var items = Items2B(inv, rc ? new[] { revsup, revB2b, cp } : new[] { nonrevsup, nonrevB2b, cp });
+                            docs.Add(new JObject { ["inum"] = inv["inum"], ["typ"] = inv["inv_typ"], ["dt"] = inv["idt"], ["val"] = Num(inv["val"]), ["pos"] = inv["pos"], ["rev"] = rc ? "Y" : "N", ["itcavl"] = "Y", ["diffprcnt"] = inv["diff_percent"] ?? 1, ["items"] = items });
+                        }
+                        b2b.Add(new JObject { ["ctin"] = f.Gstin, ["trdnm"] = "", ["supfildt"] = filedOn, ["supprd"] = period, ["inv"] = docs });
+                        cp["ttldocs"] = invs.Count;
+                        cpB2b.Add(cp);
+                    }
+                    var nts = (saved?["cdnr"] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r["nt"] as JArray ?? new JArray()).ToList();
+                    foreach (var byType in nts.GroupBy(n => (string)n["ntty"]))
+                    {
+                        var cp = Supplier(f.Gstin, filedOn, period);
+                        cp["typ"] = byType.Key;
+                        var docs = new JArray();
+                        foreach (var nt in byType)
+                        {
+                            bool rc = (string)nt["rchrg"] == "Y";
+                            var totals = byType.Key == "C" ? new[] { othersup, otherCdnr, cp } : rc ? new[] { revsup, revCdnr, cp } : new[] { nonrevsup, nonrevCdnr, cp };
+                            docs.Add(new JObject { ["ntnum"] = nt["nt_num"], ["typ"] = byType.Key, ["suptyp"] = "R", ["dt"] = nt["nt_dt"], ["val"] = Num(nt["val"]), ["pos"] = nt["pos"], ["rev"] = rc ? "Y" : "N", ["itcavl"] = "Y", ["diffprcnt"] = nt["diff_percent"] ?? 1, ["items"] = Items2B(nt, totals) });
+                        }
+                        cdnr.Add(new JObject { ["ctin"] = f.Gstin, ["trdnm"] = "", ["supfildt"] = filedOn, ["supprd"] = period, ["nt"] = docs });
+                        cp["ttldocs"] = byType.Count();
+                        cpCdnr.Add(cp);
+                    }
+                }
+            }
+            if (b2b.Count == 0 && cdnr.Count == 0)
+                throw new PortalError(200, "RET2B1016", "No document found for the return period " + period);
+            nonrevsup["b2b"] = nonrevB2b; nonrevsup["cdnr"] = nonrevCdnr;
+            revsup["b2b"] = revB2b; revsup["cdnr"] = revCdnr;
+            othersup["cdnr"] = otherCdnr;
+            var data = new JObject
+            {
+                ["gstin"] = gstin,
+                ["rtnprd"] = period,
+                ["version"] = "1.0",
+                ["gendt"] = DateTime.Today.ToString("dd-MM-yyyy"),
+                ["fc"] = 0,
+                ["itcsumm"] = new JObject { ["itcavl"] = new JObject { ["nonrevsup"] = nonrevsup, ["revsup"] = revsup, ["othersup"] = othersup } },
+                ["cpsumm"] = new JObject { ["b2b"] = cpB2b, ["cdnr"] = cpCdnr },
+                ["docdata"] = new JObject { ["b2b"] = b2b, ["cdnr"] = cdnr }
+            };
+            return new JObject { ["chksum"] = Hash(data.ToString(Formatting.None)), ["data"] = data };
+        }
+
+        private static JObject TaxTotal() => new JObject { ["igst"] = 0.0, ["cgst"] = 0.0, ["sgst"] = 0.0, ["cess"] = 0.0 };
+
+        private static JObject Supplier(string ctin, string filedOn, string period)
+        {
+            var cp = new JObject { ["ctin"] = ctin, ["trdnm"] = "", ["supfildt"] = filedOn, ["supprd"] = period, ["ttldocs"] = 0, ["txval"] = 0.0 };
+            cp.Merge(TaxTotal());
+            return cp;
+        }
+
+        /// <summary>The items of a GSTR-1 invoice / note in GSTR-2B form; their amounts are added to each total.</summary>
+        private static JArray Items2B(JToken doc, JObject[] totals)
+        {
+            var items = new JArray();
+            foreach (var itm in doc["itms"] as JArray ?? new JArray())
+            {
+                var d = itm["itm_det"] ?? itm;
+                var item = new JObject { ["num"] = itm["num"] ?? 1, ["rt"] = Num(d["rt"]), ["txval"] = Num(d["txval"]), ["igst"] = Num(d["iamt"]), ["cgst"] = Num(d["camt"]), ["sgst"] = Num(d["samt"]), ["cess"] = Num(d["csamt"]) };
+                items.Add(item);
+                foreach (var t in totals)
+                {
+                    foreach (var head in new[] { "igst", "cgst", "sgst", "cess" }) t[head] = Math.Round((double)t[head] + (double)item[head], 2);
+                    if (t["txval"] != null) t["txval"] = Math.Round((double)t["txval"] + (double)item["txval"], 2);
+                }
+            }
+            return items;
         }
 
         private static JObject Totals(JToken section)
