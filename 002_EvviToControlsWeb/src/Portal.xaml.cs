@@ -6,7 +6,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Globalization;
 
 namespace EvviTo.Controls.Web
