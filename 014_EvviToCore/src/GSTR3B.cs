@@ -8,34 +8,59 @@ namespace EvviTo.Core
 
     public partial class GSTR3B : INotifyPropertyChanged
     {
-        /// <summary>
-        /// DefaultValue is metadata only and does not set the backing field. A new instance reads
-        /// null here, not 0, until something assigns a value. Code that sums these amounts has to
-        /// handle null, because null plus a number gives null with nullable doubles.
-        /// </summary>
-        [DefaultValue(0)]
-        public double? OtherRevInvCessAmt
-        {
-            get
-            {
-                return uvj;
-            }
-            set
-            {
-                // object.Equals on two double? values compares by value. Null equals null, and a
-                // value never equals null. Double.Equals also treats NaN as equal to NaN. So
-                // assigning NaN over NaN, or null over null, raises no notification, while a
-                // change from null to 0 does raise one.
-                if (Equals(uvj, value))
-                {
-                    return;
-                }
-                uvj = value;
-                // The notification is raised only after the field is written. A listener that
-                // reads the property back therefore sees the new value.
-                OnPropertyChanged("OtherRevInvCessAmt");
-            }
-        }
+        [NonSerialized] private PropertyChangedEventHandler uxm;
+        private double? uvp;
+        private double? uvq;
+        private double? uvr;
+        private double? uvs;
+        private double? uvk;
+        private double? uvt;
+        private double? uvu;
+        private double? uvv;
+        private double? uvw;
+        private double? uvx;
+        private double? uvy;
+        private double? uvz;
+        private double? uwa;
+        private double? uwb;
+        private double? uwc;
+        private double? uvl;
+        private double? uwd;
+        private double? uwe;
+        private double? uwf;
+        private double? uwg;
+        private double? uwh;
+        private double? uwi;
+        private double? uwj;
+        private double? uwk;
+        private double? uwl;
+        private double? uvm;
+        private double? uwm;
+        private double? uwn;
+        private double? uwo;
+        private double? uwp;
+        private double? uwq;
+        private double? uwr;
+        private double? uws;
+        private double? uwt;
+        private double? uwu;
+        private double? uwv;
+        private double? uvn;
+        private double? uww;
+        private double? uwx;
+        private double? uwy;
+        private double? uwz;
+        private double? uxa;
+        private double? uxb;
+        private ObservableCollection<InterUnregisteredDetail> uxc;
+        private ObservableCollection<Form3BOffsetLiabilityPanelModel> uxd;
+        private ObservableCollection<ITCCashBalanceDetails> uxe;
+        private double? uvo;
+        private ObservableCollection<B2BARejInv> uxh;
+        private ObservableCollection<CDNRRejDetail> uxi;
+        private ObservableCollection<CDNRARejDetail> uxj;
+        private ObservableCollection<EcomaRejInv> uxk;
+        private ObservableCollection<Gstr3BPastLiabilityBreakup> uxl;
 
         [DefaultValue(0)]
         public double? NetIGSTAmt
@@ -916,42 +941,6 @@ namespace EvviTo.Core
                 }
                 uxe = value;
                 OnPropertyChanged("ItcCashBalDetails");
-            }
-        }
-
-        [ForeignKey("Gstr3BId")]
-        public virtual ObservableCollection<EstimateTaxCalculation> EstimateTaxCalculations
-        {
-            get
-            {
-                return uxf;
-            }
-            set
-            {
-                if (Equals(uxf, value))
-                {
-                    return;
-                }
-                uxf = value;
-                OnPropertyChanged("EstimateTaxCalculations");
-            }
-        }
-
-        [ForeignKey("Gstr3BId")]
-        public virtual ObservableCollection<Gstr3BAutoPopulationDtls> Gstr3BAutoPopulationDetails
-        {
-            get
-            {
-                return uxg;
-            }
-            set
-            {
-                if (Equals(uxg, value))
-                {
-                    return;
-                }
-                uxg = value;
-                OnPropertyChanged("Gstr3BAutoPopulationDetails");
             }
         }
 

@@ -7,6 +7,19 @@ namespace EvviTo.Core {
     [Table("FormGSTR2B")]
     public partial class Gstr2B : INotifyPropertyChanged {
         public partial class DocEcomRejData : INotifyPropertyChanged {
+            private double? _taxableValue;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private Byte _reconcilationFlag;
+            private double? _TotalAmount;
+            private string _flag;
+            private string _InvoiceSourceType;
+            private string _IRN;
+            private DateTime? _IrnGenDate;
+            private string _ImsStatus;
+            private string _remarks;
             #region Public Properties
 
             /// <summary>
@@ -95,6 +108,9 @@ namespace EvviTo.Core {
             #endregion Public Properties
 
             #region Public Methods
+
+            [field: NonSerialized]
+            public event PropertyChangedEventHandler PropertyChanged;
 
             /// <summary>
             /// Copies the delegate to a local before the null check, so a subscriber that detaches
@@ -448,16 +464,6 @@ namespace EvviTo.Core {
 
             #endregion Public Properties
 
-            #region Events
-
-            /// <summary>
-            /// This partial part declares the event and calls OnPropertyChanged, so that method
-            /// must be defined in another part of the class for the setters to compile.
-            /// </summary>
-            [field: NonSerialized]
-            public event PropertyChangedEventHandler PropertyChanged;
-
-            #endregion Events
         }
     }
 }

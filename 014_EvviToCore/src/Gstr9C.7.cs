@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Diagnostics.CodeAnalysis;
-using Table = System.ComponentModel.DataAnnotations.Schema.TableAttribute;
 
 namespace EvviTo.Core
 {
@@ -11,6 +10,14 @@ namespace EvviTo.Core
     {
         public partial class TaxPayableAndOffsetLiability : INotifyPropertyChanged
         {
+            private double? zrj;
+            [NonSerialized] private PropertyChangedEventHandler zrk;
+            private double? zrd;
+            private double? zre;
+            private double? zrf;
+            private double? zrg;
+            private double? zrh;
+            private double? zri;
             [DefaultValue(0)]
             public double? SgstPenaltyPaid
             {

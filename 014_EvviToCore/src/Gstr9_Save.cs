@@ -7,10 +7,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Runtime.CompilerServices;
-using EvviTo.Api;
-using EvviTo.Api.Logging;
-using EvviTo.Api.Misc;
-using EvviTo.Core.Annotations;
 
 #endregion
 
@@ -22,6 +18,10 @@ namespace EvviTo.Core
 
         public partial class Table7DetailsOfItcReversedAndIneligibleItc : INotifyPropertyChanged
         {
+            private string aamo;
+            private string aamp;
+            private ObservableCollection<Table7OtherReversal> aamq;
+            [NonSerialized] private PropertyChangedEventHandler aamr;
             /// <summary>
             /// Each setter returns early when the value is unchanged, so assigning the same text
             /// twice raises no change notification. string.Equals compares ordinally and is
@@ -299,17 +299,6 @@ namespace EvviTo.Core
             private string _cgstRemark;
             private string _sgstRemark;
            
-            #endregion
-
-            #region Private backing fields
-
-            /// <summary>
-            /// Excluded from binary serialization so bound screens are not serialized with the row.
-            /// </summary>
-            [field: NonSerialized]
-            // ReSharper disable once MemberCanBePrivate.Global
-            public event PropertyChangedEventHandler PropertyChanged;
-
             #endregion
 
             /// <summary>
