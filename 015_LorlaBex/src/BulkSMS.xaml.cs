@@ -280,7 +280,8 @@ namespace LorlaBex
                 }
             }
 
-            lstValidMobNums.Add(lstMobNums);
+            if (lstMobNums.Count > 0)
+                lstValidMobNums.Add(lstMobNums);
             txtPhNosCount.Text = intValid.ToString();
 
             txtInvalidCaption.Text = "Invalid: " + intInvalid.ToString("N0") + " Mobile Nos.";
