@@ -118,8 +118,10 @@ namespace SmsGateway
                 return "Error: Empty message text";
             if (numbers.Any(n => n.Length < 10 || !n.All(char.IsDigit)))
                 return "Error: Invalid mobile number";
-            if (scheduleAt.Length > 0 && !DateTime.TryParseExact(scheduleAt, "dd/MM/yyyy hh:mm tt",
-                    CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
+            // The control writes the time as "dd/MM/yyyy hh:mm tt" in the PC's culture, whose date
+            // separator may be '-' or '.'.
+            if (scheduleAt.Length > 0 && !DateTime.TryParseExact(scheduleAt.Replace('-', '/').Replace('.', '/'), "dd/MM/yyyy hh:mm tt",
+                    CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out _))
                 return "Error: Invalid schedule time";
 
             lock (sync)
