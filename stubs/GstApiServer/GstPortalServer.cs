@@ -52,6 +52,16 @@ namespace GstApiServer
         private readonly Dictionary<string, JToken> Ledgers = new Dictionary<string, JToken>();
         /// <summary>Registered taxpayers for the public search, by GSTIN.</summary>
         private readonly Dictionary<string, JObject> Taxpayers = new Dictionary<string, JObject>();
+        /// <summary>Large downloads waiting by token: the section JSON.</summary>
+        private readonly Dictionary<string, LargeDownload> Tokens = new Dictionary<string, LargeDownload>();
+        /// <summary>Prepared download files by path (/files/token/name.tar.gz).</summary>
+        private readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        /// <summary>Registered ASPs (GSP clients) by ASP id.</summary>
+        private readonly Dictionary<string, Asp> Asps = new Dictionary<string, Asp>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Taxpayer API calls made through an ASP: (ASP id, txn, GSTIN, action, time).</summary>
+        private readonly List<JObject> AspTxns = new List<JObject>();
+        /// <summary>Filing preferences by GSTIN|FY: quarter -> preference.</summary>
+        private readonly Dictionary<string, SortedDictionary<string, string>> Prefs = new Dictionary<string, SortedDictionary<string, string>>();
         /// <summary>Portal users: user name -> GSTIN.</summary>
         private readonly Dictionary<string, string> Users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -69,6 +79,12 @@ namespace GstApiServer
 
         /// <summary>Minutes an auth token lives.</summary>
         public int TokenValidityMins { get; set; } = 360;
+
+        /// <summary>
+        /// A section download with more documents than this is answered with a token; its data
+        /// then comes as an encrypted .tar.gz file (FILEDET, downloadgstrfile).
+        /// </summary>
+        public int LargeDownloadThreshold { get; set; } = 500;
 
         /// <summary>Number of requests received (any path).</summary>
         public int RequestCount;
@@ -99,6 +115,15 @@ namespace GstApiServer
         public void AddUser(string userName, string gstin)
         {
             lock (Sync) Users[userName] = gstin;
+        }
+
+        /// <summary>
+        /// An ASP registered with the GSP: its id, account password, the AES key (Base64) the
+        /// session key is sent under (AspPassword in the client setting) and its API balance.
+        /// </summary>
+        public void AddAsp(string aspId, string accountPassword, string passwordKeyB64, decimal apiBalance)
+        {
+            lock (Sync) Asps[aspId] = new Asp { Id = aspId, AccountPassword = accountPassword, PasswordKey = passwordKeyB64, Balance = apiBalance, BalanceExp = DateTime.Today.AddYears(1) };
         }
 
         /// <summary>The last OTP sent to the user name (auth) or to the GSTIN (EVC).</summary>
@@ -162,9 +187,9 @@ namespace GstApiServer
             }
             try
             {
-                var bytes = Encoding.UTF8.GetBytes(reply.Body);
+                var bytes = reply.Bytes ?? Encoding.UTF8.GetBytes(reply.Body);
                 ctx.Response.StatusCode = reply.Status;
-                ctx.Response.ContentType = "application/json";
+                ctx.Response.ContentType = reply.Bytes != null ? "application/octet-stream" : "application/json";
                 ctx.Response.ContentLength64 = bytes.Length;
                 ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 ctx.Response.OutputStream.Close();
@@ -182,6 +207,7 @@ namespace GstApiServer
             if (action == "" && jBody?["action"] != null) action = ((string)jBody["action"]).ToUpper();
 
             var segs = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (segs.Length >= 1 && segs[0] == "taxpayerapi") CountAspTxn(req, action);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "authenticate")
                 return Authenticate(req, action, jBody);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "returns")
@@ -191,6 +217,15 @@ namespace GstApiServer
             }
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers")
                 return LedgerCall(req, action);
+            if (segs.Length >= 3 && segs[0] == "aspapi" && segs[2] != "downloadgstrfile")
+                return AspUtil(req, String.Join("/", segs.Skip(2)), jBody, body);
+            if (segs.Length >= 3 && segs[0] == "aspapi" && segs[2] == "downloadgstrfile")
+            {
+                SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+                return FileBytes(new Uri((string)jBody?["ul"] ?? "http://x/").AbsolutePath);
+            }
+            if (segs.Length >= 1 && segs[0] == "files")
+                return FileBytes(req.Url.AbsolutePath);
             if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "search")
                 return PublicSearch(q);
             if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "returns")
@@ -325,7 +360,7 @@ namespace GstApiServer
                 {
                     case "RETSUM": return EncryptedOk(s, Summary(gstin, form, period));
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
-                    case "FILEDET": throw new PortalError(400, "RET11430", "Invalid token");
+                    case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, action));
                 }
@@ -368,6 +403,16 @@ namespace GstApiServer
                         }
                         return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
                     }
+                case "SAVEPREF":
+                    {
+                        string fy = (string)jPayload["fy"] ?? "";
+                        lock (Sync)
+                        {
+                            if (!Prefs.TryGetValue(gstin + "|" + fy, out var pref)) Prefs[gstin + "|" + fy] = pref = new SortedDictionary<string, string>();
+                            pref[(string)jPayload["quarter"] ?? ""] = (string)jPayload["preference"] ?? "";
+                        }
+                        return EncryptedOk(s, NewReference(gstin, "PREFERENCE", fy, action, "P"));
+                    }
                 case "RETFILE":
                     return EncryptedOk(s, FileReturn(s, gstin, form, period, key, jBody));
             }
@@ -388,6 +433,13 @@ namespace GstApiServer
                 if (Returns.TryGetValue(Key(gstin, form, period), out var saved) && saved[sec] != null)
                 {
                     var result = new JObject { [sec] = saved[sec].DeepClone() };
+                    int count = Documents(saved[sec]).Count();
+                    if (count > LargeDownloadThreshold)
+                    {
+                        string token = Guid.NewGuid().ToString("N").Substring(0, 20);
+                        Tokens[token] = new LargeDownload { Gstin = gstin, Data = result, Count = count };
+                        return new JObject { ["token"] = token, ["est"] = "1" };
+                    }
                     return result;
                 }
             }
@@ -409,7 +461,7 @@ namespace GstApiServer
             var secSum = new JArray();
             if (saved != null)
             {
-                foreach (var prop in saved.Properties().Where(p => !p.Name.StartsWith("__")))
+                foreach (var prop in saved.Properties().Where(p => !p.Name.StartsWith("__") && p.Value is JContainer))
                 {
                     var sec = Totals(prop.Value);
                     sec.AddFirst(new JProperty("sec_nm", prop.Name.ToUpper()));
@@ -475,7 +527,7 @@ namespace GstApiServer
         private static IEnumerable<JToken> Documents(JToken section)
         {
             var rows = section is JArray a ? (IEnumerable<JToken>)a : new[] { section };
-            foreach (var row in rows)
+            foreach (var row in rows.OfType<JObject>())
             {
                 var docs = row["inv"] as JArray ?? row["nt"] as JArray;
                 if (docs != null) foreach (var d in docs) yield return d;
@@ -569,6 +621,171 @@ namespace GstApiServer
         }
         #endregion
 
+        /// <summary>
+        /// The files of a token: one .tar.gz holding the data, encrypted with the key ek given here.
+        /// </summary>
+        private JObject FileDetails(string gstin, string token)
+        {
+            LargeDownload dl;
+            lock (Sync) Tokens.TryGetValue(token ?? "", out dl);
+            if (dl == null || dl.Gstin != gstin) throw new PortalError(200, "RET11430", "Invalid token " + token);
+            byte[] ek = RandomKey();
+            string name = token + "_1";
+            string b64Json = Convert.ToBase64String(Encoding.UTF8.GetBytes(dl.Data.ToString(Formatting.None)));
+            string content = Convert.ToBase64String(Aes(Encoding.UTF8.GetBytes(b64Json), ek, true));
+            byte[] tarGz = TarGz(name + ".json", Encoding.UTF8.GetBytes(content));
+            string path = "/files/" + token + "/" + name + ".tar.gz";
+            lock (Sync) Files[path] = tarGz;
+            return new JObject
+            {
+                ["fc"] = 1,
+                ["ek"] = Convert.ToBase64String(ek),
+                ["urls"] = new JArray { new JObject { ["ul"] = BaseUrl + path, ["hash"] = Hash(Convert.ToBase64String(tarGz)), ["ic"] = dl.Count } }
+            };
+        }
+
+        private Reply FileBytes(string path)
+        {
+            lock (Sync)
+            {
+                if (Files.TryGetValue(path, out var bytes)) return new Reply { Status = 200, Bytes = bytes };
+            }
+            throw new PortalError(404, "RES404", "Resource " + path + " not Found");
+        }
+
+        /// <summary>A .tar.gz archive (ustar) holding one file.</summary>
+        private static byte[] TarGz(string name, byte[] content)
+        {
+            var tar = new MemoryStream();
+            var header = new byte[512];
+            Encoding.ASCII.GetBytes(name).CopyTo(header, 0);
+            Encoding.ASCII.GetBytes("0000644\0").CopyTo(header, 100);
+            Encoding.ASCII.GetBytes("0000000\0").CopyTo(header, 108);
+            Encoding.ASCII.GetBytes("0000000\0").CopyTo(header, 116);
+            Encoding.ASCII.GetBytes(Convert.ToString(content.Length, 8).PadLeft(11, '0') + "\0").CopyTo(header, 124);
+            Encoding.ASCII.GetBytes(Convert.ToString((long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, 8).PadLeft(11, '0') + "\0").CopyTo(header, 136);
+            header[156] = (byte)'0';
+            Encoding.ASCII.GetBytes("ustar\0" + "00").CopyTo(header, 257);
+            for (int i = 148; i < 156; i++) header[i] = (byte)' ';
+            int sum = header.Sum(b => (int)b);
+            Encoding.ASCII.GetBytes(Convert.ToString(sum, 8).PadLeft(6, '0') + "\0 ").CopyTo(header, 148);
+            tar.Write(header, 0, 512);
+            tar.Write(content, 0, content.Length);
+            tar.Write(new byte[(512 - content.Length % 512) % 512 + 1024], 0, (512 - content.Length % 512) % 512 + 1024);
+            var gz = new MemoryStream();
+            using (var z = new System.IO.Compression.GZipStream(gz, System.IO.Compression.CompressionMode.Compress, true))
+            {
+                var t = tar.ToArray();
+                z.Write(t, 0, t.Length);
+            }
+            return gz.ToArray();
+        }
+
+        #region GSP utility services
+        private void CountAspTxn(HttpListenerRequest req, string action)
+        {
+            string aspId = req.Headers["aspid"];
+            lock (Sync)
+            {
+                if (String.IsNullOrEmpty(aspId) || !Asps.TryGetValue(aspId, out var asp)) return;
+                asp.Balance -= 1;
+                AspTxns.Add(new JObject { ["AspId"] = asp.Id, ["TxnID"] = req.Headers["txn"], ["Gstin"] = req.Headers["gstin"] ?? req.QueryString["gstin"], ["ApiAction"] = action, ["TxnDateTime"] = DateTime.Now, ["TxnCount"] = 1 });
+            }
+        }
+
+        private Reply AspUtil(HttpListenerRequest req, string service, JObject jBody, string body)
+        {
+            Asp asp;
+            lock (Sync) Asps.TryGetValue(req.Headers["aspid"] ?? "", out asp);
+            if (asp == null) throw new PortalError(401, "ASP401", "ASP id not registered");
+            switch (service)
+            {
+                case "getkey":
+                    {
+                        if (asp.Cert == null) throw new PortalError(400, "ASP402", "ASP certificate not registered");
+                        string ts = (string)jBody?["timestamp"] ?? "";
+                        byte[] sig;
+                        try { sig = Convert.FromBase64String((string)jBody?["signed_content"] ?? ""); }
+                        catch { throw new PortalError(400, "ASP403", "Invalid signature"); }
+                        var rsa = (RSA)asp.Cert.PublicKey.Key;
+                        if (!rsa.VerifyData(Encoding.UTF8.GetBytes(asp.Id + ts), sig, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1))
+                            throw new PortalError(400, "ASP403", "Invalid signature");
+                        byte[] ek = RandomKey();
+                        lock (Sync)
+                        {
+                            asp.SessionId = Guid.NewGuid().ToString("N");
+                            asp.Ek = ek;
+                            asp.SessionExp = DateTime.Now.AddMinutes(360);
+                        }
+                        return Ok(new JObject
+                        {
+                            ["status_cd"] = "1",
+                            ["enc_key"] = Convert.ToBase64String(Aes(ek, Convert.FromBase64String(asp.PasswordKey), true)),
+                            ["session_id"] = asp.SessionId,
+                            ["validity_min"] = 360,
+                            ["txn"] = req.Headers["txn"]
+                        });
+                    }
+                case "setasppubcer":
+                    {
+                        RequireAspSecret(req, asp);
+                        var der = Convert.FromBase64String(JToken.Parse(body).ToString());
+                        lock (Sync) asp.Cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(der);
+                        return Ok(new JObject { ["status_cd"] = "1" });
+                    }
+                case "getapisetting":
+                    return Ok(new JObject
+                    {
+                        ["ASPName"] = "GSTAPI_STANDIN",
+                        ["IsActive"] = true,
+                        ["IsDefault"] = true,
+                        ["AspWebsite"] = "127.0.0.1",
+                        ["UrlAuth"] = UrlAuth,
+                        ["AuthVer"] = "0.2",
+                        ["UrlReturn"] = UrlReturn,
+                        ["ReturnVer"] = "0.3",
+                        ["UrlLedger"] = UrlLedger,
+                        ["LedgerVer"] = "0.3",
+                        ["UrlAspUtil"] = UrlAspUtil
+                    });
+                case "getapibalance":
+                    RequireAspSecret(req, asp);
+                    lock (Sync) return Ok(new JObject { ["ApiBal"] = asp.Balance, ["ApiBalExpDt"] = asp.BalanceExp });
+                case "getemailfwdotp":
+                    {
+                        string key = req.Headers["gstin"] ?? "";
+                        string otp = OtpFor(key);
+                        if (otp == null) throw new PortalError(200, "ASP404", "No forwarded OTP mail for " + key);
+                        return new Reply { Status = 200, Body = otp };
+                    }
+                case "apitxn/dailytxn":
+                    {
+                        DateTime day = ParseDate(req.QueryString["TxnDate"] ?? "");
+                        lock (Sync)
+                            return Ok(new JObject { ["TxnList"] = new JArray(AspTxns.Where(t => (string)t["AspId"] == asp.Id && ((DateTime)t["TxnDateTime"]).Date == day)) });
+                    }
+                case "apitxn/dailysummary":
+                case "apitxn/monthlysummary":
+                    {
+                        DateTime from = ParseDate(req.QueryString["FromDate"] ?? ""), to = ParseDate(req.QueryString["ToDate"] ?? "");
+                        bool monthly = service.EndsWith("monthlysummary");
+                        lock (Sync)
+                        {
+                            var groups = AspTxns.Where(t => (string)t["AspId"] == asp.Id && ((DateTime)t["TxnDateTime"]).Date >= from && ((DateTime)t["TxnDateTime"]).Date <= to)
+                                .GroupBy(t => new { Gstin = (string)t["Gstin"], Day = monthly ? new DateTime(((DateTime)t["TxnDateTime"]).Year, ((DateTime)t["TxnDateTime"]).Month, 1) : ((DateTime)t["TxnDateTime"]).Date });
+                            return Ok(new JObject { ["TxnList"] = new JArray(groups.Select(g => new JObject { ["Gstin"] = g.Key.Gstin, ["TxnDateTime"] = g.Key.Day, ["TxnCount"] = g.Count() })) });
+                        }
+                    }
+            }
+            throw new PortalError(404, "RES404", "Resource /aspapi/v1.0/" + service + " not Found");
+        }
+
+        private static void RequireAspSecret(HttpListenerRequest req, Asp asp)
+        {
+            if (req.Headers["asp-secret"] != asp.AccountPassword) throw new PortalError(401, "ASP401", "Invalid ASP password");
+        }
+        #endregion
+
         #region Ledgers and public
         private Reply LedgerCall(HttpListenerRequest req, string action)
         {
@@ -578,6 +795,19 @@ namespace GstApiServer
             JToken data;
             lock (Sync) Ledgers.TryGetValue(gstin + "|" + action, out data);
             if (data == null) throw new PortalError(200, "LG9002", "No ledger data found for " + action);
+            data = data.DeepClone();
+            string fr = req.QueryString["fr_dt"], to = req.QueryString["to_dt"];
+            if (fr != null && to != null && data is JObject jl && jl["tr"] is JArray tr)
+            {
+                DateTime from = ParseDate(fr), upto = ParseDate(to);
+                foreach (var t in tr.ToList())
+                {
+                    DateTime d = ParseDate((string)t["dpt_dt"] ?? (string)t["dt"]);
+                    if (d < from || d > upto) t.Remove();
+                }
+                jl["fr_dt"] = fr;
+                jl["to_dt"] = to;
+            }
             return EncryptedOk(s, data);
         }
 
@@ -593,7 +823,18 @@ namespace GstApiServer
 
         private Reply PublicReturns(System.Collections.Specialized.NameValueCollection q, string action)
         {
-            string gstin = q["gstin"];
+            string gstin = q["searchgstin"] ?? q["gstin"];
+            if (action == "GETPREF")
+            {
+                var resp = new JArray();
+                lock (Sync)
+                {
+                    if (Prefs.TryGetValue(gstin + "|" + q["fy"], out var pref))
+                        foreach (var kv in pref) resp.Add(new JObject { ["quarter"] = kv.Key, ["preference"] = kv.Value });
+                }
+                if (resp.Count == 0) throw new PortalError(200, "RT9002", "No preference found for " + gstin + " and " + q["fy"]);
+                return Ok(new JObject { ["response"] = resp });
+            }
             if (action != "RETTRACK") throw new PortalError(400, "RT9000", "Invalid action " + action);
             var list = new JArray();
             lock (Sync)
@@ -650,6 +891,12 @@ namespace GstApiServer
             using (var sha = SHA256.Create()) return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(s)));
         }
 
+        private static DateTime ParseDate(string ddMMyyyy)
+        {
+            try { return DateTime.ParseExact(ddMMyyyy, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture); }
+            catch { throw new PortalError(400, "LG9003", "Invalid date " + ddMMyyyy + ", expected dd-MM-yyyy"); }
+        }
+
         private static string Key(string gstin, string form, string period) => gstin + "|" + form + "|" + period;
 
         private static int FreePort()
@@ -684,6 +931,23 @@ namespace GstApiServer
         {
             public int Status;
             public string Body;
+            public byte[] Bytes;
+        }
+
+        private class Asp
+        {
+            public string Id, AccountPassword, PasswordKey, SessionId;
+            public decimal Balance;
+            public DateTime BalanceExp, SessionExp;
+            public byte[] Ek;
+            public System.Security.Cryptography.X509Certificates.X509Certificate2 Cert;
+        }
+
+        private class LargeDownload
+        {
+            public string Gstin;
+            public JObject Data;
+            public int Count;
         }
 
         private class PortalError : Exception
