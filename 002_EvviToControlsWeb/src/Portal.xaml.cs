@@ -1154,12 +1154,11 @@ namespace EvviTo.Controls.Web
       tool.PutVal("input[name=\"cess_fee_amt\"]", c?.CessFee?.ToString() ?? "0");
       tool.PutVal("input[name=\"cess_oth_amt\"]", c?.CessOthers?.ToString() ?? "0");
 
-      // The name values here also keep the leading space, the same as in the 3B challan fill.
-      tool.PutVal("input[name=\" sgst_tax_amt\"]", c?.SgstTax?.ToString() ?? "0");
-      tool.PutVal("input[name=\" sgst_int_amt\"]", c?.SgstInterest?.ToString() ?? "0");
-      tool.PutVal("input[name=\" sgst_pen_amt\"]", c?.SgstPenalty?.ToString() ?? "0");
-      tool.PutVal("input[name=\" sgst_fee_amt\"]", c?.SgstFee?.ToString() ?? "0");
-      tool.PutVal("input[name=\" sgst_oth_amt\"]", c?.SgstOthers?.ToString() ?? "0");
+      tool.PutVal("input[name=\"sgst_tax_amt\"]", c?.SgstTax?.ToString() ?? "0");
+      tool.PutVal("input[name=\"sgst_int_amt\"]", c?.SgstInterest?.ToString() ?? "0");
+      tool.PutVal("input[name=\"sgst_pen_amt\"]", c?.SgstPenalty?.ToString() ?? "0");
+      tool.PutVal("input[name=\"sgst_fee_amt\"]", c?.SgstFee?.ToString() ?? "0");
+      tool.PutVal("input[name=\"sgst_oth_amt\"]", c?.SgstOthers?.ToString() ?? "0");
 
     }
 
@@ -1236,13 +1235,11 @@ namespace EvviTo.Controls.Web
 			tool.PutVal("input[name=\"cess_fee_amt\"]", "0");
 			tool.PutVal("input[name=\"cess_oth_amt\"]", "0");
 
-			// The SGST field selectors include a leading space inside the name value. These
-			// strings must match the portal's attribute text exactly.
-			tool.PutVal("input[name=\" sgst_tax_amt\"]",csgtp.ToString());
-			tool.PutVal("input[name=\" sgst_int_amt\"]",csgipay.ToString());
-			tool.PutVal("input[name=\" sgst_pen_amt\"]", "0");
-			tool.PutVal("input[name=\" sgst_fee_amt\"]", csgpp.ToString());
-			tool.PutVal("input[name=\" sgst_oth_amt\"]", "0");
+			tool.PutVal("input[name=\"sgst_tax_amt\"]",csgtp.ToString());
+			tool.PutVal("input[name=\"sgst_int_amt\"]",csgipay.ToString());
+			tool.PutVal("input[name=\"sgst_pen_amt\"]", "0");
+			tool.PutVal("input[name=\"sgst_fee_amt\"]", csgpp.ToString());
+			tool.PutVal("input[name=\"sgst_oth_amt\"]", "0");
 
 
 
