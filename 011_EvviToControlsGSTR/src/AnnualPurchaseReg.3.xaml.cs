@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Syncfusion.XlsIO;
 using Microsoft.Win32;
 using System.Data;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using System.Collections.Generic;
 
 namespace EvviTo.Controls.GSTR

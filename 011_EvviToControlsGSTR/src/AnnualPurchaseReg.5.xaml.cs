@@ -12,8 +12,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Stock;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using EvviTo.Controls.GSTR.Tools;
 
 namespace EvviTo.Controls.GSTR

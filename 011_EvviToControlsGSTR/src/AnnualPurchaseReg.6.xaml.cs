@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Threading.Tasks;

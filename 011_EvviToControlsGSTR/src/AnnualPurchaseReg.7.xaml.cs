@@ -10,8 +10,6 @@ using EvviTo.Core;
 using System.IO.Compression;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using static EvviTo.API.Generate_JSON;
-using EvviTo.Controls.ProActLinks;
 using Syncfusion.UI.Xaml.ConditionalFormatting;
 using Syncfusion.Windows.Shared;
 using EvviTo.Controls.Common;

@@ -9,10 +9,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.API.Core;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.Common;
 
 #endregion NameSpace(s)
 

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 
 namespace EvviTo.Controls.GSTR

@@ -16,16 +16,13 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using DocIOLib.Syncfusion.Pdf.Charts;
 using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Controls.RichTextBoxAdv;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Controls.Grid;
 using EvviTo.JsonModels;
 using EvviTo.Controls.GSTR.Tools;
-using EvviTo.Controls.Grid.Model;
 using Newtonsoft.Json;
 
 namespace EvviTo.Controls.GSTR

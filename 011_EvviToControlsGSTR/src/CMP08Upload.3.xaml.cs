@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.CMP08;
+using static EvviTo.Core.CMP08;
 using System.Windows.Controls.Primitives;
 using System.Linq.Expressions;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using static EvviTo.Controls.Common.Enum;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,14 +16,12 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 
 using EvviTo.Core;
-using EvviTo.Core.CMP08;
+using static EvviTo.Core.CMP08;
 
 using EvviTo.JsonModels;
 
 using EvviTo.API;
 
-using EvviTo.Controls.AppUI.Controls;
-using EvviTo.Controls.AppUI.GridColumns;
 
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;

@@ -9,7 +9,6 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using GalreRenPasswordManager;
 using static EvviTo.Core.CMP08;
 using static EvviTo.Core.ReturnStatusModel;
 using static EvviTo.Core.SharedModel;

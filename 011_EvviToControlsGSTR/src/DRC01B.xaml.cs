@@ -13,7 +13,7 @@ using Syncfusion.Pdf.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Core;
-using EvviTo.JsonModels.ReturnComplianceDRC01BJsonModel;
+using static EvviTo.JsonModels.ReturnComplianceDRC01BJsonModel;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.API;
 using System.Windows.Input;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr4Return.Gstr4Summary;
+using static EvviTo.Core.Gstr4Return.Gstr4Summary;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9C;
+using static EvviTo.Core.Gstr9C;
 
 namespace EvviTo.Controls.GSTR
 {

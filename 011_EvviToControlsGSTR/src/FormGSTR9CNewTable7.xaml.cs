@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Gstr9C;
+using static EvviTo.Core.Gstr9C;
 using EvviTo.Core;
 
 namespace EvviTo.Controls.GSTR

@@ -2,7 +2,7 @@ using Syncfusion.Licensing;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

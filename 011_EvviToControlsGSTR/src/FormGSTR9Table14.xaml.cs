@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using Syncfusion.Licensing;
 
 namespace EvviTo.Controls.GSTR

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,10 +3,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Client.Windows;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9;
-using EvviTo.Core.Utils;
+using static EvviTo.Core.Gstr9;
 
 #endregion
 

@@ -2,10 +2,8 @@
 
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Client.Windows;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9;
-using EvviTo.Core.Utils;
+using static EvviTo.Core.Gstr9;
 
 #endregion
 

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.ViewModel;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;
 using System.IO.Compression;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using NLogLoggerNameSpace;
 using EvviTo.Core;
 using System.Data.Entity;
 using EvviTo.API;

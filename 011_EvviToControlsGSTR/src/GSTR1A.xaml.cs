@@ -13,7 +13,7 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 
 #endregion Using Directives

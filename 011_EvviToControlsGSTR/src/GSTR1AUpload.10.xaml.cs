@@ -8,11 +8,7 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR.UserControls;
-using EvviTo.Controls.ViewModels;
 using EvviTo.JsonModels;
-using EvviTo.Models;
-using EvviTo.Models.Common;
 
 /// <summary>
 /// To Handle GSTR1A All events

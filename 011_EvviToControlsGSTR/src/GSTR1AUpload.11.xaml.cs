@@ -13,16 +13,9 @@ using System.Windows.Media;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
-using EvviTo.CustomExceptions;
-using EvviTo.Utility;
-using EvviToAPI.Interface;
-using EvviToAPI.ModelMapper;
-using EvviToAPI.RequestResponse;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Core;
 using Syncfusion.WPF.Controls.Primitives;
-using static EvviTo.Utility.Constants;
-using WayBillModel = EvviTo.Core.WayBillModel;
 
 namespace EvviTo.Controls.GSTR
 {

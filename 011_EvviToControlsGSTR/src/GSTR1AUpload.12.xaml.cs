@@ -6,7 +6,7 @@ using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Syncfusion.Data.Extensions;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

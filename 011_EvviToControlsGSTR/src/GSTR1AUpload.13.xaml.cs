@@ -7,7 +7,6 @@ using System.Windows.Media;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.Controls.Login;
 using EvviTo.Core;
 
 namespace EvviTo.Controls.GSTR

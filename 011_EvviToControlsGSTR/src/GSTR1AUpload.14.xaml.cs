@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Model;
 
 namespace EvviTo.Controls.GSTR
 {

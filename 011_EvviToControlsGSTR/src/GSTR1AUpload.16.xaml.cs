@@ -18,12 +18,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
-using EvviTo.API.Common;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using WS = System.Windows;
-using static EvviTo.API.Common.ParserDataReader;
-using static EvviTo.Controls.Common.Shared;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,7 +16,6 @@ using Newtonsoft.Json;
 using static EvviTo.API.SharedAPI;
 using EvviTo.API;
 using System.Runtime.Serialization;
-using static EvviTo.Controls.GSTR.GSTR1KeyValuesJson;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
 using EvviTo.JsonModels;

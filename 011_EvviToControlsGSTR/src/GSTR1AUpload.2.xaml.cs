@@ -20,7 +20,6 @@ using System.Security.Cryptography;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Shared;
 using System.Windows.Controls;
-using static EvviTo.Controls.SplashScreen;
 
 #endregion
 

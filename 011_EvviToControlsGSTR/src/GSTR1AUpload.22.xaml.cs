@@ -12,10 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Properties;
-using EvviTo.Util;
 using static EvviTo.API.GSTR1AAPI;
-using Validation;
 
 namespace EvviTo.Controls.GSTR
 {

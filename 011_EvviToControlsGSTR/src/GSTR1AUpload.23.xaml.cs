@@ -12,7 +12,7 @@ using System.Xml.Serialization;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.UI.Xaml.Grid;
 
 namespace EvviTo.Controls.GSTR

@@ -20,13 +20,10 @@ using Syncfusion.UI.Xaml.Grid;
 
 using EvviTo.Core;
 using EvviTo.API;
-using static EvviTo.API.EwbApiHelper;
-using static EvviTo.API.R1.CryptoHelper;
 
 using EvviTo.Controls;
 using Syncfusion.XlsIO.Implementation;
 using System.Security.Cryptography;
-using EvviTo.API.R1;
 using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR

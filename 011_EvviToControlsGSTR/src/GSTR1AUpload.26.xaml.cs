@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using EvviTo.Core;
-using EvviTo.Core.Dialogs;
 using System.Data.Entity.Core.Objects;
 using System.Data;
 using System.Windows.Controls;
@@ -18,7 +17,6 @@ using Syncfusion.UI.Xaml.Grid;
 
 using Newtonsoft.Json;
 
-using EvviTo.API.Dialogs;
 using Syncfusion.Data;
 using Syncfusion.Windows.Tools.Controls;
 

@@ -18,7 +18,6 @@ using System.Threading.Tasks;
 using Syncfusion.XlsIO.Implementation;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.UI.Xaml.Grouping;
-using EvviTo.API.REG;
 using System.Data;
 
 

@@ -6,7 +6,7 @@ using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,11 +10,8 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Controls.Reports;
-using EvviTo.Core.DBInterface;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.SharedModel;
-using EvviTo.LogAndSec;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

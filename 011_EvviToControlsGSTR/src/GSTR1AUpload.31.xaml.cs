@@ -11,12 +11,10 @@ using EvviTo.Controls.Common;
 using System.Windows.Controls;
 using static EvviTo.Core.Gstr1;
 using EvviTo.Core;
-using EvviTo.Controls.Common.TreeGrid;
 using DataTable = System.Data.DataTable;
 using Application = System.Windows.Application;
 using Column = Syncfusion.UI.Xaml.Grid.GridColumn;
 using DataColumn = System.Data.DataColumn;
-using EvviTo.Core.Sales;
 using Newtonsoft.Json;
 using Syncfusion.Windows.Shared;
 

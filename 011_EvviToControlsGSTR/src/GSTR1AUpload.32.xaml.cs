@@ -10,7 +10,6 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
-using NLogLogger = EvviTo.Core.NLogLogger;
 using static EvviTo.Core.Shared;
 
 namespace EvviTo.Controls.GSTR

@@ -14,8 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Data;
-using EvviTo.Windows.GSTR.GSTR_1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using EvviTo.Api;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.UploadUC.ExceltoJson;
 using EvviTo.Core;
 
 namespace EvviTo.Controls.GSTR

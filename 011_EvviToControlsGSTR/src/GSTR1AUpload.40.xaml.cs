@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using EvviTo;
-using EvviTo.Class;
 using EvviTo.Controls;
 using EvviTo.Core;
 

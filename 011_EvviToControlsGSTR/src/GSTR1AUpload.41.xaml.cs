@@ -10,9 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using EvviTo.Json;
-using static EvviTo.Controls.Common.SharedControls;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -14,20 +14,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Constants;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Filters;
-using EvviTo.Model.GSTR3B;
-using EvviTo.Model.GSTR3B.SaveOffline;
-using EvviTo.PersonalMaster;
-using EvviTo.ProcessSummary;
-using EvviTo.PublicMasters;
-using EvviTo.Reports;
-using EvviTo.Transactions;
-using static EvviTo.Constants.Enums;
-using static EvviTo.Core.GsP;
-using static EvviTo.Core.Helper.Gstr3BHelper;
 
 namespace EvviTo.Controls.GSTR
 {

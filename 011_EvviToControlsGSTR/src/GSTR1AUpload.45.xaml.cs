@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Controls.Common.ProgressBarCustomWindow;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using static EvviTo.Controls.Common.EnumCommon.CommonEnum;
+using static EvviTo.Core.Gstr1;
 using System.Linq;
 using Syncfusion.UI.Xaml.Grid;
 using static EvviTo.Controls.GSTR.GSTR1AUpload;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Converters;
 using System.Threading.Tasks;
 using Syncfusion.XlsIO;
 using System.Web;
@@ -25,7 +22,6 @@ using Newtonsoft.Json;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using API = EvviTo.API;
-using EvviTo.API.WebResponse.Common.Version2;
 using Syncfusion.XlsIO.XmlSerialization;
 
 namespace EvviTo.Controls.GSTR

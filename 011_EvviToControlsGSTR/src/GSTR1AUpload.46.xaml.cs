@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Shared;
 
 namespace EvviTo.Controls.GSTR
 {

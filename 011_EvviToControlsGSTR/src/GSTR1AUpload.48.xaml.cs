@@ -8,8 +8,7 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using EvviTo.Core.Utility;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,10 +6,6 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using EvviTo.API.ExceptionLogging;
-using EvviTo.API.Interfaces;
-using EvviTo.CoreEntities.Model;
-using EvviTo.Controls.Common.UserControls;
 using EvviTo.Core;
 using GenerateUDIN;
 using Syncfusion.XlsIO;
@@ -20,11 +16,6 @@ using Clipboard = System.Windows.Clipboard;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using ComboBox = System.Windows.Controls.ComboBox;
 using ApiUCBase = EvviTo.Controls.Common.UserControls.ApiUCBase;
-using DataPump.ViewModels.APIUploadViewModel;
-using ListCodeItem = DataPump.ViewModels.APIUploadViewModel.ListCodeItem;
-using EvviTo.API.MainAPI;
-using EvviTo.CoreEntities.Model.DataPumpModel;
-using EvviTo.CoreEntities.Model.ReturnsFilingModel;
 using System.Windows.Automation;
 
 

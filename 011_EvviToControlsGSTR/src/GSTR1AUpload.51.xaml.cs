@@ -2,12 +2,7 @@ using System;
 using System.Data.Entity;
 using System.Windows;
 using EvviTo.API;
-using EvviTo.Controls.Common.BindingModel;
 using EvviTo.Core;
-using EvviTo.Core.BusinessLogic;
-using EvviTo.Interface;
-using EvviTo.Returns.UploadOfflineReturn;
-using static EvviTo.Controls.GSTR.GSTR1AOfflineUpload;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,6 @@
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.SupportingWindows;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Data;
@@ -10,19 +9,13 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using System.Threading.Tasks;
-using EvviTo.Shared;
 using Syncfusion.UI.Xaml.CellGrid.Helpers;
-using EvviTo.Data.DataContext;
-using EvviTo.Data.DataContext.Core;
 using GenerateUDIN;
 using Syncfusion.Windows.Shared;
 using System.ComponentModel;
 using System.Linq;
 using Newtonsoft.Json;
 using System.Data.Entity;
-using EvviTo.Data.Repository;
-using EvviTo.Controls.Common.Errors;
-using EvviTo.Controls.Common.TaxComputation;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Controls.Grid;
@@ -30,8 +23,6 @@ using Syncfusion.XlsIO.Parser.Biff_Records;
 using Syncfusion.Data.Extensions;
 using System.Linq.Expressions;
 using Syncfusion.Windows.Tools.Controls;
-using static EvviTo.API.GSTR1APIController;
-using EvviTo.API.Common.Dashboard;
 using System.Windows.Markup;
 
 namespace EvviTo.Controls.GSTR

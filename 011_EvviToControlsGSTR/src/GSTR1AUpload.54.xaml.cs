@@ -7,10 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr1;
-using EvviTo.Util;
-using EvviTo.Util.Export;
+using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,15 +10,11 @@ using EvviTo.Core;
 using static EvviTo.Core.Gstr1;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data.Extensions;
-using static EvviTo.Core.Common.Enums;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Windows.Media;
-using EvviTo.Controls.Common.Messages;
 using System.Threading.Tasks;
-using static EvviTo.Core.Common.Constants;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using static EvviTo.Controls.Common.ProgresssBarSetup;
 using System.Linq.Expressions;
 #endregion
 

@@ -8,13 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.SharedModel;
-using EvviTo.Csv;
-using EvviTo.Json;
-using EvviTo.Json.Gstr1;
-using EvviTo.Json.Gstr1Upload;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
@@ -24,8 +19,6 @@ using Syncfusion.XlsIO.Parser.Biff_Records;
 using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Licensing;
-using EvviTo.Licence;
-using EvviTo.Csv.Grid;
 
 
 namespace EvviTo.Controls.GSTR

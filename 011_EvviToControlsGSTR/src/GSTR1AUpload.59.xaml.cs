@@ -1,6 +1,5 @@
 using dbo = EvviTo.Core;
 using dboAPI = EvviTo.API;
-using EvviTo.Controls.GSTR.Controls;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
@@ -13,7 +12,6 @@ using System.Windows.Controls.Primitives;
 using Syncfusion.Windows.Controls.Grid;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EvviTo.Core.RuleDataExecuter;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
 using static EvviTo.Core.Gstr1;

@@ -4,16 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR.Reports;
 using EvviTo.Core;
-using EvviTo.Core.Entity;
-using EvviTo.Core.Entity.Core;
-using EvviTo.Controls.TP;
-using EvviTo.Controls.GSTR.Reports.Excel;
-using EvviTo.Core.Utilities;
-using static EvviTo.API.Base;
-using EvviTo.Controls.GSTR.FilingReturn;
-using EvviTo.Core.Entity.Core.MyContacts;
 
 namespace EvviTo.Controls.GSTR
 {

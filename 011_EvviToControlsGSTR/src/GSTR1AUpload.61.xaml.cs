@@ -1,7 +1,4 @@
 using EvviTo.API;
-using EvviTo.Controls.Common.Messaging;
-using EvviTo.Controls.Common.Utils;
-using EvviTo.Core.Connector;
 using System;
 using System.Windows;
 using System.Windows.Markup;

@@ -10,13 +10,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Constants;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.GSTN.Model;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
-using EvviTo.ViewModels;
 using System.Runtime.CompilerServices;
 
 namespace EvviTo.Controls.GSTR

@@ -10,10 +10,8 @@ using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
-using EvviTo.API.GSTR1A;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Interface;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,14 +10,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using GalreRen.GST.ClientAPI;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Newtonsoft.Json.Linq;
-using EvviTo.Command;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -19,7 +19,7 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using SHDocVw;
 using Path = System.IO.Path;
 using Window = System.Windows.Window;
@@ -28,16 +28,8 @@ using Syncfusion.ProRuleEditor.DataValidation;
 using ClosedXML.Excel;
 using System.Threading;
 using System.Dynamic;
-using EvviTo.Core.Gstr1_b2bDocValidate;
-using EvviTo.Core.Gstr1_ExpAatDocValidate;
-using Microsoft.Office.Interop.Excel;
 using Syncfusion.XlsIO.Implementation.Security;
-using EvviTo.Core.Gstr1_Document;
-using EvviTo.Core.Gstr1_Table12;
-using EvviTo.Core.Gstr1_SupEco;
-using EvviTo.Core.Gstr1_Ecom;
 using System.CodeDom;
-using EvviTo.Core.Gstr1_HSN;
 
 namespace EvviTo.Controls.GSTR
 {

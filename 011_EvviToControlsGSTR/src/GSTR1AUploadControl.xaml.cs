@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.API.GSTR;
 using EvviTo.Core;
-using EvviTo.Controls.Helper;
 using Syncfusion.Windows.Tools.Controls;
 
 namespace EvviTo.Controls.GSTR

@@ -16,8 +16,8 @@ using System.Security.Cryptography;
 using System.IO.Compression;
 using Syncfusion.Data.Extensions;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.SharedModel;
 
 
 

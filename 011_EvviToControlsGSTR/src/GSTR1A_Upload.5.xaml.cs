@@ -14,7 +14,6 @@ using EvviTo.API;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using GenerateUDIN;
-using EvviTo.API.GSTR1;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 

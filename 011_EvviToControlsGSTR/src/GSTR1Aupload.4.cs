@@ -7,10 +7,8 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
 using EvviTo.Controls;
-using EvviTo.Controls.JobWork;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using EvviTo.Utililty;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -27,7 +27,6 @@ using Syncfusion.DocIO.DLS;
 
 
 using System.Windows.Automation;
-using EvviTo.Controls.GSTR.Workflows;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Automation.Provider;
@@ -37,7 +36,6 @@ using Syncfusion.Windows.Tools.AutomationPeers;
 using Syncfusion.CellPlugIn;
 
 using Microsoft.Win32;
-using UCBaseUtility;
 using EvviTo.Controls.GSTR;
 #endregion
 

@@ -5,11 +5,8 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.XlsIO;
-using EvviTo.API.Common;
-using EvviTo.Core.Common;
-using EvviTo.Core.Utility;
 using System.Windows.Media;
 
 namespace EvviTo.Controls.GSTR

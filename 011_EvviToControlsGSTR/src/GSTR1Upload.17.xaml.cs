@@ -17,8 +17,6 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.RequestResponse;
-using EvviTo.Services;
 using DateTime = System.DateTime;
 
 namespace EvviTo.Controls.GSTR

@@ -1,10 +1,8 @@
 using GenerateUDIN;
-using GenerateUDIN.Domain;
 using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
-using EvviTo.API.Domain;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using System;

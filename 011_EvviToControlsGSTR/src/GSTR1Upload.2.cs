@@ -10,7 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr2B;
 using System.ComponentModel;
 using System.Windows.Threading;
 using Syncfusion.DocToPDFConverter;

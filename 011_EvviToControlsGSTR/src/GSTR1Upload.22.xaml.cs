@@ -1,6 +1,5 @@
 #define TRACE
 
-using GSTR1;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,16 +9,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using EvviTo.API;
-using EvviTo.Controls.Helpers;
-using EvviTo.Controls.ModalPopup;
-using EvviTo.Controls.Windows;
 using EvviTo.Core;
-using EvviTo.Security;
 using static System.Resources.ResXFileRef;
 using Syncfusion.XlsIO;
 using System.IO.Compression;
 using Newtonsoft.Json;
-using EvviTo.Controls.Commands;
 using System.Windows.Controls.Primitives;
 using Syncfusion.XlsIO.Parser.Biff_Records;
 using Newtonsoft.Json.Linq;

@@ -11,10 +11,8 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using Microsoft.Win32;
-using OfflineToolJson;
 using EvviTo.Core;
 using Newtonsoft.Json;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Windows.Media.Effects;
 using Syncfusion.Data;
 using Application = System.Windows.Forms.Application;
@@ -23,7 +21,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Text.RegularExpressions;
 using System.Windows.Markup;
 using EvviTo.JsonModels;
-using EvviTo.Print;
 using System.Data.Entity.SqlServer;
 using static EvviTo.Controls.GSTR.GSTR1Upload;
 #endregion
@@ -37,8 +34,7 @@ using static EvviTo.Controls.GSTR.GSTR1Upload;
 using Syncfusion.SfGridConverter.WPF;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Import;
-using EvviTo.JsonModels.Gstr1Json;
+using static EvviTo.JsonModels.Gstr1Json;
 
 #endregion
 

@@ -14,7 +14,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr1Return;
 using static EvviTo.Core.Gstr1;
-using EvviTo.Controls.Reconciliation;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Linq;

@@ -8,8 +8,7 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using EvviTo.Core.SharedSessions;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

@@ -15,12 +15,8 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.FormBaseClasses;
-using EvviTo.Controls.GSTR1;
+using static EvviTo.Controls.GSTR1;
 using EvviTo.Core;
-using static EvviTo.API.AddB2BUploadInvoices;
-using static EvviTo.API.B2BAdd;
-using static EvviTo.API.CDNAdd;
 
 namespace EvviTo.Controls.GSTR
 {

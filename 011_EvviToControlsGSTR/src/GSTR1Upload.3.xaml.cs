@@ -13,9 +13,9 @@ using System.Data.Entity.Validation;
 using EvviTo.API;
 using System.Data.Entity;
 using EvviTo.Controls.Common;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 

@@ -1,4 +1,3 @@
-using JALVABEX.com.GSTN.MasterController;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;

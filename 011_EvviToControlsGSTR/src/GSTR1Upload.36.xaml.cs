@@ -9,9 +9,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.Core;
-using EvviTo.DataServices;
-using EvviTo.MessagingService;
-using EvviTo.ViewModel;
 using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR

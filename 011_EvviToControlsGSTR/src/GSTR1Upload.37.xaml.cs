@@ -16,11 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
-using EvviTo.Controls.GstinControl;
 using EvviTo.Core;
-using EvviTo.Core.Base;
-using EvviTo.MVVM;
-using static EvviTo.Controls.Common.HSNCodes;
 using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR

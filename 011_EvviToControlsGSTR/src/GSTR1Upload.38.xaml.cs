@@ -8,7 +8,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using Syncfusion.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
-using WelriTo;
 using Newtonsoft.Json;
 using EvviTo.Core;
 using EvviTo.API;
@@ -23,7 +22,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Media.TextFormatting;
 using EvviTo.Controls.Common;
 using System.Resources;
-using EvviTo.API.GSTN;
 
 namespace EvviTo.Controls.GSTR
 {

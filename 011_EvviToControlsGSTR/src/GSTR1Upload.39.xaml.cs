@@ -18,13 +18,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR.GSTR3B;
-using EvviTo.Controls.GSTR.GSTR9;
+using static EvviTo.Controls.GSTR.GSTR9;
 using EvviTo.Core;
-using EvviTo.Store;
-using static EvviTo.API.APIIntegration;
-using static EvviTo.API.GSTR1_2;
-using static EvviTo.Controls.GSTR.GSTR1Display_GetGstrOrGstvu;
 using static EvviTo.Controls.GSTR.GSTR1Upload;
 using static EvviTo.Core.Shared;
 

@@ -15,15 +15,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Api.Gstr1;
-using EvviTo.Core.Api.Sales;
-using EvviTo.Core.Api.Savepoint;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.SharedModel;
-using EvviTo.Core.Taxpayer;
-using EvviTo.PCL.Common;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.SharedModel;
 using static System.Net.WebRequestMethods;
-using static EvviTo.Controls.Common.ExportSOAJsonViewModel;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

@@ -9,29 +9,20 @@ using Microsoft.Win32;
 using System.Threading.Tasks;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.GeneralUtilities;
-using EvviTo.Controls.EDiv;
 using Window = System.Windows.Window;
 using Syncfusion.Windows.Controls.Compiler;
 using Newtonsoft.Json;
-using EvviTo.GeneralUtilities.APIExceptions;
 using System.Windows.Controls.Primitives;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using EvviTo.Core.Gstr1.Json;
 using ComboBox = System.Windows.Controls.ComboBox;
 using TextBox = System.Windows.Controls.TextBox;
 using CheckBox = System.Windows.Controls.CheckBox;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.GSTR;
-using static EvviTo.Controls.GSTR.UploadFromOMCPopup;
-using EvviTo.Controls.GSTR.GSTR1;
 using Token = EvviTo.GeneralUtilities.APIExceptions.Token;
 using Syncfusion.SfSkinManager;
-using static EvviTo.Controls.GSTR.GSTR;
-using AutomaticUpdater;
-using EvviTo.API.Token;
 using GenerateUDIN;
-using OLM = EvviTo.Controls.GSTR.GSTR1.OLM;
 
 namespace EvviTo.Controls.GSTR
 {

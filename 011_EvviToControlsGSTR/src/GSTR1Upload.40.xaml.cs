@@ -7,7 +7,6 @@ using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr1;
-using static EvviTo.Core.Utils;
 using System.Threading.Tasks;
 using Exception = System.Exception;
 using Syncfusion.UI.Xaml.Grid;

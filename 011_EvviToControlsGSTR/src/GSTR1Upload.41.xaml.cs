@@ -14,8 +14,6 @@ using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.XlsIO;
-using EvviTo.API.GSTR1;
-using EvviTo.API.GSTR3B;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Group = Syncfusion.Data.Group;

@@ -7,11 +7,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using GSTR;
-using GalreRenSup = General;
-using EvviToAPI;
-using static EvviTo_License.clsAPIControl;
-using GalreRenStockMaster;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data;
 

@@ -9,7 +9,6 @@ using GenerateUDIN;
 using Newtonsoft.Json;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Database.DBHelper;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

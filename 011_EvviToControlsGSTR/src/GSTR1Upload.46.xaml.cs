@@ -7,13 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using EvviTo.API.MainModules;
-using EvviTo.API.SubModules;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Mail;
 using EvviTo.Core;
-using EvviTo.Desktop.Common.Models;
-using EvviTo.Versions;
 
 namespace EvviTo.Controls.GSTR
 {

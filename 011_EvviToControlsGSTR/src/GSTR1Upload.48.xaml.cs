@@ -10,7 +10,7 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Linq;
 
 namespace EvviTo.Controls.GSTR

@@ -12,16 +12,6 @@ using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using EvviTo.API.Model;
-using EvviTo.Common;
-using EvviTo.Controls.Models.GSTR;
-using EvviTo.Core.Common;
-using EvviTo.Core.ViewModel;
-using EvviTo.Helix;
-using static EvviTo.Common.Enums;
-using GSTN = EvviTo.Core.ViewModel.CommonViewModel.GSTN;
-using HTML = EvviTo.Core.ViewModel.CommonViewModel.HTML;
-using SearchReturn = EvviTo.Core.ViewModel.CommonViewModel.SearchReturn;
 using UserControl = System.Windows.Controls.UserControl;
 
 #endregion NameSpaces

@@ -11,27 +11,19 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using GenerateUDIN;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using EvviTo.API;
-using EvviTo.Other;
-using EvviTo.API.Authenticate;
-using EvviTo.API.Token;
-using EvviTo.Core.EWayBill;
-using EvviTo.Core.ApiSetup;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using Syncfusion.Windows.Tools.Controls;
 using System.Net.Mail;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
-using EvviTo.Controls.ExportToExcelJson;
 using Syncfusion.XlsIO.Implementation;
-using static EvviTo.Controls.GSTR.GSTR1SAP;
 using Syncfusion.Data.Extensions;
 using System.Data.Entity.Infrastructure;
-using EvviTo.Controls.EWayBills;
 #endregion
 
 namespace EvviTo.Controls.GSTR

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Settings;
 using EvviTo.API;
-using EvviTo.Controls.Reports;
 using EvviTo.Core;
 
 #pragma warning disable CC0091

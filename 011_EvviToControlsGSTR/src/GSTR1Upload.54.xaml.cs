@@ -9,12 +9,8 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.SfGrid.WPF;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.HelpLP;
-using EvviTo.Controls.Purchase;
 using EvviTo.Core;
-using EvviTo.Core.Item;
-using EvviTo.Core.Purchase;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Microsoft.Win32;
 
 namespace EvviTo.Controls.GSTR

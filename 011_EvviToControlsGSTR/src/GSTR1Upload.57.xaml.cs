@@ -9,19 +9,12 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.API;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.Helper;
-using EvviTo.Core.MasterData;
-using EvviTo.Core.Report;
-using EvviTo.Core.Ret;
-using EvviTo.Core.Sync;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.UI.Xaml.Grid;
 
 using Syncfusion.XlsIO;
 
 
-using EvviTo.Core.GSTR1.GSTR1Models;
 using Microsoft.Win32;
 
 
@@ -39,12 +32,9 @@ using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Shared;
-using EvviTo.API.Buisness.Gstr1.Models;
 using Syncfusion.Windows.Controls.Input;
 using System.Windows.Markup;
-using Decoders;
 
-using EvviTo.Core.LogManager;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Data.Entity;
 using EvviTo.Controls;
-using WindowsApplication1;
 using EvviTo.Core;
 using System.Windows.Controls.Primitives;
 using Syncfusion.UI.Xaml.Grid;
@@ -19,7 +18,7 @@ namespace EvviTo.Controls.GSTR
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
-    using EvviTo.Core.Gstr1;
+    using static EvviTo.Core.Gstr1;
     using EvviTo.Core;
 
 

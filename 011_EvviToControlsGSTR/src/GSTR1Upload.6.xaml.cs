@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Tools;
 
 namespace EvviTo.Controls.GSTR
 {

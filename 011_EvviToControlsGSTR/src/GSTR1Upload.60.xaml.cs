@@ -15,14 +15,9 @@ using System.Security.Policy;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Common;
-using EvviTo.API.Gst;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr1;
-using EvviTo.Shared;
-using static EvviTo.Core.CommonOperations;
+using static EvviTo.Core.Gstr1;
 namespace EvviTo.Controls.GSTR
 {
 public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector

@@ -10,11 +10,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using EvviTo.API.Controllers;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.Common;
-using EvviTo.Core.TPModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -11,8 +11,8 @@ namespace EvviTo.Controls.GSTR
     using Syncfusion.Data.Extensions;
     using Syncfusion.UI.Xaml.Grid;
     using EvviTo.Core;
-    using EvviTo.Core.Gstr1;
-    using EvviTo.Core.SharedModel;
+    using static EvviTo.Core.Gstr1;
+    using static EvviTo.Core.SharedModel;
 
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml

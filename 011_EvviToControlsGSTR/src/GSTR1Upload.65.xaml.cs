@@ -10,11 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Models.APIReq;
-using EvviTo.Controls.Converter;
 using EvviTo.Core;
-using EvviTo.Core.GenHmac;
-using EvviTo.GenerateUDIN;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

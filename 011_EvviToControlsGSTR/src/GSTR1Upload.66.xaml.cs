@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using EvviTo.Controls.Common;
-using EvviTo.Models;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Controls;
@@ -16,7 +15,6 @@ using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Shared;
-using static EvviTo.Controls.Common.FPCommonMethods;
 
 namespace EvviTo.Controls.GSTR {
     public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IComponentConnector {

@@ -6,7 +6,6 @@ using Syncfusion.Windows.Shared;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
 using Syncfusion.Data;
-using EvviTo.Controls.Gen;
 #endregion
 
 namespace EvviTo.Controls.GSTR

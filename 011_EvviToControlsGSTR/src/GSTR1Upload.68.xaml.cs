@@ -2,7 +2,7 @@ using System;
 using System.Windows.Markup;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using SectionSummary = EvviTo.Core.Gstr1Return.Gstr1Summary.SectionSummary;
 using NilSecSummary = EvviTo.Core.Gstr1Return.Gstr1Summary.NilSecSummary;
 

@@ -13,14 +13,10 @@ namespace EvviTo.Controls.GSTR
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
-    using EvviTo.API.GSTR1;
     using EvviTo.Controls;
     using EvviTo.Core;
-    using EvviTo.Core.Gstr1;
+    using static EvviTo.Core.Gstr1;
     using EvviTo.JsonModels;
-    using EvviTo.Requests.GstR1;
-    using EvviTo.Response.GstR1;
-    using EvviTo.Shared.Common;
     
     /// <summary>
     /// Interaction logic for Gstr1Upload.xaml

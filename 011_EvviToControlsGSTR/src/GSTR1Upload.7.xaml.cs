@@ -11,7 +11,6 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

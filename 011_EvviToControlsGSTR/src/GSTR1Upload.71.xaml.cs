@@ -11,11 +11,7 @@ using Syncfusion.UI.Xaml.Grid;
 using System.Linq.Expressions;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using EvviTo.Core.SharedModel;
-using EvviTo.Core.Util;
-using EvviTo.Core.ViewModel;
-using EvviTo.UserManagement;
-using EvviTo.API.ViewModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.Common;
 using System.Windows.Automation;
 

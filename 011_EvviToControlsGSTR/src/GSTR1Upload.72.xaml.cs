@@ -1,4 +1,3 @@
-using GSTR_2;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,7 +8,6 @@ using System.Windows.Controls;
 using GenerateUDIN;
 using System.Linq.Expressions;
 
-using EvviTo.API.Client_API;
 using System.Windows;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
@@ -17,10 +15,7 @@ using Syncfusion.XlsIO.Implementation;
 using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
-using EvviTo.API.Send1API;
-using EvviTo.Core.Gstr1;
-using EvviTo.API.GldataAPI;
-using EvviTo.API.Tenants_API;
+using static EvviTo.Core.Gstr1;
 using EvviTo.Core.Gstr1.B2B;
 using EvviTo.Core.Gstr1.B2BA;
 using EvviTo.Core.Gstr1.B2CS;

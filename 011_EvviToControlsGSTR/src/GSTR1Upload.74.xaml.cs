@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using EvviTo.Core.Gstr1;
-using static EvviTo.Controls.Common.ImprovedMessageBox;
+using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,18 +3,12 @@ using System.Windows;
 using EvviTo.API;
 using Microsoft.Win32;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Common;
-using EvviTo.Controls.Common.Helper.Popup;
-using EvviTo.Controls.Common.Notification;
-using EvviTo.Controls.PageLoad;
 using System.Windows.Controls;
 using System.Data.OleDb;
-using EvviTo.Core.GSP.Popup;
 using SuppliesToUR = EvviTo.Core.Gstr1.SuppliesToUR;
 using System.Data.Entity;
 using System.Data.Common;
-using EvviTo.Controls.Common.Download;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.Windows.Shared;
 
 namespace EvviTo.Controls.GSTR

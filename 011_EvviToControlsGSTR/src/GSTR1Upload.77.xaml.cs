@@ -5,7 +5,7 @@ using System.Windows.Markup;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -7,17 +7,11 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Utilities;
 using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using EvviTo.Core.DataAccess;
-using EvviTo.Core.ErrorLog;
 using Newtonsoft.Json;
 using Syncfusion.Windows.Tools.Controls;
-using static EvviTo.Controls.Common.GSTR2.DownloadTxpGrv;
-using EvviTo.API.TxpGrv2;
-using EvviTo.Controls.Common.GSTR2;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using Syncfusion.Data.XmlSerializerExt;
 using System.Data.Entity;
 using Syncfusion.SfGrid.WPF.Helper;
-using EvviTo.Controls.Common.CustomControls;
 using System.Windows.Media.Effects;
 using Syncfusion.Data;
 using EvviTo.Core;

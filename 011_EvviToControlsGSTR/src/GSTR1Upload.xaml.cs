@@ -20,7 +20,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Utility;
 using System.Timers;
 
 namespace EvviTo.Controls.GSTR

@@ -11,9 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using EvviTo.API;
-using EvviTo.Core.APIRetrivalObjects;
-using EvviTo.Core.APIObjects;
-using EvviTo.Core.APIObjects.GSTT;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 
 using EvviTo.API;
-using static EvviTo.API.NetworkManager;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,7 +16,6 @@ using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
-using static EvviTo.Controls.Common.ListCodeItem;
 using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR

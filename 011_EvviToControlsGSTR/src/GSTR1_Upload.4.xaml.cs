@@ -9,14 +9,12 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json;
-using EvviTo.Core.Gstr1;
-using EvviTo.Controls.Helper;
+using static EvviTo.Core.Gstr1;
 using System.Xml.Linq;
 using EvviTo.Controls.Common;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
-using EvviTo.Controls.ReportWindow;
 
 namespace EvviTo.Controls.GSTR
 {

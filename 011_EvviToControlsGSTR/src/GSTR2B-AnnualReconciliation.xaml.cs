@@ -14,15 +14,8 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using EvviTo.API.OnlineRequest;
-using EvviTo.Controls.ToolKit;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.B2bModel;
-using EvviTo.Core.B2csModel;
-using EvviTo.Core.CdnModel;
-using EvviTo.Core.T5Model;
-using EvviTo.Core.UniqueIdentificationNumber;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,13 +1,9 @@
-using OfflineGSTClientSideBusinessApplication.Models.AccountModel.Request;
-using OfflineGSTClientSideBusinessApplication.Models.SalesRegisterModel;
-using OfflineGSTClientSideBusinessApplication.Models.SettingsModel;
 using Syncfusion.XlsIO;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.EvviToDataAccess;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using System.Data;
@@ -16,9 +12,8 @@ using System.Collections.ObjectModel;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Data;
-using OfflineGSTClientSideBusinessApplication.Models.Common;
 using static EvviTo.API.GSTR1API;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

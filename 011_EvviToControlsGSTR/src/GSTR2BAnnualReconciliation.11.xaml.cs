@@ -4,7 +4,7 @@ namespace EvviTo.Controls.GSTR
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using EvviTo.Core.AnnualPurchaseRegisterModel;
+    using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
     public partial class GSTR2BAnnualReconciliation
     {

@@ -11,9 +11,7 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.ConfigFile;
-using EvviTo.Core.CustomExceptionTypes;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

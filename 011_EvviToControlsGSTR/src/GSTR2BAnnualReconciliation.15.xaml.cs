@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using EvviTo.Controls.ViewModels;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using static EvviTo.Core.Constants;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

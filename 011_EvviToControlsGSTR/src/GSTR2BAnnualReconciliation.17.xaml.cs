@@ -10,14 +10,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using EvviTo.API;
-using EvviTo.API.GSTR;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr2B4A;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.OnlineModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Syncfusion.UI.Xaml.Charts;
@@ -30,7 +26,6 @@ using Syncfusion.Drawing;
 using Syncfusion.DocIORenderer;
 using Syncfusion.Pdf.Graphics;
 
-using static EvviTo.Controls.Common.ToolTipHelpers;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -5,8 +5,8 @@ using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
-using EvviTo.Controls.Helper;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Es;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.Models.Others;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {

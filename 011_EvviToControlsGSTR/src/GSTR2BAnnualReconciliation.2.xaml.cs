@@ -10,8 +10,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Services;
-using EvviTo.Controls.ASPMessageBoxControl;
 using EvviTo.Controls.Common;
 using ApkgBase = EvviTo.Core;
 #endregion NameSpaces

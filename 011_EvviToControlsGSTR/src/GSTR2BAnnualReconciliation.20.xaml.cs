@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr2B;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR

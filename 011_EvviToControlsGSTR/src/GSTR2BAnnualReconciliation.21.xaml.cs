@@ -4,17 +4,9 @@ using System.Windows;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.API.GSTR;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GstModels;
-using EvviTo.Core.Util;
-using EvviTo.Data;
-using EvviTo.Data.EntityData;
-using EvviTo.Data.GstRepo;
-using EvviTo.Lib.SfDataGridExcelExport;
-using EvviTo.Log;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

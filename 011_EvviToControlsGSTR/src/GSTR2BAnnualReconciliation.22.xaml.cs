@@ -1,4 +1,3 @@
-using GenerateUDIN.Enums;
 using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
@@ -9,7 +8,7 @@ using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.GSTR;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

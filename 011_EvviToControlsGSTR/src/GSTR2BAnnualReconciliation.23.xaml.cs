@@ -9,10 +9,9 @@ using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 
 using EvviTo.Controls.Common;
-using EvviTo.API.V1;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {

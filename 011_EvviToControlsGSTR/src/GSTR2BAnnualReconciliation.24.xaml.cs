@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Markup;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {

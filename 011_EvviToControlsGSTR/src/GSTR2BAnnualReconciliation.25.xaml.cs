@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

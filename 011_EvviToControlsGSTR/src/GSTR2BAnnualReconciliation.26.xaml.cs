@@ -7,21 +7,16 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr2B;
 using System.Data.Entity;
 using Syncfusion.XlsIO;
 using System.Data;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Windows.Shared;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Master;
-using EvviTo.SectionGstr2BGenerateReport.ViewModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using Syncfusion.XlsIO.Implementation;
-using EvviTo.GSTR2BReports.View;
 using System.Windows.Forms;
-using EvviTo.Core.PurchaseRegisterModel;
-using EvviTo.Core.CombinePurchaseandRConRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,12 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.Controls.Common.SaveTransaction;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Gstr2B;
-using EvviTo.BusinessRules;
-using EvviTo.BusinessRules.Constants;
-using EvviTo.Core.Inward;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {

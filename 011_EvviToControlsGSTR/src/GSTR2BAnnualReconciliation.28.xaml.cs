@@ -8,31 +8,21 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using EvviTo.Controls.GSTR.MasterData;
 using EvviTo.Core;
-using EvviTo.DesktopApp;
 using DataTable = System.Data.DataTable;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EvviTo.Core.AccountRegister;
-using EvviTo.Core.AccountModel;
 using Syncfusion.Licensing;
 using System.IO.Compression;
 using GenerateUDIN;
 using Newtonsoft.Json;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.AnnualBankModel;
-using EvviTo.Core.GSTR_Ledger;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.Gstr2A;
-using EvviTo.Core.ItcAvailable;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 using System.Data.Entity;
-using EvviTo.Core.Gstr2BReconcileResult;
 using Syncfusion.Windows.Tools.Controls;
 using CrossRefType = Syncfusion.Windows.Tools.Controls.CrossRefType;
 using MessageBox = System.Windows.MessageBox;
 using System.Windows.Media.Animation;
-using EvviTo.Controls.Gstr2A;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,17 +1,11 @@
-using OfflineUtility;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
-using EvviTo.API.Class;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.ImportLogModel;
-using EvviTo.Core.SupplierModel;
-using EvviTo.Utility;
-using EvviTo.Utility.CoreUtility.PathUtilities.Paths;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 using Syncfusion.UI.Xaml.Grid;
 using static EvviTo.Core.AnnualPurchaseRegisterModel.AnnualPurchaseRegisterUploadModel;
 

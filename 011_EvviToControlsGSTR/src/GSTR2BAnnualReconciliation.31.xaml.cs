@@ -11,13 +11,6 @@ using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using EvviTo.Controls.Common.API;
-using EvviTo.Controls.Common.Controls.CustomControls;
-using EvviTo.Controls.Common.Controls.ExportControls.API;
-using EvviTo.Controls.Common.Controls.ExportControls.DTO;
-using EvviTo.Controls.Common.Controls.OverlayControls.API;
-using EvviTo.Controls.Common.Controls.OverlayControls.DTO;
-using EvviTo.Controls.Common.Logic;
 
 namespace EvviTo.Controls.GSTR
 {

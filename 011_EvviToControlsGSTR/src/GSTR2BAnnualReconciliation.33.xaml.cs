@@ -6,7 +6,6 @@ using System.Windows.Markup;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Syncfusion.UI.Xaml.Grid;
-using static EvviTo.Core.LicenseInfo;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,4 +1,3 @@
-using GenerateUDIN.Enums;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Generic;
@@ -7,13 +6,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.GSTR.GSTR._3B;
-using EvviTo.Controls.GSTR.Models;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Common;
-using EvviTo.Core.Global;
-using EvviTo.ExcelUtility.GSTR1;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,7 +6,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using ExceptionMessage = EvviTo.Core.ExceptionMessage;
 
 namespace EvviTo.Controls.GSTR
 {

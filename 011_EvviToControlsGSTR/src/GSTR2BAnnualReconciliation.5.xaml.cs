@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using EvviTo.Api;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 

@@ -10,11 +10,9 @@ using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.Gstr2B;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.AnnualSalesRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using Clip = System.Windows.Clipboard;
 
 namespace EvviTo.Controls.GSTR

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
 using EvviTo.API;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

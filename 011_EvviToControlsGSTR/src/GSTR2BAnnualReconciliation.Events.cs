@@ -4,17 +4,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Api;
-using EvviTo.Api.GSTR2BModel;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Common;
-using EvviTo.Core.CustomExceptions;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 using EvviTo.Core.Gstr2B.B2B;
-using EvviTo.Third;
-using EvviTo.UILibrary.CustomControls;
 using GSTR2BModel = EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using EntityState = System.Data.Entity.EntityState;
 
 namespace EvviTo.Controls.GSTR

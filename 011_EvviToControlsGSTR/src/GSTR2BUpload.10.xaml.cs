@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Api.ApiModelClass;
-using EvviTo.Api.ApiModelClass.GSTR2B;
-using EvviTo.Common;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Style = System.Windows.Style;

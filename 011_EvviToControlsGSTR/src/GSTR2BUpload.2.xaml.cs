@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Data;
-using EvviTo.Excel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

@@ -7,9 +7,7 @@ using EvviTo.Controls.Common;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using EvviTo.Controls.Common.ErrorHelper;
 using System.Data;
-using EvviTo.Controls.API;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using FontWeights = System.Windows.FontWeights;
@@ -22,8 +20,6 @@ using System.Security.Cryptography;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using EvviTo.Core;
-using EvviTo.Controls.Common.ProgressBar;
-using EvviTo.Controls.Common.AutoSuggest;
 using System.Windows.Media.Effects;
 
 

@@ -2,11 +2,8 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Actions.Account;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Other;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -7,7 +7,7 @@ using System.Windows.Controls.Primitives;
 using GenerateUDIN;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr2B;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;

@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

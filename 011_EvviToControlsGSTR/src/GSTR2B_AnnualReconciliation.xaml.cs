@@ -9,7 +9,6 @@ using EvviTo.Controls.Common;
 using Syncfusion.SfGrid.WPF;
 using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.XlsIO;
-using EvviTo.Controls.Reports;
 using Newtonsoft.Json;
 using GenerateUDIN;
 using Syncfusion.UI.Xaml.Grid;
@@ -17,15 +16,13 @@ using System.Data.Entity;
 using System.Data.Entity.SqlServer;
 using Syncfusion.Data.Extensions;
 using System.Data.SqlClient;
-using EvviTo.Controls.YearlyReconciliation;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
 using Syncfusion.XlsIO.Implementation;
 using Syncfusion.XlsIO.Parser;
-using EvviTo.Core.GSTR2BDataModel;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

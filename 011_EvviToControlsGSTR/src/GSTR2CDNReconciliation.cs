@@ -4,7 +4,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.GSTR;
 
 namespace EvviTo.Controls.GSTR
 {

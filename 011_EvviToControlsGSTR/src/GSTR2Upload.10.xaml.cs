@@ -7,18 +7,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.PreventiveCheckup;
-using EvviTo.Controls.Utilities;
 
 using EvviTo.Core;
-using EvviTo.Core.GSTR2Models;
-using EvviTo.Core.Helpers;
-using EvviTo.Core.ViewModels;
-using EvviTo.Data.Helpers;
-using EvviTo.Model;
 using EvviTo.API;
 using GenerateUDIN;
-using EvviTo.Controls.Common.CheckOut;
 
 namespace EvviTo.Controls.GSTR
 {

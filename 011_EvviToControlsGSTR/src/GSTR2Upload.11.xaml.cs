@@ -9,12 +9,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using TaxPro;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Gstr2Upload;
-using EvviTo.Services;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using EvviTo.Core;
 using EvviTo.API;
 using GSTR1JSON = EvviTo.JsonModels.Gstr1Json;
-using G2AJSON = EvviTo.JsonModels.Gstr2AJson;
 using EvviTo.JsonModels;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;

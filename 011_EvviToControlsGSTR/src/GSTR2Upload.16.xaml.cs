@@ -1,7 +1,6 @@
 namespace EvviTo.Controls.GSTR
 {
     #region NameSpaces
-    using API.GST;
     using Common;
     using Syncfusion.Data.Extensions;
     using Syncfusion.UI.Xaml.Grid;

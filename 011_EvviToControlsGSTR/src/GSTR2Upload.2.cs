@@ -4,17 +4,11 @@ using System;
 using System.Linq;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr2;
-using EvviTo.DataAccess;
-using EvviTo.DataAccess.API;
-using EvviTo.Helpers;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr2;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.Gstr1Json;
-using EvviTo.JsonModels.Gstr2Json;
-using EvviTo.JsonModels.Gstr4;
-using EvviTo.Utility;
+using static EvviTo.JsonModels.Gstr1Json;
+using static EvviTo.JsonModels.Gstr2Json;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,4 +1,3 @@
-using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -15,12 +14,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
-using EvviTo.Controls.Common.CustomControls;
 using EvviTo.Core;
-using EvviTo.Core.Setting;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.XlsIO;
-using static EvviTo.Core.Return;
 using static EvviTo.Core.Gstr2;
 using static EvviTo.Core.SharedModel.UDFExceptionHandling;
 using Syncfusion.Compression.Zip;
@@ -28,16 +24,10 @@ using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Interactive;
 using Key = System.Windows.Input.Key;
 using MessageBox = System.Windows.MessageBox;
-using EvviTo.Controls.Common.Enums;
 using EvviTo.Controls.Common;
-using EvviTo.Core.TaskingRecords;
 using System.Windows.Threading;
 using System.Windows.Markup;
-using static GenerateUDIN.PY.GSTR;
-using static EvviTo.Controls.GSTR.Shared;
 using System.Windows.Interop;
-using EvviTo.Core.Enums;
-using static OfflineToolMessage.Json.OfflineToolFileFormat;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,32 +8,20 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.WindowEmailOutlook.EmailComposer;
-using EvviTo.Core.Gstr2;
-using EvviTo.Utility.Gstr2;
+using static EvviTo.Core.Gstr2;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.SavedFile;
-using EvviTo.Gstr2Engine.Controllers;
-using EvviTo.Controls.Common.EmailOutlook;
 using Syncfusion.XlsIO;
 using System.Data;
-using EvviTo.Controls.Common.WindowFromExcel;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using System.Windows.Controls.Primitives;
-using EvviTo.Controls.Common.WindowSaveFileDialog;
 using Syncfusion.DocIORenderer;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.Pdf;
-using EntityFramework.BulkInsert.Extensions;
 using System.Windows.Forms;
-using EvviTo.Google.GmailServices;
-using EvviTo.Gstr2Engine.Interfaces;
 using System.Drawing.Imaging;
-using EvviTo.Document.Controllers;
 using System.Windows.Threading;
-using EvviTo.API.V2.JSONData;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -20,7 +20,7 @@ using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

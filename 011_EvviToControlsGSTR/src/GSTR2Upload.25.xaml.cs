@@ -10,17 +10,11 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.Data.Models;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.API;
-using EvviTo.Core.Gstr2A;
-using EvviTo.Controls.Common.Services;
-using EvviTo.Controls.Common.Usercontrols;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.Controls.Common.Model.Service;
-using EvviTo.Controls.Common.Windows;
 using Newtonsoft.Json;
 using Microsoft.Win32;
 using System.Windows.Threading;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

@@ -9,7 +9,6 @@ using System.Windows.Controls.Primitives;
 using System.Management;
 using EvviTo.Core;
 using System.Security.Principal;
-using EvviTo.Security;
 using Syncfusion.Windows.Tools.Controls;
 using System.Windows.Threading;
 using System.Windows.Forms;
@@ -21,7 +20,6 @@ using Clipboard = System.Windows.Clipboard;
 using Application = System.Windows.Application;
 using System.Windows.Interop;
 using Syncfusion.Windows.ScrollAxis;
-using Hardcodet.Wpf.TaskbarNotification;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,31 +10,11 @@ using Syncfusion.Data;
 using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using EvviTo.API.UserAccess;
-using EvviTo.API.User_Access_Files.Models;
-using EvviTo.AppBase.UCs;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.AppsUCs;
-using EvviTo.Controls.Common.Common;
-using EvviTo.Controls.ExtendedWPFToolkitSln.Toolkit;
-using EvviTo.Controls.UserControls;
-using EvviTo.Controls.UserControls.AppUCs;
-using EvviTo.Controls.UserControls.AppUCs.GSTR2;
-using EvviTo.Controls.UserControls.AppUCs.ReturnSum;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstin;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr2;
-using EvviTo.GSTN.API;
-using EvviTo.GSTN.API.Gstr1;
-using EvviTo.GSTN.API.Gstr2;
-using EvviTo.JsonModels.Gstr2Json;
-using EvviTo.JsonModels.JsonOutput;
-using EvviTo.JsonModels.Response;
-using EvviTo.Utility;
-using EvviTo.Utility.LogHandler;
-using EvviTo.Utility.Query;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr2;
+using static EvviTo.JsonModels.Gstr2Json;
 
 namespace EvviTo.Controls.GSTR
 {

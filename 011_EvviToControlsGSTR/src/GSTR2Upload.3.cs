@@ -19,11 +19,8 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using EvviTo.API;
-using EvviTo.API.GSTR;
-using EvviTo.API.Models;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
 using MessageBox = System.Windows.MessageBox;
 
 namespace EvviTo.Controls.GSTR

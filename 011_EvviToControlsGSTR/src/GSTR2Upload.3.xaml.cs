@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using Syncfusion.Windows.Shared;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Controls.Message;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Controls.Common;
 

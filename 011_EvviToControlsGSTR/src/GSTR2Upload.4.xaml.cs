@@ -4,9 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Repository;
-using EvviTo.Utility;
-using EvviTo.VM;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 

@@ -21,7 +21,6 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Data;
 using static EvviTo.API.GSTR1API;
 
 namespace EvviTo.Controls.GSTR

@@ -2,18 +2,12 @@ using System;
 using System.Windows;
 using System.Windows.Media.Animation;
 using EvviTo.Core;
-using EvviTo.CustomWindow;
-using EvviTo.Models;
-using EvviTo.Reconciliation.Core;
-using GST = EvviTo.API.GST;
 using System.Collections.Concurrent;
 using Syncfusion.Data.Extensions;
-using GstrConverter;
 using System.Drawing;
 using System.Collections.ObjectModel;
 using EvviTo.API;
 using Syncfusion.UI.Xaml.TreeGrid;
-using static EvviTo.API.GenerateReports;
 using System.Windows.Threading;
 
 namespace EvviTo.Controls.GSTR

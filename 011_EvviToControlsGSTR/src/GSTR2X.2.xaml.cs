@@ -11,7 +11,7 @@ using System.Data;
 using System.ComponentModel;
 using Syncfusion.Data;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.Common;
 using Syncfusion.Data.Extensions;
 using Newtonsoft.Json;

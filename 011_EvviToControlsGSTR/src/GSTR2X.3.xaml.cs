@@ -25,9 +25,6 @@ using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Models;
-using EvviTo.Core.Models.IdtBulk;
-using EvviTo.JsonModels.GSTR2X;
 using WinForms = System.Windows.Forms;
 
 namespace EvviTo.Controls.GSTR

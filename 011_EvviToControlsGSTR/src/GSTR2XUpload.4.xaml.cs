@@ -20,15 +20,6 @@ using System.Windows.Media;
 using System.Xml.Serialization;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Entities;
-using EvviTo.Core.Entities.V3;
-using static EvviTo.Controls.Common.Enumerations;
-using static EvviTo.Controls.Common.TaxPayerDataEvents;
-using static EvviTo.Core.GSTR1;
-using static EvviTo.Core.GSTR11A;
-using static EvviTo.Core.GSTR11ATypes;
-using static EvviTo.Core.GSTR1Types;
-using static EvviTo.Core.GSTR2XTypes;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -15,7 +15,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.GSTR2XJson;
+using static EvviTo.JsonModels.GSTR2XJson;
 
 namespace EvviTo.Controls.GSTR
 {

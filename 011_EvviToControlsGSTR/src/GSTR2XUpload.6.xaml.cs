@@ -11,10 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
-using EvviTo.Controls.GoodsOutward;
-using EvviTo.Controls.GSTR.GSTR3B;
 using EvviTo.Core;
-using EvviTo.Models.API.GSTR1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -21,9 +21,8 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Utility;
 using EvviTo.Controls.GSTR;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using MyControls = EvviTo.Controls.GSTR;
 using Syncfusion.XlsIO;
 using System.Data;
@@ -31,8 +30,6 @@ using System.Security.Cryptography.X509Certificates;
 using EvviTo.Controls.Common;
 using GenerateUDIN;
 using static EvviTo.Core.SharedModel.ErrorModelNewReturn;
-using EvviTo.Core.GSTR2X;
-using EvviTo.API.GSTR2X;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -14,8 +14,6 @@ using Syncfusion.XlsIO;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using static EvviTo.Core.Common;
-using static EvviTo.Core.TaxProConstants;
 using static System.Windows.MessageBoxButton;
 using static System.Windows.MessageBoxImage;
 using System.Data.Entity;

@@ -4,7 +4,6 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,12 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using EvviTo.API.Model.Receipt;
-using EvviTo.Controls.GSTR.Services;
-using EvviTo.Controls.Resource;
-using EvviTo.Core.Common;
-using EvviTo.Core.GSTR.Common;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 using DataSet = System.Data.DataSet;
 
 namespace EvviTo.Controls.GSTR

@@ -13,14 +13,11 @@ using Newtonsoft.Json.Linq;
 using EvviTo.API;
 using Newtonsoft.Json;
 using Syncfusion.XlsIO; 
-using EOTLib;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using OfflineToolUtil;
 using GenerateUDIN;
 using Syncfusion.Windows.Shared; 
 using System.Windows.Markup; 
-using static EvviTo.API.GSTR3BUploadSDK;
 using static EvviTo.Controls.GSTR.GSTR1Upload;
 
 namespace EvviTo.Controls.GSTR

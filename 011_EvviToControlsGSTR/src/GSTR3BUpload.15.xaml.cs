@@ -6,9 +6,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Controls.Common.Gstr;
 using EvviTo.Core;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {

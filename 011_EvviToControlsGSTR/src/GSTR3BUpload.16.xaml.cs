@@ -16,7 +16,6 @@ using EvviTo.Controls.Common;
 using System.Runtime.CompilerServices;
 using EvviTo.JsonModels;
 using Syncfusion.XlsIO;
-using Core;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -23,7 +23,6 @@ using System.Threading;
 using System.Data.Entity;
 using JsonK = EvviTo.JsonModels;
 using static EvviTo.API.APITools;
-using EvviTo.InputModels.GSTR1;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

@@ -14,8 +14,6 @@ using Syncfusion.XlsIO;
 using EvviTo.API;
 using System.Data.Entity;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Reports;
-using static EvviTo.Controls.Common.UserSettings;
 using Application = System.Windows.Application;
 using CheckBox = System.Windows.Controls.CheckBox;
 using Cursor = System.Windows.Input.Cursor;

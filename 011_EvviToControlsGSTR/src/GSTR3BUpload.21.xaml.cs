@@ -10,30 +10,21 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Core.GSTR2B;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
-using static EvviTo.API.GSTR3BAPI;
 using System.IO.Compression;
 using System.IO;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using System.Security.Cryptography;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
-using static EvviTo.Core.GSTR9N;
-using static EvviTo.Core.GSTR9A;
-using static EvviTo.Core.GSTR9C;
-using static EvviTo.Core.GSTR9;
-using static EvviTo.Core.GSTR9C._9CAuditReport;
 using System.Windows.Forms;
 using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf;
 using Syncfusion.Data;
-using static EvviTo.Core.GSTR1.ANX1;
 using System.Windows.Threading;
 using DataTable = System.Data.DataTable;
-using static EvviTo.GstDataManager;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using TP.APIRequests.GSTR4ActionFileReturn;
-using TP.APIRequests.GSTR4ViewSummary;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;

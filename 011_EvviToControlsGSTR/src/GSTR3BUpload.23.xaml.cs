@@ -15,7 +15,6 @@ using Syncfusion.UI.Xaml.ScrollAxis;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Parser.Biff_Records;
-using GenerateUDIN.Library;
 using System.Security.Principal;
 using System.Runtime.CompilerServices;
 

@@ -20,7 +20,6 @@ using Syncfusion.Pdf.Interactive;
 using System.ComponentModel.DataAnnotations;
 using static System.String;
 using GenerateUDIN;
-using static EvviTo.Controls.EvviToHelpers;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,29 +3,10 @@ using System.IO.Compression;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.AuthApi;
-using EvviTo.API.Common;
-using EvviTo.API.Gstr1Api;
-using EvviTo.API.GstrApi;
-using EvviTo.Constants;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Common;
-using EvviTo.Controls.Common.DataAccessLayer;
-using EvviTo.Controls.Common.GstrCommon;
-using EvviTo.Controls.Common.InteropTypes;
-using EvviTo.Controls.Common.Util;
-using EvviTo.Controls.GstTaxpayer;
-using EvviTo.Core.ErrorLog;
-using EvviTo.Core.GSTR1;
-using EvviTo.Core.GSTR2;
-using EvviTo.Core.GSTR2.PurchaseRegister;
-using EvviTo.Core.GSTR3B;
-using EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
+using static EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
 using EvviTo.Core.GSTR3B.PayLiability;
-using b2bDetailsCDNR = EvviTo.API.GstrApi.b2bDetailsCDNR;
-using b2bDetailsCDNUR = EvviTo.API.GstrApi.b2bDetailsCDNUR;
-using b2bDetailsIn = EvviTo.API.GstrApi.b2bDetailsIn;
-using b2bDetailsISD = EvviTo.API.GstrApi.b2bDetailsISD;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -12,15 +12,11 @@ namespace EvviTo.Controls.GSTR
 	
 
     using EvviTo.Core.GSTR3B.GSTR3BUploadJson;
-    using EvviTo.Core.GSTR3B;
-    using EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
-    using EvviTo.API.API.GSTR3B;
+    using static EvviTo.Core.GSTR3B;
+    using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
 
-    using static EvviTo.API.API.GSTR3B.GstR3BDigitalSignAPI;
     using Application = System.Windows.Application;
     using MessageBox = System.Windows.MessageBox;
-    using static EvviTo.API.API.GSTR3B.Gstr3BFileUploadAPI;
-    using EvviTo.Core.Common;
 
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml

@@ -1,7 +1,7 @@
 using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
+using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
 using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR

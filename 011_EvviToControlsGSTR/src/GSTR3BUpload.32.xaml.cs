@@ -3,18 +3,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Controls.Common.ExcelProcess;
-using EvviTo.Controls.Common.Tools;
-using EvviTo.Controls.GSTR.Common;
 using EvviTo.Core;
-using EvviTo.Core.DataModel;
-using EvviTo.Core.DataModel.DAO;
 using static EvviTo.Core.GSTR3B;
 using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
-using EvviTo.Core.Master.Gst;
 using EvviTo.JsonModels;
-using EvviTo.Utility;
-using static EvviTo.Utility.MiscTools;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,4 +1,3 @@
-using Common;
 using Microsoft.Win32;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
@@ -17,9 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using EvviTo.API;
-using EvviTo.Controls.Ext;    
 using EvviTo.Core;    
-using EvviTo.MasterService;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using Gstr3B      = EvviTo.Core.GSTR3B;

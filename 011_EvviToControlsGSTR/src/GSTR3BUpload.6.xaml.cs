@@ -8,12 +8,8 @@ namespace EvviTo.Controls.GSTR
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Controls;
-    using APIHelper;
     using EvviTo.API;
     using EvviTo.Core;
-    using EvviTo.Core.Entity;
-    using EvviTo.Core.GenericRepository;
-    using static EvviTo.API.EvviToClint;
 
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml

@@ -19,7 +19,7 @@ using EvviTo.API;
 using System.Data.Entity.Infrastructure;
 using System.Threading.Tasks;
 using Syncfusion.Windows.Controls.Grid;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 using Syncfusion.UI.Xaml.Grid.Utility;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;

@@ -7,7 +7,6 @@ using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Newtonsoft.Json;
-using API.Logger;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,7 +4,7 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {

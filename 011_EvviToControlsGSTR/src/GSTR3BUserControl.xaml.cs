@@ -9,17 +9,7 @@ using Syncfusion.XlsIO.Parser.Biff_Records;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.BasicDetails;
-using EvviTo.Core.CreditNote;
-using EvviTo.Core.DebitNote;
-using EvviTo.Core.EInvoice;
-using EvviTo.Core.ErrorLog;
-using EvviTo.Core.Export;
-using EvviTo.Core.GSTR3B;
-using EvviTo.Core.Invoice;
-using EvviTo.Core.PDFs;
-using EvviTo.Core.RateWiseTaxRate3B;
-using EvviTo.Core.Utility;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {

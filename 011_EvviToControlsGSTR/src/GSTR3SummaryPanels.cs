@@ -3,9 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Helper;
 using EvviTo.Core;
-using EvviTo.Core.Classes;
 using EvviTo.API;
 
 namespace EvviTo.Controls.GSTR

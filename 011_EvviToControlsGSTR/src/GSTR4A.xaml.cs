@@ -16,20 +16,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 using System.Windows.Threading;
-using EvviTo.Controls.Code;
 using EvviTo.Core;
-using EvviTo.Core.Buyer;
-using EvviTo.Core.GSTR4A;
-using EvviTo.Core.QRCode;
-using EvviTo.Core.SignalR;
-using EvviTo.Repositories;
-using EvviTo.Repositories.ArnSearch;
+using static EvviTo.Core.GSTR4A;
 using EvviTo.API;
-using EvviTo.Repositories.PendingorFilled;
-using EvviTo.Core.AppHubClasses;
-using static EvviTo.Core.AppHubClasses.AppHubEnum;
-using EvviTo.Repositories.GSTR2B;
-using static EvviTo.Core.Gst1Res;
 
 
 namespace EvviTo.Controls.GSTR

@@ -1,6 +1,5 @@
 #region "Namespace to Include"
 
-using AutoMapper;
 using Microsoft.Win32;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
@@ -16,19 +15,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
-using EvviTo.Controls.Resources;
 using EvviTo.Core;
-using static EvviTo.Controls.Gstr2B_Reconciliation;
-using static EvviTo.Controls.ItcReconsile;
 using static EvviTo.Core.GSTR4A.Gstr4a_Enums;
-using static EvviTo.Core.Gstr4a_SaveJsonModel;
-using EvviTo.Core.GSTR4A;
+using static EvviTo.Core.GSTR4A;
 using static EvviTo.Core.GSTR3B.Gstr3BModel;
-using static EvviTo.Core.Models.EnumList;
-using static EvviTo.Core.ProcessJson.SaveJsonDataFromFile.Imports_InvoiceWise_SaveBussiness;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.GSTR4A.GSTR4A_InvoiceWiseData;
-using static EvviTo.Core.AutoFillData_PurchaseRegister;
 #endregion
 
 namespace EvviTo.Controls.GSTR

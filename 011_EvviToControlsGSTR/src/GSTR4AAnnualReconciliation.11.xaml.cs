@@ -9,12 +9,8 @@ using Newtonsoft.Json;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GSTR4;
-using EvviTo.Core.GSTR4A;
-using EvviTo.Core.GSTR9;
-using EvviTo.Core.PurchaseRegisterModel;
-using static EvviTo.Core.Utility;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR4A;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -11,21 +11,10 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using EvviTo.Core.GSTR3B.GSTR3B;
 using EvviTo.Core.GSTR3B.GSTR3BTable;
-using EvviTo.Helper;
 using System.Data.Entity.Core.EntityClient;
 using System.Data.SqlClient;
 using System.Data;
 using GenerateUDIN;
-using EvviTo.API.GSTR2A;
-using EvviTo.Controls.Common.NLogger;
-using EvviTo.Core.GSTR2_2A.B2BInvoice;
-using EvviTo.Core.GSTR2_2A.B2BRegInvoice;
-using EvviTo.Core.GSTR2_2A.B2BCNDNInvoice;
-using EvviTo.Core.GSTR2_2A.B2BCNDNRegInvoice;
-using EvviTo.Core.GSTR2_2A.B2BNilRatedInfo;
-using EvviTo.Core.GSTR2_2A.B2BRegNilRatedInfo;
-using EvviTo.Core.GSTR2_2A.ITCReversalInfo;
-using EvviTo.Core.GSTR2_2A.ITCReversalRegInfo;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -14,11 +14,10 @@ using System.Windows.Controls.Primitives;
 #region USING COMMON
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR3B.GSTR3BMonthly_FY2020_21;
 using EvviTo.Core;
 using Syncfusion.XlsIO;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GSTR4A;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR4A;
 #endregion
 
 #region USING SYNCFUSION

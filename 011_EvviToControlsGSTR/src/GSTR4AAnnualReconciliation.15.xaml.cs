@@ -4,12 +4,9 @@ using System.Net.NetworkInformation;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.AppAPI;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Common;
-using EvviTo.Core.GSTR;
-using EvviTo.Core.GSTR4A;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR4A;
 
 namespace EvviTo.Controls.GSTR
 {

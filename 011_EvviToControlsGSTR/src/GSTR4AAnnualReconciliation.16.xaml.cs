@@ -7,10 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Common;
-using EvviTo.Core.GSTR4A;
-using EvviTo.Core.GSTR_DB;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR4A;
 
 namespace EvviTo.Controls.GSTR
 {

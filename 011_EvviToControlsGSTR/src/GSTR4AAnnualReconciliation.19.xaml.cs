@@ -9,7 +9,7 @@ using EvviTo.Controls.GSTR;
 using System.Data.SqlClient;
 using Syncfusion.XlsIO;
 using System.Windows.Threading;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using System.Windows.Controls.Primitives;
 
 namespace EvviTo.Controls.GSTR

@@ -5,10 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.Core.Models;
-using EvviTo.API.API_Models;
-using EvviTo.API.Mapping;
-using EvviTo.Controls.Helpers;
 
 namespace EvviTo.Controls.GSTR
 {

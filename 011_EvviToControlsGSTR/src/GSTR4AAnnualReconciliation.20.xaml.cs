@@ -6,18 +6,14 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using EvviTo.Controls;
 using System.Data.Entity;
-using EvviTo.Core.GSTR4A;
+using static EvviTo.Core.GSTR4A;
 using EvviTo.Core;
-using EvviTo.DataHandler;
 using System.Windows.Threading;
 using Syncfusion.UI.Xaml.Grid;
-using MoreLinq;
 using Syncfusion.UI.Xaml.TreeGrid;
 using EvviTo.API;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.DownloadedOtherITC;
-using static EvviTo.API.APIEnums;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -5,9 +5,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Controls.Common.Messages;
-using EvviTo.Core.Account;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 
 namespace EvviTo.Controls.GSTR

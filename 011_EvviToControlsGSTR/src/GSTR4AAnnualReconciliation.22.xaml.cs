@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.ViewModels;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,24 +10,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using EvviTo.Controls.Common;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GetGSTR4APENTP;
-using EvviTo.Core.GSTR4A;
-using EvviTo.Database.DBGSTROperations;
-using EvviTo.Utility.GSTR1;
-using EvviTo.Utility.GSTR2B;
-using EvviTo.Utility.GSTR4;
-using EvviTo.Utility.GSTR4A;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR4A;
 using Syncfusion.SfGrid.WPF;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.GridConverter;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
-using EvviTo.ADMIN.Controls.Admin;
-using EvviTo.Controls.GTPT;
-using EvviTo.Core.CommanClasses;
-using EvviTo.Core.AdminActivateUser;
-using EvviTo.Core.CompanyRegistration;
 
 namespace EvviTo.Controls.GSTR
 {

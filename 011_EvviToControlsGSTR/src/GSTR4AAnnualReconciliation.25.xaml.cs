@@ -1,9 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Utility;
 using Syncfusion.Data.Extensions;
-using EvviTo.BusinessComponents;
 using EvviTo.Core;
 namespace EvviTo.Controls.GSTR
 {

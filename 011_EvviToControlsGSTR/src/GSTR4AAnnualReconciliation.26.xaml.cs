@@ -19,23 +19,7 @@ using System.Windows.Threading;
 using System.Xaml;
 using System.Xml.Linq;
 
-using EvviTo.API.Services;
-using EvviTo.Label;
-using EvviTo.API.Services.Response.GetLedgerDetails;
-using EvviTo.API.Services.Response.GetPurchaseRegisterDetails;
-using EvviTo.API.Services.Response.SupportingFragment;
-using EvviTo.Core.Utilities;
-using EvviTo.Controls.Common.Setting;
 using EvviTo.Core;
-using EvviTo.Core.Model;
-using EvviTo.Core.Model.DadoModel.Purchase;
-using EvviTo.Core.Model.DtoModel;
-using EvviTo.Imports.Generic;
-using EvviTo.Imports.GST;
-using EvviTo.Updatedips;
-using EvviTo.API.Services.Response.GetGstr2Services;
-using static EvviTo.API.Services.Response.GetGstr2Services.GetGstr2TransactionResponse;
-using static EvviTo.API.Services.Response.GetGstr2Services.GetGstr2TransactionResponse.B2b.Inv;
 using System.Security.Cryptography;
 
 namespace EvviTo.Controls.GSTR

@@ -4,11 +4,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GSTR1;
-using EvviTo.Core.GSTR1.B2B;
-using EvviTo.Core.GSTR4A;
-using EvviTo.Core.GSTR6A;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.GSTR4A;
+using static EvviTo.Core.GSTR6A;
 using System.Data.Entity;
 using System.Threading.Tasks;
 

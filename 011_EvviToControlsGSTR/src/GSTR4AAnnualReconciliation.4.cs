@@ -6,10 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Markup;
-using EvviTo.API.GSTR4A;
 using EvviTo.Controls.Common;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Validations;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

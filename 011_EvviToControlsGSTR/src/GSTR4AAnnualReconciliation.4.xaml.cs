@@ -8,19 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.GSTNAPI;
-using EvviTo.GSTNAPI.GSTR3B3Manual;
-using EvviTo.Models;
-using EvviTo.Models.Annual;
-using EvviTo.Models.GSTR;
-using EvviTo.Models.GSTR.ReconGetGSTR3BData;
-using EvviTo.Models.GSTR.ReconReadGetPRSavedInvoice;
-using EvviTo.Models.GSTR.ReconReadGSTR4A;
-using EvviTo.Models.GSTR.ReconReadGSTR4APRAnnual;
-using EvviTo.SheetGeneration;
-using EvviTo.Utility;
-using static EvviTo.Core.Enums;
-using static EvviTo.GST.Shared.CommonSharedMethods;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,9 +10,7 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Media.Animation;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GSTR2B;
-using EvviTo.Utility;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

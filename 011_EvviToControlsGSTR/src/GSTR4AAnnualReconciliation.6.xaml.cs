@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.GSTR2;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.TreeGrid;
 using Syncfusion.Windows.PdfViewer;
@@ -14,20 +13,13 @@ using Syncfusion.Pdf.Parsing;
 using EvviTo.Core;
 using System.Windows.Threading;
 using Syncfusion.UI.Xaml.ConditionalFormatting;
-using static EvviTo.Core.General;
 using System.Threading.Tasks;
-using EvviTo.SharedBizrule;
-using static EvviTo.Core.ClientModel;
-using EvviTo.Core.EWayBillCommon;
-using EvviTo.Controls.BasicMasters;
-using static EvviTo.Controls.SharedData.SharedClass;
 using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo;
 using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo.GSTR2ReconcileJSON;
 using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo.Gstr2ReconTransaction;
 using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo.Gstr2ReconTransPreferences;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Controls.GSTR2_GSTR4B;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

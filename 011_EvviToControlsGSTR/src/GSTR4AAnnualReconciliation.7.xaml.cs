@@ -24,19 +24,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Markup;
-using EvviTo.API.Models;
-using EvviTo.Controls.AnnualReturn;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.ErrorLog;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.ExtentionMethodsModel;
-using EvviTo.Core.GSTR1Model;
-using EvviTo.Core.GSTR3BModel;
-using EvviTo.Core.GSTR4AModel;
-using EvviTo.Core.H_Connect;
-using EvviTo.Core.RestAPIModel;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -11,8 +11,8 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.SharedModel;
 using MessageBox = System.Windows.MessageBox;
 
 namespace EvviTo.Controls.GSTR

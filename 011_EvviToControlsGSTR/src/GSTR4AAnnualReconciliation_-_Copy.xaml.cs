@@ -11,18 +11,13 @@ using Syncfusion.Styles;
 using Syncfusion.UI.Xaml.Grid;
 using Newtonsoft.Json;
 using EvviTo.API;
-using EvviTo.Controls.Common.ReconcilationFilters;
 using Legend = Syncfusion.Pdf.Grid.Legend;
-using EvviTo.Core.GSTR4A;
+using static EvviTo.Core.GSTR4A;
 using Syncfusion.Windows.Shared;
-using EvviTo.Webservice;
 using System.Data;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using System.Data.Entity;
-using EntityHelper;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Logging;
-using EvviTo.Controls.Common.Helpers;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,7 @@
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,14 +3,9 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Xml.XPath;
 using EvviTo.API;
-using EvviTo.API.TaxRatesAPI;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.ViewModels;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GSTR.GSTR3B;
-using EvviTo.DAL.DBOperations.TaxRatesOperations;
-using EvviTo.Services;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -17,7 +17,6 @@ using GenerateUDIN;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.CustomControls;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -14,11 +14,6 @@ using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.Models.GSTR4A;
-using EvviTo.Tools;
-using EvviTo.Tools.GlobalData;
-using EvviTo.Tools.NLogManager;
-using static EvviTo.Tools.API.APIConstants;
 
 namespace EvviTo.Controls.GSTR
 {

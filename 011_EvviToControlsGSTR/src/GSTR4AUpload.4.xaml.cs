@@ -15,7 +15,6 @@ using System.Xml.Serialization;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Help;
 using EvviTo.JsonModels;
 using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;

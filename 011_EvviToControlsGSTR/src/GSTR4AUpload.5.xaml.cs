@@ -11,14 +11,13 @@ using System.Data.Entity;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EvviTo.Controls.GSTN_API;
 using EvviTo.Core;
 using Syncfusion.XlsIO;
 using Syncfusion.Pdf;
 using Syncfusion.Windows.BackgroundWorkerService;
 using Newtonsoft.Json;
 using EvviTo.API;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

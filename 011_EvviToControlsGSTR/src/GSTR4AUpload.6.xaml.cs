@@ -5,8 +5,6 @@ using Syncfusion.XlsIO;
 using Syncfusion.XlsIO.Implementation;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Utility.Extensions;
-using EvviTo.Utility.Logging;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

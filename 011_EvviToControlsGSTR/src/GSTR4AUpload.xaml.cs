@@ -15,7 +15,7 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR

@@ -18,12 +18,9 @@ using Syncfusion.XlsIO;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using EvviTo.Logger;
 using EvviTo.JsonModels;
 using System.Windows.Forms;
 using static EvviTo.API.APITools;
-using static EvviTo.API.Validators;
-using static EvviTo.AnyUtility;
 using MessageBox = System.Windows.MessageBox;
 
 namespace EvviTo.Controls.GSTR

@@ -12,7 +12,6 @@ using EvviTo.Core;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
 using System.Data.Entity.SqlServer;
-using EvviTo.Core.API;
 using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR

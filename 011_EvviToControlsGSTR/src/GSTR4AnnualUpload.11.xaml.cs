@@ -19,9 +19,8 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.UsercontrolHelper;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

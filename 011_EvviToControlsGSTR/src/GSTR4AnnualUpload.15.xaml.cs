@@ -1,16 +1,12 @@
 using System;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.GSTR3BSummary;
-using EvviTo.Core.GSTR4AnnualReturnSummary;
-using EvviTo.Core.SharedModel;
-using static EvviTo.Controls.Common.CommonModels;
+using static EvviTo.Core.GSTR4AnnualReturnSummary;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.SfGrid.WPF;
-using EvviTo.DBHandling;
 using EvviTo.API;
 using EvviTo.Core;
 using Newtonsoft.Json;
-using EvviTo.DBHandling.GoodsServicesTax;
 
 namespace EvviTo.Controls.GSTR
 {

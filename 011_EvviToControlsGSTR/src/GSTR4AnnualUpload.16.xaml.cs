@@ -4,13 +4,10 @@ using System.Windows.Controls;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
-using EvviTo.BusyIndicatorCustom;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.GSTR4Annual;
-using EvviTo.Core.GSTR4AnnSummary;
-using EvviTo.Core.GSTR4AnnualReturnSummary;
-using EvviTo.Core.Model;
+using static EvviTo.Core.GSTR4Annual;
+using static EvviTo.Core.GSTR4AnnualReturnSummary;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,9 +6,6 @@ using System.Timers;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Custom;
-using EvviTo.Util;
-using EvviTo.Util.Security;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,12 +8,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Controls.AlertPanel;
-using EvviTo.Controls.CustomWindows;
-using EvviTo.Controls.Resources.Class;
-using EvviTo.Controls.Validation;
 using EvviTo.Core;
-using EvviTo.Core.GSTR4Annual;
+using static EvviTo.Core.GSTR4Annual;
 
 namespace EvviTo.Controls.GSTR
 {

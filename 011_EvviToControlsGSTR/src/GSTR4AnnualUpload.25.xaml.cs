@@ -7,14 +7,10 @@ using Newtonsoft.Json;
         using System.Windows;
         using System.Windows.Controls;
         using System.Windows.Markup;
-        using EvviTo.API.CMP08;
-        using EvviTo.API.GSTR4Annual;
-        using EvviTo.Controls.Attachments;
-        using EvviTo.ControlsCommon.Common;
         using EvviTo.Core;
-        using EvviTo.Core.GSTR4Annual;
-        using EvviTo.Core.GSTR4AnnualReturnSummary;
-        using EvviTo.Core.SharedModel;
+        using static EvviTo.Core.GSTR4Annual;
+        using static EvviTo.Core.GSTR4AnnualReturnSummary;
+        using static EvviTo.Core.SharedModel;
 
 
         namespace EvviTo.Controls.GSTR

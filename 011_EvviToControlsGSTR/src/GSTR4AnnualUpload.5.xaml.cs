@@ -6,8 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.GSTR4Annual;
+using static EvviTo.Core.GSTR4Annual;
 
 using EvviTo.Controls.Common;
 using B2burInvoices = EvviTo.Core.GSTR4Annual.B2burInvoices;

@@ -14,7 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Helpers;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;

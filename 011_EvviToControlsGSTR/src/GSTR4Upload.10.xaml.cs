@@ -11,7 +11,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
 using System.Data;
-using ELogger;
 using Syncfusion.UI.Xaml.Grid.Converter;
 
 namespace EvviTo.Controls.GSTR

@@ -11,7 +11,6 @@ namespace EvviTo.Controls.GSTR
 	using System.Windows;
 	using System.Windows.Controls;
 	using EvviTo.Core;
-	using EvviTo.Utility;
 	using Newtonsoft.Json;
 	using System.Data;
     using GenerateUDIN;

@@ -17,7 +17,6 @@ using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools;
 using Syncfusion.Windows.Tools.Controls;
-using static EvviTo.Core.Constants;
 
 namespace EvviTo.Controls.GSTR
 {

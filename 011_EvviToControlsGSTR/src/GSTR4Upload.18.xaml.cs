@@ -4,15 +4,13 @@ using System.Linq;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.Core.Gstr4;
+using static EvviTo.Core.Gstr4;
 using EvviTo.JsonModels;
-using EvviTo.Utility;
 using System.Windows.Media;
 using Gstr4Json = EvviTo.JsonModels.Gstr4Json;
 using Syncfusion.XlsIO;
 using Syncfusion.Data;
 using System.Windows.Forms;
-using EvviTo.Controls.Common.Popup;
 using System.Windows;
 
 

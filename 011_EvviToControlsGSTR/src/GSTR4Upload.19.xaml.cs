@@ -1,4 +1,3 @@
-using GstHelperCode;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,7 +16,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System.Data;
 using EvviTo.Core;
-using EvviTo.ExportImport;
 
 namespace EvviTo.Controls.GSTR
 {

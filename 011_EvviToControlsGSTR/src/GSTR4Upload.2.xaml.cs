@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,32 +1,19 @@
-using dal;
 using System;
 using System.Linq;
 using System.Net.Http;
 using System.Windows;
-using EvviTo.Core.SharedModel;
-using EvviTo.Resources;
-using LOGIC = EvviTo.Controls.Common.Logic;
+using static EvviTo.Core.SharedModel;
 using Constants = EvviTo.Controls.Common.Constants;
 using EvviTo.Controls.Common;
 using Syncfusion.Windows.Controls;
-using dal.TableModels;
-using EvviTo.API.Response;
 using Syncfusion.UI.Xaml.Grid;
 using Newtonsoft.Json.Linq;
-using static EvviTo.API.APIConstants;
-using GSTR2ExcelUtility;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using EvviTo.Core.Models.DataModels;
-using EvviTo.API.Request;
-using static EvviTo.Controls.Common.Logic;
-using static EvviTo.Controls.Common.Constants;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Data;
-using Excel;
 using System.Data.OleDb;
 using EvviTo.API;
-using static GenerateUDIN.GenCRYPTFunc;
 using Syncfusion.GridExcelConverter;
 
 namespace EvviTo.Controls.GSTR

@@ -6,11 +6,9 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Microsoft.Win32;
-using EvviTo.Shortcuts;
 using Syncfusion.SfGrid.WPF;
 using Syncfusion.XlsIO;
 using EvviTo.Core;
-using EvviTo.Logger;
 using Syncfusion.Windows.Tools.Controls;
 
 using GenerateUDIN;

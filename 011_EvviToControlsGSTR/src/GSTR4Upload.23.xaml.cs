@@ -17,19 +17,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
-using EvviTo.ActionAPI;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR4;
-using EvviTo.Controls.Invoice;
 using EvviTo.Core;
-using EvviTo.GSTR2;
-using EvviTo.GSTR2B;
-using EvviTo.GSTR3;
-using EvviTo.HelperClasses;
-using EvviTo.HelperClasses.GSTR3B;
-using EvviTo.HelperClasses.Vms;
-using EvviTo.RESTAPIService;
-using EvviTo.Services;
 
 
 namespace EvviTo.Controls.GSTR

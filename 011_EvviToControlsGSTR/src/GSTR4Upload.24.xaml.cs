@@ -1,4 +1,3 @@
-using com.EvviTo.Loging;
 using Syncfusion.CompoundFile.XlsIO.Native;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using EvviTo.Core;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.Controls.GSTR.ViewModel;
 using System.Windows.Media;
 using Newtonsoft.Json;
 

@@ -10,10 +10,7 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using EvviTo.Controls.GSTR3B;
 using EvviTo.Core;
-using EvviTo.Core.Entity;
-using static EvviTo.Core.Models.ApiMessageResponse.GetReturnStatus;
 using Group = Syncfusion.Data.Group;
 using static EvviTo.Core.Gstr4;
 

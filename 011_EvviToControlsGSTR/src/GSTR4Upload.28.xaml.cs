@@ -13,10 +13,8 @@ using Syncfusion.XlsIO;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.AppLib;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.DAL;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.Controls.GUI;
 
 namespace EvviTo.Controls.GSTR
 {

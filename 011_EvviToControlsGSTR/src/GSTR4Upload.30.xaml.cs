@@ -13,20 +13,15 @@ using Syncfusion.Windows.Tools.Controls;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.RetService;
 using static EvviTo.Core.Gstr4;
 using static EvviTo.Core.Gstr2;
-using static EvviTo.Core.Gstr8;
 using System.Text.RegularExpressions;
 using System.Data;
 using Syncfusion.UI.Xaml.TreeGrid;
-using EvviTo.Services;
 using System.IO.Compression;
 using Newtonsoft.Json;
 using GenerateUDIN;
-using static EvviTo.Core.Gstr1B2C;
 using static EvviTo.Core.Gstr9;
-using EvviTo.Desktop;
 using Syncfusion.Windows.Shared;
 
 namespace EvviTo.Controls.GSTR

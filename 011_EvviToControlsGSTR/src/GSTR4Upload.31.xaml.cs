@@ -11,12 +11,7 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using EvviTo.Utility;
-using static EvviTo.AppSettings;
-using static EvviTo.Core.RestWebRequest;
-using static EvviTo.Core.SharedData;
-using static EvviTo.Core.SharedFunctions;
+using static EvviTo.Core.SharedModel;
 using GroupColumnDescription = Syncfusion.UI.Xaml.Grid.GroupColumnDescription;
 using MessageBox = System.Windows.MessageBox;
 

@@ -8,7 +8,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Utility;
  
 namespace EvviTo.Controls.GSTR
 {

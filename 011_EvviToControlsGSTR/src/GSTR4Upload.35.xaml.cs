@@ -9,13 +9,7 @@ namespace EvviTo.Controls.GSTR
     using System.Windows.Input;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.Windows.Tools.Controls;
-    using EvviTo.API.Objects;
     using API;
-    using Core.Common;
-    using Core.Globals;
-    using Core.Logger;
-    using GUControls.Common;
-    using LivePreview;
     using Newtonsoft.Json.Linq;
     using Properties;
 

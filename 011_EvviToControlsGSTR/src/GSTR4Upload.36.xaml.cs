@@ -7,14 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using EvviTo.API;
-using EvviTo.Controls.GSTR3B;
 using EvviTo.Core;
 using GenerateUDIN;
 using Microsoft.Win32;
-using EvviTo.JsonModels.Gstr4Json;
+using static EvviTo.JsonModels.Gstr4Json;
 using WFSaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using WFDialogResult = System.Windows.Forms.DialogResult;
-using static EvviTo.API.GSTNAPIManager;
 using System.Security.Cryptography;
 
 namespace EvviTo.Controls.GSTR

@@ -11,11 +11,11 @@ using Syncfusion.Windows.Shared;
 using Syncfusion.DocIO.DLS;
 using EvviTo.API;
 using GenerateUDIN;
-using EvviTo.Core.Gstr4;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr4;
+using static EvviTo.Core.Gstr1;
 using EvviTo.JsonModels;
 using Syncfusion.Data.Extensions;
-using EvviTo.JsonModels.Gstr4Json;
+using static EvviTo.JsonModels.Gstr4Json;
 
 using System.Runtime.CompilerServices;
 #pragma warning disable 1591

@@ -9,9 +9,8 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Gstr4Return.Gstr4Summary;
+using static EvviTo.Core.Gstr4Return.Gstr4Summary;
 using EvviTo.JsonModels;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.Helper;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,11 +6,8 @@ using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data.Extensions;
 using EvviTo.Core;
-using EvviTo.Inf.Core;
-using EvviTo.Inf.Core.Helpers;
 using EvviTo.Controls.Common;
 using System.Windows;
-using EvviTo.API.GST_API;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,14 +4,13 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr4;
-using EvviTo.Core.ReturnStatusModel;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr4;
+using static EvviTo.Core.ReturnStatusModel;
+using static EvviTo.Core.SharedModel;
 using System.Collections.ObjectModel;
-using EvviTo.Controls.API;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr4Return.Gstr4Summary;
+using static EvviTo.Core.Gstr4Return.Gstr4Summary;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -19,7 +19,7 @@ using System.Windows.Media;
 
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.JsonModels;

@@ -16,13 +16,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using EvviTo.API.GSP.Offline.OfflineController;
-using EvviTo.API.Models.Gstr6.GetGstr6;
-using EvviTo.Controls.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Windows;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

@@ -21,13 +21,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using EvviTo.API;
-using EvviTo.API.GSTR;
-using EvviTo.Controls.Common.GalreRenMessageBox;
 using EvviTo.Core;
-using EvviTo.Core.Api;
-using EvviTo.Core.SharedModel;
-using EvviTo.DB;
-using EvviTo.DB.DBModel;
+using static EvviTo.Core.SharedModel;
 #region GSTR-6 Upload
 namespace EvviTo.Controls.GSTR
 {

@@ -1,5 +1,4 @@
 using System.Data;
-using EvviTo.Common;
 using EvviTo.API;
 using Syncfusion.Windows.Shared;
 using System.Linq;
@@ -20,7 +19,6 @@ using System.Windows.Shell;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Windows.Media.TextFormatting;
 using Syncfusion.Data.Extensions;
-using EvviTo.Actions;
 using Syncfusion.UI.Xaml.TreeGrid;
 using Newtonsoft.Json;
 using Formatting = Newtonsoft.Json.Formatting;

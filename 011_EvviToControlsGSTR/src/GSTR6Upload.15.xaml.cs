@@ -18,7 +18,6 @@ using Syncfusion.Data.XmlSerializer;
 using System.IO.Compression;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.Core.DataModels;
 
 namespace EvviTo.Controls.GSTR {
     public partial class GSTR6Upload : ApiUCBase {

@@ -10,11 +10,9 @@ using Newtonsoft.Json;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Exceptions;
 using EvviTo.JsonModels;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using EvviTo.Controls.GSTR7MISC;
 using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR

@@ -5,12 +5,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.IO;
 using System.Windows.Forms;
-using EvviTo.Models;
-using EvviTo.BLL;
-using EvviTo.BLL.IBLL;
-using EvviTo.Controls.Ledger;
 using EvviTo.Controls;
-using EvviTo.Utility;
 using Syncfusion.Excel;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Controls.Grid;
@@ -29,17 +24,12 @@ using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.Pdf.Parsing;
 using Syncfusion.Windows.Forms.Tools;
-using EvviTo.Controls.Ledger.Support;
 using GenerateUDIN;
-using EvviTo.BLL.GSTR2AApiIntegration;
 using System.Data.SqlClient;
-using EvviTo.BLL.GSTR2AApiIntegration.GetAPICall;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using static EvviTo.Constants.GSTR2AApiConstants;
 using Syncfusion.Compression;
 using Syncfusion.Compression.Zip;
 using System.Security.Cryptography;
-using EvviTo.BLL.GSTR2AApiIntegration.APICall.GSTR2AAPICall;
 
 namespace EvviTo.Controls.GSTR
 {	

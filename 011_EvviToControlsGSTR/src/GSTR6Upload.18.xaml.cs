@@ -9,15 +9,11 @@ using EvviTo.API;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr6;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.Gstr6Json;
-using EvviTo.Common;
+using static EvviTo.JsonModels.Gstr6Json;
 using Syncfusion.XlsIO;
 using System.Net.NetworkInformation;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using EvviTo.Controls.RetReceipt;
-using GenerateUDINLibrary;
 using Syncfusion.Pdf;
-using EvviTo.Controls.Popups;
 using Microsoft.Win32;
 using System.Windows.Media.Effects;
 

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.API;
 using Syncfusion.XlsIO;
 using System.Collections.ObjectModel;

@@ -1,13 +1,8 @@
-using NLogger;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.API.Response;
-using EvviTo.Core.API.Response.B2B;
-using EvviTo.Core.CommonFunctions;
-using EvviTo.Core.Resource;
 using System;
 using System.Collections.Generic;
 using System.Data;

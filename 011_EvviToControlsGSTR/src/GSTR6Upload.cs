@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 
 namespace EvviTo.Controls.GSTR

@@ -12,7 +12,6 @@ using Syncfusion.UI.Xaml.Grid;
 using SHDocVw;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.UtilityPortalModel;
 
 namespace EvviTo.Controls.GSTR
 {

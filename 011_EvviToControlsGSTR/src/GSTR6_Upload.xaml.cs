@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
-using EvviTo.Core.GSTR1;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;

@@ -16,7 +16,6 @@ namespace EvviTo.Controls.GSTR
     using System.Windows.Markup;
     using Syncfusion.Windows.Tools.Controls;
     using Syncfusion.UI.Xaml.Grid;
-    using EvviTo.API.GSTR7;
     using EvviTo.Controls.Common;
     using EvviTo.Core;
 

@@ -6,9 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using EvviTo.Core;
-using EvviTo.Core.GSTR;
-using EvviTo.Core.GSTR7;
-using EvviTo.Core.GSTR7Return;
+using static EvviTo.Core.GSTR7;
+using static EvviTo.Core.GSTR7Return;
 using Path = System.IO.Path;
 
 namespace EvviTo.Controls.GSTR

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using EvviTo_Controls;
 using EvviTo.API;
 using EvviTo.Core;
 using ITCCashBalanceDetails = EvviTo.Core.GSTR7.ITCCashBalanceDetails;

@@ -16,7 +16,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.GSTR7;
+using static EvviTo.Core.GSTR7;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 using System.Threading.Tasks;

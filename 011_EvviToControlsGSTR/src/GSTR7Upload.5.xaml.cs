@@ -9,8 +9,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Controls.Notification;
 using Syncfusion.Windows.Shared;
-using EvviTo.API.UIServiceHandler;
-using EvviTo.API.UIServiceHandler.UploadService;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 #pragma warning disable CS0162

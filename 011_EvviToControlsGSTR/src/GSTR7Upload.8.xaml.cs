@@ -13,13 +13,10 @@ using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
-using EvviTo.Controls.GSTR.Popups;
 using EvviTo.Core;
-using EvviTo.Core.GSTR1;
-using EvviTo.Core.GSTR7;
+using static EvviTo.Core.GSTR7;
 using EvviTo.JsonModels;
 using Syncfusion.XlsIO;
-using EvviTo.Controls.Common.Popups;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Timers;
 

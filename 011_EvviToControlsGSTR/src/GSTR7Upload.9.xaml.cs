@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using System.Data.Entity;
 using System.IO;
 using System.Dynamic;
-using static EvviTo.Controls.APIConstants;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -14,11 +14,8 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using EvviTo.Controls.CommonUtility;
-using EvviTo.Controls.Masters;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using static EvviTo.API.Enums;
 using Excel = Syncfusion.XlsIO;
 
 namespace EvviTo.Controls.GSTR

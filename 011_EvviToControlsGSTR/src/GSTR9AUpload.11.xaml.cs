@@ -1,16 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Utility;
-using EvviTo.Models;
-using EvviTo.BLL;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.TreeGrid;
-using EvviTo.UploadService;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
-using EvviTo.Controls.Common.Popup;
-using EvviTo.Controls.Common.Reports;
 using Syncfusion.Windows.Controls.Input;
 
 namespace EvviTo.Controls.GSTR

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.GSTRAPI;
 using EvviTo.Core;
 
 namespace EvviTo.Controls.GSTR

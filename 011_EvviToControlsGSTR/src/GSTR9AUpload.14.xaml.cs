@@ -7,15 +7,9 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.SupportModels;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.GSTR9A;
-using EvviTo.Shared;
-using EvviTo.Shared.Tools;
-using EvviTo.Core.HsnSac;
 using EvviTo.Controls.Properties;
 using System.Windows.Resources;
-using EvviTo.Core.Xlsx;
 using Syncfusion.XlsIO;
 using EvviTo.Controls.Common;
 

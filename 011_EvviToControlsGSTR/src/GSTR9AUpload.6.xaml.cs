@@ -3,15 +3,13 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gst;
 using EvviTo.API;
 using System.Windows.Threading;
-using EvviTo.Core.Gstr;
 using Newtonsoft.Json.Linq;
 using System.Dynamic;
 using Newtonsoft.Json;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.Gstr9A;
+using static EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr9A;
 
 namespace EvviTo.Controls.GSTR
 {

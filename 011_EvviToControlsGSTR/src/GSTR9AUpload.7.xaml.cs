@@ -6,21 +6,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using GalreRen.Utility.Logging;
 using System.Xml.Xsl;
 using System.Windows.Forms;
 using Syncfusion.XlsIO;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr9A;
+using static EvviTo.Core.Gstr9A;
 using EvviTo.Controls.Common;
 using System.Windows.Media.Animation;
-using EvviTo.API.Model.Gstr9A;
-using EvviTo.API.MasterService.RequestModel;
-using EvviTo.Core.GSTR2A;
-using EvviTo.API.Helper;
-using EvviTo.API.Model.Common;
 using Syncfusion.SfGridConverter;
-using EvviTo.API.Model.BaseService;
 #endregion
 namespace EvviTo.Controls.GSTR
 {

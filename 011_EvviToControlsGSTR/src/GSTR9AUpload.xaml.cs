@@ -14,7 +14,6 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Generic;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -11,10 +11,9 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.GSTR9CJson.GSTR9CData;
-using static EvviTo.Controls.Common.Shared;
+using static EvviTo.JsonModels.GSTR9CJson.GSTR9CData;
 
 namespace EvviTo.Controls.GSTR
 {

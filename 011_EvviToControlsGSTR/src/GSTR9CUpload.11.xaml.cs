@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.DocIO.DLS;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
+using static EvviTo.Core.Gstr9C;
 
 namespace EvviTo.Controls.GSTR
 {

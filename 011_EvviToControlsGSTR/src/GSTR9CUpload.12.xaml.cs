@@ -3,13 +3,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using EvviTo.Core.NIC;
-using EvviTo.Core.Gstr9C;
-using EvviTo.Core.API;
-using EvviTo.Core.SharedModel;
-using EvviTo.Core.SalesRegister;
+using static EvviTo.Core.Gstr9C;
+using static EvviTo.Core.SharedModel;
 using Newtonsoft.Json;
-using EvviTo.Core.GSTR;
 using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
 

@@ -20,7 +20,7 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr9C;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

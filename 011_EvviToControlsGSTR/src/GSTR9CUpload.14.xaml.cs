@@ -1,4 +1,3 @@
-using CommonControlsLib;
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -18,9 +17,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
-using EvviTo.Core.SharedModel;
-using EvviTo.Models.GstR9;
+using static EvviTo.Core.Gstr9C;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.API;
 using Newtonsoft.Json;
 

@@ -8,9 +8,8 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
-using EvviTo.Core.Gstr9C;
-using EvviTo.Utility;
+using static EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9C;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -9,7 +9,7 @@ using System.IO;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
+using static EvviTo.Core.Gstr9C;
 using EvviTo.JsonModels;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
@@ -18,7 +18,6 @@ using Syncfusion.Pdf;
 using System.Windows.Media;
 using System.Timers;
 using System.Collections.ObjectModel;
-using EvviTo.Controls.Generic;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,9 +16,6 @@ using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO;
 using Syncfusion.DocToPDFConverter;
 using EvviTo.API;
-using EvviTo.Core.GSTR;
-using static EvviTo.Core.UsefulEnumeration;
-using static EvviTo.Core.UtilityFunctions;
 using System.Timers;
 
 

@@ -11,15 +11,10 @@ using System.Windows;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using System.Windows.Controls;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using EvviTo.API;
-using static EvviTo.API.Shared;
-using static EvviTo.Core.StateList;
-using static EvviTo.Core.PW;
-using static EvviTo.Controls.Common.PW;
-using EvviTo.API.Core;
 using Syncfusion.Windows.Tools.Controls;
 
 namespace EvviTo.Controls.GSTR

@@ -17,15 +17,13 @@ using Newtonsoft.Json.Converters;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid.Converter;
 
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using EvviTo.API;
-using EvviTo.API.Gstr1;
 using System.Windows.Media.Animation;
 
 using EvviTo.Controls;
 using Syncfusion.Data;
-using EvviTo.Core.CGSTRules;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 using EvviTo.Controls.Common;
 using Syncfusion.DocIO.DLS;
 using System.Windows.Forms;

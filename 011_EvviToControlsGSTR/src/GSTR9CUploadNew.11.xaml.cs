@@ -11,8 +11,8 @@ using System.Windows.Documents;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr9C;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,12 +10,11 @@ using System.IO.Compression;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Api.Controllers.GSTR9;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr9C;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,7 +10,6 @@ using EvviTo.Core;
 using EvviTo.Controls.Common;
 using System.Timers;
 using System.Windows;
-using EvviTo.Utility;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;

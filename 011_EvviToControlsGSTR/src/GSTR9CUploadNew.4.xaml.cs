@@ -22,8 +22,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
-using EvviTo.API.GSTR3B;
-using EvviTo.API.GSTR9;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;

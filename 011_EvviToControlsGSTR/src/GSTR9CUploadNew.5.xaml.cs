@@ -13,11 +13,8 @@ using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.ENums;
-using EvviTo.Core.Gstr3B;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 using static EvviTo.Core.Gstr9C;
-using static EvviTo.Core.TaxPayer;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -13,10 +13,8 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.ITC;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
-using static EvviTo.Controls.Common.CommonHelper;
+using static EvviTo.Core.Gstr9C;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

@@ -4,14 +4,11 @@ using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using EvviTo.API;
-using EvviTo.Controls.Authentication;
 using EvviTo.Core;
-using EvviTo.Core.GSTR9;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.GSTR9.GSTR9.ChargePaidInRespectOfDemand;
 using EvviTo.Core.Gstr9.DbsAndConversion;
 using EvviTo.Core.Gstr9.Table11DetailsOfTaxAndOtherAmountPaidWrtSupplies;
 

@@ -8,7 +8,6 @@ using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 
-using EvviTo.Controls.Sales;
 using EvviTo.API;
 using EvviTo.Core;
 using Syncfusion.XlsIO.Parser.Biff_Records;
@@ -22,8 +21,7 @@ using System.Diagnostics;
 using Syncfusion.XlsIO.Implementation.Security;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Newtonsoft.Json;
-using EvviTo.Core.Gstr3B;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 
 namespace EvviTo.Controls.GSTR

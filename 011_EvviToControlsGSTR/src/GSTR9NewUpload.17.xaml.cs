@@ -13,13 +13,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Controls.Common.UserControls;
 using EvviTo.Core;
-using EvviTo.Core.Gst2;
-using EvviTo.Core.Gstr3B;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
-using TEN.EXCELtoJSON;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -5,18 +5,8 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.Download;
-using EvviTo.API.Login;
-using EvviTo.API.Upload;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.OneGST_Ledgers;
-using EvviTo.Controls.OneGST_Reports;
-using EvviTo.Controls.OneGST_Settings;
-using EvviTo.Controls.Reports;
-using EvviTo.Controls.Validations;
-using EvviTo.Controls.Validators;
 using EvviTo.Core;
-using EvviTo.Logger;
 
 namespace EvviTo.Controls.GSTR
 {

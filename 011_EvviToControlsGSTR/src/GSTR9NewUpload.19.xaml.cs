@@ -9,11 +9,11 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using EvviTo.Core;
 using EvviTo.Controls;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using Forms = System.Windows.Forms;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,8 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Global;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using String = System.String;
 
 namespace EvviTo.Controls.GSTR

@@ -13,9 +13,6 @@ using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Data.DBOperations;
-using static EvviTo.Core.AppHelper;
-using static EvviTo.Core.CommonAPIMethods;
 
 namespace EvviTo.Controls.GSTR
 {

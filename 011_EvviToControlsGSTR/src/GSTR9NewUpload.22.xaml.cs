@@ -1,10 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using EvviTo.API;
-using EvviTo.Controls.ComboBox;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -11,7 +11,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

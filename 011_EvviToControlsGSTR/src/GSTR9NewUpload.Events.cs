@@ -2,12 +2,10 @@ using System;
 using System.Dynamic;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.Services;
 using System.Data.Entity;
-using EvviTo.API.Models;
 using System.Linq;
 using System.Windows.Media.Animation;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

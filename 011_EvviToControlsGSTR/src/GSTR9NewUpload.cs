@@ -13,7 +13,7 @@ using System.Data;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

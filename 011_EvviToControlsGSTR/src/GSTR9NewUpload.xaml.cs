@@ -16,16 +16,13 @@ using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Data.Entity.Core.Objects;
 using EvviTo.API;
-using EvviTo.Core.ViewModel;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Controls;
 using EvviTo.Controls.Common;
 using Newtonsoft.Json;
-using EvviTo.Core.BusinessLogic;
 using Newtonsoft.Json.Linq;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
-using EvviTo.CompileQueries;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,12 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using EvviTo.Api;
-using EvviTo.Api.Gstr9;
-using EvviTo.Controls.Core.Helpers;
-using EvviTo.Controls.Core.GalreRenAPI;
-using EvviTo.Controls.Helpers;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,30 +1,16 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using EvviTo.Core;
 using System.Data.SqlClient;
 using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.MiscellaneousFunction;
 using Syncfusion.Windows.Controls.Input;
-using EvviTo.ApiBase;
-using EvviTo.ApiHelpers;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GstMaster;
-using EvviTo.Controls.GstReport;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.ImportFromGST;
-using Context = EvviTo.API.Context;
-using EvviTo.Controls.Transaction;
-using EvviTo.Core.Gstr3B;
-using EvviTo.Controls.Settings;
 using Syncfusion.UI.Xaml.Grid;
-using static EvviTo.NSE.NSDL.NsdlResponse.NSDLResponse;
-using EvviTo.Core.Gstr2a;
-using EvviTo.Core.Returns.GSTR2A;
 using System.Drawing.Printing;
-using static EvviTo.Controls.Common.FailedRecordList;
 
 
 namespace EvviTo.Controls.GSTR

@@ -4,18 +4,10 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.Authentication;
-using EvviTo.API.GSTR;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr9;
-using EvviTo.Core.Helpers;
-using EvviTo.CustomExceptions;
-using EvviTo.Data;
-using EvviTo.Desktop.MVVM.ReferenceData.Helpers;
-using EvviTo.Desktop.MVVM.ReferenceData.ViewModels;
-using EvviTo.Resource.Logging;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -19,26 +19,11 @@ using System.Data.Entity;
 using Newtonsoft.Json.Linq;
 using EvviTo.API;
 using API = EvviTo.API;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
-using EvviTo.API.Models.Response.Authentication;
 using EvviTo.Core;
-using EvviTo.API.Models.Response.GSTR9;
-using EvviTo.API.Models.Request.Authentication;
-using EvviTo.API.ResponseHandler;
-using EvviTo.API.Authentication;
-using EvviTo.API.Models.Request.Common;
-using EvviTo.API.Models.Response.Common;
-using EvviTo.Controls.GSTR.GstReport;
-using EvviTo.API.Constants;
-using EvviTo.Core.GRules;
-using EvviTo.Core.Gstr9Excel;
-using EvviTo.API.Models.Request.Gstr1;
-using EvviTo.API.Models.Common;
-using EvviTo.Controls.GSTR.GstOther;
 using GenerateUDIN;
 using Syncfusion.UI.Xaml.Grid.Helpers;
-using EvviTo.Core.GRules.Tables8_14;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -13,9 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using EvviTo.Api;
-using EvviTo.Controls.Common.Helpers;
-using EvviTo.Controls.Common.Validators;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
 

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Resources;
 using EvviTo.Core;
-using EvviTo.Core.ComplexType;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Parsing;
 using System.Timers;

@@ -10,11 +10,7 @@ using System.ComponentModel;
 
 
 using EvviTo.API;
-using EvviTo.GSP.GSTR1;
-using EvviTo.Controls.Converter;
 using EvviTo.Core;
-using static EvviTo.Core.ErrorCodeOutcome;
-using static EvviTo.Core.Preferences;
 
 
 using static EvviTo.Controls.Shared;
@@ -22,11 +18,7 @@ using static EvviTo.Controls.Shared;
 
 using GSTR = EvviTo.GSP.GSTR2A;
 using System.Diagnostics;
-using EvviTo.Core.Gstr9;
-using EvviTo.GSP.GSTR9;
-using EvviTo.GSP.GSTR3B;
-using EvviTo.Controls.GSTN;
-using EvviTo.Progress;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using EvviTo.API;
 using Microsoft.Win32;
 using Syncfusion.XlsIO;
@@ -14,7 +14,7 @@ using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
 using System.Data.Entity;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

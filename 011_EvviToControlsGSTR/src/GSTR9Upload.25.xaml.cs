@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using EvviTo.API.Request;
-using EvviTo.API.Response;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 

@@ -7,8 +7,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Controls;
 using EvviTo.Core;
 using EvviTo.API;
-using EvviTo.Controls.Vendors;
-using EvviTo.Enums;
 
 namespace EvviTo.Controls.GSTR
 {

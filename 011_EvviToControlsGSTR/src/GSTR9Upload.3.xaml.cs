@@ -10,24 +10,15 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Net.NetworkInformation;
 using Syncfusion.XlsIO;
-using EntityFramework.BulkInsert.Extensions;
 
-using NotificationServicesLib;
 using EvviTo;
-using EvviTo.Model;
 using EvviTo.Controls;
-using EvviTo.Properties;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Controls.GSTR;
 using System.Windows.Threading;
 using EvviTo.API;
 using System.Net.Http;
-using EvviTo.API.Model;
-using EvviTo.API.gstr2b;
-using EvviTo.API.gstr2;
-using static EvviTo.API.I18N;
 using System.Security.Cryptography;
-using static EvviTo.SqlCommands;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -9,19 +9,12 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using EvviTo.API;
-using EvviTo.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
-using EvviTo.Core.MasterData;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr9;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
-using EvviTo.Model;
-using EvviTo.Model.ExcelLibrary.SpreadSheet;
-using EvviTo.Notification;
 using static EvviTo.API.GSTR9API;
-using static EvviTo.Core.Tools.SharedMethods;
-using static EvviTo.Model.ExcelLibrary.SpreadSheet.ExcelSpreadSheetExtension;
 
 namespace EvviTo.Controls.GSTR
 {

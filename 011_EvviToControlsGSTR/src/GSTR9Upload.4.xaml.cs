@@ -9,7 +9,7 @@ using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr9;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,7 +6,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Newtonsoft.Json;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Desktop;
 
 using EvviTo.JsonModels;
 

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using System.Reflection;
 using Syncfusion.Data.Extensions;
 using System.Windows.Controls;

@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Interface;
 using DataTable = System.Data.DataTable;
 
 namespace EvviTo.Controls.GSTR

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using Syncfusion.UI.Xaml.Grid;
 
 namespace EvviTo.Controls.GSTR

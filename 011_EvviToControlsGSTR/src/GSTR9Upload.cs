@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Util;
 
 namespace EvviTo.Controls.GSTR
 {

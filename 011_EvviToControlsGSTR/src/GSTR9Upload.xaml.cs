@@ -1,13 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.BAL;
-using EvviTo.BAL.Model;
-using EvviTo.BusinessEntity.Model;
 using System.Data.Entity;
-using EvviTo.Controls.Common.GSTNAPIControl;
-using EvviTo.Common;
-using EvviTo.Common.Interface;
 using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Shared;
 using EvviTo.Controls.Common;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using EvviTo.API;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.GSTR;

@@ -11,23 +11,16 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Electronic_Invoice.Model;
-using EvviTo.Constant;
-using EvviTo.Controls.Common.New_Common_Classes;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.SharedModel;
-using EvviTo.Shared;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.Windows.Controls;
 using WorksheetImpl = Syncfusion.XlsIO.Implementation.WorksheetImpl;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
-using EvviTo.CurrentProcess;
 using EvviTo.Controls.Common;
-using EvviTo.Entity.R1Periodical;
 using Newtonsoft.Json.Linq;
 using Syncfusion.XlsIO.Implementation.Security;
-using EvviTo.Controls.UC_Popup;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -5,14 +5,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Common;
-using EvviTo.Common.DataModels;
-using EvviTo.Common.UserInterface;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
-using EvviTo.Entities;
-using EvviTo.Generators;
-using EvviTo.Resx;
+using static EvviTo.Core.Gstr9;
 
 #endregion
 

@@ -18,7 +18,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,20 +6,16 @@ using System.Windows.Controls;
 using System.Data.Entity;
 using System.Threading.Tasks;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR1;
-using EvviTo.DataBindings;
+using static EvviTo.Controls.GSTR1;
 
 using EvviTo.Core;
-using EvviTo.Core.GSTR1;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.Miscellaneous;
+using static EvviTo.Core.Gstr2;
 
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Grid_Excel = Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions;
 using Excel_Grid = Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions;
-using EvviTo.Core.Account;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,8 +10,7 @@ using System.Windows.Input;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Logger;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {

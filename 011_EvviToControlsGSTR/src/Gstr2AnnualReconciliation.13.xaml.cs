@@ -9,19 +9,13 @@ using System.Data;
 using System.Data.Entity;
 using System.IO;
 using System.Linq;
-using EvviTo.API.ASPCore;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Converter;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.Gstr2a;
+using static EvviTo.Core.Gstr2;
 using System.Threading.Tasks;
-using EvviTo.Services;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows;
-using EvviTo.API.Utils;
-using EvviTo.Controls.GeneralMaster;
 
 namespace EvviTo.Controls.GSTR
 {

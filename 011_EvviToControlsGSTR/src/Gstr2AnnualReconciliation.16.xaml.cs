@@ -3,16 +3,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Api;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Property;
-using EvviTo.Controls.Property.DockableHelper;
 using EvviTo.Core;
-using EvviTo.GSTR2.AnnualReconcialiation;
-using EvviTo.GSTR2HsnSummary.Data;
-using static EvviTo.Core.GlobalMembers;
-using static EvviTo.Core.clsPublicMembers;
-using static EvviTo.Core.SharedModule;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -9,16 +9,10 @@ using System.Windows.Controls.Primitives;
 using Microsoft.SqlServer.Server;
 using Syncfusion.Data;
 using Syncfusion.XlsIO;
-using DbAccess;
-using EvviToHelperCore;
-using static EvviTo.Controls.TempData;
 using Syncfusion.UI.Xaml.Grid;
-using EvviToHelper;
-using GenerateUDIN.Services;
 using System.Windows.Threading;
 using Syncfusion.Data.Extensions;
 using Newtonsoft.Json;
-using static GalreRen.Controls.Common.GalreRen;
 
 namespace EvviTo.Controls.GSTR
 {

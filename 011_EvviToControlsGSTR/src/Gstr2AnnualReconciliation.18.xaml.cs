@@ -1,18 +1,12 @@
 namespace EvviTo.Controls.GSTR
 {
     using Controls.Common;
-    using API.Controllers.GSTR2;
     using Core;
-    using Dto.GSTR2;
-    using Dto.General;
     using System;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using EvviTo.Utility;
     using Syncfusion.UI.Xaml.Grid;
-    using TaxPayer = EvviTo.API.Controllers.GSTR2.TaxPayersController;
-    using static EvviTo.Controls.GSTR.Common.Gstr2Common;
 
     /// <summary>
     /// Interaction logic for Gstr2AnnualReconciliation.xaml

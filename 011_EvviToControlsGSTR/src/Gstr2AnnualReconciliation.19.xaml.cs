@@ -10,23 +10,19 @@ using System.Windows.Forms;
 using System.Windows.Media;
 
 using System.Data.Entity;
-using EvviTo.Core.Model;
-using TheEvviTo;
 using B2BInvoiceKey = System.Tuple<string, string, System.DateTime?, double?, string, string>;
 using CdnNoteKey = System.Tuple<string, string, System.DateTime?, string, string, string, System.DateTime?, string, double?>;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 using Syncfusion.Data;
 using System.Globalization;
 using Syncfusion.XlsIO.Parser.Biff_Records;
 using Syncfusion.XlsIO.Implementation;
 using Microsoft.Win32;
 using System.Windows.Markup;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using System.Security.Policy;
 using Application = System.Windows.Application;
-using static TheEvviTo.Shared;
-using static TheEvviTo.Initialisation;
 
 namespace EvviTo.Controls.GSTR
 {

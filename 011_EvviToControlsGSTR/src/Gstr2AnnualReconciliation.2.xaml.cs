@@ -7,11 +7,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using EvviTo.API.Gstr2.Controller;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using Action = EvviTo.Core.Action;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {

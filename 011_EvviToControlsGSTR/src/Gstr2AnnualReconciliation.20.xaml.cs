@@ -10,7 +10,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
 using System.Threading.Tasks;
@@ -20,10 +20,8 @@ using System.Windows.Controls.Primitives;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.RibbonControls;
 using Syncfusion.Windows.Controls.Notification;
-using EvviTo.Controls.Common.GSTR2;
 using Syncfusion.UI.Xaml.Grid.ScrollAxis;
 using GenerateUDIN;
-using EvviTo.Controls.Common.Converter;
 using Syncfusion.XlsIO;
 
 namespace EvviTo.Controls.GSTR

@@ -1,6 +1,6 @@
 using System;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {

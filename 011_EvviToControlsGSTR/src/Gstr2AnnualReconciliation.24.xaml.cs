@@ -3,14 +3,9 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Models;
-using EvviTo.Control;
-using EvviTo.Control.Common;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.Gstr3B;
-using EvviTo.Utility;
+using static EvviTo.Core.Gstr2;
 
 
 namespace EvviTo.Controls.GSTR

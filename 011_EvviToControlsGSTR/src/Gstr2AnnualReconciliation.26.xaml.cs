@@ -2,8 +2,6 @@ using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo. Controls;
 using EvviTo. Controls.Common;
-using EvviTo. Models.Gstr2;
-using EvviTo. Utility;
 using EvviTo.Controls.GSTR;
 using System.Windows;
 

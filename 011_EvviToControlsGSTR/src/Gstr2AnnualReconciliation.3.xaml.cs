@@ -28,15 +28,12 @@ using Syncfusion.XlsIO;
 using WinLoc = System.Windows;
 
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Misc = EvviTo.Controls.Common.Miscellaneous;
-using EvviTo.Controls.Common.CommonValidation;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 #endregion Syncfusion
 
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.Settings;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr2;
 using GenerateUDIN;
 
 #endregion Namespaces

@@ -14,9 +14,7 @@ using System.Windows;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using static EvviTo.Core.Enums;
-using static EvviTo.API.APIConstants;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {

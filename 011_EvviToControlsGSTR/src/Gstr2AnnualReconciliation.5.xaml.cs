@@ -6,28 +6,17 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using EvviTo.Api;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.TransactionController.Buyer;
-using EvviTo.Controls.TransactionController.Buyer.Linking;
-using EvviTo.Controls.TransactionController.Buyer.Service;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.Invoice;
+using static EvviTo.Core.Gstr2;
 
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 
-using EvviTo.Controls.UserProfile;
 
-using EvviTo.Core.Common;
-using EvviTo.Api.GeneralController;
-using EvviTo.Controls.GstConfiguration;
-using EvviTo.Api.GstMasterController;
 
 using Newtonsoft.Json;
-using GenerateUDIN.SaveApi;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using Newtonsoft.Json.Converters;

@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr2;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

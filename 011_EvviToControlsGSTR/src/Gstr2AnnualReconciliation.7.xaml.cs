@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

@@ -11,8 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Data;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
-using EvviTo.Core.Extensions;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 using EvviTo.Core.Gstr2.Extensions;
 namespace EvviTo.Controls.GSTR
 {

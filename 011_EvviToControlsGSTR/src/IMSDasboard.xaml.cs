@@ -1,10 +1,7 @@
 #region Usings
 using Syncfusion.Windows.Shared;
-using EvviTo.API.GSTR;
 using EvviTo.Core;
-using EvviTo.Core.Interface;
-using EvviTo.Core.IMSModel;
-using EvviTo.Core.State;
+using static EvviTo.Core.IMSModel;
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;

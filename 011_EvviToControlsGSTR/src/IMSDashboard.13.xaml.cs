@@ -4,12 +4,8 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.ScrollAxis;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Common;
-using EvviTo.Controls.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Models.API;
-using EvviTo.Core.Models.GSTR;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,20 +1,16 @@
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Helpers;
-using EvviTo.ApiIntegration.DataContracts;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.DataService;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Data;
 using Syncfusion.XlsIO;
-using EvviTo.ApiIntegration.DataContracts.GSTR2AResponse;
-using EvviTo.ApiIntegration.GSTR2A;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,7 +3,6 @@ namespace EvviTo.Controls.GSTR {
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
-    using EvviTo.Utility;
     using EvviTo.Core;
     using System.Collections.ObjectModel;
     using Syncfusion.UI.Xaml.Grid;

@@ -13,12 +13,9 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.IMSModel;
-using EvviTo.GenerateJson;
-using EvviTo.GenerateJson.IMS;
+using static EvviTo.Core.IMSModel;
 using EvviTo.JsonModels;
 using Syncfusion.UI.Xaml.Grid.GridValidation;
-using EvviTo.Controls.Utility;
 using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using EvviTo.Core;
-using EvviTo.Tool;
 using System.IO;
 using EvviTo.API;
 using EvviTo.JsonModels;

@@ -8,8 +8,6 @@ using System.Windows.Controls;
 using Newtonsoft.Json;
 using EvviTo.API;
 using EvviTo.Controls.GSTR.Tools;
-using EvviTo.Controls.UC;
-using EvviTo.Controls.UC.Common;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 

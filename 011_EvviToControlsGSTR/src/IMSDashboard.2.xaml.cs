@@ -4,11 +4,7 @@ using System.Linq;
 using System.Windows.Controls;
 using EvviTo.Core;
 using System.Windows;
-using EvviTo.Controls.GSTR.GSTR1.B2B;
-using EvviTo.Controls.Notification;
-using EvviTo.Controls.GSTR.GSTR1;
 using static EvviTo.Core.IMSModel;
-using EvviTo.Controls.GSTR.Views;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -7,7 +7,7 @@ using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.IMSModel;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.IMSModel;
+using static EvviTo.Core.IMSModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

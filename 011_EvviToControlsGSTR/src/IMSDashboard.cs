@@ -1,8 +1,3 @@
-using dal.Models;
-using GenerateUDIN.Getters;
-using GenerateUDIN.Models;
-using GenerateUDIN.View;
-using GSTR3B;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Syncfusion.DocToPDFConverter;

@@ -12,15 +12,8 @@ using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR.IMS;
 using EvviTo.Core;
-using EvviTo.Core.IMSModelJson;
-using EvviTo.Core.IMSModelJson.AllOtherItc;
-using EvviTo.Core.IMSModelJson.Impg;
-using EvviTo.Core.IMSModelJson.InvForInward.ISD;
-using EvviTo.Core.IMSModelJson.Gstr2B;
-using EvviTo.Core.ViewModels;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {

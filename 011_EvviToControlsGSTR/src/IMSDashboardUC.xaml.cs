@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Model;
 using static EvviTo.Core.IMSModel;
 
 namespace EvviTo.Controls.GSTR

@@ -7,7 +7,6 @@ using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,10 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using EvviTo.Controls.Datagrid;
-using EvviTo.Controls.Validation;
 using EvviTo.Core;
-using EvviTo.GSTR.GSTR3B.Helper;
 
 namespace EvviTo.Controls.GSTR
 {

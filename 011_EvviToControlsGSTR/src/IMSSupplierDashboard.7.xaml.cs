@@ -17,7 +17,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using static EvviTo.Core.GSTR2Validate;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,10 +10,7 @@ using System.Windows.Threading;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using static EvviTo.Core.CA2CAModel;
-using static EvviTo.Core.GSTR1Model;
 using static EvviTo.Core.IMSSUPModel;
-using static EvviTo.Core.OfflineJSONZip;
 using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR

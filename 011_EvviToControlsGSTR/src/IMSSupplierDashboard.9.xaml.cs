@@ -8,22 +8,14 @@ using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using EvviTo.API.User;
 using EvviTo.Core;
-using EvviTo.Core.IMSSUPModel;
-using EvviTo.Core.SharedModel;
-using EvviTo.Core.VersionControl.Model;
-using EvviTo.Licences;
-using EvviTo.LiveData.Util;
-using EvviTo.util;
+using static EvviTo.Core.IMSSUPModel;
+using static EvviTo.Core.SharedModel;
 using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
-using EvviTo.Controls.Common.Common;
-using EvviTo.WinUIAlert.WPF;
-using EvviTo.Core.Skelton.Model;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -11,13 +11,9 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.IMSSUPModel;
-using EvviTo.Core.Models;
-using EvviTo.Core.Models.Common;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.IMSSUPModel;
+using static EvviTo.Core.SharedModel;
 using System.Threading.Tasks;
-using EvviTo.Controls.Common.CustomControls;
-using static EvviTo.Controls.Common.Helpers.ReportSharedHelper;
 
 namespace EvviTo.Controls.GSTR
 {

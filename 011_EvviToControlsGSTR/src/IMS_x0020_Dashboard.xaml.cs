@@ -12,18 +12,14 @@ using EvviTo.API;
 using Syncfusion.SfGridConverter;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json;
-using EvviTo.CommonOperations;
-using EvviTo.CommonOperations.GSTR;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Controls.Input;
 using System.Windows.Threading;
 using System.Data.SqlClient;
 using Microsoft.Win32;
-using EvviTo.SupportingClasses;
-using EvviTo.JsonModels.Utilities;
 using System.Net.NetworkInformation;
-using EvviTo.Core.IMSModel;
+using static EvviTo.Core.IMSModel;
 using Group = Syncfusion.Data.Group;
 
 namespace EvviTo.Controls.GSTR

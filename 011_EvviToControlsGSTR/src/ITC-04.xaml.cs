@@ -11,7 +11,6 @@ namespace EvviTo.Controls.GSTR
     using System.Windows.Interop;
 
     using Newtonsoft.Json;
-    using Presentation;
 
     using Syncfusion.Pdf;
     using Syncfusion.Windows.Shared;
@@ -20,7 +19,6 @@ namespace EvviTo.Controls.GSTR
     using Microsoft.Win32;
 
     using EvviTo.API;
-    using TaxpayerModel = EvviTo.Core.TaxpayerModel;
     using EvviTo.Controls.Common;
 
     #endregion

@@ -24,12 +24,8 @@ using System.Xml.Serialization;
 using System.Xml.Xsl;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Controls.B2CControls;
-using EvviTo.Controls.GSTR3B;
-using EvviTo.Controls.Settings;
-using EvviTo.Controls.Tools;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

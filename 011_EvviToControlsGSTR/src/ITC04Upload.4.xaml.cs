@@ -14,7 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Itc04;
+using static EvviTo.Core.Itc04;
 using EvviTo.JsonModels;
 using Forms = System.Windows.Forms;
 

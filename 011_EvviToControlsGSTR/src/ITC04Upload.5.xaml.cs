@@ -11,13 +11,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTNAPI.API.V2_0;
-using EvviTo.Core.Itc04;
-using EvviTo.Generators;
-using EvviTo.Generators.Itc04;
+using static EvviTo.Core.Itc04;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.Itc04Json;
-using EvviTo.JsonModels.Utilities;
+using static EvviTo.JsonModels.Itc04Json;
 
 namespace EvviTo.Controls.GSTR
 {

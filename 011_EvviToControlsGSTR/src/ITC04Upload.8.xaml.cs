@@ -11,9 +11,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using EvviTo.Controls.Shared;
-using EvviTo.DBCore;
-using EvviTo.Shared;
+using static EvviTo.Controls.Shared;
 
 
 namespace EvviTo.Controls.GSTR

@@ -7,13 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Controls.Common;
-using EvviTo.Core.GENB2B;
-using EvviTo.Core.Shared;
+using static EvviTo.Core.Shared;
 using EvviTo.API;
 using System.Threading;
 using System.Timers;
 using Syncfusion.Data;
-using EvviTo.Core.Itc04;
+using static EvviTo.Core.Itc04;
 
 namespace EvviTo.Controls.GSTR
 {

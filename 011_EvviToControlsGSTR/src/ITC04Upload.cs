@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using GalreRen.Data.DataManage;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.MessageControl;
 using EvviTo.Core;
 using Path = System.IO.Path;
 using System;
@@ -18,7 +17,6 @@ using System.Windows.Documents;
 using EvviTo.API;
 using System.IO;
 using System.Security.AccessControl;
-using EvviTo.Controls.Masters;
 using System.Windows.Threading;
 using Mouse = Syncfusion.Windows.Shared.Mouse;
 

@@ -2,28 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.API.API.GSTR.GSTR3.TRAN1;
-using EvviTo.API.Utility;
-using EvviTo.Common;
-using EvviTo.Common.BALInterface;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.ExceptionLogging;
-using EvviTo.Controls.Common.ExceptionLogging.WrappedExceptionHandler;
 using EvviTo.Core;
-using EvviTo.Core.ExportFilesDataModel;
-using EvviTo.Core.ExportFilesDataModel.StockDataModel;
-using EvviTo.Core.GSTLoginHelper;
-using EvviTo.Core.GSTRHelpers.TRAN1.TRAN1Auto;
-using EvviTo.Core.GSTRHelpers.TRAN1.TRAN1Helper;
-using EvviTo.CrashLogging;
-using EvviTo.CrashLogging.Model;
-using EvviTo.CrashLogging.ViewModel;
-using EvviTo.DataExchangeService.BusinessObjects.DBContext;
-using EvviTo.GSTR2B.BALInterface;
-using EvviTo.GSTR2B.BALInterface.Interface;
-using EvviTo.PdfReportHelper;
-using EvviTo.PdfReportHelper.Core;
-using EvviTo.Utility;
 
 
 namespace EvviTo.Controls.GSTR

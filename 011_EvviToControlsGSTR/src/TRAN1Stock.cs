@@ -15,9 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Converters;
 using EvviTo.Controls.Common;
-using Helpers = EvviTo.Controls.Tools.Helpers;
 using HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment;
 namespace EvviTo.Controls.GSTR
 {

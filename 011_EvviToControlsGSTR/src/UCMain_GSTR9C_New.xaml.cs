@@ -10,8 +10,7 @@ using System.Windows.Markup;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
 using EvviTo.API;
-using EvviTo.Core.Gstr3B;
-using EvviTo.Core.Gstr9C;
+using static EvviTo.Core.Gstr9C;
 using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR
