@@ -23,8 +23,6 @@ using MenuItem = System.Windows.Controls.MenuItem;
 using Newtonsoft.Json;
 using Formatting = Newtonsoft.Json.Formatting;
 using Clipboard = System.Windows.Clipboard;
-using CheckBox = Syncfusion.Windows.Tools.Controls.CheckBox;
-using RadioButton = Syncfusion.Windows.Tools.Controls.RadioButton;
 
 namespace EvviTo.Controls.GSTR
 {

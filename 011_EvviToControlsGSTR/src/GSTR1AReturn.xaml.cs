@@ -12,10 +12,8 @@ using EvviTo.Controls;
 using System.Globalization;
 
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Data;
-using Syncfusion.UI.Xaml.Grid.Styles;
 using System.Windows.Controls.Primitives;
 
 namespace EvviTo.Controls.GSTR

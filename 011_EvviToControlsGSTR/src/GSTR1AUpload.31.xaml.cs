@@ -13,7 +13,6 @@ using static EvviTo.Core.Gstr1;
 using EvviTo.Core;
 using DataTable = System.Data.DataTable;
 using Application = System.Windows.Application;
-using Column = Syncfusion.UI.Xaml.Grid.GridColumn;
 using DataColumn = System.Data.DataColumn;
 using Newtonsoft.Json;
 using Syncfusion.Windows.Shared;

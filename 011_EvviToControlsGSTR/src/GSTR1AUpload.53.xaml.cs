@@ -14,8 +14,6 @@ using EvviTo.API;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using TextRun = Syncfusion.DocIO.DLS.TextRun;
-using TooltipPosition = Syncfusion.Tools.Windows.TooltipPosition;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -24,7 +24,6 @@ using System.Reflection.Emit;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
 using Syncfusion.Data;
-using Operators = Syncfusion.Data.Extensions.Operators;
 using GroupBox = System.Windows.Controls.GroupBox;
 using MessageBox = System.Windows.MessageBox;
 using Group = Syncfusion.Data.Group;

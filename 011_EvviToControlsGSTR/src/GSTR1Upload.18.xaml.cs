@@ -12,9 +12,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Core;
 using Gstr1 = EvviTo.Core.Gstr1;
-using GridColumnBase = Syncfusion.UI.Xaml.Grid.GridColumnBase;
-using DatePickerExt = Syncfusion.Windows.Tools.Controls.DatePickerExt;
-using ComboBoxAdv = Syncfusion.Windows.Tools.Controls.ComboBoxAdv;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows;
 using Newtonsoft.Json;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
-using SfDataGrid = Syncfusion.UI.Xaml.Grid.SfDataGrid;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -13,7 +13,6 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using static EvviTo.Core.Gstr1;
 using EvviTo.API;
-using SelectedCellRegion = Syncfusion.UI.Xaml.Grid.SelectedCellRegion;
 using Path = System.Windows.Shapes.Path;
 using Point = System.Windows.Point;
 using static EvviTo.Core.SharedModel;

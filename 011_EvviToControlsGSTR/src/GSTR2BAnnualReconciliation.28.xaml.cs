@@ -20,7 +20,6 @@ using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.Gstr2B;
 using System.Data.Entity;
 using Syncfusion.Windows.Tools.Controls;
-using CrossRefType = Syncfusion.Windows.Tools.Controls.CrossRefType;
 using MessageBox = System.Windows.MessageBox;
 using System.Windows.Media.Animation;
 

@@ -2,7 +2,6 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
-using SY = Syncfusion.UI.Xaml.Grid;
 
 using System;
 using System.Collections.Generic;

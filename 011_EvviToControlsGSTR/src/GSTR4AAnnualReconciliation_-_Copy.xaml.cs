@@ -11,7 +11,6 @@ using Syncfusion.Styles;
 using Syncfusion.UI.Xaml.Grid;
 using Newtonsoft.Json;
 using EvviTo.API;
-using Legend = Syncfusion.Pdf.Grid.Legend;
 using static EvviTo.Core.GSTR4A;
 using Syncfusion.Windows.Shared;
 using System.Data;

@@ -16,7 +16,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr1;
 using DataTable = System.Data.DataTable;
-using FileFormat = Syncfusion.XlsIO.FileFormat;
 using StackPanel = System.Windows.Controls.StackPanel;
 
 namespace EvviTo.Controls.GSTR

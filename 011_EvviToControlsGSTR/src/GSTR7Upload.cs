@@ -16,7 +16,6 @@ using Syncfusion.XlsIO;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using Excel = Syncfusion.XlsIO;
 
 namespace EvviTo.Controls.GSTR
 {

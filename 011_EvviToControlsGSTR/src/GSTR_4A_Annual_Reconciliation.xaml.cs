@@ -15,7 +15,6 @@ using EvviTo.Core;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.SharedModel;
 using Syncfusion.Windows.Controls;
-using WorksheetImpl = Syncfusion.XlsIO.Implementation.WorksheetImpl;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using EvviTo.Controls.Common;

@@ -14,8 +14,6 @@ using static EvviTo.Core.Gstr2;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Grid_Excel = Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions;
-using Excel_Grid = Syncfusion.UI.Xaml.Grid.Converter.ExcelExportingOptions;
 
 namespace EvviTo.Controls.GSTR
 {

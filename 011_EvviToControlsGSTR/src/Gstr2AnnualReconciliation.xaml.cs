@@ -14,7 +14,6 @@ using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventA
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.XlsIO;
-using SfTextBoxExt = Syncfusion.Windows.Tools.Controls.SfTextBoxExt;
 using System.Windows.Forms;
 using EventArgs = System.EventArgs;
 using System.Windows.Markup;

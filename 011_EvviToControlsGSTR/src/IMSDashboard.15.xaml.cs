@@ -11,7 +11,6 @@ namespace EvviTo.Controls.GSTR {
     using Syncfusion.Windows.Tools.Controls;
 
     using System.Security.Cryptography.X509Certificates;
-    using LicenseProvider = Syncfusion.Licensing.LicenseProvider;
 
     public partial class IMSDashboard : ApiUCBase
     {

@@ -20,10 +20,7 @@ using System.Drawing;
 using Syncfusion.Windows.Shared;
 using WinLogic = System.Windows;
 using Syncfusion.XlsIO;
-using ExcelToMS = Syncfusion.UI.Xaml.Grid.Converter;
 using System.Data.Entity;
-using ExcelClass = Syncfusion.XlsIO.ExcelEngine;
-using ExcelVs = Syncfusion.XlsIO.ExcelVersion;
 
 namespace EvviTo.Controls.GSTR
 {

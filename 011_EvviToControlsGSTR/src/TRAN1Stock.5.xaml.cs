@@ -18,7 +18,6 @@ using EvviTo.API;
 using System.IO;
 using System.Security.AccessControl;
 using System.Windows.Threading;
-using Mouse = Syncfusion.Windows.Shared.Mouse;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,7 +6,8 @@ namespace Syncfusion.XlsIO
     {
         Excel97to2003,
         Excel2007,
-        Excel2010
+        Excel2010,
+        Excel2013
     }
 
     /// <summary>Colours by their index in Excel's standard 56-colour palette.</summary>

@@ -17,7 +17,7 @@ namespace Syncfusion.UI.Xaml.Grid
         }
     }
 
-    public abstract class GridColumn : DataGridBoundColumn
+    public abstract partial class GridColumn : DataGridBoundColumn
     {
         private string mappingName;
 

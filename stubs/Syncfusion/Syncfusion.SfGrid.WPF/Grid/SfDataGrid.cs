@@ -46,7 +46,7 @@ namespace Syncfusion.UI.Xaml.Grid
     {
     }
 
-    public class SfDataGrid : DataGrid
+    public partial class SfDataGrid : DataGrid
     {
         public static readonly DependencyProperty AllowFilteringProperty =
             DependencyProperty.Register("AllowFiltering", typeof(bool), typeof(SfDataGrid), new PropertyMetadata(false));

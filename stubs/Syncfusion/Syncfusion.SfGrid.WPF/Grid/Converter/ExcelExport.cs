@@ -149,12 +149,12 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
             return engine;
         }
 
-        private static string HeaderText(DataGridColumn column)
+        internal static string HeaderText(DataGridColumn column)
         {
             return column.Header?.ToString() ?? ValuePath(column) ?? string.Empty;
         }
 
-        private static string ValuePath(DataGridColumn column)
+        internal static string ValuePath(DataGridColumn column)
         {
             if (column is GridColumn gridColumn && gridColumn.MappingName != null)
                 return gridColumn.MappingName;
@@ -164,7 +164,7 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
         }
 
         /// <summary>Follows a dotted property path; works for plain objects and DataRowView rows.</summary>
-        private static object ReadValue(object item, string path)
+        internal static object ReadValue(object item, string path)
         {
             if (string.IsNullOrEmpty(path))
                 return null;

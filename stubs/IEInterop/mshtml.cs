@@ -1,3 +1,5 @@
+// Stand-in for the MSHTML document types (mshtml) that the Internet Explorer automation hands back.
+// Moved here from 006 so that 006 and 011 both use the one declaration.
 namespace mshtml {
     /// <summary>
     /// Embedded COM type. The runtime matches it to the full interop type by GUID, so the GUID and
@@ -7,7 +9,6 @@ namespace mshtml {
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Reflection.DefaultMemberAttribute("item")]
     [System.Runtime.InteropServices.GuidAttribute("3050F21F-98B5-11CF-BB82-00AA00BDCE0B")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface IHTMLElementCollection : System.Collections.IEnumerable {
         
         /// <summary>
@@ -37,7 +38,6 @@ namespace mshtml {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface IHTMLElement {
         
         /// <summary>
