@@ -128,7 +128,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Only the first row with code 30002 is taken. Its Paid fields are written in
                 // place further down.
-                var off = EvviTo.Core.GSTR7Return.DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30002).FirstOrDefault();
+                var off = DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30002).FirstOrDefault();
 
                 // When this row is missing, the offset dues stay 0. The checks on those dues are
                 // what stop the later writes to the null row.
@@ -157,7 +157,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // Only the first row with code 30003 is taken. It is served first from cash.
-                var liability = EvviTo.Core.GSTR7Return.DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30003).FirstOrDefault();
+                var liability = DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30003).FirstOrDefault();
 
                 // When this row is missing, every liability block is skipped and all cash flows to
                 // the offset row.

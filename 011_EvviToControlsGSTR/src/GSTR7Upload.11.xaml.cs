@@ -11,6 +11,7 @@ using static EvviTo.Core.SharedModel;
 using System.Data.Entity;
 using EvviTo.API;
 using EvviTo.Controls.Common;
+using static EvviTo.Controls.Shared;
 using System.Data;
 using static EvviTo.Core.Shared;
 using System.Runtime.Remoting.Messaging;

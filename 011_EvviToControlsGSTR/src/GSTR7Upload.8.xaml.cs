@@ -17,7 +17,6 @@ using EvviTo.Core;
 using static EvviTo.Core.GSTR7;
 using EvviTo.JsonModels;
 using Syncfusion.XlsIO;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Timers;
 
 namespace EvviTo.Controls.GSTR

@@ -66,51 +66,6 @@ namespace EvviTo.Controls.GSTR
 
         #region Layout Controls
 
-        internal Grid GSTR7LayoutRoot;
-        internal ComboBox cboYear;
-        internal ComboBox cboMonth;
-        internal Syncfusion.Windows.Tools.Controls.ComboBoxAdv cboViewMode;
-        internal ComboBox cboSignName;
-        internal TextBox txtSignID;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetEVCOTP;
-        internal TextBox txtEVCOTP;
-        internal TextBox txtAckNo;
-        internal Button btnSendWhatsApp;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnSave;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnImportJson;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnValidateGSTIN;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnImportErrorFile;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetNameFromGSTIN;
-        internal Syncfusion.Windows.Tools.Controls.DropDownButtonAdv btnUpload;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetGSTR7FileSummary;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnFreezeGSTR7;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnGetLiability;
-        internal ComboBox cboSignType;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnFileGSTR7;
-        internal ProgressControl prgBar;
-        internal Syncfusion.Windows.Tools.Controls.TabControlExt MainTab;
-        internal Syncfusion.Windows.Tools.Controls.ButtonAdv btnCheckReturnStatus;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfReturnStatus;
-        internal TextBox txtGSTIN;
-        internal TextBox txtLegalName;
-        internal TextBox txtTradeName;
-        internal Syncfusion.Windows.Tools.Controls.TabItemExt TabTDS;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sftdsinv;
-        internal Syncfusion.Windows.Tools.Controls.TabItemExt TabTDSA;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sftdsainv;
-        internal Syncfusion.Windows.Tools.Controls.TabItemExt TabPaymentOfTax;
-        internal Button btnAutoSetOffWithAPI;
-        internal ListView lstTaxPayment;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadedSummary;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadedtdsSummary;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadedtdsaSummary;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfoffsetSummary;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfTaxPayableSummary;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfTaxPaidSummary;
-        internal DockPanel docSchemaValidationError;
-        internal ListBox ErrorList;
-        internal Syncfusion.UI.Xaml.Grid.SfDataGrid sfDownloadLog;
-
         #endregion Layout Controls
 
         /// <summary>
@@ -141,24 +96,6 @@ namespace EvviTo.Controls.GSTR
         private EvviTo.Core.GSTR7 _DataSource { get; set; }
         public bool DownloadDataPresent { get; set; }
 
-        private Style GroupAreaBackground
-        {
-            get { return (Style)GetValue(GroupAreaBackgroundProperty); }
-            set { SetValue(GroupAreaBackgroundProperty, value); }
-        }
-
-        public bool IsWhatsAppEnabled
-        {
-            get { return (bool)GetValue(IsWhatsAppEnabledProperty); }
-            set { SetValue(IsWhatsAppEnabledProperty, value); }
-        }
-
-        public string ReturnDate
-        {
-            get { return (string)GetValue(ReturnDateProperty); }
-            set { SetValue(ReturnDateProperty, value); }
-        }
-
 
         public IList<string> SchemaErrorList { get; set; }
 
@@ -171,13 +108,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (EvviTo.Core.GSTR7.ITCCashBalanceDetails)GetValue(ITCCashBalanceProperty); }
             set { SetValue(ITCCashBalanceProperty, value); }
-        }
-
-
-        public string FY
-        {
-            get { return (string)GetValue(FYProperty); }
-            set { SetValue(FYProperty, value); }
         }
 
         /// <summary>
@@ -208,28 +138,11 @@ namespace EvviTo.Controls.GSTR
                 control.GstSession.ReturnFilingFY = control.FY;
             }
         }
-        public string LicenseYear
-        {
-            get { return (string)GetValue(LicenseYearProperty); }
-            set { SetValue(LicenseYearProperty, value); }
-        }
-
-        public string Month
-        {
-            get { return (string)GetValue(MonthProperty); }
-            set { SetValue(MonthProperty, value); }
-        }
 
         private static void MonthCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var control = (GSTR7Upload)d;
             control.FilingPeriod = Shared.GetReturnFilingPeriod(control.Month, control.FY);
-        }
-
-        public string FilingPeriod
-        {
-            get { return (string)GetValue(FilingPeriodProperty); }
-            set { SetValue(FilingPeriodProperty, value); }
         }
 
         /// <summary>
@@ -262,13 +175,6 @@ namespace EvviTo.Controls.GSTR
                 await control.LoadReturnStatusData();
                 control.LoadReturnStatusDataCompleted?.Invoke(control, new EventArgs());
             }
-        }
-
-
-        public string ViewMode
-        {
-            get { return (string)GetValue(ViewModeProperty); }
-            set { SetValue(ViewModeProperty, value); }
         }
 
         /// <summary>
@@ -337,12 +243,6 @@ namespace EvviTo.Controls.GSTR
 
         #endregion
 
-        public EvviTo.Core.GSTR7Context DatabaseContext
-        {
-            get { return (GSTR7Context)GetValue(DatabaseContextProperty); }
-            set { SetValue(DatabaseContextProperty, value); }
-        }
-
         /// <summary>
         /// The flag is set to true here and is not cleared in this method. It stays true until
         /// DataSourceCallBack resets it, so view-mode changes in the meantime skip save and load.
@@ -354,18 +254,6 @@ namespace EvviTo.Controls.GSTR
             GSTR7Upload.LoadDataBegin?.Invoke(GSTR7Upload, new EventArgs());
             await GSTR7Upload.LoadGSTR7Data();
             GSTR7Upload.LoadDataCompleted?.Invoke(GSTR7Upload, new EventArgs());
-        }
-
-        public MasterContext SearchTaxPayerDBContext
-        {
-            get { return (MasterContext)GetValue(SearchTaxPayerDBContextProperty); }
-            set { SetValue(SearchTaxPayerDBContextProperty, value); }
-        }
-
-        public ReturnStatusContext DatabaseReturnStatusContext
-        {
-            get { return (ReturnStatusContext)GetValue(DatabaseReturnStatusContextProperty); }
-            set { SetValue(DatabaseReturnStatusContextProperty, value); }
         }
 
 
@@ -413,68 +301,12 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(DataSourceReturnStatusProperty, value); }
         }
 
-        public ObservableCollection<ReturnStatusErrorDetail> GstrErrorDetails
-        {
-            get { return (ObservableCollection<ReturnStatusErrorDetail>)GetValue(GstrErrorDetailsProperty); }
-            set { SetValue(GstrErrorDetailsProperty, value); }
-        }
-
-
-        public bool IsFormDataChanged
-        {
-            get { return (bool)GetValue(IsFormDataChangedProperty); }
-            set { SetValue(IsFormDataChangedProperty, value); }
-        }
-
-
-        public bool LogUploadDownloadJson
-        {
-            get { return (bool)GetValue(LogUploadDownloadJsonProperty); }
-            set { SetValue(LogUploadDownloadJsonProperty, value); }
-        }
-
 
         #region Controls VisibilityRule
-
-        public bool HideTaxPayerAction
-        {
-            get { return (bool)GetValue(HideTaxPayerActionProperty); }
-            set { SetValue(HideTaxPayerActionProperty, value); }
-        }
-
-
-        public bool LoadEventOnlyOnButtonClick
-        {
-            get { return (bool)GetValue(LoadEventOnlyOnButtonClickProperty); }
-            set { SetValue(LoadEventOnlyOnButtonClickProperty, value); }
-        }
-
-        public int selectedTabIndex
-        {
-            get { return (int)GetValue(selectedTabIndexProperty); }
-            set { SetValue(selectedTabIndexProperty, value); }
-        }
-
-        public bool IsCorporateVersion
-        {
-            get { return (bool)GetValue(IsCorporateVersionProperty); }
-            set { SetValue(IsCorporateVersionProperty, value); }
-        }
-
-        public bool LicenseVersion
-        {
-            get { return (bool)GetValue(LicenseVersionProperty); }
-            set { SetValue(LicenseVersionProperty, value); }
-        }
 
         #endregion
 
         #region Auth Person
-        public string SignType
-        {
-            get { return (string)GetValue(SignTypeProperty); }
-            set { SetValue(SignTypeProperty, value); }
-        }
 
         /// <summary>
         /// ESIGN takes the Aadhaar number as the sign ID. EVC, DSC and any other type take the PAN.
@@ -505,46 +337,6 @@ namespace EvviTo.Controls.GSTR
             }
         }
 
-        public ObservableCollection<ListCodeItem> AuthSignatory
-        {
-            get { return (ObservableCollection<ListCodeItem>)GetValue(AuthSignatoryProperty); }
-            set { SetValue(AuthSignatoryProperty, value); }
-        }
-
-        private string SignID
-        {
-            get { return (string)GetValue(SignIDProperty); }
-            set { SetValue(SignIDProperty, value); }
-        }
-
-        private string EVCOTP
-        {
-            get { return (string)GetValue(EVCOTPProperty); }
-            set { SetValue(EVCOTPProperty, value); }
-        }
-        public string BranchName
-        {
-            get { return (string)GetValue(BranchNameProperty); }
-            set { SetValue(BranchNameProperty, value); }
-        }
-        public string Constitution
-        {
-            get { return (string)GetValue(ConstitutionProperty); }
-            set { SetValue(ConstitutionProperty, value); }
-        }
-
-        private string AuthName
-        {
-            get { return (string)GetValue(AuthNameProperty); }
-            set { SetValue(AuthNameProperty, value); }
-        }
-
-        public string AuthPersonName
-        {
-            get { return (string)GetValue(AuthPersonNameProperty); }
-            set { SetValue(AuthPersonNameProperty, value); }
-        }
-
         private static void AuthPersonNameCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var control = (GSTR7Upload)d;
@@ -558,12 +350,6 @@ namespace EvviTo.Controls.GSTR
             SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name).Select(x => x.Code).FirstOrDefault();
         }
 
-        public string AuthPersonPAN
-        {
-            get { return (string)GetValue(AuthPersonPANProperty); }
-            set { SetValue(AuthPersonPANProperty, value); }
-        }
-
         /// <summary>
         /// When the PAN changes, the sign ID follows it only for DSC or EVC signing. For any other
         /// sign type the sign ID keeps its current value.
@@ -575,12 +361,6 @@ namespace EvviTo.Controls.GSTR
             {
                 control.SignID = control.AuthPersonPAN;
             }
-        }
-
-        public string AuthPersonAadhaar
-        {
-            get { return (string)GetValue(AuthPersonAadhaarProperty); }
-            set { SetValue(AuthPersonAadhaarProperty, value); }
         }
 
         /// <summary>
@@ -598,28 +378,8 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region File Summary Properties
-        public string RegistrationDate
-        {
-            get { return (string)GetValue(RegistrationDateProperty); }
-            set { SetValue(RegistrationDateProperty, value); }
-        }
-        public string SummaryAsOnDate
-        {
-            get { return (string)GetValue(SummaryAsOnDateProperty); }
-            set { SetValue(SummaryAsOnDateProperty, value); }
-        }
         #endregion
         #region Return Properties
-        public string ReturnAckNo
-        {
-            get { return (string)GetValue(ReturnAckNoProperty); }
-            set { SetValue(ReturnAckNoProperty, value); }
-        }
-        public string ReturnStatus
-        {
-            get { return (string)GetValue(ReturnStatusProperty); }
-            set { SetValue(ReturnStatusProperty, value); }
-        }
 
         private static void ReturnStatusCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -637,11 +397,6 @@ namespace EvviTo.Controls.GSTR
                 gstr7Control.sftdsinv.AllowEditing = true;
                 gstr7Control.sftdsainv.AllowEditing = true;
             }
-        }
-        private string signIDDesc
-        {
-            get { return (string)GetValue(signIDDescProperty); }
-            set { SetValue(signIDDescProperty, value); }
         }
         #endregion
 

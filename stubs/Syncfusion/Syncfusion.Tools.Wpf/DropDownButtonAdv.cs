@@ -1,28 +1,38 @@
-// Stand-in for Syncfusion.Windows.Tools.Controls.DropDownButtonAdv and DropDownMenuItem: a button
-// whose Label is its text and whose click opens its items as a menu; DropDownClosed is raised when
-// the menu closes.
-using System;
+// Stand-in for Syncfusion.Windows.Tools.Controls.DropDownButtonAdv: a button showing its Label that
+// opens its Content (e.g. a CheckListBox) in a drop-down; DropDownClosed is raised when it closes.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using System.Windows.Markup;
+using System.Windows.Data;
 
 namespace Syncfusion.Windows.Tools.Controls
 {
-    [ContentProperty("Items")]
-    public class DropDownButtonAdv : Button
+    public class DropDownButtonAdv : ContentControl
     {
-        private readonly ContextMenu menu = new ContextMenu();
-
         public static readonly DependencyProperty LabelProperty =
-            DependencyProperty.Register("Label", typeof(string), typeof(DropDownButtonAdv),
-                new PropertyMetadata(null, (d, e) => ((DropDownButtonAdv)d).Content = e.NewValue));
+            DependencyProperty.Register("Label", typeof(string), typeof(DropDownButtonAdv), new PropertyMetadata(null));
+
+        private Popup popup;
 
         public DropDownButtonAdv()
         {
-            menu.PlacementTarget = this;
-            menu.Placement = PlacementMode.Bottom;
-            menu.Closed += (s, e) => DropDownClosed?.Invoke(this, EventArgs.Empty);
+            var toggle = new FrameworkElementFactory(typeof(ToggleButton), "PART_Toggle");
+            toggle.SetBinding(ContentControl.ContentProperty, new Binding("Label") { RelativeSource = RelativeSource.TemplatedParent });
+            var presenter = new FrameworkElementFactory(typeof(ContentPresenter));
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, SystemColors.WindowBrush);
+            border.SetValue(Border.BorderBrushProperty, SystemColors.ActiveBorderBrush);
+            border.SetValue(Border.BorderThicknessProperty, new Thickness(1));
+            border.AppendChild(presenter);
+            var drop = new FrameworkElementFactory(typeof(Popup), "PART_Popup");
+            drop.SetValue(Popup.StaysOpenProperty, false);
+            drop.SetValue(Popup.PlacementProperty, PlacementMode.Bottom);
+            drop.SetBinding(Popup.IsOpenProperty, new Binding("IsChecked") { ElementName = "PART_Toggle", Mode = BindingMode.TwoWay });
+            drop.AppendChild(border);
+            var root = new FrameworkElementFactory(typeof(Grid));
+            root.AppendChild(toggle);
+            root.AppendChild(drop);
+            Template = new ControlTemplate(typeof(DropDownButtonAdv)) { VisualTree = root };
         }
 
         public string Label
@@ -31,19 +41,21 @@ namespace Syncfusion.Windows.Tools.Controls
             set { SetValue(LabelProperty, value); }
         }
 
-        /// <summary>The menu entries shown below the button.</summary>
-        public ItemCollection Items => menu.Items;
+        public event RoutedEventHandler DropDownClosed;
 
-        public event EventHandler DropDownClosed;
-
-        protected override void OnClick()
+        public override void OnApplyTemplate()
         {
-            base.OnClick();
-            menu.IsOpen = true;
+            base.OnApplyTemplate();
+            if (popup != null)
+                popup.Closed -= OnPopupClosed;
+            popup = GetTemplateChild("PART_Popup") as Popup;
+            if (popup != null)
+                popup.Closed += OnPopupClosed;
         }
-    }
 
-    public class DropDownMenuItem : MenuItem
-    {
+        private void OnPopupClosed(object sender, System.EventArgs e)
+        {
+            DropDownClosed?.Invoke(this, new RoutedEventArgs());
+        }
     }
 }

@@ -5,11 +5,21 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
+using System.Windows.Data;
 
 namespace Syncfusion.Data
 {
     public interface ICollectionViewAdv : ICollectionView
     {
+        /// <summary>Reads and writes the view's records' properties by name.</summary>
+        IPropertyAccessProvider GetPropertyAccessProvider();
+
+        /// <summary>The properties of the view's records.</summary>
+        ItemPropertiesCollection GetItemProperties();
+
+        /// <summary>The top-level groups (Syncfusion.Data.Group), empty when the rows are not grouped.</summary>
+        new System.Collections.ObjectModel.ReadOnlyObservableCollection<object> Groups { get; }
     }
 
     /// <summary>An ICollectionViewAdv over a WPF collection view.</summary>
@@ -30,7 +40,9 @@ namespace Syncfusion.Data
         public int CurrentPosition => inner.CurrentPosition;
         public Predicate<object> Filter { get => inner.Filter; set => inner.Filter = value; }
         public System.Collections.ObjectModel.ObservableCollection<GroupDescription> GroupDescriptions => inner.GroupDescriptions;
-        public System.Collections.ObjectModel.ReadOnlyObservableCollection<object> Groups => inner.Groups;
+        public System.Collections.ObjectModel.ReadOnlyObservableCollection<object> Groups =>
+            new System.Collections.ObjectModel.ReadOnlyObservableCollection<object>(new System.Collections.ObjectModel.ObservableCollection<object>(
+                (inner.Groups ?? (System.Collections.Generic.IEnumerable<object>)new object[0]).OfType<CollectionViewGroup>().Select(g => (object)new Group(g))));
         public bool IsCurrentAfterLast => inner.IsCurrentAfterLast;
         public bool IsCurrentBeforeFirst => inner.IsCurrentBeforeFirst;
         public bool IsEmpty => inner.IsEmpty;
@@ -51,5 +63,7 @@ namespace Syncfusion.Data
         public bool MoveCurrentToPosition(int position) => inner.MoveCurrentToPosition(position);
         public bool MoveCurrentToPrevious() => inner.MoveCurrentToPrevious();
         public void Refresh() => inner.Refresh();
+        public IPropertyAccessProvider GetPropertyAccessProvider() => new PropertyAccessProvider();
+        public ItemPropertiesCollection GetItemProperties() => ItemProperties.Of(inner.SourceCollection);
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Syncfusion.Data's property access on a grid view (GetPropertyAccessProvider,
-// GetItemProperties) and the Syncfusion.Data.Extensions SetValue on the item properties: reading and
+// Stand-in for Syncfusion.Data's property access on a grid view (the view's GetPropertyAccessProvider
+// and GetItemProperties) and the Syncfusion.Data.Extensions SetValue on the item properties: reading and
 // writing a record's property by name, following dotted paths.
 using System.Collections;
 using System.ComponentModel;
@@ -12,6 +12,42 @@ namespace Syncfusion.Data
         object GetValue(object record, string propName);
 
         bool SetValue(object record, string propName, object value);
+    }
+
+    /// <summary>The properties of a view's records; SetValue and GetValue reach a record's property by name.</summary>
+    public class ItemPropertiesCollection : PropertyDescriptorCollection
+    {
+        internal ItemPropertiesCollection(PropertyDescriptorCollection properties)
+            : base(properties.Cast<PropertyDescriptor>().ToArray())
+        {
+        }
+
+        public bool SetValue(object component, object value, string propertyName)
+        {
+            return Extensions.PropertyDescriptorExtensions.Write(component, propertyName, value);
+        }
+
+        public object GetValue(object component, string propertyName)
+        {
+            return Extensions.PropertyDescriptorExtensions.GetValue(this, component, propertyName);
+        }
+    }
+
+    internal static class ItemProperties
+    {
+        /// <summary>The properties of the view's records (of the first record, or of the source list's item type).</summary>
+        internal static ItemPropertiesCollection Of(System.Collections.IEnumerable source)
+        {
+            if (source is ITypedList typed)
+                return new ItemPropertiesCollection(typed.GetItemProperties(null));
+            object first = source?.Cast<object>().FirstOrDefault();
+            if (first != null)
+                return new ItemPropertiesCollection(TypeDescriptor.GetProperties(first));
+            var itemType = source?.GetType().GetInterfaces()
+                .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(System.Collections.Generic.IEnumerable<>))
+                .Select(i => i.GetGenericArguments()[0]).FirstOrDefault();
+            return new ItemPropertiesCollection(itemType == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(itemType));
+        }
     }
 
     internal class PropertyAccessProvider : IPropertyAccessProvider
@@ -32,29 +68,6 @@ namespace Syncfusion.Data
 
 namespace Syncfusion.Data.Extensions
 {
-    public static class CollectionViewAdvExtensions
-    {
-        /// <summary>Reads and writes the view's records' properties by name.</summary>
-        public static IPropertyAccessProvider GetPropertyAccessProvider(this ICollectionViewAdv view)
-        {
-            return new PropertyAccessProvider();
-        }
-
-        /// <summary>The properties of the view's records (of the first record, or of the source list's item type).</summary>
-        public static PropertyDescriptorCollection GetItemProperties(this ICollectionViewAdv view)
-        {
-            if (view.SourceCollection is ITypedList typed)
-                return typed.GetItemProperties(null);
-            object first = view.SourceCollection?.Cast<object>().FirstOrDefault();
-            if (first != null)
-                return TypeDescriptor.GetProperties(first);
-            var itemType = view.SourceCollection?.GetType().GetInterfaces()
-                .Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(System.Collections.Generic.IEnumerable<>))
-                .Select(i => i.GetGenericArguments()[0]).FirstOrDefault();
-            return itemType == null ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(itemType);
-        }
-    }
-
     public static class PropertyDescriptorExtensions
     {
         /// <summary>Sets the record's property (a dotted path is followed) to the value, converted to the property's type.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Syncfusion grid's editing switches and cell events (AllowEditing, the current-cell
-// begin/end edit and activated events, cell double-click, row validated, add-new-row initiating, paste, covered ranges,
+// begin/end edit and activated events, cell double-click, items source changed, row validated, add-new-row initiating, paste, covered ranges,
 // the group drop area) and the row/column index the events carry. Each event is raised from the WPF
 // DataGrid event that does the same job.
 using System;
@@ -26,6 +26,10 @@ namespace Syncfusion.UI.Xaml.ScrollAxis
         public int ColumnIndex { get; set; }
     }
 
+}
+
+namespace Syncfusion.UI.Xaml.Grid
+{
     /// <summary>A block of cells merged into one.</summary>
     public class CoveredCellInfo
     {
@@ -42,10 +46,7 @@ namespace Syncfusion.UI.Xaml.ScrollAxis
         public int Top { get; }
         public int Bottom { get; }
     }
-}
 
-namespace Syncfusion.UI.Xaml.Grid
-{
     public class GridEventArgs : EventArgs
     {
         public GridEventArgs(object originalSender)
@@ -153,6 +154,19 @@ namespace Syncfusion.UI.Xaml.Grid
         public bool Handled { get; set; }
     }
 
+    public class GridItemsSourceChangedEventArgs : GridEventArgs
+    {
+        public GridItemsSourceChangedEventArgs(object originalSender, object oldItemsSource, object newItemsSource)
+            : base(originalSender)
+        {
+            OldItemsSource = oldItemsSource;
+            NewItemsSource = newItemsSource;
+        }
+
+        public object OldItemsSource { get; }
+        public object NewItemsSource { get; }
+    }
+
     public class GridCellDoubleTappedEventArgs : GridEventArgs
     {
         public GridCellDoubleTappedEventArgs(object originalSender, RowColumnIndex rowColumnIndex, GridColumn column, object record)
@@ -170,13 +184,6 @@ namespace Syncfusion.UI.Xaml.Grid
         public object Record { get; }
     }
 
-    public delegate void CurrentCellBeginEditEventHandler(object sender, CurrentCellBeginEditEventArgs e);
-    public delegate void CurrentCellEndEditEventHandler(object sender, CurrentCellEndEditEventArgs e);
-    public delegate void CurrentCellActivatedEventHandler(object sender, CurrentCellActivatedEventArgs e);
-    public delegate void RowValidatedEventHandler(object sender, RowValidatedEventArgs e);
-    public delegate void AddNewRowInitiatingEventHandler(object sender, AddNewRowInitiatingEventArgs e);
-    public delegate void GridCopyPasteEventHandler(object sender, GridCopyPasteEventArgs e);
-    public delegate void GridQueryCoveredRangeEventHandler(object sender, GridQueryCoveredRangeEventArgs e);
 
     public abstract partial class GridColumn
     {
@@ -233,25 +240,34 @@ namespace Syncfusion.UI.Xaml.Grid
             set { CanUserResizeColumns = value; }
         }
 
-        public event CurrentCellBeginEditEventHandler CurrentCellBeginEdit { add { WireEditing(); currentCellBeginEdit += value; } remove { currentCellBeginEdit -= value; } }
-        public event CurrentCellEndEditEventHandler CurrentCellEndEdit { add { WireEditing(); currentCellEndEdit += value; } remove { currentCellEndEdit -= value; } }
-        public event CurrentCellActivatedEventHandler CurrentCellActivated { add { WireEditing(); currentCellActivated += value; } remove { currentCellActivated -= value; } }
-        public event RowValidatedEventHandler RowValidated { add { WireEditing(); rowValidated += value; } remove { rowValidated -= value; } }
-        public event AddNewRowInitiatingEventHandler AddNewRowInitiating { add { WireEditing(); addNewRowInitiating += value; } remove { addNewRowInitiating -= value; } }
-        public event GridCopyPasteEventHandler GridPasteContent { add { WireEditing(); gridPasteContent += value; } remove { gridPasteContent -= value; } }
+        public event EventHandler<CurrentCellBeginEditEventArgs> CurrentCellBeginEdit { add { WireEditing(); currentCellBeginEdit += value; } remove { currentCellBeginEdit -= value; } }
+        public event EventHandler<CurrentCellEndEditEventArgs> CurrentCellEndEdit { add { WireEditing(); currentCellEndEdit += value; } remove { currentCellEndEdit -= value; } }
+        public event EventHandler<CurrentCellActivatedEventArgs> CurrentCellActivated { add { WireEditing(); currentCellActivated += value; } remove { currentCellActivated -= value; } }
+        public event EventHandler<RowValidatedEventArgs> RowValidated { add { WireEditing(); rowValidated += value; } remove { rowValidated -= value; } }
+        public event EventHandler<AddNewRowInitiatingEventArgs> AddNewRowInitiating { add { WireEditing(); addNewRowInitiating += value; } remove { addNewRowInitiating -= value; } }
+        public event EventHandler<GridCopyPasteEventArgs> GridPasteContent { add { WireEditing(); gridPasteContent += value; } remove { gridPasteContent -= value; } }
 
         /// <summary>Raised when a cell of a record row is double-clicked.</summary>
+        /// <summary>Raised when the grid is bound to another list.</summary>
+        public event EventHandler<GridItemsSourceChangedEventArgs> ItemsSourceChanged;
+
+        protected override void OnItemsSourceChanged(System.Collections.IEnumerable oldValue, System.Collections.IEnumerable newValue)
+        {
+            base.OnItemsSourceChanged(oldValue, newValue);
+            ItemsSourceChanged?.Invoke(this, new GridItemsSourceChangedEventArgs(this, oldValue, newValue));
+        }
+
         public event EventHandler<GridCellDoubleTappedEventArgs> CellDoubleTapped { add { WireEditing(); cellDoubleTapped += value; } remove { cellDoubleTapped -= value; } }
 
         /// <summary>Asked for each cell whether it is part of a merged block; the WPF grid draws no merged cells.</summary>
-        public event GridQueryCoveredRangeEventHandler QueryCoveredRange;
+        public event EventHandler<GridQueryCoveredRangeEventArgs> QueryCoveredRange;
 
-        private CurrentCellBeginEditEventHandler currentCellBeginEdit;
-        private CurrentCellEndEditEventHandler currentCellEndEdit;
-        private CurrentCellActivatedEventHandler currentCellActivated;
-        private RowValidatedEventHandler rowValidated;
-        private AddNewRowInitiatingEventHandler addNewRowInitiating;
-        private GridCopyPasteEventHandler gridPasteContent;
+        private EventHandler<CurrentCellBeginEditEventArgs> currentCellBeginEdit;
+        private EventHandler<CurrentCellEndEditEventArgs> currentCellEndEdit;
+        private EventHandler<CurrentCellActivatedEventArgs> currentCellActivated;
+        private EventHandler<RowValidatedEventArgs> rowValidated;
+        private EventHandler<AddNewRowInitiatingEventArgs> addNewRowInitiating;
+        private EventHandler<GridCopyPasteEventArgs> gridPasteContent;
         private EventHandler<GridCellDoubleTappedEventArgs> cellDoubleTapped;
 
         /// <summary>The row and column of a cell as the Syncfusion grid counts them (row 0 is the header row).</summary>

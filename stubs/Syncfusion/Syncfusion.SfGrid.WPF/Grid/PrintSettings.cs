@@ -17,6 +17,7 @@ namespace Syncfusion.UI.Xaml.Grid
         NoScaling,
         FitAllColumnsonOnePage,
         FitAllColumnsInOnePage = FitAllColumnsonOnePage,
+        AllColumnsInOnePage = FitAllColumnsonOnePage,
         FitAllRowsonOnePage,
         FitRowsAndColumns
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Syncfusion grid's cell selection (GetSelectedCells, GridCellInfo), its current
-// column as a grid column, and grouping by column (GroupColumnDescriptions, group drop area, expanded
-// groups), mapped onto the WPF DataGrid's selected cells and the view's group descriptions.
+// column as a grid column, the selected records, hidden columns, and grouping by column
+// (GroupColumnDescriptions, group drop area, expanded groups), mapped onto the WPF DataGrid's
+// selection and the view's group descriptions.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -71,6 +72,63 @@ namespace Syncfusion.UI.Xaml.Grid
                 }
                 return groupColumnDescriptions;
             }
+        }
+    }
+}
+
+namespace Syncfusion.UI.Xaml.Grid
+{
+    public partial class SfDataGrid
+    {
+        private ObservableCollection<object> selectedItems;
+        private bool syncingSelection;
+
+        /// <summary>The selected records; kept in step with the DataGrid's selection both ways.</summary>
+        public new ObservableCollection<object> SelectedItems
+        {
+            get
+            {
+                if (selectedItems == null)
+                {
+                    selectedItems = new ObservableCollection<object>(base.SelectedItems.Cast<object>());
+                    base.SelectionChanged += (s, e) =>
+                    {
+                        if (syncingSelection) return;
+                        syncingSelection = true;
+                        foreach (var item in e.RemovedItems) selectedItems.Remove(item);
+                        foreach (var item in e.AddedItems) if (!selectedItems.Contains(item)) selectedItems.Add(item);
+                        syncingSelection = false;
+                    };
+                    selectedItems.CollectionChanged += (s, e) =>
+                    {
+                        if (syncingSelection) return;
+                        syncingSelection = true;
+                        if (e.Action == NotifyCollectionChangedAction.Reset)
+                            base.SelectedItems.Clear();
+                        if (e.OldItems != null) foreach (var item in e.OldItems) base.SelectedItems.Remove(item);
+                        if (e.NewItems != null) foreach (var item in e.NewItems) base.SelectedItems.Add(item);
+                        syncingSelection = false;
+                    };
+                }
+                return selectedItems;
+            }
+        }
+
+        /// <summary>Shows the group's records expanded.</summary>
+        public void ExpandGroup(Syncfusion.Data.Group group)
+        {
+            if (group != null)
+                group.IsExpanded = true;
+        }
+    }
+
+    public abstract partial class GridColumn
+    {
+        /// <summary>Whether the column is hidden.</summary>
+        public bool IsHidden
+        {
+            get { return Visibility != Visibility.Visible; }
+            set { Visibility = value ? Visibility.Collapsed : Visibility.Visible; }
         }
     }
 }
