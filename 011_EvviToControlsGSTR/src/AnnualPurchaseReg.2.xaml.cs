@@ -32,15 +32,6 @@ namespace EvviTo.Controls.GSTR
     public partial class AnnualPurchaseReg:ApiUCBase
     {
         int AnnualPurchaseRegId;
-        private static NLogLogger Logger;
-
-        public string FY { get; set; }
-        public string LicenseYear { get; set; }
-        public AnnualPurchaseRegContext DatabaseContext { get; set; }
-
-        public AnnualPurchaseRegisterModel DataSource { get; set; }
-
-        public bool LicenseVersion { get; set; }
 
 
         #region Copy Paste  & Delete

@@ -23,17 +23,9 @@ namespace EvviTo.Controls.GSTR
     {
         #region Variables
 
-        private static NLogLogger Logger;
-
         #endregion Variables
 
         #region Properties
-
-        public AnnualPurchaseRegContext DatabaseContext
-        {
-            get;
-            set;
-        }
 
         #endregion Properties
 

@@ -16,7 +16,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class AnnualPurchaseReg : ApiUCBase
     {
-        int AnnualPurchaseRegId;
 
         AnnualPurchaseReg _DataSource { get; set; }
 

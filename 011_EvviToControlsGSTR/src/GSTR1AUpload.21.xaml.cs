@@ -21,20 +21,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1AUpload :  ApiUCBase
     {
-        static private NLogLogger Logger;
-        public string Month { get; set; }
-        public string FilingPeriod { get; set; }
-        public GSTR1Context DatabaseContext { get; set; }
-        public MasterContext SearchTaxPayerDBContext { get; set; }
-        public Gstr1 DataSource { get; set; }
-        public Gstr1Return DataSourceReturn { get; set; }
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus { get; set; }
-        public bool LogUploadDownloadJson { get; set; }
-        public int selectedTabIndex { get; set; }
-        public bool IsCorporateVersion { get; set; }
-        public bool LicenseVersion { get; set; }
-        public String SummaryAsOnDate { get; set; }
-        public string ReturnStatus { get; set; }
         
 
         private void CheckListBoxItem_Selected(object sender, RoutedEventArgs e)

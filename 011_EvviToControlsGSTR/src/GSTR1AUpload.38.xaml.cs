@@ -15,11 +15,8 @@ namespace EvviTo.Controls.GSTR
     public partial class GSTR1AUpload : ApiUCBase
     {
         #region Initial Properties
-        public string ViewMode { get; set; }
-        public Gstr1 DataSource { get; set; }
 
         #region General Events
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR1AUpload));
         #endregion
         #endregion
 

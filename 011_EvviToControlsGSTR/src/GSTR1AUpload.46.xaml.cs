@@ -17,21 +17,10 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1AUpload : ApiUCBase
     {
-        private int FetchOTPAttempt = 0;
-        TimeSpan tSpan;
         private GSTSession _Session { get; set; }
         private bool OTPFetchInProgress = false;
         private string EvcOTPTxnID = "";
         public IList<string> SchemaErrorList { get; set; }
-
-        System.Timers.Timer timOTP;
-        int SecondsElapsed = 0;
-
-        public string FY { get; set; }
-        public string LicenseYear { get; set; }
-        public bool LicenseVersion { get; set; }
-        private string SignID { get; set; }
-        private string EVCOTP { get; set; }
         private void MonthSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             MonthChanged?.Invoke(sender, e);

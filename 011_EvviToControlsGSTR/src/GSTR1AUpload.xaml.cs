@@ -38,7 +38,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1AUpload : ApiUCBase
     {
-        private GSTSession _Session { get; set; }
         public ObservableCollection<APICallingLog> DsAPICallingLog { get; set; } = new ObservableCollection<APICallingLog>();
         public ObservableCollection<GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<GSTRSummaryPanelModel>();
 
@@ -53,14 +52,11 @@ namespace EvviTo.Controls.GSTR
         private System.Timers.Timer timOTP = new System.Timers.Timer(1000);
         private int FetchOTPAttempt = 0, PreviousSelectedTabIndex = 0;
         private TimeSpan tSpan;
-        private bool OTPFetchInProgress = false;
-        private string EvcOTPTxnID;
         /// <summary>
         /// Countdown seconds for OTP entry; 300 is five minutes.
         /// </summary>
         private int SecondsElapsed = 300;
         System.Collections.Generic.List<string> lstUploadSchedules, lstMarkAsUploadedSchedules, lstUnmarkAsUploadedSchedules, lstGenerateSchedules, lstDownloadSchedules;
-        public IList<string> SchemaErrorList { get; set; }
 
         /// <summary>
         /// Upper bound on records placed in one upload payload.

@@ -28,15 +28,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1Upload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR1Upload));
-
-        public bool IsEcomScheduleVisible { get; set; } = false;
-        public string FY { get; set; }
-        public string Month { get; set; }
-        public string FilingPeriod { get; set; }
-        public EvviTo.Core.Gstr1 DataSource { get; set; }
-        public bool IsCorporateVersion { get; set; }
-        public bool IsHSNBifurcationInR1andR1AImplementedInProduction { get; set; }
 
         /// <summary>
         /// Clears the upload mark on every row of each schedule named in lstSchedule so those rows

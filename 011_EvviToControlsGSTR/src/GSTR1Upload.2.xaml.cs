@@ -534,12 +534,6 @@ namespace EvviTo.Controls.GSTR
             set { this.SetValue(LoadEventOnlyOnButtonClickProperty, value); }
         }
 
-        public int selectedTabIndex
-        {
-            get { return (int)this.GetValue(selectedTabIndexProperty); }
-            set { this.SetValue(selectedTabIndexProperty, value); }
-        }
-
         public int NumberOfTransactionsSupported
         {
             get { return (int)this.GetValue(NumberOfTransactionsSupportedProperty); }

@@ -11,9 +11,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1Upload : API.ApiUCBase
     {
-        static NLogLogger Logger;
-        public string FilingPeriod { get; set; }
-        public string ViewMode { get; set; }
 
         private void btnImportError_Click(object sender, RoutedEventArgs e)
         {

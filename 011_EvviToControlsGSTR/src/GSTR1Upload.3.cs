@@ -22,27 +22,9 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR1Upload : ApiUCBase
     {
-        int Gstr1ID = 0;
         bool PayloadGenerationCompleteFlag = false;
 
         #region "   Public Members   "
-        /// <summary>
-        /// Returnperiod of the Filing
-        /// </summary>
-        public string Month { get; set; }
-        /// <summary>
-        /// Return Period of the Filing
-        /// </summary>
-        public string FilingPeriod { get; set; }
-        public string ViewMode { get; set; }
-        public GSTR1Context DatabaseContext { get; set; }
-        public Gstr1 DataSource { get; set; }
-
-        public Gstr1Return DataSourceReturn { get; set; }
-
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus { get; set; }
-
-        public bool LogUploadDownloadJson { get; set; }
         int _selectedTabIndex;
         public int selectedTabIndex
         {
@@ -71,10 +53,6 @@ namespace EvviTo.Controls.GSTR
                 }
             }
         }
-
-
-        public ObservableCollection<EvviTo.Core.Gstr1.B2BInv> B2BNotInDownloadData { get; set; }
-        public ObservableCollection<EvviTo.Core.Gstr1.CreditDebitRegistredDealer> CDNNotInDownloadData { get; set; }
         #endregion
 
         #region "   Reconsile Methods   "

@@ -128,16 +128,6 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(ReturnAckNoProperty, value); }
         }
 
-        /// <summary>
-        /// Return status for enabling or disable functions
-        /// </summary>
-        /// 
-        public string ReturnStatus
-        {
-            get { return (string)GetValue(ReturnStatusProperty); }
-            set { SetValue(ReturnStatusProperty, value); }
-        }
-
         private static void ReturnStatusCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
 

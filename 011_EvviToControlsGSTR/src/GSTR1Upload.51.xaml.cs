@@ -16,26 +16,6 @@ namespace EvviTo.Controls.GSTR
     public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
-        /// Logger Class
-        /// </summary>
-        private new static NLogLogger Logger = new NLogLogger(typeof(GSTR1Upload));
-        /// <summary>
-        /// ReturnDate for ReturnDate
-        /// </summary>
-        public string ReturnDate { get; set; }
-        /// <summary>
-        /// Month for Month
-        /// </summary>
-        public string Month { get; set; }
-        /// <summary>
-        /// FilingPeriod for FilingPeriod
-        /// </summary>
-        public string FilingPeriod { get; set; }
-        /// <summary>
-        /// ReturnAckNo for ReturnAckNo
-        /// </summary>
-        public string ReturnAckNo { get; set; }
-        /// <summary>
         /// Send WhatsApp message with the filing details
         /// </summary>
         /// <param name="sender"> Event Sender </param>

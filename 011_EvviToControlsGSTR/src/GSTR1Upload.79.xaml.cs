@@ -104,10 +104,6 @@ namespace EvviTo.Controls.GSTR
             // callers never see null.
             gstinlist = gstr2aRecipientList?.Select(t => Convert.ToString(t[3]).ToUpper().Trim()).ToList() ?? new List<string>();
         }
-        public GSTR1Upload()
-        {
-            InitializeComponent();
-        }
         private float percentageProcessComplete = 0.0f;
         /// <summary>
         /// The property only stores the value. Setting it raises no change notification, so

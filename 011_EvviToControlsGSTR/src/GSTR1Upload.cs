@@ -24,12 +24,7 @@ namespace EvviTo.Controls.GSTR
         #region Private Variables
         private Gstr1 _DataSource { get; set; }
 
-        public string FY { get; set; }
-        public string Month { get; set; }
-        public bool IsHSNBifurcationInR1andR1AImplementedInProduction { get; set; } = false;
-
         #endregion
-        public string FilingPeriod { get; set; }
 
         #region "Methods"
         /// <summary>

@@ -55,7 +55,6 @@ namespace EvviTo.Controls.GSTR
 
         public System.Collections.ObjectModel.ObservableCollection<APICallingLog> DsAPICallingLog { get; set; } = new ObservableCollection<APICallingLog>();
         public System.Collections.ObjectModel.ObservableCollection<GSTRSummaryPanelModel> Summary { get; set; } = new System.Collections.ObjectModel.ObservableCollection<GSTRSummaryPanelModel>();
-        private EvviTo.Core.Gstr1 _DataSource { get; set; }
         public bool DownloadDataPresent { get; set; }
         int SummaryLoadCallNo = 0;
         public IList<string> SchemaErrorList { get; set; }
@@ -70,7 +69,6 @@ namespace EvviTo.Controls.GSTR
         private int ErrorSNo = 0;
 
         int CurrentProcessRecords = 0;
-        bool PayloadGenerationCompleteFlag = false;
         #endregion
         #region "Properties"
 

@@ -34,9 +34,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2BAnnualReconciliation : ApiUCBase
     {
-        public ObservableCollection<AnnualPurchaseRegisterInfo> ImpgSezMismatch { get; set; }
-        public GSTR2BContext DatabaseContextAutoFill { get; set; }
-        public AnnualPurchaseRegContext DatabaseContextSavedData { get; set; }
 
         /// <summary>
         /// Async void click handler, so the try/catch is the only place its awaited failures are

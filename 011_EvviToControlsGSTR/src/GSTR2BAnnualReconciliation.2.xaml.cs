@@ -87,12 +87,6 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler FYAutoFillChanged;
         public event EventHandler FYSavedDataChanged;
         public event EventHandler SendWhatsApp;
-
-        public bool LicenseVersion
-        {
-            get { return (bool)GetValue(LicenseVersionProperty); }
-            set { SetValue(LicenseVersionProperty, value); }
-        }
         public string LicenseYear
         {
             get { return (string)GetValue(LicenseYearProperty); }
@@ -113,9 +107,6 @@ namespace EvviTo.Controls.GSTR
         #endregion Properties Decration
 
         #region Events
-        private void ApiUCBase_Loaded(object sender, RoutedEventArgs e)
-        {
-        }
 
         private void SfGrid_GridPasteContent(object sender, GridCopyPasteEventArgs e)
         {

@@ -15,7 +15,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2BAnnualReconciliation : ApiUCBase
     {        
-        private static NLogLogger Logger;
         #region B2b
         /// <summary>
         /// An exact match has no differing amounts to correct, so editing in this grid does not

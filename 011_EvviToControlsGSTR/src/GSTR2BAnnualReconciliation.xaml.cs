@@ -122,19 +122,6 @@ namespace EvviTo.Controls.GSTR
         }
 
         //This property is use to get or set the property for Data Source Table For All Section
-        public ObservableCollection<AnnualPurchaseRegisterInfo> DataSourceAutoFillB2B
-        {
-            // Each auto-filled section has its own source collection. Replacing the collection
-            // through this property swaps the grid's source, while changes inside the same
-            // collection are raised through ObservableCollection notifications.
-            get { return (ObservableCollection<AnnualPurchaseRegisterInfo>)GetValue(DataSourceAutoFillB2BProperty); }
-            set
-            {
-                SetValue(DataSourceAutoFillB2BProperty, value);
-            }
-        }
-
-        //This property is use to get or set the property for Data Source Table For All Section
         public ObservableCollection<AnnualPurchaseRegisterInfo> DataSourceAutoFillB2BA
         {
             get { return (ObservableCollection<AnnualPurchaseRegisterInfo>)GetValue(DataSourceAutoFillB2BAProperty); }

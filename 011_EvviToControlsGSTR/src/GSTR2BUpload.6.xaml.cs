@@ -9,12 +9,8 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR2BUpload : ApiUCBase
     {
-        private static NLogLogger Logger;
 
         #region Properties
-        public string FY { get; set; }
-        public string Month { get; set; }
-        public Gstr2B DataSource { get; set; }
 
         #endregion
 

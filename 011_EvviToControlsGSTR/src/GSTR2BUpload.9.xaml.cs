@@ -195,11 +195,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         internal SfDataGrid sfDownloadLog;
 
-        public GSTR2BUpload()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the whole layout in code. The context menu is added to Resources first because
         /// CreateScheduleGrid looks it up by key. Moving that step later would leave grids created

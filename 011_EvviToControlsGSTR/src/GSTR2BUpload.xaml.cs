@@ -84,12 +84,6 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(DatabaseContextProperty, value); }
         }
 
-        public EvviTo.Core.Gstr2B DataSource
-        {
-            get { return (EvviTo.Core.Gstr2B)GetValue(DataSourceProperty); }
-            set { SetValue(DataSourceProperty, value); }
-        }
-
         public bool IsFormDataChanged
         {
             get { return (bool)GetValue(IsFormDataChangedProperty); }

@@ -27,21 +27,10 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2Upload : ApiUCBase
     {
-        GSTR2B2BReconciliation RecB2BInvPR { get; set; }
-        GSTR2B2BReconciliation RecB2BInvAP { get; set; }
-        private ObservableCollection<ReconcilationListItem> lstMismatchedB2bInvs;
-        GSTR2CDNReconciliation RecCdnInvAP { get; set; }
-        GSTR2CDNReconciliation RecCdnInvPR { get; set; }
-
-        private ObservableCollection<ReconcilationListItem> lstMismatchedCdnInvs;
 
         private Storyboard sbPageNext;
         private Storyboard sbPagePrev;
         #region Properties
-        public EvviTo.Core.GSTR2Context DatabaseContext { get; set; }
-        public EvviTo.Core.Gstr2 DataSource { get; set; }
-        public EvviTo.Core.Gstr2 DataSourcePurchaseRegister { get; set; }
-        private static NLogLogger Logger;
         #endregion
         /// <summary>
         /// Saves the user's decision on the current B2B invoice. First, for Accept or Modify, it

@@ -36,17 +36,8 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2Upload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR2Upload));
-        public MasterContext SearchTaxPayerDBContext { get; set; }
-
-        public string FY { get; set; }
-       
-        public string FilingPeriod { get; set; }
 
         #region Dependency Properties
-
-        public string ViewMode { get; set; }
-        public Gstr2 DataSource { get; set; }
 
         //property defination of return status
         public static readonly DependencyProperty ReturnStatusProperty =
@@ -143,10 +134,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)(GetValue(LoadEventOnlyOnButtonClickProperty)); }
             set { SetValue(LoadEventOnlyOnButtonClickProperty, value); }
         }
-
-        //property defination of HideTaxPayerAction
-        public static readonly DependencyProperty HideTaxPayerActionProperty =
-           DependencyProperty.Register("HideTaxPayerAction", typeof(bool), typeof(GSTR2Upload));
         public bool HideTaxPayerAction
         {
             get { return (bool)(GetValue(HideTaxPayerActionProperty)); }
@@ -160,11 +147,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)(GetValue(LicenseVersionProperty)); }
             set { SetValue(LicenseVersionProperty, value); }
         }
-
-        //property defination of LicenseYear
-        public static readonly DependencyProperty LicenseYearProperty =
-            DependencyProperty.Register("LicenseYear", typeof(string), typeof(GSTR2Upload),
-                new PropertyMetadata(null, LicenseYearCallBack));
         public string LicenseYear
         {
             get { return (string)GetValue(LicenseYearProperty); }

@@ -201,33 +201,12 @@ namespace EvviTo.Controls.GSTR
         public static readonly DependencyProperty ReturnAckNoProperty = DependencyProperty.Register(
           "ReturnAckNo", typeof(string), typeof(GSTR2Upload), new PropertyMetadata(string.Empty));
 
-        public static readonly DependencyProperty ReturnStatusProperty = DependencyProperty.Register(
-         "ReturnStatus", typeof(string), typeof(GSTR2Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(ReturnStatusCallBack)));
-
-        public static readonly DependencyProperty GStr2ReturnDataSourceProperty = DependencyProperty.Register(
-         "GStr2ReturnDataSource", typeof(Gstr2Return), typeof(GSTR2Upload), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty IsFormDataChangedProperty = DependencyProperty.Register(
-        "IsFormDataChanged", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty IsCorporateVersionProperty = DependencyProperty.Register(
-          "IsCorporateVersion", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty LogUploadDownloadJsonProperty = DependencyProperty.Register(
-          "LogUploadDownloadJson", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty LoadEventOnlyOnButtonClickProperty = DependencyProperty.Register(
-          "LoadEventOnlyOnButtonClick", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
         /// <summary>
         /// The registered name is "IsTaxPayerActionVisible", not the field's name. XAML bindings
         /// and styles must use the registered name. The default is true.
         /// </summary>
         public static readonly DependencyProperty HideTaxPayerActionProperty = DependencyProperty.Register(
          "IsTaxPayerActionVisible", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(true));
-
-        public static readonly DependencyProperty LicenseVersionProperty = DependencyProperty.Register(
-       "LicenseVersion", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
 
         /// <summary>
         /// The default is null, so LicenseYearCallBack does not run until a non-null year is first

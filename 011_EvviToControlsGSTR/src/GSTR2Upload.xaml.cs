@@ -475,9 +475,7 @@ namespace EvviTo.Controls.GSTR
             GSTR2Upload gstr2Upload = (GSTR2Upload)d;
             if (gstr2Upload.SignType == "ESign")
                 gstr2Upload.SignID = gstr2Upload.AuthPersonAadhaar;
-        } private Storyboard sbPageNext;
-        private Storyboard sbPagePrev;
-
+        } 
         public string SummaryAsOnDate
         {
             get => (string)GetValue(SummaryAsOnDateProperty);

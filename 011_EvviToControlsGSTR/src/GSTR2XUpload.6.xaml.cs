@@ -27,12 +27,6 @@ namespace EvviTo.Controls.GSTR
         #region Public Variables
         public IList<string> SchemaErrorList { get; set; }
 
-        public GSTR2XContext DatabaseContext { get; set; }
-
-        public Gstr2x DataSource { get; set; }
-
-        public string ReturnStatus { get; set; }
-
         #endregion
 
         /// <summary>

@@ -140,8 +140,6 @@ namespace EvviTo.Controls.GSTR
 
         public ObservableCollection<EvviTo.Core.GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<EvviTo.Core.GSTRSummaryPanelModel>();
 
-        public IList<string> SchemaErrorList { get; set; }
-
         public ObservableCollection<ErrorModelNewReturn> ValidationErrorList { get; set; }
 
         private bool blnFormLoad { get; set; } = true;

@@ -155,11 +155,6 @@ namespace EvviTo.Controls.GSTR
         #endregion FilingPeriod Methods
 
         #region ViewMode Methods
-        public string ViewMode
-        {
-            get { return (string)GetValue(ViewModeProperty); }
-            set { SetValue(ViewModeProperty, value); }
-        }
         /// <summary>
         /// The mode sets the colours and which ITC panels are visible. Then, unless the reload is
         /// suppressed, it saves pending edits and reloads the data for the chosen mode.
@@ -256,11 +251,6 @@ namespace EvviTo.Controls.GSTR
         #endregion ViewMode Methods
 
         #region DatabaseContext Methods
-        public GSTR3BContext DatabaseContext
-        {
-            get { return (GSTR3BContext)GetValue(DatabaseContextProperty); }
-            set { SetValue(DatabaseContextProperty, value); }
-        }
 
         /// <summary>
         /// A new data context only reloads the return data. The return status comes from
@@ -296,12 +286,6 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region DatabaseReturnStatusContext Methods
-
-        public ReturnStatusContext DatabaseReturnStatusContext
-        {
-            get { return (ReturnStatusContext)GetValue(DatabaseReturnStatusContextProperty); }
-            set { SetValue(DatabaseReturnStatusContextProperty, value); }
-        }
         private static void DatabaseReturnStatusContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
@@ -322,11 +306,6 @@ namespace EvviTo.Controls.GSTR
         #endregion DatabaseReturnStatusContext Methods
 
         #region DataSource Methods
-        public GSTR3B DataSource
-        {
-            get { return (GSTR3B)GetValue(DataSourceProperty); }
-            set { SetValue(DataSourceProperty, value); }
-        }
 
         private static void DataSourceCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -362,11 +341,6 @@ namespace EvviTo.Controls.GSTR
         #endregion DataSource Methods
 
         #region DataSourceReturnStatus Methods
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus
-        {
-            get { return (ObservableCollection<ReturnStatusModel>)GetValue(DataSourceReturnStatusProperty); }
-            set { SetValue(DataSourceReturnStatusProperty, value); }
-        }
         #endregion DataSourceReturnStatus Methods
 
         #region GstrErrorDetails Methods
@@ -393,12 +367,6 @@ namespace EvviTo.Controls.GSTR
         }
         #endregion LogUploadDownloadJson Methods
         #region SignType Methods
-
-        public string SignType
-        {
-            get { return (string)GetValue(SignTypeProperty); }
-            set { SetValue(SignTypeProperty, value); }
-        }
         private static void SignTypeCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
@@ -433,42 +401,17 @@ namespace EvviTo.Controls.GSTR
         }
         #endregion SignType Methods
         #region AuthSignatory
-        public ObservableCollection<ListCodeItem> AuthSignatory
-        {
-            get { return (ObservableCollection<ListCodeItem>)GetValue(AuthSignatoryProperty); }
-            set { SetValue(AuthSignatoryProperty, value); }
-        }
         #endregion AuthSignatory
         #region SignID Methods
-        string SignID
-        {
-            get { return (string)GetValue(SignIDProperty); }
-            set { SetValue(SignIDProperty, value); }
-        }
         #endregion SignID Methods
         #region EVCOTP Methods
-        string EVCOTP
-        {
-            get { return (string)GetValue(EVCOTPProperty); }
-            set { SetValue(EVCOTPProperty, value); }
-        }
 
         #endregion EVCOTP Methods
 
         #region BranchName Methods
-        public string BranchName
-        {
-            get { return (string)GetValue(BranchNameProperty); }
-            set { SetValue(BranchNameProperty, value); }
-        }
         #endregion BranchName Methods
 
         #region AuthPersonName Methods
-        public string AuthPersonName
-        {
-            get { return (string)GetValue(AuthPersonNameProperty); }
-            set { SetValue(AuthPersonNameProperty, value); }
-        }
         private static void AuthPersonNameCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
@@ -483,11 +426,6 @@ namespace EvviTo.Controls.GSTR
         #endregion AuthPersonName Methods
 
         #region TotalSummary Methods
-        public ObservableCollection<LiabilityBreakupSummary> TotalSummary
-        {
-            get { return (ObservableCollection<LiabilityBreakupSummary>)GetValue(TotalSummaryProperty); }
-            set { SetValue(TotalSummaryProperty, value); }
-        }
         #endregion
 
         private void PANFromName_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -508,11 +446,6 @@ namespace EvviTo.Controls.GSTR
             }
         }
         #region AuthPersonPAN Methods
-        public string AuthPersonPAN
-        {
-            get { return (string)GetValue(AuthPersonPANProperty); }
-            set { SetValue(AuthPersonPANProperty, value); }
-        }
         private static void AuthPANCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR3BUpload usrCtrl = (GSTR3BUpload)d;
@@ -524,11 +457,6 @@ namespace EvviTo.Controls.GSTR
         #endregion AuthPersonPAN Methods
 
         #region AuthPersonAadhaar Methods
-        public string AuthPersonAadhaar
-        {
-            get { return (string)GetValue(AuthPersonAadhaarProperty); }
-            set { SetValue(AuthPersonAadhaarProperty, value); }
-        }
         private static void AuthPersonAadhaarCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
@@ -545,11 +473,6 @@ namespace EvviTo.Controls.GSTR
         #endregion AuthPersonAadhaar Methods
 
         #region GSTPortalUserName Methods
-        public string GSTPortalUserName
-        {
-            get { return (string)GetValue(GSTPortalUserNameProperty); }
-            set { SetValue(GSTPortalUserNameProperty, value); }
-        }
         #endregion GSTPortalUserName Methods
 
         #region GSTPortalPassword Methods

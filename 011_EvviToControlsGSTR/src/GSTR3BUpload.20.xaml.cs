@@ -26,10 +26,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR3BUpload : ApiUCBase
     {
-        /// <summary>
-        /// One logger shared by all instances of this control.
-        /// </summary>
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR3BUpload));
 
         private void Form3BOffSetLiability_TextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {

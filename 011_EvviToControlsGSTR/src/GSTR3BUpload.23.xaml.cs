@@ -25,21 +25,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR3BUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger();
-        public bool DownloadDataPresent { get; set; }
-        public string Month { get; set; }
-        public string FilingPeriod { get; set; }
-        public GSTR3B DataSource { get; set; }
-        public bool LogUploadDownloadJson { get; set; }
-        public string SignType { get; set; }
-        /// <summary>
-        /// Specifically for Auto signing
-        /// </summary>
-        private string SignID { get; set; }
-        /// <summary>
-        /// Specifically for EVC based Signing
-        /// </summary>
-        private string EVCOTP { get; set; }
 
         private void btnGetItcReversalBalance_Click(object sender, RoutedEventArgs e)
         {

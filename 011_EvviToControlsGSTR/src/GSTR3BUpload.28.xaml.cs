@@ -21,8 +21,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR3BUpload : ApiUCBase
     {
-
-        private System.Windows.Style GroupAreaBackground { get; set; }
         /// <summary>
         /// The default style is looked up with FindResource while the type is first initialised, so
         /// the "GroupDropAreaStyleDefault" resource must already be loaded into the application
@@ -67,16 +65,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty dsGSTR2Property =
             DependencyProperty.Register("dsGSTR2", typeof(Gstr2), typeof(GSTR3BUpload), new PropertyMetadata(null));     
-        /// <summary>
-        /// Gets/ Sets dsGSTR2 
-        /// </summary> 
-
-        
-        public Gstr2 dsGSTR2
-        {
-            get { return (Gstr2)GetValue(dsGSTR2Property); }
-            set { SetValue(dsGSTR2Property, value); }
-        }
 
         /// <summary>
         /// Identifies the <see cref="dsGSTR2AutoFilled"/> dependency property.
@@ -98,14 +86,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty dsGSTR1Property =
             DependencyProperty.Register("dsGSTR1", typeof(Gstr1), typeof(GSTR3BUpload), new PropertyMetadata(null));       
-        /// <summary>
-        /// Gets/ Sets dsGSTR1 
-        /// </summary>       
-        public Gstr1 dsGSTR1
-        {
-            get { return (Gstr1)GetValue(dsGSTR1Property); }
-            set { SetValue(dsGSTR1Property, value); }
-        }
 
         /// <summary>
         /// Identifies the <see cref="IsWhatsAppEnabled"/> dependency property.
@@ -263,28 +243,10 @@ namespace EvviTo.Controls.GSTR
             DependencyProperty.Register("ReturnAckNo", typeof(string), typeof(GSTR3BUpload), new PropertyMetadata(string.Empty));
 
         /// <summary>
-        /// Gets/ Sets ReturnAckNo 
-        /// </summary>
-        public string ReturnAckNo
-        {
-            get { return (string)GetValue(ReturnAckNoProperty); }
-            set { SetValue(ReturnAckNoProperty, value); }
-        }
-
-        /// <summary>
         /// Identifies the <see cref="ReturnDate"/> dependency property.
         /// </summary>
         public static readonly DependencyProperty ReturnDateProperty =
             DependencyProperty.Register("ReturnDate", typeof(string), typeof(GSTR3BUpload), new PropertyMetadata(string.Empty));
-
-        /// <summary>
-        /// Gets/ Sets ReturnDate
-        /// </summary>
-        public string ReturnDate
-        {
-            get { return (string)GetValue(ReturnDateProperty); }
-            set { SetValue(ReturnDateProperty, value); }
-        }
 
         /// <summary>
         /// Identifies the <see cref="FilingPeriod"/> dependency property.
@@ -388,14 +350,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty GstrErrorDetailsProperty =
             DependencyProperty.Register("GstrErrorDetails", typeof(ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>), typeof(GSTR3BUpload), new PropertyMetadata(null));
-        /// <summary>
-        /// Gets/ Sets GstrErrorDetails 
-        /// </summary>
-        public ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail> GstrErrorDetails
-        {
-            get { return (ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>)GetValue(GstrErrorDetailsProperty); }
-            set { SetValue(GstrErrorDetailsProperty, value); }
-        }
 
         /// <summary>
         /// Identifies the <see cref="IsFormDataChanged"/> dependency property.
@@ -404,28 +358,10 @@ namespace EvviTo.Controls.GSTR
             DependencyProperty.Register("IsFormDataChanged", typeof(bool), typeof(GSTR3BUpload), new PropertyMetadata(false));
 
         /// <summary>
-        /// Gets/ Sets IsFormDataChanged 
-        /// </summary>
-        public bool IsFormDataChanged
-        {
-            get { return (bool)GetValue(IsFormDataChangedProperty); }
-            set { SetValue(IsFormDataChangedProperty, value); }
-        }
-
-        /// <summary>
         /// Identifies the <see cref="LogUploadDownloadJson"/> dependency property.
         /// </summary>
         public static readonly DependencyProperty LogUploadDownloadJsonProperty =
             DependencyProperty.Register("LogUploadDownloadJson", typeof(bool), typeof(GSTR3BUpload), new PropertyMetadata(false));
-
-        /// <summary>
-        /// Gets/ Sets LogUploadDownloadJson 
-        /// </summary>
-        public bool LogUploadDownloadJson
-        {
-            get { return (bool)GetValue(LogUploadDownloadJsonProperty); }
-            set { SetValue(LogUploadDownloadJsonProperty, value); }
-        }
 
         /// <summary>
         /// Identifies the <see cref="SignType"/> dependency property.
@@ -595,14 +531,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty GSTPortalPasswordProperty =
             DependencyProperty.Register("GSTPortalPassword", typeof(string), typeof(GSTR3BUpload), new PropertyMetadata(string.Empty));
-        /// <summary>
-        /// Gets/ Sets GSTPortalPassword 
-        /// </summary>
-        public string GSTPortalPassword
-        {
-            get { return (string)GetValue(GSTPortalPasswordProperty); }
-            set { SetValue(GSTPortalPasswordProperty, value); }
-        }
 
         /// <summary>
         /// Identifies the <see cref="selectedTabIndex"/> dependency property.
@@ -611,30 +539,15 @@ namespace EvviTo.Controls.GSTR
             DependencyProperty.Register("selectedTabIndex", typeof(int), typeof(GSTR3BUpload), new PropertyMetadata(2));
 
         /// <summary>
-        /// Gets/ Sets selectedTabIndex
-        /// </summary>        
-        public int selectedTabIndex { get; set; }
-
-        /// <summary>
         /// Identifies the <see cref="ValidationTab"/> dependency property.
         /// </summary>
         private static readonly DependencyProperty ValidationTabProperty =
                     DependencyProperty.Register("ValidationTab", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(Visibility.Hidden));
-
-        /// <summary>
-        /// Gets/ Sets ValidationTab
-        /// </summary>
-        public Visibility ValidationTab { get; set; }
         /// <summary>
         /// Identifies the <see cref="ReturnStatus"/> dependency property.
         /// </summary>
         public static readonly DependencyProperty ReturnStatusProperty =
            DependencyProperty.Register("ReturnStatus", typeof(string), typeof(GSTR3BUpload), new PropertyMetadata(string.Empty, ReturnStatusCallBack));
-
-        /// <summary>
-        /// Gets/ Sets ReturnStatus
-        /// </summary>
-        public string ReturnStatus { get; set; }
 
         /// <summary>
         /// The logger is static, so every GSTR3BUpload instance writes through the same NLogLogger.
@@ -645,35 +558,15 @@ namespace EvviTo.Controls.GSTR
           DependencyProperty.Register("LicenseVersion", typeof(bool), typeof(GSTR3BUpload), new PropertyMetadata(false));
 
         /// <summary>
-        /// This is a plain auto-property. Values set here are kept in a backing field, not in the
-        /// LicenseVersionProperty store.
-        /// </summary>
-        public bool LicenseVersion { get; set; }
-
-        /// <summary>
         /// Identifies the <see cref="LicenseYear"/> dependency property.
         /// </summary>
         public static readonly DependencyProperty LicenseYearProperty =
            DependencyProperty.Register("LicenseYear", typeof(string), typeof(GSTR3BUpload), new PropertyMetadata(null, LicenseYearCallBack));
-        /// <summary>
-        /// Gets/ Sets LicenseYear
-        /// </summary>
-        public string LicenseYear { get; set; }
 
         public static readonly DependencyProperty BalanceItcAfterSetoffVisibilityProperty =
             DependencyProperty.Register("BalanceItcAfterSetoffVisibility", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(null));
-        /// <summary>
-        /// This is a plain auto-property. Assignments here do not go through
-        /// BalanceItcAfterSetoffVisibilityProperty.
-        /// </summary>
-        public Visibility BalanceItcAfterSetoffVisibility { get; set; }
 
         public static readonly DependencyProperty ItcUtilizedAfterReturnFileVisibilityProperty =
             DependencyProperty.Register("ItcUtilizedAfterReturnFileVisibility", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(null));
-        /// <summary>
-        /// This is a plain auto-property. Assignments here do not go through
-        /// ItcUtilizedAfterReturnFileVisibilityProperty.
-        /// </summary>
-        public Visibility ItcUtilizedAfterReturnFileVisibility { get; set; }
     }
 }

@@ -25,18 +25,6 @@ namespace EvviTo.Controls.GSTR
 	{
 
         #region Events
-
-
-        /// <summary>
-        /// Creates the upload screen. The base ApiUCBase is constructed first, before the XAML
-        /// content exists.
-        /// </summary>
-        public GSTR3BUpload()
-        {
-            // Loads the XAML layout; named controls stay null until this call returns, so any
-            // setup that touches them must come after it.
-            this.InitializeComponent();
-        }
         #endregion Events
 
 

@@ -16,7 +16,6 @@ namespace EvviTo.Controls.GSTR
 	public partial class GSTR3BUpload : ApiUCBase
 	{
         private int PreviousSelectedTabIndex;
-        private static NLogLogger Logger = new NLogLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
 
         private void IGST_TextChanged(object sender, TextChangedEventArgs e)
         {

@@ -52,7 +52,6 @@ namespace EvviTo.Controls.GSTR
         bool blnPreventLoadDataEvent = false;
 
         int Gstr1ID;
-        int PreviousSelectedTabIndex;
         public bool ApplyNewITCRule86B { get; set; }
         public bool ApplyNewITCRule { get; set; } = true;
         private GSTSession _Session { get; set; }
@@ -107,23 +106,6 @@ namespace EvviTo.Controls.GSTR
             get { return (Style)base.GetValue(GroupAreaBackgroundProperty); }
             set { base.SetValue(GroupAreaBackgroundProperty, value); }
         }
-        private string signIDDesc
-        {
-            get
-            {
-                return (string)base.GetValue(signIDDescProperty);
-            }
-            set
-            {
-                base.SetValue(signIDDescProperty, value);
-            }
-        }
-
-        public EvviTo.Core.GSTR3B.EstimateTaxCalculation EstimateTaxCalculation
-        {
-            get { return (EvviTo.Core.GSTR3B.EstimateTaxCalculation)GetValue(EstimateTaxCalculationProperty); }
-            set { SetValue(EstimateTaxCalculationProperty, value); }
-        }
         #endregion
 
         public IList<string> SchemaErrorList { get; set; }
@@ -137,12 +119,6 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(dsGSTR2Property, value); }
         }
 
-        public Gstr2 dsGSTR2AutoFilled
-        {
-            get { return (Gstr2)GetValue(dsGSTR2AutoFilledProperty); }
-            set { SetValue(dsGSTR2AutoFilledProperty, value); }
-        }
-
         /// <summary>
         /// Gstr1 dependency property declared to bind the Gstr1 dependency property from the ViewModel 
         /// </summary>
@@ -150,50 +126,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (Gstr1)GetValue(dsGSTR1Property); }
             set { SetValue(dsGSTR1Property, value); }
-        }
-
-        public bool IsWhatsAppEnabled
-        {
-            get { return (bool)GetValue(IsWhatsAppEnabledProperty); }
-            set { SetValue(IsWhatsAppEnabledProperty, value); }
-        }
-
-        public bool Rule86BNotApplicable
-        {
-            get { return (bool)GetValue(Rule86BNotApplicableProperty); }
-            set { SetValue(Rule86BNotApplicableProperty, value); }
-        }
-        public bool IsNilReturn
-        {
-            get { return (bool)GetValue(IsNilReturnProperty); }
-            set { SetValue(IsNilReturnProperty, value); }
-        }
-
-        public EvviTo.Core.GSTR3B.ITCCashBalanceDetails ITCCashBalance
-        {
-            get { return (EvviTo.Core.GSTR3B.ITCCashBalanceDetails)GetValue(ITCCashBalanceProperty); }
-            set { SetValue(ITCCashBalanceProperty, value); }
-        }
-
-        public ChallanPMT06Model dsChallan
-        {
-            get { return (ChallanPMT06Model)GetValue(dsChallanProperty); }
-            set { SetValue(dsChallanProperty, value); }
-        }
-
-        public GSTContext dbChallanContext
-        {
-            get { return (GSTContext)GetValue(dbChallanContextProperty); }
-            set { SetValue(dbChallanContextProperty, value); }
-        }
-
-        /// <summary>
-        /// Financial Year for which GSTR3B is filed.
-        /// </summary>
-        public string FY
-        {
-            get { return (string)GetValue(FYProperty); }
-            set { SetValue(FYProperty, value); }
         }
 
         /// <summary>
@@ -312,26 +244,6 @@ namespace EvviTo.Controls.GSTR
                 Logger.Error(ex);
             }
         }
-
-        public string GstUserId
-        {
-            get { return (string)GetValue(GstUserIdProperty); }
-            set { SetValue(GstUserIdProperty, value); }
-        }
-        public string GstPassword
-        {
-            get { return (string)GetValue(GstPasswordProperty); }
-            set { SetValue(GstPasswordProperty, value); }
-        }
-
-        /// <summary>
-        /// Month for which GSTR3B is filed.
-        /// </summary>
-        public string Month
-        {
-            get { return (string)GetValue(MonthProperty); }
-            set { SetValue(MonthProperty, value); }
-        }
         private static void MonthCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
@@ -367,16 +279,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (string)GetValue(ReturnDateProperty); }
             set { SetValue(ReturnDateProperty, value); }
-        }
-
-
-        /// <summary>
-        /// Filing period.
-        /// </summary>
-        public string FilingPeriod
-        {
-            get { return (string)GetValue(FilingPeriodProperty); }
-            set { SetValue(FilingPeriodProperty, value); }
         }
         #endregion
     }

@@ -37,28 +37,8 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR4AAnnualReconciliation : ApiUCBase
     {
-        public string FYAutoFill { get; set; }
-        public string FYSavedData { get; set; }
-
-        public ObservableCollection<AnnualPurchaseRegisterInfo> B2bNotInPurchaseRegister { get; set; }
-        public ObservableCollection<AnnualPurchaseRegisterInfo> B2baNotInPurchaseRegister { get; set; }
-        public ObservableCollection<AnnualPurchaseRegisterInfo> CdnrNotInPurchaseRegister { get; set; }
-        public ObservableCollection<AnnualPurchaseRegisterInfo> CdnraNotInPurchaseRegister { get; set; }
 
         private static NLogLogger Logger; 
-
-        /// <summary>
-        /// This context holds the supplier-filed returned records, which are only flagged here and
-        /// never copied from or deleted.
-        /// </summary>
-        public GSTR4AContext DatabaseContextAutoFill { get; set; }
-        /// <summary>
-        /// This context holds the buyer's purchase register, which receives the copied rows.
-        /// </summary>
-        public AnnualPurchaseRegContext DatabaseContextSavedData { get; set; }
-
-        public bool LicenseVersion { get; set; }
-        public string LicenseYear { get; set; }
 
         /// <summary>
         /// Copies every B2B invoice listed as missing from the purchase register into the register

@@ -520,10 +520,6 @@ namespace EvviTo.Controls.GSTR
         }
         #endregion
 
-        private void ApiUCBase_Loaded(object sender, RoutedEventArgs e)
-        {
-        }
-
         /// <summary>
         /// Declared for the host to handle. It is not raised from the members shown here.
         /// </summary>

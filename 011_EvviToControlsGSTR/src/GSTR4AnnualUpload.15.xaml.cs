@@ -15,13 +15,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR4AnnualUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger();
-
-        private BalanceTaxPayableDetails BalanceTaxPayable { get; set; }
-
-        private OffsetDtls OffsetDetailOtherThanRevCharge { get; set; }
-
-        private OffsetDtls OffsetDetailRevCharge { get; set; }
 
         /// <summary>
         /// Runs on every text change, so all heads are recomputed on each keystroke from the

@@ -35,11 +35,6 @@ namespace EvviTo.Controls.GSTR
    /// </summary>
    public partial class GSTR4Upload : ApiUCBase
     {
-        private static NLogLogger Logger;
-        public EvviTo.Core.GSTR4Context DatabaseContext { get; set; }
-
-        public EvviTo.Core.Gstr4 DataSource { get; set; }
-        public string ReturnStatus { get; set; } = null;
 
         #region GridEvents
 

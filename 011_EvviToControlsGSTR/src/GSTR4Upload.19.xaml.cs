@@ -26,39 +26,7 @@ namespace EvviTo.Controls.GSTR
     {
         #region Properties
 
-        private static NLogLogger Logger;
-
-        public bool DownloadDataPresent { get; set; }
-
-        string ReturnPeriodForFiling { get; set; }
-
         string filingPeriod;
-
-        public ObservableCollection<Core.Gstr4Return.Gstr4Summary.TaxPayableSummary> TaxPayableSummary { get; set; }
-
-        public string FilingPeriod
-        {
-            get { return filingPeriod; }
-            set { filingPeriod = value; }
-        }
-
-        public string ViewMode { get; set; }
-
-        public GSTR4Context DatabaseContext { get; set; }
-
-        public Gstr4 DataSource { get; set; }
-
-        public Gstr4Return DataSourceReturn { get; set; }
-
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus { get; set; }
-        public bool LogUploadDownloadJson { get; set; }
-
-        public int selectedTabIndex { get; set; }
-        public bool LicenseVersion { get; set; }
-        public string SignType { get; set; }
-        private string SignID { get; set; }
-        private string EVCOTP { get; set; }
-        public string ReturnStatus { get; set; }
         #endregion
 
         #region "Events"

@@ -36,8 +36,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private static readonly DependencyProperty GroupAreaBackgroundProperty = DependencyProperty.Register("GroupAreaBackground", typeof(Style), typeof(GSTR4Upload), new PropertyMetadata(Application.Current.FindResource("GroupDropAreaStyleDefault") as Style));
 
-        public static readonly DependencyProperty ITCCashBalanceProperty = DependencyProperty.Register("ITCCashBalance", typeof(Gstr4.ITCCashBalanceDetails), typeof(GSTR4Upload), new PropertyMetadata(null));
-
         /// <summary>
         /// The default is null rather than a new collection because a metadata default is shared by
         /// every instance. Each control must be given its own collection, and consumers must allow
@@ -58,21 +56,11 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private static readonly DependencyProperty MonthProperty = DependencyProperty.Register("Month", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(MonthCallBack)));
 
-        public static readonly DependencyProperty FilingPeriodProperty = DependencyProperty.Register("FilingPeriod", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(FilingPeriodCallBack)));
-
-        private static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register("ViewMode", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(ViewModeCallBack)));
-
         /// <summary>
         /// The callback fires when a different context instance is assigned, and also when it is
         /// cleared to null. DatabaseContextCallBack must therefore handle a null new value.
         /// </summary>
         public static readonly DependencyProperty DatabaseContextProperty = DependencyProperty.Register("DatabaseContext", typeof(GSTR4Context), typeof(GSTR4Upload), new PropertyMetadata(null, new PropertyChangedCallback(DatabaseContextCallBack)));
-
-        public static readonly DependencyProperty DatabaseReturnStatusContextProperty = DependencyProperty.Register("DatabaseReturnStatusContext", typeof(ReturnStatusContext), typeof(GSTR4Upload), new PropertyMetadata(null, new PropertyChangedCallback(DatabaseReturnStatusContextCallBack)));
-
-        public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register("DataSource", typeof(Gstr4), typeof(GSTR4Upload), new PropertyMetadata(null, new PropertyChangedCallback(DataSourceCallBack)));
-
-        public static readonly DependencyProperty DataSourceReturnProperty = DependencyProperty.Register("DataSourceReturn", typeof(Gstr4Return), typeof(GSTR4Upload), new PropertyMetadata(null));
 
         /// <summary>
         /// The default is null for the same shared-default reason, so the status list is absent
@@ -89,8 +77,6 @@ namespace EvviTo.Controls.GSTR
         /// To find the form data changed.
         /// </summary>
         public static readonly DependencyProperty IsFormDataChangedProperty = DependencyProperty.Register("IsFormDataChanged", typeof(bool), typeof(GSTR4Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty LogUploadDownloadJsonProperty = DependencyProperty.Register("LogUploadDownloadJson", typeof(bool), typeof(GSTR4Upload), new PropertyMetadata(false));
 
         /// <summary>
         /// The default is true, so the tax payer actions start hidden unless a caller sets this to
@@ -109,31 +95,17 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private static readonly DependencyProperty selectedTabIndexProperty = DependencyProperty.Register("selectedTabIndex", typeof(int), typeof(GSTR4Upload), new PropertyMetadata(2));
 
-        public static readonly DependencyProperty LicenseVersionProperty = DependencyProperty.Register("LicenseVersion", typeof(bool), typeof(GSTR4Upload), new PropertyMetadata(false));
-
         /// <summary>
         /// The default is null here, unlike the string.Empty defaults elsewhere. Readers of
         /// LicenseYear must treat null as "not set".
         /// </summary>
         public static readonly DependencyProperty LicenseYearProperty = DependencyProperty.Register("LicenseYear", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(null, new PropertyChangedCallback(LicenseYearCallBack)));
 
-        public static readonly DependencyProperty SignTypeProperty = DependencyProperty.Register("SignType", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(SignTypeCallBack)));
-
-        public static readonly DependencyProperty SignIDProperty = DependencyProperty.Register("SignID", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty));
-
-        public static readonly DependencyProperty EVCOTPProperty = DependencyProperty.Register("EVCOTP", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty));
-
-        public static readonly DependencyProperty AuthPersonPANProperty = DependencyProperty.Register("AuthPersonPAN", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(AuthPANCallback)));
-
-        private static readonly DependencyProperty AuthPersonAadhaarProperty = DependencyProperty.Register("AuthPersonAadhaar", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(AuthPersonAadhaarCallBack)));
-
         /// <summary>
         /// The default is null, not string.Empty, so bound displays and callers receive null until
         /// a summary date is set.
         /// </summary>
         public static readonly DependencyProperty SummaryAsOnDateProperty = DependencyProperty.Register("SummaryAsOnDate", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty ReturnAckNoProperty = DependencyProperty.Register("ReturnAckNo", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty));
 
         public static readonly DependencyProperty ReturnStatusProperty = DependencyProperty.Register("ReturnStatus", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(ReturnStatusCallBack)));
 

@@ -35,10 +35,6 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Label text for SignID; set only together with SignID in SignTypeCallBack.
-        /// </summary>
-        private string signIDDesc { get; set; }
 
         #region Summary
         public ObservableCollection<GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<GSTRSummaryPanelModel>();
@@ -58,9 +54,6 @@ namespace EvviTo.Controls.GSTR
             get { return (string)GetValue(ReturnPeriodForFilingProperty); }
             set { SetValue(ReturnPeriodForFilingProperty, value); }
         }
-        private static readonly DependencyProperty ReturnPeriodForFilingProperty =
-            DependencyProperty.Register("ReturnPeriodForFiling", typeof(string),
-                typeof(GSTR4Upload), new PropertyMetadata(default(string)));
 
         #endregion
 
@@ -70,9 +63,6 @@ namespace EvviTo.Controls.GSTR
             get { return (Style)GetValue(GroupAreaBackgroundProperty); }
             set { SetValue(GroupAreaBackgroundProperty, value); }
         }
-        private static readonly DependencyProperty GroupAreaBackgroundProperty =
-            DependencyProperty.Register("GroupAreaBackground", typeof(Style),
-                typeof(GSTR4Upload), new PropertyMetadata(default(Style)));
 
         #endregion
 
@@ -96,9 +86,6 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region TaxPayableSummary
-        public static readonly DependencyProperty TaxPayableSummaryProperty =
-            DependencyProperty.Register("TaxPayableSummary",
-                typeof(ObservableCollection<TaxPayableSummary>), typeof(GSTR4Upload));
 
         public ObservableCollection<TaxPayableSummary> TaxPayableSummary
         {
@@ -112,10 +99,6 @@ namespace EvviTo.Controls.GSTR
             get { return (string)GetValue(FYProperty); }
             set { SetValue(FYProperty, value); }
         }
-        public static readonly DependencyProperty FYProperty =
-            DependencyProperty.Register("FY",
-                typeof(string), typeof(GSTR4Upload),
-                new PropertyMetadata(default(string), FYCallBack));
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sheetsControl = ((GSTR4Upload)d);
@@ -208,9 +191,6 @@ namespace EvviTo.Controls.GSTR
             get { return (string)GetValue(MonthProperty); }
             set { SetValue(MonthProperty, value); }
         }
-        private static readonly DependencyProperty MonthProperty =
-            DependencyProperty.Register("Month", typeof(string),
-                typeof(GSTR4Upload), new PropertyMetadata(default(string), MonthCallBack));
         private static void MonthCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sheetsControl = ((GSTR4Upload)d);
@@ -376,10 +356,6 @@ namespace EvviTo.Controls.GSTR
             get { return (GSTR4Context)GetValue(DatabaseContextProperty); }
             set { SetValue(DatabaseContextProperty, value); }
         }
-        public static readonly DependencyProperty DatabaseContextProperty =
-            DependencyProperty.Register("DatabaseContext",
-                typeof(GSTR4Context), typeof(GSTR4Upload),
-                new PropertyMetadata(default(GSTR4Context), DatabaseContextCallBack));
         /// <summary>
         /// A new database context reloads the return data only; status data reloads through its own
         /// context property.
@@ -476,10 +452,6 @@ namespace EvviTo.Controls.GSTR
             get { return (ObservableCollection<ReturnStatusModel>)GetValue(DataSourceReturnStatusProperty); }
             set { SetValue(DataSourceReturnStatusProperty, value); }
         }
-        public static readonly DependencyProperty DataSourceReturnStatusProperty =
-            DependencyProperty.Register("DataSourceReturnStatus",
-                typeof(ObservableCollection<ReturnStatusModel>),
-                typeof(GSTR4Upload), new PropertyMetadata(default(ObservableCollection<ReturnStatusModel>)));
 
         #endregion
 
@@ -489,10 +461,6 @@ namespace EvviTo.Controls.GSTR
             get { return (ObservableCollection<ReturnStatusErrorDetail>)GetValue(GstrErrorDetailsProperty); }
             set { SetValue(GstrErrorDetailsProperty, value); }
         }
-        public static readonly DependencyProperty GstrErrorDetailsProperty =
-            DependencyProperty.Register("GstrErrorDetails",
-                typeof(ObservableCollection<ReturnStatusErrorDetail>),
-                typeof(GSTR4Upload), new PropertyMetadata(default(ObservableCollection<ReturnStatusErrorDetail>)));
 
         #endregion
 
@@ -502,10 +470,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)GetValue(IsFormDataChangedProperty); }
             set { SetValue(IsFormDataChangedProperty, value); }
         }
-        public static readonly DependencyProperty IsFormDataChangedProperty =
-            DependencyProperty.Register("IsFormDataChanged",
-                typeof(bool), typeof(GSTR4Upload),
-                new PropertyMetadata(default(bool)));
         #endregion
 
         #region LogUploadDownloadJson 
@@ -527,10 +491,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)GetValue(HideTaxPayerActionProperty); }
             set { SetValue(HideTaxPayerActionProperty, value); }
         }
-        public static readonly DependencyProperty HideTaxPayerActionProperty =
-            DependencyProperty.Register("HideTaxPayerAction",
-                typeof(bool), typeof(GSTR4Upload),
-                new PropertyMetadata(default(bool)));
         #endregion
 
         #region LoadEventOnlyOnButtonClick
@@ -539,9 +499,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)GetValue(LoadEventOnlyOnButtonClickProperty); }
             set { SetValue(LoadEventOnlyOnButtonClickProperty, value); }
         }
-        public static readonly DependencyProperty LoadEventOnlyOnButtonClickProperty =
-            DependencyProperty.Register("LoadEventOnlyOnButtonClick",
-                typeof(bool), typeof(GSTR4Upload), new PropertyMetadata(default(bool)));
         #endregion
 
         #region selectedTabIndex
@@ -550,9 +507,6 @@ namespace EvviTo.Controls.GSTR
             get { return (int)GetValue(selectedTabIndexProperty); }
             set { SetValue(selectedTabIndexProperty, value); }
         }
-        private static readonly DependencyProperty selectedTabIndexProperty =
-            DependencyProperty.Register("selectedTabIndex", typeof(int),
-                typeof(GSTR4Upload), new PropertyMetadata(default(int)));
         #endregion
 
         #region LicenseVersion
@@ -573,9 +527,6 @@ namespace EvviTo.Controls.GSTR
             get { return (string)GetValue(LicenseYearProperty); }
             set { SetValue(LicenseYearProperty, value); }
         }
-        public static readonly DependencyProperty LicenseYearProperty =
-            DependencyProperty.Register("LicenseYear", typeof(string),
-                typeof(GSTR4Upload), new PropertyMetadata(default(string), LicenseYearCallBack));
         private static void LicenseYearCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sheetsControl = ((GSTR4Upload)d);
@@ -707,9 +658,6 @@ namespace EvviTo.Controls.GSTR
             get { return (string)GetValue(SummaryAsOnDateProperty); }
             set { SetValue(SummaryAsOnDateProperty, value); }
         }
-        public static readonly DependencyProperty SummaryAsOnDateProperty =
-            DependencyProperty.Register("SummaryAsOnDate",
-                typeof(string), typeof(GSTR4Upload), new PropertyMetadata(default(string)));
 
         #endregion
 
@@ -731,9 +679,6 @@ namespace EvviTo.Controls.GSTR
             get { return (string)GetValue(ReturnStatusProperty); }
             set { SetValue(ReturnStatusProperty, value); }
         }
-        public static readonly DependencyProperty ReturnStatusProperty =
-            DependencyProperty.Register("ReturnStatus",
-                typeof(string), typeof(GSTR4Upload), new PropertyMetadata(default(string)));
 
         #endregion
 

@@ -11,7 +11,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9AUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR9AUpload));
 
         #region ApiUCBase Methods & Events
 

@@ -26,8 +26,6 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private static NLogLogger Logger = new NLogLogger(typeof(GSTR9AUpload));
 
-        private static readonly DependencyProperty Table6_DetailsOfTaxableOutwordSuppliesProperty = DependencyProperty.Register("Table6_DetailsOfTaxableOutwordSupplies", typeof(EvviTo.Core.Gstr9A.Table6DetailsOfTaxableOutwordSupplies), typeof(GSTR9AUpload), new PropertyMetadata((PropertyChangedCallback)null));
-
         private static readonly DependencyProperty Table7_DetailsOfInwardSuppliesTaxWithReverseChargeProperty = DependencyProperty.Register("Table7_DetailsOfInwardSuppliesTaxWithReverseCharge", typeof(EvviTo.Core.Gstr9A.Table7DetailsOfInwardSuppliesTaxWithReverseCharge), typeof(GSTR9AUpload), new PropertyMetadata((PropertyChangedCallback)null));
 
         private static readonly DependencyProperty Table8_DetailsOfInwardSuppliesProperty = DependencyProperty.Register("Table8_DetailsOfInwardSupplies", typeof(EvviTo.Core.Gstr9A.Table8DetailsOfInwardSuppliesTax), typeof(GSTR9AUpload), new PropertyMetadata((PropertyChangedCallback)null));
@@ -52,16 +50,10 @@ namespace EvviTo.Controls.GSTR
         
         private static readonly DependencyProperty signIDDescProperty = DependencyProperty.Register("signIDDesc", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
         
-        public static readonly DependencyProperty IsWhatsAppEnabledProperty = DependencyProperty.Register("IsWhatsAppEnabled", typeof(bool), typeof(GSTR9AUpload), new PropertyMetadata((object)false));
-        
         /// <summary>
         /// Changing the financial year runs FYCallBack.
         /// </summary>
         public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty, new PropertyChangedCallback(GSTR9AUpload.FYCallBack)));
-        
-        public static readonly DependencyProperty GstUserIdProperty = DependencyProperty.Register("GstUserId", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
-        
-        public static readonly DependencyProperty GstPasswordProperty = DependencyProperty.Register("GstPassword", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
         
         public static readonly DependencyProperty ReturnAckNoProperty = DependencyProperty.Register("ReturnAckNo", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
         

@@ -57,32 +57,11 @@ namespace EvviTo.Controls.GSTR
 
         #region Dependency Property
         static readonly DependencyProperty Table6_DetailsOfTaxableOutwordSuppliesProperty = DependencyProperty.Register("Table6_DetailsOfTaxableOutwordSupplies", typeof(EvviTo.Core.Gstr9A.Table6DetailsOfTaxableOutwordSupplies), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table7_DetailsOfInwardSuppliesTaxWithReverseChargeProperty = DependencyProperty.Register("Table7_DetailsOfInwardSuppliesTaxWithReverseCharge", typeof(EvviTo.Core.Gstr9A.Table7DetailsOfInwardSuppliesTaxWithReverseCharge), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table8_DetailsOfInwardSuppliesProperty = DependencyProperty.Register("Table8_DetailsOfInwardSupplies", typeof(EvviTo.Core.Gstr9A.Table8DetailsOfInwardSuppliesTax), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table9_DetailsOfTaxesPaidProperty = DependencyProperty.Register("Table9_DetailsOfTaxesPaid", typeof(EvviTo.Core.Gstr9A.Table9DetailsOfTaxesPaid), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table10_PrevYearTranDeclaredInCurrentFYProperty = DependencyProperty.Register("Table10_PrevYearTranDeclaredInCurrentFY", typeof(EvviTo.Core.Gstr9A.Table10PrevYearTranDeclaredInCurrentFY), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table14_DifferentialTaxPaidProperty = DependencyProperty.Register("Table14_DifferentialTaxPaid", typeof(EvviTo.Core.Gstr9A.Table14DifferentialTaxPaid), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table15_OtherInfoDemandsAndRefundsProperty = DependencyProperty.Register("Table15_OtherInfoDemandsAndRefunds", typeof(EvviTo.Core.Gstr9A.Table15OtherInfoDemandsAndRefunds), typeof(GSTR9AUpload));
-        static readonly DependencyProperty Table16_DetailsOfCreditReversedOrAvailedProperty = DependencyProperty.Register("Table16_DetailsOfCreditReversedOrAvailed", typeof(EvviTo.Core.Gstr9A.Table16DetailsOfCreditReversedOrAvailed), typeof(GSTR9AUpload));
-        static readonly DependencyProperty ItcCashBalDetailsProperty = DependencyProperty.Register("ItcCashBalDetails", typeof(EvviTo.Core.Gstr9A.ItcCashBalanceDetails), typeof(GSTR9AUpload));
-        /// <summary>
-        /// GroupAreaBackground, signIDDesc and the table properties are non-public CLR wrappers.
-        /// Their dependency properties are still registered by name, so XAML binds them through the
-        /// registered names.
-        /// </summary>
-        static readonly DependencyProperty GroupAreaBackgroundProperty = DependencyProperty.Register("GroupAreaBackground", typeof(Style), typeof(GSTR9AUpload));
-        static readonly DependencyProperty signIDDescProperty = DependencyProperty.Register(nameof(signIDDesc), typeof(string), typeof(GSTR9AUpload));
         /// <summary>
         /// IsWhatsAppEnabled defaults to true when it is not set.
         /// </summary>
         public static readonly DependencyProperty IsWhatsAppEnabledProperty =
            DependencyProperty.Register(nameof(IsWhatsAppEnabled), typeof(bool), typeof(GSTR9AUpload), new PropertyMetadata(true));
-
-
-        /// <see cref="FYProperty"/>
-        public static readonly DependencyProperty FYProperty =
-            DependencyProperty.Register(nameof(FY), typeof(string), typeof(GSTR9AUpload), 
-                new FrameworkPropertyMetadata(null, new PropertyChangedCallback(FYCallBack)));
 
         public string FY
         {
@@ -117,8 +96,6 @@ namespace EvviTo.Controls.GSTR
                 vm.SaveDataCompleted?.Invoke(vm, null);
             }
         }
-
-        public string FilingPeriod { get; set; }
         /// <see cref="GstUserIdProperty"/>
         public static readonly DependencyProperty GstUserIdProperty =
             DependencyProperty.Register(nameof(GstUserId), typeof(string), typeof(GSTR9AUpload));
@@ -202,16 +179,7 @@ namespace EvviTo.Controls.GSTR
         }
 
         #endregion
-
-
-
-        public ObservableCollection<EvviTo.Core.ReturnStatusModel.ReturnStatusErrorDetail> GstrErrorDetails { get; set; }
-
-        public int selectedTabIndex { get; set; }
         public IList<string> SchemaErrorList { get; set; }
-        public System.Windows.Visibility ValidationTab { get; set; }
-        public string ReturnStatus { get; set; }
-        public bool IsFormDataChanged { get; set; }
         /// <summary>
         /// The constructor sets blnFormLoad to true before InitializeComponent. Handlers raised
         /// while XAML loads can therefore tell load-time events apart from user changes.

@@ -31,14 +31,6 @@ namespace EvviTo.Controls.GSTR
         /// value.
         /// </summary>
         private ItcCashBalanceDetails ItcCashBalDetails { get; set; }
-        private Table5ReconciliationOfGrossTurnover Table5_ReconciliationOfGrossTurnover { get; set; }
-        private Table7ReconciliationOfTaxableTurnover Table7_ReconciliationOfTaxableTurnover { get; set; }
-        private Table9ReconciliationOfRateWiseLiabilityAndAmtPayable Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable { get; set; }
-        private Table11AdditionalAmtPayableButNotPaid Table11_AdditionalAmtPayableButNotPaid { get; set; }
-        private Table12ReconciliationOfNetItc Table12_ReconciliationOfNetItc { get; set; }
-        private Table14ReconciliationOfItcDeclInGstr9WithItcAvail Table14_ReconciliationOfItcDeclInGstr9WithItcAvail { get; set; }
-        private Table16TaxPayableOnUnReconciledDifferenceInItc Table16_TaxPayableOnUnReconciledDifferenceInItc { get; set; }
-        private AuditorRecommendationOnAdditionalLiability AuditorRecomOnAdditionalLiability { get; set; }
 
         /// <summary>
         /// Registering happens once, when the type is first initialized. Each name may be
@@ -55,11 +47,6 @@ namespace EvviTo.Controls.GSTR
         private static readonly DependencyProperty Table14_ReconciliationOfItcDeclInGstr9WithItcAvailProperty = DependencyProperty.Register("Table14_ReconciliationOfItcDeclInGstr9WithItcAvail", typeof(Table14ReconciliationOfItcDeclInGstr9WithItcAvail), typeof(GSTR9CUploadNew));
         private static readonly DependencyProperty Table16_TaxPayableOnUnReconciledDifferenceInItcProperty = DependencyProperty.Register("Table16_TaxPayableOnUnReconciledDifferenceInItc", typeof(Table16TaxPayableOnUnReconciledDifferenceInItc), typeof(GSTR9CUploadNew));
         private static readonly DependencyProperty AuditorRecomOnAdditionalLiabilityProperty = DependencyProperty.Register("AuditorRecomOnAdditionalLiability", typeof(AuditorRecommendationOnAdditionalLiability), typeof(GSTR9CUploadNew));
-
-
-        private Style GroupAreaBackground { get; set; }
-
-        private string signIDDesc { get; set; }
 
         /// <summary>
         /// The default style is looked up once, during static initialization, through
@@ -83,160 +70,80 @@ namespace EvviTo.Controls.GSTR
 
 
         #region View Properties
-
-        public bool IsWhatsAppEnabled { get; set; }
         public static readonly DependencyProperty IsWhatsAppEnabledProperty = DependencyProperty.Register(nameof(IsWhatsAppEnabled), typeof(bool), typeof(GSTR9CUploadNew), new PropertyMetadata(default(bool)));
-
-
-
-
-        public string FY { get; set; }
         /// <summary>
         /// FYCallBack runs only when the new value differs from the old one. Setting the same year
         /// again, or setting the default empty string while it is already empty, does not invoke
         /// it.
         /// </summary>
         public static readonly DependencyProperty FYProperty = DependencyProperty.Register(nameof(FY), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, new PropertyChangedCallback(FYCallBack)));
-
-        public string GstUserId { get; set; }
         public static readonly DependencyProperty GstUserIdProperty = DependencyProperty.Register(nameof(GstUserId), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public string GstPassword { get; set; }
         public static readonly DependencyProperty GstPasswordProperty = DependencyProperty.Register(nameof(GstPassword), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public string ReturnAckNo { get; set; }
         public static readonly DependencyProperty ReturnAckNoProperty = DependencyProperty.Register(nameof(ReturnAckNo), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public string ReturnDate { get; set; }
         public static readonly DependencyProperty ReturnDateProperty = DependencyProperty.Register(nameof(ReturnDate), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public string FilingPeriod { get; set; }
         /// <summary>
         /// FilingPeriodCallBack follows the same rule as FY: it runs only on an actual change of
         /// value.
         /// </summary>
         public static readonly DependencyProperty FilingPeriodProperty = DependencyProperty.Register(nameof(FilingPeriod), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, FilingPeriodCallBack));
-
-        public string ViewMode { get; set; }
         /// <summary>
         /// The field is private while the CLR property is public, so outside code can only reach
         /// the value through the property's own storage.
         /// </summary>
         private static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register(nameof(ViewMode), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, ViewModeCallBack));
-
-        public TaxPayerInfo TPInformation { get; set; }
         public static readonly DependencyProperty TPInformationProperty = DependencyProperty.Register(nameof(TPInformation), typeof(TaxPayerInfo), typeof(GSTR9CUploadNew), new PropertyMetadata(default(TaxPayerInfo)));
-
-        public ObservableCollection<AddlPlaceOfBuss> AddPlaceOfBusinessList { get; set; }
         public static readonly DependencyProperty AddPlaceOfBusinessListProperty = DependencyProperty.Register(nameof(AddPlaceOfBusinessList), typeof(ObservableCollection<AddlPlaceOfBuss>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<AddlPlaceOfBuss>)));
-
-
-
-        public ObservableCollection<DocumentUpload> DocUploadMasterList { get; set; }
         public static readonly DependencyProperty DocUploadMasterListProperty = DependencyProperty.Register(nameof(DocUploadMasterList), typeof(ObservableCollection<DocumentUpload>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<DocumentUpload>)));
-
-
-
-
-        public GSTR9Context DatabaseContextGstr9 { get; set; }
         public static readonly DependencyProperty DatabaseContextGstr9Property = DependencyProperty.Register(nameof(DatabaseContextGstr9), typeof(GSTR9Context), typeof(GSTR9CUploadNew), new PropertyMetadata(default(GSTR9Context)));
-
-
-        public GSTR9CContext DatabaseContext { get; set; }
         /// <summary>
         /// The default is null. DatabaseContextCallBack therefore runs on the first non-null
         /// assignment, and again if the context is set back to null.
         /// </summary>
         public static readonly DependencyProperty DatabaseContextProperty = DependencyProperty.Register(nameof(DatabaseContext), typeof(GSTR9CContext), typeof(GSTR9CUploadNew), new PropertyMetadata(null, DatabaseContextCallBack));
-
-        public MasterContext MasterDBContext { get; set; }
         public static readonly DependencyProperty MasterDBContextProperty = DependencyProperty.Register(nameof(MasterDBContext), typeof(MasterContext), typeof(GSTR9CUploadNew), new PropertyMetadata(default(MasterContext)));
-
-        public ReturnStatusContext DatabaseReturnStatusContext { get; set; }
         /// <summary>
         /// DatabaseReturnStatusContextCallBack runs whenever the context instance changes.
         /// Assigning the same instance again does not invoke it.
         /// </summary>
         public static readonly DependencyProperty DatabaseReturnStatusContextProperty = DependencyProperty.Register(nameof(DatabaseReturnStatusContext), typeof(ReturnStatusContext), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ReturnStatusContext), DatabaseReturnStatusContextCallBack));
-
-        // Returns Data
-        public Gstr9C DataSource { get; set; }
         /// <summary>
         /// DataSourceCallBack compares instances. Changing fields inside the same Gstr9C object
         /// does not invoke it; only assigning a different object or null does.
         /// </summary>
         public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register(nameof(DataSource), typeof(Gstr9C), typeof(GSTR9CUploadNew), new PropertyMetadata(null, DataSourceCallBack));
-
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus { get; set; }
         public static readonly DependencyProperty DataSourceReturnStatusProperty = DependencyProperty.Register(nameof(DataSourceReturnStatus), typeof(ObservableCollection<ReturnStatusModel>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<ReturnStatusModel>)));
-
-        public ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail> GstrErrorDetails { get; set; }
         public static readonly DependencyProperty GstrErrorDetailsProperty = DependencyProperty.Register(nameof(GstrErrorDetails), typeof(ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>)));
-
-        public bool LogUploadDownloadJson { get; set; }
         public static readonly DependencyProperty LogUploadDownloadJsonProperty = DependencyProperty.Register(nameof(LogUploadDownloadJson), typeof(bool), typeof(GSTR9CUploadNew), new PropertyMetadata(default(bool)));
-
-        public bool IsEnableAllSchedule { get; set; }
         public static readonly DependencyProperty IsEnableAllScheduleProperty = DependencyProperty.Register(nameof(IsEnableAllSchedule), typeof(bool), typeof(GSTR9CUploadNew), new PropertyMetadata(default(bool)));
-
-
-        public string SignType { get; set; }
         /// <summary>
         /// SignTypeCallBack starts from an empty string. Assigning empty while already empty does
         /// not invoke it.
         /// </summary>
         public static readonly DependencyProperty SignTypeProperty = DependencyProperty.Register(nameof(SignType), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, SignTypeCallBack));
-
-
-
-        public ObservableCollection<ListAuthPersonItem> AuthSignatory { get; set; }
         public static readonly DependencyProperty AuthSignatoryProperty = DependencyProperty.Register(nameof(AuthSignatory), typeof(ObservableCollection<ListAuthPersonItem>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<ListAuthPersonItem>)));
-
-        private string SignID { get; set; }
         public static readonly DependencyProperty SignIDProperty = DependencyProperty.Register(nameof(SignID), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        private string AuthDesignation { get; set; }
         public static readonly DependencyProperty AuthDesignationProperty = DependencyProperty.Register(nameof(AuthDesignation), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        private string AuthCityDistrict { get; set; }
         public static readonly DependencyProperty AuthCityDistrictProperty = DependencyProperty.Register(nameof(AuthCityDistrict), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        private string EVCOTP { get; set; }
         public static readonly DependencyProperty EVCOTPProperty = DependencyProperty.Register(nameof(EVCOTP), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-
-        public string BranchName { get; set; }
         public static readonly DependencyProperty BranchNameProperty = DependencyProperty.Register(nameof(BranchName), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public string AuthPersonName { get; set; }
         /// <summary>
         /// Unlike the other person fields, the default here is null. Assigning an empty string is
         /// therefore a change and invokes AuthPersonNameCallback, while assigning null at first
         /// does not.
         /// </summary>
         public static readonly DependencyProperty AuthPersonNameProperty = DependencyProperty.Register(nameof(AuthPersonName), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(null, AuthPersonNameCallback));
-
-        public string AuthPersonPAN { get; set; }
         /// <summary>
         /// AuthPANCallback runs only on a change from the previous value, starting from an empty
         /// string.
         /// </summary>
         public static readonly DependencyProperty AuthPersonPANProperty = DependencyProperty.Register(nameof(AuthPersonPAN), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, AuthPANCallback));
-
-        public string AuthPersonAadhaar { get; set; }
         /// <summary>
         /// The field is private, but AuthPersonAadhaarCallBack still runs for any change made
         /// through SetValue or a binding to this name.
         /// </summary>
         private static readonly DependencyProperty AuthPersonAadhaarProperty = DependencyProperty.Register(nameof(AuthPersonAadhaar), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, AuthPersonAadhaarCallBack));
-
-        public string GSTPortalUserName { get; set; }
         public static readonly DependencyProperty GSTPortalUserNameProperty = DependencyProperty.Register(nameof(GSTPortalUserName), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public string GSTPortalPassword { get; set; }
         public static readonly DependencyProperty GSTPortalPasswordProperty = DependencyProperty.Register(nameof(GSTPortalPassword), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty));
-
-        public int selectedTabIndex { get; set; }
 
 
 
@@ -244,37 +151,22 @@ namespace EvviTo.Controls.GSTR
         /// The default tab index is 2, not 0. Until a value is set, bindings select the third tab.
         /// </summary>
         private static readonly DependencyProperty selectedTabIndexProperty = DependencyProperty.Register(nameof(selectedTabIndex), typeof(int), typeof(GSTR9CUploadNew), new PropertyMetadata(2));
-
-
-        public Visibility ValidationTab { get; set; }
         /// <summary>
         /// The default is Hidden rather than Collapsed, so the validation tab keeps its layout
         /// space while invisible.
         /// </summary>
         private static readonly DependencyProperty ValidationTabProperty = DependencyProperty.Register(nameof(ValidationTab), typeof(Visibility), typeof(GSTR9CUploadNew), new PropertyMetadata(Visibility.Hidden));
-
-
-        public string ReturnStatus { get; set; }
         /// <summary>
         /// ReturnStatusCallBack runs only when the status string actually changes, starting from
         /// empty.
         /// </summary>
         public static readonly DependencyProperty ReturnStatusProperty = DependencyProperty.Register(nameof(ReturnStatus), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, ReturnStatusCallBack));
-
-
-        public bool LicenseVersion { get; set; }
         public static readonly DependencyProperty LicenseVersionProperty = DependencyProperty.Register(nameof(LicenseVersion), typeof(bool), typeof(GSTR9CUploadNew), new PropertyMetadata(default(bool)));
-
-
-        public string LicenseYear { get; set; }
         /// <summary>
         /// The default is null. Any assigned string, including empty, counts as a change and
         /// invokes LicenseYearCallBack.
         /// </summary>
         public static readonly DependencyProperty LicenseYearProperty = DependencyProperty.Register(nameof(LicenseYear), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(null, LicenseYearCallBack));
-
-
-        public bool IsFormDataChanged { get; set; }
         /// <summary>
         /// The default is false. Anything that sets this flag must also clear it, because the
         /// registration itself never resets it.

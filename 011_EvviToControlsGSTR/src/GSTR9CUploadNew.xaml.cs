@@ -116,12 +116,6 @@ namespace EvviTo.Controls.GSTR
         #endregion ///constructor///
 
         #region ///dependency Properties//////
-
-        private EvviTo.Core.Gstr9C.ItcCashBalanceDetails ItcCashBalDetails
-        {
-            get { return (EvviTo.Core.Gstr9C.ItcCashBalanceDetails)GetValue(ItcCashBalDetailsProperty); }
-            set { SetValue(ItcCashBalDetailsProperty, value); }
-        }
         private EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover Table5_ReconciliationOfGrossTurnover
         {
             get { return (EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover)GetValue(Table5_ReconciliationOfGrossTurnoverProperty); }

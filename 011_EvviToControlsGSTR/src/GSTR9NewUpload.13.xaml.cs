@@ -20,7 +20,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9NewUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR9NewUpload));
 
         /// <summary>
         /// This runs outside any try block, so unlike a tab switch, a failure here is not logged.

@@ -12,8 +12,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9NewUpload : ApiUCBase
     {
-        private static NLogLogger Logger;
-        public Gstr9 DataSource { get; set; }
      
         /// <summary>
         /// Validates every Table 18 row, rebuilding each row's ErrorCode and ErrorMessage from

@@ -56,12 +56,6 @@ namespace EvviTo.Controls.GSTR
             get { return (String)GetValue(GstUserIdProperty); }
             set { SetValue(GstUserIdProperty, value); }
         }
-
-        public String GstPassword
-        {
-            get { return (String)GetValue(GstPasswordProperty); }
-            set { SetValue(GstPasswordProperty, value); }
-        }
         public String ReturnAckNo
         {
             get { return (String)GetValue(ReturnAckNoProperty); }
@@ -116,12 +110,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (bool)GetValue(HideTaxPayerActionProperty); }
             set { SetValue(HideTaxPayerActionProperty, value); }
-        }
-
-        public String ViewMode
-        {
-            get { return (String)GetValue(ViewModeProperty); }
-            set { SetValue(ViewModeProperty, value); }
         }
 
         private static async void ViewModeCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -222,12 +210,6 @@ namespace EvviTo.Controls.GSTR
             GSTR9NewUpload.blnPreventLoadDataEvent = false;
         }
 
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus
-        {
-            get { return (ObservableCollection<ReturnStatusModel>)GetValue(DataSourceReturnStatusProperty); }
-            set { SetValue(DataSourceReturnStatusProperty, value); }
-        }
-
         public ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail> GstrErrorDetails
         {
             get { return (ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>)GetValue(GstrErrorDetailsProperty); }
@@ -273,17 +255,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (ObservableCollection<ListAuthPersonItem>)GetValue(AuthSignatoryProperty); }
             set { SetValue(AuthSignatoryProperty, value); }
-        }
-        private string SignID
-        {
-            get { return (String)GetValue(SignIDProperty); }
-            set { SetValue(SignIDProperty, value); }
-        }
-
-        private String EVCOTP
-        {
-            get { return (String)GetValue(EVCOTPProperty); }
-            set { SetValue(EVCOTPProperty, value); }
         }
 
         public String BranchName
@@ -341,13 +312,6 @@ namespace EvviTo.Controls.GSTR
             GSTR9NewUpload GSTR9NewUpload = (GSTR9NewUpload)d;
             // Case-sensitive match on "ESign" only.
             if (GSTR9NewUpload.SignType == "ESign") GSTR9NewUpload.SignID = GSTR9NewUpload.AuthPersonAadhaar;
-        }
-
-
-        private String AuthDesignation
-        {
-            get { return (String)GetValue(AuthDesignationProperty); }
-            set { SetValue(AuthDesignationProperty, value); }
         }
 
         private String AuthCityDistrict

@@ -248,46 +248,6 @@ namespace EvviTo.Controls.GSTR
 
 
         #region "Get EVCOTP Authentication Section"
-        private async void btnGetEVCOTP_Click(object sender, RoutedEventArgs e)
-        {
-            if (!LicenseVersion)
-            {
-                System.Windows.MessageBox.Show("Facility available only in License Version of Software.");
-                return;
-            }
-            if (string.IsNullOrEmpty(SignID))
-            {
-                System.Windows.MessageBox.Show("PAN of Authorize Person Not given. Please provide the PAN and then try");
-                return;
-            }
-            ProgressPanel.apiLastAction = "";
-            InProgress = true;
-            // "R9" is the return code sent with the EVC OTP request for this form. SignID must be
-            // the authorised person's PAN, which the check above enforces.
-            TxnRespWithRefAck txnResp = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R9", SignID);
-            if (txnResp.IsSuccess)
-            {
-                ProgressPanel.apiLastAction = "EVC OTP Send Succesfully on Registered Mobile of Authorize Person";
-                _Session = GstSession;
-                // While the countdown runs, the cloud is polled for a forwarded OTP every 15
-                // seconds.
-                _Session.TryFetchOTPEverySeconds = 15;
-                if (_Session.EnableAutoOTPAuth && _Session.IsOTPEmailForwarded)
-                {
-                    // The transaction id used for polling drops the first 10 characters of the
-                    // session TxnID. This assumes TxnID is longer than 10 characters.
-                    EvcOTPTxnID = GstSession.TxnID.Substring(10);
-                    // The handler is added on each successful request without being removed first.
-                    // Repeated clicks attach more handlers, so each tick would run OTPTimerTick
-                    // more than once.
-                    timOTP.Elapsed += OTPTimerTick;
-                    timOTP.Start();
-                }
-            }
-            else
-                ProgressPanel.apiLastAction = "Failed";
-            InProgress = false;
-        }
         private void OTPTimerTick(object sender, EventArgs e)
         {
             // SecondsElapsed counts down. The timer stops when it reaches zero, and the message

@@ -102,17 +102,6 @@ namespace EvviTo.Controls.GSTR
 
             }
         }
-        Gstr9.Get8ADetails Table8ADetails
-        {
-            get
-            {
-                return (Gstr9.Get8ADetails)GetValue(Table8ADetailsProperty);
-            }
-            set
-            {
-                SetValue(Table8ADetailsProperty, value);
-            }
-        }
 
         Gstr9.Table4DetailsOfAdvInOutDuringFyTaxPayable Table4_DetailsOfAdvInOutDuringFyTaxPayable
         {
@@ -242,30 +231,6 @@ namespace EvviTo.Controls.GSTR
             set
             {
                 SetValue(ItcCashBalDetailsProperty, value);
-            }
-        }
-
-        Style GroupAreaBackground
-        {
-            get
-            {
-                return (Style)GetValue(GroupAreaBackgroundProperty);
-            }
-            set
-            {
-                SetValue(GroupAreaBackgroundProperty, value);
-            }
-        }
-
-        string signIDDesc
-        {
-            get
-            {
-                return (string)GetValue(signIDDescProperty);
-            }
-            set
-            {
-                SetValue(signIDDescProperty, value);
             }
         }
 

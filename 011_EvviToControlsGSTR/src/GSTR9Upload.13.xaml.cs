@@ -19,12 +19,6 @@ namespace EvviTo.Controls.GSTR
   /// </summary>
   public partial class GSTR9Upload : ApiUCBase
   {
-    // Public Properties
-    private EvviTo.Core.Gstr9.ItcCashBalanceDetails ItcCashBalDetails { get; set; }
-  public string FilingPeriod { get; set; }
-    public bool LicenseVersion { get; set; }
-    // Data members
-    static NLogLogger Logger = null;
 
     /// <summary>
     /// Fetches the cash balance for FilingPeriod, publishes the outcome, notifies listeners, then

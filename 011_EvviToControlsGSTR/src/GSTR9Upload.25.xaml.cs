@@ -9,9 +9,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9Upload : ApiUCBase
     {
-        private static NLogLogger Logger;
-
-        public Gstr9 DataSource { get; set; }
 
         /// <summary>
         /// Checks every outward supply summary row, marks failing rows through their error fields,

@@ -46,20 +46,6 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region Constructor
-
-        public GSTR9Upload()
-        {
-            // InitializeComponent must run first; cboViewMode is null until the XAML is loaded.
-            InitializeComponent();
-
-            // The control binds to itself, so XAML bindings resolve against this class's own
-            // members.
-            this.DataContext = this;
-            // Selecting the first view mode here fires any SelectionChanged handler during
-            // construction, so handlers must tolerate a partly initialised control.
-            cboViewMode.SelectedIndex = 0;
-
-        }
         #endregion
     }
 }

@@ -20,21 +20,8 @@ namespace EvviTo.Controls.GSTR
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
         private static NLogLogger Logger = new NLogLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
-        public string FYAutoFill { get; set; }
 
         #region CDN Reconciliation
-
-       
-        public ObservableCollection<CreditDebit> CDNNotInSavedData { get; set; }
-        public ObservableCollection<CreditDebit> CDNNotInGSTAutoFillData { get; set; }
-
-
-        public GSTR2Context DatabaseContextAutoFill { get; set; }
-        public GSTR2Context DatabaseContextSavedData { get; set; }
-
-        //License Parameters
-        public bool LicenseVersion { get; set; }
-        public string LicenseYear { get; set; }
         #endregion
         /// <summary>
         /// Handles edits in the grid of portal notes that are missing from the purchase register.

@@ -24,16 +24,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
-        static NLogLogger Logger = new NLogLogger();
-
-        public string FYAutoFill { get; set; }
-        public ObservableCollection<B2BInv> B2BMismatchData { get; set; }
-        public ObservableCollection<B2BInv> B2BNotInSavedData { get; set; }
-        public ObservableCollection<CreditDebit> CDNMismatchData { get; set; }
-        public GSTR2Context DatabaseContextAutoFill { get; set; }
-        public GSTR2Context DatabaseContextSavedData { get; set; }
-        public bool LicenseVersion { get; set; }
-        public string LicenseYear { get; set; }
 
         /// <summary>
         /// Overwrites mismatched saved B2B invoice rows with their auto-filled versions and adds

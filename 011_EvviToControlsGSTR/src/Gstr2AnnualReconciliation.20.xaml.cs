@@ -31,7 +31,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(Gstr2AnnualReconciliation));
 
         
         public static readonly DependencyProperty IsWhatsAppEnabledProperty = DependencyProperty.Register("IsWhatsAppEnabled", typeof(bool), typeof(Gstr2AnnualReconciliation), new PropertyMetadata(false));

@@ -27,8 +27,6 @@ namespace EvviTo.Controls.GSTR
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
         #region B2B Not In GSTR AutoFill
-
-        public ObservableCollection<B2BInv> B2BNotInGSTAutoFillData { get; set; }
         #endregion
 
 

@@ -18,12 +18,6 @@ namespace EvviTo.Controls.GSTR
 
         #region Properties
 
-        public ObservableCollection<B2BInv> DataSourceAutoFillB2B { get; set; }
-
-        public ObservableCollection<B2BInv> DataSourceSavedDataB2B { get; set; }
-
-        public ObservableCollection<B2BInv> B2BMatchData { get; set; }
-
         /// <summary>
         /// Builds the review list: for each supplier tax ID, then each invoice number, the
         /// supplier-reported rows come first and the matching saved rows follow, each group ordered

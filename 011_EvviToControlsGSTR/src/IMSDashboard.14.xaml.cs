@@ -19,7 +19,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class IMSDashboard : ApiUCBase
     {
-        static NLogLogger Logger;
 
         private void SfGrid_GridPasteContent(object sender, GridCopyPasteEventArgs e)
         {

@@ -27,18 +27,8 @@ namespace EvviTo.Controls.GSTR
     public partial class IMSSupplierDashboard : ApiUCBase
     {
         int ImsId;
-        public string FilingPeriod { get; set; }
-        public string ReturnForm { get; set; }
-
-
-
-        static NLogLogger Logger;
-        public EvviTo.Core.IMSSUPContext DatabaseContext { get; set; }
-        public EvviTo.Core.IMSSUPModel DataSource { get; set; }
 
         #region Database Load and Save
-
-        public bool LogUploadDownloadJson { get; set; }
 
         #endregion
 

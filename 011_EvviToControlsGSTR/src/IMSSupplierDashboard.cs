@@ -53,7 +53,6 @@ namespace EvviTo.Controls.GSTR
             GstSession = new GSTSession(this, true, true);
         }
         int SummaryLoadCallNo = 0;
-        int ImsId;
         IMSSUPModel _DataSource { get; set; } = null;
         public bool DownloadDataPresent { get; set; } = false;
 

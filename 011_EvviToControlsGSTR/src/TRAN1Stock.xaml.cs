@@ -27,23 +27,6 @@ namespace EvviTo.Controls.GSTR
         #endregion Public Variables
 
         #region Constructor
-        public TRAN1Stock()
-        {
-            InitializeComponent();
-            try
-            {
-                // A licence registration failure is ignored so the control can still be built.
-                Syncfusion.Licensing.SyncfusionLicenseProvider.RegisterLicense(SFLicense.SFLicenseKey);
-            }
-            catch
-            {
-
-            }
-            // The progress model and DataContext are set after InitializeComponent so the bindings
-            // in the layout root resolve against this control.
-            ProgressPanel = new ProgressControlModel();
-            TRAN1LayoutRoot.DataContext = this;
-        }
         #endregion Constructor
 
         #region Public Properties
