@@ -21,8 +21,6 @@ using EvviTo.Controls.Common;
 using System.IO;
 using Microsoft.CSharp;
 using System.Threading.Tasks;
-using Syncfusion.UI.Xaml.Grid.Helpers;
-using Syncfusion.UI.Xaml.Controls;
 
 namespace EvviTo.Controls.GSTR
 {

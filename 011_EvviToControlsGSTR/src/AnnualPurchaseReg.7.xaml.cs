@@ -10,7 +10,6 @@ using EvviTo.Core;
 using System.IO.Compression;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.UI.Xaml.ConditionalFormatting;
 using Syncfusion.Windows.Shared;
 using EvviTo.Controls.Common;
 using System.Collections.ObjectModel;

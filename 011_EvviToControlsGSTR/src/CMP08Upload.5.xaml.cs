@@ -1,14 +1,11 @@
 using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.OfficeChart;
 using Syncfusion.Pdf;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.Windows.Tools.Implementation;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

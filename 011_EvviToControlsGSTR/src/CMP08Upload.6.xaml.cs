@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 using EvviTo.Core;
 using static EvviTo.Core.CMP08;

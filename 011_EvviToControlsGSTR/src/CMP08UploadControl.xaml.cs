@@ -17,7 +17,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using System.Threading;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.Controls.Grid;
 using MessageBox = System.Windows.MessageBox;
 using EvviTo.Controls.Common;
 using static EvviTo.Controls.Shared;

@@ -10,7 +10,6 @@ using EvviTo.Core;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;
 using System.IO.Compression;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 
 using System.Windows.Forms;
 

@@ -7,7 +7,6 @@ using System;
 using Syncfusion.Windows.Tools.Controls;
 using Newtonsoft.Json;
 using System.Windows;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Windows.Controls;
 using static EvviTo.Core.Gstr1Return;
 using static EvviTo.Core.Gstr1Return.Gstr1Summary;

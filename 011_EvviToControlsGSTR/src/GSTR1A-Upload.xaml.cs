@@ -15,7 +15,6 @@ using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.ConditionalFormatting;
 using Application = System.Windows.Application;
 using DataTable = System.Data.DataTable;
 using Keys = System.Windows.Forms.Keys;

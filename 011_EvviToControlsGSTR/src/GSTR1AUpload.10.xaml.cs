@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.JsonModels;

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Syncfusion.UI.Xaml;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.Security;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +14,6 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.SharedModel;
 using EvviTo.Core;
-using Syncfusion.WPF.Controls.Primitives;
 
 namespace EvviTo.Controls.GSTR
 {

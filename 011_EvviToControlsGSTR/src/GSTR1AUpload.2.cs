@@ -17,7 +17,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Licensing;
 using Syncfusion.Pdf;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.API;

@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
 using Syncfusion.Data;
-using Syncfusion.Pdf.Parsing;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;

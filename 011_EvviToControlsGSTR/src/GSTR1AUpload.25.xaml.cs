@@ -22,7 +22,6 @@ using EvviTo.Core;
 using EvviTo.API;
 
 using EvviTo.Controls;
-using Syncfusion.XlsIO.Implementation;
 using System.Security.Cryptography;
 using EvviTo.Controls.Common;
 

@@ -8,16 +8,11 @@ using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Licensing;
 using EvviTo.API;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Excel2013;
 using Syncfusion.XlsIO;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.Data.Extensions;
 using Newtonsoft.Json;
 using System.IO.Compression;
 using System.Threading.Tasks;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.UI.Xaml.Grid.Helpers;
-using Syncfusion.UI.Xaml.Grouping;
 using System.Data;
 
 

@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Syncfusion.XlsIO;
 using System.Web;
 using System.Linq.Expressions;
-using Syncfusion.UI.Xaml.TreeGrid;
 using System.Data;
 using Microsoft.Win32;
 using GenerateUDIN;
@@ -22,7 +21,6 @@ using Newtonsoft.Json;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using API = EvviTo.API;
-using Syncfusion.XlsIO.XmlSerialization;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Syncfusion.XlsIO.XmlSerialization;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

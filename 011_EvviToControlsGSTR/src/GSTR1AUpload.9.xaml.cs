@@ -14,16 +14,13 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using GenerateUDIN;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.XlsIO.GridExcelConverter;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using System.Threading.Tasks;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Tools.Windows;
 using Syncfusion.Windows.Shared;
 using EvviTo.Controls.GSTR.Tools;
 
 using System.Data.Entity;
-using Syncfusion.Windows.Grid;
 
 
 namespace EvviTo.Controls.GSTR

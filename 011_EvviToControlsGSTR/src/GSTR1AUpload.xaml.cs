@@ -2,9 +2,7 @@ using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Linq;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.PdfViewer;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -24,11 +22,9 @@ using SHDocVw;
 using Path = System.IO.Path;
 using Window = System.Windows.Window;
 using static System.Windows.Forms.AxHost;
-using Syncfusion.ProRuleEditor.DataValidation;
 using ClosedXML.Excel;
 using System.Threading;
 using System.Dynamic;
-using Syncfusion.XlsIO.Implementation.Security;
 using System.CodeDom;
 
 namespace EvviTo.Controls.GSTR

@@ -18,7 +18,6 @@ using System.Web.UI.WebControls;
 using System.Windows.Threading;
 using EvviTo.JsonModels;
 using System.Text.RegularExpressions;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Control = System.Windows.Controls.Control;
 using System.Reflection.Emit;
 using System.ComponentModel.DataAnnotations;

@@ -12,7 +12,6 @@ using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using EvviTo.API;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using GenerateUDIN;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;

@@ -20,7 +20,6 @@ using Syncfusion.UI.Xaml.Grid;
 using System.Windows.Markup;
 using System.CodeDom;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System.Windows.Media.Animation;
 using System.IO.Compression;
 using Syncfusion.DocIO.DLS;
@@ -32,8 +31,6 @@ using System.Windows.Markup;
 using System.Windows.Automation.Provider;
 using System.Windows.Automation.Peers;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.Windows.Tools.AutomationPeers;
-using Syncfusion.CellPlugIn;
 
 using Microsoft.Win32;
 using EvviTo.Controls.GSTR;

@@ -25,10 +25,8 @@ using Image = System.Drawing.Image;
 using Point = System.Drawing.Point;
 using EvviTo.Controls.Common;
 using Syncfusion.Pdf.Grid;
-using Syncfusion.Pdf.Lists;
 using static EvviTo.Core.SharedModel;
 using static EvviTo.Core.Gstr1;
-using Syncfusion.Windows.Controls.Input;
 #endregion "References"
 
 namespace EvviTo.Controls.GSTR

@@ -1,6 +1,5 @@
 using GenerateUDIN;
 using Microsoft.Win32;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.XlsIO;
 using System;
 using EvviTo.API;

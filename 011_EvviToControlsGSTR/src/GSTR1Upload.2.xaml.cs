@@ -1,4 +1,3 @@
-using Syncfusion.Windows.PdfViewer;
 using System;
 using System.Linq;
 using System.Windows;

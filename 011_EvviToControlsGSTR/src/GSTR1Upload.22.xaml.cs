@@ -15,7 +15,6 @@ using Syncfusion.XlsIO;
 using System.IO.Compression;
 using Newtonsoft.Json;
 using System.Windows.Controls.Primitives;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using Newtonsoft.Json.Linq;
 using Syncfusion.UI.Xaml.Grid;
 

@@ -31,7 +31,6 @@ using static EvviTo.Controls.GSTR.GSTR1Upload;
 
 #region Core NameSpace
 
-using Syncfusion.SfGridConverter.WPF;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using static EvviTo.JsonModels.Gstr1Json;

@@ -16,7 +16,6 @@ using static EvviTo.Core.Gstr1Return;
 using static EvviTo.Core.Gstr1;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Linq;
 #nullable enable
 namespace EvviTo.Controls.GSTR
 {

@@ -1,4 +1,3 @@
-using Syncfusion.Windows.Controls.Grid;
 using System;
 using System.Linq;
 using System.Data.Entity;
@@ -10,7 +9,6 @@ using System.Threading.Tasks;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Window = System.Windows.Window;
-using Syncfusion.Windows.Controls.Compiler;
 using Newtonsoft.Json;
 using System.Windows.Controls.Primitives;
 using static EvviTo.Core.Gstr1;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System.Windows;
 using System.Windows.Media;

@@ -21,7 +21,6 @@ using Syncfusion.Windows.Tools.Controls;
 using System.Net.Mail;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.Data.Extensions;
 using System.Data.Entity.Infrastructure;
 #endregion

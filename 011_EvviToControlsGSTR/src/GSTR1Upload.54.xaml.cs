@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Data.Extensions;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;

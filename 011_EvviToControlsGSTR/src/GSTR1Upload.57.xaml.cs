@@ -26,13 +26,10 @@ using System.Windows.Threading;
 
 using System.Threading.Tasks;
 
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
-using Syncfusion.Drawing;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Shared;
-using Syncfusion.Windows.Controls.Input;
 using System.Windows.Markup;
 
 

@@ -11,7 +11,6 @@ using System.Windows.Controls.Primitives;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
-using Syncfusion.XlsIO.Implementation.PivotAnalysis;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -12,7 +12,6 @@ using System.Data;
 using Syncfusion.Data;
 using Syncfusion.Windows.Tools.Controls;
 using System.Collections.ObjectModel;
-using Syncfusion.SfGridConverter.WPF;
 using System.Windows.Controls.Primitives;
 
 namespace EvviTo.Controls.GSTR

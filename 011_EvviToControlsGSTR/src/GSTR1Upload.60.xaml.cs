@@ -2,8 +2,6 @@ using GenerateUDIN;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.SfGrid.WPF;
-using Syncfusion.Windows.Controls.Compatibility;
 using Syncfusion.Windows.Tools;
 using Syncfusion.Windows.Tools.Controls;
 using System;

@@ -22,8 +22,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.Windows.Shared;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
-using Syncfusion.UI.Xaml.TreeGrid.Helpers;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Newtonsoft.Json.Serialization;
 using GenerateUDIN;
 

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Syncfusion.Data;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.ObjectModel;

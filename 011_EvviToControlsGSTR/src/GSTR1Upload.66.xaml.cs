@@ -13,7 +13,6 @@ using Syncfusion.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Shared;
 
 namespace EvviTo.Controls.GSTR {

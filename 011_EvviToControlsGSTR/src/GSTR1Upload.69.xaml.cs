@@ -2,7 +2,6 @@ namespace EvviTo.Controls.GSTR
 {
     using Syncfusion.Data;
     using Syncfusion.Data.Extensions;
-    using Syncfusion.SfGrid.WPF;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.ScrollAxis;
     using Syncfusion.Windows.Tools.Controls;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.API;
 using EvviTo.Controls;

@@ -11,8 +11,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
 using static EvviTo.Core.Gstr1;

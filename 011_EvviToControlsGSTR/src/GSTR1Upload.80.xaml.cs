@@ -5,14 +5,11 @@ using Syncfusion.XlsIO;
 using System.Data.SqlClient;
 
 
-using Syncfusion.SfGrid.WPF;
 
 using Newtonsoft.Json.Linq;
 using EvviTo.API;
 using Newtonsoft.Json;
-using Syncfusion.Data.XmlSerializerExt;
 using System.Data.Entity;
-using Syncfusion.SfGrid.WPF.Helper;
 using System.Windows.Media.Effects;
 using Syncfusion.Data;
 using EvviTo.Core;

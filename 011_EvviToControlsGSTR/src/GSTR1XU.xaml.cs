@@ -3,7 +3,6 @@ using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System;
 using System.Data;
 using System.Linq;

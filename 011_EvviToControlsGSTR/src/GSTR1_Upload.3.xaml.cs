@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Dynamic;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.XlsIO;

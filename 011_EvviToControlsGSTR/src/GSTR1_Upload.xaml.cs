@@ -3,8 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.Xls;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Syncfusion.Windows.Shared;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
@@ -21,8 +19,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using EvviTo.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.CellGrid;
-using Syncfusion.UI.Xaml.Grid.ExportToExcel;
 namespace EvviTo.Controls.GSTR
 {
 	/// <summary>

@@ -16,16 +16,12 @@ using EvviTo.Core;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data.Extensions;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Markup;
 using System.Windows.Media.Media3D;
-using Syncfusion.Pdf.Parsing;
 using EvviTo.Controls.GSTR;
-using Syncfusion.Linq;
-using Syncfusion.Pdf.Exporting;
 using System.Windows.Controls.Primitives;
 using Syncfusion.Windows.Tools.Controls;
 

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using System.Windows.Documents;
 using static EvviTo.Core.Gstr2;
 using System.Windows.Media.Animation;
-using Syncfusion.XlsIO.Implementation;
 using System.Linq;
 using System.Windows;
 using System.Media;

@@ -15,7 +15,6 @@ using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using EvviTo.API;
@@ -26,7 +25,6 @@ using GenerateUDIN;
 using Syncfusion.Windows.Shared;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.Gstr2B;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 
 namespace EvviTo.Controls.GSTR

@@ -1,6 +1,5 @@
 using GenerateUDIN;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.Data.Entity;

@@ -18,11 +18,7 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Syncfusion.UI.Xaml.Charts;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.Windows.PdfViewer;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf;
-using Syncfusion.Drawing;
 using Syncfusion.DocIORenderer;
 using Syncfusion.Pdf.Graphics;
 

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Data.Entity;
 using System.Windows;

@@ -15,7 +15,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Windows.Shared;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
-using Syncfusion.XlsIO.Implementation;
 using System.Windows.Forms;
 
 namespace EvviTo.Controls.GSTR

@@ -13,14 +13,12 @@ using Syncfusion.UI.Xaml.Grid.Converter;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json;
 using EvviTo.Controls.Common;
-using Syncfusion.Pdf.Parsing;
 using System.Windows.Threading;
 using System.Data.SqlClient;
 using System.Data;
 using GenerateUDIN;
 using Syncfusion.XlsIO;
 using System.Windows.Forms;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using EvviTo.API;
 
 namespace EvviTo.Controls.GSTR

@@ -2,7 +2,6 @@ using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -7,16 +7,13 @@ using System.Windows;
 using System.Windows.Controls;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using System.Threading.Tasks;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
 using GenerateUDIN;
 using System.Windows.Threading;
 using Syncfusion.Data;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Windows.Controls.DateTimeEditor;
 
 #endregion Using Directives
 

@@ -14,7 +14,6 @@ using System.Windows.Media.Animation;
 using System.Security.Cryptography.X509Certificates;
 using Syncfusion.DocIO.DLS;
 using EvviTo.Controls.Common;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System.Windows.Markup;
 
 namespace EvviTo.Controls.GSTR

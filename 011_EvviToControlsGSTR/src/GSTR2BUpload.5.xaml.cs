@@ -13,7 +13,6 @@ using Syncfusion.UI.Xaml.Grid.Converter;
 using FontWeights = System.Windows.FontWeights;
 using Syncfusion.XlsIO;
 using System.Windows.Interop;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Linq.Expressions;
 using System.Windows.Controls.Primitives;
 using System.Security.Cryptography;

@@ -10,8 +10,6 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Core;
 using Newtonsoft.Json;
 using Syncfusion.XlsIO;
-using Syncfusion.UI.Xaml.TreeView.Engine;
-using Syncfusion.Windows.PdfViewer;
 using Syncfusion.Data;
 
 namespace EvviTo.Controls.GSTR

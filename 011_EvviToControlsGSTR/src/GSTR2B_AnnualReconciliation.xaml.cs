@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using Syncfusion.SfGrid.WPF;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
 using GenerateUDIN;
@@ -20,8 +18,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Parser;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR

@@ -19,7 +19,6 @@ using EvviTo.Controls;
 using Microsoft.CSharp;
 using Syncfusion.Windows.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.UI.Xaml.Grid.ScrollAxis;
 using System.Windows.Media;
 using System.Diagnostics;
 using System.Windows.Threading;

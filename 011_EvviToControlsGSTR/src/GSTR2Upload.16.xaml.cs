@@ -6,7 +6,6 @@ namespace EvviTo.Controls.GSTR
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.Grid.Converter;
     using Syncfusion.XlsIO;
-    using Syncfusion.XlsIO.Implementation;
     using System;
     using System.Collections.Generic;
     using System.Data.Entity;

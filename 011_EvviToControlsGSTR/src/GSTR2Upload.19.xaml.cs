@@ -13,7 +13,6 @@ using EvviTo.Controls.Common;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Windows.Shared;
-using Syncfusion.Windows.Controls.ScrollAxis;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json;
 using System.IO.Compression;

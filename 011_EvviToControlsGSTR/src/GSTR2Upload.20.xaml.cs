@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.ScrollAxis;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Core;
 using EvviTo.Controls.Common;

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.SfGridConverter;
 using Syncfusion.UI.Xaml.Grid;
 using System.Data.Entity;
 

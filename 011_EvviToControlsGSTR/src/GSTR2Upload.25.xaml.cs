@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Data.Models;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
 using Syncfusion.Windows.Tools.Controls;

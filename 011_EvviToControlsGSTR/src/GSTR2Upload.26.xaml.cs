@@ -2,9 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Utility;
 using System.Windows.Controls.Primitives;
 using System.Management;
 using EvviTo.Core;
@@ -19,7 +17,6 @@ using System.Xml.Serialization;
 using Clipboard = System.Windows.Clipboard;
 using Application = System.Windows.Application;
 using System.Windows.Interop;
-using Syncfusion.Windows.ScrollAxis;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using EvviTo.API;
 using EvviTo.Core;
-using Syncfusion.Windows.Controls.Input;
 using System.Data.Entity;
 using System.Data.Entity.Migrations.Model;
 using Syncfusion.UI.Xaml.Grid;

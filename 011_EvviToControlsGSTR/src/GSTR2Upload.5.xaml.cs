@@ -1,11 +1,8 @@
 using Microsoft.VisualBasic;
 using Syncfusion.Data.Extensions;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Parser.Biff_Records.SharedFeature;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -7,7 +7,6 @@ using Syncfusion.Data.Extensions;
 using System.Drawing;
 using System.Collections.ObjectModel;
 using EvviTo.API;
-using Syncfusion.UI.Xaml.TreeGrid;
 using System.Windows.Threading;
 
 namespace EvviTo.Controls.GSTR

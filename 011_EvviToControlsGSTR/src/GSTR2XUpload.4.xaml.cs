@@ -1,10 +1,6 @@
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using Syncfusion.XlsIO.Parser.Biff_Records.Charts;
-using Syncfusion.XlsIO.Parser.Biff_Records.MsoDrawing;
 using System;
 using System.Collections.ObjectModel;
 using System.Data.Entity;

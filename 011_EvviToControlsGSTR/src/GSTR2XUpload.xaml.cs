@@ -1,11 +1,9 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Windows.Data;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.CellGrid.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Shared;
 using System.Windows;
 using System.Windows.Controls;

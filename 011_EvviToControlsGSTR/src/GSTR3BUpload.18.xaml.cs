@@ -9,7 +9,6 @@ using EvviTo.API;
 using Syncfusion.UI.Xaml.Grid;
 using System.Windows.Forms;
 using EvviTo.Controls.Common;
-using Syncfusion.Pdf.Parsing;
 using System.IO.Compression;
 using System.Timers;
 using Newtonsoft.Json;

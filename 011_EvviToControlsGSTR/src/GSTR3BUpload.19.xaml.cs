@@ -12,7 +12,6 @@ using Newtonsoft.Json;
 using EvviTo.Core;
 using System.Windows.Forms;
 using System.Security;
-using Syncfusion.SfDataGrid.Exporting;
 using DataTable = System.Data.DataTable;
 using System.Data.OleDb;
 using Syncfusion.Windows.Shared;

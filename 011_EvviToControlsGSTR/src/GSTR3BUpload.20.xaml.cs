@@ -8,7 +8,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Newtonsoft.Json;
 using EvviTo.API;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Windows.Tools.Controls;

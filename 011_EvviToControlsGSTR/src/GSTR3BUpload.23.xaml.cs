@@ -14,7 +14,6 @@ using Microsoft.Win32;
 using Syncfusion.UI.Xaml.ScrollAxis;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System.Security.Principal;
 using System.Runtime.CompilerServices;
 

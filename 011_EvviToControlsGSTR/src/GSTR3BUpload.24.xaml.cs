@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
 using Syncfusion.XlsIO;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.Core;
 using EvviTo.API;
 using EvviTo.Controls;

@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Windows.Controls;
 using EvviTo.Core;
 using EvviTo.API;
-using Syncfusion.SfGrid.WPF;
 using System.Windows.Threading;
 using EvviTo.Controls.Common;
 using System.Windows.Media.Effects;

@@ -12,15 +12,12 @@ using EvviTo.Core;
 using System.Diagnostics;
 using EvviTo.Controls.Common;
 using System.Data;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using EvviTo.API;
 using System.Data.Entity.Infrastructure;
 using System.Threading.Tasks;
-using Syncfusion.Windows.Controls.Grid;
 using static EvviTo.Core.GSTR3B;
-using Syncfusion.UI.Xaml.Grid.Utility;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Licensing;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;

@@ -3,8 +3,6 @@
 using Microsoft.Win32;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.UI.Xaml.TreeGrid;
-using Syncfusion.UI.Xaml.TreeGrid.Helpers;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using System;

@@ -3,8 +3,6 @@ using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
-using Syncfusion.UI.Xaml.Grid.ScrollAxis;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
@@ -16,17 +14,13 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Syncfusion.Windows.Controls.Grid;
 using System.Collections.ObjectModel;
 using Syncfusion.SfSkinManager;
 using System.Data;
 using Syncfusion.XlsIO;
 using WF = System.Windows.Forms;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System.Runtime.InteropServices.ComTypes;
-using Syncfusion.UI.Xaml.TreeGrid;
-using Syncfusion.UI.Xaml.Editors;
 using Syncfusion.Windows.Controls.Notification;
  
 namespace EvviTo.Controls.GSTR

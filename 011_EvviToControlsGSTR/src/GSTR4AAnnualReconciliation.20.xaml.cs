@@ -10,7 +10,6 @@ using static EvviTo.Core.GSTR4A;
 using EvviTo.Core;
 using System.Windows.Threading;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.TreeGrid;
 using EvviTo.API;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.GSTR3B;

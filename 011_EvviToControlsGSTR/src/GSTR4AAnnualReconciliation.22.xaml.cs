@@ -1,4 +1,3 @@
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Generic;

@@ -12,9 +12,7 @@ using System.Windows.Threading;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.GSTR4A;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.GridConverter;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
 

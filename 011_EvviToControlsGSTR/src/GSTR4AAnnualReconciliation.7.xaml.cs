@@ -5,7 +5,6 @@ using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Utility;
 using Syncfusion.XlsIO;
 using System;
 using System.Collections.Generic;

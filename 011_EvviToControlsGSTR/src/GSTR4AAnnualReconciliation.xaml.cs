@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.Collections.ObjectModel;

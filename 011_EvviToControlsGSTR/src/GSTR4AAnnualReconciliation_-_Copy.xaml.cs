@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.Styles;
 using Syncfusion.UI.Xaml.Grid;
 using Newtonsoft.Json;
 using EvviTo.API;

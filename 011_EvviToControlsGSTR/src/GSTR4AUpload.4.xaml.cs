@@ -17,7 +17,6 @@ using EvviTo.Controls;
 using EvviTo.Core;
 using EvviTo.JsonModels;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System.Windows.Forms;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using EvviTo.Core;
 using Syncfusion.XlsIO;
 using Syncfusion.Pdf;
-using Syncfusion.Windows.BackgroundWorkerService;
 using Newtonsoft.Json;
 using EvviTo.API;
 using static EvviTo.Core.SharedModel;

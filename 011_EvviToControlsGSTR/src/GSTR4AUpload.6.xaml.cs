@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using EvviTo.API;
 using EvviTo.Core;
 using System;

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.ExportToExcelExt;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;

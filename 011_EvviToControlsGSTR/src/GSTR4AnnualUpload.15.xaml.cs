@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.GSTR4AnnualReturnSummary;
 using static EvviTo.Core.SharedModel;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.API;
 using EvviTo.Core;
 using Newtonsoft.Json;

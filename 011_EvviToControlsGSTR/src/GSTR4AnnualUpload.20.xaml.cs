@@ -13,12 +13,10 @@ using System.Windows.Media.Animation;
 using System.Security.Cryptography.X509Certificates;
 using Syncfusion.UI.Xaml.Grid;
 using System.Xml.Serialization;
-using Syncfusion.Windows.Data;
 
 using DataSource = EvviTo.Controls.GSTR.ViewModels.GSTR4AnnualDataSource;
 using System.Data.Entity;
 using System.Dynamic;
-using Syncfusion.UI.Xaml.Grid.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

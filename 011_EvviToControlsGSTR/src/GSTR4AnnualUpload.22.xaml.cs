@@ -9,7 +9,6 @@ using System.Windows.Markup;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
-using Syncfusion.SfGrid.WPF;
 
 using EvviTo.Controls.Common;
 using EvviTo.Core;

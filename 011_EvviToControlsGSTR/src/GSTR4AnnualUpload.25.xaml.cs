@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
         using Newtonsoft.Json.Linq;
-        using Syncfusion.Linq;
         using Syncfusion.Windows.Tools.Controls;
         using System.Collections.ObjectModel;
         using System.Data.Entity;

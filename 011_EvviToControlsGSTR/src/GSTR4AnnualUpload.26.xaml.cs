@@ -3,8 +3,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.SfGrid.WPF;
-using Syncfusion.SfGridConverter.WPF;
 using System;
 using System.Data.Entity;
 using System.IO;

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;

@@ -13,7 +13,6 @@ using EvviTo.Core;
 using EvviTo.JsonModels;
 using GenerateUDIN;
 using Newtonsoft.Json;
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools;
 using Syncfusion.Windows.Tools.Controls;

@@ -14,7 +14,6 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.Data;
 using System.Data.OleDb;
 using EvviTo.API;
-using Syncfusion.GridExcelConverter;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Microsoft.Win32;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.XlsIO;
 using EvviTo.Core;
 using Syncfusion.Windows.Tools.Controls;

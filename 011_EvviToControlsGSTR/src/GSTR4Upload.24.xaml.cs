@@ -1,7 +1,5 @@
-using Syncfusion.CompoundFile.XlsIO.Native;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using EvviTo.Core;
 using System;

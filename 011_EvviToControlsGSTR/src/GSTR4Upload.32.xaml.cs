@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Core;
  

@@ -19,7 +19,6 @@ using System.Windows.Shell;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Windows.Media.TextFormatting;
 using Syncfusion.Data.Extensions;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Newtonsoft.Json;
 using Formatting = Newtonsoft.Json.Formatting;
 using Convert = System.Convert;

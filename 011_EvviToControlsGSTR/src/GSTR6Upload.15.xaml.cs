@@ -14,7 +14,6 @@ using System.IO;
 using EvviTo.API;
 using Syncfusion.Windows.Shared;
 using System.Data.Entity;
-using Syncfusion.Data.XmlSerializer;
 using System.IO.Compression;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;

@@ -10,7 +10,6 @@ using System.Windows.Controls.Primitives;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.UI.Xaml.Grid;
 
 namespace EvviTo.Controls.GSTR

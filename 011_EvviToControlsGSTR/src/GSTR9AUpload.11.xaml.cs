@@ -2,10 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
-using Syncfusion.UI.Xaml.TreeGrid;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
-using Syncfusion.Windows.Controls.Input;
 
 namespace EvviTo.Controls.GSTR
 {

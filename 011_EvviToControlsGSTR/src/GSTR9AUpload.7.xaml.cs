@@ -12,7 +12,6 @@ using Syncfusion.XlsIO;
 using static EvviTo.Core.Gstr9A;
 using EvviTo.Controls.Common;
 using System.Windows.Media.Animation;
-using Syncfusion.SfGridConverter;
 #endregion
 namespace EvviTo.Controls.GSTR
 {

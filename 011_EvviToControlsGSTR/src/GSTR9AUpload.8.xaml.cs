@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net.Http;
 using Syncfusion.Data.Extensions;
 using System.Threading.Tasks;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using System.IO.Compression;
@@ -16,12 +15,7 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.Pdf.Parsing;
-using Syncfusion.OfficeChart;
-using Syncfusion.Pdf.Interactive;
 using Syncfusion.DocToPDFConverter;
-using Syncfusion.SfGridConverter;
-using Syncfusion.Windows.Controls.Grid;
 
 namespace EvviTo.Controls.GSTR
 {

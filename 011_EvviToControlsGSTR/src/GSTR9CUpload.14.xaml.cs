@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Windows.Controls.Grid;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -21,7 +21,6 @@ using System.Data;
 using System.IO.Packaging;
 using System.Windows.Markup;
 using Newtonsoft.Json;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 
 
 namespace EvviTo.Controls.GSTR

@@ -17,13 +17,11 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Core;
 using static EvviTo.Core.SharedModel;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Shared;
 
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf;
 using Microsoft.Win32;
-using Syncfusion.UI.Xaml.Grid.Utility;
 #pragma warning disable CA1416
 namespace EvviTo.Controls.GSTR
 {

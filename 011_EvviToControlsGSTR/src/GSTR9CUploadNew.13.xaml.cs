@@ -1,7 +1,5 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.SfGrid.WPF;
-using Syncfusion.UI.Xaml.Chat;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using System.Collections.ObjectModel;

@@ -19,7 +19,6 @@ using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;
-using Syncfusion.XlsIO.Implementation;
 using System.Security.Cryptography;
 
 namespace EvviTo.Controls.GSTR

@@ -20,7 +20,6 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;

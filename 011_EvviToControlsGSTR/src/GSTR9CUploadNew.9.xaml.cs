@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;

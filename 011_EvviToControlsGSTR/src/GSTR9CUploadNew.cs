@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.Gstr9;
 using Microsoft.Win32;
-using Syncfusion.DataSource.Extensions;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
 

@@ -19,7 +19,6 @@ using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Windows.Shared;
 using System.Windows.Forms;
 using System.Net.Http;

@@ -1,9 +1,7 @@
 using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.Controls.Input;
 using Syncfusion.Windows.Controls.Notification;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

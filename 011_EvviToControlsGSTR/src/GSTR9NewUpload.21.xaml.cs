@@ -1,9 +1,7 @@
-using Syncfusion.CompoundFile.XlsIO.Native;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.XlsIO.Implementation.Shapes;
 using System;
 using System.Data.Entity;
 using System.IO;

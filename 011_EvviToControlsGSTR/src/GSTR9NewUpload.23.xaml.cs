@@ -16,7 +16,6 @@ using EvviTo.Controls.Common;
 using Syncfusion.UI.Xaml;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 
 
 using Path = System.IO.Path;

@@ -11,7 +11,6 @@ using System.Data.Entity;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using System.IO.Compression;
-using Syncfusion.SfGrid.WPF;
 
 
 namespace EvviTo.Controls.GSTR

@@ -13,10 +13,8 @@ using EvviTo.API;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr9;
 using static EvviTo.Core.SharedModel;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.XlsIO;
 using System.Text.RegularExpressions;
-using Syncfusion.UI.Xaml.Cells;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -3,7 +3,6 @@ using System.Runtime.Serialization.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr2;
 using static EvviTo.Core.Gstr9;

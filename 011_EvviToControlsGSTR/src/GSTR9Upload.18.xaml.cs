@@ -23,7 +23,6 @@ using static EvviTo.Core.Gstr9;
 
 using EvviTo.Core;
 using GenerateUDIN;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 namespace EvviTo.Controls.GSTR
 {

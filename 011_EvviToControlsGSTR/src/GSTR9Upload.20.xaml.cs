@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Resources;
 using EvviTo.Core;
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using System.Timers;
 using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;

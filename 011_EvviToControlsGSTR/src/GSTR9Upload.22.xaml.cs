@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.Windows.Controls.Input;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -14,8 +14,6 @@ using static EvviTo.Core.Gstr9;
 using static EvviTo.Core.Gstr9.Get8ADetails;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Threading.Tasks;
 using System.IO.Compression;
 using Syncfusion.Pdf.Graphics;

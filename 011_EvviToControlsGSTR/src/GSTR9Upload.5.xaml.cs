@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Documents;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data.Extensions;
 using EvviTo.Core;
 using System.Data.Entity;

@@ -11,7 +11,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Pdf;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 using EvviTo.Core;
 using Newtonsoft.Json;

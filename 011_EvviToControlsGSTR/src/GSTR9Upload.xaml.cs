@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Data.Entity;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Shared;
 using EvviTo.Controls.Common;
 using Syncfusion.UI.Xaml.Grid;
@@ -10,14 +9,12 @@ using Newtonsoft.Json;
 using EvviTo.Controls.GSTR;
 using GenerateUDIN;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
-using Syncfusion.UpdateEdition.License;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,7 +16,6 @@ using static EvviTo.Core.Gstr9;
 
 using Syncfusion.XlsIO;
 
-using Syncfusion.Office;
 using System.Windows.Forms;
 using System.Data.Entity;
 using MessageBox = System.Windows.MessageBox;

@@ -1,8 +1,6 @@
 using Microsoft.Win32;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using Syncfusion.XlsIO.Parser.Biff_Records.ConditionalFormats.Interface;
 using System;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
@@ -19,7 +17,6 @@ using Newtonsoft.Json;
 using System.Security.Cryptography;
 using EvviTo.Controls.Common;
 using Newtonsoft.Json.Linq;
-using Syncfusion.XlsIO.Implementation.Security;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;

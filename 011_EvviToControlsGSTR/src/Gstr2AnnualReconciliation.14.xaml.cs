@@ -14,10 +14,8 @@ using static EvviTo.Core.Gstr1;
 using System.Windows.Interop;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using static EvviTo.Core.Gstr2;
 using Syncfusion.Windows.Shared;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,8 +16,6 @@ using EvviTo.Core;
 using static EvviTo.Core.Gstr2;
 using Syncfusion.Data;
 using System.Globalization;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using Syncfusion.XlsIO.Implementation;
 using Microsoft.Win32;
 using System.Windows.Markup;
 using static EvviTo.Core.Gstr1;

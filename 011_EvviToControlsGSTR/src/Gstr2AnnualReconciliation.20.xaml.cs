@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Windows.Controls;
-using Syncfusion.Windows.Controls.Cells;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Concurrent;
@@ -18,9 +17,7 @@ using System.Dynamic;
 using System.Data.SqlClient;
 using System.Windows.Controls.Primitives;
 using Syncfusion.Windows.Shared;
-using Syncfusion.Windows.Tools.RibbonControls;
 using Syncfusion.Windows.Controls.Notification;
-using Syncfusion.UI.Xaml.Grid.ScrollAxis;
 using GenerateUDIN;
 using Syncfusion.XlsIO;
 

@@ -12,7 +12,6 @@ using EvviTo.Controls.Common;
 using System.Data.Entity.Infrastructure;
 using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.XlsIO;
 using System.Windows.Forms;
 using EventArgs = System.EventArgs;

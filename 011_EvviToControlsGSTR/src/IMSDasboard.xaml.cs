@@ -17,12 +17,9 @@ using Newtonsoft.Json.Serialization;
 using System.Windows.Controls.Primitives;
 using Syncfusion.UI.Xaml.Grid;
 using System.CodeDom.Compiler;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.Pdf.Interactive;
 using Syncfusion.Pdf;
 using Syncfusion.Windows.Tools;
-using Syncfusion.Pdf.Graphics.Fonts;
 using Syncfusion.Pdf.Grid;
 using System.Windows.Markup;
 

@@ -15,7 +15,6 @@ using EvviTo.API;
 using EvviTo.Core;
 using static EvviTo.Core.IMSModel;
 using EvviTo.JsonModels;
-using Syncfusion.UI.Xaml.Grid.GridValidation;
 using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.Threading.Tasks;

@@ -12,15 +12,11 @@ using Microsoft.Win32;
 using EvviTo.API;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.JsonModels;
-using Syncfusion.SfDataGrid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
 using System.Data.Entity.Validation;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.FormulaEngine;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Data;
-using Syncfusion.Windows.Controls.Input;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Drawing;
 using Syncfusion.Pdf;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;

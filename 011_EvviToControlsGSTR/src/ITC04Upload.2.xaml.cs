@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System;
 using System.Collections.Generic;
 using System.Data;

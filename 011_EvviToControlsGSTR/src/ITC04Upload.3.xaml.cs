@@ -1,6 +1,5 @@
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Windows;
 using System.Windows.Controls;

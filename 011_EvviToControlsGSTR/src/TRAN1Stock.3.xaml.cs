@@ -17,7 +17,6 @@ using EvviTo.Core;
 using static EvviTo.Core.TRAN1;
 using System.Runtime.CompilerServices;
 using System.Data.Entity;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,6 @@
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO.Settings;
 using Syncfusion.DocToPDFConverter;
-using Syncfusion.SfGridConverter;
 using System.Linq;
 using System.Windows.Input;
 using System.Windows.Shapes;

@@ -3,7 +3,6 @@ using Syncfusion.DocIO.DLS;
 using System;
 using EvviTo.Controls.Common;
 using System.Linq;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.Core;
 
 namespace EvviTo.Controls.GSTR

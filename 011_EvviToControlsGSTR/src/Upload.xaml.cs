@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using Syncfusion.Data;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -10,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Syncfusion.XlsIO.Implementation;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
 
