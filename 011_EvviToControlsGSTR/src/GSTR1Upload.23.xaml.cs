@@ -43,7 +43,7 @@ namespace EvviTo.Controls.GSTR
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
 
-    public partial class GSTR1Upload : ApiUCBase, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Handler for the grid context menu item that clears the uploaded mark on the selected

@@ -16,7 +16,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// GSTR1
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         #region Properties
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 namespace EvviTo.Controls.GSTR {
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IStyleConnector {
+    public partial class GSTR1Upload : ApiUCBase {
         /// <summary>
         /// Context-menu handler that marks every saved record of the selected schedule's kind as
         /// deleted. The schedule is taken from the runtime type of the first selected row, not from

@@ -30,7 +30,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Context-menu handler for the selected return rows. For each counterparty GSTIN on those

@@ -18,7 +18,7 @@ using EvviTo.Core;
 using static EvviTo.Core.Gstr1;
 namespace EvviTo.Controls.GSTR
 {
-public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IStyleConnector
+public partial class GSTR1Upload : ApiUCBase
 {
 
         #region GSTR1 Upload Related

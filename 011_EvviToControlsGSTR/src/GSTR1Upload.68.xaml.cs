@@ -8,7 +8,7 @@ using NilSecSummary = EvviTo.Core.Gstr1Return.Gstr1Summary.NilSecSummary;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class GSTR1Upload : ApiUCBase, IStyleConnector
+	public partial class GSTR1Upload : ApiUCBase
 	{
 		private sealed partial class UploadPredicates
 		{

@@ -20,7 +20,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for Gstr1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Load the data
