@@ -297,13 +297,13 @@ namespace EvviTo.Controls.GSTR
         /// fills it in place.
         /// </summary>
         public static readonly DependencyProperty DataSourceProperty =
-                    DependencyProperty.Register("DataSource", typeof(Gstr1AReturn),
+                    DependencyProperty.Register("DataSource", typeof(Gstr1Return),
                     typeof(GSTR1AReturn), new PropertyMetadata(null
                     ));
 
-        public Gstr1AReturn DataSource
+        public Gstr1Return DataSource
         {
-            get { return (Gstr1AReturn)GetValue(DataSourceProperty); }
+            get { return (Gstr1Return)GetValue(DataSourceProperty); }
             set { SetValue(DataSourceProperty, value); }
         }
 
@@ -390,15 +390,15 @@ namespace EvviTo.Controls.GSTR
         /// Reuses the existing DataSource instead of replacing it, so anything bound to it keeps
         /// the same instance.
         /// </summary>
-        public async Task<TxnRespWithObj<Gstr1AReturn>> GetGSTR1AFileSummaryAsync(APISession ApiSession, string GSTIN, string FilingPeriod)
+        public async Task<TxnRespWithObj<Gstr1Return>> GetGSTR1AFileSummaryAsync(APISession ApiSession, string GSTIN, string FilingPeriod)
         {
-            TxnRespWithObj<Gstr1AReturn> allTxnResp = new TxnRespWithObj<Gstr1AReturn>
+            TxnRespWithObj<Gstr1Return> allTxnResp = new TxnRespWithObj<Gstr1Return>
             {
                 IsSuccess = true,
                 TxnOutcome = ""
             };
             if (DataSource == null)
-                DataSource = new Gstr1AReturn();
+                DataSource = new Gstr1Return();
 
             // The period is stamped on the data before the call, so it is set even when the
             // request fails.
