@@ -122,14 +122,14 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                             b2borTable.AddRow(isCopyFormat: true);
                         }
                         b2borTable[j, 0].AddParagraph().AppendText(inv?.Ctin ?? "");
-                        b2borTable[j, 1].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        b2borTable[j, 1].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         // The taxable value uses plain ToString while the tax columns use en-IN
                         // "N2". Changing this changes how the column looks in the printed form.
-                        b2borTable[j, 2].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2borTable[j, 3].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2borTable[j, 4].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2borTable[j, 5].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2borTable[j, 6].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        b2borTable[j, 2].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2borTable[j, 3].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2borTable[j, 4].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2borTable[j, 5].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2borTable[j, 6].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         // The place-of-supply code is shown as a state name. An unknown or missing
                         // code prints an empty cell.
                         var state = SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == (inv?.PlaceOfSupply ?? ""))?.Name ?? "";
@@ -155,12 +155,12 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                             b2brTable.AddRow(isCopyFormat: true);
                         }
                         b2brTable[j, 0].AddParagraph().AppendText(inv?.Ctin ?? "");
-                        b2brTable[j, 1].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2brTable[j, 2].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2brTable[j, 3].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2brTable[j, 4].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2brTable[j, 5].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2brTable[j, 6].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        b2brTable[j, 1].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2brTable[j, 2].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2brTable[j, 3].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2brTable[j, 4].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2brTable[j, 5].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2brTable[j, 6].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         var state = SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == (inv?.PlaceOfSupply ?? ""))?.Name ?? "";
                         b2brTable[j, 7].AddParagraph().AppendText(state);
 
@@ -187,12 +187,12 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                         b2burTable[j, 0].AddParagraph().AppendText(inv?.CounterpartyPAN ?? "");
                         b2burTable[j, 1].AddParagraph().AppendText(inv?.SupplyType ?? "");
                         b2burTable[j, 2].AddParagraph().AppendText(inv?.ReverseCharge ?? "");
-                        b2burTable[j, 3].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2burTable[j, 4].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2burTable[j, 5].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2burTable[j, 6].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2burTable[j, 7].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        b2burTable[j, 8].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        b2burTable[j, 3].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2burTable[j, 4].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2burTable[j, 5].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2burTable[j, 6].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2burTable[j, 7].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        b2burTable[j, 8].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         var state = SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == (inv?.PlaceOfSupply ?? ""))?.Name ?? "";
                         b2burTable[j, 9].AddParagraph().AppendText(state);
 
@@ -217,10 +217,10 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                         }
                         var state = SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == (inv?.PlaceOfSupply ?? ""))?.Name ?? "";
                         impsTable[j, 0].AddParagraph().AppendText(state);
-                        impsTable[j, 1].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        impsTable[j, 2].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        impsTable[j, 3].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        impsTable[j, 4].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        impsTable[j, 1].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        impsTable[j, 2].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        impsTable[j, 3].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        impsTable[j, 4].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         j++;
 
@@ -313,12 +313,12 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                         }
                         imsTable[j, 0].AddParagraph().AppendText(Si.ToString());
                         imsTable[j, 1].AddParagraph().AppendText("Inward");
-                        imsTable[j, 2].AddParagraph().AppendText((ims.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 3].AddParagraph().AppendText((ims.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 4].AddParagraph().AppendText((ims.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 5].AddParagraph().AppendText((ims.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 6].AddParagraph().AppendText((ims.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 7].AddParagraph().AppendText((ims.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        imsTable[j, 2].AddParagraph().AppendText((ims.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 3].AddParagraph().AppendText((ims.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 4].AddParagraph().AppendText((ims.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 5].AddParagraph().AppendText((ims.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 6].AddParagraph().AppendText((ims.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 7].AddParagraph().AppendText((ims.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         j++;
                         Si++;
 
@@ -344,12 +344,12 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                         }
                         imsTable[j, 0].AddParagraph().AppendText(Si.ToString());
                         imsTable[j, 1].AddParagraph().AppendText("Outward");
-                        imsTable[j, 2].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 3].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 4].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 5].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 6].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        imsTable[j, 7].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        imsTable[j, 2].AddParagraph().AppendText((inv.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 3].AddParagraph().AppendText((inv.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 4].AddParagraph().AppendText((inv.IgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 5].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 6].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        imsTable[j, 7].AddParagraph().AppendText((inv.CessAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         j++;
                     }
 
@@ -372,9 +372,9 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                             tdsTable.AddRow(isCopyFormat: true);
                         }
                         tdsTable[j, 0].AddParagraph().AppendText(inv?.Ctin ?? "");
-                        tdsTable[j, 1].AddParagraph().AppendText((inv.GrossValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        tdsTable[j, 2].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                        tdsTable[j, 3].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        tdsTable[j, 1].AddParagraph().AppendText((inv.GrossValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        tdsTable[j, 2].AddParagraph().AppendText((inv.CgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        tdsTable[j, 3].AddParagraph().AppendText((inv.SgstAmount ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         j++;
                     }
 

@@ -16,7 +16,7 @@ namespace EvviTo.Controls.GSTR
 	/// <summary>
 	/// GSTR4AnnualUpload
 	/// </summary>
-	public partial class GSTR4AnnualUpload : ApiUCBase, IComponentConnector
+	public partial class GSTR4AnnualUpload : ApiUCBase
 	{
 		/// <summary>
 		/// Looks up each supplier GSTIN in the B2BOR and then the B2BR section, through the local

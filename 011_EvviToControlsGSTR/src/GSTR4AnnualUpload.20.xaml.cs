@@ -14,7 +14,6 @@ using System.Security.Cryptography.X509Certificates;
 using Syncfusion.UI.Xaml.Grid;
 using System.Xml.Serialization;
 
-using DataSource = EvviTo.Controls.GSTR.ViewModels.GSTR4AnnualDataSource;
 using System.Data.Entity;
 using System.Dynamic;
 

@@ -117,12 +117,12 @@ namespace EvviTo.Controls.GSTR
                                     // grouping and two decimals. For example, 1234567.5 prints as
                                     // "12,34,567.50". Counts go through the same format, so a
                                     // count of 5 prints as "5.00".
-                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 3].AddParagraph().AppendText((item?.TotalCgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 4].AddParagraph().AppendText((item?.TotalSgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 5].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 3].AddParagraph().AppendText((item?.TotalCgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 4].AddParagraph().AppendText((item?.TotalSgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 5].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                                     i++;
                                 }
@@ -146,12 +146,12 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table.AddRow();
                                     }
-                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 3].AddParagraph().AppendText((item?.TotalCgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 4].AddParagraph().AppendText((item?.TotalSgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 5].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 3].AddParagraph().AppendText((item?.TotalCgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 4].AddParagraph().AppendText((item?.TotalSgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 5].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
                                     i++;
@@ -176,12 +176,12 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table.AddRow();
                                     }
-                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 3].AddParagraph().AppendText((item?.TotalCgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 4].AddParagraph().AppendText((item?.TotalSgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 5].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 3].AddParagraph().AppendText((item?.TotalCgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 4].AddParagraph().AppendText((item?.TotalSgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 5].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                                     i++;
                                 }
@@ -207,10 +207,10 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table.AddRow();
                                     }
-                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table[i, 3].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table[i, 0].AddParagraph().AppendText((item?.TotalRecordCount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 1].AddParagraph().AppendText((item?.TotalRecordValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 2].AddParagraph().AppendText((item?.TotalIgst ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table[i, 3].AddParagraph().AppendText((item?.TotalCess ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     i++;
                                 }
                             }
@@ -244,11 +244,11 @@ namespace EvviTo.Controls.GSTR
                                     }                                    
                                     // Columns 0 and 1 are never written here. They hold the
                                     // template's own labels, and values start at column 2.
-                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     i2++;
                                 }
                             }
@@ -269,11 +269,11 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table2.AddRow();
                                     }
-                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     i2++;
                                 }
                             }
@@ -293,11 +293,11 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table2.AddRow();
                                     }
-                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     i2++;
                                 }
                             }
@@ -315,11 +315,11 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table2.AddRow();
                                     }
-                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table2[i2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table2[i2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     i2++;
                                 }
                             }
@@ -344,11 +344,11 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table3.AddRow();
                                     }                                    
-                                    table3[j2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table3[j2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     j2++;
                                 }
                             }
@@ -368,11 +368,11 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         table3.AddRow();
                                     }                                    
-                                    table3[j2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                    table3[j2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                    table3[j2, 2].AddParagraph().AppendText((item?.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 3].AddParagraph().AppendText((item?.IgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 4].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 5].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                    table3[j2, 6].AddParagraph().AppendText((item?.CessAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                     j2++;
                                 }
                             }
@@ -420,10 +420,10 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 // A null count prints "0" with no decimals, unlike the
                                 // N2-formatted counts in the supply tables.
-                                table4[i, 0].AddParagraph().AppendText(item?.TotalRecordCount?.ToString() ?? "0").OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                table4[i, 1].AddParagraph().AppendText((item?.GrossValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                table4[i, 2].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
-                                table4[i, 3].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                                table4[i, 0].AddParagraph().AppendText(item?.TotalRecordCount?.ToString() ?? "0").OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                table4[i, 1].AddParagraph().AppendText((item?.GrossValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                table4[i, 2].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                table4[i, 3].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                 i++;
                             }
                         }

@@ -18,7 +18,7 @@ using Newtonsoft.Json;
           /// <summary>
           /// Interaction logic for GSTR4AnnualUpload.xaml
           /// </summary>
-          public partial class GSTR4AnnualUpload : ApiUCBase, IComponentConnector
+          public partial class GSTR4AnnualUpload : ApiUCBase
           {
 
             #region NLOG logging

@@ -74,6 +74,7 @@ namespace EvviTo.Controls.GSTR
 		public GSTR4AnnualUpload()
 		{
 			InitializeComponent();
+			ConnectNamedElementEvents();
 			// Licence registration failures are swallowed so the control still constructs.
 			try
 			{

@@ -458,19 +458,19 @@ namespace EvviTo.Controls.GSTR
                         // Quantity and taxable value use plain ToString, without grouping or fixed
                         // decimals. Rate and the tax amounts in this table use the en-IN "N2"
                         // format instead.
-                        text.AppendText((i.Quantity ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text.AppendText((i.Quantity ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph paragraph1 = table17[index, 3].AddParagraph();
-                        paragraph1.AppendText((i.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        paragraph1.AppendText((i.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text1 = table17[index, 4].AddParagraph();
-                        text1.AppendText((i.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text1.AppendText((i.Rate ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text2 = table17[index, 5].AddParagraph();
-                        text2.AppendText((i.Cgst ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text2.AppendText((i.Cgst ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text3 = table17[index, 6].AddParagraph();
-                        text3.AppendText((i.Sgst ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text3.AppendText((i.Sgst ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text4 = table17[index, 7].AddParagraph();
-                        text4.AppendText((i.Igst ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text4.AppendText((i.Igst ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text5 = table17[index, 8].AddParagraph();
-                        text5.AppendText((i.Cess ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text5.AppendText((i.Cess ?? 0).ToString("N2", new CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         // index only advances for non-null items, so null entries leave no gap in
                         // the table.
                         index++;
@@ -505,19 +505,19 @@ namespace EvviTo.Controls.GSTR
                         // Every numeric cell in Table 18 uses plain ToString in the current
                         // culture, so its figures are not grouped like those in the rest of the
                         // form.
-                        text.AppendText((i.Quantity ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text.AppendText((i.Quantity ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph paragraph1 = table18[indexs, 3].AddParagraph();
-                        paragraph1.AppendText((i.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        paragraph1.AppendText((i.TaxableValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text1 = table18[indexs, 4].AddParagraph();
-                        text1.AppendText((i.Rate ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text1.AppendText((i.Rate ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text2 = table18[indexs, 5].AddParagraph();
-                        text2.AppendText((i.Cgst ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text2.AppendText((i.Cgst ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text3 = table18[indexs, 6].AddParagraph();
-                        text3.AppendText((i.Sgst ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text3.AppendText((i.Sgst ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text4 = table18[indexs, 7].AddParagraph();
-                        text4.AppendText((i.Igst ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text4.AppendText((i.Igst ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         IWParagraph text5 = table18[indexs, 8].AddParagraph();
-                        text5.AppendText((i.Cess ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        text5.AppendText((i.Cess ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                         indexs++;
                     }
                 }

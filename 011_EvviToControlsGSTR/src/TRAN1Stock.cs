@@ -89,21 +89,21 @@ namespace EvviTo.Controls.GSTR
                         txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                         txtRange7Quantity.CharacterFormat.Bold = true;
-                        txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7value = ((WTextBody)input[dutyStockTabRowStartIndex, 4]).AddParagraph();
                         IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                         txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvalue.CharacterFormat.Bold = true;
-                        txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7vou = ((WTextBody)input[dutyStockTabRowStartIndex, 5]).AddParagraph();
                         IWTextRange txtRange7dvou = txtRange7vou.AppendText(!String.IsNullOrEmpty(item.DutyPaid.ToString()) ? item.DutyPaid.ToString() : "");
                         txtRange7dvou.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvou.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvou.CharacterFormat.Bold = true;
-                        txtRange7dvou.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7dvou.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         dutyStockTabTableindex++;
                         dutyStockTabRowStartIndex++;
@@ -146,14 +146,14 @@ namespace EvviTo.Controls.GSTR
                         txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                         txtRange7Quantity.CharacterFormat.Bold = true;
-                        txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7value = ((WTextBody)table[rowstart, 4]).AddParagraph();
                         IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                         txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvalue.CharacterFormat.Bold = true;
-                        txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
                         IWParagraph txtRange7vou = ((WTextBody)table[rowstart, 5]).AddParagraph();
@@ -161,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                         txtRange7dvou.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvou.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvou.CharacterFormat.Bold = true;
-                        txtRange7dvou.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7dvou.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         inputtableIndex++;
                         rowstart++;
@@ -202,21 +202,21 @@ namespace EvviTo.Controls.GSTR
                         txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                         txtRange7Quantity.CharacterFormat.Bold = true;
-                        txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7value = ((WTextBody)itable[tstart, 4]).AddParagraph();
                         IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                         txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvalue.CharacterFormat.Bold = true;
-                        txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7vou = ((WTextBody)itable[tstart, 5]).AddParagraph();
                         IWTextRange txtRange7dvou = txtRange7vou.AppendText(!String.IsNullOrEmpty(item.DutyPaid.ToString()) ? item.DutyPaid.ToString() : "");
                         txtRange7dvou.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvou.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvou.CharacterFormat.Bold = true;
-                        txtRange7dvou.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange7dvou.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         itableindex++;
                         tstart++;
@@ -275,7 +275,7 @@ namespace EvviTo.Controls.GSTR
                     txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                     txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                     txtRange7Quantity.CharacterFormat.Bold = true;
-                    txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWTextRange txtRange7uqc = ((WTextBody)input1[tabRowStartIndex, 6]).AddParagraph().AppendText(String.IsNullOrEmpty(item.UQC) ? "" : item.UQC);
                     txtRange7uqc.CharacterFormat.FontName = "Times New Roman";
@@ -287,7 +287,7 @@ namespace EvviTo.Controls.GSTR
                     txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                     txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
                     txtRange7dvalue.CharacterFormat.Bold = true;
-                    txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     // Column 8 holds the duties amount and column 9 holds VAT. Both are
                     // right-aligned like the other amounts.
@@ -296,7 +296,7 @@ namespace EvviTo.Controls.GSTR
                     txtRange7dDuties.CharacterFormat.FontName = "Times New Roman";
                     txtRange7dDuties.CharacterFormat.FontSize = 9.0f;
                     txtRange7dDuties.CharacterFormat.Bold = true;
-                    txtRange7dDuties.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange7dDuties.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
                     IWParagraph txtRange7vat = ((WTextBody)input1[tabRowStartIndex, 9]).AddParagraph();
@@ -304,7 +304,7 @@ namespace EvviTo.Controls.GSTR
                     txtRange7dvat.CharacterFormat.FontName = "Times New Roman";
                     txtRange7dvat.CharacterFormat.FontSize = 9.0f;
                     txtRange7dvat.CharacterFormat.Bold = true;
-                    txtRange7dvat.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange7dvat.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     // Same culture-dependent date formatting as the invoice date. A null account
                     // date leaves the cell empty.
@@ -358,7 +358,7 @@ namespace EvviTo.Controls.GSTR
                         txtRange57duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange57duty.CharacterFormat.FontSize = 9.0f;
                         txtRange57duty.CharacterFormat.Bold = true;
-                        txtRange57duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange57duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
                         IWParagraph txtRange5duty = ((WTextBody)C7Stock[TabRowStartIndex, 4]).AddParagraph();
@@ -366,14 +366,14 @@ namespace EvviTo.Controls.GSTR
                         txtRange6duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange6duty.CharacterFormat.FontSize = 9.0f;
                         txtRange6duty.CharacterFormat.Bold = true;
-                        txtRange6duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange6duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7duty = ((WTextBody)C7Stock[TabRowStartIndex, 5]).AddParagraph();
                         IWTextRange txtRange8duty = txtRange7duty.AppendText(!String.IsNullOrEmpty(item.VAT.ToString()) ? item.VAT.ToString() : "");
                         txtRange8duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange8duty.CharacterFormat.FontSize = 9.0f;
                         txtRange8duty.CharacterFormat.Bold = true;
-                        txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange8dutyPara = ((WTextBody)C7Stock[TabRowStartIndex, 6]).AddParagraph();
                         // Claimed, exempted and admissible ITC totals go to columns 6, 7 and 8.
@@ -382,21 +382,21 @@ namespace EvviTo.Controls.GSTR
                         txtRange9duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange9duty.CharacterFormat.FontSize = 9.0f;
                         txtRange9duty.CharacterFormat.Bold = true;
-                        txtRange9duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange9duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange9duty1 = ((WTextBody)C7Stock[TabRowStartIndex, 7]).AddParagraph();
                         IWTextRange txtRange10duty = txtRange9duty1.AppendText(!String.IsNullOrEmpty(item.TotExemptedITC.ToString()) ? item.TotExemptedITC.ToString() : "");
                         txtRange10duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange10duty.CharacterFormat.FontSize = 9.0f;
                         txtRange10duty.CharacterFormat.Bold = true;
-                        txtRange10duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange10duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange11duty = ((WTextBody)C7Stock[TabRowStartIndex, 8]).AddParagraph();
                         IWTextRange txtRange12duty = txtRange11duty.AppendText(!String.IsNullOrEmpty(item.TotadmissibleITC.ToString()) ? item.TotadmissibleITC.ToString() : "");
                         txtRange12duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange12duty.CharacterFormat.FontSize = 9.0f;
                         txtRange12duty.CharacterFormat.Bold = true;
-                        txtRange12duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange12duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         tab7ind++;
                         TabRowStartIndex++;
@@ -438,7 +438,7 @@ namespace EvviTo.Controls.GSTR
                         txtRange57duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange57duty.CharacterFormat.FontSize = 9.0f;
                         txtRange57duty.CharacterFormat.Bold = true;
-                        txtRange57duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange57duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
                         IWParagraph txtRange5duty = ((WTextBody)C7Stock3[semiRowStartIndex, 4]).AddParagraph();
@@ -446,35 +446,35 @@ namespace EvviTo.Controls.GSTR
                         txtRange6duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange6duty.CharacterFormat.FontSize = 9.0f;
                         txtRange6duty.CharacterFormat.Bold = true;
-                        txtRange6duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange6duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange7duty = ((WTextBody)C7Stock3[semiRowStartIndex, 5]).AddParagraph();
                         IWTextRange txtRange8duty = txtRange7duty.AppendText(!String.IsNullOrEmpty(item.VAT.ToString()) ? item.VAT.ToString() : "");
                         txtRange8duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange8duty.CharacterFormat.FontSize = 9.0f;
                         txtRange8duty.CharacterFormat.Bold = true;
-                        txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange8dutyPara = ((WTextBody)C7Stock3[semiRowStartIndex, 6]).AddParagraph();
                         IWTextRange txtRange9duty = txtRange8dutyPara.AppendText(!String.IsNullOrEmpty(item.TotClaimedITC.ToString()) ? item.TotClaimedITC.ToString() : "");
                         txtRange9duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange9duty.CharacterFormat.FontSize = 9.0f;
                         txtRange9duty.CharacterFormat.Bold = true;
-                        txtRange9duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange9duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange9duty1 = ((WTextBody)C7Stock3[semiRowStartIndex, 7]).AddParagraph();
                         IWTextRange txtRange10duty = txtRange9duty1.AppendText(!String.IsNullOrEmpty(item.TotExemptedITC.ToString()) ? item.TotExemptedITC.ToString() : "");
                         txtRange10duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange10duty.CharacterFormat.FontSize = 9.0f;
                         txtRange10duty.CharacterFormat.Bold = true;
-                        txtRange10duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange10duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWParagraph txtRange11duty = ((WTextBody)C7Stock3[semiRowStartIndex, 8]).AddParagraph();
                         IWTextRange txtRange12duty = txtRange11duty.AppendText(!String.IsNullOrEmpty(item.TotadmissibleITC.ToString()) ? item.TotadmissibleITC.ToString() : "");
                         txtRange12duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange12duty.CharacterFormat.FontSize = 9.0f;
                         txtRange12duty.CharacterFormat.Bold = true;
-                        txtRange12duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                        txtRange12duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         semiTabInd++;
                         semiRowStartIndex++;
@@ -523,21 +523,21 @@ namespace EvviTo.Controls.GSTR
                     txtRange4Quantity.CharacterFormat.FontName = "Times New Roman";
                     txtRange4Quantity.CharacterFormat.FontSize = 9.0f;
                     txtRange4Quantity.CharacterFormat.Bold = true;
-                    txtRange4Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange4Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWParagraph txtRange5duty = ((WTextBody)GoodStock[SNo1, 4]).AddParagraph();
                     IWTextRange txtRange6duty1 = txtRange5duty.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                     txtRange6duty1.CharacterFormat.FontName = "Times New Roman";
                     txtRange6duty1.CharacterFormat.FontSize = 9.0f;
                     txtRange6duty1.CharacterFormat.Bold = true;
-                    txtRange6duty1.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange6duty1.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWParagraph txtRange7duty = ((WTextBody)GoodStock[SNo1, 5]).AddParagraph();
                     IWTextRange txtRange8duty = txtRange7duty.AppendText(!String.IsNullOrEmpty(item.TaxPaid.ToString()) ? item.TaxPaid.ToString() : "");
                     txtRange8duty.CharacterFormat.FontName = "Times New Roman";
                     txtRange8duty.CharacterFormat.FontSize = 9.0f;
                     txtRange8duty.CharacterFormat.Bold = true;
-                    txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     tab++;
                     SNo1++;

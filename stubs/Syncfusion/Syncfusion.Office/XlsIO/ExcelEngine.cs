@@ -19,6 +19,9 @@ namespace Syncfusion.XlsIO
         /// <summary>Opens the workbook file at the path.</summary>
         IWorkbook Open(string fileName);
 
+        /// <summary>Opens the workbook file at the path for reading; the file is not locked or changed.</summary>
+        IWorkbook OpenReadOnly(string fileName);
+
         /// <summary>Creates a new workbook with the given number of empty worksheets.</summary>
         IWorkbook Create(int worksheetCount);
     }
@@ -58,6 +61,11 @@ namespace Syncfusion.XlsIO
             var book = new Workbook(new XLWorkbook(new MemoryStream(File.ReadAllBytes(fileName))), ExcelVersion.Excel2007);
             books.Add(book);
             return book;
+        }
+
+        public IWorkbook OpenReadOnly(string fileName)
+        {
+            return Open(fileName);
         }
 
         public IWorkbook Create(int worksheetCount)

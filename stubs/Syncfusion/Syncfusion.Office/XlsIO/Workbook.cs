@@ -1,6 +1,7 @@
 // Stand-in for Syncfusion.XlsIO workbooks and worksheets (IWorkbook, IWorksheets, IWorksheet,
-// IAutoFilters), handing on to a ClosedXML workbook.
+// IAutoFilters, the export of a range as a DataTable), handing on to a ClosedXML workbook.
 using System.IO;
+using System.Linq;
 using ClosedXML.Excel;
 
 namespace Syncfusion.XlsIO
@@ -34,6 +35,17 @@ namespace Syncfusion.XlsIO
         IRange UsedRange { get; }
 
         IAutoFilters AutoFilters { get; }
+
+        /// <summary>The range's cells as a table: with ColumnNames its first row names the columns.</summary>
+        System.Data.DataTable ExportDataTable(IRange range, ExcelExportDataTableOptions options);
+    }
+
+    [System.Flags]
+    public enum ExcelExportDataTableOptions
+    {
+        None = 0,
+        ColumnNames = 1,
+        ComputedFormulaValues = 2
     }
 
     public interface IAutoFilters
@@ -106,6 +118,44 @@ namespace Syncfusion.XlsIO
         public IAutoFilters AutoFilters
         {
             get { return this; }
+        }
+
+        public System.Data.DataTable ExportDataTable(IRange range, ExcelExportDataTableOptions options)
+        {
+            var table = new System.Data.DataTable(sheet.Name);
+            var xl = ((Range)range).XLRange ?? sheet.RangeUsed();
+            if (xl == null)
+                return table;
+            var rows = xl.Rows().ToList();
+            int first = 0;
+            int columns = xl.ColumnCount();
+            for (int c = 1; c <= columns; c++)
+            {
+                string name = (options & ExcelExportDataTableOptions.ColumnNames) != 0 && rows.Count > 0
+                    ? rows[0].Cell(c).GetString() : "Column" + c;
+                if (string.IsNullOrEmpty(name) || table.Columns.Contains(name))
+                    name = "Column" + c;
+                table.Columns.Add(name, typeof(object));
+            }
+            if ((options & ExcelExportDataTableOptions.ColumnNames) != 0)
+                first = 1;
+            for (int r = first; r < rows.Count; r++)
+            {
+                var values = new object[columns];
+                for (int c = 1; c <= columns; c++)
+                {
+                    var cell = rows[r].Cell(c);
+                    // A formula cell gives its computed value; an empty cell gives DBNull.
+                    var value = cell.Value;
+                    values[c - 1] = cell.IsEmpty() ? System.DBNull.Value
+                        : value.IsNumber ? value.GetNumber()
+                        : value.IsBoolean ? value.GetBoolean()
+                        : value.IsDateTime ? value.GetDateTime()
+                        : (object)value.ToString();
+                }
+                table.Rows.Add(values);
+            }
+            return table;
         }
 
         public IRange FilterRange

@@ -18,6 +18,11 @@ namespace Syncfusion.Data
         /// <summary>The properties of the view's records.</summary>
         ItemPropertiesCollection GetItemProperties();
 
+        /// <summary>Applies the grid columns' filter predicates to the rows again.</summary>
+        void RefreshFilter();
+
+        void RefreshFilter(bool resetSelection);
+
         /// <summary>The top-level groups (Syncfusion.Data.Group), empty when the rows are not grouped.</summary>
         new System.Collections.ObjectModel.ReadOnlyObservableCollection<object> Groups { get; }
     }
@@ -63,6 +68,11 @@ namespace Syncfusion.Data
         public bool MoveCurrentToPosition(int position) => inner.MoveCurrentToPosition(position);
         public bool MoveCurrentToPrevious() => inner.MoveCurrentToPrevious();
         public void Refresh() => inner.Refresh();
+        /// <summary>The grid the view belongs to.</summary>
+        internal Syncfusion.UI.Xaml.Grid.SfDataGrid Owner { get; set; }
+
+        public void RefreshFilter() => Owner?.ApplyColumnFilters();
+        public void RefreshFilter(bool resetSelection) => Owner?.ApplyColumnFilters();
         public IPropertyAccessProvider GetPropertyAccessProvider() => new PropertyAccessProvider();
         public ItemPropertiesCollection GetItemProperties() => ItemProperties.Of(inner.SourceCollection);
     }

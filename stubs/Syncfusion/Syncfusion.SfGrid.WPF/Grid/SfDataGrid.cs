@@ -128,7 +128,7 @@ namespace Syncfusion.UI.Xaml.Grid
         /// <summary>The rows as the grid shows them (sorted and filtered).</summary>
         public ICollectionViewAdv View
         {
-            get { return view ?? (view = new CollectionViewAdv(Items)); }
+            get { return view ?? (view = new CollectionViewAdv(Items) { Owner = this }); }
         }
 
         public new event GridSelectionChangedEventHandler SelectionChanged;

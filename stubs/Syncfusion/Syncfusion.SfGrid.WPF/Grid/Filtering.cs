@@ -1,0 +1,93 @@
+// Stand-in for the Syncfusion grid's column filters: each column's filter predicates (a value and how
+// to compare it), ClearFilters, and the view's RefreshFilter, applied as the WPF view's row filter (a
+// row shows when, for every filtered column, one of its predicates holds).
+using System;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Controls;
+using Syncfusion.Data;
+
+namespace Syncfusion.Data
+{
+    public enum FilterType
+    {
+        Equals,
+        NotEquals,
+        LessThan,
+        LessThanOrEqual,
+        GreaterThan,
+        GreaterThanOrEqual,
+        BeginsWith,
+        EndsWith,
+        Contains
+    }
+
+    public class FilterPredicate
+    {
+        public FilterType FilterType { get; set; }
+
+        public object FilterValue { get; set; }
+
+        internal bool Holds(object value)
+        {
+            string text = Convert.ToString(value, CultureInfo.CurrentCulture) ?? string.Empty;
+            string wanted = Convert.ToString(FilterValue, CultureInfo.CurrentCulture) ?? string.Empty;
+            switch (FilterType)
+            {
+                case FilterType.Equals: return string.Equals(text, wanted, StringComparison.OrdinalIgnoreCase);
+                case FilterType.NotEquals: return !string.Equals(text, wanted, StringComparison.OrdinalIgnoreCase);
+                case FilterType.BeginsWith: return text.StartsWith(wanted, StringComparison.OrdinalIgnoreCase);
+                case FilterType.EndsWith: return text.EndsWith(wanted, StringComparison.OrdinalIgnoreCase);
+                case FilterType.Contains: return text.IndexOf(wanted, StringComparison.OrdinalIgnoreCase) >= 0;
+            }
+            int order = value is IComparable comparable && FilterValue != null && value.GetType() == FilterValue.GetType()
+                ? comparable.CompareTo(FilterValue)
+                : string.Compare(text, wanted, StringComparison.OrdinalIgnoreCase);
+            switch (FilterType)
+            {
+                case FilterType.LessThan: return order < 0;
+                case FilterType.LessThanOrEqual: return order <= 0;
+                case FilterType.GreaterThan: return order > 0;
+                default: return order >= 0;
+            }
+        }
+    }
+}
+
+namespace Syncfusion.UI.Xaml.Grid
+{
+    public abstract partial class GridColumn
+    {
+        private ObservableCollection<FilterPredicate> filterPredicates;
+
+        /// <summary>The column's filter conditions; the grid applies them on RefreshFilter.</summary>
+        public ObservableCollection<FilterPredicate> FilterPredicates => filterPredicates ?? (filterPredicates = new ObservableCollection<FilterPredicate>());
+    }
+
+    public partial class SfDataGrid
+    {
+        /// <summary>Removes every column's filter and shows all rows.</summary>
+        public void ClearFilters()
+        {
+            foreach (var column in Columns)
+                column.FilterPredicates.Clear();
+            ApplyColumnFilters();
+        }
+
+        internal void ApplyColumnFilters()
+        {
+            var filtered = Columns.Where(c => c.FilterPredicates.Count > 0 && c.MappingName != null).ToList();
+            if (filtered.Count == 0)
+            {
+                Items.Filter = null;
+                return;
+            }
+            Items.Filter = item => filtered.All(c =>
+            {
+                object value = Converter.GridExcelExportExtensions.ReadValue(item, c.MappingName);
+                return c.FilterPredicates.Any(p => p.Holds(value));
+            });
+        }
+    }
+}
