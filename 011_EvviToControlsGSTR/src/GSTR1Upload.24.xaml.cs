@@ -9,7 +9,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : API.ApiUCBase
+    public partial class GSTR1Upload : ApiUCBase
     {
 
         private void btnImportError_Click(object sender, RoutedEventArgs e)

@@ -12,13 +12,11 @@ using Window = System.Windows.Window;
 using Newtonsoft.Json;
 using System.Windows.Controls.Primitives;
 using static EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr1.Json;
 using ComboBox = System.Windows.Controls.ComboBox;
 using TextBox = System.Windows.Controls.TextBox;
 using CheckBox = System.Windows.Controls.CheckBox;
 using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.GSTR;
-using Token = EvviTo.GeneralUtilities.APIExceptions.Token;
 using Syncfusion.SfSkinManager;
 using GenerateUDIN;
 

@@ -18,7 +18,7 @@ using Microsoft.Win32;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase, IComponentConnector
     {
         /// <summary>
         /// Copies the portal's downloaded lines of one invoice or credit/debit note over the

@@ -19,7 +19,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for Gstr1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase, IComponentConnector
     {
         /// <summary>
         /// Builds one return file from every schedule named in lstGenerateSchedules, saves it where
