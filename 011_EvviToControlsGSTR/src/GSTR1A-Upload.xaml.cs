@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
+using static EvviTo.Core.Gstr1;
 using System;
 using System.IO.Compression;
 using System.Linq;

@@ -6,7 +6,7 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : EvviTo.Controls.Common.ApiUCBase
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Counts records across the selected sections whose ctlUploadFlag is not "U". Section

@@ -12,6 +12,7 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
 using WForms = System.Windows.Forms;
+using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -228,7 +229,7 @@ namespace EvviTo.Controls.GSTR
                   case nameof(CreditDebitRegistredDealerAmendment):
                      CurrentCellEndEdiCDNRAEvent(sender, null);
                      break;
-                  case nameof(CreditDebitsUnRegDealer):
+                  case nameof(CreditDebitUnRegistredDealer):
                      CurrentCellEndEditCDNUREvent(sender, null);
                      break;
                   case nameof(CreditDebitUnRegistredDealerAmedment):

@@ -128,7 +128,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 // The licence version is refreshed for the selected financial year before any data
                 // is read.
-                LicenseVersion = CheckFYLicenseAvailable(LicenseYear, FY, LicenseVersion);
+                LicenseVersion = Shared.CheckFYLicenseAvailable(LicenseYear, FY, LicenseVersion);
                 // A month of "00" skips loading the return, but the credit-note column settings
                 // further down are still applied.
                 if (Month != "00")

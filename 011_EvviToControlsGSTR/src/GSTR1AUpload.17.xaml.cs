@@ -11,7 +11,7 @@ namespace EvviTo.Controls.GSTR
 {
     using EvviTo.Controls.Common;
 
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Resets every schedule tab to regular weight, then bolds each tab whose schedule holds at

@@ -15,7 +15,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1AUpload.xaml
     /// </summary>
-    public partial class GSTR1AUpload : EvviTo.Controls.Common.ApiUCBase
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Builds the amended return file from every schedule in lstGenerateSchedules, writes it to

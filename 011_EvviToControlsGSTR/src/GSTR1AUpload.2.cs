@@ -1446,7 +1446,7 @@ namespace EvviTo.Controls.GSTR
                 // Exceptions are logged and not rethrown. The caller gets the result as it stood
                 // when the failure happened, and IsSuccess can still be true if no section had
                 // failed before the exception.
-                Common.Logger.DBError(e, ProgressPanel);
+                Logger.DBError(e, ProgressPanel);
             }
             return allTxnResp;
         }

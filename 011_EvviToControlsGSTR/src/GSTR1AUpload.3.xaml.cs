@@ -29,12 +29,12 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler SaveReturnStatusDataCompleted;
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<EvviTo.Core.Gstr1>> DownloadDataCompleted;
         public event EventHandler OpenGSTR1AReturn;
         public event EventHandler UploadGstr1AOnPortal;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler SubmitGSTR1ACompleted;
-        public event EventHandler FileGstr1ADataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR1ACompleted;
+        public event EventHandler<TxnRespWithRefAck> FileGstr1ADataCompleted;
         public event EventHandler LoadReturnAckNo;
         public event EventHandler MonthChanged;
         public event EventHandler ViewModeChanged;

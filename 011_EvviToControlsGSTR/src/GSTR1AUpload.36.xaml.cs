@@ -18,7 +18,7 @@ using EvviTo.Core;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary> Interaction logic for GSTR1AUpload.xaml </summary>
-    public partial class GSTR1AUpload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Validates document-issued rows that are not marked "U" (presumably already uploaded). It

@@ -77,7 +77,7 @@ namespace EvviTo.Controls.GSTR
 						{
 							if (item.RTINValidationFlag != 1)
 							{
-								if (item.RTIN.ToString().Trim().validGstinWithCheckDigit())
+								if (GSTINValidator.validGstinWithCheckDigit(item.RTIN.ToString().Trim()))
 								{
 									item.RTINValidationFlag = 1;
 								}
@@ -109,7 +109,7 @@ namespace EvviTo.Controls.GSTR
 						{
 							if (item.OriginalRTINValidationFlag != 1)
 							{
-								if (item.OriginalRTIN.ToString().Trim().validGstinWithCheckDigit())
+								if (GSTINValidator.validGstinWithCheckDigit(item.OriginalRTIN.ToString().Trim()))
 								{
 									item.OriginalRTINValidationFlag = 1;
 								}
@@ -324,7 +324,7 @@ namespace EvviTo.Controls.GSTR
 							// The pattern allows letters, digits, '-' and '/', with at least one
 							// character. The length limit is 16, so a 17-character number fails
 							// even if every character is allowed.
-							if (!item.InvNo.checkPattern("^[a-zA-Z0-9-/]+$") || item.InvNo.Length > 16)
+							if (!Shared.checkPattern(item.InvNo, "^[a-zA-Z0-9-/]+$") || item.InvNo.Length > 16)
 							{
 								blnValid = false;
 								item.ctlUploadFlag = "V";
@@ -351,7 +351,7 @@ namespace EvviTo.Controls.GSTR
 						}
 						else
 						{
-							if (!item.OriginalInvNo.checkPattern("^[a-zA-Z0-9-/]+$") || item.OriginalInvNo.Length > 16)
+							if (!Shared.checkPattern(item.OriginalInvNo, "^[a-zA-Z0-9-/]+$") || item.OriginalInvNo.Length > 16)
 							{
 								blnValid = false;
 								item.ctlUploadFlag = "V";

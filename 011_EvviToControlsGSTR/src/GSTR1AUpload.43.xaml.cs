@@ -14,7 +14,7 @@ using MessageBox = System.Windows.MessageBox;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// The handler is async void, so any exception not caught here would escape to the

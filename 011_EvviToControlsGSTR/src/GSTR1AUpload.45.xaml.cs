@@ -59,7 +59,7 @@ namespace EvviTo.Controls.GSTR
                     // The grid's selection unit decides where the selection is read from. In cell
                     // mode the selected cells are read, because SelectedItems is not the source
                     // here. In any other mode the selected row items are read.
-                    if (((Syncfusion.UI.Xaml.Grid.SfGridBase)grid).SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
+                    if (grid.SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
                     {
                         var GridCellRangeInfo = grid.GetSelectedCells();
                         List<object> records = new List<object>();

@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1AUpload.xaml
     /// </summary>
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         #region GSTR1 Upload
 

@@ -148,7 +148,7 @@ namespace EvviTo.Controls.GSTR
                                 // This takes the first file in the GSTIN folder that matches the
                                 // archive name and extracts it into that same folder. Later files
                                 // from the same token are written beside it.
-                                Tools.Tar.ExtractTarGz(Directory.GetFiles(strPath, ExtractZipFileName)[0], strPath);
+                                Tar.ExtractTarGz(Directory.GetFiles(strPath, ExtractZipFileName)[0], strPath);
 
                                 // Every double-quote character is stripped from the extracted text
                                 // before decryption, so the cipher text reaches AesDecryptData

@@ -10,7 +10,7 @@ namespace EvviTo.Controls.GSTR
 {
     #region Main Class
 
-    public partial class GSTR1AUpload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Sums the rows that hold data across every schedule of the refreshed source. Each

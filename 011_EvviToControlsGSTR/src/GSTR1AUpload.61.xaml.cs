@@ -8,7 +8,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// This class has all handlers for GSTR1A upload
     /// </summary>
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Loaded handler; nothing here is awaited, so the loads start in the written order on the

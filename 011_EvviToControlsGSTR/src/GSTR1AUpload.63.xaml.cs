@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
         /// forward. Being async void, any exception that escapes is not seen by a caller, so the
         /// whole body sits inside the try below.
         /// </summary>
-        async void sfB2B_CellDoubleTapped(object sender, CellDoubleTappedEventArgs e)
+        async void sfB2B_CellDoubleTapped(object sender, GridCellDoubleTappedEventArgs e)
         {
             try
             {

@@ -79,7 +79,7 @@ namespace EvviTo.Controls.GSTR
 
             // The session must exist before the HSN visibility checks below, which read its API
             // settings.
-            base.GstSession = new Core.GSTSession(this, true, true);
+            base.GstSession = new GSTSession(this, true, true);
 
             try
             {

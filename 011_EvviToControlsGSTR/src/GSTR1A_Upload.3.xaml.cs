@@ -20,7 +20,7 @@ using Syncfusion.Pdf.Grid;
 #endregion
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         #region Properties
         public async Task ValidateSupecoaPayTaxSec9Of5()

@@ -25,7 +25,7 @@ using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : EvviTo.Controls.ApiUCBase
+    public partial class GSTR1AUpload : ApiUCBase
     {
         //This function used for E-com URP2B Upload uUploadFlag From Grid
         private void CurrentCellEndEditEcomURP2BEvent(object sender, CurrentCellEndEditEventArgs e)

@@ -15,7 +15,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1A_Upload.xaml
     /// </summary>
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Runs the whole upload for the schedules ticked in the drop-down; every failed check

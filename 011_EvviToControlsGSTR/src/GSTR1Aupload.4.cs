@@ -12,7 +12,7 @@ using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         private void btnImportError_Click(object sender, RoutedEventArgs e)
         {

@@ -21,7 +21,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// User Control Class File 
     /// </summary>
-    public partial class GSTR1AUpload : EvviTo.Controls.ApiUCBase
+    public partial class GSTR1AUpload : ApiUCBase
     {
         #region Validate_33-AdvReceived
         /// <summary>
