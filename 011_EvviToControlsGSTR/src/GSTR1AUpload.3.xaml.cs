@@ -29,7 +29,7 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler SaveReturnStatusDataCompleted;
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
-        public event EventHandler<TxnRespWithObj<EvviTo.Core.Gstr1>> DownloadDataCompleted;
+        public event EventHandler<TxnResp> DownloadDataCompleted;
         public event EventHandler OpenGSTR1AReturn;
         public event EventHandler UploadGstr1AOnPortal;
         public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
