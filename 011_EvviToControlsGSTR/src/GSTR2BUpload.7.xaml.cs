@@ -21,7 +21,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR2BUpload.xaml
     /// </summary>
-    public partial class GSTR2BUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR2BUpload : ApiUCBase
     {
         private void sfITCNotAvailableSummary_QueryCoveredRange(object sender, GridQueryCoveredRangeEventArgs e)
         {

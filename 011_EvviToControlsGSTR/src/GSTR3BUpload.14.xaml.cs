@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml
     /// </summary>
-    public partial class GSTR3BUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     { 
         /// <summary>
         /// Auto-fills the offset panel for the two liability rows: reverse-charge tax paid in cash

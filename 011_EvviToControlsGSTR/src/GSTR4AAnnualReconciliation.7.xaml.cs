@@ -33,7 +33,7 @@ namespace EvviTo.Controls.GSTR
 	/// <summary>
 	/// Interaction logic for GSTR4AAnnualReconciliation.xaml
 	/// </summary>
-	public partial class GSTR4AAnnualReconciliation : ApiUCBase, IComponentConnector
+	public partial class GSTR4AAnnualReconciliation : ApiUCBase
 	{
 
 		/// <summary>

@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class GSTR4AAnnualReconciliation : ApiUCBase, IComponentConnector
+	public partial class GSTR4AAnnualReconciliation : ApiUCBase
 	{
 		private void OnDeleteClick(object sender, RoutedEventArgs e)
 		{

@@ -13,7 +13,7 @@ namespace EvviTo.Controls.GSTR
     /// Interaction logic for GSTR4 Upload UC
     /// </summary>
 
-    public partial class GSTR4Upload : API.ApiUCBase
+    public partial class GSTR4Upload : ApiUCBase
     {
         #region Properties
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Windows;
 using static EvviTo.Core.SharedModel;
-using Constants = EvviTo.Controls.Common.Constants;
 using EvviTo.Controls.Common;
 using Syncfusion.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;

@@ -23,7 +23,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR4Upload.xaml
     /// </summary>
-    public partial class GSTR4Upload : ApiUCBase, IComponentConnector
+    public partial class GSTR4Upload : ApiUCBase
     {
         #region B2B Invoices        
 

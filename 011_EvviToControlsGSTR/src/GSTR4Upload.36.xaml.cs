@@ -20,7 +20,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR4Upload.xaml
     /// </summary>
-    public partial class GSTR4Upload : ApiUCBase, IComponentConnector
+    public partial class GSTR4Upload : ApiUCBase
     {
         /// <summary>
         /// One logger is shared by every instance of this control.

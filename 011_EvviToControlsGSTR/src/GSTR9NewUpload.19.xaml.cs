@@ -17,7 +17,7 @@ using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR9NewUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR9NewUpload : ApiUCBase
     {
 
         /// <summary>

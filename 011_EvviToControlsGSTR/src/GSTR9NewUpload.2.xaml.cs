@@ -16,7 +16,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR9NewUpload.xaml
     /// </summary>
-    public partial class GSTR9NewUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR9NewUpload : ApiUCBase
     {
         #region Global Members
 

@@ -22,7 +22,7 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     /// 
 
-    public partial class GSTR9NewUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR9NewUpload : ApiUCBase
     {
         public async void OnDeleteClick(object sender, RoutedEventArgs e)
         {

@@ -18,7 +18,7 @@ using System.Text.RegularExpressions;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR9NewUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR9NewUpload : ApiUCBase
     {
         /// <summary>
         /// Makes sure every single-row return table on the loaded return has exactly one row to

@@ -18,7 +18,7 @@ namespace EvviTo.Controls.GSTR {
     /// <summary>
     /// GSTR9NewUpload
     /// </summary>
-    public partial class GSTR9NewUpload : EvviTo.Controls.Common.ApiUCBase, System.Windows.Markup.IComponentConnector {
+    public partial class GSTR9NewUpload : ApiUCBase {
         
         /// <summary>
         /// Sets each schedule tab bold when its bound data holds anything, and regular otherwise;
