@@ -19,6 +19,9 @@ namespace Syncfusion.Data
         ItemPropertiesCollection GetItemProperties();
 
         /// <summary>Applies the grid columns' filter predicates to the rows again.</summary>
+        /// <summary>The rows of the view as record entries, in view order.</summary>
+        RecordsList Records { get; }
+
         void RefreshFilter();
 
         void RefreshFilter(bool resetSelection);
@@ -71,6 +74,7 @@ namespace Syncfusion.Data
         /// <summary>The grid the view belongs to.</summary>
         internal Syncfusion.UI.Xaml.Grid.SfDataGrid Owner { get; set; }
 
+        public RecordsList Records => new RecordsList(inner);
         public void RefreshFilter() => Owner?.ApplyColumnFilters();
         public void RefreshFilter(bool resetSelection) => Owner?.ApplyColumnFilters();
         public IPropertyAccessProvider GetPropertyAccessProvider() => new PropertyAccessProvider();

@@ -1,5 +1,5 @@
 // Stand-in for the Syncfusion grid columns (GridColumn, GridTextColumn, GridNumericColumn,
-// GridTemplateColumn and the Columns collection): DataGrid columns bound by MappingName.
+// GridTemplateColumn, their base GridColumnBase and the Columns collection): DataGrid columns bound by MappingName.
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -17,12 +17,18 @@ namespace Syncfusion.UI.Xaml.Grid
         }
     }
 
-    public abstract partial class GridColumn : DataGridBoundColumn
+    /// <summary>The base of the grid's columns: each shows one property of the row item.</summary>
+    public abstract class GridColumnBase : DataGridBoundColumn
+    {
+        public abstract string MappingName { get; set; }
+    }
+
+    public abstract partial class GridColumn : GridColumnBase
     {
         private string mappingName;
 
         /// <summary>The property of the row item the column shows.</summary>
-        public string MappingName
+        public override string MappingName
         {
             get { return mappingName; }
             set

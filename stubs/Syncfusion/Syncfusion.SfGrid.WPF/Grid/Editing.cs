@@ -167,9 +167,9 @@ namespace Syncfusion.UI.Xaml.Grid
         public object NewItemsSource { get; }
     }
 
-    public class GridCellDoubleTappedEventArgs : GridEventArgs
+    public class CellDoubleTappedEventArgs : GridEventArgs
     {
-        public GridCellDoubleTappedEventArgs(object originalSender, RowColumnIndex rowColumnIndex, GridColumn column, object record)
+        public CellDoubleTappedEventArgs(object originalSender, RowColumnIndex rowColumnIndex, GridColumn column, object record)
             : base(originalSender)
         {
             RowColumnIndex = rowColumnIndex;
@@ -182,6 +182,14 @@ namespace Syncfusion.UI.Xaml.Grid
 
         /// <summary>The item of the row that was double-clicked.</summary>
         public object Record { get; }
+    }
+
+    public class GridCellDoubleTappedEventArgs : CellDoubleTappedEventArgs
+    {
+        public GridCellDoubleTappedEventArgs(object originalSender, RowColumnIndex rowColumnIndex, GridColumn column, object record)
+            : base(originalSender, rowColumnIndex, column, record)
+        {
+        }
     }
 
 

@@ -23,7 +23,11 @@ namespace Syncfusion.Data
         Contains
     }
 
-    public class FilterPredicate
+    public interface IPredicate
+    {
+    }
+
+    public class FilterPredicate : IPredicate
     {
         public FilterType FilterType { get; set; }
 

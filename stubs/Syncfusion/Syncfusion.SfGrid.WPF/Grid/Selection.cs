@@ -1,7 +1,7 @@
 // Stand-in for the Syncfusion grid's cell selection (GetSelectedCells, GridCellInfo), its current
 // column as a grid column, the selected records, hidden columns, and grouping by column
-// (GroupColumnDescriptions, group drop area, expanded groups), mapped onto the WPF DataGrid's
-// selection and the view's group descriptions.
+// (GroupColumnDescriptions, group drop area, expanded groups), the current cell, the record menu and
+// the add-new row, mapped onto the WPF DataGrid's selection, context menu and the view's group descriptions.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -129,6 +129,44 @@ namespace Syncfusion.UI.Xaml.Grid
         {
             get { return Visibility != Visibility.Visible; }
             set { Visibility = value ? Visibility.Collapsed : Visibility.Visible; }
+        }
+    }
+}
+
+namespace Syncfusion.UI.Xaml.Grid
+{
+    /// <summary>Where the row for entering a new record is shown.</summary>
+    public enum AddNewRowPosition
+    {
+        None,
+        FixedTop,
+        Top,
+        Bottom
+    }
+
+    public partial class SfDataGrid
+    {
+        private AddNewRowPosition addNewRowPosition;
+
+        /// <summary>The current cell: its column and record.</summary>
+        public GridCellInfo CurrentCellInfo => new GridCellInfo(CurrentColumn, CurrentItem);
+
+        /// <summary>The menu shown for the record rows.</summary>
+        public ContextMenu RecordContextMenu
+        {
+            get { return ContextMenu; }
+            set { ContextMenu = value; }
+        }
+
+        /// <summary>Whether (and where) the grid shows a row to enter a new record; the WPF grid shows it at the bottom.</summary>
+        public AddNewRowPosition AddNewRowPosition
+        {
+            get { return addNewRowPosition; }
+            set
+            {
+                addNewRowPosition = value;
+                CanUserAddRows = value != AddNewRowPosition.None;
+            }
         }
     }
 }
