@@ -90,7 +90,7 @@ namespace EvviTo.Controls.GSTR
                             // message is recorded.
                             if (item.CGSTINValidationFlag != 1)
                             {
-                                if (GSTNAPI.Core.GSTINValidator.validGstinWithCheckDigit(item.CGSTIN.ToString().Trim()))
+                                if (GSTINValidator.validGstinWithCheckDigit(item.CGSTIN.ToString().Trim()))
                                     item.CGSTINValidationFlag = 1;
                                 else
                                 {
