@@ -1,36 +1,36 @@
+// Written from its callers (the upload controls' GSTIN checks, called as
+// GSTINValidator.validGstinWithCheckDigit(gstin) and gstin.validGstinWithCheckDigit()): a GSTIN is
+// valid when it has the 15-character form (two-digit state code, then digits and capital letters)
+// and its last character is the check character of the first fourteen.
 using System.Text.RegularExpressions;
 
 namespace EvviTo.Controls.GSTR
 {
-    /// <summary>
-    /// GSTIN check used by the upload screens before a party GSTIN is accepted: 15 characters
-    /// (state code, PAN, entity number, 'Z' or another character, check character) whose last
-    /// character is the check character computed from the first 14.
-    /// </summary>
     public static class GSTINValidator
     {
         private const string CodePoints = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
-        public static bool validGstinWithCheckDigit(string gstin)
+        public static bool validGstinWithCheckDigit(this string gstin)
         {
-            if (string.IsNullOrEmpty(gstin))
+            if (gstin == null || !Regex.IsMatch(gstin, "^[0-9]{2}[0-9A-Z]{13}$"))
                 return false;
-            gstin = gstin.Trim().ToUpperInvariant();
-            if (!Regex.IsMatch(gstin, "^[0-9]{2}[A-Z0-9]{13}$"))
-                return false;
+            return gstin[14] == CheckCharacter(gstin.Substring(0, 14));
+        }
 
-            int factor = 2;
+        /// <summary>
+        /// The check character: each character's code point (0-9, A-Z = 0..35) is multiplied by 1 and 2
+        /// alternately; the quotient and remainder of each product by 36 are added up, and the check
+        /// character is the one whose code point brings the sum to a multiple of 36.
+        /// </summary>
+        private static char CheckCharacter(string first14)
+        {
             int sum = 0;
-            int mod = CodePoints.Length;
-            for (int i = gstin.Length - 2; i >= 0; i--)
+            for (int i = 0; i < first14.Length; i++)
             {
-                int addend = factor * CodePoints.IndexOf(gstin[i]);
-                factor = factor == 2 ? 1 : 2;
-                addend = addend / mod + addend % mod;
-                sum += addend;
+                int product = CodePoints.IndexOf(first14[i]) * (i % 2 == 0 ? 1 : 2);
+                sum += product / 36 + product % 36;
             }
-            int checkCodePoint = (mod - sum % mod) % mod;
-            return gstin[gstin.Length - 1] == CodePoints[checkCodePoint];
+            return CodePoints[(36 - sum % 36) % 36];
         }
     }
 }
