@@ -77,7 +77,7 @@ namespace EvviTo.Controls.GSTR
 						{
 							if (item.RTINValidationFlag != 1)
 							{
-								if (GSTINValidator.validGstinWithCheckDigit(item.RTIN.ToString().Trim()))
+								if (item.RTIN.ToString().Trim().validGstinWithCheckDigit())
 								{
 									item.RTINValidationFlag = 1;
 								}
@@ -109,7 +109,7 @@ namespace EvviTo.Controls.GSTR
 						{
 							if (item.OriginalRTINValidationFlag != 1)
 							{
-								if (GSTINValidator.validGstinWithCheckDigit(item.OriginalRTIN.ToString().Trim()))
+								if (item.OriginalRTIN.ToString().Trim().validGstinWithCheckDigit())
 								{
 									item.OriginalRTINValidationFlag = 1;
 								}

@@ -1,14 +1,14 @@
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>
-    /// Error reply of the forwarded-OTP service: a reply that is not an OTP carries an error code
-    /// and message under "error".
+    /// Error reply of the forwarded-OTP lookup (GspAPI.GetEmailFwdOTPAsync): any reply that is
+    /// not a 6-character OTP is read as this, with error.error_cd and error.message.
     /// </summary>
     public class RespErrPl
     {
-        public ErrorDetail error { get; set; }
+        public Error error { get; set; }
 
-        public class ErrorDetail
+        public class Error
         {
             public string error_cd { get; set; }
             public string message { get; set; }
