@@ -21,8 +21,6 @@ using EvviTo.Controls.Common;
 using System.IO;
 using Microsoft.CSharp;
 using System.Threading.Tasks;
-using Syncfusion.UI.Xaml.Grid.Helpers;
-using Syncfusion.UI.Xaml.Controls;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -32,15 +30,6 @@ namespace EvviTo.Controls.GSTR
     public partial class AnnualPurchaseReg:ApiUCBase
     {
         int AnnualPurchaseRegId;
-        private static NLogLogger Logger;
-
-        public string FY { get; set; }
-        public string LicenseYear { get; set; }
-        public AnnualPurchaseRegContext DatabaseContext { get; set; }
-
-        public AnnualPurchaseRegisterModel DataSource { get; set; }
-
-        public bool LicenseVersion { get; set; }
 
 
         #region Copy Paste  & Delete

@@ -9,10 +9,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.API.Core;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.Common;
 
 #endregion NameSpace(s)
 
@@ -25,17 +23,9 @@ namespace EvviTo.Controls.GSTR
     {
         #region Variables
 
-        private static NLogLogger Logger;
-
         #endregion Variables
 
         #region Properties
-
-        public AnnualPurchaseRegContext DatabaseContext
-        {
-            get;
-            set;
-        }
 
         #endregion Properties
 

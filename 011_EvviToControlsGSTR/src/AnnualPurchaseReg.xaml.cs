@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 
 namespace EvviTo.Controls.GSTR
@@ -16,7 +16,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class AnnualPurchaseReg : ApiUCBase
     {
-        int AnnualPurchaseRegId;
 
         AnnualPurchaseReg _DataSource { get; set; }
 

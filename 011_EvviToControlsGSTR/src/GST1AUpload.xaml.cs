@@ -7,11 +7,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.ViewModel;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;
 using System.IO.Compression;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 
 using System.Windows.Forms;
 

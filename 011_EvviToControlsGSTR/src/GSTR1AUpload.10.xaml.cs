@@ -5,14 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR.UserControls;
-using EvviTo.Controls.ViewModels;
 using EvviTo.JsonModels;
-using EvviTo.Models;
-using EvviTo.Models.Common;
 
 /// <summary>
 /// To Handle GSTR1A All events

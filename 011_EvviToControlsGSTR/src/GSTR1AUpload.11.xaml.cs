@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Syncfusion.UI.Xaml;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.Security;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,16 +12,8 @@ using System.Windows.Media;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
-using EvviTo.CustomExceptions;
-using EvviTo.Utility;
-using EvviToAPI.Interface;
-using EvviToAPI.ModelMapper;
-using EvviToAPI.RequestResponse;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Core;
-using Syncfusion.WPF.Controls.Primitives;
-using static EvviTo.Utility.Constants;
-using WayBillModel = EvviTo.Core.WayBillModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -10,7 +10,6 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
-using NLogLogger = EvviTo.Core.NLogLogger;
 using static EvviTo.Core.Shared;
 
 namespace EvviTo.Controls.GSTR
@@ -91,7 +90,7 @@ namespace EvviTo.Controls.GSTR
                             // message is recorded.
                             if (item.CGSTINValidationFlag != 1)
                             {
-                                if (GSTNAPI.Core.GSTINValidator.validGstinWithCheckDigit(item.CGSTIN.ToString().Trim()))
+                                if (GSTINValidator.validGstinWithCheckDigit(item.CGSTIN.ToString().Trim()))
                                     item.CGSTINValidationFlag = 1;
                                 else
                                 {

@@ -14,13 +14,11 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Data;
-using EvviTo.Windows.GSTR.GSTR_1;
 
 namespace EvviTo.Controls.GSTR
 {
     /// <summary> Interaction logic for GSTR1AUpload.xaml </summary>
-    public partial class GSTR1AUpload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Validates document-issued rows that are not marked "U" (presumably already uploaded). It

@@ -2,21 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Controls.Common.ProgressBarCustomWindow;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using static EvviTo.Controls.Common.EnumCommon.CommonEnum;
+using static EvviTo.Core.Gstr1;
 using System.Linq;
 using Syncfusion.UI.Xaml.Grid;
 using static EvviTo.Controls.GSTR.GSTR1AUpload;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Converters;
 using System.Threading.Tasks;
 using Syncfusion.XlsIO;
 using System.Web;
 using System.Linq.Expressions;
-using Syncfusion.UI.Xaml.TreeGrid;
 using System.Data;
 using Microsoft.Win32;
 using GenerateUDIN;
@@ -25,8 +21,6 @@ using Newtonsoft.Json;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using API = EvviTo.API;
-using EvviTo.API.WebResponse.Common.Version2;
-using Syncfusion.XlsIO.XmlSerialization;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -65,7 +59,7 @@ namespace EvviTo.Controls.GSTR
                     // The grid's selection unit decides where the selection is read from. In cell
                     // mode the selected cells are read, because SelectedItems is not the source
                     // here. In any other mode the selected row items are read.
-                    if (((Syncfusion.UI.Xaml.Grid.SfGridBase)grid).SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
+                    if (grid.SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
                     {
                         var GridCellRangeInfo = grid.GetSelectedCells();
                         List<object> records = new List<object>();

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Syncfusion.XlsIO.XmlSerialization;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Shared;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -18,21 +16,10 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1AUpload : ApiUCBase
     {
-        private int FetchOTPAttempt = 0;
-        TimeSpan tSpan;
         private GSTSession _Session { get; set; }
         private bool OTPFetchInProgress = false;
         private string EvcOTPTxnID = "";
         public IList<string> SchemaErrorList { get; set; }
-
-        System.Timers.Timer timOTP;
-        int SecondsElapsed = 0;
-
-        public string FY { get; set; }
-        public string LicenseYear { get; set; }
-        public bool LicenseVersion { get; set; }
-        private string SignID { get; set; }
-        private string EVCOTP { get; set; }
         private void MonthSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             MonthChanged?.Invoke(sender, e);

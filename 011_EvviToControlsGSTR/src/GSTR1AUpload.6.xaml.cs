@@ -4,22 +4,13 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.GSTR.Reports;
 using EvviTo.Core;
-using EvviTo.Core.Entity;
-using EvviTo.Core.Entity.Core;
-using EvviTo.Controls.TP;
-using EvviTo.Controls.GSTR.Reports.Excel;
-using EvviTo.Core.Utilities;
-using static EvviTo.API.Base;
-using EvviTo.Controls.GSTR.FilingReturn;
-using EvviTo.Core.Entity.Core.MyContacts;
 
 namespace EvviTo.Controls.GSTR
 {
     #region Main Class
 
-    public partial class GSTR1AUpload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         /// <summary>
         /// Sums the rows that hold data across every schedule of the refreshed source. Each

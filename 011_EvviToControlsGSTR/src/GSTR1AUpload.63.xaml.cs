@@ -10,10 +10,8 @@ using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
-using EvviTo.API.GSTR1A;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Interface;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -28,7 +26,7 @@ namespace EvviTo.Controls.GSTR
         /// forward. Being async void, any exception that escapes is not seen by a caller, so the
         /// whole body sits inside the try below.
         /// </summary>
-        async void sfB2B_CellDoubleTapped(object sender, CellDoubleTappedEventArgs e)
+        async void sfB2B_CellDoubleTapped(object sender, GridCellDoubleTappedEventArgs e)
         {
             try
             {

@@ -2,9 +2,7 @@ using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Linq;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.PdfViewer;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -19,25 +17,15 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using SHDocVw;
 using Path = System.IO.Path;
 using Window = System.Windows.Window;
 using static System.Windows.Forms.AxHost;
-using Syncfusion.ProRuleEditor.DataValidation;
 using ClosedXML.Excel;
 using System.Threading;
 using System.Dynamic;
-using EvviTo.Core.Gstr1_b2bDocValidate;
-using EvviTo.Core.Gstr1_ExpAatDocValidate;
-using Microsoft.Office.Interop.Excel;
-using Syncfusion.XlsIO.Implementation.Security;
-using EvviTo.Core.Gstr1_Document;
-using EvviTo.Core.Gstr1_Table12;
-using EvviTo.Core.Gstr1_SupEco;
-using EvviTo.Core.Gstr1_Ecom;
 using System.CodeDom;
-using EvviTo.Core.Gstr1_HSN;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -46,7 +34,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1AUpload : ApiUCBase
     {
-        private GSTSession _Session { get; set; }
         public ObservableCollection<APICallingLog> DsAPICallingLog { get; set; } = new ObservableCollection<APICallingLog>();
         public ObservableCollection<GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<GSTRSummaryPanelModel>();
 
@@ -61,14 +48,11 @@ namespace EvviTo.Controls.GSTR
         private System.Timers.Timer timOTP = new System.Timers.Timer(1000);
         private int FetchOTPAttempt = 0, PreviousSelectedTabIndex = 0;
         private TimeSpan tSpan;
-        private bool OTPFetchInProgress = false;
-        private string EvcOTPTxnID;
         /// <summary>
         /// Countdown seconds for OTP entry; 300 is five minutes.
         /// </summary>
         private int SecondsElapsed = 300;
         System.Collections.Generic.List<string> lstUploadSchedules, lstMarkAsUploadedSchedules, lstUnmarkAsUploadedSchedules, lstGenerateSchedules, lstDownloadSchedules;
-        public IList<string> SchemaErrorList { get; set; }
 
         /// <summary>
         /// Upper bound on records placed in one upload payload.
@@ -95,7 +79,7 @@ namespace EvviTo.Controls.GSTR
 
             // The session must exist before the HSN visibility checks below, which read its API
             // settings.
-            base.GstSession = new Core.GSTSession(this, true, true);
+            base.GstSession = new GSTSession(this, true, true);
 
             try
             {

@@ -7,15 +7,11 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using EvviTo.API.GSTR1;
 using System.Data;
-using EvviTo.BLL.GSTR1;
 using Newtonsoft.Json;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using EvviTo.HelpSupport;
-using EvviTo.API.Login;
 using System.Windows.Markup;
 using GenerateUDIN;
 using Syncfusion.Pdf;
@@ -24,7 +20,7 @@ using Syncfusion.Pdf.Grid;
 #endregion
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         #region Properties
         public async Task ValidateSupecoaPayTaxSec9Of5()

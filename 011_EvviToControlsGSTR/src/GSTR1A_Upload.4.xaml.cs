@@ -16,8 +16,8 @@ using System.Security.Cryptography;
 using System.IO.Compression;
 using Syncfusion.Data.Extensions;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.SharedModel;
 
 
 
@@ -25,7 +25,7 @@ using EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : EvviTo.Controls.ApiUCBase
+    public partial class GSTR1AUpload : ApiUCBase
     {
         //This function used for E-com URP2B Upload uUploadFlag From Grid
         private void CurrentCellEndEditEcomURP2BEvent(object sender, CurrentCellEndEditEventArgs e)

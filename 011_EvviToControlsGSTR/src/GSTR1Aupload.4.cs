@@ -7,14 +7,12 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
 using EvviTo.Controls;
-using EvviTo.Controls.JobWork;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using EvviTo.Utililty;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR1AUpload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1AUpload : ApiUCBase
     {
         private void btnImportError_Click(object sender, RoutedEventArgs e)
         {

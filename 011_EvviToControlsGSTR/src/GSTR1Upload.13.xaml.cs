@@ -20,24 +20,19 @@ using Syncfusion.UI.Xaml.Grid;
 using System.Windows.Markup;
 using System.CodeDom;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System.Windows.Media.Animation;
 using System.IO.Compression;
 using Syncfusion.DocIO.DLS;
 
 
 using System.Windows.Automation;
-using EvviTo.Controls.GSTR.Workflows;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Automation.Provider;
 using System.Windows.Automation.Peers;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.Windows.Tools.AutomationPeers;
-using Syncfusion.CellPlugIn;
 
 using Microsoft.Win32;
-using UCBaseUtility;
 using EvviTo.Controls.GSTR;
 #endregion
 

@@ -6,8 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using EvviTo.Core;
-using EvviTo.Core.Extensions;
-using EvviTo.Core.Masters;
 using Syncfusion.Pdf;
 using System.IO;
 using System.Drawing;
@@ -23,15 +21,12 @@ using Newtonsoft.Json;
 using Colors = System.Windows.Media.Colors;
 using Color = System.Windows.Media.Color;
 using Brushes = System.Windows.Media.Brushes;
-using EvviTo.API.Constants;
 using Image = System.Drawing.Image;
 using Point = System.Drawing.Point;
 using EvviTo.Controls.Common;
 using Syncfusion.Pdf.Grid;
-using Syncfusion.Pdf.Lists;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using static EvviTo.Core.Gstr1;
-using Syncfusion.Windows.Controls.Input;
 #endregion "References"
 
 namespace EvviTo.Controls.GSTR

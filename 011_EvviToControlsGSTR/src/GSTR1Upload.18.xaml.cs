@@ -10,16 +10,8 @@ using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.API.CLTR;
-using EvviTo.API.CLTT;
-using EvviTo.API.Common;
-using EvviTo.Controls.Common.Validations;
 using EvviTo.Core;
 using Gstr1 = EvviTo.Core.Gstr1;
-using static EvviTo.Core.MasterEnums;
-using GridColumnBase = Syncfusion.UI.Xaml.Grid.GridColumnBase;
-using DatePickerExt = Syncfusion.Windows.Tools.Controls.DatePickerExt;
-using ComboBoxAdv = Syncfusion.Windows.Tools.Controls.ComboBoxAdv;
 
 namespace EvviTo.Controls.GSTR
 {

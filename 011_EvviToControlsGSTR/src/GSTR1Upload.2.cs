@@ -1,6 +1,5 @@
 using GenerateUDIN;
 using Microsoft.Win32;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.XlsIO;
 using System;
 using EvviTo.API;
@@ -10,7 +9,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr2B;
 using System.ComponentModel;
 using System.Windows.Threading;
 using Syncfusion.DocToPDFConverter;

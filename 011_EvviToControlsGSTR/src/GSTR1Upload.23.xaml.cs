@@ -17,15 +17,11 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using EvviTo.API; 
 using EvviTo.Core; 
-using EvviTo.Controls.GSTR.Interface;
-using EvviTo.Controls.ControlsGSTR;
-using EvviTo.EWayAPI;
 using System.Web;
 using System.IO.Compression;
 using Path = System.IO.Path;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using XlPageSize = Syncfusion.XlsIO.PageSize;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Syncfusion.Licensing;
@@ -33,14 +29,9 @@ using Application = System.Windows.Application;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
-using Font = Syncfusion.DocIO.DLS.Font;
-using WPicture = Syncfusion.DocIO.DLS.WPicture;
-using Style = Syncfusion.DocIO.DLS.Style;
-using Syncfusion.Drawing;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.SfGridConverter.Helpers;
 using DataTable = System.Data.DataTable;
 using EvviTo.Controls.Common;
 using System.Net.NetworkInformation;
@@ -52,7 +43,7 @@ namespace EvviTo.Controls.GSTR
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
 
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Handler for the grid context menu item that clears the uploaded mark on the selected

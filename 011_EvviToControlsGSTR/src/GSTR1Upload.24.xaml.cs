@@ -3,18 +3,14 @@ using System.IO;
 using System.Windows;
 using Newtonsoft.Json;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
-using SfDataGrid = Syncfusion.UI.Xaml.Grid.SfDataGrid;
 
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : API.ApiUCBase
+    public partial class GSTR1Upload : ApiUCBase
     {
-        static NLogLogger Logger;
-        public string FilingPeriod { get; set; }
-        public string ViewMode { get; set; }
 
         private void btnImportError_Click(object sender, RoutedEventArgs e)
         {

@@ -14,10 +14,8 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr1Return;
 using static EvviTo.Core.Gstr1;
-using EvviTo.Controls.Reconciliation;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Linq;
 #nullable enable
 namespace EvviTo.Controls.GSTR
 {

@@ -13,9 +13,9 @@ using System.Data.Entity.Validation;
 using EvviTo.API;
 using System.Data.Entity;
 using EvviTo.Controls.Common;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 
@@ -126,16 +126,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (string)GetValue(ReturnAckNoProperty); }
             set { SetValue(ReturnAckNoProperty, value); }
-        }
-
-        /// <summary>
-        /// Return status for enabling or disable functions
-        /// </summary>
-        /// 
-        public string ReturnStatus
-        {
-            get { return (string)GetValue(ReturnStatusProperty); }
-            set { SetValue(ReturnStatusProperty, value); }
         }
 
         private static void ReturnStatusCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -9,14 +9,14 @@ using System.Windows.Media;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>
     /// GSTR1
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         #region Properties
 

@@ -3,14 +3,13 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System.Windows;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Linq;
 
 namespace EvviTo.Controls.GSTR

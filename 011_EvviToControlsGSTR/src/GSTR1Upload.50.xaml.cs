@@ -11,27 +11,18 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using GenerateUDIN;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using EvviTo.API;
-using EvviTo.Other;
-using EvviTo.API.Authenticate;
-using EvviTo.API.Token;
-using EvviTo.Core.EWayBill;
-using EvviTo.Core.ApiSetup;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using Syncfusion.Windows.Tools.Controls;
 using System.Net.Mail;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
-using EvviTo.Controls.ExportToExcelJson;
-using Syncfusion.XlsIO.Implementation;
-using static EvviTo.Controls.GSTR.GSTR1SAP;
 using Syncfusion.Data.Extensions;
 using System.Data.Entity.Infrastructure;
-using EvviTo.Controls.EWayBills;
 #endregion
 
 namespace EvviTo.Controls.GSTR
@@ -39,7 +30,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Context-menu handler for the selected return rows. For each counterparty GSTIN on those

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Settings;
 using EvviTo.API;
-using EvviTo.Controls.Reports;
 using EvviTo.Core;
 
 #pragma warning disable CC0091
@@ -17,26 +15,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1Upload : ApiUCBase
     {
-        /// <summary>
-        /// Logger Class
-        /// </summary>
-        private new static NLogLogger Logger = new NLogLogger(typeof(GSTR1Upload));
-        /// <summary>
-        /// ReturnDate for ReturnDate
-        /// </summary>
-        public string ReturnDate { get; set; }
-        /// <summary>
-        /// Month for Month
-        /// </summary>
-        public string Month { get; set; }
-        /// <summary>
-        /// FilingPeriod for FilingPeriod
-        /// </summary>
-        public string FilingPeriod { get; set; }
-        /// <summary>
-        /// ReturnAckNo for ReturnAckNo
-        /// </summary>
-        public string ReturnAckNo { get; set; }
         /// <summary>
         /// Send WhatsApp message with the filing details
         /// </summary>

@@ -6,20 +6,18 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Data.Entity;
 using EvviTo.Controls;
-using WindowsApplication1;
 using EvviTo.Core;
 using System.Windows.Controls.Primitives;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
-using Syncfusion.XlsIO.Implementation.PivotAnalysis;
 
 namespace EvviTo.Controls.GSTR
 {
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
-    using EvviTo.Core.Gstr1;
+    using static EvviTo.Core.Gstr1;
     using EvviTo.Core;
 
 

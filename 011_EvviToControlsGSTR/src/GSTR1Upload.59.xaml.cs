@@ -5,15 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Logging;
 using Syncfusion.Data.Extensions;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.XlsIO;
 using System.Data;
 using Syncfusion.Data;
 using Syncfusion.Windows.Tools.Controls;
 using System.Collections.ObjectModel;
-using Syncfusion.SfGridConverter.WPF;
 using System.Windows.Controls.Primitives;
 
 namespace EvviTo.Controls.GSTR

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Syncfusion.Data;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.ObjectModel;
@@ -10,11 +9,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Models.APIReq;
-using EvviTo.Controls.Converter;
 using EvviTo.Core;
-using EvviTo.Core.GenHmac;
-using EvviTo.GenerateUDIN;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

@@ -2,7 +2,6 @@ namespace EvviTo.Controls.GSTR
 {
     using Syncfusion.Data;
     using Syncfusion.Data.Extensions;
-    using Syncfusion.SfGrid.WPF;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.ScrollAxis;
     using Syncfusion.Windows.Tools.Controls;
@@ -13,19 +12,15 @@ namespace EvviTo.Controls.GSTR
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
-    using EvviTo.API.GSTR1;
     using EvviTo.Controls;
     using EvviTo.Core;
-    using EvviTo.Core.Gstr1;
+    using static EvviTo.Core.Gstr1;
     using EvviTo.JsonModels;
-    using EvviTo.Requests.GstR1;
-    using EvviTo.Response.GstR1;
-    using EvviTo.Shared.Common;
     
     /// <summary>
     /// Interaction logic for Gstr1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Load the data

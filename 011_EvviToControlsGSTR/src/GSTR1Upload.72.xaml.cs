@@ -1,4 +1,3 @@
-using GSTR_2;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,18 +8,12 @@ using System.Windows.Controls;
 using GenerateUDIN;
 using System.Linq.Expressions;
 
-using EvviTo.API.Client_API;
 using System.Windows;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
-using EvviTo.API.Send1API;
-using EvviTo.Core.Gstr1;
-using EvviTo.API.GldataAPI;
-using EvviTo.API.Tenants_API;
+using static EvviTo.Core.Gstr1;
 using EvviTo.Core.Gstr1.B2B;
 using EvviTo.Core.Gstr1.B2BA;
 using EvviTo.Core.Gstr1.B2CS;
@@ -41,7 +34,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Copies HSN code, description, unit and rate into the edited row from the nearest earlier

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Dynamic;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.XlsIO;
@@ -16,7 +15,6 @@ using System.Windows.Media;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
-using static EvviTo.Controls.Common.ListCodeItem;
 using static EvviTo.Core.Gstr1;
 
 namespace EvviTo.Controls.GSTR

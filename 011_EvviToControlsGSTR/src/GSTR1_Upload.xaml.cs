@@ -3,34 +3,22 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
-using Syncfusion.Xls;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Syncfusion.Windows.Shared;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Resources;
 using Microsoft.Win32;
 using System.Data;
-using Excel_generation;
 using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using EvviTo.Core;
-using EvviTo.API.Models.IP.Core;
-using static Shared;
-using static EvviTo.Core.Connect;
-using EvviTo.Utilities;
 using EvviTo.Controls.Common;
 using System.Windows.Threading;
 using System.Windows.Forms.Integration;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using EvviTo.API.Controllers.IP;
-using static EvviTo.API.HSNControls;
 using EvviTo.Controls;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.Controls.Pymt;
-using Syncfusion.UI.Xaml.CellGrid;
-using Syncfusion.UI.Xaml.Grid.ExportToExcel;
 namespace EvviTo.Controls.GSTR
 {
 	/// <summary>

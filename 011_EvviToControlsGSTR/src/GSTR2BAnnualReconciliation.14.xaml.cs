@@ -1,6 +1,5 @@
 using GenerateUDIN;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.Data.Entity;
@@ -11,9 +10,7 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.ConfigFile;
-using EvviTo.Core.CustomExceptionTypes;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

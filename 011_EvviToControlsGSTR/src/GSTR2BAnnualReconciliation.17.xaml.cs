@@ -10,27 +10,17 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using EvviTo.API;
-using EvviTo.API.GSTR;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.Common;
-using EvviTo.Core.Gstr2B4A;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.OnlineModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.Gstr2B;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Syncfusion.UI.Xaml.Charts;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.Windows.PdfViewer;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf;
-using Syncfusion.Drawing;
-using Syncfusion.DocIORenderer;
 using Syncfusion.Pdf.Graphics;
 
-using static EvviTo.Controls.Common.ToolTipHelpers;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -39,9 +29,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2BAnnualReconciliation : ApiUCBase
     {
-        public ObservableCollection<AnnualPurchaseRegisterInfo> ImpgSezMismatch { get; set; }
-        public GSTR2BContext DatabaseContextAutoFill { get; set; }
-        public AnnualPurchaseRegContext DatabaseContextSavedData { get; set; }
 
         /// <summary>
         /// Async void click handler, so the try/catch is the only place its awaited failures are

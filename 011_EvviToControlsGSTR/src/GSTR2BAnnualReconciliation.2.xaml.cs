@@ -10,8 +10,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Services;
-using EvviTo.Controls.ASPMessageBoxControl;
 using EvviTo.Controls.Common;
 using ApkgBase = EvviTo.Core;
 #endregion NameSpaces
@@ -89,12 +87,6 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler FYAutoFillChanged;
         public event EventHandler FYSavedDataChanged;
         public event EventHandler SendWhatsApp;
-
-        public bool LicenseVersion
-        {
-            get { return (bool)GetValue(LicenseVersionProperty); }
-            set { SetValue(LicenseVersionProperty, value); }
-        }
         public string LicenseYear
         {
             get { return (string)GetValue(LicenseYearProperty); }
@@ -115,9 +107,6 @@ namespace EvviTo.Controls.GSTR
         #endregion Properties Decration
 
         #region Events
-        private void ApiUCBase_Loaded(object sender, RoutedEventArgs e)
-        {
-        }
 
         private void SfGrid_GridPasteContent(object sender, GridCopyPasteEventArgs e)
         {

@@ -1,15 +1,13 @@
-using GenerateUDIN.Enums;
 using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.GSTR;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {

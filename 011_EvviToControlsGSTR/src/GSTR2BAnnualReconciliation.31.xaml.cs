@@ -5,19 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using GenerateUDIN;
-using Syncfusion.Linq.Utils;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using EvviTo.Controls.Common.API;
-using EvviTo.Controls.Common.Controls.CustomControls;
-using EvviTo.Controls.Common.Controls.ExportControls.API;
-using EvviTo.Controls.Common.Controls.ExportControls.DTO;
-using EvviTo.Controls.Common.Controls.OverlayControls.API;
-using EvviTo.Controls.Common.Controls.OverlayControls.DTO;
-using EvviTo.Controls.Common.Logic;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -2,7 +2,6 @@ using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,11 +9,9 @@ using System.Data.Entity;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.API.Gstr2B;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.AnnualSalesRegisterModel;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using Clip = System.Windows.Clipboard;
 
 namespace EvviTo.Controls.GSTR

@@ -5,23 +5,15 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Common.Control;
-using EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.GSTR;
-using EvviTo.Utility;
+using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using System.Threading.Tasks;
-using Syncfusion.SfGrid.WPF;
-using EvviTo.Controls.GSTINDetailsManagement;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using EvviTo.Core.PurchaseRegisterModel;
 using Newtonsoft.Json;
 using GenerateUDIN;
 using System.Windows.Threading;
 using Syncfusion.Data;
-using Syncfusion.UI.Xaml.TreeGrid;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Windows.Controls.DateTimeEditor;
 
 #endregion Using Directives
 

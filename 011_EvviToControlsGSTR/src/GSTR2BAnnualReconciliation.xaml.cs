@@ -4,10 +4,6 @@ using Syncfusion.Licensing;
 using EvviTo.Core;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
-using EvviTo.API.GETAuth;
-using EvviTo.API.ReturnStatusAPI;
-using static EvviTo.Core.DataBaseConnection;
-using EvviTo.API.GetGSTR2Status;
 using Syncfusion.UI.Xaml.Grid;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using System.Data.Entity;
@@ -18,7 +14,6 @@ using System.Windows.Media.Animation;
 using System.Security.Cryptography.X509Certificates;
 using Syncfusion.DocIO.DLS;
 using EvviTo.Controls.Common;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System.Windows.Markup;
 
 namespace EvviTo.Controls.GSTR
@@ -122,19 +117,6 @@ namespace EvviTo.Controls.GSTR
             set
             {
                 SetValue(ToMonthAutoFillProperty, value);
-            }
-        }
-
-        //This property is use to get or set the property for Data Source Table For All Section
-        public ObservableCollection<AnnualPurchaseRegisterInfo> DataSourceAutoFillB2B
-        {
-            // Each auto-filled section has its own source collection. Replacing the collection
-            // through this property swaps the grid's source, while changes inside the same
-            // collection are raised through ObservableCollection notifications.
-            get { return (ObservableCollection<AnnualPurchaseRegisterInfo>)GetValue(DataSourceAutoFillB2BProperty); }
-            set
-            {
-                SetValue(DataSourceAutoFillB2BProperty, value);
             }
         }
 

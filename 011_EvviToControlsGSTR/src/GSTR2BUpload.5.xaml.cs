@@ -7,23 +7,18 @@ using EvviTo.Controls.Common;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using EvviTo.Controls.Common.ErrorHelper;
 using System.Data;
-using EvviTo.Controls.API;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using FontWeights = System.Windows.FontWeights;
 using Syncfusion.XlsIO;
 using System.Windows.Interop;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System.Linq.Expressions;
 using System.Windows.Controls.Primitives;
 using System.Security.Cryptography;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using EvviTo.Core;
-using EvviTo.Controls.Common.ProgressBar;
-using EvviTo.Controls.Common.AutoSuggest;
 using System.Windows.Media.Effects;
 
 

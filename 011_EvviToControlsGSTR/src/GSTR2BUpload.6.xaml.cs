@@ -2,22 +2,15 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Actions.Account;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Other;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR2BUpload : ApiUCBase
     {
-        private static NLogLogger Logger;
 
         #region Properties
-        public string FY { get; set; }
-        public string Month { get; set; }
-        public Gstr2B DataSource { get; set; }
 
         #endregion
 

@@ -7,24 +7,9 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.API.Utilities;
-using EvviTo.Common.StatiCData;
-using EvviTo.Common.StatiCData.Enums;
-using EvviTo.Controls.Common.Share;
-using EvviTo.Controls.GSTR.GSTR2B;
-using EvviTo.Controls.ScreenLoader;
-using EvviTo.Core.Business.ProcessClasses;
-using EvviTo.Core.DataMapper.JSON.APIModels;
-using EvviTo.Core.DataMapper.JSON.UiModels;
-using EvviTo.Core.Models;
-using EvviTo.Core.Models.GSTR2B;
 using EvviTo.Core;
 using Newtonsoft.Json;
-using EntityFramework.Extensions;
-using EvviTo.Core.DataMapper.JSON.CoreModels;
 using Syncfusion.XlsIO;
-using Syncfusion.UI.Xaml.TreeView.Engine;
-using Syncfusion.Windows.PdfViewer;
 using Syncfusion.Data;
 
 namespace EvviTo.Controls.GSTR
@@ -207,11 +192,6 @@ namespace EvviTo.Controls.GSTR
         /// context menu or paste handler, and editing is off.
         /// </summary>
         internal SfDataGrid sfDownloadLog;
-
-        public GSTR2BUpload()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole layout in code. The context menu is added to Resources first because

@@ -6,21 +6,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Threading.Tasks;
 using EvviTo.Controls.Common;
-using EvviTo.NtfyToGstr;
-using DataConnector.Model;
 using GenerateUDIN;
-using EvviTo.Controls.API.Models;
-using ExceptionHandling;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
 using EvviTo.API;
-using static EvviTo.Core.Enum;
 using Newtonsoft.Json;
 using EvviTo.Core;
-using EvviTo.Core.EInvoice;
-using EvviTo.Core.Gstr2B;
-using EvviTo.Core.Gstr2B.File;
-using EvviTo.Core.Gstr2B.Interface;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,13 +1,11 @@
 namespace EvviTo.Controls.GSTR
 {
     #region NameSpaces
-    using API.GST;
     using Common;
     using Syncfusion.Data.Extensions;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.Grid.Converter;
     using Syncfusion.XlsIO;
-    using Syncfusion.XlsIO.Implementation;
     using System;
     using System.Collections.Generic;
     using System.Data.Entity;

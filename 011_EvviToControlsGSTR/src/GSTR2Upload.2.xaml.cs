@@ -1,4 +1,3 @@
-using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -15,29 +14,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
-using EvviTo.Controls.Common.CustomControls;
 using EvviTo.Core;
-using EvviTo.Core.Setting;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.XlsIO;
-using static EvviTo.Core.Return;
 using static EvviTo.Core.Gstr2;
-using static EvviTo.Core.SharedModel.UDFExceptionHandling;
-using Syncfusion.Compression.Zip;
-using Syncfusion.Pdf.Parsing;
-using Syncfusion.Pdf.Interactive;
 using Key = System.Windows.Input.Key;
 using MessageBox = System.Windows.MessageBox;
-using EvviTo.Controls.Common.Enums;
 using EvviTo.Controls.Common;
-using EvviTo.Core.TaskingRecords;
 using System.Windows.Threading;
 using System.Windows.Markup;
-using static GenerateUDIN.PY.GSTR;
-using static EvviTo.Controls.GSTR.Shared;
 using System.Windows.Interop;
-using EvviTo.Core.Enums;
-using static OfflineToolMessage.Json.OfflineToolFileFormat;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -46,17 +32,8 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2Upload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR2Upload));
-        public MasterContext SearchTaxPayerDBContext { get; set; }
-
-        public string FY { get; set; }
-       
-        public string FilingPeriod { get; set; }
 
         #region Dependency Properties
-
-        public string ViewMode { get; set; }
-        public Gstr2 DataSource { get; set; }
 
         //property defination of return status
         public static readonly DependencyProperty ReturnStatusProperty =
@@ -153,10 +130,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)(GetValue(LoadEventOnlyOnButtonClickProperty)); }
             set { SetValue(LoadEventOnlyOnButtonClickProperty, value); }
         }
-
-        //property defination of HideTaxPayerAction
-        public static readonly DependencyProperty HideTaxPayerActionProperty =
-           DependencyProperty.Register("HideTaxPayerAction", typeof(bool), typeof(GSTR2Upload));
         public bool HideTaxPayerAction
         {
             get { return (bool)(GetValue(HideTaxPayerActionProperty)); }
@@ -170,11 +143,6 @@ namespace EvviTo.Controls.GSTR
             get { return (bool)(GetValue(LicenseVersionProperty)); }
             set { SetValue(LicenseVersionProperty, value); }
         }
-
-        //property defination of LicenseYear
-        public static readonly DependencyProperty LicenseYearProperty =
-            DependencyProperty.Register("LicenseYear", typeof(string), typeof(GSTR2Upload),
-                new PropertyMetadata(null, LicenseYearCallBack));
         public string LicenseYear
         {
             get { return (string)GetValue(LicenseYearProperty); }

@@ -1,11 +1,8 @@
 using Microsoft.VisualBasic;
 using Syncfusion.Data.Extensions;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Parser.Biff_Records.SharedFeature;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,7 +18,6 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Data;
 using static EvviTo.API.GSTR1API;
 
 namespace EvviTo.Controls.GSTR
@@ -29,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR2Upload.xaml
     /// </summary>
-    public partial class GSTR2Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR2Upload : ApiUCBase
     {
         /// <summary>
         /// Downloads each schedule named in lstActionList, in a fixed order, and merges the results

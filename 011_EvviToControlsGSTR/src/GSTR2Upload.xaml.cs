@@ -2,18 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Media.Animation;
 using EvviTo.Core;
-using EvviTo.CustomWindow;
-using EvviTo.Models;
-using EvviTo.Reconciliation.Core;
-using GST = EvviTo.API.GST;
 using System.Collections.Concurrent;
 using Syncfusion.Data.Extensions;
-using GstrConverter;
 using System.Drawing;
 using System.Collections.ObjectModel;
 using EvviTo.API;
-using Syncfusion.UI.Xaml.TreeGrid;
-using static EvviTo.API.GenerateReports;
 using System.Windows.Threading;
 
 namespace EvviTo.Controls.GSTR
@@ -481,9 +474,7 @@ namespace EvviTo.Controls.GSTR
             GSTR2Upload gstr2Upload = (GSTR2Upload)d;
             if (gstr2Upload.SignType == "ESign")
                 gstr2Upload.SignID = gstr2Upload.AuthPersonAadhaar;
-        } private Storyboard sbPageNext;
-        private Storyboard sbPagePrev;
-
+        } 
         public string SummaryAsOnDate
         {
             get => (string)GetValue(SummaryAsOnDateProperty);

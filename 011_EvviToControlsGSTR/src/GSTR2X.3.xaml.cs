@@ -13,21 +13,13 @@ using System.Windows.Threading;
 using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Controls;
-using Syncfusion.Windows.Controls.Grid;
-using Syncfusion.Windows.Controls.RichTextBoxAdv;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Models;
-using EvviTo.Core.Models.IdtBulk;
-using EvviTo.JsonModels.GSTR2X;
 using WinForms = System.Windows.Forms;
 
 namespace EvviTo.Controls.GSTR

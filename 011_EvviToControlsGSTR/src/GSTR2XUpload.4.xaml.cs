@@ -1,10 +1,6 @@
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using Syncfusion.XlsIO.Parser.Biff_Records.Charts;
-using Syncfusion.XlsIO.Parser.Biff_Records.MsoDrawing;
 using System;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
@@ -20,15 +16,6 @@ using System.Windows.Media;
 using System.Xml.Serialization;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Entities;
-using EvviTo.Core.Entities.V3;
-using static EvviTo.Controls.Common.Enumerations;
-using static EvviTo.Controls.Common.TaxPayerDataEvents;
-using static EvviTo.Core.GSTR1;
-using static EvviTo.Core.GSTR11A;
-using static EvviTo.Core.GSTR11ATypes;
-using static EvviTo.Core.GSTR1Types;
-using static EvviTo.Core.GSTR2XTypes;
 
 namespace EvviTo.Controls.GSTR
 {

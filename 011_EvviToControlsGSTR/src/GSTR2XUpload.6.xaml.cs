@@ -11,10 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
-using EvviTo.Controls.GoodsOutward;
-using EvviTo.Controls.GSTR.GSTR3B;
 using EvviTo.Core;
-using EvviTo.Models.API.GSTR1;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -22,19 +19,11 @@ namespace EvviTo.Controls.GSTR
     {
         #region Private Variables
 
-        private static NLogLogger Logger;
-
         #endregion
 
 
         #region Public Variables
         public IList<string> SchemaErrorList { get; set; }
-
-        public GSTR2XContext DatabaseContext { get; set; }
-
-        public Gstr2x DataSource { get; set; }
-
-        public string ReturnStatus { get; set; }
 
         #endregion
 

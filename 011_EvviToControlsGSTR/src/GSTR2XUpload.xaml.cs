@@ -1,11 +1,9 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Windows.Data;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.CellGrid.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,9 +19,8 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Utility;
 using EvviTo.Controls.GSTR;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using MyControls = EvviTo.Controls.GSTR;
 using Syncfusion.XlsIO;
 using System.Data;
@@ -31,8 +28,6 @@ using System.Security.Cryptography.X509Certificates;
 using EvviTo.Controls.Common;
 using GenerateUDIN;
 using static EvviTo.Core.SharedModel.ErrorModelNewReturn;
-using EvviTo.Core.GSTR2X;
-using EvviTo.API.GSTR2X;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -142,8 +137,6 @@ namespace EvviTo.Controls.GSTR
         }
 
         public ObservableCollection<EvviTo.Core.GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<EvviTo.Core.GSTRSummaryPanelModel>();
-
-        public IList<string> SchemaErrorList { get; set; }
 
         public ObservableCollection<ErrorModelNewReturn> ValidationErrorList { get; set; }
 

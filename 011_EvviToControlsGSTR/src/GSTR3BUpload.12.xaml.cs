@@ -4,12 +4,11 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Common;
 
 namespace EvviTo.Controls.GSTR
 {
 
-    public partial class GSTR3BUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     {
 
         /// <summary>

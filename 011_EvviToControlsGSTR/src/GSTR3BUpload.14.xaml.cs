@@ -13,14 +13,11 @@ using Newtonsoft.Json.Linq;
 using EvviTo.API;
 using Newtonsoft.Json;
 using Syncfusion.XlsIO; 
-using EOTLib;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using OfflineToolUtil;
 using GenerateUDIN;
 using Syncfusion.Windows.Shared; 
 using System.Windows.Markup; 
-using static EvviTo.API.GSTR3BUploadSDK;
 using static EvviTo.Controls.GSTR.GSTR1Upload;
 
 namespace EvviTo.Controls.GSTR
@@ -28,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml
     /// </summary>
-    public partial class GSTR3BUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     { 
         /// <summary>
         /// Auto-fills the offset panel for the two liability rows: reverse-charge tax paid in cash

@@ -8,7 +8,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Newtonsoft.Json;
 using EvviTo.API;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Windows.Tools.Controls;
@@ -26,10 +25,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR3BUpload : ApiUCBase
     {
-        /// <summary>
-        /// One logger shared by all instances of this control.
-        /// </summary>
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR3BUpload));
 
         private void Form3BOffSetLiability_TextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {

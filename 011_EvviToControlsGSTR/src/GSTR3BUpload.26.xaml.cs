@@ -9,18 +9,14 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.PdfViewer;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Pdf;
 using EvviTo.Core;
 using EvviTo.API;
-using Syncfusion.Windows.Data;
 using Newtonsoft.Json;
-using Syncfusion.Pdf.Interactive;
 using System.ComponentModel.DataAnnotations;
 using static System.String;
 using GenerateUDIN;
-using static EvviTo.Controls.EvviToHelpers;
 
 namespace EvviTo.Controls.GSTR
 {

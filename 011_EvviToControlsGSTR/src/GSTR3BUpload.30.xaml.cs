@@ -11,16 +11,11 @@ namespace EvviTo.Controls.GSTR
     using Newtonsoft.Json;
 	
 
-    using EvviTo.Core.GSTR3B.GSTR3BUploadJson;
-    using EvviTo.Core.GSTR3B;
-    using EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
-    using EvviTo.API.API.GSTR3B;
+    using static EvviTo.Core.GSTR3B;
+    using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
 
-    using static EvviTo.API.API.GSTR3B.GstR3BDigitalSignAPI;
     using Application = System.Windows.Application;
     using MessageBox = System.Windows.MessageBox;
-    using static EvviTo.API.API.GSTR3B.Gstr3BFileUploadAPI;
-    using EvviTo.Core.Common;
 
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml
@@ -29,18 +24,6 @@ namespace EvviTo.Controls.GSTR
 	{
 
         #region Events
-
-
-        /// <summary>
-        /// Creates the upload screen. The base ApiUCBase is constructed first, before the XAML
-        /// content exists.
-        /// </summary>
-        public GSTR3BUpload()
-        {
-            // Loads the XAML layout; named controls stay null until this call returns, so any
-            // setup that touches them must come after it.
-            this.InitializeComponent();
-        }
         #endregion Events
 
 

@@ -1,12 +1,12 @@
 using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
+using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
 using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR3BUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     {
         private sealed partial class AutoPopulationFilters
         {

@@ -1,8 +1,6 @@
-using Common;
 using Microsoft.Win32;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,9 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using EvviTo.API;
-using EvviTo.Controls.Ext;    
 using EvviTo.Core;    
-using EvviTo.MasterService;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using Gstr3B      = EvviTo.Core.GSTR3B;

@@ -4,14 +4,14 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.GSTR3B;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml
     /// </summary>
-    public partial class GSTR3BUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     {
 		private void AutoSetOffWithNewITCRuleSgstFirst()
 		{

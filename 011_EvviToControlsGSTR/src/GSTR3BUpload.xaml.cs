@@ -8,22 +8,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
-using EvviTo.BL;
-using EvviTo.BL.API.GSP.Authorization;
-using EvviTo.BL.Datasources;
-using EvviTo.BL.GenerateEInvoice;
-using EvviTo.BL.GSTR3B;
-using EvviTo.BL.GSTR3BHelper;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Constants;
-using EvviTo.Core.GSTConverter;
-using EvviTo.Core.InfoGSTR2;
-using EvviTo.Core.ITCLedger;
-using EvviTo.Core.PMT09;
-using EvviTo.Core.ReturnStatusModel;
-using EvviTo.Core.VersionUpdateModels;
-using EvviTo.LogException.Model;
+using static EvviTo.Core.ReturnStatusModel;
 using Syncfusion.Windows.Tools.Controls;
 using Application = System.Windows.Application;
 using CheckBox = System.Windows.Controls.CheckBox;
@@ -44,27 +31,13 @@ using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.XlsIO;
 using Syncfusion.Pdf.Grid;
-using EvviTo.Controls.GSTR2B;
-using EvviTo.TaskParallel.Helper;
-using EvviTo.BL.GSTR3BHelper.APICalls;
-using EvviTo.BL.GSTR3BHelper.Methods;
-using EvviTo.BL.EVC_OTP_API;
 using GenerateUDIN;
 using Newtonsoft.Json.Linq;
-using EvviTo.BL.API.File_GSTN;
-using EvviTo.BL.Eway;
-using EvviTo.BL.API.InfoGSTN;
 using System.Windows.Threading;
-using EvviTo.BL.API.RefreshToken;
 using SHDocVw;
 using mshtml;
 using Newtonsoft.Json;
-using EvviTo.BL.API.CloudGST;
-using EvviTo.ValidationStaticData;
-using EvviTo.BL.GSTR3BHelper.GSTR3BChallanAPIHelper;
-using EvviTo.Controls.GSTR3B;
 using System.Windows.Media.Media3D;
-using EvviTo.Controls.Common.Preferences;
 using System.Data;
 using Syncfusion.UI.Xaml.Grid.Converter;
 
@@ -79,7 +52,6 @@ namespace EvviTo.Controls.GSTR
         bool blnPreventLoadDataEvent = false;
 
         int Gstr1ID;
-        int PreviousSelectedTabIndex;
         public bool ApplyNewITCRule86B { get; set; }
         public bool ApplyNewITCRule { get; set; } = true;
         private GSTSession _Session { get; set; }
@@ -134,23 +106,6 @@ namespace EvviTo.Controls.GSTR
             get { return (Style)base.GetValue(GroupAreaBackgroundProperty); }
             set { base.SetValue(GroupAreaBackgroundProperty, value); }
         }
-        private string signIDDesc
-        {
-            get
-            {
-                return (string)base.GetValue(signIDDescProperty);
-            }
-            set
-            {
-                base.SetValue(signIDDescProperty, value);
-            }
-        }
-
-        public EvviTo.Core.GSTR3B.EstimateTaxCalculation EstimateTaxCalculation
-        {
-            get { return (EvviTo.Core.GSTR3B.EstimateTaxCalculation)GetValue(EstimateTaxCalculationProperty); }
-            set { SetValue(EstimateTaxCalculationProperty, value); }
-        }
         #endregion
 
         public IList<string> SchemaErrorList { get; set; }
@@ -164,12 +119,6 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(dsGSTR2Property, value); }
         }
 
-        public Gstr2 dsGSTR2AutoFilled
-        {
-            get { return (Gstr2)GetValue(dsGSTR2AutoFilledProperty); }
-            set { SetValue(dsGSTR2AutoFilledProperty, value); }
-        }
-
         /// <summary>
         /// Gstr1 dependency property declared to bind the Gstr1 dependency property from the ViewModel 
         /// </summary>
@@ -177,50 +126,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (Gstr1)GetValue(dsGSTR1Property); }
             set { SetValue(dsGSTR1Property, value); }
-        }
-
-        public bool IsWhatsAppEnabled
-        {
-            get { return (bool)GetValue(IsWhatsAppEnabledProperty); }
-            set { SetValue(IsWhatsAppEnabledProperty, value); }
-        }
-
-        public bool Rule86BNotApplicable
-        {
-            get { return (bool)GetValue(Rule86BNotApplicableProperty); }
-            set { SetValue(Rule86BNotApplicableProperty, value); }
-        }
-        public bool IsNilReturn
-        {
-            get { return (bool)GetValue(IsNilReturnProperty); }
-            set { SetValue(IsNilReturnProperty, value); }
-        }
-
-        public EvviTo.Core.GSTR3B.ITCCashBalanceDetails ITCCashBalance
-        {
-            get { return (EvviTo.Core.GSTR3B.ITCCashBalanceDetails)GetValue(ITCCashBalanceProperty); }
-            set { SetValue(ITCCashBalanceProperty, value); }
-        }
-
-        public ChallanPMT06Model dsChallan
-        {
-            get { return (ChallanPMT06Model)GetValue(dsChallanProperty); }
-            set { SetValue(dsChallanProperty, value); }
-        }
-
-        public GSTContext dbChallanContext
-        {
-            get { return (GSTContext)GetValue(dbChallanContextProperty); }
-            set { SetValue(dbChallanContextProperty, value); }
-        }
-
-        /// <summary>
-        /// Financial Year for which GSTR3B is filed.
-        /// </summary>
-        public string FY
-        {
-            get { return (string)GetValue(FYProperty); }
-            set { SetValue(FYProperty, value); }
         }
 
         /// <summary>
@@ -339,26 +244,6 @@ namespace EvviTo.Controls.GSTR
                 Logger.Error(ex);
             }
         }
-
-        public string GstUserId
-        {
-            get { return (string)GetValue(GstUserIdProperty); }
-            set { SetValue(GstUserIdProperty, value); }
-        }
-        public string GstPassword
-        {
-            get { return (string)GetValue(GstPasswordProperty); }
-            set { SetValue(GstPasswordProperty, value); }
-        }
-
-        /// <summary>
-        /// Month for which GSTR3B is filed.
-        /// </summary>
-        public string Month
-        {
-            get { return (string)GetValue(MonthProperty); }
-            set { SetValue(MonthProperty, value); }
-        }
         private static void MonthCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             try
@@ -394,16 +279,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (string)GetValue(ReturnDateProperty); }
             set { SetValue(ReturnDateProperty, value); }
-        }
-
-
-        /// <summary>
-        /// Filing period.
-        /// </summary>
-        public string FilingPeriod
-        {
-            get { return (string)GetValue(FilingPeriodProperty); }
-            set { SetValue(FilingPeriodProperty, value); }
         }
         #endregion
     }

@@ -1,10 +1,8 @@
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
-using EvviTo.Core.ViewModels;
 
 namespace EvviTo.Controls.GSTR
 {

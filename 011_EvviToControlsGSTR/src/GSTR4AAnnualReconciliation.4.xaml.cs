@@ -8,19 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.GSTNAPI;
-using EvviTo.GSTNAPI.GSTR3B3Manual;
-using EvviTo.Models;
-using EvviTo.Models.Annual;
-using EvviTo.Models.GSTR;
-using EvviTo.Models.GSTR.ReconGetGSTR3BData;
-using EvviTo.Models.GSTR.ReconReadGetPRSavedInvoice;
-using EvviTo.Models.GSTR.ReconReadGSTR4A;
-using EvviTo.Models.GSTR.ReconReadGSTR4APRAnnual;
-using EvviTo.SheetGeneration;
-using EvviTo.Utility;
-using static EvviTo.Core.Enums;
-using static EvviTo.GST.Shared.CommonSharedMethods;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -77,18 +64,6 @@ namespace EvviTo.Controls.GSTR
         {
             UIHelper.SetBusyState();
             await LoadReconcileData(true, false);
-        }
-
-        private void FYAutoFillSelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            // These only pass the event on to subscribers. If nobody subscribes, a selection
-            // change does nothing here.
-            FYAutoFillChanged?.Invoke(sender, e);
-        }
-
-        private void FYSavedDataSelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            FYSavedDataChanged?.Invoke(sender, e);
         }
 
         /// <summary>
@@ -383,41 +358,6 @@ namespace EvviTo.Controls.GSTR
             // This sits outside the try so the busy state is cleared after both success and
             // failure.
             InProgress = false;
-        }
-
-        /// <summary>
-        /// Reloads the data with the reset flag set, then saves it. Only licensed users with a
-        /// licence covering the selected financial year can use it.
-        /// </summary>
-        private async void btnResetReconciliationFlag_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                if (!LicenseVersion)
-                {
-                    MessageBox.Show("This facility available only in License Version");
-                    return;
-                }
-
-                // This check shows no message of its own here; any notice to the user comes from
-                // Shared.
-                if (!Shared.CheckFYLicenseAvailable(LicenseYear, FYAutoFill, LicenseVersion))
-                {
-                    return;
-                }
-
-                // The reload has to finish before the save starts, so that the save writes the
-                // reset state.
-                await LoadReconcileData(true, true);
-                // This is called as an async void handler and is not awaited. It keeps running
-                // after this method returns, and its exceptions are handled inside it, not by the
-                // catch below.
-                btnSaveData_Click(sender, e);
-            }
-            catch (Exception ex)
-            {
-                Logger.DBError(ex, ProgressPanel);
-            }
         }
     }
 }

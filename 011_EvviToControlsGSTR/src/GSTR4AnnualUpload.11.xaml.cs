@@ -2,11 +2,9 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.Data.XmlSerializer;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -19,9 +17,8 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.UsercontrolHelper;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

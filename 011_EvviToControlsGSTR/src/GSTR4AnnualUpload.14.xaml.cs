@@ -9,14 +9,14 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {
 	/// <summary>
 	/// GSTR4AnnualUpload
 	/// </summary>
-	public partial class GSTR4AnnualUpload : ApiUCBase, IComponentConnector
+	public partial class GSTR4AnnualUpload : ApiUCBase
 	{
 		/// <summary>
 		/// Looks up each supplier GSTIN in the B2BOR and then the B2BR section, through the local

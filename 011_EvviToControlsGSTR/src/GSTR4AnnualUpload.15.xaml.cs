@@ -1,16 +1,11 @@
 using System;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.GSTR3BSummary;
-using EvviTo.Core.GSTR4AnnualReturnSummary;
-using EvviTo.Core.SharedModel;
-using static EvviTo.Controls.Common.CommonModels;
-using Syncfusion.SfGrid.WPF;
-using EvviTo.DBHandling;
+using static EvviTo.Core.GSTR4AnnualReturnSummary;
+using static EvviTo.Core.SharedModel;
 using EvviTo.API;
 using EvviTo.Core;
 using Newtonsoft.Json;
-using EvviTo.DBHandling.GoodsServicesTax;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -19,13 +14,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR4AnnualUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger();
-
-        private BalanceTaxPayableDetails BalanceTaxPayable { get; set; }
-
-        private OffsetDtls OffsetDetailOtherThanRevCharge { get; set; }
-
-        private OffsetDtls OffsetDetailRevCharge { get; set; }
 
         /// <summary>
         /// Runs on every text change, so all heads are recomputed on each keystroke from the

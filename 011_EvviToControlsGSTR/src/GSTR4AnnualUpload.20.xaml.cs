@@ -6,33 +6,16 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.Windows.Shared;
 using EvviTo.Core;
-using EvviTo.Core.GSTR4A;
-using EvviTo.Core.GSTR4Annual;
-using EvviTo.Core.Validation;
-using EvviTo.GSTN;
-using EvviTo.Controls.GSTR.Resources;
-using EvviTo.Controls.GSTR.Interfaces;
+using static EvviTo.Core.GSTR4A;
+using static EvviTo.Core.GSTR4Annual;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using System.Security.Cryptography.X509Certificates;
 using Syncfusion.UI.Xaml.Grid;
-using EvviTo.CommonServices;
 using System.Xml.Serialization;
-using EvviTo.Core.GSTR1;
-using EvviTo.Core.Reconcilation;
-using EvviTo.Controls.GSTR.ViewModels;
-using Syncfusion.Windows.Data;
-using EvviTo.CommonServices.BusinessServices;
-using EvviTo.Controls.Reconciliation;
-using EvviTo.Core.GSTR2B.Table;
-using EvviTo.Controls.Reconciliation.CustomClasses;
-using EvviTo.CommonServices.Constants;
 
-using static EvviTo.Controls.GSTR.ViewModels.DialogInputBox;
-using DataSource = EvviTo.Controls.GSTR.ViewModels.GSTR4AnnualDataSource;
 using System.Data.Entity;
 using System.Dynamic;
-using Syncfusion.UI.Xaml.Grid.Utility;
 
 namespace EvviTo.Controls.GSTR
 {

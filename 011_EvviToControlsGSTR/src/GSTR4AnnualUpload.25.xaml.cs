@@ -1,20 +1,15 @@
 using Newtonsoft.Json;
         using Newtonsoft.Json.Linq;
-        using Syncfusion.Linq;
         using Syncfusion.Windows.Tools.Controls;
         using System.Collections.ObjectModel;
         using System.Data.Entity;
         using System.Windows;
         using System.Windows.Controls;
         using System.Windows.Markup;
-        using EvviTo.API.CMP08;
-        using EvviTo.API.GSTR4Annual;
-        using EvviTo.Controls.Attachments;
-        using EvviTo.ControlsCommon.Common;
         using EvviTo.Core;
-        using EvviTo.Core.GSTR4Annual;
-        using EvviTo.Core.GSTR4AnnualReturnSummary;
-        using EvviTo.Core.SharedModel;
+        using static EvviTo.Core.GSTR4Annual;
+        using static EvviTo.Core.GSTR4AnnualReturnSummary;
+        using static EvviTo.Core.SharedModel;
 
 
         namespace EvviTo.Controls.GSTR
@@ -23,7 +18,7 @@ using Newtonsoft.Json;
           /// <summary>
           /// Interaction logic for GSTR4AnnualUpload.xaml
           /// </summary>
-          public partial class GSTR4AnnualUpload : ApiUCBase, IComponentConnector
+          public partial class GSTR4AnnualUpload : ApiUCBase
           {
 
             #region NLOG logging

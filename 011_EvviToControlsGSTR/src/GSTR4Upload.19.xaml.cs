@@ -1,4 +1,3 @@
-using GstHelperCode;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,7 +16,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System.Data;
 using EvviTo.Core;
-using EvviTo.ExportImport;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -28,39 +26,7 @@ namespace EvviTo.Controls.GSTR
     {
         #region Properties
 
-        private static NLogLogger Logger;
-
-        public bool DownloadDataPresent { get; set; }
-
-        string ReturnPeriodForFiling { get; set; }
-
         string filingPeriod;
-
-        public ObservableCollection<Core.Gstr4Return.Gstr4Summary.TaxPayableSummary> TaxPayableSummary { get; set; }
-
-        public string FilingPeriod
-        {
-            get { return filingPeriod; }
-            set { filingPeriod = value; }
-        }
-
-        public string ViewMode { get; set; }
-
-        public GSTR4Context DatabaseContext { get; set; }
-
-        public Gstr4 DataSource { get; set; }
-
-        public Gstr4Return DataSourceReturn { get; set; }
-
-        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus { get; set; }
-        public bool LogUploadDownloadJson { get; set; }
-
-        public int selectedTabIndex { get; set; }
-        public bool LicenseVersion { get; set; }
-        public string SignType { get; set; }
-        private string SignID { get; set; }
-        private string EVCOTP { get; set; }
-        public string ReturnStatus { get; set; }
         #endregion
 
         #region "Events"

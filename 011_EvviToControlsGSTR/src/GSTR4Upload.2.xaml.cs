@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Utility;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -14,7 +13,7 @@ namespace EvviTo.Controls.GSTR
     /// Interaction logic for GSTR4 Upload UC
     /// </summary>
 
-    public partial class GSTR4Upload : API.ApiUCBase
+    public partial class GSTR4Upload : ApiUCBase
     {
         #region Properties
 

@@ -6,11 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Microsoft.Win32;
-using EvviTo.Shortcuts;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.XlsIO;
 using EvviTo.Core;
-using EvviTo.Logger;
 using Syncfusion.Windows.Tools.Controls;
 
 using GenerateUDIN;
@@ -26,7 +23,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR4Upload.xaml
     /// </summary>
-    public partial class GSTR4Upload : ApiUCBase, IComponentConnector
+    public partial class GSTR4Upload : ApiUCBase
     {
         #region B2B Invoices        
 

@@ -5,10 +5,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Utility;
  
 namespace EvviTo.Controls.GSTR
 {

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.ScrollAxis;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
@@ -21,20 +20,15 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using EvviTo.API;
-using EvviTo.API.GSTR;
-using EvviTo.Controls.Common.GalreRenMessageBox;
 using EvviTo.Core;
-using EvviTo.Core.Api;
-using EvviTo.Core.SharedModel;
-using EvviTo.DB;
-using EvviTo.DB.DBModel;
+using static EvviTo.Core.SharedModel;
 #region GSTR-6 Upload
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>
     /// Interaction logic for GSTR6Upload.xaml
     /// </summary>
-    public partial class GSTR6Upload : EvviTo.Controls.Common.ApiUCBase
+    public partial class GSTR6Upload : ApiUCBase
     {
         private async Task ValidateData(bool ValidationFromUploadDropdown = false)
         {

@@ -14,11 +14,9 @@ using System.IO;
 using EvviTo.API;
 using Syncfusion.Windows.Shared;
 using System.Data.Entity;
-using Syncfusion.Data.XmlSerializer;
 using System.IO.Compression;
 using Syncfusion.XlsIO;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.Core.DataModels;
 
 namespace EvviTo.Controls.GSTR {
     public partial class GSTR6Upload : ApiUCBase {

@@ -7,11 +7,9 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;
-using EvviTo.Core.GSTR1;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.UI.Xaml.Grid;
 
 namespace EvviTo.Controls.GSTR

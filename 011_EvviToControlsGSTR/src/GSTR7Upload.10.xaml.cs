@@ -6,9 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using EvviTo.Core;
-using EvviTo.Core.GSTR;
-using EvviTo.Core.GSTR7;
-using EvviTo.Core.GSTR7Return;
+using static EvviTo.Core.GSTR7;
+using static EvviTo.Core.GSTR7Return;
 using Path = System.IO.Path;
 
 namespace EvviTo.Controls.GSTR
@@ -129,7 +128,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Only the first row with code 30002 is taken. Its Paid fields are written in
                 // place further down.
-                var off = EvviTo.Core.GSTR7Return.DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30002).FirstOrDefault();
+                var off = DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30002).FirstOrDefault();
 
                 // When this row is missing, the offset dues stay 0. The checks on those dues are
                 // what stop the later writes to the null row.
@@ -158,7 +157,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // Only the first row with code 30003 is taken. It is served first from cash.
-                var liability = EvviTo.Core.GSTR7Return.DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30003).FirstOrDefault();
+                var liability = DataSourceReturn.offsetliability.Where(t => t.TransactionCode == 30003).FirstOrDefault();
 
                 // When this row is missing, every liability block is skipped and all cash flows to
                 // the offset row.

@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Syncfusion.SfGridConverter.Mapper;
-using Syncfusion.UI.Xaml.CellRenderers;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.Windows.Controls.Notification;
 using Syncfusion.Windows.Shared;
-using EvviTo.API.UIServiceHandler;
-using EvviTo.API.UIServiceHandler.UploadService;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 #pragma warning disable CS0162

@@ -1,23 +1,14 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Utility;
-using EvviTo.Models;
-using EvviTo.BLL;
 using Newtonsoft.Json;
-using Syncfusion.UI.Xaml.TreeGrid;
-using EvviTo.UploadService;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
-using EvviTo.Controls.Common.Popup;
-using EvviTo.Controls.Common.Reports;
-using Syncfusion.Windows.Controls.Input;
 
 namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9AUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR9AUpload));
 
         #region ApiUCBase Methods & Events
 

@@ -7,15 +7,9 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.SupportModels;
 using EvviTo.JsonModels;
-using EvviTo.JsonModels.GSTR9A;
-using EvviTo.Shared;
-using EvviTo.Shared.Tools;
-using EvviTo.Core.HsnSac;
 using EvviTo.Controls.Properties;
 using System.Windows.Resources;
-using EvviTo.Core.Xlsx;
 using Syncfusion.XlsIO;
 using EvviTo.Controls.Common;
 
@@ -31,8 +25,6 @@ namespace EvviTo.Controls.GSTR
         /// One logger is shared by every instance of this screen.
         /// </summary>
         private static NLogLogger Logger = new NLogLogger(typeof(GSTR9AUpload));
-
-        private static readonly DependencyProperty Table6_DetailsOfTaxableOutwordSuppliesProperty = DependencyProperty.Register("Table6_DetailsOfTaxableOutwordSupplies", typeof(EvviTo.Core.Gstr9A.Table6DetailsOfTaxableOutwordSupplies), typeof(GSTR9AUpload), new PropertyMetadata((PropertyChangedCallback)null));
 
         private static readonly DependencyProperty Table7_DetailsOfInwardSuppliesTaxWithReverseChargeProperty = DependencyProperty.Register("Table7_DetailsOfInwardSuppliesTaxWithReverseCharge", typeof(EvviTo.Core.Gstr9A.Table7DetailsOfInwardSuppliesTaxWithReverseCharge), typeof(GSTR9AUpload), new PropertyMetadata((PropertyChangedCallback)null));
 
@@ -58,16 +50,10 @@ namespace EvviTo.Controls.GSTR
         
         private static readonly DependencyProperty signIDDescProperty = DependencyProperty.Register("signIDDesc", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
         
-        public static readonly DependencyProperty IsWhatsAppEnabledProperty = DependencyProperty.Register("IsWhatsAppEnabled", typeof(bool), typeof(GSTR9AUpload), new PropertyMetadata((object)false));
-        
         /// <summary>
         /// Changing the financial year runs FYCallBack.
         /// </summary>
         public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty, new PropertyChangedCallback(GSTR9AUpload.FYCallBack)));
-        
-        public static readonly DependencyProperty GstUserIdProperty = DependencyProperty.Register("GstUserId", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
-        
-        public static readonly DependencyProperty GstPasswordProperty = DependencyProperty.Register("GstPassword", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
         
         public static readonly DependencyProperty ReturnAckNoProperty = DependencyProperty.Register("ReturnAckNo", typeof(string), typeof(GSTR9AUpload), new PropertyMetadata((object)string.Empty));
         

@@ -6,10 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using EvviTo.Core;
-using EvviTo.Core.Utility;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Models;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using System.Windows.Threading;
@@ -23,7 +21,6 @@ using System.Data;
 using System.IO.Packaging;
 using System.Windows.Markup;
 using Newtonsoft.Json;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 
 
 namespace EvviTo.Controls.GSTR

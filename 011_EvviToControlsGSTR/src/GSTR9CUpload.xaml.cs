@@ -5,7 +5,6 @@ using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using EvviTo.API;
-using EvviTo.API.GSTR9C;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,17 +16,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.Core;
-using EvviTo.Core.GstnApi;
-using EvviTo.Core.JsonHelper;
-using EvviTo.Core.SharedModel;
-using Syncfusion.UI.Xaml.Grid.Helpers;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.Windows.Shared;
-using EvviTo.Api.Share;
 
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf;
 using Microsoft.Win32;
-using Syncfusion.UI.Xaml.Grid.Utility;
 #pragma warning disable CA1416
 namespace EvviTo.Controls.GSTR
 {

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
@@ -13,10 +12,8 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.ITC;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9C;
-using static EvviTo.Controls.Common.CommonHelper;
+using static EvviTo.Core.Gstr9C;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>

@@ -3,14 +3,12 @@ using System.Threading.Tasks;
 using EvviTo.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using EvviTo.Core.Gstr9C;
+using static EvviTo.Core.Gstr9C;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Core.Helper;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 using Microsoft.Win32;
-using Syncfusion.DataSource.Extensions;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
 

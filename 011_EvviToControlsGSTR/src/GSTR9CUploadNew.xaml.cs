@@ -8,39 +8,28 @@ using System.Net.Http;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
 using EvviTo.Core;
-using EvviTo.Core.APISchemasPayload;
-using static EvviTo.Core.ValidationModel;
 using System.Windows.Documents;
 using System.Data.Entity.Migrations;
 using Newtonsoft.Json;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Windows.Controls.Primitives;
 using Syncfusion.XlsIO;
-using ExcelDataReader;
 using Syncfusion.UI.Xaml.Grid;
 using System.Threading;
 using System.Data.SqlClient;
 using System.Windows.Markup;
 using Syncfusion.Windows.Tools.Controls;
 using System.Collections.ObjectModel;
-using EvviTo.Shared;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using EvviTo.GST;
 using EvviTo.Controls.Common;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Threading.Tasks;
 using Syncfusion.Windows.Tools;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using GenerateUDIN;
-using Syncfusion.XlsIO.Implementation;
 using Newtonsoft.Json.Linq;
 using System.Windows.Threading;
 using Syncfusion.Data.Extensions;
 using System.Timers;
-using EvviTo.Core.GlobalVariables;
-using EvviTo.Controls.GstrPayment;
-using static EvviTo.Controls.GSTR.Shared;
 using EvviTo.API;
 using static EvviTo.Core.SharedModel.EWayApiError;
 
@@ -124,12 +113,6 @@ namespace EvviTo.Controls.GSTR
         #endregion ///constructor///
 
         #region ///dependency Properties//////
-
-        private EvviTo.Core.Gstr9C.ItcCashBalanceDetails ItcCashBalDetails
-        {
-            get { return (EvviTo.Core.Gstr9C.ItcCashBalanceDetails)GetValue(ItcCashBalDetailsProperty); }
-            set { SetValue(ItcCashBalDetailsProperty, value); }
-        }
         private EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover Table5_ReconciliationOfGrossTurnover
         {
             get { return (EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover)GetValue(Table5_ReconciliationOfGrossTurnoverProperty); }

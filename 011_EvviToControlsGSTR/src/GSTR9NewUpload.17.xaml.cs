@@ -1,9 +1,7 @@
 using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.Controls.Input;
 using Syncfusion.Windows.Controls.Notification;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,13 +11,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.Controls.Common.UserControls;
 using EvviTo.Core;
-using EvviTo.Core.Gst2;
-using EvviTo.Core.Gstr3B;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
-using TEN.EXCELtoJSON;
 
 namespace EvviTo.Controls.GSTR
 {

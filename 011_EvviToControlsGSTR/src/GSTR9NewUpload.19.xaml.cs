@@ -9,15 +9,15 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using EvviTo.Core;
 using EvviTo.Controls;
-using EvviTo.Core.Gstr1;
+using static EvviTo.Core.Gstr1;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using Forms = System.Windows.Forms;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR9NewUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR9NewUpload : ApiUCBase
     {
 
         /// <summary>

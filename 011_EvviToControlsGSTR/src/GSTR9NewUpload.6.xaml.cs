@@ -11,17 +11,14 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Gstr9;
-using EvviTo.Core.Pocos;
-using EvviTo.Core.SharedModel;
-using Syncfusion.XlsIO.Implementation;
+using static EvviTo.Core.Gstr9;
+using static EvviTo.Core.SharedModel;
 using Syncfusion.XlsIO;
 using System.Text.RegularExpressions;
-using Syncfusion.UI.Xaml.Cells;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR9NewUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR9NewUpload : ApiUCBase
     {
         /// <summary>
         /// Makes sure every single-row return table on the loaded return has exactly one row to

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Syncfusion.SfSkinManager;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.XlsIO;
@@ -13,7 +12,7 @@ using System.Data;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,16 +16,13 @@ using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Data.Entity.Core.Objects;
 using EvviTo.API;
-using EvviTo.Core.ViewModel;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Controls;
 using EvviTo.Controls.Common;
 using Newtonsoft.Json;
-using EvviTo.Core.BusinessLogic;
 using Newtonsoft.Json.Linq;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
-using EvviTo.CompileQueries;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -103,17 +100,6 @@ namespace EvviTo.Controls.GSTR
             catch
             {
 
-            }
-        }
-        Gstr9.Get8ADetails Table8ADetails
-        {
-            get
-            {
-                return (Gstr9.Get8ADetails)GetValue(Table8ADetailsProperty);
-            }
-            set
-            {
-                SetValue(Table8ADetailsProperty, value);
             }
         }
 
@@ -245,30 +231,6 @@ namespace EvviTo.Controls.GSTR
             set
             {
                 SetValue(ItcCashBalDetailsProperty, value);
-            }
-        }
-
-        Style GroupAreaBackground
-        {
-            get
-            {
-                return (Style)GetValue(GroupAreaBackgroundProperty);
-            }
-            set
-            {
-                SetValue(GroupAreaBackgroundProperty, value);
-            }
-        }
-
-        string signIDDesc
-        {
-            get
-            {
-                return (string)GetValue(signIDDescProperty);
-            }
-            set
-            {
-                SetValue(signIDDescProperty, value);
             }
         }
 

@@ -3,12 +3,9 @@ using System.Runtime.Serialization.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Syncfusion.SfGrid.WPF;
-using EvviTo.Controls.Common.UserControls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.Gstr9;
-using EvviTo.Generic;
+using static EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr9;
 using Syncfusion.Windows.Tools.Controls;
 using System.Data.Entity;
 using System.Windows.Controls.Primitives;
@@ -21,12 +18,6 @@ namespace EvviTo.Controls.GSTR
   /// </summary>
   public partial class GSTR9Upload : ApiUCBase
   {
-    // Public Properties
-    private EvviTo.Core.Gstr9.ItcCashBalanceDetails ItcCashBalDetails { get; set; }
-  public string FilingPeriod { get; set; }
-    public bool LicenseVersion { get; set; }
-    // Data members
-    static NLogLogger Logger = null;
 
     /// <summary>
     /// Fetches the cash balance for FilingPeriod, publishes the outcome, notifies listeners, then

@@ -6,16 +6,11 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using EvviTo.Api;
-using EvviTo.Api.Gstr9;
-using EvviTo.Controls.Core.Helpers;
-using EvviTo.Controls.Core.GalreRenAPI;
-using EvviTo.Controls.Helpers;
-using EvviTo.Core.Gstr9;
+using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class GSTR9Upload : ApiUCBase, IComponentConnector
+	public partial class GSTR9Upload : ApiUCBase
 	{
 		/// <summary>
 		/// Offsets the cash ledger balance against two liability rows and writes the rounded paid

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.Windows.Controls.Input;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,7 +21,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR9Upload.xaml
     /// </summary>
-    public partial class GSTR9Upload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR9Upload : ApiUCBase
     {
         #region Table 17: HSN-wise summary of outward supplies
         /// <summary>

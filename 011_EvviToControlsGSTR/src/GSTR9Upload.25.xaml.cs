@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using EvviTo.API.Request;
-using EvviTo.API.Response;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 
@@ -11,9 +9,6 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9Upload : ApiUCBase
     {
-        private static NLogLogger Logger;
-
-        public Gstr9 DataSource { get; set; }
 
         /// <summary>
         /// Checks every outward supply summary row, marks failing rows through their error fields,

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.SfGridConverter.WPF;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -16,7 +15,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.Interface;
 using DataTable = System.Data.DataTable;
 
 namespace EvviTo.Controls.GSTR

@@ -1,7 +1,6 @@
 using GenerateUDIN;
 using Newtonsoft.Json;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -9,19 +8,13 @@ using System.Data;
 using System.Data.Entity;
 using System.IO;
 using System.Linq;
-using EvviTo.API.ASPCore;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Converter;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
-using EvviTo.Core.Gstr2a;
+using static EvviTo.Core.Gstr2;
 using System.Threading.Tasks;
-using EvviTo.Services;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows;
-using EvviTo.API.Utils;
-using EvviTo.Controls.GeneralMaster;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -30,16 +23,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
-        static NLogLogger Logger = new NLogLogger();
-
-        public string FYAutoFill { get; set; }
-        public ObservableCollection<B2BInv> B2BMismatchData { get; set; }
-        public ObservableCollection<B2BInv> B2BNotInSavedData { get; set; }
-        public ObservableCollection<CreditDebit> CDNMismatchData { get; set; }
-        public GSTR2Context DatabaseContextAutoFill { get; set; }
-        public GSTR2Context DatabaseContextSavedData { get; set; }
-        public bool LicenseVersion { get; set; }
-        public string LicenseYear { get; set; }
 
         /// <summary>
         /// Overwrites mismatched saved B2B invoice rows with their auto-filled versions and adds

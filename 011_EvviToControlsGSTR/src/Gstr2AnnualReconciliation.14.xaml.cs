@@ -6,29 +6,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Master;
-using EvviTo.Core.Static;
-using EvviTo.Core.EF;
 using EvviTo.Core;
-using EvviTo.Core.SqliteDB;
 using Syncfusion.XlsIO;
-using FormatType = Syncfusion.XlsIO.FormatType;
-using ExcelUtils = EvviTo.Controls.Common.ExcelUtils;
-using ProgressBar = EvviTo.Controls.Common.ProgressBar;
-using HorizontalAlignment = Syncfusion.XlsIO.HorizontalAlignment;
-using WorkbookFactory = Syncfusion.XlsIO.WorkbookFactory;
 using Microsoft.Win32;
 using System.IO.Compression;
-using EvviTo.Core.Gstr1;
-using EvviTo.Controls.Utilities;
+using static EvviTo.Core.Gstr1;
 using System.Windows.Interop;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 using Syncfusion.Windows.Shared;
-using EvviTo.Core.RulesEngine;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 namespace EvviTo.Controls.GSTR
 {

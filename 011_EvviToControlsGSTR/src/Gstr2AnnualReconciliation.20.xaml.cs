@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Windows.Controls;
-using Syncfusion.Windows.Controls.Cells;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Concurrent;
@@ -10,7 +9,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
 using System.Threading.Tasks;
@@ -18,12 +17,8 @@ using System.Dynamic;
 using System.Data.SqlClient;
 using System.Windows.Controls.Primitives;
 using Syncfusion.Windows.Shared;
-using Syncfusion.Windows.Tools.RibbonControls;
 using Syncfusion.Windows.Controls.Notification;
-using EvviTo.Controls.Common.GSTR2;
-using Syncfusion.UI.Xaml.Grid.ScrollAxis;
 using GenerateUDIN;
-using EvviTo.Controls.Common.Converter;
 using Syncfusion.XlsIO;
 
 namespace EvviTo.Controls.GSTR
@@ -33,7 +28,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(Gstr2AnnualReconciliation));
 
         
         public static readonly DependencyProperty IsWhatsAppEnabledProperty = DependencyProperty.Register("IsWhatsAppEnabled", typeof(bool), typeof(Gstr2AnnualReconciliation), new PropertyMetadata(false));

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr2;
 namespace EvviTo.Controls.GSTR
 {
     /// <summary>
@@ -17,12 +17,6 @@ namespace EvviTo.Controls.GSTR
     {
 
         #region Properties
-
-        public ObservableCollection<B2BInv> DataSourceAutoFillB2B { get; set; }
-
-        public ObservableCollection<B2BInv> DataSourceSavedDataB2B { get; set; }
-
-        public ObservableCollection<B2BInv> B2BMatchData { get; set; }
 
         /// <summary>
         /// Builds the review list: for each supplier tax ID, then each invoice number, the

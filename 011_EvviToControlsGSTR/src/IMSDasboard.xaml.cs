@@ -1,10 +1,7 @@
 #region Usings
 using Syncfusion.Windows.Shared;
-using EvviTo.API.GSTR;
 using EvviTo.Core;
-using EvviTo.Core.Interface;
-using EvviTo.Core.IMSModel;
-using EvviTo.Core.State;
+using static EvviTo.Core.IMSModel;
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
@@ -20,12 +17,9 @@ using Newtonsoft.Json.Serialization;
 using System.Windows.Controls.Primitives;
 using Syncfusion.UI.Xaml.Grid;
 using System.CodeDom.Compiler;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.Pdf.Interactive;
 using Syncfusion.Pdf;
 using Syncfusion.Windows.Tools;
-using Syncfusion.Pdf.Graphics.Fonts;
 using Syncfusion.Pdf.Grid;
 using System.Windows.Markup;
 

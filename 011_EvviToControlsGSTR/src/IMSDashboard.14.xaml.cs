@@ -1,20 +1,15 @@
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
-using EvviTo.ApiIntegration.DataContracts;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.DataService;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Data;
 using Syncfusion.XlsIO;
-using EvviTo.ApiIntegration.DataContracts.GSTR2AResponse;
-using EvviTo.ApiIntegration.GSTR2A;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -23,7 +18,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class IMSDashboard : ApiUCBase
     {
-        static NLogLogger Logger;
 
         private void SfGrid_GridPasteContent(object sender, GridCopyPasteEventArgs e)
         {

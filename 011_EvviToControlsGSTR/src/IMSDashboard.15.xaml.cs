@@ -3,7 +3,6 @@ namespace EvviTo.Controls.GSTR {
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
-    using EvviTo.Utility;
     using EvviTo.Core;
     using System.Collections.ObjectModel;
     using Syncfusion.UI.Xaml.Grid;
@@ -12,7 +11,6 @@ namespace EvviTo.Controls.GSTR {
     using Syncfusion.Windows.Tools.Controls;
 
     using System.Security.Cryptography.X509Certificates;
-    using LicenseProvider = Syncfusion.Licensing.LicenseProvider;
 
     public partial class IMSDashboard : ApiUCBase
     {

@@ -12,33 +12,19 @@ using Microsoft.Win32;
 using EvviTo.API;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.JsonModels;
-using Syncfusion.SfDataGrid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
 using System.Data.Entity.Validation;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.XlsIO.FormulaEngine;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Data;
-using Syncfusion.Windows.Controls.Input;
 
 namespace EvviTo.Controls.GSTR
 {
     public partial class IMSSupplierDashboard : ApiUCBase
     {
         int ImsId;
-        public string FilingPeriod { get; set; }
-        public string ReturnForm { get; set; }
-
-
-
-        static NLogLogger Logger;
-        public EvviTo.Core.IMSSUPContext DatabaseContext { get; set; }
-        public EvviTo.Core.IMSSUPModel DataSource { get; set; }
 
         #region Database Load and Save
-
-        public bool LogUploadDownloadJson { get; set; }
 
         #endregion
 

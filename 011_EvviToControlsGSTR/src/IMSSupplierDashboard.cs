@@ -20,10 +20,7 @@ using System.Drawing;
 using Syncfusion.Windows.Shared;
 using WinLogic = System.Windows;
 using Syncfusion.XlsIO;
-using ExcelToMS = Syncfusion.UI.Xaml.Grid.Converter;
 using System.Data.Entity;
-using ExcelClass = Syncfusion.XlsIO.ExcelEngine;
-using ExcelVs = Syncfusion.XlsIO.ExcelVersion;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -56,7 +53,6 @@ namespace EvviTo.Controls.GSTR
             GstSession = new GSTSession(this, true, true);
         }
         int SummaryLoadCallNo = 0;
-        int ImsId;
         IMSSUPModel _DataSource { get; set; } = null;
         public bool DownloadDataPresent { get; set; } = false;
 

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -24,12 +23,8 @@ using System.Xml.Serialization;
 using System.Xml.Xsl;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Controls.B2CControls;
-using EvviTo.Controls.GSTR3B;
-using EvviTo.Controls.Settings;
-using EvviTo.Controls.Tools;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR

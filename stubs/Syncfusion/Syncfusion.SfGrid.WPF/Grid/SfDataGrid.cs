@@ -46,7 +46,7 @@ namespace Syncfusion.UI.Xaml.Grid
     {
     }
 
-    public class SfDataGrid : DataGrid
+    public partial class SfDataGrid : DataGrid
     {
         public static readonly DependencyProperty AllowFilteringProperty =
             DependencyProperty.Register("AllowFiltering", typeof(bool), typeof(SfDataGrid), new PropertyMetadata(false));
@@ -128,7 +128,7 @@ namespace Syncfusion.UI.Xaml.Grid
         /// <summary>The rows as the grid shows them (sorted and filtered).</summary>
         public ICollectionViewAdv View
         {
-            get { return view ?? (view = new CollectionViewAdv(Items)); }
+            get { return view ?? (view = new CollectionViewAdv(Items) { Owner = this }); }
         }
 
         public new event GridSelectionChangedEventHandler SelectionChanged;
