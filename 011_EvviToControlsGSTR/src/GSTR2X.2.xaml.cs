@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocIO;
 using Syncfusion.UI.Xaml.Grid;
 using System.Windows;
 using System.Windows.Controls;

@@ -19,7 +19,6 @@ namespace EvviTo.Controls.GSTR
     {
         #region Private Variables
 
-        private static NLogLogger Logger;
 
         #endregion
 

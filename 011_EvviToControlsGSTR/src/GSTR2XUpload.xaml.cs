@@ -47,11 +47,11 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
         public event EventHandler ViewModeChanged;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr2x>> DownloadDataCompleted;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler FileGstr2xDataCompleted;
-        public event EventHandler SubmitGSTR2XDataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithRefAck> FileGstr2xDataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR2XDataCompleted;
         public event EventHandler MonthChanged;
 
         #endregion

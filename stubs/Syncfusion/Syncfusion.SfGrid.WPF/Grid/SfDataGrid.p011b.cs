@@ -1,0 +1,22 @@
+// Stand-in for Syncfusion.UI.Xaml.Grid.SfDataGrid's add-new row placement (AddNewRowPosition):
+// the WPF DataGrid holds its new-item row at the bottom, so any position other than None lets
+// the user add rows there.
+namespace Syncfusion.UI.Xaml.Grid
+{
+    public enum AddNewRowPosition
+    {
+        None,
+        FixedTop,
+        Top,
+        Bottom
+    }
+
+    public partial class SfDataGrid
+    {
+        public AddNewRowPosition AddNewRowPosition
+        {
+            get { return CanUserAddRows ? AddNewRowPosition.Bottom : AddNewRowPosition.None; }
+            set { CanUserAddRows = value != AddNewRowPosition.None; }
+        }
+    }
+}
