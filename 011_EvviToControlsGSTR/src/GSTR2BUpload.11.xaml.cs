@@ -90,43 +90,43 @@ namespace EvviTo.Controls.GSTR
                                                     {
                                                         foreach (var itemDocB2b in objSvcResp2B.RespObj.DocB2b)
                                                         {
-                                                            // B2B entries are matched on CtId. A downloaded
+                                                            // B2B entries are matched on Ctin. A downloaded
                                                             // entry with no stored match gets flag 0.
-                                                            itemDocB2b.ReconcilationFlag = Dss2B?.DocB2b?.FirstOrDefault(x => x.CtId == itemDocB2b.CtId)?.ReconcilationFlag ?? 0;
+                                                            itemDocB2b.ReconcilationFlag = Dss2B?.DocB2b?.FirstOrDefault(x => x.Ctin == itemDocB2b.Ctin)?.ReconcilationFlag ?? 0;
                                                         }
                                                     }
                                                     if (Dss2B.DocB2ba != null && Dss2B.DocB2ba.Count() > 0 && objSvcResp2B.RespObj.DocB2ba != null && objSvcResp2B.RespObj.DocB2ba.Count() > 0)
                                                     {
                                                         foreach (var itemDocB2ba in objSvcResp2B.RespObj.DocB2ba)
                                                         {
-                                                            // Amended B2B entries are also matched on CtId.
-                                                            itemDocB2ba.ReconcilationFlag = Dss2B?.DocB2ba?.FirstOrDefault(x => x.CtId == itemDocB2ba.CtId)?.ReconcilationFlag ?? 0;
+                                                            // Amended B2B entries are also matched on Ctin.
+                                                            itemDocB2ba.ReconcilationFlag = Dss2B?.DocB2ba?.FirstOrDefault(x => x.Ctin == itemDocB2ba.Ctin)?.ReconcilationFlag ?? 0;
                                                         }
                                                     }
                                                     if (Dss2B.DocCdnr != null && Dss2B.DocCdnr.Count() > 0 && objSvcResp2B.RespObj.DocCdnr != null && objSvcResp2B.RespObj.DocCdnr.Count() > 0)
                                                     {
                                                         foreach (var itemDocCdnr in objSvcResp2B.RespObj.DocCdnr)
                                                         {
-                                                            // Credit and debit notes are matched on CtinOfi, so
-                                                            // the first stored note with the same CtinOfi
+                                                            // Credit and debit notes are matched on Ctin, so
+                                                            // the first stored note with the same Ctin
                                                             // supplies the flag.
-                                                            itemDocCdnr.ReconcilationFlag = Dss2B?.DocCdnr?.FirstOrDefault(x => x.CtinOfi == itemDocCdnr.CtinOfi)?.ReconcilationFlag ?? 0;
+                                                            itemDocCdnr.ReconcilationFlag = Dss2B?.DocCdnr?.FirstOrDefault(x => x.Ctin == itemDocCdnr.Ctin)?.ReconcilationFlag ?? 0;
                                                         }
                                                     }
                                                     if (Dss2B.DocCdnra != null && Dss2B.DocCdnra.Count() > 0 && objSvcResp2B.RespObj.DocCdnra != null && objSvcResp2B.RespObj.DocCdnra.Count() > 0)
                                                     {
                                                         foreach (var itemDocCdnra in objSvcResp2B.RespObj.DocCdnra)
                                                         {
-                                                            // Amended notes are matched on OCtin.
-                                                            itemDocCdnra.ReconcilationFlag = Dss2B?.DocCdnra?.FirstOrDefault(x => x.OCtin == itemDocCdnra.OCtin)?.ReconcilationFlag ?? 0;
+                                                            // Amended notes are matched on Ctin.
+                                                            itemDocCdnra.ReconcilationFlag = Dss2B?.DocCdnra?.FirstOrDefault(x => x.Ctin == itemDocCdnra.Ctin)?.ReconcilationFlag ?? 0;
                                                         }
                                                     }
                                                     if (Dss2B.DocImpgSez != null && Dss2B.DocImpgSez.Count() > 0 && objSvcResp2B.RespObj.DocImpgSez != null && objSvcResp2B.RespObj.DocImpgSez.Count() > 0)
                                                     {
                                                         foreach (var itemDocImpgSez in objSvcResp2B.RespObj.DocImpgSez)
                                                         {
-                                                            // Import and SEZ entries are matched on BoeNum.
-                                                            itemDocImpgSez.ReconcilationFlag = Dss2B?.DocImpgSez?.FirstOrDefault(x => x.BoeNum == itemDocImpgSez.BoeNum)?.ReconcilationFlag ?? 0;
+                                                            // Import and SEZ entries are matched on BillOfEntryNumber.
+                                                            itemDocImpgSez.ReconcilationFlag = Dss2B?.DocImpgSez?.FirstOrDefault(x => x.BillOfEntryNumber == itemDocImpgSez.BillOfEntryNumber)?.ReconcilationFlag ?? 0;
                                                         }
                                                     }
                                                 }
@@ -209,38 +209,38 @@ namespace EvviTo.Controls.GSTR
                                             {
                                                 foreach (var itemDocB2b in objSvcResp2B.RespObj.DocB2b)
                                                 {
-                                                    // B2B and amended B2B entries match on CtId, notes
-                                                    // on CtinOfi, amended notes on OCtin, and import and
-                                                    // SEZ entries on BoeNum.
-                                                    itemDocB2b.ReconcilationFlag = Dss2B?.DocB2b?.FirstOrDefault(x => x.CtId == itemDocB2b.CtId)?.ReconcilationFlag ?? 0;
+                                                    // B2B and amended B2B entries match on Ctin, notes
+                                                    // and amended notes on Ctin, and import and
+                                                    // SEZ entries on BillOfEntryNumber.
+                                                    itemDocB2b.ReconcilationFlag = Dss2B?.DocB2b?.FirstOrDefault(x => x.Ctin == itemDocB2b.Ctin)?.ReconcilationFlag ?? 0;
                                                 }
                                             }
                                             if (Dss2B.DocB2ba != null && Dss2B.DocB2ba.Count() > 0 && objSvcResp2B.RespObj.DocB2ba != null && objSvcResp2B.RespObj.DocB2ba.Count() > 0)
                                             {
                                                 foreach (var itemDocB2ba in objSvcResp2B.RespObj.DocB2ba)
                                                 {
-                                                    itemDocB2ba.ReconcilationFlag = Dss2B?.DocB2ba?.FirstOrDefault(x => x.CtId == itemDocB2ba.CtId)?.ReconcilationFlag ?? 0;
+                                                    itemDocB2ba.ReconcilationFlag = Dss2B?.DocB2ba?.FirstOrDefault(x => x.Ctin == itemDocB2ba.Ctin)?.ReconcilationFlag ?? 0;
                                                 }
                                             }
                                             if (Dss2B.DocCdnr != null && Dss2B.DocCdnr.Count() > 0 && objSvcResp2B.RespObj.DocCdnr != null && objSvcResp2B.RespObj.DocCdnr.Count() > 0)
                                             {
                                                 foreach (var itemDocCdnr in objSvcResp2B.RespObj.DocCdnr)
                                                 {
-                                                    itemDocCdnr.ReconcilationFlag = Dss2B?.DocCdnr?.FirstOrDefault(x => x.CtinOfi == itemDocCdnr.CtinOfi)?.ReconcilationFlag ?? 0;
+                                                    itemDocCdnr.ReconcilationFlag = Dss2B?.DocCdnr?.FirstOrDefault(x => x.Ctin == itemDocCdnr.Ctin)?.ReconcilationFlag ?? 0;
                                                 }
                                             }
                                             if (Dss2B.DocCdnra != null && Dss2B.DocCdnra.Count() > 0 && objSvcResp2B.RespObj.DocCdnra != null && objSvcResp2B.RespObj.DocCdnra.Count() > 0)
                                             {
                                                 foreach (var itemDocCdnra in objSvcResp2B.RespObj.DocCdnra)
                                                 {
-                                                    itemDocCdnra.ReconcilationFlag = Dss2B?.DocCdnra?.FirstOrDefault(x => x.OCtin == itemDocCdnra.OCtin)?.ReconcilationFlag ?? 0;
+                                                    itemDocCdnra.ReconcilationFlag = Dss2B?.DocCdnra?.FirstOrDefault(x => x.Ctin == itemDocCdnra.Ctin)?.ReconcilationFlag ?? 0;
                                                 }
                                             }
                                             if (Dss2B.DocImpgSez != null && Dss2B.DocImpgSez.Count() > 0 && objSvcResp2B.RespObj.DocImpgSez != null && objSvcResp2B.RespObj.DocImpgSez.Count() > 0)
                                             {
                                                 foreach (var itemDocImpgSez in objSvcResp2B.RespObj.DocImpgSez)
                                                 {
-                                                    itemDocImpgSez.ReconcilationFlag = Dss2B?.DocImpgSez?.FirstOrDefault(x => x.BoeNum == itemDocImpgSez.BoeNum)?.ReconcilationFlag ?? 0;
+                                                    itemDocImpgSez.ReconcilationFlag = Dss2B?.DocImpgSez?.FirstOrDefault(x => x.BillOfEntryNumber == itemDocImpgSez.BillOfEntryNumber)?.ReconcilationFlag ?? 0;
                                                 }
                                             }
                                         }

@@ -9,6 +9,7 @@ using EvviTo.Core;
 using EvviTo.JsonModels;
 using Newtonsoft.Json;
 using static EvviTo.Core.Gstr2B;
+using static EvviTo.JsonModels.GSTR2BJson.Data.DocDataJson;
 using System.Windows.Markup;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.ScrollAxis;
@@ -21,7 +22,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR2BUpload.xaml
     /// </summary>
-    public partial class GSTR2BUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR2BUpload : ApiUCBase
     {
         private void sfITCNotAvailableSummary_QueryCoveredRange(object sender, GridQueryCoveredRangeEventArgs e)
         {

@@ -217,7 +217,7 @@ namespace EvviTo.Controls.GSTR
 
             // Tool bar
             var toolBar = new StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new Thickness(5) };
-            btnDownLoad = CreateToolBarButton("Download", DownloadData);
+            btnDownLoad = CreateToolBarButton("Download", DownloadDataButtonClick);
             btnSave = CreateToolBarButton("Save", btnSave_Click);
             btnImportJson = CreateToolBarButton("Import Json", btnImportJson_Click);
             btnExportToExcel = CreateToolBarButton("Export To Excel", btnExportToExcel_Click);

@@ -13,8 +13,6 @@ using EvviTo.API;
 using Newtonsoft.Json;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr2B;
-using EvviTo.Core.Gstr2B.File;
-using EvviTo.Core.Gstr2B.Interface;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -119,7 +119,7 @@ namespace EvviTo.Controls.GSTR
 
         public event EventHandler FYChanged;
 
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr2B>> DownloadDataCompleted;
 
         private void MonthSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -182,11 +182,11 @@ namespace EvviTo.Controls.GSTR
             // actually switches the data to the new year.
             if (uc.Month != "00")
             {
-                uc.FilingPeriod = EvviTo.Controls.Common.Shared.GetReturnFilingPeriod(uc.Month, uc.FY);
+                uc.FilingPeriod = EvviTo.Controls.Shared.GetReturnFilingPeriod(uc.Month, uc.FY);
             }
             // The current LicenseVersion goes into the check, so the result can depend on the
             // previous value as well as on LicenseYear and FY.
-            uc.LicenseVersion = EvviTo.Controls.Common.Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
+            uc.LicenseVersion = EvviTo.Controls.Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
             // Edits are saved before anything else can reload the grid, so unsaved changes for the
             // old period are written first.
             if (uc.IsFormDataChanged)
@@ -213,7 +213,7 @@ namespace EvviTo.Controls.GSTR
 
             if (uc.Month != "00")
             {
-                uc.FilingPeriod = EvviTo.Controls.Common.Shared.GetReturnFilingPeriod(uc.Month, uc.FY);
+                uc.FilingPeriod = EvviTo.Controls.Shared.GetReturnFilingPeriod(uc.Month, uc.FY);
             }
         }
 
@@ -255,7 +255,7 @@ namespace EvviTo.Controls.GSTR
         private static void LicenseYearCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR2BUpload uc = (GSTR2BUpload)d;
-            uc.LicenseVersion = EvviTo.Controls.Common.Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
+            uc.LicenseVersion = EvviTo.Controls.Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
         }
     }
 }

@@ -21,12 +21,12 @@ namespace Syncfusion.XlsIO
         void Close();
     }
 
-    public interface IWorksheets
+    public partial interface IWorksheets
     {
         IWorksheet this[int index] { get; }
     }
 
-    public interface IWorksheet
+    public partial interface IWorksheet
     {
         /// <summary>The whole sheet; index it by address, e.g. Range["B2"].</summary>
         IRange Range { get; }
@@ -54,7 +54,7 @@ namespace Syncfusion.XlsIO
         IRange FilterRange { get; set; }
     }
 
-    internal class Workbook : IWorkbook, IWorksheets
+    internal partial class Workbook : IWorkbook, IWorksheets
     {
         private XLWorkbook xl;
 
@@ -96,7 +96,7 @@ namespace Syncfusion.XlsIO
         }
     }
 
-    internal class Worksheet : IWorksheet, IAutoFilters
+    internal partial class Worksheet : IWorksheet, IAutoFilters
     {
         private readonly IXLWorksheet sheet;
 
