@@ -19,7 +19,7 @@ using static EvviTo.Core.AnnualPurchaseRegisterModel;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR2BAnnualReconciliation : ApiUCBase, IComponentConnector
+    public partial class GSTR2BAnnualReconciliation : ApiUCBase
     {
         /// <summary>
         /// Sorts the credit/debit note records into exact, mismatch, partial, probable and

@@ -19,7 +19,6 @@ using System.Threading.Tasks;
 using Syncfusion.UI.Xaml.Charts;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.Pdf;
-using Syncfusion.DocIORenderer;
 using Syncfusion.Pdf.Graphics;
 
 

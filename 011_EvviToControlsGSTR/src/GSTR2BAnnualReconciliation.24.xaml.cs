@@ -8,7 +8,7 @@ using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR2BAnnualReconciliation : ApiUCBase, IComponentConnector
+    public partial class GSTR2BAnnualReconciliation : ApiUCBase
     {
 
         /// <summary>

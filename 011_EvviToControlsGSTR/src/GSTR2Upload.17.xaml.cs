@@ -11,7 +11,7 @@ using Syncfusion.Windows.Tools.Controls;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class GSTR2Upload : ApiUCBase, IComponentConnector, IStyleConnector
+	public partial class GSTR2Upload : ApiUCBase
 	{
 		private void btnValidate_Click(object sender, RoutedEventArgs e)
 		{

@@ -18,7 +18,6 @@ using EvviTo.Core;
 using static EvviTo.Core.SharedModel;
 using Syncfusion.XlsIO;
 using static EvviTo.Core.Gstr2;
-using static EvviTo.Core.SharedModel.UDFExceptionHandling;
 using Key = System.Windows.Input.Key;
 using MessageBox = System.Windows.MessageBox;
 using EvviTo.Controls.Common;

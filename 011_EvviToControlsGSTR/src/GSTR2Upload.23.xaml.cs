@@ -15,7 +15,6 @@ using Syncfusion.XlsIO;
 using System.Data;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using System.Windows.Controls.Primitives;
-using Syncfusion.DocIORenderer;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.Pdf;
 using System.Windows.Forms;

@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR2Upload.xaml
     /// </summary>
-    public partial class GSTR2Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR2Upload : ApiUCBase
     {
         /// <summary>
         /// Downloads each schedule named in lstActionList, in a fixed order, and merges the results

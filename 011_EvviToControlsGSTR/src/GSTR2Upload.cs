@@ -15,7 +15,7 @@ using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR2Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR2Upload : ApiUCBase
     {
         /// <summary>
         /// Makes sure every section collection on DataSource exists and ends with blank rows that
