@@ -8,6 +8,7 @@ using Microsoft.Win32;
 using GenerateUDIN;
 using System.Threading.Tasks;
 using EvviTo.Core;
+using static EvviTo.Core.Gstr2;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using Syncfusion.XlsIO;
@@ -437,13 +438,13 @@ namespace EvviTo.Controls.GSTR
                         case (byte)ReconcilationFlag.Matched:
                             rec.ReconcilationStatus = "Matched";
                             break;
-                        case (byte)ReconcilationFlag.Mismatched:
+                        case (byte)ReconcilationFlag.Mismatch:
                             rec.ReconcilationStatus = "Mismatch";
                             break;
-                        case (byte)ReconcilationFlag.NotInPurchaseRegister:
+                        case (byte)ReconcilationFlag.NotInSavedData:
                             rec.ReconcilationStatus = "Not In Saved Data";
                             break;
-                        case (byte)ReconcilationFlag.NotInGST:
+                        case (byte)ReconcilationFlag.NotInGSTAutoFill:
                             rec.ReconcilationStatus = "NotInGST (Copied Saved Data)";
                             break;
                         default:
@@ -488,7 +489,7 @@ namespace EvviTo.Controls.GSTR
 
                     // The purchase-register side is queried only when the note is known to exist
                     // there. Otherwise recPR stays empty for comparison.
-                    if (lstCdnItem[0].ReconcilationFlag != Convert.ToByte(ReconcilationFlag.NotInPurchaseRegister)
+                    if (lstCdnItem[0].ReconcilationFlag != Convert.ToByte(ReconcilationFlag.NotInSavedData)
                         && DataSourcePurchaseRegister != null)
                     {
                         List<CreditDebit> lstCdnItem2 = DataSourcePurchaseRegister.CreditDebits.Where(p =>
@@ -583,13 +584,13 @@ namespace EvviTo.Controls.GSTR
                         case (byte)ReconcilationFlag.Matched:
                             rec.ReconcilationStatus = "Matched";
                             break;
-                        case (byte)ReconcilationFlag.Mismatched:
+                        case (byte)ReconcilationFlag.Mismatch:
                             rec.ReconcilationStatus = "Mismatch";
                             break;
-                        case (byte)ReconcilationFlag.NotInPurchaseRegister:
+                        case (byte)ReconcilationFlag.NotInSavedData:
                             rec.ReconcilationStatus = "Not In Saved Data";
                             break;
-                        case (byte)ReconcilationFlag.NotInGST:
+                        case (byte)ReconcilationFlag.NotInGSTAutoFill:
                             rec.ReconcilationStatus = "NotInGST (Copied Saved Data)";
                             break;
                         default:
@@ -631,7 +632,7 @@ namespace EvviTo.Controls.GSTR
 
                     // Unlike the note version, this has no null check before indexing
                     // lstB2Bitems2. An empty purchase-register result throws at [0].
-                    if (lstB2Bitems[0].ReconcilationFlag != Convert.ToByte(ReconcilationFlag.NotInPurchaseRegister)
+                    if (lstB2Bitems[0].ReconcilationFlag != Convert.ToByte(ReconcilationFlag.NotInSavedData)
                         && DataSourcePurchaseRegister != null)
                     {
                         List<B2BInv> lstB2Bitems2 = DataSourcePurchaseRegister.B2BInvs.Where(p =>

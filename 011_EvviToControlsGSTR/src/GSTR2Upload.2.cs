@@ -42,7 +42,7 @@ namespace EvviTo.Controls.GSTR
                             // when its invoice number equals inum exactly (case-sensitive) and the
                             // customer GSTIN equals ctin ignoring case; every matching row is
                             // marked, not just the first.
-                            foreach (var item in DataSource.B2BInvs.Where(deo => deo.InvoiceNumber.Equals(b2bInv.inum) && deo.Customer.CustomerGSTINorUIN.Equals(b2b.ctin, StringComparison.OrdinalIgnoreCase)).ToList())
+                            foreach (var item in DataSource.B2BInvs.Where(deo => deo.InvoiceNum.Equals(b2bInv.inum) && deo.CTIN.Equals(b2b.ctin, StringComparison.OrdinalIgnoreCase)).ToList())
                             {
                                 item.ErrorCode = b2b.error_cd;
                                 item.ErrorMessage = b2b.error_msg;
@@ -108,7 +108,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // Unregistered-supplier invoices are matched on invoice number alone,
                             // ignoring case with current culture rules.
-                            foreach (var i in DataSource.B2burs.Where(xst => xst.SupplierInvoiceNumber.Equals(it.inum, StringComparison.CurrentCultureIgnoreCase)).ToList())
+                            foreach (var i in DataSource.B2burs.Where(xst => xst.InvoiceNum.Equals(it.inum, StringComparison.CurrentCultureIgnoreCase)).ToList())
                             {
                                 i.ErrorCode = item.error_cd;
                                 i.ErrorMessage = item.error_msg;
@@ -153,7 +153,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Imported goods are matched on the bill of entry number alone, ignoring
                         // case.
-                        foreach (var i in DataSource.importGoods.Where(yhn => yhn.CustomsDecLewNo.Equals(item.boeNum, StringComparison.CurrentCultureIgnoreCase)).ToList())
+                        foreach (var i in DataSource.importGoods.Where(yhn => yhn.EntryBillNum.Equals(item.boe_num, StringComparison.CurrentCultureIgnoreCase)).ToList())
                         {
                             i.ErrorCode = item.error_cd;
                             i.ErrorMessage = item.error_msg;
@@ -197,7 +197,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (var item in ReturnStatus.error_report.imps)
                     {
                         // Imported services are matched on invoice number alone, ignoring case.
-                        foreach (var i in DataSource.ImportServices.Where(yuj => yuj.InvNum.Equals(item.inum, StringComparison.CurrentCultureIgnoreCase)).ToList())
+                        foreach (var i in DataSource.ImportServices.Where(yuj => yuj.InvoiceNum.Equals(item.inum, StringComparison.CurrentCultureIgnoreCase)).ToList())
                         {
                             i.ErrorCode = item.error_cd;
                             i.ErrorMessage = item.error_msg;
@@ -241,10 +241,10 @@ namespace EvviTo.Controls.GSTR
                         foreach (var nt in item.nt)
                         {
                             // Three keys must agree: note number and supplier GSTIN ignoring case,
-                            // and TransactionType equal to the note type upper-cased, so a
+                            // and NoteType equal to the note type upper-cased, so a
                             // lower-case ntty like "c" matches a stored "C". A null ntty throws
                             // here.
-                            foreach (var i in DataSource.CreditDebits.Where(rup => rup.InvCdnNum.Equals(nt.inum, StringComparison.CurrentCultureIgnoreCase) && rup.SupplierGSTIN.Equals(item.ctin, StringComparison.CurrentCultureIgnoreCase) && rup.TransactionType == nt.ntty.ToUpper()).ToList())
+                            foreach (var i in DataSource.CreditDebits.Where(rup => rup.NoteNum.Equals(nt.inum, StringComparison.CurrentCultureIgnoreCase) && rup.CTIN.Equals(item.ctin, StringComparison.CurrentCultureIgnoreCase) && rup.NoteType == nt.ntty.ToUpper()).ToList())
                             {
                                 i.ErrorCode = item.error_cd;
                                 i.ErrorMessage = item.error_msg;
@@ -290,7 +290,7 @@ namespace EvviTo.Controls.GSTR
                 // the error branch.
                 if (ReturnStatus?.error_report?.nil_supplies is not null)
                 {
-                    NilSupply nilSupply = ReturnStatus.error_report.nil_supplies;
+                    Gstr2Json.NilSupply nilSupply = ReturnStatus.error_report.nil_supplies;
                     // Only the first nil-supply row carries the error, and only when the report
                     // holds inter or intra details; the tab still turns red when neither is
                     // present.
@@ -323,10 +323,10 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var item in ReturnStatus.error_report.txi)
                     {
-                        // Only the first two characters of PlaceOfSupply are compared with pos, so
+                        // Only the first two characters of POS are compared with pos, so
                         // every row sharing that two-character prefix gets the error. A
-                        // PlaceOfSupply shorter than two characters throws into the outer catch.
-                        foreach (var i in DataSource.AdvTaxPaidForReverseCharge.Where(gdfg => gdfg.PlaceOfSupply.Substring(0, 2) == item.pos).ToList())
+                        // POS shorter than two characters throws into the outer catch.
+                        foreach (var i in DataSource.AdvTaxPaidForReverseCharge.Where(gdfg => gdfg.POS.Substring(0, 2) == item.pos).ToList())
                         {
                             i.ErrorCode = item.error_cd;
                             i.ErrorMessage = item.error_msg;
@@ -368,9 +368,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var item in ReturnStatus.error_report.txpd)
                     {
-                        // Same two-character prefix match on PlaceOfSupply as the advance-tax
+                        // Same two-character prefix match on POS as the advance-tax
                         // section; all rows with that prefix are marked.
-                        foreach (var i in DataSource.AdvanceAdjustedForReverseCharge.Where(aa => aa.PlaceOfSupply.Substring(0, 2) == item.pos).ToList())
+                        foreach (var i in DataSource.AdvanceAdjustedForReverseCharge.Where(aa => aa.POS.Substring(0, 2) == item.pos).ToList())
                         {
                             i.ErrorCode = item.error_cd;
                             i.ErrorMessage = item.error_msg;
@@ -416,7 +416,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // HSN code comparison here is exact and case-sensitive, unlike the
                             // ignore-case comparisons used elsewhere.
-                            foreach (var i in DataSource.HsnSummary.Where(joiy => joiy.HsnItemGroup.HSNCode.Equals(hsnitem.hsn_sc)).ToList())
+                            foreach (var i in DataSource.HsnSummary.Where(joiy => joiy.HsnSac.Equals(hsnitem.hsn_sc)).ToList())
                             {
                                 i.ErrorCode = item.error_cd;
                                 i.ErrorMessage = item.error_msg;
@@ -463,7 +463,7 @@ namespace EvviTo.Controls.GSTR
                             // Matching uses the note's own inum, not the item, so each entry in
                             // itms marks the same rows again; the result equals doing it once, but
                             // an empty itms marks nothing.
-                            foreach (var i in DataSource.CreditDebitsUnregister.Where(rt => rt.InvCdnNum.Equals(item.inum, StringComparison.CurrentCultureIgnoreCase)).ToList())
+                            foreach (var i in DataSource.CreditDebitsUnregister.Where(rt => rt.NoteNum.Equals(item.inum, StringComparison.CurrentCultureIgnoreCase)).ToList())
                             {
                                 i.ErrorCode = item.error_cd;
                                 i.ErrorMessage = item.error_msg;

@@ -154,7 +154,7 @@ namespace EvviTo.Controls.GSTR
             // passes in the current LicenseVersion, so setting FY later does not recompute the
             // flag.
             var gstr2UserControl = (GSTR2Upload)d;
-            gstr2UserControl.LicenseVersion = CheckFYLicenseAvailable(gstr2UserControl.LicenseYear, gstr2UserControl.FY, gstr2UserControl.LicenseVersion);
+            gstr2UserControl.LicenseVersion = Shared.CheckFYLicenseAvailable(gstr2UserControl.LicenseYear, gstr2UserControl.FY, gstr2UserControl.LicenseVersion);
         }
         #endregion
 
@@ -166,15 +166,15 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataCompleted;
         public event EventHandler LoadDataBegin;
         public event EventHandler LoadDataCompleted;
-        public event EventHandler AutoFillCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr2>> AutoFillCompleted;
         public event EventHandler FYChanged;
         public event EventHandler StartingReconciliation;
         public event EventHandler ReconciliationCompleted;
         public event EventHandler AcceptReconciliationCompleted;
         public event EventHandler CheckReturnStatusCompleted;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler DownloadDataCompleted;
-        public event EventHandler FileGstr2DataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnResp> DownloadDataCompleted;
+        public event EventHandler<TxnRespWithRefAck> FileGstr2DataCompleted;
         public event EventHandler SubmitGSTR2Completed;
         public event EventHandler LoadGSTR2AckNo;
         public event EventHandler MonthChanged;

@@ -393,7 +393,7 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch (Exception ex) { Logger.DBError(Ex: ex, ProgressPanel: ProgressPanel); }
+            catch (Exception ex) { Logger.DBError(ex, ProgressPanel); }
             // Reached after both normal completion and a logged exception, so the progress panel
             // is always cleared.
             InProgress = false;

@@ -227,7 +227,7 @@ namespace EvviTo.Controls.GSTR
             docTopPanel.Children.Add(btnReconcileData);
 
             var btnReconcilationView = new ButtonAdv { Label = "Reconciliation View" };
-            btnReconcilationView.Click += btnReconcilationView_Click;
+            btnReconcilationView.Click += (s, e) => LoadData();
             docTopPanel.Children.Add(btnReconcilationView);
 
             btnViewFormsAsPerRule = new System.Windows.Controls.Button { Content = "Help" };
@@ -357,7 +357,7 @@ namespace EvviTo.Controls.GSTR
             // Reconciliation view
             spReconcilation = new System.Windows.Controls.StackPanel { Visibility = System.Windows.Visibility.Collapsed };
             CloseReconcilationView = new System.Windows.Controls.Button { Content = "Close", HorizontalAlignment = System.Windows.HorizontalAlignment.Right };
-            CloseReconcilationView.Click += CloseReconcilationView_Click;
+            CloseReconcilationView.Click += (s, e) => SaveAction();
             spReconcilation.Children.Add(CloseReconcilationView);
 
             // Invoice view

@@ -35,7 +35,7 @@ namespace EvviTo.Controls.GSTR
         /// both calls.
         /// </summary>
         public async Task<TxnRespWithObj<EvviTo.Core.Gstr2>> GetGstr2FullDataAsync(
-    APISession ApiSession, String GSTIN, String ReturnPeriod, String ActionRequired, List<String> lstActionList, Boolean AutoFill)
+    APISession ApiSession, String GSTIN, String ReturnPeriod, String ActionRequired, List<String> lstActionList, Boolean AutoFill = false)
         {
             // Starts as a success with an empty outcome. Any failed schedule sets IsSuccess to
             // false and appends "NAME (outcome), " to TxnOutcome. That text later becomes the list
