@@ -1,12 +1,10 @@
+// Written from its caller (GSTR2Upload's Delete command): a command that runs the given action with
+// the command parameter; it can always run.
 using System;
 using System.Windows.Input;
 
 namespace EvviTo.Controls.GSTR
 {
-    /// <summary>
-    /// Command that runs the given action with the command parameter (GSTR2Upload.Delete hands
-    /// the grid's delete to OnDeleteClicked); it can always run.
-    /// </summary>
     public class BaseCommand : ICommand
     {
         private readonly Action<object> execute;

@@ -19,7 +19,6 @@ namespace EvviTo.Controls.GSTR
     {
         #region Private Variables
 
-
         #endregion
 
 

@@ -1,34 +1,12 @@
-// Stand-in for Syncfusion.UI.Xaml.Grid.SfDataGrid's add-new row placement (AddNewRowPosition:
-// the WPF DataGrid holds its new-item row at the bottom, so any position other than None lets
-// the user add rows there) and the context menu of its records (RecordContextMenu, shown as the
-// grid's context menu, whose commands get a GridRecordContextMenuInfo naming the grid), the
-// selection controller's selected rows (the selected records, read afresh on each access), and
-// GridColumnBase, the column members callers reach through the base type (AllowEditing,
-// MappingName), implemented by GridColumn.
+// Stand-in for Syncfusion.UI.Xaml.Grid: the selection controller's selected rows of SfDataGrid (the
+// selected records, read afresh on each access), the GridRecordContextMenuInfo a record menu's
+// command gets (naming the grid), and AllowEditing reached through a column's base type
+// GridColumnBase (the column's cells are editable when it is not read-only; GridColumn keeps
+// its own AllowEditing in step with IsReadOnly).
 namespace Syncfusion.UI.Xaml.Grid
 {
-    public enum AddNewRowPosition
-    {
-        None,
-        FixedTop,
-        Top,
-        Bottom
-    }
-
     public partial class SfDataGrid
     {
-        public AddNewRowPosition AddNewRowPosition
-        {
-            get { return CanUserAddRows ? AddNewRowPosition.Bottom : AddNewRowPosition.None; }
-            set { CanUserAddRows = value != AddNewRowPosition.None; }
-        }
-
-        public System.Windows.Controls.ContextMenu RecordContextMenu
-        {
-            get { return ContextMenu; }
-            set { ContextMenu = value; }
-        }
-
         public GridSelectionController SelectionController
         {
             get { return new GridSelectionController(this); }
@@ -72,13 +50,12 @@ namespace Syncfusion.UI.Xaml.Grid
         }
     }
 
-    public interface GridColumnBase
+    public abstract partial class GridColumnBase
     {
-        bool AllowEditing { get; set; }
-        string MappingName { get; set; }
-    }
-
-    public abstract partial class GridColumn : GridColumnBase
-    {
+        public bool AllowEditing
+        {
+            get { return !IsReadOnly; }
+            set { IsReadOnly = !value; }
+        }
     }
 }
