@@ -426,6 +426,7 @@ namespace EvviTo.Controls.GSTR
             GSTR2LayoutRoot.Children.Add(InvoiceView);
             GSTR2LayoutRoot.Children.Add(CdnView);
             Content = GSTR2LayoutRoot;
+            AddAnimationResources();
         }
 
         /// <summary>
