@@ -22,7 +22,7 @@ using static EvviTo.Core.Gstr2;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class Gstr2AnnualReconciliation : ApiUCBase, IComponentConnector
+	public partial class Gstr2AnnualReconciliation : ApiUCBase
 	{
 		private async Task ProcessCDNDataAndCount()
 		{

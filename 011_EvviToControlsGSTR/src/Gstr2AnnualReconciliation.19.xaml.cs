@@ -11,7 +11,6 @@ using System.Windows.Media;
 
 using System.Data.Entity;
 using B2BInvoiceKey = System.Tuple<string, string, System.DateTime?, double?, string, string>;
-using CdnNoteKey = System.Tuple<string, string, System.DateTime?, string, string, string, System.DateTime?, string, double?>;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr2;
 using Syncfusion.Data;
@@ -100,12 +99,12 @@ namespace EvviTo.Controls.GSTR
                     // Notes use a nine-field key, including the linked invoice number and date.
                     // Two notes with the same number but different linked invoices count
                     // separately.
-                    int CdnMatchInvoices = CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteNum != null || x.NoteValue != null)).Select(x => new CdnNoteKey(x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
-                    int CdnMismatchInvoice = CDNMismatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteNum != null || x.NoteValue != null)).Select(x => new CdnNoteKey(x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
+                    int CdnMatchInvoices = CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteNum != null || x.NoteValue != null)).Select(x => (x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
+                    int CdnMismatchInvoice = CDNMismatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteNum != null || x.NoteValue != null)).Select(x => (x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
                     // One-sided list, so there is no ViewMode filter, the same as the B2B "not in"
                     // counts.
-                    int CdnNotInGSTAutoFillInvoices = CDNNotInGSTAutoFillData?.Where(x => x.CTIN != null || x.NoteNum != null || x.NoteValue != null).Select(x => new CdnNoteKey(x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
-                    int CdnNotInSavedDataInvoices = CDNNotInSavedData?.Where(x => x.CTIN != null || x.NoteNum != null || x.NoteValue != null).Select(x => new CdnNoteKey(x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
+                    int CdnNotInGSTAutoFillInvoices = CDNNotInGSTAutoFillData?.Where(x => x.CTIN != null || x.NoteNum != null || x.NoteValue != null).Select(x => (x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
+                    int CdnNotInSavedDataInvoices = CDNNotInSavedData?.Where(x => x.CTIN != null || x.NoteNum != null || x.NoteValue != null).Select(x => (x.CTIN, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteType, x.NoteValue)).Distinct().Count() ?? 0;
 
                     int colCount = 0;
                     //First Sheet

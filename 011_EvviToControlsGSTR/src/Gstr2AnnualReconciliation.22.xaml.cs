@@ -7,7 +7,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for Gstr2AnnualReconciliation.xaml
     /// </summary>
-    public partial class Gstr2AnnualReconciliation : EvviTo.Controls.Common.ApiUCBase
+    public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
         #region Private variables
         /// <summary>

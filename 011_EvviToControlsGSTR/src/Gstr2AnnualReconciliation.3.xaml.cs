@@ -40,7 +40,7 @@ using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class Gstr2AnnualReconciliation : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
         private void CurrentCellEndEditB2bMatchInvEvent(object sender, CurrentCellEndEditEventArgs e)
         {

@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for Gstr2AnnualReconciliation.xaml
     /// </summary>
-    public partial class Gstr2AnnualReconciliation : ApiUCBase, IComponentConnector
+    public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
         /// <summary>
         /// Dependency-property wrapper; the value lives in IsWhatsAppEnabledProperty, so bindings
