@@ -35,7 +35,7 @@ namespace EvviTo.Controls.GSTR
                     Convert.ToInt32(txtAmountDifference.Text);
 
                 // This sort fixes which autofill row claims a saved entry first. Once a saved
-                // entry is flagged FullMatch, it fails the PartialMatch filter in both lookups, so
+                // entry is flagged ExactMatch, it fails the PartialMatch filter in both lookups, so
                 // each saved entry is overwritten at most once. Earlier rows in GSTIN, date,
                 // number order win any contest.
                 var CdnraAutoFillItemsList = CdnraPartialMatch.Where(x => x.ViewMode == "Auto Filled Data")
@@ -71,7 +71,7 @@ namespace EvviTo.Controls.GSTR
                             // CGST, SGST. Each of the eight clauses leaves out exactly one field.
                             // Document number is compared trimmed and upper-cased. FirstOrDefault
                             // takes the first qualifying entry in CdnraPartialMatch order.
-                            partialMatchWithMatchingData = CdnraPartialMatch.FirstOrDefault(x => x.ViewMode == "Purchase Register Data" && x.ReconcilationFlag == (byte)CDNRAReconcilationFlag.PartialMatch
+                            partialMatchWithMatchingData = CdnraPartialMatch.FirstOrDefault(x => x.ViewMode == "Purchase Register Data" && x.ReconcilationFlag == (byte)ReconcilationFlag.PartialMatch
                                     && x.DocumentType != "I"
                                     && (x.SupplierGstin.ToUpper() == CdnraAutoFillItem.SupplierGstin.ToUpper() && x.DocumentType == CdnraAutoFillItem.DocumentType)
                                     && (
@@ -155,7 +155,7 @@ namespace EvviTo.Controls.GSTR
                             // null does not equal 0. The rounding mode treats null as 0 instead. A
                             // difference of 0.01 in any two amounts therefore rejects the entry
                             // here.
-                            partialMatchWithMatchingData = CdnraPartialMatch.FirstOrDefault(x => x.ViewMode == "Purchase Register Data" && x.ReconcilationFlag == (byte)CDNRAReconcilationFlag.PartialMatch
+                            partialMatchWithMatchingData = CdnraPartialMatch.FirstOrDefault(x => x.ViewMode == "Purchase Register Data" && x.ReconcilationFlag == (byte)ReconcilationFlag.PartialMatch
                                     && (x.SupplierGstin.ToUpper() == CdnraAutoFillItem.SupplierGstin.ToUpper() && x.DocumentType == CdnraAutoFillItem.DocumentType)
                                     && x.DocumentType != "I"
                                     && (
@@ -257,14 +257,14 @@ namespace EvviTo.Controls.GSTR
                             // This flag change on the autofill row affects only the list in
                             // memory. The stored autofill record is flagged through
                             // DatabaseContextAutoFill below.
-                            CdnraAutoFillItem.ReconcilationFlag = (byte)CDNRAReconcilationFlag.FullMatch;
-                            partialMatchWithMatchingData.ReconcilationFlag = (byte)CDNRAReconcilationFlag.FullMatch;
+                            CdnraAutoFillItem.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
+                            partialMatchWithMatchingData.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
 
                             // The autofill FilingPeriod is stored under a differently named
                             // property on the saved entry.
                             partialMatchWithMatchingData.FilingPeriodInAnx2 = CdnraAutoFillItem.FilingPeriod;
                             // Saving happens per matched item, not once at the end. If a later
-                            // item throws, entries already saved stay overwritten and FullMatch,
+                            // item throws, entries already saved stay overwritten and ExactMatch,
                             // and the catch only logs them.
                             await DatabaseContextSavedData.SaveChangesAsync();
 
@@ -276,7 +276,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     // Each flagged record is saved on its own. A failure partway
                                     // leaves the earlier records of the same note already updated.
-                                    item.ReconcilationFlag = (byte)CDNRAReconcilationFlag.FullMatch;
+                                    item.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                                     await DatabaseContextAutoFill.SaveChangesAsync();
                                 }
                             }

@@ -158,7 +158,7 @@ namespace EvviTo.Controls.GSTR
                     await Task.Delay(20);
                     // The grids are reloaded from storage only once, after all pairs are
                     // processed. Until then the view shows the in-memory edits.
-                    await LoadReconcileData(forceRun: true);
+                    await LoadReconcileData(true);
                     ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
                 }
             }
@@ -262,7 +262,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     ProgressPanel.progressText = "Refreshing Updated Data...";
                     await Task.Delay(20);
-                    await LoadReconcileData(forceRun: true);
+                    await LoadReconcileData(true);
                     ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
                 }
             }

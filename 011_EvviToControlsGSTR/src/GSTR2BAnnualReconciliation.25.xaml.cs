@@ -27,7 +27,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 // ToList takes a snapshot, so flagging records inside the loop does not change
                 // which records this pass visits.
-                var O2bRecordForExactMatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
+                var O2bRecordForExactMatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
                 for (i = 0; i < O2bRecordForExactMatch.Count(); i++)
                 {
                     AnnualPurchaseRegisterInfo o2bB2baRecordForExactMatch = O2bRecordForExactMatch[i];
@@ -35,7 +35,7 @@ namespace EvviTo.Controls.GSTR
                     // trimmed and case-insensitively. Date and every amount must be exactly equal,
                     // with no rounding tolerance. Only register rows of document type "I" are
                     // considered.
-                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched
+                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch
                     && x.SupplierGstin.ToUpper() == o2bB2baRecordForExactMatch.SupplierGstin.ToUpper()
                     && x.DocumentType == o2bB2baRecordForExactMatch.DocumentType
                     && x.DocumentType == "I"
@@ -51,8 +51,8 @@ namespace EvviTo.Controls.GSTR
                     if (POwnRecord != null)
                     {
                         // Both sides take the Matched flag, which every later pass excludes.
-                        o2bB2baRecordForExactMatch.ReconcilationFlag = (byte)ReconcileStatus.Matched;
-                        POwnRecord.ReconcilationFlag = (byte)ReconcileStatus.Matched;
+                        o2bB2baRecordForExactMatch.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
+                        POwnRecord.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                         // Supplier filing details are copied only onto the register row. The B2BA
                         // record only receives the status flag.
                         POwnRecord.FilingPeriodInAnx2 = o2bB2baRecordForExactMatch.FilingPeriod;
@@ -69,7 +69,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (var item in UpdatingOwnRecountForB2baflag)
                             {
-                                item.ReconcilationFlag = (byte)ReconcileStatus.Matched;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                             }
                         }
                     }
@@ -79,14 +79,14 @@ namespace EvviTo.Controls.GSTR
                 */
                 ProgressPanel.progressText = "Processing for B2BA Probable Match...";
                 await Task.Delay(20);
-                var O2bRecordForProbableMatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
+                var O2bRecordForProbableMatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
                 for (i = 0; i < O2bRecordForProbableMatch.Count(); i++)
                 {
                     AnnualPurchaseRegisterInfo o2bB2baRecordForProbableMatch = O2bRecordForProbableMatch[i];
                     // Register rows already flagged Matched or ProbableMatch are excluded. This
                     // stops one register row from being paired with two B2BA records.
-                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched
-                        && x.ReconcilationFlag != (int)ReconcileStatus.ProbableMatch && x.DocumentType == "I" && (x.SupplierGstin.ToUpper() == o2bB2baRecordForProbableMatch.SupplierGstin.ToUpper() ||
+                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch
+                        && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch && x.DocumentType == "I" && (x.SupplierGstin.ToUpper() == o2bB2baRecordForProbableMatch.SupplierGstin.ToUpper() ||
 
                         x.DocumentType == o2bB2baRecordForProbableMatch.DocumentType) && x.DocumentNumber.Trim().ToUpper() == o2bB2baRecordForProbableMatch.DocumentNumber.Trim().ToUpper() && x.DocumentDate == o2bB2baRecordForProbableMatch.DocumentDate && x.TaxableValue == o2bB2baRecordForProbableMatch.TaxableValue && x.TotalTax == o2bB2baRecordForProbableMatch.TotalTax && x.Igst == o2bB2baRecordForProbableMatch.Igst && x.Cess == o2bB2baRecordForProbableMatch.Cess && x.Cgst == o2bB2baRecordForProbableMatch.Cgst && x.Sgst == o2bB2baRecordForProbableMatch.Sgst);
 
@@ -94,8 +94,8 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Both sides take the ProbableMatch flag, which the partial and mismatch
                         // passes exclude.
-                        o2bB2baRecordForProbableMatch.ReconcilationFlag = (byte)ReconcileStatus.ProbableMatch;
-                        POwnRecord.ReconcilationFlag = (byte)ReconcileStatus.ProbableMatch;
+                        o2bB2baRecordForProbableMatch.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
+                        POwnRecord.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
 
                         POwnRecord.FilingPeriodInAnx2 = o2bB2baRecordForProbableMatch.FilingPeriod;
                         POwnRecord.SupplierFilingDate = o2bB2baRecordForProbableMatch.SupplierFilingDate;
@@ -108,7 +108,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (var item in UpdatingOwnRecountForB2baflag)
                             {
-                                item.ReconcilationFlag = (byte)ReconcileStatus.ProbableMatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
                             }
                         }
                     }
@@ -120,7 +120,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 // B2BA records flagged Matched or ProbableMatch in the first two passes are left
                 // out of this pass.
-                var O2bRecordForPartialMatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched && x.ReconcilationFlag != (int)ReconcileStatus.ProbableMatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
+                var O2bRecordForPartialMatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
                 for (i = 0; i < O2bRecordForPartialMatch.Count(); i++)
                 {
                     AnnualPurchaseRegisterInfo o2bB2baRecordForPartialMatch = O2bRecordForPartialMatch[i];
@@ -129,9 +129,9 @@ namespace EvviTo.Controls.GSTR
                     // except for exactly one of them. For example, a row that agrees on everything
                     // except Cess qualifies through the third alternative. A row that differs in
                     // both Cess and Igst does not qualify.
-                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched
-                            && x.ReconcilationFlag != (int)ReconcileStatus.ProbableMatch
-                            && x.ReconcilationFlag != (int)ReconcileStatus.PartialMatch
+                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch
+                            && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch
+                            && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch
                             && x.DocumentType == "I"
                             && x.SupplierGstin.ToUpper() == o2bB2baRecordForPartialMatch.SupplierGstin.ToUpper()
                             && x.DocumentType == o2bB2baRecordForPartialMatch.DocumentType
@@ -153,8 +153,8 @@ namespace EvviTo.Controls.GSTR
                     if (POwnRecord != null)
                     {
                         // Both sides take the PartialMatch flag, so later passes skip them.
-                        o2bB2baRecordForPartialMatch.ReconcilationFlag = (byte)ReconcileStatus.PartialMatch;
-                        POwnRecord.ReconcilationFlag = (byte)ReconcileStatus.PartialMatch;
+                        o2bB2baRecordForPartialMatch.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
+                        POwnRecord.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
 
                         POwnRecord.FilingPeriodInAnx2 = o2bB2baRecordForPartialMatch.FilingPeriod;
                         POwnRecord.SupplierFilingDate = o2bB2baRecordForPartialMatch.SupplierFilingDate;
@@ -167,7 +167,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (var item in UpdatingOwnRecountForB2baflag)
                             {
-                                item.ReconcilationFlag = (byte)ReconcileStatus.PartialMatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
                             }
                         }
                     }
@@ -179,17 +179,17 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Processing for B2BA Mismatch...";
                 await Task.Delay(20);
                 // Only B2BA records still unflagged after the first three passes are tried here.
-                var O2bRecordForMismatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched && x.ReconcilationFlag != (int)ReconcileStatus.PartialMatch && x.ReconcilationFlag != (int)ReconcileStatus.ProbableMatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
+                var O2bRecordForMismatch = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
                 for (i = 0; i < O2bRecordForMismatch.Count(); i++)
                 {
                     AnnualPurchaseRegisterInfo o2bB2baRecordForMismatch = O2bRecordForMismatch[i];
                     // A mismatch needs only GSTIN, document type, document number and date to
                     // agree; the amounts are ignored. The same invoice with different values
                     // therefore lands here rather than in no status at all.
-                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched
-                                && x.ReconcilationFlag != (int)ReconcileStatus.ProbableMatch
-                                && x.ReconcilationFlag != (int)ReconcileStatus.PartialMatch
-                                && x.ReconcilationFlag != (int)ReconcileStatus.Mismatch && x.DocumentType == "I"
+                    var POwnRecord = DataSourcePurchaseReg.FirstOrDefault(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch
+                                && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch
+                                && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch
+                                && x.ReconcilationFlag != (int)ReconcilationFlag.Mismatch && x.DocumentType == "I"
                                 && x.SupplierGstin.ToUpper() == o2bB2baRecordForMismatch.SupplierGstin.ToUpper()
                                 && x.DocumentType == o2bB2baRecordForMismatch.DocumentType
                                 && x.DocumentNumber.Trim().ToUpper() == o2bB2baRecordForMismatch.DocumentNumber.Trim().ToUpper()
@@ -198,8 +198,8 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Both sides take the Mismatch flag, so the not-in-register pass skips
                         // this B2BA record.
-                        o2bB2baRecordForMismatch.ReconcilationFlag = (byte)ReconcileStatus.Mismatch;
-                        POwnRecord.ReconcilationFlag = (byte)ReconcileStatus.Mismatch;
+                        o2bB2baRecordForMismatch.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
+                        POwnRecord.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
 
                         POwnRecord.FilingPeriodInAnx2 = o2bB2baRecordForMismatch.FilingPeriod;
                         POwnRecord.SupplierFilingDate = o2bB2baRecordForMismatch.SupplierFilingDate;
@@ -212,7 +212,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (var item in UpdatingOwnRecountForB2baflag)
                             {
-                                item.ReconcilationFlag = (byte)ReconcileStatus.Mismatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
                             }
                         }
                     }
@@ -225,9 +225,9 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 // Whatever remains unflagged after the four pairing passes has no counterpart in
                 // the purchase register.
-                var ItemB2BARecordNotInPR = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcileStatus.Matched
-                                            && x.ReconcilationFlag != (int)ReconcileStatus.PartialMatch
-                                            && x.ReconcilationFlag != (int)ReconcileStatus.ProbableMatch && x.ReconcilationFlag != (int)ReconcileStatus.Mismatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
+                var ItemB2BARecordNotInPR = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch
+                                            && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch
+                                            && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch && x.ReconcilationFlag != (int)ReconcilationFlag.Mismatch)?.ToList() ?? new System.Collections.Generic.List<AnnualPurchaseRegisterInfo>();
                 if (ItemB2BARecordNotInPR != null)
                 {
                     for (i = 0; i < ItemB2BARecordNotInPR.Count(); i++)
@@ -235,14 +235,14 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterInfo ItemB2baNotInPR = ItemB2BARecordNotInPR[i];
                         // No register row exists for these records, so only the B2BA side and its
                         // stored rows are flagged.
-                        ItemB2baNotInPR.ReconcilationFlag = (byte)ReconcileStatus.NotInPR;
+                        ItemB2baNotInPR.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
 
                         var UpdatingOwnRecountForB2baflag = DatabaseContextAutoFill.dbDocB2ba.Where(x => x.Ctin.ToUpper().Trim() == ItemB2baNotInPR.SupplierGstin.ToUpper().Trim() && x.InvoiceNumber == ItemB2baNotInPR.DocumentNumber && x.InvoiceDate == ItemB2baNotInPR.DocumentDate).ToList();
                         if (UpdatingOwnRecountForB2baflag != null)
                         {
                             foreach (var item in UpdatingOwnRecountForB2baflag)
                             {
-                                item.ReconcilationFlag = (byte)ReconcileStatus.NotInPR;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
                             }
                         }
                     }

@@ -88,8 +88,8 @@ namespace EvviTo.Controls.GSTR
                     // saved and shown afterwards.
                     if (rdCDNAForExactMatch != null)
                     {
-                        rdCdnraForExactMatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.ExactMatch;
-                        rdCDNAForExactMatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.ExactMatch;
+                        rdCdnraForExactMatch.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
+                        rdCDNAForExactMatch.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                         rdCDNAForExactMatch.FilingPeriodInAnx2 = rdCdnraForExactMatch.FilingPeriod;
                         rdCDNAForExactMatch.SupplierFilingDate = rdCdnraForExactMatch.SupplierFilingDate;
                         rdCDNAForExactMatch.SupplierFilingPeriod = rdCdnraForExactMatch.SupplierFilingPeriod;
@@ -101,7 +101,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (DocCdnraData item in Cdnradbdata)
                             {
-                                item.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.ExactMatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                             }
                         }
                     }
@@ -140,8 +140,8 @@ namespace EvviTo.Controls.GSTR
 
                     if (rdCDNAForProbableMatch != null)
                     {
-                        rdCdnraForProbableMatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.ProbableMatch;
-                        rdCDNAForProbableMatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.ProbableMatch;
+                        rdCdnraForProbableMatch.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
+                        rdCDNAForProbableMatch.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
                         rdCDNAForProbableMatch.FilingPeriodInAnx2 = rdCdnraForProbableMatch.FilingPeriod;
                         rdCDNAForProbableMatch.SupplierFilingDate = rdCdnraForProbableMatch.SupplierFilingDate;
                         rdCDNAForProbableMatch.SupplierFilingPeriod = rdCdnraForProbableMatch.SupplierFilingPeriod;
@@ -153,7 +153,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (DocCdnraData item in Cdnradbdata)
                             {
-                                item.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.ProbableMatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
                             }
                         }
                     }
@@ -208,8 +208,8 @@ namespace EvviTo.Controls.GSTR
                     // register row carries the supplier's filing data whatever its grade.
                     if (rdCDNAForPartialMatch != null)
                     {
-                        rdCdnraForPartialMatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.PartialMatch;
-                        rdCDNAForPartialMatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.PartialMatch;
+                        rdCdnraForPartialMatch.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
+                        rdCDNAForPartialMatch.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
                         rdCDNAForPartialMatch.FilingPeriodInAnx2 = rdCdnraForPartialMatch.FilingPeriod;
                         rdCDNAForPartialMatch.SupplierFilingDate = rdCdnraForPartialMatch.SupplierFilingDate;
                         rdCDNAForPartialMatch.SupplierFilingPeriod = rdCdnraForPartialMatch.SupplierFilingPeriod;
@@ -221,7 +221,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (DocCdnraData item in Cdnradbdata)
                             {
-                                item.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.PartialMatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
                             }
                         }
                     }
@@ -257,8 +257,8 @@ namespace EvviTo.Controls.GSTR
                     // shows the supplier's period even though the amounts disagree.
                     if (row2 != null)
                     {
-                        rdCdnraForMismatch.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.MisMatch;
-                        row2.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.MisMatch;
+                        rdCdnraForMismatch.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
+                        row2.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
                         row2.FilingPeriodInAnx2 = rdCdnraForMismatch.FilingPeriod;
                         row2.SupplierFilingDate = rdCdnraForMismatch.SupplierFilingDate;
                         row2.SupplierFilingPeriod = rdCdnraForMismatch.SupplierFilingPeriod;
@@ -270,7 +270,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (DocCdnraData item in Cdnradbdata)
                             {
-                                item.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.MisMatch;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
                             }
                         }
                     }
@@ -303,14 +303,14 @@ namespace EvviTo.Controls.GSTR
                     {
                         AnnualPurchaseRegisterInfo ItemCdnraNotInPR = ItemNotInPr[i];
 
-                        ItemCdnraNotInPR.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.NotinPurchaseRegister;
+                        ItemCdnraNotInPR.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
                         // Updating in Save CDNR A Table
                         List<DocCdnraData> Cdnradbdata = DatabaseContextAutoFill.dbDocCdnra.Where(x => x.Ctin.ToUpper().Trim() == ItemCdnraNotInPR.SupplierGstin.ToUpper().Trim() && x.NoteNumber == ItemCdnraNotInPR.DocumentNumber && x.NoteDate == ItemCdnraNotInPR.DocumentDate).ToList();
                         if (Cdnradbdata != null)
                         {
                             foreach (DocCdnraData item in Cdnradbdata)
                             {
-                                item.ReconcilationFlag = (byte)EnumBasedOnGstr2BReconcilation.NotinPurchaseRegister;
+                                item.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
                             }
                         }
                     }

@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
         /// flags are zeroed both on the rows built here and on the database entities they came
         /// from.
         /// </summary>
-        private async Task AutoFillReconsiliationData()
+        private async Task LoadReconcileData(bool IsExistingData, bool ResetReconciliationFlag = false)
         {
             // Grids are detached from their old sources first so that stale rows from a previous
             // run are not shown while the new data is built.

@@ -65,9 +65,9 @@ namespace EvviTo.Controls.GSTR
                 // synchronously for that ordering to hold.
                 btnSaveData_Click(sender, e);
 
-                // Loads the source data for the reconciliation steps. It is called in non-public,
-                // non-export mode.
-                await this.LoadReconcileData(publicMethod: false, isExporting: false);
+                // Loads the source data for the reconciliation steps. The existing match results are
+                // not loaded (IsExistingData false); the reconciliation below builds them.
+                await this.LoadReconcileData(false);
 
                 this.InProgress = true;
                 this.ProgressPanel.inProgress = true;
