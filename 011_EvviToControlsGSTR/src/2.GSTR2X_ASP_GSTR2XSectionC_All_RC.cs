@@ -367,7 +367,7 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch (Exception exp) { EvviTo.Core.Logger.DBError(exp, ProgressPanel); }
+            catch (Exception exp) { Logger.DBError(exp, ProgressPanel); }
 
             ProgressPanel.inProgress = false;
         }

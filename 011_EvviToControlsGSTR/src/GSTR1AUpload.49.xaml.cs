@@ -15,7 +15,6 @@ using Application = System.Windows.Forms.Application;
 using Clipboard = System.Windows.Clipboard;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using ComboBox = System.Windows.Controls.ComboBox;
-using ApiUCBase = EvviTo.Controls.Common.UserControls.ApiUCBase;
 using System.Windows.Automation;
 
 

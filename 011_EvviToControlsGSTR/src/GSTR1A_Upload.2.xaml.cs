@@ -34,7 +34,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Data.Entity;
 using System.Security.Policy;
-using static EvviTo.Core.Gstr1.Gstr1ExcelTables;
 using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR

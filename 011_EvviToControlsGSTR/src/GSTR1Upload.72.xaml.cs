@@ -14,18 +14,7 @@ using Syncfusion.XlsIO;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
 using static EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr1.B2B;
-using EvviTo.Core.Gstr1.B2BA;
-using EvviTo.Core.Gstr1.B2CS;
-using EvviTo.Core.Gstr1.CDNR;
-using EvviTo.Core.Gstr1.CDNRA;
-using EvviTo.Core.Gstr1.EXP;
-using EvviTo.Core.Gstr1.EXPA;
-using EvviTo.Core.Gstr1.HSNSUM;
-using EvviTo.Core.Gstr1.B2CL;
-using EvviTo.Core.Gstr1.B2CLA;
 using System.Windows.Markup;
-using EvviTo.Core.Gstr1.API;
 using EvviTo.Controls.GSTR;
 using Newtonsoft.Json;
 

@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using EvviTo.Controls.Common;
 using System.Windows.Controls;
 using System.Data.OleDb;
-using SuppliesToUR = EvviTo.Core.Gstr1.SuppliesToUR;
 using System.Data.Entity;
 using System.Data.Common;
 using static EvviTo.Core.Gstr1;

@@ -9,7 +9,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr2.Offline;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;

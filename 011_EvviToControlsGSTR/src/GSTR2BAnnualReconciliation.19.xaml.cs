@@ -17,9 +17,6 @@ using Syncfusion.XlsIO;
 using System.Windows.Threading;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using GenerateUDIN;
-using static EvviTo.Core.Gstr2B.FiscalYears;
-using static EvviTo.Core.Gstr2B.FyBlockData;
-using static EvviTo.Core.Gstr2B.ReconciledReport;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -13,7 +13,6 @@ using Syncfusion.UI.Xaml.Grid.Converter;
 using Syncfusion.XlsIO;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Logger = EvviTo.Core.Logger;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.Gstr2B;
 using Syncfusion.UI.Xaml.Grid;
-using static EvviTo.Core.AnnualPurchaseRegisterModel.AnnualPurchaseRegisterUploadModel;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -8,7 +8,6 @@ using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.Gstr2B;
-using EvviTo.Core.Gstr2B.B2B;
 using GSTR2BModel = EvviTo.Core.Gstr2B;
 
 namespace EvviTo.Controls.GSTR

@@ -14,11 +14,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using EvviTo.Core;
-using static EvviTo.Core.GSTR4A.Gstr4a_Enums;
 using static EvviTo.Core.GSTR4A;
-using static EvviTo.Core.GSTR3B.Gstr3BModel;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
-using static EvviTo.Core.GSTR4A.GSTR4A_InvoiceWiseData;
 #endregion
 
 namespace EvviTo.Controls.GSTR

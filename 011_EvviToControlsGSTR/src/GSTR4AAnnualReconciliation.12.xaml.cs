@@ -9,8 +9,6 @@ using Microsoft.Win32;
 using EvviTo.Core;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
-using EvviTo.Core.GSTR3B.GSTR3B;
-using EvviTo.Core.GSTR3B.GSTR3BTable;
 using System.Data.Entity.Core.EntityClient;
 using System.Data.SqlClient;
 using System.Data;

@@ -9,10 +9,6 @@ using Syncfusion.XlsIO;
 using EvviTo.Core;
 using System.Windows.Threading;
 using System.Threading.Tasks;
-using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo;
-using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo.GSTR2ReconcileJSON;
-using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo.Gstr2ReconTransaction;
-using static EvviTo.Core.SharedModel.GSTR2ReconcileCommonInfo.Gstr2ReconTransPreferences;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
 using static EvviTo.Core.SharedModel;
 

@@ -8,12 +8,8 @@ using System.Windows.Shapes;
 using Syncfusion.Data;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel.IntegrationModels.Gstr1;
 using static EvviTo.Core.Gstr9;
 using static EvviTo.Core.SharedModel;
-using EvviTo.Core.SharedModel.JsonModels.Gstr9;
-using EvviTo.Core.SharedModel.SaveModels.Gstr9;
-using EvviTo.Core.SharedModel.IntegrationModels.Gstr7;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
@@ -24,12 +20,6 @@ using Screen = System.Windows.Forms.Screen;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
-using EvviTo.Core.SharedModel.IntegrationModels.Gstr2AModels;
-using EvviTo.Core.SharedModel.SaveModels.Gstr8;
-using EvviTo.Core.SharedModel.SaveModels.Gstr10;
-using EvviTo.Core.SharedModel.SaveModels.Gstr2Reconcilation;
-using EvviTo.Core.SharedModel.SaveModels.Gstr6A;
-using EvviTo.Core.SharedModel.SaveModels.Gstr7;
 namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9NewUpload : ApiUCBase

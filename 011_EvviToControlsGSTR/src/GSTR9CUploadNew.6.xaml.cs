@@ -10,18 +10,12 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using static EvviTo.Core.Gstr9C.Table4OutwardAndInwardSuppliesOfGoodsOrServicesOrBoth;
 using static EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover;
-using static EvviTo.Core.Gstr9C.Table6UnReconciledTurnoverInGSTR9;
 using static EvviTo.Core.Gstr9C.Table7ReconciliationOfTaxableTurnover;
-using static EvviTo.Core.Gstr9C.Table8ReconciliationOfTaxPaid;
 using static EvviTo.Core.Gstr9C.Table9ReconciliationOfRateWiseLiabilityAndAmtPayable;
-using static EvviTo.Core.Gstr9C.Table10UnReconciledLiabilityAndTaxPaidInGSTR9;
 using static EvviTo.Core.Gstr9C.Table11AdditionalAmtPayableButNotPaid;
 using static EvviTo.Core.Gstr9C.Table12ReconciliationOfNetItc;
-using static EvviTo.Core.Gstr9C.Table13UnReconciledITCPendingDueToitemsNotAccountedInBook;
 using static EvviTo.Core.Gstr9C.Table14ReconciliationOfItcDeclInGstr9WithItcAvail;
-using static EvviTo.Core.Gstr9C.Table15ReconciliationOfUnReconciledItcInGstr9;
 using static EvviTo.Core.Gstr9C.Table16TaxPayableOnUnReconciledDifferenceInItc;
 using static EvviTo.JsonModels.GSTR9CJson;
 

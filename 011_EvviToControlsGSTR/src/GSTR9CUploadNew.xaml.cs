@@ -31,7 +31,6 @@ using System.Windows.Threading;
 using Syncfusion.Data.Extensions;
 using System.Timers;
 using EvviTo.API;
-using static EvviTo.Core.SharedModel.EWayApiError;
 
 namespace EvviTo.Controls.GSTR
 {

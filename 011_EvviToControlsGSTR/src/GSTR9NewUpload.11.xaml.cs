@@ -9,8 +9,6 @@ using static EvviTo.Core.Gstr9;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Gstr9.DbsAndConversion;
-using EvviTo.Core.Gstr9.Table11DetailsOfTaxAndOtherAmountPaidWrtSupplies;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr2;
-using EvviTo.Core.Gstr2.Extensions;
 namespace EvviTo.Controls.GSTR
 {
     public partial class Gstr2AnnualReconciliation : ApiUCBase
