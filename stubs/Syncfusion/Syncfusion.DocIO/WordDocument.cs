@@ -17,7 +17,9 @@ namespace Syncfusion.DocIO
         Automatic,
         Doc,
         Docx,
-        Word
+        Word,
+        /// <summary>A .docx document.</summary>
+        Word2013 = Docx
     }
 }
 

@@ -24,7 +24,9 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
     public enum ExportMode
     {
         Value,
-        Text
+        Text,
+        /// <summary>As Value.</summary>
+        Default = Value
     }
 
     public delegate void GridExcelExportingEventHandler(object sender, GridExcelExportingEventArgs e);
