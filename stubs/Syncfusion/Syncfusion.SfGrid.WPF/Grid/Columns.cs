@@ -18,7 +18,7 @@ namespace Syncfusion.UI.Xaml.Grid
     }
 
     /// <summary>The base of the grid's columns: each shows one property of the row item.</summary>
-    public abstract class GridColumnBase : DataGridBoundColumn
+    public abstract partial class GridColumnBase : DataGridBoundColumn
     {
         public abstract string MappingName { get; set; }
     }
