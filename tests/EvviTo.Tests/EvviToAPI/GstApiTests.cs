@@ -12,6 +12,11 @@ namespace EvviTo.Tests.EvviToAPI
     /// <summary>
     /// The GST API client (010) against the portal stand-in (stubs/GstApiServer) on 127.0.0.1.
     /// </summary>
+    // The API client's settings (TPCrypto.GstnPublicKeyXml, APITools) are static: the API test classes run one at a time.
+    [CollectionDefinition("GstApi", DisableParallelization = true)]
+    public class GstApiCollection { }
+
+    [Collection("GstApi")]
     public class GstApiTests : IDisposable
     {
         private const string Gstin = "27AAAPL1234C1ZV";
