@@ -450,9 +450,9 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadDataCompleted;
         public event EventHandler FYChanged;
         public event EventHandler ViewModeChanged;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithObj<EvviTo.Core.GSTR6A>> DownloadDataCompleted;
         public event EventHandler MonthChanged;
-        public event EventHandler AutoFillCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithObj<EvviTo.Core.GSTR6A>> AutoFillCompleted;
         public event EventHandler SendWhatsApp;
 
         #region Events

@@ -1,5 +1,4 @@
 using Syncfusion.DocIO.DLS;
-using Syncfusion.DocIO.Settings;
 using Syncfusion.DocToPDFConverter;
 using System.Linq;
 using System.Windows.Input;
