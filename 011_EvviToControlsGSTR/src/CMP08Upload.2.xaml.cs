@@ -1,5 +1,3 @@
-extern alias PDFLib;
-extern alias DocIOLib;
 using Microsoft.Win32;
 using Syncfusion.UI.Xaml.Grid;
 using System;

@@ -8,7 +8,7 @@ using EvviTo.Core;
 namespace EvviTo.Controls.GSTR
 {
 
-    public partial class GSTR3BUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     {
 
         /// <summary>

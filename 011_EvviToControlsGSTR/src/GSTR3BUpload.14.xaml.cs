@@ -18,14 +18,13 @@ using System.Data.Entity.Infrastructure;
 using GenerateUDIN;
 using Syncfusion.Windows.Shared; 
 using System.Windows.Markup; 
-using static EvviTo.Controls.GSTR.GSTR1Upload;
 
 namespace EvviTo.Controls.GSTR
 { 
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml
     /// </summary>
-    public partial class GSTR3BUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     { 
         /// <summary>
         /// Auto-fills the offset panel for the two liability rows: reverse-charge tax paid in cash

@@ -6,7 +6,6 @@ using EvviTo.API;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.GSTR3B;
 using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
-using EvviTo.Core.GSTR3B.PayLiability;
 
 namespace EvviTo.Controls.GSTR
 {

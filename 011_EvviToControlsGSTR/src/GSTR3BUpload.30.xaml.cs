@@ -11,7 +11,6 @@ namespace EvviTo.Controls.GSTR
     using Newtonsoft.Json;
 	
 
-    using EvviTo.Core.GSTR3B.GSTR3BUploadJson;
     using static EvviTo.Core.GSTR3B;
     using static EvviTo.Core.GSTR3B.Gstr3BAutoPopulationDtls;
 

@@ -6,7 +6,7 @@ using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR3BUpload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     {
         private sealed partial class AutoPopulationFilters
         {

@@ -11,7 +11,6 @@ using EvviTo.JsonModels;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 using Syncfusion.XlsIO;
-using required = System.ComponentModel.DataAnnotations.RequiredAttribute;
 using Newtonsoft.Json.Linq;
 using System.Data;
 

@@ -11,7 +11,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR3BUpload.xaml
     /// </summary>
-    public partial class GSTR3BUpload : ApiUCBase, IComponentConnector
+    public partial class GSTR3BUpload : ApiUCBase
     {
 		private void AutoSetOffWithNewITCRuleSgstFirst()
 		{

@@ -28,7 +28,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR6Upload.xaml
     /// </summary>
-    public partial class GSTR6Upload : EvviTo.Controls.Common.ApiUCBase
+    public partial class GSTR6Upload : ApiUCBase
     {
         private async Task ValidateData(bool ValidationFromUploadDropdown = false)
         {
