@@ -72,12 +72,12 @@ namespace EvviTo.Controls.GSTR
                     txtRange5.CharacterFormat.FontSize = 9f;
                     // The amount columns are right-aligned; the text columns keep the template
                     // alignment.
-                    txtRange5.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange5.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                     txtRange5.CharacterFormat.Bold = true;
                     IWTextRange txtRange6 = ((WTextBody)table5[rowID, 6]).AddParagraph().AppendText(string.IsNullOrEmpty(data.VATPaid.ToString()) ? "" : data.VATPaid.ToString());
                     txtRange6.CharacterFormat.FontName = "Times New Roman";
                     txtRange6.CharacterFormat.FontSize = 9f;
-                    txtRange6.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange6.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                     txtRange6.CharacterFormat.Bold = true;
 
                     i++; rowID++;
@@ -163,13 +163,13 @@ namespace EvviTo.Controls.GSTR
                     IWTextRange txtRange8 = ((WTextBody)table5[rowID, 8]).AddParagraph().AppendText(string.IsNullOrEmpty(data.Quantity.ToString()) ? "" : data.Quantity.ToString());
                     txtRange8.CharacterFormat.FontName = "Times New Roman";
                     txtRange8.CharacterFormat.FontSize = 9f;
-                    txtRange8.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange8.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                     txtRange8.CharacterFormat.Bold = true;
                     IWTextRange txtRange9 = ((WTextBody)table5[rowID, 9]).AddParagraph().AppendText(string.IsNullOrEmpty(data.Value.ToString()) ? "" : data.Value.ToString());
 
                     txtRange9.CharacterFormat.FontName = "Times New Roman";
                     txtRange9.CharacterFormat.FontSize = 9f;
-                    txtRange9.OwnerParagraph.ParagraphFormat.HorizontalAlignment = HorizontalAlignment.Right;
+                    txtRange9.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                     txtRange9.CharacterFormat.Bold = true;
 
 

@@ -17,7 +17,8 @@ namespace Syncfusion.DocIO
         Automatic,
         Doc,
         Docx,
-        Word
+        Word,
+        Word2013
     }
 }
 

@@ -46,7 +46,7 @@ namespace Syncfusion.UI.Xaml.Grid
     {
     }
 
-    public partial class SfDataGrid : DataGrid
+    public partial class SfDataGrid : SfGridBase
     {
         public static readonly DependencyProperty AllowFilteringProperty =
             DependencyProperty.Register("AllowFiltering", typeof(bool), typeof(SfDataGrid), new PropertyMetadata(false));

@@ -20,11 +20,12 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
         RecordCell
     }
 
-    /// <summary>Value writes each cell's value as it is (numbers as numbers); Text writes its text.</summary>
+    /// <summary>Value (and Default) writes each cell's value as it is (numbers as numbers); Text writes its text.</summary>
     public enum ExportMode
     {
         Value,
-        Text
+        Text,
+        Default
     }
 
     public delegate void GridExcelExportingEventHandler(object sender, GridExcelExportingEventArgs e);
