@@ -417,15 +417,15 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
 
-        public event EventHandler DownloadDataCompleted;
-        public event EventHandler GetActionRequiredDataCompleted;
-        public event EventHandler GetITCCashBalanceCompleted;
+        public event EventHandler<TxnResp> DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<EvviTo.Core.GSTR7>> GetActionRequiredDataCompleted;
+        public event EventHandler<TxnRespWithObj<EvviTo.Core.GSTR7.ITCCashBalanceDetails>> GetITCCashBalanceCompleted;
 
         public event EventHandler OpenGSTR7Return;
         public event EventHandler UploadGstr7OnPortal;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler SubmitGSTR7Completed;
-        public event EventHandler FileGstr7DataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR7Completed;
+        public event EventHandler<TxnRespWithRefAck> FileGstr7DataCompleted;
         public event EventHandler LoadReturnAckNo;
         public event EventHandler MonthChanged;
         public event EventHandler ViewModeChanged;
