@@ -307,6 +307,33 @@ namespace EvviTo.Controls.GSTR
             }
             InProgress = false;
         }
+
+        /// <summary>
+        /// Requests the cash balance for the filing period and maps it into a new balance record
+        /// tagged with this form's Cmp08Id; on failure RespObj stays null and the API's outcome
+        /// text is passed through.
+        /// </summary>
+        public async Task<TxnRespWithObj<CMP08.ItcCashBalanceDetails>> GetItcCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
+        {
+            TxnRespWithObj<CMP08.ItcCashBalanceDetails> ITCCashBalanceData = new TxnRespWithObj<CMP08.ItcCashBalanceDetails> { IsSuccess = true, TxnOutcome = "" };
+            CMP08.ItcCashBalanceDetails dataITCCashBalance = new CMP08.ItcCashBalanceDetails();
+            dataITCCashBalance.Cmp08Id = CMP08ID;
+
+            ProgressPanel.progressText = "Requesting Cash Balance Details Data...";
+            var txnResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
+            if (txnResp.IsSuccess)
+            {
+                CMP08Tool.ExtractCashItcBalanceDetail(txnResp.RespObj, dataITCCashBalance);
+                ITCCashBalanceData.TxnOutcome = "Get / Download Cash Balance Details Data.";
+                ITCCashBalanceData.RespObj = dataITCCashBalance;
+            }
+            else
+            {
+                ITCCashBalanceData.IsSuccess = false;
+                ITCCashBalanceData.TxnOutcome = txnResp.TxnOutcome;
+            }
+            return ITCCashBalanceData;
+        }
         #endregion GetITCBalance
         
         #region Submit CMP08

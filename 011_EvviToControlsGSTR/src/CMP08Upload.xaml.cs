@@ -145,12 +145,12 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler ViewModeChanged;
 
         public event EventHandler MonthChanged;        
-        public event EventHandler DownloadDataCompleted;
-        public event EventHandler GetITCCashBalanceCompleted;
+        public event EventHandler<TxnRespWithObj<CMP08>> DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<CMP08.ItcCashBalanceDetails>> GetITCCashBalanceCompleted;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler FileCMP08Completed;
-        public event EventHandler SubmitCMP08Completed;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithRefAck> FileCMP08Completed;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitCMP08Completed;
         public event EventHandler ChallanThroughChrome;
         #endregion Routed Events
 
