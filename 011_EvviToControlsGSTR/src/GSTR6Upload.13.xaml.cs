@@ -114,7 +114,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage = item.ErrorMessage + error;
                             AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, error, "", "");
                         }
-                        else if (!Shared.checkPattern(item.OriginalInvoiceNum, @"^[a-zA-Z0-9-/]+$") || item.OriginalInvoiceNum.Length > 16)
+                        else if (!Controls.Shared.checkPattern(item.OriginalInvoiceNum, @"^[a-zA-Z0-9-/]+$") || item.OriginalInvoiceNum.Length > 16)
                         {
                             valid = false;
                             item.ctlUploadFlag = "V";
@@ -219,7 +219,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage = item.ErrorMessage + error;
                             AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, error, "", "");
                         }
-                        else if (!Shared.checkPattern(item.InvoiceNum, @"^[a-zA-Z0-9-/]+$") || item.InvoiceNum.Length > 16)
+                        else if (!Controls.Shared.checkPattern(item.InvoiceNum, @"^[a-zA-Z0-9-/]+$") || item.InvoiceNum.Length > 16)
                         {
                             valid = false;
                             item.ctlUploadFlag = "V";

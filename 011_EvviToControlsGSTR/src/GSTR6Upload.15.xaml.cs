@@ -385,6 +385,33 @@ namespace EvviTo.Controls.GSTR {
         }
 
         /// <summary>
+        /// Requests the cash balance for the filing period and maps it into a new balance record
+        /// tagged with the loaded return's Gstr6Id; on failure RespObj stays null and the API's
+        /// outcome text is passed through.
+        /// </summary>
+        public async Task<TxnRespWithObj<Gstr6.CashBalanceDetails>> GetCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
+        {
+            TxnRespWithObj<Gstr6.CashBalanceDetails> CashBalanceData = new TxnRespWithObj<Gstr6.CashBalanceDetails> { IsSuccess = true, TxnOutcome = "" };
+            Gstr6.CashBalanceDetails dataCashBalance = new Gstr6.CashBalanceDetails();
+            dataCashBalance.Gstr6Id = DataSource.Gstr6Id;
+
+            ProgressPanel.progressText = "Requesting Cash Balance Details Data...";
+            var txnResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
+            if (txnResp.IsSuccess)
+            {
+                GSTR6Tools.ExtractCashItcBalanceDetail(txnResp.RespObj, dataCashBalance);
+                CashBalanceData.TxnOutcome = "Get / Download Cash Balance Details Data.";
+                CashBalanceData.RespObj = dataCashBalance;
+            }
+            else
+            {
+                CashBalanceData.IsSuccess = false;
+                CashBalanceData.TxnOutcome = txnResp.TxnOutcome;
+            }
+            return CashBalanceData;
+        }
+
+        /// <summary>
         /// Sets the cash balance off against late fees separately for CGST and SGST. Nothing
         /// changes for a head whose cash balance is zero, or when no balance row exists.
         /// </summary>

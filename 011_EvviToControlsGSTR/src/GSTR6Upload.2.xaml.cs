@@ -34,13 +34,13 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler SaveReturnStatusDataCompleted;
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
-        public event EventHandler AutoFillCompleted;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr6>> AutoFillCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnResp> DownloadDataCompleted;
         public event EventHandler OpenGSTR6Return;
-        public event EventHandler GetITCCashBalanceCompleted;
-        public event EventHandler SubmitGSTR6Completed;
-        public event EventHandler FileGstr6DataCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr6.CashBalanceDetails>> GetITCCashBalanceCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR6Completed;
+        public event EventHandler<TxnRespWithRefAck> FileGstr6DataCompleted;
         public event EventHandler LoadReturnAckNo;
 
         #endregion

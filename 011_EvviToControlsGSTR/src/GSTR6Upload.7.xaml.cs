@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
+using static EvviTo.Core.Gstr6;
 
 namespace EvviTo.Controls.GSTR
 {
