@@ -50,10 +50,10 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler SaveReturnStatusDataCompleted;
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler DownloadDataCompleted;
-        public event EventHandler SubmitITC04Completed;
-        public event EventHandler FileItc04DataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnResp> DownloadDataCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitITC04Completed;
+        public event EventHandler<TxnRespWithRefAck> FileItc04DataCompleted;
         public bool DownloadDataPresent { get; set; }
         /// <summary>
         /// Ticks every 1000 ms; paired with SecondsElapsed, which starts at 300.
