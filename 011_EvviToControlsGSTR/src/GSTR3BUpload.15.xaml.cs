@@ -109,5 +109,32 @@ namespace EvviTo.Controls.GSTR
             // Outside the try so the busy flag is cleared after both success and a logged failure.
             InProgress = false;
         }
+
+        /// <summary>
+        /// Requests the cash and ITC balance for the filing period and maps it into a new balance
+        /// record tagged with the loaded return's Gstr3BId; on failure RespObj stays null and the
+        /// API's outcome text is passed through.
+        /// </summary>
+        public async System.Threading.Tasks.Task<TxnRespWithObj<ITCCashBalanceDetails>> GetItcCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
+        {
+            TxnRespWithObj<ITCCashBalanceDetails> ITCCashBalanceData = new TxnRespWithObj<ITCCashBalanceDetails> { IsSuccess = true, TxnOutcome = "" };
+            ITCCashBalanceDetails dataITCCashBalance = new ITCCashBalanceDetails();
+            dataITCCashBalance.Gstr3BId = DataSource.Gstr3BId;
+
+            ProgressPanel.progressText = "Requesting Cash and ITC Balance Details Data...";
+            var txnResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
+            if (txnResp.IsSuccess)
+            {
+                GSTR3BTools.ExtractCashItcBalanceDetail(txnResp.RespObj, dataITCCashBalance);
+                ITCCashBalanceData.TxnOutcome = "Get / Download Cash and ITC Balance Details Data.";
+                ITCCashBalanceData.RespObj = dataITCCashBalance;
+            }
+            else
+            {
+                ITCCashBalanceData.IsSuccess = false;
+                ITCCashBalanceData.TxnOutcome = txnResp.TxnOutcome;
+            }
+            return ITCCashBalanceData;
+        }
     }
 }

@@ -348,7 +348,7 @@ namespace EvviTo.Controls.GSTR
                     // it. If the save throws, SaveDataCompleted is not raised and the exception
                     // goes to the catch block.
                     SaveDataBegin?.Invoke(this, null);
-                    await base.SaveGSTR3BData();
+                    await SaveGSTR3BData();
                     SaveDataCompleted?.Invoke(this, null);
                     MessageBox.Show("Imported Successfully");
                 }
@@ -686,7 +686,7 @@ namespace EvviTo.Controls.GSTR
                     // The screen data is saved before generation so that the file is built from
                     // the persisted state. _DataSource is then pointed at the current DataSource
                     // for GenerateGstr3BJson to read.
-                    await base.SaveGSTR3BData();
+                    await SaveGSTR3BData();
                     SaveDataCompleted?.Invoke(sender, e);
                     base.ProgressPanel.apiLastAction = "";
                     this.InProgress = true;

@@ -41,15 +41,15 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
         public event EventHandler MonthChanged;
-        public event EventHandler DownloadDataCompleted;
-        public event EventHandler GetITCCashBalanceCompleted;
+        public event EventHandler<TxnRespWithObj<GSTR3B>> DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<GSTR3B.ITCCashBalanceDetails>> GetITCCashBalanceCompleted;
         public event EventHandler PayTaxOnGSTPortal;
         public event EventHandler PayChallanOnGSTPortal;
         public event EventHandler SendWhatsApp;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler FileGstr3BCompleted;
-        public event EventHandler SubmitGSTR3BCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithRefAck> FileGstr3BCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR3BCompleted;
         #endregion Events
 
         #region Dependency Properties
