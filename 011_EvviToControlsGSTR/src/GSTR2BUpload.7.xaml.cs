@@ -9,6 +9,7 @@ using EvviTo.Core;
 using EvviTo.JsonModels;
 using Newtonsoft.Json;
 using static EvviTo.Core.Gstr2B;
+using static EvviTo.JsonModels.GSTR2BJson.Data.DocDataJson;
 using System.Windows.Markup;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.ScrollAxis;

@@ -18,7 +18,8 @@ namespace Syncfusion.DocIO
         Doc,
         Docx,
         Word,
-        Word2013
+        /// <summary>A .docx document.</summary>
+        Word2013 = Docx
     }
 }
 

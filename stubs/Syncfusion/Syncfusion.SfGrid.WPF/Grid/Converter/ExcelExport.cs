@@ -20,12 +20,13 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
         RecordCell
     }
 
-    /// <summary>Value (and Default) writes each cell's value as it is (numbers as numbers); Text writes its text.</summary>
+    /// <summary>Value writes each cell's value as it is (numbers as numbers); Text writes its text.</summary>
     public enum ExportMode
     {
         Value,
         Text,
-        Default
+        /// <summary>As Value.</summary>
+        Default = Value
     }
 
     public delegate void GridExcelExportingEventHandler(object sender, GridExcelExportingEventArgs e);
