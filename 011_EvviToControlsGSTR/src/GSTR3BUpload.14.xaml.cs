@@ -18,7 +18,6 @@ using System.Data.Entity.Infrastructure;
 using GenerateUDIN;
 using Syncfusion.Windows.Shared; 
 using System.Windows.Markup; 
-using static EvviTo.Controls.GSTR.GSTR1Upload;
 
 namespace EvviTo.Controls.GSTR
 { 
