@@ -27,13 +27,13 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
         public event EventHandler ViewModeChanged;
-        public event EventHandler DownloadDataCompleted;
-        public event EventHandler GetITCCashBalanceCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr9A>> DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr9A.ItcCashBalanceDetails>> GetITCCashBalanceCompleted;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler FileGstr9ACompleted;
-        public event EventHandler SubmitGSTR9ACompleted;
-        public event EventHandler AutoFillCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithRefAck> FileGstr9ACompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR9ACompleted;
+        public event EventHandler<TxnRespWithObj<Gstr9A>> AutoFillCompleted;
         #endregion
         #region "Properties"
         public string ReturnAckNo { get { return (string)GetValue(ReturnAckNoProperty); } set { SetValue(ReturnAckNoProperty, value); } }

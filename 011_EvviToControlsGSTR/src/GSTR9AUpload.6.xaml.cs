@@ -36,7 +36,7 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 InProgress = true;
 
-                var cashBal = await GetItcCashBalanceDataAsync(GstSession, FilingPeriod);
+                var cashBal = await calculateCashItcBalance(GstSession);
 
                 ProgressPanel.apiLastAction = cashBal.TxnOutcome;
                 if (cashBal.IsSuccess)

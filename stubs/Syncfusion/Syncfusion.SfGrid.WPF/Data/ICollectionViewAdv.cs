@@ -10,7 +10,7 @@ using System.Windows.Data;
 
 namespace Syncfusion.Data
 {
-    public interface ICollectionViewAdv : ICollectionView
+    public partial interface ICollectionViewAdv : ICollectionView
     {
         /// <summary>Reads and writes the view's records' properties by name.</summary>
         IPropertyAccessProvider GetPropertyAccessProvider();
@@ -28,7 +28,7 @@ namespace Syncfusion.Data
     }
 
     /// <summary>An ICollectionViewAdv over a WPF collection view.</summary>
-    internal class CollectionViewAdv : ICollectionViewAdv
+    internal partial class CollectionViewAdv : ICollectionViewAdv
     {
         private readonly ICollectionView inner;
 
