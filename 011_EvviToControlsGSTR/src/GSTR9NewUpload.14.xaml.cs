@@ -29,7 +29,7 @@ using HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment;
 
 namespace EvviTo.Controls.GSTR
 {
-    public partial class GSTR9NewUpload : ApiUCBase
+    public partial class GSTR9Upload : ApiUCBase
     {
         private async void PreviewPrintForm(bool ExportToWord = false)
         {

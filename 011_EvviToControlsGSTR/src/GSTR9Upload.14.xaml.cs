@@ -10,7 +10,7 @@ using static EvviTo.Core.Gstr9;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class GSTR9Upload : ApiUCBase, IComponentConnector
+	public partial class GSTR9Upload : ApiUCBase
 	{
 		/// <summary>
 		/// Offsets the cash ledger balance against two liability rows and writes the rounded paid

@@ -41,7 +41,7 @@ namespace EvviTo.Controls.GSTR
             this.selectedTabIndex = 3;
             // The validation tab stays hidden until there are errors to show.
             this.ValidationTab = Visibility.Hidden;
-            ProgressPanel = new Helpers.ProgressControlModel();
+            ProgressPanel = new ProgressControlModel();
             // Bindings in the layout resolve against this control, so the dependency properties
             // below must exist before the XAML reads them.
             GSTR9LayoutRoot.DataContext = this;

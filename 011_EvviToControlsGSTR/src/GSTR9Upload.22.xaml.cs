@@ -21,7 +21,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR9Upload.xaml
     /// </summary>
-    public partial class GSTR9Upload : ApiUCBase, System.Windows.Markup.IComponentConnector
+    public partial class GSTR9Upload : ApiUCBase
     {
         #region Table 17: HSN-wise summary of outward supplies
         /// <summary>

@@ -16,7 +16,6 @@ using EvviTo.Core;
 using static EvviTo.Controls.Shared;
 
 
-using GSTR = EvviTo.GSP.GSTR2A;
 using System.Diagnostics;
 using static EvviTo.Core.Gstr9;
 

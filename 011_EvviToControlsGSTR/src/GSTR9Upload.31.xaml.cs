@@ -41,7 +41,7 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Requesting  Data...";
                 // The portal expects the year in short form, so for example "2023-2024" becomes
                 // "2023-24". The empty file number asks for the first or only response.
-                TxnRespWithObjAndMultipleFileDetail<GSTR9Get8ADetailsJson> _respJson = await API.GSTR9API.Gstr9Get8ADetailsAsync(ApiSession, "Get 8A Details", GSTIN, FY.Replace("-20", "-"), "", LogUploadDownloadJson, "", DataSource.TokenID);
+                TxnRespWithObjAndMultipleFileDetail<GSTR9Get8ADetailsJson> _respJson = await API.GSTR9API.Gstr9Get8ADetailsAsync(GstSession, "Get 8A Details", GSTIN, FY.Replace("-20", "-"), "", LogUploadDownloadJson, "", DataSource.TokenID);
 
                 if (_respJson.IsSuccess)
                 {
@@ -107,7 +107,7 @@ namespace EvviTo.Controls.GSTR
                                 for (int jsonFileNo = 1; jsonFileNo <= _respJson.TotalNoOfJsonFiles; jsonFileNo++)
                                 {
                                     ProgressPanel.progressText = string.Format("Requesting  Data for Json file {0}...", jsonFileNo);
-                                    TxnRespWithObjAndMultipleFileDetail<GSTR9Get8ADetailsJson> _respJsonMulti = await API.GSTR9API.Gstr9Get8ADetailsAsync(ApiSession, "Get 8A Details", GSTIN, FY.Replace("-20", "-"), jsonFileNo.ToString(), LogUploadDownloadJson, "", DataSource.TokenID);
+                                    TxnRespWithObjAndMultipleFileDetail<GSTR9Get8ADetailsJson> _respJsonMulti = await API.GSTR9API.Gstr9Get8ADetailsAsync(GstSession, "Get 8A Details", GSTIN, FY.Replace("-20", "-"), jsonFileNo.ToString(), LogUploadDownloadJson, "", DataSource.TokenID);
 
                                     if (_respJsonMulti.IsSuccess)
                                     {

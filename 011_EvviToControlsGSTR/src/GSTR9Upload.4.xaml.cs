@@ -478,14 +478,14 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
         public event EventHandler ViewModeChanged;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithObj<Gstr9>> DownloadDataCompleted;
         public event EventHandler GenerateJsonCompleted;
-        public event EventHandler GetITCCashBalanceCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithObj<Gstr9.ItcCashBalanceDetails>> GetITCCashBalanceCompleted;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler FileGstr9Completed;
-        public event EventHandler SubmitGSTR9Completed;
-        public event EventHandler AutoFillCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithRefAck> FileGstr9Completed;
+        public event EventHandler<EvviTo.API.TxnRespWithTransAndRefID> SubmitGSTR9Completed;
+        public event EventHandler<EvviTo.API.TxnRespWithObj<Gstr9>> AutoFillCompleted;
         #endregion
 
         #region SaveReturnStatusData
