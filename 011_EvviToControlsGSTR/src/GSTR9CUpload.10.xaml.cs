@@ -58,7 +58,7 @@ namespace EvviTo.Controls.GSTR
                 File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + @"GSTR_9C_Json\" + GSTIN + "_" + FilingPeriod + "_GenerateCertificate.json", strJsonFileLog);
 
                 //Validate
-                JSonValidatorResponse valResponse = ValidateJson("GSTR9C_GenerateCertificate", strJsonFileLog);
+                JSonValidatorResponse valResponse = Shared.ValidateJson("GSTR9C_GenerateCertificate", strJsonFileLog);
 
                 // Errors from any earlier run are cleared so the error tab shows only this
                 // validation.
@@ -438,7 +438,7 @@ namespace EvviTo.Controls.GSTR
                 File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + @"GSTR_9C_Json\" + GSTIN + "_" + FilingPeriod + "_GenerateHash.json", strJsonFileLog);
 
                 //Validate
-                JSonValidatorResponse valResponse = ValidateJson("GSTR9C_GenerateHash", strJsonFileLog);
+                JSonValidatorResponse valResponse = Shared.ValidateJson("GSTR9C_GenerateHash", strJsonFileLog);
 
                 SchemaErrorList?.Clear();
                 if (!valResponse.Valid)

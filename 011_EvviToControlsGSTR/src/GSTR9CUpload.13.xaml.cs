@@ -365,7 +365,7 @@ namespace EvviTo.Controls.GSTR
             {
                 // Assigning a new collection rather than editing the old one replaces the grid
                 // source with the current rows for this taxpayer.
-                DocUploadMasterList = new ObservableCollection<DocumentUpload>(MasterDBContext.dbDocumentUploadMaster.Where(x => x.TPClientId == TaxPayerID).ToList());
+                DocUploadMasterList = new ObservableCollection<SharedModel.DocumentUpload>(MasterDBContext.dbDocumentUploadMaster.Where(x => x.TPClientId == TaxPayerID).ToList());
             }
             catch (Exception exc) { Logger.DBError(exc, ProgressPanel); }
         }

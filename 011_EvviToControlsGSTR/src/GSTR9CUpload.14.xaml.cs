@@ -260,7 +260,7 @@ namespace EvviTo.Controls.GSTR
 
                 if (gstr9cUpload.DataSource.DocumentUploadDetails == null)
                 {
-                    gstr9cUpload.DataSource.DocumentUploadDetails = new ObservableCollection<DocumentUpload>();
+                    gstr9cUpload.DataSource.DocumentUploadDetails = new ObservableCollection<Gstr9C.DocumentUpload>();
                     count = 10;
                 }
                 else
@@ -269,7 +269,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 for (int i = 0; i < count; i++)
                 {
-                    var obj = new DocumentUpload();
+                    var obj = new Gstr9C.DocumentUpload();
                     obj.Gstr9CId = gstr9cUpload.DataSource.Gstr9CId;
                     gstr9cUpload.DataSource.DocumentUploadDetails.Add(obj);
                 }
@@ -422,7 +422,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 #endregion
                 #region DocumentUpload
-                List<DocumentUpload> listDocumentUploadFound = new List<DocumentUpload>();
+                List<Gstr9C.DocumentUpload> listDocumentUploadFound = new List<Gstr9C.DocumentUpload>();
                 // Select Records And Convert To List
                 listDocumentUploadFound = DataSource.DocumentUploadDetails.Where(x => (x.DocumentName == "" || x.DocumentName == null) && (x.DocumentType == "" || x.DocumentType == null)).ToList();
                 if (listDocumentUploadFound != null)

@@ -143,7 +143,7 @@ namespace EvviTo.Controls.GSTR
                     DataSource.Arn = ReturnAckNo;
                 }
                 // add blank rows
-                this.AddBlankRows(this);
+                AddBlankRows(this);
             }
             catch (Exception ex)
             {

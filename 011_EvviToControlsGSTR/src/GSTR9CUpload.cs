@@ -161,11 +161,11 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
         public event EventHandler ViewModeChanged;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<TxnRespWithObj<Gstr9C>> DownloadDataCompleted;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted;
-        public event EventHandler FileGstr9CCompleted;
-        public event EventHandler SubmitGSTR9CCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> UploadDataCompleted;
+        public event EventHandler<TxnRespWithRefAck> FileGstr9CCompleted;
+        public event EventHandler<TxnRespWithTransAndRefID> SubmitGSTR9CCompleted;
         #endregion
 
         #region UserControl Events

@@ -244,7 +244,7 @@ namespace Syncfusion.DocIO.DLS
         }
     }
 
-    public interface IWTextRange
+    public partial interface IWTextRange
     {
         string Text { get; set; }
 
