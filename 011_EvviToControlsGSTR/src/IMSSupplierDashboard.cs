@@ -341,7 +341,7 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler LoadDataBegin;
         public event EventHandler LoadDataCompleted;
         public event System.EventHandler FYChanged;
-        public event System.EventHandler DownloadDataCompleted;
+        public event System.EventHandler<TxnRespWithObj<IMSSUPModel>> DownloadDataCompleted;
         public event System.EventHandler MonthChanged;
         public event System.EventHandler ReturnFormChanged;
         /// <summary>
