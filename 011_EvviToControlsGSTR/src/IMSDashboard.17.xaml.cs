@@ -48,7 +48,7 @@ namespace EvviTo.Controls.GSTR
                     // Each builder runs through Task.Run and writes into the shared jIms. The
                     // schedules are awaited one at a time, so only one builder touches jIms at
                     // once.
-                    int iSuccessCount = await Task.Run(() => AddB2BJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignB2BtoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     // Presence is judged from the collection on jIms, not from the returned count.
                     // A builder that adds nothing but returns a nonzero count still leaves this
                     // false.
@@ -63,7 +63,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for B2BA...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BAJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignB2BAtoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.b2ba != null && (jIms?.invdata?.b2ba?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -75,14 +75,14 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for B2B Credit Notes...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BCDNJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignB2BCNToJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.b2bcn != null && (jIms?.invdata?.b2bcn?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
                     }
                     ProgressPanel.progressText = "Checking and Generating Json for B2B Debit Notes...";
                     await Task.Delay(100);
-                    iSuccessCount = await Task.Run(() => AddB2BDNJson(jIms));
+                    iSuccessCount = await Task.Run(() => IMSTool.AssignB2BDNToJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.b2bdn != null && (jIms?.invdata?.b2bdn?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -95,14 +95,14 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for B2B Credit Notes Amendments...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BCDNAJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignB2BCNAToJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.b2bcna != null && (jIms?.invdata?.b2bcna?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
                     }
                     ProgressPanel.progressText = "Checking and Generating Json for B2B Debit Notes Amendments...";
                     await Task.Delay(100);
-                    iSuccessCount = await Task.Run(() => AddB2BDNAJson(jIms));
+                    iSuccessCount = await Task.Run(() => IMSTool.AssignB2BDNAToJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.b2bdna != null && (jIms?.invdata?.b2bdna?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -114,7 +114,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for ECOM...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BECOMJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignEcomtoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.ecom != null && (jIms?.invdata?.ecom?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -126,7 +126,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for ECOMA...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BECOMAJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignEcomatoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.invdata?.ecoma != null && (jIms?.invdata?.ecoma?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -138,7 +138,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for IMPG...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BIMPGJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignImpgtoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.boedata?.impg != null && (jIms?.boedata?.impg?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -150,7 +150,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for IMPGA...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BIMPGAJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignImpgatoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.boedata?.impga != null && (jIms?.boedata?.impga?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -162,7 +162,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for IMPGSEZ...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BIMPGSEZJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignImpgSeztoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.boedata?.impgsez != null && (jIms?.boedata?.impgsez?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;
@@ -174,7 +174,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for IMPGSEZA...";
                     await Task.Delay(100);
-                    int iSuccessCount = await Task.Run(() => AddB2BIMPGSEZAJson(jIms));
+                    int iSuccessCount = await Task.Run(() => IMSTool.AssignImpgSezatoJson(_DataSource, jIms, ref CurrentProcessRecords, MaxPayloadRecords));
                     if (jIms?.boedata?.impgseza != null && (jIms?.boedata?.impgseza?.Count() ?? 0) > 0)
                     {
                         invoicePresent = true;

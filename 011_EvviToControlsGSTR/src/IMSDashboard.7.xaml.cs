@@ -63,7 +63,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             else if(RetStatus.RefID == lstReferenceID?.FirstOrDefault())
                             {
-                                var TxnObj = await GetReturnStatusDataAsync(GstSession, GSTIN, RetStatus);
+                                var TxnObj = await GetReturnSatus(GstSession, GSTIN, RetStatus);
                                 ProgressPanel.apiLastAction = TxnObj.TxnOutcome;
                                 if (TxnObj.IsSuccess)
                                 {
@@ -126,7 +126,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             else
                             {
-                                var TxnObj = await GetReturnStatusDataAsync(GstSession, GSTIN, RetStatus);
+                                var TxnObj = await GetReturnSatus(GstSession, GSTIN, RetStatus);
                                 ProgressPanel.apiLastAction = TxnObj.TxnOutcome;
                                 if (TxnObj.IsSuccess)
                                 {

@@ -572,7 +572,7 @@ namespace EvviTo.Controls.GSTR
                         CurrentProcessRecords = 0;
                         // The "RESET" mode is what makes this upload reset earlier actions instead
                         // of sending new ones.
-                        TxnRespWithTransAndRefID txnResp = await UplaodDataAsync(GstSession, "RESET");
+                        TxnRespWithTransAndRefID txnResp = await UploadIMS("RESET");
                         ProgressPanel.apiLastAction = txnResp.TxnOutcome;
                         await Task.Delay(50);
                         if (txnResp.IsSuccess)

@@ -121,7 +121,7 @@ namespace EvviTo.Controls.GSTR
                             await Task.Delay(200);
                         }
                         CurrentProcessRecords = 0;
-                        var txnResp = await UplaodDataAsync(GstSession, "SAVE");
+                        var txnResp = await UploadIMS("SAVE");
                         ProgressPanel.apiLastAction = txnResp.TxnOutcome;
                         await Task.Delay(50);
 

@@ -117,6 +117,8 @@ namespace EvviTo.Controls.GSTR
         private static void DataSourceCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             IMSDashboard i = ((IMSDashboard)d);
+            // The plain copy is what the upload counts and JSON builders read, off the UI thread.
+            i._DataSource = (IMSModel)e.NewValue;
             // The flag is set and cleared back to back, so it ends false whenever the data source
             // changes.
             i.blnPreventLoadDataEvent = true;
@@ -282,9 +284,9 @@ namespace EvviTo.Controls.GSTR
         public event EventHandler SaveReturnStatusDataCompleted;
         public event EventHandler LoadReturnStatusDataBegin;
         public event EventHandler LoadReturnStatusDataCompleted;
-        public event EventHandler DownloadDataCompleted;
+        public event EventHandler<EvviTo.API.TxnRespWithObj<IMSModel>> DownloadDataCompleted;
         public event EventHandler LoadReturnAckNo;
-        public event EventHandler UploadDataCompleted; 
+        public event EventHandler<EvviTo.API.TxnRespWithTransAndRefID> UploadDataCompleted; 
 
         #region EventHanler for UI Interaction
 
