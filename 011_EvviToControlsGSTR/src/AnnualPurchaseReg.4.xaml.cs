@@ -303,7 +303,7 @@ namespace EvviTo.Controls.GSTR
       }
       catch (Exception ex)
       {
-        AnnualPurchaseReg.Logger.DBError(ex, this.ProgressPanel, (string) null);
+        AnnualPurchaseReg.Logger.DBError(ex, this.ProgressPanel);
       }
       // This runs after success, after an error and after an early return, so the progress
       // indicator never stays on.

@@ -6,7 +6,7 @@ using ClosedXML.Excel;
 
 namespace Syncfusion.XlsIO
 {
-    public interface IWorkbook
+    public partial interface IWorkbook
     {
         IWorksheets Worksheets { get; }
 
@@ -26,7 +26,7 @@ namespace Syncfusion.XlsIO
         IWorksheet this[int index] { get; }
     }
 
-    public interface IWorksheet
+    public partial interface IWorksheet
     {
         /// <summary>The whole sheet; index it by address, e.g. Range["B2"].</summary>
         IRange Range { get; }
@@ -54,7 +54,7 @@ namespace Syncfusion.XlsIO
         IRange FilterRange { get; set; }
     }
 
-    internal class Workbook : IWorkbook, IWorksheets
+    internal partial class Workbook : IWorkbook, IWorksheets
     {
         private XLWorkbook xl;
 
@@ -96,7 +96,7 @@ namespace Syncfusion.XlsIO
         }
     }
 
-    internal class Worksheet : IWorksheet, IAutoFilters
+    internal partial class Worksheet : IWorksheet, IAutoFilters
     {
         private readonly IXLWorksheet sheet;
 
