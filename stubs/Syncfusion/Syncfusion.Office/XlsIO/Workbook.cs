@@ -21,7 +21,7 @@ namespace Syncfusion.XlsIO
         void Close();
     }
 
-    public interface IWorksheets
+    public partial interface IWorksheets
     {
         IWorksheet this[int index] { get; }
     }
