@@ -246,7 +246,7 @@ namespace Syncfusion.DocIO.DLS
         }
     }
 
-    public interface IWTextRange
+    public partial interface IWTextRange
     {
         string Text { get; set; }
 
