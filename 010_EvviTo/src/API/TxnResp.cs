@@ -41,6 +41,8 @@ namespace EvviTo.API
     {
         public string TransactionID { get; set; }
         public string ReferenceID { get; set; }
+        /// <summary>"Y" when the reply already carries the outcome, so no status check is needed.</summary>
+        public string isSync { get; set; }
     }
 
     public class TxnRespWithRefID : TxnResp

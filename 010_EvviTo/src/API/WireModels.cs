@@ -147,6 +147,8 @@ namespace EvviTo.API
     {
         public string gstin { get; set; }
         public string ret_period { get; set; }
+        /// <summary>"Y" asks the portal to generate the summary; left null (not sent) otherwise.</summary>
+        public string generate_summary { get; set; }
     }
 
     public class AspApiBalance
