@@ -32,6 +32,7 @@ CREATE TABLE IF NOT EXISTS `annualpurchaseregisterdetails` (
   `ReconcilationFlag` tinyint unsigned NOT NULL,
   `ActionFlag` longtext NULL,
   `Remark` longtext NULL,
+  `IsDeleted` tinyint unsigned NOT NULL,
   PRIMARY KEY (`Id`),
   KEY (`PurchaseRegisterId`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -26,13 +26,12 @@ namespace EvviTo.Controls.GSTR
         /// it only ever moves from true to false. Any exception is logged through Logger.DBError
         /// and is not rethrown, so validation can stop partway with some rows already flagged.
         /// </summary>
-        async void DispDisclaimer()
+        public async Task ValidateHSN()
         {
             try
             {
 
-                // Defers the checks by 100 ms. The method is async void, so the caller does not
-                // wait for it and gets no result back.
+                // Defers the checks by 100 ms.
                 await Task.Delay(100); //wait for disclaimer to be possible
 
                 bool DispDisclaimerResult = true;

@@ -836,6 +836,24 @@ namespace EvviTo.Core
                     OnPropertyChanged("Remark");
                 }
             }
+            byte isDeleted;
+            /// <summary>
+            /// Soft delete: rows with a value other than 0 stay in the table but are left out of
+            /// the reconciliation.
+            /// </summary>
+            public byte IsDeleted
+            {
+                get
+                {
+                    return isDeleted;
+                }
+                set
+                {
+                    if (isDeleted == value) { return; }
+                    isDeleted = value;
+                    OnPropertyChanged("IsDeleted");
+                }
+            }
             /// <summary>
             /// Same pattern as the parent: NonSerialized keeps subscribers out of serialized rows.
             /// </summary>
