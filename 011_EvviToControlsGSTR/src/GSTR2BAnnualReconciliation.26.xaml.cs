@@ -106,10 +106,10 @@ namespace EvviTo.Controls.GSTR
                             var claimData = DatabaseContextAutoFill.dbDocCdnr.Where(x => x.Ctin.ToUpper().Trim() == rdCdnrRecordForExactMatch.SupplierGstin.ToUpper().Trim() && x.NoteNumber == rdCdnrRecordForExactMatch.DocumentNumber && x.NoteDate == rdCdnrRecordForExactMatch.DocumentDate).ToList();
                             if (claimData != null)
                             {
-                                foreach (DocCdnrData ss in claimData)
+                                foreach (DocCdnrData rec in claimData)
                                 {
 
-                                    ss.ReconcilationFlag = 1;
+                                    rec.ReconcilationFlag = 1;
                                 }
                             }
                         }
@@ -179,9 +179,9 @@ namespace EvviTo.Controls.GSTR
                             var claimData = DatabaseContextAutoFill.dbDocCdnr.Where(x => x.Ctin.ToUpper().Trim() == rdCdnrRecordForProbableMatch.SupplierGstin.ToUpper().Trim() && x.NoteNumber == rdCdnrRecordForProbableMatch.DocumentNumber && x.NoteDate == rdCdnrRecordForProbableMatch.DocumentDate).ToList();
                             if (claimData != null)
                             {
-                                foreach (DocCdnrData ss in claimData)
+                                foreach (DocCdnrData rec in claimData)
                                 {
-                                    ss.ReconcilationFlag = 3;
+                                    rec.ReconcilationFlag = 3;
                                 }
                             }
                         }
