@@ -12,6 +12,7 @@ namespace EvviTo.Tests.EvviToAPI
     /// <summary>
     /// The GST API client (010) against the portal stand-in (stubs/GstApiServer) on 127.0.0.1.
     /// </summary>
+    [Collection("GstPortal")]
     public class GstApiTests : IDisposable
     {
         private const string Gstin = "27AAAPL1234C1ZV";

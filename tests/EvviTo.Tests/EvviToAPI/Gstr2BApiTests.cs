@@ -14,6 +14,7 @@ namespace EvviTo.Tests.EvviToAPI
     /// GSTR-2B download against the portal stand-in: a supplier files its GSTR-1 naming the
     /// recipient, the recipient downloads its GSTR-2B and the statement is read into the model.
     /// </summary>
+    [Collection("GstPortal")]
     public class Gstr2BApiTests : IDisposable
     {
         private const string Supplier = "27AAAPL1234C1ZV";

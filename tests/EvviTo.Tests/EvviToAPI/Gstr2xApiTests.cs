@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using EvviTo.API;
+using EvviTo.JsonModels;
+using GstApiServer;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToAPI
+{
+    /// <summary>
+    /// The portal stand-in's public key goes into the static TPCrypto.GstnPublicKeyXml, so the
+    /// classes that each start a stand-in run one after another.
+    /// </summary>
+    [CollectionDefinition("GstPortal", DisableParallelization = true)]
+    public class GstPortalCollection { }
+
+    /// <summary>
+    /// GSTR-2X (TDS / TCS credits) against the portal stand-in: the accept / reject choices saved
+    /// come back in the one download that carries every credit section.
+    /// </summary>
+    [Collection("GstPortal")]
+    public class Gstr2xApiTests : IDisposable
+    {
+        private const string Gstin = "27AAAPL1234C1ZV";
+        private const string User = "tp_user2x";
+        private const string Period = "052024";
+        private readonly GstPortalServer Server;
+
+        public Gstr2xApiTests()
+        {
+            Server = new GstPortalServer();
+            Server.Start();
+            Server.AddUser(User, Gstin);
+            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
+
+        [Fact]
+        public async Task SavedCreditChoices_ComeBackInOneDownload()
+        {
+            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
+            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
+            await AuthAPI.GetOTPAsync(session);
+            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
+
+            var save = await GSTR2XAPI.SaveGstr2xAsync(session, Period, new GSTR2XJson
+            {
+                gstin = Gstin,
+                fp = Period,
+                tds = new List<GSTR2XJson.TdsJson> { new GSTR2XJson.TdsJson { ctin = "29AABCR1718E1ZL", flag = "A", chksum = "c1" } },
+                tcs = new List<GSTR2XJson.TcsJson> { new GSTR2XJson.TcsJson { ctin = "07AAACF1234K1Z2", flag = "R", chksum = "c2" } }
+            });
+            var got = await GSTR2XAPI.GetGstr2xDataScheduleAsync(session, "Get TDS-TCS Credit", Gstin, Period, "", "");
+
+            Assert.True(save.IsSuccess, save.TxnOutcome);
+            Assert.True(got.IsSuccess, got.TxnOutcome);
+            Assert.Equal("29AABCR1718E1ZL", got.RespObj.tds.Single().ctin);
+            Assert.Equal("A", got.RespObj.tds.Single().flag);
+            Assert.Equal("R", got.RespObj.tcs.Single().flag);
+            Assert.Null(got.RespObj.tdsa);
+        }
+    }
+}
