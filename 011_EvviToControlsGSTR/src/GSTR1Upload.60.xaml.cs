@@ -46,29 +46,29 @@ public partial class GSTR1Upload : ApiUCBase
                     // The party has at least one saved note, so from here the result is only
                     // matched or mismatched. Missing only happens for parties with no saved notes.
                     if ((DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()))?.Count() ?? 0) > 0)
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()))?.Count() ?? 0) > 0)
                     {
                         // Full match needs tax number, normalised note number, date, type and
                         // invoice value within the allowed difference. Example with an allowance
                         // of 1: 1000.40 against 1001.20 differs by 0.80 and matches. Null invoice
                         // values convert to 0.
                         if ((DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) && 
-                        (w.DocDetailsNoteNumber?.ToLower().Trim().Replace("-","_").Replace("/", "_") == item.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
-                         (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) && 
+                        (w.NoteNum?.ToLower().Trim().Replace("-","_").Replace("/", "_") == item.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
+                         (w.NoteDate == item.NoteDate) &&
                          Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed &&
-                         w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()))?.Count() > 0)
+                         w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()))?.Count() > 0)
                         {
                             item.ReconcilationFlag = 1;
 
                             // Several saved notes can meet the test, and all of them are flagged.
                             // One saved note can also be flagged by more than one downloaded note.
                             foreach (var itemest in DataSourceSavedDataCDN.Where(w =>
-                                                   (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                                                   (w.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
-                                                    (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                                                   (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                                                   (w.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
+                                                    (w.NoteDate == item.NoteDate) &&
                                                     Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed &&
-                                                    w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()).ToList())
+                                                    w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()).ToList())
                             {
                                 itemest.ReconcilationFlag = 1;
                                 // Saves after every row, so rows flagged before a failure stay
@@ -84,34 +84,34 @@ public partial class GSTR1Upload : ApiUCBase
                         }
                     }
                     else if ((DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                        (w.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
-                        (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()))?.Count() ?? 0) > 0)
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                        (w.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
+                        (w.NoteDate == item.NoteDate))?.Count() ?? 0) > 0)
                     {
                         // Note number and date agree but type differs, or there is no party match,
                         // so the note is mismatched instead of missing.
                         item.ReconcilationFlag = 2;
                     }
                     else if (chkMatchWithoutInvNo.IsChecked.Value && (DataSourceSavedDataCDN.Where(w =>
-                       (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                       (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                       (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                       (w.NoteDate == item.NoteDate) &&
                        Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed)?.Count() ?? 0) > 0)
                     {
                         // Same test as above plus note type. If several saved notes on one date
                         // have close amounts, they are all flagged.
                         if (DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                        ((w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim())) &&
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                        ((w.NoteDate == item.NoteDate)) &&
                          Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed &&
-                         w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()).Count() > 0)
+                         w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()).Count() > 0)
                         {
                             item.ReconcilationFlag = 1;
 
                             foreach (var itemest in DataSourceSavedDataCDN.Where(w =>
-                                           (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                                           (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                                           (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                                           (w.NoteDate == item.NoteDate) &&
                                             Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed &&
-                                            w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()).ToList())
+                                            w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()).ToList())
                             {
                                 itemest.ReconcilationFlag = 1;
                                 DatabaseContext.SaveChanges();
@@ -161,35 +161,35 @@ public partial class GSTR1Upload : ApiUCBase
                     // Unlike the exact pass, the note type must also agree here. A party whose
                     // saved notes are all of another type drops to the later checks.
                     if ((DataSourceSavedDataCDN.Where(w =>
-                         w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim() &&
-                         (w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()))?.Count() ?? 0) > 0)
+                         w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim() &&
+                         (w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()))?.Count() ?? 0) > 0)
                     {
                         // The invoice-value test and the three tax-head test are alternatives.
                         // Each tax head is checked on its own against the full allowance. Cess and
                         // taxable value are not compared.
                         if ((DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                        (w.DocDetailsNoteNumber?.ToLower().Trim().Replace("-","_").Replace("/","_")  == item.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
-                         (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                        (w.NoteNum?.ToLower().Trim().Replace("-","_").Replace("/","_")  == item.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
+                         (w.NoteDate == item.NoteDate) &&
                          (
                           (Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed) ||
                          ( Math.Abs(Convert.ToDecimal(w.IGSTAmt) - Convert.ToDecimal(item.IGSTAmt)) <= AmountDifferenceAllowed &&
                          Math.Abs(Convert.ToDecimal(w.SGSTAmt) - Convert.ToDecimal(item.SGSTAmt)) <= AmountDifferenceAllowed &&
                          Math.Abs(Convert.ToDecimal(w.CGSTAmt) - Convert.ToDecimal(item.CGSTAmt)) <= AmountDifferenceAllowed))
-                        && w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()))?.Count() > 0)
+                        && w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()))?.Count() > 0)
                         {
                             item.ReconcilationFlag = 1;
 
                             foreach (var itemest in DataSourceSavedDataCDN.Where(w =>
-                                     (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                                     (w.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
-                                      (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                                     (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                                     (w.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
+                                      (w.NoteDate == item.NoteDate) &&
                                         (
                                     (Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed) ||
                                    (Math.Abs(Convert.ToDecimal(w.IGSTAmt) - Convert.ToDecimal(item.IGSTAmt)) <= AmountDifferenceAllowed &&
                                    Math.Abs(Convert.ToDecimal(w.SGSTAmt) - Convert.ToDecimal(item.SGSTAmt)) <= AmountDifferenceAllowed &&
                                    Math.Abs(Convert.ToDecimal(w.CGSTAmt) - Convert.ToDecimal(item.CGSTAmt)) <= AmountDifferenceAllowed))
-                        && w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()).ToList())
+                        && w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()).ToList())
                             {
                                 itemest.ReconcilationFlag = 1;
                                 // Overwrites the saved amounts, source, IRN, e-invoice and
@@ -221,30 +221,30 @@ public partial class GSTR1Upload : ApiUCBase
                         }
                     }
                     else if ((DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                        (w.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.DocDetailsNoteNumber?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
-                        (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()))?.Count() ?? 0) > 0)
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                        (w.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_") == item.NoteNum?.ToLower().Trim().Replace("-", "_").Replace("/", "_")) &&
+                        (w.NoteDate == item.NoteDate))?.Count() ?? 0) > 0)
                     {
                         item.ReconcilationFlag = 2;
                     }
                     else if (chkMatchWithoutInvNo.IsChecked.Value && (DataSourceSavedDataCDN.Where(w =>
-                       (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                       (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                       (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                       (w.NoteDate == item.NoteDate) &&
                        Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed)?.Count() ?? 0) > 0)
                     {
                         if (DataSourceSavedDataCDN.Where(w =>
-                        (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                        ((w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim())) &&
+                        (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                        ((w.NoteDate == item.NoteDate)) &&
                          Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed &&
-                         w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()).Count() > 0)
+                         w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()).Count() > 0)
                         {
                             item.ReconcilationFlag = 1;
 
                             foreach (var itemest in DataSourceSavedDataCDN.Where(w =>
-                                           (w.CtinNo?.ToLower().Trim() == item.CtinNo?.ToLower().Trim()) &&
-                                           (w.DocDetailsNoteDate?.ToLower().Trim() == item.DocDetailsNoteDate?.ToLower().Trim()) &&
+                                           (w.CGSTIN?.ToLower().Trim() == item.CGSTIN?.ToLower().Trim()) &&
+                                           (w.NoteDate == item.NoteDate) &&
                                             Math.Abs(Convert.ToDecimal(w.InvoiceValue) - Convert.ToDecimal(item.InvoiceValue)) <= AmountDifferenceAllowed &&
-                                            w.CDN_Type?.ToUpper().Trim() == item.CDN_Type?.ToUpper().Trim()).ToList())
+                                            w.NoteType?.ToUpper().Trim() == item.NoteType?.ToUpper().Trim()).ToList())
                             {
                                 itemest.ReconcilationFlag = 1;
                                 // On this path only the amount fields are replaced. IRN, source

@@ -78,7 +78,7 @@ namespace EvviTo.Controls.GSTR
 		public async Task<TxnRespWithObj<ITCCashBalanceDetails>> GetItcCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
 		{
 			ProgressPanel.progressText = "Communicating with server...";
-			var txnResp = await ITCCashBalanceDetailsAPI.GetItcCashBalanceResponseAsync(ApiSession, GSTIN, FilingPeriod, LogUploadDownloadJson);
+			var txnResp = await GetCashItcBalanceDetailsDataAsync(ApiSession, FilingPeriod);
 
 			return txnResp;
 		}

@@ -15,7 +15,7 @@ namespace EvviTo.API
     /// the session pattern: StartAPITxn, URL from the setting, session headers, encrypted body
     /// (data = AES(SEK), hmac), ScanAPIResponse, decrypt {rek, data}, LogAPITxn.
     /// </summary>
-    public static class SharedAPI
+    public static partial class SharedAPI
     {
         public static string ApiNAMsg = "This API is not yet available from GSTN. ";
         public static string ApiNotAvailable = "This API is not yet available from GSTN.";

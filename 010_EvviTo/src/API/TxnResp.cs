@@ -8,7 +8,7 @@ namespace EvviTo.API
     /// Outcome of one API call: TxnOutcome is "ErrCode OutcomeMsg", ErrorCode the portal's error
     /// code, RestResponseStatusCode the HTTP status of the last request made.
     /// </summary>
-    public class TxnResp
+    public class TxnResp : System.EventArgs
     {
         public bool IsSuccess { get; set; }
         public string TxnOutcome { get; set; }
@@ -39,6 +39,8 @@ namespace EvviTo.API
 
     public class TxnRespWithTransAndRefID : TxnResp
     {
+        /// <summary>Warning the portal gave with an otherwise successful reply; the controls show it when set.</summary>
+        public string WarningMsg { get; set; }
         public string TransactionID { get; set; }
         public string ReferenceID { get; set; }
     }

@@ -145,6 +145,8 @@ namespace EvviTo.API
     /// </summary>
     public class SubmitGSTR
     {
+        /// <summary>"Y" for a nil return; left null (and so not sent) otherwise.</summary>
+        public string isnil { get; set; }
         public string gstin { get; set; }
         public string ret_period { get; set; }
     }
