@@ -91,7 +91,7 @@ namespace EvviTo.Controls.GSTR
 			GSTR4AnnualLayoutRoot.DataContext = this;
 			// The session is created with error and history logging both on.
 			base.GstSession = new GSTSession(this, true, true);
-			base.ValidationErrorList = new ObservableCollection<SharedModel.ErrorModelNewReturn>();
+			this.ValidationErrorList = new ObservableCollection<SharedModel.ErrorModelNewReturn>();
 			GstrErrorDetails = new ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>();
 		}
 

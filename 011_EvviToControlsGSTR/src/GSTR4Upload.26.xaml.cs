@@ -72,7 +72,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += v;
                             AddErrorToValidationErrorList("B2BA", "", item.InvoiceNum, item.POS, v);
                         }
-                        else if (!API.Shared.checkPattern(item.OriginalInvoiceNum, "^[a-zA-Z0-9-/]+$") || item.OriginalInvoiceNum.Length > 16)
+                        else if (!Controls.Shared.checkPattern(item.OriginalInvoiceNum, "^[a-zA-Z0-9-/]+$") || item.OriginalInvoiceNum.Length > 16)
                         {
                             result = false;
                             item.ctlUploadFlag = "V";
@@ -236,7 +236,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += v;
                             AddErrorToValidationErrorList("IMPS", "", item.InvoiceNum, item.POS, v);
                         }
-                        else if (!API.Shared.checkPattern(item.InvoiceNum, "^[a-zA-Z0-9-/]+$") || item.InvoiceNum.Length > 16)
+                        else if (!Controls.Shared.checkPattern(item.InvoiceNum, "^[a-zA-Z0-9-/]+$") || item.InvoiceNum.Length > 16)
                         {
                             result = false;
                             item.ctlUploadFlag = "V";

@@ -129,7 +129,7 @@ namespace EvviTo.Controls.GSTR
                             CDNRAItem.ErrorMessage += errorMessage;
                             AddErrorToValidationErrorList("B2BA", CDNRAItem.CTIN, CDNRAItem.InvoiceNum, CDNRAItem.POS, errorMessage);
                         }
-                        else if (!Helpers.Shared.checkPattern(CDNRAItem.OriginalNoteNum, @"^[a-zA-Z0-9-/]+$") || CDNRAItem.OriginalNoteNum.Length > 16)
+                        else if (!Controls.Shared.checkPattern(CDNRAItem.OriginalNoteNum, @"^[a-zA-Z0-9-/]+$") || CDNRAItem.OriginalNoteNum.Length > 16)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";
@@ -299,7 +299,7 @@ namespace EvviTo.Controls.GSTR
                             CDNRAItem.ErrorMessage += errorMessage;
                             AddErrorToValidationErrorList("CDNR", CDNRAItem.CTIN, CDNRAItem.NoteNum, "", errorMessage);
                         }
-                        else if (!Helpers.Shared.checkPattern(CDNRAItem.InvoiceNum, @"^[a-zA-Z0-9-/]+$") || (CDNRAItem?.InvoiceNum?.Length??0) > 16)
+                        else if (!Controls.Shared.checkPattern(CDNRAItem.InvoiceNum, @"^[a-zA-Z0-9-/]+$") || (CDNRAItem?.InvoiceNum?.Length??0) > 16)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";
@@ -319,7 +319,7 @@ namespace EvviTo.Controls.GSTR
                             CDNRAItem.ErrorMessage += errorMessage;
                             AddErrorToValidationErrorList("CDNR", CDNRAItem.CTIN, CDNRAItem.InvoiceNum, "", errorMessage);
                         }
-                        else if (!Helpers.Shared.checkPattern(CDNRAItem.NoteNum, @"^[a-zA-Z0-9-/]+$") || CDNRAItem.NoteNum.Length > 16)
+                        else if (!Controls.Shared.checkPattern(CDNRAItem.NoteNum, @"^[a-zA-Z0-9-/]+$") || CDNRAItem.NoteNum.Length > 16)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";

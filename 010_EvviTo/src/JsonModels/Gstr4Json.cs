@@ -196,6 +196,8 @@ namespace EvviTo.JsonModels
             }
             public class Inv
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public string flag
                 {
                     get; set;
@@ -407,6 +409,8 @@ namespace EvviTo.JsonModels
             }
             public class B2BAInv
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public string flag
                 {
                     get; set;
@@ -633,6 +637,8 @@ namespace EvviTo.JsonModels
             }
             public class Itm2
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public int num
                 {
                     get; set;
@@ -776,6 +782,8 @@ namespace EvviTo.JsonModels
             }
             public class B2BURAItm
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public int num
                 {
                     get; set;
@@ -831,6 +839,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class IMPS
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
@@ -946,6 +956,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class IMPSA
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
@@ -1098,6 +1110,8 @@ namespace EvviTo.JsonModels
             }
             public class Nt
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public string flag
                 {
                     get; set;
@@ -1308,6 +1322,8 @@ namespace EvviTo.JsonModels
             }
             public class CDNRANT
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public string flag
                 {
                     get; set;
@@ -1586,6 +1602,8 @@ namespace EvviTo.JsonModels
             }
             public class Itm8
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public int num
                 {
                     get; set;
@@ -1753,6 +1771,8 @@ namespace EvviTo.JsonModels
             }
             public class CDNURAItm
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public int num
                 {
                     get; set;
@@ -1860,6 +1880,8 @@ namespace EvviTo.JsonModels
             }
             public class Itm
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public double rt
                 {
                     get; set;
@@ -1933,6 +1955,8 @@ namespace EvviTo.JsonModels
             }
             public class Itm
             {
+                /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+                public long? api_ref_id { get; set; }
                 public double rt
                 {
                     get; set;
@@ -1957,6 +1981,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class AT
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
@@ -2050,6 +2076,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class ATA
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
@@ -2147,6 +2175,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class TXPD
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
@@ -2243,6 +2273,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class TXPDA
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
@@ -2341,6 +2373,8 @@ namespace EvviTo.JsonModels
         /// </summary>
         public class TDS
         {
+            /// <summary>Reference of the record sent with it, echoed in the portal's error report.</summary>
+            public long? api_ref_id { get; set; }
             public string error_msg
             {
                 get; set;
