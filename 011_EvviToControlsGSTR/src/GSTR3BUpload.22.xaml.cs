@@ -17,22 +17,13 @@ namespace EvviTo.Controls.GSTR
     public partial class GSTR3BUpload : ApiUCBase
     {
         /// <summary>
-        /// Fetches the auto-filled figures for one GSTIN and return period using the current
-        /// session's auth token; failures come back in the returned transaction object or as
-        /// exceptions to the caller.
+        /// Fetches the auto-filled figures for one GSTIN and return period: the liability and ITC
+        /// the portal calculates (GetGstr3BAutoPopulateDetails); failures come back in the returned
+        /// transaction object.
         /// </summary>
         public async Task<TxnRespWithObj<Gstr3BAutoPopulationDtls>> GetGstr3BAutoFillDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod)
         {
-            AuthToken AuthToken = Authenticator.GetCurrentAuthToken(ApiSession);
-            Gstr4ViewSummaryAPI Gstr3BASFilling_API = new Gstr4ViewSummaryAPI();
-
-            Gstr3BASFilling_API.Gstr4ViewSummaryRequest = new Gstr4ViewSummaryRequest();
-            Gstr3BASFilling_API.Gstr4ViewSummaryRequest.gstin = GSTIN;
-            Gstr3BASFilling_API.Gstr4ViewSummaryRequest.rtnprd = ReturnPeriod;
-            // Summary sections asked for from the portal; they are passed through as given.
-            Gstr3BASFilling_API.Gstr4ViewSummaryRequest.retsum = new List<string>() { "4", "5", "51", "52", "53", "54", "55", "5L" };
-
-            return await Gstr3BASFilling_API.Gstr4ViewSummary(ApiSession, AuthToken, GSTIN);
+            return await GetGstr3BAutoPopulateDetails(GSTIN, ApiSession, ReturnPeriod);
         }
         /// <summary>
         /// Chooses the preview layout from the financial-year start, the month and whether saved

@@ -55,6 +55,15 @@ namespace EvviTo.Controls.GSTR
             InProgress = false;
         }
 
+        /// <summary>
+        /// Shows the added back liability records (the rejected tabs btnGetAddedBackLiability
+        /// fills), starting at the first of them.
+        /// </summary>
+        private void btnViewAddedBackLiability_Click(object sender, RoutedEventArgs e)
+        {
+            MainTab.SelectedItem = TabB2BARejected;
+        }
+
         private async void btnGetAddedBackLiability_Click(object sender, RoutedEventArgs e)
         {
             InProgress = true;

@@ -308,7 +308,8 @@ namespace EvviTo.Controls.GSTR
             btnUpload = NewButtonAdv("Upload", btnUpLoad_Click);
             btnDownLoad = NewButtonAdv("Download", btnDownLoad_Click);
             btnOffSet = NewButtonAdv("Pay Liability", btnPayLiability_Click);
-            btnTaxLiabilityBreakup = NewButtonAdv("Tax Liability Breakup", btnTaxLiabilityBreakup_Click);
+            btnTaxLiabilityBreakup = NewButtonAdv("Tax Liability Breakup", btnDownLoad_Click);
+            btnTaxLiabilityBreakup.Name = "btnTaxLiabilityBreakup";
             // "Final Data" uses the same handler as "Download". Anything that differs between the
             // two must be worked out from the sender.
             btnFinalData = NewButtonAdv("Final Data", btnDownLoad_Click);
@@ -644,7 +645,8 @@ namespace EvviTo.Controls.GSTR
             stack.Children.Add(TaxLiabilityBreakupStatus);
             // "Download Current Data" shares its handler with the top "Tax Liability Breakup"
             // button, so both start the same download.
-            btnDownloadCurrentData = NewButtonAdv("Download Current Data", btnTaxLiabilityBreakup_Click);
+            btnDownloadCurrentData = NewButtonAdv("Download Current Data", btnDownLoad_Click);
+            btnDownloadCurrentData.Name = "btnDownloadCurrentData";
             btnUploadPastLiabilityBreakup = NewButtonAdv("Upload Past Liability Breakup", btnUploadPastLiabilityBreakup_Click);
             AddRow(stack, null, btnDownloadCurrentData, btnUploadPastLiabilityBreakup);
             sfLiabilityBreakup = new SfDataGrid { MinHeight = 200 };
