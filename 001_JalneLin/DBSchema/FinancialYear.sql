@@ -4587,6 +4587,11 @@ CREATE TABLE IF NOT EXISTS `formgstr4acdnr` (
   `ReconcilationFlag` tinyint unsigned NOT NULL,
   `SupplierFilingDate` datetime NULL,
   `SupplierFilingPeriod` longtext NULL,
+  `DtlTaxableValue` double NULL,
+  `DtlIgst` double NULL,
+  `DtlCgst` double NULL,
+  `DtlSgst` double NULL,
+  `DtlCess` double NULL,
   PRIMARY KEY (`Id`),
   KEY (`Gstr4AId`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
@@ -4622,6 +4627,11 @@ CREATE TABLE IF NOT EXISTS `formgstr4acdnra` (
   `ReconcilationFlag` tinyint unsigned NOT NULL,
   `SupplierFilingDate` datetime NULL,
   `SupplierFilingPeriod` longtext NULL,
+  `DtlTaxableValue` double NULL,
+  `DtlIgst` double NULL,
+  `DtlCgst` double NULL,
+  `DtlSgst` double NULL,
+  `DtlCess` double NULL,
   PRIMARY KEY (`Id`),
   KEY (`Gstr4AId`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

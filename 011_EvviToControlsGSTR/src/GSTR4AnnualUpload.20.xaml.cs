@@ -106,7 +106,7 @@ namespace EvviTo.Controls.GSTR
                                 // Cfs "N" rows feed B2BOR and Cfs "Y" rows feed B2BR. This
                                 // comparison is case-sensitive, while the B2BA loops upper-case
                                 // Cfs before comparing.
-                                foreach (var b2b in data?.B2B?.Where(x => x.Cfs == "N")?.Select(x => new
+                                foreach (var b2b in data?.B2B?.Where(x => x.CounterPartyFilingStatus == "N")?.Select(x => new
                                 {
                                     Ctin = x.Ctin,
                                     CtinTradeName = string.IsNullOrEmpty(x.CtinTradeName?.Trim() ?? "") ? "x.CtinName" : x.CtinTradeName,
@@ -125,26 +125,26 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Cess) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Cess) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlCess)?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlCess)?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Cess) ?? 0),
-                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Cgst) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Cgst) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlCgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlCgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Cgst) ?? 0),
-                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Igst) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Igst) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlIgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlIgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Igst) ?? 0),
-                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Sgst) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Sgst) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlSgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlSgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.Sgst) ?? 0),
-                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.TaxableValue) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "N")?.Sum(x => x.TaxableValue) ?? 0)
+                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CessAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CessAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCess)?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCess)?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.IgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.IgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlIgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlIgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.SgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.SgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlSgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlSgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.SgstAmount) ?? 0),
+                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0)
                                     };
 
                                     lstB2bOr.Add(finalB2bOr);
@@ -152,7 +152,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if (data?.B2BA != null)
                             {
-                                foreach (var b2b in data?.B2BA?.Where(x => x.Cfs?.ToUpper() == "N").Select(x => new
+                                foreach (var b2b in data?.B2BA?.Where(x => x.CounterPartyFilingStatus?.ToUpper() == "N").Select(x => new
                                 {
                                     Ctin = x.Ctin,
                                     CtinTradeName = string.IsNullOrEmpty(x.CtinTradeName?.Trim() ?? "") ? "x.CtinName" : x.CtinTradeName,
@@ -170,10 +170,10 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Cess) ?? 0),
-                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Cgst) ?? 0),
-                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Igst) ?? 0),
-                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Sgst) ?? 0),
+                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.SgstAmount) ?? 0),
                                         TaxableValue = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.TaxableValue) ?? 0)
                                     };
 
@@ -184,7 +184,7 @@ namespace EvviTo.Controls.GSTR
                             await Task.Delay(20);
                             if (data?.B2B != null)
                             {
-                                foreach (var b2b in data?.B2B?.Where(x => x.Cfs == "Y").Select(x => new
+                                foreach (var b2b in data?.B2B?.Where(x => x.CounterPartyFilingStatus == "Y").Select(x => new
                                 {
                                     Ctin = x.Ctin,
                                     CtinTradeName = string.IsNullOrEmpty(x.CtinTradeName?.Trim() ?? "") ? "x.CtinName" : x.CtinTradeName,
@@ -199,26 +199,26 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Cess) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Cess) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlCess) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlCess) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Cess) ?? 0),
-                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Cgst) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Cgst) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlCgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlCgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Cgst) ?? 0),
-                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Igst) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Igst) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlIgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlIgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Igst) ?? 0),
-                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.Sgst) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Sgst) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlSgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlSgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.Sgst) ?? 0),
-                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.TaxableValue) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Cfs == "Y")?.Sum(x => x.TaxableValue) ?? 0)
+                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CessAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CessAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCess) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCess) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.IgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.IgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlIgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlIgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.SgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.SgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlSgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlSgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.SgstAmount) ?? 0),
+                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0)
                                     };
 
                                     lstB2br.Add(finalB2bRe);
@@ -226,7 +226,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if (data?.B2BA != null)
                             {
-                                foreach (var b2b in data?.B2BA?.Where(x => x.Cfs?.ToUpper() == "Y").Select(x => new
+                                foreach (var b2b in data?.B2BA?.Where(x => x.CounterPartyFilingStatus?.ToUpper() == "Y").Select(x => new
                                 {
                                     Ctin = x.Ctin,
                                     CtinTradeName = string.IsNullOrEmpty(x.CtinTradeName?.Trim() ?? "") ? "x.CtinName" : x.CtinTradeName,
@@ -241,10 +241,10 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Cess) ?? 0),
-                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Cgst) ?? 0),
-                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Igst) ?? 0),
-                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.Sgst) ?? 0),
+                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.SgstAmount) ?? 0),
                                         TaxableValue = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.TaxableValue) ?? 0)
                                     };
 

@@ -420,7 +420,7 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 // A null count prints "0" with no decimals, unlike the
                                 // N2-formatted counts in the supply tables.
-                                table4[i, 0].AddParagraph().AppendText(item?.TotalRecordCount?.ToString() ?? "0").OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                                table4[i, 0].AddParagraph().AppendText(item?.TotalRecordCount.ToString() ?? "0").OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                 table4[i, 1].AddParagraph().AppendText((item?.GrossValue ?? 0).ToString()).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                 table4[i, 2].AddParagraph().AppendText((item?.CgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                                 table4[i, 3].AddParagraph().AppendText((item?.SgstAmount ?? 0).ToString("N2", new System.Globalization.CultureInfo("en-IN"))).OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
