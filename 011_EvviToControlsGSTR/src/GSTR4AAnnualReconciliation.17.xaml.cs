@@ -38,7 +38,6 @@ namespace EvviTo.Controls.GSTR
     public partial class GSTR4AAnnualReconciliation : ApiUCBase
     {
 
-        private static NLogLogger Logger; 
 
         /// <summary>
         /// Copies every B2B invoice listed as missing from the purchase register into the register

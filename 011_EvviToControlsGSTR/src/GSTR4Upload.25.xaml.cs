@@ -237,10 +237,10 @@ namespace EvviTo.Controls.GSTR
 
                             sfimps.GroupColumnDescriptions.Add(new GroupColumnDescription { ColumnName = "ctlUploadFlag" });
 
-                            Group customerGPgrp = null;
+                            Syncfusion.Data.Group customerGPgrp = null;
                             // The last group in the view is expanded, while AutoExpandGroups keeps
                             // the others collapsed.
-                            customerGPgrp = this.sfimps.View.Groups[this.sfimps.View.Groups.Count - 1] as Group;
+                            customerGPgrp = this.sfimps.View.Groups[this.sfimps.View.Groups.Count - 1] as Syncfusion.Data.Group;
 
                             this.sfimps.ExpandGroup(customerGPgrp);
                         }
