@@ -864,7 +864,7 @@ namespace EvviTo.Controls.GSTR
                                         if (ictList?.Count == 0)
                                         {
                                             ictList = DataSource.HsnSac.Where(x => x.HsnSac.Trim() == hsnItem.hsn_sc && x.Rate == hsnItem.rt && x.UnitOfMeasure == hsnItem.uqc &&
-                                                x.Description == null && (x.Description == null || x.Description == "") && (x.TaxAmount > 0 ||x.IntegratedTaxAmount>0 || x.CentralTaxAmount > 0 || x.StateUTTaxAmount > 0)
+                                                x.Description == null && (x.Description == null || x.Description == "") && (x.TaxAmount > 0 ||x.IGSTAmt>0 || x.CGSTAmt > 0 || x.SGSTAmt > 0)
                                             )?.ToList();
                                         }
                                     }
