@@ -10,13 +10,6 @@ using Xunit;
 namespace EvviTo.Tests.EvviToAPI
 {
     /// <summary>
-    /// The portal stand-in's public key goes into the static TPCrypto.GstnPublicKeyXml, so the
-    /// classes that each start a stand-in run one after another.
-    /// </summary>
-    [CollectionDefinition("GstPortal", DisableParallelization = true)]
-    public class GstPortalCollection { }
-
-    /// <summary>
     /// GSTR-2X (TDS / TCS credits) against the portal stand-in: the accept / reject choices saved
     /// come back in the one download that carries every credit section.
     /// </summary>

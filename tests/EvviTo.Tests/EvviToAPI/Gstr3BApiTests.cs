@@ -12,7 +12,7 @@ namespace EvviTo.Tests.EvviToAPI
     /// GSTR-3B save against the portal stand-in: the saved outward supplies come back in the
     /// period's summary (RETSUM) that the filing payload is taken from.
     /// </summary>
-    [Collection("GstApi")]
+    [Collection("GstPortal")]
     public class Gstr3BApiTests : IDisposable
     {
         private const string Gstin = "27AAAPL1234C1ZV";
