@@ -257,7 +257,7 @@ namespace EvviTo.Controls.GSTR
                     // example an INVOICE with tax 100 and an ISD DN with tax 50 give 150.
                     decimal? ReverseCharges = PurchaseReg?.AnnualPurchaseRegisterDetails
                       .Where(f => f.DeemedExp != "D" && f.DocumentType != "CR" && (f.TypeOfInwardSupply == "ISD" ? (f.DocumentType == "INVOICE" || f.DocumentType == "DN") : (f.DocumentType == "INVOICE" || f.DocumentType == "DN")))
-                      .Sum(s => s.TaxAmount);
+                      .Sum(s => (decimal?)s.TotalTax);
 
                     // TotalSummary is replaced by a fresh collection instead of being cleared, so
                     // any binding sees one new object holding one or two rows.
@@ -272,27 +272,27 @@ namespace EvviTo.Controls.GSTR
                         TotalISDInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")?.Count() ?? 0),
 
                         ReverseCharge = (decimal?)ReverseCharges,
-                        TotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TaxAmount),
-                        TotalIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.IGST),
-                        TotalCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.CGST),
-                        TotalSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.SGST),
+                        TotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TotalTax),
+                        TotalIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Igst),
+                        TotalCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Cgst),
+                        TotalSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Sgst),
 
-                        CTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TaxAmount),
-                        CIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.IGST),
-                        CCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.CGST),
-                        CSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.SGST),
+                        CTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TotalTax),
+                        CIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Igst),
+                        CCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Cgst),
+                        CSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Sgst),
 
-                        ISDTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.TaxAmount),
-                        ISDIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.IGST),
-                        ISDCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.CGST),
-                        ISDSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.SGST)
+                        ISDTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.TotalTax),
+                        ISDIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.Igst),
+                        ISDCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.Cgst),
+                        ISDSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.Sgst)
 
 
                     });
                     // The deemed-export summary row is added only when at least one of its tax,
                     // CGST, SGST or IGST sums is non-zero, so a register with no "D" rows, or with
                     // "D" rows that all sum to zero, shows a single row.
-                    if (PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.TaxAmount) != 0 || PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.CGST) != 0 || PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.SGST) != 0 || PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.IGST) != 0)
+                    if (PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.TotalTax) != 0 || PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.Cgst) != 0 || PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.Sgst) != 0 || PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD").Sum(s => s.Igst) != 0)
                     {
                         TotalSummary.Add(new ReconciliationSmryModel
                         {
@@ -300,20 +300,20 @@ namespace EvviTo.Controls.GSTR
                             TotalCDNInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0),
                             TotalISDInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")?.Count() ?? 0),
 
-                            TotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TaxAmount),
-                            TotalIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.IGST),
-                            TotalCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.CGST),
-                            TotalSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.SGST),
+                            TotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TotalTax),
+                            TotalIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Igst),
+                            TotalCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Cgst),
+                            TotalSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Sgst),
 
-                            CTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TaxAmount),
-                            CIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.IGST),
-                            CCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.CGST),
-                            CSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.SGST),
+                            CTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TotalTax),
+                            CIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Igst),
+                            CCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Cgst),
+                            CSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Sgst),
 
-                            ISDTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.TaxAmount),
-                            ISDIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.IGST),
-                            ISDCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.CGST),
-                            ISDSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.SGST)
+                            ISDTotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.TotalTax),
+                            ISDIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.Igst),
+                            ISDCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.Cgst),
+                            ISDSGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")).Sum(s => s.Sgst)
 
                         });
 

@@ -836,6 +836,24 @@ namespace EvviTo.Core
                     OnPropertyChanged("Remark");
                 }
             }
+            string deemedExp;
+            /// <summary>
+            /// "D" marks a deemed-export row, summed apart in the register's summary. No column holds it.
+            /// </summary>
+            [NotMapped]
+            public string DeemedExp
+            {
+                get
+                {
+                    return deemedExp;
+                }
+                set
+                {
+                    if (String.Equals(deemedExp, value, StringComparison.Ordinal)) { return; }
+                    deemedExp = value;
+                    OnPropertyChanged("DeemedExp");
+                }
+            }
             byte isDeleted;
             /// <summary>
             /// Soft delete: rows with a value other than 0 stay in the table but are left out of

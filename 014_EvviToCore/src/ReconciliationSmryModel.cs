@@ -265,6 +265,105 @@ namespace EvviTo.Core
             }
         }
 
+        // Purchase register summary: counts and tax sums of the invoice (Total*), credit note (C*)
+        // and ISD (ISD*) rows, filled by the annual purchase register screen.
+        int? totalInvoices;
+        public int? TotalInvoices
+        {
+            get { return totalInvoices; }
+            set { if (totalInvoices == value) { return; } totalInvoices = value; OnPropertyChanged("TotalInvoices"); }
+        }
+        int? totalCDNInvoices;
+        public int? TotalCDNInvoices
+        {
+            get { return totalCDNInvoices; }
+            set { if (totalCDNInvoices == value) { return; } totalCDNInvoices = value; OnPropertyChanged("TotalCDNInvoices"); }
+        }
+        int? totalISDInvoices;
+        public int? TotalISDInvoices
+        {
+            get { return totalISDInvoices; }
+            set { if (totalISDInvoices == value) { return; } totalISDInvoices = value; OnPropertyChanged("TotalISDInvoices"); }
+        }
+        decimal? reverseCharge;
+        public decimal? ReverseCharge
+        {
+            get { return reverseCharge; }
+            set { if (reverseCharge == value) { return; } reverseCharge = value; OnPropertyChanged("ReverseCharge"); }
+        }
+        decimal? totalInv;
+        public decimal? TotalInv
+        {
+            get { return totalInv; }
+            set { if (totalInv == value) { return; } totalInv = value; OnPropertyChanged("TotalInv"); }
+        }
+        decimal? totalIGST;
+        public decimal? TotalIGST
+        {
+            get { return totalIGST; }
+            set { if (totalIGST == value) { return; } totalIGST = value; OnPropertyChanged("TotalIGST"); }
+        }
+        decimal? totalCGST;
+        public decimal? TotalCGST
+        {
+            get { return totalCGST; }
+            set { if (totalCGST == value) { return; } totalCGST = value; OnPropertyChanged("TotalCGST"); }
+        }
+        decimal? totalSGST;
+        public decimal? TotalSGST
+        {
+            get { return totalSGST; }
+            set { if (totalSGST == value) { return; } totalSGST = value; OnPropertyChanged("TotalSGST"); }
+        }
+        decimal? cTotalInv;
+        public decimal? CTotalInv
+        {
+            get { return cTotalInv; }
+            set { if (cTotalInv == value) { return; } cTotalInv = value; OnPropertyChanged("CTotalInv"); }
+        }
+        decimal? cIGST;
+        public decimal? CIGST
+        {
+            get { return cIGST; }
+            set { if (cIGST == value) { return; } cIGST = value; OnPropertyChanged("CIGST"); }
+        }
+        decimal? cCGST;
+        public decimal? CCGST
+        {
+            get { return cCGST; }
+            set { if (cCGST == value) { return; } cCGST = value; OnPropertyChanged("CCGST"); }
+        }
+        decimal? cSGST;
+        public decimal? CSGST
+        {
+            get { return cSGST; }
+            set { if (cSGST == value) { return; } cSGST = value; OnPropertyChanged("CSGST"); }
+        }
+        decimal? isdTotalInv;
+        public decimal? ISDTotalInv
+        {
+            get { return isdTotalInv; }
+            set { if (isdTotalInv == value) { return; } isdTotalInv = value; OnPropertyChanged("ISDTotalInv"); }
+        }
+        decimal? isdIGST;
+        public decimal? ISDIGST
+        {
+            get { return isdIGST; }
+            set { if (isdIGST == value) { return; } isdIGST = value; OnPropertyChanged("ISDIGST"); }
+        }
+        decimal? isdCGST;
+        public decimal? ISDCGST
+        {
+            get { return isdCGST; }
+            set { if (isdCGST == value) { return; } isdCGST = value; OnPropertyChanged("ISDCGST"); }
+        }
+        decimal? isdSGST;
+        public decimal? ISDSGST
+        {
+            get { return isdSGST; }
+            set { if (isdSGST == value) { return; } isdSGST = value; OnPropertyChanged("ISDSGST"); }
+        }
+
         /// <summary>
         /// Keeps the event's backing field out of binary serialization, so subscribed screens are
         /// not serialized along with the row.
