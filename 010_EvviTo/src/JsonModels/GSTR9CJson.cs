@@ -46,6 +46,9 @@ namespace EvviTo.JsonModels
         /// <summary>Uploaded documents, one list per document kind.</summary>
         public class GSTR9CDocumentUploadDetails
         {
+            /// <summary>Errors the portal reports against this part (return status error report).</summary>
+            [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+            public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
             [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
             public List<DocumentDetail> balance_sheet { get; set; }
             [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
@@ -153,6 +156,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 5: reconciliation of gross turnover.</summary>
                 public class Table5
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     public double turnovr { get; set; }
                     public double unbil_rev_beg { get; set; }
                     public double unadj_adv_end { get; set; }
@@ -189,6 +195,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 7: reconciliation of taxable turnover.</summary>
                 public class Table7
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     public double annul_turn_adj { get; set; }
                     public double othr_turnovr { get; set; }
                     public double zero_sup { get; set; }
@@ -202,6 +211,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 9: reconciliation of rate-wise liability and amount paid.</summary>
                 public class Table9
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
                     public List<Rate> rate { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
@@ -235,6 +247,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 11: additional amount payable but not paid.</summary>
                 public class Table11
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
                     public List<Rate> rate { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
@@ -262,6 +277,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 12: reconciliation of ITC.</summary>
                 public class Table12
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     public double itc_avail_audited { get; set; }
                     public double itc_book_earl { get; set; }
                     public double itc_book_curr { get; set; }
@@ -273,6 +291,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 14: reconciliation of ITC declared in GSTR9 with ITC availed on expenses.</summary>
                 public class Table14
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
                     public List<Item> items { get; set; }
                     [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
@@ -299,6 +320,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Table 16: tax payable on unreconciled ITC.</summary>
                 public class Table16
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     public double igst { get; set; }
                     public double cgst { get; set; }
                     public double sgst { get; set; }
@@ -325,6 +349,9 @@ namespace EvviTo.JsonModels
                 /// <summary>Additional liability the auditor recommends, rate-wise, with the auditor's details.</summary>
                 public class AdditionalLiability
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     public string pan_no { get; set; }
                     public string mem_no { get; set; }
                     public string signatory { get; set; }
@@ -365,6 +392,9 @@ namespace EvviTo.JsonModels
             /// <summary>The auditor's certificate: its data and its text (parts B1 / B2).</summary>
             public class GSTR9CCertificate
             {
+                /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                 [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
                 public CertData cert_data { get; set; }
                 [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
@@ -372,6 +402,9 @@ namespace EvviTo.JsonModels
 
                 public class CertData
                 {
+                    /// <summary>Errors the portal reports against this part (return status error report).</summary>
+                    [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+                    public List<Gstr9CReturnStatusJson.ErrorReport.Errors> errors { get; set; }
                     public string pronoun { get; set; }
                     public string bal_sheet_date { get; set; }
                     public string acc_typ { get; set; }
