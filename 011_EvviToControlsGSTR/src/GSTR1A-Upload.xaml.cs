@@ -3,23 +3,13 @@ using System.Data.Entity;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Validator;
 using EvviTo.Core;
-using EvviTo.Core.ApiModels;
-using EvviTo.Core.Models.GSTR1;
-using EvviTo.Core.Models.GSTR1.A;
-using EvviTo.Core.Models.GSTR1.Tables;
-using EvviTo.Core.Services.API;
-using EvviTo.Web;
-using EvviTo.Web.Common.Account;
 using System;
 using System.IO.Compression;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Forms;
-using EvviTo.Controls.GSTR.WorkInProgress;
-using EvviTo.Controls.GSTR.WorkInProgress2A;
 using System.Windows.Forms.VisualStyles;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
@@ -33,8 +23,6 @@ using MenuItem = System.Windows.Controls.MenuItem;
 using Newtonsoft.Json;
 using Formatting = Newtonsoft.Json.Formatting;
 using Clipboard = System.Windows.Clipboard;
-using CheckBox = Syncfusion.Windows.Tools.Controls.CheckBox;
-using RadioButton = Syncfusion.Windows.Tools.Controls.RadioButton;
 
 namespace EvviTo.Controls.GSTR
 {

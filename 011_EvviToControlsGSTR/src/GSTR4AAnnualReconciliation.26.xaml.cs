@@ -2,7 +2,6 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
-using SY = Syncfusion.UI.Xaml.Grid;
 
 using System;
 using System.Collections.Generic;
@@ -19,23 +18,7 @@ using System.Windows.Threading;
 using System.Xaml;
 using System.Xml.Linq;
 
-using EvviTo.API.Services;
-using EvviTo.Label;
-using EvviTo.API.Services.Response.GetLedgerDetails;
-using EvviTo.API.Services.Response.GetPurchaseRegisterDetails;
-using EvviTo.API.Services.Response.SupportingFragment;
-using EvviTo.Core.Utilities;
-using EvviTo.Controls.Common.Setting;
 using EvviTo.Core;
-using EvviTo.Core.Model;
-using EvviTo.Core.Model.DadoModel.Purchase;
-using EvviTo.Core.Model.DtoModel;
-using EvviTo.Imports.Generic;
-using EvviTo.Imports.GST;
-using EvviTo.Updatedips;
-using EvviTo.API.Services.Response.GetGstr2Services;
-using static EvviTo.API.Services.Response.GetGstr2Services.GetGstr2TransactionResponse;
-using static EvviTo.API.Services.Response.GetGstr2Services.GetGstr2TransactionResponse.B2b.Inv;
 using System.Security.Cryptography;
 
 namespace EvviTo.Controls.GSTR

@@ -12,17 +12,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using EvviTo.API;
-using EvviTo.Common;
-using EvviTo.Common.MethodExtations;
-using EvviTo.Controls.B2B.ViewModel;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr3B;
-using static EvviTo.Common.Common;
-using static EvviTo.Common.NLogLogger;
+using static EvviTo.Core.Gstr1;
 using DataTable = System.Data.DataTable;
-using FileFormat = Syncfusion.XlsIO.FileFormat;
 using StackPanel = System.Windows.Controls.StackPanel;
 
 namespace EvviTo.Controls.GSTR
