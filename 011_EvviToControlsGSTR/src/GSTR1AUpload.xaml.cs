@@ -2,9 +2,7 @@ using GenerateUDIN;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Linq;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.Windows.PdfViewer;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -24,11 +22,9 @@ using SHDocVw;
 using Path = System.IO.Path;
 using Window = System.Windows.Window;
 using static System.Windows.Forms.AxHost;
-using Syncfusion.ProRuleEditor.DataValidation;
 using ClosedXML.Excel;
 using System.Threading;
 using System.Dynamic;
-using Syncfusion.XlsIO.Implementation.Security;
 using System.CodeDom;
 
 namespace EvviTo.Controls.GSTR
@@ -38,7 +34,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1AUpload : ApiUCBase
     {
-        private GSTSession _Session { get; set; }
         public ObservableCollection<APICallingLog> DsAPICallingLog { get; set; } = new ObservableCollection<APICallingLog>();
         public ObservableCollection<GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<GSTRSummaryPanelModel>();
 
@@ -53,14 +48,11 @@ namespace EvviTo.Controls.GSTR
         private System.Timers.Timer timOTP = new System.Timers.Timer(1000);
         private int FetchOTPAttempt = 0, PreviousSelectedTabIndex = 0;
         private TimeSpan tSpan;
-        private bool OTPFetchInProgress = false;
-        private string EvcOTPTxnID;
         /// <summary>
         /// Countdown seconds for OTP entry; 300 is five minutes.
         /// </summary>
         private int SecondsElapsed = 300;
         System.Collections.Generic.List<string> lstUploadSchedules, lstMarkAsUploadedSchedules, lstUnmarkAsUploadedSchedules, lstGenerateSchedules, lstDownloadSchedules;
-        public IList<string> SchemaErrorList { get; set; }
 
         /// <summary>
         /// Upper bound on records placed in one upload payload.

@@ -1,4 +1,3 @@
-using Syncfusion.Windows.PdfViewer;
 using System;
 using System.Linq;
 using System.Windows;
@@ -532,12 +531,6 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (bool)this.GetValue(LoadEventOnlyOnButtonClickProperty); }
             set { this.SetValue(LoadEventOnlyOnButtonClickProperty, value); }
-        }
-
-        public int selectedTabIndex
-        {
-            get { return (int)this.GetValue(selectedTabIndexProperty); }
-            set { this.SetValue(selectedTabIndexProperty, value); }
         }
 
         public int NumberOfTransactionsSupported

@@ -29,11 +29,9 @@ using Application = System.Windows.Application;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
-using Syncfusion.Drawing;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.SfGridConverter.Helpers;
 using DataTable = System.Data.DataTable;
 using EvviTo.Controls.Common;
 using System.Net.NetworkInformation;
@@ -45,7 +43,7 @@ namespace EvviTo.Controls.GSTR
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
 
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Handler for the grid context menu item that clears the uploaded mark on the selected

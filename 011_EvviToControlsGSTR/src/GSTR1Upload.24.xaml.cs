@@ -9,11 +9,8 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : API.ApiUCBase
+    public partial class GSTR1Upload : ApiUCBase
     {
-        static NLogLogger Logger;
-        public string FilingPeriod { get; set; }
-        public string ViewMode { get; set; }
 
         private void btnImportError_Click(object sender, RoutedEventArgs e)
         {

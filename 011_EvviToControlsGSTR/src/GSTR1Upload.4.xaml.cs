@@ -1,4 +1,3 @@
-using Syncfusion.Windows.Controls.Grid;
 using System;
 using System.Linq;
 using System.Data.Entity;
@@ -10,17 +9,14 @@ using System.Threading.Tasks;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
 using Window = System.Windows.Window;
-using Syncfusion.Windows.Controls.Compiler;
 using Newtonsoft.Json;
 using System.Windows.Controls.Primitives;
 using static EvviTo.Core.Gstr1;
-using EvviTo.Core.Gstr1.Json;
 using ComboBox = System.Windows.Controls.ComboBox;
 using TextBox = System.Windows.Controls.TextBox;
 using CheckBox = System.Windows.Controls.CheckBox;
 using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.GSTR;
-using Token = EvviTo.GeneralUtilities.APIExceptions.Token;
 using Syncfusion.SfSkinManager;
 using GenerateUDIN;
 

@@ -21,7 +21,6 @@ using Syncfusion.Windows.Tools.Controls;
 using System.Net.Mail;
 using Syncfusion.XlsIO;
 using Newtonsoft.Json;
-using Syncfusion.XlsIO.Implementation;
 using Syncfusion.Data.Extensions;
 using System.Data.Entity.Infrastructure;
 #endregion
@@ -31,7 +30,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Context-menu handler for the selected return rows. For each counterparty GSTIN on those

@@ -2,8 +2,6 @@ using GenerateUDIN;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
-using Syncfusion.SfGrid.WPF;
-using Syncfusion.Windows.Controls.Compatibility;
 using Syncfusion.Windows.Tools;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -20,7 +18,7 @@ using EvviTo.Core;
 using static EvviTo.Core.Gstr1;
 namespace EvviTo.Controls.GSTR
 {
-public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+public partial class GSTR1Upload : ApiUCBase
 {
 
         #region GSTR1 Upload Related

@@ -2,7 +2,6 @@ namespace EvviTo.Controls.GSTR
 {
     using Syncfusion.Data;
     using Syncfusion.Data.Extensions;
-    using Syncfusion.SfGrid.WPF;
     using Syncfusion.UI.Xaml.Grid;
     using Syncfusion.UI.Xaml.ScrollAxis;
     using Syncfusion.Windows.Tools.Controls;
@@ -21,7 +20,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for Gstr1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Load the data

@@ -11,8 +11,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
 using static EvviTo.Core.Gstr1;
@@ -36,7 +34,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR1Upload.xaml
     /// </summary>
-    public partial class GSTR1Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR1Upload : ApiUCBase
     {
         /// <summary>
         /// Copies HSN code, description, unit and rate into the edited row from the nearest earlier

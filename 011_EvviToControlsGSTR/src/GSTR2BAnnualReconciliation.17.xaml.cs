@@ -18,11 +18,7 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Syncfusion.UI.Xaml.Charts;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.XlsIO.Implementation;
-using Syncfusion.Windows.PdfViewer;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf;
-using Syncfusion.Drawing;
 using Syncfusion.DocIORenderer;
 using Syncfusion.Pdf.Graphics;
 
@@ -34,9 +30,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR2BAnnualReconciliation : ApiUCBase
     {
-        public ObservableCollection<AnnualPurchaseRegisterInfo> ImpgSezMismatch { get; set; }
-        public GSTR2BContext DatabaseContextAutoFill { get; set; }
-        public AnnualPurchaseRegContext DatabaseContextSavedData { get; set; }
 
         /// <summary>
         /// Async void click handler, so the try/catch is the only place its awaited failures are

@@ -10,8 +10,6 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Core;
 using Newtonsoft.Json;
 using Syncfusion.XlsIO;
-using Syncfusion.UI.Xaml.TreeView.Engine;
-using Syncfusion.Windows.PdfViewer;
 using Syncfusion.Data;
 
 namespace EvviTo.Controls.GSTR
@@ -194,11 +192,6 @@ namespace EvviTo.Controls.GSTR
         /// context menu or paste handler, and editing is off.
         /// </summary>
         internal SfDataGrid sfDownloadLog;
-
-        public GSTR2BUpload()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole layout in code. The context menu is added to Resources first because

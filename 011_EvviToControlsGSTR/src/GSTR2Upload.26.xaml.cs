@@ -2,9 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Utility;
 using System.Windows.Controls.Primitives;
 using System.Management;
 using EvviTo.Core;
@@ -19,7 +17,6 @@ using System.Xml.Serialization;
 using Clipboard = System.Windows.Clipboard;
 using Application = System.Windows.Application;
 using System.Windows.Interop;
-using Syncfusion.Windows.ScrollAxis;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -201,33 +198,12 @@ namespace EvviTo.Controls.GSTR
         public static readonly DependencyProperty ReturnAckNoProperty = DependencyProperty.Register(
           "ReturnAckNo", typeof(string), typeof(GSTR2Upload), new PropertyMetadata(string.Empty));
 
-        public static readonly DependencyProperty ReturnStatusProperty = DependencyProperty.Register(
-         "ReturnStatus", typeof(string), typeof(GSTR2Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(ReturnStatusCallBack)));
-
-        public static readonly DependencyProperty GStr2ReturnDataSourceProperty = DependencyProperty.Register(
-         "GStr2ReturnDataSource", typeof(Gstr2Return), typeof(GSTR2Upload), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty IsFormDataChangedProperty = DependencyProperty.Register(
-        "IsFormDataChanged", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty IsCorporateVersionProperty = DependencyProperty.Register(
-          "IsCorporateVersion", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty LogUploadDownloadJsonProperty = DependencyProperty.Register(
-          "LogUploadDownloadJson", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty LoadEventOnlyOnButtonClickProperty = DependencyProperty.Register(
-          "LoadEventOnlyOnButtonClick", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
-
         /// <summary>
         /// The registered name is "IsTaxPayerActionVisible", not the field's name. XAML bindings
         /// and styles must use the registered name. The default is true.
         /// </summary>
         public static readonly DependencyProperty HideTaxPayerActionProperty = DependencyProperty.Register(
          "IsTaxPayerActionVisible", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(true));
-
-        public static readonly DependencyProperty LicenseVersionProperty = DependencyProperty.Register(
-       "LicenseVersion", typeof(bool), typeof(GSTR2Upload), new PropertyMetadata(false));
 
         /// <summary>
         /// The default is null, so LicenseYearCallBack does not run until a non-null year is first

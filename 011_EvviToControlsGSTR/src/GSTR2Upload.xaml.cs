@@ -7,7 +7,6 @@ using Syncfusion.Data.Extensions;
 using System.Drawing;
 using System.Collections.ObjectModel;
 using EvviTo.API;
-using Syncfusion.UI.Xaml.TreeGrid;
 using System.Windows.Threading;
 
 namespace EvviTo.Controls.GSTR
@@ -475,9 +474,7 @@ namespace EvviTo.Controls.GSTR
             GSTR2Upload gstr2Upload = (GSTR2Upload)d;
             if (gstr2Upload.SignType == "ESign")
                 gstr2Upload.SignID = gstr2Upload.AuthPersonAadhaar;
-        } private Storyboard sbPageNext;
-        private Storyboard sbPagePrev;
-
+        } 
         public string SummaryAsOnDate
         {
             get => (string)GetValue(SummaryAsOnDateProperty);

@@ -1,11 +1,9 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Syncfusion.Windows.Data;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Windows.Shared;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.CellGrid.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -139,8 +137,6 @@ namespace EvviTo.Controls.GSTR
         }
 
         public ObservableCollection<EvviTo.Core.GSTRSummaryPanelModel> Summary { get; set; } = new ObservableCollection<EvviTo.Core.GSTRSummaryPanelModel>();
-
-        public IList<string> SchemaErrorList { get; set; }
 
         public ObservableCollection<ErrorModelNewReturn> ValidationErrorList { get; set; }
 

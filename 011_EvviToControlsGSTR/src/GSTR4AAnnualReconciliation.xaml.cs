@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using Syncfusion.XlsIO;
 using System;
 using System.Collections.ObjectModel;
@@ -519,10 +518,6 @@ namespace EvviTo.Controls.GSTR
             ourUC.LicenseVersion = Shared.CheckFYLicenseAvailable(ourUC.LicenseYear, ourUC.FYAutoFill, ourUC.LicenseVersion);
         }
         #endregion
-
-        private void ApiUCBase_Loaded(object sender, RoutedEventArgs e)
-        {
-        }
 
         /// <summary>
         /// Declared for the host to handle. It is not raised from the members shown here.

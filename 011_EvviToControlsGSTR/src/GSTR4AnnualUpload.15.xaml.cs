@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using EvviTo.Controls.Common;
 using static EvviTo.Core.GSTR4AnnualReturnSummary;
 using static EvviTo.Core.SharedModel;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.API;
 using EvviTo.Core;
 using Newtonsoft.Json;
@@ -15,13 +14,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR4AnnualUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger();
-
-        private BalanceTaxPayableDetails BalanceTaxPayable { get; set; }
-
-        private OffsetDtls OffsetDetailOtherThanRevCharge { get; set; }
-
-        private OffsetDtls OffsetDetailRevCharge { get; set; }
 
         /// <summary>
         /// Runs on every text change, so all heads are recomputed on each keystroke from the

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
         using Newtonsoft.Json.Linq;
-        using Syncfusion.Linq;
         using Syncfusion.Windows.Tools.Controls;
         using System.Collections.ObjectModel;
         using System.Data.Entity;
@@ -19,7 +18,7 @@ using Newtonsoft.Json;
           /// <summary>
           /// Interaction logic for GSTR4AnnualUpload.xaml
           /// </summary>
-          public partial class GSTR4AnnualUpload : ApiUCBase, IComponentConnector
+          public partial class GSTR4AnnualUpload : ApiUCBase
           {
 
             #region NLOG logging

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
@@ -75,6 +74,7 @@ namespace EvviTo.Controls.GSTR
 		public GSTR4AnnualUpload()
 		{
 			InitializeComponent();
+			ConnectNamedElementEvents();
 			// Licence registration failures are swallowed so the control still constructs.
 			try
 			{

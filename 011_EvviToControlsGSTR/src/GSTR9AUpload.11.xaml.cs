@@ -2,16 +2,13 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
-using Syncfusion.UI.Xaml.TreeGrid;
 using EvviTo.Controls.Common;
 using System.Data.Entity;
-using Syncfusion.Windows.Controls.Input;
 
 namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9AUpload : ApiUCBase
     {
-        private static NLogLogger Logger = new NLogLogger(typeof(GSTR9AUpload));
 
         #region ApiUCBase Methods & Events
 

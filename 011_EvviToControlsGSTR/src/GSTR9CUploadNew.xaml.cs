@@ -20,15 +20,12 @@ using System.Data.SqlClient;
 using System.Windows.Markup;
 using Syncfusion.Windows.Tools.Controls;
 using System.Collections.ObjectModel;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 using EvviTo.Controls.Common;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Threading.Tasks;
 using Syncfusion.Windows.Tools;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using GenerateUDIN;
-using Syncfusion.XlsIO.Implementation;
 using Newtonsoft.Json.Linq;
 using System.Windows.Threading;
 using Syncfusion.Data.Extensions;
@@ -116,12 +113,6 @@ namespace EvviTo.Controls.GSTR
         #endregion ///constructor///
 
         #region ///dependency Properties//////
-
-        private EvviTo.Core.Gstr9C.ItcCashBalanceDetails ItcCashBalDetails
-        {
-            get { return (EvviTo.Core.Gstr9C.ItcCashBalanceDetails)GetValue(ItcCashBalDetailsProperty); }
-            set { SetValue(ItcCashBalDetailsProperty, value); }
-        }
         private EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover Table5_ReconciliationOfGrossTurnover
         {
             get { return (EvviTo.Core.Gstr9C.Table5ReconciliationOfGrossTurnover)GetValue(Table5_ReconciliationOfGrossTurnoverProperty); }

@@ -3,7 +3,6 @@ using System.Runtime.Serialization.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Syncfusion.SfGrid.WPF;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr2;
 using static EvviTo.Core.Gstr9;
@@ -19,12 +18,6 @@ namespace EvviTo.Controls.GSTR
   /// </summary>
   public partial class GSTR9Upload : ApiUCBase
   {
-    // Public Properties
-    private EvviTo.Core.Gstr9.ItcCashBalanceDetails ItcCashBalDetails { get; set; }
-  public string FilingPeriod { get; set; }
-    public bool LicenseVersion { get; set; }
-    // Data members
-    static NLogLogger Logger = null;
 
     /// <summary>
     /// Fetches the cash balance for FilingPeriod, publishes the outcome, notifies listeners, then

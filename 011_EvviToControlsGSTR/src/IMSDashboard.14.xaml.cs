@@ -1,6 +1,5 @@
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
@@ -19,7 +18,6 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class IMSDashboard : ApiUCBase
     {
-        static NLogLogger Logger;
 
         private void SfGrid_GridPasteContent(object sender, GridCopyPasteEventArgs e)
         {
