@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
-using EvviTo.Common;
 using EvviTo.Controls;
 using EvviTo.TaxProLicense;
 

@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

@@ -19,7 +19,7 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Controls;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Soap;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

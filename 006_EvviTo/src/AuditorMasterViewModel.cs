@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using Caliburn.Micro;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows;

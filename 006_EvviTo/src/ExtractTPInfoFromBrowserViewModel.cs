@@ -2,9 +2,8 @@ using System;
 using System.Data.Entity;
 using System.Linq;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls;
-using EvviTo.Utility;
 using System.Windows.Controls;
 
 namespace EvviTo

@@ -15,7 +15,7 @@ using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

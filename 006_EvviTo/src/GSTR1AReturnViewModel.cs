@@ -11,7 +11,7 @@ using EvviTo.API;
 using TaxPro.Update;
 using System.Diagnostics;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

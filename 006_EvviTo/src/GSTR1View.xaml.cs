@@ -10,7 +10,7 @@ using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
 using Syncfusion.Windows.Tools.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using SHDocVw;
 
 namespace EvviTo

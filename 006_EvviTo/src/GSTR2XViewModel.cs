@@ -17,15 +17,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using EvviTo.API;
-using EvviTo.ClientAPI.SharedModel;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using EvviTo.Data.Parsing;
-using EvviTo.NotifCenter;
-using EvviTo.Proxy.WCFClient;
-using TP.AtomDataModel;
-using static EvviTo.Workspace;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

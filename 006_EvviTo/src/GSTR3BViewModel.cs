@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ using System.Windows.Forms;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 namespace EvviTo
 {
     class GSTR3BViewModel : Workspace

@@ -1,6 +1,6 @@
 using System;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls;
 using System.Xml.Serialization;
 using System.Data.OleDb;

@@ -7,7 +7,6 @@ using System.Windows;
 using Caliburn.Micro;
 
 using Syncfusion.Windows.Tools.Controls;
-using TaxPro.Utility;
 using EvviTo.Core;
 using RestSharp;
 using EvviTo.Controls;
@@ -23,17 +22,12 @@ using EvviTo.Controls.Web;
 using MySql.Data.MySqlClient;
 using Syncfusion.XlsIO;
 using Microsoft.Win32.TaskScheduler;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using Newtonsoft.Json.Linq;
 using PrideTor;
-using Syncfusion.XlsIO.Implementation;
-using EvviTo.Core.PrideTor;
 using EvviTo.Controls.GSTR;
 using Syncfusion.Pdf.Grid;
-using EvviTo.Core.GSTR4AModels;
-using EvviTo.Core.GSTR4AnnualModels;
 using LorlaBex;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 
 namespace EvviTo
 {

@@ -5,12 +5,9 @@ using Newtonsoft.Json;
 using System.Windows;
 using EvviTo.Controls;
 using System.Windows.Controls;
-using EvviTo.Controls.Common.Model;
 using System.Threading.Tasks;
 using Syncfusion.Windows.Tools.Controls;
 using Microsoft.Win32;
-using EvviTo.Core.Common;
-using EvviTo.Controls.Common.Services;
 using System.Dynamic;
 
 namespace EvviTo

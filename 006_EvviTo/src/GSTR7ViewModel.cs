@@ -8,7 +8,7 @@ using SHDocVw;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using MessageBox = System.Windows.MessageBox;
 
 namespace EvviTo

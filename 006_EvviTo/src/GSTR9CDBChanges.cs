@@ -4,9 +4,6 @@ namespace EvviTo
     using System.Threading.Tasks;
     using System.Windows;
     using Caliburn.Micro;
-    using EvviTo.ClassLib;
-    using EvviTo.Common;
-    using EvviTo.Model;
     using System.Data;
     /// <summary>
     /// Holds the one-off schema upgrade for the GSTR-9C tables. It has no state; everything goes

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using EvviTo.ViewModel;
 
 namespace EvviTo
 {

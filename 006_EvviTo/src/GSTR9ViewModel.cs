@@ -2,7 +2,7 @@ using EvviTo.API;
 using Caliburn.Micro;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

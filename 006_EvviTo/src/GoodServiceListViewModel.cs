@@ -8,11 +8,9 @@ using EvviTo.Core;
 using System.Collections.ObjectModel;
 using Syncfusion.UI.Xaml.Grid;
 using System.Threading.Tasks;
-using EvviTo.Utility;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.HsnModel.HSN;
 
 namespace EvviTo
 {

@@ -10,7 +10,7 @@ using Syncfusion.Windows.Tools.Controls;
 using EvviTo.Controls.Properties;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;

@@ -7,7 +7,7 @@ using System.Linq;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using static EvviTo.Controls.SharedLists;
 using static EvviTo.Shared;
 

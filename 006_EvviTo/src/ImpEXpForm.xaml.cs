@@ -1,4 +1,3 @@
-using CISPLGSTBulkAPI;
 using EvviTo.Controls;
 using System;
 using System.Data;
@@ -8,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MySql.Data.MySqlClient;
 using EvviTo.Controls.Common;
-using HorizontalAlignment = Syncfusion.UI.Xaml.Grid.HorizontalAlignment;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Data.Common;
 using System.Data.SqlClient;
@@ -18,7 +16,6 @@ using MySqlX.XDevAPI.Relational;
 using MySqlX.XDevAPI;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
-using Syncfusion.SfNumericTextBox.WPF;
 
 namespace EvviTo
 {

@@ -8,16 +8,13 @@ using System.Data.OleDb;
 using Caliburn.Micro;
 using System.Data;
 using EvviTo.Controls;
-using EvviTo.Controls.MessageBox;
 using EvviTo.API;
 using RestSharp;
-using EvviTo.Models;
 using Newtonsoft.Json;
 using EvviTo.Controls.GSTR;
 using System.Windows.Threading;
 using Notifications.Wpf;
 using Microsoft.Win32;
-using EvviTo.Controls.Common.Utility;
 
 
 

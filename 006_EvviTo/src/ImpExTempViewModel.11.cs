@@ -11,7 +11,6 @@ namespace EvviTo
     using System.Windows.Forms;
     using Syncfusion.XlsIO;
     using EvviTo.Controls;
-    using EvviTo.Controls.Notification;
 
     public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Data.OleDb;
 using MySql.Data.MySqlClient;
 using System.Data;
-using Mail;
 
 
 using TaxPro;

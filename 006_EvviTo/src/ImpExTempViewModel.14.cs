@@ -11,19 +11,10 @@ using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 using System.Windows.Forms;
 using EvviTo.Controls;
-using EvviTo.Controls.Model.Common;
 using EvviTo.Controls.Common;
-using EvviTo.Core.Services.Implementation;
-using EvviTo.Core.Services.Interfaces;
-using EvviTo.Controls.Web.ViewModel;
-using EvviTo.API.Common;
-using EvviTo.API.Interfaces;
-using EvviTo.API.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using EvviTo.API.Implementation;
-using EvviTo.Controls.API;
 
 namespace EvviTo
 {

@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.Security.Cryptography;
 using MySql.Data.MySqlClient;
 using System.ComponentModel;
-using TaxPro.Impl;
 
 namespace EvviTo
 {

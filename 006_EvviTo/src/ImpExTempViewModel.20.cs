@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows;
-using MessageBox = EvviTo.Controls.Helper.MessageBox;
 using System.Linq;
 using Microsoft.Win32;
 using Caliburn.Micro;

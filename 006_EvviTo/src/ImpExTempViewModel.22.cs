@@ -17,9 +17,7 @@ using System.Windows;
 using EvviTo;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Controls;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.GSTR2;
 using EvviTo.Core;
 using System.ComponentModel;
 using System.Runtime.Serialization.Json;
@@ -39,7 +37,6 @@ namespace EvviTo
     using Syncfusion.Windows.Controls;
     using Application = System.Windows.Application;
     using System.Linq;
-    using EvviTo.Controls.Common.Controls;
 
     public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using System.Windows.Controls;
-using EvviTo.API.Response;
 using System.Data.SqlClient;
 
 namespace EvviTo

@@ -4,13 +4,12 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows;
 using MySql.Data.MySqlClient;
-using EvviTo.API.Services;
 using EvviTo.Controls;
 
 
 namespace EvviTo
 {
-    public class ImpExTempViewModel : Workspace, INotifyPropertyChanged
+    public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {
         OleDbConnection con;
         public int TPClientID;

@@ -6,7 +6,6 @@ using System.Data;
 using System.Windows;
 using System.ComponentModel;
 using EvviTo.Controls;
-using EvviTo.API.Utilities;
 using System.Data.OleDb;
 using Syncfusion.UI.Xaml.Grid;
 using MySql.Data.MySqlClient;

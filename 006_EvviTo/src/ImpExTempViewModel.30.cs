@@ -12,7 +12,6 @@ using EvviTo.API;
 using RestSharp;
 using EvviTo.Controls;
 using System.Windows.Controls;
-using Syncfusion.Windows.Forms;
 using System.IO.Compression;
 using MySql.Data.MySqlClient;
 using System.IO.Ports;

@@ -7,7 +7,6 @@ using MySql.Data.MySqlClient;
 using System.ComponentModel;
 using System.Data.Common;
 using EvviTo.Controls;
-using EvviTo.Generic;
 
 
 namespace EvviTo

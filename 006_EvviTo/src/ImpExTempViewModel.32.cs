@@ -5,7 +5,6 @@ using System.Linq;
 using Caliburn.Micro;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using EvviTo.BAL;
 using System.Windows;
 using EvviTo.Controls;
 using System.Data.OleDb;

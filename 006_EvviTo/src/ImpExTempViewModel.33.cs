@@ -12,17 +12,13 @@ using System.Windows.Threading;
 using GenerateUDIN;
 using EvviTo.Controls.GSTR;
 using System.ComponentModel;
-using OfflineBilling.View;
-using PELVINORLogon;
 using TaxPro.Update;
 using System.Runtime.Serialization.Json;
 using RestSharp;
 using Microsoft.Win32.TaskScheduler;
 using LorlaBex;
-using PELVINORReconcile;
 using EvviTo.Controls;
 using System.Security.Permissions;
-using FentaLia;
 
 namespace EvviTo
 {

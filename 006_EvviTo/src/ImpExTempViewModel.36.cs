@@ -4,8 +4,6 @@ using System.Data.OleDb;
 using System.Windows;
 using Caliburn.Micro;
 using System.ComponentModel;
-using Common;
-using Common.Helper;
 using MySql.Data.MySqlClient;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Linq;

@@ -8,8 +8,6 @@ using System.ComponentModel;
 using EvviTo.Controls;
 using System.Security.Cryptography;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Parser.Biff_Records;
-using EvviTo.VM_Messages;
 
 namespace EvviTo
 {

@@ -2,30 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Windows.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls;
 using System.Data;
-using Syncfusion.SfGrid.WPF;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using EvviTo.Annexure;
 using Caliburn.Micro;
 using System.Threading.Tasks;
 using MySql.Data.MySqlClient;
 using System.Linq;
 using System.Reflection;
-using EvviTo.Core.ImportData;
-using EvviTo.API.ReturnModels;
-using TaxPro.Utility;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Linq.Expressions;
-using EvviTo.GSTR10;
 using Microsoft.Win32;
-using EvviTo.ImportExport;
-using EvviTo.Preparation;
-using EvviTo.GSTR;
-using EvviTo.Common;
 
 namespace EvviTo
 {

@@ -13,7 +13,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Windows;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using JsonSerializer = RestSharp.Serializers.JsonSerializer;
 
 using MySql.Data.MySqlClient;
 

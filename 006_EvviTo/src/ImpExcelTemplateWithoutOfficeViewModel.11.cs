@@ -16,7 +16,6 @@ namespace EvviTo
 	using RestSharp;
 	using System.Net.NetworkInformation;
 	using System.ComponentModel;
-	using PELVINORSalesAndPurchase;
 	using Syncfusion.Data.Extensions;
 	public partial class ImpExcelTemplateWithoutOfficeViewModel: Workspace, INotifyPropertyChanged
 	{

@@ -7,7 +7,6 @@ using Caliburn.Micro;
 using MySql.Data.MySqlClient;
 using TaxPro;
 using EvviTo.Controls;
-using EvviTo.Controls.DAL;
 using Microsoft.Win32;
 using Path = System.IO.Path;
 using System.Windows;
@@ -15,7 +14,6 @@ using System.Windows.Threading;
 using Syncfusion.XlsIO;
 using EvviTo.Controls.Common;
 using System.Data.SqlClient;
-using TaxPro.ViewModels;
 namespace EvviTo
 {
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged

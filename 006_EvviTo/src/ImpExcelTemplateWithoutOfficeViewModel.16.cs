@@ -9,7 +9,6 @@ using System.Data;
 using System.Linq;
 using System.Security.Cryptography;
 using EvviTo.Controls;
-using EvviTo.TallyMaster;
 using Task = System.Threading.Tasks.Task;
 using System.Xaml.Schema;
 using GenerateUDIN;

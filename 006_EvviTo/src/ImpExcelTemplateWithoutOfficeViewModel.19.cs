@@ -14,7 +14,6 @@ using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
 using EvviTo.Controls;
 using EvviTo.Controls.GSTR;
-using EvviTo.SetUpData;
 
 
 namespace EvviTo

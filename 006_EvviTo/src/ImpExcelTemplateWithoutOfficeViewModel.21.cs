@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Caliburn.Micro;
 using EvviTo.API;
-using GSTR1.View;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
@@ -12,7 +11,6 @@ using Microsoft.Win32;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls;
-using GSTR1.ViewModel;
 using MySql.Data.MySqlClient;
 namespace EvviTo
 {
@@ -21,7 +19,7 @@ namespace EvviTo
     /// formgstr1ecomurptobadetail and formgstr1ecomurptocadetail. Rows are grouped by invoice or by
     /// month, place of supply and rate, and the tax split is worked out for each group.
     /// </summary>
-    public class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged
+    public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged
     {
 
         IWorkbook wb;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
 using System.IO.Compression;
-using Syncfusion.XlsIO.Implementation.XmlSerialization;
 using EvviTo.Controls;
 
 namespace EvviTo

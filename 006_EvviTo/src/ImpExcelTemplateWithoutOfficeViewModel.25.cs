@@ -4,15 +4,10 @@ using Syncfusion.XlsIO;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using PELVINORDataAccess;
-using PELVINORCommonClass;
-using TaxPro.Common.Model;
 using Caliburn.Micro;
 using System.Windows;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Nwsoft.ExDialog;
-using EvviTo.ViewModels;
 using EvviTo.Controls;
 using MySql.Data.MySqlClient;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocIO;
 using EvviTo.Controls;
 using System.Windows;
 using Caliburn.Micro;

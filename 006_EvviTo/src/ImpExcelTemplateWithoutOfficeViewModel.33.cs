@@ -3,9 +3,6 @@ using Newtonsoft.Json;
 using NLog;
 using Notifications.Wpf;
 using RestSharp;
-using Syncfusion.DocIO;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
@@ -19,7 +16,6 @@ using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
-using EvviTo.Core.Models.Common;
 using EvviTo.Controls.Web;
 
 

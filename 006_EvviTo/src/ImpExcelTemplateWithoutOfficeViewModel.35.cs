@@ -11,10 +11,7 @@ using System.ServiceProcess;
 using RestSharp;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using CISLib;
 using EvviTo.Controls;
-using EvviTo.Utility;
-using TPViewModel = EvviToReport.Utility.TPViewModel;
 
 namespace EvviTo
 {

@@ -7,11 +7,9 @@ using System.Data;
 using System.Windows;
 using EvviTo.Controls;
 using Syncfusion.Windows.Shared;
-using TaxProSMS.Controls;
 using Syncfusion.UI.Xaml.Grid;
 using System.Dynamic;
 using Syncfusion.XlsIO;
-using EvviTo.Controls.ExcelOp.Helpers;
 using System.Windows.Controls;
 
 namespace EvviTo

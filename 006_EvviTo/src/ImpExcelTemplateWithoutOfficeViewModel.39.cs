@@ -1,4 +1,3 @@
-using PELVINOR.VendorSMS;
 using Microsoft.Win32;
 using MySql.Data.MySqlClient;
 using NLog;
@@ -10,21 +9,10 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Forms;
-using TaxPro.Updation.Desktop;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Controls.API;
-using EvviTo.Controls.Gateway;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.Utilities;
 using EvviTo.Core;
-using EvviTo.Utilities;
-using EvviTo.WhatsAppAPI;
-using Xceed.Words.NET;
-using Xceed.Document.NET;
-using Formatting = Xceed.Document.NET.Formatting;
-using SixLabors.ImageSharp;
-using EvviTo.Bravizo.Wizard.ViewModel;
 using System.Windows.Controls;
 using Caliburn.Micro;
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using EvviTo.Services;
 using MySql.Data.MySqlClient;
 using EvviTo;
 using System.Windows.Threading;
@@ -15,8 +14,6 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Json;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
 
 namespace EvviTo

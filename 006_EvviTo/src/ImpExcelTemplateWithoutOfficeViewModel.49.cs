@@ -1,5 +1,4 @@
 using System;
-using EvviTo.Classes;
 using EvviTo.Controls;
 using System.IO;
 using System.Reflection;
@@ -8,20 +7,13 @@ using System.Windows;
 using System.IO.Packaging;
 using System.Data.SqlClient;
 using System.ComponentModel;
-using TaxPro.API;
-using EvviTo.Model;
 using RestSharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using TaxPro.Update.Classes;
 using Syncfusion.XlsIO;
-using EvviTo.Core.Common;
-using EvviTo.ViewModel;
-using EvviTo.Core.Audit;
-using EvviTo.Core.Gstr1A;
-using EvviTo.Core.Gstr7;
-using EvviTo.Core.Itc04;
-using EvviTo.Core.Gstr2;
+using static EvviTo.Core.Gstr1A;
+using static EvviTo.Core.Itc04;
+using static EvviTo.Core.Gstr2;
 
 namespace EvviTo
 {

@@ -1,13 +1,9 @@
 using System;
 using System.ComponentModel;
-using CaliburnConductorTree;
-using EvviTo.Models;
 using System.Data;
 using MySql.Data.MySqlClient;
-using EvviTo.CommonUtil;
 using System.Linq;
 using EvviTo.Controls;
-using GST.Controls.Common;
 using Syncfusion.XlsIO;
 
 
@@ -17,29 +13,16 @@ using System.Text.RegularExpressions;
 
 
 
-using Syncfusion.XlsIO.Implementation.Calculate;
-using Syncfusion.Compression;
-using Syncfusion.XlsIO.Implementation.IO;
-using Syncfusion.XlsIO.Parser;
 using System.Windows;
-using EvviTo.Controls.GSTR.GSTR1;
-using Syncfusion.ExcelChartToImageConverter;
-using Syncfusion.OfficeChart;
 using PrideTor;
 using System.Security.Cryptography;
-using CaliburnConductorTree.ViewModels;
-using EvviTo.GSTR;
 using EvviTo.Controls.Web;
 using System.Windows.Controls;
-using EvviTo.Controls.GSTR.GSTR2;
 using Window = System.Windows.Window;
 using System.Net.NetworkInformation;
-using EvviTo.API.Calculations;
-using EvviTo.Calculations.GSTR9;
 using EvviTo.Controls.Web;
 using System.ServiceModel;
 using System.IO.Compression;
-using EvviTo.API.Authentication;
 using System.Windows.Threading;
 using LorlaBex;
 

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using EvviTo.Controls.Common;
-using EvviTo.Core.ViewModel;
 
 namespace EvviTo
 {

@@ -6,7 +6,6 @@ using MySql.Data.MySqlClient;
 using System.ComponentModel;
 using EvviTo.Controls;
 using Syncfusion.XlsIO;
-using EvviTo.Utility;
 
 namespace EvviTo
 {

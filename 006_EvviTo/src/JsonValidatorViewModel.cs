@@ -8,11 +8,8 @@ namespace EvviTo
     using System.Windows.Forms;
     using EvviTo.Controls;
     using EvviTo.Core;
-    using Helpers;
     using Newtonsoft.Json;
     using RestSharp;
-    using GetGSTR1UploadTrackStatus;
-    using GetGSTR2UpldTrackStatus;
     using Newtonsoft.Json.Linq;
     using NLog;
 

@@ -4,14 +4,10 @@ namespace EvviTo
     using System.Collections.Generic;
     using NLog;
     using EvviTo.Controls;
-    using EvviTo.Core.Engine;
-    using EvviTo.Core.GSTR2;
     using Notifications.Wpf;
     using Caliburn.Micro;
     using EvviTo.Core;
     using System.Windows;
-    using EvviTo.Controls.Engine;
-    using EvviTo.Core.GSTR2.Engine;
 
     class LedgerViewModel : Workspace
     {

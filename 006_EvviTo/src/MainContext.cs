@@ -1,7 +1,6 @@
 using LorlaBex;
 using System.Data.Entity;
 using EvviTo.API;
-using EvviTo.Core.SharedModel.SimpleSearch;
 
 namespace EvviTo
 {

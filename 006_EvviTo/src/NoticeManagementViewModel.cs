@@ -5,23 +5,12 @@ namespace EvviTo
     using EvviTo.Controls;
     using EvviTo.Core;
     using Controls.Common;
-    using EvviTo.Core.GSTR2;
-    using Controls.Sector.Hospital;
-    using EvviTo.Controls.Tab;
     using Syncfusion.Windows.Tools.Controls;
     using GenerateUDIN;
-    using EvviTo.Core.Engine;
-    using Controls.Common.InnerControl;
-    using GenerateUDIN.Model;
     using System.Windows;
     using TaxPro.Update;
-    using static EvviTo.Core.Engine.CISPL_EncrytDescrypt;
-    using EvviTo.Core.SQLiteDataHelper;
-    using GSTN_API.Model.JsonValidator;
     using System.Web;
-    using EvviTo.Controls.Engine;
     using System.Diagnostics;
-    using EvviTo.Controls.BenchMarking;
     using NLog;
     using MySql.Data.MySqlClient;
 

@@ -3,21 +3,13 @@ namespace EvviTo
     using System;
     using NLog;
     using EvviTo.Controls;
-    using EvviTo.Core.Engine;
-    using EvviTo.Core.GSTR2;
     using Notifications.Wpf;
     using Caliburn.Micro;
     using System.ComponentModel;
-    using WAPro.API;
     using System.Timers;
     using RestSharp;
-    using CISPL_BulkSMS;
     using System.Collections.Concurrent;
-    using EvviTo.Controls.BasisOfE_Invoice;
-    using GstPlus;
-    using EvviTo.Controls.GSTR1;
-    using WhatsAppApi;
-    using EvviTo.Core.Properties;
+    using static EvviTo.Controls.GSTR1;
     using Newtonsoft.Json.Linq;
 
     class NotificationViewModel : Screen, INotifyPropertyChanged

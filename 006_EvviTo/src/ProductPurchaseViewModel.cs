@@ -6,7 +6,6 @@ namespace EvviTo
     using System.ComponentModel;
     using EvviTo.Controls;
     using System.Windows.Controls;
-    using RestSharp.Extensions.MonoHttp;
 
 
     class ProductPurchaseViewModel : Screen, INotifyPropertyChanged

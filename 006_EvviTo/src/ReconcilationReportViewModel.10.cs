@@ -5,14 +5,10 @@ using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.ViewModel;
-using EvviTo.Converter;
+using static EvviTo.Controls.ViewModel;
 using EvviTo.Core;
-using EvviTo.Core.Gstr1;
-using EvviTo.Core.GSTR3B;
-using EvviTo.EvviTo.Core;
-using EvviTo.Utils;
-using Utils = EvviTo.Controls.Utils;
+using static EvviTo.Core.Gstr1;
+using static EvviTo.Core.GSTR3B;
 
 namespace EvviTo
 {

@@ -9,12 +9,9 @@ using System.Collections.ObjectModel;
 
 using WinForms = System.Windows.Forms;
 
-using Prg = EvviTo.Prg;
-using Itm = EvviTo.Item;
 using Cnt = EvviTo.Controls;
 using EvviTo.Controls;
-using Core = EvviTo.Core.Core;
-using EvviTo.Core.Gstr2B;
+using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo
 {
@@ -23,7 +20,7 @@ namespace EvviTo
     /// from Core.Job.GSTR2BData on each read, and none is cached. A grid therefore sees the current
     /// job data whenever it re-reads a property, but each read also allocates new collections.
     /// </summary>
-    public class ReconcilationReportViewModel : Workspace, System.ComponentModel.INotifyPropertyChanged
+    public partial class ReconcilationReportViewModel : Workspace, System.ComponentModel.INotifyPropertyChanged
     {
         #region Local Variables
         

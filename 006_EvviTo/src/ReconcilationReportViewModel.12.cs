@@ -6,22 +6,17 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using Caliburn.Micro;
-using LorlaBex.MVVMViews;
-using LorlaBex.MVVMViews.Utilitiess;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using NLog;
 using RestSharp;
 using System.Globalization;
-using Syncfusion.DocIO.DLS;
 using Syncfusion.XlsIO;
 using EvviTo;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using EvviTo.Behaviour;
-using Syncfusion.Tools.Wpf;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

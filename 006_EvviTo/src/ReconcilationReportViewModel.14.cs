@@ -9,10 +9,9 @@ namespace EvviTo
     using System.Windows;
     using System.Windows.Forms;
     using EvviTo.Core;
-    using EvviTo.Core.SharedModel;
-    using EvviTo.Utility;
+    using static EvviTo.Core.SharedModel;
 
-    public class ReconcilationReportViewModel : Workspace, INotifyPropertyChanged
+    public partial class ReconcilationReportViewModel : Workspace, INotifyPropertyChanged
     {
         /// <summary>
         /// Async void, so exceptions not caught inside cannot reach the caller.

@@ -7,11 +7,9 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
-using EvviTo.CommonClasses.Helper;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using TaxProServices;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

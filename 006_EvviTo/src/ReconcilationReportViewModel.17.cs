@@ -12,18 +12,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using TaxPro.Update;
 using EvviTo.API;
-using EvviTo.Api;
 using EvviTo.Controls;
-using EvviTo.Controls.GSTR7;
-using EvviTo.Controls.GSTR8;
-using EvviTo.Controls.GSTR9;
-using EvviTo.Controls.GSTR9C;
-using EvviTo.Controls.GSTR10;
 using EvviTo.Core;
-using EvviTo.Core.GSTR2B;
-using EvviTo.Core.GSTR6A;
-using EvviTo.Core.SharedModel;
-using EvviTo.Extensions;
+using static EvviTo.Core.GSTR6A;
+using static EvviTo.Core.SharedModel;
 using WAProAPI;
 
 namespace EvviTo

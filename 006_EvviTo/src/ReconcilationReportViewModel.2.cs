@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 
 namespace EvviTo
 {

@@ -8,14 +8,11 @@ using Newtonsoft.Json.Serialization;
 using System.Windows;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
-using CISPLCommon;
 using System.Data.SqlClient;
 using Notifications.Wpf;
 using System.Net.Http;
 using RestSharp;
 using System.Dynamic;
-using Syncfusion.SfGrid.WPF;
-using EvviTo.Controls.Common.PopUp;
 
 namespace EvviTo
 {

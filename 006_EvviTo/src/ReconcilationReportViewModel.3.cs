@@ -3,27 +3,18 @@ using System.IO;
 using EvviTo.API;
 using EvviTo;
 using System.Windows;
-using Syncfusion.DocIO.DLS;
 using System.Diagnostics;
 using Syncfusion.Licensing;
-using Syncfusion.DocIO;
 using EvviTo.Controls;
-using EvviTo.Model;
-using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
-using EvviTo.ViewLogic;
-using static EvviTo.Controls.ProgressControlViewModel;
 using System.ComponentModel;
 using Brushes = System.Windows.Media.Brushes;
 using System.Windows.Media;
 using System.Threading.Tasks;
-using Syncfusion.SfGridConverter;
 using Syncfusion.XlsIO;
-using Color = Syncfusion.Drawing.Color;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using System.Data.SqlClient;
-using EvviTo.ViewModels;
-using EvviTo.Controls.Model;
+using static EvviTo.Controls.Model;
 using Syncfusion.Windows.Tools.Controls;
 
 namespace EvviTo

@@ -1,8 +1,5 @@
 using MySql.Data.MySqlClient;
 using Notifications.Wpf;
-using Syncfusion.DocIO;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
 using Syncfusion.XlsIO;
 using System;

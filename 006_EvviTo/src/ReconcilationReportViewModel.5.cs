@@ -1,5 +1,4 @@
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIO.Implementation;
 using System.Data;
 using EvviTo.Core;
 using System.Windows;
@@ -8,19 +7,16 @@ using System.Threading.Tasks;
 using System;
 using Newtonsoft.Json;
 using System.Linq;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.IO;
 using EvviTo.Controls;
-using EvviTo.Core.BackupDB;
 using System.Windows.Controls;
 using EvviTo.Controls.GSTR;
 using EvviTo.Controls.Common;
 using RestSharp;
 using System.Dynamic;
-using static EvviTo.Core.ShareFile;
 using GenerateUDIN;
 using PrideTor;
-using EvviTo.Controls.ComFunction;
 using System.Xml.Linq;
 using System.Windows.Forms;
 

@@ -1,8 +1,5 @@
 using GenerateUDIN;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.ScrollAxis;
-using Syncfusion.UI.Xaml.TreeGrid.Helpers;
-using Syncfusion.Windows.Controls.Grid;
 using Syncfusion.Windows.Controls.Notification;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
@@ -23,18 +20,7 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Xml.Linq;
 using TaxPro;
-using EvviTo.ChallanInterest;
-using EvviTo.Controls.Service;
 using EvviTo.Core;
-using EvviTo.GSTR2;
-using EvviTo.GSTR2B;
-using EvviTo.Helpers;
-using static EvviTo.ChallanInterest.ChallanInterestViewModel;
-using static EvviTo.Core.GSTR1Dto;
-using static EvviTo.Core.UserDto;
-using static EvviTo.Core.VendorDto;
-using static EvviTo.Helpers.ProgressControlPanel;
-using static EvviTo.UpdateProfileViewModel;
 
 namespace EvviTo
 {

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Syncfusion.DataSource.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls;
 

@@ -11,19 +11,11 @@ using global::EvviTo.Controls;
 using global::EvviTo.Controls.Common;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
-using Syncfusion.DocIO.DLS;
-using Syncfusion.DocIO.Rendering;
-using Syncfusion.DocToPDFConverter;
-using Syncfusion.OfficeChart;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.XlsIO;
-using Syncfusion.XlsIORenderer;
-using EvviTo.DAL;
-using EvviTo.ViewModels;
 using MessageBox = System.Windows.MessageBox;
-using Syncfusion.UI.Xaml.TreeGrid;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.GSTR;
 
 

@@ -6,7 +6,7 @@ using System.Data.Entity;
 using System.Linq;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using System.Windows;
 using System.ComponentModel;
 using System.Windows.Threading;

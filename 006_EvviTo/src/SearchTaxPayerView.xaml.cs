@@ -2,15 +2,12 @@ using System.Windows;
 using System.Windows.Controls;
 using Caliburn.Micro;
 using EvviTo.Controls.Common;
-using EvviTo.Core.ViewModel;
 using EvviTo.Core;
 using System.Windows.Forms;
 using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.UI.Xaml.Editors;
 using System.ComponentModel.Composition;
-using Syncfusion.XlsIO.Parser.Biff_Records;
 
 namespace EvviTo
 {

@@ -2,7 +2,7 @@
 using System;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 #endregion
 
 namespace EvviTo

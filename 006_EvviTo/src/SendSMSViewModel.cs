@@ -8,8 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using TPCommonErrorLogger;
+using static EvviTo.Core.SharedModel;
 using static EvviTo.Shared;
 
 #endregion

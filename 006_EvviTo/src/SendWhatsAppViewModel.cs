@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using WAProAPI;
 using static EvviTo.Shared;
 

@@ -58,7 +58,7 @@ namespace EvviTo
 
                 // One catalog per assembly known to Caliburn.Micro; exports from assemblies added
                 // later are not picked up.
-                container = CompositionHost.Initialize(new AggregateCatalog(AssemblySource.Instance.Select(x => new AssemblyCatalog(x)).OfType<ComposablePartCatalog>()));
+                container = new CompositionContainer(new AggregateCatalog(AssemblySource.Instance.Select(x => new AssemblyCatalog(x)).OfType<ComposablePartCatalog>()));
 
                 var batch = new CompositionBatch();
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
-using EvviTo.API.Entities;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;

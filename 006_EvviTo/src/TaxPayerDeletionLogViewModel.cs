@@ -5,8 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
-using TPCommonErrorLogger;
+using static EvviTo.Core.SharedModel;
 #endregion
 
 namespace EvviTo

@@ -9,7 +9,7 @@ namespace EvviTo
     using System.Windows;
 
     using Controls;
-    using Core.SharedModel;
+    using static Core.SharedModel;
     using API;
     using System.Diagnostics;
     using Syncfusion.UI.Xaml.Grid;

@@ -14,21 +14,14 @@ using Microsoft.Win32.TaskScheduler;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using NLog;
-using PropertyChanged;
 using RestSharp;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
-using EvviTo.GSTR1;
-using EvviTo.Update;
+using static EvviTo.Core.SharedModel;
 using Action = System.Action;
 using App = EvviTo.App;
-using Paragraph = Syncfusion.DocIO.DLS.Paragraph;
-using Table = Syncfusion.DocIO.DLS.Table;
-using TableCell = Syncfusion.DocIO.DLS.TableCell;
-using TableRow = Syncfusion.DocIO.DLS.TableRow;
 using WinForms = System.Windows.Forms;
 
 

@@ -5,13 +5,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Threading.Tasks;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using RestSharp;
-using EvviTo.JsonModels.Refresh.RefreshToken;
 using EvviTo.Controls;
 using System.Windows.Media.Imaging;
 using Caliburn.Micro;
-using EvviTo.JsonModels.GetTokenJson;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data.Extensions;
 using System.Data;
@@ -20,12 +18,8 @@ using Syncfusion.Windows.Tools.Controls;
 using Newtonsoft.Json;
 using System.ServiceProcess;
 using System.Diagnostics;
-using EvviTo.Core.Methods;
-using CommonMethod = EvviTo.Controls.CommonMethod;
 using Syncfusion.XlsIO;
-using Syncfusion.DocIO.DLS;
 using System.Text.RegularExpressions;
-using EvviTo.Controls.ReturnGSTR1;
 using System.Windows.Controls;
 
 namespace EvviTo

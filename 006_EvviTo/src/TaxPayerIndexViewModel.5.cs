@@ -3,7 +3,6 @@ using DockingAdapterMVVM;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Notifications.Wpf;
-using RestSharp.Extensions.MonoHttp;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System;
@@ -20,7 +19,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using TaxPro.Update;
 
 namespace EvviTo

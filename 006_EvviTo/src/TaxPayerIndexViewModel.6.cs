@@ -26,12 +26,11 @@ using EvviTo.Controls;
 using EvviTo.Controls.GSTR;
 using EvviTo.API;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.Web;
 using Syncfusion.Windows.Shared;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 
 namespace EvviTo
 {

@@ -1,5 +1,4 @@
 using System;
-using System.Adaptive.DynamicFormControls;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
@@ -21,9 +20,8 @@ using TaxPro.Update;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
-using EvviTo.View.Client;
 using Path = System.IO.Path;
 
 namespace EvviTo

@@ -14,12 +14,9 @@ using System.Windows.Threading;
 using TaxPro;
 using TaxPro.Update;
 using EvviTo.API;
-using EvviTo.API.Common;
-using EvviTo.API.Entities;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
-using static PrideTor.ActivationWindow1;
 
 namespace EvviTo
 {

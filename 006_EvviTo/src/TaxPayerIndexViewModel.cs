@@ -1,6 +1,5 @@
 using Notifications.Wpf;
 using Syncfusion.Licensing;
-using Syncfusion.XlsIO.Implementation.Security;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,12 +11,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.Controls.Common;
 using EvviTo.Controls.GSTR;
 using EvviTo.JsonModels;
-using EvviTo.Models;
-using Update;
 
 namespace EvviTo
 {

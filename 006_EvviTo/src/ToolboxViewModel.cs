@@ -1,5 +1,4 @@
 using DockingAdapterMVVM;
-using DockingAdapterMVVM.Abstracts;
 using Syncfusion.Windows.Tools.Controls;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ namespace EvviTo
     using System.Threading.Tasks;
     using System.Windows;
     using EvviTo.Controls;
-    using EvviTo.Model;
     using System.Windows.Controls;
 
     class UserLoginViewModel : Screen, System.ComponentModel.INotifyPropertyChanged

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using Caliburn.Micro;
 using EvviTo.Controls.Common;
-using EvviTo.Core.ViewModel;
 using System.ComponentModel.Composition;
 
 namespace EvviTo

@@ -1,7 +1,6 @@
 using Caliburn.Micro;
 using Microsoft.CSharp.RuntimeBinder;
 using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -9,7 +8,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using EvviTo.Common;
 using EvviTo.Controls;
 
 namespace EvviTo

@@ -1,5 +1,4 @@
 using System;
-using EvviTo.Adapter;
 using System.ComponentModel;
 
 namespace EvviTo

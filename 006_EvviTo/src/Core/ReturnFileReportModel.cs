@@ -1,10 +1,6 @@
 using Newtonsoft.Json;
 using RestSharp;
 using EvviTo.API;
-using EvviTo.API.GetReturnStatus;
-using EvviTo.API.GetReturnStatus.Params;
-using EvviTo.Base;
-using EvviTo.API.Externals;
 using System.ComponentModel.DataAnnotations;
 
 namespace EvviTo.Core
