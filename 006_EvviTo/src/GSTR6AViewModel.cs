@@ -22,7 +22,7 @@ namespace EvviTo
         private GSTR6AContext _DatabaseContext;
         private MasterContext _SearchTaxPayerDBContext;
 
-        private EvviTo.Core.SharedModel.TPSession _tpSession;
+        private TPSession _tpSession;
         #endregion
 
         #region Public properties
@@ -69,7 +69,7 @@ namespace EvviTo
                 RaisePropertyChanged(nameof(DatabaseContext));
             }
         }
-        public EvviTo.Core.SharedModel.TPSession tpSession
+        public TPSession tpSession
         {
             get
             {
@@ -152,7 +152,7 @@ namespace EvviTo
                 if (this.FormInfo.TaxPayerName.Length > 20) Header = "GSTR6A - " + this.FormInfo.TaxPayerName.Substring(0, 20) + "..";
                 else Header = "GSTR6A - " + this.FormInfo.TaxPayerName;
                 this.ViewMode = "Auto Filled Data";
-                this.tpSession = new EvviTo.Core.SharedModel.TPSession(this.FormInfo.TaxPayerID);
+                this.tpSession = new TPSession(this.FormInfo.TaxPayerID);
 
                 LoadData();
 

@@ -47,13 +47,7 @@ namespace EvviTo
         public string strError;
         public string dblRate;
         public double dblTaxableVal;
-        public string filingPeriod { get; set; }
         MySqlConnection cnGST = null;
-        public EvviTo.Controls.ProgressControlModel prgBar { get; set; }
-        private OleDbDataAdapter da;
-        private DataSet dbset;
-        public bool AppendON { get; set; }
-        static NLogLogger Logger = new NLogLogger();
         public bool ImpGSTR1Ab2bNew()
         {
             try

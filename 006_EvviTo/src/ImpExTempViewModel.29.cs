@@ -11,21 +11,8 @@ namespace EvviTo
 {
     public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {
-        OleDbConnection con;
-        public int TPClientID;
-        public string filingPeriod { get; set; }
-        public string gstin;
-        public ProgressControlModel prgBar { get; set; }
-        public string strError;
-        public bool AppendON { get; set; }
 
-        public string dblRate;
-        public double dblTaxableVal;
-        MySqlConnection cnGST;
-        OleDbDataAdapter da;
-        DataSet dbset;
 
-        static NLogLogger Logger;
 
         /// <summary>
         /// Imports the amended credit/debit note sheet into the GSTR1A return for this client and

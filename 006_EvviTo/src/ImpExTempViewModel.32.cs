@@ -14,24 +14,11 @@ namespace EvviTo
 {
     public partial class ImpExTempViewModel : Workspace , INotifyPropertyChanged
     {
-        OleDbConnection con;
-        public string filingPeriod { get; set; }
-        public int TPClientID;
-        public string gstin;
 
-        public ProgressControlModel prgBar { get; set; }
         
-        public string strError;
 
-        public string dblRate;
-        public double dblTaxableVal;
 
-        private MySqlConnection cnGST;
-        OleDbDataAdapter da;
-        DataSet dbset;
-        static NLogLogger Logger = EvviTo.Controls.NLogLogger.Instance;
 
-        public bool AppendON { get; set; }
 
         /// <summary>
         /// Imports the exp sheet into formgstr1exportinv. Sheet columns in order are export type,

@@ -19,11 +19,8 @@ namespace EvviTo
         Microsoft.Office.Interop.Excel.Application excel;
         Microsoft.Office.Interop.Excel.Workbook wb;
 
-        OleDbConnection con;
         bool blnDeptTaxProTemplate;
         private bool blnMessage;
-        public int TPClientID;
-        public string gstin;
 
         public string strExcelGSTIN;
 
@@ -31,15 +28,11 @@ namespace EvviTo
 
         public string strFormMonth;
 
-        public string strError;
         private bool blnB2CSError;
 
-        public string dblRate;
-        public double dblTaxableVal;
         public bool TaxProTemplateChecked;
         public bool DeptTemplateChecked;
 
-        private MySqlConnection cnGST;
         private string ctc;
 
         private string ctd;

@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Threading;
 using EvviTo.Controls;
-using Workspace = Caliburn.Micro.Conductor<Caliburn.Micro.IScreen>;
 
 namespace EvviTo
 {

@@ -22,19 +22,12 @@ namespace EvviTo
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged
     {
 
-        IWorkbook wb;
 
-        public int TPClientID; public string gstin;
 
-        public string filingPeriod { get; set; } public string strError;
 
-        public string dblRate; public double dblTaxableVal; MySqlConnection cnGST;
 
-        private static NLogLogger Logger = new NLogLogger(typeof(ImpExcelTemplateWithoutOfficeViewModel));
 
-        public ProgressControlModel prgBar { get; set; }
 
-        public bool AppendON { get; set; }
 
         /// <summary>
         /// Imports the invoice-level amendments. Each group of identical invoice details gives one

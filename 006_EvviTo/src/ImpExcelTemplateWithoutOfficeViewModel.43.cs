@@ -20,26 +20,12 @@ using Newtonsoft.Json;
 namespace EvviTo
 {
     public partial class ImpExcelTemplateWithoutOfficeViewModel
-        : EvviTo.Controls.Workspace, INotifyPropertyChanged
+        : Workspace, INotifyPropertyChanged
     {
         #region Common Declarations
-        IWorkbook wb;
-        public EvviTo.Controls.ProgressControlModel prgBar { get; set; }
-        public int TPClientID;
-        public string gstin;        
-        public string strError;
-        public string dblRate;
-        public double dblTaxableVal;
-        public string filingPeriod 
-        { 
-            get; 
-            set; 
-        }
-        MySqlConnection cnGST;
         static EvviTo.Controls.NLogLogger Logger = new EvviTo.Controls.NLogLogger(System.Reflection.MethodInfo.GetCurrentMethod().ReflectedType);
         #endregion
 
-        public bool AppendON { get; set; }
         /// <summary>
         /// Imports the "Liable to pay tax u/s 9(5)" rows of an ECO sheet already exported with
         /// columns named F1..Fn. It writes one detail row per operator ID (F2) that is not yet

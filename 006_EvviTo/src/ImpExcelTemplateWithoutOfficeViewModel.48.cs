@@ -23,7 +23,6 @@ namespace EvviTo
         /// <summary>
         /// One logger shared by every instance of this view model.
         /// </summary>
-        private static NLogLogger Logger = new NLogLogger(typeof(ImpExcelTemplateWithoutOfficeViewModel));
         DataSet dbset = new DataSet();
 
         DataTable Hsnb2bTable = new DataTable();

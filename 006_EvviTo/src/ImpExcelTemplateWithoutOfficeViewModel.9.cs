@@ -22,21 +22,10 @@ namespace EvviTo
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, System.ComponentModel.INotifyPropertyChanged
     {
 
-        private IWorkbook wb;
-        public int TPClientID;
-        public string gstin;
-        public string strError;
-        public string dblRate;
-        public double dblTaxableVal;
-
-        public string filingPeriod { get; set; }
-        public ProgressControlModel prgBar { get; set; }
-        public bool AppendON { get; set; }
 
 
-        private MySqlConnection cnGST;
 
-        private static NLogLogger Logger;
+
 
 
 

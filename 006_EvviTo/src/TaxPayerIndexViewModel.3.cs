@@ -9,8 +9,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Xml.Serialization;
 using Caliburn.Micro;
-using PrideTor;
-using Microsoft.Win32.TaskScheduler;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using NLog;

@@ -294,9 +294,5 @@ namespace EvviTo
         private async System.Threading.Tasks.Task ShowDueDateReminder()
         {
         }
-        private async System.Threading.Tasks.Task<bool> WhetherToShowAlert(DueDateReminderDetails DueDateRem, string strDueMonth, string strYYYY)
-        {
-            return false;
-        }
     }
 }
