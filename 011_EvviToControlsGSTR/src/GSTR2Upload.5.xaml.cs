@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// <summary>
     /// Interaction logic for GSTR2Upload.xaml
     /// </summary>
-    public partial class GSTR2Upload : ApiUCBase, IComponentConnector, IStyleConnector
+    public partial class GSTR2Upload : ApiUCBase
     {
         /// <summary>
         /// Downloads each schedule named in lstActionList, in a fixed order, and merges the results
@@ -35,7 +35,7 @@ namespace EvviTo.Controls.GSTR
         /// both calls.
         /// </summary>
         public async Task<TxnRespWithObj<EvviTo.Core.Gstr2>> GetGstr2FullDataAsync(
-    APISession ApiSession, String GSTIN, String ReturnPeriod, String ActionRequired, List<String> lstActionList, Boolean AutoFill)
+    APISession ApiSession, String GSTIN, String ReturnPeriod, String ActionRequired, List<String> lstActionList, Boolean AutoFill = false)
         {
             // Starts as a success with an empty outcome. Any failed schedule sets IsSuccess to
             // false and appends "NAME (outcome), " to TxnOutcome. That text later becomes the list
