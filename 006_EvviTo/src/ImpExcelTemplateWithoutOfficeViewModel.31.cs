@@ -1,3 +1,5 @@
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocIO;
 using System;
 using System.Data;
 using System.Linq;

@@ -1,3 +1,6 @@
+using Syncfusion.DocIO;
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocToPDFConverter;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -1,3 +1,5 @@
+using Syncfusion.DocToPDFConverter;
+using Syncfusion.DocIO.DLS;
 using System;
 using Caliburn.Micro;
 using System.Windows;

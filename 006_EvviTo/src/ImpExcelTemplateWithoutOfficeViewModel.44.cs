@@ -1,3 +1,5 @@
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocToPDFConverter;
 using Syncfusion.XlsIO;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 namespace EvviTo
 {
     using System;
+    using System.Web;
     using System.Linq;
     using Caliburn.Micro;
     using System.ComponentModel;

@@ -1,3 +1,6 @@
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocIO;
+using Syncfusion.DocToPDFConverter;
 using System;
 using System.IO;
 using EvviTo.API;

@@ -1,3 +1,6 @@
+using Syncfusion.DocIO;
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocToPDFConverter;
 using MySql.Data.MySqlClient;
 using Notifications.Wpf;
 using Syncfusion.Pdf;

@@ -1,3 +1,5 @@
+using Syncfusion.DocIO.DLS;
+using Syncfusion.DocToPDFConverter;
 using System.Collections.ObjectModel;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Syncfusion.DocIO.DLS;
 using NLog;
 using System;
 using System.Collections.ObjectModel;

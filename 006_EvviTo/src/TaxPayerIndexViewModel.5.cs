@@ -6,6 +6,7 @@ using Notifications.Wpf;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System;
+using System.Web;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
@@ -583,7 +584,7 @@ namespace EvviTo
                 MsgStatusBar = Logger.ErrorMsg(ex);
             }
         }
-        public void SelectionChangeBusinessActivity(ComboBoxAdv sender, Syncfusion.UI.Xaml.Grid.SelectionChangedEventArgs e)
+        public void SelectionChangeBusinessActivity(ComboBoxAdv sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             NatureOfBussItems = new ObservableCollection<object>();
             foreach (ListCodeItem obj in sender.SelectedItems)
@@ -593,7 +594,7 @@ namespace EvviTo
           
             SelectedBusinessActivity = new ObservableCollection<object>(NatureOfBussItems);
         }
-        public void SelectionChangeApplicableReturn(ComboBoxAdv sender, Syncfusion.UI.Xaml.Grid.SelectionChangedEventArgs e)
+        public void SelectionChangeApplicableReturn(ComboBoxAdv sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             ApplicableReturnItems = new ObservableCollection<string>();
             foreach (string str in sender.SelectedItems)

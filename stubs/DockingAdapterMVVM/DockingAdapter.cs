@@ -1,8 +1,9 @@
 // Stand-in for DockingAdapterMVVM: DockingAdapter, the control that shows a collection of Workspaces (its
-// ItemsSource) as panes. Panes in State Dock sit at their SideInDockMode with their desired width; all others
-// are tabs of a document area that fills the rest. Each pane is a ContentControl whose Content is the
-// Workspace, shown through its view, found by name (Some.NameViewModel -> Some.NameView).
-// The adapter's Content is a Grid holding the pane area as its first child.
+// ItemsSource) as panes of a Syncfusion DockingManager. Panes in State Dock sit at their SideInDockMode with
+// their desired width; all others are tabs of the document area that fills the rest. Each pane is a
+// ContentControl named after the Workspace whose Content is the Workspace, shown through its view, found by
+// name (Some.NameViewModel -> Some.NameView). The adapter's Content is a Grid holding the DockingManager as
+// its first child.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using Syncfusion.Windows.Tools.Controls;
 
 namespace DockingAdapterMVVM
 {
@@ -19,15 +21,13 @@ namespace DockingAdapterMVVM
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(DockingAdapter), new PropertyMetadata(null, OnItemsSourceChanged));
 
-        private readonly DockPanel panes = new DockPanel { LastChildFill = true };
-        private readonly TabControl documents = new TabControl();
-        private readonly Dictionary<Workspace, HeaderedContentControl> hosts = new Dictionary<Workspace, HeaderedContentControl>();
+        private readonly DockingManager manager = new DockingManager();
+        private readonly Dictionary<Workspace, ContentControl> hosts = new Dictionary<Workspace, ContentControl>();
 
         public DockingAdapter()
         {
-            panes.Children.Add(documents);
             var grid = new Grid();
-            grid.Children.Add(panes);
+            grid.Children.Add(manager);
             Content = grid;
         }
 
@@ -76,27 +76,16 @@ namespace DockingAdapterMVVM
         {
             if (hosts.ContainsKey(workspace))
                 return;
-            HeaderedContentControl host;
-            if (workspace.State == DockState.Dock)
-            {
-                host = new GroupBox();
-                if (!double.IsNaN(workspace.DesiredWidthInDockedMode))
-                    host.Width = workspace.DesiredWidthInDockedMode;
-                if (!double.IsNaN(workspace.DesiredHeightInDockedMode))
-                    host.Height = workspace.DesiredHeightInDockedMode;
-                DockPanel.SetDock(host, workspace.SideInDockMode == DockSide.Right ? Dock.Right : Dock.Left);
-                panes.Children.Insert(panes.Children.Count - 1, host);
-            }
-            else
-            {
-                host = new TabItem();
-                documents.Items.Add(host);
-                ((TabItem)host).IsSelected = true;
-            }
-            host.SetBinding(HeaderedContentControl.HeaderProperty, new Binding(nameof(Workspace.Header)) { Source = workspace });
+            var host = new ContentControl { Name = workspace.Name ?? "" };
+            host.SetBinding(DockingManager.HeaderProperty, new Binding(nameof(Workspace.Header)) { Source = workspace });
             host.ContentTemplate = ViewTemplate(workspace.GetType());
             host.Content = workspace;
             hosts[workspace] = host;
+            if (workspace.State == DockState.Dock)
+                manager.AddDockedWindow(host, workspace.SideInDockMode == DockSide.Right ? Dock.Right : Dock.Left,
+                    workspace.DesiredWidthInDockedMode, workspace.DesiredHeightInDockedMode);
+            else
+                manager.AddDocument(host, workspace.CanClose);
         }
 
         private void RemovePane(Workspace workspace)
@@ -104,10 +93,7 @@ namespace DockingAdapterMVVM
             if (!hosts.TryGetValue(workspace, out var host))
                 return;
             hosts.Remove(workspace);
-            if (host is TabItem)
-                documents.Items.Remove(host);
-            else
-                panes.Children.Remove(host);
+            manager.RemoveWindow(host);
             host.Content = null;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Syncfusion.Windows.Tools.Controls selectors the XAML declares: each is the WPF
 // control it extends (ComboBoxAdv a ComboBox, TabControlExt and TabNavigationControl a TabControl,
 // CheckListBox a ListBox, ...); TabControlExt reports the change of its selected index.
+using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -8,6 +9,24 @@ namespace Syncfusion.Windows.Tools.Controls
 {
     public class ComboBoxAdv : ComboBox
     {
+        public static readonly DependencyProperty AllowMultiSelectProperty =
+            DependencyProperty.Register("AllowMultiSelect", typeof(bool), typeof(ComboBoxAdv), new PropertyMetadata(false));
+
+        public static readonly DependencyProperty SelectedItemsProperty =
+            DependencyProperty.Register("SelectedItems", typeof(IEnumerable), typeof(ComboBoxAdv), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public bool AllowMultiSelect
+        {
+            get { return (bool)GetValue(AllowMultiSelectProperty); }
+            set { SetValue(AllowMultiSelectProperty, value); }
+        }
+
+        /// <summary>The chosen items; without multiple selection, the selected item alone.</summary>
+        public IEnumerable SelectedItems
+        {
+            get { return (IEnumerable)GetValue(SelectedItemsProperty) ?? (SelectedItem != null ? new[] { SelectedItem } : new object[0]); }
+            set { SetValue(SelectedItemsProperty, value); }
+        }
     }
 
     public class ComboBoxItemAdv : ComboBoxItem

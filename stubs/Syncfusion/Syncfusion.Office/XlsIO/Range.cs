@@ -5,7 +5,7 @@ using ClosedXML.Excel;
 
 namespace Syncfusion.XlsIO
 {
-    public interface IRange
+    public partial interface IRange
     {
         /// <summary>The range at an address such as "B2" or "A1:C4", on the same sheet.</summary>
         IRange this[string address] { get; }
@@ -24,7 +24,7 @@ namespace Syncfusion.XlsIO
         IStyle CellStyle { get; }
     }
 
-    public interface IStyle
+    public partial interface IStyle
     {
         /// <summary>Fill colour.</summary>
         ExcelKnownColors ColorIndex { get; set; }
@@ -32,12 +32,12 @@ namespace Syncfusion.XlsIO
         IFont Font { get; }
     }
 
-    public interface IFont
+    public partial interface IFont
     {
         ExcelKnownColors Color { get; set; }
     }
 
-    internal class Range : IRange, IStyle, IFont
+    internal partial class Range : IRange, IStyle, IFont
     {
         private readonly IXLWorksheet sheet;
         private readonly IXLRange range;

@@ -91,7 +91,7 @@ namespace Microsoft.Office.Interop.Excel {
     }
 }
 
-namespace EvviTo.GalreRenLicense {
+namespace EvviTo.TaxProLicense {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.licensing.example/", ConfigurationName="GalreRenLicense.GetLicenseFileSoap")]
     public interface GetLicenseFileSoap {
