@@ -1,21 +1,23 @@
 using System;
 using System.Data.Entity;
 using System.Threading.Tasks;
+using EvviTo.API;
 using EvviTo.Controls;
 
 namespace EvviTo
 {
     /// <summary>
     /// The "Settings - App, DB, API" pane of the docking area (see DockingAdapterViewModel).
-    /// Written from its callers: the notification list asks it for the API settings.
+    /// Written from its callers: the notification list asks it to download the API settings.
     /// </summary>
     public class AppSettingViewModel : Workspace
     {
         private static NLogLogger Logger = new NLogLogger(typeof(AppSettingViewModel));
 
         /// <summary>
-        /// Reads the active default API setting from the MASTER database into App.ApiSetting and
-        /// returns the outcome as the text the notification row shows.
+        /// Downloads the API settings of the active default ASP setting from the GSP (GspAPI), saves
+        /// them to the MASTER database and into App.ApiSetting, and returns the outcome as the text
+        /// the notification row shows.
         /// </summary>
         public async Task<string> GetApiSetting()
         {
@@ -26,14 +28,19 @@ namespace EvviTo
                     var setting = await db.dbApiSetting.FirstOrDefaultAsync(p => p.IsActive == true && p.IsDefault == true);
                     if (setting == null)
                         return "No active API Settings found";
+                    var session = new GSTSession { ApiSetting = setting };
+                    var resp = await GspAPI.DownLoadAPISettingsAsync(session);
+                    if (!resp.IsSuccess)
+                        return resp.TxnOutcome;
+                    await db.SaveChangesAsync();
                     App.ApiSetting = setting;
-                    return "API Settings Loaded Successfully";
+                    return "API Settings Downloaded Successfully";
                 }
             }
             catch (Exception ex)
             {
                 Logger.Error(ex);
-                return "Error Loading API Settings: " + ex.Message;
+                return "Error Downloading API Settings: " + ex.Message;
             }
         }
     }

@@ -3,6 +3,7 @@ using MySql.Data.MySqlClient;
 using Syncfusion.XlsIO;
 using System;
 using System.ComponentModel;
+using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;

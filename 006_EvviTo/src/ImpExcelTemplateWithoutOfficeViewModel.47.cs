@@ -25,6 +25,17 @@ namespace EvviTo
 {
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged
     {
+        private string dbh;
+        private string dbi;
+        private string dbj;
+        private string dbk;
+        private ProgressControlModel dbl;
+        private bool dbn;
+        private bool dbo;
+        private bool dbp;
+        private ObservableCollection<SheetNameItem> dbq;
+        private bool blnB2BMonthError;
+
         #region Properties
         public string ImportFilePath
         {

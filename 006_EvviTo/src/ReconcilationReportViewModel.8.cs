@@ -109,12 +109,12 @@ namespace EvviTo
                 // an FY whose first four characters form a year earlier than the previous FY's
                 // start year is rejected. For example, if the previous FY starts with 2023, then
                 // 2022-23 is rejected and 2023-24 is allowed.
-                if (!string.IsNullOrEmpty(SelectedFY) && App.LicenseVersion != App.LicenseTypes.SingleUser && App.LicenseVersion != App.LicenseTypes.Multiuser && !string.IsNullOrEmpty(SelectedFY) && Convert.ToInt32(SelectedFY.Substring(0, 4)) < Convert.ToInt32(Shared.GetPrevFY().Substring(0, 4)))
+                if (!string.IsNullOrEmpty(SelectedFY) && App.LicenseVersion != App.LicenseTypes.SingleUser && App.LicenseVersion != App.LicenseTypes.Multiuser && !string.IsNullOrEmpty(SelectedFY) && Convert.ToInt32(SelectedFY.Substring(0, 4)) < Convert.ToInt32(Controls.Shared.GetPrevFY().Substring(0, 4)))
                 {
                     MessageBox.Show("In Demo / Free Version, you can work for Current and Previous FY only. For Other FY support purchase License Version. Contact Example Software Services, Sampletown at 000-0000000");
                     // Resetting SelectedFY re-enters this handler if its setter triggers it again,
                     // but the current FY never fails the year check, so there is no loop.
-                    SelectedFY = Shared.GetCurrFY();
+                    SelectedFY = Controls.Shared.GetCurrFY();
                 }
             }
             catch

@@ -181,18 +181,18 @@ namespace EvviTo
         public async void FYSelectionChangedEvent(object sender)
         {
             MsgStatusBar = "";
-            string strMaxAllowedFYYear = Shared.GetPrevFY();
+            string strMaxAllowedFYYear = Controls.Shared.GetPrevFY();
             if (App.LicenseVersion != App.LicenseTypes.SingleUser && App.LicenseVersion != App.LicenseTypes.Multiuser)
             {
                 // Only the first four characters of each year label are compared, so "2022-2023"
                 // is read as 2022. With a previous FY of "2023-2024", anything that begins before
                 // 2023 is refused. An empty SelectedFY is allowed through.
-                if (!string.IsNullOrEmpty(SelectedFY) && Convert.ToInt32(SelectedFY.Substring(0, 4)) < Convert.ToInt32(Shared.GetPrevFY().Substring(0, 4)))
+                if (!string.IsNullOrEmpty(SelectedFY) && Convert.ToInt32(SelectedFY.Substring(0, 4)) < Convert.ToInt32(Controls.Shared.GetPrevFY().Substring(0, 4)))
                 {
                     MessageBox.Show("In Demo / Free Version, you can work for Current and Previous FY only. For Other FY support purchase License Version. Contact Example Software Services Pvt Ltd at 0000-0000000");
                     // Setting SelectedFY again can fire this same handler for the current FY, and
                     // that year passes the check above.
-                    SelectedFY = Shared.GetCurrFY();
+                    SelectedFY = Controls.Shared.GetCurrFY();
                     return;
                 }
             }

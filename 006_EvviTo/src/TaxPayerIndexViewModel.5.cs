@@ -192,7 +192,7 @@ namespace EvviTo
                                 }
                                 else
                                 {
-                                    var strPWD = Shared.ShowPasswordBox("EvviTo", "Enter Password for Deletion :");
+                                    var strPWD = Controls.Shared.ShowPasswordBox("EvviTo", "Enter Password for Deletion :");
                                     if (strPWD != objUM.DeletionPassword)
                                     {
                                         MessageBox.Show("Invalid Password.");

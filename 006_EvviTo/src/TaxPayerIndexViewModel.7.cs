@@ -318,7 +318,7 @@ namespace EvviTo
 		{
 			try
 			{
-				String curr_fy = $"{Shared.GetCurrFY()}";
+				String curr_fy = $"{Controls.Shared.GetCurrFY()}";
 				curr_fy = $"{curr_fy} , {(Convert.ToInt32(curr_fy.Substring(0, 4)) - 1).ToString()}-{curr_fy.Substring(0, 4)}";
 
 				if (App.LicenseVersion == App.LicenseTypes.DemoExpired)
@@ -326,7 +326,7 @@ namespace EvviTo
 					MessageBox.Show("Your Trial Version Expired.");
 					return;
 				}
-				if (!String.IsNullOrEmpty(App.LicenseFY) && !curr_fy.Contains(App.LicenseFY) && Convert.ToInt32(App.LicenseFY.Substring(0, 4)) <= Convert.ToInt32(Shared.GetCurrFY().Substring(0, 4)))
+				if (!String.IsNullOrEmpty(App.LicenseFY) && !curr_fy.Contains(App.LicenseFY) && Convert.ToInt32(App.LicenseFY.Substring(0, 4)) <= Convert.ToInt32(Controls.Shared.GetCurrFY().Substring(0, 4)))
 				{
 					if (App.LicenseVersion == App.LicenseTypes.SingleUser || App.LicenseVersion == App.LicenseTypes.Multiuser)
 					{

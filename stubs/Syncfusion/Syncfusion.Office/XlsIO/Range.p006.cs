@@ -1,6 +1,7 @@
 // Stand-in for Syncfusion.XlsIO: formulas, merging, columns and their width, number format, fill and font colour, font,
 // alignment, wrapping and borders of a range, the sheet's name and columns, a cell's value by row and
-// column, and a DataTable written onto a sheet, handing on to ClosedXML.
+// column, a DataTable written onto a sheet, a worksheet by name, the worksheets in turn, and closing a
+// workbook with or without saving, handing on to ClosedXML.
 using System.Data;
 using System.Linq;
 using ClosedXML.Excel;
@@ -245,6 +246,38 @@ namespace Syncfusion.XlsIO
                     default: return border.RightBorder;
                 }
             }
+        }
+    }
+
+    public partial interface IWorkbook
+    {
+        /// <summary>Closes the workbook; with saveChanges true it is first saved to the file it was opened from.</summary>
+        void Close(bool saveChanges);
+    }
+
+    public partial interface IWorksheets : System.Collections.IEnumerable
+    {
+        /// <summary>The worksheet of that name; fails when the workbook has none.</summary>
+        IWorksheet this[string name] { get; }
+    }
+
+    internal partial class Workbook
+    {
+        public IWorksheet this[string name]
+        {
+            get { return new Worksheet(xl.Worksheet(name)); }
+        }
+
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            return xl.Worksheets.Select(s => (IWorksheet)new Worksheet(s)).ToList().GetEnumerator();
+        }
+
+        public void Close(bool saveChanges)
+        {
+            if (saveChanges && xl != null)
+                xl.Save();
+            Close();
         }
     }
 

@@ -6,7 +6,7 @@ using ClosedXML.Excel;
 
 namespace Syncfusion.XlsIO
 {
-    public interface IWorkbook
+    public partial interface IWorkbook
     {
         IWorksheets Worksheets { get; }
 
