@@ -146,7 +146,7 @@ namespace EvviTo
                 Logger.Debug("Entered GetClientAddressDetails");
                 // Sets TLS 1.2 for the whole process, not just this request.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                var apiurl = "https://products.example/API/LicenseV2/GetRegisteredAddressDetails?" + "UserID=" + RestSharp.Extensions.MonoHttp.HttpUtility.UrlEncode(App.LicenseUserId);
+                var apiurl = "https://products.example/API/LicenseV2/GetRegisteredAddressDetails?" + "UserID=" + System.Web.HttpUtility.UrlEncode(App.LicenseUserId);
                 APIResp rslt = new APIResp();
                 // Resets the shared App.clientAddrDetail before the fetch, so data from an earlier
                 // call is not reused if this one fails.
@@ -210,7 +210,7 @@ namespace EvviTo
                 ProcessStartInfo startInfo = new ProcessStartInfo
                 {
                     FileName = "chrome.exe",
-                    Arguments = "https://crm.example/CRM/Account/Login?username=" + RestSharp.Extensions.MonoHttp.HttpUtility.UrlEncode(App.LicenseUserId) + "&UserPassword=" + RestSharp.Extensions.MonoHttp.HttpUtility.UrlEncode(App.LicensePWD) + "&Returnurl=https://crm.example/user/ClientProfile"
+                    Arguments = "https://crm.example/CRM/Account/Login?username=" + System.Web.HttpUtility.UrlEncode(App.LicenseUserId) + "&UserPassword=" + System.Web.HttpUtility.UrlEncode(App.LicensePWD) + "&Returnurl=https://crm.example/user/ClientProfile"
                 };
                 Process.Start(startInfo);
                 TryClose();

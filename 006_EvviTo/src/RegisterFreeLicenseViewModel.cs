@@ -414,8 +414,8 @@ namespace EvviTo
                     return;
                 }
 
-                string strUserID = RestSharp.Extensions.MonoHttp.HttpUtility.UrlEncode(EmailID);
-                string strPass = RestSharp.Extensions.MonoHttp.HttpUtility.UrlEncode(ClientPassword);
+                string strUserID = System.Web.HttpUtility.UrlEncode(EmailID);
+                string strPass = System.Web.HttpUtility.UrlEncode(ClientPassword);
 
                 var client = new RestClient(RegAPIBaseUrl + "/API/ProductRegistration/GetOTP?UserID=" + strUserID + "&MobileNo=" + MobileNo + "&ProductCode=TPGST");
                 var request = new RestRequest(Method.GET);
