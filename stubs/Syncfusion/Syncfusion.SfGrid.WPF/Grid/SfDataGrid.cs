@@ -35,6 +35,11 @@ namespace Syncfusion.UI.Xaml.Grid
 
     public class GridSelectionChangedEventArgs : System.EventArgs
     {
+        /// <summary>The rows selected by the change, each with its item as RowData.</summary>
+        public System.Collections.Generic.IList<object> AddedItems { get; set; } = new System.Collections.Generic.List<object>();
+
+        /// <summary>The rows unselected by the change.</summary>
+        public System.Collections.Generic.IList<object> RemovedItems { get; set; } = new System.Collections.Generic.List<object>();
     }
 
     /// <summary>A row of headers spanning several columns, above the column headers.</summary>
@@ -136,7 +141,11 @@ namespace Syncfusion.UI.Xaml.Grid
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
-            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs
+            {
+                AddedItems = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<object>(e.AddedItems), item => (object)new GridRowInfo(item))),
+                RemovedItems = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<object>(e.RemovedItems), item => (object)new GridRowInfo(item)))
+            });
         }
 
         /// <summary>Shows the details of every row.</summary>
