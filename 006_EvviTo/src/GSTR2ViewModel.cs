@@ -26,6 +26,7 @@ using static EvviTo.Core.SharedModel;
 using RestSharp;
 using System.Xml.Serialization;
 using EvviTo.API;
+using EvviTo.Controls;
 using NLog;
 using static EvviTo.Core.Shared;
 
