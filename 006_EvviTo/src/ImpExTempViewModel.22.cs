@@ -17,9 +17,7 @@ using System.Windows;
 using EvviTo;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
-using EvviTo.Controls.Common.Controls;
 using EvviTo.Controls.GSTR;
-using EvviTo.Controls.GSTR2;
 using EvviTo.Core;
 using System.ComponentModel;
 using System.Runtime.Serialization.Json;
@@ -39,7 +37,6 @@ namespace EvviTo
     using Syncfusion.Windows.Controls;
     using Application = System.Windows.Application;
     using System.Linq;
-    using EvviTo.Controls.Common.Controls;
 
     public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {
@@ -50,13 +47,7 @@ namespace EvviTo
         public string strError;
         public string dblRate;
         public double dblTaxableVal;
-        public string filingPeriod { get; set; }
         MySqlConnection cnGST = null;
-        public EvviTo.Controls.ProgressControlModel prgBar { get; set; }
-        private OleDbDataAdapter da;
-        private DataSet dbset;
-        public bool AppendON { get; set; }
-        static NLogLogger Logger = new NLogLogger();
         public bool ImpGSTR1Ab2bNew()
         {
             try

@@ -4,29 +4,15 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows;
 using MySql.Data.MySqlClient;
-using EvviTo.API.Services;
 using EvviTo.Controls;
 
 
 namespace EvviTo
 {
-    public class ImpExTempViewModel : Workspace, INotifyPropertyChanged
+    public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {
-        OleDbConnection con;
-        public int TPClientID;
-        public string filingPeriod { get; set; }
-        public string gstin;
-        public ProgressControlModel prgBar { get; set; }
-        public string strError;
-        public bool AppendON { get; set; }
 
-        public string dblRate;
-        public double dblTaxableVal;
-        MySqlConnection cnGST;
-        OleDbDataAdapter da;
-        DataSet dbset;
 
-        static NLogLogger Logger;
 
         /// <summary>
         /// Imports the amended credit/debit note sheet into the GSTR1A return for this client and

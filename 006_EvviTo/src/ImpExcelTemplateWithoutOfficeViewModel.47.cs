@@ -11,14 +11,12 @@ using System.Collections.ObjectModel;
 using EvviTo.API;
 using System.Data.SqlClient;
 using EvviTo.Core;
-using EvviTo.Core.Exceptions;
 using System.Windows.Controls;
 using EvviTo.Controls;
 using System.Windows.Interactivity;
 using System.ServiceModel;
 using System.ComponentModel.DataAnnotations;
 using MySql.Data.MySqlClient;
-using EvviTo.ViewModel.Grid;
 using System.Text.RegularExpressions;
 using Notifications.Wpf;
 using EvviTo.Controls.GSTR;
@@ -27,6 +25,17 @@ namespace EvviTo
 {
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged
     {
+        private string dbh;
+        private string dbi;
+        private string dbj;
+        private string dbk;
+        private ProgressControlModel dbl;
+        private bool dbn;
+        private bool dbo;
+        private bool dbp;
+        private ObservableCollection<SheetNameItem> dbq;
+        private bool blnB2BMonthError;
+
         #region Properties
         public string ImportFilePath
         {

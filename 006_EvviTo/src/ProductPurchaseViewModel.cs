@@ -1,12 +1,12 @@
 namespace EvviTo
 {
     using System;
+    using System.Web;
     using System.Linq;
     using Caliburn.Micro;
     using System.ComponentModel;
     using EvviTo.Controls;
     using System.Windows.Controls;
-    using RestSharp.Extensions.MonoHttp;
 
 
     class ProductPurchaseViewModel : Screen, INotifyPropertyChanged

@@ -1,8 +1,8 @@
-using MySql.Data.MySqlClient;
-using Notifications.Wpf;
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocToPDFConverter;
+using MySql.Data.MySqlClient;
+using Notifications.Wpf;
 using Syncfusion.Pdf;
 using Syncfusion.XlsIO;
 using System;

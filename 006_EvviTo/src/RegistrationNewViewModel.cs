@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Entity;
@@ -13,9 +14,8 @@ using System.Windows.Forms;
 using Caliburn.Micro;
 using PrideTor;
 using Newtonsoft.Json;
-using RestSharp.Extensions.MonoHttp;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using DialogResult = System.Windows.Forms.DialogResult;
 using Screen = Caliburn.Micro.Screen;
 using TextBox = System.Windows.Controls.TextBox;

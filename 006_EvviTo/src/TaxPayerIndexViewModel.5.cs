@@ -3,10 +3,10 @@ using DockingAdapterMVVM;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using Notifications.Wpf;
-using RestSharp.Extensions.MonoHttp;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Tools.Controls;
 using System;
+using System.Web;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
@@ -20,7 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using TaxPro.Update;
 
 namespace EvviTo
@@ -192,7 +192,7 @@ namespace EvviTo
                                 }
                                 else
                                 {
-                                    var strPWD = Shared.ShowPasswordBox("EvviTo", "Enter Password for Deletion :");
+                                    var strPWD = Controls.Shared.ShowPasswordBox("EvviTo", "Enter Password for Deletion :");
                                     if (strPWD != objUM.DeletionPassword)
                                     {
                                         MessageBox.Show("Invalid Password.");
@@ -584,7 +584,7 @@ namespace EvviTo
                 MsgStatusBar = Logger.ErrorMsg(ex);
             }
         }
-        public void SelectionChangeBusinessActivity(ComboBoxAdv sender, Syncfusion.UI.Xaml.Grid.SelectionChangedEventArgs e)
+        public void SelectionChangeBusinessActivity(ComboBoxAdv sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             NatureOfBussItems = new ObservableCollection<object>();
             foreach (ListCodeItem obj in sender.SelectedItems)
@@ -594,7 +594,7 @@ namespace EvviTo
           
             SelectedBusinessActivity = new ObservableCollection<object>(NatureOfBussItems);
         }
-        public void SelectionChangeApplicableReturn(ComboBoxAdv sender, Syncfusion.UI.Xaml.Grid.SelectionChangedEventArgs e)
+        public void SelectionChangeApplicableReturn(ComboBoxAdv sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             ApplicableReturnItems = new ObservableCollection<string>();
             foreach (string str in sender.SelectedItems)

@@ -12,7 +12,7 @@ using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
-using EvviTo.Core.SharedModel;
+using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
 
 namespace EvviTo
@@ -293,10 +293,6 @@ namespace EvviTo
         }
         private async System.Threading.Tasks.Task ShowDueDateReminder()
         {
-        }
-        private async System.Threading.Tasks.Task<bool> WhetherToShowAlert(DueDateReminderDetails DueDateRem, string strDueMonth, string strYYYY)
-        {
-            return false;
         }
     }
 }
