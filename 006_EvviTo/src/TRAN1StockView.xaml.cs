@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using Caliburn.Micro;
 using EvviTo.Controls.Common;
-using EvviTo.Core.ViewModel;
 using System.ComponentModel.Composition;
 
 namespace EvviTo
