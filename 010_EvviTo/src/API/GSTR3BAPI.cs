@@ -41,8 +41,8 @@ namespace EvviTo.API
         public async static Task<TxnRespWithTransAndRefID> OffsetLiabilityGstr3BAsync(APISession ApiSession, string returnPeriod, GSTR3BJson jGSTR3B, bool LogJsonFile = false)
         {
             string jsonPayload = JsonConvert.SerializeObject(jGSTR3B, Formatting.Indented, APITools.jsonSettings);
-            if (LogJsonFile) LogJson("UploadData_Json", ApiSession, "RETOFFSET", returnPeriod, jsonPayload);
-            return await SendWithRefAsync(ApiSession, Method.PUT, "RETOFFSET", "Offset Liability " + FormNo, returnPeriod, ReturnUrl(ApiSession), jsonPayload);
+            if (LogJsonFile) SharedAPI.LogJson("UploadData_Json", ApiSession, FormNo, "RETOFFSET", returnPeriod, jsonPayload);
+            return await SharedAPI.SendWithRefAsync(ApiSession, Method.PUT, "RETOFFSET", "Offset Liability " + FormNo, FormNo, returnPeriod, ReturnUrl(ApiSession), jsonPayload, false);
         }
 
         /// <summary>
@@ -60,8 +60,8 @@ namespace EvviTo.API
         public async static Task<TxnRespWithTransAndRefID> SavePastLiabilityBreakup(APISession ApiSession, string returnPeriod, Gstr3BPastLiabilityJson jPastLiability, bool LogJsonFile = false)
         {
             string jsonPayload = JsonConvert.SerializeObject(jPastLiability, Formatting.Indented, APITools.jsonSettings);
-            if (LogJsonFile) LogJson("UploadData_Json", ApiSession, "RETLIABBRKUP", returnPeriod, jsonPayload);
-            return await SendWithRefAsync(ApiSession, Method.PUT, "RETLIABBRKUP", "Save Past Liability Breakup " + FormNo, returnPeriod, ReturnUrl(ApiSession), jsonPayload);
+            if (LogJsonFile) SharedAPI.LogJson("UploadData_Json", ApiSession, FormNo, "RETLIABBRKUP", returnPeriod, jsonPayload);
+            return await SharedAPI.SendWithRefAsync(ApiSession, Method.PUT, "RETLIABBRKUP", "Save Past Liability Breakup " + FormNo, FormNo, returnPeriod, ReturnUrl(ApiSession), jsonPayload, false);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace EvviTo.API
         public async static Task<TxnRespWithTransAndRefID> RecomputeInterestAsync(APISession ApiSession, string Gstin, string Period)
         {
             string jsonPayload = JsonConvert.SerializeObject(new ResetGSTR { gstin = Gstin, ret_period = Period }, APITools.jsonSettings);
-            return await SendWithRefAsync(ApiSession, Method.POST, "RECOMPINTR", "Recompute Interest " + FormNo, Period, ReturnUrl(ApiSession), jsonPayload);
+            return await SharedAPI.SendWithRefAsync(ApiSession, Method.POST, "RECOMPINTR", "Recompute Interest " + FormNo, FormNo, Period, ReturnUrl(ApiSession), jsonPayload, false);
         }
 
         #endregion
@@ -139,7 +139,7 @@ namespace EvviTo.API
             string APITitle = "Save Opening Balance for Credit Reversal and Re-claimed", APIAction = "RCLMOPNBAL", RefNo = "";
             APITxnLogArgs ApiLogArgs;
             string jsonPayload = JsonConvert.SerializeObject(jOpeningBalance, APITools.jsonSettings);
-            if (LogJsonFile) LogJson("UploadData_Json", ApiSession, APIAction, ReturnPeriod, jsonPayload);
+            if (LogJsonFile) SharedAPI.LogJson("UploadData_Json", ApiSession, FormNo, APIAction, ReturnPeriod, jsonPayload);
 
             ApiSession.ReturnPeriod = ReturnPeriod;
             TxnResp StartResp = await ApiSession.StartAPITxn();
@@ -179,7 +179,7 @@ namespace EvviTo.API
                     string LogOutcomeMsg;
                     try
                     {
-                        string DecData = DecryptResp(ApiSession, ApiResp.Content);
+                        string DecData = SharedAPI.DecryptResp(ApiSession, ApiResp.Content);
                         var Saved = JsonConvert.DeserializeObject<RespRefOrAck>(DecData);
                         RefNo = Saved.ref_id ?? Saved.reference_id ?? Saved.ack_num ?? "";
                         LogOutcomeMsg = "Opening Balance Saved. Reference No. " + RefNo;
@@ -260,11 +260,11 @@ namespace EvviTo.API
                     string LogOutcomeMsg;
                     try
                     {
-                        string ResponseJson = DecryptResp(ApiSession, ApiResp.Content);
+                        string ResponseJson = SharedAPI.DecryptResp(ApiSession, ApiResp.Content);
                         if (LogResponseJson)
                         {
                             if (!String.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, ResponseJson);
-                            else LogJson("DownloadData_Json", ApiSession, APIAction, Period, ResponseJson);
+                            else SharedAPI.LogJson("DownloadData_Json", ApiSession, FormNo, APIAction, Period, ResponseJson);
                         }
                         if (ResponseJson.Contains("\"token\":"))
                         {
@@ -291,84 +291,12 @@ namespace EvviTo.API
             return new TxnRespWithObj<string> { IsSuccess = IsSuccess, TxnOutcome = ApiLogArgs.ErrCode + " " + ApiLogArgs.OutcomeMsg, RespObj = DecData, TokenNumber = TokenNo, EstimatedTime = EstTime, ErrorCode = ApiLogArgs.ErrCode, RestResponseStatusCode = RestResponseStatusCode };
         }
 
-        /// <summary>
-        /// Sends the payload encrypted with SEK (double Base64 as the portal expects, with its
-        /// HMAC) and reads trans_id and reference_id / ref_id from the decrypted reply.
-        /// </summary>
-        private static async Task<TxnRespWithTransAndRefID> SendWithRefAsync(APISession ApiSession, Method HttpMethod, string APIAction, string APITitle, string ReturnPeriod, string Url, string jsonPayload)
+        private class RespRefOrAck
         {
-            if (ApiSession == null)
-            {
-                return new TxnRespWithTransAndRefID { IsSuccess = false, TxnOutcome = "Error: ApiSession Not Valid. Have you selected TaxPayer?" };
-            }
-            bool IsSuccess;
-            string TransID = "", RefID = "";
-            APITxnLogArgs ApiLogArgs;
-            ApiSession.ReturnPeriod = ReturnPeriod;
-            TxnResp StartResp = await ApiSession.StartAPITxn();
-            HttpStatusCode RestResponseStatusCode = StartResp.RestResponseStatusCode;
-            if (!(IsSuccess = StartResp.IsSuccess))
-            {
-                ApiLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess, FormNo, ReturnPeriod, APITitle, StartResp.TxnOutcome, "", "");
-            }
-            else
-            {
-                var Client = new RestClient(Url);
-                var Request = new RestRequest(HttpMethod);
-                ApiSession.AddApiHeaders(Request);
-                string EncodedPayload = Convert.ToBase64String(Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(jsonPayload))));
-                Request.AddBody(new ReqPlWoSign
-                {
-                    action = APIAction,
-                    hmac = TPCrypto.GetHMAC(EncodedPayload, ApiSession.ApiLoginDetails.SessionEK),
-                    data = TPCrypto.AesEncryptBase64(EncodedPayload, ApiSession.ApiLoginDetails.SessionEK)
-                });
-                var ApiResp = await Client.ExecuteTaskAsync(Request);
-                RestResponseStatusCode = ApiResp.StatusCode;
-                ApiLogArgs = APITools.ScanAPIResponse(ApiSession.TxnID, FormNo, ReturnPeriod, APITitle, APIAction, ApiResp);
-                if (IsSuccess = ApiLogArgs.IsSuccess)
-                {
-                    string LogOutcomeMsg;
-                    try
-                    {
-                        var Saved = JsonConvert.DeserializeObject<RespRefOrAck>(DecryptResp(ApiSession, ApiResp.Content));
-                        TransID = Saved.trans_id;
-                        RefID = Saved.ref_id ?? Saved.reference_id;
-                        LogOutcomeMsg = APITitle + " for " + ReturnPeriod + " Successful.";
-                    }
-                    catch
-                    {
-                        IsSuccess = false;
-                        LogOutcomeMsg = Properties.Resources.DecryptionError;
-                    }
-                    ApiLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess, FormNo, ReturnPeriod, APITitle, LogOutcomeMsg, TransID, RefID);
-                }
-            }
-            ApiSession.LogAPITxn(ApiLogArgs);
-            return new TxnRespWithTransAndRefID { IsSuccess = IsSuccess, TxnOutcome = ApiLogArgs.ErrCode + " " + ApiLogArgs.OutcomeMsg, TransactionID = TransID, ReferenceID = RefID, ErrorCode = ApiLogArgs.ErrCode, RestResponseStatusCode = RestResponseStatusCode };
-        }
-
-        /// <summary>rek is decrypted with SEK first; it is the key of the data.</summary>
-        private static string DecryptResp(APISession ApiSession, string Content)
-        {
-            RespPlWoSign respPay = JsonConvert.DeserializeObject<RespPlWoSign>(Content);
-            string AuthSEK = TPCrypto.AesDecryptBase64(respPay.rek, ApiSession.ApiLoginDetails.SessionEK);
-            return TPCrypto.AesDecryptData(respPay.data, AuthSEK);
-        }
-
-        private static void LogJson(string Folder, APISession ApiSession, string APIAction, string Period, string Json)
-        {
-            try
-            {
-                if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + Folder))
-                {
-                    Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + Folder);
-                }
-                File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + Folder + "\\" + ApiSession.TxnID + "_" + FormNo + "_" + ApiSession.ApiLoginDetails?.GSTIN + "_" + APIAction + "_" + Period + "_" + DateTime.Now.ToString("ddMMyyyy_hhmmss") + ".json", Json);
-            }
-            catch
-            {
-            }
+            public string trans_id { get; set; }
+            public string reference_id { get; set; }
+            public string ref_id { get; set; }
+            public string ack_num { get; set; }
         }
 
         private class ReqSignedPl
@@ -380,14 +308,6 @@ namespace EvviTo.API
             public string sid { get; set; }
         }
 
-        private class RespRefOrAck
-        {
-            public string trans_id { get; set; }
-            public string reference_id { get; set; }
-            public string ref_id { get; set; }
-            public string ack_num { get; set; }
-        }
-
-        #endregion
+                #endregion
     }
 }

@@ -258,7 +258,7 @@ namespace EvviTo.API
         /// Sends the payload encrypted with SEK (double Base64 as the portal expects, with its
         /// HMAC) and reads trans_id and reference_id / ref_id from the decrypted reply.
         /// </summary>
-        private static async Task<TxnRespWithTransAndRefID> SendWithRefAsync(APISession ApiSession, Method HttpMethod, string APIAction, string APITitle, string FormNo, string ReturnPeriod, string Url, string jsonPayload, bool LogResponseJson)
+        internal static async Task<TxnRespWithTransAndRefID> SendWithRefAsync(APISession ApiSession, Method HttpMethod, string APIAction, string APITitle, string FormNo, string ReturnPeriod, string Url, string jsonPayload, bool LogResponseJson)
         {
             if (ApiSession == null)
             {
@@ -383,14 +383,14 @@ namespace EvviTo.API
         }
 
         /// <summary>rek is decrypted with SEK first; it is the key of the data.</summary>
-        private static string DecryptResp(APISession ApiSession, string Content)
+        internal static string DecryptResp(APISession ApiSession, string Content)
         {
             RespPlWoSign respPay = JsonConvert.DeserializeObject<RespPlWoSign>(Content);
             string AuthSEK = TPCrypto.AesDecryptBase64(respPay.rek, ApiSession.ApiLoginDetails.SessionEK);
             return TPCrypto.AesDecryptData(respPay.data, AuthSEK);
         }
 
-        private static void LogJson(string Folder, APISession ApiSession, string FormNo, string APIAction, string Period, string Json)
+        internal static void LogJson(string Folder, APISession ApiSession, string FormNo, string APIAction, string Period, string Json)
         {
             try
             {
