@@ -420,6 +420,8 @@ namespace GstApiServer
                     }
                 case "RETFILE":
                     return EncryptedOk(s, FileReturn(s, gstin, form, period, key, jBody));
+                case "RETOFFSET":
+                    return EncryptedOk(s, OffsetLiability(gstin, form, period, key, jPayload));
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }
@@ -486,7 +488,7 @@ namespace GstApiServer
                     secSum.Add(sec);
                 }
             }
-            return new JObject
+            var summary = new JObject
             {
                 ["gstin"] = gstin,
                 ["ret_period"] = period,
@@ -494,6 +496,11 @@ namespace GstApiServer
                 ["summ_typ"] = "L",
                 ["sec_sum"] = secSum
             };
+            // The GSTR-3B summary is the return itself: its saved tables come with it.
+            if (form == "GSTR3B" && saved != null)
+                foreach (var prop in saved.Properties().Where(p => !p.Name.StartsWith("__")))
+                    summary[prop.Name] = prop.Value;
+            return summary;
         }
 
         /// <summary>
@@ -705,6 +712,58 @@ namespace GstApiServer
                 Filed[key] = new FiledReturn { Ack = ack, Form = form, Gstin = gstin, Period = period, FiledOn = DateTime.Now };
                 return new JObject { ["ack_num"] = ack };
             }
+        }
+
+        /// <summary>
+        /// Offsets the GSTR-3B liability: the credit used (pditc) and the cash paid (pdcash) come out
+        /// of the GSTIN's cash / ITC balance (ledger BAL); more than the balance is refused. The
+        /// payment is kept with the return (tx_pmt) and shows in its summary.
+        /// </summary>
+        private JObject OffsetLiability(string gstin, string form, string period, string key, JObject jPayload)
+        {
+            RequireNotFiled(key);
+            lock (Sync)
+            {
+                if (!Returns.ContainsKey(key)) throw new PortalError(400, "RET13509", "No data saved for the return period");
+                if (!Ledgers.TryGetValue(gstin + "|BAL", out var bal)) throw new PortalError(400, "RET191170", "No cash and ITC balance for the GSTIN");
+                var itc = jPayload["pditc"] as JObject ?? new JObject();
+                var cash = jPayload["pdcash"] as JArray ?? new JArray();
+                var itcUsed = new Dictionary<string, double>
+                {
+                    ["igst_bal"] = Num(itc["i_pdi"]) + Num(itc["c_pdi"]) + Num(itc["s_pdi"]),
+                    ["cgst_bal"] = Num(itc["i_pdc"]) + Num(itc["c_pdc"]),
+                    ["sgst_bal"] = Num(itc["i_pds"]) + Num(itc["s_pds"]),
+                    ["cess_bal"] = Num(itc["cs_pdcs"])
+                };
+                var cashUsed = new Dictionary<string, double[]>
+                {
+                    ["igst"] = new[] { cash.Sum(c => Num(c["ipd"])), cash.Sum(c => Num(c["i_intrpd"])), 0 },
+                    ["cgst"] = new[] { cash.Sum(c => Num(c["cpd"])), cash.Sum(c => Num(c["c_intrpd"])), cash.Sum(c => Num(c["c_lfeepd"])) },
+                    ["sgst"] = new[] { cash.Sum(c => Num(c["spd"])), cash.Sum(c => Num(c["s_intrpd"])), cash.Sum(c => Num(c["s_lfeepd"])) },
+                    ["cess"] = new[] { cash.Sum(c => Num(c["cspd"])), cash.Sum(c => Num(c["cs_intrpd"])), 0 }
+                };
+                var itcBal = bal["itc_bal"] as JObject ?? new JObject();
+                var cashBal = bal["cash_bal"] as JObject ?? new JObject();
+                foreach (var u in itcUsed)
+                    if (u.Value > Num(itcBal[u.Key]) + 0.005) throw new PortalError(400, "RET191171", "Insufficient ITC balance in " + u.Key);
+                foreach (var u in cashUsed)
+                {
+                    var head = cashBal[u.Key] as JObject ?? new JObject();
+                    if (u.Value[0] > Num(head["tx"]) + 0.005 || u.Value[1] > Num(head["intr"]) + 0.005 || u.Value[2] > Num(head["fee"]) + 0.005)
+                        throw new PortalError(400, "RET191172", "Insufficient cash balance in " + u.Key);
+                }
+                foreach (var u in itcUsed) itcBal[u.Key] = Num(itcBal[u.Key]) - u.Value;
+                foreach (var u in cashUsed)
+                {
+                    var head = cashBal[u.Key] as JObject ?? (JObject)(cashBal[u.Key] = new JObject());
+                    head["tx"] = Num(head["tx"]) - u.Value[0];
+                    head["intr"] = Num(head["intr"]) - u.Value[1];
+                    head["fee"] = Num(head["fee"]) - u.Value[2];
+                    cashBal[u.Key + "_tot_bal"] = Num(cashBal[u.Key + "_tot_bal"]) - u.Value.Sum();
+                }
+                Returns[key]["tx_pmt"] = new JObject { ["pdcash"] = cash, ["pditc"] = itc };
+            }
+            return NewReference(gstin, form, period, "RETOFFSET", "P");
         }
 
         private string DecryptPayload(Session s, JObject jBody)
