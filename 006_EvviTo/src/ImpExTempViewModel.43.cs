@@ -21,6 +21,11 @@ namespace EvviTo
     public partial class ImpExTempViewModel : Workspace, INotifyPropertyChanged
     {
         /// <summary>
+        /// Set once the GSTR-2A import has started.
+        /// </summary>
+        private bool pageLoad;
+
+        /// <summary>
         /// Fetches the import anx1.
         /// </summary>
         private async void FetchImportANX1()

@@ -19,11 +19,12 @@ namespace Microsoft.Office.Interop.Excel
     {
         /// <summary>
         /// DispId 0 makes this the default member, so range[row, col] maps to Excel's indexed
-        /// default property. Both indices are optional.
+        /// default property. Both indices are optional. Its value comes back as dynamic, as an embedded
+        /// interop type gives it, so callers read Cells[row, col].Value.
         /// </summary>
         [IndexerName("_Default")]
         [DispId(0)]
-        object this[
+        dynamic this[
           [In][Optional][MarshalAs(UnmanagedType.Struct)] object RowIndex, 
           [In][Optional][MarshalAs(UnmanagedType.Struct)] object ColumnIndex] { [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [DispId(0)] [return: MarshalAs(UnmanagedType.Struct)] get; [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] [DispId(0)] [param: In] [param: Optional] [param: MarshalAs(UnmanagedType.Struct)] set; }
 
