@@ -1,0 +1,120 @@
+extern alias EvviToApp;
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using ClosedXML.Excel;
+using MySql.Data.MySqlClient;
+using Xunit;
+using static EvviTo.Core.SharedModel;
+using EvviToApp::EvviTo;
+
+namespace EvviTo.Tests.EvviToProgram
+{
+    /// <summary>
+    /// "Import Excel Advance" (without Office): a workbook in the GSTR-1 offline template's layout, written here, is read
+    /// by the screen's ReadSheets and imported sheet by sheet as its ImportGSTR1Sheets does, into a financial-year
+    /// database of its own made from the shipped schema.
+    /// </summary>
+    public class ImpExcelTemplateWithoutOfficeTests : IDisposable
+    {
+        const string Server = "Server=127.0.0.1;Port=3306;Uid=root;Pwd=evvito;SslMode=None;";
+        const string Gstin = "27AAACT1234F1Z5";
+        readonly string db = "t006imp_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+        readonly string file;
+        readonly ImpExcelTemplateWithoutOfficeViewModel vm;
+
+        public ImpExcelTemplateWithoutOfficeTests()
+        {
+            file = Path.Combine(Path.GetTempPath(), db + "_" + Gstin + ".xlsx");
+            Sql(Server, "CREATE DATABASE " + db);
+            using (var con = new MySqlConnection(Server + "Database=" + db))
+                new MySqlScript(con, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBSchema", "FinancialYear.sql"))).Execute();
+            // The server the program targets matches table names without case; this one doesn't, and the import names the header table FormGstr1.
+            Sql(Server + "Database=" + db, "RENAME TABLE formgstr1 TO FormGstr1");
+
+            vm = new ImpExcelTemplateWithoutOfficeViewModel(new TPFormInfo { TaxPayerID = 7, GSTIN = Gstin, TaxPayerName = "Test Traders", SelYear = "2024-2025", SelMonth = "05" });
+            // The settings file that names the year's database is read by the WPF App class, which can't load here.
+            typeof(ImpExcelTemplateWithoutOfficeViewModel).GetField("cnGST", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(vm, new MySqlConnection(Server + "Database=" + db));
+            vm.filingPeriod = "052024";
+            vm.ImportFilePath = file;
+        }
+
+        public void Dispose()
+        {
+            Sql(Server, "DROP DATABASE IF EXISTS " + db);
+            File.Delete(file);
+        }
+
+        static void Sql(string cs, string sql)
+        {
+            using (var con = new MySqlConnection(cs)) { con.Open(); new MySqlCommand(sql, con).ExecuteNonQuery(); }
+        }
+
+        DataTable Saved(string formName)
+        {
+            var dt = new DataTable();
+            using (var con = new MySqlConnection(Server + "Database=" + db))
+                new MySqlDataAdapter("SELECT i.* FROM formgstr1b2binv i JOIN FormGstr1 f ON f.Gstr1Id = i.Gstr1Id WHERE f.FormName = '" + formName + "' ORDER BY i.InvoiceNum, i.Rate", con).Fill(dt);
+            return dt;
+        }
+
+        /// <summary>The b2b,sez,de sheet as the offline tool gives it: summary rows, the heading row, then the invoices.</summary>
+        void WriteWorkbook(bool receiverNameLayout, params object[][] rows)
+        {
+            using (var book = new XLWorkbook())
+            {
+                book.AddWorksheet("Help Instruction").Cell(1, 1).Value = "Help";
+                var ws = book.AddWorksheet("b2b,sez,de");
+                ws.Cell(1, 1).Value = "Summary For B2B, SEZ, DE (4A, 4B, 6B, 6C)";
+                ws.Cell(2, 1).Value = "No. of Recipients";
+                string[] head = receiverNameLayout
+                    ? new[] { "GSTIN/UIN of Recipient", "Receiver Name", "Invoice Number", "Invoice date", "Invoice Value", "Place Of Supply", "Reverse Charge", "Invoice Type", "E-Commerce GSTIN", "Rate", "Taxable Value", "Cess Amount" }
+                    : new[] { "GSTIN/UIN of Recipient", "Receiver Name", "Invoice Number", "Invoice date", "Invoice Value", "Place Of Supply", "Reverse Charge", "Applicable % of Tax Rate", "Invoice Type", "E-Commerce GSTIN", "Rate", "Taxable Value", "Cess Amount" };
+                for (int c = 0; c < head.Length; c++) ws.Cell(4, c + 1).Value = head[c];
+                for (int r = 0; r < rows.Length; r++)
+                    for (int c = 0; c < rows[r].Length; c++)
+                        if (rows[r][c] != null) ws.Cell(5 + r, c + 1).Value = XLCellValue.FromObject(rows[r][c]);
+                book.SaveAs(file);
+            }
+            Assert.True(((Task<bool>)typeof(ImpExcelTemplateWithoutOfficeViewModel).GetMethod("ReadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null)).Result);
+        }
+
+        [Fact]
+        public void Gstr1B2bSheet_SavesOneLinePerInvoiceAndRate_SplitsTaxByPlaceOfSupply_DropsRowsWithoutDate()
+        {
+            var may = new DateTime(2024, 5, 10);
+            WriteWorkbook(false,
+                new object[] { "29AABCS1429B1ZB", "Sun", "INV-1", may, 2360, "29-Karnataka", "N", null, "Regular B2B", "NA", 18, 1200, 10 },
+                new object[] { "29AABCS1429B1ZB", "Sun", "INV-1", may, 2360, "29-Karnataka", "N", null, "Regular B2B", "NA", 18, 800, 5 },
+                new object[] { "27AADCB2230M1Z3", "Moon", "INV-2", may, 1050, "27-Maharashtra", "N", null, "Regular B2B", null, 5, 1000, null },
+                new object[] { "27AADCB2230M1Z3", "Moon", "INV-3", null, 500, "27-Maharashtra", "N", null, "Regular B2B", null, 5, 500, null });
+
+            Assert.Equal("b2b,sez,de", vm.lstImportSheetItems.Single().SheetName);
+            Assert.True(vm.ImpGSTR1b2b());
+
+            var rows = Saved("GSTR1");
+            Assert.Equal(new[] { "INV-1", "INV-2" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["InvoiceNum"]));
+            DataRow inter = rows.Rows[0], intra = rows.Rows[1];
+            Assert.Equal(("29", 2000d, 360d, 0d, 15d, "R", ""), ((string)inter["POS"], (double)inter["TaxableValue"], (double)inter["IGSTAmt"], (double)inter["CGSTAmt"], (double)inter["InvCessAmt"], (string)inter["InvoiceType"], (string)inter["EcomCTIN"]));
+            Assert.Equal(("27", 1000d, 0d, 25d, 25d), ((string)intra["POS"], (double)intra["TaxableValue"], (double)intra["IGSTAmt"], (double)intra["CGSTAmt"], (double)intra["SGSTAmt"]));
+        }
+
+        [Fact]
+        public void Gstr1AB2bSheet_ReceiverNameLayout_SavesUnderTheGstr1AReturnOnly()
+        {
+            WriteWorkbook(true,
+                new object[] { "29AABCS1429B1ZB", "Sun", "A-1", new DateTime(2024, 5, 3), 1120, "29-Karnataka", "N", "Regular B2B", null, 12, 1000, null });
+            vm.AppendON = false;
+
+            Assert.True(vm.ImpGSTR1Ab2b());
+
+            Assert.Empty(Saved("GSTR1").Rows);
+            var line = Saved("GSTR1A").Rows.Cast<DataRow>().Single();
+            Assert.Equal(("A-1", 1, 12d, 120d), ((string)line["InvoiceNum"], (int)line["LineNo"], (double)line["Rate"], (double)line["IGSTAmt"]));
+        }
+    }
+}
