@@ -32,8 +32,6 @@ namespace EvviTo.Tests.EvviToProgram
             Sql(Server, "CREATE DATABASE " + db);
             using (var con = new MySqlConnection(Server + "Database=" + db))
                 new MySqlScript(con, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBSchema", "FinancialYear.sql"))).Execute();
-            // The server the program targets matches table names without case; this one doesn't, and the import names the header table FormGstr1.
-            Sql(Server + "Database=" + db, "RENAME TABLE formgstr1 TO FormGstr1");
 
             vm = new ImpExcelTemplateWithoutOfficeViewModel(new TPFormInfo { TaxPayerID = 7, GSTIN = Gstin, TaxPayerName = "Test Traders", SelYear = "2024-2025", SelMonth = "05" });
             // The settings file that names the year's database is read by the WPF App class, which can't load here.
