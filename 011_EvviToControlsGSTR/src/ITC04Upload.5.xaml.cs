@@ -42,12 +42,10 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var m2jw in ReturnStatus.error_report.ITC04.m2jw)
                     {
-                        // A row matches only when every listed field is equal, reference, date,
-                        // table number, state and each amount. Amounts are compared as decimals
-                        // after Convert.ToDecimal, so "100" and "100.00" both equal 100m. A null
-                        // amount converts to 0, and a text value that is not a number throws,
-                        // which ends the whole method in the catch block.
-                        var itc = DataSource.MandufacturetoJobWorker.Where(mw => mw.ScriptNo == m2jw.ting_ref && mw.docdt == m2jw.ting_dt && mw.TableNo == m2jw.table_no && mw.CompTaxableValue == Convert.ToDecimal(m2jw.tax_value) && mw.CompCGST == Convert.ToDecimal(m2jw.c_tax) && mw.CompSGST == Convert.ToDecimal(m2jw.s_tax) && mw.CompIGST == Convert.ToDecimal(m2jw.i_tax) && mw.State == m2jw.state_cd).ToList();
+                        // A row matches only when the entry as it was uploaded carries it: same
+                        // job worker, state, challan number and date, and one of its items with
+                        // the row's taxable value and tax rates (a missing amount counts as 0).
+                        var itc = DataSource.MandufacturetoJobWorker.Where(mw => (mw.CTIN ?? "") == (m2jw.ctin ?? "") && (mw.ChallanNum ?? "").Trim() == m2jw.chnum && mw.ChallanDate?.ToString("dd-MM-yyyy") == m2jw.chdt && (m2jw.itms?.Any(i => i.txval == (mw.TaxableValue ?? 0) && i.tx_c == (mw.CGSTTaxRate ?? 0) && i.tx_s == (mw.SGSTTaxRate ?? 0) && i.tx_i == (mw.IGSTTaxRate ?? 0)) ?? false) && (string.IsNullOrEmpty(mw.JobWorkerStateCode) || mw.JobWorkerStateCode == m2jw.jw_stcd)).ToList();
                         // Several rows may match one error entry and each of them gets it. An
                         // entry that matches nothing is ignored silently.
                         foreach (var dataitem in itc)
@@ -120,9 +118,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var j2m in ReturnStatus.error_report.ITC04.j2m)
                     {
-                        // Unlike the other sections, this match also requires MANPAN to equal the
-                        // entry's num.
-                        var itc = DataSource.JobWorkertoManufacture.Where(jw => jw.ScriptNo == j2m.ting_ref && jw.docdt == j2m.ting_dt && jw.TableNo == j2m.table_no && jw.TaxableValue == Convert.ToDecimal(j2m.tax_value) && jw.CGST == Convert.ToDecimal(j2m.c_tax) && jw.SGST == Convert.ToDecimal(j2m.s_tax) && jw.IGST == Convert.ToDecimal(j2m.i_tax) && jw.MANPAN == j2m.num && jw.State == j2m.state_cd).ToList();
+                        // The old-form entry carries the original challan at its head and the
+                        // taxable value in its items.
+                        var itc = DataSource.JobWorkertoManufacture.Where(jw => (jw.OriginalChallanNum ?? "").Trim() == j2m.o_chnum && jw.OriginalChallanDate?.ToString("dd-MM-yyyy") == j2m.o_chdt && (j2m.itms?.Any(i => i.txval == (jw.TaxableValue ?? 0)) ?? false) && (jw.CTIN ?? "") == (j2m.ctin ?? "") && (jw.StateCode ?? "") == (j2m.jw_stcd ?? "")).ToList();
                         foreach (var dataitem in itc)
                         {
                             dataitem.ErrorCode = j2m.error_cd;
@@ -168,14 +166,14 @@ namespace EvviTo.Controls.GSTR
                     this.sfjwtomfd.GroupColumnDescriptions.Clear();
                     tabjwtomfg.Foreground = Brushes.Black;
                 }
-                // Table 5A errors are matched without a PAN check, using the same fields as the
-                // first section.
+                // Table 5A errors are matched on the job worker and the item (original challan,
+                // job worker challan and quantity) it was uploaded with.
                 if (ReturnStatus?.error_report?.ITC04?.table5A?.Count > 0)
                 {
                     foreach (var j2m in ReturnStatus.error_report.ITC04.table5A)
                     {
                         // The loop variable is named j2m here, but it iterates table5A entries.
-                        var itc = DataSource.JobWorkertoManufacture_Table5A.Where(jw => jw.ScriptNo == j2m.ting_ref && jw.docdt == j2m.ting_dt && jw.TableNo == j2m.table_no && jw.TaxableValue == Convert.ToDecimal(j2m.tax_value) && jw.CGST == Convert.ToDecimal(j2m.c_tax) && jw.SGST == Convert.ToDecimal(j2m.s_tax) && jw.IGST == Convert.ToDecimal(j2m.i_tax) && jw.State == j2m.state_cd).ToList();
+                        var itc = DataSource.JobWorkertoManufacture_Table5A.Where(jw => (jw.CTIN ?? "") == (j2m.ctin ?? "") && (string.IsNullOrEmpty(jw.StateCode) || jw.StateCode == j2m.jw_stcd) && (j2m.items?.Any(i => (i.o_chnum ?? "") == (jw.OriginalChallanNum ?? "").Trim() && (i.o_chdt ?? "") == (jw.OriginalChallanDate?.ToString("dd-MM-yyyy") ?? "") && (i.jw2_chnum ?? "") == (jw.JobWorkerChallanNum ?? "") && i.qty == (jw.Quantity ?? 0)) ?? false)).ToList();
                         foreach (var dataitem in itc)
                         {
                             dataitem.ErrorCode = j2m.error_cd;
@@ -226,7 +224,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var j2m in ReturnStatus.error_report.ITC04.table5B)
                     {
-                        var itc = DataSource.JobWorkertoManufacture_Table5B.Where(jw => jw.ScriptNo == j2m.ting_ref && jw.docdt == j2m.ting_dt && jw.TableNo == j2m.table_no && jw.TaxableValue == Convert.ToDecimal(j2m.tax_value) && jw.CGST == Convert.ToDecimal(j2m.c_tax) && jw.SGST == Convert.ToDecimal(j2m.s_tax) && jw.IGST == Convert.ToDecimal(j2m.i_tax) && jw.State == j2m.state_cd).ToList();
+                        var itc = DataSource.JobWorkertoManufacture_Table5B.Where(jw => (jw.CTIN ?? "") == (j2m.ctin ?? "") && (string.IsNullOrEmpty(jw.StateCode) || jw.StateCode == j2m.jw_stcd) && (j2m.items?.Any(i => (i.o_chnum ?? "") == (jw.OriginalChallanNum ?? "").Trim() && (i.o_chdt ?? "") == (jw.OriginalChallanDate?.ToString("dd-MM-yyyy") ?? "") && (i.jw2_chnum ?? "") == (jw.JobWorkerChallanNum ?? "") && i.qty == (jw.Quantity ?? 0)) ?? false)).ToList();
                         foreach (var dataitem in itc)
                         {
                             dataitem.ErrorCode = j2m.error_cd;
@@ -277,7 +275,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var j2m in ReturnStatus.error_report.ITC04.table5C)
                     {
-                        var itc = DataSource.JobWorkertoManufacture_Table5C.Where(jw => jw.ScriptNo == j2m.ting_ref && jw.docdt == j2m.ting_dt && jw.TableNo == j2m.table_no && jw.TaxableValue == Convert.ToDecimal(j2m.tax_value) && jw.CGST == Convert.ToDecimal(j2m.c_tax) && jw.SGST == Convert.ToDecimal(j2m.s_tax) && jw.IGST == Convert.ToDecimal(j2m.i_tax) && jw.State == j2m.state_cd).ToList();
+                        var itc = DataSource.JobWorkertoManufacture_Table5C.Where(jw => (jw.CTIN ?? "") == (j2m.ctin ?? "") && (string.IsNullOrEmpty(jw.StateCode) || jw.StateCode == j2m.jw_stcd) && (j2m.itms?.Any(i => (i.o_chnum ?? "") == (jw.OriginalChallanNum ?? "").Trim() && (i.o_chdt ?? "") == (jw.OriginalChallanDate?.ToString("dd-MM-yyyy") ?? "") && (i.inum ?? "") == (jw.InvoiceNo ?? "") && i.qty == (jw.Quantity ?? 0)) ?? false)).ToList();
                         foreach (var dataitem in itc)
                         {
                             dataitem.ErrorCode = j2m.error_cd;

@@ -365,6 +365,7 @@ namespace GstApiServer
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
                     case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
+                    case "GET":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, action));
