@@ -314,7 +314,7 @@ namespace EvviTo
                 // entry exactly.
                 item.Text = "Send WAPro Msg With DataSource";
                 ToolboxViewModel.DataSource = e;
-                this.ToolboxViewModel.ToolBoxClick(item, this.FormInfo);
+                ToolboxViewModel.ToolBoxClick(item, this.FormInfo);
                 Logger.Debug("Exited SendWhatsApp");
             }
             catch (Exception ex)

@@ -144,5 +144,33 @@ namespace EvviTo.Controls
             get { return (GridSelectionUnit)GetValue(SheetSelectionUnitProperty); }
             set { SetValue(SheetSelectionUnitProperty, value); }
         }
+
+        /// <summary>
+        /// Print and export hooks a screen may override; the base prints and exports nothing.
+        /// </summary>
+        public virtual UCResult Print(bool grid = false, bool pageBreak = false, bool ShowPrintDialog = true, PrintOrientation printOrientation = PrintOrientation.Portrait, string ExportFileType = ".pdf")
+        {
+            return new UCResult();
+        }
+
+        public virtual UCResult Export(string filePath, string ExportFileType, ExportItems export = ExportItems.TotalSummary, PrintOrientation printOrientation = PrintOrientation.Portrait)
+        {
+            return new UCResult();
+        }
+    }
+
+    /// <summary>
+    /// The outcome of a screen's print or export hook.
+    /// </summary>
+    public class UCResult
+    {
+    }
+
+    /// <summary>
+    /// What a screen's export hook writes.
+    /// </summary>
+    public enum ExportItems
+    {
+        TotalSummary
     }
 }

@@ -78,7 +78,7 @@ namespace EvviTo.Controls.GSTR
                             // an entry can match while one field differs by any amount.
                             PurchaseRegisterItem = B2bPartialMatch.Where(x =>
                                     x.ViewMode == "Purchase Register Data"
-                                        && x.ReconcilationFlag == (byte)EnumList.ReconcilationFlag.Partial
+                                        && x.ReconcilationFlag == (byte)ReconcilationFlag.PartialMatch
                                         && x.SupplierGstin.ToUpper() == B2BAutoFillItem.SupplierGstin.ToUpper()
                                         && x.DocumentType == B2BAutoFillItem.DocumentType
                                         && ((x.DocumentNumber.Trim().ToUpper() == B2BAutoFillItem.DocumentNumber.Trim().ToUpper()
@@ -230,7 +230,7 @@ namespace EvviTo.Controls.GSTR
                             // but a null never matches 0 or any other value.
                             PurchaseRegisterItem = B2bPartialMatch.Where(x =>
                                     x.ViewMode == "Purchase Register Data"
-                                        && x.ReconcilationFlag == (byte)EnumList.ReconcilationFlag.Partial
+                                        && x.ReconcilationFlag == (byte)ReconcilationFlag.PartialMatch
                                         && x.SupplierGstin.ToUpper() == B2BAutoFillItem.SupplierGstin.ToUpper()
                                         && x.DocumentType == B2BAutoFillItem.DocumentType
                                         && ((x.DocumentNumber.Trim().ToUpper() == B2BAutoFillItem.DocumentNumber.Trim().ToUpper()
@@ -325,8 +325,8 @@ namespace EvviTo.Controls.GSTR
                             // Both sides are marked reconciled. Only the purchase entry is saved
                             // through DatabaseContextSavedData. The supplier-filed side is
                             // persisted through the dbB2B rows below.
-                            B2BAutoFillItem.ReconcilationFlag = (byte)EnumList.ReconcilationFlag.Yes;
-                            PurchaseRegisterItem.ReconcilationFlag = (byte)EnumList.ReconcilationFlag.Yes;
+                            B2BAutoFillItem.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
+                            PurchaseRegisterItem.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                             // The auto-filled item's FilingPeriod goes into a field with a
                             // different name on the purchase entry.
                             PurchaseRegisterItem.FilingPeriodInAnx2 = B2BAutoFillItem.FilingPeriod;
@@ -346,7 +346,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var documentItem in b2bItemsToUpdate)
                                 {
-                                    documentItem.ReconcilationFlag = (byte)EnumList.ReconcilationFlag.Yes;
+                                    documentItem.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                                     // Each flagged row is saved on its own before moving to the
                                     // next.
                                     await DatabaseContextAutoFill.SaveChangesAsync();

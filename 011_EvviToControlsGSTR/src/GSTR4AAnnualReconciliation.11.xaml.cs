@@ -175,7 +175,7 @@ namespace EvviTo.Controls.GSTR
                     await Task.Delay(20);
                     // The reload runs only after the whole loop has finished. If an exception is
                     // thrown, the grids keep their edited in-memory flags until the next load.
-                    await LoadReconcileData(refreshData: true);
+                    await LoadReconcileData(true);
                     ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
                 }
             }
@@ -282,7 +282,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Refreshing Updated Data...";
                     await Task.Delay(20);
                     // The reload runs only if the loop finished without an exception.
-                    await LoadReconcileData(refreshData: true);
+                    await LoadReconcileData(true);
                     ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
                 }
             }

@@ -274,7 +274,7 @@ namespace EvviTo.Controls.GSTR
                     // appear on screen.
                     ProgressPanel.progressText = "Refreshing Updated Data...";
                     await Task.Delay(20);
-                    await LoadReconcileData(syncReportTitle: true, autoFillTabChanging: false);
+                    await LoadReconcileData(true, false);
 
                     // This success message is set only when the whole loop and the reload finish
                     // without an exception.

@@ -39,7 +39,7 @@ namespace EvviTo.Controls.GSTR
                 // The exact pass takes every supplier row not yet reconciled, including rows
                 // flagged by an earlier run with another status, so an earlier probable or partial
                 // flag can be upgraded here.
-                List<AnnualPurchaseRegisterInfo> lstMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled).ToList();
+                List<AnnualPurchaseRegisterInfo> lstMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch).ToList();
 
                 if (lstMatchedB2BARecords == null)
                     lstMatchedB2BARecords = new List<AnnualPurchaseRegisterInfo>();
@@ -74,8 +74,8 @@ namespace EvviTo.Controls.GSTR
                             // The supplier row is flagged only when at least one register row
                             // matches. An unmatched row keeps its flag and moves on to the next
                             // pass. One supplier row can flag several register rows.
-                            rdB2baRecordForExactMatch.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRLineItemAllocationReconciled;
-                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRLineItemAllocationReconciled;
+                            rdB2baRecordForExactMatch.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
+                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                             // Supplier filing details are copied onto each matched register row.
                             // If several supplier rows hit the same register row, the last one
                             // wins.
@@ -99,7 +99,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var Item in B2BADataSource)
                                 {
-                                    Item.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRLineItemAllocationReconciled;
+                                    Item.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                                     // Each downloaded row is marked with the same status as its
                                     // supplier row so that both stores agree.
                                     DatabaseContextAutoFill.SaveChangesAsync();
@@ -111,7 +111,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 // Reads the flags again after the exact pass, so rows reconciled there are left
                 // out.
-                List<AnnualPurchaseRegisterInfo> lstProbableMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled).ToList();
+                List<AnnualPurchaseRegisterInfo> lstProbableMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch).ToList();
 
                 if (lstProbableMatchedB2BARecords == null)
                     lstProbableMatchedB2BARecords = new List<AnnualPurchaseRegisterInfo>();
@@ -124,7 +124,7 @@ namespace EvviTo.Controls.GSTR
                     // invoice booked under a different GSTIN lands here. Register rows already
                     // reconciled are excluded.
                     List<AnnualPurchaseRegisterInfo> lstDataForMatch = DataSourcePurchaseReg.Where(x => 
-                        x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled && (x.SupplierGstin.ToUpper() == rdB2baRecordForProbableMatch.SupplierGstin.ToUpper() || 
+                        x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && (x.SupplierGstin.ToUpper() == rdB2baRecordForProbableMatch.SupplierGstin.ToUpper() || 
                         x.DocumentType == rdB2baRecordForProbableMatch.DocumentType) && 
                         x.DocumentNumber.Trim().ToUpper() == rdB2baRecordForProbableMatch.DocumentNumber.Trim().ToUpper() && 
                         x.DocumentDate == rdB2baRecordForProbableMatch.DocumentDate && 
@@ -143,10 +143,10 @@ namespace EvviTo.Controls.GSTR
                         {
                             //update entry in uppr table as avbl
                             AnnualPurchaseRegisterInfo rdPRDataToFlagAvbl = lstDataForMatch[i];
-                            // Status is PRInvoiceLevelAmountMatched, so the later passes skip this
+                            // Status is ProbableMatch, so the later passes skip this
                             // row.
-                            rdB2baRecordForProbableMatch.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched;
-                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched;
+                            rdB2baRecordForProbableMatch.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
+                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
                             rdPRDataToFlagAvbl.FilingPeriodInAnx2 = rdB2baRecordForProbableMatch.FilingPeriod;
                             rdPRDataToFlagAvbl.SupplierFilingDate = rdB2baRecordForProbableMatch.SupplierFilingDate;
                             rdPRDataToFlagAvbl.SupplierFilingPeriod = rdB2baRecordForProbableMatch.SupplierFilingPeriod;
@@ -161,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var rec in B2BADataSource)
                                 {
-                                    rec.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched;
+                                    rec.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
                                     DatabaseContextAutoFill.SaveChangesAsync();
                                 }
 
@@ -172,7 +172,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Excludes both the exact and the probable statuses, so only rows still open go on
                 // to the partial pass.
-                List<AnnualPurchaseRegisterInfo> lstPartialMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched).ToList();
+                List<AnnualPurchaseRegisterInfo> lstPartialMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch).ToList();
 
                 if (lstPartialMatchedB2BARecords == null)
                     lstPartialMatchedB2BARecords = new List<AnnualPurchaseRegisterInfo>();
@@ -186,8 +186,8 @@ namespace EvviTo.Controls.GSTR
                     // IGST, total tax, taxable value, date, number. For example, CGST 900 against
                     // 901 with everything else equal is a partial match.
                     List<AnnualPurchaseRegisterInfo> lstDataForMatch = DataSourcePurchaseReg.Where(x => 
-                        x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled && 
-                        x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched && 
+                        x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && 
+                        x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch && 
                         x.SupplierGstin.ToUpper() == rdB2baRecordForPartialMatch.SupplierGstin.ToUpper() &&
                         x.DocumentType == rdB2baRecordForPartialMatch.DocumentType && 
                         (
@@ -256,10 +256,10 @@ namespace EvviTo.Controls.GSTR
                         {
                             //update entry in uppr table as avbl
                             AnnualPurchaseRegisterInfo rdPRDataToFlagAvbl = lstDataForMatch[i];
-                            // Status is PRLineItemAllocationUncertain, so the mismatch and
+                            // Status is PartialMatch, so the mismatch and
                             // not-in-register passes skip this row.
-                            rdB2baRecordForPartialMatch.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRLineItemAllocationUncertain;
-                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRLineItemAllocationUncertain;
+                            rdB2baRecordForPartialMatch.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
+                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
                             rdPRDataToFlagAvbl.FilingPeriodInAnx2 = rdB2baRecordForPartialMatch.FilingPeriod;
                             rdPRDataToFlagAvbl.SupplierFilingDate = rdB2baRecordForPartialMatch.SupplierFilingDate;
                             rdPRDataToFlagAvbl.SupplierFilingPeriod = rdB2baRecordForPartialMatch.SupplierFilingPeriod;
@@ -274,7 +274,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var rec in B2BADataSource)
                                 {
-                                    rec.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRLineItemAllocationUncertain;
+                                    rec.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
                                     DatabaseContextAutoFill.SaveChangesAsync();
                                 }
 
@@ -283,7 +283,7 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
                 // Only rows with none of the three earlier statuses go on to the mismatch pass.
-                List<AnnualPurchaseRegisterInfo> lstMismatchMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationUncertain).ToList();
+                List<AnnualPurchaseRegisterInfo> lstMismatchMatchedB2BARecords = DataSourceAutoFillB2BA.Where(x => x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch).ToList();
 
                 if (lstMismatchMatchedB2BARecords == null)
                     lstMismatchMatchedB2BARecords = new List<AnnualPurchaseRegisterInfo>();
@@ -296,7 +296,7 @@ namespace EvviTo.Controls.GSTR
                     // amount. The same invoice with a different taxable value and more than one
                     // differing field ends up here.
                     List<AnnualPurchaseRegisterInfo> lstDataForMatch = DataSourcePurchaseReg.Where(x => 
-                        x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationUncertain && x.SupplierGstin.ToUpper() == rdB2baRecordForMismatch.SupplierGstin.ToUpper() && x.DocumentType == rdB2baRecordForMismatch.DocumentType && 
+                        x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch && x.SupplierGstin.ToUpper() == rdB2baRecordForMismatch.SupplierGstin.ToUpper() && x.DocumentType == rdB2baRecordForMismatch.DocumentType && 
                         x.DocumentNumber.Trim().ToUpper() == rdB2baRecordForMismatch.DocumentNumber.Trim().ToUpper() && x.DocumentDate == rdB2baRecordForMismatch.DocumentDate).ToList();
 
                     if (lstDataForMatch != null)
@@ -309,8 +309,8 @@ namespace EvviTo.Controls.GSTR
                             AnnualPurchaseRegisterInfo rdPRDataToFlagAvbl = lstDataForMatch[i];
                             // The register row is linked and given supplier filing details even
                             // though the amounts differ.
-                            rdB2baRecordForMismatch.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRInvoiceLevelMismatched;
-                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRInvoiceLevelMismatched;
+                            rdB2baRecordForMismatch.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
+                            rdPRDataToFlagAvbl.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
                             rdPRDataToFlagAvbl.FilingPeriodInAnx2 = rdB2baRecordForMismatch.FilingPeriod;
                             rdPRDataToFlagAvbl.SupplierFilingDate = rdB2baRecordForMismatch.SupplierFilingDate;
                             rdPRDataToFlagAvbl.SupplierFilingPeriod = rdB2baRecordForMismatch.SupplierFilingPeriod;
@@ -325,7 +325,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var Item in B2BADataSource)
                                 {
-                                    Item.ReconcilationFlag = (byte)GSTR2AReconcileStatus.PRInvoiceLevelMismatched;
+                                    Item.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
                                     DatabaseContextAutoFill.SaveChangesAsync();
                                 }
 
@@ -336,7 +336,7 @@ namespace EvviTo.Controls.GSTR
                 // Whatever the four earlier passes left unflagged is taken as missing from the
                 // register.
                 List<AnnualPurchaseRegisterInfo> lstB2BARecordNoPRRecords = DataSourceAutoFillB2BA.Where(x => 
-                    x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationReconciled && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRInvoiceLevelAmountMatched && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRLineItemAllocationUncertain && x.ReconcilationFlag != (int)GSTR2AReconcileStatus.PRInvoiceLevelMismatched).ToList();
+                    x.ReconcilationFlag != (int)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (int)ReconcilationFlag.ProbableMatch && x.ReconcilationFlag != (int)ReconcilationFlag.PartialMatch && x.ReconcilationFlag != (int)ReconcilationFlag.Mismatch).ToList();
 
                 if (lstB2BARecordNoPRRecords == null)
                     lstB2BARecordNoPRRecords = new List<AnnualPurchaseRegisterInfo>();
@@ -352,7 +352,7 @@ namespace EvviTo.Controls.GSTR
                         // Only the in-memory supplier row and its downloaded amendment rows get
                         // this flag. No register row is touched and SaveChanges on the register
                         // context is not called in this pass.
-                        ItemB2baNotInPR.ReconcilationFlag = (byte)GSTR2AReconcileStatus.GSTR2ALineItemInvoiceDocNotInPR;
+                        ItemB2baNotInPR.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
                        
                         // Uses the same lookup as the earlier passes, so the downloaded rows are
                         // found by exact invoice number and date.
@@ -362,7 +362,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (var Item in B2BADataSource)
                             {
-                                Item.ReconcilationFlag = (byte)GSTR2AReconcileStatus.GSTR2ALineItemInvoiceDocNotInPR;
+                                Item.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
                                 DatabaseContextAutoFill.SaveChangesAsync();
                             }
 

@@ -39,7 +39,7 @@ namespace EvviTo.Controls.GSTR
                 // A supplier note flagged by an earlier run but not reconciled (probable, partial,
                 // mismatch or not in register) is picked up again here. It can be upgraded to
                 // Reconciled if an exact register entry now exists.
-                var getAllNotReconciledB2bData = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled)).ToList();
+                var getAllNotReconciledB2bData = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch)).ToList();
                 if (getAllNotReconciledB2bData == null)
                 {
                     getAllNotReconciledB2bData = new List<AnnualPurchaseRegisterInfo>();
@@ -63,8 +63,8 @@ namespace EvviTo.Controls.GSTR
                         for (CdnrRecord1 = 0; CdnrRecord1 < rdCdnr.Count(); CdnrRecord1++)
                         {
                             AnnualPurchaseRegisterInfo PR = rdCdnr[CdnrRecord1];
-                            RdCDNRRecordForExactMatch.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.Reconciled);
-                            PR.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.Reconciled);
+                            RdCDNRRecordForExactMatch.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ExactMatch);
+                            PR.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ExactMatch);
                             // The supplier's filing details and ITC availability are copied onto
                             // the register entry, so the register keeps them even after the
                             // supplier data is reloaded.
@@ -87,7 +87,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item in cdnr)
                                 {
-                                    item.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.Reconciled);
+                                    item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ExactMatch);
                                     // The returned task is not awaited, and the call repeats for
                                     // each row; all pending changes on the context are sent by
                                     // whichever call runs.
@@ -99,7 +99,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // Re-queried after the exact pass, so notes reconciled just above are left out.
-                var getAllNotReconciledB2bData1 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled)).ToList();
+                var getAllNotReconciledB2bData1 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch)).ToList();
                 if (getAllNotReconciledB2bData1 == null)
                 {
                     getAllNotReconciledB2bData1 = new List<AnnualPurchaseRegisterInfo>();
@@ -111,7 +111,7 @@ namespace EvviTo.Controls.GSTR
                     // The only change from the exact test is that GSTIN OR document type may
                     // match, not both. Register entries that are already reconciled are excluded
                     // here, so a probable match cannot take over an exact pair.
-                    var rdCdnr = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled) &&
+                    var rdCdnr = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch) &&
                                                 (x.SupplierGstin.ToUpper() == RdCDNRRecordForProbableMatch.SupplierGstin.ToUpper() || x.DocumentType == RdCDNRRecordForProbableMatch.DocumentType) && x.DocumentNumber.Trim().ToUpper() == RdCDNRRecordForProbableMatch.DocumentNumber.Trim().ToUpper()
                                                     && x.DocumentDate == RdCDNRRecordForProbableMatch.DocumentDate && x.TaxableValue == RdCDNRRecordForProbableMatch.TaxableValue && x.TotalTax == RdCDNRRecordForProbableMatch.TotalTax
                                                     && x.Igst == RdCDNRRecordForProbableMatch.Igst && x.Cess == RdCDNRRecordForProbableMatch.Cess && x.Cgst == RdCDNRRecordForProbableMatch.Cgst && x.Sgst == RdCDNRRecordForProbableMatch.Sgst).ToList();
@@ -120,8 +120,8 @@ namespace EvviTo.Controls.GSTR
                         for (CdnrRecord1 = 0; CdnrRecord1 < rdCdnr.Count(); CdnrRecord1++)
                         {
                             AnnualPurchaseRegisterInfo PR = rdCdnr[CdnrRecord1];
-                            RdCDNRRecordForProbableMatch.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.ProbableMatch);
-                            PR.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.ProbableMatch);
+                            RdCDNRRecordForProbableMatch.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ProbableMatch);
+                            PR.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ProbableMatch);
                             PR.FilingPeriodInAnx2 = RdCDNRRecordForProbableMatch.FilingPeriod;
                             PR.SupplierFilingDate = RdCDNRRecordForProbableMatch.SupplierFilingDate;
                             PR.SupplierFilingPeriod = RdCDNRRecordForProbableMatch.SupplierFilingPeriod;
@@ -135,7 +135,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item in cdnr)
                                 {
-                                    item.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.ProbableMatch);
+                                    item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ProbableMatch);
                                     DatabaseContextAutoFill.SaveChangesAsync();
                                 }
                             }
@@ -145,8 +145,8 @@ namespace EvviTo.Controls.GSTR
 
                 // Notes that have Reconciled or ProbableMatch are left out. Notes flagged
                 // PartialMatch or Mismatch in an earlier run are tried again here.
-                var getAllNotReconciledCdnData1 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled) &&
-                                                    x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.ProbableMatch)).ToList();
+                var getAllNotReconciledCdnData1 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch) &&
+                                                    x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ProbableMatch)).ToList();
                 if (getAllNotReconciledCdnData1 == null)
                 {
                     getAllNotReconciledCdnData1 = new List<AnnualPurchaseRegisterInfo>();
@@ -161,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                     // date. In the last, the document number may differ while every amount and the
                     // date are equal. For example, a note that differs only in Cess falls under
                     // the first alternative.
-                    var rdCdnr = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled) && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.ProbableMatch) && x.SupplierGstin.ToUpper() == RdCDNRRecordForPartialMatch.SupplierGstin.ToUpper() && x.DocumentType == RdCDNRRecordForPartialMatch.DocumentType
+                    var rdCdnr = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch) && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ProbableMatch) && x.SupplierGstin.ToUpper() == RdCDNRRecordForPartialMatch.SupplierGstin.ToUpper() && x.DocumentType == RdCDNRRecordForPartialMatch.DocumentType
                                                         && (((x.DocumentNumber.Trim().ToUpper() == RdCDNRRecordForPartialMatch.DocumentNumber.Trim().ToUpper()) && (x.DocumentDate == RdCDNRRecordForPartialMatch.DocumentDate && x.TaxableValue == RdCDNRRecordForPartialMatch.TaxableValue && x.TotalTax == RdCDNRRecordForPartialMatch.TotalTax && x.Igst == RdCDNRRecordForPartialMatch.Igst && x.Cess == RdCDNRRecordForPartialMatch.Cess && x.Cgst == RdCDNRRecordForPartialMatch.Cgst))
                                                         || ((x.DocumentNumber.Trim().ToUpper() == RdCDNRRecordForPartialMatch.DocumentNumber.Trim().ToUpper()) && (x.DocumentDate == RdCDNRRecordForPartialMatch.DocumentDate && x.TaxableValue == RdCDNRRecordForPartialMatch.TaxableValue && x.TotalTax == RdCDNRRecordForPartialMatch.TotalTax && x.Igst == RdCDNRRecordForPartialMatch.Igst && x.Cess == RdCDNRRecordForPartialMatch.Cess && x.Sgst == RdCDNRRecordForPartialMatch.Sgst))
                                                         || ((x.DocumentNumber.Trim().ToUpper() == RdCDNRRecordForPartialMatch.DocumentNumber.Trim().ToUpper()) && (x.DocumentDate == RdCDNRRecordForPartialMatch.DocumentDate && x.TaxableValue == RdCDNRRecordForPartialMatch.TaxableValue && x.TotalTax == RdCDNRRecordForPartialMatch.TotalTax && x.Igst == RdCDNRRecordForPartialMatch.Igst && x.Cgst == RdCDNRRecordForPartialMatch.Cgst && x.Sgst == RdCDNRRecordForPartialMatch.Sgst))
@@ -175,8 +175,8 @@ namespace EvviTo.Controls.GSTR
                         for (CdnrRecord1 = 0; CdnrRecord1 < rdCdnr.Count(); CdnrRecord1++)
                         {
                             AnnualPurchaseRegisterInfo PR = rdCdnr[CdnrRecord1];
-                            RdCDNRRecordForPartialMatch.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.PartialMatch);
-                            PR.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.PartialMatch);
+                            RdCDNRRecordForPartialMatch.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.PartialMatch);
+                            PR.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.PartialMatch);
                             PR.FilingPeriodInAnx2 = RdCDNRRecordForPartialMatch.FilingPeriod;
                             PR.SupplierFilingDate = RdCDNRRecordForPartialMatch.SupplierFilingDate;
                             PR.SupplierFilingPeriod = RdCDNRRecordForPartialMatch.SupplierFilingPeriod;
@@ -190,7 +190,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item in cdnr)
                                 {
-                                    item.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.PartialMatch);
+                                    item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.PartialMatch);
                                     DatabaseContextAutoFill.SaveChangesAsync();
                                 }
                             }
@@ -198,8 +198,8 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
 
-                var getAllNotReconciledCdnData2 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled)
-                                                && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.ProbableMatch) && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.PartialMatch)).ToList();
+                var getAllNotReconciledCdnData2 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch)
+                                                && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ProbableMatch) && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.PartialMatch)).ToList();
                 if (getAllNotReconciledCdnData2 == null)
                 {
                     getAllNotReconciledCdnData2 = new List<AnnualPurchaseRegisterInfo>();
@@ -211,8 +211,8 @@ namespace EvviTo.Controls.GSTR
                     // A mismatch pairs entries on identity alone: same GSTIN, type, trimmed number
                     // and date. The amounts are not compared, since any pair whose amounts agreed
                     // would have been caught by an earlier pass.
-                    var rdCdnr = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled) && x.ReconcilationFlag !=
-                    Convert.ToByte(ReconsilationStatus.ProbableMatch) && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.PartialMatch)
+                    var rdCdnr = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch) && x.ReconcilationFlag !=
+                    Convert.ToByte(ReconcilationFlag.ProbableMatch) && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.PartialMatch)
                                                  && x.SupplierGstin.ToUpper() == RdCDNRRecordForMismatch.SupplierGstin.ToUpper() && x.DocumentType == RdCDNRRecordForMismatch.DocumentType && x.DocumentNumber.Trim().ToUpper() == RdCDNRRecordForMismatch.DocumentNumber.Trim().ToUpper()
                                                       && x.DocumentDate == RdCDNRRecordForMismatch.DocumentDate).ToList();
                     if (rdCdnr != null)
@@ -220,8 +220,8 @@ namespace EvviTo.Controls.GSTR
                         for (CdnrRecord1 = 0; CdnrRecord1 < rdCdnr.Count(); CdnrRecord1++)
                         {
                             AnnualPurchaseRegisterInfo PR = rdCdnr[CdnrRecord1];
-                            RdCDNRRecordForMismatch.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.Mismatch);
-                            PR.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.Mismatch);
+                            RdCDNRRecordForMismatch.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.Mismatch);
+                            PR.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.Mismatch);
                             PR.FilingPeriodInAnx2 = RdCDNRRecordForMismatch.FilingPeriod;
                             PR.SupplierFilingDate = RdCDNRRecordForMismatch.SupplierFilingDate;
                             PR.SupplierFilingPeriod = RdCDNRRecordForMismatch.SupplierFilingPeriod;
@@ -235,7 +235,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item in cdnr)
                                 {
-                                    item.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.Mismatch);
+                                    item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.Mismatch);
                                     DatabaseContextAutoFill.SaveChangesAsync();
                                 }
                             }
@@ -245,7 +245,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Whatever is left has no register entry that passes even the identity test, so it
                 // is flagged as a supplier note missing from the register.
-                var getAllNotReconciledCdnData4 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Reconciled) && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.ProbableMatch) && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.PartialMatch) && x.ReconcilationFlag != Convert.ToByte(ReconsilationStatus.Mismatch)).ToList();
+                var getAllNotReconciledCdnData4 = DataSourceAutoFillCDNR.Where(x => x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ExactMatch) && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.ProbableMatch) && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.PartialMatch) && x.ReconcilationFlag != Convert.ToByte(ReconcilationFlag.Mismatch)).ToList();
                 if (getAllNotReconciledCdnData4 == null)
                 {
                     getAllNotReconciledCdnData4 = new List<AnnualPurchaseRegisterInfo>();
@@ -259,14 +259,14 @@ namespace EvviTo.Controls.GSTR
                         // The in-memory note is flagged, but no save is made on
                         // DatabaseContextSavedData for it in this pass. Only the dbCDNR rows below
                         // are written.
-                        ItemCdnrNotInPR.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.CdnrNotInPR);
+                        ItemCdnrNotInPR.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.NotInPurchaseRegister);
 
                         var cdnr = DatabaseContextAutoFill.dbCDNR.Where(x => x.Ctin.ToUpper().Trim() == ItemCdnrNotInPR.SupplierGstin.ToUpper().Trim() && x.NoteNumber == ItemCdnrNotInPR.DocumentNumber && x.NoteDate == ItemCdnrNotInPR.DocumentDate).ToList();
                         if (cdnr != null)
                         {
                             foreach (var item in cdnr)
                             {
-                                item.ReconcilationFlag = Convert.ToByte(ReconsilationStatus.CdnrNotInPR);
+                                item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.NotInPurchaseRegister);
                                 DatabaseContextAutoFill.SaveChangesAsync();
                             }
                         }
@@ -274,10 +274,10 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // Document type "I" is left out, so only note-type register entries can be flagged
-                // as missing from supplier data. Entries that were flagged CdnrNotInPR or
-                // PrNotInCDNR in an earlier run pass this filter and are flagged again.
-                var getAllPrNotAviliableInGstr3 = DataSourcePurchaseReg.Where(x => x.DocumentType != "I" && x.ReconcilationFlag != (byte)ReconsilationStatus.Reconciled && x.ReconcilationFlag != (byte)ReconsilationStatus.ProbableMatch &&
-                                                  x.ReconcilationFlag != (byte)ReconsilationStatus.PartialMatch && x.ReconcilationFlag != (byte)ReconsilationStatus.Mismatch).ToList();
+                // as missing from supplier data. Entries that were flagged NotInPurchaseRegister or
+                // NotInGstr4A in an earlier run pass this filter and are flagged again.
+                var getAllPrNotAviliableInGstr3 = DataSourcePurchaseReg.Where(x => x.DocumentType != "I" && x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch &&
+                                                  x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.Mismatch).ToList();
                 if (getAllPrNotAviliableInGstr3 == null)
                 {
                     getAllPrNotAviliableInGstr3 = new List<AnnualPurchaseRegisterInfo>();
@@ -287,7 +287,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     for (int rdCdnrRecord = 0; rdCdnrRecord < getAllPrNotAviliableInGstr3.Count(); rdCdnrRecord++)
                     {
-                        getAllPrNotAviliableInGstr3[rdCdnrRecord].ReconcilationFlag = Convert.ToByte(ReconsilationStatus.PrNotInCDNR);
+                        getAllPrNotAviliableInGstr3[rdCdnrRecord].ReconcilationFlag = Convert.ToByte(ReconcilationFlag.NotInGstr4A);
                         // A save is made for each entry. With no entries left over, no save is
                         // made in this pass.
                         DatabaseContextSavedData.SaveChanges();

@@ -51,7 +51,7 @@ namespace EvviTo.Controls.GSTR
                 // fire. The pass also re-examines notes already flagged exact on an earlier run,
                 // because their flag still equals ExactMatch only in memory after this pass sets
                 // it.
-                var docsCDNRANotReconciled = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch).ToList();
+                var docsCDNRANotReconciled = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch).ToList();
                 if (docsCDNRANotReconciled == null)
                 {
                     docsCDNRANotReconciled = new List<AnnualPurchaseRegisterInfo>();
@@ -77,8 +77,8 @@ namespace EvviTo.Controls.GSTR
                         for (j = 0; j < docsInAnx1.Count(); j++)
                         {
                             AnnualPurchaseRegisterInfo rdCdnraItemSelected = docsInAnx1[j];
-                            // The literal 1 is used here where later passes use MatchType. The
-                            // pass filters later compare against (byte)MatchType.ExactMatch, so
+                            // The literal 1 is used here where later passes use ReconcilationFlag. The
+                            // pass filters later compare against (byte)ReconcilationFlag.ExactMatch, so
                             // the two values must stay equal.
                             rdCdnraForExactMatch.ReconcilationFlag = (byte)1;
                             rdCdnraItemSelected.ReconcilationFlag = (byte)1;
@@ -119,7 +119,7 @@ namespace EvviTo.Controls.GSTR
                 // The filter excludes only exact matches. A note flagged probable, partial or
                 // mismatch on an earlier run is therefore tried again here, and it can be
                 // re-flagged as probable.
-                var docsB2BNotReconciled1 = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch).ToList();
+                var docsB2BNotReconciled1 = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch).ToList();
                 if (docsB2BNotReconciled1 == null)
                 {
                     docsB2BNotReconciled1 = new List<AnnualPurchaseRegisterInfo>();
@@ -133,7 +133,7 @@ namespace EvviTo.Controls.GSTR
                     // date and amounts agree. The tolerance is a fixed 1, whatever the user
                     // entered.
                     var docsInAnx1 = DataSourcePurchaseReg.Where(x =>
-                    x.ReconcilationFlag != (byte)MatchType.ExactMatch
+                    x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch
                     && ((x.SupplierGstin.ToUpper() == rdCdnraForProbableMatch.SupplierGstin.ToUpper())
                     || (x.DocumentType == rdCdnraForProbableMatch.DocumentType))
                     && (x.DocumentNumber.Trim().ToUpper() == rdCdnraForProbableMatch.DocumentNumber.Trim().ToUpper())
@@ -165,8 +165,8 @@ namespace EvviTo.Controls.GSTR
                             AnnualPurchaseRegisterInfo rdCdnrItemSelected = docsInAnx1[j];
                             // A note matching several rows ends with this flag. Each of those rows
                             // is overwritten with this note's filing details.
-                            rdCdnraForProbableMatch.ReconcilationFlag = (byte)(MatchType.ProbableMatch);
-                            rdCdnrItemSelected.ReconcilationFlag = (byte)(MatchType.ProbableMatch);
+                            rdCdnraForProbableMatch.ReconcilationFlag = (byte)(ReconcilationFlag.ProbableMatch);
+                            rdCdnrItemSelected.ReconcilationFlag = (byte)(ReconcilationFlag.ProbableMatch);
                             rdCdnrItemSelected.FilingPeriodInAnx2 = rdCdnraForProbableMatch.FilingPeriod;
                             rdCdnrItemSelected.SupplierFilingDate = rdCdnraForProbableMatch.SupplierFilingDate;
                             rdCdnrItemSelected.SupplierFilingPeriod = rdCdnraForProbableMatch.SupplierFilingPeriod;
@@ -181,7 +181,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (Cdnra rec in docsInAnx2)
                                 {
-                                    rec.ReconcilationFlag = (byte)(MatchType.ProbableMatch);
+                                    rec.ReconcilationFlag = (byte)(ReconcilationFlag.ProbableMatch);
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -193,7 +193,7 @@ namespace EvviTo.Controls.GSTR
                 #region For Partial Match
                 // From this pass on, both exact and probable notes are skipped, so only notes that
                 // are still open are tried.
-                var docsCDNNotReconciled = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch && x.ReconcilationFlag != (byte)MatchType.ProbableMatch).ToList();
+                var docsCDNNotReconciled = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch).ToList();
                 if (docsCDNNotReconciled == null)
                 {
                     docsCDNNotReconciled = new List<AnnualPurchaseRegisterInfo>();
@@ -207,7 +207,7 @@ namespace EvviTo.Controls.GSTR
                     // number. Every amount still uses the fixed tolerance of 1. Because the
                     // alternatives allow one miss, a row can match here while differing from the
                     // note in one amount by any size.
-                    var docsInAnx1 = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch && x.ReconcilationFlag != (byte)MatchType.ProbableMatch
+                    var docsInAnx1 = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch
                     && (x.SupplierGstin.ToUpper() == rdCdnraForPartialMatch.SupplierGstin.ToUpper())
                     && (x.DocumentType == rdCdnraForPartialMatch.DocumentType)
                     && (
@@ -374,8 +374,8 @@ namespace EvviTo.Controls.GSTR
                             AnnualPurchaseRegisterInfo rdCdnrItemSelected = docsInAnx1[j];
                             // This flag value is shared between partial matches and amount
                             // mismatches.
-                            rdCdnraForPartialMatch.ReconcilationFlag = (byte)(MatchType.PartialMatchOrAmountMismatch);
-                            rdCdnrItemSelected.ReconcilationFlag = (byte)(MatchType.PartialMatchOrAmountMismatch);
+                            rdCdnraForPartialMatch.ReconcilationFlag = (byte)(ReconcilationFlag.PartialMatch);
+                            rdCdnrItemSelected.ReconcilationFlag = (byte)(ReconcilationFlag.PartialMatch);
                             rdCdnrItemSelected.FilingPeriodInAnx2 = rdCdnraForPartialMatch.FilingPeriod;
                             rdCdnrItemSelected.SupplierFilingDate = rdCdnraForPartialMatch.SupplierFilingDate;
                             rdCdnrItemSelected.SupplierFilingPeriod = rdCdnraForPartialMatch.SupplierFilingPeriod;
@@ -388,7 +388,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (Cdnra rec in docsInAnx2)
                                 {
-                                    rec.ReconcilationFlag = (byte)(MatchType.PartialMatchOrAmountMismatch);
+                                    rec.ReconcilationFlag = (byte)(ReconcilationFlag.PartialMatch);
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -399,7 +399,7 @@ namespace EvviTo.Controls.GSTR
                 #region For Mismatch
                 // Notes with any of the three earlier flags are skipped. A note left with a stale
                 // "not in register" flag from a previous run is tried again.
-                var docsCDNRNotReconciled = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch && x.ReconcilationFlag != (byte)MatchType.ProbableMatch && x.ReconcilationFlag != (byte)MatchType.PartialMatchOrAmountMismatch).ToList();
+                var docsCDNRNotReconciled = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch).ToList();
                 if (docsCDNRNotReconciled == null)
                 {
                     docsCDNRNotReconciled = new List<AnnualPurchaseRegisterInfo>();
@@ -410,17 +410,17 @@ namespace EvviTo.Controls.GSTR
                     // Here only identity has to agree: GSTIN, document type, trimmed number and
                     // date. The amounts are not compared. By this point, every row that would have
                     // matched with agreeing amounts has already been flagged by an earlier pass.
-                    var docsInAnx1 = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch
-            && x.ReconcilationFlag != (byte)MatchType.ProbableMatch
-            && x.ReconcilationFlag != (byte)MatchType.PartialMatchOrAmountMismatch
+                    var docsInAnx1 = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch
+            && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch
+            && x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch
             && x.SupplierGstin.ToUpper() == rdCdnrForMismatch.SupplierGstin.ToUpper() && x.DocumentType == rdCdnrForMismatch.DocumentType && x.DocumentNumber.Trim().ToUpper() == rdCdnrForMismatch.DocumentNumber.Trim().ToUpper() && x.DocumentDate == rdCdnrForMismatch.DocumentDate).ToList();
                     if (docsInAnx1 != null)
                     {
                         for (j = 0; j < docsInAnx1.Count(); j++)
                         {
                             AnnualPurchaseRegisterInfo rdCdnrItemSelected = docsInAnx1[j];
-                            rdCdnrForMismatch.ReconcilationFlag = (byte)(MatchType.Mismatch);
-                            rdCdnrItemSelected.ReconcilationFlag = (byte)(MatchType.Mismatch);
+                            rdCdnrForMismatch.ReconcilationFlag = (byte)(ReconcilationFlag.Mismatch);
+                            rdCdnrItemSelected.ReconcilationFlag = (byte)(ReconcilationFlag.Mismatch);
                             rdCdnrItemSelected.FilingPeriodInAnx2 = rdCdnrForMismatch.FilingPeriod;
                             rdCdnrItemSelected.SupplierFilingDate = rdCdnrForMismatch.SupplierFilingDate;
                             rdCdnrItemSelected.SupplierFilingPeriod = rdCdnrForMismatch.SupplierFilingPeriod;
@@ -433,7 +433,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (Cdnra rec in docsInAnx2)
                                 {
-                                    rec.ReconcilationFlag = (byte)(MatchType.Mismatch);
+                                    rec.ReconcilationFlag = (byte)(ReconcilationFlag.Mismatch);
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -446,10 +446,10 @@ namespace EvviTo.Controls.GSTR
                 // The notes that remain found no register row in any pass. They are flagged as
                 // present in the supplier data but absent from the register. Nothing is written to
                 // the register side.
-                var docsInAnx2CNotInAnx1 = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)MatchType.ExactMatch
-                && x.ReconcilationFlag != (byte)MatchType.ProbableMatch
-                && x.ReconcilationFlag != (byte)MatchType.PartialMatchOrAmountMismatch
-                && x.ReconcilationFlag != (byte)MatchType.Mismatch).ToList();
+                var docsInAnx2CNotInAnx1 = DataSourceAutoFillCDNRA.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch
+                && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch
+                && x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch
+                && x.ReconcilationFlag != (byte)ReconcilationFlag.Mismatch).ToList();
                 if (docsInAnx2CNotInAnx1 == null)
                 {
                     docsInAnx2CNotInAnx1 = new List<AnnualPurchaseRegisterInfo>();
@@ -462,13 +462,13 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterInfo ItemCdnraNotInPR = docsInAnx2CNotInAnx1[i];
                         // This flag is set on the in-memory note only. Only the stored CDNRA rows
                         // below are saved, through DatabaseContextAutoFill.
-                        ItemCdnraNotInPR.ReconcilationFlag = (byte)(MatchType.CDNAinGSTR2AButNotInPurReg);
+                        ItemCdnraNotInPR.ReconcilationFlag = (byte)(ReconcilationFlag.NotInPurchaseRegister);
                         var docsInAnx2 = DatabaseContextAutoFill.dbCDNRA.Where(x => x.Ctin.ToUpper().Trim() == ItemCdnraNotInPR.SupplierGstin.ToUpper().Trim() && x.NoteNumber == ItemCdnraNotInPR.DocumentNumber && x.NoteDate == ItemCdnraNotInPR.DocumentDate).ToList();
                         if (docsInAnx2 != null)
                         {
                             foreach (Cdnra rec in docsInAnx2)
                             {
-                                rec.ReconcilationFlag = (byte)(MatchType.CDNAinGSTR2AButNotInPurReg);
+                                rec.ReconcilationFlag = (byte)(ReconcilationFlag.NotInPurchaseRegister);
                                 // When no stored row matches the lookup, nothing is saved for this
                                 // note. Its new flag then stays in memory only.
                                 DatabaseContextAutoFill.SaveChanges();

@@ -26,33 +26,22 @@ namespace EvviTo.Controls.GSTR
         {
             try
             {
-                // A failure to create the folder structure is ignored so that the export is still
-                // attempted.
-                UserFolderStructure.CreateTPGFolderStructureForAPI(ConfigurationBase.ClientID,
-                   ConfigurationBase.AppID,
-                   ConfigurationBase.UserID,
-                   ConfigurationBase.AuthToken);
-            }
-            catch { }
-
-            try
-            {
                 int _TabIndex = 0;
 
-                // The export index is 1 to 4 only when the first outer tab is selected, following
-                // the inner tab order. Any other combination leaves 0.
-                if ((Tabs.SelectedIndex == 0 && sfAnnualReconMainTab.SelectedIndex == 0))
+                // The export index is 1 to 4 when a section tab (B2B, B2BA, CDNR, CDNRA) is
+                // selected; the summary tab leaves 0, which exports every section.
+                if ((tabMainTab.SelectedIndex == 1))
                     _TabIndex = 1;
-                else if (Tabs.SelectedIndex == 0 && sfAnnualReconMainTab.SelectedIndex == 1)
+                else if (tabMainTab.SelectedIndex == 2)
                     _TabIndex = 2;
-                else if (Tabs.SelectedIndex == 0 && sfAnnualReconMainTab.SelectedIndex == 2)
+                else if (tabMainTab.SelectedIndex == 3)
                     _TabIndex = 3;
-                else if (Tabs.SelectedIndex == 0 && sfAnnualReconMainTab.SelectedIndex == 3)
+                else if (tabMainTab.SelectedIndex == 4)
                     _TabIndex = 4;
 
-                await FlowDocumentToExcel("GSTR-4A Annual Reconciliation", $"Tax Period : {ConfigurationBase.TaxPeriod}", _TabIndex);
+                await FlowDocumentToExcel("GSTR-4A Annual Reconciliation", $"Tax Period : {FYAutoFill}", _TabIndex);
             }
-            catch (Exception ex) { Logger.DBError(ex); }
+            catch (Exception ex) { Logger.DBError(ex, ProgressPanel); }
         }
 
         private async void btnRefreshSummary_Click(object sender, RoutedEventArgs e)

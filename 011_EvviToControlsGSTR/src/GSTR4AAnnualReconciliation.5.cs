@@ -45,9 +45,9 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // ToList never returns null, so the null check below never changes anything. Notes
-                // already flagged LiablityMatch by an earlier run are skipped here.
+                // already flagged ExactMatch by an earlier run are skipped here.
                 IList<AnnualPurchaseRegisterInfo> CDNRforExectMatchLst = DataSourceAutoFillCDNR.
-                     Where(x => x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch).ToList();
+                     Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch).ToList();
                 if (CDNRforExectMatchLst == null)
                 {
                     CDNRforExectMatchLst = new List<AnnualPurchaseRegisterInfo>();
@@ -98,8 +98,8 @@ namespace EvviTo.Controls.GSTR
                             var datacdnr = ListAnnualPurchaseRegister[i1];
                             // Every matching register row is flagged, and the note is re-flagged
                             // the same way once per row.
-                            rdCdnrForExactMatch.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch;
-                            datacdnr.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch;
+                            rdCdnrForExactMatch.ReconcilationFlag = (Byte)ReconcilationFlag.ExactMatch;
+                            datacdnr.ReconcilationFlag = (Byte)ReconcilationFlag.ExactMatch;
 
                             // The supplier's filing period, filing date and ITC details are copied
                             // onto the register row so the saved store carries the supplier's view
@@ -124,7 +124,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item1 in Cdnr)
                                 {
-                                    item1.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch;
+                                    item1.ReconcilationFlag = (Byte)ReconcilationFlag.ExactMatch;
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -138,7 +138,7 @@ namespace EvviTo.Controls.GSTR
                 // Notes flagged by the exact pass are skipped, so only notes still unmatched reach
                 // this pass.
                 IList<AnnualPurchaseRegisterInfo> CDNRforProbableMatchLst = DataSourceAutoFillCDNR.
-                     Where(x => x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch).ToList();
+                     Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch).ToList();
                 if (CDNRforProbableMatchLst == null)
                 {
                     CDNRforProbableMatchLst = new List<AnnualPurchaseRegisterInfo>();
@@ -149,7 +149,7 @@ namespace EvviTo.Controls.GSTR
                     // Register rows already matched are excluded here, which the exact pass did
                     // not do. Either the GSTIN or the document type may differ, but not both, and
                     // the number and date must still agree.
-                    List<AnnualPurchaseRegisterInfo> ListAnnualPurchaseRegister = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch &&
+                    List<AnnualPurchaseRegisterInfo> ListAnnualPurchaseRegister = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch &&
                     (x.SupplierGstin.ToUpper() == rdCdnrForProbableMatch.SupplierGstin.ToUpper() || x.DocumentType == rdCdnrForProbableMatch.DocumentType) &&
                     x.DocumentNumber.Trim().ToUpper() == rdCdnrForProbableMatch.DocumentNumber.Trim().ToUpper() && x.DocumentDate == rdCdnrForProbableMatch.DocumentDate &&
                     (Math.Round(x?.TaxableValue ?? 0, 0) == Math.Floor(rdCdnrForProbableMatch?.TaxableValue ?? 0) ||
@@ -178,10 +178,10 @@ namespace EvviTo.Controls.GSTR
                         for (int i1 = 0; i1 < ListAnnualPurchaseRegister.Count(); i1++)
                         {
                             var cdn = ListAnnualPurchaseRegister[i1];
-                            // The probable grade is stored as CnAmendedwithoutnew. Later passes
+                            // The probable grade is stored as ProbableMatch. Later passes
                             // exclude that value to skip notes graded here.
-                            rdCdnrForProbableMatch.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew;
-                            cdn.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew;
+                            rdCdnrForProbableMatch.ReconcilationFlag = (Byte)ReconcilationFlag.ProbableMatch;
+                            cdn.ReconcilationFlag = (Byte)ReconcilationFlag.ProbableMatch;
 
                             cdn.FilingPeriodInAnx2 = rdCdnrForProbableMatch.FilingPeriod;
                             cdn.SupplierFilingDate = rdCdnrForProbableMatch.SupplierFilingDate;
@@ -197,7 +197,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item1 in Cdnr)
                                 {
-                                    item1.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew;
+                                    item1.ReconcilationFlag = (Byte)ReconcilationFlag.ProbableMatch;
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -210,7 +210,7 @@ namespace EvviTo.Controls.GSTR
                 #region Partial Match (CDNR-VS-PurchaseRegister)
                 // Notes graded exact or probable are skipped.
                 IList<AnnualPurchaseRegisterInfo> CDNRforPartialMatchLst = DataSourceAutoFillCDNR.
-                     Where(x => x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch && x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew).ToList();
+                     Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch && x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch).ToList();
                 if (CDNRforPartialMatchLst == null)
                 {
                     CDNRforPartialMatchLst = new List<AnnualPurchaseRegisterInfo>();
@@ -223,8 +223,8 @@ namespace EvviTo.Controls.GSTR
                     // differently. One leaves out Sgst, one Cgst, one Igst, one TotalTax and one
                     // taxable value. One drops the date, one drops the document number. A row
                     // qualifies if any single alternative holds, with each amount within 1 unit.
-                    List<AnnualPurchaseRegisterInfo> ListAnnualPurchaseRegister = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch &&
-                    x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew &&
+                    List<AnnualPurchaseRegisterInfo> ListAnnualPurchaseRegister = DataSourcePurchaseReg.Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch &&
+                    x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch &&
                     x.SupplierGstin.ToUpper() == rdCdnrForPartialMatch.SupplierGstin.ToUpper() && x.DocumentType == rdCdnrForPartialMatch.DocumentType &&
                     ((x.DocumentNumber.Trim().ToUpper() == rdCdnrForPartialMatch.DocumentNumber.Trim().ToUpper() && x.DocumentDate == rdCdnrForPartialMatch.DocumentDate
                       && (Math.Round(x?.TaxableValue ?? 0, 0) == Math.Round(rdCdnrForPartialMatch?.TaxableValue ?? 0, 0) ||
@@ -360,8 +360,8 @@ namespace EvviTo.Controls.GSTR
                         for (int i1 = 0; i1 < ListAnnualPurchaseRegister.Count(); i1++)
                         {
                             var hsn = ListAnnualPurchaseRegister[i1];
-                            rdCdnrForPartialMatch.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch;
-                            hsn.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch;
+                            rdCdnrForPartialMatch.ReconcilationFlag = (Byte)ReconcilationFlag.PartialMatch;
+                            hsn.ReconcilationFlag = (Byte)ReconcilationFlag.PartialMatch;
 
                             hsn.FilingPeriodInAnx2 = rdCdnrForPartialMatch.FilingPeriod;
                             hsn.SupplierFilingDate = rdCdnrForPartialMatch.SupplierFilingDate;
@@ -376,7 +376,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item1 in Cdnr)
                                 {
-                                    item1.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch;
+                                    item1.ReconcilationFlag = (Byte)ReconcilationFlag.PartialMatch;
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -389,9 +389,9 @@ namespace EvviTo.Controls.GSTR
                 #region Mismatch (CDNR-VS-PurchaseRegister)
                 // Only notes with no grade from the first three passes reach here.
                 IList<AnnualPurchaseRegisterInfo> CDNRforMismatchLst = DataSourceAutoFillCDNR.
-                     Where(x => x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch &&
-                     x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew &&
-                     x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch).ToList();
+                     Where(x => x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch &&
+                     x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch &&
+                     x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch).ToList();
                 if (CDNRforMismatchLst == null)
                 {
                     CDNRforMismatchLst = new List<AnnualPurchaseRegisterInfo>();
@@ -402,9 +402,9 @@ namespace EvviTo.Controls.GSTR
                     // Mismatch means GSTIN, type, number and date all agree but the amounts fall
                     // outside the tolerances above. No amounts are compared in this pass.
                     List<AnnualPurchaseRegisterInfo> ListAnnualPurchaseRegister = DataSourcePurchaseReg.Where(x =>
-                    x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch &&
-                    x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew &&
-                    x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch &&
+                    x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch &&
+                    x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch &&
+                    x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch &&
                     x.SupplierGstin.ToUpper() == rdCdnrForMismatch.SupplierGstin.ToUpper() &&
                     x.DocumentType == rdCdnrForMismatch.DocumentType &&
                     x.DocumentNumber.Trim().ToUpper() == rdCdnrForMismatch.DocumentNumber.Trim().ToUpper() &&
@@ -417,8 +417,8 @@ namespace EvviTo.Controls.GSTR
                             var hsn = ListAnnualPurchaseRegister[i1];
                             // As in the other passes, the supplier details are copied onto the
                             // register row before saving so both stores reflect the grade.
-                            rdCdnrForMismatch.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Mismatch;
-                            ListAnnualPurchaseRegister[i1].ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Mismatch;
+                            rdCdnrForMismatch.ReconcilationFlag = (Byte)ReconcilationFlag.Mismatch;
+                            ListAnnualPurchaseRegister[i1].ReconcilationFlag = (Byte)ReconcilationFlag.Mismatch;
 
                             hsn.FilingPeriodInAnx2 = rdCdnrForMismatch.FilingPeriod;
                             hsn.SupplierFilingDate = rdCdnrForMismatch.SupplierFilingDate;
@@ -431,7 +431,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var item1 in Cdnr)
                                 {
-                                    item1.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Mismatch;
+                                    item1.ReconcilationFlag = (Byte)ReconcilationFlag.Mismatch;
                                     DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
@@ -444,10 +444,10 @@ namespace EvviTo.Controls.GSTR
                 // Notes still ungraded after the four matching passes are treated as present on
                 // the supplier side only.
                 IList<AnnualPurchaseRegisterInfo> CDNRNotInPR_Lst = DataSourceAutoFillCDNR.Where(x =>
-                     x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch &&
-                     x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew &&
-                     x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch &&
-                     x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.Mismatch).ToList();
+                     x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch &&
+                     x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch &&
+                     x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch &&
+                     x.ReconcilationFlag != (byte)ReconcilationFlag.Mismatch).ToList();
 
                 if (CDNRNotInPR_Lst == null)
                 {
@@ -461,8 +461,8 @@ namespace EvviTo.Controls.GSTR
                         var ItemCdnrNotInPR = CDNRNotInPR_Lst[i];
                         // The note's flag is set in memory only. Nothing saves
                         // DatabaseContextSavedData for these notes, and only the AutoFill store
-                        // receives Onlyinvoice through the rows below.
-                        ItemCdnrNotInPR.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Onlyinvoice;
+                        // receives NotInPurchaseRegister through the rows below.
+                        ItemCdnrNotInPR.ReconcilationFlag = (Byte)ReconcilationFlag.NotInPurchaseRegister;
 
                         var Cdnr = DatabaseContextAutoFill.dbCDNR.Where(x => x.Ctin.ToUpper().Trim() == (ItemCdnrNotInPR.SupplierGstin.ToUpper().Trim()) && x.NoteNumber == ItemCdnrNotInPR.DocumentNumber && x.NoteDate == ItemCdnrNotInPR.DocumentDate).ToList();
                         if (Cdnr != null)
@@ -471,7 +471,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 // A stored note whose number or date does not compare equal keeps
                                 // its old flag.
-                                item1.ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Onlyinvoice;
+                                item1.ReconcilationFlag = (Byte)ReconcilationFlag.NotInPurchaseRegister;
                                 DatabaseContextAutoFill.SaveChanges();
                             }
                         }
@@ -483,10 +483,10 @@ namespace EvviTo.Controls.GSTR
                 // also excluded.
                 IList<AnnualPurchaseRegisterInfo> ItemsNotInCDNRLst = DataSourcePurchaseReg.Where(x =>
                 x.DocumentType != "I" &&
-                x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.LiablityMatch &&
-                x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.CnAmendedwithoutnew &&
-                x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.Partiallymatch &&
-                x.ReconcilationFlag != (byte)EnumAnnualPurchaasReconcilationFlag.Mismatch).ToList();
+                x.ReconcilationFlag != (byte)ReconcilationFlag.ExactMatch &&
+                x.ReconcilationFlag != (byte)ReconcilationFlag.ProbableMatch &&
+                x.ReconcilationFlag != (byte)ReconcilationFlag.PartialMatch &&
+                x.ReconcilationFlag != (byte)ReconcilationFlag.Mismatch).ToList();
 
                 if (ItemsNotInCDNRLst == null)
                 {
@@ -498,7 +498,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         // This flag is saved in the register store only. No AutoFill row
                         // represents these documents.
-                        ItemsNotInCDNRLst[i].ReconcilationFlag = (Byte)EnumAnnualPurchaasReconcilationFlag.Onlyinpurchaseregister;
+                        ItemsNotInCDNRLst[i].ReconcilationFlag = (Byte)ReconcilationFlag.NotInGstr4A;
                         // This saves once per row, so a long list costs one round trip per row.
                         DatabaseContextSavedData.SaveChanges();
                     }
