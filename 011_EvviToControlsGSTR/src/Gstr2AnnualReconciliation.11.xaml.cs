@@ -142,19 +142,19 @@ namespace EvviTo.Controls.GSTR
                     // Invoice IDs are compared case-insensitively after trimming, while
                     // GSTINofRcpt must be exactly equal. A null InvoiceID on either side throws
                     // here.
-                    if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.ReconcilationFlag == 0)).Count() > 0)
+                    if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.ReconcilationFlag == 0)).Count() > 0)
                     {
                         // 2 means the invoice and amounts agree. It is raised to 1 only if the
                         // invoice date also matches on its date part, ignoring time.
                         flagMatch2 = 2;
-                        if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.ReconcilationFlag == 0)).Count() > 0)
+                        if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             flagMatch2 = 1;
                             // This loop leaves out the amount tolerance that was checked just
                             // above. Every unreconciled saved record with the same GSTIN, ID and
                             // date is flagged 1, and each one overwrites the ITC fields, so the
                             // last one wins.
-                            foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && x.InvDate.Date == rdB2b.InvDate.Date && x.ReconcilationFlag == 0).ToList())
+                            foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.ReconcilationFlag == 0).ToList())
                             {
                                 rdB2b.ITCEligibilityType = saveREcord.ITCEligibilityType;
                                 rdB2b.TotalITCAvailableCess = saveREcord.TotalITCAvailableCess;
@@ -173,21 +173,21 @@ namespace EvviTo.Controls.GSTR
                         else
                             rdB2b.ReconcilationFlag = 2;
                     }
-                    else if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && x.ReconcilationFlag == 0)).Count() > 0)
+                    else if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && x.ReconcilationFlag == 0)).Count() > 0)
                     {
                         rdB2b.ReconcilationFlag = 2;
                     }
                     else if (chkMatchWithoutInvNo.IsChecked.Value)
                     {
-                        if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.InvoiceNumber == rdB2b.InvoiceNumber && x.ReconcilationFlag == 0)).Count() > 0)
+                        if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.InvoiceNum == rdB2b.InvoiceNum && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             // The two conditions above are identical, so whenever this branch is
                             // entered the result always ends up as 1. Flag 3 here is unreachable.
                             flagMatch2 = 2;
-                            if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.InvoiceNumber == rdB2b.InvoiceNumber && x.ReconcilationFlag == 0)).Count() > 0)
+                            if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.InvoiceNum == rdB2b.InvoiceNum && x.ReconcilationFlag == 0)).Count() > 0)
                             {
                                 flagMatch2 = 1;
-                                foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.InvoiceNumber == rdB2b.InvoiceNumber && x.ReconcilationFlag == 0).ToList())
+                                foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.InvoiceNum == rdB2b.InvoiceNum && x.ReconcilationFlag == 0).ToList())
                                 {
                                     rdB2b.ITCEligibilityType = saveREcord.ITCEligibilityType;
                                     rdB2b.TotalITCAvailableCess = saveREcord.TotalITCAvailableCess;
@@ -233,16 +233,16 @@ namespace EvviTo.Controls.GSTR
                     return;
                 foreach (var rdB2b in gstAutoFillB2BList)
                 {
-                    if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.ReconcilationFlag == 0)).Count() > 0)
+                    if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.ReconcilationFlag == 0)).Count() > 0)
                     {
                         flagMatch2 = 2;
-                        if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.ReconcilationFlag == 0)).Count() > 0)
+                        if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             flagMatch2 = 1;
                             // Like the exact-match version, this selection leaves out the amount
                             // tolerance, so saved records outside the tolerance but with the same
                             // ID and date are also flagged and, when requested, overwritten.
-                            foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && x.InvDate.Date == rdB2b.InvDate.Date && x.ReconcilationFlag == 0).ToList())
+                            foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.ReconcilationFlag == 0).ToList())
                             {
                                 rdB2b.ITCEligibilityType = saveREcord.ITCEligibilityType;
                                 rdB2b.TotalITCAvailableCess = saveREcord.TotalITCAvailableCess;
@@ -273,19 +273,19 @@ namespace EvviTo.Controls.GSTR
                         else
                             rdB2b.ReconcilationFlag = 2;
                     }
-                    else if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && x.InvoiceID.ToLower().Trim() == rdB2b.InvoiceID.ToLower().Trim() && x.ReconcilationFlag == 0)).Count() > 0)
+                    else if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && x.InvoiceNum.ToLower().Trim() == rdB2b.InvoiceNum.ToLower().Trim() && x.ReconcilationFlag == 0)).Count() > 0)
                     {
                         rdB2b.ReconcilationFlag = 2;
                     }
                     else if (chkMatchWithoutInvNo.IsChecked.Value)
                     {
-                        if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.InvoiceNumber == rdB2b.InvoiceNumber && x.ReconcilationFlag == 0)).Count() > 0)
+                        if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.InvoiceNum == rdB2b.InvoiceNum && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             flagMatch2 = 2;
-                            if ((DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.InvoiceNumber == rdB2b.InvoiceNumber && x.ReconcilationFlag == 0)).Count() > 0)
+                            if ((DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.InvoiceNum == rdB2b.InvoiceNum && x.ReconcilationFlag == 0)).Count() > 0)
                             {
                                 flagMatch2 = 1;
-                                foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.GSTINofRcpt == rdB2b.GSTINofRcpt && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvDate.Date == rdB2b.InvDate.Date && x.InvoiceNumber == rdB2b.InvoiceNumber && x.ReconcilationFlag == 0).ToList())
+                                foreach (var saveREcord in DataSourceSavedDataB2B.Where(x => x.CTIN == rdB2b.CTIN && rdB2b.InvoiceValue >= (x.InvoiceValue - AmountDifferenceAllowed) && rdB2b.InvoiceValue <= (x.InvoiceValue + AmountDifferenceAllowed) && rdB2b.TaxableValue >= (x.TaxableValue - AmountDifferenceAllowed) && rdB2b.TaxableValue <= (x.TaxableValue + AmountDifferenceAllowed) && x.InvoiceDate?.Date == rdB2b.InvoiceDate?.Date && x.InvoiceNum == rdB2b.InvoiceNum && x.ReconcilationFlag == 0).ToList())
                                 {
                                     rdB2b.ITCEligibilityType = saveREcord.ITCEligibilityType;
                                     rdB2b.TotalITCAvailableCess = saveREcord.TotalITCAvailableCess;
@@ -342,15 +342,15 @@ namespace EvviTo.Controls.GSTR
                 var gstAutoFillList = DataSourceAutoFillCDN.Where(x => x.ReconcilationFlag == 0);
                 foreach (var rd in gstAutoFillList)
                 {
-                    if ((DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteNumber.ToLower().Trim() == rd.NoteNumber.ToLower().Trim() && x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed)) && x.ReconcilationFlag == 0)).Count() > 0)
+                    if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteNum.ToLower().Trim() == rd.NoteNum.ToLower().Trim() && x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed)) && x.ReconcilationFlag == 0)).Count() > 0)
                     {
-                        if ((DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteNumber.ToLower().Trim() == rd.NoteNumber.ToLower().Trim() && x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate.Date == rd.NoteDate.Date) && x.ReconcilationFlag == 0)).Count() > 0)
+                        if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteNum.ToLower().Trim() == rd.NoteNum.ToLower().Trim() && x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             // The flag is set before the saved-record loop. Unlike B2B, this loop
                             // filters with the same tolerance and date as the check above, so only
                             // saved notes that actually match are flagged.
                             rd.ReconcilationFlag = 1;
-                            foreach (var saveREcord in DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteNumber.ToLower().Trim() == rd.NoteNumber.ToLower().Trim() && x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate.Date == rd.NoteDate.Date) && x.ReconcilationFlag == 0).ToList())
+                            foreach (var saveREcord in DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteNum.ToLower().Trim() == rd.NoteNum.ToLower().Trim() && x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0).ToList())
                             {
                                 rd.ITCEligibilityType = saveREcord.ITCEligibilityType;
                                 rd.TotalITCAvailableCess = saveREcord.TotalITCAvailableCess;
@@ -366,20 +366,20 @@ namespace EvviTo.Controls.GSTR
                             rd.ReconcilationFlag = 2;
                         }
                     }
-                    else if ((DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteNumber.ToLower().Trim() == rd.NoteNumber.ToLower().Trim()) && x.ReconcilationFlag == 0)).Count() > 0)
+                    else if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteNum.ToLower().Trim() == rd.NoteNum.ToLower().Trim()) && x.ReconcilationFlag == 0)).Count() > 0)
                     {
                         rd.ReconcilationFlag = 2;
                     }
                     else if (chkMatchWithoutInvNo.IsChecked.Value)
                     {
-                        if ((DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate.Date == rd.NoteDate.Date) && x.ReconcilationFlag == 0)).Count() > 0)
+                        if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             // This repeats the condition above, so the else that sets flag 3 never
                             // runs. A record with no candidates here keeps flag 0.
-                            if ((DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate.Date == rd.NoteDate.Date) && x.ReconcilationFlag == 0)).Count() > 0)
+                            if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0)).Count() > 0)
                             {
                                 rd.ReconcilationFlag = 1;
-                                foreach (var saveREcord in DataSourceSavedDataCDN.Where(x => x.GSTIN == rd.GSTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate.Date == rd.NoteDate.Date) && x.ReconcilationFlag == 0).ToList())
+                                foreach (var saveREcord in DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0).ToList())
                                 {
                                     rd.ITCEligibilityType = saveREcord.ITCEligibilityType;
                                     rd.TotalITCAvailableCess = saveREcord.TotalITCAvailableCess;

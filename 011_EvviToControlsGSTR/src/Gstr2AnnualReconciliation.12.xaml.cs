@@ -161,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                             DatabaseContextAutoFill.SaveChanges();
 
                             //Reload
-                            await LoadReconcileData(DataAvailable: true, Force: false);
+                            await LoadReconcileData(true, false);
                         }
                     }
 
@@ -349,7 +349,7 @@ namespace EvviTo.Controls.GSTR
         #region Analyse
         private async void btnViewExistingReconcileData_Click(object sender, RoutedEventArgs e)
         {
-            await LoadReconcileData(DataAvailable: true, Force: false);
+            await LoadReconcileData(true, false);
         }
 
         #endregion
@@ -540,7 +540,7 @@ namespace EvviTo.Controls.GSTR
                 // Force true reloads the reconciliation data rather than reusing the existing
                 // result. The save that follows persists whatever the reload left in both
                 // contexts.
-                await LoadReconcileData(DataAvailable: true, Force: true);
+                await LoadReconcileData(true, true);
                 // The save handler is async void and is not awaited. The reset returns once the
                 // save reaches its first await, and save errors are handled inside the save
                 // handler.

@@ -151,7 +151,7 @@ namespace EvviTo.Controls.GSTR
                     // Reloading rebuilds B2BMismatchData and the other collections from the
                     // database. The success message is set only after the reload finishes, so a
                     // failed reload leaves it empty.
-                    await LoadReconcileData();
+                    await LoadReconcileData(true);
                     ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
 
                 }
@@ -274,7 +274,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 ProgressPanel.progressText = "Refreshing Updated Data...";
                 await Task.Delay(10);
-                await LoadReconcileData();
+                await LoadReconcileData(true);
                 ProgressPanel.dbLastAction = "Records added successfuly in Saved Data and Updated Reconcilation Data Loaded.";
             }
             catch (Exception ex)
@@ -405,7 +405,7 @@ namespace EvviTo.Controls.GSTR
                     await Task.Delay(10);
                     // Reloading after every note has been processed updates CDNMismatchData with
                     // the new flags.
-                    await LoadReconcileData();
+                    await LoadReconcileData(true);
                     ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
 
                 }

@@ -15,6 +15,7 @@ using System.Windows.Interop;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Data;
 using static EvviTo.Core.Gstr2;
+using B2BInv = EvviTo.Core.Gstr2.B2BInv;
 using Syncfusion.Windows.Shared;
 
 namespace EvviTo.Controls.GSTR

@@ -13,6 +13,7 @@ using System.Data.Entity;
 using B2BInvoiceKey = System.Tuple<string, string, System.DateTime?, double?, string, string>;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr2;
+using B2BInv = EvviTo.Core.Gstr2.B2BInv;
 using Syncfusion.Data;
 using System.Globalization;
 using Microsoft.Win32;

@@ -8,6 +8,31 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
+        /// <summary>
+        /// Group keys of the reconciliation's groupings (by supplier, invoice number and note
+        /// number), compared by value as the anonymous types they stand for are.
+        /// </summary>
+        private sealed class CtinKey<T>
+        {
+            public T CTIN { get; set; }
+            public override bool Equals(object obj) => obj is CtinKey<T> other && Equals(CTIN, other.CTIN);
+            public override int GetHashCode() => CTIN?.GetHashCode() ?? 0;
+        }
+
+        private sealed class InvoiceKey<T>
+        {
+            public T InvoiceNum { get; set; }
+            public override bool Equals(object obj) => obj is InvoiceKey<T> other && Equals(InvoiceNum, other.InvoiceNum);
+            public override int GetHashCode() => InvoiceNum?.GetHashCode() ?? 0;
+        }
+
+        private sealed class NoteKey<T>
+        {
+            public T NoteNum { get; set; }
+            public override bool Equals(object obj) => obj is NoteKey<T> other && Equals(NoteNum, other.NoteNum);
+            public override int GetHashCode() => NoteNum?.GetHashCode() ?? 0;
+        }
+
         private sealed partial class UnmatchedFilters
         {
             public static readonly UnmatchedFilters Instance = new UnmatchedFilters();
@@ -49,7 +74,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag1B2bCtinScope
         {
-            public ae<string> ctin;
+            public CtinKey<string> ctin;
 
             public Flag1B2bCtinScope()
             {
@@ -66,7 +91,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag1B2bInvoiceScope
         {
-            public af<string> inv;
+            public InvoiceKey<string> inv;
             public Flag1B2bCtinScope CtinScope;
 
             public Flag1B2bInvoiceScope()
@@ -90,7 +115,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag2B2bCtinScope
         {
-            public ae<string> ctin;
+            public CtinKey<string> ctin;
 
             public Flag2B2bCtinScope()
             {
@@ -106,7 +131,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag2B2bInvoiceScope
         {
-            public af<string> inv;
+            public InvoiceKey<string> inv;
             public Flag2B2bCtinScope CtinScope;
 
             public Flag2B2bInvoiceScope()
@@ -145,7 +170,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag1NoteCtinScope
         {
-            public ae<string> ctin;
+            public CtinKey<string> ctin;
 
             public Flag1NoteCtinScope()
             {
@@ -159,7 +184,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag1NoteScope
         {
-            public ah<string> note;
+            public NoteKey<string> note;
             public Flag1NoteCtinScope CtinScope;
 
             public Flag1NoteScope()
@@ -181,7 +206,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag2NoteCtinScope
         {
-            public ae<string> ctin;
+            public CtinKey<string> ctin;
 
             public Flag2NoteCtinScope()
             {
@@ -195,7 +220,7 @@ namespace EvviTo.Controls.GSTR
 
         private sealed class Flag2NoteScope
         {
-            public ah<string> note;
+            public NoteKey<string> note;
             public Flag2NoteCtinScope CtinScope;
 
             public Flag2NoteScope()
@@ -239,7 +264,7 @@ namespace EvviTo.Controls.GSTR
             /// AmountDifferenceAllowed changes later matches. A value of zero or less turns off the
             /// tolerance, and amounts must then be exactly equal.
             /// </summary>
-            public ajg OuterScope;
+            public Gstr2AnnualReconciliation OuterScope;
 
             public B2bMatchScope()
             {

@@ -10,6 +10,8 @@ namespace EvviTo.Controls.GSTR
     {
         private sealed partial class ajj
         {
+            public EvviTo.Core.Gstr2.CreditDebit rd;
+            public Gstr2AnnualReconciliation.ajm tno;
             /// <summary>
             /// Returns true only when every identifying field matches exactly and every amount is
             /// equal or within AmountDifferenceAllowed. Note numbers are never compared here, so

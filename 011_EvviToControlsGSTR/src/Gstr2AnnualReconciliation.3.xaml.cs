@@ -34,6 +34,7 @@ using EvviTo.Core;
 
 using static EvviTo.Core.Gstr1;
 using static EvviTo.Core.Gstr2;
+using B2BInv = EvviTo.Core.Gstr2.B2BInv;
 using GenerateUDIN;
 
 #endregion Namespaces

@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
                 MessageBox.Show("This facility available only in License Version");
                 return;
             }
-            if (!Utility.Shared.CheckFYLicenseAvailable(LicenseYear, FYAutoFill, LicenseVersion))
+            if (!Shared.CheckFYLicenseAvailable(LicenseYear, FYAutoFill, LicenseVersion))
             {
                 return;
             }

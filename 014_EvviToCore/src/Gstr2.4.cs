@@ -22,6 +22,20 @@ namespace EvviTo.Core
             [NonSerialized]
             private PropertyChangedEventHandler _propertyChanged;
 
+            /// <summary>
+            /// Marks a padding row (one the grid adds for a paste) that the annual reconciliation
+            /// leaves out of matching; not stored.
+            /// </summary>
+            [NotMapped]
+            public bool? blank { get; set; }
+
+            /// <summary>
+            /// The number of items of the note, which the annual reconciliation compares between
+            /// the auto-filled and the saved note; not stored.
+            /// </summary>
+            [NotMapped]
+            public int? NoOfItems { get; set; }
+
             private int _id;
             /// <summary>
             /// Key marks Id as the table's primary key for Entity Framework; an int key is taken by
