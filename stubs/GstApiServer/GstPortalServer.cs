@@ -367,6 +367,7 @@ namespace GstApiServer
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
                     case "GET":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
+                    case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, action));
                 }

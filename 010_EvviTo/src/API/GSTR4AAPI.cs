@@ -48,13 +48,13 @@ namespace EvviTo.API
                 var client = new RestSharp.RestClient(ApiSession?.ApiSetting?.UrlReturn?.Replace("0.3", "2.0") + "/" + FormNo.ToLower());
                 var request = new RestSharp.RestRequest(RestSharp.Method.GET);
                 ApiSession.AddApiHeaders(request);
-                request.AddParameter("ret_period", Period, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("action", APIAction, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("sec_num", APIAction, RestSharp.ParameterType.RequestBody);
+                request.AddParameter("ret_period", Period, RestSharp.ParameterType.QueryString);
+                request.AddParameter("action", APIAction, RestSharp.ParameterType.QueryString);
+                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.QueryString);
+                request.AddParameter("sec_num", APIAction, RestSharp.ParameterType.QueryString);
                 if (!string.IsNullOrEmpty(CGstin))
                 {
-                    request.AddParameter("ctin", CGstin, RestSharp.ParameterType.RequestBody);
+                    request.AddParameter("ctin", CGstin, RestSharp.ParameterType.QueryString);
                 }
 
                 var restResponse = await client.ExecuteTaskAsync(request);
