@@ -365,7 +365,9 @@ namespace GstApiServer
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
                     case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
+                    case "GET":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
+                    case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, action));
                 }
