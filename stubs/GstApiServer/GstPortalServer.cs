@@ -7,12 +7,16 @@
 //    whoever listens to OtpIssued / asks OtpFor (they stand for the SMS / mail to the taxpayer).
 //  - returns: every request carries username / auth-token / gstin headers of a live session.
 //    Bodies are {action, data = AES(SEK), hmac}; replies {status_cd, rek = AES(SEK, key),
-//    data = AES(key, Base64(json))}. Saves are stored per GSTIN / return / period and section,
+//    data = AES(key, Base64(json))}. Saves are stored per GSTIN / return / period and section;
+//    a save's status is P, or PE with the rows left out for an invalid GSTIN or a document
+//    without number / date / value, or ER for a payload not of the GSTIN or without its period;
 //    section downloads and summaries are computed from what was saved, proceed-to-file / submit
 //    give references whose status can be asked, filing (EVC) answers an acknowledgement number.
 //  - GSTR-2B (GET2B) is built for the recipient from the GSTR-1s its suppliers filed for the
-//    period: their B2B invoices and credit / debit notes naming it, with supplier totals and the
-//    ITC summary.
+//    period: their B2B invoices and credit / debit notes naming it, with supplier totals, the
+//    trade names of the taxpayers the server holds and the ITC summary.
+//  - GSP utility: an ASP's session key, certificate, balance, transactions and API setting (from
+//    the ASPs registered with AddAsp and the server's own URLs).
 //  - ledgers and public search answer from the data the server holds (SetLedger / AddTaxpayer).
 //  - errors are answered as {"status_cd":"0","error":{"error_cd":..,"message":..}}.
 using System;
@@ -75,13 +79,12 @@ namespace GstApiServer
         public string UrlLedger => BaseUrl + "/taxpayerapi/v0.3/ledgers";
         public string UrlAspUtil => BaseUrl + "/aspapi/v1.0";
         public string UrlPublicSearch => BaseUrl + "/commonapi/v1.1/search";
-        public string UrlPublicReturns => BaseUrl + "/commonapi/v1.0/returns";
 
         /// <summary>The GSTN public key (RSA key XML) the client encrypts its app key with.</summary>
         public string PublicKeyXml => Rsa.ToXmlString(false);
 
         /// <summary>Minutes an auth token lives.</summary>
-        public int TokenValidityMins { get; set; } = 360;
+        private const int TokenValidityMins = 360;
 
         /// <summary>
         /// A section download with more documents than this is answered with a token; its data
@@ -126,7 +129,7 @@ namespace GstApiServer
         /// </summary>
         public void AddAsp(string aspId, string accountPassword, string passwordKeyB64, decimal apiBalance)
         {
-            lock (Sync) Asps[aspId] = new Asp { Id = aspId, AccountPassword = accountPassword, PasswordKey = passwordKeyB64, Balance = apiBalance, BalanceExp = DateTime.Today.AddYears(1) };
+            lock (Sync) Asps[aspId] = new Asp { Id = aspId, AccountPassword = accountPassword, PasswordKey = passwordKeyB64, Balance = apiBalance, BalanceExp = DateTime.Today.AddYears(1), IsDefault = Asps.Count == 0 };
         }
 
         /// <summary>The last OTP sent to the user name (auth) or to the GSTIN (EVC).</summary>
@@ -150,12 +153,6 @@ namespace GstApiServer
         {
             var j = JObject.Parse(json);
             lock (Sync) Taxpayers[(string)j["gstin"]] = j;
-        }
-
-        /// <summary>The saved data of a return period (null when nothing was saved).</summary>
-        public string SavedReturn(string gstin, string form, string period)
-        {
-            lock (Sync) return Returns.TryGetValue(Key(gstin, form, period), out var j) ? j.ToString(Formatting.None) : null;
         }
         #endregion
 
@@ -380,16 +377,36 @@ namespace GstApiServer
                 case "RETSAVE":
                     {
                         RequireNotFiled(key);
+                        // A payload not of this GSTIN or without its period is refused whole (ER);
+                        // rows with an invalid GSTIN or a document without its number, date or
+                        // value are left out and reported (PE), the others are saved.
+                        if ((string)jPayload["gstin"] != gstin || String.IsNullOrEmpty((string)jPayload["fp"] ?? (string)jPayload["ret_period"]))
+                            return EncryptedOk(s, NewReference(gstin, form, period, action, "ER", new JObject { ["error_cd"] = "RET191101", ["error_msg"] = "GSTIN or return period of the payload is missing or invalid" }));
+                        var errors = new JObject();
                         lock (Sync)
                         {
                             if (!Returns.TryGetValue(key, out var saved)) Returns[key] = saved = new JObject();
                             foreach (var prop in jPayload.Properties())
                             {
                                 if (prop.Name == "gstin" || prop.Name == "fp" || prop.Name == "ret_period") continue;
-                                saved[prop.Name] = prop.Value;
+                                if (!(prop.Value is JArray rows))
+                                {
+                                    saved[prop.Name] = prop.Value;
+                                    continue;
+                                }
+                                var bad = new JArray();
+                                foreach (var row in rows.OfType<JObject>().Select(r => new { Row = r, Error = RowError(r) }).Where(r => r.Error != null))
+                                {
+                                    var e = (JObject)row.Row.DeepClone();
+                                    e["error_cd"] = row.Error[0];
+                                    e["error_msg"] = row.Error[1];
+                                    bad.Add(e);
+                                }
+                                if (bad.Count > 0) errors[prop.Name] = bad;
+                                if (bad.Count < rows.Count) saved[prop.Name] = new JArray(rows.Where(r => !(r is JObject o) || RowError(o) == null));
                             }
                         }
-                        return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
+                        return EncryptedOk(s, NewReference(gstin, form, period, action, errors.Count == 0 ? "P" : "PE", errors.Count == 0 ? null : errors));
                     }
                 case "RESET":
                     RequireNotFiled(key);
@@ -403,7 +420,7 @@ namespace GstApiServer
                         RequireNotFiled(key);
                         lock (Sync)
                         {
-                            if (!Returns.ContainsKey(key)) return EncryptedOk(s, NewReference(gstin, form, period, action, "ER", "RET13509", "No data saved for the return period"));
+                            if (!Returns.ContainsKey(key)) return EncryptedOk(s, NewReference(gstin, form, period, action, "ER", new JObject { ["error_cd"] = "RET13509", ["error_msg"] = "No data saved for the return period" }));
                             Returns[key]["__state"] = action;
                         }
                         return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
@@ -521,7 +538,7 @@ namespace GstApiServer
                     var invs = (saved?["b2b"] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r["inv"] as JArray ?? new JArray()).ToList();
                     if (invs.Count > 0)
                     {
-                        var cp = Supplier(f.Gstin, filedOn, period);
+                        var cp = Supplier(f.Gstin, TradeName(f.Gstin), filedOn, period);
                         var docs = new JArray();
                         foreach (var inv in invs)
                         {
@@ -529,14 +546,14 @@ namespace GstApiServer
                             var items = Items2B(inv, rc ? new[] { revsup, revB2b, cp } : new[] { nonrevsup, nonrevB2b, cp });
                             docs.Add(new JObject { ["inum"] = inv["inum"], ["typ"] = inv["inv_typ"], ["dt"] = inv["idt"], ["val"] = Num(inv["val"]), ["pos"] = inv["pos"], ["rev"] = rc ? "Y" : "N", ["itcavl"] = "Y", ["diffprcnt"] = inv["diff_percent"] ?? 1, ["items"] = items });
                         }
-                        b2b.Add(new JObject { ["ctin"] = f.Gstin, ["trdnm"] = "", ["supfildt"] = filedOn, ["supprd"] = period, ["inv"] = docs });
+                        b2b.Add(new JObject { ["ctin"] = f.Gstin, ["trdnm"] = TradeName(f.Gstin), ["supfildt"] = filedOn, ["supprd"] = period, ["inv"] = docs });
                         cp["ttldocs"] = invs.Count;
                         cpB2b.Add(cp);
                     }
                     var nts = (saved?["cdnr"] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r["nt"] as JArray ?? new JArray()).ToList();
                     foreach (var byType in nts.GroupBy(n => (string)n["ntty"]))
                     {
-                        var cp = Supplier(f.Gstin, filedOn, period);
+                        var cp = Supplier(f.Gstin, TradeName(f.Gstin), filedOn, period);
                         cp["typ"] = byType.Key;
                         var docs = new JArray();
                         foreach (var nt in byType)
@@ -545,7 +562,7 @@ namespace GstApiServer
                             var totals = byType.Key == "C" ? new[] { othersup, otherCdnr, cp } : rc ? new[] { revsup, revCdnr, cp } : new[] { nonrevsup, nonrevCdnr, cp };
                             docs.Add(new JObject { ["ntnum"] = nt["nt_num"], ["typ"] = byType.Key, ["suptyp"] = "R", ["dt"] = nt["nt_dt"], ["val"] = Num(nt["val"]), ["pos"] = nt["pos"], ["rev"] = rc ? "Y" : "N", ["itcavl"] = "Y", ["diffprcnt"] = nt["diff_percent"] ?? 1, ["items"] = Items2B(nt, totals) });
                         }
-                        cdnr.Add(new JObject { ["ctin"] = f.Gstin, ["trdnm"] = "", ["supfildt"] = filedOn, ["supprd"] = period, ["nt"] = docs });
+                        cdnr.Add(new JObject { ["ctin"] = f.Gstin, ["trdnm"] = TradeName(f.Gstin), ["supfildt"] = filedOn, ["supprd"] = period, ["nt"] = docs });
                         cp["ttldocs"] = byType.Count();
                         cpCdnr.Add(cp);
                     }
@@ -572,9 +589,15 @@ namespace GstApiServer
 
         private static JObject TaxTotal() => new JObject { ["igst"] = 0.0, ["cgst"] = 0.0, ["sgst"] = 0.0, ["cess"] = 0.0 };
 
-        private static JObject Supplier(string ctin, string filedOn, string period)
+        /// <summary>The trade name (else the legal name) of a taxpayer the server holds; "" for others. Called under Sync.</summary>
+        private string TradeName(string gstin)
         {
-            var cp = new JObject { ["ctin"] = ctin, ["trdnm"] = "", ["supfildt"] = filedOn, ["supprd"] = period, ["ttldocs"] = 0, ["txval"] = 0.0 };
+            return Taxpayers.TryGetValue(gstin, out var tp) ? (string)tp["tradeNam"] ?? (string)tp["lgnm"] ?? "" : "";
+        }
+
+        private static JObject Supplier(string ctin, string tradeName, string filedOn, string period)
+        {
+            var cp = new JObject { ["ctin"] = ctin, ["trdnm"] = tradeName, ["supfildt"] = filedOn, ["supprd"] = period, ["ttldocs"] = 0, ["txval"] = 0.0 };
             cp.Merge(TaxTotal());
             return cp;
         }
@@ -647,14 +670,47 @@ namespace GstApiServer
             return t.Type == JTokenType.Float || t.Type == JTokenType.Integer ? (double)t : Double.TryParse((string)t, out var d) ? d : 0;
         }
 
-        private JObject NewReference(string gstin, string form, string period, string action, string status, string errCd = null, string errMsg = null)
+        /// <summary>
+        /// A row's error (code, message): a GSTIN field (ctin, etin, gstin_ded) of wrong form or
+        /// check digit, or an invoice / note without its number, date or value; null when valid.
+        /// </summary>
+        private static string[] RowError(JObject row)
+        {
+            foreach (var f in new[] { "ctin", "etin", "gstin_ded" })
+            {
+                if (row[f] != null && !ValidGstin((string)row[f])) return new[] { "RET191125", "Invalid GSTIN " + (string)row[f] };
+            }
+            foreach (var doc in (row["inv"] as JArray ?? new JArray()).Select(d => new { Doc = d, Fields = new[] { "inum", "idt", "val" } })
+                .Concat((row["nt"] as JArray ?? new JArray()).Select(d => new { Doc = d, Fields = new[] { "nt_num", "nt_dt", "val" } })))
+            {
+                string missing = doc.Fields.FirstOrDefault(f => doc.Doc[f] == null || doc.Doc[f].Type == JTokenType.Null || (string)doc.Doc[f] == "");
+                if (missing != null) return new[] { "RET191102", missing + " is missing in a document" };
+            }
+            return null;
+        }
+
+        /// <summary>A GSTIN: state, PAN, entity, Z and its check character (weights 1, 2 over base 36).</summary>
+        private static bool ValidGstin(string gstin)
+        {
+            const string cs = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+            if (gstin == null || !System.Text.RegularExpressions.Regex.IsMatch(gstin, "^[0-9]{2}[A-Z]{5}[0-9]{4}[A-Z][1-9A-Z]Z[0-9A-Z]$")) return false;
+            int sum = 0;
+            for (int i = 0; i < 14; i++)
+            {
+                int v = cs.IndexOf(gstin[i]) * (i % 2 == 0 ? 1 : 2);
+                sum += v / 36 + v % 36;
+            }
+            return gstin[14] == cs[(36 - sum % 36) % 36];
+        }
+
+        private JObject NewReference(string gstin, string form, string period, string action, string status, JObject errorReport = null)
         {
             string refId;
             lock (Sync)
             {
                 refId = "LAPN" + DateTime.Now.ToString("ddMMyy") + (++RefCounter).ToString("D6");
                 var st = new JObject { ["status_cd"] = status, ["form_typ"] = form, ["action"] = action, ["gstin"] = gstin, ["fp"] = period };
-                if (errCd != null) st["error_report"] = new JObject { ["error_cd"] = errCd, ["error_msg"] = errMsg };
+                if (errorReport != null) st["error_report"] = errorReport;
                 RefStatus[refId] = st;
             }
             return new JObject { ["reference_id"] = refId, ["trans_id"] = Guid.NewGuid().ToString("N").Substring(0, 16) };
@@ -840,20 +896,24 @@ namespace GstApiServer
                         return Ok(new JObject { ["status_cd"] = "1" });
                     }
                 case "getapisetting":
-                    return Ok(new JObject
-                    {
-                        ["ASPName"] = "GSTAPI_STANDIN",
-                        ["IsActive"] = true,
-                        ["IsDefault"] = true,
-                        ["AspWebsite"] = "127.0.0.1",
-                        ["UrlAuth"] = UrlAuth,
-                        ["AuthVer"] = "0.2",
-                        ["UrlReturn"] = UrlReturn,
-                        ["ReturnVer"] = "0.3",
-                        ["UrlLedger"] = UrlLedger,
-                        ["LedgerVer"] = "0.3",
-                        ["UrlAspUtil"] = UrlAspUtil
-                    });
+                    // The asking ASP's setting: active while it has balance before its expiry,
+                    // default when it was the first registered; the versions are those of the URLs.
+                    RequireAspSecret(req, asp);
+                    lock (Sync)
+                        return Ok(new JObject
+                        {
+                            ["ASPName"] = asp.Id,
+                            ["IsActive"] = asp.Balance > 0 && asp.BalanceExp >= DateTime.Today,
+                            ["IsDefault"] = asp.IsDefault,
+                            ["AspWebsite"] = new Uri(BaseUrl).Host,
+                            ["UrlAuth"] = UrlAuth,
+                            ["AuthVer"] = Version(UrlAuth),
+                            ["UrlReturn"] = UrlReturn,
+                            ["ReturnVer"] = Version(UrlReturn),
+                            ["UrlLedger"] = UrlLedger,
+                            ["LedgerVer"] = Version(UrlLedger),
+                            ["UrlAspUtil"] = UrlAspUtil
+                        });
                 case "getapibalance":
                     RequireAspSecret(req, asp);
                     lock (Sync) return Ok(new JObject { ["ApiBal"] = asp.Balance, ["ApiBalExpDt"] = asp.BalanceExp });
@@ -885,6 +945,9 @@ namespace GstApiServer
             }
             throw new PortalError(404, "RES404", "Resource /aspapi/v1.0/" + service + " not Found");
         }
+
+        /// <summary>The API version a URL names (".../v0.3/..." -> "0.3").</summary>
+        private static string Version(string url) => url.Split('/').First(p => p.StartsWith("v") && p.Length > 1 && Char.IsDigit(p[1])).Substring(1);
 
         private static void RequireAspSecret(HttpListenerRequest req, Asp asp)
         {
@@ -1044,6 +1107,7 @@ namespace GstApiServer
         {
             public string Id, AccountPassword, PasswordKey, SessionId;
             public decimal Balance;
+            public bool IsDefault;
             public DateTime BalanceExp, SessionExp;
             public byte[] Ek;
             public System.Security.Cryptography.X509Certificates.X509Certificate2 Cert;

@@ -1,7 +1,8 @@
 // Stand-in for the GST portal and the GSP (ASP) API that EvviTo.API calls: starts the server on
-// 127.0.0.1 with the portal users given as user=GSTIN, and prints the addresses and the public
-// key to put in the API setting.
+// 127.0.0.1 with the portal users, ASPs, ledgers and public-search taxpayers given as arguments,
+// and prints the addresses and the public key to put in the API setting.
 using System;
+using System.IO;
 
 namespace GstApiServer
 {
@@ -9,14 +10,24 @@ namespace GstApiServer
     {
         public static void Main(string[] args)
         {
-            // Arguments: [port] [portaluser=GSTIN ...]
+            // Arguments: [port] then any of
+            //   portaluser=GSTIN                       a portal user of the GSTIN
+            //   asp=ASPID,password,AesKeyBase64,balance an ASP registered with the GSP
+            //   ledger=GSTIN,ACTION,file.json           a ledger reply (ACTION e.g. CASH, ITC, TAX)
+            //   taxpayer=file.json                      a public-search reply of a taxpayer
             int port = args.Length > 0 && !args[0].Contains("=") ? int.Parse(args[0]) : 0;
             using (var server = new GstPortalServer(port))
             {
                 foreach (var arg in args)
                 {
-                    var kv = arg.Split('=');
-                    if (kv.Length == 2) server.AddUser(kv[0], kv[1]);
+                    int eq = arg.IndexOf('=');
+                    if (eq < 0) continue;
+                    string name = arg.Substring(0, eq), value = arg.Substring(eq + 1);
+                    var parts = value.Split(',');
+                    if (name == "asp" && parts.Length == 4) server.AddAsp(parts[0], parts[1], parts[2], decimal.Parse(parts[3]));
+                    else if (name == "ledger" && parts.Length == 3) server.SetLedger(parts[0], parts[1], File.ReadAllText(parts[2]));
+                    else if (name == "taxpayer") server.AddTaxpayer(File.ReadAllText(value));
+                    else server.AddUser(name, value);
                 }
                 server.Start();
                 Console.WriteLine("GST API stand-in on " + server.BaseUrl);

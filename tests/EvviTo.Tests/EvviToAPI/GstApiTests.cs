@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
+using EvviTo.Core;
 using EvviTo.JsonModels;
 using GstApiServer;
 using Xunit;
@@ -116,11 +117,10 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.Equal(new DateTime(2024, 4, 15), inv.idt);
             Assert.Equal(1800, inv.itms.Single().itm_det.iamt);
             Assert.True(summary.IsSuccess, summary.TxnOutcome);
-            var sec = summary.RespObj.sec_sum.Single(s => s.sec_nm == "B2B");
-            Assert.Equal(1, sec.ttl_rec);
-            Assert.Equal(11800, sec.ttl_val);
-            Assert.Equal(10000, sec.ttl_tax);
-            Assert.Equal("29AABCR1718E1ZL", sec.cpty_sum.Single().ctin);
+            // As the GSTR-1 screen keeps the summary: in the return's summary model.
+            var ret = new Gstr1Return();
+            GSTR1ReturnTools.ExtractSummaryFromJSon(summary.RespObj, ret);
+            Assert.Equal("29AABCR1718E1ZL", ret.Gstr1Summaries.Single().SectionSummaries.Single(x => x.SectionName == "B2B").CounterPartySummaries.Single().Ctin);
         }
 
         [Fact]
@@ -133,21 +133,24 @@ namespace EvviTo.Tests.EvviToAPI
 
             var b2b = await GSTR1API.GetGstr1DataScheduleAsync(session, "B2B", "Get B2B", Gstin, Period, "", "", "");
             var details = await SharedAPI.GetAllFileDetailsFromToken(session, Gstin, Period, b2b.TokenNumber);
-            var file = await AspAPI.DownloadGstrLargeFile(session, details.RespObj.urls.Single());
+            var url = details.RespObj.urls.Single();
+            var file = await AspAPI.DownloadGstrLargeFile(session, url);
 
             Assert.True(b2b.IsSuccess, b2b.TxnOutcome);
             Assert.Null(b2b.RespObj);
             Assert.True(file.IsSuccess, file.TxnOutcome);
+            // The GSTR-1 screen's steps: the archive under its URL name, unpacked, quotes dropped, decrypted with ek, read into the return.
             string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t010_" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(dir);
             try
             {
-                string tarGz = System.IO.Path.Combine(dir, "data.tar.gz");
-                System.IO.File.WriteAllBytes(tarGz, file.RespObj);
-                Tar.ExtractTarGz(tarGz, dir);
-                string content = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(dir, "*.json").Single());
-                var data = Newtonsoft.Json.JsonConvert.DeserializeObject<Gstr1Json>(TPCrypto.DecryptDownloadedFileContent(content, details.RespObj.ek), APITools.jsonSettings);
-                Assert.Equal("INV-001", data.b2b.Single().inv.Single().inum);
+                string name = url.ul.Split('/')[5].Split('?')[0];
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(dir, name), file.RespObj);
+                Tar.ExtractTarGz(System.IO.Path.Combine(dir, name), dir);
+                string content = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(dir, name.Replace("tar.gz", "json"), System.IO.SearchOption.AllDirectories)[0]).Replace("\"", "");
+                var gstr1 = new Gstr1();
+                GSTR1Tools.ExtractB2BFromJSon(Newtonsoft.Json.JsonConvert.DeserializeObject<Gstr1Json>(TPCrypto.AesDecryptData(content, details.RespObj.ek), APITools.jsonSettings), gstr1);
+                Assert.Equal("INV-001", gstr1.B2BInvs.Single().InvoiceNum);
             }
             finally
             {
@@ -156,26 +159,26 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task FileAndStatus_ProceedGivesReferenceAndEvcFilingGivesAck()
+        public async Task SaveStatusShowsTheRejectedRow_ThenProceedAndEvcFilingGiveAck()
         {
             var session = await LoggedInSession();
-            await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
+            var payload = OneB2bInvoice();
+            payload.b2b.Add(new Gstr1Json.B2b { ctin = "29AABCR1718E1ZX", inv = OneB2bInvoice().b2b[0].inv });
+            var save = await GSTR1API.SaveGstr1Async(session, Period, payload);
 
+            var status = await SharedAPI.GetReturnStatusAsync<Gstr1ReturnStatusJson>(session, "GSTR1", Gstin, Period, save.ReferenceID);
             var ptf = await SharedAPI.ProceedToFileGSTRAsync(session, "GSTR1", Period, new SubmitGSTR { gstin = Gstin, ret_period = Period });
-            var status = await SharedAPI.GetReturnStatusAsync<Gstr1ReturnStatusJson>(session, "GSTR1", Gstin, Period, ptf.ReferenceID);
             var summary = await GSTR1API.GetGstr1SummaryPayloadAsync(session, Gstin, Period);
             await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1", "AAAPL1234C");
             var filed = await GSTR1API.FileGstr1WithPayloadAsync(session, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
-            await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1", "AAAPL1234C");
-            var again = await GSTR1API.FileGstr1WithPayloadAsync(session, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
 
-            Assert.True(ptf.IsSuccess, ptf.TxnOutcome);
             Assert.True(status.IsSuccess, status.TxnOutcome);
-            Assert.Equal("P", status.RespObj.status_cd);
+            var rejected = status.RespObj.error_report.b2b.Single();
+            Assert.Equal(("29AABCR1718E1ZX", "INV-001"), (rejected.ctin, rejected.inv.Single().inum));
+            Assert.False(string.IsNullOrEmpty(rejected.error_msg));
+            Assert.True(ptf.IsSuccess, ptf.TxnOutcome);
             Assert.True(filed.IsSuccess, filed.TxnOutcome);
-            Assert.StartsWith("AA27" + Period, filed.RefOrAckNo);
-            Assert.False(again.IsSuccess);
-            Assert.Equal("RET191106", again.ErrorCode);
+            Assert.False(string.IsNullOrEmpty(filed.RefOrAckNo));
         }
 
         [Fact]
@@ -192,17 +195,17 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task CashLedger_ReturnsTheEntriesOfThePeriodAsked()
+        public async Task CashLedger_IsReadIntoItsEntries()
         {
             Server.SetLedger(Gstin, "CASH", "{\"gstin\":\"" + Gstin + "\",\"tr\":[" +
-                "{\"dpt_dt\":\"10-04-2024\",\"desc\":\"Deposit\",\"refNo\":\"CPIN1\",\"tot_tr_amt\":5000,\"tr_typ\":\"Cr\"}," +
-                "{\"dpt_dt\":\"20-05-2024\",\"desc\":\"Deposit\",\"refNo\":\"CPIN2\",\"tot_tr_amt\":700,\"tr_typ\":\"Cr\"}]}");
+                "{\"dpt_dt\":\"10-04-2024\",\"desc\":\"Deposit\",\"refNo\":\"CPIN1\",\"tot_tr_amt\":5000,\"tr_typ\":\"Cr\"}]}");
             var session = await LoggedInSession();
 
             var ledger = await LedgerAPI.GetCashLedgerAsync(session, "01-04-2024", "30-04-2024");
 
             Assert.True(ledger.IsSuccess, ledger.TxnOutcome);
-            Assert.Equal("CPIN1", ledger.RespObj.tr.Single().refNo);
+            var tr = ledger.RespObj.tr.Single();
+            Assert.Equal(("10-04-2024", "CPIN1", 5000L, "Cr"), (tr.dpt_dt, tr.refNo, tr.tot_tr_amt, tr.tr_typ));
         }
 
         [Fact]

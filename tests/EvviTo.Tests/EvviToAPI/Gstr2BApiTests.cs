@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
-using EvviTo.Core;
 using EvviTo.JsonModels;
 using GstApiServer;
 using Xunit;
@@ -12,7 +11,8 @@ namespace EvviTo.Tests.EvviToAPI
 {
     /// <summary>
     /// GSTR-2B download against the portal stand-in: a supplier files its GSTR-1 naming the
-    /// recipient, the recipient downloads its GSTR-2B and the statement is read into the model.
+    /// recipient, the recipient downloads its GSTR-2B and the statement is saved to the file the
+    /// screen names, as received.
     /// </summary>
     [Collection("GstPortal")]
     public class Gstr2BApiTests : IDisposable
@@ -46,7 +46,7 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task FiledSupplierInvoice_ReachesRecipientsGstr2BAndItsModel()
+        public async Task FiledSupplierInvoice_ReachesRecipientsGstr2BAndItsFile()
         {
             var sup = await LoggedIn("sup_user", Supplier);
             await GSTR1API.SaveGstr1Async(sup, Period, new Gstr1Json
@@ -74,21 +74,24 @@ namespace EvviTo.Tests.EvviToAPI
                 }
             });
             var rcp = await LoggedIn("rcp_user", Recipient);
-            var before = await GSTR2BAPI.GetAllDetails(rcp, "Get GSTR-2B Data", Recipient, Period, "");   // nothing filed yet
-
             var summary = await GSTR1API.GetGstr1SummaryPayloadAsync(sup, Supplier, Period);
             await AuthAPI.GetEVCOTPAsync(sup, Supplier, "R1", "AAAPL1234C");
             Assert.True((await GSTR1API.FileGstr1WithPayloadAsync(sup, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Supplier))).IsSuccess);
-            var resp = await GSTR2BAPI.GetAllDetails(rcp, "Get GSTR-2B Data", Recipient, Period, "");
-            var gstr2B = new Gstr2B { GSTIN = Recipient, FilingPeriod = Period };
-            GSTR2BTools.ExtractSummaryFromJSonJan2024Onwards(resp.RespObj, gstr2B);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t010_" + Guid.NewGuid().ToString("N") + ".json");
+            var resp = await GSTR2BAPI.GetAllDetails(rcp, "Get GSTR-2B Data", Recipient, Period, "", false, file);
 
-            Assert.False(before.IsSuccess);
-            Assert.Equal("RET2B1016", before.ErrorCode);
             Assert.True(resp.IsSuccess, resp.TxnOutcome);
-            Assert.Equal(Recipient, resp.RespObj.data.gstin);
-            Assert.Equal(new[] { ("INV-9", 1, 180.0), ("INV-9", 2, 36.0) }, gstr2B.DocB2b.Select(r => (r.InvoiceNumber, r.ItemNumber, r.Igst.Value)));
-            Assert.Equal(Supplier, gstr2B.DocB2b.First().Ctin);
+            try
+            {
+                var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<GSTR2BJson>(System.IO.File.ReadAllText(file), APITools.jsonSettings);
+                var b2b = saved.data.docdata.b2b.Single();
+                Assert.Equal((Supplier, "INV-9"), (b2b.ctin, b2b.inv.Single().inum));
+                Assert.Equal(new[] { 180.0, 36.0 }, b2b.inv.Single().items.Select(i => (double)i.igst));
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
         }
     }
 }

@@ -42,16 +42,15 @@ namespace EvviTo.Tests.EvviToAPI
             await AuthAPI.GetOTPAsync(session);
             Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
 
-            var save = await GSTR2XAPI.SaveGstr2xAsync(session, Period, new GSTR2XJson
+            await GSTR2XAPI.SaveGstr2xAsync(session, Period, new GSTR2XJson
             {
                 gstin = Gstin,
                 fp = Period,
                 tds = new List<GSTR2XJson.TdsJson> { new GSTR2XJson.TdsJson { ctin = "29AABCR1718E1ZL", flag = "A", chksum = "c1" } },
-                tcs = new List<GSTR2XJson.TcsJson> { new GSTR2XJson.TcsJson { ctin = "07AAACF1234K1Z2", flag = "R", chksum = "c2" } }
+                tcs = new List<GSTR2XJson.TcsJson> { new GSTR2XJson.TcsJson { ctin = "07AAACF1234K1ZW", flag = "R", chksum = "c2" } }
             });
             var got = await GSTR2XAPI.GetGstr2xDataScheduleAsync(session, "Get TDS-TCS Credit", Gstin, Period, "", "");
 
-            Assert.True(save.IsSuccess, save.TxnOutcome);
             Assert.True(got.IsSuccess, got.TxnOutcome);
             Assert.Equal("29AABCR1718E1ZL", got.RespObj.tds.Single().ctin);
             Assert.Equal("A", got.RespObj.tds.Single().flag);

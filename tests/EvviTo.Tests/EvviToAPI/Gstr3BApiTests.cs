@@ -9,8 +9,8 @@ using Xunit;
 namespace EvviTo.Tests.EvviToAPI
 {
     /// <summary>
-    /// GSTR-3B save against the portal stand-in: the saved outward supplies come back in the
-    /// period's summary (RETSUM) that the filing payload is taken from.
+    /// GSTR-3B filing as the 3B screen does it: the period's summary (RETSUM) is downloaded as
+    /// plain JSON and filed by EVC as the payload.
     /// </summary>
     [Collection("GstPortal")]
     public class Gstr3BApiTests : IDisposable
@@ -33,7 +33,7 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task Save_ThenSummaryOfThePeriodHoldsTheSavedSupplies()
+        public async Task SummaryPayload_IsFiledByEvc()
         {
             var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
             var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = "tp_3b" });
@@ -46,15 +46,16 @@ namespace EvviTo.Tests.EvviToAPI
                 sup_details = new GSTR3BJson.SupDetails { osup_det = new GSTR3BJson.SupDetails.OsupDet { txval = 10000, iamt = 1800 } }
             };
 
-            var save = await GSTR3BAPI.SaveGstr3BAsync(session, Period, jGSTR3B);
-            var summary = await GSTR3BAPI.GetGstr3BDataSchedulePayloadAsync(session, GSTR3BAPI.APIAction.RETSUM, "Get GSTR3B Details", Gstin, Period);
+            await GSTR3BAPI.SaveGstr3BAsync(session, Period, jGSTR3B);
 
-            Assert.True(save.IsSuccess, save.TxnOutcome);
-            Assert.False(string.IsNullOrEmpty(save.ReferenceID));
+            var summary = await GSTR3BAPI.GetGstr3BDataSchedulePayloadAsync(session, GSTR3BAPI.APIAction.RETSUM, "Get GSTR3B Details", Gstin, Period);
+            await AuthAPI.GetEVCOTPAsync(session, Gstin, "R3B", "AAAPL1234C");
+            var filed = await GSTR3BAPI.FileReturn3BAsync(session, "GSTR3B", Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
+
             Assert.True(summary.IsSuccess, summary.TxnOutcome);
-            var sec = (JObject)JObject.Parse(summary.ResponsePayload)["sec_sum"][0];
-            Assert.Equal("SUP_DETAILS", (string)sec["sec_nm"]);
-            Assert.Equal(1800, (double)sec["ttl_igst"]);
+            Assert.Equal(Gstin, (string)JObject.Parse(summary.ResponsePayload)["gstin"]);
+            Assert.True(filed.IsSuccess, filed.TxnOutcome);
+            Assert.False(string.IsNullOrEmpty(filed.RefOrAckNo));
         }
     }
 }

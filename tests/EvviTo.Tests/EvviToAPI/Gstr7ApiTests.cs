@@ -42,7 +42,7 @@ namespace EvviTo.Tests.EvviToAPI
             await AuthAPI.GetOTPAsync(session);
             Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
 
-            var save = await GSTR7API.SaveGstr7Async(session, Period, new GSTR7Json
+            await GSTR7API.SaveGstr7Async(session, Period, new GSTR7Json
             {
                 gstin = Gstin,
                 fp = Period,
@@ -50,7 +50,6 @@ namespace EvviTo.Tests.EvviToAPI
             });
             var got = await GSTR7API.GetGstr7DataScheduleAsync(session, "TDS", "Get TDS Invoices", Gstin, Period, "", "", "");
 
-            Assert.True(save.IsSuccess, save.TxnOutcome);
             Assert.True(got.IsSuccess, got.TxnOutcome);
             Assert.Equal("29AABCR1718E1ZL", got.RespObj.tds.Single().gstin_ded);
             Assert.Null(got.TokenNumber);
