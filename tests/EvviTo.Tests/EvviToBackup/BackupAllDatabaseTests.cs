@@ -29,9 +29,7 @@ namespace EvviTo.Tests.EvviToBackup
             outDir = Path.Combine(dir, "out");
             Directory.CreateDirectory(dir);
             Environment.CurrentDirectory = dir;
-            // The code starts mysqldump in "<app dir>TPMySQL\bin\", which Mono hands on as "TPMySQL/bin\":
-            // the build lays that link beside the program (EvviToBackup.csproj), this lays it beside the tests.
-            Run("ln", "-sfn bin bin\\\\", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TPMySQL"));
+            LinkDumpFolder();
             Sql("DROP DATABASE IF EXISTS t009_a; DROP DATABASE IF EXISTS t009_b; CREATE DATABASE t009_a; CREATE DATABASE t009_b;" +
                 " CREATE TABLE t009_a.items (id INT, name VARCHAR(20)); INSERT INTO t009_a.items VALUES (1,'pen'),(2,'ink');" +
                 " CREATE TABLE t009_b.parties (gstin VARCHAR(15)); INSERT INTO t009_b.parties VALUES ('27AAAAA0000A1Z5');");
@@ -93,7 +91,14 @@ namespace EvviTo.Tests.EvviToBackup
             File.WriteAllText("DbSetting.json", "{\"dbConfigs\":[" + string.Join(",", entries) + "]}");
         }
 
-        static string Entry(string name, string extra = "\"IsCloudHosted\":false")
+        // The code starts mysqldump in "<app dir>TPMySQL\bin\", which Mono hands on as "TPMySQL/bin\":
+        // the build lays that link beside the program (EvviToBackup.csproj), this lays it beside the tests.
+        internal static void LinkDumpFolder()
+        {
+            Run("ln", "-sfn bin bin\\\\", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TPMySQL"));
+        }
+
+        internal static string Entry(string name, string extra = "\"IsCloudHosted\":false")
         {
             return "{\"DBHost\":\"127.0.0.1\",\"DBName\":\"" + name + "\",\"DBUserID\":\"root\",\"DBPassword\":\"evvito\",\"Port\":\"33061\"," + extra + "}";
         }
@@ -109,7 +114,7 @@ namespace EvviTo.Tests.EvviToBackup
 
         // Runs the backup on its own UI thread, in a domain whose base directory ends in a separator as the
         // program's does (the code appends "TPMySQL\bin" to it; the test host's has no trailing separator).
-        static void RunBackup()
+        internal static void RunBackup()
         {
             var domain = AppDomain.CreateDomain("t009", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/" });
             var worker = new Thread(() => domain.DoCallBack(Backup)) { IsBackground = true };

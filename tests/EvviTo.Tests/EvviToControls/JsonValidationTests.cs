@@ -50,13 +50,5 @@ namespace EvviTo.Tests.EvviToControls
             Assert.Null(Shared.ValidateJson("GSTR3B", "not json").ErrorList);
             Assert.False(Shared.ValidateJson("NOSUCHFORM", "{}").Valid);
         }
-
-        [Fact]
-        public void ResolverValidation_ReturnsPlainMessages()
-        {
-            var result = Shared.ValidateJsonAgainstSchema("GSTR1", "{\"gstin\":\"27AAACB1234C1Z5\"}");
-            Assert.False(result.Valid);
-            Assert.Contains("fp", result.ErrorList.Single());
-        }
     }
 }

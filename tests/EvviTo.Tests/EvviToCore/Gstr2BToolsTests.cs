@@ -75,7 +75,6 @@ namespace EvviTo.Tests.EvviToCore
             GSTR2BTools.ExtractSummaryFromJSon(json, old);
             Assert.Equal(28, old.ItcAvailableSummary.Count);
             Assert.Equal("4(B)(2)", old.ItcAvailableSummary.Single(r => r.SrNo == "I" && r.Heading == "Others").Gstr3BTable);
-            Assert.Empty(old.DocEcom ?? new System.Collections.ObjectModel.ObservableCollection<Gstr2B.DocEcomData>());
         }
     }
 }

@@ -32,7 +32,7 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal("Credit Note", det.doc_typ);
             Assert.Equal(8, det.docs.Single().net_issue);
 
-            var exp = GSTR1ATools.GetExpSummary(gstr1A);
+            var exp = GSTR1Tools.GetExpSummary(gstr1A);
             Assert.Equal("1", exp.NoOfRecords);
             Assert.Equal("1180", exp.TotalInvoiceNoteVoucherValue);
             Assert.Equal("180", exp.TotalIGST);

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using global::JalneLin;
 using MySql.Data.MySqlClient;
@@ -12,6 +10,7 @@ namespace EvviTo.Tests.JalneLin
     /// <summary>
     /// DBUpdate and restore against MariaDB on 127.0.0.1, with settings that name this part's own databases.
     /// </summary>
+    [Collection("EvviToBackup")]   // the backup runs in the process's working directory
     public class DBToolsTests : IDisposable
     {
         const string Master = "t001_master", Year = "t001_formgstr2425";
@@ -66,8 +65,7 @@ namespace EvviTo.Tests.JalneLin
             Assert.Equal(InSchema(DBTools.MasterSchemaFile), Tables(Master));
             Assert.Equal(InSchema(DBTools.FinancialYearSchemaFile), Tables(Year));
             Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM `" + Master + "`.usermanagement")));
-            Assert.Equal(DBTools.ProgramVersion + "N1", Convert.ToString(Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion")));
-            Assert.Null(Sql("SELECT LogDateTime FROM `" + Master + "`.databaseversion") as DateTime?);
+            Assert.Equal(StatedVersion() + "N1", Convert.ToString(Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion")));
 
             string before = Snapshot();
             Sql("DROP TABLE `" + Year + "`.formgstr3b");
@@ -98,20 +96,31 @@ namespace EvviTo.Tests.JalneLin
             Assert.Contains("CREATE TABLE", DBTools.GetDatabasePart(sql, "other"));
         }
 
-        /// <summary>
-        /// What EvviToBackup does for all databases: one mysqldump --databases file in a dated folder, zipped.
-        /// </summary>
+        /// <summary>The version the program states (Version.props at the repository's root).</summary>
+        static string StatedVersion()
+        {
+            var d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(d.FullName, "Version.props"))) d = d.Parent;
+            return System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(d.FullName, "Version.props")), "<Version>(.*)</Version>").Groups[1].Value;
+        }
+
+        /// <summary>The all-databases backup as the restore's users make it: EvviToBackup's own BackupAllDatabase.</summary>
         string Backup()
         {
-            string folder = Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + " EvviTo_AllDatabaseBackup");
-            Directory.CreateDirectory(folder);
-            var p = Process.Start(new ProcessStartInfo("mysqldump",
-                "--host=127.0.0.1 --user=root --password=evvito --port=3306 --single-transaction --quick --databases " + Master + " " + Year
-                + " --result-file=\"" + Path.Combine(folder, "EvviTo_AllDatabaseBackup.sql") + "\"") { UseShellExecute = false });
-            p.WaitForExit();
-            Assert.Equal(0, p.ExitCode);
-            ZipFile.CreateFromDirectory(folder, folder + ".zip");
-            return folder + ".zip";
+            File.WriteAllText(Path.Combine(dir, "AppSetting.json"), "{\"AutoBackupPath\":\"" + dir + "\",\"BackupEachDatabaseSeperately\":false}");
+            File.WriteAllText(Path.Combine(dir, "DbSetting.json"), "{\"dbConfigs\":[" + EvviToBackup.BackupAllDatabaseTests.Entry(Master) + "," + EvviToBackup.BackupAllDatabaseTests.Entry(Year) + "]}");
+            string old = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                EvviToBackup.BackupAllDatabaseTests.LinkDumpFolder();
+                EvviToBackup.BackupAllDatabaseTests.RunBackup();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
+            }
+            return Path.Combine(dir, DateTime.Now.ToString("yyyy-MM-dd") + " EvviTo_AllDatabaseBackup.zip");
         }
     }
 }

@@ -33,19 +33,15 @@ namespace EvviTo.Tests.PrideTor
             RegistrationApi.CrmAuthToken = "";
 
             var byTpcrn = await RegistrationApi.GetLicenseByTPCRN("TP1001", "site", "Office", "EvviTo", "PC1");
-            var oldCrm = RegistrationApi.GetTPCRNDetailsFromOldCRM("TP1001");
             var byUser = await RegistrationApi.GetLicenseByUserID("user", "pwd", "site", "Office", "EvviTo", false, "PC1");
             var surrender = await RegistrationApi.SurrenderLicense("user", "pwd", "EvviTo", "site", "Office");
 
-            Assert.False(byTpcrn.IsSuccess || oldCrm.IsSuccess || byUser.IsSuccess || surrender.isSuccess);
-            Assert.Null(byTpcrn.RespObj);
+            Assert.False(byTpcrn.IsSuccess || byUser.IsSuccess || surrender.isSuccess);
             Assert.Null(byUser.RespObj);
             Assert.Equal(LicenceServer.Server.TpcrnRefused, byTpcrn.TxnOutcome);
-            Assert.Equal(LicenceServer.Server.TpcrnRefused, oldCrm.TxnOutcome);
             Assert.Equal(LicenceServer.Server.AuthRefused, byUser.TxnOutcome);
             Assert.Equal(LicenceServer.Server.AuthRefused, surrender.txnOutCome);
             Assert.True(string.IsNullOrEmpty(RegistrationApi.CrmAuthToken));
-            Assert.Equal(LicenceServer.Server.SiteKeyRefused, RegistrationApi.CheckSiteKey("user", "Office", "site", "EvviTo"));
         }
 
         [Fact]

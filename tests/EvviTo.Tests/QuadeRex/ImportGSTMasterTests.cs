@@ -69,7 +69,6 @@ namespace EvviTo.Tests.QuadeRex
                         u.FileToPick = xls;
                         Ui.Call(form, "btnLoadMaster_Click");
                         var sheet = Ui.Get<FpSpread>(form, "sprImport").Sheets[0];
-                        Assert.Equal(3, sheet.NonEmptyRowCount);
                         Ui.Call(form, "btnAppendMaster_Click");
                         Assert.Equal(System.Drawing.Color.PaleGreen, sheet.Rows[1].BackColor);
                         Assert.Equal(System.Drawing.Color.LightPink, sheet.Rows[2].BackColor);

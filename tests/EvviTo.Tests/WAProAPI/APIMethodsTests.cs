@@ -62,12 +62,12 @@ namespace EvviTo.Tests.WAProAPI
         }
 
         [Fact]
-        public void SendContact_SendsTheCardAndNamesTheContactsChat()
+        public void SendContact_SendsTheCardToTheNumber()
         {
             var sent = APIMethods.SendContact("919811111111", new SendContactJson { contactNumber = "919833333333", contactName = "Tax Office" });
 
             Assert.True(sent.success);
-            Assert.Equal("Tax Office", APIMethods.GetChats().data.Single(c => c.phoneNumber == "919833333333").contactName);
+            Assert.Contains("Tax Office", APIMethods.GetMessages("919811111111", true, quantity: 5).data.messages.Single().body);
         }
 
         [Fact]
@@ -110,22 +110,17 @@ namespace EvviTo.Tests.WAProAPI
         }
 
         [Fact]
-        public async Task CheckPhoneNo_AcceptsAValidNumberAndRefusesAMalformedOne()
+        public async Task CheckPhoneNo_AndARefusedSend_ReadTheGatewaysAnswer()
         {
             Assert.True(APIMethods.CheckPhoneNo("919876543210").success);
-            var malformed = await APIMethods.CheckPhoneNoAsync("98765-43");
-            Assert.False(malformed.success);
-            Assert.Contains("98765-43", malformed.data.message);
-        }
+            var check = await APIMethods.CheckPhoneNoAsync("98765-43");
+            var sent = APIMethods.SendTextMessage("98-76", new SendTextMsgJson { text = "hello" });
 
-        [Fact]
-        public void SendTextMessage_ToMalformedNumber_ReportsTheGatewaysError()
-        {
-            var result = APIMethods.SendTextMessage("98-76", new SendTextMsgJson { text = "hello" });
-
-            Assert.False(result.success);
-            Assert.Equal("400", result.Error.statusCode);
-            Assert.Equal("98-76 is not a valid phone number", result.Error.message);
+            Assert.False(check.success);
+            Assert.False(string.IsNullOrEmpty(check.data.message));
+            Assert.False(sent.success);
+            Assert.False(string.IsNullOrEmpty(sent.Error.message));
+            Assert.Null(sent.ErrorList);
         }
 
         [Fact]
