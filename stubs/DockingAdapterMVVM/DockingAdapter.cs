@@ -3,7 +3,8 @@
 // their desired width; all others are tabs of the document area that fills the rest. Each pane is a
 // ContentControl named after the Workspace whose Content is the Workspace, shown through its view, found by
 // name (Some.NameViewModel -> Some.NameView). The adapter's Content is a Grid holding the DockingManager as
-// its first child.
+// its first child. Panes are laid out in the manager's own WPF content: a docked pane in a GroupBox docked in
+// its DockPanel, a document as a TabItem of its TabControl (a button in the tab header is its close button).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -72,20 +73,44 @@ namespace DockingAdapterMVVM
                     AddPane(workspace);
         }
 
+        /// <summary>The manager's area: a DockPanel whose last child, the document TabControl, fills the rest.</summary>
+        private DockPanel Area => (DockPanel)manager.Content;
+
+        private TabControl Documents => (TabControl)Area.Children[Area.Children.Count - 1];
+
         private void AddPane(Workspace workspace)
         {
             if (hosts.ContainsKey(workspace))
                 return;
             var host = new ContentControl { Name = workspace.Name ?? "" };
-            host.SetBinding(DockingManager.HeaderProperty, new Binding(nameof(Workspace.Header)) { Source = workspace });
             host.ContentTemplate = ViewTemplate(workspace.GetType());
             host.Content = workspace;
             hosts[workspace] = host;
+            var title = new Binding(nameof(Workspace.Header)) { Source = workspace };
             if (workspace.State == DockState.Dock)
-                manager.AddDockedWindow(host, workspace.SideInDockMode == DockSide.Right ? Dock.Right : Dock.Left,
-                    workspace.DesiredWidthInDockedMode, workspace.DesiredHeightInDockedMode);
+            {
+                var box = new GroupBox { Content = host };
+                box.SetBinding(HeaderedContentControl.HeaderProperty, title);
+                if (!double.IsNaN(workspace.DesiredWidthInDockedMode))
+                    box.Width = workspace.DesiredWidthInDockedMode;
+                if (!double.IsNaN(workspace.DesiredHeightInDockedMode))
+                    box.Height = workspace.DesiredHeightInDockedMode;
+                DockPanel.SetDock(box, workspace.SideInDockMode == DockSide.Right ? Dock.Right : Dock.Left);
+                Area.Children.Insert(Area.Children.Count - 1, box);
+                return;
+            }
+            var text = new TextBlock();
+            text.SetBinding(TextBlock.TextProperty, title);
+            var header = new StackPanel { Orientation = Orientation.Horizontal };
+            header.Children.Add(text);
+            if (workspace.CanClose)
+                header.Children.Add(new Button { Content = "x", Margin = new Thickness(6, 0, 0, 0), Padding = new Thickness(3, 0, 3, 0) });
+            var tab = new TabItem { Header = header, Content = host };
+            if (((DocumentContainer)manager.DocContainer).AddTabDocumentAtLast)
+                Documents.Items.Add(tab);
             else
-                manager.AddDocument(host, workspace.CanClose);
+                Documents.Items.Insert(0, tab);
+            tab.IsSelected = true;
         }
 
         private void RemovePane(Workspace workspace)
@@ -93,7 +118,17 @@ namespace DockingAdapterMVVM
             if (!hosts.TryGetValue(workspace, out var host))
                 return;
             hosts.Remove(workspace);
-            manager.RemoveWindow(host);
+            var tab = Documents.Items.OfType<TabItem>().FirstOrDefault(t => t.Content == host);
+            if (tab != null)
+            {
+                Documents.Items.Remove(tab);
+                tab.Content = null;
+            }
+            else if (host.Parent is GroupBox box)
+            {
+                Area.Children.Remove(box);
+                box.Content = null;
+            }
             host.Content = null;
         }
 

@@ -5,18 +5,18 @@ using System.Drawing;
 
 namespace FarPoint.Win.Spread.CellType
 {
-    public enum EditorValue { String, Index, ItemData }
+    public enum EditorValue { String, ItemData }
 
     public abstract class BaseCellType
     {
         /// <summary>Text shown for a stored value.</summary>
-        public virtual string FormatText(object value)
+        internal virtual string FormatText(object value)
         {
             return value == null ? "" : Convert.ToString(value);
         }
 
         /// <summary>Value stored for typed text.</summary>
-        public virtual object ParseText(string text)
+        internal virtual object ParseText(string text)
         {
             return string.IsNullOrEmpty(text) ? null : text;
         }
@@ -50,14 +50,14 @@ namespace FarPoint.Win.Spread.CellType
 
     public class CheckBoxCellType : BaseCellType
     {
-        public override string FormatText(object value)
+        internal override string FormatText(object value)
         {
             if (value == null) return "";
             if (value is bool b) return b ? "True" : "False";
             return Convert.ToString(value);
         }
 
-        public override object ParseText(string text)
+        internal override object ParseText(string text)
         {
             if (string.IsNullOrEmpty(text)) return null;
             bool b;
@@ -80,7 +80,7 @@ namespace FarPoint.Win.Spread.CellType
         public int ListWidth { get; set; }
         public bool Editable { get; set; }
 
-        public override string FormatText(object value)
+        internal override string FormatText(object value)
         {
             if (value == null) return "";
             if (EditorValue == EditorValue.ItemData && ItemData != null)
@@ -88,19 +88,15 @@ namespace FarPoint.Win.Spread.CellType
                 int i = IndexOfData(Convert.ToString(value));
                 return i >= 0 && i < Items.Length ? Items[i] : Convert.ToString(value);
             }
-            if (EditorValue == EditorValue.Index && value is int n && n >= 0 && n < Items.Length)
-                return Items[n];
             return Convert.ToString(value);
         }
 
-        public override object ParseText(string text)
+        internal override object ParseText(string text)
         {
             if (string.IsNullOrEmpty(text)) return null;
             int i = Array.IndexOf(Items, text);
             if (EditorValue == EditorValue.ItemData && ItemData != null && i >= 0 && i < ItemData.Length)
                 return ItemData[i];
-            if (EditorValue == EditorValue.Index && i >= 0)
-                return i;
             return text;
         }
 

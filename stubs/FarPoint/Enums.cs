@@ -1,17 +1,17 @@
 // Stand-in for FarPoint Spread (Windows Forms): the enums and small option classes the callers set.
 namespace FarPoint.Win
 {
-    public enum VisualStyles { Auto, On, Off }
-    public enum ButtonAlign { Left, Right }
+    public enum VisualStyles { On, Off }
+    public enum ButtonAlign { Right }
 }
 
 namespace FarPoint.Win.Spread
 {
-    public enum ClipboardOptions { AllHeaders, NoHeaders, ColumnHeadersOnly, RowHeadersOnly }
-    public enum ScrollBarPolicy { AsNeeded, Always, Never }
-    public enum SelectionBlockOptions { None, Cells, Rows, Columns, Sheet }
-    public enum CellHorizontalAlignment { General, Left, Center, Right }
-    public enum CellVerticalAlignment { General, Top, Center, Bottom }
+    public enum ClipboardOptions { AllHeaders, NoHeaders }
+    public enum ScrollBarPolicy { AsNeeded }
+    public enum SelectionBlockOptions { Rows }
+    public enum CellHorizontalAlignment { Left, Center }
+    public enum CellVerticalAlignment { Center }
 
     /// <summary>Look of the text tips; kept only as set.</summary>
     public class TipAppearance
@@ -30,5 +30,5 @@ namespace FarPoint.Win.Spread.Model
 namespace FarPoint.Excel
 {
     [System.Flags]
-    public enum ExcelOpenFlags { NoFlagsSet = 0, DataOnly = 1, ColumnHeaders = 2, RowHeaders = 4, TruncateEmptyRowsAndColumns = 8 }
+    public enum ExcelOpenFlags { DataOnly = 1 }
 }

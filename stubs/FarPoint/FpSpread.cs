@@ -163,7 +163,6 @@ namespace FarPoint.Win.Spread
             {
                 SheetView sheet = ActiveSheet;
                 sheet.ActiveRowIndex = row;
-                sheet.ActiveColumnIndex = column;
                 OnEnterCell(new EnterCellEventArgs(row, column));
                 if (sheet.Cells[row, column].CellType is CellType.ButtonCellType
                     || sheet.Columns.Get(column).CellType is CellType.ButtonCellType)

@@ -238,7 +238,6 @@ namespace FarPoint.Win.Spread
         public bool DataAutoSizeColumns { get; set; } = true;
         public bool DataAutoHeadings { get; set; } = true;
         public int ActiveRowIndex { get; set; }
-        public int ActiveColumnIndex { get; set; }
 
         /// <summary>Clears every cell, row, column and setting.</summary>
         public void Reset()
@@ -252,7 +251,6 @@ namespace FarPoint.Win.Spread
             rowCount = 0;
             dataSource = null;
             ActiveRowIndex = 0;
-            ActiveColumnIndex = 0;
         }
 
         public int RowCount
@@ -308,14 +306,6 @@ namespace FarPoint.Win.Spread
             if (row < list.Count) list.RemoveRange(row, Math.Min(count, list.Count - row));
             rowCount -= count;
             if (ActiveRowIndex >= rowCount) ActiveRowIndex = Math.Max(0, rowCount - 1);
-        }
-
-        public void AddRows(int row, int count)
-        {
-            List<Row> list = Rows.list;
-            while (list.Count < row) list.Add(new Row(this));
-            for (int i = 0; i < count; i++) list.Insert(row, new Row(this));
-            rowCount += count;
         }
 
         /// <summary>

@@ -85,11 +85,6 @@ namespace Newtonsoft.Json.Schema
 
     public static class SchemaExtensions
     {
-        public static bool IsValid(this JToken source, JSchema schema)
-        {
-            return Validate(source, schema).Count == 0;
-        }
-
         public static bool IsValid(this JToken source, JSchema schema, out IList<ValidationError> errors)
         {
             errors = Validate(source, schema);

@@ -34,7 +34,6 @@ namespace SmsGateway
         readonly string userID;
         readonly string password;
         int balance;
-        int smsCount;
 
         public int Port { get; }
 
@@ -49,9 +48,6 @@ namespace SmsGateway
 
         /// <summary>Submissions accepted so far, oldest first.</summary>
         public List<Submission> Received { get { lock (sync) return received.ToList(); } }
-
-        /// <summary>SMS accepted so far (one per mobile number).</summary>
-        public int SmsCount { get { lock (sync) return smsCount; } }
 
         public int Balance { get { lock (sync) return balance; } }
 
@@ -129,7 +125,6 @@ namespace SmsGateway
                 if (balance < numbers.Length)
                     return "Error: Insufficient balance";
                 balance -= numbers.Length;
-                smsCount += numbers.Length;
                 received.Add(new Submission
                 {
                     UserID = Get(query, "Id"),

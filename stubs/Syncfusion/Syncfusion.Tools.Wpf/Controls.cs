@@ -9,17 +9,8 @@ namespace Syncfusion.Windows.Tools.Controls
 {
     public class ComboBoxAdv : ComboBox
     {
-        public static readonly DependencyProperty AllowMultiSelectProperty =
-            DependencyProperty.Register("AllowMultiSelect", typeof(bool), typeof(ComboBoxAdv), new PropertyMetadata(false));
-
         public static readonly DependencyProperty SelectedItemsProperty =
             DependencyProperty.Register("SelectedItems", typeof(IEnumerable), typeof(ComboBoxAdv), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-
-        public bool AllowMultiSelect
-        {
-            get { return (bool)GetValue(AllowMultiSelectProperty); }
-            set { SetValue(AllowMultiSelectProperty, value); }
-        }
 
         /// <summary>The chosen items; without multiple selection, the selected item alone.</summary>
         public IEnumerable SelectedItems

@@ -1,7 +1,8 @@
 // Stand-in for the Syncfusion DockingManager: windows (ContentControls, each named) either docked at a
-// side of the area or shown as closable tabs of the document area that fills the rest. The tab close
-// button raises CloseButtonClick with the window; the handler removes it. ActiveWindow is the window
-// last activated or selected. SaveDockState / LoadDockState keep the docked windows' widths by name.
+// side of the area (its Content, a DockPanel: each in a GroupBox) or shown as tabs of the document area
+// (the TabControl that fills the rest). A button in a tab's header is its close button: it raises
+// CloseButtonClick with the window; the handler removes it. ActiveWindow is the window last activated
+// or selected. SaveDockState / LoadDockState keep the docked windows' widths by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +11,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
+using System.Windows.Controls.Primitives;
 using Syncfusion.Windows.Shared;
 
 namespace Syncfusion.Windows.Tools.Controls
@@ -37,17 +38,10 @@ namespace Syncfusion.Windows.Tools.Controls
 
     public class DockingManager : ContentControl
     {
-        public static readonly DependencyProperty HeaderProperty =
-            DependencyProperty.RegisterAttached("Header", typeof(object), typeof(DockingManager), new PropertyMetadata(null));
-
-        public static object GetHeader(DependencyObject window) => window.GetValue(HeaderProperty);
-
-        public static void SetHeader(DependencyObject window, object value) => window.SetValue(HeaderProperty, value);
-
         private readonly DockPanel area = new DockPanel { LastChildFill = true };
         private readonly TabControl documents = new TabControl();
-        private readonly List<ContentControl> windows = new List<ContentControl>();
         private readonly DocumentContainer docContainer = new DocumentContainer();
+        private FrameworkElement activeWindow;
 
         public DockingManager()
         {
@@ -56,90 +50,57 @@ namespace Syncfusion.Windows.Tools.Controls
             documents.SelectionChanged += (s, e) =>
             {
                 if (e.OriginalSource == documents && documents.SelectedItem is TabItem tab)
-                    ActiveWindow = tab.Content as FrameworkElement;
+                    activeWindow = tab.Content as FrameworkElement;
             };
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnButtonClick));
         }
 
         public object DocContainer => docContainer;
 
-        public FrameworkElement ActiveWindow { get; private set; }
+        /// <summary>The window last activated or selected while it is still there, else the selected tab's.</summary>
+        public FrameworkElement ActiveWindow => Windows.Any(w => w == activeWindow) ? activeWindow : (documents.SelectedItem as TabItem)?.Content as FrameworkElement;
 
         public event CloseButtonEventHandler CloseButtonClick;
 
-        /// <summary>Adds a window docked at the given side.</summary>
-        public void AddDockedWindow(ContentControl window, Dock side, double width, double height)
-        {
-            var host = new GroupBox();
-            host.SetBinding(HeaderedContentControl.HeaderProperty, new Binding { Source = window, Path = new PropertyPath(HeaderProperty) });
-            if (!double.IsNaN(width))
-                host.Width = width;
-            if (!double.IsNaN(height))
-                host.Height = height;
-            DockPanel.SetDock(host, side);
-            host.Content = window;
-            area.Children.Insert(area.Children.Count - 1, host);
-            windows.Add(window);
-        }
+        /// <summary>
+        /// The windows: each docked one is the content of a GroupBox docked in the area (a DockPanel,
+        /// the Content), each document the content of a tab of the TabControl that fills the rest.
+        /// </summary>
+        private IEnumerable<ContentControl> Windows =>
+            area.Children.OfType<GroupBox>().Select(g => g.Content).Concat(documents.Items.OfType<TabItem>().Select(t => t.Content)).OfType<ContentControl>();
 
-        /// <summary>Adds a window as a tab of the document area and selects it.</summary>
-        public void AddDocument(ContentControl window, bool canClose)
+        /// <summary>A button in a document tab's header is its close button.</summary>
+        private void OnButtonClick(object sender, RoutedEventArgs e)
         {
-            var title = new TextBlock();
-            title.SetBinding(TextBlock.TextProperty, new Binding { Source = window, Path = new PropertyPath(HeaderProperty) });
-            var header = new StackPanel { Orientation = Orientation.Horizontal };
-            header.Children.Add(title);
-            if (canClose)
+            var child = e.OriginalSource as DependencyObject;
+            var parent = child == null ? null : LogicalTreeHelper.GetParent(child);
+            while (parent != null && !(parent is TabItem))
             {
-                var close = new Button { Content = "x", Margin = new Thickness(6, 0, 0, 0), Padding = new Thickness(3, 0, 3, 0) };
-                close.Click += (s, e) => CloseButtonClick?.Invoke(this, new CloseButtonEventArgs(window));
-                header.Children.Add(close);
+                child = parent;
+                parent = LogicalTreeHelper.GetParent(parent);
             }
-            var tab = new TabItem { Header = header, Content = window };
-            if (docContainer.AddTabDocumentAtLast)
-                documents.Items.Add(tab);
-            else
-                documents.Items.Insert(0, tab);
-            windows.Add(window);
-            tab.IsSelected = true;
-            ActiveWindow = window;
-        }
-
-        public void RemoveWindow(ContentControl window)
-        {
-            windows.Remove(window);
-            var tab = documents.Items.OfType<TabItem>().FirstOrDefault(t => t.Content == window);
-            if (tab != null)
-            {
-                documents.Items.Remove(tab);
-                tab.Content = null;
-            }
-            else if (window.Parent is GroupBox host)
-            {
-                area.Children.Remove(host);
-                host.Content = null;
-            }
-            if (ActiveWindow == window)
-                ActiveWindow = (documents.SelectedItem as TabItem)?.Content as FrameworkElement;
+            if (parent is TabItem tab && tab.Header == child && documents.Items.Contains(tab) && tab.Content is FrameworkElement window)
+                CloseButtonClick?.Invoke(this, new CloseButtonEventArgs(window));
         }
 
         /// <summary>Brings the window of that name to the front and makes it the active one.</summary>
         public void ActivateWindow(string name)
         {
-            var window = windows.FirstOrDefault(w => w.Name == name);
+            var window = Windows.FirstOrDefault(w => w.Name == name);
             if (window == null)
                 return;
             var tab = documents.Items.OfType<TabItem>().FirstOrDefault(t => t.Content == window);
             if (tab != null)
                 tab.IsSelected = true;
             window.Focus();
-            ActiveWindow = window;
+            activeWindow = window;
         }
 
         /// <summary>Writes the widths of the docked windows, by name.</summary>
         public bool SaveDockState(IFormatter formatter, StorageFormat format, string path)
         {
             var state = new Hashtable();
-            foreach (var window in windows)
+            foreach (var window in Windows)
                 if (window.Parent is GroupBox host && !string.IsNullOrEmpty(window.Name))
                     state[window.Name] = host.ActualWidth > 0 ? host.ActualWidth : host.Width;
             string folder = Path.GetDirectoryName(Path.GetFullPath(path));
@@ -157,7 +118,7 @@ namespace Syncfusion.Windows.Tools.Controls
                 state = formatter.Deserialize(stream) as Hashtable;
             if (state == null)
                 return false;
-            foreach (var window in windows)
+            foreach (var window in Windows)
                 if (window.Parent is GroupBox host && state[window.Name] is double width && !double.IsNaN(width))
                     host.Width = width;
             return true;

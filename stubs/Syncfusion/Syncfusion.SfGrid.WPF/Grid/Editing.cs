@@ -94,13 +94,10 @@ namespace Syncfusion.UI.Xaml.Grid
 
     public class CurrentCellActivatedEventArgs : GridEventArgs
     {
-        public CurrentCellActivatedEventArgs(object originalSender, RowColumnIndex currentRowColumnIndex)
+        public CurrentCellActivatedEventArgs(object originalSender)
             : base(originalSender)
         {
-            CurrentRowColumnIndex = currentRowColumnIndex;
         }
-
-        public RowColumnIndex CurrentRowColumnIndex { get; }
     }
 
     public class RowValidatedEventArgs : GridEventArgs
@@ -156,15 +153,10 @@ namespace Syncfusion.UI.Xaml.Grid
 
     public class GridItemsSourceChangedEventArgs : GridEventArgs
     {
-        public GridItemsSourceChangedEventArgs(object originalSender, object oldItemsSource, object newItemsSource)
+        public GridItemsSourceChangedEventArgs(object originalSender)
             : base(originalSender)
         {
-            OldItemsSource = oldItemsSource;
-            NewItemsSource = newItemsSource;
         }
-
-        public object OldItemsSource { get; }
-        public object NewItemsSource { get; }
     }
 
     public class CellDoubleTappedEventArgs : GridEventArgs
@@ -262,7 +254,7 @@ namespace Syncfusion.UI.Xaml.Grid
         protected override void OnItemsSourceChanged(System.Collections.IEnumerable oldValue, System.Collections.IEnumerable newValue)
         {
             base.OnItemsSourceChanged(oldValue, newValue);
-            ItemsSourceChanged?.Invoke(this, new GridItemsSourceChangedEventArgs(this, oldValue, newValue));
+            ItemsSourceChanged?.Invoke(this, new GridItemsSourceChangedEventArgs(this));
         }
 
         public event EventHandler<GridCellDoubleTappedEventArgs> CellDoubleTapped { add { WireEditing(); cellDoubleTapped += value; } remove { cellDoubleTapped -= value; } }
@@ -302,7 +294,7 @@ namespace Syncfusion.UI.Xaml.Grid
                     currentCellEndEdit?.Invoke(this, new CurrentCellEndEditEventArgs(this, IndexOf(e.Row.Item, e.Column)));
             };
             CurrentCellChanged += (s, e) =>
-                currentCellActivated?.Invoke(this, new CurrentCellActivatedEventArgs(this, IndexOf(CurrentCell.Item, CurrentCell.Column)));
+                currentCellActivated?.Invoke(this, new CurrentCellActivatedEventArgs(this));
             RowEditEnding += (s, e) =>
             {
                 if (e.EditAction == DataGridEditAction.Commit)

@@ -13,14 +13,7 @@ namespace Syncfusion.Data
     public enum FilterType
     {
         Equals,
-        NotEquals,
-        LessThan,
-        LessThanOrEqual,
-        GreaterThan,
-        GreaterThanOrEqual,
-        BeginsWith,
-        EndsWith,
-        Contains
+        BeginsWith
     }
 
     public interface IPredicate
@@ -37,24 +30,9 @@ namespace Syncfusion.Data
         {
             string text = Convert.ToString(value, CultureInfo.CurrentCulture) ?? string.Empty;
             string wanted = Convert.ToString(FilterValue, CultureInfo.CurrentCulture) ?? string.Empty;
-            switch (FilterType)
-            {
-                case FilterType.Equals: return string.Equals(text, wanted, StringComparison.OrdinalIgnoreCase);
-                case FilterType.NotEquals: return !string.Equals(text, wanted, StringComparison.OrdinalIgnoreCase);
-                case FilterType.BeginsWith: return text.StartsWith(wanted, StringComparison.OrdinalIgnoreCase);
-                case FilterType.EndsWith: return text.EndsWith(wanted, StringComparison.OrdinalIgnoreCase);
-                case FilterType.Contains: return text.IndexOf(wanted, StringComparison.OrdinalIgnoreCase) >= 0;
-            }
-            int order = value is IComparable comparable && FilterValue != null && value.GetType() == FilterValue.GetType()
-                ? comparable.CompareTo(FilterValue)
-                : string.Compare(text, wanted, StringComparison.OrdinalIgnoreCase);
-            switch (FilterType)
-            {
-                case FilterType.LessThan: return order < 0;
-                case FilterType.LessThanOrEqual: return order <= 0;
-                case FilterType.GreaterThan: return order > 0;
-                default: return order >= 0;
-            }
+            if (FilterType == FilterType.BeginsWith)
+                return text.StartsWith(wanted, StringComparison.OrdinalIgnoreCase);
+            return string.Equals(text, wanted, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -14,7 +14,6 @@ namespace Syncfusion.UI.Xaml.Grid
 
     public enum PrintScaleOptions
     {
-        NoScaling,
         FitAllColumnsonOnePage,
         FitAllColumnsInOnePage = FitAllColumnsonOnePage,
         AllColumnsInOnePage = FitAllColumnsonOnePage,

@@ -25,10 +25,7 @@ namespace Syncfusion.UI.Xaml.Grid
     public enum GridLengthUnitType
     {
         None,
-        Auto,
-        SizeToCells,
-        SizeToHeader,
-        Star
+        Auto
     }
 
     public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
@@ -37,9 +34,6 @@ namespace Syncfusion.UI.Xaml.Grid
     {
         /// <summary>The rows selected by the change, each with its item as RowData.</summary>
         public System.Collections.Generic.IList<object> AddedItems { get; set; } = new System.Collections.Generic.List<object>();
-
-        /// <summary>The rows unselected by the change.</summary>
-        public System.Collections.Generic.IList<object> RemovedItems { get; set; } = new System.Collections.Generic.List<object>();
     }
 
     /// <summary>A row of headers spanning several columns, above the column headers.</summary>
@@ -143,8 +137,7 @@ namespace Syncfusion.UI.Xaml.Grid
             base.OnSelectionChanged(e);
             SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs
             {
-                AddedItems = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<object>(e.AddedItems), item => (object)new GridRowInfo(item))),
-                RemovedItems = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<object>(e.RemovedItems), item => (object)new GridRowInfo(item)))
+                AddedItems = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<object>(e.AddedItems), item => (object)new GridRowInfo(item)))
             });
         }
 
@@ -163,13 +156,8 @@ namespace Syncfusion.UI.Xaml.Grid
         private static void OnColumnSizerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var grid = (DataGrid)d;
-            switch ((GridLengthUnitType)e.NewValue)
-            {
-                case GridLengthUnitType.Auto: grid.ColumnWidth = DataGridLength.Auto; break;
-                case GridLengthUnitType.SizeToCells: grid.ColumnWidth = DataGridLength.SizeToCells; break;
-                case GridLengthUnitType.SizeToHeader: grid.ColumnWidth = DataGridLength.SizeToHeader; break;
-                case GridLengthUnitType.Star: grid.ColumnWidth = new DataGridLength(1, DataGridLengthUnitType.Star); break;
-            }
+            if ((GridLengthUnitType)e.NewValue == GridLengthUnitType.Auto)
+                grid.ColumnWidth = DataGridLength.Auto;
         }
     }
 }

@@ -16,15 +16,13 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
     public enum ExportCellType
     {
         HeaderCell,
-        StackedHeaderCell,
-        RecordCell
+        StackedHeaderCell
     }
 
-    /// <summary>Value writes each cell's value as it is (numbers as numbers); Text writes its text.</summary>
+    /// <summary>Value writes each cell's value as it is (numbers as numbers).</summary>
     public enum ExportMode
     {
         Value,
-        Text,
         /// <summary>As Value.</summary>
         Default = Value
     }
@@ -140,9 +138,7 @@ namespace Syncfusion.UI.Xaml.Grid.Converter
                 {
                     IRange cell = sheet.Range[row, col + 1];
                     object value = ReadValue(item, ValuePath(columns[col]));
-                    if (options.ExportMode == ExportMode.Text)
-                        cell.Text = value?.ToString() ?? string.Empty;
-                    else if (value != null)
+                    if (value != null)
                         cell.Value2 = value;
                     options.CellsExportingEventHandler?.Invoke(grid, new GridCellExcelExportingEventArgs(entry, cell));
                 }
