@@ -380,7 +380,7 @@ namespace GstApiServer
                         // A payload not of this GSTIN or without its period is refused whole (ER);
                         // rows with an invalid GSTIN or a document without its number, date or
                         // value are left out and reported (PE), the others are saved.
-                        if ((string)jPayload["gstin"] != gstin || String.IsNullOrEmpty((string)jPayload["fp"] ?? (string)jPayload["ret_period"]))
+                        if ((string)jPayload["gstin"] != gstin || String.IsNullOrEmpty((string)jPayload["fp"] ?? (string)jPayload["ret_period"] ?? (string)jPayload["rtnprd"]))
                             return EncryptedOk(s, NewReference(gstin, form, period, action, "ER", new JObject { ["error_cd"] = "RET191101", ["error_msg"] = "GSTIN or return period of the payload is missing or invalid" }));
                         var errors = new JObject();
                         lock (Sync)
@@ -388,7 +388,7 @@ namespace GstApiServer
                             if (!Returns.TryGetValue(key, out var saved)) Returns[key] = saved = new JObject();
                             foreach (var prop in jPayload.Properties())
                             {
-                                if (prop.Name == "gstin" || prop.Name == "fp" || prop.Name == "ret_period") continue;
+                                if (prop.Name == "gstin" || prop.Name == "fp" || prop.Name == "ret_period" || prop.Name == "rtnprd") continue;
                                 if (!(prop.Value is JArray rows))
                                 {
                                     saved[prop.Name] = prop.Value;
@@ -671,19 +671,20 @@ namespace GstApiServer
         }
 
         /// <summary>
-        /// A row's error (code, message): a GSTIN field (ctin, etin, gstin_ded) of wrong form or
-        /// check digit, or an invoice / note without its number, date or value; null when valid.
+        /// A row's error (code, message): a GSTIN field (ctin, etin, gstin_ded) given with wrong form
+        /// or check digit, or an invoice / note without its number, date or value; null when valid.
         /// </summary>
         private static string[] RowError(JObject row)
         {
             foreach (var f in new[] { "ctin", "etin", "gstin_ded" })
             {
-                if (row[f] != null && !ValidGstin((string)row[f])) return new[] { "RET191125", "Invalid GSTIN " + (string)row[f] };
+                if (!String.IsNullOrEmpty((string)row[f]) && !ValidGstin((string)row[f])) return new[] { "RET191125", "Invalid GSTIN " + (string)row[f] };
             }
             foreach (var doc in (row["inv"] as JArray ?? new JArray()).Select(d => new { Doc = d, Fields = new[] { "inum", "idt", "val" } })
                 .Concat((row["nt"] as JArray ?? new JArray()).Select(d => new { Doc = d, Fields = new[] { "nt_num", "nt_dt", "val" } })))
             {
-                string missing = doc.Fields.FirstOrDefault(f => doc.Doc[f] == null || doc.Doc[f].Type == JTokenType.Null || (string)doc.Doc[f] == "");
+                // A deletion (flag D) names the document by number and date only.
+                string missing = doc.Fields.Take((string)doc.Doc["flag"] == "D" ? 2 : 3).FirstOrDefault(f => doc.Doc[f] == null || doc.Doc[f].Type == JTokenType.Null || (string)doc.Doc[f] == "");
                 if (missing != null) return new[] { "RET191102", missing + " is missing in a document" };
             }
             return null;

@@ -261,6 +261,21 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task ApiSetting_IsTakenIntoTheSessionsSetting()
+        {
+            Server.AddAsp("ASPTEST0001", "asp-secret", TPCrypto.GenAesKey(), 1000);
+            var session = NewSession();
+            session.ApiSetting.AspUserId = "ASPTEST0001";
+            session.ApiSetting.AspAccountPassword = "asp-secret";
+            session.ApiSetting.IsActive = false;
+
+            var resp = await GspAPI.DownLoadAPISettingsAsync(session);
+
+            Assert.True(resp.IsSuccess, resp.TxnOutcome);
+            Assert.Equal(("ASPTEST0001", true, "0.3"), (session.ApiSetting.ASPName, session.ApiSetting.IsActive, session.ApiSetting.ReturnVer));
+        }
+
+        [Fact]
         public async Task CancelFlag_StopsTheCallBeforeAnyRequest()
         {
             var session = NewSession();
