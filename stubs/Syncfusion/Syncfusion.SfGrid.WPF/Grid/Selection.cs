@@ -139,7 +139,6 @@ namespace Syncfusion.UI.Xaml.Grid
     public enum AddNewRowPosition
     {
         None,
-        Top,
         Bottom
     }
 

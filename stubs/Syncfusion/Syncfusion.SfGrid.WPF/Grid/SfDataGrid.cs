@@ -10,8 +10,7 @@ namespace Syncfusion.UI.Xaml.Grid
     public enum FilterRowPosition
     {
         None,
-        Top,
-        Bottom
+        Top
     }
 
     public enum GridSelectionUnit
