@@ -13,7 +13,8 @@ namespace EvviTo.Tests.JalneLin
     [Collection("EvviToBackup")]   // the backup runs in the process's working directory
     public class DBToolsTests : IDisposable
     {
-        const string Master = "t001_master", Year = "t001_formgstr2425";
+        // Names of this run only: the server is shared with other runs of these tests.
+        static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 8), Master = "t001_master_" + Run, Year = "t001_fy2425_" + Run;
         const string ServerCnStr = "Server=127.0.0.1;Port=3306;User Id=root;Password=evvito";
         readonly string dir = Path.Combine(Path.GetTempPath(), "t001_" + Guid.NewGuid().ToString("N"));
         readonly string schemaDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBSchema");
