@@ -17,7 +17,9 @@ namespace EvviTo.Controls.GSTR
         {
             Loaded += ApiUCBase_Loaded;
 
-            btnAutoFillFromGstr9.Click += btnAutoFillFromGstr9_Click;
+            // The GSTR-9 auto-fill from the database (the other one, written against another program's data layer,
+            // stays out of the build).
+            btnAutoFillFromGstr9.Click += Autofill_button_Click;
             btnSave.Click += btnSave_Click;
             btnImportJson.Click += btnImportJson_Click;
             cboYear.SelectionChanged += FYSelectionChanged;

@@ -91,7 +91,7 @@ namespace EvviTo.Controls.GSTR
         private static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register(nameof(ViewMode), typeof(string), typeof(GSTR9CUploadNew), new PropertyMetadata(string.Empty, ViewModeCallBack));
         public static readonly DependencyProperty TPInformationProperty = DependencyProperty.Register(nameof(TPInformation), typeof(TaxPayerInfo), typeof(GSTR9CUploadNew), new PropertyMetadata(default(TaxPayerInfo)));
         public static readonly DependencyProperty AddPlaceOfBusinessListProperty = DependencyProperty.Register(nameof(AddPlaceOfBusinessList), typeof(ObservableCollection<AddlPlaceOfBuss>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<AddlPlaceOfBuss>)));
-        public static readonly DependencyProperty DocUploadMasterListProperty = DependencyProperty.Register(nameof(DocUploadMasterList), typeof(ObservableCollection<DocumentUpload>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<DocumentUpload>)));
+        public static readonly DependencyProperty DocUploadMasterListProperty = DependencyProperty.Register(nameof(DocUploadMasterList), typeof(ObservableCollection<SharedModel.DocumentUpload>), typeof(GSTR9CUploadNew), new PropertyMetadata(default(ObservableCollection<SharedModel.DocumentUpload>)));
         public static readonly DependencyProperty DatabaseContextGstr9Property = DependencyProperty.Register(nameof(DatabaseContextGstr9), typeof(GSTR9Context), typeof(GSTR9CUploadNew), new PropertyMetadata(default(GSTR9Context)));
         /// <summary>
         /// The default is null. DatabaseContextCallBack therefore runs on the first non-null

@@ -76,7 +76,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        for (int rid = 0; rid < ((SfGridBase)sfGrid).SelectedItems.Count(); rid++)
+                        for (int rid = 0; rid < ((SfGridBase)sfGrid).SelectedItems.Count; rid++)
                         {
                             // The loop always reads SelectedItems[0], so its removal from the
                             // source must shrink SelectedItems; rid and Count() are both re-read

@@ -140,10 +140,10 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var dg = sender as SfDataGrid;
-                // GetSelectedItem is read instead of the edited row from the event args, so the
+                // The selected item is read instead of the edited row from the event args, so the
                 // lookup works only when the edited row is also the selected one; with no
                 // selection the method returns without touching anything.
-                var record = dg.GetSelectedItem() as DocumentUpload;
+                var record = dg.SelectedItem as DocumentUpload;
                 if (record == null)
                     return;
 

@@ -69,6 +69,7 @@ namespace EvviTo.Controls.GSTR
         {
             blnFormLoad = true;
             InitializeComponent();
+            ConnectLayoutEvents();
             try
             {
                 // A licence registration failure is ignored, and construction continues.

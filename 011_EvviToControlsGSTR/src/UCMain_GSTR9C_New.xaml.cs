@@ -15,7 +15,7 @@ using GenerateUDIN;
 
 namespace EvviTo.Controls.GSTR
 {
-	public partial class GSTR9CUploadNew : ApiUCBase, IComponentConnector
+	public partial class GSTR9CUploadNew : ApiUCBase
 	{
 		//Autofill
 		private async void Autofill_button_Click(object sender, RoutedEventArgs e)
