@@ -361,7 +361,7 @@ namespace GstApiServer
             {
                 switch (action)
                 {
-                    case "RETSUM": return EncryptedOk(s, Summary(gstin, form, period));
+                    case "RETSUM": return EncryptedOk(s, form == "GSTR9C" ? AllSections(gstin, form, period) : Summary(gstin, form, period));
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
                     case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
