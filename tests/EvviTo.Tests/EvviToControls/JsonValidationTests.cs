@@ -45,6 +45,22 @@ namespace EvviTo.Tests.EvviToControls
         }
 
         [Fact]
+        public void Gstr9CStatementJson_PassesWithItsGstinAndPeriod_AndOneWithoutGstinIsStopped()
+        {
+            var gstr9C = new EvviTo.Core.Gstr9C { GSTIN = "27AAACB1234C1Z5", FilingPeriod = "032024" };
+            var jGstr9C = new EvviTo.JsonModels.GSTR9CJson();
+            EvviTo.Core.GSTR9CTools.AssignDetailstoJson(gstr9C, jGstr9C, false);
+            var valid = Shared.ValidateJson("GSTR9CNew", Newtonsoft.Json.JsonConvert.SerializeObject(jGstr9C, EvviTo.API.APITools.jsonSettingsWithDoubleConverter));
+            gstr9C.GSTIN = null;
+            EvviTo.Core.GSTR9CTools.AssignDetailstoJson(gstr9C, jGstr9C, false);
+            var invalid = Shared.ValidateJson("GSTR9CNew", Newtonsoft.Json.JsonConvert.SerializeObject(jGstr9C, EvviTo.API.APITools.jsonSettingsWithDoubleConverter));
+
+            Assert.True(valid.Valid, string.Join("; ", valid.ErrorList));
+            Assert.False(invalid.Valid);
+            Assert.Contains(invalid.ErrorList, e => e.Contains("gstr9cdata.audited_data.gstin"));
+        }
+
+        [Fact]
         public void UnreadableInput_IsInvalidWithNoErrorList()
         {
             Assert.Null(Shared.ValidateJson("GSTR3B", "not json").ErrorList);
