@@ -83,6 +83,8 @@ namespace EvviTo
                 string strAppSetting = Path.Combine(SettingsFolder, "AppSetting.json");
                 if (File.Exists(strAppSetting))
                     AppSetting = JsonConvert.DeserializeObject<APPSetting>(File.ReadAllText(strAppSetting)) ?? new APPSetting();
+                if (!String.IsNullOrEmpty(AppSetting.HsnSacSearchURL))
+                    EvviTo.Core.HSNTools.HsnSacSearchUrl = AppSetting.HsnSacSearchURL;
 
                 string strWASetting = Path.Combine(SettingsFolder, "WhatsAppSetting.json");
                 if (File.Exists(strWASetting))

@@ -50,5 +50,7 @@ namespace EvviTo
         public string Flag { get; set; }
         public string WhatsAppBaseURL { get; set; }
         public bool BackupEachDatabaseSeperately { get; set; }
+        /// <summary>Address of the online HSN/SAC search (HSNTools), when not the default.</summary>
+        public string HsnSacSearchURL { get; set; }
     }
 }

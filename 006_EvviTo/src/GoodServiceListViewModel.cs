@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Input;
 using EvviTo.Controls;
 using EvviTo.Core;
+using static EvviTo.Core.SharedModel;
 using System.Collections.ObjectModel;
 using Syncfusion.UI.Xaml.Grid;
 using System.Threading.Tasks;

@@ -233,6 +233,8 @@ namespace GstApiServer
                 return PublicSearch(q);
             if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "returns")
                 return PublicReturns(q, action);
+            if (segs.Length >= 3 && segs[0] == "commonapi" && segs[2] == "hsnsac")
+                return HsnSacSearch(q, action);
             throw new PortalError(404, "RES404", "Resource " + req.Url.AbsolutePath + " not Found");
         }
 
