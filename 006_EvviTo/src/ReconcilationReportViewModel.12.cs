@@ -223,8 +223,8 @@ namespace EvviTo
                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == item.Substring(0, 2))?.Name ?? "";
 
                         // The filing date is left blank when no filed return matches this period,
-                        // FY and FromQuarter.
-                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                        // FY and month.
+                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
                         // A period with no stored GSTR-3B row is written as 0, not left blank, so
                         // the template totals still add up.
                         worksheet.Range[$"C{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.OutTaxableValue ?? 0);
@@ -245,7 +245,7 @@ namespace EvviTo
 
                         // The second table on the same sheet uses the same period order, starting
                         // at row 23.
-                        worksheet.Range[$"B{ll}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                        worksheet.Range[$"B{ll}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
                         worksheet.Range[$"C{ll}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.EcomSuppliesTaxableValue ?? 0);
                         worksheet.Range[$"D{ll}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.EcomSuppliesIgstAmt ?? 0);
                         worksheet.Range[$"E{ll}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.EcomSuppliesCgstAmt ?? 0);
@@ -278,17 +278,16 @@ namespace EvviTo
                         {
                             if (gstr3Bdata.InterUnregisteredDetails != null && gstr3Bdata.InterUnregisteredDetails.Count > 0)
                             {
-                                worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
-                                // These values are filtered on the MAH and AB2C flags as stored.
-                                // Rows where a flag is neither true nor false are not counted in
-                                // that split.
-                                worksheet.Range[$"C{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.MAH == false)?.Sum(x => x.TaxableValue) ?? 0);
-                                var p1 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.MAH == true)?.Sum(x => x.TaxableValue) ?? 0);
-                                worksheet.Range[$"D{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.MAH == false)?.Sum(x => x.IGSTAmt) ?? 0);
-                                worksheet.Range[$"E{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.MAH == true)?.Sum(x => x.TaxableValue) ?? 0);
-                                worksheet.Range[$"F{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.MAH == true)?.Sum(x => x.IGSTAmt) ?? 0);
-                                worksheet.Range[$"G{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.AB2C == false)?.Sum(x => x.TaxableValue) ?? 0);
-                                worksheet.Range[$"H{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.AB2C == false)?.Sum(x => x.IGSTAmt) ?? 0);
+                                worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                                // These values are split by the row's Type: unregistered persons
+                                // (UR), composition taxable persons (COM) and UIN holders (P).
+                                worksheet.Range[$"C{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "UR")?.Sum(x => x.TaxableValue) ?? 0);
+                                var p1 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "COM")?.Sum(x => x.TaxableValue) ?? 0);
+                                worksheet.Range[$"D{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "UR")?.Sum(x => x.IGSTAmt) ?? 0);
+                                worksheet.Range[$"E{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "COM")?.Sum(x => x.TaxableValue) ?? 0);
+                                worksheet.Range[$"F{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "COM")?.Sum(x => x.IGSTAmt) ?? 0);
+                                worksheet.Range[$"G{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "P")?.Sum(x => x.TaxableValue) ?? 0);
+                                worksheet.Range[$"H{l}"].Value2 = Convert.ToDouble(gstr3Bdata?.InterUnregisteredDetails?.Where(x => x.Type == "P")?.Sum(x => x.IGSTAmt) ?? 0);
                             }
                         }
 
@@ -302,7 +301,7 @@ namespace EvviTo
                     foreach (var item in FilingPeriodList)
                     {
                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == item.Substring(0, 2)).Name;
-                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
                         worksheet.Range[$"C{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.IMPGIGSTAmt ?? 0);
                         worksheet.Range[$"D{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.IMPGInvCessAmt ?? 0);
                         worksheet.Range[$"E{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.IMPSIGSTAmt ?? 0);
@@ -351,7 +350,7 @@ namespace EvviTo
                     foreach (var item in FilingPeriodList)
                     {
                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == item.Substring(0, 2))?.Name ?? "";
-                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
                         // This sheet has four values per period, written from row 7 in list order.
                         worksheet.Range[$"C{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.GSTInter ?? 0);
                         worksheet.Range[$"D{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.GSTIntra ?? 0);
@@ -366,7 +365,7 @@ namespace EvviTo
                     foreach (var item in FilingPeriodList)
                     {
                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == item.Substring(0, 2))?.Name ?? "";
-                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
 
                         // Interest figures per tax head go from row 7 in list order.
                         worksheet.Range[$"C{l}"].Value2 = Convert.ToDouble(Gstr3BData?.ToList()?.FirstOrDefault(x => x.FilingPeriod == item)?.InterestIGSTAmt ?? 0);
@@ -430,7 +429,7 @@ namespace EvviTo
 
                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == item.Substring(0, 2))?.Name ?? "";
                         // The filing date goes only on the first row of the month's block.
-                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.Quarter == FromQuarter && x.FormNo == "GSTR-3B" && x.FilingPeriod == item)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                        worksheet.Range[$"B{l}"].Text = retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate == null ? "" : ((DateTime)retFileStatus?.FirstOrDefault(x => x.FY == SelectedFY && x.FormNo == "GSTR-3B" && x.RetPeriod == ReturnMonth)?.RetDate).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
 
                         if (gstr3bData != null)
                         {

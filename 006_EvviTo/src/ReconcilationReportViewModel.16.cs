@@ -273,7 +273,7 @@ namespace EvviTo
                                         // lookup.
                                         ReturnMonth = EvviTo.Controls.SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet.Range["A" + row.ToString()].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet.Range["B" + row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                        worksheet.Range["B" + row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                         worksheet.Range["C" + row.ToString()].Text = EvviTo.Controls.GSTR2XList.ActionFlag.FirstOrDefault(x => x.Code == tds.ActionFlag)?.Name ?? "";
                                         worksheet.Range["D" + row.ToString()].Text = tds.Ctin ?? "";
                                         worksheet.Range["E" + row.ToString()].Text = legalName;
@@ -311,7 +311,7 @@ namespace EvviTo
                                         }
                                         ReturnMonth = EvviTo.Controls.SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet.Range["A" + Row.ToString()].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet.Range["B" + Row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                        worksheet.Range["B" + Row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                         worksheet.Range["C" + Row.ToString()].Text = EvviTo.Controls.GSTR2XList.ActionFlag.FirstOrDefault(x => x.Code == tdsa.ActionFlag)?.Name ?? "";
                                         worksheet.Range["D" + Row.ToString()].Text = tdsa.Ctin ?? "";
                                         worksheet.Range["E" + Row.ToString()].Text = legalName;
@@ -355,7 +355,7 @@ namespace EvviTo
                                         }
                                         ReturnMonth = EvviTo.Controls.SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet.Range["A" + row.ToString()].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet.Range["B" + row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                        worksheet.Range["B" + row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                         worksheet.Range["C" + row.ToString()].Text = EvviTo.Controls.GSTR2XList.ActionFlag.FirstOrDefault(x => x.Code == tds.ActionFlag)?.Name ?? "";
                                         worksheet.Range["D" + row.ToString()].Text = tds.Ctin ?? "";
                                         worksheet.Range["E" + row.ToString()].Text = legalName;
@@ -385,7 +385,7 @@ namespace EvviTo
                                         }
                                         ReturnMonth = EvviTo.Controls.SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet.Range["A" + Row.ToString()].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet.Range["B" + Row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                        worksheet.Range["B" + Row.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                         worksheet.Range["C" + Row.ToString()].Text = EvviTo.Controls.GSTR2XList.ActionFlag.FirstOrDefault(x => x.Code == tdsa.ActionFlag)?.Name ?? "";
                                         worksheet.Range["D" + Row.ToString()].Text = tdsa.Ctin ?? "";
                                         worksheet.Range["E" + Row.ToString()].Text = legalName;
@@ -421,7 +421,7 @@ namespace EvviTo
                                     }
                                     ReturnMonth = EvviTo.Controls.SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                     worksheet.Range["A" + rows.ToString()].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                    worksheet.Range["B" + rows.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                    worksheet.Range["B" + rows.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                     worksheet.Range["C" + rows.ToString()].Text = EvviTo.Controls.GSTR2XList.ActionFlag.FirstOrDefault(x => x.Code == tcs.ActionFlag)?.Name ?? "";
                                     worksheet.Range["D" + rows.ToString()].Text = tcs.Ctin ?? "";
                                     worksheet.Range["E" + rows.ToString()].Text = legalName;
@@ -441,7 +441,7 @@ namespace EvviTo
                                     // PortCode is shown as a state name from StateCodeList. An
                                     // unknown code gives a blank cell. The column is left-aligned
                                     // so the name matches the text columns.
-                                    worksheet.Range["O" + rows.ToString()].Text = EvviTo.Controls.SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == tcs.PortCode)?.Name ?? "";
+                                    worksheet.Range["O" + rows.ToString()].Text = EvviTo.Controls.SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == tcs.POS)?.Name ?? "";
                                     worksheet.Range["O" + rows.ToString()].HorizontalAlignment = ExcelHAlign.HAlignLeft;
                                     rows++;
                                 }
@@ -464,7 +464,7 @@ namespace EvviTo
                                     }
                                     ReturnMonth = EvviTo.Controls.SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                     worksheet.Range["A" + Rows.ToString()].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                    worksheet.Range["B" + Rows.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                    worksheet.Range["B" + Rows.ToString()].Text = retFileStatuss.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                     worksheet.Range["C" + Rows.ToString()].Text = EvviTo.Controls.GSTR2XList.ActionFlag.FirstOrDefault(x => x.Code == tcsa.ActionFlag)?.Name ?? "";
                                     worksheet.Range["D" + Rows.ToString()].Text = tcsa.Ctin ?? "";
                                     worksheet.Range["E" + Rows.ToString()].Text = legalName;
@@ -480,7 +480,7 @@ namespace EvviTo
                                     worksheet.Range["M" + Rows.ToString()].Value2 = tcsa?.IgstAmount;
                                     worksheet.Range["N" + Rows.ToString()].Value2 = tcsa?.CgstAmount;
                                     worksheet.Range["O" + Rows.ToString()].Value2 = tcsa?.SgstAmount;
-                                    worksheet.Range["P" + Rows.ToString()].Text = EvviTo.Controls.SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == tcsa.PortCode)?.Name ?? "";
+                                    worksheet.Range["P" + Rows.ToString()].Text = EvviTo.Controls.SharedLists.StateCodeList?.FirstOrDefault(x => x.Code == tcsa.POS)?.Name ?? "";
                                     worksheet.Range["P" + Rows.ToString()].HorizontalAlignment = ExcelHAlign.HAlignLeft;
                                     Rows++;
                                 }

@@ -191,7 +191,7 @@ namespace EvviTo
                                         // month gets an empty date.
                                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet1.Range["A" + row1].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet1.Range["B" + row1].Text = retfileData.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
+                                        worksheet1.Range["B" + row1].Text = retfileData.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
                                         worksheet1.Range["C" + row1].Text = tds.GSTIN ?? "";
                                         worksheet1.Range["D" + row1].Text = SupplierName;
                                         worksheet1.Range["E" + row1].Text = tds.InvoiceNum ?? "";
@@ -232,7 +232,7 @@ namespace EvviTo
                                         }
                                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet1.Range["A" + row2].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet1.Range["B" + row2].Text = retfileData.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
+                                        worksheet1.Range["B" + row2].Text = retfileData.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
                                         if (!string.IsNullOrEmpty(tdsa.Originalmonth))
                                         {
                                             // Originalmonth is expected in MMyyyy form, like the
@@ -291,7 +291,7 @@ namespace EvviTo
 
                                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet1.Range["A" + row1].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet1.Range["B" + row1].Text = retfileData.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
+                                        worksheet1.Range["B" + row1].Text = retfileData.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
                                         worksheet1.Range["C" + row1].Text = tds.GSTIN ?? "";
                                         worksheet1.Range["D" + row1].Text = SupplierName;
                                         worksheet1.Range["E" + row1].Value2 = tds?.AmountDeducted;
@@ -318,7 +318,7 @@ namespace EvviTo
                                         }
                                         ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                         worksheet1.Range["A" + row2].Text = DateTime.ParseExact($"01{fp}", "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("MMM-yyyy");
-                                        worksheet1.Range["B" + row2].Text = retfileData.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
+                                        worksheet1.Range["B" + row2].Text = retfileData.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
                                         if (!string.IsNullOrEmpty(tdsa.Originalmonth))
                                         {
                                             worksheet1.Range["C" + row2].Text = DateTime.ParseExact($"01{tdsa.Originalmonth}", "ddMMyyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("MMM-yyyy");
@@ -388,7 +388,7 @@ namespace EvviTo
                             if (gstr7ret != null && gstr7ret.offsetliability != null && gstr7ret.offsetliability.Count > 0)
                             {
                                 ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
-                                worksheet1.Range["B" + row3].Text = retfileData.FirstOrDefault(x => x.ReturnMonth == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
+                                worksheet1.Range["B" + row3].Text = retfileData.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
                                 worksheet1.Range["D" + row3].Value2 = gstr7ret?.offsetliability.Sum(x => x.IGST_AIgst) ?? 0;
                                 worksheet1.Range["E" + row3].Value2 = gstr7ret?.offsetliability.Sum(x => x.IGST_ACgst) ?? 0;
                                 worksheet1.Range["F" + row3].Value2 = gstr7ret?.offsetliability.Sum(x => x.IGST_ASgst) ?? 0;

@@ -235,12 +235,12 @@ namespace EvviTo
                                             break;
                                     }
                                     // The month code is turned into the month name because
-                                    // RetFileStatus.ReturnPeriod stores names, not codes.
+                                    // RetFileStatus.RetPeriod stores names, not codes.
                                     ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                     // The filing date comes only from CMP-08 rows that have an
                                     // acknowledgement number. If no match exists, the cell is left
                                     // empty.
-                                    sheet.Range["B" + startRow].Text = objRetFileStatus.FirstOrDefault(x => x.FY == SelectedFY && x.Dept == "CT" && x.ReturnPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                    sheet.Range["B" + startRow].Text = objRetFileStatus.FirstOrDefault(x => x.FY == SelectedFY && x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                     sheet.Range["C" + startRow].Value2 = data?.OutSupplyTaxableValue ?? 0;
                                     sheet.Range["D" + startRow].Value2 = data?.OutSupplyCgst ?? 0;
                                     sheet.Range["E" + startRow].Value2 = data?.OutSupplySgst ?? 0;
@@ -285,7 +285,7 @@ namespace EvviTo
                                             break;
                                     }
                                     ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
-                                    sheet.Range["B" + startRow].Text = objRetFileStatus.FirstOrDefault(x => x.FY == SelectedFY && x.Dept == "CT" && x.ReturnPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                    sheet.Range["B" + startRow].Text = objRetFileStatus.FirstOrDefault(x => x.FY == SelectedFY && x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                     sheet.Range["C" + startRow].Value2 = data?.ReverseChargeIgst ?? 0;
                                     sheet.Range["D" + startRow].Value2 = data?.ReverseChargeCgst ?? 0;
                                     sheet.Range["E" + startRow].Value2 = data?.ReverseChargeSgst ?? 0;
@@ -334,7 +334,7 @@ namespace EvviTo
                                             startRow = 7;
                                             break;
                                     }
-                                    sheet.Range["B" + startRow].Text = objRetFileStatus.FirstOrDefault(x => x.FY == SelectedFY && x.Dept == "CT" && x.ReturnPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
+                                    sheet.Range["B" + startRow].Text = objRetFileStatus.FirstOrDefault(x => x.FY == SelectedFY && x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) ?? "";
                                     sheet.Range["C" + startRow].Text = data?.DebitID ?? "";
                                     sheet.Range["D" + startRow].Value2 = data.TransactionCode;
                                     sheet.Range["E" + startRow].Text = data.TransactionDate ?? "";

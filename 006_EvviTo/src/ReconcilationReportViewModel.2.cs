@@ -13,6 +13,8 @@ namespace EvviTo
     {
         #region GSTR2 20-21 region
 
+        private double ftr, fts, ftt, ftu, ftv, ftw, ftx, fty, ftz, fua, fub, fuc, fud, fue, fuf, fug, fuh, fui, fuj, fuk, ful, fum, fun, fuo, fup, fuq, fur, fus, fut, fuu, fuv, fuw, fux, fuy, fuz, fva, fvb, fvc, fvd, fve, fvf, fvg, fvh, fvi, fvj;
+
         /// <summary>
         /// Every amount property below follows the same rule: setting an equal value raises no
         /// PropertyChanged, so bindings refresh only on a real change. The comparison is exact

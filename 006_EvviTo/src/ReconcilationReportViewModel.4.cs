@@ -322,7 +322,7 @@ namespace EvviTo
 			await Task.Delay(20);
 			if (System.Windows.MessageBox.Show("For GSTR-2A Annual Report with GSTIN as a column press yes and For GSTIN wise (Party wise) separate report press No", "GSTR-2A Report Option", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 			{
-				AnnualGSTR2ADataGSTNWiseExportToExcel();
+				AnnualGSTR2ADataGSTNWiseExportToExcelHighVolume();
 			}
 			else
 			{

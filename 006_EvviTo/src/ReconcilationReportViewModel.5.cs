@@ -315,7 +315,7 @@ namespace EvviTo
                                 // has at least one numbered row. Each distinct ctin is handled
                                 // once per return, so a supplier that appears in several months
                                 // produces one block per month.
-                                foreach (var b2bctin in gstr2Single.B2BInvs.Where(x => x.inum != null).Select(x => x.ctin).Distinct())
+                                foreach (var b2bctin in gstr2Single.B2BInvs.Where(x => x.InvoiceNum != null).Select(x => x.CTIN).Distinct())
                                 {
                                     // Serial numbers restart at 1 for each supplier within each
                                     // return, so they are unique only inside one supplier-month
@@ -340,30 +340,30 @@ namespace EvviTo
                                     // Rows are taken from this return only and sorted by invoice
                                     // date. The sort follows the type of idt, so the result is
                                     // chronological only if idt sorts that way.
-                                    var b2bInvs = gstr2Single.B2BInvs.Where(x => x.ctin == b2bctin).Select(x => new
+                                    var b2bInvs = gstr2Single.B2BInvs.Where(x => x.CTIN == b2bctin).Select(x => new
                                     {
                                         SrNo = 0,
                                         strGSTR2AMonth = "",
-                                        gstCin = x.ctin,
-                                        invnum = x.inum,
-                                        invoiceDate = x.idt,
-                                        invoiceValue = x.val,
-                                        taxableValue = x.txval,
-                                        rate = x.rt,
-                                        igst = x.igst,
-                                        cgst = x.cgst,
-                                        sgst = x.sgst,
-                                        cess = x.csamt,
-                                        posPlace = x.pos,
-                                        revChrg = x.rev,
-                                        invType = x.inv_typ,
-                                        diffPercentage = x.diff_percent,
-                                        cancellationdt = x.cancel_date,
-                                        retPrd = x.chksum,
+                                        gstCin = x.CTIN,
+                                        invnum = x.InvoiceNum,
+                                        invoiceDate = x.InvoiceDate,
+                                        invoiceValue = x.InvoiceValue,
+                                        taxableValue = x.TaxableValue,
+                                        rate = x.Rate,
+                                        igst = x.IGSTAmt,
+                                        cgst = x.CGSTAmt,
+                                        sgst = x.SGSTAmt,
+                                        cess = x.InvCessAmt,
+                                        posPlace = x.POS,
+                                        revChrg = x.ReverseCharge,
+                                        invType = x.InvoiceType,
+                                        diffPercentage = x.DifferentialPercentage,
+                                        cancellationdt = x.DateOfCancellationOfSupplier,
+                                        retPrd = x.CheckSum,
                                         gstr3FilingStatus = x.Gstr3BFilingStatus,
                                         filingDateOfGSTR1Or5 = x.DateOfFilingGstr1Or5OfSupplier,
                                         filingPeriodOfGSTR1Or5 = x.FilingPeriodOfGstr1Or5OfSupplier,
-                                        AmendmentType = x.atin
+                                        AmendmentType = x.AmendmentType
                                     }).OrderBy(x => x.invoiceDate).ToList();
                                     // ToList never returns null, so this block always runs for the
                                     // selected rows.
@@ -374,14 +374,14 @@ namespace EvviTo
                                             var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                             // Turns the period code into a month name. Its first
                                             // two characters, such as "04" from "042023", are
-                                            // parsed to 4 and looked up in MonthList. The stored
+                                            // parsed to 4 and looked up in MonthList as "04". The stored
                                             // FilingPeriod must start with a two-digit month that
                                             // exists in MonthList. Otherwise FirstOrDefault
                                             // returns null and reading .Name throws, and the catch
                                             // ends the whole export before anything is saved.
                                             strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                               : 0)).FirstOrDefault().Name;
+                               : 0).ToString("00")).FirstOrDefault().Name;
                                             DataRow drow = dtB2b.NewRow();
                                             // The GSTIN is shown in upper case whatever case the
                                             // source used. Master lookups above compare it as
@@ -527,7 +527,7 @@ namespace EvviTo
                                 // Suppliers are chosen from amended rows that have a current
                                 // invoice number. The per-supplier rule is the same as in the B2B
                                 // sheet.
-                                foreach (var b2bactin in gstr2Single.B2BAInvs.Where(x => x.inum != null).Select(x => x.ctin).Distinct())
+                                foreach (var b2bactin in gstr2Single.B2BAInvs.Where(x => x.InvoiceNum != null).Select(x => x.CTIN).Distinct())
                                 {
                                     var srno = 1;
                                     var traderName = "";
@@ -540,32 +540,32 @@ namespace EvviTo
                                         }
                                     }
 
-                                    var b2baInvs = gstr2Single.B2BAInvs.Where(x => x.ctin == b2bactin).Select(x => new
+                                    var b2baInvs = gstr2Single.B2BAInvs.Where(x => x.CTIN == b2bactin).Select(x => new
                                     {
                                         SrNo = 0,
                                         strGSTR2AMonth = "",
-                                        gstCin = x.ctin,
-                                        invoiceNum = x.inum,
-                                        invoiceDate = x.idt,
-                                        invoiceValue = x.val,
-                                        originalInvoiceNum = x.oinum,
-                                        originalInvoiceDate = x.oidt,
-                                        taxableValue = x.txval,
-                                        rate = x.rt,
-                                        igst = x.igst,
-                                        cgst = x.cgst,
-                                        sgst = x.sgst,
-                                        cess = x.csamt,
-                                        posPlace = x.pos,
-                                        revChrg = x.rev,
-                                        invType = x.inv_typ,
-                                        diffPercentage = x.diff_percent,
-                                        cancellationdt = x.cancel_date,
-                                        retPrd = x.chksum,
+                                        gstCin = x.CTIN,
+                                        invoiceNum = x.InvoiceNum,
+                                        invoiceDate = x.InvoiceDate,
+                                        invoiceValue = x.InvoiceValue,
+                                        originalInvoiceNum = x.OriginalInvoiceNum,
+                                        originalInvoiceDate = x.OriginalInvoiceDate,
+                                        taxableValue = x.TaxableValue,
+                                        rate = x.Rate,
+                                        igst = x.IGSTAmt,
+                                        cgst = x.CGSTAmt,
+                                        sgst = x.SGSTAmt,
+                                        cess = x.InvCessAmt,
+                                        posPlace = x.POS,
+                                        revChrg = x.ReverseCharge,
+                                        invType = x.InvoiceType,
+                                        diffPercentage = x.DifferentialPercentage,
+                                        cancellationdt = x.DateOfCancellationOfSupplier,
+                                        retPrd = x.CheckSum,
                                         gstr3FilingStatus = x.Gstr3BFilingStatus,
                                         filingDateOfGSTR1Or5 = x.DateOfFilingGstr1Or5OfSupplier,
                                         filingPeriodOfGSTR1Or5 = x.FilingPeriodOfGstr1Or5OfSupplier,
-                                        AmendmentType = x.atin
+                                        AmendmentType = x.AmendmentType
                                     }).OrderBy(x => x.invoiceDate).ToList();
                                     if (b2baInvs != null)
                                     {
@@ -574,7 +574,7 @@ namespace EvviTo
                                             var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                             strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                               : 0)).FirstOrDefault().Name;
+                               : 0).ToString("00")).FirstOrDefault().Name;
                                             DataRow drow = dtB2ba.NewRow();
                                             drow["GSTIN"] = b2bactin.ToString().ToUpper();
                                             drow["TradeName"] = traderName;
@@ -691,7 +691,7 @@ namespace EvviTo
                             {
                                 // Suppliers are chosen from notes that carry an invoice number,
                                 // which is the same rule as for invoices.
-                                foreach (var cdnctin in gstr2Single.CreditDebits.Where(x => x.inum != null).Select(x => x.ctin).Distinct())
+                                foreach (var cdnctin in gstr2Single.CreditDebits.Where(x => x.InvoiceNum != null).Select(x => x.CTIN).Distinct())
                                 {
                                     var traderName = "";
                                     if (!string.IsNullOrEmpty(cdnctin))
@@ -704,34 +704,34 @@ namespace EvviTo
                                     }
                                     var srno = 1;
                                     // Notes are sorted by note date, not by invoice date.
-                                    var cdns = gstr2Single.CreditDebits.Where(x => x.ctin == cdnctin).Select(x => new
+                                    var cdns = gstr2Single.CreditDebits.Where(x => x.CTIN == cdnctin).Select(x => new
                                     {
                                         SrNo = 0,
                                         strGSTR2AMonth = "",
-                                        gstCin = x.ctin,
-                                        invoiceNum = x.inum,
-                                        invoiceDate = x.idt,
-                                        noteValue = x.val,
-                                        noteNum = x.nt_num,
-                                        noteType = x.typ,
-                                        noteDate = x.nt_dt,
-                                        taxableValue = x.txval,
-                                        rate = x.rt,
-                                        igst = x.igst,
-                                        cgst = x.cgst,
-                                        sgst = x.sgst,
-                                        cess = x.csamt,
-                                        posPlace = x.pos,
-                                        revChrg = x.rev,
-                                        invType = x.inv_type,
-                                        diffPercentage = x.diff_percent,
-                                        cancellationdt = x.cancel_date,
-                                        delinkflgoninv = x.delinkflgoninv,
-                                        retPrd = x.chksum,
+                                        gstCin = x.CTIN,
+                                        invoiceNum = x.InvoiceNum,
+                                        invoiceDate = x.InvoiceDate,
+                                        noteValue = x.NoteValue,
+                                        noteNum = x.NoteNum,
+                                        noteType = x.NoteType,
+                                        noteDate = x.NoteDate,
+                                        taxableValue = x.TaxableValue,
+                                        rate = x.Rate,
+                                        igst = x.IGSTAmt,
+                                        cgst = x.CGSTAmt,
+                                        sgst = x.SGSTAmt,
+                                        cess = x.InvCessAmt,
+                                        posPlace = x.PlaceOfSupply,
+                                        revChrg = x.ReverseCharge,
+                                        invType = x.InvoiceType,
+                                        diffPercentage = x.DifferentialPercentage,
+                                        cancellationdt = x.DateOfCancellationOfSupplier,
+                                        delinkflgoninv = x.DelinkFlag,
+                                        retPrd = x.CheckSum,
                                         gstr3FilingStatus = x.Gstr3BFilingStatus,
                                         filingDateOfGSTR1Or5 = x.DateOfFilingGstr1Or5OfSupplier,
                                         filingPeriodOfGSTR1Or5 = x.FilingPeriodOfGstr1Or5OfSupplier,
-                                        AmendmentType = x.atinnt
+                                        AmendmentType = x.AmendmentType
                                     }).OrderBy(x => x.noteDate).ToList();
                                     if (cdns != null)
                                     {
@@ -740,7 +740,7 @@ namespace EvviTo
                                             var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                             strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                               : 0)).FirstOrDefault().Name;
+                               : 0).ToString("00")).FirstOrDefault().Name;
                                             DataRow drow = dtCDN.NewRow();
                                             drow["GSTIN"] = cdnctin.ToString().ToUpper();
                                             drow["TradeName"] = traderName;
@@ -863,7 +863,7 @@ namespace EvviTo
                             {
                                 // Suppliers are chosen here by the amended note number (dnoteNum),
                                 // not by invoice number.
-                                foreach (var cdnactin in gstr2Single.CreditDebitsAmendment.Where(x => x.dnoteNum != null).Select(x => x.ctin).Distinct())
+                                foreach (var cdnactin in gstr2Single.CreditDebitsAmendment.Where(x => x.NoteNum != null).Select(x => x.CTIN).Distinct())
                                 {
                                     var traderName = "";
                                     if (!string.IsNullOrEmpty(cdnactin))
@@ -878,36 +878,36 @@ namespace EvviTo
                                     // The amended note's own number and date come from dnoteNum
                                     // and dnoteDate. The original ones come from ont_num and
                                     // ont_d.
-                                    var cdna = gstr2Single.CreditDebitsAmendment.Where(x => x.ctin == cdnactin).Select(x => new
+                                    var cdna = gstr2Single.CreditDebitsAmendment.Where(x => x.CTIN == cdnactin).Select(x => new
                                     {
                                         SrNo = 0,
                                         strGSTR2AMonth = "",
-                                        gstCin = x.ctin,
-                                        invoiceNum = x.inum, // Invoice no
-                                        invoiceDate = x.idt,
-                                        noteValue = x.val,
-                                        originalNoteNum = x.ont_num,
-                                        originalNoteDate = x.ont_d,
-                                        noteNum = x.dnoteNum,
-                                        noteType = x.typ,
-                                        noteDate = x.dnoteDate,
-                                        taxableValue = x.txval,
-                                        rate = x.rt,
-                                        igst = x.igst,
-                                        cgst = x.cgst,
-                                        sgst = x.sgst,
-                                        cess = x.csamt,
-                                        posPlace = x.pos,
-                                        revChrg = x.rev,
-                                        invType = x.inv_typ,
-                                        diffPercentage = x.diff_percent,
-                                        cancellationdt = x.cancel_date,
-                                        delinkflgoninv = x.delinkflgoninv,
-                                        retPrd = x.chksum,
+                                        gstCin = x.CTIN,
+                                        invoiceNum = x.InvoiceNum, // Invoice no
+                                        invoiceDate = x.InvoiceDate,
+                                        noteValue = x.NoteValue,
+                                        originalNoteNum = x.OriginalNoteNum,
+                                        originalNoteDate = x.OriginalNoteDate,
+                                        noteNum = x.NoteNum,
+                                        noteType = x.NoteType,
+                                        noteDate = x.NoteDate,
+                                        taxableValue = x.TaxableValue,
+                                        rate = x.Rate,
+                                        igst = x.IGSTAmt,
+                                        cgst = x.CGSTAmt,
+                                        sgst = x.SGSTAmt,
+                                        cess = x.InvCessAmt,
+                                        posPlace = x.PlaceOfSupply,
+                                        revChrg = x.ReverseCharge,
+                                        invType = x.InvoiceType,
+                                        diffPercentage = x.DifferentialPercentage,
+                                        cancellationdt = x.DateOfCancellationOfSupplier,
+                                        delinkflgoninv = x.DelinkFlag,
+                                        retPrd = x.CheckSum,
                                         gstr3FilingStatus = x.Gstr3BFilingStatus,
                                         filingDateOfGSTR1Or5 = x.DateOfFilingGstr1Or5OfSupplier,
                                         filingPeriodOfGSTR1Or5 = x.FilingPeriodOfGstr1Or5OfSupplier,
-                                        AmendmentType = x.atin
+                                        AmendmentType = x.AmendmentType
                                     }).OrderBy(x => x.noteDate).ToList();
                                     if (cdna != null)
                                     {
@@ -916,7 +916,7 @@ namespace EvviTo
                                             var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                             strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                               : 0)).FirstOrDefault().Name;
+                               : 0).ToString("00")).FirstOrDefault().Name;
                                             DataRow drow = dtCDNA.NewRow();
                                             drow["GSTIN"] = cdnactin.ToString().ToUpper();
                                             drow["TradeName"] = traderName;
@@ -1028,14 +1028,14 @@ namespace EvviTo
                                 {
                                     SrNo = 0,
                                     strGSTR2AMonth = "",
-                                    portCode = x.portcd,
-                                    billOfEntryNumber = x.benum,
-                                    billOfEntryDate = x.bedt,
-                                    taxableValue = x.txval,
-                                    igst = x.igst,
-                                    cess = x.csamt,
-                                    ReferenceDate = x.bedt,
-                                    IsBillOfEntryAmended = x.isBillofEntryAmmended
+                                    portCode = x.PortCode,
+                                    billOfEntryNumber = x.BillOfEntryNumber,
+                                    billOfEntryDate = x.BillOfEntryDate,
+                                    taxableValue = x.TaxableValue,
+                                    igst = x.IGSTAmt,
+                                    cess = x.CessAmt,
+                                    ReferenceDate = x.BillOfEntryDate,
+                                    IsBillOfEntryAmended = x.IsBillOfEntryAmended
                                 }).OrderBy(x => x.ReferenceDate).ToList();
                                 if (impgs != null)
                                 {
@@ -1044,7 +1044,7 @@ namespace EvviTo
                                         var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                         strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                       ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                                      : 0)).FirstOrDefault().Name;
+                                      : 0).ToString("00")).FirstOrDefault().Name;
                                         DataRow drow = dtImpg.NewRow();
                                         drow["SrNo"] = srno.ToString();
                                         drow["GSTR2AMonth"] = strGSTR2AMonth;
@@ -1115,7 +1115,7 @@ namespace EvviTo
                             if (gstr2Single.ImpgSez != null && gstr2Single.ImpgSez.Count > 0)
                             {
                                 // Suppliers are chosen from rows that have a bill number.
-                                foreach (var ImpgSezCtin in gstr2Single.ImpgSez.Where(x => x.billnum != null).Select(x => x.Ctin).Distinct())
+                                foreach (var ImpgSezCtin in gstr2Single.ImpgSez.Where(x => x.BillOfEntryNumber != null).Select(x => x.GstinOfSezSupplier).Distinct())
                                 {
                                     var traderName = "";
                                     if (!string.IsNullOrEmpty(ImpgSezCtin))
@@ -1129,19 +1129,19 @@ namespace EvviTo
                                     var srno = 1;
                                     // Unlike plain imports, the reference date here comes from
                                     // refReceiveDate and is separate from the bill date.
-                                    var ImpgSez = gstr2Single.ImpgSez.Where(x => x.Ctin == ImpgSezCtin).Select(x => new
+                                    var ImpgSez = gstr2Single.ImpgSez.Where(x => x.GstinOfSezSupplier == ImpgSezCtin).Select(x => new
                                     {
                                         SrNo = 0,
                                         strGSTR2AMonth = "",
-                                        gstCin = x.Ctin,
-                                        portCode = x.portcd,
-                                        billOfEntryNumber = x.billnum,
-                                        billOfEntryDate = x.billdate,
-                                        taxableValue = x.txval,
-                                        igst = x.igst,
-                                        cess = x.csamt,
-                                        ReferenceDate = x.refReceiveDate,
-                                        IsBillOfEntryAmended = x.IsBillofEntryAmmended
+                                        gstCin = x.GstinOfSezSupplier,
+                                        portCode = x.PortCode,
+                                        billOfEntryNumber = x.BillOfEntryNumber,
+                                        billOfEntryDate = x.BillOfEntryDate,
+                                        taxableValue = x.TaxableValue,
+                                        igst = x.IGSTAmt,
+                                        cess = x.CessAmt,
+                                        ReferenceDate = x.ReferenceDate,
+                                        IsBillOfEntryAmended = x.IsBillOfEntryAmended
                                     }).OrderBy(x => x.ReferenceDate).ToList();
                                     if (ImpgSez != null)
                                     {
@@ -1150,7 +1150,7 @@ namespace EvviTo
                                             var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                             strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                      ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                                     : 0)).FirstOrDefault().Name;
+                                     : 0).ToString("00")).FirstOrDefault().Name;
                                             DataRow drow = dtImpgSez.NewRow();
                                             drow["GSTIN"] = ImpgSezCtin.ToString().ToUpper();
                                             drow["TradeName"] = traderName;
@@ -1228,7 +1228,7 @@ namespace EvviTo
                             if (gstr2Single.IsdDetail != null && gstr2Single.IsdDetail.Count > 0)
                             {
                                 // Suppliers are chosen from documents that have a document number.
-                                foreach (var isdctin in gstr2Single.IsdDetail.Where(x => x.DocNum != null).Select(x => x.ctin).Distinct())
+                                foreach (var isdctin in gstr2Single.IsdDetail.Where(x => x.DocNum != null).Select(x => x.Gstin).Distinct())
                                 {
                                     var srno = 1;
                                     var traderName = "";
@@ -1242,7 +1242,7 @@ namespace EvviTo
                                     }
                                     // Source rows are used directly, sorted by document date,
                                     // without an intermediate projection.
-                                    var isdDtls = gstr2Single.IsdDetail.Where(x => x.ctin == isdctin).OrderBy(x => x.DocDate).ToList();
+                                    var isdDtls = gstr2Single.IsdDetail.Where(x => x.Gstin == isdctin).OrderBy(x => x.DocDate).ToList();
                                     if (isdDtls != null)
                                     {
                                         foreach (var isdDtl in isdDtls)
@@ -1250,7 +1250,7 @@ namespace EvviTo
                                             var strGSTR2AMonth = FPList.FirstOrDefault(x => x.Code == gstr2Single.Gstr2Id)?.Name ?? "";
                                             strGSTR2AMonth = SharedLists.MonthList.Where(x => x.Code == (strGSTR2AMonth.Substring(0, 2) != ""
                                ? Convert.ToInt32(strGSTR2AMonth.Substring(0, 2))
-                               : 0)).FirstOrDefault().Name;
+                               : 0).ToString("00")).FirstOrDefault().Name;
                                             DataRow drow = dtISD.NewRow();
                                             drow["GSTIN"] = isdctin.ToString().ToUpper();
                                             drow["TradeName"] = traderName;
@@ -1263,13 +1263,13 @@ namespace EvviTo
                                             // The filing status and ITC eligibility codes are both
                                             // shown through the Yes/No list. An unknown code gives
                                             // an empty cell.
-                                            string dataGSTR6FilingStatus = SharedLists.YesNoList.Where(x => x.Code == isdDtl.DocFlag).Select(x => x.Name).FirstOrDefault() ?? "";
+                                            string dataGSTR6FilingStatus = SharedLists.YesNoList.Where(x => x.Code == isdDtl.CounterPartyFilingStatus).Select(x => x.Name).FirstOrDefault() ?? "";
                                             drow["GSTR6FilingStatus"] = dataGSTR6FilingStatus;
                                             drow["AmendmentType"] = isdDtl?.AmendmentType ?? "";
                                             drow["DocumentNo"] = isdDtl?.DocNum ?? "";
                                             drow["DocumentDate"] = isdDtl.DocDate;
                                             drow["DocumentType"] = isdDtl.DocType ?? "";
-                                            string dataELigibleForITC = SharedLists.YesNoList.Where(x => x.Code == isdDtl.EligIndicator).Select(x => x.Name).FirstOrDefault() ?? "";
+                                            string dataELigibleForITC = SharedLists.YesNoList.Where(x => x.Code == isdDtl.EligibleForITC).Select(x => x.Name).FirstOrDefault() ?? "";
                                             drow["ELigibleForITC"] = dataELigibleForITC;
                                             drow["IGSTAmt"] = isdDtl.IGSTAmt;
                                             drow["CGSTAmt"] = isdDtl.CGSTAmt;

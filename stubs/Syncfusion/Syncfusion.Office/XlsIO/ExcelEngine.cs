@@ -10,6 +10,9 @@ namespace Syncfusion.XlsIO
     public interface IApplication
     {
         IWorkbooks Workbooks { get; }
+
+        /// <summary>The file format workbooks are saved in by default.</summary>
+        ExcelVersion DefaultVersion { get; set; }
     }
 
     public interface IWorkbooks
@@ -44,6 +47,8 @@ namespace Syncfusion.XlsIO
     internal class ExcelApplication : IApplication, IWorkbooks
     {
         private readonly List<Workbook> books = new List<Workbook>();
+
+        public ExcelVersion DefaultVersion { get; set; } = ExcelVersion.Excel2007;
 
         public IWorkbooks Workbooks
         {
