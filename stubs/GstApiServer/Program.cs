@@ -25,6 +25,7 @@ namespace GstApiServer
                 Console.WriteLine("UrlLedger = " + server.UrlLedger);
                 Console.WriteLine("UrlAspUtil= " + server.UrlAspUtil);
                 Console.WriteLine("Public search = " + server.UrlPublicSearch);
+                Console.WriteLine("HSN/SAC search (HsnSacSearchURL) = " + server.UrlHsnSacSearch);
                 Console.WriteLine("GSTN public key (TPCrypto.GstnPublicKeyXml): " + server.PublicKeyXml);
                 Console.WriteLine("OTPs are printed here as they are issued. Press Enter to stop.");
                 server.OtpIssued += (user, otp) => Console.WriteLine("OTP for " + user + ": " + otp);
