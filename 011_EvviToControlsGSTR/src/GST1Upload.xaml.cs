@@ -9,6 +9,8 @@ using System.Windows.Input;
 using EvviTo.Controls.GSTR.Tools;
 using ExportMode = Syncfusion.UI.Xaml.Grid.Converter.ExportMode;
 using EvviTo.Core;
+using static EvviTo.Core.Gstr1;
+using Syncfusion.UI.Xaml.Grid.Converter;
 using MenuItem = System.Windows.Controls.MenuItem;
 using Clipboard = System.Windows.Clipboard;
 
@@ -25,7 +27,7 @@ namespace EvviTo.Controls.GSTR
                 // The grid is the control the context menu was opened on; the same menu handlers
                 // serve every grid on the screen.
                 var grid = (((sender as MenuItem).Parent as ContextMenu).PlacementTarget as Syncfusion.UI.Xaml.Grid.SfDataGrid);
-                SharedMethod.OnPreviewSheetClick(sender, new Tools.ReportHeaderDetailsEventArgs()
+                SharedMethod.OnPreviewSheetClick(sender, new ReportHeaderDetailsEventArgs()
                 {
                     ReportHeading = $"GSTR-1 - {FilingPeriod} - {grid?.Tag ?? ""}"
                     ,
@@ -221,7 +223,7 @@ namespace EvviTo.Controls.GSTR
                         case nameof(CreditDebitRegistredDealerAmendment):
                             CurrentCellEndEdiCDNRAEvent(sender, null);
                             break;
-                        case nameof(CreditDebitsUnRegDealer):
+                        case nameof(CreditDebitUnRegistredDealer):
                             CurrentCellEndEditCDNUREvent(sender, null);
                             break;
                         case nameof(CreditDebitUnRegistredDealerAmedment):

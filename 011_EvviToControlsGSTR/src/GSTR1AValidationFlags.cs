@@ -2,11 +2,12 @@ namespace EvviTo.Controls.GSTR
 {
     /// <summary>
     /// Values the schedules' *ValidationFlag columns hold, as the other validation pieces set them
-    /// as numbers: 0 not checked, 2 invalid.
+    /// as numbers: 0 not checked, 1 valid, 2 invalid.
     /// </summary>
     public static class ValidateFlag
     {
         public const int None = 0;
+        public const int Valid = 1;
         public const int Invalid = 2;
     }
 

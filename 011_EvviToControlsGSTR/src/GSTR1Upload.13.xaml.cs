@@ -110,7 +110,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 if (tab.SelectedIndex == 2)
                 {
-                    ReconcileGSTR3BData();
+                    ReconcileGSTR3BDataNew();
                 }
                 if (tab.SelectedIndex == 3)
                 {

@@ -321,7 +321,7 @@ namespace EvviTo.Controls.GSTR
                 obj.LicNoteTable15A.Visibility = Visibility.Visible;
             }
 
-            obj.ReconcileGSTR3BData();
+            obj.ReconcileGSTR3BDataNew();
         }
 
         public string ViewMode
@@ -482,7 +482,7 @@ namespace EvviTo.Controls.GSTR
                     , Convert.ToBoolean(obj.chkDataScheduleOnly?.IsChecked));
             }
 
-            obj.ReconcileGSTR3BData();
+            obj.ReconcileGSTR3BDataNew();
 
         }
 

@@ -273,23 +273,6 @@ namespace EvviTo.Controls.GSTR
             }
         }
 
-        /// <summary>
-        /// Opens the error detail dialog only for the row types listed. Any other selected type is
-        /// ignored.
-        /// </summary>
-        private async void sfError_CellDoubleTapped(object sender, Syncfusion.UI.Xaml.Grid.GridCellDoubleTappedEventArgs e)
-        {
-            if (GSTRInvDetailView.SelectedValue is not null)
-            {
-                if (GSTRInvDetailView.SelectedValue.GetType().Name == "B2BInv" || GSTRInvDetailView.SelectedValue.GetType().Name == "B2CSInv" || GSTRInvDetailView.SelectedValue.GetType().Name == "HsnSummary" || GSTRInvDetailView.SelectedValue.GetType().Name == "CreditDebitRegistredDealer" || GSTRInvDetailView.SelectedValue.GetType().Name == "HsnB2BSummaryDetail" || GSTRInvDetailView.SelectedValue.GetType().Name == "HsnB2CSummaryDetail")
-                {
-                    int rowNo = e.RowColumnIndex.RowIndex;
-                    var windowPage = new Pages.GSTR1DetailData(this, GSTRInvDetailView.SelectedValue, "Error", rowNo, DataSourceReturn.gstr1.Instance);
-                    windowPage.ShowDialog();
-                }
-            }
-        }
-
         private async void btnValidate_Click(object sender, RoutedEventArgs e)
         {
             // Earlier schema errors are cleared before validating, even when the month is All and

@@ -17,6 +17,7 @@ using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using static EvviTo.Controls.GSTR1;
 using EvviTo.Core;
+using EvviTo.JsonModels;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -29,7 +29,7 @@ namespace EvviTo.Controls.GSTR
         {
             // Re-runs the comparison with the summary return so its figures follow the new
             // checkbox state, which controls whether SEZ sales are counted as zero-rated supplies.
-            ReconcileGSTR3BData();
+            ReconcileGSTR3BDataNew();
         }
 
         #endregion Event

@@ -149,7 +149,7 @@ namespace EvviTo.Controls.GSTR
                                 // The first file matching the archive name in the GSTIN folder is
                                 // extracted into that same folder, so files from earlier downloads
                                 // for this GSTIN stay alongside the new ones.
-                                EvviTo.Controls.GSTR.Tools.Tar.ExtractTarGz(Directory.GetFiles(ExtractZipDirectoryPath, ExtractZipFileName)[0], ExtractZipDirectoryPath);
+                                EvviTo.API.Tar.ExtractTarGz(Directory.GetFiles(ExtractZipDirectoryPath, ExtractZipFileName)[0], ExtractZipDirectoryPath);
 
                                 // The extracted file holds a quoted encrypted string; every double
                                 // quote is removed before decryption with the key returned by the

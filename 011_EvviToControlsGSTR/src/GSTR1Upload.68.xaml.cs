@@ -1118,6 +1118,88 @@ namespace EvviTo.Controls.GSTR
 			}
 		}
 
+			// Grouping keys the predicates above build (anonymous types in the source): compared by value.
+		private abstract class ValueKey
+		{
+			protected abstract object[] Parts { get; }
+
+			public override bool Equals(object obj)
+			{
+				ValueKey other = obj as ValueKey;
+				return other != null && other.GetType() == GetType() && System.Linq.Enumerable.SequenceEqual(Parts, other.Parts);
+			}
+
+			public override int GetHashCode()
+			{
+				int hash = 17;
+				foreach (object part in Parts)
+				{
+					hash = hash * 31 + (part?.GetHashCode() ?? 0);
+				}
+				return hash;
+			}
+		}
+
+		private sealed class CtinKey<T> : ValueKey
+		{
+			public CtinKey(T ctin) { CTIN = ctin; }
+			public T CTIN { get; }
+			protected override object[] Parts => new object[] { CTIN };
+		}
+
+		private sealed class InvoiceNumKey<T> : ValueKey
+		{
+			public InvoiceNumKey(T invoiceNum) { InvoiceNum = invoiceNum; }
+			public T InvoiceNum { get; }
+			protected override object[] Parts => new object[] { InvoiceNum };
+		}
+
+		private sealed class CgstinKey<T> : ValueKey
+		{
+			public CgstinKey(T cgstin) { CGSTIN = cgstin; }
+			public T CGSTIN { get; }
+			protected override object[] Parts => new object[] { CGSTIN };
+		}
+
+		private sealed class NoteNumKey<T> : ValueKey
+		{
+			public NoteNumKey(T noteNum) { NoteNum = noteNum; }
+			public T NoteNum { get; }
+			protected override object[] Parts => new object[] { NoteNum };
+		}
+
+		private sealed class B2BInvoiceKey<TCtin, TNum, TDate, TValue, TPos, TType> : ValueKey
+		{
+			public B2BInvoiceKey(TCtin ctin, TNum invoiceNum, TDate invoiceDate, TValue invoiceValue, TPos pos, TType invoiceType)
+			{
+				CTIN = ctin; InvoiceNum = invoiceNum; InvoiceDate = invoiceDate; InvoiceValue = invoiceValue; POS = pos; InvoiceType = invoiceType;
+			}
+			public TCtin CTIN { get; }
+			public TNum InvoiceNum { get; }
+			public TDate InvoiceDate { get; }
+			public TValue InvoiceValue { get; }
+			public TPos POS { get; }
+			public TType InvoiceType { get; }
+			protected override object[] Parts => new object[] { CTIN, InvoiceNum, InvoiceDate, InvoiceValue, POS, InvoiceType };
+		}
+
+		private sealed class CreditDebitNoteKey<TGstin, TNum, TDate, TReason, TPreGst, TInvNum, TInvDate, TType, TValue> : ValueKey
+		{
+			public CreditDebitNoteKey(TGstin cgstin, TNum noteNum, TDate noteDate, TReason reason, TPreGst preGSTRegime, TInvNum invoiceNum, TInvDate invoiceDate, TType noteType, TValue invoiceValue)
+			{
+				CGSTIN = cgstin; NoteNum = noteNum; NoteDate = noteDate; Reason = reason; PreGSTRegime = preGSTRegime; InvoiceNum = invoiceNum; InvoiceDate = invoiceDate; NoteType = noteType; InvoiceValue = invoiceValue;
+			}
+			public TGstin CGSTIN { get; }
+			public TNum NoteNum { get; }
+			public TDate NoteDate { get; }
+			public TReason Reason { get; }
+			public TPreGst PreGSTRegime { get; }
+			public TInvNum InvoiceNum { get; }
+			public TInvDate InvoiceDate { get; }
+			public TType NoteType { get; }
+			public TValue InvoiceValue { get; }
+			protected override object[] Parts => new object[] { CGSTIN, NoteNum, NoteDate, Reason, PreGSTRegime, InvoiceNum, InvoiceDate, NoteType, InvoiceValue };
+		}
 	}
 
 }

@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
         /// Load the data
         /// </summary>
         /// <returns>Task</returns>
-        protected override async void LoadData()
+        protected async void LoadData()
         {
             // Exceptions thrown while these loads are started are caught and logged here, so a
             // failure in one step skips the remaining steps but does not reach the caller.

@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
         /// sub-tab. Each grid case follows the same order: clear grouping, clear filters, add
         /// equality predicates, refresh the view, wait, then switch tabs.
         /// </summary>
-        private async void GridClick(object sender, CellDoubleTappedEventArgs e)
+        private async void sfError_CellDoubleTapped(object sender, CellDoubleTappedEventArgs e)
         {
             try
             {

@@ -15,7 +15,7 @@ namespace EvviTo.Controls.GSTR
         /// Counterparty names come from the GSTIN master list for this TaxPayerID, using TraderName
         /// when it is non-empty and LegalName otherwise.
         /// </summary>
-        private async void getCDNInReconsilationData()
+        private async Task ProcessCDNDataAndCount()
         {
             if (DataSourceSavedDataCDN != null)
             {

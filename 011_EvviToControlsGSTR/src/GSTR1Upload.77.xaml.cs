@@ -16,6 +16,9 @@ namespace EvviTo.Controls.GSTR
     {
         private sealed partial class afg
         {
+            public B2BInv rdB2b;
+            public GSTR1Upload.afh rjs;
+
             /// <summary>
             /// This returns true when sr looks like a duplicate of rdB2b. It requires matching
             /// CTIN, invoice date, type, reverse charge, place of supply, rate and every amount,
@@ -54,7 +57,7 @@ namespace EvviTo.Controls.GSTR
             /// sr under a different rule set.
             /// </summary>
             public CreditDebitRegistredDealer rd;
-            public GSTR1Upload.afj amountSettings;
+            public GSTR1Upload.afh amountSettings;
 
             /// <summary>
             /// This matches notes on counterparty GSTIN, note type, note number, note date,

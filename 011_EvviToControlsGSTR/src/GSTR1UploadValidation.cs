@@ -45,30 +45,30 @@ namespace EvviTo.Controls.GSTR
                         // A GSTIN that already passed the check digit test keeps its valid flag,
                         // so the test is not run again on later passes. Any other state is reset
                         // so the row is checked fresh.
-                        if (item.RTINValidationFlag != validationFlag.valid)
+                        if (item.RTINValidationFlag != ValidateFlag.Valid)
                         {
-                            item.RTINValidationFlag = validationFlag.none;
+                            item.RTINValidationFlag = ValidateFlag.None;
                         }
-                        if (item.OriginalRTINValidationFlag != validationFlag.valid)
+                        if (item.OriginalRTINValidationFlag != ValidateFlag.Valid)
                         {
-                            item.OriginalRTINValidationFlag = validationFlag.none;
+                            item.OriginalRTINValidationFlag = ValidateFlag.None;
                         }
                         // All other field flags are cleared on every pass, so only errors found in
                         // this run stay marked in the grid.
-                        item.CGSTAmtValidationFlag = validationFlag.none;
-                        item.IGSTAmtValidationFlag = validationFlag.none;
-                        item.InvCessAmtValidationFlag = validationFlag.none;
-                        item.InvNoValidationFlag = validationFlag.none;
-                        item.OriginalInvNoValidationFlag = validationFlag.none;
-                        item.InvoiceDateValidationFlag = validationFlag.none;
-                        item.OriginalInvoiceDateValidationFlag = validationFlag.none;
-                        item.InvoiceTypeValidationFlag = validationFlag.none;
-                        item.POSValidationFlag = validationFlag.none;
-                        item.RateValidationFlag = validationFlag.none;
-                        item.SGSTAmtValidationFlag = validationFlag.none;
-                        item.SupplierInvoiceValValidationFlag = validationFlag.none;
-                        item.SupplyTypeValidationFlag = validationFlag.none;
-                        item.TaxableValueValidationFlag = validationFlag.none;
+                        item.CGSTAmtValidationFlag = ValidateFlag.None;
+                        item.IGSTAmtValidationFlag = ValidateFlag.None;
+                        item.InvCessAmtValidationFlag = ValidateFlag.None;
+                        item.InvNoValidationFlag = ValidateFlag.None;
+                        item.OriginalInvNoValidationFlag = ValidateFlag.None;
+                        item.InvoiceDateValidationFlag = ValidateFlag.None;
+                        item.OriginalInvoiceDateValidationFlag = ValidateFlag.None;
+                        item.InvoiceTypeValidationFlag = ValidateFlag.None;
+                        item.POSValidationFlag = ValidateFlag.None;
+                        item.RateValidationFlag = ValidateFlag.None;
+                        item.SGSTAmtValidationFlag = ValidateFlag.None;
+                        item.SupplierInvoiceValValidationFlag = ValidateFlag.None;
+                        item.SupplyTypeValidationFlag = ValidateFlag.None;
+                        item.TaxableValueValidationFlag = ValidateFlag.None;
                         // In a save view the action flag is cleared before the checks run.
                         if (DataSource.ViewMode.Contains("Save"))
                         {
@@ -76,18 +76,18 @@ namespace EvviTo.Controls.GSTR
                         }
                         if (!string.IsNullOrEmpty(item.RTIN))
                         {
-                            if (item.RTINValidationFlag != validationFlag.valid)
+                            if (item.RTINValidationFlag != ValidateFlag.Valid)
                             {
                                 // The receiver GSTIN must pass the format and check digit test. An
                                 // empty or null GSTIN is rejected by the else branch below.
-                                if (Model.Util.GSTINValidator.validGstinWithCheckDigit(item.RTIN.ToString().Trim()))
+                                if (GSTINValidator.validGstinWithCheckDigit(item.RTIN.ToString().Trim()))
                                 {
-                                    item.RTINValidationFlag = validationFlag.valid;
+                                    item.RTINValidationFlag = ValidateFlag.Valid;
                                 }
                                 else
                                 {
                                     item.ctlUploadFlag = "V";
-                                    item.RTINValidationFlag = validationFlag.Error;
+                                    item.RTINValidationFlag = ValidateFlag.Invalid;
                                     strValidationError = "Invalid GSTIN. ";
                                 }
                             }
@@ -95,7 +95,7 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             item.ctlUploadFlag = "V";
-                            item.RTINValidationFlag = validationFlag.Error;
+                            item.RTINValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid GSTIN. ";
                         }
                         // From here on, a "V" upload flag marks the row as failed. Later checks
@@ -109,16 +109,16 @@ namespace EvviTo.Controls.GSTR
 
                         if (!string.IsNullOrEmpty(item.OriginalRTIN))
                         {
-                            if (item.OriginalRTINValidationFlag != validationFlag.valid)
+                            if (item.OriginalRTINValidationFlag != ValidateFlag.Valid)
                             {
-                                if (Model.Util.GSTINValidator.validGstinWithCheckDigit(item.OriginalRTIN.ToString().Trim()))
+                                if (GSTINValidator.validGstinWithCheckDigit(item.OriginalRTIN.ToString().Trim()))
                                 {
-                                    item.OriginalRTINValidationFlag = validationFlag.valid;
+                                    item.OriginalRTINValidationFlag = ValidateFlag.Valid;
                                 }
                                 else
                                 {
                                     item.ctlUploadFlag = "V";
-                                    item.OriginalRTINValidationFlag = validationFlag.Error;
+                                    item.OriginalRTINValidationFlag = ValidateFlag.Invalid;
                                     strValidationError = "Invalid Original Receiver GSTIN. ";
                                 }
                             }
@@ -126,7 +126,7 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             item.ctlUploadFlag = "V";
-                            item.OriginalRTINValidationFlag = validationFlag.Error;
+                            item.OriginalRTINValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid Original Receiver GSTIN. ";
                         }
                         if (item.ctlUploadFlag == "V")
@@ -144,7 +144,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.InvNoValidationFlag = validationFlag.Error;
+                            item.InvNoValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Duplicate Invoice No. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -159,7 +159,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvNoValidationFlag = validationFlag.Error;
+                                item.InvNoValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Duplicate Invoice No. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -175,7 +175,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvNoValidationFlag = validationFlag.Error;
+                                item.InvNoValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Duplicate Invoice No. POS / Place of supply must be same for same invoice number.";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -186,7 +186,7 @@ namespace EvviTo.Controls.GSTR
                         {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvoiceDateValidationFlag = validationFlag.Error;
+                                item.InvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Invoice Date Not Given. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -204,7 +204,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvoiceDateValidationFlag = validationFlag.Error;
+                                item.InvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Invoice Date should not greater than return period. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -217,7 +217,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvoiceDateValidationFlag = validationFlag.Error;
+                                item.InvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Invoice Date should not be 18 months older. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -228,7 +228,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvoiceDateValidationFlag = validationFlag.Error;
+                                item.InvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Invoice date must be after Registration Date of Supplier GSTIN. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -239,7 +239,7 @@ namespace EvviTo.Controls.GSTR
                         {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.OriginalInvoiceDateValidationFlag = validationFlag.Error;
+                                item.OriginalInvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Original Invoice Date Not Given. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -253,7 +253,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.OriginalInvoiceDateValidationFlag = validationFlag.Error;
+                                item.OriginalInvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Original Invoice Date should not greater than return period. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -263,7 +263,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.OriginalInvoiceDateValidationFlag = validationFlag.Error;
+                                item.OriginalInvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Original Invoice Date should not be 18 months older. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -272,7 +272,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.OriginalInvoiceDateValidationFlag = validationFlag.Error;
+                                item.OriginalInvoiceDateValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Original Invoice date must be after Registration Date of Supplier GSTIN. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -285,7 +285,7 @@ namespace EvviTo.Controls.GSTR
                         {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.InvNoValidationFlag = validationFlag.Error;
+                                item.InvNoValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "Invoice No. Not Given. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -294,7 +294,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.InvNoValidationFlag = validationFlag.Error;
+                            item.InvNoValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid Invoice No. No Special character allowed except - and /. Don't give space. Max length 16. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -306,7 +306,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.OriginalInvNoValidationFlag = validationFlag.Error;
+                            item.OriginalInvNoValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Original Invoice No. Not Given. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -315,7 +315,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.OriginalInvNoValidationFlag = validationFlag.Error;
+                            item.OriginalInvNoValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid Original Invoice No. No Special character allowed except - and /. Don't give space. Max length 16. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -325,7 +325,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.POSValidationFlag = validationFlag.Error;
+                            item.POSValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "POS Not Given. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -338,7 +338,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
-                                item.POSValidationFlag = validationFlag.Error;
+                                item.POSValidationFlag = ValidateFlag.Invalid;
                                 strValidationError = "POS Not Given or Invalid. ";
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -350,7 +350,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.InvoiceTypeValidationFlag = validationFlag.Error;
+                            item.InvoiceTypeValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invoice Type Not given. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -362,7 +362,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.SupplierInvoiceValValidationFlag = validationFlag.Error;
+                            item.SupplierInvoiceValValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invoice Value should not be different for same Invoice No. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -373,7 +373,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.SupplierInvoiceValValidationFlag = validationFlag.Error;
+                            item.SupplierInvoiceValValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid Invoice Value. Invoice Value must be greater than 0. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -383,7 +383,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.TaxableValueValidationFlag = validationFlag.Error;
+                            item.TaxableValueValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid Taxable Value. It must be greater than 0. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -395,7 +395,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.TaxableValueValidationFlag = validationFlag.Error;
+                            item.TaxableValueValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Taxable Value can not be greater than Invoice Value. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
@@ -408,7 +408,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             blnValid = false;
                             item.ctlUploadFlag = "V";
-                            item.RateValidationFlag = validationFlag.Error;
+                            item.RateValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Do the Rate wise consolidate entry for same Invoice No. ";
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);

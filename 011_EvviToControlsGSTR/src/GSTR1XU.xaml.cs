@@ -158,7 +158,7 @@ namespace EvviTo.Controls.GSTR
                         // An SNo of 0 is treated as missing.
                         if (item.SNo == 0)
                         {
-                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = (int)ValidationResult.Incorrect;
+                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
                             Message = "Serial No. Not provided. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                         }
@@ -167,7 +167,7 @@ namespace EvviTo.Controls.GSTR
                         // rows with SNo 3 both get the duplicate error.
                         if (DataSource.HsnSac.Where(x => x.SNo == item.SNo).Count() > 1)
                         {
-                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = (int)ValidationResult.Incorrect;
+                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
                             Message = "Duplicate Serial No. given. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                         }
@@ -182,8 +182,8 @@ namespace EvviTo.Controls.GSTR
                                 // key are flagged, because each one finds the others.
                                 if (DataSource.HsnSac.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
-                                    item.RateValidationFlag = (int)ValidationResult.Incorrect; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                    item.RateValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                     Message = "Duplicate Entry for HSN, Rate and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -195,8 +195,8 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if (DataSource.HsnSac.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == item.HsnSac && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
-                                    item.DescriptionValidationFlag = (int)ValidationResult.Incorrect; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                    item.DescriptionValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                     Message = "Duplicate Entry for HSN, Description and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -212,7 +212,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if (item?.Description?.Length > 30)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.DescriptionValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.DescriptionValidationFlag = ValidateFlag.Invalid;
                                     Message = "HSN Description can not be more than 30 character. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, 0);
                                 }
@@ -221,7 +221,7 @@ namespace EvviTo.Controls.GSTR
 
                         if (string.IsNullOrEmpty(item.HsnSac))
                         {
-                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
+                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
                             Message = "HSN Code Not given. HSN Code is mandatory as per schema. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                         }
@@ -232,7 +232,7 @@ namespace EvviTo.Controls.GSTR
                             // is present; a missing HSN gets its own error above.
                             if (!Shared.checkPattern(item.HsnSac, "^[0-9]{2,8}$")) //gstncomm-68
                             {
-                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
+                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
                                 Message = "Invalid HSN. Give only numeric digit (minimum 2 maximum 8 digit). Remove any special character given. "; item.ErrorMessage += Message;
                                 AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                             }
@@ -242,7 +242,7 @@ namespace EvviTo.Controls.GSTR
                         {  //UQC: UNQ or UQC
                             DispDisclaimerResult = false;
                             item.ctlUploadFlag = "V";
-                            item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                            item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                             Message = "Unit of Measurement Not Given. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, 0);
                         }
@@ -255,7 +255,7 @@ namespace EvviTo.Controls.GSTR
 
                             if (count == 0)
                             {//UQC: UNQ or UQC logic
-                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                 Message = "Invalid Unit of Measurement. "; item.ErrorMessage += Message;
                                 AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, 0);
                             }
@@ -270,7 +270,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (!string.IsNullOrEmpty(item.HsnSac) && item.HsnSac.StartsWith("99") && item.UnitOfMeasure != "NA")
                                     {//UQC: UNQ or UQC logic
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid Unit of Measurement. For Services i.e. HSN starts with 99 Unit of Measurement should be NA."; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -281,7 +281,7 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         if ((item.Quantity ?? 0) > 0)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = (int)ValidationResult.Incorrect;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = ValidateFlag.Invalid;
                                             Message = "The Quantity entered is not valid. For Services i.e. HSN starts with 99 Quantity should be 0."; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -303,7 +303,7 @@ namespace EvviTo.Controls.GSTR
                                 || (item.Rate == 3) || (item.Rate == 5) || (item.Rate == 7.5) || (item.Rate == 12) || (item.Rate == 18)
                                 || (item.Rate == 28) || (item.Rate == 40)))
                             {
-                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = (int)ValidationResult.Incorrect;
+                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = ValidateFlag.Invalid;
                                 Message = "Invalid Rate provided. Allowed rate values are 0, 0.1, 0.25, 1, 1.5, 3, 5, 7.5, 12, 18, 28, 40 "; item.ErrorMessage += Message;
                                 AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                             }
@@ -394,13 +394,13 @@ namespace EvviTo.Controls.GSTR
 
                                 if (item.SNo == 0)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
                                     Message = "Serial No. Not provided. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
                                 if (DataSource.HsnB2BSummary.Where(x => x.SNo == item.SNo).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
                                     Message = "Duplicate Serial No. given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -411,8 +411,8 @@ namespace EvviTo.Controls.GSTR
                                     {  //~HSN of same Rate but Multiple UQC not allowed in GSTN
                                         if (DataSource.HsnB2BSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
-                                            item.RateValidationFlag = (int)ValidationResult.Incorrect; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                            item.RateValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                             Message = "Duplicate Entry for HSN, Rate and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -424,8 +424,8 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         if (DataSource.HsnB2BSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == item.HsnSac && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
-                                            item.DescriptionValidationFlag = (int)ValidationResult.Incorrect; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                            item.DescriptionValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                             Message = "Duplicate Entry for HSN, Description and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -434,7 +434,7 @@ namespace EvviTo.Controls.GSTR
 
                                 if (string.IsNullOrEmpty(item.HsnSac))
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
                                     Message = "HSN Code Not given. HSN Code is mandatory as per schema. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -442,7 +442,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (!Shared.checkPattern(item.HsnSac, "^[0-9]{2,8}$")) //gstncomm-68
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid HSN. Give only numeric digit (minimum 2 maximum 8 digit). Remove any special character given. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -452,7 +452,7 @@ namespace EvviTo.Controls.GSTR
                                 {  //UQC: UNQ or UQC
                                     DispDisclaimerResult = false;
                                     item.ctlUploadFlag = "V";
-                                    item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                    item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                     Message = "Unit of Measurement Not Given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, 0);
                                 }
@@ -462,7 +462,7 @@ namespace EvviTo.Controls.GSTR
 
                                     if (count == 0)
                                     {//UQC: UNQ or UQC logic
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid Unit of Measurement. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, 0);
                                     }
@@ -474,7 +474,7 @@ namespace EvviTo.Controls.GSTR
                                         {
                                             if (!string.IsNullOrEmpty(item.HsnSac) && item.HsnSac.StartsWith("99") && item.UnitOfMeasure != "NA")
                                             {//UQC: UNQ or UQC logic
-                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                                 Message = "Invalid Unit of Measurement. For Services i.e. HSN starts with 99 Unit of Measurement should be NA."; item.ErrorMessage += Message;
                                                 AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                             }
@@ -482,7 +482,7 @@ namespace EvviTo.Controls.GSTR
                                             {
                                                 if ((item.Quantity ?? 0) > 0)
                                                 {
-                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = (int)ValidationResult.Incorrect;
+                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = ValidateFlag.Invalid;
                                                     Message = "The Quantity entered is not valid. For Services i.e. HSN starts with 99 Quantity should be 0."; item.ErrorMessage += Message;
                                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                                 }
@@ -501,7 +501,7 @@ namespace EvviTo.Controls.GSTR
                                    || (item.Rate == 3) || (item.Rate == 5) || (item.Rate == 7.5) || (item.Rate == 12) || (item.Rate == 18)
                                    || (item.Rate == 28) || (item.Rate == 40)))
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid Rate provided. Allowed rate values are 0, 0.1, 0.25, 1, 1.5, 3, 5, 7.5, 12, 18, 28 ,40"; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -559,13 +559,13 @@ namespace EvviTo.Controls.GSTR
 
                                 if (item.SNo == 0)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
                                     Message = "Serial No. Not provided. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
                                 if (DataSource.HsnB2CSummary.Where(x => x.SNo == item.SNo).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
                                     Message = "Duplicate Serial No. given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -577,8 +577,8 @@ namespace EvviTo.Controls.GSTR
                                     {  //~HSN of same Rate but Multiple UQC not allowed in GSTN
                                         if (DataSource.HsnB2CSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
-                                            item.RateValidationFlag = (int)ValidationResult.Incorrect; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                            item.RateValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                             Message = "Duplicate Entry for HSN, Rate and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -590,8 +590,8 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         if (DataSource.HsnB2CSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == item.HsnSac && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
-                                            item.DescriptionValidationFlag = (int)ValidationResult.Incorrect; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                            item.DescriptionValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                             Message = "Duplicate Entry for HSN, Description and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -600,7 +600,7 @@ namespace EvviTo.Controls.GSTR
 
                                 if (string.IsNullOrEmpty(item.HsnSac))
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
                                     Message = "HSN Code Not given. HSN Code is mandatory as per schema. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -608,7 +608,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (!Shared.checkPattern(item.HsnSac, "^[0-9]{2,8}$")) //gstncomm-68
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid HSN. Give only numeric digit (minimum 2 maximum 8 digit). Remove any special character given. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -618,7 +618,7 @@ namespace EvviTo.Controls.GSTR
                                 {  //UQC: UNQ or UQC
                                     DispDisclaimerResult = false;
                                     item.ctlUploadFlag = "V";
-                                    item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                    item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                     Message = "Unit of Measurement Not Given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, 0);
                                 }
@@ -628,7 +628,7 @@ namespace EvviTo.Controls.GSTR
 
                                     if (count == 0)
                                     {//UQC: UNQ or UQC logic
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid Unit of Measurement. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, 0);
                                     }
@@ -640,7 +640,7 @@ namespace EvviTo.Controls.GSTR
                                         {
                                             if (!string.IsNullOrEmpty(item.HsnSac) && item.HsnSac.StartsWith("99") && item.UnitOfMeasure != "NA")
                                             {//UQC: UNQ or UQC logic
-                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = (int)ValidationResult.Incorrect;
+                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
                                                 Message = "Invalid Unit of Measurement. For Services i.e. HSN starts with 99 Unit of Measurement should be NA."; item.ErrorMessage += Message;
                                                 AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                             }
@@ -648,7 +648,7 @@ namespace EvviTo.Controls.GSTR
                                             {
                                                 if ((item.Quantity ?? 0) > 0)
                                                 {
-                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = (int)ValidationResult.Incorrect;
+                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = ValidateFlag.Invalid;
                                                     Message = "The Quantity entered is not valid. For Services i.e. HSN starts with 99 Quantity should be 0."; item.ErrorMessage += Message;
                                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                                 }
@@ -665,7 +665,7 @@ namespace EvviTo.Controls.GSTR
                                    || (item.Rate == 3) || (item.Rate == 5) || (item.Rate == 7.5) || (item.Rate == 12) || (item.Rate == 18)
                                    || (item.Rate == 28) || (item.Rate == 40)))
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = (int)ValidationResult.Incorrect;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = ValidateFlag.Invalid;
                                         Message = "Invalid Rate provided. Allowed rate values are 0, 0.1, 0.25, 1, 1.5, 3, 5, 7.5, 12, 18, 28, 40 "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }

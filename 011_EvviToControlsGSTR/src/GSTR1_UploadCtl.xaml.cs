@@ -19,6 +19,7 @@ using System.Windows.Media;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
+using Group = Syncfusion.Data.Group;
 
 namespace EvviTo.Controls.GSTR
 {

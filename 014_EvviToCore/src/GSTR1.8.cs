@@ -794,6 +794,12 @@ namespace EvviTo.Core
             /// TotalAmount is stored as given. Nothing in this class derives it from the other
             /// amounts, so it can disagree with them.
             /// </summary>
+            /// <summary>
+            /// IGST, CGST and SGST together (cess apart), as the HSN grids add them up; not stored.
+            /// </summary>
+            [NotMapped]
+            public double? TaxAmount => (IGSTAmt ?? 0) + (CGSTAmt ?? 0) + (SGSTAmt ?? 0);
+
             [DefaultValue(0)]
             public double? TotalAmount
             {
