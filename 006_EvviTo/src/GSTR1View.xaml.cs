@@ -435,7 +435,7 @@ namespace EvviTo
 
                 GroupViewItem item = new GroupViewItem() { Text = "Send WAPro Msg With DataSource" };
                 ToolboxViewModel.DataSource = e;
-                this.ToolboxViewModel.ToolBoxClick(item, this.FormInfo);
+                ToolboxViewModel.ToolBoxClick(item, this.FormInfo);
 
                 Logger.Debug("Exited SendWhatsApp");
             }
@@ -491,7 +491,7 @@ namespace EvviTo
                 Logger.Debug("Entered OpenGSTR1Return");
 
                 GroupViewItem item = new GroupViewItem() { Text = "GSTR-1 Return" };
-                this.ToolboxViewModel.ToolBoxClick(item, tpfInfo);
+                ToolboxViewModel.ToolBoxClick(item, tpfInfo);
 
                 Logger.Debug("Exited OpenGSTR1Return");
             }
@@ -507,7 +507,7 @@ namespace EvviTo
                 Logger.Debug("Entered OpenGSTR1A");
 
                 GroupViewItem item = new GroupViewItem() { Text = "GSTR-1A" };
-                this.ToolboxViewModel.ToolBoxClick(item, tpfInfo);
+                ToolboxViewModel.ToolBoxClick(item, tpfInfo);
 
                 Logger.Debug("Exited OpenGSTR1A");
             }

@@ -313,6 +313,14 @@ namespace EvviTo
                     case "GSTR-1A":
                         objWorkspace = new GSTR1AViewModel(inTPFInfo);
                         break;
+                    // Sent by the GSTR-1 / GSTR-1A screens' "Return" buttons: GSTR-1's return is
+                    // summarised and filed on the GSTR-1 screen itself, GSTR-1A's on its own screen.
+                    case "GSTR-1 Return":
+                        objWorkspace = new GSTR1ViewModel(inTPFInfo);
+                        break;
+                    case "GSTR-1A Return":
+                        objWorkspace = new GSTR1AReturnViewModel(inTPFInfo);
+                        break;
                     // Single and multi user licenses open the IMS supplier view freely. Other
                     // license types get it only while at most 20 successful "SUPVIEW" IMS API
                     // calls are logged. At 21 it is refused.
