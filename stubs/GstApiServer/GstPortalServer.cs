@@ -433,6 +433,8 @@ namespace GstApiServer
         private JObject Section(string gstin, string form, string period, string action)
         {
             string sec = action.ToLower();
+            // GSTR-1A names its schedules R1AB2B, R1ACDNR ...: the section saved is b2b, cdnr ...
+            if (form.ToLower() == "gstr1a" && sec.StartsWith("r1a")) sec = sec.Substring(3);
             lock (Sync)
             {
                 if (Returns.TryGetValue(Key(gstin, form, period), out var saved) && saved[sec] != null)

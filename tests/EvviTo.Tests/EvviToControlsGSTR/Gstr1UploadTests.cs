@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Controls;
+using EvviTo.Controls.GSTR;
 using EvviTo.Core;
 using EvviTo.JsonModels;
 using GstApiServer;
@@ -13,9 +14,9 @@ using Xunit;
 namespace EvviTo.Tests.EvviToControlsGSTR
 {
     /// <summary>
-    /// The GSTR-1 upload screen's upload and download jobs beneath its WPF layer, through the calls
-    /// its handlers make: UplaodDataAsync (GSTR1Tools builders, schema check, GSTR1API save) and the
-    /// schedule download (GSTR1API get + GSTR1Tools extract).
+    /// The GSTR-1 and GSTR-1A upload screens' upload and download jobs beneath their WPF layer,
+    /// through the calls their handlers make: UplaodDataAsync (builders, schema check, save) and the
+    /// schedule download (schedule get + extract).
     /// </summary>
     [Collection("GstPortal")]
     public class Gstr1UploadTests : IDisposable
@@ -92,6 +93,29 @@ namespace EvviTo.Tests.EvviToControlsGSTR
                 downloaded.B2BInvs.Select(x => (x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.Rate, x.TaxableValue, x.IGSTAmt)).OrderBy(x => x.Rate));
             var note = downloaded.CreditDebitsRegDealer.Single();
             Assert.Equal(("CN-1", "C", new DateTime(2024, 4, 20), 1180.0, 180.0), (note.NoteNum, note.NoteType, note.NoteDate.Value, note.InvoiceValue.Value, note.IGSTAmt.Value));
+        }
+        [Fact]
+        public async Task Gstr1AUploadThenDownload_GivesBackTheSameInvoices()
+        {
+            var register = SalesRegister();
+            var session = await LoggedInSession();
+
+            // GSTR1AUpload's UplaodDataAsync: the BulidPayload builders, then the GSTR-1A save.
+            var payload = new Gstr1AJson { gstin = Gstin, fp = Period };
+            int processed = 0;
+            BulidPayload.GSTR1ABulidRegB2BJson(Period, register, ref payload, ref processed);
+            var save = await GSTR1AAPI.SaveGstr1AAsync(session, Period, payload, false);
+
+            // GSTR1AUpload's download: the R1A schedule call and its extract.
+            var downloaded = new Gstr1();
+            var b2b = await GSTR1AAPI.GetGstr1ADataScheduleAsync(session, "R1AB2B", "Get B2B Invoices", Gstin, Period, "", "", "", false);
+            GSTR1ATools.ExtractB2BFromJSon(b2b.RespObj, downloaded);
+
+            Assert.True(save.IsSuccess, save.TxnOutcome);
+            Assert.True(b2b.IsSuccess, b2b.TxnOutcome);
+            Assert.Equal(1, processed);
+            Assert.Equal(register.B2BInvs.Select(x => (x.CTIN, x.InvoiceNum, x.InvoiceValue, x.Rate, x.TaxableValue, x.IGSTAmt)).OrderBy(x => x.Rate),
+                downloaded.B2BInvs.Select(x => (x.CTIN, x.InvoiceNum, x.InvoiceValue, x.Rate, x.TaxableValue, x.IGSTAmt)).OrderBy(x => x.Rate));
         }
     }
 }
