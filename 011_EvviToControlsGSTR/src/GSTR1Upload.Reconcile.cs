@@ -105,8 +105,8 @@ namespace EvviTo.Controls.GSTR
                 }
             }
             // Counts are distinct invoices, not rate lines.
-            TabB2bMatchRecord.Header = string.Format("Match Invoice({0})", B2BMatchData == null ? 0 : B2BMatchData.Where(x => x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null).Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType }).Distinct().Count());
-            TabB2bMismatchRecord.Header = string.Format("Mismatch Invoice({0})", B2BMismatchData == null ? 0 : B2BMismatchData.Where(x => x.ViewMode == "Download Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null)).Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType }).Distinct().Count());
+            TabB2bMatchRecord.Header = string.Format("Match Invoices({0})", B2BMatchData == null ? 0 : B2BMatchData.Where(x => x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null).Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType }).Distinct().Count());
+            TabB2bMismatchRecord.Header = string.Format("Mismatch Invoices({0})", B2BMismatchData == null ? 0 : B2BMismatchData.Where(x => x.ViewMode == "Download Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null)).Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType }).Distinct().Count());
             TabB2bNotInSavedData.Header = string.Format("Not in Saved Data [Sales Register]({0})", B2BNotInSavedData == null ? 0 : B2BNotInSavedData.Where(x => x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null).Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType }).Distinct().Count());
             TabB2bNotDownloadData.Header = string.Format("Not in Download Data [Missing Invoice]({0})", B2BNotInDownloadData == null ? 0 : B2BNotInDownloadData.Where(x => x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null).Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType }).Distinct().Count());
         }
