@@ -61,12 +61,13 @@ namespace EvviTo.API
         }
 
         /// <summary>
-        /// Downloads the portal's summary of the period as PDF into SummaryPDF\ and opens it.
+        /// Downloads the portal's summary of the period of the return (GSTR-1 unless named) as PDF
+        /// into SummaryPDF\ and opens it.
         /// </summary>
-        public static async Task<TxnRespWithObj<string>> ViewSummaryAPIPdf(APISession ApiSession, string Gstin, string Period)
+        public static async Task<TxnRespWithObj<string>> ViewSummaryAPIPdf(APISession ApiSession, string Gstin, string Period, string FormNo = "GSTR1")
         {
             var Query = new[] { new[] { "action", "RETSUMPDF" }, new[] { "gstin", Gstin }, new[] { "ret_period", Period } };
-            var Resp = await GetDecryptedAsync(ApiSession, "RETSUMPDF", "View Summary PDF", "GSTR1", Period, Gstin, FormUrl(ApiSession, "GSTR1"), Query, false, "", "Summary PDF Downloaded.");
+            var Resp = await GetDecryptedAsync(ApiSession, "RETSUMPDF", "View Summary PDF", FormNo, Period, Gstin, FormUrl(ApiSession, FormNo), Query, false, "", "Summary PDF Downloaded.");
             string PdfFile = null;
             if (Resp.IsSuccess)
             {
