@@ -313,6 +313,9 @@ namespace EvviTo
                     case "GSTR-1A":
                         objWorkspace = new GSTR1AViewModel(inTPFInfo);
                         break;
+                    case "GSTR-1A Return":
+                        objWorkspace = new GSTR1AReturnViewModel(inTPFInfo);
+                        break;
                     // Single and multi user licenses open the IMS supplier view freely. Other
                     // license types get it only while at most 20 successful "SUPVIEW" IMS API
                     // calls are logged. At 21 it is refused.
