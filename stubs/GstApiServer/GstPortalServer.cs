@@ -367,7 +367,7 @@ namespace GstApiServer
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     default:
-                        return EncryptedOk(s, Section(gstin, form, period, action));
+                        return EncryptedOk(s, Section(gstin, form, period, form == "GSTR1A" ? Gstr1ASection(action) : action));
                 }
             }
 
