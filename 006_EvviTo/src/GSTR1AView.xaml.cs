@@ -6,7 +6,7 @@ namespace EvviTo
     public partial class GSTR1AView : UserControl
     {
         /// <summary>
-        /// Hosts GSTR1AUpload; this view only wraps it.
+        /// Hosts GSTR1AUpload; the GSTR-1A screen's work is done by the shared control.
         /// </summary>
         public GSTR1AView()
         {

@@ -1,22 +1,10 @@
-// GSTR1AUpload's ValidateHSN, which its validation (.23) calls and no piece holds; written as
-// GSTR1Upload's (GSTR1XU.xaml.cs) is: the two screens hold the same HSN schedules. GSTR1AUpload has
-// one HSN grid (sfHSNSummaryNew) and no return-frequency preference, so both grid branches use that
-// grid and the mandatory-summary check runs in every period.
-using Microsoft.Win32;
-using Syncfusion.Data;
-using Syncfusion.UI.Xaml.Grid;
-using Syncfusion.UI.Xaml.Grid.Converter;
-using Syncfusion.XlsIO;
 using System;
-using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media;
-using EvviTo.API;
+using Syncfusion.Data;
+using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Core;
-using EvviTo.Controls.Common;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -29,6 +17,8 @@ namespace EvviTo.Controls.GSTR
         /// DispDisclaimerResult is shared by all three sections and is never reset between them, so
         /// it only ever moves from true to false. Any exception is logged through Logger.DBError
         /// and is not rethrown, so validation can stop partway with some rows already flagged.
+        /// GSTR-1A is checked as GSTR-1 is (GSTR1Upload.ValidateHSN); the screen holds no return
+        /// frequency, so the HSN-B2B / HSN-B2C summaries are required in every month.
         /// </summary>
         public async Task ValidateHSN()
         {
@@ -62,60 +52,57 @@ namespace EvviTo.Controls.GSTR
                     && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06")
                     || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                 {
-                        // The mandatory-summary check runs in every period (see the note at the top).
+                        // To Validate Records of HSN, HSN-B2B and HSN B2C
+                        int b2binvalue = 0;
+                        // Each count is read in its own try block with an empty catch, so a
+                        // failure while counting leaves that value at 0 and does not stop the
+                        // other counts or the checks below.
+                        int b2csvalue = 0;
+                        int hsnb2bvalue = 0;
+                        int hsnb2cvalue = 0;
+                        try
                         {
-                            // To Validate Records of HSN, HSN-B2B and HSN B2C
-                            int b2binvalue = 0;
-                            // Each count is read in its own try block with an empty catch, so a
-                            // failure while counting leaves that value at 0 and does not stop the
-                            // other counts or the checks below.
-                            int b2csvalue = 0;
-                            int hsnb2bvalue = 0;
-                            int hsnb2cvalue = 0;
-                            try
-                            {
-                                // Only B2B invoices that have an invoice number count as declared
-                                // supplies.
-                                b2binvalue = DataSource?.B2BInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum)).Count() ?? 0;
-                            }
-                            catch { }
-                            try
-                            {
-                                // Only B2CS rows that have a place of supply count as declared
-                                // supplies.
-                                b2csvalue = DataSource?.B2CS?.Where(x => !string.IsNullOrEmpty(x.POS)).Count() ?? 0;
-                            }
-                            catch { }
-                            try
-                            {
-                                // A summary row counts as entered if any one of total value,
-                                // quantity, HSN, description or taxable value is non-null. Both
-                                // counts share one try, so if the first throws, the B2C count
-                                // stays 0 as well.
-                                hsnb2bvalue = DataSource?.HsnB2BSummary?.Where(x =>
-                                    x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
-                                    .Count() ?? 0;
-                                hsnb2cvalue = DataSource?.HsnB2CSummary?.Where(x =>
-                                    x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
-                                    .Count() ?? 0;
-                            }
-                            catch { }
+                            // Only B2B invoices that have an invoice number count as declared
+                            // supplies.
+                            b2binvalue = DataSource?.B2BInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum)).Count() ?? 0;
+                        }
+                        catch { }
+                        try
+                        {
+                            // Only B2CS rows that have a place of supply count as declared
+                            // supplies.
+                            b2csvalue = DataSource?.B2CS?.Where(x => !string.IsNullOrEmpty(x.POS)).Count() ?? 0;
+                        }
+                        catch { }
+                        try
+                        {
+                            // A summary row counts as entered if any one of total value,
+                            // quantity, HSN, description or taxable value is non-null. Both
+                            // counts share one try, so if the first throws, the B2C count
+                            // stays 0 as well.
+                            hsnb2bvalue = DataSource?.HsnB2BSummary?.Where(x =>
+                                x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
+                                .Count() ?? 0;
+                            hsnb2cvalue = DataSource?.HsnB2CSummary?.Where(x =>
+                                x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
+                                .Count() ?? 0;
+                        }
+                        catch { }
 
-                            // HSN will not be mandatory. It should only come when B2B and B2C are given.
-                            if (b2binvalue > 0 && hsnb2bvalue == 0) // Validate HSN-B2B Summary
-                            {
-                                // These mandatory-summary errors clear DispDisclaimerResult but
-                                // are not tied to any row. If the HSN-B2B list is empty, its grid
-                                // and tab are never painted red; the error shows only in the
-                                // validation list.
-                                DispDisclaimerResult = false;
-                                AddErrorToValidationErrorList("HSNB2B", "", "", "", "HSN-B2B Summary is mandatory if B2B Supplies are provided.", "", "", 0);
-                            }
-                            if (b2csvalue > 0 && hsnb2cvalue == 0) // Validate HSN-B2C Summary
-                            {
-                                DispDisclaimerResult = false;
-                                AddErrorToValidationErrorList("HSNB2C", "", "", "", "HSN-B2C Summary is mandatory if B2C Supplies are provided.", "", "", 0);
-                            }
+                        // HSN will not be mandatory. It should only come when B2B and B2C are given.
+                        if (b2binvalue > 0 && hsnb2bvalue == 0) // Validate HSN-B2B Summary
+                        {
+                            // These mandatory-summary errors clear DispDisclaimerResult but
+                            // are not tied to any row. If the HSN-B2B list is empty, its grid
+                            // and tab are never painted red; the error shows only in the
+                            // validation list.
+                            DispDisclaimerResult = false;
+                            AddErrorToValidationErrorList("HSNB2B", "", "", "", "HSN-B2B Summary is mandatory if B2B Supplies are provided.", "", "", 0);
+                        }
+                        if (b2csvalue > 0 && hsnb2cvalue == 0) // Validate HSN-B2C Summary
+                        {
+                            DispDisclaimerResult = false;
+                            AddErrorToValidationErrorList("HSNB2C", "", "", "", "HSN-B2C Summary is mandatory if B2C Supplies are provided.", "", "", 0);
                         }
                 }
 
@@ -154,7 +141,7 @@ namespace EvviTo.Controls.GSTR
                         // An SNo of 0 is treated as missing.
                         if (item.SNo == 0)
                         {
-                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
+                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = 2;
                             Message = "Serial No. Not provided. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                         }
@@ -163,7 +150,7 @@ namespace EvviTo.Controls.GSTR
                         // rows with SNo 3 both get the duplicate error.
                         if (DataSource.HsnSac.Where(x => x.SNo == item.SNo).Count() > 1)
                         {
-                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
+                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = 2;
                             Message = "Duplicate Serial No. given. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                         }
@@ -178,8 +165,8 @@ namespace EvviTo.Controls.GSTR
                                 // key are flagged, because each one finds the others.
                                 if (DataSource.HsnSac.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
-                                    item.RateValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
+                                    item.RateValidationFlag = 2; item.UnitOfMeasureValidationFlag = 2;
                                     Message = "Duplicate Entry for HSN, Rate and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -191,8 +178,8 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if (DataSource.HsnSac.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == item.HsnSac && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
-                                    item.DescriptionValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
+                                    item.DescriptionValidationFlag = 2; item.UnitOfMeasureValidationFlag = 2;
                                     Message = "Duplicate Entry for HSN, Description and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -208,7 +195,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if (item?.Description?.Length > 30)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.DescriptionValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.DescriptionValidationFlag = 2;
                                     Message = "HSN Description can not be more than 30 character. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, 0);
                                 }
@@ -217,7 +204,7 @@ namespace EvviTo.Controls.GSTR
 
                         if (string.IsNullOrEmpty(item.HsnSac))
                         {
-                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
                             Message = "HSN Code Not given. HSN Code is mandatory as per schema. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                         }
@@ -228,7 +215,7 @@ namespace EvviTo.Controls.GSTR
                             // is present; a missing HSN gets its own error above.
                             if (!Shared.checkPattern(item.HsnSac, "^[0-9]{2,8}$")) //gstncomm-68
                             {
-                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
                                 Message = "Invalid HSN. Give only numeric digit (minimum 2 maximum 8 digit). Remove any special character given. "; item.ErrorMessage += Message;
                                 AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                             }
@@ -238,7 +225,7 @@ namespace EvviTo.Controls.GSTR
                         {  //UQC: UNQ or UQC
                             DispDisclaimerResult = false;
                             item.ctlUploadFlag = "V";
-                            item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                            item.UnitOfMeasureValidationFlag = 2;
                             Message = "Unit of Measurement Not Given. "; item.ErrorMessage += Message;
                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, 0);
                         }
@@ -251,7 +238,7 @@ namespace EvviTo.Controls.GSTR
 
                             if (count == 0)
                             {//UQC: UNQ or UQC logic
-                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = 2;
                                 Message = "Invalid Unit of Measurement. "; item.ErrorMessage += Message;
                                 AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, 0);
                             }
@@ -266,7 +253,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (!string.IsNullOrEmpty(item.HsnSac) && item.HsnSac.StartsWith("99") && item.UnitOfMeasure != "NA")
                                     {//UQC: UNQ or UQC logic
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = 2;
                                         Message = "Invalid Unit of Measurement. For Services i.e. HSN starts with 99 Unit of Measurement should be NA."; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -277,7 +264,7 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         if ((item.Quantity ?? 0) > 0)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = ValidateFlag.Invalid;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = 2;
                                             Message = "The Quantity entered is not valid. For Services i.e. HSN starts with 99 Quantity should be 0."; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -299,7 +286,7 @@ namespace EvviTo.Controls.GSTR
                                 || (item.Rate == 3) || (item.Rate == 5) || (item.Rate == 7.5) || (item.Rate == 12) || (item.Rate == 18)
                                 || (item.Rate == 28) || (item.Rate == 40)))
                             {
-                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = ValidateFlag.Invalid;
+                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = 2;
                                 Message = "Invalid Rate provided. Allowed rate values are 0, 0.1, 0.25, 1, 1.5, 3, 5, 7.5, 12, 18, 28, 40 "; item.ErrorMessage += Message;
                                 AddErrorToValidationErrorList("HSN", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                             }
@@ -312,43 +299,26 @@ namespace EvviTo.Controls.GSTR
                     if (DispDisclaimerResult == false)
                     {
                         TabHSN.Foreground = Brushes.Red;
-                        // The grid chosen must match the period rule used in the row checks:
-                        // sfHSNSummaryNew for the new rules and sfHSNSummaryNew for the old ones.
-                        if ((FY == "2021-2022" && Month != "04") || Convert.ToInt16(FY.Substring(0, 4)) > 2021)
-                        {
-                            sfHSNSummaryNew.ShowGroupDropArea = true;
-                            sfHSNSummaryNew.AutoExpandGroups = false;
-                            sfHSNSummaryNew.GroupColumnDescriptions.Clear();
-                            // Groups the grid by ctlUploadFlag. Failing rows fall in the "V"
-                            // group, and that group is expected to be the last one in the view, so
-                            // only that group is expanded and the rest stay collapsed. If the view
-                            // has no groups at all, the index becomes -1 and throws, which ends
-                            // validation through the outer catch.
-                            sfHSNSummaryNew.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
-                            Group HSNGroup;
-                            HSNGroup = sfHSNSummaryNew.View.Groups[sfHSNSummaryNew.View.Groups.Count - 1] as Group;
-                            sfHSNSummaryNew.ExpandGroup(HSNGroup);
-                        }
-                        else
-                        {
-                            sfHSNSummaryNew.ShowGroupDropArea = true;
-                            sfHSNSummaryNew.AutoExpandGroups = false;
-                            sfHSNSummaryNew.GroupColumnDescriptions.Clear();
-                            sfHSNSummaryNew.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
-                            Group HSNGroup;
-                            HSNGroup = sfHSNSummaryNew.View.Groups[sfHSNSummaryNew.View.Groups.Count - 1] as Group;
-                            sfHSNSummaryNew.ExpandGroup(HSNGroup);
-                        }
+                        // The GSTR-1A screen shows the HSN rows in one grid, sfHSNSummaryNew.
+                        sfHSNSummaryNew.ShowGroupDropArea = true;
+                        sfHSNSummaryNew.AutoExpandGroups = false;
+                        sfHSNSummaryNew.GroupColumnDescriptions.Clear();
+                        // Groups the grid by ctlUploadFlag. Failing rows fall in the "V" group,
+                        // and that group is expected to be the last one in the view, so only that
+                        // group is expanded and the rest stay collapsed. If the view has no groups
+                        // at all, the index becomes -1 and throws, which ends validation through
+                        // the outer catch.
+                        sfHSNSummaryNew.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                        Group HSNGroup;
+                        HSNGroup = sfHSNSummaryNew.View.Groups[sfHSNSummaryNew.View.Groups.Count - 1] as Group;
+                        sfHSNSummaryNew.ExpandGroup(HSNGroup);
                     }
                     // When all checks pass, grouping is removed and the grid goes back to a flat
                     // list.
                     if (DispDisclaimerResult == true)
                     {
                         TabHSN.Foreground = Brushes.Black;
-                        if ((FY == "2021-2022" && Month != "04") || Convert.ToInt16(FY.Substring(0, 4)) > 2021)
-                            sfHSNSummaryNew.GroupColumnDescriptions.Clear();
-                        else
-                            sfHSNSummaryNew.GroupColumnDescriptions.Clear();
+                        sfHSNSummaryNew.GroupColumnDescriptions.Clear();
                     }
                 }
 
@@ -390,13 +360,13 @@ namespace EvviTo.Controls.GSTR
 
                                 if (item.SNo == 0)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = 2;
                                     Message = "Serial No. Not provided. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
                                 if (DataSource.HsnB2BSummary.Where(x => x.SNo == item.SNo).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = 2;
                                     Message = "Duplicate Serial No. given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -407,8 +377,8 @@ namespace EvviTo.Controls.GSTR
                                     {  //~HSN of same Rate but Multiple UQC not allowed in GSTN
                                         if (DataSource.HsnB2BSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
-                                            item.RateValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
+                                            item.RateValidationFlag = 2; item.UnitOfMeasureValidationFlag = 2;
                                             Message = "Duplicate Entry for HSN, Rate and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -420,8 +390,8 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         if (DataSource.HsnB2BSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == item.HsnSac && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
-                                            item.DescriptionValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
+                                            item.DescriptionValidationFlag = 2; item.UnitOfMeasureValidationFlag = 2;
                                             Message = "Duplicate Entry for HSN, Description and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -430,7 +400,7 @@ namespace EvviTo.Controls.GSTR
 
                                 if (string.IsNullOrEmpty(item.HsnSac))
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
                                     Message = "HSN Code Not given. HSN Code is mandatory as per schema. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -438,7 +408,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (!Shared.checkPattern(item.HsnSac, "^[0-9]{2,8}$")) //gstncomm-68
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
                                         Message = "Invalid HSN. Give only numeric digit (minimum 2 maximum 8 digit). Remove any special character given. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -448,7 +418,7 @@ namespace EvviTo.Controls.GSTR
                                 {  //UQC: UNQ or UQC
                                     DispDisclaimerResult = false;
                                     item.ctlUploadFlag = "V";
-                                    item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                    item.UnitOfMeasureValidationFlag = 2;
                                     Message = "Unit of Measurement Not Given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, 0);
                                 }
@@ -458,7 +428,7 @@ namespace EvviTo.Controls.GSTR
 
                                     if (count == 0)
                                     {//UQC: UNQ or UQC logic
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = 2;
                                         Message = "Invalid Unit of Measurement. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, 0);
                                     }
@@ -470,7 +440,7 @@ namespace EvviTo.Controls.GSTR
                                         {
                                             if (!string.IsNullOrEmpty(item.HsnSac) && item.HsnSac.StartsWith("99") && item.UnitOfMeasure != "NA")
                                             {//UQC: UNQ or UQC logic
-                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = 2;
                                                 Message = "Invalid Unit of Measurement. For Services i.e. HSN starts with 99 Unit of Measurement should be NA."; item.ErrorMessage += Message;
                                                 AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                             }
@@ -478,7 +448,7 @@ namespace EvviTo.Controls.GSTR
                                             {
                                                 if ((item.Quantity ?? 0) > 0)
                                                 {
-                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = ValidateFlag.Invalid;
+                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = 2;
                                                     Message = "The Quantity entered is not valid. For Services i.e. HSN starts with 99 Quantity should be 0."; item.ErrorMessage += Message;
                                                     AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                                 }
@@ -497,7 +467,7 @@ namespace EvviTo.Controls.GSTR
                                    || (item.Rate == 3) || (item.Rate == 5) || (item.Rate == 7.5) || (item.Rate == 12) || (item.Rate == 18)
                                    || (item.Rate == 28) || (item.Rate == 40)))
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = 2;
                                         Message = "Invalid Rate provided. Allowed rate values are 0, 0.1, 0.25, 1, 1.5, 3, 5, 7.5, 12, 18, 28 ,40"; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2B", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -555,13 +525,13 @@ namespace EvviTo.Controls.GSTR
 
                                 if (item.SNo == 0)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = 2;
                                     Message = "Serial No. Not provided. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
                                 if (DataSource.HsnB2CSummary.Where(x => x.SNo == item.SNo).Count() > 1)
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.SNoValidationFlag = 2;
                                     Message = "Duplicate Serial No. given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -573,8 +543,8 @@ namespace EvviTo.Controls.GSTR
                                     {  //~HSN of same Rate but Multiple UQC not allowed in GSTN
                                         if (DataSource.HsnB2CSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
-                                            item.RateValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
+                                            item.RateValidationFlag = 2; item.UnitOfMeasureValidationFlag = 2;
                                             Message = "Duplicate Entry for HSN, Rate and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -586,8 +556,8 @@ namespace EvviTo.Controls.GSTR
                                     {
                                         if (DataSource.HsnB2CSummary.Where(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == item.HsnSac && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Count() > 1)
                                         {
-                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
-                                            item.DescriptionValidationFlag = ValidateFlag.Invalid; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                            DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
+                                            item.DescriptionValidationFlag = 2; item.UnitOfMeasureValidationFlag = 2;
                                             Message = "Duplicate Entry for HSN, Description and Unit of Measurement. Do the Consolidate Entry. "; item.ErrorMessage += Message;
                                             AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                         }
@@ -596,7 +566,7 @@ namespace EvviTo.Controls.GSTR
 
                                 if (string.IsNullOrEmpty(item.HsnSac))
                                 {
-                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
                                     Message = "HSN Code Not given. HSN Code is mandatory as per schema. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                 }
@@ -604,7 +574,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (!Shared.checkPattern(item.HsnSac, "^[0-9]{2,8}$")) //gstncomm-68
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.HsnSacValidationFlag = 2;
                                         Message = "Invalid HSN. Give only numeric digit (minimum 2 maximum 8 digit). Remove any special character given. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }
@@ -614,7 +584,7 @@ namespace EvviTo.Controls.GSTR
                                 {  //UQC: UNQ or UQC
                                     DispDisclaimerResult = false;
                                     item.ctlUploadFlag = "V";
-                                    item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                    item.UnitOfMeasureValidationFlag = 2;
                                     Message = "Unit of Measurement Not Given. "; item.ErrorMessage += Message;
                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, 0);
                                 }
@@ -624,7 +594,7 @@ namespace EvviTo.Controls.GSTR
 
                                     if (count == 0)
                                     {//UQC: UNQ or UQC logic
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = 2;
                                         Message = "Invalid Unit of Measurement. "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, 0);
                                     }
@@ -636,7 +606,7 @@ namespace EvviTo.Controls.GSTR
                                         {
                                             if (!string.IsNullOrEmpty(item.HsnSac) && item.HsnSac.StartsWith("99") && item.UnitOfMeasure != "NA")
                                             {//UQC: UNQ or UQC logic
-                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = ValidateFlag.Invalid;
+                                                DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.UnitOfMeasureValidationFlag = 2;
                                                 Message = "Invalid Unit of Measurement. For Services i.e. HSN starts with 99 Unit of Measurement should be NA."; item.ErrorMessage += Message;
                                                 AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                             }
@@ -644,7 +614,7 @@ namespace EvviTo.Controls.GSTR
                                             {
                                                 if ((item.Quantity ?? 0) > 0)
                                                 {
-                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = ValidateFlag.Invalid;
+                                                    DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.QuantityValidationFlag = 2;
                                                     Message = "The Quantity entered is not valid. For Services i.e. HSN starts with 99 Quantity should be 0."; item.ErrorMessage += Message;
                                                     AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                                 }
@@ -661,7 +631,7 @@ namespace EvviTo.Controls.GSTR
                                    || (item.Rate == 3) || (item.Rate == 5) || (item.Rate == 7.5) || (item.Rate == 12) || (item.Rate == 18)
                                    || (item.Rate == 28) || (item.Rate == 40)))
                                     {
-                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = ValidateFlag.Invalid;
+                                        DispDisclaimerResult = false; item.ctlUploadFlag = "V"; item.RateValidationFlag = 2;
                                         Message = "Invalid Rate provided. Allowed rate values are 0, 0.1, 0.25, 1, 1.5, 3, 5, 7.5, 12, 18, 28, 40 "; item.ErrorMessage += Message;
                                         AddErrorToValidationErrorList("HSNB2C", "", "", "", Message, item.HsnSac, item.Description, item?.Rate ?? 0);
                                     }

@@ -368,7 +368,7 @@ namespace GstApiServer
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
                     default:
-                        return EncryptedOk(s, Section(gstin, form, period, action));
+                        return EncryptedOk(s, Section(gstin, form, period, form == "GSTR1A" ? Gstr1ASection(action) : action));
                 }
             }
 
@@ -384,7 +384,9 @@ namespace GstApiServer
                         // A payload not of this GSTIN or without its period is refused whole (ER);
                         // rows with an invalid GSTIN or a document without its number, date or
                         // value are left out and reported (PE), the others are saved.
-                        if ((string)jPayload["gstin"] != gstin || String.IsNullOrEmpty((string)jPayload["fp"] ?? (string)jPayload["ret_period"] ?? (string)jPayload["rtnprd"]))
+                        // (GSTR-9C carries them inside its statement: gstr9cdata.audited_data.)
+                        JToken head = jPayload["gstin"] != null ? jPayload : jPayload.SelectToken("$..audited_data") ?? jPayload;
+                        if ((string)head["gstin"] != gstin || String.IsNullOrEmpty((string)head["fp"] ?? (string)head["ret_period"] ?? (string)head["rtnprd"]))
                             return EncryptedOk(s, NewReference(gstin, form, period, action, "ER", new JObject { ["error_cd"] = "RET191101", ["error_msg"] = "GSTIN or return period of the payload is missing or invalid" }));
                         var errors = new JObject();
                         lock (Sync)
@@ -456,8 +458,6 @@ namespace GstApiServer
         private JObject Section(string gstin, string form, string period, string action)
         {
             string sec = action.ToLower();
-            // GSTR-1A names its schedules R1AB2B, R1ACDNR ...: the section saved is b2b, cdnr ...
-            if (form.ToLower() == "gstr1a" && sec.StartsWith("r1a")) sec = sec.Substring(3);
             lock (Sync)
             {
                 if (Returns.TryGetValue(Key(gstin, form, period), out var saved) && saved[sec] != null)

@@ -61,8 +61,8 @@ namespace EvviTo.API
         }
 
         /// <summary>
-        /// Downloads the portal's summary of the period (of GSTR-1, or the form named) as PDF into
-        /// SummaryPDF\ and opens it.
+        /// Downloads the portal's summary of the period of the return (GSTR-1 unless named) as PDF
+        /// into SummaryPDF\ and opens it.
         /// </summary>
         public static async Task<TxnRespWithObj<string>> ViewSummaryAPIPdf(APISession ApiSession, string Gstin, string Period, string FormNo = "GSTR1")
         {

@@ -19,7 +19,7 @@ namespace EvviTo.Tests.EvviToControls
             var baseDir = AppDomain.CurrentDomain.BaseDirectory;
             var wanted = baseDir + "Schema";
             var copied = Path.Combine(baseDir, "Schema");
-            if (wanted != copied && !Directory.Exists(wanted))
+            if (wanted != copied)
             {
                 Directory.CreateDirectory(wanted);
                 foreach (var file in Directory.GetFiles(copied))

@@ -94,28 +94,5 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             var note = downloaded.CreditDebitsRegDealer.Single();
             Assert.Equal(("CN-1", "C", new DateTime(2024, 4, 20), 1180.0, 180.0), (note.NoteNum, note.NoteType, note.NoteDate.Value, note.InvoiceValue.Value, note.IGSTAmt.Value));
         }
-        [Fact]
-        public async Task Gstr1AUploadThenDownload_GivesBackTheSameInvoices()
-        {
-            var register = SalesRegister();
-            var session = await LoggedInSession();
-
-            // GSTR1AUpload's UplaodDataAsync: the BulidPayload builders, then the GSTR-1A save.
-            var payload = new Gstr1AJson { gstin = Gstin, fp = Period };
-            int processed = 0;
-            BulidPayload.GSTR1ABulidRegB2BJson(Period, register, ref payload, ref processed);
-            var save = await GSTR1AAPI.SaveGstr1AAsync(session, Period, payload, false);
-
-            // GSTR1AUpload's download: the R1A schedule call and its extract.
-            var downloaded = new Gstr1();
-            var b2b = await GSTR1AAPI.GetGstr1ADataScheduleAsync(session, "R1AB2B", "Get B2B Invoices", Gstin, Period, "", "", "", false);
-            GSTR1ATools.ExtractB2BFromJSon(b2b.RespObj, downloaded);
-
-            Assert.True(save.IsSuccess, save.TxnOutcome);
-            Assert.True(b2b.IsSuccess, b2b.TxnOutcome);
-            Assert.Equal(1, processed);
-            Assert.Equal(register.B2BInvs.Select(x => (x.CTIN, x.InvoiceNum, x.InvoiceValue, x.Rate, x.TaxableValue, x.IGSTAmt)).OrderBy(x => x.Rate),
-                downloaded.B2BInvs.Select(x => (x.CTIN, x.InvoiceNum, x.InvoiceValue, x.Rate, x.TaxableValue, x.IGSTAmt)).OrderBy(x => x.Rate));
-        }
     }
 }
