@@ -193,7 +193,7 @@ namespace EvviTo
 				{
 					// Because of ConfigureAwait(false), the property setters below can run on a
 					// thread-pool thread rather than the UI thread.
-					var fechedData = await db.dbTaxPayerInfo.Where(x => x.TPClientId == FormInfo.ClientId && x.GST_UserId == FormInfo.TaxPayerID).Select(x => new { x.GSTPortalUserName, x.GSTPortalPassword }).FirstOrDefaultAsync().ConfigureAwait(false);
+					var fechedData = await db.dbTaxPayerInfo.Where(x => x.TPClientId == FormInfo.TaxPayerID).Select(x => new { x.GSTPortalUserName, x.GSTPortalPassword }).FirstOrDefaultAsync().ConfigureAwait(false);
 					// If no taxpayer row matches, GstUserId and GstPassword keep whatever values
 					// they already had.
 					if (fechedData != null)

@@ -132,7 +132,7 @@ namespace EvviTo
                     // January, this gives "12", while SelYear is left unchanged.
                     this.FormInfo.SelMonth = DateTime.Today.AddMonths(-1).ToString("MM");
                 }
-                this.FilingPeriod = EvviTo.ViewModels.Shared.GetReturnFilingPeriod(this.FormInfo.SelMonth, this.FormInfo.SelYear);
+                this.FilingPeriod = Shared.GetReturnFilingPeriod(this.FormInfo.SelMonth, this.FormInfo.SelYear);
 
                 // Only an expired demo licence turns the licence flag off. Every other licence
                 // type, including an active demo, sets it to true.
@@ -173,8 +173,8 @@ namespace EvviTo
             {
                 Logger.Debug("Entered LoadData");
 
-                SearchTaxPayerDBContext = new MasterContext(EvviTo.ViewModels.Shared.GetCnStrFor("MASTER"));
-                DatabaseContext = new GSTR6AContext(EvviTo.ViewModels.Shared.GetCnStrFor(this.FormInfo.SelYear));
+                SearchTaxPayerDBContext = new MasterContext(Shared.GetCnStrFor("MASTER"));
+                DatabaseContext = new GSTR6AContext(Shared.GetCnStrFor(this.FormInfo.SelYear));
                
                 // The short delay is the only await, so the method has an asynchronous shape. Both
                 // contexts are already assigned before it runs, and because the method is async
@@ -223,8 +223,8 @@ namespace EvviTo
             {
                 Logger.Debug("Entered FYChanged");
 
-                SearchTaxPayerDBContext = new MasterContext(EvviTo.ViewModels.Shared.GetCnStrFor("MASTER"));
-                DatabaseContext = new GSTR6AContext(EvviTo.ViewModels.Shared.GetCnStrFor(this.FormInfo.SelYear));
+                SearchTaxPayerDBContext = new MasterContext(Shared.GetCnStrFor("MASTER"));
+                DatabaseContext = new GSTR6AContext(Shared.GetCnStrFor(this.FormInfo.SelYear));
 
                 Logger.Debug("Exited FYChanged");
             }
@@ -244,7 +244,7 @@ namespace EvviTo
             {
                 Logger.Debug("Entered MonthChanged");
 
-                SearchTaxPayerDBContext = new MasterContext(EvviTo.ViewModels.Shared.GetCnStrFor("MASTER"));
+                SearchTaxPayerDBContext = new MasterContext(Shared.GetCnStrFor("MASTER"));
 
                 Logger.Debug("Exited MonthChanged");
             }
@@ -263,7 +263,7 @@ namespace EvviTo
             {
                 Logger.Debug("Entered ViewModeChanged");
 
-                SearchTaxPayerDBContext = new MasterContext(EvviTo.ViewModels.Shared.GetCnStrFor("MASTER"));
+                SearchTaxPayerDBContext = new MasterContext(Shared.GetCnStrFor("MASTER"));
 
                 Logger.Debug("Exited ViewModeChanged");
             }

@@ -94,6 +94,14 @@ namespace EvviTo
         }
 
 
+        /// <summary>
+        /// The DBFor names of DbSetting.json that GetCnStrFor and GetDBName take.
+        /// </summary>
+        public static class SQLDatabaseType
+        {
+            public const string MASTER = "MASTER";
+        }
+
         public static string GetCnStrFor(string CnStrForDB)
         {
             var db = App.DbSetting.dbConfigs.Where(x => x.DBFor.ToUpper() == CnStrForDB).FirstOrDefault();

@@ -67,6 +67,16 @@ namespace EvviTo
             }
         }
         /// <summary>
+        /// Opens the stock screen for the taxpayer and year the Navigator passes, on that year's
+        /// database.
+        /// </summary>
+        public TRAN1StockViewModel(EvviTo.Core.SharedModel.TPFormInfo tpfInfo)
+        {
+            Header = "TRAN-1 - " + tpfInfo.TaxPayerName;
+            FormInfo = tpfInfo;
+            LoadData();
+        }
+        /// <summary>
         /// Points the context at the database for the year already selected in FormInfo; failures
         /// are ignored and leave the previous context in place.
         /// </summary>

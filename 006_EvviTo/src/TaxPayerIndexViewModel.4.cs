@@ -344,6 +344,57 @@ namespace EvviTo
                 TPListMsg = "Error Loading Groups, Check DB Connection...";
             }
         }
+        /// <summary>
+        /// Reloads the taxpayer list for the selected group from the master database: "All" lists
+        /// every taxpayer of the groups this operator may see (as LoadGroup lists the groups),
+        /// "Search Filter" those whose SearchOn field holds SearchText, any other group its own
+        /// taxpayers, and no group none.
+        /// </summary>
+        private async Task LoadTPList()
+        {
+            try
+            {
+                Logger.Debug("Entered LoadTPList");
+                using (MainContext db = new MainContext())
+                {
+                    var userGroup = (from x in db.dbUserGroup where x.UserName.ToUpper() == App.strOperatorID.ToUpper() && x.GroupPermission == 1 select x.GroupName).ToList();
+                    IQueryable<TaxPayerInfo> tpQuery = db.dbTaxPayerInfo;
+                    if (!(userGroup == null || (App.strOperatorID.ToUpper() == "ADMIN" && userGroup.Count == 0)))
+                    {
+                        tpQuery = tpQuery.Where(x => userGroup.Contains(x.Group));
+                    }
+                    if (string.IsNullOrEmpty(SelectedGroup))
+                    {
+                        tpQuery = tpQuery.Where(x => false);
+                    }
+                    else if (SelectedGroup == "Search Filter")
+                    {
+                        string strSearch = SearchText ?? "";
+                        switch (SearchOn)
+                        {
+                            case "Client Name": tpQuery = tpQuery.Where(x => x.ClientName.Contains(strSearch)); break;
+                            case "Trade Name": tpQuery = tpQuery.Where(x => x.TradeName.Contains(strSearch)); break;
+                            case "GSTIN": tpQuery = tpQuery.Where(x => x.GSTIN.Contains(strSearch)); break;
+                            case "PAN": tpQuery = tpQuery.Where(x => x.PAN.Contains(strSearch)); break;
+                            case "File No": tpQuery = tpQuery.Where(x => x.FileNo.Contains(strSearch)); break;
+                        }
+                    }
+                    else if (SelectedGroup != "All")
+                    {
+                        tpQuery = tpQuery.Where(x => x.Group == SelectedGroup);
+                    }
+                    var tpList = await (from x in tpQuery orderby x.ClientName select new TPListItem { TPClientId = x.TPClientId, ClientName = x.ClientName, TradeName = x.TradeName, BranchName = x.BranchName, TokenExp = x.TokenExp }).ToListAsync();
+                    TaxPayerList = new ObservableCollection<TPListItem>(tpList);
+                }
+                Logger.Debug("Exited LoadTPList");
+            }
+            catch (Exception ex)
+            {
+                IsLoadTPInfoSuccess = false;
+                Logger.ErrorMsg(ex);
+                TPListMsg = "Error Loading TaxPayer Info, check ErrorLogs...";
+            }
+        }
         private async Task LoadTableScehmaInfo()
         {
             try

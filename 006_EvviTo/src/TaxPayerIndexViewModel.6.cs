@@ -158,7 +158,7 @@ namespace EvviTo
                 {
                     // Setting ItemsSource to null and back makes the grid rebind, so the cleared
                     // AckPdf shows without a new load.
-                    object listSource = item.ItemsSource;
+                    var listSource = item.ItemsSource;
                     item.ItemsSource = null;
                     item.ItemsSource = listSource;
                 }

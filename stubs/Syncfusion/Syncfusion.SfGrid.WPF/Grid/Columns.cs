@@ -41,6 +41,9 @@ namespace Syncfusion.UI.Xaml.Grid
             }
         }
 
+        /// <summary>The kind of cell the column shows, as the Syncfusion grid names it ("TextBox", "Numeric", "Template").</summary>
+        public string CellType { get; protected set; }
+
         public string HeaderText
         {
             get { return Header as string; }
@@ -55,6 +58,11 @@ namespace Syncfusion.UI.Xaml.Grid
 
     public class GridTextColumn : GridColumn
     {
+        public GridTextColumn()
+        {
+            CellType = "TextBox";
+        }
+
         public TextAlignment TextAlignment { get; set; }
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
@@ -79,11 +87,17 @@ namespace Syncfusion.UI.Xaml.Grid
         public GridNumericColumn()
         {
             TextAlignment = TextAlignment.Right;
+            CellType = "Numeric";
         }
     }
 
     public class GridTemplateColumn : GridColumn
     {
+        public GridTemplateColumn()
+        {
+            CellType = "Template";
+        }
+
         public DataTemplate CellTemplate { get; set; }
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)

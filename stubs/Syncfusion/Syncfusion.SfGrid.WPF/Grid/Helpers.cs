@@ -8,5 +8,16 @@ namespace Syncfusion.UI.Xaml.Grid
         {
             return grid.CanUserAddRows && rowIndex == grid.Items.Count;
         }
+
+        /// <summary>The index in grid.Columns of the column shown at the column index (the grid's display index), or -1.</summary>
+        public static int ResolveToGridVisibleColumnIndex(this SfDataGrid grid, int columnIndex)
+        {
+            for (int i = 0; i < grid.Columns.Count; i++)
+            {
+                if (grid.Columns[i].DisplayIndex == columnIndex)
+                    return i;
+            }
+            return -1;
+        }
     }
 }

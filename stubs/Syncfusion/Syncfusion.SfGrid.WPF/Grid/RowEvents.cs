@@ -35,6 +35,9 @@ namespace Syncfusion.UI.Xaml.Grid
         }
 
         public RowColumnIndex RowColumnIndex { get; }
+
+        /// <summary>The item of the row whose cell changed.</summary>
+        public object Record { get; internal set; }
     }
 
     public class RecordDeletedEventArgs : GridEventArgs
@@ -49,12 +52,41 @@ namespace Syncfusion.UI.Xaml.Grid
         public IList Items { get; }
     }
 
+    /// <summary>Stand-in for the grid's validation helper: marks the current row as needing validation.</summary>
+    public class ValidationHelper
+    {
+        private readonly SfDataGrid grid;
+
+        internal ValidationHelper(SfDataGrid grid)
+        {
+            this.grid = grid;
+        }
+
+        /// <summary>With false, RowValidating is raised for the current row when the current cell leaves it.</summary>
+        public void SetCurrentRowValidated(bool validated)
+        {
+            grid.SetCurrentRowValidated(validated);
+        }
+    }
+
     public partial class SfDataGrid
     {
+        public ValidationHelper GetValidationHelper()
+        {
+            return new ValidationHelper(this);
+        }
+
+        internal void SetCurrentRowValidated(bool validated)
+        {
+            WireRowEvents();
+            unvalidatedRow = validated ? null : CurrentItem;
+        }
+
         private bool rowEventsWired;
         private EventHandler<RowValidatingEventArgs> rowValidating;
         private EventHandler<CurrentCellValueChangedEventArgs> currentCellValueChanged;
         private EventHandler<RecordDeletedEventArgs> recordDeleted;
+        private object unvalidatedRow;
 
         public event EventHandler<RowValidatingEventArgs> RowValidating { add { WireRowEvents(); rowValidating += value; } remove { rowValidating -= value; } }
         public event EventHandler<CurrentCellValueChangedEventArgs> CurrentCellValueChanged { add { WireRowEvents(); currentCellValueChanged += value; } remove { currentCellValueChanged -= value; } }
@@ -68,12 +100,25 @@ namespace Syncfusion.UI.Xaml.Grid
             RowEditEnding += (s, e) =>
             {
                 if (e.EditAction == DataGridEditAction.Commit)
+                {
+                    if (e.Row.Item == unvalidatedRow)
+                        unvalidatedRow = null;
                     rowValidating?.Invoke(this, new RowValidatingEventArgs(this, e.Row.Item, IndexOf(e.Row.Item, CurrentColumn)));
+                }
+            };
+            CurrentCellChanged += (s, e) =>
+            {
+                // A row marked not validated is validated when the current cell leaves it.
+                object row = unvalidatedRow;
+                if (row == null || row == CurrentItem)
+                    return;
+                unvalidatedRow = null;
+                rowValidating?.Invoke(this, new RowValidatingEventArgs(this, row, IndexOf(row, CurrentColumn)));
             };
             CellEditEnding += (s, e) =>
             {
                 if (e.EditAction == DataGridEditAction.Commit)
-                    Dispatcher.BeginInvoke(new Action(() => currentCellValueChanged?.Invoke(this, new CurrentCellValueChangedEventArgs(this, IndexOf(e.Row.Item, e.Column)))));
+                    Dispatcher.BeginInvoke(new Action(() => currentCellValueChanged?.Invoke(this, new CurrentCellValueChangedEventArgs(this, IndexOf(e.Row.Item, e.Column)) { Record = e.Row.Item })));
             };
             PreviewKeyDown += (s, e) =>
             {
