@@ -107,7 +107,7 @@ namespace Caliburn.Micro
             var source = AssociatedObject;
             foreach (var target in Targets(source))
             {
-                var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                     .FirstOrDefault(m => m.Name == MethodName && m.GetParameters().Length == Parameters.Count);
                 if (method == null)
                     continue;
