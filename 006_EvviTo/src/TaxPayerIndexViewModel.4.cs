@@ -347,7 +347,7 @@ namespace EvviTo
         /// <summary>
         /// Reloads the taxpayer list for the selected group from the master database: "All" lists
         /// every taxpayer of the groups this operator may see (as LoadGroup lists the groups),
-        /// "Search Filter" those whose SearchOn field holds SearchText, any other group its own
+        /// "Search Filter" those whose SearchOn field (SharedLists.SerachList: GSTIN, PAN) holds SearchText, any other group its own
         /// taxpayers, and no group none.
         /// </summary>
         private async Task LoadTPList()
@@ -372,11 +372,8 @@ namespace EvviTo
                         string strSearch = SearchText ?? "";
                         switch (SearchOn)
                         {
-                            case "Client Name": tpQuery = tpQuery.Where(x => x.ClientName.Contains(strSearch)); break;
-                            case "Trade Name": tpQuery = tpQuery.Where(x => x.TradeName.Contains(strSearch)); break;
                             case "GSTIN": tpQuery = tpQuery.Where(x => x.GSTIN.Contains(strSearch)); break;
                             case "PAN": tpQuery = tpQuery.Where(x => x.PAN.Contains(strSearch)); break;
-                            case "File No": tpQuery = tpQuery.Where(x => x.FileNo.Contains(strSearch)); break;
                         }
                     }
                     else if (SelectedGroup != "All")
