@@ -347,14 +347,19 @@ namespace EvviTo
         /// <summary>
         /// Reloads the taxpayer list for the selected group from the master database: "All" lists
         /// every taxpayer of the groups this operator may see (as LoadGroup lists the groups),
-        /// "Search Filter" those whose SearchOn field (SharedLists.SerachList: GSTIN, PAN) holds SearchText, any other group its own
-        /// taxpayers, and no group none.
+        /// "Search Filter" those whose SearchOn field (SharedLists.SerachList: GSTIN, PAN) holds
+        /// SearchText, any other group its own taxpayers, and no group none. While it loads,
+        /// blnListLoadInProgress keeps selections and deletions off the half-built list and
+        /// ListPrgBarInProgress shows the list's progress bar.
         /// </summary>
         private async Task LoadTPList()
         {
             try
             {
                 Logger.Debug("Entered LoadTPList");
+                blnListLoadInProgress = true;
+                ListPrgBarInProgress = true;
+                TPListMsg = "";
                 using (MainContext db = new MainContext())
                 {
                     var userGroup = (from x in db.dbUserGroup where x.UserName.ToUpper() == App.strOperatorID.ToUpper() && x.GroupPermission == 1 select x.GroupName).ToList();
@@ -390,6 +395,11 @@ namespace EvviTo
                 IsLoadTPInfoSuccess = false;
                 Logger.ErrorMsg(ex);
                 TPListMsg = "Error Loading TaxPayer Info, check ErrorLogs...";
+            }
+            finally
+            {
+                blnListLoadInProgress = false;
+                ListPrgBarInProgress = false;
             }
         }
         private async Task LoadTableScehmaInfo()
