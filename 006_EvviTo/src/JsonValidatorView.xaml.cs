@@ -5,7 +5,7 @@ namespace EvviTo
     public partial class JsonValidatorView : UserControl
     {
         /// <summary>
-        /// The XAML holds only an empty Grid.
+        /// The XAML hosts the JSON file validator.
         /// </summary>
         public JsonValidatorView()
         {
