@@ -1,6 +1,7 @@
 // Stand-in for the Syncfusion grid's row validating, cell value changed and record deleted events.
 // Each is raised from the WPF DataGrid event that does the same job: row edit commit (before the row
 // is committed), cell edit commit, and rows removed with the Delete key.
+// Its validation helper marks the current row for a RowValidating when the current cell leaves it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
