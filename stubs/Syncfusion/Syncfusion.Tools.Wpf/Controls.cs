@@ -9,6 +9,15 @@ namespace Syncfusion.Windows.Tools.Controls
 {
     public class ComboBoxAdv : ComboBox
     {
+        public static readonly DependencyProperty AllowMultiSelectProperty =
+            DependencyProperty.Register("AllowMultiSelect", typeof(bool), typeof(ComboBoxAdv), new PropertyMetadata(false));
+
+        public bool AllowMultiSelect
+        {
+            get { return (bool)GetValue(AllowMultiSelectProperty); }
+            set { SetValue(AllowMultiSelectProperty, value); }
+        }
+
         public static readonly DependencyProperty SelectedItemsProperty =
             DependencyProperty.Register("SelectedItems", typeof(IEnumerable), typeof(ComboBoxAdv), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
