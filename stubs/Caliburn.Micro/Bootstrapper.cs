@@ -1,7 +1,8 @@
 // Stand-in for Caliburn.Micro 1.x: Bootstrapper, Bootstrapper<TRootModel> and IoC. Created with
 // useApplication = true (006's ShellBootstrapper lives in App.xaml's resources), it starts at once: captures the
 // UI dispatcher, fills AssemblySource, hooks the application's Startup, runs Configure and routes IoC to
-// GetInstance / GetAllInstances / BuildUp. On Startup it shows the view of TRootModel as the main window.
+// GetInstance. On Startup it shows the view of TRootModel, taken from GetInstance, as the main window.
+// GetAllInstances and BuildUp are there for 006's bootstrapper to override; nothing here calls them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,15 +12,11 @@ using System.Windows;
 namespace Caliburn.Micro
 {
     /// <summary>The service lookups that the bootstrapper provides.</summary>
-    public static class IoC
+    internal static class IoC
     {
         public static Func<Type, string, object> GetInstance = (service, key) => throw new InvalidOperationException("IoC is not initialized.");
-        public static Func<Type, IEnumerable<object>> GetAllInstances = service => throw new InvalidOperationException("IoC is not initialized.");
-        public static Action<object> BuildUp = instance => throw new InvalidOperationException("IoC is not initialized.");
 
         public static T Get<T>(string key = null) => (T)GetInstance(typeof(T), key);
-
-        public static IEnumerable<T> GetAll<T>() => GetAllInstances(typeof(T)).Cast<T>();
     }
 
     public class Bootstrapper
@@ -33,9 +30,9 @@ namespace Caliburn.Micro
             Start();
         }
 
-        protected Application Application { get; set; }
+        private Application Application { get; set; }
 
-        protected void Start()
+        private void Start()
         {
             if (isInitialized)
                 return;
@@ -49,16 +46,12 @@ namespace Caliburn.Micro
             {
                 Application = Application.Current;
                 Application.Startup += OnStartup;
-                Application.DispatcherUnhandledException += (s, e) => OnUnhandledException(s, e);
-                Application.Exit += OnExit;
             }
             Configure();
             IoC.GetInstance = GetInstance;
-            IoC.GetAllInstances = GetAllInstances;
-            IoC.BuildUp = BuildUp;
         }
 
-        protected virtual IEnumerable<Assembly> SelectAssemblies()
+        private IEnumerable<Assembly> SelectAssemblies()
         {
             return new[] { Assembly.GetEntryAssembly() };
         }
@@ -77,18 +70,14 @@ namespace Caliburn.Micro
 
         protected virtual void BuildUp(object instance) { }
 
-        protected virtual void OnStartup(object sender, StartupEventArgs e) { }
-
-        protected virtual void OnExit(object sender, EventArgs e) { }
-
-        protected virtual void OnUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e) { }
+        private protected virtual void OnStartup(object sender, StartupEventArgs e) { }
 
         /// <summary>Shows the view of the given view model type, taken from IoC, as a window.</summary>
-        protected void DisplayRootViewFor(Type viewModelType, IDictionary<string, object> settings = null)
+        private protected void DisplayRootViewFor(Type viewModelType)
         {
             var windowManager = IoC.Get<IWindowManager>();
             var rootModel = IoC.GetInstance(viewModelType, null);
-            windowManager.ShowWindow(rootModel, null, settings);
+            windowManager.ShowWindow(rootModel, null, null);
             // The root view's window is the main window, even when another window (a login dialog) was created first.
             var window = Application?.Windows.OfType<Window>().LastOrDefault(w => ReferenceEquals(w.DataContext, rootModel));
             if (window != null)
@@ -101,7 +90,7 @@ namespace Caliburn.Micro
     {
         public Bootstrapper(bool useApplication = true) : base(useApplication) { }
 
-        protected override void OnStartup(object sender, StartupEventArgs e)
+        private protected override void OnStartup(object sender, StartupEventArgs e)
         {
             DisplayRootViewFor(typeof(TRootModel));
         }

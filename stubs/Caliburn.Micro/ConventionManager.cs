@@ -1,7 +1,7 @@
-// Stand-in for Caliburn.Micro 1.x: ElementConvention and ConventionManager (AddElementConvention,
-// GetElementConvention). A convention names, per element type, the property a view model property of the
-// element's name binds to, the property read when the element is an action parameter, and the default event
-// of its actions. 006 adds one for DockingAdapter (ItemsSource, "DataContext", "Loaded").
+// Stand-in for Caliburn.Micro 1.x: ConventionManager.AddElementConvention. A convention names, per element type,
+// the property a view model property of the element's name binds to, the property read when the element is an
+// action parameter, and the default event of its actions. 006 adds one for DockingAdapter (ItemsSource,
+// "DataContext", "Loaded"); the binder and Message.Attach look conventions up here.
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -14,10 +14,8 @@ using TriggerAction = System.Windows.Interactivity.TriggerAction;
 
 namespace Caliburn.Micro
 {
-    public class ElementConvention
+    internal class ElementConvention
     {
-        public Type ElementType { get; set; }
-
         /// <summary>The property read when the element is named as an action parameter.</summary>
         public string ParameterProperty { get; set; }
 
@@ -46,29 +44,27 @@ namespace Caliburn.Micro
             AddElementConvention<ItemsControl>(ItemsControl.ItemsSourceProperty, "DataContext", "Loaded");
             AddElementConvention<Selector>(ItemsControl.ItemsSourceProperty, "SelectedItem", "SelectionChanged");
             AddElementConvention<Image>(Image.SourceProperty, "Source", "Loaded");
-            var content = AddElementConvention<ContentControl>(View.ModelProperty, "DataContext", "Loaded");
-            content.GetBindableProperty = element => element is ContentControl c && c.ContentTemplate == null && c.ContentTemplateSelector == null
+            AddElementConvention<ContentControl>(View.ModelProperty, "DataContext", "Loaded");
+            ElementConventions[typeof(ContentControl)].GetBindableProperty = element => element is ContentControl c && c.ContentTemplate == null && c.ContentTemplateSelector == null
                 ? View.ModelProperty
                 : ContentControl.ContentProperty;
         }
 
         /// <summary>Adds (or replaces) the convention of element type T.</summary>
-        public static ElementConvention AddElementConvention<T>(DependencyProperty bindableProperty, string parameterProperty, string eventName)
+        public static void AddElementConvention<T>(DependencyProperty bindableProperty, string parameterProperty, string eventName)
         {
             var convention = new ElementConvention
             {
-                ElementType = typeof(T),
                 ParameterProperty = parameterProperty,
                 GetBindableProperty = element => bindableProperty,
                 CreateTrigger = () => new System.Windows.Interactivity.EventTrigger(eventName),
             };
             convention.ApplyBinding = (path, element) => SetBinding(convention, path, element);
             ElementConventions[typeof(T)] = convention;
-            return convention;
         }
 
         /// <summary>The convention of the element type or of its nearest base type that has one.</summary>
-        public static ElementConvention GetElementConvention(Type elementType)
+        internal static ElementConvention GetElementConvention(Type elementType)
         {
             for (var type = elementType; type != null; type = type.BaseType)
             {

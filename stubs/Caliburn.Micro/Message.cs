@@ -41,7 +41,7 @@ namespace Caliburn.Micro
         };
 
         /// <summary>Makes the action of one message.</summary>
-        public static Func<DependencyObject, string, TriggerAction> InterpretMessageText = (target, text) =>
+        internal static Func<DependencyObject, string, TriggerAction> InterpretMessageText = (target, text) =>
         {
             var action = MessageText.ParseAction(text);
             var message = new ActionMessage { MethodName = action.Key };
@@ -50,7 +50,7 @@ namespace Caliburn.Micro
         };
 
         /// <summary>The triggers, each carrying its action, of a Message.Attach text.</summary>
-        public static IEnumerable<TriggerBase> Parse(DependencyObject target, string text)
+        internal static IEnumerable<TriggerBase> Parse(DependencyObject target, string text)
         {
             var triggers = new List<TriggerBase>();
             foreach (var messageText in MessageText.SplitMessages(text))
@@ -95,7 +95,7 @@ namespace Caliburn.Micro
     }
 
     /// <summary>Calls a method of the view model when its trigger fires.</summary>
-    public class ActionMessage : TriggerAction<FrameworkElement>
+    internal class ActionMessage : TriggerAction<FrameworkElement>
     {
         public string MethodName { get; set; }
 

@@ -1,5 +1,5 @@
-// Stand-in for Caliburn.Micro 1.x: PropertyChangedBase (NotifyOfPropertyChange by name and by expression,
-// Refresh) and Execute (runs work on the UI thread once the bootstrapper has captured its dispatcher).
+// Stand-in for Caliburn.Micro 1.x: PropertyChangedBase (NotifyOfPropertyChange by name and by expression)
+// and Execute (runs work on the UI thread once the bootstrapper has captured its dispatcher).
 // Neither touches a WPF type, so both work without WPF.
 using System;
 using System.ComponentModel;
@@ -10,27 +10,12 @@ namespace Caliburn.Micro
     /// <summary>Base of objects that tell bound views about property changes.</summary>
     public class PropertyChangedBase : INotifyPropertyChanged
     {
-        public PropertyChangedBase()
-        {
-            IsNotifying = true;
-        }
-
         public virtual event PropertyChangedEventHandler PropertyChanged = delegate { };
-
-        /// <summary>While false, no change is reported.</summary>
-        public bool IsNotifying { get; set; }
-
-        /// <summary>Tells the views that every property changed.</summary>
-        public void Refresh()
-        {
-            NotifyOfPropertyChange(string.Empty);
-        }
 
         /// <summary>Reports a change of the named property, on the UI thread.</summary>
         public virtual void NotifyOfPropertyChange(string propertyName)
         {
-            if (IsNotifying)
-                Execute.OnUIThread(() => OnPropertyChanged(new PropertyChangedEventArgs(propertyName)));
+            Execute.OnUIThread(() => OnPropertyChanged(new PropertyChangedEventArgs(propertyName)));
         }
 
         /// <summary>Reports a change of the property the expression reads, e.g. () => Name.</summary>
@@ -39,7 +24,7 @@ namespace Caliburn.Micro
             NotifyOfPropertyChange(GetMemberName(property));
         }
 
-        protected void OnPropertyChanged(PropertyChangedEventArgs e)
+        private void OnPropertyChanged(PropertyChangedEventArgs e)
         {
             PropertyChanged?.Invoke(this, e);
         }
@@ -56,7 +41,7 @@ namespace Caliburn.Micro
     }
 
     /// <summary>Runs work on the UI thread.</summary>
-    public static class Execute
+    internal static class Execute
     {
         private static Action<System.Action> executor = action => action();
 
@@ -71,12 +56,6 @@ namespace Caliburn.Micro
                 else
                     dispatcher.Invoke(action);
             };
-        }
-
-        /// <summary>Runs work on the calling thread from now on.</summary>
-        public static void ResetWithoutDispatcher()
-        {
-            executor = action => action();
         }
 
         /// <summary>Runs the action on the UI thread and waits for it.</summary>

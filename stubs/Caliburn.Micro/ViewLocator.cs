@@ -1,6 +1,6 @@
 // Stand-in for Caliburn.Micro 1.x: AssemblySource, ViewLocator (finds the view of a view model by name:
 // Some.NameViewModel -> Some.NameView, ViewModels -> Views) and the View.Model attached property that a
-// ContentControl uses to show the view of the view model it is bound to.
+// ContentControl named as a view model property is bound to, to show that view model's view.
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -17,7 +17,7 @@ namespace Caliburn.Micro
     }
 
     /// <summary>Finds and creates the view of a view model.</summary>
-    public static class ViewLocator
+    internal static class ViewLocator
     {
         /// <summary>The name of the view type for a view model type name.</summary>
         public static string TransformName(string viewModelTypeName)
@@ -57,22 +57,11 @@ namespace Caliburn.Micro
         }
     }
 
-    /// <summary>Attached properties that show a view model's view in a ContentControl.</summary>
-    public static class View
+    /// <summary>The attached property that shows a view model's view in a ContentControl.</summary>
+    internal static class View
     {
         public static readonly DependencyProperty ModelProperty =
             DependencyProperty.RegisterAttached("Model", typeof(object), typeof(View), new PropertyMetadata(null, OnModelChanged));
-
-        public static readonly DependencyProperty ContextProperty =
-            DependencyProperty.RegisterAttached("Context", typeof(object), typeof(View), new PropertyMetadata(null));
-
-        public static object GetModel(DependencyObject d) => d.GetValue(ModelProperty);
-
-        public static void SetModel(DependencyObject d, object value) => d.SetValue(ModelProperty, value);
-
-        public static object GetContext(DependencyObject d) => d.GetValue(ContextProperty);
-
-        public static void SetContext(DependencyObject d, object value) => d.SetValue(ContextProperty, value);
 
         private static void OnModelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -81,9 +70,8 @@ namespace Caliburn.Micro
             UIElement view = null;
             if (e.NewValue != null)
             {
-                var context = GetContext(d);
-                view = ViewLocator.LocateForModel(e.NewValue, d, context);
-                ViewModelBinder.Bind(e.NewValue, view, context);
+                view = ViewLocator.LocateForModel(e.NewValue, d, null);
+                ViewModelBinder.Bind(e.NewValue, view, null);
             }
             if (d is ContentControl host)
                 host.Content = view;

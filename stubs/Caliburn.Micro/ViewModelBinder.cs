@@ -12,7 +12,7 @@ using System.Windows.Interactivity;
 
 namespace Caliburn.Micro
 {
-    public static class ViewModelBinder
+    internal static class ViewModelBinder
     {
         public static void Bind(object viewModel, DependencyObject view, object context)
         {
@@ -27,7 +27,7 @@ namespace Caliburn.Micro
         }
 
         /// <summary>The named elements of a view, not looking into the views nested in it.</summary>
-        public static List<FrameworkElement> GetNamedElements(FrameworkElement root)
+        private static List<FrameworkElement> GetNamedElements(FrameworkElement root)
         {
             var found = new List<FrameworkElement>();
             var queue = new Queue<object>();

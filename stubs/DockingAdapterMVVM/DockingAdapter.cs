@@ -33,7 +33,7 @@ namespace DockingAdapterMVVM
         }
 
         /// <summary>The Workspaces to show.</summary>
-        public IEnumerable ItemsSource
+        internal IEnumerable ItemsSource
         {
             get { return (IEnumerable)GetValue(ItemsSourceProperty); }
             set { SetValue(ItemsSourceProperty, value); }

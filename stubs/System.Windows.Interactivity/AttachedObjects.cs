@@ -1,7 +1,7 @@
-// Stand-in for System.Windows.Interactivity (Blend SDK): IAttachedObject, TriggerBase, TriggerBase<T>,
-// TriggerAction, TriggerAction<T> and their collections. Written from the callers: 006's InputBindingTrigger
-// derives from TriggerBase<FrameworkElement> and calls InvokeActions; the Caliburn.Micro stand-in attaches
-// EventTriggers carrying ActionMessages through Interaction.GetTriggers.
+// Stand-in for System.Windows.Interactivity (Blend SDK): TriggerBase, TriggerBase<T>, TriggerAction,
+// TriggerAction<T> and their collections. Written from the callers: 006's InputBindingTrigger derives from
+// TriggerBase<FrameworkElement>, overrides OnAttached, reads AssociatedObject and calls InvokeActions; the
+// Caliburn.Micro stand-in attaches EventTriggers carrying ActionMessages through Interaction.GetTriggers.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -12,24 +12,16 @@ using System.Windows.Markup;
 
 namespace System.Windows.Interactivity
 {
-    /// <summary>An object that can be attached to one DependencyObject.</summary>
-    public interface IAttachedObject
-    {
-        DependencyObject AssociatedObject { get; }
-        void Attach(DependencyObject dependencyObject);
-        void Detach();
-    }
-
     /// <summary>Something that runs when a trigger fires.</summary>
-    public abstract class TriggerAction : DependencyObject, IAttachedObject
+    public abstract class TriggerAction : DependencyObject
     {
         private DependencyObject associatedObject;
 
-        public DependencyObject AssociatedObject => associatedObject;
+        internal DependencyObject AssociatedObject => associatedObject;
 
-        protected virtual Type AssociatedObjectTypeConstraint => typeof(DependencyObject);
+        private protected virtual Type AssociatedObjectTypeConstraint => typeof(DependencyObject);
 
-        public void Attach(DependencyObject dependencyObject)
+        internal void Attach(DependencyObject dependencyObject)
         {
             if (dependencyObject == associatedObject)
                 return;
@@ -38,12 +30,10 @@ namespace System.Windows.Interactivity
             if (dependencyObject != null && !AssociatedObjectTypeConstraint.IsInstanceOfType(dependencyObject))
                 throw new InvalidOperationException(GetType().Name + " cannot be attached to " + dependencyObject.GetType().Name + ".");
             associatedObject = dependencyObject;
-            OnAttached();
         }
 
-        public void Detach()
+        internal void Detach()
         {
-            OnDetaching();
             associatedObject = null;
         }
 
@@ -54,10 +44,6 @@ namespace System.Windows.Interactivity
         }
 
         protected abstract void Invoke(object parameter);
-
-        protected virtual void OnAttached() { }
-
-        protected virtual void OnDetaching() { }
     }
 
     /// <summary>An action for one kind of associated object.</summary>
@@ -65,11 +51,11 @@ namespace System.Windows.Interactivity
     {
         protected new T AssociatedObject => (T)base.AssociatedObject;
 
-        protected override Type AssociatedObjectTypeConstraint => typeof(T);
+        private protected override Type AssociatedObjectTypeConstraint => typeof(T);
     }
 
     /// <summary>Fires its actions when something happens to the associated object.</summary>
-    public abstract class TriggerBase : DependencyObject, IAttachedObject
+    public abstract class TriggerBase : DependencyObject
     {
         private DependencyObject associatedObject;
 
@@ -80,11 +66,11 @@ namespace System.Windows.Interactivity
 
         public TriggerActionCollection Actions { get; }
 
-        public DependencyObject AssociatedObject => associatedObject;
+        internal DependencyObject AssociatedObject => associatedObject;
 
-        protected virtual Type AssociatedObjectTypeConstraint => typeof(DependencyObject);
+        private protected virtual Type AssociatedObjectTypeConstraint => typeof(DependencyObject);
 
-        public void Attach(DependencyObject dependencyObject)
+        internal void Attach(DependencyObject dependencyObject)
         {
             if (dependencyObject == associatedObject)
                 return;
@@ -98,7 +84,7 @@ namespace System.Windows.Interactivity
             OnAttached();
         }
 
-        public void Detach()
+        internal void Detach()
         {
             OnDetaching();
             foreach (var action in Actions)
@@ -115,7 +101,7 @@ namespace System.Windows.Interactivity
 
         protected virtual void OnAttached() { }
 
-        protected virtual void OnDetaching() { }
+        private protected virtual void OnDetaching() { }
     }
 
     /// <summary>A trigger for one kind of associated object.</summary>
@@ -123,7 +109,7 @@ namespace System.Windows.Interactivity
     {
         protected new T AssociatedObject => (T)base.AssociatedObject;
 
-        protected override Type AssociatedObjectTypeConstraint => typeof(T);
+        private protected override Type AssociatedObjectTypeConstraint => typeof(T);
     }
 
     /// <summary>The actions of one trigger; actions added later are attached to the trigger's object.</summary>

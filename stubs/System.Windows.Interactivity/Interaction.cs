@@ -30,14 +30,12 @@ namespace System.Windows.Interactivity
         private Delegate handler;
         private EventInfo eventInfo;
 
-        public EventTrigger() { }
-
         public EventTrigger(string eventName)
         {
             EventName = eventName;
         }
 
-        public string EventName { get; set; }
+        private string EventName { get; }
 
         protected override void OnAttached()
         {
@@ -50,7 +48,7 @@ namespace System.Windows.Interactivity
             eventInfo.AddEventHandler(AssociatedObject, handler);
         }
 
-        protected override void OnDetaching()
+        private protected override void OnDetaching()
         {
             if (eventInfo != null && handler != null)
                 eventInfo.RemoveEventHandler(AssociatedObject, handler);
