@@ -16,7 +16,7 @@ namespace EvviTo
     {
         /// <summary>
         /// Reads the saved GSTR-1 and GSTR-3B of the year (or of the Month..ToMonth range) in the
-        /// selected view mode and fills the GSTR1* / GSTR3B* totals.
+        /// selected view mode into dsGSTR1 / dsGSTR3B and fills the GSTR1* / GSTR3B* totals.
         /// </summary>
         public void ViewGstr1ReconcilationWithGSTR3B()
         {
@@ -29,20 +29,13 @@ namespace EvviTo
                     if (from >= 0 && to >= from)
                         FilingPeriodList = FilingPeriodList.GetRange(from, to - from + 1);
                 }
-                string cnStr = Shared.GetCnStrFor(SelectedFY);
-                List<Gstr1> gstr1List;
-                using (var gstr1Context = new GSTR1Context(cnStr))
-                {
-                    gstr1List = gstr1Context.dbGstr1.Where(x => x.ClientId == FormInfo.TaxPayerID && FilingPeriodList.Contains(x.FilingPeriod) && x.ViewMode == SelectedViewMode)
-                        .Include(x => x.B2BInvs).Include(x => x.B2CLInvs).Include(x => x.B2CS).Include(x => x.Nil).Include(x => x.Export)
-                        .Include(x => x.TaxLiabilities).Include(x => x.taxPaid).Include(x => x.CreditDebitsRegDealer).Include(x => x.CreditDebitsUnRegDealer).ToList();
-                }
-                List<GSTR3B> gstr3BList;
-                using (var gstr3BContext = new GSTR3BContext(cnStr))
-                {
-                    gstr3BList = gstr3BContext.dbGstr3B.Where(x => x.ClientId == FormInfo.TaxPayerID && FilingPeriodList.Contains(x.FilingPeriod) && x.ViewMode == SelectedViewMode).ToList();
-                }
-                CalculateGstr1AndGstr3BTotals(gstr1List, gstr3BList);
+                Gstr1Context = new GSTR1Context(Shared.GetCnStrFor(SelectedFY));
+                dsGSTR1 = Gstr1Context.dbGstr1.Where(x => x.ClientId == FormInfo.TaxPayerID && FilingPeriodList.Contains(x.FilingPeriod) && x.ViewMode == SelectedViewMode)
+                    .Include(x => x.B2BInvs).Include(x => x.B2CLInvs).Include(x => x.B2CS).Include(x => x.Nil).Include(x => x.Export)
+                    .Include(x => x.TaxLiabilities).Include(x => x.taxPaid).Include(x => x.CreditDebitsRegDealer).Include(x => x.CreditDebitsUnRegDealer).ToList();
+                Gstr3bContext = new GSTR3BContext(Shared.GetCnStrFor(SelectedFY));
+                dsGSTR3B = Gstr3bContext.dbGstr3B.Where(x => x.ClientId == FormInfo.TaxPayerID && FilingPeriodList.Contains(x.FilingPeriod) && x.ViewMode == SelectedViewMode).ToList();
+                CalculateGstr1AndGstr3BTotals(dsGSTR1, dsGSTR3B);
             }
             catch (Exception ex)
             {
