@@ -22,10 +22,7 @@ namespace EvviTo
         /// <summary>MMyyyy periods of the selected FY "yyyy-yyyy", April to March.</summary>
         private List<string> FinancialYearPeriods()
         {
-            var periods = new List<string>();
-            for (int m = 4; m <= 12; m++) periods.Add(m.ToString("00") + SelectedFY.Substring(0, 4));
-            for (int m = 1; m <= 3; m++) periods.Add(m.ToString("00") + SelectedFY.Substring(5, 4));
-            return periods;
+            return SharedLists.MonthList.Select(x => Shared.GetReturnFilingPeriod(x.Code, SelectedFY)).ToList();
         }
 
         private static DataTable DocumentTable(params string[] columns)
