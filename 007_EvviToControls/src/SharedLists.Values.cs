@@ -52,7 +52,6 @@ namespace EvviTo.Controls
     {
         private static readonly string[] MonthCodes = { "04", "05", "06", "07", "08", "09", "10", "11", "12", "01", "02", "03" };
         private static readonly string[] MonthNames = { "Apr", "May", "Jun", "Jul", "Aug", "Sep", "Oct", "Nov", "Dec", "Jan", "Feb", "Mar" };
-        private static readonly string[] MonthFullNames = { "April", "May", "June", "July", "August", "September", "October", "November", "December", "January", "February", "March" };
 
         /// <summary>
         /// The months of a financial year, April to March, coded "MM".
@@ -159,10 +158,11 @@ namespace EvviTo.Controls
                 "OIDAR", "Online Information Database Access and Retrieval");
             PeriodicityOfReturnList = Codes("M", "Monthly", "Q", "Quarterly", "Y", "Annual");
 
-            ExcelMonthList = new List<ListCodeItem>();
-            for (int i = 0; i < MonthCodes.Length; i++)
-                ExcelMonthList.Add(new ListCodeItem { Name = MonthFullNames[i], Code = MonthCodes[i] });
-            ExcelMonthList.Add(new ListCodeItem { Name = "Annual", Code = "15" });
+            // The period of a filed return as the portal codes it ("MM", quarters 13-16, half-years 17-18,
+            // the year 19), named as the return screens store it in RetFileStatus.RetPeriod.
+            var excelMonths = Months();
+            excelMonths.AddRange(Codes("13", "Apr-Jun", "14", "Jul-Sep", "15", "Oct-Dec", "16", "Jan-Mar", "17", "Apr-Sep", "18", "Oct-Mar", "19", "Apr-Mar"));
+            ExcelMonthList = excelMonths;
 
             // A quarter is coded by the month that ends it, as quarterly returns file it.
             QuarterList = Codes("06", "Apr-Jun", "09", "Jul-Sep", "12", "Oct-Dec", "03", "Jan-Mar");
