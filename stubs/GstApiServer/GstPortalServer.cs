@@ -364,7 +364,10 @@ namespace GstApiServer
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
                     case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
+                    case "AUTOLIAB": return EncryptedOk(s, AutoLiability(gstin, period));
+                    case "SYSINTR": return EncryptedOk(s, SystemInterest(gstin, period));
                     case "GET":
+                    case "TXIOS":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
                     default:
@@ -415,6 +418,7 @@ namespace GstApiServer
                         return EncryptedOk(s, NewReference(gstin, form, period, action, errors.Count == 0 ? "P" : "PE", errors.Count == 0 ? null : errors));
                     }
                 case "RESET":
+                case "R1ARESET":
                     RequireNotFiled(key);
                     lock (Sync) Returns.Remove(key);
                     return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));

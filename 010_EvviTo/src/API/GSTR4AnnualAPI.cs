@@ -82,9 +82,9 @@ namespace EvviTo.API
                 var client = new RestSharp.RestClient(strurl + "/" + FormNo.ToLower());
                 var request = new RestSharp.RestRequest(RestSharp.Method.GET);
                 ApiSession.AddApiHeaders(request);
-                request.AddParameter("action", APIAction, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("fp", Period, RestSharp.ParameterType.RequestBody);
+                request.AddParameter("action", APIAction, RestSharp.ParameterType.QueryString);
+                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.QueryString);
+                request.AddParameter("fp", Period, RestSharp.ParameterType.QueryString);
 
                 var restResponse = await client.ExecuteTaskAsync(request);
                 restCode = restResponse.StatusCode;
@@ -186,12 +186,12 @@ namespace EvviTo.API
                 var client = new RestSharp.RestClient(strurl + "/" + FormNo.ToLower());
                 var request = new RestSharp.RestRequest(RestSharp.Method.GET);
                 ApiSession.AddApiHeaders(request);
-                request.AddParameter("action", APIAction, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("fp", Period, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("ret_period", Period, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("rtnprd", Period, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("rtn_typ", "R4X", RestSharp.ParameterType.RequestBody);
+                request.AddParameter("action", APIAction, RestSharp.ParameterType.QueryString);
+                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.QueryString);
+                request.AddParameter("fp", Period, RestSharp.ParameterType.QueryString);
+                request.AddParameter("ret_period", Period, RestSharp.ParameterType.QueryString);
+                request.AddParameter("rtnprd", Period, RestSharp.ParameterType.QueryString);
+                request.AddParameter("rtn_typ", "R4X", RestSharp.ParameterType.QueryString);
 
                 var restResponse = await client.ExecuteTaskAsync(request);
                 restCode = restResponse.StatusCode;
@@ -286,10 +286,10 @@ namespace EvviTo.API
                 var client = new RestSharp.RestClient(strurl + "/" + FormNo.ToLower());
                 var request = new RestSharp.RestRequest(RestSharp.Method.GET);
                 ApiSession.AddApiHeaders(request);
-                request.AddParameter("action", APIAction, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("fp", Period, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("ret_period", Period, RestSharp.ParameterType.RequestBody);
+                request.AddParameter("action", APIAction, RestSharp.ParameterType.QueryString);
+                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.QueryString);
+                request.AddParameter("fp", Period, RestSharp.ParameterType.QueryString);
+                request.AddParameter("ret_period", Period, RestSharp.ParameterType.QueryString);
 
                 var restResponse = await client.ExecuteTaskAsync(request);
                 restCode = restResponse.StatusCode;
@@ -384,10 +384,10 @@ namespace EvviTo.API
                 var client = new RestSharp.RestClient(strurl + "/" + FormNo.ToLower());
                 var request = new RestSharp.RestRequest(RestSharp.Method.GET);
                 ApiSession.AddApiHeaders(request);
-                request.AddParameter("action", APIAction, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("fp", Period, RestSharp.ParameterType.RequestBody);
-                request.AddParameter("ret_period", Period, RestSharp.ParameterType.RequestBody);
+                request.AddParameter("action", APIAction, RestSharp.ParameterType.QueryString);
+                request.AddParameter("gstin", Gstin, RestSharp.ParameterType.QueryString);
+                request.AddParameter("fp", Period, RestSharp.ParameterType.QueryString);
+                request.AddParameter("ret_period", Period, RestSharp.ParameterType.QueryString);
 
                 var restResponse = await client.ExecuteTaskAsync(request);
                 restCode = restResponse.StatusCode;

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
+using EvviTo.Core;
 using EvviTo.JsonModels;
 using GstApiServer;
 using Newtonsoft.Json.Linq;
@@ -10,12 +13,14 @@ namespace EvviTo.Tests.EvviToAPI
 {
     /// <summary>
     /// GSTR-3B filing as the 3B screen does it: the period's summary (RETSUM) is downloaded as
-    /// plain JSON and filed by EVC as the payload.
+    /// plain JSON and filed by EVC as the payload; "Auto Fill From GSTN" takes the liability of the
+    /// GSTR-1 saved and the ITC of a supplier's filed GSTR-1.
     /// </summary>
     [Collection("GstPortal")]
     public class Gstr3BApiTests : IDisposable
     {
-        private const string Gstin = "27AAAPL1234C1ZV";
+        private const string Gstin = "27AAAPL1234C1ZE";
+        private const string Supplier = "29AABCR1718E1ZL";
         private const string Period = "052024";
         private readonly GstPortalServer Server;
 
@@ -24,6 +29,7 @@ namespace EvviTo.Tests.EvviToAPI
             Server = new GstPortalServer();
             Server.Start();
             Server.AddUser("tp_3b", Gstin);
+            Server.AddUser("sup_3b", Supplier);
             TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
         }
 
@@ -32,13 +38,52 @@ namespace EvviTo.Tests.EvviToAPI
             Server.Dispose();
         }
 
+        private async Task<APISession> LoggedIn(string user, string gstin)
+        {
+            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
+            var session = new APISession(setting, new APILoginDetails { GSTIN = gstin, GstPortalUserID = user });
+            await AuthAPI.GetOTPAsync(session);
+            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(user))).IsSuccess);
+            return session;
+        }
+
+        private static Gstr1Json.B2b Invoice(string ctin, string inum, double txval, double iamt)
+        {
+            var itm = new Gstr1Json.B2b.Inv.Itm { num = 1, itm_det = new Gstr1Json.B2b.Inv.Itm.ItmDet { rt = 18, txval = txval, iamt = iamt } };
+            return new Gstr1Json.B2b { ctin = ctin, inv = new List<Gstr1Json.B2b.Inv> { new Gstr1Json.B2b.Inv { inum = inum, idt = new DateTime(2024, 5, 6), val = txval + iamt, pos = ctin.Substring(0, 2), rchrg = "N", inv_typ = "R", itms = new List<Gstr1Json.B2b.Inv.Itm> { itm } } } };
+        }
+
+        [Fact]
+        public async Task AutoFillFromGstn_TakesGstr1LiabilityAndGstr2BItc()
+        {
+            var tp = await LoggedIn("tp_3b", Gstin);
+            await GSTR1API.SaveGstr1Async(tp, Period, new Gstr1Json
+            {
+                gstin = Gstin, fp = Period, b2b = new List<Gstr1Json.B2b> { Invoice(Supplier, "S-1", 5000, 900) },
+                b2cs = new List<Gstr1Json.B2cs> { new Gstr1Json.B2cs { sply_ty = "INTER", pos = "24", typ = "OE", rt = 18, txval = 2000, iamt = 360 } }
+            });
+            var sup = await LoggedIn("sup_3b", Supplier);
+            await GSTR1API.SaveGstr1Async(sup, Period, new Gstr1Json { gstin = Supplier, fp = Period, b2b = new List<Gstr1Json.B2b> { Invoice(Gstin, "P-7", 1000, 180) } });
+            var summary = await GSTR1API.GetGstr1SummaryPayloadAsync(sup, Supplier, Period);
+            await AuthAPI.GetEVCOTPAsync(sup, Supplier, "R1", "AABCR1718E");
+            Assert.True((await GSTR1API.FileGstr1WithPayloadAsync(sup, Period, summary.ResponsePayload, "EVC", "AABCR1718E", false, Server.OtpFor(Supplier))).IsSuccess);
+
+            var resp = await GSTR3BAPI.GetGstr1LiabilityAndItcAutoCalcDetailsAsync(tp, "Get GSTR1 Liability and ITC Auto Calc Details", Gstin, Period);
+            Assert.True(resp.IsSuccess, resp.TxnOutcome);
+            var auto = new GSTR3B.Gstr3BAutoPopulationDtls();
+            GSTR3BTools.ExtractAutoPopulationDetail(resp.RespObj, auto);
+
+            var outward = auto.OutwardAndInwardSupplyLiableToRevercharge.Single(x => x.NatureOfSupply.StartsWith("(a)"));
+            Assert.Equal((7000.0, 1260.0), (outward.TaxableValue.Value, outward.Igst.Value));
+            Assert.Equal(new[] { "4A", "7B_1" }, auto.DetailsOfOutSupplyOtherThanZeroNilExempt.Select(x => x.PointNo));
+            Assert.Equal(("24", 2000.0), (auto.InterStateSupplyToUnRegisteredPerson.Single().PlaceOfSupply, auto.InterStateSupplyToUnRegisteredPerson.Single().TaxableValue.Value));
+            Assert.Equal(180, auto.EligibleItcDetails.Single(x => x.PointNo == "4A5").Igst);
+        }
+
         [Fact]
         public async Task SummaryPayload_IsFiledByEvc()
         {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = "tp_3b" });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor("tp_3b"))).IsSuccess);
+            var session = await LoggedIn("tp_3b", Gstin);
             var jGSTR3B = new GSTR3BJson
             {
                 gstin = Gstin,
