@@ -366,6 +366,7 @@ namespace GstApiServer
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
                     case "AUTOLIAB": return EncryptedOk(s, AutoLiability(gstin, period));
                     case "SYSINTR": return EncryptedOk(s, SystemInterest(gstin, period));
+                    case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));
                     case "GET":
                     case "TXIOS":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
@@ -449,6 +450,8 @@ namespace GstApiServer
                     return EncryptedOk(s, FileReturn(s, gstin, form, period, key, jBody));
                 case "RETOFFSET":
                     return EncryptedOk(s, OffsetLiability(gstin, form, period, key, jPayload));
+                case "RETGENCERT":
+                    return EncryptedOk(s, Certificate(jPayload));
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }

@@ -6,10 +6,14 @@
 //    (4A3 from reverse-charge supplies, which also make 3.1(d); 4A5 from the others less credit notes).
 //  - SYSINTR: interest on the GSTR-3B of the month before, when it was filed after its due date
 //    (the 20th of the month after its period): 18% a year on the tax it paid in cash, for the days late.
+//  - RETSUMPDF: the return's summary (RETSUM) printed on a one-page PDF, sent as Base64 text.
+//  - RETGENCERT (GSTR-9C): the certificate wording of Part B1 (statement drawn up by the auditor,
+//    isauditor Y) or Part B2 (by another person), filled from the certificate data sent.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 using Newtonsoft.Json.Linq;
 
 namespace GstApiServer
@@ -196,5 +200,126 @@ namespace GstApiServer
         }
 
         private static JObject TaxOnly(JObject itc) => new JObject { ["igst"] = itc["igst"], ["cgst"] = itc["cgst"], ["sgst"] = itc["sgst"], ["cess"] = itc["cess"] };
+    
+        /// <summary>The summary of the return (as RETSUM answers it) on a one-page PDF.</summary>
+        private byte[] SummaryPdf(string gstin, string form, string period)
+        {
+            var sum = Summary(gstin, form, period);
+            var lines = new List<string> { form + " summary", "GSTIN: " + gstin + "    Return period: " + period, "" };
+            foreach (var sec in sum["sec_sum"])
+                lines.Add(String.Format(CultureInfo.InvariantCulture, "{0}: records {1}, value {2:0.00}, taxable value {3:0.00}, IGST {4:0.00}, CGST {5:0.00}, SGST {6:0.00}, Cess {7:0.00}",
+                    sec["sec_nm"], sec["ttl_rec"], (double)sec["ttl_val"], (double)sec["ttl_tax"], (double)sec["ttl_igst"], (double)sec["ttl_cgst"], (double)sec["ttl_sgst"], (double)sec["ttl_cess"]));
+            if (!sum["sec_sum"].Any()) lines.Add("No data saved for the return period.");
+            var content = new StringBuilder("BT /F1 9 Tf 40 810 Td 14 TL\n");
+            foreach (var l in lines) content.Append("(" + l.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") '\n");
+            content.Append("ET");
+            var objs = new[]
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 5 0 R >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream"
+            };
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var offsets = new List<int>();
+            for (int i = 0; i < objs.Length; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append((i + 1) + " 0 obj\n" + objs[i] + "\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 " + (objs.Length + 1) + "\n0000000000 65535 f \n");
+            foreach (var o in offsets) pdf.Append(o.ToString("D10") + " 00000 n \n");
+            pdf.Append("trailer\n<< /Size " + (objs.Length + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
+            return Encoding.ASCII.GetBytes(pdf.ToString());
+        }
+
+        /// <summary>
+        /// The GSTR-9C certificate: the data sent (cert_data) with the wording of Part B1 when the
+        /// statement is drawn up by the auditor (isauditor Y), else of Part B2, filled from that data.
+        /// </summary>
+        private static JObject Certificate(JObject request)
+        {
+            var d = request["cert_data"] as JObject ?? new JObject();
+            bool we = ((string)d["pronoun"] ?? "").StartsWith("W", StringComparison.OrdinalIgnoreCase);
+            string I = we ? "We" : "I", my = we ? "our" : "my", me = we ? "us" : "me";
+            string accounts = String.Format("the {0} for the period beginning from {1} to ending on {2}", (string)d["acc_typ"] ?? "profit and loss account", d["beg_date"], d["end_date"]);
+            string cashFlow = String.Format("the cash flow statement for the period beginning from {0} to ending on {1}", d["cash_from_date"], d["cash_to_date"]);
+            var signature = new JObject { ["line0"] = "(Signature and stamp/Seal of the Auditor)", ["place"] = d["place"], ["nameOfTheSignatory"] = d["signatory"], ["membershipNo"] = d["mem_no"], ["date"] = d["date"], ["fullAddress"] = Address(d["audit_addr"]) };
+            var text = new JObject();
+            if ((string)request["isauditor"] == "Y")
+            {
+                var b1 = d["cert_textpartb1"] as JObject ?? new JObject();
+                bool have = (string)b1["ishave"] == "Y", agree = (string)b1["isagree"] == "Y", allInfo = (string)b1["info_stat"] == "Y";
+                text["cert_text_partb1"] = new JObject
+                {
+                    ["section1"] = new JObject
+                    {
+                        ["line0"] = I + " have examined the-",
+                        ["line1"] = "(a) balance sheet as on " + d["bal_sheet_date"],
+                        ["line2"] = "(b) " + accounts + ", and",
+                        ["line3"] = "(c) " + cashFlow + ", attached herewith, of M/s " + d["taxpayer_name"] + ", " + Address(d["addr"]) + ", (" + b1["gstin"] + ")."
+                    },
+                    ["section2"] = new JObject
+                    {
+                        ["line0"] = "Based on " + my + " audit " + (we ? "we" : "I") + " report that the said registered person-",
+                        ["line1"] = (have ? "has maintained" : "has not maintained") + " the books of accounts, records and documents as required by the IGST/CGST/SGST/UTGST Act, 2017 and the rules/notifications made thereunder."
+                    },
+                    ["section3"] = new JObject
+                    {
+                        ["sec_3a"] = new JObject { ["line0"] = I + " report the following observations / comments / discrepancies / inconsistencies, if any:" },
+                        ["sec_3b"] = new JObject
+                        {
+                            ["line0"] = I + " further report that,-",
+                            ["line1"] = "(A) " + (allInfo ? I + " have obtained all the information and explanations which, to the best of " + my + " knowledge and belief, were necessary for the purpose of the audit."
+                                : "Information and explanations which, to the best of " + my + " knowledge and belief, were necessary for the purpose of the audit were not provided / partially provided to " + me + "."),
+                            ["line2"] = "(B) In " + my + " opinion, proper books of account " + (have ? "have" : "have not") + " been kept by the registered person so far as appears from " + my + " examination of the books.",
+                            ["line3"] = "(C) " + I + " certify that the balance sheet, the " + ((string)d["acc_typ"] ?? "profit and loss account") + " and the cash flow statement are " + (agree ? "in agreement" : "not in agreement")
+                                + " with the books of account maintained at the principal place of business at " + Address(b1["principal_addr"]) + (b1["add_addr"] != null ? " and additional place of business at " + Address(b1["add_addr"]) : "") + "."
+                        }
+                    },
+                    ["section4"] = new JObject { ["line0"] = "The documents required to be furnished under section 35 (5) of the CGST Act and Rule 80(3) of the CGST Rules are annexed herewith in the Form No. GSTR-9C." },
+                    ["section5"] = new JObject { ["line0"] = "In " + my + " opinion and to the best of " + my + " information and according to explanations given to " + me + ", the particulars given in the said Form No. GSTR-9C are true and correct subject to the following observations/qualifications, if any:" },
+                    ["signature"] = signature,
+                    ["qualifications"] = b1["qualifications"] ?? new JArray()
+                };
+            }
+            else
+            {
+                var b2 = d["cert_textpartb2"] as JObject ?? new JObject();
+                text["cert_text_partb2"] = new JObject
+                {
+                    ["section1"] = new JObject
+                    {
+                        ["line0"] = I + " report that the audit of M/s " + d["taxpayer_name"] + ", " + Address(d["addr"]) + " was conducted by M/s " + b2.SelectToken("conducted_by.name") + ", " + Address(b2.SelectToken("conducted_by.addr"))
+                            + " (membership no. " + b2["member_no"] + ") under " + b2["audit_typ"] + ", and " + (we ? "we" : "I") + " annex hereto a copy of their audit report dated " + b2["audit_date"] + " along with a copy of each of:-",
+                        ["line1"] = "(a) balance sheet as on " + d["bal_sheet_date"],
+                        ["line2"] = "(b) " + accounts,
+                        ["line3"] = "(c) " + cashFlow,
+                        ["line4"] = "(d) documents declared by the said Act to be part of, or annexed to, the " + ((string)d["acc_typ"] ?? "profit and loss account") + " and balance sheet."
+                    },
+                    ["section2"] = new JObject
+                    {
+                        ["line0"] = "The documents required to be furnished under section 35 (5) of the CGST Act and Rule 80(3) of the CGST Rules are annexed herewith in the Form No. GSTR-9C.",
+                        ["line1"] = ""
+                    },
+                    ["section3"] = new JObject { ["line0"] = "In " + my + " opinion and to the best of " + my + " information and according to examination of books of account including other relevant documents and explanations given to " + me + ", the particulars given in the said Form No. GSTR-9C are true and correct subject to the following observations/qualifications, if any:" },
+                    ["section4"] = new JObject { ["line0"] = "" },
+                    ["signature"] = signature,
+                    ["qualifications"] = b2["qualifications"] ?? new JArray()
+                };
+            }
+            return new JObject { ["cert_data"] = d, ["cert_text"] = text };
+        }
+
+        /// <summary>An address of the certificate data on one line.</summary>
+        private static string Address(JToken a)
+        {
+            if (a == null || a.Type != JTokenType.Object) return "";
+            var parts = new[] { "bno", "fno", "building", "road", "city", "district", "state" }.Select(p => (string)a[p]).Where(p => !String.IsNullOrWhiteSpace(p)).ToList();
+            if (Num(a["pin_code"]) > 0) parts.Add(((int)Num(a["pin_code"])).ToString());
+            return String.Join(", ", parts);
+        }
     }
 }
