@@ -452,6 +452,8 @@ namespace GstApiServer
                     return EncryptedOk(s, OffsetLiability(gstin, form, period, key, jPayload));
                 case "RETGENCERT":
                     return EncryptedOk(s, Certificate(jPayload));
+                case "RETGENHASH":
+                    return EncryptedOk(s, new JObject { ["hash"] = Hash(payload) });
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }

@@ -8,7 +8,8 @@
 //    (the 20th of the month after its period): 18% a year on the tax it paid in cash, for the days late.
 //  - RETSUMPDF: the return's summary (RETSUM) printed on a one-page PDF, sent as Base64 text.
 //  - RETGENCERT (GSTR-9C): the certificate wording of Part B1 (statement drawn up by the auditor,
-//    isauditor Y) or Part B2 (by another person), filled from the certificate data sent.
+//    isauditor Y) or Part B2 (by another person), filled from the certificate data sent; RETGENHASH
+//    answers the SHA-256 (Base64) of the statement sent, the hash the signatory signs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
