@@ -364,7 +364,11 @@ namespace GstApiServer
                     case "RETSTATUS": return EncryptedOk(s, Status(req.QueryString["ref_id"]));
                     case "FILEDET": return EncryptedOk(s, FileDetails(gstin, req.QueryString["token"]));
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
+                    case "AUTOLIAB": return EncryptedOk(s, AutoLiability(gstin, period));
+                    case "SYSINTR": return EncryptedOk(s, SystemInterest(gstin, period));
+                    case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));
                     case "GET":
+                    case "TXIOS":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
                     default:
@@ -415,6 +419,7 @@ namespace GstApiServer
                         return EncryptedOk(s, NewReference(gstin, form, period, action, errors.Count == 0 ? "P" : "PE", errors.Count == 0 ? null : errors));
                     }
                 case "RESET":
+                case "R1ARESET":
                     RequireNotFiled(key);
                     lock (Sync) Returns.Remove(key);
                     return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
@@ -445,6 +450,10 @@ namespace GstApiServer
                     return EncryptedOk(s, FileReturn(s, gstin, form, period, key, jBody));
                 case "RETOFFSET":
                     return EncryptedOk(s, OffsetLiability(gstin, form, period, key, jPayload));
+                case "RETGENCERT":
+                    return EncryptedOk(s, Certificate(jPayload));
+                case "RETGENHASH":
+                    return EncryptedOk(s, new JObject { ["hash"] = Hash(payload) });
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }
