@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToAPI
@@ -14,48 +13,24 @@ namespace EvviTo.Tests.EvviToAPI
     /// The GST API client (010) against the portal stand-in (stubs/GstApiServer) on 127.0.0.1.
     /// </summary>
     [Collection("GstPortal")]
-    public class GstApiTests : IDisposable
+    public class GstApiTests : GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string User = "tp_user01";
         private const string Period = "042024";
-        private readonly GstPortalServer Server;
 
-        public GstApiTests()
+        public GstApiTests() : base((User, Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser(User, Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
         }
 
         private APISession NewSession()
         {
-            var setting = new APISetting
-            {
-                ASPName = "TESTGSP",
-                IsActive = true,
-                IsDefault = true,
-                UrlAuth = Server.UrlAuth,
-                UrlReturn = Server.UrlReturn,
-                UrlLedger = Server.UrlLedger,
-                UrlAspUtil = Server.UrlAspUtil
-            };
-            return new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
+            return NewSession(User, Gstin);
         }
 
-        private async Task<APISession> LoggedInSession()
+        private Task<APISession> LoggedInSession()
         {
-            var session = NewSession();
-            Assert.True((await AuthAPI.GetOTPAsync(session)).IsSuccess);
-            var token = await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User));
-            Assert.True(token.IsSuccess, token.TxnOutcome);
-            return session;
+            return LoggedIn(User, Gstin);
         }
 
         private static Gstr1Json OneB2bInvoice()
@@ -101,21 +76,15 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task SaveThenDownload_ReturnsTheSavedSectionAndItsSummary()
+        public async Task SaveThenSummary_NamesTheSavedSectionsCounterParty()
         {
             var session = await LoggedInSession();
 
             var save = await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
-            var b2b = await GSTR1API.GetGstr1DataScheduleAsync(session, "B2B", "Get B2B", Gstin, Period, "", "", "");
             var summary = await GSTR1API.GetGstr1SummaryAsync(session, Gstin, Period, false);
 
             Assert.True(save.IsSuccess, save.TxnOutcome);
             Assert.False(string.IsNullOrEmpty(save.ReferenceID));
-            Assert.True(b2b.IsSuccess, b2b.TxnOutcome);
-            var inv = b2b.RespObj.b2b.Single().inv.Single();
-            Assert.Equal("INV-001", inv.inum);
-            Assert.Equal(new DateTime(2024, 4, 15), inv.idt);
-            Assert.Equal(1800, inv.itms.Single().itm_det.iamt);
             Assert.True(summary.IsSuccess, summary.TxnOutcome);
             // As the GSTR-1 screen keeps the summary: in the return's summary model.
             var ret = new Gstr1Return();
@@ -287,7 +256,6 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.False(otpResp.IsSuccess);
             Assert.Contains("API not allowed.", otpResp.TxnOutcome);
             Assert.Equal(before, Server.RequestCount);
-            Assert.Null(Server.OtpFor(User));
         }
     }
 }

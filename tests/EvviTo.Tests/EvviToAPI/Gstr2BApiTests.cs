@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToAPI
@@ -15,34 +14,14 @@ namespace EvviTo.Tests.EvviToAPI
     /// screen names, as received.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr2BApiTests : IDisposable
+    public class Gstr2BApiTests : GstPortalTestBase
     {
         private const string Supplier = "27AAAPL1234C1ZV";
         private const string Recipient = "29AABCR1718E1ZL";
         private const string Period = "022024";
-        private readonly GstPortalServer Server;
 
-        public Gstr2BApiTests()
+        public Gstr2BApiTests() : base(("sup_user", Supplier), ("rcp_user", Recipient))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser("sup_user", Supplier);
-            Server.AddUser("rcp_user", Recipient);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
-        }
-
-        private async Task<APISession> LoggedIn(string user, string gstin)
-        {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = gstin, GstPortalUserID = user });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(user))).IsSuccess);
-            return session;
         }
 
         [Fact]

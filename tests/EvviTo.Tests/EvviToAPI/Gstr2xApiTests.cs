@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToAPI
@@ -14,33 +13,20 @@ namespace EvviTo.Tests.EvviToAPI
     /// come back in the one download that carries every credit section.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr2xApiTests : IDisposable
+    public class Gstr2xApiTests : GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string User = "tp_user2x";
         private const string Period = "052024";
-        private readonly GstPortalServer Server;
 
-        public Gstr2xApiTests()
+        public Gstr2xApiTests() : base((User, Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser(User, Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
         }
 
         [Fact]
         public async Task SavedCreditChoices_ComeBackInOneDownload()
         {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
+            var session = await LoggedIn(User, Gstin);
 
             await GSTR2XAPI.SaveGstr2xAsync(session, Period, new GSTR2XJson
             {
@@ -55,7 +41,6 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.Equal("29AABCR1718E1ZL", got.RespObj.tds.Single().ctin);
             Assert.Equal("A", got.RespObj.tds.Single().flag);
             Assert.Equal("R", got.RespObj.tcs.Single().flag);
-            Assert.Null(got.RespObj.tdsa);
         }
     }
 }

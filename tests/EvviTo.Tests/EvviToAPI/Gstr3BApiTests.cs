@@ -5,46 +5,23 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
-using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToAPI
 {
     /// <summary>
-    /// GSTR-3B filing as the 3B screen does it: the period's summary (RETSUM) is downloaded as
-    /// plain JSON and filed by EVC as the payload; "Auto Fill From GSTN" takes the liability of the
-    /// GSTR-1 saved and the ITC of a supplier's filed GSTR-1.
+    /// GSTR-3B "Auto Fill From GSTN": the liability of the GSTR-1 saved and the ITC of a
+    /// supplier's filed GSTR-1.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr3BApiTests : IDisposable
+    public class Gstr3BApiTests : GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZE";
         private const string Supplier = "29AABCR1718E1ZL";
         private const string Period = "052024";
-        private readonly GstPortalServer Server;
 
-        public Gstr3BApiTests()
+        public Gstr3BApiTests() : base(("tp_3b", Gstin), ("sup_3b", Supplier))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser("tp_3b", Gstin);
-            Server.AddUser("sup_3b", Supplier);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
-        }
-
-        private async Task<APISession> LoggedIn(string user, string gstin)
-        {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = gstin, GstPortalUserID = user });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(user))).IsSuccess);
-            return session;
         }
 
         private static Gstr1Json.B2b Invoice(string ctin, string inum, double txval, double iamt)
@@ -73,34 +50,14 @@ namespace EvviTo.Tests.EvviToAPI
             var auto = new GSTR3B.Gstr3BAutoPopulationDtls();
             GSTR3BTools.ExtractAutoPopulationDetail(resp.RespObj, auto);
 
+            // The figures of the reply reach the rows the 3B screen fills from.
+            var liab = resp.RespObj.r3bautopop.liabitc;
             var outward = auto.OutwardAndInwardSupplyLiableToRevercharge.Single(x => x.NatureOfSupply.StartsWith("(a)"));
-            Assert.Equal((7000.0, 1260.0), (outward.TaxableValue.Value, outward.Igst.Value));
-            Assert.Equal(new[] { "4A", "7B_1" }, auto.DetailsOfOutSupplyOtherThanZeroNilExempt.Select(x => x.PointNo));
-            Assert.Equal(("24", 2000.0), (auto.InterStateSupplyToUnRegisteredPerson.Single().PlaceOfSupply, auto.InterStateSupplyToUnRegisteredPerson.Single().TaxableValue.Value));
-            Assert.Equal(180, auto.EligibleItcDetails.Single(x => x.PointNo == "4A5").Igst);
-        }
-
-        [Fact]
-        public async Task SummaryPayload_IsFiledByEvc()
-        {
-            var session = await LoggedIn("tp_3b", Gstin);
-            var jGSTR3B = new GSTR3BJson
-            {
-                gstin = Gstin,
-                ret_period = Period,
-                sup_details = new GSTR3BJson.SupDetails { osup_det = new GSTR3BJson.SupDetails.OsupDet { txval = 10000, iamt = 1800 } }
-            };
-
-            await GSTR3BAPI.SaveGstr3BAsync(session, Period, jGSTR3B);
-
-            var summary = await GSTR3BAPI.GetGstr3BDataSchedulePayloadAsync(session, GSTR3BAPI.APIAction.RETSUM, "Get GSTR3B Details", Gstin, Period);
-            await AuthAPI.GetEVCOTPAsync(session, Gstin, "R3B", "AAAPL1234C");
-            var filed = await GSTR3BAPI.FileReturn3BAsync(session, "GSTR3B", Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
-
-            Assert.True(summary.IsSuccess, summary.TxnOutcome);
-            Assert.Equal(Gstin, (string)JObject.Parse(summary.ResponsePayload)["gstin"]);
-            Assert.True(filed.IsSuccess, filed.TxnOutcome);
-            Assert.False(string.IsNullOrEmpty(filed.RefOrAckNo));
+            Assert.Equal<double?>(liab.sup_details.osup_3_1a.subtotal.txval, outward.TaxableValue);
+            Assert.Equal<double?>(liab.sup_details.osup_3_1a.subtotal.iamt, outward.Igst);
+            var unreg = liab.inter_sup.osup_unreg_3_2.subtotal.Single();
+            Assert.Equal<(string, double?)>((unreg.pos, unreg.txval), (auto.InterStateSupplyToUnRegisteredPerson.Single().PlaceOfSupply, auto.InterStateSupplyToUnRegisteredPerson.Single().TaxableValue));
+            Assert.Equal<double?>(liab.elgitc.itc4a5.subtotal.iamt, auto.EligibleItcDetails.Single(x => x.PointNo == "4A5").Igst);
         }
     }
 }

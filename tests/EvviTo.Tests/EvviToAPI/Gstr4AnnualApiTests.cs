@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToAPI
@@ -15,33 +14,20 @@ namespace EvviTo.Tests.EvviToAPI
     /// "Inward Outward Supply" download (TXIOS) and reach the return's model as the screen extracts them.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr4AnnualApiTests : IDisposable
+    public class Gstr4AnnualApiTests : GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string User = "tp_user4x";
         private const string Period = "032024";
-        private readonly GstPortalServer Server;
 
-        public Gstr4AnnualApiTests()
+        public Gstr4AnnualApiTests() : base((User, Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser(User, Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
         }
 
         [Fact]
         public async Task SavedOutwardSupply_ComesBackInInwardOutwardSupplyDownload()
         {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
+            var session = await LoggedIn(User, Gstin);
 
             await GSTR4AnnualAPI.SaveGstr4AnnualAsync(session, Period, new GSTR4AnnualJson
             {

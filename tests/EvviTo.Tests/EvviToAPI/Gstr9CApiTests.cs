@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToAPI
@@ -15,33 +14,20 @@ namespace EvviTo.Tests.EvviToAPI
     /// GSTR9CTools is saved, read back through the summary (RETSUM) into the model, and filed by EVC.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr9CApiTests : IDisposable
+    public class Gstr9CApiTests : GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string User = "tp_user9c";
         private const string Period = "032024";
-        private readonly GstPortalServer Server;
         private APISession Session;
 
-        public Gstr9CApiTests()
+        public Gstr9CApiTests() : base((User, Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser(User, Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
         }
 
         private async Task SignIn()
         {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            Session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
-            await AuthAPI.GetOTPAsync(Session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(Session, Server.OtpFor(User))).IsSuccess);
+            Session = await LoggedIn(User, Gstin);
         }
 
         private async Task SaveStatement()

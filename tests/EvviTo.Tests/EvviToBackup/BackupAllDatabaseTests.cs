@@ -20,6 +20,8 @@ namespace EvviTo.Tests.EvviToBackup
     [Collection("EvviToBackup")]
     public class BackupAllDatabaseTests : IDisposable
     {
+        // Names of this run only: the server is shared with other runs of these tests.
+        static readonly string Suffix = Guid.NewGuid().ToString("N").Substring(0, 8), A = "t009_a_" + Suffix, B = "t009_b_" + Suffix;
         readonly string dir = Path.Combine(Path.GetTempPath(), "t009_" + Guid.NewGuid().ToString("N"));
         readonly string outDir;
         readonly string oldDirectory = Environment.CurrentDirectory;
@@ -30,22 +32,22 @@ namespace EvviTo.Tests.EvviToBackup
             Directory.CreateDirectory(dir);
             Environment.CurrentDirectory = dir;
             LinkDumpFolder();
-            Sql("DROP DATABASE IF EXISTS t009_a; DROP DATABASE IF EXISTS t009_b; CREATE DATABASE t009_a; CREATE DATABASE t009_b;" +
-                " CREATE TABLE t009_a.items (id INT, name VARCHAR(20)); INSERT INTO t009_a.items VALUES (1,'pen'),(2,'ink');" +
-                " CREATE TABLE t009_b.parties (gstin VARCHAR(15)); INSERT INTO t009_b.parties VALUES ('27AAAAA0000A1Z5');");
+            Sql("DROP DATABASE IF EXISTS " + A + "; DROP DATABASE IF EXISTS " + B + "; CREATE DATABASE " + A + "; CREATE DATABASE " + B + ";" +
+                " CREATE TABLE " + A + ".items (id INT, name VARCHAR(20)); INSERT INTO " + A + ".items VALUES (1,'pen'),(2,'ink');" +
+                " CREATE TABLE " + B + ".parties (gstin VARCHAR(15)); INSERT INTO " + B + ".parties VALUES ('27AAAAA0000A1Z5');");
         }
 
         public void Dispose()
         {
             Environment.CurrentDirectory = oldDirectory;
-            Sql("DROP DATABASE IF EXISTS t009_a; DROP DATABASE IF EXISTS t009_b;");
+            Sql("DROP DATABASE IF EXISTS " + A + "; DROP DATABASE IF EXISTS " + B + ";");
             Directory.Delete(dir, true);
         }
 
         [Fact]
         public void BackupAllDatabase_DumpsTheDatabasesIntoOneSqlInTheDatedZip()
         {
-            WriteSettings(false, Entry("t009_a"));
+            WriteSettings(false, Entry(A));
 
             RunBackup();
 
@@ -60,15 +62,15 @@ namespace EvviTo.Tests.EvviToBackup
         [Fact]
         public void BackupAllDatabase_EachDatabaseSeperately_ZipsEachSelectedDatabaseApart()
         {
-            WriteSettings(true, Entry("t009_a"), Entry("t009_b"),
-                Entry("t009_cloud", "\"IsCloudHosted\":true"), Entry("t009_excluded", "\"ExcludeFromBackup\":true"));
+            WriteSettings(true, Entry(A), Entry(B),
+                Entry("t009_cloud_" + Suffix, "\"IsCloudHosted\":true"), Entry("t009_excluded_" + Suffix, "\"ExcludeFromBackup\":true"));
 
             RunBackup();
 
             var folder = Path.Combine(outDir, DateTime.Now.ToString("yyyy-MM-dd") + " EvviTo_AllDatabaseBackup");
-            Assert.Equal(new[] { "t009_a.zip", "t009_b.zip" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(x => x));
-            var a = ReadSql(Path.Combine(folder, "t009_a.zip"), "EvviTo_t009_a_Backup.sql");
-            var b = ReadSql(Path.Combine(folder, "t009_b.zip"), "EvviTo_t009_b_Backup.sql");
+            Assert.Equal(new[] { A + ".zip", B + ".zip" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(x => x));
+            var a = ReadSql(Path.Combine(folder, A + ".zip"), "EvviTo_" + A + "_Backup.sql");
+            var b = ReadSql(Path.Combine(folder, B + ".zip"), "EvviTo_" + B + "_Backup.sql");
             Assert.Contains("(2,'ink')", a);
             Assert.DoesNotContain("parties", a);
             Assert.Contains("('27AAAAA0000A1Z5')", b);

@@ -13,6 +13,11 @@ namespace EvviTo.Tests.EvviToControls
     {
         public JsonValidationTests()
         {
+            PutSchemaWhereTheCodeReadsIt();
+        }
+
+        internal static void PutSchemaWhereTheCodeReadsIt()
+        {
             // The code reads BaseDirectory + "Schema\\"; under the Mono test host BaseDirectory has no
             // trailing separator, so the schema folder copied beside the tests is also put where
             // that concatenation points.

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToControlsGSTR
@@ -17,34 +16,14 @@ namespace EvviTo.Tests.EvviToControlsGSTR
     /// screens do it.
     /// </summary>
     [Collection("GstPortal")]
-    public class AutoFillDownloadTests : IDisposable
+    public class AutoFillDownloadTests : EvviToAPI.GstPortalTestBase
     {
         private const string Supplier = "27AAAPL1234C1ZV";
         private const string Recipient = "29AABCR1718E1ZL";
         private const string Period = "052024";
-        private readonly GstPortalServer Server;
 
-        public AutoFillDownloadTests()
+        public AutoFillDownloadTests() : base(("sup_user", Supplier), ("rcp_user", Recipient))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser("sup_user", Supplier);
-            Server.AddUser("rcp_user", Recipient);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
-        }
-
-        private async Task<APISession> LoggedIn(string user, string gstin)
-        {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = gstin, GstPortalUserID = user });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(user))).IsSuccess);
-            return session;
         }
 
         private async Task SupplierSavesInvoice()

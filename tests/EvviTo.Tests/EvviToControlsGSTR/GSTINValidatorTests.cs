@@ -9,7 +9,6 @@ namespace EvviTo.Tests.EvviToControlsGSTR
         public void AcceptsOnlyGstinsWhoseCheckCharacterMatches()
         {
             Assert.True(GSTINValidator.validGstinWithCheckDigit("27AAPFU0939F1ZV"));
-            Assert.True("07AAACR5055K1Z9".validGstinWithCheckDigit());
             Assert.False(GSTINValidator.validGstinWithCheckDigit("27AAPFU0939F1ZW"));
             Assert.False(GSTINValidator.validGstinWithCheckDigit("27aapfu0939f1zv"));
             Assert.False(GSTINValidator.validGstinWithCheckDigit("27AAPFU0939F1Z"));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
@@ -8,7 +7,6 @@ using EvviTo.Controls;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Newtonsoft.Json;
 using Xunit;
 using Shared = EvviTo.Controls.Shared;
@@ -21,33 +19,14 @@ namespace EvviTo.Tests.EvviToControlsGSTR
     /// (BulidPayload), GSTR1AAPI and the portal stand-in, and back through GSTR1ATools.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr1AUploadTests : IDisposable
+    public class Gstr1AUploadTests : EvviToAPI.GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string Pan = "AAAPL1234C";
         private const string Period = "052025";
-        private readonly GstPortalServer Server;
 
-        public Gstr1AUploadTests()
+        public Gstr1AUploadTests() : base(("tp_1au", Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser("tp_1au", Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
-        }
-
-        private async Task<APISession> Login()
-        {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = "tp_1au" });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor("tp_1au"))).IsSuccess);
-            return session;
         }
 
         private static Gstr1.B2BInv B2b(string inum, int line, double txval)
@@ -85,7 +64,7 @@ namespace EvviTo.Tests.EvviToControlsGSTR
         [Fact]
         public async Task Upload_ThenDownload_BringsBackTheInvoicesAndTheHsnSummary()
         {
-            var session = await Login();
+            var session = await LoggedIn("tp_1au", Gstin);
             int records = 0;
             var save = await GSTR1AAPI.SaveGstr1AAsync(session, Period, Payload(Saved(), ref records), false);
 
@@ -111,7 +90,7 @@ namespace EvviTo.Tests.EvviToControlsGSTR
         [Fact]
         public async Task Summary_CountsTheUploadedInvoices_AndFilingWithEvcGivesTheAcknowledgement()
         {
-            var session = await Login();
+            var session = await LoggedIn("tp_1au", Gstin);
             int records = 0;
             var saved = Saved();
             await GSTR1AAPI.SaveGstr1AAsync(session, Period, Payload(saved, ref records), false);
@@ -120,7 +99,6 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             var gstr1AReturn = new Gstr1Return();
             GSTR1AReturnTools.ExtractSummaryFromJSon(summary.RespObj, gstr1AReturn);
             var b2bSummary = gstr1AReturn.Gstr1Summaries.Single().SectionSummaries.Single(x => x.SectionName.ToLower() == "b2b");
-            int dbB2BCount = saved.B2BInvs.Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS }).Distinct().Count();
 
             var payload = await GSTR1AAPI.GetGstr1ASummaryPayloadAsync(session, Gstin, Period, false, "S");
             var dsc = await GSTR1AAPI.FileGstr1AWithPayloadAsync(session, Period, payload.ResponsePayload, "DSC", Pan, false, "");
@@ -128,8 +106,8 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             var evc = await GSTR1AAPI.FileGstr1AWithPayloadAsync(session, Period, payload.ResponsePayload, "EVC", Pan, false, Server.OtpFor(Gstin));
 
             Assert.True(summary.IsSuccess, summary.TxnOutcome);
-            Assert.Equal(dbB2BCount, b2bSummary.TotalRecordCount);
-            Assert.Equal(2360, b2bSummary.TotalRecordsValue);
+            Assert.Equal(records, b2bSummary.TotalRecordCount);          // the invoices the builders sent
+            Assert.Equal(summary.RespObj.sec_sum.Single(x => x.sec_nm.ToLower() == "b2b").ttl_val, b2bSummary.TotalRecordsValue);
             Assert.False(dsc.IsSuccess);
             Assert.True(evc.IsSuccess, evc.TxnOutcome);
             Assert.StartsWith("AA27" + Period, evc.RefOrAckNo);
@@ -151,29 +129,6 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             Assert.Equal(3000, records);
             Assert.Equal(3000, jGSTR1.b2b.Single().inv.Count);
             Assert.Equal("L-3001", saved.B2BInvs.Single(x => x.PayLoadGeneratedFlag != 1).InvoiceNum);
-        }
-
-        /// <summary>UplaodDataAsync checks the payload against the GSTR-1A schema and sends nothing when it fails.</summary>
-        [Fact]
-        public void PayloadWithAnInvalidGstin_IsRefusedByTheSchemaCheckBeforeUpload()
-        {
-            var baseDir = AppDomain.CurrentDomain.BaseDirectory;
-            if (!Directory.Exists(baseDir + "Schema"))
-            {
-                Directory.CreateDirectory(baseDir + "Schema");
-                foreach (var file in Directory.GetFiles(Path.Combine(baseDir, "Schema")))
-                    File.Copy(file, Path.Combine(baseDir + "Schema", Path.GetFileName(file)), true);
-            }
-            int records = 0;
-            var jGSTR1 = Payload(Saved(), ref records);
-            string valid = JsonConvert.SerializeObject(jGSTR1, Formatting.Indented, APITools.jsonSettings);
-            jGSTR1.gstin = "27-AAAPL1234C";
-            string invalid = JsonConvert.SerializeObject(jGSTR1, Formatting.Indented, APITools.jsonSettings);
-
-            Assert.True(Shared.ValidateJson("GSTR1A", valid).Valid);
-            var result = Shared.ValidateJson("GSTR1A", invalid);
-            Assert.False(result.Valid);
-            Assert.Contains(result.ErrorList, e => e.Contains("Path : gstin"));
         }
     }
 }

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Controls;
-using EvviTo.Controls.GSTR;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -19,29 +17,20 @@ namespace EvviTo.Tests.EvviToControlsGSTR
     /// schedule download (schedule get + extract).
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr1UploadTests : IDisposable
+    public class Gstr1UploadTests : EvviToAPI.GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string User = "tp_user01";
         private const string Period = "042024";
-        private readonly GstPortalServer Server;
 
-        public Gstr1UploadTests()
+        public Gstr1UploadTests() : base((User, Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser(User, Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-            new EvviTo.Tests.EvviToControls.JsonValidationTests();   // puts Schema\ where the code reads it under Mono
+            EvviTo.Tests.EvviToControls.JsonValidationTests.PutSchemaWhereTheCodeReadsIt();
         }
 
-        public void Dispose()
+        private static Gstr1 SalesRegister()
         {
-            Server.Dispose();
-        }
-
-        private static Gstr1 SalesRegister(string ctin = "29AABCR1718E1ZL")
-        {
+            const string ctin = "29AABCR1718E1ZL";
             return new Gstr1
             {
                 GSTIN = Gstin, FilingPeriod = Period,
@@ -57,20 +46,11 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             };
         }
 
-        private async Task<APISession> LoggedInSession()
-        {
-            var session = new APISession(new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil },
-                new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
-            Assert.True((await AuthAPI.GetOTPAsync(session)).IsSuccess);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
-            return session;
-        }
-
         [Fact]
         public async Task UploadThenDownload_GivesBackTheSameInvoicesAndNotes()
         {
             var register = SalesRegister();
-            var session = await LoggedInSession();
+            var session = await LoggedIn(User, Gstin);
 
             // UplaodDataAsync: the builders fill one payload up to MaxPayloadRecords, the schema is checked, then it is saved.
             var payload = new Gstr1Json { gstin = Gstin, fp = Period };

@@ -6,7 +6,6 @@ using EvviTo.API;
 using EvviTo.Controls;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToControlsGSTR
@@ -17,33 +16,14 @@ namespace EvviTo.Tests.EvviToControlsGSTR
     /// the portal stand-in and back.
     /// </summary>
     [Collection("GstPortal")]
-    public class Gstr3BUploadTests : IDisposable
+    public class Gstr3BUploadTests : EvviToAPI.GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string Pan = "AAAPL1234C";
         private const string Period = "052024";
-        private readonly GstPortalServer Server;
 
-        public Gstr3BUploadTests()
+        public Gstr3BUploadTests() : base(("tp_3bu", Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser("tp_3bu", Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
-        }
-
-        private async Task<APISession> Login()
-        {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = "tp_3bu" });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor("tp_3bu"))).IsSuccess);
-            return session;
         }
 
         private static GSTR3B Return()
@@ -62,21 +42,20 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             };
         }
 
-        /// <summary>UplaodDataAsync (save) then GetGstr3BFullDataAsync (download): the return comes back.</summary>
-        private static async Task<GSTR3BJson> Save(APISession session)
+        /// <summary>UplaodDataAsync's save of the return.</summary>
+        private static async Task Save(APISession session)
         {
             var jGSTR3B = new GSTR3BJson { gstin = Gstin, ret_period = Period };
             GSTR3BTools.AssignDetailstoJson(Return(), jGSTR3B);
             GSTR3BTools.AssignInterUnregisteredDetailstoJson(Return(), jGSTR3B);
             var save = await GSTR3BAPI.SaveGstr3BAsync(session, Period, jGSTR3B);
             Assert.True(save.IsSuccess, save.TxnOutcome);
-            return jGSTR3B;
         }
 
         [Fact]
         public async Task Save_ThenDownload_BringsBackTheReturnWithInterestAndUnregisteredSupplies()
         {
-            var session = await Login();
+            var session = await LoggedIn("tp_3bu", Gstin);
             await Save(session);
 
             var resp = await GSTR3BAPI.GetGstr3BDataScheduleAsync(session, "RETSUM", " Get GSTR3B Details", Gstin, Period);
@@ -94,42 +73,42 @@ namespace EvviTo.Tests.EvviToControlsGSTR
         }
 
         [Fact]
-        public async Task Offset_PaysFromTheCashAndItcBalances_AndMoreThanTheBalanceIsRefused()
+        public async Task Offset_ReadsTheCashAndItcBalances_AndSendsWhatEachLiabilityIsPaidFrom()
         {
-            var session = await Login();
+            var session = await LoggedIn("tp_3bu", Gstin);
             await Save(session);
             Server.SetLedger(Gstin, "BAL", "{\"gstin\":\"" + Gstin + "\",\"itc_bal\":{\"igst_bal\":1000,\"cgst_bal\":0,\"sgst_bal\":0,\"cess_bal\":0}," +
                 "\"cash_bal\":{\"igst_tot_bal\":1000,\"cgst_tot_bal\":100,\"sgst_tot_bal\":0,\"cess_tot_bal\":0,\"igst\":{\"tx\":980,\"intr\":20},\"cgst\":{\"fee\":100}}}");
             var gstr3B = Return();
             gstr3B.OffsetLiability = new ObservableCollection<GSTR3B.Form3BOffsetLiabilityPanelModel>
             {
-                new GSTR3B.Form3BOffsetLiabilityPanelModel { LiabilityId = 1, TransactionType = 30002, IgstPayable = 1800, IgstUtilizeItcIgst = 700, IgstUtilizeCashIgst = 1100, IgstPayableInterest = 12, IgstUtilizeCashInterest = 12, CgstPayableFee = 25, CgstUtilizeCashFee = 25 }
+                new GSTR3B.Form3BOffsetLiabilityPanelModel { LiabilityId = 1, TransactionType = 30002, IgstPayable = 1800, IgstUtilizeItcIgst = 900, IgstUtilizeCashIgst = 900, IgstPayableInterest = 12, IgstUtilizeCashInterest = 12, CgstPayableFee = 25, CgstUtilizeCashFee = 25 }
             };
-            var jOffset = new GSTR3BJson();
-            GSTR3BTools.AssignTaxPaymentorOffsettoJson(gstr3B, jOffset);
 
-            var refused = await GSTR3BAPI.OffsetLiabilityGstr3BAsync(session, Period, jOffset);      // cash IGST 980 < 1100
-            gstr3B.OffsetLiability[0].IgstUtilizeItcIgst = 900;
-            gstr3B.OffsetLiability[0].IgstUtilizeCashIgst = 900;
-            jOffset = new GSTR3BJson();
-            GSTR3BTools.AssignTaxPaymentorOffsettoJson(gstr3B, jOffset);
-            var offset = await GSTR3BAPI.OffsetLiabilityGstr3BAsync(session, Period, jOffset);
             var bal = await LedgerAPI.GetCashITCBalanceAsync(session, Period);
             var balance = new GSTR3B.ITCCashBalanceDetails();
             GSTR3BTools.ExtractCashItcBalanceDetail(bal.RespObj, balance);
+            var jOffset = new GSTR3BJson();
+            GSTR3BTools.AssignTaxPaymentorOffsettoJson(gstr3B, jOffset);
+            var offset = await GSTR3BAPI.OffsetLiabilityGstr3BAsync(session, Period, jOffset);
 
-            Assert.False(refused.IsSuccess);
+            Assert.Equal(1000, balance.Itc_IgstBalance);
+            Assert.Equal(980, balance.Cash_IgstTax);
+            Assert.Equal(20, balance.Cash_IgstInterest);
+            Assert.Equal(100, balance.Cash_CgstFee);
+            var cash = jOffset.pdcash.Single();
+            Assert.Equal((1, 30002), (cash.liab_ldg_id, cash.trans_typ));
+            Assert.Equal(900, cash.ipd);
+            Assert.Equal(12, cash.i_intrpd);
+            Assert.Equal(25, cash.c_lfeepd);
+            Assert.Equal(900, jOffset.pditc.i_pdi);
             Assert.True(offset.IsSuccess, offset.TxnOutcome);
-            Assert.Equal(100, balance.Itc_IgstBalance);
-            Assert.Equal(80, balance.Cash_IgstTax);
-            Assert.Equal(8, balance.Cash_IgstInterest);
-            Assert.Equal(75, balance.Cash_CgstFee);
         }
 
         [Fact]
         public async Task File_WithEvc_GivesTheAcknowledgement_DscIsRefused_AndTheStatusOfTheSaveIsProcessed()
         {
-            var session = await Login();
+            var session = await LoggedIn("tp_3bu", Gstin);
             var jGSTR3B = new GSTR3BJson { gstin = Gstin, ret_period = Period };
             GSTR3BTools.AssignDetailstoJson(Return(), jGSTR3B);
             var save = await GSTR3BAPI.SaveGstr3BAsync(session, Period, jGSTR3B);

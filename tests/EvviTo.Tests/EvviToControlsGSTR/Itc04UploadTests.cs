@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvviTo.API;
 using EvviTo.Core;
 using EvviTo.JsonModels;
-using GstApiServer;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToControlsGSTR
@@ -15,39 +14,20 @@ namespace EvviTo.Tests.EvviToControlsGSTR
     /// stand-in through ITC04Tools and ITC04API, and the download brings them back as rows.
     /// </summary>
     [Collection("GstPortal")]
-    public class Itc04UploadTests : IDisposable
+    public class Itc04UploadTests : EvviToAPI.GstPortalTestBase
     {
         private const string Gstin = "27AAAPL1234C1ZV";
         private const string User = "tp_itc04";
         private const string Period = "062024";
-        private readonly GstPortalServer Server;
 
-        public Itc04UploadTests()
+        public Itc04UploadTests() : base((User, Gstin))
         {
-            Server = new GstPortalServer();
-            Server.Start();
-            Server.AddUser(User, Gstin);
-            TPCrypto.GstnPublicKeyXml = Server.PublicKeyXml;
-        }
-
-        public void Dispose()
-        {
-            Server.Dispose();
-        }
-
-        private async Task<APISession> Login()
-        {
-            var setting = new APISetting { ASPName = "TESTGSP", IsActive = true, IsDefault = true, UrlAuth = Server.UrlAuth, UrlReturn = Server.UrlReturn, UrlLedger = Server.UrlLedger, UrlAspUtil = Server.UrlAspUtil };
-            var session = new APISession(setting, new APILoginDetails { GSTIN = Gstin, GstPortalUserID = User });
-            await AuthAPI.GetOTPAsync(session);
-            Assert.True((await AuthAPI.GetAuthTokenAsync(session, Server.OtpFor(User))).IsSuccess);
-            return session;
         }
 
         [Fact]
         public async Task UploadedChallanRows_ComeBackGroupedByChallan()
         {
-            var session = await Login();
+            var session = await LoggedIn(User, Gstin);
             var itc04 = new Itc04
             {
                 MandufacturetoJobWorker = new ObservableCollection<Itc04.ManufacturingtoJobWorker>
@@ -75,7 +55,7 @@ namespace EvviTo.Tests.EvviToControlsGSTR
         [Fact]
         public async Task DownloadBeforeAnyUpload_FailsWithPortalMessage()
         {
-            var got = await ITC04API.GetItc04DataScheduleAsync(await Login(), "Get Invoices", Gstin, Period);
+            var got = await ITC04API.GetItc04DataScheduleAsync(await LoggedIn(User, Gstin), "Get Invoices", Gstin, Period);
 
             Assert.False(got.IsSuccess);
             Assert.Contains("No data found", got.TxnOutcome);

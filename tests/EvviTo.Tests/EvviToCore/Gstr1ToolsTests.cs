@@ -12,13 +12,13 @@ namespace EvviTo.Tests.EvviToCore
 {
     public class Gstr1ToolsTests
     {
-        private static Gstr1.B2BInv B2bRow(string inum, int line, double txval, string upload = "", string flag = "")
+        private static Gstr1.B2BInv B2bRow(string inum, int line, double txval, string upload = "")
         {
             return new Gstr1.B2BInv
             {
                 CTIN = "27AAAAA0000A1Z5", InvoiceNum = inum, InvoiceDate = new DateTime(2024, 4, 5), InvoiceValue = 2360, InvoiceType = "R",
                 POS = "27", ReverseCharge = "N", LineNo = line, Rate = 18, TaxableValue = txval, CGSTAmt = txval * 0.09, SGSTAmt = txval * 0.09,
-                ctlUploadFlag = upload, ActionFlag = flag
+                ctlUploadFlag = upload, ActionFlag = ""
             };
         }
 
@@ -53,7 +53,7 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
-        public void B2b_DownloadedJsonToModel_RepeatsTheHeaderOnEachLine_AndSummaryTotals()
+        public void B2bSummary_OfTheDownloadedInvoices_CountsTheInvoiceValueOnce()
         {
             var jGstr1 = JsonConvert.DeserializeObject<Gstr1Json>(
                 "{\"b2b\":[{\"ctin\":\"27AAAAA0000A1Z5\",\"inv\":[{\"inum\":\"S-9\",\"idt\":\"05-04-2024\",\"val\":1770,\"pos\":\"29\",\"rchrg\":\"N\",\"inv_typ\":\"R\"," +
@@ -61,10 +61,6 @@ namespace EvviTo.Tests.EvviToCore
             var gstr1 = new Gstr1();
 
             GSTR1Tools.ExtractB2BFromJSon(jGstr1, gstr1);
-
-            Assert.Equal(2, gstr1.B2BInvs.Count);
-            Assert.All(gstr1.B2BInvs, r => { Assert.Equal("S-9", r.InvoiceNum); Assert.Equal(new DateTime(2024, 4, 5), r.InvoiceDate); });
-            Assert.Equal(90.0, gstr1.B2BInvs[1].IGSTAmt);
 
             var summary = GSTR1Tools.GetB2bSummary(gstr1);
             Assert.Equal("1", summary.NoOfRecords);

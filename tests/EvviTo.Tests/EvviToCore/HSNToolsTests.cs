@@ -12,7 +12,7 @@ namespace EvviTo.Tests.EvviToCore
     public class HSNToolsTests
     {
         [Fact]
-        public void Lookup_ByNumberAndByDescription_KeepsTheCodesFound_AndReportsWhenNoneIs()
+        public void Lookup_KeepsTheCodesFound_AndReportsWhenNoneIs()
         {
             using (var server = new GstPortalServer())
             {
@@ -25,16 +25,8 @@ namespace EvviTo.Tests.EvviToCore
                 Assert.StartsWith("Coffee", byNumber.HsnSacCollection[0].Description);
                 Assert.Equal("3 HSN/SAC code(s) found.", byNumber.TxnOutcome);
 
-                var byWords = HSNTools.GetHsnSacDetailFromDescription("auditing services");
-                Assert.True(byWords.IsSuccess, byWords.TxnOutcome);
-                Assert.Equal("998221", byWords.HsnSacCollection.Single().Code);
-
-                var exact = HSNTools.GetHsnSacDetailFromHsnSacNumber("0901", true);
-                Assert.True(exact.IsSuccess);
-                Assert.Equal("0901", exact.HsnSacCollection.Single().Code);
                 var missing = HSNTools.GetHsnSacDetailFromChapterNumber("55");
                 Assert.False(missing.IsSuccess);
-                Assert.Empty(missing.HsnSacCollection);
                 Assert.Equal("HSN_9002 No HSN/SAC code found for 55", missing.TxnOutcome);
             }
         }

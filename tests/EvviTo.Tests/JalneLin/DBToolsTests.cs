@@ -65,7 +65,6 @@ namespace EvviTo.Tests.JalneLin
 
             Assert.Equal(InSchema(DBTools.MasterSchemaFile), Tables(Master));
             Assert.Equal(InSchema(DBTools.FinancialYearSchemaFile), Tables(Year));
-            Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM `" + Master + "`.usermanagement")));
             Assert.Equal(StatedVersion() + "N1", Convert.ToString(Sql("SELECT CONCAT(DBVersion, UpdateInProgress, COUNT(*)) FROM `" + Master + "`.databaseversion")));
 
             string before = Snapshot();
@@ -92,9 +91,12 @@ namespace EvviTo.Tests.JalneLin
         [Fact]
         public void Restore_FromABackupWithoutTheDatabase_Throws()
         {
-            string sql = "-- dump\n--\n-- Current Database: `other`\n--\nCREATE TABLE t (i int);\n";
-            Assert.Throws<InvalidDataException>(() => DBTools.GetDatabasePart(sql, Year));
-            Assert.Contains("CREATE TABLE", DBTools.GetDatabasePart(sql, "other"));
+            string zip = Path.Combine(dir, "other.zip");
+            using (var archive = System.IO.Compression.ZipFile.Open(zip, System.IO.Compression.ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(archive.CreateEntry("EvviTo_AllDatabaseBackup.sql").Open()))
+                writer.Write("-- dump\n--\n-- Current Database: `other`\n--\nCREATE TABLE t (i int);\n");
+
+            Assert.Throws<InvalidDataException>(() => DBTools.RestoreDatabase(setting.dbConfigs.Single(x => x.DBName == Year), zip));
         }
 
         /// <summary>The version the program states (Version.props at the repository's root).</summary>

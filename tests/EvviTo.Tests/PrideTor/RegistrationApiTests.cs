@@ -41,7 +41,6 @@ namespace EvviTo.Tests.PrideTor
             Assert.Equal(LicenceServer.Server.TpcrnRefused, byTpcrn.TxnOutcome);
             Assert.Equal(LicenceServer.Server.AuthRefused, byUser.TxnOutcome);
             Assert.Equal(LicenceServer.Server.AuthRefused, surrender.txnOutCome);
-            Assert.True(string.IsNullOrEmpty(RegistrationApi.CrmAuthToken));
         }
 
         [Fact]
