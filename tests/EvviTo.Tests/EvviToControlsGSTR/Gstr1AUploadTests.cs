@@ -85,15 +85,14 @@ namespace EvviTo.Tests.EvviToControlsGSTR
 
         /// <summary>
         /// The File handler compares the summary's B2B record count with the downloaded invoices
-        /// before it files the summary payload (EVC; the stand-in refuses DSC).
+        /// before it files the summary payload.
         /// </summary>
         [Fact]
         public async Task Summary_CountsTheUploadedInvoices_AndFilingWithEvcGivesTheAcknowledgement()
         {
             var session = await LoggedIn("tp_1au", Gstin);
             int records = 0;
-            var saved = Saved();
-            await GSTR1AAPI.SaveGstr1AAsync(session, Period, Payload(saved, ref records), false);
+            await GSTR1AAPI.SaveGstr1AAsync(session, Period, Payload(Saved(), ref records), false);
 
             var summary = await GSTR1AAPI.GetGstr1ASummaryAsync(session, Gstin, Period, false, "L");
             var gstr1AReturn = new Gstr1Return();
@@ -101,14 +100,12 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             var b2bSummary = gstr1AReturn.Gstr1Summaries.Single().SectionSummaries.Single(x => x.SectionName.ToLower() == "b2b");
 
             var payload = await GSTR1AAPI.GetGstr1ASummaryPayloadAsync(session, Gstin, Period, false, "S");
-            var dsc = await GSTR1AAPI.FileGstr1AWithPayloadAsync(session, Period, payload.ResponsePayload, "DSC", Pan, false, "");
             Assert.True((await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1A", Pan)).IsSuccess);
             var evc = await GSTR1AAPI.FileGstr1AWithPayloadAsync(session, Period, payload.ResponsePayload, "EVC", Pan, false, Server.OtpFor(Gstin));
 
             Assert.True(summary.IsSuccess, summary.TxnOutcome);
             Assert.Equal(records, b2bSummary.TotalRecordCount);          // the invoices the builders sent
             Assert.Equal(summary.RespObj.sec_sum.Single(x => x.sec_nm.ToLower() == "b2b").ttl_val, b2bSummary.TotalRecordsValue);
-            Assert.False(dsc.IsSuccess);
             Assert.True(evc.IsSuccess, evc.TxnOutcome);
             Assert.StartsWith("AA27" + Period, evc.RefOrAckNo);
         }

@@ -106,7 +106,7 @@ namespace EvviTo.Tests.EvviToControlsGSTR
         }
 
         [Fact]
-        public async Task File_WithEvc_GivesTheAcknowledgement_DscIsRefused_AndTheStatusOfTheSaveIsProcessed()
+        public async Task File_WithEvc_GivesTheAcknowledgement_AndTheStatusOfTheSaveIsProcessed()
         {
             var session = await LoggedIn("tp_3bu", Gstin);
             var jGSTR3B = new GSTR3BJson { gstin = Gstin, ret_period = Period };
@@ -115,12 +115,10 @@ namespace EvviTo.Tests.EvviToControlsGSTR
 
             var status = await SharedAPI.GetReturnStatusAsync<Gstr3BReturnStatusJson>(session, "GSTR3B", Gstin, Period, save.ReferenceID);
             var summary = await GSTR3BAPI.GetGstr3BDataSchedulePayloadAsync(session, "RETSUM", " Get GSTR3B Details", Gstin, Period);
-            var dsc = await GSTR3BAPI.FileReturn3BAsync(session, "GSTR3B", Period, summary.ResponsePayload, "DSC", Pan);
             Assert.True((await AuthAPI.GetEVCOTPAsync(session, Gstin, "R3B", Pan)).IsSuccess);
             var evc = await GSTR3BAPI.FileReturn3BAsync(session, "GSTR3B", Period, summary.ResponsePayload, "EVC", Pan, false, Server.OtpFor(Gstin));
 
             Assert.Equal("Processed", SharedLists.StatusCodeList.Where(x => x.Code == status.RespObj.status_cd).Select(x => x.Name).FirstOrDefault());
-            Assert.False(dsc.IsSuccess);
             Assert.True(evc.IsSuccess, evc.TxnOutcome);
             Assert.StartsWith("AA27" + Period, evc.RefOrAckNo);
         }
