@@ -173,13 +173,21 @@ namespace Caliburn.Micro
             if (value == null || type.IsInstanceOfType(value))
                 return value ?? (type.IsValueType ? Activator.CreateInstance(type) : null);
             var target = Nullable.GetUnderlyingType(type) ?? type;
-            if (value is string s)
+            try
             {
-                var converter = TypeDescriptor.GetConverter(target);
-                if (converter.CanConvertFrom(typeof(string)))
-                    return converter.ConvertFromInvariantString(s);
+                if (value is string s)
+                {
+                    var converter = TypeDescriptor.GetConverter(target);
+                    if (converter.CanConvertFrom(typeof(string)))
+                        return converter.ConvertFromInvariantString(s);
+                }
+                return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
             }
-            return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
+            catch
+            {
+                // As Caliburn.Micro's MessageBinder: a value that does not convert is passed as the type's default.
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
+            }
         }
     }
 }
