@@ -366,6 +366,8 @@ namespace GstApiServer
                     case "GET2B": return EncryptedOk(s, Gstr2BStatement(gstin, req.QueryString["rtnprd"]));
                     case "AUTOLIAB": return EncryptedOk(s, AutoLiability(gstin, period));
                     case "SYSINTR": return EncryptedOk(s, SystemInterest(gstin, period));
+                    case "AUTOPOP": return EncryptedOk(s, Gstr4AutoPop(gstin, period));
+                    case "CMPTDS": return EncryptedOk(s, Gstr4CmpTds(gstin, period));
                     case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));
                     case "GET":
                     case "TXIOS":
@@ -454,6 +456,8 @@ namespace GstApiServer
                     return EncryptedOk(s, Certificate(jPayload));
                 case "RETGENHASH":
                     return EncryptedOk(s, new JObject { ["hash"] = Hash(payload) });
+                case "RETLIABBRKUP": return EncryptedOk(s, SaveLiabilityBreakup(gstin, form, period, key, jPayload));
+                case "RECOMPINTR": return EncryptedOk(s, RecomputeInterest(gstin, form, period));
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }

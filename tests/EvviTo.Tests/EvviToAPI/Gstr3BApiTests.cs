@@ -102,5 +102,23 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.True(filed.IsSuccess, filed.TxnOutcome);
             Assert.False(string.IsNullOrEmpty(filed.RefOrAckNo));
         }
+
+        [Fact]
+        public async Task PastLiabilityBreakup_ComesBackWithTheReturn()
+        {
+            var session = await LoggedIn("tp_3b", Gstin);
+            await GSTR3BAPI.SaveGstr3BAsync(session, Period, new GSTR3BJson { gstin = Gstin, ret_period = Period });
+            var saved = await GSTR3BAPI.SavePastLiabilityBreakup(session, Period, new Gstr3BPastLiabilityJson
+            {
+                gstin = Gstin, ret_period = Period,
+                breakup = new List<Gstr3BPastLiabilityJson.LiabilityBreakupDetail> { new Gstr3BPastLiabilityJson.LiabilityBreakupDetail { ret_period = "042024", liability = new Gstr3BPastLiabilityJson.LiabilityBreakupDetail.LiabilityDetail { iamt = 1200.5 } } }
+            });
+            var got = await GSTR3BAPI.GetGstr3BDataScheduleAsync(session, GSTR3BAPI.APIAction.RETSUM, "Get GSTR3B Details", Gstin, Period);
+            var gstr3b = new GSTR3B();
+            GSTR3BTools.ExtractLiabilityBreakupFromJSon(got.RespObj, gstr3b);
+
+            Assert.True(saved.IsSuccess, saved.TxnOutcome);
+            Assert.Equal(("042024", 1200.5, 0.0), (gstr3b.Gstr3BPastLiabilityBreakupDetails.Single().ReturnPeriod, gstr3b.Gstr3BPastLiabilityBreakupDetails.Single().IGSTAmt.Value, gstr3b.Gstr3BPastLiabilityBreakupDetails.Single().CGSTAmt.Value));
+        }
     }
 }

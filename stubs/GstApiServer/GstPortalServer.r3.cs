@@ -1,0 +1,133 @@
+// Stand-in for the GST portal (see GstPortalServer.cs): the GSTR-3B liability breakup and interest
+// recompute, and the GSTR-4 annual downloads the annual screen asks besides TXIOS.
+//  - RETLIABBRKUP (GSTR-3B): the breakup of past periods' liability sent is kept with the saved
+//    return (liab_breakup), so it comes back with the return (RETSUM); answers a reference.
+//  - RECOMPINTR (GSTR-3B): the interest of the period is computed again from the returns held
+//    (as SYSINTR answers it); answers a reference whose status is asked later.
+//  - AUTOPOP (GSTR-4 annual): tables 4A / 4B, the supplies the taxpayer received from registered
+//    suppliers in the financial year, from the B2B invoices naming it in the GSTR-1s its suppliers
+//    filed: by supplier and place of supply, the items by rate; reverse charge (4B, b2br) apart
+//    from the others (4A, b2bor).
+//  - CMPTDS (GSTR-4 annual): the CMP-08s the taxpayer filed for the year's quarters added up
+//    (outward supplies, inward supplies under reverse charge, the tax payable as their sum, the
+//    interest) and the TDS its deductors filed in GSTR-7 for the year, by deductor.
+using System;
+using System.Globalization;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GstApiServer
+{
+    public partial class GstPortalServer
+    {
+        /// <summary>Keeps the breakup sent with the saved GSTR-3B of the period.</summary>
+        private JObject SaveLiabilityBreakup(string gstin, string form, string period, string key, JObject jPayload)
+        {
+            RequireNotFiled(key);
+            lock (Sync)
+            {
+                if (!Returns.ContainsKey(key)) throw new PortalError(400, "RET13509", "No data saved for the return period");
+                Returns[key]["liab_breakup"] = jPayload["breakup"] ?? new JArray();
+            }
+            return NewReference(gstin, form, period, "RETLIABBRKUP", "P");
+        }
+
+        /// <summary>Computes the interest of the period again; answers the reference of the request.</summary>
+        private JObject RecomputeInterest(string gstin, string form, string period)
+        {
+            if (!DateTime.TryParseExact(period ?? "", "MMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
+                throw new PortalError(400, "RET11405", "Invalid return period " + period);
+            SystemInterest(gstin, period);
+            return NewReference(gstin, form, period, "RECOMPINTR", "P");
+        }
+
+        /// <summary>Whether the period (MMyyyy) falls in the financial year (April to March) of fyPeriod.</summary>
+        private static bool InFinancialYear(string period, string fyPeriod)
+        {
+            DateTime p, end = DateTime.ParseExact(fyPeriod, "MMyyyy", CultureInfo.InvariantCulture);
+            if (!DateTime.TryParseExact(period ?? "", "MMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out p)) return false;
+            var start = new DateTime(end.Month <= 3 ? end.Year - 1 : end.Year, 4, 1);
+            return p >= start && p < start.AddYears(1);
+        }
+
+        /// <summary>{"b2bor":[...], "b2br":[...]}: the year's B2B invoices to the taxpayer from its suppliers' filed GSTR-1s.</summary>
+        private JObject Gstr4AutoPop(string gstin, string period)
+        {
+            var rows = new JArray();
+            lock (Sync)
+            {
+                foreach (var f in Filed.Values.Where(f => f.Form == "GSTR1" && f.Gstin != gstin && InFinancialYear(f.Period, period)))
+                {
+                    if (!Returns.TryGetValue(Key(f.Gstin, f.Form, f.Period), out var r1)) continue;
+                    foreach (var inv in (r1["b2b"] as JArray ?? new JArray()).Where(b => (string)b["ctin"] == gstin).SelectMany(b => Docs(b, "inv")))
+                        rows.Add(new JObject { ["ctin"] = f.Gstin, ["pos"] = inv["pos"], ["rchrg"] = inv["rchrg"], ["inv"] = inv });
+                }
+            }
+            if (rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for AUTOPOP for the return period " + period);
+            JArray Table(bool reverse) => new JArray(rows.Where(r => ((string)r["rchrg"] == "Y") == reverse)
+                .GroupBy(r => new { Ctin = (string)r["ctin"], Pos = (string)r["pos"] })
+                .Select(g => new JObject
+                {
+                    ["ctin"] = g.Key.Ctin,
+                    ["trdnm"] = TradeName(g.Key.Ctin),
+                    ["pos"] = g.Key.Pos,
+                    ["itms"] = new JArray(g.SelectMany(r => r["inv"]["itms"] as JArray ?? new JArray()).Select(i => i["itm_det"] ?? i)
+                        .GroupBy(d => Num(d["rt"]))
+                        .Select(d => new JObject
+                        {
+                            ["rt"] = d.Key,
+                            ["txval"] = Math.Round(d.Sum(x => Num(x["txval"])), 2),
+                            ["iamt"] = Math.Round(d.Sum(x => Num(x["iamt"])), 2),
+                            ["camt"] = Math.Round(d.Sum(x => Num(x["camt"])), 2),
+                            ["samt"] = Math.Round(d.Sum(x => Num(x["samt"])), 2),
+                            ["csamt"] = Math.Round(d.Sum(x => Num(x["csamt"])), 2)
+                        }))
+                }));
+            return new JObject { ["gstin"] = gstin, ["fp"] = period, ["b2bor"] = Table(false), ["b2br"] = Table(true) };
+        }
+
+        /// <summary>{"cmpsmry":{out_sup, in_sup, tax_pay, intr_pay}, "tdstcs":[{ctin, gross_val, camt, samt}]} of the year.</summary>
+        private JObject Gstr4CmpTds(string gstin, string period)
+        {
+            var reply = new JObject { ["gstin"] = gstin, ["fp"] = period };
+            lock (Sync)
+            {
+                var cmp08 = Filed.Values.Where(f => f.Form == "CMP08" && f.Gstin == gstin && InFinancialYear(f.Period, period))
+                    .Select(f => Returns[Key(f.Gstin, f.Form, f.Period)]).ToList();
+                if (cmp08.Count > 0)
+                {
+                    JObject Sum(Func<JObject, JToken[]> parts, bool withValue)
+                    {
+                        var t = new JObject();
+                        foreach (var head in (withValue ? new[] { "tax_val" } : new string[0]).Concat(new[] { "iamt", "camt", "samt", "csamt" }))
+                            t[head] = Math.Round(cmp08.SelectMany(parts).Sum(p => Num(p?[head])), 2);
+                        return t;
+                    }
+                    Func<JObject, JToken[]> outward = r => new[] { r.SelectToken("table3.out_sup"), r.SelectToken("table3.out_ser"), r.SelectToken("table3.out_ecom") };
+                    Func<JObject, JToken[]> inward = r => new[] { r.SelectToken("table3.in_sup") };
+                    reply["cmpsmry"] = new JObject
+                    {
+                        ["out_sup"] = Sum(outward, true),
+                        ["in_sup"] = Sum(inward, true),
+                        ["tax_pay"] = Sum(r => outward(r).Concat(inward(r)).ToArray(), true),
+                        ["intr_pay"] = Sum(r => new[] { r.SelectToken("table4.intr_pay") }, false)
+                    };
+                }
+                var tds = Filed.Values.Where(f => f.Form == "GSTR7" && f.Gstin != gstin && InFinancialYear(f.Period, period))
+                    .SelectMany(f => (Returns[Key(f.Gstin, f.Form, f.Period)]["tds"] as JArray ?? new JArray()).Where(t => (string)t["gstin_ded"] == gstin && (string)t["flag"] != "D").Select(t => new { Ctin = f.Gstin, Row = t }))
+                    .GroupBy(t => t.Ctin)
+                    .Select(g => new JObject
+                    {
+                        ["ctin"] = g.Key,
+                        ["gross_val"] = Math.Round(g.Sum(t => Num(t.Row["amt_ded"])), 2),
+                        ["camt"] = Math.Round(g.Sum(t => Num(t.Row["camt"])), 2),
+                        ["samt"] = Math.Round(g.Sum(t => Num(t.Row["samt"])), 2)
+                    }).ToList();
+                if (tds.Count > 0) reply["tdstcs"] = new JArray(tds);
+            }
+            if (reply["cmpsmry"] == null && reply["tdstcs"] == null)
+                throw new PortalError(200, "RET13509", "No CMP-08 or TDS data found for the financial year of " + period);
+            return reply;
+        }
+    }
+}
