@@ -215,6 +215,8 @@ namespace GstApiServer
                 string form = segs.Length >= 4 ? segs[3].ToUpper() : "";
                 return ReturnCall(req, form, action, jBody);
             }
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers" && action == "RCLMOPNBAL")
+                return SaveReclaimOpeningBalance(req, jBody);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers")
                 return LedgerCall(req, action);
             if (segs.Length >= 3 && segs[0] == "aspapi" && segs[2] != "downloadgstrfile")
@@ -368,6 +370,12 @@ namespace GstApiServer
                     case "SYSINTR": return EncryptedOk(s, SystemInterest(gstin, period));
                     case "AUTOPOP": return EncryptedOk(s, Gstr4AutoPop(gstin, period));
                     case "CMPTDS": return EncryptedOk(s, Gstr4CmpTds(gstin, period));
+                    case "RECORDS": return EncryptedOk(s, AllSections(gstin, form == "CMP" ? "CMP08" : form, period));
+                    case "HSNSUM": case "DOCISS": case "TXP": case "TXPA": return EncryptedOk(s, Section(gstin, form, period, Gstr1ASection(action)));
+                    case "GETCNFDTL": return EncryptedOk(s, Gstr1ADeclaration(gstin, period));
+                    case "VALIDATEHSNSUM": return EncryptedOk(s, Section(gstin, form, period, "HSN"));
+                    case "B2B" when form == "GSTR6A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
+                    case "CDN" when form == "GSTR2A" || form == "GSTR6A": case "CDNR" when form == "GSTR4A": return EncryptedOk(s, CounterpartyNotes(gstin, period, action.ToLower()));
                     case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));
                     case "GET":
                     case "TXIOS":
@@ -458,6 +466,9 @@ namespace GstApiServer
                     return EncryptedOk(s, new JObject { ["hash"] = Hash(payload) });
                 case "RETLIABBRKUP": return EncryptedOk(s, SaveLiabilityBreakup(gstin, form, period, key, jPayload));
                 case "RECOMPINTR": return EncryptedOk(s, RecomputeInterest(gstin, form, period));
+                case "GEN2B": return EncryptedOk(s, Generate2B(gstin, form, jPayload));
+                case "RETLIABCNF": return EncryptedOk(s, DeclareGstr1ALiability(gstin, form, period, key));
+                case "GENITC": case "CROSSITC": goto case "GENERATE";
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }

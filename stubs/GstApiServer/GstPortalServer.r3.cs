@@ -11,9 +11,25 @@
 //  - CMPTDS (GSTR-4 annual): the CMP-08s the taxpayer filed for the year's quarters added up
 //    (outward supplies, inward supplies under reverse charge, the tax payable as their sum, the
 //    interest) and the TDS its deductors filed in GSTR-7 for the year, by deductor.
+//  - RECORDS (GSTR-9, GSTR-9A, CMP-08 whose calls name the path returns/cmp): the saved return whole.
+//  - GSTR-1 (and GSTR-4) downloads whose action is not the section's name: HSNSUM (hsn), DOCISS
+//    (doc_issue), TXP / TXPA (txpd / txpda), as the GSTR-1A ones.
+//  - GEN2B: the GSTR-2B of the period asked (itcprd) is built again; answers a reference.
+//  - GSTR-1A GETCNFDTL: the liability to declare, the totals of the period's saved GSTR-1 and
+//    GSTR-1A (as their summaries count them), with the time it was declared; RETLIABCNF keeps that
+//    time (the declaration sent) and answers a reference.
+//  - VALIDATEHSNSUM (GSTR-1): answers the HSN summary saved for the period, refused when none is.
+//  - GSTR-6A B2B: the ISD's inward invoices, from its suppliers' GSTR-1s (as GSTR-2A B2B); the
+//    credit / debit notes of GSTR-2A and GSTR-6A (CDN) and GSTR-4A (CDNR) likewise, from the notes
+//    (cdnr) naming the recipient in its suppliers' GSTR-1s, cfs "Y" once the supplier has filed.
+//  - GSTR-6 GENITC / CROSSITC: taken as a generate step on the saved return (as GENERATE).
+//  - RCLMOPNBAL (ledger): the opening balance of the credit reversal and re-claimed statement,
+//    signed by EVC as a filing is, is kept as that statement's balance (RCLMBAL answers it).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
 using Newtonsoft.Json.Linq;
 
 namespace GstApiServer
@@ -128,6 +144,93 @@ namespace GstApiServer
             if (reply["cmpsmry"] == null && reply["tdstcs"] == null)
                 throw new PortalError(200, "RET13509", "No CMP-08 or TDS data found for the financial year of " + period);
             return reply;
+        }
+        /// <summary>GSTR-1A liability declarations: GSTIN|period -> the time declared.</summary>
+        private readonly Dictionary<string, string> Declared = new Dictionary<string, string>();
+
+        /// <summary>Builds the GSTR-2B of the period asked again; answers the reference of the request.</summary>
+        private JObject Generate2B(string gstin, string form, JObject jPayload)
+        {
+            string period = (string)jPayload["itcprd"];
+            Gstr2BStatement(gstin, period);
+            return NewReference(gstin, form, period, "GEN2B", "P");
+        }
+
+        /// <summary>{gstin, ret_period, chksum, declared_tmstmp, liab:{gstr1Liab, gstr1aLiab}} of the period.</summary>
+        private JObject Gstr1ADeclaration(string gstin, string period)
+        {
+            var liab = new JObject();
+            var all = new JArray();
+            lock (Sync)
+            {
+                foreach (var form in new[] { "GSTR1", "GSTR1A" })
+                {
+                    if (!Returns.TryGetValue(Key(gstin, form, period), out var saved)) continue;
+                    var docs = new JArray(saved.Properties().Where(p => !p.Name.StartsWith("__") && p.Value is JArray).SelectMany(p => (JArray)p.Value).Select(r => r.DeepClone()));
+                    var totals = Totals(docs);
+                    totals.Remove("ttl_rec");
+                    totals["chksum"] = Hash(saved.ToString(Newtonsoft.Json.Formatting.None));
+                    liab[form == "GSTR1" ? "gstr1Liab" : "gstr1aLiab"] = totals;
+                    all.Add(saved);
+                }
+                if (liab.Count == 0) throw new PortalError(200, "RET13509", "No GSTR-1 or GSTR-1A data found for the return period " + period);
+                var reply = new JObject { ["gstin"] = gstin, ["ret_period"] = period, ["chksum"] = Hash(all.ToString(Newtonsoft.Json.Formatting.None)), ["liab"] = liab };
+                if (Declared.TryGetValue(gstin + "|" + period, out var at)) reply["declared_tmstmp"] = at;
+                return reply;
+            }
+        }
+
+        /// <summary>Keeps the time the liability of the period was declared; answers a reference.</summary>
+        private JObject DeclareGstr1ALiability(string gstin, string form, string period, string key)
+        {
+            RequireNotFiled(key);
+            lock (Sync) Declared[gstin + "|" + period] = DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss");
+            return NewReference(gstin, form, period, "RETLIABCNF", "P");
+        }
+        /// <summary>
+        /// Keeps the declared opening balance (opnbal) as the GSTIN's credit reversal and re-claimed
+        /// balance (ledger RCLMBAL, clsbal); EVC-signed as a filing, DSC refused.
+        /// </summary>
+        private Reply SaveReclaimOpeningBalance(HttpListenerRequest req, JObject jBody)
+        {
+            var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+            string gstin = req.QueryString["gstin"] ?? req.Headers["gstin"] ?? s.Gstin;
+            if (gstin != s.Gstin) throw new PortalError(403, "LG9001", "GSTIN does not belong to the user");
+            string payload = DecryptPayload(s, jBody);
+            if (((string)jBody["st"] ?? "").ToUpper() != "EVC") throw new PortalError(400, "RET11453", "DSC of the signatory is not registered");
+            string otp;
+            lock (Sync) EvcOtps.TryGetValue(gstin, out otp);
+            var sid = ((string)jBody["sid"] ?? "").Split('|');
+            if (otp == null || sid.Length != 2 || sid[1] != otp) throw new PortalError(400, "RET11451", "Invalid EVC OTP");
+            using (var h = new System.Security.Cryptography.HMACSHA256(System.Text.Encoding.UTF8.GetBytes(otp)))
+            {
+                string encoded = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(payload));
+                if (Convert.ToBase64String(h.ComputeHash(System.Text.Encoding.UTF8.GetBytes(encoded))) != (string)jBody["sign"])
+                    throw new PortalError(400, "RET11452", "Signature does not match the payload");
+            }
+            var j = JObject.Parse(payload);
+            lock (Sync)
+            {
+                EvcOtps.Remove(gstin);
+                Ledgers[gstin + "|RCLMBAL"] = new JObject { ["gstin"] = gstin, ["clsbal"] = j["opnbal"] ?? new JObject() };
+            }
+            return EncryptedOk(s, NewReference(gstin, "LEDGER", "", "RCLMOPNBAL", "P"));
+        }
+        /// <summary>{section:[{ctin: supplier, cfs, nt:[...]}]}: the notes naming the recipient in its suppliers' GSTR-1s.</summary>
+        private JObject CounterpartyNotes(string gstin, string period, string section)
+        {
+            var rows = new JArray();
+            lock (Sync)
+            {
+                foreach (var ret in Returns.Where(r => r.Key.EndsWith("|GSTR1|" + period) && !r.Key.StartsWith(gstin + "|")).OrderBy(r => r.Key))
+                {
+                    var nts = (ret.Value["cdnr"] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r["nt"] as JArray ?? new JArray()).ToList();
+                    if (nts.Count > 0)
+                        rows.Add(new JObject { ["ctin"] = ret.Key.Split('|')[0], ["cfs"] = Filed.ContainsKey(ret.Key) ? "Y" : "N", ["nt"] = new JArray(nts.Select(n => n.DeepClone())) });
+                }
+            }
+            if (rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + section.ToUpper() + " for the return period " + period);
+            return new JObject { [section] = rows };
         }
     }
 }

@@ -289,5 +289,25 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.Equal(before, Server.RequestCount);
             Assert.Null(Server.OtpFor(User));
         }
+
+        [Fact]
+        public async Task Gstr1ADeclaration_CarriesTheGstr1LiabilityThenItsConfirmation()
+        {
+            var session = await LoggedInSession();
+            await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
+
+            var before = await GSTR1AAPI.GetDeclarationDetailAsync(session, Gstin, Period, false, "");
+            var confirm = await GSTR1AAPI.ConfirmDeclarationDetailsAsync(session, Period, (await GSTR1AAPI.GetDeclarationDetailAsync(session, Gstin, Period, false)).ResponsePayload);
+            var after = await GSTR1AAPI.GetDeclarationDetailAsync(session, Gstin, Period, false, "");
+            var decl = new Gstr1.GSTR1ADeclarationDetails();
+            GSTR1ATools.ExtractGSTR1ADeclarationFromJSon(before.RespObj, decl);
+
+            Assert.Equal("GSTR-1", decl.LiabilityDetails.Single().LiabilityType);
+            Assert.Equal(1800, decl.LiabilityDetails.Single().TotalIgst);
+            Assert.True(confirm.IsSuccess, confirm.TxnOutcome);
+            Assert.False(string.IsNullOrEmpty(confirm.ReferenceID));
+            Assert.Null(decl.DeclTimeStamp);
+            Assert.NotNull(after.RespObj.declared_tmstmp);
+        }
     }
 }
