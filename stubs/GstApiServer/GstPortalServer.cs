@@ -215,6 +215,8 @@ namespace GstApiServer
                 string form = segs.Length >= 4 ? segs[3].ToUpper() : "";
                 return ReturnCall(req, form, action, jBody);
             }
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "document")
+                return DocumentCall(req, action, jBody);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers" && action == "RCLMOPNBAL")
                 return SaveReclaimOpeningBalance(req, jBody);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers")
@@ -374,6 +376,8 @@ namespace GstApiServer
                     case "HSNSUM": case "DOCISS": case "TXP": case "TXPA": return EncryptedOk(s, Section(gstin, form, period, Gstr1ASection(action)));
                     case "GETCNFDTL": return EncryptedOk(s, Gstr1ADeclaration(gstin, period));
                     case "VALIDATEHSNSUM": return EncryptedOk(s, Section(gstin, form, period, "HSN"));
+                    case "GETHSN": return EncryptedOk(s, R1R1AHsn(gstin, period));
+                    case "ARNTRACK": return EncryptedOk(s, TrackArn(gstin, req.QueryString["ackNo"]));
                     case "B2B" when form == "GSTR6A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
                     case "CDN" when form == "GSTR2A" || form == "GSTR6A": case "CDNR" when form == "GSTR4A": return EncryptedOk(s, CounterpartyNotes(gstin, period, action.ToLower()));
                     case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));

@@ -25,6 +25,11 @@
 //  - GSTR-6 GENITC / CROSSITC: taken as a generate step on the saved return (as GENERATE).
 //  - RCLMOPNBAL (ledger): the opening balance of the credit reversal and re-claimed statement,
 //    signed by EVC as a filing is, is kept as that statement's balance (RCLMBAL answers it).
+//  - GETHSN (GSTR-9): the HSN summaries of the GSTR-1s and GSTR-1As the taxpayer filed for the
+//    financial year, month by month per form, and added up by HSN, unit and rate (hsn_summ).
+//  - ARNTRACK: the status of the filing whose acknowledgement (ARN) is asked.
+//  - documents (taxpayerapi/v1.1/document): DOCUPLOAD keeps the document sent and answers its id;
+//    DOCSTATUS answers P (processed) for a document the GSTIN uploaded.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -231,6 +236,77 @@ namespace GstApiServer
             }
             if (rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + section.ToUpper() + " for the return period " + period);
             return new JObject { [section] = rows };
+        }
+        /// <summary>{hsn_summ:[...], hsn:[{form, hsn_monthly_data:[{rtn_prd, hsn_data}]}]} of the financial year.</summary>
+        private JObject R1R1AHsn(string gstin, string period)
+        {
+            var hsn = new JArray();
+            var rows = new List<JToken>();
+            lock (Sync)
+            {
+                foreach (var form in new[] { "GSTR1", "GSTR1A" })
+                {
+                    var monthly = Filed.Values.Where(f => f.Gstin == gstin && f.Form == form && InFinancialYear(f.Period, period))
+                        .OrderBy(f => DateTime.ParseExact(f.Period, "MMyyyy", CultureInfo.InvariantCulture))
+                        .Select(f => new { f.Period, Data = Returns[Key(gstin, form, f.Period)].SelectToken("hsn.data") as JArray })
+                        .Where(m => m.Data != null && m.Data.Count > 0).ToList();
+                    if (monthly.Count == 0) continue;
+                    hsn.Add(new JObject { ["form"] = form, ["hsn_monthly_data"] = new JArray(monthly.Select(m => new JObject { ["rtn_prd"] = m.Period, ["hsn_data"] = m.Data.DeepClone() })) });
+                    rows.AddRange(monthly.SelectMany(m => m.Data));
+                }
+            }
+            if (rows.Count == 0) throw new PortalError(200, "RET13509", "No HSN summary filed in GSTR-1 / GSTR-1A for the financial year of " + period);
+            var summ = rows.GroupBy(r => new { Hsn = (string)r["hsn_sc"], Uqc = (string)r["uqc"], Rt = Num(r["rt"]) })
+                .Select(g => new JObject
+                {
+                    ["hsn_sc"] = g.Key.Hsn,
+                    ["desc"] = g.Select(r => (string)r["desc"]).FirstOrDefault(d => !String.IsNullOrEmpty(d)),
+                    ["uqc"] = g.Key.Uqc,
+                    ["qty"] = Math.Round(g.Sum(r => Num(r["qty"])), 2),
+                    ["rt"] = g.Key.Rt,
+                    ["txval"] = Math.Round(g.Sum(r => Num(r["txval"])), 2),
+                    ["iamt"] = Math.Round(g.Sum(r => Num(r["iamt"])), 2),
+                    ["camt"] = Math.Round(g.Sum(r => Num(r["camt"])), 2),
+                    ["samt"] = Math.Round(g.Sum(r => Num(r["samt"])), 2),
+                    ["csamt"] = Math.Round(g.Sum(r => Num(r["csamt"])), 2)
+                });
+            return new JObject { ["hsn_summ"] = new JArray(summ), ["hsn"] = hsn };
+        }
+
+        /// <summary>{ARN_sts:{status}}: the filing of the GSTIN with that acknowledgement number.</summary>
+        private JObject TrackArn(string gstin, string ackNo)
+        {
+            lock (Sync)
+            {
+                if (Filed.Values.Any(f => f.Gstin == gstin && f.Ack == ackNo)) return new JObject { ["ARN_sts"] = new JObject { ["status"] = "Filed" } };
+            }
+            throw new PortalError(200, "RET11417", "No record found for the ARN " + ackNo);
+        }
+        /// <summary>Uploaded documents by id: the GSTIN, form type and the document sent.</summary>
+        private readonly Dictionary<string, JObject> UploadedDocs = new Dictionary<string, JObject>();
+
+        private Reply DocumentCall(HttpListenerRequest req, string action, JObject jBody)
+        {
+            var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+            string gstin = req.Headers["gstin"] ?? s.Gstin;
+            if (gstin != s.Gstin) throw new PortalError(403, "RET11402", "GSTIN does not belong to the user");
+            if (action == "DOCUPLOAD" && req.HttpMethod.ToUpper() == "PUT")
+            {
+                var doc = JObject.Parse(DecryptPayload(s, jBody));
+                string id = "DOC" + DateTime.Now.ToString("ddMMyy") + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpper();
+                lock (Sync) UploadedDocs[id] = new JObject { ["gstin"] = gstin, ["form_typ"] = req.Headers["form_typ"], ["doc"] = doc };
+                return EncryptedOk(s, new JObject { ["doc_id"] = id });
+            }
+            if (action == "DOCSTATUS")
+            {
+                lock (Sync)
+                {
+                    if (UploadedDocs.TryGetValue(req.QueryString["doc_id"] ?? "", out var d) && (string)d["gstin"] == gstin)
+                        return EncryptedOk(s, new JObject { ["doc_status"] = "P" });
+                }
+                throw new PortalError(200, "DOC9001", "No document found for the id " + req.QueryString["doc_id"]);
+            }
+            throw new PortalError(400, "DOC9000", "Invalid action " + action);
         }
     }
 }
