@@ -64,7 +64,7 @@ namespace EvviTo.API
                         // a per-response key, which then decrypts data. Swapping the two keys or
                         // the order makes decryption fail and lands in the catch below.
                         var ex2_var = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.rek, ApiSession.ApiLoginDetails.SessionEK);
-                        var ex2_var2 = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.data, ex2_var);
+                        var ex2_var2 = TPCrypto.AesDecryptData(AdvTaxPaidDetailJson.data, ex2_var);
 
                         // Only this method and ViewAndTrackReturnAsync pass APITools.jsonSettings,
                         // so deserialization here can behave differently from the TDS, advance tax

@@ -159,7 +159,7 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task SaveStatusShowsTheRejectedRow_ThenProceedAndEvcFilingGiveAck()
+        public async Task SaveStatusShowsTheRejectedRow_ThenProceedAndEvcFilingGiveAckTrackedAsFiled()
         {
             var session = await LoggedInSession();
             var payload = OneB2bInvoice();
@@ -171,6 +171,7 @@ namespace EvviTo.Tests.EvviToAPI
             var summary = await GSTR1API.GetGstr1SummaryPayloadAsync(session, Gstin, Period);
             await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1", "AAAPL1234C");
             var filed = await GSTR1API.FileGstr1WithPayloadAsync(session, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
+            var tracked = await ReturnAPI.TrackARNAsync(session, Gstin, filed.RefOrAckNo);
 
             Assert.True(status.IsSuccess, status.TxnOutcome);
             var rejected = status.RespObj.error_report.b2b.Single();
@@ -179,6 +180,7 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.True(ptf.IsSuccess, ptf.TxnOutcome);
             Assert.True(filed.IsSuccess, filed.TxnOutcome);
             Assert.False(string.IsNullOrEmpty(filed.RefOrAckNo));
+            Assert.Equal("Filed", tracked.RespObj.ARN_sts.status);
         }
 
         [Fact]
