@@ -379,7 +379,10 @@ namespace GstApiServer
                     case "GETHSN": return EncryptedOk(s, R1R1AHsn(gstin, period));
                     case "ARNTRACK": return EncryptedOk(s, TrackArn(gstin, req.QueryString["ackNo"]));
                     case "B2B" when form == "GSTR6A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
-                    case "CDN" when form == "GSTR2A" || form == "GSTR6A": case "CDNR" when form == "GSTR4A": return EncryptedOk(s, CounterpartyNotes(gstin, period, action.ToLower()));
+                    case "CDN" when form == "GSTR2A" || form == "GSTR6A": case "CDNR" when form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "cdnr", "nt", action.ToLower()));
+                    case "B2BA" when form == "GSTR2A" || form == "GSTR4A" || form == "GSTR6A": return EncryptedOk(s, CounterpartyRows(gstin, period, "b2ba", "inv", "b2ba"));
+                    case "CDNA" when form == "GSTR2A" || form == "GSTR6A": case "CDNRA" when form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "cdnra", "nt", action.ToLower()));
+                    case "TDS" when form == "GSTR4A": return EncryptedOk(s, Gstr4ATds(gstin, period));
                     case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));
                     case "GET":
                     case "TXIOS":

@@ -20,8 +20,10 @@
 //    time (the declaration sent) and answers a reference.
 //  - VALIDATEHSNSUM (GSTR-1): answers the HSN summary saved for the period, refused when none is.
 //  - GSTR-6A B2B: the ISD's inward invoices, from its suppliers' GSTR-1s (as GSTR-2A B2B); the
-//    credit / debit notes of GSTR-2A and GSTR-6A (CDN) and GSTR-4A (CDNR) likewise, from the notes
-//    (cdnr) naming the recipient in its suppliers' GSTR-1s, cfs "Y" once the supplier has filed.
+//    credit / debit notes of GSTR-2A and GSTR-6A (CDN) and GSTR-4A (CDNR), and the amendments
+//    (B2BA; CDNA / CDNRA) of the three likewise, from the GSTR-1 sections b2ba, cdnr and cdnra
+//    naming the recipient in its suppliers' GSTR-1s, cfs "Y" once the supplier has filed.
+//  - GSTR-4A TDS: the TDS naming the taxpayer in the GSTR-7s its deductors filed for the period.
 //  - GSTR-6 GENITC / CROSSITC: taken as a generate step on the saved return (as GENERATE).
 //  - RCLMOPNBAL (ledger): the opening balance of the credit reversal and re-claimed statement,
 //    signed by EVC as a filing is, is kept as that statement's balance (RCLMBAL answers it).
@@ -221,21 +223,38 @@ namespace GstApiServer
             }
             return EncryptedOk(s, NewReference(gstin, "LEDGER", "", "RCLMOPNBAL", "P"));
         }
-        /// <summary>{section:[{ctin: supplier, cfs, nt:[...]}]}: the notes naming the recipient in its suppliers' GSTR-1s.</summary>
-        private JObject CounterpartyNotes(string gstin, string period, string section)
+        /// <summary>
+        /// {reply:[{ctin: supplier, cfs, docName:[...]}]}: the documents of section r1Section (b2ba, cdnr,
+        /// cdnra) naming the recipient in its suppliers' GSTR-1s of the period.
+        /// </summary>
+        private JObject CounterpartyRows(string gstin, string period, string r1Section, string docName, string reply)
         {
             var rows = new JArray();
             lock (Sync)
             {
                 foreach (var ret in Returns.Where(r => r.Key.EndsWith("|GSTR1|" + period) && !r.Key.StartsWith(gstin + "|")).OrderBy(r => r.Key))
                 {
-                    var nts = (ret.Value["cdnr"] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r["nt"] as JArray ?? new JArray()).ToList();
-                    if (nts.Count > 0)
-                        rows.Add(new JObject { ["ctin"] = ret.Key.Split('|')[0], ["cfs"] = Filed.ContainsKey(ret.Key) ? "Y" : "N", ["nt"] = new JArray(nts.Select(n => n.DeepClone())) });
+                    var docs = (ret.Value[r1Section] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r[docName] as JArray ?? new JArray()).ToList();
+                    if (docs.Count > 0)
+                        rows.Add(new JObject { ["ctin"] = ret.Key.Split('|')[0], ["cfs"] = Filed.ContainsKey(ret.Key) ? "Y" : "N", [docName] = new JArray(docs.Select(n => n.DeepClone())) });
                 }
             }
-            if (rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + section.ToUpper() + " for the return period " + period);
-            return new JObject { [section] = rows };
+            if (rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + reply.ToUpper() + " for the return period " + period);
+            return new JObject { [reply] = rows };
+        }
+
+        /// <summary>{tds:[{gstin_ded: deductor, amt_ded, camt, samt}]}: the TDS naming the taxpayer in the GSTR-7s filed for the period.</summary>
+        private JObject Gstr4ATds(string gstin, string period)
+        {
+            var tds = new JArray();
+            lock (Sync)
+            {
+                foreach (var f in Filed.Values.Where(f => f.Form == "GSTR7" && f.Period == period && f.Gstin != gstin).OrderBy(f => f.Gstin))
+                    foreach (var t in (Returns[Key(f.Gstin, f.Form, f.Period)]["tds"] as JArray ?? new JArray()).Where(t => (string)t["gstin_ded"] == gstin && (string)t["flag"] != "D"))
+                        tds.Add(new JObject { ["gstin_ded"] = f.Gstin, ["amt_ded"] = t["amt_ded"], ["camt"] = t["camt"], ["samt"] = t["samt"] });
+            }
+            if (tds.Count == 0) throw new PortalError(200, "RET13509", "No data found for TDS for the return period " + period);
+            return new JObject { ["tds"] = tds };
         }
         /// <summary>{hsn_summ:[...], hsn:[{form, hsn_monthly_data:[{rtn_prd, hsn_data}]}]} of the financial year.</summary>
         private JObject R1R1AHsn(string gstin, string period)
