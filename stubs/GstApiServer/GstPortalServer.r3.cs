@@ -12,8 +12,10 @@
 //    (outward supplies, inward supplies under reverse charge, the tax payable as their sum, the
 //    interest) and the TDS its deductors filed in GSTR-7 for the year, by deductor.
 //  - RECORDS (GSTR-9, GSTR-9A, CMP-08 whose calls name the path returns/cmp): the saved return whole.
-//  - GSTR-1 (and GSTR-4) downloads whose action is not the section's name: HSNSUM (hsn), DOCISS
+//  - GSTR-1 (TXP / TXPA also GSTR-2, GSTR-4) downloads whose action is not the section's name: HSNSUM (hsn), DOCISS
 //    (doc_issue), TXP / TXPA (txpd / txpda), as the GSTR-1A ones.
+//  - GSTR-2 downloads named otherwise than their section: IMPS (imp_s), NIL (nil_supplies),
+//    TXLI (txi), ITCRVSL (itc_rvsl).
 //  - GEN2B: the GSTR-2B of the period asked (itcprd) is built again; answers a reference.
 //  - GSTR-1A GETCNFDTL: the liability to declare, the totals of the period's saved GSTR-1 and
 //    GSTR-1A (as their summaries count them), with the time it was declared; RETLIABCNF keeps that
@@ -326,6 +328,18 @@ namespace GstApiServer
                 throw new PortalError(200, "DOC9001", "No document found for the id " + req.QueryString["doc_id"]);
             }
             throw new PortalError(400, "DOC9000", "Invalid action " + action);
+        }
+        /// <summary>The GSTR-2 section a download action names, e.g. IMPS -> IMP_S, TXLI -> TXI.</summary>
+        private static string Gstr2Section(string action)
+        {
+            switch (action)
+            {
+                case "IMPS": return "IMP_S";
+                case "NIL": return "NIL_SUPPLIES";
+                case "TXLI": return "TXI";
+                case "ITCRVSL": return "ITC_RVSL";
+                default: return action;
+            }
         }
     }
 }
