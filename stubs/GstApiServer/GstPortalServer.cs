@@ -374,7 +374,7 @@ namespace GstApiServer
                     case "CMPTDS": return EncryptedOk(s, Gstr4CmpTds(gstin, period));
                     case "RECORDS": return EncryptedOk(s, AllSections(gstin, form == "CMP" ? "CMP08" : form, period));
                     case "HSNSUM" when form == "GSTR1": case "DOCISS": case "TXP": case "TXPA": return EncryptedOk(s, Section(gstin, form, period, Gstr1ASection(action)));
-                    case "IMPS" when form == "GSTR2": case "NIL" when form == "GSTR2": case "TXLI": case "ITCRVSL": return EncryptedOk(s, Section(gstin, form, period, Gstr2Section(action)));
+                    case "IMPS" when form == "GSTR2" || form == "GSTR4": case "IMPSA" when form == "GSTR4": case "NIL" when form == "GSTR2": case "TXLI": case "ITCRVSL": return EncryptedOk(s, Section(gstin, form, period, Gstr2Section(action)));
                     case "GETCNFDTL": return EncryptedOk(s, Gstr1ADeclaration(gstin, period));
                     case "VALIDATEHSNSUM": return EncryptedOk(s, Section(gstin, form, period, "HSN"));
                     case "GETHSN": return EncryptedOk(s, R1R1AHsn(gstin, period));

@@ -15,7 +15,7 @@
 //  - GSTR-1 (TXP / TXPA also GSTR-2, GSTR-4) downloads whose action is not the section's name: HSNSUM (hsn), DOCISS
 //    (doc_issue), TXP / TXPA (txpd / txpda), as the GSTR-1A ones.
 //  - GSTR-2 downloads named otherwise than their section: IMPS (imp_s), NIL (nil_supplies),
-//    TXLI (txi), ITCRVSL (itc_rvsl).
+//    TXLI (txi), ITCRVSL (itc_rvsl); GSTR-4 IMPS / IMPSA (imp_s / imp_sa).
 //  - GEN2B: the GSTR-2B of the period asked (itcprd) is built again; answers a reference.
 //  - GSTR-1A GETCNFDTL: the liability to declare, the totals of the period's saved GSTR-1 and
 //    GSTR-1A (as their summaries count them), with the time it was declared; RETLIABCNF keeps that
@@ -335,6 +335,7 @@ namespace GstApiServer
             switch (action)
             {
                 case "IMPS": return "IMP_S";
+                case "IMPSA": return "IMP_SA";
                 case "NIL": return "NIL_SUPPLIES";
                 case "TXLI": return "TXI";
                 case "ITCRVSL": return "ITC_RVSL";
