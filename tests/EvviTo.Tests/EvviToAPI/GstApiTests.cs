@@ -128,7 +128,7 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task SaveStatusShowsTheRejectedRow_ThenProceedAndEvcFilingGiveAck()
+        public async Task SaveStatusShowsTheRejectedRow_ThenProceedAndEvcFilingGiveAckTrackedAsFiled()
         {
             var session = await LoggedInSession();
             var payload = OneB2bInvoice();
@@ -140,6 +140,7 @@ namespace EvviTo.Tests.EvviToAPI
             var summary = await GSTR1API.GetGstr1SummaryPayloadAsync(session, Gstin, Period);
             await AuthAPI.GetEVCOTPAsync(session, Gstin, "R1", "AAAPL1234C");
             var filed = await GSTR1API.FileGstr1WithPayloadAsync(session, Period, summary.ResponsePayload, "EVC", "AAAPL1234C", false, Server.OtpFor(Gstin));
+            var tracked = await ReturnAPI.TrackARNAsync(session, Gstin, filed.RefOrAckNo);
 
             Assert.True(status.IsSuccess, status.TxnOutcome);
             var rejected = status.RespObj.error_report.b2b.Single();
@@ -148,6 +149,7 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.True(ptf.IsSuccess, ptf.TxnOutcome);
             Assert.True(filed.IsSuccess, filed.TxnOutcome);
             Assert.False(string.IsNullOrEmpty(filed.RefOrAckNo));
+            Assert.Equal("Filed", tracked.RespObj.ARN_sts.status);
         }
 
         [Fact]
@@ -256,6 +258,26 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.False(otpResp.IsSuccess);
             Assert.Contains("API not allowed.", otpResp.TxnOutcome);
             Assert.Equal(before, Server.RequestCount);
+        }
+
+        [Fact]
+        public async Task Gstr1ADeclaration_CarriesTheGstr1LiabilityThenItsConfirmation()
+        {
+            var session = await LoggedInSession();
+            await GSTR1API.SaveGstr1Async(session, Period, OneB2bInvoice());
+
+            var before = await GSTR1AAPI.GetDeclarationDetailAsync(session, Gstin, Period, false, "");
+            var confirm = await GSTR1AAPI.ConfirmDeclarationDetailsAsync(session, Period, (await GSTR1AAPI.GetDeclarationDetailAsync(session, Gstin, Period, false)).ResponsePayload);
+            var after = await GSTR1AAPI.GetDeclarationDetailAsync(session, Gstin, Period, false, "");
+            var decl = new Gstr1.GSTR1ADeclarationDetails();
+            GSTR1ATools.ExtractGSTR1ADeclarationFromJSon(before.RespObj, decl);
+
+            Assert.Equal("GSTR-1", decl.LiabilityDetails.Single().LiabilityType);
+            Assert.Equal(1800, decl.LiabilityDetails.Single().TotalIgst);
+            Assert.True(confirm.IsSuccess, confirm.TxnOutcome);
+            Assert.False(string.IsNullOrEmpty(confirm.ReferenceID));
+            Assert.Null(decl.DeclTimeStamp);
+            Assert.NotNull(after.RespObj.declared_tmstmp);
         }
     }
 }
