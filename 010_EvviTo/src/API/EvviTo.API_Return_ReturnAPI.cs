@@ -149,7 +149,7 @@ namespace EvviTo.API
                         strOutcome = "Request For TDS Details Successful.";
 
                         var ex2_var = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.rek, ApiSession.ApiLoginDetails.SessionEK);
-                        var ex2_var2 = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.data, ex2_var);
+                        var ex2_var2 = TPCrypto.AesDecryptData(AdvTaxPaidDetailJson.data, ex2_var);
 
                         tdsDetail = JsonConvert.DeserializeObject<EvviTo.JsonModels.TDSDetailJson>(ex2_var2);
                     }
@@ -226,7 +226,7 @@ namespace EvviTo.API
                         strOutcome = "Request For Advance Tax Paid Details Successful.";
 
                         var ex2_var = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.rek, ApiSession.ApiLoginDetails.SessionEK);
-                        var ex2_var2 = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.data, ex2_var);
+                        var ex2_var2 = TPCrypto.AesDecryptData(AdvTaxPaidDetailJson.data, ex2_var);
 
                         advTax = JsonConvert.DeserializeObject<EvviTo.JsonModels.AdvTaxDetailJson>(ex2_var2);
                     }
@@ -305,7 +305,7 @@ namespace EvviTo.API
                         strOutcome = "Request For Partial ITC Details Successful.";
 
                         var ex2_var = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.rek, ApiSession.ApiLoginDetails.SessionEK);
-                        var ex2_var2 = TPCrypto.AesDecryptBase64(AdvTaxPaidDetailJson.data, ex2_var);
+                        var ex2_var2 = TPCrypto.AesDecryptData(AdvTaxPaidDetailJson.data, ex2_var);
 
                         partialITCDetail = JsonConvert.DeserializeObject<EvviTo.JsonModels.PartialITCDetailJson>(ex2_var2);
 
@@ -380,9 +380,6 @@ namespace EvviTo.API
                     {
                         RespPlWoSign ReturnStatusRespJson = JsonConvert.DeserializeObject<RespPlWoSign>(ReturnStatusResp.Content);
                         var un_wrapped = TPCrypto.AesDecryptBase64(ReturnStatusRespJson.rek, ApiSession.ApiLoginDetails.SessionEK);
-                        // This call uses AesDecryptData for the inner layer where the other
-                        // methods use AesDecryptBase64, so the two are not interchangeable here
-                        // without checking what each returns.
                         var un_res = TPCrypto.AesDecryptData(ReturnStatusRespJson.data, un_wrapped);
 
                         if (LogResponseJson)

@@ -439,10 +439,7 @@ namespace EvviTo.API
                         TxnOutcome = "Request for Get RetLiab Balance Detail Successfull";
 
                         string DeksEK = TPCrypto.AesDecryptBase64(encdata.rek, ApiSession.ApiLoginDetails.SessionEK);
-                        // The payload is run through AesDecryptBase64 with the decrypted key, the
-                        // same call used for the key, not AesDecryptData as in the other ledger
-                        // calls.
-                        string decData = TPCrypto.AesDecryptBase64(encdata.data, DeksEK);
+                        string decData = TPCrypto.AesDecryptData(encdata.data, DeksEK);
 
                         CashItcBalance = JsonConvert.DeserializeObject<RetLiabBalanceJson>(decData);
                     }
