@@ -389,6 +389,8 @@ namespace GstApiServer
                     case "TXIOS":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
+                    case "GETCNT" when form == "IMS": return EncryptedOk(s, ImsCounts(gstin, req.QueryString["sectyp"]));
+                    case "B2B" when form == "IMS": case "B2BA" when form == "IMS": case "CN" when form == "IMS": case "DN" when form == "IMS": case "CNA" when form == "IMS": case "DNA" when form == "IMS": return EncryptedOk(s, ImsInvoices(gstin, action, req.QueryString["stin"]));
                     default:
                         return EncryptedOk(s, Section(gstin, form, period, form == "GSTR1A" ? Gstr1ASection(action) : action));
                 }
@@ -436,6 +438,7 @@ namespace GstApiServer
                         }
                         return EncryptedOk(s, NewReference(gstin, form, period, action, errors.Count == 0 ? "P" : "PE", errors.Count == 0 ? null : errors));
                     }
+                case "SAVE" when form == "IMS": case "RESET" when form == "IMS": return EncryptedOk(s, ImsSaveOrReset(gstin, action, jPayload));
                 case "RESET":
                 case "R1ARESET":
                     RequireNotFiled(key);
