@@ -11,6 +11,9 @@
 //    RESET clears them. A document it has not, or a SAVE action not A / R / P, is left out and
 //    reported. Both answer a reference whose status (RETSTATUS) is P, or PE with the error report,
 //    or ER for a payload not of the GSTIN, with the count processed / in error and the action type.
+//  - SUPB2B, SUPB2BA, SUPCDNR, SUPCDNRA (rtnfrm GSTR1): the supplier's view, its GSTR-1 rows of the
+//    period (as saved, cfs "Y" once filed) with each recipient's action on them (imsactn, N for none)
+//    and remarks. GSTR-1A and the e-commerce sections are not answered (not in the recipients' lists).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,6 +99,32 @@ namespace GstApiServer
                 allOth["ttl_cnt"] = (int)allOth["ttl_cnt"] + docs.Count;
             }
             return new JObject { ["all_oth"] = allOth };
+        }
+
+        /// <summary>{"gstin", "rtnprd", "gstr1":{section:[...]}}: the supplier's GSTR-1 rows of the period with the recipients' actions.</summary>
+        private JObject ImsSupplierView(string gstin, string period, string invType, string returnForm)
+        {
+            string section = invType.ToLower();
+            var map = ImsSections.Values.FirstOrDefault(m => m[0] == section);
+            JArray rows = null;
+            lock (Sync)
+            {
+                if (map != null && returnForm == "GSTR1" && Returns.TryGetValue(Key(gstin, "GSTR1", period), out var saved))
+                    rows = (JArray)(saved[section] as JArray)?.DeepClone();
+                foreach (var row in rows?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                {
+                    row["cfs"] = Filed.ContainsKey(Key(gstin, "GSTR1", period)) ? "Y" : "N";
+                    foreach (var d in row[map[1]]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                    {
+                        string imsSection = ImsSections.First(m => m.Value[0] == section && (m.Value[3] == null || m.Value[3] == (string)d["ntty"])).Key;
+                        ImsActions.TryGetValue((string)row["ctin"] + "|" + imsSection + "|" + gstin + "|" + (string)d[map[2]] + "|" + period, out var act);
+                        d["imsactn"] = (string)act?["action"] ?? "N";
+                        if (act?["remarks"]?.Type == JTokenType.String) d["remarks"] = act["remarks"];
+                    }
+                }
+            }
+            if (rows == null || rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + invType + " of " + returnForm + " for the return period " + period);
+            return new JObject { ["gstin"] = gstin, ["rtnprd"] = period, ["gstr1"] = new JObject { [section] = rows } };
         }
 
         /// <summary>SAVE keeps, RESET clears the recipient's actions on the documents sent; answers the reference.</summary>

@@ -389,6 +389,7 @@ namespace GstApiServer
                     case "TXIOS":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
+                    case "SUPB2B" when form == "IMS": case "SUPB2BA" when form == "IMS": case "SUPCDNR" when form == "IMS": case "SUPCDNRA" when form == "IMS": return EncryptedOk(s, ImsSupplierView(gstin, period, action.Substring(3), req.QueryString["rtnfrm"]));
                     case "GETCNT" when form == "IMS": return EncryptedOk(s, ImsCounts(gstin, req.QueryString["sectyp"]));
                     case "B2B" when form == "IMS": case "B2BA" when form == "IMS": case "CN" when form == "IMS": case "DN" when form == "IMS": case "CNA" when form == "IMS": case "DNA" when form == "IMS": return EncryptedOk(s, ImsInvoices(gstin, action, req.QueryString["stin"]));
                     default:

@@ -53,6 +53,10 @@ namespace EvviTo.Tests.EvviToAPI
             IMSTool.ExtractAllOtherItcSummaryFromJSon((await IMSAPI.GetIMSInvoiceCountAsync(rcp, Recipient, "ALL_OTH")).RespObj, ims);
             Assert.Equal(("A", "A"), (ims.B2BInvs.Single().ActionFlag, ims.B2BInvs.Single().PrevActionFlag));
             Assert.Equal((1, 0), (ims.AllOtherItcSummary.Single(s => s.SecName == "B2B").AcceptedCount, ims.AllOtherItcSummary.Single(s => s.SecName == "B2B").NoActionCount));
+
+            var supView = new IMSSUPModel { GSTIN = Supplier, FilingPeriod = "022024", FormName = "GSTR1" };
+            IMSTool.ExtractSupGstr1B2BFromJson((await IMSAPI.GetIMSSupplierInvoicesAsync(sup, Supplier, "022024", "B2B", "GSTR1")).RespObj, supView);
+            Assert.Equal((1, 0), (IMSTool.GetB2bSummary(supView).AcceptedCount, IMSTool.GetB2bSummary(supView).NoActionCount));
         }
     }
 }
