@@ -13,7 +13,7 @@ namespace EvviTo
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, System.ComponentModel.INotifyPropertyChanged
     {
         #region gstr1 part
-        public bool ImpGSTR1expaWithoutDP(DataTable expaMainTable)
+        public bool ImpGSTR1expaWithoutDP(DataTable expaMainTable, string formName = "GSTR1")
         {
             try
             {
@@ -29,7 +29,7 @@ namespace EvviTo
                 // ExecuteScalar returns only the first row's Gstr1Id, so with several saved GSTR1
                 // headers for this client and period the lowest id wins. It returns null when none
                 // exists, which triggers the insert below.
-                cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
+                cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName " + (formName == "GSTR1A" ? "=" : "!=") + " 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
                 object out_txnid = cmd.ExecuteScalar();
@@ -47,7 +47,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@AppVersion", "");
                     cmd.Parameters.AddWithValue("@HashCode", "");
                     cmd.Parameters.AddWithValue("@AppMode", "");
-                    cmd.Parameters.AddWithValue("@FormName", "GSTR1");
+                    cmd.Parameters.AddWithValue("@FormName", formName);
                     out_txnid = cmd.ExecuteScalar();
                 }
                 // Without append mode, earlier rows for this return are cleared first. Rows whose
@@ -193,7 +193,7 @@ namespace EvviTo
         /// Method to import GSTR1 Exports data.
         /// </summary>
         /// <returns>whether import is success or failed.</returns>
-        public bool ImpGSTR1expaOld(DataTable expaMainTable)
+        public bool ImpGSTR1expaOld(DataTable expaMainTable, string formName = "GSTR1")
         {
             try
             {
@@ -204,7 +204,7 @@ namespace EvviTo
                 dtExpa = expaMainTable.Select("(F1 IS NOT NULL AND F1 <> 'Export Type' AND F1 <>'Summary For EXPA')").CopyToDataTable();
                 if (cnGST.State == ConnectionState.Closed) cnGST.Open();
                 MySqlCommand cmd = new MySqlCommand();
-                cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
+                cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName " + (formName == "GSTR1A" ? "=" : "!=") + " 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
                 object out_txnid = cmd.ExecuteScalar();
@@ -220,7 +220,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@AppVersion", "");
                     cmd.Parameters.AddWithValue("@HashCode", "");
                     cmd.Parameters.AddWithValue("@AppMode", "");
-                    cmd.Parameters.AddWithValue("@FormName", "GSTR1");
+                    cmd.Parameters.AddWithValue("@FormName", formName);
                     out_txnid = cmd.ExecuteScalar();
                 }
                 if (AppendON == false)
@@ -338,7 +338,7 @@ namespace EvviTo
             }
         }
 
-        public bool ImpGSTR1expaWithDP(DataTable expaMainTable)
+        public bool ImpGSTR1expaWithDP(DataTable expaMainTable, string formName = "GSTR1")
         {
             try
             {
@@ -350,7 +350,7 @@ namespace EvviTo
                 dtExpa = expaMainTable.Select("(F1 IS NOT NULL AND F1 <> 'Export Type' AND F1 <>'Summary For EXPA')").CopyToDataTable();
                 if (cnGST.State == ConnectionState.Closed) cnGST.Open();
                 MySqlCommand cmd = new MySqlCommand();
-                cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
+                cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName " + (formName == "GSTR1A" ? "=" : "!=") + " 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
                 object out_txnid = cmd.ExecuteScalar();
@@ -366,7 +366,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@AppVersion", "");
                     cmd.Parameters.AddWithValue("@HashCode", "");
                     cmd.Parameters.AddWithValue("@AppMode", "");
-                    cmd.Parameters.AddWithValue("@FormName", "GSTR1");
+                    cmd.Parameters.AddWithValue("@FormName", formName);
                     out_txnid = cmd.ExecuteScalar();
                 }
                 if (AppendON == false)

@@ -85,7 +85,7 @@ namespace EvviTo
         /// invoice fields, then collapsed into one stored line per distinct tax rate, with taxable
         /// value and cess summed for that rate.
         /// </summary>
-        public bool ImpGSTR1b2bWithDP(DataTable b2bMainTable)
+        public bool ImpGSTR1b2bWithDP(DataTable b2bMainTable, string formName = "GSTR1")
         {
             try
             {
@@ -106,7 +106,7 @@ namespace EvviTo
                 // Only the lowest saved GSTR1 header for this client and period is used, so
                 // several saved headers never split one import.
                 objCmd = new MySql.Data.MySqlClient.MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId" +
-                    " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
+                    " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName " + (formName == "GSTR1A" ? "=" : "!=") + " 'GSTR1A' order by Gstr1Id", cnGST);
                 objCmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 objCmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
                 object objScalar = objCmd.ExecuteScalar();
@@ -128,7 +128,7 @@ namespace EvviTo
                     objCmd.Parameters.AddWithValue("@AppVersion", "");
                     objCmd.Parameters.AddWithValue("@HashCode", "");
                     objCmd.Parameters.AddWithValue("@AppMode", "");
-                    objCmd.Parameters.AddWithValue("@FormName", "GSTR1");
+                    objCmd.Parameters.AddWithValue("@FormName", formName);
 
                     objScalar = objCmd.ExecuteScalar();
                 }
@@ -423,7 +423,7 @@ namespace EvviTo
         /// Imports the layout without the applicable-percent column. Rate, taxable value and cess
         /// come from F10–F12, and invoice type and e-commerce GSTIN come from F8 and F9.
         /// </summary>
-        public bool ImpGSTR1b2bNew(DataTable b2bMainTable)
+        public bool ImpGSTR1b2bNew(DataTable b2bMainTable, string formName = "GSTR1")
         {
             try
             {
@@ -439,7 +439,7 @@ namespace EvviTo
                 MySql.Data.MySqlClient.MySqlCommand objCmd = new MySql.Data.MySqlClient.MySqlCommand();
                 int i = 0;
                 objCmd = new MySql.Data.MySqlClient.MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId" +
-                    " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
+                    " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName " + (formName == "GSTR1A" ? "=" : "!=") + " 'GSTR1A' order by Gstr1Id", cnGST);
                 objCmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 objCmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
                 object objScalar = objCmd.ExecuteScalar();
@@ -459,7 +459,7 @@ namespace EvviTo
                     objCmd.Parameters.AddWithValue("@AppVersion", "");
                     objCmd.Parameters.AddWithValue("@HashCode", "");
                     objCmd.Parameters.AddWithValue("@AppMode", "");
-                    objCmd.Parameters.AddWithValue("@FormName", "GSTR1");
+                    objCmd.Parameters.AddWithValue("@FormName", formName);
 
                     objScalar = objCmd.ExecuteScalar();
                 }
