@@ -379,7 +379,7 @@ namespace GstApiServer
                     case "VALIDATEHSNSUM": return EncryptedOk(s, Section(gstin, form, period, "HSN"));
                     case "GETHSN": return EncryptedOk(s, R1R1AHsn(gstin, period));
                     case "ARNTRACK": return EncryptedOk(s, TrackArn(gstin, req.QueryString["ackNo"]));
-                    case "B2B" when form == "GSTR6A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
+                    case "B2B" when form == "GSTR6A": return EncryptedOk(s, CounterpartyRows(gstin, period, "b2b", "inv", "b2b"));
                     case "CDN" when form == "GSTR2A" || form == "GSTR6A": case "CDNR" when form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "cdnr", "nt", action.ToLower()));
                     case "B2BA" when form == "GSTR2A" || form == "GSTR4A" || form == "GSTR6A": return EncryptedOk(s, CounterpartyRows(gstin, period, "b2ba", "inv", "b2ba"));
                     case "CDNA" when form == "GSTR2A" || form == "GSTR6A": case "CDNRA" when form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "cdnra", "nt", action.ToLower()));
@@ -388,7 +388,7 @@ namespace GstApiServer
                     case "GET":
                     case "TXIOS":
                     case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
-                    case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyB2b(gstin, period));
+                    case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "b2b", "inv", "b2b"));
                     case "SUPB2B" when form == "IMS": case "SUPB2BA" when form == "IMS": case "SUPCDNR" when form == "IMS": case "SUPCDNRA" when form == "IMS": return EncryptedOk(s, ImsSupplierView(gstin, period, action.Substring(3), req.QueryString["rtnfrm"]));
                     case "GETCNT" when form == "IMS": return EncryptedOk(s, ImsCounts(gstin, req.QueryString["sectyp"]));
                     case "B2B" when form == "IMS": case "B2BA" when form == "IMS": case "CN" when form == "IMS": case "DN" when form == "IMS": case "CNA" when form == "IMS": case "DNA" when form == "IMS": return EncryptedOk(s, ImsInvoices(gstin, action, req.QueryString["stin"]));

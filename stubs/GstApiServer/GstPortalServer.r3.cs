@@ -226,7 +226,7 @@ namespace GstApiServer
             return EncryptedOk(s, NewReference(gstin, "LEDGER", "", "RCLMOPNBAL", "P"));
         }
         /// <summary>
-        /// {reply:[{ctin: supplier, cfs, docName:[...]}]}: the documents of section r1Section (b2ba, cdnr,
+        /// {reply:[{ctin: supplier, cfs, docName:[...]}]}: the documents of section r1Section (b2b, b2ba, cdnr,
         /// cdnra) naming the recipient in its suppliers' GSTR-1s of the period.
         /// </summary>
         private JObject CounterpartyRows(string gstin, string period, string r1Section, string docName, string reply)
