@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
+using EvviTo.Controls.GSTR.Tools;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -70,7 +71,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for B2B...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1B2B(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidRegB2BJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -84,7 +85,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for B2BA...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1_B2BA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidRegB2BAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -97,7 +98,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for B2CL...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1B2CL(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidB2CLJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -110,7 +111,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for B2CLA...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1B2CLA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidB2CLAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -123,7 +124,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for B2CS...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1B2CS(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidB2CSJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -136,7 +137,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for B2CSA...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1_B2CSA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidB2CSAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -149,7 +150,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for NIL...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1NIL(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidNilRatedJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -162,7 +163,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for EXP...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1Exp(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidExpJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -175,7 +176,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for EXPA...";
                     try
                     {
-                        await Task.Run(() => GenerateEXPA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidExpAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -189,7 +190,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for AT...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1AT(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidADVATJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -202,7 +203,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for ATA...";
                     try
                     {
-                        await Task.Run(() => GenerateATA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidADVATAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -215,7 +216,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for TXPD...";
                     try
                     {
-                        await Task.Run(() => GenerateTXPD(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidTxpdJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -228,7 +229,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for TXPDA...";
                     try
                     {
-                        await Task.Run(() => GenerateTXPDA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidTxpdAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -247,9 +248,9 @@ namespace EvviTo.Controls.GSTR
                         // the first four characters of FY as a year, so FY must start with four
                         // digits or Convert.ToInt16 throws and HSN is reported as failed.
                         if ((Convert.ToInt16(this.FY.Substring(0, 4)) > 2024 && this.FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (GstSession != null && GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && ((this.FY == "2023-2024" && this.Month != "04" && this.Month != "05" && this.Month != "06") || Convert.ToInt16(this.FY.Substring(0, 4)) > 2023)))
-                            await Task.Run(() => GenerateGstr1_HSN_vjuly_2025(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidHsnBoJsonV1_3(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         else
-                            await Task.Run(() => GenerateGstr1_HSN_vNov_2020(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidHsnJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -263,7 +264,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for CDNR...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1CDNR(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidCdnrJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -276,7 +277,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for CDNRA...";
                     try
                     {
-                        await Task.Run(() => GenerateCDNRA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidCdnrAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -289,7 +290,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for CDNUR...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1CDNUR(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidCdnUrJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -302,7 +303,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for CDNURA...";
                     try
                     {
-                        await Task.Run(() => GenerateCDNURA(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidCdnUrAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -316,7 +317,7 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Checking and Generating for DOC_ISSUE...";
                     try
                     {
-                        await Task.Run(() => GenerateGstr1DocIssue(jGSTR1));
+                        await Task.Run(() => BulidPayload.GSTR1ABulidDocIssueJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                     }
                     catch (Exception ex)
                     {
@@ -337,7 +338,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for SUPECO - Section 52 Data...";
                         try
                         {
-                            await Task.Run(() => GenerateSupEco(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoF52Json(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -350,7 +351,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for SUPECO - Section 9(5) Data...";
                         try
                         {
-                            await Task.Run(() => GenerateSupEcoU9of5(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoF9_5Json(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -363,7 +364,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for SUPECOA - Section 52 Data...";
                         try
                         {
-                            await Task.Run(() => GenerateSupEcoA(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoAF52Json(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -374,7 +375,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for SUPECOA - Section 9(5) Data...";
                         try
                         {
-                            await Task.Run(() => GenerateSupEcoAU9of5(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoAF9_5Json(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -389,7 +390,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOM-B2B Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomB2B(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomB2BJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -399,7 +400,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOM-B2C Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomB2C(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomB2CJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -409,7 +410,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOM-URP2B Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomURP2B(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomURP2BJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -419,7 +420,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOM-URP2C Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomURP2C(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomURP2CJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -432,7 +433,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOMA-B2BA Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomB2BA(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAB2BAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -442,7 +443,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOMA-B2CA Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomB2CA(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAB2CAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -452,7 +453,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOMA-URP2BA Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomURP2BA(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAURP2BAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {
@@ -462,7 +463,7 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.progressText = "Checking and Generating for ECOMA-URP2CA Data...";
                         try
                         {
-                            await Task.Run(() => GenerateEcomURP2CA(jGSTR1));
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAURP2CAJson(FilingPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, int.MaxValue));
                         }
                         catch (Exception ex)
                         {

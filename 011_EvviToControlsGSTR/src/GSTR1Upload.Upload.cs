@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.API;
+using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Core;
 using EvviTo.JsonModels;
 using Newtonsoft.Json;
@@ -16,7 +17,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Builds one GSTR-1 upload payload from the selected schedules and checks it against the
         /// JSON schema, then sends it. CurrentProcessRecords is carried across calls as a running
-        /// record count; each schedule is attempted only while that count is at most
+        /// record count; each schedule is attempted only while that count is below
         /// MaxPayloadRecords, so a large return is sent in several payloads by calling this method
         /// repeatedly. PayloadGenerationCompleteFlag is set when this payload holds the rest.
         /// </summary>
@@ -35,54 +36,54 @@ namespace EvviTo.Controls.GSTR
                 jGSTR1.gt = _DataSource.GrossTurnOver ?? 0;
                 jGSTR1.cur_gt = _DataSource.CurrentGrossTurnOver ?? 0;
 
-                async Task Build(string schedule, string title, Func<int> builder)
+                async Task Build(string schedule, string title, Action builder)
                 {
-                    if (lstUploadSchedules.Contains(schedule) && CurrentProcessRecords <= MaxPayloadRecords)
+                    if (lstUploadSchedules.Contains(schedule) && CurrentProcessRecords < MaxPayloadRecords)
                     {
                         ProgressPanel.progressText = "Checking and Generating Json for " + title + "...";
                         await Task.Delay(100);
-                        if (await Task.Run(builder) > 0)
+                        if (await Task.Run(() => BulidPayload.BuildSchedule(ref CurrentProcessRecords, MaxPayloadRecords, builder)))
                         {
                             TransactionFound = true;
                         }
                     }
                 }
 
-                await Build("B2B", "B2B", () => GSTR1Tools.AssignB2BtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2BA", "B2BA", () => GSTR1Tools.AssignB2BAtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CL", "B2CL", () => GSTR1Tools.AssignB2CLtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CLA", "B2CLA", () => GSTR1Tools.AssignB2CLAtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CS", "B2CS", () => GSTR1Tools.AssignB2CStoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CSA", "B2CSA", () => GSTR1Tools.AssignB2CSAtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("NIL", "NIL", () => GSTR1Tools.AssignNiltoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("EXP", "EXP", () => GSTR1Tools.AssignExptoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("EXPA", "EXPA", () => GSTR1Tools.AssignExpatoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("AT", "AT", () => GSTR1Tools.AssignATtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("ATA", "ATA", () => GSTR1Tools.AssignATAtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("TXPD", "TXPD", () => GSTR1Tools.AssignTaxPaidtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("TXPDA", "TXPDA", () => GSTR1Tools.AssignTaxPaidAmedmenttoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("HSN", "HSN", () => GSTR1Tools.AssignHsnSactoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords, splitHsn));
-                await Build("CDNR", "CDNR", () => GSTR1Tools.AssignCdnrtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("CDNRA", "CDNRA", () => GSTR1Tools.AssignCdnratoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("CDNUR", "CDNUR", () => GSTR1Tools.AssignCdnUrtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("CDNURA", "CDNURA", () => GSTR1Tools.AssignCdnUrAtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("DOC_ISSUE", "DOC_ISSUE", () => GSTR1Tools.AsignDocIssuedToJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("B2B", "B2B", () => FillB2BRecord(jGSTR1, MaxPayloadRecords));
+                await Build("B2BA", "B2BA", () => FillB2BARecord(jGSTR1, MaxPayloadRecords));
+                await Build("B2CL", "B2CL", () => FillB2CLRecord(jGSTR1, MaxPayloadRecords));
+                await Build("B2CLA", "B2CLA", () => FillB2CLARecord(jGSTR1, MaxPayloadRecords));
+                await Build("B2CS", "B2CS", () => FillB2CSRecord(jGSTR1, MaxPayloadRecords));
+                await Build("B2CSA", "B2CSA", () => FillB2CSARecord(jGSTR1, MaxPayloadRecords));
+                await Build("NIL", "NIL", () => FillNilRecord(jGSTR1, MaxPayloadRecords));
+                await Build("EXP", "EXP", () => FillEXPRecord(jGSTR1, MaxPayloadRecords));
+                await Build("EXPA", "EXPA", () => FillEXPARecord(jGSTR1, MaxPayloadRecords));
+                await Build("AT", "AT", () => FillATRecord(jGSTR1, MaxPayloadRecords));
+                await Build("ATA", "ATA", () => FillATARecord(jGSTR1, MaxPayloadRecords));
+                await Build("TXPD", "TXPD", () => FillTXPDRecord(jGSTR1, MaxPayloadRecords));
+                await Build("TXPDA", "TXPDA", () => FillTXPDARecord(jGSTR1, MaxPayloadRecords));
+                await Build("HSN", "HSN", () => { if (splitHsn) FillHSN_B2B_B2C_Record(jGSTR1, MaxPayloadRecords); else FillHSNRecord(jGSTR1, MaxPayloadRecords); });
+                await Build("CDNR", "CDNR", () => FillCDNRRecord(jGSTR1, MaxPayloadRecords));
+                await Build("CDNRA", "CDNRA", () => FillCDNRARecord(jGSTR1, MaxPayloadRecords));
+                await Build("CDNUR", "CDNUR", () => FillCDNURRecord(jGSTR1, MaxPayloadRecords));
+                await Build("CDNURA", "CDNURA", () => FillCDNURARecord(jGSTR1, MaxPayloadRecords));
+                await Build("DOC_ISSUE", "DOC_ISSUE", () => FillDoc_IssueRecord(jGSTR1, MaxPayloadRecords));
                 // The e-commerce schedules are built only in the corporate version with the
                 // e-commerce schedule shown, as in GenerateGstr1Json.
                 if (IsCorporateVersion && IsEcomScheduleVisible)
                 {
-                    await Build("SUPECO", "SUPECO - Section 52 Details", () => GSTR1Tools.AssignSupecoSec52ToJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("SUPECO", "SUPECO - Section 9(5) Details", () => GSTR1Tools.AssignSupecoSec9Of5ToJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("SUPECOA", "SUPECOA - Section 52 Details", () => GSTR1Tools.AssignSupecoASec52ToJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("SUPECOA", "SUPECOA - Section 9(5) Details", () => GSTR1Tools.AssignSupecoASec9Of5ToJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM-B2B", () => GSTR1Tools.AssignEcomB2BtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM-B2C", () => GSTR1Tools.AssignEcomB2CtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM-URP2B", () => GSTR1Tools.AssignEcomURP2BtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM-URP2C", () => GSTR1Tools.AssignEcomURP2CtoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA-B2BA", () => GSTR1Tools.AssignEcomaB2BatoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA-B2CA", () => GSTR1Tools.AssignEcomaB2CatoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA-URP2BA", () => GSTR1Tools.AssignEcomaURP2BatoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA-URP2CA", () => GSTR1Tools.AssignEcomaURP2CatoJson(_DataSource, jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("SUPECO", "SUPECO - Section 52 Details", () => FillSupEcoSec52Detail(jGSTR1, MaxPayloadRecords));
+                    await Build("SUPECO", "SUPECO - Section 9(5) Details", () => FillSupEcoSec9Of5Detail(jGSTR1, MaxPayloadRecords));
+                    await Build("SUPECOA", "SUPECOA - Section 52 Details", () => FillSupEcoASec52Detail(jGSTR1, MaxPayloadRecords));
+                    await Build("SUPECOA", "SUPECOA - Section 9(5) Details", () => FillSupEcoASec9Of5Detail(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM-B2B", () => FillEcomB2b(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM-B2C", () => FillEcomB2c(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM-URP2B", () => FillEcomUrpToB(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM-URP2C", () => FillEcomUrpToC(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA-B2BA", () => FillEcomB2ba(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA-B2CA", () => FillEcomB2ca(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA-URP2BA", () => FillEcomUrpToBa(jGSTR1, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA-URP2CA", () => FillEcomUrpToCA(jGSTR1, MaxPayloadRecords));
                 }
             }
             catch (Exception e1)
