@@ -198,6 +198,10 @@ namespace EvviTo.Controls.GSTR
             // Set true when any builder leaves its section non-null. If it stays false, the user
             // is asked whether to file a nil return.
             bool TransactionFound = false;
+            // The split HSN layout (and its schema) is used on the terms ValidateHSN demands it.
+            bool splitHsn = Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction ||
+                (GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true &&
+                    (FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06" || Convert.ToInt16(FY.Substring(0, 4)) > 2023));
             try
             {
                 jGSTR1.gstin = GSTIN;
@@ -335,13 +339,11 @@ namespace EvviTo.Controls.GSTR
                 if (lstUploadSchedules.Contains("HSN") && CurrentProcessRecords <= MaxPayloadRecords)
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for HSN...";
-                    // The older HSN builder is chosen when the financial year starts in or before
-                    // 2024. It is also chosen when the period is not 042025, or when the HSN
-                    // bifurcation flag is off. The third case is a sandbox ASP with FY 2023-2024
-                    // outside April to June, or with a year up to 2023. Otherwise the V1_3 builder
-                    // is used. For example, FY "2025-2026" with period 042025 and the flag on uses
-                    // V1_3. FY must begin with a four-digit year or Convert.ToInt16 throws.
-                    if (Convert.ToInt16(FY.Substring(0, 4)) <= 2024 || (FilingPeriod != "042025" || !IsHSNBifurcationInR1andR1AImplementedInProduction) || (GstSession!=null && GstSession.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")== true && (FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06" || Convert.ToInt16(FY.Substring(0, 4)) <= 2023 )))
+                    // The older HSN builder is chosen unless the split layout applies (splitHsn):
+                    // FY after 2024, a period other than 042025 and the HSN bifurcation flag on,
+                    // or a sandbox ASP from FY 2023-2024 outside its April to June. FY must begin
+                    // with a four-digit year or Convert.ToInt16 throws.
+                    if (!splitHsn)
                     {
                         await Task.Run(() => BulidPayload.GSTR1ABulidHsnJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
                     }
@@ -569,7 +571,7 @@ namespace EvviTo.Controls.GSTR
             // This is the same condition used for the HSN builder. The older HSN shape is
             // validated against "GSTR1A-1.1" and the V1_3 shape against "GSTR1A". Both checks must
             // change together or a valid payload will fail the schema check.
-            if (Convert.ToInt16(FY.Substring(0, 4)) <= 2024 || (FilingPeriod != "042025" || !IsHSNBifurcationInR1andR1AImplementedInProduction) || (GstSession != null && GstSession.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && (FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06" || Convert.ToInt16(FY.Substring(0, 4)) <= 2023)))
+            if (!splitHsn)
             {
                 jsonValidateresponse = Shared.ValidateJson("GSTR1A-1.1", payload);
             } else

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Media;
 using Syncfusion.Data;
 using Syncfusion.UI.Xaml.Grid;
+using EvviTo.API;
 using EvviTo.Core;
 
 namespace EvviTo.Controls.GSTR
@@ -17,13 +18,24 @@ namespace EvviTo.Controls.GSTR
         /// DispDisclaimerResult is shared by all three sections and is never reset between them, so
         /// it only ever moves from true to false. Any exception is logged through Logger.DBError
         /// and is not rethrown, so validation can stop partway with some rows already flagged.
-        /// GSTR-1A is checked as GSTR-1 is (GSTR1Upload.ValidateHSN); the screen holds no return
-        /// frequency, so the HSN-B2B / HSN-B2C summaries are required in every month.
+        /// GSTR-1A is checked as GSTR-1 is (GSTR1Upload.ValidateHSN), with the return frequency of
+        /// the quarter read from the taxpayer's preference as GSTR-1's validation reads it.
         /// </summary>
         public async Task ValidateHSN()
         {
             try
             {
+                string CurrentPeriodReturnFrequency = "M";
+                try
+                {
+                    if (GstSession.IsPublicAPIAccessEnabled)
+                    {
+                        var preference = await PublicAPI.GetPreferenceAsync(GstSession, GSTIN.Trim(), FY.Replace("-20", "-"), LogUploadDownloadJson, "");
+                        string quarter = "Q" + ((Convert.ToInt32(Month) + 8) % 12 / 3 + 1);
+                        CurrentPeriodReturnFrequency = preference.RespObj?.response?.FirstOrDefault(x => x.quarter == quarter)?.preference ?? "M";
+                    }
+                }
+                catch (Exception) { }
 
                 // Defers the checks by 100 ms.
                 await Task.Delay(100); //wait for disclaimer to be possible
@@ -52,57 +64,68 @@ namespace EvviTo.Controls.GSTR
                     && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06")
                     || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                 {
-                        // To Validate Records of HSN, HSN-B2B and HSN B2C
-                        int b2binvalue = 0;
-                        // Each count is read in its own try block with an empty catch, so a
-                        // failure while counting leaves that value at 0 and does not stop the
-                        // other counts or the checks below.
-                        int b2csvalue = 0;
-                        int hsnb2bvalue = 0;
-                        int hsnb2cvalue = 0;
-                        try
+                        // For a quarterly filer, months 04, 05, 07, 08, 10, 11, 01 and 02 are the
+                        // first two months of a quarter, and they are skipped here, as GSTR-1's check
+                        // skips them. So the mandatory-summary check runs only in the last month of
+                        // a quarter, or in any month for other frequencies.
+                        if (
+                            (CurrentPeriodReturnFrequency == "Q" &&
+                            (Month == "04" || Month == "05" || Month == "07" || Month == "08" || Month == "10"
+                            || Month == "11" || Month == "01" || Month == "02")) == false
+                        )
                         {
-                            // Only B2B invoices that have an invoice number count as declared
-                            // supplies.
-                            b2binvalue = DataSource?.B2BInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum)).Count() ?? 0;
-                        }
-                        catch { }
-                        try
-                        {
-                            // Only B2CS rows that have a place of supply count as declared
-                            // supplies.
-                            b2csvalue = DataSource?.B2CS?.Where(x => !string.IsNullOrEmpty(x.POS)).Count() ?? 0;
-                        }
-                        catch { }
-                        try
-                        {
-                            // A summary row counts as entered if any one of total value,
-                            // quantity, HSN, description or taxable value is non-null. Both
-                            // counts share one try, so if the first throws, the B2C count
-                            // stays 0 as well.
-                            hsnb2bvalue = DataSource?.HsnB2BSummary?.Where(x =>
-                                x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
-                                .Count() ?? 0;
-                            hsnb2cvalue = DataSource?.HsnB2CSummary?.Where(x =>
-                                x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
-                                .Count() ?? 0;
-                        }
-                        catch { }
+                            // To Validate Records of HSN, HSN-B2B and HSN B2C
+                            int b2binvalue = 0;
+                            // Each count is read in its own try block with an empty catch, so a
+                            // failure while counting leaves that value at 0 and does not stop the
+                            // other counts or the checks below.
+                            int b2csvalue = 0;
+                            int hsnb2bvalue = 0;
+                            int hsnb2cvalue = 0;
+                            try
+                            {
+                                // Only B2B invoices that have an invoice number count as declared
+                                // supplies.
+                                b2binvalue = DataSource?.B2BInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum)).Count() ?? 0;
+                            }
+                            catch { }
+                            try
+                            {
+                                // Only B2CS rows that have a place of supply count as declared
+                                // supplies.
+                                b2csvalue = DataSource?.B2CS?.Where(x => !string.IsNullOrEmpty(x.POS)).Count() ?? 0;
+                            }
+                            catch { }
+                            try
+                            {
+                                // A summary row counts as entered if any one of total value,
+                                // quantity, HSN, description or taxable value is non-null. Both
+                                // counts share one try, so if the first throws, the B2C count
+                                // stays 0 as well.
+                                hsnb2bvalue = DataSource?.HsnB2BSummary?.Where(x =>
+                                    x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
+                                    .Count() ?? 0;
+                                hsnb2cvalue = DataSource?.HsnB2CSummary?.Where(x =>
+                                    x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)
+                                    .Count() ?? 0;
+                            }
+                            catch { }
 
-                        // HSN will not be mandatory. It should only come when B2B and B2C are given.
-                        if (b2binvalue > 0 && hsnb2bvalue == 0) // Validate HSN-B2B Summary
-                        {
-                            // These mandatory-summary errors clear DispDisclaimerResult but
-                            // are not tied to any row. If the HSN-B2B list is empty, its grid
-                            // and tab are never painted red; the error shows only in the
-                            // validation list.
-                            DispDisclaimerResult = false;
-                            AddErrorToValidationErrorList("HSNB2B", "", "", "", "HSN-B2B Summary is mandatory if B2B Supplies are provided.", "", "", 0);
-                        }
-                        if (b2csvalue > 0 && hsnb2cvalue == 0) // Validate HSN-B2C Summary
-                        {
-                            DispDisclaimerResult = false;
-                            AddErrorToValidationErrorList("HSNB2C", "", "", "", "HSN-B2C Summary is mandatory if B2C Supplies are provided.", "", "", 0);
+                            // HSN will not be mandatory. It should only come when B2B and B2C are given.
+                            if (b2binvalue > 0 && hsnb2bvalue == 0) // Validate HSN-B2B Summary
+                            {
+                                // These mandatory-summary errors clear DispDisclaimerResult but
+                                // are not tied to any row. If the HSN-B2B list is empty, its grid
+                                // and tab are never painted red; the error shows only in the
+                                // validation list.
+                                DispDisclaimerResult = false;
+                                AddErrorToValidationErrorList("HSNB2B", "", "", "", "HSN-B2B Summary is mandatory if B2B Supplies are provided.", "", "", 0);
+                            }
+                            if (b2csvalue > 0 && hsnb2cvalue == 0) // Validate HSN-B2C Summary
+                            {
+                                DispDisclaimerResult = false;
+                                AddErrorToValidationErrorList("HSNB2C", "", "", "", "HSN-B2C Summary is mandatory if B2C Supplies are provided.", "", "", 0);
+                            }
                         }
                 }
 
