@@ -117,16 +117,23 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public async System.Threading.Tasks.Task<TxnRespWithObj<ITCCashBalanceDetails>> GetItcCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
         {
-            TxnRespWithObj<ITCCashBalanceDetails> ITCCashBalanceData = new TxnRespWithObj<ITCCashBalanceDetails> { IsSuccess = true, TxnOutcome = "" };
-            ITCCashBalanceDetails dataITCCashBalance = new ITCCashBalanceDetails();
-            dataITCCashBalance.Gstr3BId = DataSource.Gstr3BId;
+            return await GetItcCashBalanceDataAsync(ApiSession, ReturnPeriod, ProgressPanel, new ITCCashBalanceDetails { Gstr3BId = DataSource.Gstr3BId }, "Cash and ITC", GSTR3BTools.ExtractCashItcBalanceDetail);
+        }
 
-            ProgressPanel.progressText = "Requesting Cash and ITC Balance Details Data...";
+        /// <summary>
+        /// The request and mapping above for any return's balance record (GSTR-4 annual too): the
+        /// record to fill, the words naming the balances in the messages and the return's extractor.
+        /// </summary>
+        internal static async System.Threading.Tasks.Task<TxnRespWithObj<T>> GetItcCashBalanceDataAsync<T>(APISession ApiSession, string ReturnPeriod, ProgressControlModel ProgressPanel, T dataITCCashBalance, string balances, Action<EvviTo.JsonModels.CashITCBalanceJson, T> extract)
+        {
+            TxnRespWithObj<T> ITCCashBalanceData = new TxnRespWithObj<T> { IsSuccess = true, TxnOutcome = "" };
+
+            ProgressPanel.progressText = "Requesting " + balances + " Balance Details Data...";
             var txnResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
             if (txnResp.IsSuccess)
             {
-                GSTR3BTools.ExtractCashItcBalanceDetail(txnResp.RespObj, dataITCCashBalance);
-                ITCCashBalanceData.TxnOutcome = "Get / Download Cash and ITC Balance Details Data.";
+                extract(txnResp.RespObj, dataITCCashBalance);
+                ITCCashBalanceData.TxnOutcome = "Get / Download " + balances + " Balance Details Data.";
                 ITCCashBalanceData.RespObj = dataITCCashBalance;
             }
             else

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -45,7 +46,7 @@ namespace EvviTo.Controls.GSTR
                 // At most one saved return is read for this client, period and view mode; if none
                 // exists, every check below sees null and the layout falls back to the
                 // non-quarterly one.
-                var Gstr3B = DatabaseContext.dbGstr3B.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefault();
+                var Gstr3B = DatabaseContext.dbGstr3B.Include(s => s.Gstr3BAutoPopulationDetails).Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefault();
                 var Gstr3BAutoPopulationDetails = Gstr3B?.Gstr3BAutoPopulationDetails?.FirstOrDefault();
                 bool IsQuarterlyDetailsPresent = false;
 
@@ -100,11 +101,11 @@ namespace EvviTo.Controls.GSTR
                 {
                     if (IsQuarterlyDetailsPresent)
                     {
-                        await PopulatedSystemGenerated3BQuarterlyFY20252026Onwards();
+                        await PopulatedSystemGenerated3BQuarterlyJan2023Onwards("Templates\\GSTR3B-System-Generated-Quarterly-2025-2026.docx");
                     }
                     else
                     {
-                        await PopulatedSystemGenerated3BFY20252026Onwards();
+                        await PopulatedSystemGenerated3BJan2024Onwards("Templates\\GSTR3B-System-Generated-2025-2026.docx");
                     }
                 }
                 else if (Convert.ToInt32(FY.Substring(0, 4)) == 2023 && (Month == "01" || Month == "02" || Month == "03"))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -51,10 +52,11 @@ namespace EvviTo.Controls.GSTR
             await SaveSystemGenerated3BPreview(document);
         }
 
-        /// <summary>Monthly returns from January 2024: adds the e-commerce tables 14 and 15 of GSTR-1.</summary>
-        private async Task PopulatedSystemGenerated3BJan2024Onwards()
+        /// <summary>Monthly returns from January 2024: adds the e-commerce tables 14 and 15 of GSTR-1;
+        /// from F.Y. 2025-2026 with that year's template.</summary>
+        private async Task PopulatedSystemGenerated3BJan2024Onwards(string templateFile = "Templates\\GSTR3B-System-Generated-Jan-2024.docx")
         {
-            var document = OpenSystemGenerated3BTemplate("Templates\\GSTR3B-System-Generated-Jan-2024.docx", out var details);
+            var document = OpenSystemGenerated3BTemplate(templateFile, out var details);
             if (document == null)
                 return;
             BookmarksNavigator bookmarkNavigator = new BookmarksNavigator(document);
@@ -65,38 +67,12 @@ namespace EvviTo.Controls.GSTR
             await SaveSystemGenerated3BPreview(document);
         }
 
-        /// <summary>Monthly returns from F.Y. 2025-2026 (the layout of that year).</summary>
-        private async Task PopulatedSystemGenerated3BFY20252026Onwards()
+        /// <summary>Quarterly returns from January 2023 (from F.Y. 2025-2026 with that year's template):
+        /// the breakup rows carry the form after a dash ("4A-IFF", "4A-GSTR1"), so each table's rows
+        /// are added up over the forms.</summary>
+        private async Task PopulatedSystemGenerated3BQuarterlyJan2023Onwards(string templateFile = "Templates\\GSTR3B-System-Generated-Quarterly-Jan-2023.docx")
         {
-            var document = OpenSystemGenerated3BTemplate("Templates\\GSTR3B-System-Generated-2025-2026.docx", out var details);
-            if (document == null)
-                return;
-            BookmarksNavigator bookmarkNavigator = new BookmarksNavigator(document);
-            InsertSystemGenerated3BSummary(document, bookmarkNavigator, details);
-            InsertSystemGenerated3BSummaryJan2023(bookmarkNavigator, details);
-            InsertSystemGenerated3BBreakup(bookmarkNavigator, details);
-            InsertSystemGenerated3BEcommerceBreakup(bookmarkNavigator, details);
-            await SaveSystemGenerated3BPreview(document);
-        }
-
-        /// <summary>Quarterly returns from January 2023: the breakup rows carry the form after a dash
-        /// ("4A-IFF", "4A-GSTR1"), so each table's rows are added up over the forms.</summary>
-        private async Task PopulatedSystemGenerated3BQuarterlyJan2023Onwards()
-        {
-            var document = OpenSystemGenerated3BTemplate("Templates\\GSTR3B-System-Generated-Quarterly-Jan-2023.docx", out var details);
-            if (document == null)
-                return;
-            BookmarksNavigator bookmarkNavigator = new BookmarksNavigator(document);
-            InsertSystemGenerated3BSummary(document, bookmarkNavigator, details);
-            InsertSystemGenerated3BSummaryJan2023(bookmarkNavigator, details);
-            InsertSystemGenerated3BQuarterlyBreakup(bookmarkNavigator, details);
-            await SaveSystemGenerated3BPreview(document);
-        }
-
-        /// <summary>Quarterly returns from F.Y. 2025-2026 (the layout of that year).</summary>
-        private async Task PopulatedSystemGenerated3BQuarterlyFY20252026Onwards()
-        {
-            var document = OpenSystemGenerated3BTemplate("Templates\\GSTR3B-System-Generated-Quarterly-2025-2026.docx", out var details);
+            var document = OpenSystemGenerated3BTemplate(templateFile, out var details);
             if (document == null)
                 return;
             BookmarksNavigator bookmarkNavigator = new BookmarksNavigator(document);
@@ -112,7 +88,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private WordDocument OpenSystemGenerated3BTemplate(string templateFile, out Gstr3BAutoPopulationDtls details)
         {
-            var Gstr3B = DatabaseContext.dbGstr3B.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefault();
+            var Gstr3B = DatabaseContext.dbGstr3B.Include(s => s.Gstr3BAutoPopulationDetails).Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefault();
             details = Gstr3B?.Gstr3BAutoPopulationDetails?.FirstOrDefault();
             if (details == null)
             {

@@ -110,6 +110,31 @@ namespace EvviTo.Core
                     itc.Add(NewItcRow("4D2", "(2) Ineligible ITC under section 16(4) & ITC restricted due to PoS rules", elg.itc4d2.subtotal.iamt, elg.itc4d2.subtotal.camt, elg.itc4d2.subtotal.samt, elg.itc4d2.subtotal.csamt));
             }
             gstr3b.EligibleItcDetails = itc;
+
+            // The GSTR-2B parts behind 3.1(d) and table 4, keyed as the preview's breakup looks them up.
+            gstr3b.DetailsOfInwardSupplyLiableToRevCharge = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge>(sup?.isup_3_1d?.det, sup?.isup_3_1d?.det_q, ("itcavl", "3_PartA_III"), ("itcavl_cn", "3_Part B_I"), ("itcunavl", "4_PartA_III"));
+            gstr3b.DetailsEligibleItcImportOfGoods = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcImportOfGoods>(elg?.itc4a1?.det, elg?.itc4a1?.det_q, ("itcavl", "3_Part A_IV"));
+            gstr3b.DetailsEligibleItcInSupplyLiableToRevCharge = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcInSupplyLiableToRevCharge>(elg?.itc4a3?.det, elg?.itc4a3?.det_q, ("itcavl", "3_Part A_III"), ("itcavl_cn", "3_Part B_I"), ("itcunavl", "4_Part B_I"));
+            gstr3b.DetailsEligibleItcInSupplyISD = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcInSupplyISD>(elg?.itc4a4?.det, elg?.itc4a4?.det_q, ("itcavl", "3_Part A_II"), ("itcavl_cn", "3_Part B_I"), ("itcunavl", "4_Part B_I"));
+            gstr3b.DetailsEligibleItcAllOtherItc = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcAllOtherItc>(elg?.itc4a5?.det, elg?.itc4a5?.det_q, ("itcavl", "3_Part A_I"), ("itcavl_cn", "3_Part B_I"), ("itcunavl", "4_Part B_I"));
+            gstr3b.DetailsEligibleItcReversedOther = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcReversedOther>(elg?.itc4b2?.det, elg?.itc4b2?.det_q, ("itcrev", "3_Part A"), ("itcavl", "3_Part B_I"), ("itcunavl", "4_Part B_I"));
+        }
+
+        /// <summary>
+        /// One row per GSTR-2B part (itcavl, itcavl_cn, itcunavl, itcrev) of det, with its PointNo,
+        /// and per form entry of det_q, PointNo + "-" + form.
+        /// </summary>
+        private static ObservableCollection<T> ItcPartRows<T>(object det, object detQ, params (string Part, string PointNo)[] parts) where T : new()
+        {
+            var rows = new ObservableCollection<T>();
+            foreach (var (part, pointNo) in parts)
+            {
+                if (det != null && JsonValue(det, part) is object monthly)
+                    rows.Add(NewDetailRow<T>(pointNo, monthly));
+                foreach (object entry in (detQ == null ? null : JsonValue(detQ, part) as IEnumerable) ?? new object[0])
+                    rows.Add(NewDetailRow<T>(pointNo + "-" + JsonValue(entry, "form"), entry));
+            }
+            return rows;
         }
 
         /// <summary>
@@ -179,10 +204,10 @@ namespace EvviTo.Core
             Set("PointNo", pointNo);
             Set("PlaceOfSupply", JsonValue(entry, "pos"));
             Set("TaxableValue", JsonValue(entry, "txval"));
-            Set("Igst", JsonValue(entry, "iamt"));
-            Set("Cgst", JsonValue(entry, "camt"));
-            Set("Sgst", JsonValue(entry, "samt"));
-            Set("Cess", JsonValue(entry, "csamt"));
+            Set("Igst", JsonValue(entry, "iamt") ?? JsonValue(entry, "igst"));
+            Set("Cgst", JsonValue(entry, "camt") ?? JsonValue(entry, "cgst"));
+            Set("Sgst", JsonValue(entry, "samt") ?? JsonValue(entry, "sgst"));
+            Set("Cess", JsonValue(entry, "csamt") ?? JsonValue(entry, "cess"));
             return row;
         }
 

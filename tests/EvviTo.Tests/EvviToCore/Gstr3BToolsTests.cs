@@ -40,5 +40,26 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal("5A", unregDetail.PointNo);
             Assert.Equal("27", unregDetail.PlaceOfSupply);
         }
+
+        [Fact]
+        public void AutoPopulatedReverseChargeAndItcParts_JsonToModel_BreakupRowsThePreviewSums()
+        {
+            var json = JsonConvert.DeserializeObject<Gstr3bAutoPopulatedJson>(
+                "{\"r3bautopop\":{\"liabitc\":{\"ret_period\":\"052024\"," +
+                "\"sup_details\":{\"isup_3_1d\":{\"det\":{\"itcavl\":{\"txval\":500,\"igst\":90},\"itcunavl\":{\"txval\":20,\"cgst\":2}}}}," +
+                "\"elgitc\":{\"itc4a1\":{\"det\":{\"itcavl\":{\"igst\":40,\"cess\":3}}},\"itc4a3\":{\"det_q\":{\"itcavl\":[{\"form\":\"IFF\",\"igst\":11},{\"form\":\"GSTR1\",\"igst\":12}]}}," +
+                "\"itc4a5\":{\"det\":{\"itcavl_cn\":{\"sgst\":-5}}},\"itc4b2\":{\"det\":{\"itcrev\":{\"igst\":6}}}}}}}", APITools.jsonSettings);
+            var auto = new GSTR3B.Gstr3BAutoPopulationDtls();
+
+            GSTR3BTools.ExtractAutoPopulationDetail(json, auto);
+
+            Assert.Equal(new[] { ("3_PartA_III", 500.0, 90.0), ("4_PartA_III", 20.0, 0.0) }, auto.DetailsOfInwardSupplyLiableToRevCharge.Select(x => (x.PointNo, x.TaxableValue.Value, x.Igst.Value)));
+            Assert.Equal(2, auto.DetailsOfInwardSupplyLiableToRevCharge[1].Cgst);
+            Assert.Equal(("3_Part A_IV", 40.0, 3.0), auto.DetailsEligibleItcImportOfGoods.Select(x => (x.PointNo, x.Igst.Value, x.Cess.Value)).Single());
+            Assert.Equal(new[] { ("3_Part A_III-IFF", 11.0), ("3_Part A_III-GSTR1", 12.0) }, auto.DetailsEligibleItcInSupplyLiableToRevCharge.Select(x => (x.PointNo, x.Igst.Value)));
+            Assert.Equal(("3_Part B_I", -5.0), auto.DetailsEligibleItcAllOtherItc.Select(x => (x.PointNo, x.Sgst.Value)).Single());
+            Assert.Empty(auto.DetailsEligibleItcInSupplyISD);
+            Assert.Equal(("3_Part A", 6.0), auto.DetailsEligibleItcReversedOther.Select(x => (x.PointNo, x.Igst.Value)).Single());
+        }
     }
 }
