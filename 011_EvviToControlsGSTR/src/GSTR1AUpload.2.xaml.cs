@@ -514,13 +514,13 @@ namespace EvviTo.Controls.GSTR
             get { return (ObservableCollection<ListAuthPersonItem>)GetValue(AuthSignatoryProperty); }
             set { SetValue(AuthSignatoryProperty, value); }
         }
-        private string SignID
+        public string SignID
         {
             get { return (string)GetValue(SignIDProperty); }
             set { SetValue(SignIDProperty, value); }
         }
 
-        private string EVCOTP
+        public string EVCOTP
         {
             get { return (string)GetValue(EVCOTPProperty); }
             set { SetValue(EVCOTPProperty, value); }

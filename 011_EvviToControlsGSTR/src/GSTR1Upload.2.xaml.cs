@@ -605,13 +605,13 @@ namespace EvviTo.Controls.GSTR
             set { this.SetValue(AuthSignatoryProperty, value); }
         }
 
-        private string SignID
+        public string SignID
         {
             get { return (string)this.GetValue(SignIDProperty); }
             set { this.SetValue(SignIDProperty, value); }
         }
 
-        private string EVCOTP
+        public string EVCOTP
         {
             get { return (string)this.GetValue(EVCOTPProperty); }
             set { this.SetValue(EVCOTPProperty, value); }

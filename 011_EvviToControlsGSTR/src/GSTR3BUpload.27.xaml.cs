@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
@@ -233,13 +234,13 @@ namespace EvviTo.Controls.GSTR
             MainTab.Items.Add(BuildPaymentOfTaxTab());
             MainTab.Items.Add(BuildTaxLiabilityBreakupTab());
             MainTab.Items.Add(BuildLogTab());
-            TabB2BARejected = BuildRejectedTab("B2BA Rejected", out sfb2ba);
+            TabB2BARejected = BuildRejectedTab("B2BA Rejected", "DataSource.SupB2BARejectedInvs", out sfb2ba);
             MainTab.Items.Add(TabB2BARejected);
-            TabCDNRRejected = BuildRejectedTab("CDNR Rejected", out sfCdn);
+            TabCDNRRejected = BuildRejectedTab("CDNR Rejected", "DataSource.SupCDNRRejected", out sfCdn);
             MainTab.Items.Add(TabCDNRRejected);
-            TabCDNRARejected = BuildRejectedTab("CDNRA Rejected", out sfCdna);
+            TabCDNRARejected = BuildRejectedTab("CDNRA Rejected", "DataSource.SupCDNRARejected", out sfCdna);
             MainTab.Items.Add(TabCDNRARejected);
-            TabEcomaRejected = BuildRejectedTab("ECOMA Rejected", out sfecoma);
+            TabEcomaRejected = BuildRejectedTab("ECOMA Rejected", "DataSource.SupEcomaRejectedInvs", out sfecoma);
             MainTab.Items.Add(TabEcomaRejected);
         }
 
@@ -261,11 +262,14 @@ namespace EvviTo.Controls.GSTR
             // With LastChildFill off, the last button keeps its natural width instead of
             // stretching across the remaining space.
             docTopPanel = new DockPanel { LastChildFill = false };
-            cboYear = new ComboBox { Width = 100, Margin = new Thickness(2) };
+            cboYear = new ComboBox { Width = 100, Margin = new Thickness(2), ItemsSource = SharedLists.YearList };
+            cboYear.SetBinding(Selector.SelectedValueProperty, "FY");
             cboYear.SelectionChanged += FYSelectionChanged;
-            cboMonth = new ComboBox { Width = 120, Margin = new Thickness(2) };
+            cboMonth = new ComboBox { Width = 120, Margin = new Thickness(2), ItemsSource = SharedLists.MonthList, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboMonth.SetBinding(Selector.SelectedValueProperty, "Month");
             cboMonth.SelectionChanged += MonthSelectionChanged;
-            cboViewMode = new ComboBoxAdv { Width = 120, Margin = new Thickness(2) };
+            cboViewMode = new ComboBoxAdv { Width = 120, Margin = new Thickness(2), ItemsSource = new[] { "Saved Data", "Download Data" } };
+            cboViewMode.SetBinding(Selector.SelectedValueProperty, "ViewMode");
             btnSave = NewButtonAdv("Save", btnSave_Click);
             btnAutoFill = NewButtonAdv("Auto Fill", btnAutoFill_Click);
             btnAutoFill2A = NewButtonAdv("Auto Fill 2A", btnAutoFill2A_Click);
@@ -282,18 +286,20 @@ namespace EvviTo.Controls.GSTR
 
         private void BuildFilingPanels()
         {
-            cboSignType = new ComboBox { Width = 100, Margin = new Thickness(2) };
-            cboSignName = new ComboBox { Width = 200, Margin = new Thickness(2) };
+            cboSignType = new ComboBox { Width = 100, Margin = new Thickness(2), ItemsSource = new[] { "DSC", "EVC", "ESign" } };
+            cboSignType.SetBinding(Selector.SelectedValueProperty, "SignType");
+            cboSignName = new ComboBox { Width = 200, Margin = new Thickness(2), DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboSignName.SetBinding(ItemsControl.ItemsSourceProperty, "AuthSignatory");
             // Changing the selected signatory name raises PANFromName_SelectionChanged.
             cboSignName.SelectionChanged += PANFromName_SelectionChanged;
-            txtSignID = NewTextBox();
+            txtSignID = NewTextBox("SignID");
             btnGetEVCOTP = NewButtonAdv("Get EVC OTP", btnGetEVCOTP_Click);
-            txtEVCOTP = NewTextBox();
+            txtEVCOTP = NewTextBox("EVCOTP");
             // The Sign row places its controls left to right in the order given: sign type, name,
             // ID, then the OTP button and its entry box.
             AddToLayoutRow(1, new TextBlock { Text = "Sign", VerticalAlignment = VerticalAlignment.Center }, cboSignType, cboSignName, txtSignID, btnGetEVCOTP, txtEVCOTP);
 
-            txtAckNo = NewTextBox();
+            txtAckNo = NewTextBox("ReturnAckNo");
             // The acknowledgement number is read-only: the user cannot type it, and only code sets
             // it.
             txtAckNo.IsReadOnly = true;
@@ -301,6 +307,7 @@ namespace EvviTo.Controls.GSTR
             AddToLayoutRow(2, new TextBlock { Text = "Acknowledgement No.", VerticalAlignment = VerticalAlignment.Center }, txtAckNo, btnSendWhatsApp);
 
             chkIsNil = new CheckBox { Content = "Nil Return", Margin = new Thickness(2), VerticalAlignment = VerticalAlignment.Center };
+            chkIsNil.SetBinding(ToggleButton.IsCheckedProperty, "IsNilReturn");
             btnAutoFillFromGSTN = NewButtonAdv("Auto Fill From GSTN", btnAutoFillFromGSTN_Click);
             btnPreviewSystemGenerated3B = NewButtonAdv("Preview System Generated", btnPreviewSystemGenerated3B_Click);
             AddToLayoutRow(3, chkIsNil, btnAutoFillFromGSTN, btnPreviewSystemGenerated3B);
@@ -324,6 +331,7 @@ namespace EvviTo.Controls.GSTR
             DockPanel.SetDock(btnRefreshSummary, Dock.Top);
             btnRefreshSummary.HorizontalAlignment = HorizontalAlignment.Right;
             sfSummary = new SfDataGrid();
+            sfSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "Summary");
             // QueryCoveredRange lets the summary grid merge cells across rows or columns.
             sfSummary.QueryCoveredRange += sfSummary_QueryCoveredRange;
             panel.Children.Add(btnRefreshSummary);
@@ -338,6 +346,7 @@ namespace EvviTo.Controls.GSTR
             DockPanel.SetDock(btnCheckReturnStatus, Dock.Top);
             btnCheckReturnStatus.HorizontalAlignment = HorizontalAlignment.Right;
             sfReturnStatus = new SfDataGrid();
+            sfReturnStatus.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSourceReturnStatus");
             // The return status grid gets row validation but none of the paste or new-row hooks,
             // because rows are not entered here.
             sfReturnStatus.RowValidated += Schedule_RowValidated;
@@ -355,38 +364,38 @@ namespace EvviTo.Controls.GSTR
             btnViewAddedBackLiability = NewButtonAdv("View Added Back Liability", btnViewAddedBackLiability_Click);
             outInRows.Children.Add(btnViewAddedBackLiability);
             AddHeaderRow(outInRows, "Nature of supplies", "Taxable Value", "IGST", "CGST", "SGST", "Cess");
-            txtOutTaxableValue = NewAmountBox();
-            txtOutIGSTAmt = NewAmountBox();
-            txtOutCGSTAmt = NewAmountBox();
-            txtOutSGSTAmt = NewAmountBox();
-            txtOutInvCessAmt = NewAmountBox();
+            txtOutTaxableValue = NewAmountBox("OutTaxableValue");
+            txtOutIGSTAmt = NewAmountBox("OutIGSTAmt");
+            txtOutCGSTAmt = NewAmountBox("OutCGSTAmt");
+            txtOutSGSTAmt = NewAmountBox("OutSGSTAmt");
+            txtOutInvCessAmt = NewAmountBox("OutInvCessAmt");
             AddRow(outInRows, "Outward taxable supplies", txtOutTaxableValue, txtOutIGSTAmt, txtOutCGSTAmt, txtOutSGSTAmt, txtOutInvCessAmt);
-            txtZeroTaxableValue = NewAmountBox();
-            txtZeroIGSTAmt = NewAmountBox();
-            txtZeroInvCessAmt = NewAmountBox();
+            txtZeroTaxableValue = NewAmountBox("ZeroTaxableValue");
+            txtZeroIGSTAmt = NewAmountBox("ZeroIGSTAmt");
+            txtZeroInvCessAmt = NewAmountBox("ZeroInvCessAmt");
             AddRow(outInRows, "Outward taxable supplies (zero rated)", txtZeroTaxableValue, txtZeroIGSTAmt, txtZeroInvCessAmt);
-            txtNilTaxableValue = NewAmountBox();
+            txtNilTaxableValue = NewAmountBox("NilTaxableValue");
             AddRow(outInRows, "Other outward supplies (nil rated, exempted)", txtNilTaxableValue);
-            txtInTaxableValue = NewAmountBox();
-            txtInIGSTAmt = NewAmountBox();
-            txtInCGSTAmt = NewAmountBox();
-            txtInSGSTAmt = NewAmountBox();
-            txtInInvCessAmt = NewAmountBox();
+            txtInTaxableValue = NewAmountBox("InTaxableValue");
+            txtInIGSTAmt = NewAmountBox("InIGSTAmt");
+            txtInCGSTAmt = NewAmountBox("InCGSTAmt");
+            txtInSGSTAmt = NewAmountBox("InSGSTAmt");
+            txtInInvCessAmt = NewAmountBox("InInvCessAmt");
             AddRow(outInRows, "Inward supplies (liable to reverse charge)", txtInTaxableValue, txtInIGSTAmt, txtInCGSTAmt, txtInSGSTAmt, txtInInvCessAmt);
-            txtNonGstOutTaxableValue = NewAmountBox();
+            txtNonGstOutTaxableValue = NewAmountBox("NonGstOutTaxableValue");
             AddRow(outInRows, "Non-GST outward supplies", txtNonGstOutTaxableValue);
             docOutInSupply.Children.Add(outInRows);
             stack.Children.Add(docOutInSupply);
 
             EcomSupply = new DockPanel();
             var ecomRows = new StackPanel();
-            txtEcomSuppliesTaxableValue = NewAmountBox();
-            txtEcomSuppliesIgstAmt = NewAmountBox();
-            txtEcomSuppliesCgstAmt = NewAmountBox();
-            txtEcomSuppliesSgstAmt = NewAmountBox();
-            txtEcomSuppliesCessAmt = NewAmountBox();
+            txtEcomSuppliesTaxableValue = NewAmountBox("EcomSuppliesTaxableValue");
+            txtEcomSuppliesIgstAmt = NewAmountBox("EcomSuppliesIgstAmt");
+            txtEcomSuppliesCgstAmt = NewAmountBox("EcomSuppliesCgstAmt");
+            txtEcomSuppliesSgstAmt = NewAmountBox("EcomSuppliesSgstAmt");
+            txtEcomSuppliesCessAmt = NewAmountBox("EcomSuppliesCessAmt");
             AddRow(ecomRows, "Supplies through e-commerce operator", txtEcomSuppliesTaxableValue, txtEcomSuppliesIgstAmt, txtEcomSuppliesCgstAmt, txtEcomSuppliesSgstAmt, txtEcomSuppliesCessAmt);
-            txtEcomSuppliesMadeByRegPersonTaxableValue = NewAmountBox();
+            txtEcomSuppliesMadeByRegPersonTaxableValue = NewAmountBox("EcomSuppliesMadeByRegPersonTaxableValue");
             AddRow(ecomRows, "Supplies made by registered person through e-commerce operator", txtEcomSuppliesMadeByRegPersonTaxableValue);
             EcomSupply.Children.Add(ecomRows);
             stack.Children.Add(EcomSupply);
@@ -394,6 +403,7 @@ namespace EvviTo.Controls.GSTR
             // A StackPanel gives its children unlimited height. MinHeight keeps the grid visibly
             // sized even when it has no rows.
             sfUnregDetail = new SfDataGrid { MinHeight = 150 };
+            sfUnregDetail.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.InterUnregisteredDetails");
             HookChildGridEvents(sfUnregDetail);
             stack.Children.Add(sfUnregDetail);
 
@@ -411,47 +421,47 @@ namespace EvviTo.Controls.GSTR
             AddHeaderRow(itcRows, "Details", "IGST", "CGST", "SGST", "Cess");
             // Every ITC input box has its own TextChanged handler, so editing any one component
             // can update dependent totals. The net boxes below have no handler.
-            txtIMPGIGST = NewAmountBox(txtIMPGIGST_TextChanged);
-            txtIMPGCess = NewAmountBox(txtIMPGCess_TextChanged);
+            txtIMPGIGST = NewAmountBox(txtIMPGIGST_TextChanged, "IMPGIGSTAmt");
+            txtIMPGCess = NewAmountBox(txtIMPGCess_TextChanged, "IMPGInvCessAmt");
             AddRow(itcRows, "Import of goods", txtIMPGIGST, txtIMPGCess);
-            txtIMPSIGST = NewAmountBox(txtIMPSIGST_TextChanged);
-            txtIMPSCess = NewAmountBox(txtIMPSCess_TextChanged);
+            txtIMPSIGST = NewAmountBox(txtIMPSIGST_TextChanged, "IMPSIGSTAmt");
+            txtIMPSCess = NewAmountBox(txtIMPSCess_TextChanged, "IMPSInvCessAmt");
             AddRow(itcRows, "Import of services", txtIMPSIGST, txtIMPSCess);
-            txtISRCIGST = NewAmountBox(txtISRCIGST_TextChanged);
-            txtISRCCGST = NewAmountBox(txtISRCCGST_TextChanged);
-            txtISRCSGST = NewAmountBox(txtISRCSGST_TextChanged);
-            txtISRCCess = NewAmountBox(txtISRCCess_TextChanged);
+            txtISRCIGST = NewAmountBox(txtISRCIGST_TextChanged, "ISRCIGSTAmt");
+            txtISRCCGST = NewAmountBox(txtISRCCGST_TextChanged, "ISRCCGSTAmt");
+            txtISRCSGST = NewAmountBox(txtISRCSGST_TextChanged, "ISRCSGSTAmt");
+            txtISRCCess = NewAmountBox(txtISRCCess_TextChanged, "ISRCInvCessAmt");
             AddRow(itcRows, "Inward supplies liable to reverse charge", txtISRCIGST, txtISRCCGST, txtISRCSGST, txtISRCCess);
-            txtISDIGST = NewAmountBox(txtISDIGST_TextChanged);
-            txtISDCGST = NewAmountBox(txtISDCGST_TextChanged);
-            txtISDSGST = NewAmountBox(txtISDSGST_TextChanged);
-            txtISDCCess = NewAmountBox(txtISDCess_TextChanged);
+            txtISDIGST = NewAmountBox(txtISDIGST_TextChanged, "ISDIGSTAmt");
+            txtISDCGST = NewAmountBox(txtISDCGST_TextChanged, "ISDCGSTAmt");
+            txtISDSGST = NewAmountBox(txtISDSGST_TextChanged, "ISDSGSTAmt");
+            txtISDCCess = NewAmountBox(txtISDCess_TextChanged, "ISDInvCessAmt");
             AddRow(itcRows, "Inward supplies from ISD", txtISDIGST, txtISDCGST, txtISDSGST, txtISDCCess);
-            txtOtherIGST = NewAmountBox(txtOtherIGST_TextChanged);
-            txtOtherCGST = NewAmountBox(txtOtherCGST_TextChanged);
-            txtOtherSGST = NewAmountBox(txtOtherSGST_TextChanged);
-            txtOtherCess = NewAmountBox(txtOtherCess_TextChanged);
+            txtOtherIGST = NewAmountBox(txtOtherIGST_TextChanged, "OtherIGSTAmt");
+            txtOtherCGST = NewAmountBox(txtOtherCGST_TextChanged, "OtherCGSTAmt");
+            txtOtherSGST = NewAmountBox(txtOtherSGST_TextChanged, "OtherSGSTAmt");
+            txtOtherCess = NewAmountBox(txtOtherCess_TextChanged, "OtherInvCessAmt");
             AddRow(itcRows, "All other ITC", txtOtherIGST, txtOtherCGST, txtOtherSGST, txtOtherCess);
             // The row is added with a null caption and this label in its place, so the label stays
             // reachable as a field. Its width of 320 matches the caption column.
             lbl4B1 = new TextBlock { Text = "4(B)(1)", Width = 320, VerticalAlignment = VerticalAlignment.Center };
-            txtRuleIGST = NewAmountBox(txtRuleIGST_TextChanged);
-            txtRuleCGST = NewAmountBox(txtRuleCGST_TextChanged);
-            txtRuleSGST = NewAmountBox(txtRuleSGST_TextChanged);
-            txtRuleCess = NewAmountBox(txtRuleCess_TextChanged);
+            txtRuleIGST = NewAmountBox(txtRuleIGST_TextChanged, "RuleIGSTAmt");
+            txtRuleCGST = NewAmountBox(txtRuleCGST_TextChanged, "RuleCGSTAmt");
+            txtRuleSGST = NewAmountBox(txtRuleSGST_TextChanged, "RuleSGSTAmt");
+            txtRuleCess = NewAmountBox(txtRuleCess_TextChanged, "RuleInvCessAmt");
             AddRow(itcRows, null, lbl4B1, txtRuleIGST, txtRuleCGST, txtRuleSGST, txtRuleCess);
             lbl4B2 = new TextBlock { Text = "4(B)(2)", Width = 320, VerticalAlignment = VerticalAlignment.Center };
-            txtRuleOthIGST = NewAmountBox(txtRuleOthIGST_TextChanged);
-            txtRuleOthCGST = NewAmountBox(txtRuleOthCGST_TextChanged);
-            txtRuleOthSGST = NewAmountBox(txtRuleOthSGST_TextChanged);
-            txtRuleOthCess = NewAmountBox(txtRuleOthCess_TextChanged);
+            txtRuleOthIGST = NewAmountBox(txtRuleOthIGST_TextChanged, "OtherRevIGSTAmt");
+            txtRuleOthCGST = NewAmountBox(txtRuleOthCGST_TextChanged, "OtherRevCGSTAmt");
+            txtRuleOthSGST = NewAmountBox(txtRuleOthSGST_TextChanged, "OtherRevSGSTAmt");
+            txtRuleOthCess = NewAmountBox(txtRuleOthCess_TextChanged, "OtherRevInvCessAmt");
             AddRow(itcRows, null, lbl4B2, txtRuleOthIGST, txtRuleOthCGST, txtRuleOthSGST, txtRuleOthCess);
             // The net ITC boxes have no change handler. They receive values rather than driving
             // calculations.
-            txtNetIGST = NewAmountBox();
-            txtNetCGST = NewAmountBox();
-            txtNetSGST = NewAmountBox();
-            txtNetCess = NewAmountBox();
+            txtNetIGST = NewAmountBox("NetIGSTAmt");
+            txtNetCGST = NewAmountBox("NetCGSTAmt");
+            txtNetSGST = NewAmountBox("NetSGSTAmt");
+            txtNetCess = NewAmountBox("NetInvCessAmt");
             AddRow(itcRows, "Net ITC available", txtNetIGST, txtNetCGST, txtNetSGST, txtNetCess);
             lbl4D = new TextBlock { Text = "4(D)", Margin = new Thickness(2) };
             lbl4D1 = new TextBlock { Text = "4(D)(1)", Margin = new Thickness(2) };
@@ -513,10 +523,10 @@ namespace EvviTo.Controls.GSTR
             grdInterest = new Grid();
             var interestRows = new StackPanel();
             AddHeaderRow(interestRows, "Interest", "IGST", "CGST", "SGST", "Cess");
-            txtIGSTInterestPaid = NewAmountBox();
-            txtCGSTInterestPaid = NewAmountBox();
-            txtSGSTInterestPaid = NewAmountBox();
-            txtCessInterestPaid = NewAmountBox();
+            txtIGSTInterestPaid = NewAmountBox("InterestIGSTAmt");
+            txtCGSTInterestPaid = NewAmountBox("InterestCGSTAmt");
+            txtSGSTInterestPaid = NewAmountBox("InterestSGSTAmt");
+            txtCessInterestPaid = NewAmountBox("InterestInvCessAmt");
             AddRow(interestRows, "Interest paid", txtIGSTInterestPaid, txtCGSTInterestPaid, txtSGSTInterestPaid, txtCessInterestPaid);
             grdInterest.Children.Add(interestRows);
             stack.Children.Add(grdInterest);
@@ -579,20 +589,20 @@ namespace EvviTo.Controls.GSTR
             txtITCSGSTBalance = NewTextBox();
             txtITCCessBalance = NewTextBox();
             AddRow(stack, "ITC balance", txtITCIGSTBalance, txtITCCGSTBalance, txtITCSGSTBalance, txtITCCessBalance);
-            txtTotalItcIgstSetOff = NewTextBox();
-            txtTotalItcCgstSetOff = NewTextBox();
-            txtTotalItcSgstSetOff = NewTextBox();
-            txtTotalItcCessSetOff = NewTextBox();
+            txtTotalItcIgstSetOff = NewTextBox("EstimateTaxCalculation.TotalItcIgstSetOff");
+            txtTotalItcCgstSetOff = NewTextBox("EstimateTaxCalculation.TotalItcCgstSetOff");
+            txtTotalItcSgstSetOff = NewTextBox("EstimateTaxCalculation.TotalItcSgstSetOff");
+            txtTotalItcCessSetOff = NewTextBox("EstimateTaxCalculation.TotalItcCessSetOff");
             AddRow(stack, "ITC set-off", txtTotalItcIgstSetOff, txtTotalItcCgstSetOff, txtTotalItcSgstSetOff, txtTotalItcCessSetOff);
-            txtTotalItcIgstBalanceAfterSetOff = NewTextBox();
-            txtTotalItcCgstBalanceAfterSetOff = NewTextBox();
-            txtTotalItcSgstBalanceAfterSetOff = NewTextBox();
-            txtTotalItcCessBalanceAfterSetOff = NewTextBox();
+            txtTotalItcIgstBalanceAfterSetOff = NewTextBox("EstimateTaxCalculation.TotalItcIgstBalanceAfterSetOff");
+            txtTotalItcCgstBalanceAfterSetOff = NewTextBox("EstimateTaxCalculation.TotalItcCgstBalanceAfterSetOff");
+            txtTotalItcSgstBalanceAfterSetOff = NewTextBox("EstimateTaxCalculation.TotalItcSgstBalanceAfterSetOff");
+            txtTotalItcCessBalanceAfterSetOff = NewTextBox("EstimateTaxCalculation.TotalItcCessBalanceAfterSetOff");
             AddRow(stack, "ITC balance after set-off", txtTotalItcIgstBalanceAfterSetOff, txtTotalItcCgstBalanceAfterSetOff, txtTotalItcSgstBalanceAfterSetOff, txtTotalItcCessBalanceAfterSetOff);
-            txtTotalItcIgstUtilizedInReturn = NewTextBox();
-            txtTotalItcCgstUtilizedInReturn = NewTextBox();
-            txtTotalItcSgstUtilizedInReturn = NewTextBox();
-            txtTotalItcCessUtilizedInReturn = NewTextBox();
+            txtTotalItcIgstUtilizedInReturn = NewTextBox("EstimateTaxCalculation.TotalItcIgstUtilizedInReturn");
+            txtTotalItcCgstUtilizedInReturn = NewTextBox("EstimateTaxCalculation.TotalItcCgstUtilizedInReturn");
+            txtTotalItcSgstUtilizedInReturn = NewTextBox("EstimateTaxCalculation.TotalItcSgstUtilizedInReturn");
+            txtTotalItcCessUtilizedInReturn = NewTextBox("EstimateTaxCalculation.TotalItcCessUtilizedInReturn");
             AddRow(stack, "ITC utilised in return", txtTotalItcIgstUtilizedInReturn, txtTotalItcCgstUtilizedInReturn, txtTotalItcSgstUtilizedInReturn, txtTotalItcCessUtilizedInReturn);
 
             btnBalanceAndAutoSetOffWithAPI = NewButton("Get Balance And Auto Set-off", btnBalanceAndAutoSetOffWithAPI_Click);
@@ -640,6 +650,7 @@ namespace EvviTo.Controls.GSTR
             btnRefreshBreakupSummary.HorizontalAlignment = HorizontalAlignment.Right;
             stack.Children.Add(btnRefreshBreakupSummary);
             sfBreakupSummary = new SfDataGrid { MinHeight = 120 };
+            sfBreakupSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "TotalSummary");
             stack.Children.Add(sfBreakupSummary);
             TaxLiabilityBreakupStatus = new TextBlock { TextWrapping = TextWrapping.Wrap, Margin = new Thickness(2) };
             stack.Children.Add(TaxLiabilityBreakupStatus);
@@ -650,6 +661,7 @@ namespace EvviTo.Controls.GSTR
             btnUploadPastLiabilityBreakup = NewButtonAdv("Upload Past Liability Breakup", btnUploadPastLiabilityBreakup_Click);
             AddRow(stack, null, btnDownloadCurrentData, btnUploadPastLiabilityBreakup);
             sfLiabilityBreakup = new SfDataGrid { MinHeight = 200 };
+            sfLiabilityBreakup.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.Gstr3BPastLiabilityBreakupDetails");
             HookChildGridEvents(sfLiabilityBreakup);
             // Only the liability breakup grid reacts when a cell edit ends. The other editable
             // grids share only the common hooks.
@@ -669,6 +681,7 @@ namespace EvviTo.Controls.GSTR
             ErrorList = new ListBox { MinHeight = 120, Margin = new Thickness(2) };
             stack.Children.Add(ErrorList);
             sfDownloadLog = new SfDataGrid { MinHeight = 150 };
+            sfDownloadLog.SetBinding(SfDataGrid.ItemsSourceProperty, "DsAPICallingLog");
             stack.Children.Add(sfDownloadLog);
             btnGetAddedBackLiability = NewButtonAdv("Get Added Back Liability", btnGetAddedBackLiability_Click);
             AddRow(stack, null, btnGetAddedBackLiability);
@@ -679,9 +692,10 @@ namespace EvviTo.Controls.GSTR
         /// Static because it touches no instance state. The grid is the tab's entire content, with
         /// no toolbar.
         /// </summary>
-        private static TabItemExt BuildRejectedTab(string header, out SfDataGrid grid)
+        private static TabItemExt BuildRejectedTab(string header, string path, out SfDataGrid grid)
         {
             grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, path);
             return new TabItemExt { Header = header, Content = grid };
         }
 
@@ -768,9 +782,12 @@ namespace EvviTo.Controls.GSTR
             return radio;
         }
 
-        private static TextBox NewTextBox()
+        /// <summary>A text box; given a path, it shows and edits that member of the control.</summary>
+        private static TextBox NewTextBox(string path = null)
         {
-            return new TextBox { Width = 110, Margin = new Thickness(2) };
+            var box = new TextBox { Width = 110, Margin = new Thickness(2) };
+            if (path != null) box.SetBinding(TextBox.TextProperty, path);
+            return box;
         }
 
         private static TextBox NewTextBox(TextChangedEventHandler textChanged)
@@ -780,14 +797,20 @@ namespace EvviTo.Controls.GSTR
             return box;
         }
 
-        private static CurrencyTextBox NewAmountBox()
+        /// <summary>
+        /// An amount box; given a path, it shows and edits that member of DataSource (the layout
+        /// root's DataContext is the control), which save, upload, auto fill and print use.
+        /// </summary>
+        private static CurrencyTextBox NewAmountBox(string path = null)
         {
-            return new CurrencyTextBox { Width = 110, Margin = new Thickness(2) };
+            var box = new CurrencyTextBox { Width = 110, Margin = new Thickness(2) };
+            if (path != null) box.SetBinding(TextBox.TextProperty, new Binding("DataSource." + path) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            return box;
         }
 
-        private static CurrencyTextBox NewAmountBox(TextChangedEventHandler textChanged)
+        private static CurrencyTextBox NewAmountBox(TextChangedEventHandler textChanged, string path = null)
         {
-            var box = NewAmountBox();
+            var box = NewAmountBox(path);
             ((TextBoxBase)box).TextChanged += textChanged;
             return box;
         }

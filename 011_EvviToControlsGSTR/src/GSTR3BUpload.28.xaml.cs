@@ -404,7 +404,7 @@ namespace EvviTo.Controls.GSTR
         /// The wrapper is private, but SignIDProperty is public static. Other code can still read
         /// or write the value with GetValue and SetValue on this control.
         /// </summary>
-        private string SignID
+        public string SignID
         {
             get { return (string)GetValue(SignIDProperty); }
             set { SetValue(SignIDProperty, value); }
@@ -421,7 +421,7 @@ namespace EvviTo.Controls.GSTR
         /// reachable through GetValue(EVCOTPProperty) on this instance and remains until it is
         /// overwritten.
         /// </summary>
-        private string EVCOTP
+        public string EVCOTP
         {
             get { return (string)GetValue(EVCOTPProperty); }
             set { SetValue(EVCOTPProperty, value); }
