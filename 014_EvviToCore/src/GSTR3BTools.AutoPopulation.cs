@@ -14,8 +14,9 @@ namespace EvviTo.Core
         /// the 3.2 inter-state rows per place of supply, and the table 4 rows keyed by PointNo
         /// (4A1, 4A3, 4A4, 4A5, 4B2, 4D2). The GSTR-1 tables behind the outward and inter-state rows
         /// become detail rows whose PointNo is the table number ("4A", "9C", "15B2B", "14b", ...); a
-        /// quarterly filer's rows carry the form they came from after a dash ("4A-GSTR1"). Rows
-        /// already held in these lists are replaced.
+        /// quarterly filer's rows carry the form they came from after a dash ("4A-GSTR1"); the
+        /// GSTR-2B parts behind 3.1(d) and table 4 become detail rows keyed by their 2B table
+        /// ("3_Part A_III", "4_Part B_I" ...). Rows already held in these lists are replaced.
         /// </summary>
         private static void ExtractLiablityITCDetails(Gstr3bAutoCalcGstr1LiabilityJson jLiabItc, GSTR3B.Gstr3BAutoPopulationDtls gstr3b, string sRetPeriod)
         {
@@ -111,7 +112,9 @@ namespace EvviTo.Core
             }
             gstr3b.EligibleItcDetails = itc;
 
-            // The GSTR-2B parts behind 3.1(d) and table 4, keyed as the preview's breakup looks them up.
+            // The GSTR-2B parts behind 3.1(d) and table 4, keyed as the preview's breakup looks them
+            // up: available ITC (3 Part A), its credit notes (3 Part B I), ITC not available (table 4);
+            // 4B2's reversals (itcrev) under "3_Part A".
             gstr3b.DetailsOfInwardSupplyLiableToRevCharge = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge>(sup?.isup_3_1d?.det, sup?.isup_3_1d?.det_q, ("itcavl", "3_PartA_III"), ("itcavl_cn", "3_Part B_I"), ("itcunavl", "4_PartA_III"));
             gstr3b.DetailsEligibleItcImportOfGoods = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcImportOfGoods>(elg?.itc4a1?.det, elg?.itc4a1?.det_q, ("itcavl", "3_Part A_IV"));
             gstr3b.DetailsEligibleItcInSupplyLiableToRevCharge = ItcPartRows<GSTR3B.Gstr3BAutoPopulationDtls.Gstr3BAutoDetailsEligibleItcInSupplyLiableToRevCharge>(elg?.itc4a3?.det, elg?.itc4a3?.det_q, ("itcavl", "3_Part A_III"), ("itcavl_cn", "3_Part B_I"), ("itcunavl", "4_Part B_I"));
