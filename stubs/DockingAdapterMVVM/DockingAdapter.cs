@@ -1,11 +1,11 @@
 // Stand-in for DockingAdapterMVVM: DockingAdapter, the control that shows a collection of Workspaces (its
 // ItemsSource) as panes of a Syncfusion DockingManager. Panes in State Dock sit at their SideInDockMode with
 // their desired width; all others are tabs of the document area that fills the rest. Each pane is a
-// ContentControl named after the Workspace whose Content is the Workspace, shown through its view, found by
-// name (Some.NameViewModel -> Some.NameView). The adapter's Content is a Grid holding the DockingManager as
+// ContentControl named after the Workspace whose Content is the Workspace, shown through a ContentControl whose
+// Caliburn View.Model is the Workspace: Caliburn finds its view by name and binds it through the binder's
+// conventions, as its WindowManager does for windows. The adapter's Content is a Grid holding the DockingManager as
 // its first child. Panes are laid out in the manager's own WPF content: a docked pane in a GroupBox docked in
 // its DockPanel, a document as a TabItem of its TabControl (a button in the tab header is its close button).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using Caliburn.Micro;
 using Syncfusion.Windows.Tools.Controls;
 
 namespace DockingAdapterMVVM
@@ -21,6 +22,9 @@ namespace DockingAdapterMVVM
     {
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(DockingAdapter), new PropertyMetadata(null, OnItemsSourceChanged));
+
+        /// <summary>A pane's content: a ContentControl handing the Workspace to Caliburn (View.Model).</summary>
+        private static readonly DataTemplate PaneTemplate = CreatePaneTemplate();
 
         private readonly DockingManager manager = new DockingManager();
         private readonly Dictionary<Workspace, ContentControl> hosts = new Dictionary<Workspace, ContentControl>();
@@ -83,7 +87,7 @@ namespace DockingAdapterMVVM
             if (hosts.ContainsKey(workspace))
                 return;
             var host = new ContentControl { Name = workspace.Name ?? "" };
-            host.ContentTemplate = ViewTemplate(workspace.GetType());
+            host.ContentTemplate = PaneTemplate;
             host.Content = workspace;
             hosts[workspace] = host;
             var title = new Binding(nameof(Workspace.Header)) { Source = workspace };
@@ -132,16 +136,11 @@ namespace DockingAdapterMVVM
             host.Content = null;
         }
 
-        /// <summary>A template creating the view named after the Workspace type, or null when there is none.</summary>
-        private static DataTemplate ViewTemplate(Type workspaceType)
+        private static DataTemplate CreatePaneTemplate()
         {
-            var name = workspaceType.FullName;
-            if (!name.EndsWith("ViewModel", StringComparison.Ordinal))
-                return null;
-            var viewType = workspaceType.Assembly.GetType(name.Substring(0, name.Length - "Model".Length), false);
-            if (viewType == null || !typeof(FrameworkElement).IsAssignableFrom(viewType))
-                return null;
-            return new DataTemplate(workspaceType) { VisualTree = new FrameworkElementFactory(viewType) };
+            var view = new FrameworkElementFactory(typeof(ContentControl));
+            view.SetBinding(View.ModelProperty, new Binding());
+            return new DataTemplate { VisualTree = view };
         }
     }
 }
