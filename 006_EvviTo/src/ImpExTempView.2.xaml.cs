@@ -10,8 +10,8 @@ namespace EvviTo
     {
         public ImpExTempView()
         {
-            // Caliburn.Micro binds cboYear, cboMonth, cboSelectForm and the other controls by
-            // x:Name, so keep those names.
+            // The XAML binds its controls to the view model explicitly; the actions name cboYear
+            // and cboMonth as parameters, so keep those names.
             InitializeComponent();
         }
     }

@@ -5,8 +5,8 @@ namespace EvviTo
     public partial class ImpExcelTemplateWithoutOfficeView : UserControl
     {
         /// <summary>
-        /// Its own import form, not a shared control; the named XAML elements carry no bindings, so
-        /// wiring must come from elsewhere by name.
+        /// Its own import form, not a shared control; the XAML binds its elements to the view model
+        /// explicitly (bindings and cal:Message.Attach).
         /// </summary>
         public ImpExcelTemplateWithoutOfficeView()
         {

@@ -76,6 +76,23 @@ namespace WAProAPI.Controls
             }
         }
 
+        /// <summary>
+        /// The attachment's content as Base64 text (as the WhatsApp settings hold it), sent under AttachmentFileName.
+        /// </summary>
+        public static readonly DependencyProperty AttachmentProperty =
+           DependencyProperty.Register("Attachment", typeof(string), typeof(SendWAProMessage), new PropertyMetadata(null));
+        public string Attachment
+        {
+            get
+            {
+                return (string)this.GetValue(AttachmentProperty);
+            }
+            set
+            {
+                this.SetValue(AttachmentProperty, value);
+            }
+        }
+
         public static readonly DependencyProperty MsgProcessingDetailsProperty =
            DependencyProperty.Register("MsgProcessingDetails", typeof(ObservableCollection<MessageProcessingDetail>), typeof(SendWAProMessage), new PropertyMetadata(null));
         public ObservableCollection<MessageProcessingDetail> MsgProcessingDetails
@@ -121,9 +138,10 @@ namespace WAProAPI.Controls
                     return;
                 }
 
-                string base64data = null;
-                string fileName = null;
-                if (!String.IsNullOrEmpty(AttachmentFileName))
+                // A file chosen in the attachment box is read; else Attachment is sent under AttachmentFileName.
+                string base64data = Attachment;
+                string fileName = AttachmentFileName;
+                if (File.Exists(AttachmentFileName))
                 {
                     base64data = Convert.ToBase64String(File.ReadAllBytes(AttachmentFileName));
                     fileName = Path.GetFileName(AttachmentFileName);
@@ -137,7 +155,7 @@ namespace WAProAPI.Controls
                         var txnResp = await APIMethods.SendTextMessageAsync(phoneNo, new SendTextMsgJson { text = MessageText });
                         AddProcessingDetail(phoneNo, txnResp, null);
                     }
-                    if (base64data != null)
+                    if (!String.IsNullOrEmpty(base64data))
                     {
                         var txnResp = await APIMethods.SendMediaMessageAsync(phoneNo, new SendMediaMsgJson { base64data = base64data, fileName = fileName });
                         AddProcessingDetail(phoneNo, txnResp, fileName);
