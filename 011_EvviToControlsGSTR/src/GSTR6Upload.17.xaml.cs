@@ -148,22 +148,29 @@ namespace EvviTo.Controls.GSTR
 			// Period and signatory
 			var periodPanel = new System.Windows.Controls.WrapPanel();
 			cboYear = new System.Windows.Controls.ComboBox { MinWidth = 90 };
+			cboYear.ItemsSource = SharedLists.YearList; cboYear.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "FY"); cboYear.SelectionChanged += FYSelectionChanged;
 			AddField(periodPanel, "Year", cboYear);
 			cboMonth = new System.Windows.Controls.ComboBox { MinWidth = 90 };
+			cboMonth.ItemsSource = SharedLists.MonthList; cboMonth.DisplayMemberPath = "Name"; cboMonth.SelectedValuePath = "Code"; cboMonth.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "Month");
 			AddField(periodPanel, "Month", cboMonth);
 			cboViewMode = new System.Windows.Controls.ComboBox { MinWidth = 90 };
+			cboViewMode.ItemsSource = new[] { "Saved Data", "Download Data", "Auto Filled Data" }; cboViewMode.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, "ViewMode");
 			AddField(periodPanel, "View", cboViewMode);
 			cboSignName = new System.Windows.Controls.ComboBox { MinWidth = 150 };
+			cboSignName.DisplayMemberPath = "Name"; cboSignName.SelectedValuePath = "Code"; cboSignName.SetBinding(ItemsControl.ItemsSourceProperty, "AuthSignatory");
 			cboSignName.SelectionChanged += PANFromName_SelectionChanged;
 			AddField(periodPanel, "Signatory", cboSignName);
 			txtSignID = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtSignID.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding { Path = new PropertyPath(SignIDProperty), UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged });
 			AddField(periodPanel, "PAN", txtSignID);
 			btnGetEVCOTP = new Syncfusion.Windows.Tools.Controls.ButtonAdv { Label = "Get EVC OTP" };
 			btnGetEVCOTP.Click += btnGetEVCOTP_Click;
 			periodPanel.Children.Add(btnGetEVCOTP);
 			txtEVCOTP = new System.Windows.Controls.TextBox { MinWidth = 80 };
+			txtEVCOTP.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding { Path = new PropertyPath(EVCOTPProperty), UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged });
 			AddField(periodPanel, "OTP", txtEVCOTP);
 			txtAckNo = new System.Windows.Controls.TextBox { MinWidth = 120 };
+			txtAckNo.SetBinding(System.Windows.Controls.TextBox.TextProperty, "ReturnAckNo");
 			AddField(periodPanel, "Ack No", txtAckNo);
 			btnSendWhatsApp = new System.Windows.Controls.Button { Content = "Send WhatsApp" };
 			btnSendWhatsApp.Click += btnSendWhatsApp_Click;
@@ -242,6 +249,7 @@ namespace EvviTo.Controls.GSTR
 			actionPanel.Children.Add(btnFinalData);
 
 			cboSignType = new System.Windows.Controls.ComboBox { MinWidth = 80 };
+			cboSignType.ItemsSource = new[] { "DSC", "EVC", "ESign" }; cboSignType.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, "SignType");
 			AddField(actionPanel, "Sign Type", cboSignType);
 
 			btnFileGSTR6 = new Syncfusion.Windows.Tools.Controls.ButtonAdv { Label = "File" };
@@ -273,23 +281,29 @@ namespace EvviTo.Controls.GSTR
 
 			var taxpayerPanel = new System.Windows.Controls.WrapPanel();
 			txtGSTIN = new System.Windows.Controls.TextBox { MinWidth = 140 };
+			txtGSTIN.SetBinding(System.Windows.Controls.TextBox.TextProperty, "GSTIN");
 			AddField(taxpayerPanel, "GSTIN", txtGSTIN);
 			txtLegalName = new System.Windows.Controls.TextBox { MinWidth = 200 };
+			txtLegalName.SetBinding(System.Windows.Controls.TextBox.TextProperty, "LegalName");
 			AddField(taxpayerPanel, "Legal Name", txtLegalName);
 			txtTradeName = new System.Windows.Controls.TextBox { MinWidth = 200 };
+			txtTradeName.SetBinding(System.Windows.Controls.TextBox.TextProperty, "TradeName");
 			AddField(taxpayerPanel, "Trade Name", txtTradeName);
 			txtAgrTurnover = new Syncfusion.Windows.Shared.CurrencyTextBox { MinWidth = 120 };
+			txtAgrTurnover.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.GrossTurnOver");
 			AddField(taxpayerPanel, "Aggregate Turnover", txtAgrTurnover);
 			System.Windows.Controls.DockPanel.SetDock(taxpayerPanel, System.Windows.Controls.Dock.Top);
 			summaryPanel.Children.Add(taxpayerPanel);
 
 			sfReturnStatus = new Syncfusion.UI.Xaml.Grid.SfDataGrid { MaxHeight = 200 };
+			sfReturnStatus.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSourceReturnStatus");
 			sfReturnStatus.RowValidated += Schedule_RowValidated;
 			sfReturnStatus.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
 			System.Windows.Controls.DockPanel.SetDock(sfReturnStatus, System.Windows.Controls.Dock.Bottom);
 			summaryPanel.Children.Add(sfReturnStatus);
 
 			sfSummary = new Syncfusion.UI.Xaml.Grid.SfDataGrid();
+			sfSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "Summary");
 			sfSummary.QueryCoveredRange += sfSummary_QueryCoveredRange;
 			summaryPanel.Children.Add(sfSummary);
 			tabSummary.Content = summaryPanel;
@@ -302,6 +316,7 @@ namespace EvviTo.Controls.GSTR
 			btnB2BAllRecord = new System.Windows.Controls.Button { Content = "All Records" };
 			btnB2BAllRecord.Click += btnB2BAllRecord_Click;
 			sfb2binv = new Syncfusion.UI.Xaml.Grid.SfDataGrid { RecordContextMenu = gridContextMenu };
+			sfb2binv.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.B2BInvs");
 			sfb2binv.RowValidated += Schedule_RowValidated;
 			sfb2binv.GridPasteContent += SfGrid_GridPasteContent;
 			sfb2binv.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
@@ -320,6 +335,7 @@ namespace EvviTo.Controls.GSTR
 			btnB2BAAllRecord = new System.Windows.Controls.Button { Content = "All Records" };
 			btnB2BAAllRecord.Click += btnB2BAAllRecord_Click;
 			sfb2bainv = new Syncfusion.UI.Xaml.Grid.SfDataGrid { RecordContextMenu = gridContextMenu };
+			sfb2bainv.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.B2BAInvs");
 			sfb2bainv.RowValidated += Schedule_RowValidated;
 			sfb2bainv.GridPasteContent += SfGrid_GridPasteContent;
 			sfb2bainv.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
@@ -338,6 +354,7 @@ namespace EvviTo.Controls.GSTR
 			btnCDNRAllRecord = new System.Windows.Controls.Button { Content = "All Records" };
 			btnCDNRAllRecord.Click += btnCDNRAllRecord_Click;
 			sfcdninv = new Syncfusion.UI.Xaml.Grid.SfDataGrid { RecordContextMenu = gridContextMenu };
+			sfcdninv.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.CreditDebit");
 			sfcdninv.RowValidated += Schedule_RowValidated;
 			sfcdninv.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
 			sfcdninv.GridPasteContent += SfGrid_GridPasteContent;
@@ -355,6 +372,7 @@ namespace EvviTo.Controls.GSTR
 			btnCDNRAAllRecord = new System.Windows.Controls.Button { Content = "All Records" };
 			btnCDNRAAllRecord.Click += btnCDNRAAllRecord_Click;
 			sfcdnainv = new Syncfusion.UI.Xaml.Grid.SfDataGrid { RecordContextMenu = gridContextMenu };
+			sfcdnainv.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.CreditDebitAmedment");
 			sfcdnainv.RowValidated += Schedule_RowValidated;
 			sfcdnainv.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
 			sfcdnainv.GridPasteContent += SfGrid_GridPasteContent;
@@ -372,6 +390,7 @@ namespace EvviTo.Controls.GSTR
 			btnISDAllRecord = new System.Windows.Controls.Button { Content = "All Records" };
 			btnISDAllRecord.Click += btnISDAllRecord_Click;
 			sfISD = new Syncfusion.UI.Xaml.Grid.SfDataGrid { RecordContextMenu = gridContextMenu };
+			sfISD.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.Isd");
 			sfISD.RowValidated += Schedule_RowValidated;
 			sfISD.GridPasteContent += SfGrid_GridPasteContent;
 			sfISD.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
@@ -390,6 +409,7 @@ namespace EvviTo.Controls.GSTR
 			btnISDAAllRecord = new System.Windows.Controls.Button { Content = "All Records" };
 			btnISDAAllRecord.Click += btnISDAAllRecord_Click;
 			sfISDA = new Syncfusion.UI.Xaml.Grid.SfDataGrid { RecordContextMenu = gridContextMenu };
+			sfISDA.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.Isda");
 			sfISDA.RowValidated += Schedule_RowValidated;
 			sfISDA.GridPasteContent += SfGrid_GridPasteContent;
 			sfISDA.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
@@ -406,32 +426,44 @@ namespace EvviTo.Controls.GSTR
 			var itcPanel = new System.Windows.Controls.StackPanel();
 			var totalItcPanel = new System.Windows.Controls.WrapPanel();
 			txtTotalItcIGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtTotalItcIGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.TotalItcIGSTAmt");
 			AddField(totalItcPanel, "Total ITC IGST", txtTotalItcIGSTAmt);
 			txtTotalItcCGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtTotalItcCGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.TotalItcCGSTAmt");
 			AddField(totalItcPanel, "CGST", txtTotalItcCGSTAmt);
 			txtTotalItcSGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtTotalItcSGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.TotalItcSGSTAmt");
 			AddField(totalItcPanel, "SGST", txtTotalItcSGSTAmt);
 			txtTotalItcInvCessAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtTotalItcInvCessAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.TotalItcInvCessAmt");
 			AddField(totalItcPanel, "Cess", txtTotalItcInvCessAmt);
 			itcPanel.Children.Add(totalItcPanel);
 			var ineligibleItcPanel = new System.Windows.Controls.WrapPanel();
 			txtIneligibleItcIGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtIneligibleItcIGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.IneligibleItcIGSTAmt");
 			AddField(ineligibleItcPanel, "Ineligible ITC IGST", txtIneligibleItcIGSTAmt);
 			txtIneligibleItcCGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtIneligibleItcCGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.IneligibleItcCGSTAmt");
 			AddField(ineligibleItcPanel, "CGST", txtIneligibleItcCGSTAmt);
 			IneligibleItcSGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			IneligibleItcSGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.IneligibleItcSGSTAmt");
 			AddField(ineligibleItcPanel, "SGST", IneligibleItcSGSTAmt);
 			txtIneligibleItcInvCessAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtIneligibleItcInvCessAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.IneligibleItcInvCessAmt");
 			AddField(ineligibleItcPanel, "Cess", txtIneligibleItcInvCessAmt);
 			itcPanel.Children.Add(ineligibleItcPanel);
 			var eligibleItcPanel = new System.Windows.Controls.WrapPanel();
 			txtEligibleItcIGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtEligibleItcIGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.EligibleItcIGSTAmt");
 			AddField(eligibleItcPanel, "Eligible ITC IGST", txtEligibleItcIGSTAmt);
 			txtEligibleItcCGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtEligibleItcCGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.EligibleItcCGSTAmt");
 			AddField(eligibleItcPanel, "CGST", txtEligibleItcCGSTAmt);
 			txtEligibleItcSGSTAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtEligibleItcSGSTAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.EligibleItcSGSTAmt");
 			AddField(eligibleItcPanel, "SGST", txtEligibleItcSGSTAmt);
 			txtEligibleItcInvCessAmt = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtEligibleItcInvCessAmt.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.EligibleItcInvCessAmt");
 			AddField(eligibleItcPanel, "Cess", txtEligibleItcInvCessAmt);
 			itcPanel.Children.Add(eligibleItcPanel);
 			TabITC.Content = itcPanel;
@@ -445,32 +477,44 @@ namespace EvviTo.Controls.GSTR
 			lateFeesPanel.Children.Add(btnBalanceAndAutoSetOff);
 			var liabilityPanel = new System.Windows.Controls.WrapPanel();
 			txtLiabilityId = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtLiabilityId.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.LiabilityId");
 			AddField(liabilityPanel, "Liability Id", txtLiabilityId);
 			txtTranCode = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtTranCode.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.TransactionId");
 			AddField(liabilityPanel, "Transaction Code", txtTranCode);
 			txtDate = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtDate.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.LateFeeDate");
 			AddField(liabilityPanel, "Date", txtDate);
 			txtDebitId = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtDebitId.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.latefeesDebitNo");
 			AddField(liabilityPanel, "Debit Id", txtDebitId);
 			lateFeesPanel.Children.Add(liabilityPanel);
 			var cgstPanel = new System.Windows.Controls.WrapPanel();
 			txtlatefeesCGST = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtlatefeesCGST.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.latefeesCGST");
 			AddField(cgstPanel, "Late Fees CGST", txtlatefeesCGST);
 			txtCashCGSTAvailable = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtCashCGSTAvailable.SetBinding(System.Windows.Controls.TextBox.TextProperty, "CashBalance.Cash_CgstFee");
 			AddField(cgstPanel, "Cash Available", txtCashCGSTAvailable);
 			txtPaidCashCGST = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtPaidCashCGST.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.PaidCashCGST");
 			AddField(cgstPanel, "Paid In Cash", txtPaidCashCGST);
 			txtRemainingBallatefeesCGST = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtRemainingBallatefeesCGST.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.RemainingBallatefeesCGST");
 			AddField(cgstPanel, "Remaining Balance", txtRemainingBallatefeesCGST);
 			lateFeesPanel.Children.Add(cgstPanel);
 			var sgstPanel = new System.Windows.Controls.WrapPanel();
 			txtlatefeesSGST = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtlatefeesSGST.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.latefeesSGST");
 			AddField(sgstPanel, "Late Fees SGST", txtlatefeesSGST);
 			txtCashSGSTAvailable = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtCashSGSTAvailable.SetBinding(System.Windows.Controls.TextBox.TextProperty, "CashBalance.Cash_SgstFee");
 			AddField(sgstPanel, "Cash Available", txtCashSGSTAvailable);
 			txtPaidCashSGST = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtPaidCashSGST.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.PaidCashSGST");
 			AddField(sgstPanel, "Paid In Cash", txtPaidCashSGST);
 			txtRemainingBallatefeesSGST = new System.Windows.Controls.TextBox { MinWidth = 100 };
+			txtRemainingBallatefeesSGST.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.RemainingBallatefeesSGST");
 			AddField(sgstPanel, "Remaining Balance", txtRemainingBallatefeesSGST);
 			lateFeesPanel.Children.Add(sgstPanel);
 			TabLateFees.Content = lateFeesPanel;
@@ -479,9 +523,11 @@ namespace EvviTo.Controls.GSTR
 			// Downloaded summary
 			var downloadedSummaryPanel = new System.Windows.Controls.StackPanel();
 			sfDownloadedSecSummary = new Syncfusion.UI.Xaml.Grid.SfDataGrid();
+			sfDownloadedSecSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSourceReturn.Gstr6Summaries[0].SectionSummaries");
 			sfDownloadedSecSummary.RowValidated += Schedule_RowValidated;
 			downloadedSummaryPanel.Children.Add(sfDownloadedSecSummary);
 			sfDownloadedCPSummary = new Syncfusion.UI.Xaml.Grid.SfDataGrid();
+			sfDownloadedCPSummary.SetBinding(SfDataGrid.ItemsSourceProperty, new System.Windows.Data.Binding("SelectedItem.CounterPartySummaries") { Source = sfDownloadedSecSummary });
 			sfDownloadedCPSummary.RowValidated += Schedule_RowValidated;
 			downloadedSummaryPanel.Children.Add(sfDownloadedCPSummary);
 			MainTab.Items.Add(new Syncfusion.Windows.Tools.Controls.TabItemExt { Header = "Downloaded Summary", Content = downloadedSummaryPanel });
@@ -495,6 +541,7 @@ namespace EvviTo.Controls.GSTR
 			errorPanel.Children.Add(docSchemaValidationError);
 			docSoftwareValidationError = new System.Windows.Controls.DockPanel();
 			sfError = new Syncfusion.UI.Xaml.Grid.SfDataGrid();
+			sfError.SetBinding(SfDataGrid.ItemsSourceProperty, "ValidationErrorList");
 			sfError.CellDoubleTapped += sfError_CellDoubleTapped;
 			docSoftwareValidationError.Children.Add(sfError);
 			errorPanel.Children.Add(docSoftwareValidationError);
@@ -502,6 +549,7 @@ namespace EvviTo.Controls.GSTR
 
 			// Download log
 			sfDownloadLog = new Syncfusion.UI.Xaml.Grid.SfDataGrid();
+			sfDownloadLog.SetBinding(SfDataGrid.ItemsSourceProperty, "DsAPICallingLog");
 			MainTab.Items.Add(new Syncfusion.Windows.Tools.Controls.TabItemExt { Header = "Download Log", Content = sfDownloadLog });
 
 			System.Windows.Controls.Grid.SetRow(MainTab, 3);
