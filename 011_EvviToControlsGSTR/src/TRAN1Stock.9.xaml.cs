@@ -19,6 +19,7 @@ namespace EvviTo.Controls.GSTR
         public TRAN1Stock()
         {
             InitializeComponent();
+            ProgressPanel = new ProgressControlModel();
 
             Loaded += ApiUCBase_Loaded;
             btnSave.Click += btnSave_Click;
