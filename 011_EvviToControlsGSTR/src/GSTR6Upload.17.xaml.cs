@@ -220,7 +220,7 @@ namespace EvviTo.Controls.GSTR
 			btnGenerateITC.Click += btnGenerateITC_Click;
 			actionPanel.Children.Add(btnGenerateITC);
 
-			var btnDownloadData = new Syncfusion.Windows.Tools.Controls.DropDownButtonAdv { Label = "Download Data" };
+			var btnDownloadData = new Syncfusion.Windows.Tools.Controls.DropDownButtonAdv { Label = "Download Data", Content = CreateSelectAllList() };
 			btnDownloadData.DropDownClosed += DownloadData_DropDownClosed;
 			actionPanel.Children.Add(btnDownloadData);
 
@@ -569,8 +569,9 @@ namespace EvviTo.Controls.GSTR
 		}
 
 		/// <summary>
-		/// Returns a fresh checklist holding only the "Select All" entry; its selected and
-		/// unselected handlers are shared by every dropdown that uses one of these lists.
+		/// Returns a fresh checklist holding the "Select All" entry and the six schedules the
+		/// dropdown handlers look for; the selected and unselected handlers of "Select All" are
+		/// shared by every dropdown that uses one of these lists.
 		/// </summary>
 		private Syncfusion.Windows.Tools.Controls.CheckListBox CreateSelectAllList()
 		{
@@ -579,6 +580,7 @@ namespace EvviTo.Controls.GSTR
 			selectAllItem.Selected += CheckListBoxItem_Selected;
 			selectAllItem.Unselected += CheckListBoxItem_Unselected;
 			list.Items.Add(selectAllItem);
+			foreach (var schedule in new[] { "B2B", "B2BA", "CDN", "CDNA", "ISD", "ISDA" }) list.Items.Add(new Syncfusion.Windows.Tools.Controls.CheckListBoxItem { Content = schedule });
 			return list;
 		}
 
