@@ -66,6 +66,18 @@ namespace EvviTo.Controls.GSTR
             await LoadReconcileData(true, false);
         }
 
+        private void FYAutoFillSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // These only pass the event on to subscribers. If nobody subscribes, a selection
+            // change does nothing here.
+            FYAutoFillChanged?.Invoke(sender, e);
+        }
+
+        private void FYSavedDataSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            FYSavedDataChanged?.Invoke(sender, e);
+        }
+
         /// <summary>
         /// Handles Delete in the exact-match grids: clears the current cell, then reruns that
         /// grid's end-edit handler so the same follow-up runs as after a typed edit. Any other key
@@ -358,6 +370,41 @@ namespace EvviTo.Controls.GSTR
             // This sits outside the try so the busy state is cleared after both success and
             // failure.
             InProgress = false;
+        }
+
+        /// <summary>
+        /// Reloads the data with the reset flag set, then saves it. Only licensed users with a
+        /// licence covering the selected financial year can use it.
+        /// </summary>
+        private async void btnResetReconciliationFlag_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!LicenseVersion)
+                {
+                    MessageBox.Show("This facility available only in License Version");
+                    return;
+                }
+
+                // This check shows no message of its own here; any notice to the user comes from
+                // Shared.
+                if (!Shared.CheckFYLicenseAvailable(LicenseYear, FYAutoFill, LicenseVersion))
+                {
+                    return;
+                }
+
+                // The reload has to finish before the save starts, so that the save writes the
+                // reset state.
+                await LoadReconcileData(true, true);
+                // This is called as an async void handler and is not awaited. It keeps running
+                // after this method returns, and its exceptions are handled inside it, not by the
+                // catch below.
+                btnSaveData_Click(sender, e);
+            }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
     }
 }

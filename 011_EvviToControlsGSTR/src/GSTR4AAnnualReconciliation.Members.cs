@@ -21,58 +21,6 @@ namespace EvviTo.Controls.GSTR
     public partial class GSTR4AAnnualReconciliation : ApiUCBase
     {
         /// <summary>
-        /// Binds only the grid of the selected sub-tab of each section; the other grids are left
-        /// unbound. Sub-tabs run exact, partial, probable, mismatch, not in purchase register and
-        /// (B2B, CDNR only) not in GSTR-4A.
-        /// </summary>
-        private async Task AssignItemSourceToGrid()
-        {
-            ProgressPanel.inProgress = true;
-            ProgressPanel.progressText = "Please Wait Loading Data....";
-            await Task.Delay(20);
-            try
-            {
-                SfDataGrid[][] grids =
-                {
-                    new[] { sfB2bExactMatchInv, sfB2bPartialMatchInv, sfB2bProbableMatchInv, sfB2bMismatchInv, sfB2bNotInPRDataInv, sfB2bNotInGSTR4AInv },
-                    new[] { sfB2baExactMatchInv, sfB2baPartialMatchInv, sfB2baProbableMatchInv, sfB2baMismatchInv, sfB2baNotInPRDataInv },
-                    new[] { sfCdnrExactMatchInv, sfCdnrPartialMatchInv, sfCdnrProbableMatchInv, sfCdnrMismatchInv, sfCdnrNotInPRDataInv, sfCdnrNotInGSTR4AInv },
-                    new[] { sfCdnraExactMatchInv, sfCdnraPartialMatchInv, sfCdnraProbableMatchInv, sfCdnraMismatchInv, sfCdnraNotInPRDataInv },
-                };
-                ObservableCollection<AnnualPurchaseRegisterInfo>[][] sources =
-                {
-                    new[] { B2bExactMatch, B2bPartialMatch, B2bProbableMatch, B2bMismatch, B2bNotInPurchaseRegister, B2bNotInGstr4A },
-                    new[] { B2baExactMatch, B2baPartialMatch, B2baProbableMatch, B2baMismatch, B2baNotInPurchaseRegister },
-                    new[] { CdnrExactMatch, CdnrPartialMatch, CdnrProbableMatch, CdnrMismatch, CdnrNotInPurchaseRegister, CdnrNotInGstr4A },
-                    new[] { CdnraExactMatch, CdnraPartialMatch, CdnraProbableMatch, CdnraMismatch, CdnraNotInPurchaseRegister },
-                };
-                TabControl[] subTabs = { tabB2bReconcilationMainTab, tabB2baReconcilationMainTab, tabCdnrReconcilationMainTab, tabCdnraReconcilationMainTab };
-
-                for (int section = 0; section < grids.Length; section++)
-                {
-                    // Clearing first makes the grid drop its view, so the same collection
-                    // assigned again shows its current rows.
-                    foreach (SfDataGrid grid in grids[section])
-                    {
-                        grid.ItemsSource = null;
-                    }
-
-                    int selected = subTabs[section].SelectedIndex;
-                    if (selected >= 0 && selected < grids[section].Length)
-                    {
-                        grids[section][selected].ItemsSource = sources[section][selected];
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Error(ex);
-            }
-
-            ProgressPanel.inProgress = false;
-        }
-
-        /// <summary>
         /// Builds the CDNR summary rows in the same order and with the same rules as the B2BA
         /// summary.
         /// </summary>
@@ -192,43 +140,6 @@ namespace EvviTo.Controls.GSTR
             return row;
         }
 
-        private void FYAutoFillSelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            // The host swaps the auto-fill context for the chosen year.
-            FYAutoFillChanged?.Invoke(sender, e);
-        }
-
-        private void FYSavedDataSelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            FYSavedDataChanged?.Invoke(sender, e);
-        }
-
-        /// <summary>
-        /// Reloads with every stored match flag cleared, then saves the cleared flags, as the
-        /// GSTR-2B reconciliation does.
-        /// </summary>
-        private async void btnResetReconciliationFlag_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                if (!LicenseVersion)
-                {
-                    MessageBox.Show("This facility available only in License Version");
-                    return;
-                }
-                if (!Shared.CheckFYLicenseAvailable(LicenseYear, FYAutoFill, LicenseVersion))
-                {
-                    return;
-                }
-                await LoadReconcileData(true, true);
-                btnSaveData_Click(sender, e);
-            }
-            catch (Exception ex)
-            {
-                Logger.DBError(ex, ProgressPanel);
-            }
-        }
-
         /// <summary>
         /// Overwrites the purchase register row paired with the selected auto-filled row of a
         /// mismatch grid (same GSTIN, type, number and date, as the replace-all mismatch buttons
@@ -284,75 +195,6 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 await LoadReconcileData(true, false);
                 ProgressPanel.dbLastAction = "Overwrite Saved Data with Autofill Data completed successfully";
-            }
-            catch (Exception ex)
-            {
-                Logger.DBError(ex, ProgressPanel);
-            }
-
-            ProgressPanel.inProgress = false;
-        }
-
-        /// <summary>
-        /// Adds the row under the current cell of a "not in purchase register" grid to the
-        /// purchase register of the saved-data year as a matched row, as the "Add Record To Saved
-        /// Data" buttons do for every row, flags the supplier's records matched and reloads.
-        /// </summary>
-        private async void AddSelectedRecordToPurchaseRegister(object sender, RoutedEventArgs e)
-        {
-            if (!LicenseVersion)
-            {
-                MessageBox.Show("This facility available only in License Version");
-                return;
-            }
-            if (!Shared.CheckFYLicenseAvailable(LicenseYear, FYAutoFill, LicenseVersion))
-            {
-                return;
-            }
-            try
-            {
-                SfDataGrid sfGrid = (SfDataGrid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
-                AnnualPurchaseRegisterInfo selectedRow = sfGrid.CurrentCellInfo?.RowData as AnnualPurchaseRegisterInfo;
-                string section = sfGrid == sfB2bNotInPRDataInv ? "B2B" : sfGrid == sfB2baNotInPRDataInv ? "B2BA" : sfGrid == sfCdnrNotInPRDataInv ? "CDNR" : sfGrid == sfCdnraNotInPRDataInv ? "CDNRA" : null;
-                if (selectedRow == null || section == null)
-                {
-                    return;
-                }
-
-                ProgressPanel.inProgress = true;
-                ProgressPanel.dbLastAction = "";
-                ProgressPanel.apiLastAction = "";
-
-                // One register header is kept per client and year; manual rows collect under it.
-                var existingPr = await DatabaseContextSavedData.dbAnnualPurchaseRegister.FirstOrDefaultAsync(s => s.ClientId == TaxPayerID && s.FY == FYSavedData);
-                if (existingPr == null)
-                {
-                    existingPr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
-                    existingPr.ClientId = TaxPayerID;
-                    existingPr.FY = FYAutoFill;
-                    existingPr.GSTIN = GSTIN;
-                    DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(existingPr);
-                    await DatabaseContextSavedData.SaveChangesAsync();
-                }
-
-                ProgressPanel.progressText = string.Format("Adding Document No. {0}", selectedRow.DocumentNumber);
-                await Task.Delay(20);
-                var prdetails = new AnnualPurchaseRegisterInfo
-                {
-                    PurchaseRegisterId = existingPr.PurchaseRegisterId,
-                    FilingPeriod = selectedRow.FilingPeriod,
-                    TypeOfInwardSupply = selectedRow.TypeOfInwardSupply,
-                };
-                CopyAutoFillToPurchaseRegister(prdetails, selectedRow);
-                prdetails.FilingPeriodInAnx2 = selectedRow.FilingPeriodInAnx2;
-                DatabaseContextSavedData.dbAnnualPurchaseRegisterDetails.Add(prdetails);
-                await DatabaseContextSavedData.SaveChangesAsync();
-                await FlagAutoFillMatched(section, selectedRow);
-
-                ProgressPanel.progressText = "Refreshing Updated Data...";
-                await Task.Delay(20);
-                await LoadReconcileData(true, false);
-                ProgressPanel.dbLastAction = "Selected record added to Purchase Register successfully";
             }
             catch (Exception ex)
             {
