@@ -9,8 +9,11 @@ using System.Collections.ObjectModel;
 
 using WinForms = System.Windows.Forms;
 
+using Prg = EvviTo.Prg;
+using Itm = EvviTo.Item;
 using Cnt = EvviTo.Controls;
 using EvviTo.Controls;
+using Core = EvviTo.Core.Core;
 using static EvviTo.Core.Gstr2B;
 
 namespace EvviTo

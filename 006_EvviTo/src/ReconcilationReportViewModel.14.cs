@@ -10,6 +10,7 @@ namespace EvviTo
     using System.Windows.Forms;
     using EvviTo.Core;
     using static EvviTo.Core.SharedModel;
+    using EvviTo.Utility;
 
     public partial class ReconcilationReportViewModel : Workspace, INotifyPropertyChanged
     {

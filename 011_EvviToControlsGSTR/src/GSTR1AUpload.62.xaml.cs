@@ -10,10 +10,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using EvviTo.Constants;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
+using EvviTo.Core.GSTN.Model;
 using static EvviTo.Core.SharedModel;
 using EvviTo.JsonModels;
+using EvviTo.ViewModels;
 using System.Runtime.CompilerServices;
 
 namespace EvviTo.Controls.GSTR
@@ -29,6 +32,14 @@ namespace EvviTo.Controls.GSTR
         /// the same value for every section.
         /// </summary>
         const int _uploadPerRecordNumber = 1000000;
+        public GSTR1AUpload()
+        {
+            InitializeComponent();
+            // Defaults the tax period to the first day of the previous month, so 15 Mar 2024
+            // preselects 1 Feb 2024.
+            DateTime dtInward = DateTime.Now.AddMonths(-1);
+            dtTaxPeriod.SelectedDate = new DateTime(dtInward.Year, dtInward.Month, 1);
+        }
         private async void sfGridReport_CellDoubleClick(object sender, GridCellDoubleTappedEventArgs e)
         {
             // Ignores grid clicks while an import or JSON export is running.

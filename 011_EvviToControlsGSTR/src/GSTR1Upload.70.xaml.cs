@@ -9,11 +9,31 @@ using System.Data;
 using System.IO.Compression;
 using System.Windows;
 using System.Windows.Controls;
+using EvviTo.ApiService;
+using EvviTo.ApiService.Master;
 using EvviTo.Controls.Common;
+using EvviTo.Controls.Common.NewControl;
 using EvviTo.JsonModels;
 using static EvviTo.JsonModels.Gstr1Json;
+using EvviTo.JsonModels.Gstr1Json.B2BDetail.Res;
+using EvviTo.JsonModels.Gstr1Json.B2csDetail;
+using EvviTo.JsonModels.Gstr1Json.B2CSxDetail;
+using EvviTo.JsonModels.Gstr1Json.CDNDetail;
+using EvviTo.JsonModels.Gstr1Json.CdnaDetail;
 using static EvviTo.JsonModels.Gstr1Json.EcomaDetail;
 using static EvviTo.JsonModels.Gstr1Json.EcomDetail;
+using EvviTo.JsonModels.Gstr1Json.EcomDetail.response;
+using EvviTo.JsonModels.Gstr1Json.ExpaDetail;
+using EvviTo.JsonModels.Gstr1Json.ExpDetail;
+using EvviTo.JsonModels.Gstr1Json.Hsn_b2bDetail;
+using EvviTo.JsonModels.Gstr1Json.HSN_B2CDetail;
+using EvviTo.JsonModels.LoginDetails;
+using EvviTo.SharedModels;
+using static EvviTo.Controls.GSTR.JsonHelper;
+using static EvviTo.JsonModels.Gstr1Json.B2BDetail.Res.AtobDetail;
+using static EvviTo.JsonModels.Gstr1Json.CDNDetail.CdnDetail;
+using static EvviTo.JsonModels.Gstr1Json.hsn.Res.RHSN;
+using static EvviTo.SharedModels.CommonEnum;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -1,3 +1,4 @@
+using GSTR_2;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,13 +9,30 @@ using System.Windows.Controls;
 using GenerateUDIN;
 using System.Linq.Expressions;
 
+using EvviTo.API.Client_API;
 using System.Windows;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
+using Syncfusion.XlsIO.Implementation;
+using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data.Extensions;
 using EvviTo.API;
+using EvviTo.API.Send1API;
 using static EvviTo.Core.Gstr1;
+using EvviTo.API.GldataAPI;
+using EvviTo.API.Tenants_API;
+using EvviTo.Core.Gstr1.B2B;
+using EvviTo.Core.Gstr1.B2BA;
+using EvviTo.Core.Gstr1.B2CS;
+using EvviTo.Core.Gstr1.CDNR;
+using EvviTo.Core.Gstr1.CDNRA;
+using EvviTo.Core.Gstr1.EXP;
+using EvviTo.Core.Gstr1.EXPA;
+using EvviTo.Core.Gstr1.HSNSUM;
+using EvviTo.Core.Gstr1.B2CL;
+using EvviTo.Core.Gstr1.B2CLA;
 using System.Windows.Markup;
+using EvviTo.Core.Gstr1.API;
 using EvviTo.Controls.GSTR;
 using Newtonsoft.Json;
 

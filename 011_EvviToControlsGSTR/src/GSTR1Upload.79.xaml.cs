@@ -6,8 +6,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
+using EvviTo.Core.DataBase;
+using EvviTo.Core.Entity;
+using EvviTo.Core.GSP;
 using static EvviTo.Core.Gstr1;
+using EvviTo.Core.Helpers;
+using EvviTo.Core.Models;
+using EvviTo.Core.UI;
 using Newtonsoft.Json.Linq;
+using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data;
 using Syncfusion.Windows.Tools.Controls;
 using Syncfusion.Data.Extensions;
@@ -16,6 +23,7 @@ using Syncfusion.XlsIO;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Runtime.Serialization.Json;
+using Syncfusion.UI.Xaml.ListView;
 using System.Windows.Documents;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
@@ -101,6 +109,10 @@ namespace EvviTo.Controls.GSTR
             // and padding. When the query returns null the result is an empty list, so later
             // callers never see null.
             gstinlist = gstr2aRecipientList?.Select(t => Convert.ToString(t[3]).ToUpper().Trim()).ToList() ?? new List<string>();
+        }
+        public GSTR1Upload()
+        {
+            InitializeComponent();
         }
         private float percentageProcessComplete = 0.0f;
         /// <summary>

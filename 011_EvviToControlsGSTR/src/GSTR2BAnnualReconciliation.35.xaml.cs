@@ -1,3 +1,4 @@
+using GenerateUDIN.Enums;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using System.Collections.Generic;
@@ -6,8 +7,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls.GSTR;
+using EvviTo.Controls.GSTR.GSTR._3B;
+using EvviTo.Controls.GSTR.Models;
 using EvviTo.Core;
 using static EvviTo.Core.AnnualPurchaseRegisterModel;
+using EvviTo.Core.Common;
+using EvviTo.Core.Global;
+using EvviTo.ExcelUtility.GSTR1;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -2,6 +2,7 @@ using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Controls;
 using Syncfusion.Windows.Tools.Controls;
+using SY = Syncfusion.UI.Xaml.Grid;
 
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,23 @@ using System.Windows.Threading;
 using System.Xaml;
 using System.Xml.Linq;
 
+using EvviTo.API.Services;
+using EvviTo.Label;
+using EvviTo.API.Services.Response.GetLedgerDetails;
+using EvviTo.API.Services.Response.GetPurchaseRegisterDetails;
+using EvviTo.API.Services.Response.SupportingFragment;
+using EvviTo.Core.Utilities;
+using EvviTo.Controls.Common.Setting;
 using EvviTo.Core;
+using EvviTo.Core.Model;
+using EvviTo.Core.Model.DadoModel.Purchase;
+using EvviTo.Core.Model.DtoModel;
+using EvviTo.Imports.Generic;
+using EvviTo.Imports.GST;
+using EvviTo.Updatedips;
+using EvviTo.API.Services.Response.GetGstr2Services;
+using static EvviTo.API.Services.Response.GetGstr2Services.GetGstr2TransactionResponse;
+using static EvviTo.API.Services.Response.GetGstr2Services.GetGstr2TransactionResponse.B2b.Inv;
 using System.Security.Cryptography;
 
 namespace EvviTo.Controls.GSTR
@@ -149,6 +166,11 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region Class :: GSTR4AAnnualReconciliation :: Constructor
+
+        public GSTR4AAnnualReconciliation()
+        {
+            InitializeComponent();
+        }
 
         #endregion
 
@@ -668,9 +690,17 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region Class :: GSTR4AAnnualReconciliation :: btnReconcileData Click
+        private void btnReconcileData_Click(object sender, RoutedEventArgs e)
+        {
+            Reconcile_GSTR4A_Data_With_Purchase_Register();
+        }
         #endregion
 
         #region Class :: GSTR4AAnnualReconciliation :: btnViewExistingReconcileData Click
+        private void btnViewExistingReconcileData_Click(object sender, RoutedEventArgs e)
+        {
+            LoadGSTR4ASavedDataIntoGrid(cboSavedDataYear.SelectedValue.ToString());
+        }
         #endregion
 
         #region Class :: GSTR4AAnnualReconciliation :: btnResetReconciliationFlag Click
@@ -707,6 +737,419 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region Class :: GSTR4AAnnualReconciliation :: Add Record To Purchase Register Data for B2b, B2ba, Cdnr, Cdnra
+        /// <summary>
+        /// Inserts the selected "Not In PR Data" rows into the saved B2B table as manual entries,
+        /// then reloads and reconciles again so they move to their new category.
+        /// </summary>
+        private void btnAddRecordToPurchaseRegisterDataForB2b_Click(object sender, RoutedEventArgs e)
+        {
+            var viewRecords = this.sfB2bNotInPRDataInv.View.SelectedItems;
+            if (viewRecords.Count == 0)
+            {
+                General.ShowText("Please select the row from 'Not In PR Data' tab to add records to 'PR data' tab. You can also select multiple rows by pressing Ctrl key and then select");
+                return;
+            }
+
+            // A selected row that is also selected in a match grid is removed from this tab with a
+            // notice; only the first such row is handled, because the loop breaks after it.
+            foreach (GSTR4A_ReconcileInv item in viewRecords)
+            {
+                if (sfB2bExactMatchInv.View.SelectedItems.Contains(item) || sfB2bPartialMatchInv.View.SelectedItems.Contains(item)
+                    || sfB2bProbableMatchInv.View.SelectedItems.Contains(item) || sfB2bMismatchInv.View.SelectedItems.Contains(item))
+                {
+                    EvviTo.Label.MessageBox msgAlreadyAdded = new Label.MessageBox(LabTools.GetMessage((int)EvviTo.Label.Message.RecordAlreadyAdded), MessageBoxType.Ok);
+                    msgAlreadyAdded.ShowDialog();
+
+                    this.sfB2bNotInPRDataInv.View.Records.Remove(item);
+
+                    this.sfB2bNotInPRDataInv.View.Refresh();
+                    this.sfB2bNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfB2bNotInPRDataInv.View.Filter = null;
+                    this.sfB2bMismatchInv.View.Filter = null;
+                    this.sfB2bNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfB2bNotInPRDataInv.View.Refresh();
+                    this.sfB2bNotInPRDataInv.Refresh();
+                    this.sfB2bNotInPRDataInv.UpdateLayout();
+
+                    sfB2bMismatchInv.View.Refresh();
+                    this.sfB2bExactMatchInv.View.Refresh();
+
+                    break;
+                }
+            }
+
+            // Each insert runs only when both the API connection check and the internet check
+            // pass; if either fails the row is skipped with no message.
+            try
+            {
+                foreach (GSTR4A_ReconcileInv item in viewRecords)
+                {
+                    prevList.Clear();
+                    prevList1.Clear();
+                    Check = 0;
+
+                    if (General.CheckNetConnection_API())
+                    {
+                        if (Download.NetConn.InternetAvailable())
+                        {
+                            var connApiDtB = General.CreateConnectionDB_API();
+
+                            int iResult;
+
+                            // cfs is written as 'N', dof as today's date in dd-MM-yyyy, and gen_by
+                            // as 'Manual', which marks rows added from this screen.
+                            string querySavedb2b = "INSERT INTO GSTR4AAnnual_B2b (ctin,cfs,dof,gen_by,tab_inum,B2b_Inv_Date,B2b_Inv_TaxableValue,B2b_Inv_IGSTAmount,B2b_Inv_CGSTAmount,B2b_Inv_SGSTAmount,B2b_Inv_CessAmount,cb_ctin) " +
+                            "values(?,'N','" + DateTime.Now.ToString("dd-MM-yyyy") + "','Manual',?,?,?,?,?,?,?,?);";
+
+
+                            // The nine values follow the placeholder order; ctin is passed twice,
+                            // once for ctin and once for cb_ctin.
+                            iResult = connApiDtB.ExecuteNonQueryAsync(querySavedb2b, new string[] { item.ctin, item.doc_No, item.doc_Date, item.doc_TaxableValue, item.doc_IGSTAmount, item.doc_CGSTAmount, item.doc_SGSTAmount, item.doc_CessAmount, item.ctin }).Result;
+                        }
+                    }
+                }
+
+                // The year comes from the auto-fill combo, so the reload and reconciliation use
+                // that year even when the saved-data combo shows another.
+                string FY = cboAutoFillYear.SelectedValue.ToString() + "^";
+
+                LoadGSTR4ASavedDataIntoGrid(FY);
+                // Reconciliation runs after the reload so the new rows are sorted into categories
+                // with the saved data that now includes them.
+                Reconcile_GSTR4A_Data_With_Purchase_Register();
+
+                this.sfB2bNotInPRDataInv.View.Filter = null;
+
+                this.sfB2bExactMatchInv.View.Refresh();
+                this.sfB2bPartialMatchInv.View.Refresh();
+                this.sfB2bProbableMatchInv.View.Refresh();
+                this.sfB2bMismatchInv.View.Refresh();
+
+                this.sfB2bExactMatchInv.Refresh();
+                this.sfB2bPartialMatchInv.Refresh();
+                this.sfB2bProbableMatchInv.Refresh();
+                this.sfB2bMismatchInv.Refresh();
+
+                this.sfB2bExactMatchInv.UpdateLayout();
+                this.sfB2bPartialMatchInv.UpdateLayout();
+                this.sfB2bProbableMatchInv.UpdateLayout();
+                this.sfB2bMismatchInv.UpdateLayout();
+
+                // Selections are cleared after the refresh so old row references do not stay
+                // selected once the rows are rebuilt.
+                this.sfB2bExactMatchInv.SelectionController.ClearSelections();
+                this.sfB2bPartialMatchInv.SelectionController.ClearSelections();
+                this.sfB2bProbableMatchInv.SelectionController.ClearSelections();
+                this.sfB2bMismatchInv.SelectionController.ClearSelections();
+            }
+
+            catch (Exception ex)
+            {
+                General.ShowErrorInfo(ex.Message);
+            }
+
+        }
+
+
+        /// <summary>
+        /// Same flow as the B2B handler, writing to the GSTR4AAnnual_B2ba table.
+        /// </summary>
+        private void btnAddRecordToPurchaseRegisterDataForB2ba_Click(object sender, RoutedEventArgs e)
+        {
+            var viewRecords = this.sfB2baNotInPRDataInv.View.SelectedItems;
+            if (viewRecords.Count == 0)
+            {
+                General.ShowText("Please select the row from 'Not In PR Data' tab to add records to 'PR data' tab. You can also select multiple rows by pressing Ctrl key and then select");
+                return;
+            }
+
+            foreach (GSTR4A_ReconcileInv item in viewRecords)
+            {
+                if (sfB2baExactMatchInv.View.SelectedItems.Contains(item) || sfB2baPartialMatchInv.View.SelectedItems.Contains(item)
+                    || sfB2baProbableMatchInv.View.SelectedItems.Contains(item) || sfB2baMismatchInv.View.SelectedItems.Contains(item))
+                {
+                    EvviTo.Label.MessageBox msgAlreadyAdded = new Label.MessageBox(LabTools.GetMessage((int)EvviTo.Label.Message.RecordAlreadyAdded), MessageBoxType.Ok);
+                    msgAlreadyAdded.ShowDialog();
+
+                    this.sfB2baNotInPRDataInv.View.Records.Remove(item);
+
+                    this.sfB2baNotInPRDataInv.View.Refresh();
+                    this.sfB2baNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfB2baNotInPRDataInv.View.Filter = null;
+                    this.sfB2baMismatchInv.View.Filter = null;
+                    this.sfB2baNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfB2baNotInPRDataInv.View.Refresh();
+                    this.sfB2baNotInPRDataInv.Refresh();
+                    this.sfB2baNotInPRDataInv.UpdateLayout();
+
+                    sfB2baMismatchInv.View.Refresh();
+                    this.sfB2baExactMatchInv.View.Refresh();
+
+                    break;
+                }
+            }
+
+            try
+            {
+                foreach (GSTR4A_ReconcileInv item in viewRecords)
+                {
+                    prevList.Clear();
+                    prevList1.Clear();
+                    Check = 0;
+
+                    if (General.CheckNetConnection_API())
+                    {
+                        if (Download.NetConn.InternetAvailable())
+                        {
+                            var connApiDtB = General.CreateConnectionDB_API();
+
+                            int iResult;
+
+                            string querySavedb2b = "INSERT INTO GSTR4AAnnual_B2ba (ctin,cfs,dof,gen_by,tab_inum,B2b_Inv_Date,B2b_Inv_TaxableValue,B2b_Inv_IGSTAmount,B2b_Inv_CGSTAmount,B2b_Inv_SGSTAmount,B2b_Inv_CessAmount,cb_ctin) " +
+                            "values(?,'N','" + DateTime.Now.ToString("dd-MM-yyyy") + "','Manual',?,?,?,?,?,?,?,?);";
+
+                            iResult = connApiDtB.ExecuteNonQueryAsync(querySavedb2b, new string[] { item.ctin, item.doc_No, item.doc_Date, item.doc_TaxableValue, item.doc_IGSTAmount, item.doc_CGSTAmount, item.doc_SGSTAmount, item.doc_CessAmount, item.ctin }).Result;
+                        }
+                    }
+                }
+
+                string FY = cboAutoFillYear.SelectedValue.ToString() + "^";
+
+                LoadGSTR4ASavedDataIntoGrid(FY);
+                Reconcile_GSTR4A_Data_With_Purchase_Register();
+
+                this.sfB2baNotInPRDataInv.View.Filter = null;
+
+                this.sfB2baExactMatchInv.View.Refresh();
+                this.sfB2baPartialMatchInv.View.Refresh();
+                this.sfB2baProbableMatchInv.View.Refresh();
+                this.sfB2baMismatchInv.View.Refresh();
+
+                this.sfB2baExactMatchInv.Refresh();
+                this.sfB2baPartialMatchInv.Refresh();
+                this.sfB2baProbableMatchInv.Refresh();
+                this.sfB2baMismatchInv.Refresh();
+
+                this.sfB2baExactMatchInv.UpdateLayout();
+                this.sfB2baPartialMatchInv.UpdateLayout();
+                this.sfB2baProbableMatchInv.UpdateLayout();
+                this.sfB2baMismatchInv.UpdateLayout();
+
+                this.sfB2baExactMatchInv.SelectionController.ClearSelections();
+                this.sfB2baPartialMatchInv.SelectionController.ClearSelections();
+                this.sfB2baProbableMatchInv.SelectionController.ClearSelections();
+                this.sfB2baMismatchInv.SelectionController.ClearSelections();
+            }
+
+            catch (Exception ex)
+            {
+                General.ShowErrorInfo(ex.Message);
+            }
+
+        }
+
+
+        /// <summary>
+        /// Same flow as the B2B handler, but the rows are written to the credit/debit note table
+        /// with a different column layout.
+        /// </summary>
+        private void btnAddRecordToPurchaseRegisterDataForCdnr_Click(object sender, RoutedEventArgs e)
+        {
+            var viewRecords = this.sfCdnrNotInPRDataInv.View.SelectedItems;
+            if (viewRecords.Count == 0)
+            {
+                General.ShowText("Please select the row from 'Not In PR Data' tab to add records to 'PR data' tab. You can also select multiple rows by pressing Ctrl key and then select");
+                return;
+            }
+
+            foreach (GSTR4A_ReconcileInv item in viewRecords)
+            {
+                if (sfCdnrExactMatchInv.View.SelectedItems.Contains(item) || sfCdnrPartialMatchInv.View.SelectedItems.Contains(item)
+                    || sfCdnrProbableMatchInv.View.SelectedItems.Contains(item) || sfCdnrMismatchInv.View.SelectedItems.Contains(item))
+                {
+                    EvviTo.Label.MessageBox msgAlreadyAdded = new Label.MessageBox(LabTools.GetMessage((int)EvviTo.Label.Message.RecordAlreadyAdded), MessageBoxType.Ok);
+                    msgAlreadyAdded.ShowDialog();
+
+                    this.sfCdnrNotInPRDataInv.View.Records.Remove(item);
+
+                    this.sfCdnrNotInPRDataInv.View.Refresh();
+                    this.sfCdnrNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfCdnrNotInPRDataInv.View.Filter = null;
+                    this.sfCdnrMismatchInv.View.Filter = null;
+                    this.sfCdnrNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfCdnrNotInPRDataInv.View.Refresh();
+                    this.sfCdnrNotInPRDataInv.Refresh();
+                    this.sfCdnrNotInPRDataInv.UpdateLayout();
+
+                    sfCdnrMismatchInv.View.Refresh();
+                    this.sfCdnrExactMatchInv.View.Refresh();
+
+                    break;
+                }
+            }
+
+            try
+            {
+                foreach (GSTR4A_ReconcileInv item in viewRecords)
+                {
+                    prevList.Clear();
+                    prevList1.Clear();
+                    Check = 0;
+
+                    if (General.CheckNetConnection_API())
+                    {
+                        if (Download.NetConn.InternetAvailable())
+                        {
+                            var connApiDtB = General.CreateConnectionDB_API();
+
+                            int iResult;
+
+                            // The placeholder order matters: doc_No fills tab_inum, nt_num and
+                            // inum, and doc_Date fills nt_dt and idt. ntty is fixed at 'C', p_gst
+                            // at 'Y' and rsn at 'Added'.
+                            string querySavedb2b = "INSERT INTO GSTR4AAnnual_Cdnr (ctin,tab_inum,cfs,dof,gen_by,nt_num,nt_dt,ntty,inum,idt,p_gst,rsn,val,IGSTAmount,CGSTAmount,SGSTAmount,CessAmount,cb_ctin) " +
+                            "values(?,?,'N','" + DateTime.Now.ToString("dd-MM-yyyy") + "','Manual',?,?,'C',?,?,'Y','Added',?,?,?,?,?,?);";
+
+                            // Twelve values match the twelve placeholders, with ctin repeated at
+                            // the end for cb_ctin.
+                            iResult = connApiDtB.ExecuteNonQueryAsync(querySavedb2b, new string[] { item.ctin, item.doc_No, item.doc_No, item.doc_Date, item.doc_No, item.doc_Date, item.doc_TaxableValue, item.doc_IGSTAmount, item.doc_CGSTAmount, item.doc_SGSTAmount, item.doc_CessAmount, item.ctin }).Result;
+                        }
+                    }
+                }
+
+                string FY = cboAutoFillYear.SelectedValue.ToString() + "^";
+
+                LoadGSTR4ASavedDataIntoGrid(FY);
+                Reconcile_GSTR4A_Data_With_Purchase_Register();
+
+                this.sfCdnrNotInPRDataInv.View.Filter = null;
+
+                this.sfCdnrExactMatchInv.View.Refresh();
+                this.sfCdnrPartialMatchInv.View.Refresh();
+                this.sfCdnrProbableMatchInv.View.Refresh();
+                this.sfCdnrMismatchInv.View.Refresh();
+
+                this.sfCdnrExactMatchInv.Refresh();
+                this.sfCdnrPartialMatchInv.Refresh();
+                this.sfCdnrProbableMatchInv.Refresh();
+                this.sfCdnrMismatchInv.Refresh();
+
+                this.sfCdnrExactMatchInv.UpdateLayout();
+                this.sfCdnrPartialMatchInv.UpdateLayout();
+                this.sfCdnrProbableMatchInv.UpdateLayout();
+                this.sfCdnrMismatchInv.UpdateLayout();
+
+                this.sfCdnrExactMatchInv.SelectionController.ClearSelections();
+                this.sfCdnrPartialMatchInv.SelectionController.ClearSelections();
+                this.sfCdnrProbableMatchInv.SelectionController.ClearSelections();
+                this.sfCdnrMismatchInv.SelectionController.ClearSelections();
+            }
+
+            catch (Exception ex)
+            {
+                General.ShowErrorInfo(ex.Message);
+            }
+        }
+
+
+        /// <summary>
+        /// Same flow as the CDNR handler, writing to the GSTR4AAnnual_Cdnra table with the same
+        /// fixed values and placeholder order.
+        /// </summary>
+        private void btnAddRecordToPurchaseRegisterDataForCdnra_Click(object sender, RoutedEventArgs e)
+        {
+            var viewRecords = this.sfCdnraNotInPRDataInv.View.SelectedItems;
+            if (viewRecords.Count == 0)
+            {
+                General.ShowText("Please select the row from 'Not In PR Data' tab to add records to 'PR data' tab. You can also select multiple rows by pressing Ctrl key and then select");
+                return;
+            }
+
+            foreach (GSTR4A_ReconcileInv item in viewRecords)
+            {
+                if (sfCdnraExactMatchInv.View.SelectedItems.Contains(item) || sfCdnraPartialMatchInv.View.SelectedItems.Contains(item)
+                    || sfCdnraProbableMatchInv.View.SelectedItems.Contains(item) || sfCdnraMismatchInv.View.SelectedItems.Contains(item))
+                {
+                    EvviTo.Label.MessageBox msgAlreadyAdded = new Label.MessageBox(LabTools.GetMessage((int)EvviTo.Label.Message.RecordAlreadyAdded), MessageBoxType.Ok);
+                    msgAlreadyAdded.ShowDialog();
+
+                    this.sfCdnraNotInPRDataInv.View.Records.Remove(item);
+
+                    this.sfCdnraNotInPRDataInv.View.Refresh();
+                    this.sfCdnraNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfCdnraNotInPRDataInv.View.Filter = null;
+                    this.sfCdnraMismatchInv.View.Filter = null;
+                    this.sfCdnraNotInPRDataInv.SelectionController.ClearSelections();
+                    this.sfCdnraNotInPRDataInv.View.Refresh();
+                    this.sfCdnraNotInPRDataInv.Refresh();
+                    this.sfCdnraNotInPRDataInv.UpdateLayout();
+
+                    sfCdnraMismatchInv.View.Refresh();
+                    this.sfCdnraExactMatchInv.View.Refresh();
+
+                    break;
+                }
+            }
+
+            try
+            {
+                foreach (GSTR4A_ReconcileInv item in viewRecords)
+                {
+                    prevList.Clear();
+                    prevList1.Clear();
+                    Check = 0;
+
+                    if (General.CheckNetConnection_API())
+                    {
+                        if (Download.NetConn.InternetAvailable())
+                        {
+                            var connApiDtB = General.CreateConnectionDB_API();
+
+                            int iResult;
+
+                            string querySavedb2b = "INSERT INTO GSTR4AAnnual_Cdnra (ctin,tab_inum,cfs,dof,gen_by,nt_num,nt_dt,ntty,inum,idt,p_gst,rsn,val,IGSTAmount,CGSTAmount,SGSTAmount,CessAmount,cb_ctin) " +
+                            "values(?,?,'N','" + DateTime.Now.ToString("dd-MM-yyyy") + "','Manual',?,?,'C',?,?,'Y','Added',?,?,?,?,?,?);";
+
+
+                            iResult = connApiDtB.ExecuteNonQueryAsync(querySavedb2b, new string[] { item.ctin, item.doc_No, item.doc_No, item.doc_Date, item.doc_No, item.doc_Date, item.doc_TaxableValue, item.doc_IGSTAmount, item.doc_CGSTAmount, item.doc_SGSTAmount, item.doc_CessAmount, item.ctin }).Result;
+
+                        }
+                    }
+                }
+
+                string FY = cboAutoFillYear.SelectedValue.ToString() + "^";
+
+                LoadGSTR4ASavedDataIntoGrid(FY);
+                Reconcile_GSTR4A_Data_With_Purchase_Register();
+
+                this.sfCdnraNotInPRDataInv.View.Filter = null;
+
+                this.sfCdnraExactMatchInv.View.Refresh();
+                this.sfCdnraPartialMatchInv.View.Refresh();
+                this.sfCdnraProbableMatchInv.View.Refresh();
+                this.sfCdnraMismatchInv.View.Refresh();
+
+                this.sfCdnraExactMatchInv.Refresh();
+                this.sfCdnraPartialMatchInv.Refresh();
+                this.sfCdnraProbableMatchInv.Refresh();
+                this.sfCdnraMismatchInv.Refresh();
+
+                this.sfCdnraExactMatchInv.UpdateLayout();
+                this.sfCdnraPartialMatchInv.UpdateLayout();
+                this.sfCdnraProbableMatchInv.UpdateLayout();
+                this.sfCdnraMismatchInv.UpdateLayout();
+
+                this.sfCdnraExactMatchInv.SelectionController.ClearSelections();
+                this.sfCdnraPartialMatchInv.SelectionController.ClearSelections();
+                this.sfCdnraProbableMatchInv.SelectionController.ClearSelections();
+                this.sfCdnraMismatchInv.SelectionController.ClearSelections();
+            }
+
+            catch (Exception ex)
+            {
+                General.ShowErrorInfo(ex.Message);
+            }
+        }
         #endregion
 
 

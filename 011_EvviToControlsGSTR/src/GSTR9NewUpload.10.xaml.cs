@@ -1,11 +1,15 @@
 using Syncfusion.XlsIO;
+using Syncfusion.XlsIO.Interfaces;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Core;
+using EvviTo.Core.Gstr2b;
 using static EvviTo.Core.Gstr9;
+using Syncfusion.Windows.Controls.Grid;
 using System.Data.Entity;
 using Syncfusion.UI.Xaml.Grid;
+using Syncfusion.XlsIO.Implementation.Charts;
 
 
 namespace EvviTo.Controls.GSTR

@@ -4,11 +4,16 @@ using Syncfusion.Licensing;
 using Syncfusion.UI.Xaml.Grid;
 using System;
 using EvviTo.API;
+using EvviTo.Controls.Authentication;
 using EvviTo.Core;
+using EvviTo.Core.GSTR9;
 using static EvviTo.Core.Gstr9;
 using System.Windows;
 using System.Windows.Controls;
 using EvviTo.Controls.Common;
+using EvviTo.Core.GSTR9.GSTR9.ChargePaidInRespectOfDemand;
+using EvviTo.Core.Gstr9.DbsAndConversion;
+using EvviTo.Core.Gstr9.Table11DetailsOfTaxAndOtherAmountPaidWrtSupplies;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -17,8 +22,24 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR9NewUpload : ApiUCBase
     {
+        /// <summary>
+        /// Holds the figures for Table 6. It is both the input to and the target of the
+        /// recalculation in this file.
+        /// </summary>
+        EvviTo.Core.Gstr9.Table6DetailsOfItcAvailedDuringFY Table6_DetailsOfItcAvailedDuringFY { get; set; }
+        /// <summary>
+        /// The net credit fields of Table 7 are derived from Table 6 totals in this file.
+        /// </summary>
+        EvviTo.Core.Gstr9.Table7DetailsOfItcReversedAndIneligibleItc Table7_DetailsOfItcReversedAndIneligibleItc { get; set; }
+        /// <summary>
+        /// The credit total and import credit fields of Table 8 are derived from Table 6 rows in
+        /// this file.
+        /// </summary>
+        EvviTo.Core.Gstr9.Table8OtherItcRelatedInfo Table8_OtherItcRelatedInfo { get; set; }
 
         #region Global Declaration
+
+        private static NLogLogger Logger;
 
         #endregion
 

@@ -8,7 +8,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using EvviTo.API;
+using EvviTo.API.GSTR9;
+using EvviTo.Common;
+using EvviTo.Common.GSTR9;
+using EvviTo.Common.GSTR9.Tables;
+using EvviTo.CommonService;
 using EvviTo.Controls.Common;
+using EvviTo.Utility;
 using Button = System.Windows.Controls.Button;
 using MessageBox = System.Windows.MessageBox;
 using MessageBoxOptions = System.Windows.MessageBoxOptions;
@@ -20,6 +26,7 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9NewUpload : ApiUCBase
     {
+        private static NLogLogger Logger = new NLogLogger(typeof(GSTR9NewUpload));
 
         /// <summary>
         /// This runs outside any try block, so unlike a tab switch, a failure here is not logged.

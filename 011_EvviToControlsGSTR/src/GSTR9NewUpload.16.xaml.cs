@@ -8,16 +8,21 @@ using Syncfusion.XlsIO;
 using Syncfusion.UI.Xaml.Grid;
 using EvviTo.Controls.Common;
 
+using EvviTo.Controls.Sales;
 using EvviTo.API;
 using EvviTo.Core;
+using Syncfusion.XlsIO.Parser.Biff_Records;
 using System.IO.Compression;
+using Syncfusion.UI.Xaml.TreeGrid;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO;
 using Syncfusion.Pdf;
 using Syncfusion.DocToPDFConverter;
 using System.Diagnostics;
+using Syncfusion.XlsIO.Implementation.Security;
 using Syncfusion.UI.Xaml.Grid.Converter;
 using Newtonsoft.Json;
+using EvviTo.Core.Gstr3B;
 using static EvviTo.Core.Gstr9;
 
 

@@ -5,13 +5,25 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using EvviTo.API.Download;
+using EvviTo.API.Login;
+using EvviTo.API.Upload;
 using EvviTo.Controls.Common;
+using EvviTo.Controls.OneGST_Ledgers;
+using EvviTo.Controls.OneGST_Reports;
+using EvviTo.Controls.OneGST_Settings;
+using EvviTo.Controls.Reports;
+using EvviTo.Controls.Validations;
+using EvviTo.Controls.Validators;
 using EvviTo.Core;
+using EvviTo.Logger;
 
 namespace EvviTo.Controls.GSTR
 {
     public partial class GSTR9NewUpload : ApiUCBase
     {
+        private static NLogLogger Logger;
+        public Gstr9 DataSource { get; set; }
      
         /// <summary>
         /// Validates every Table 18 row, rebuilding each row's ErrorCode and ErrorMessage from

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
+using EvviTo.Core.Global;
 using static EvviTo.Core.SharedModel;
 using String = System.String;
 
@@ -55,6 +56,12 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (String)GetValue(GstUserIdProperty); }
             set { SetValue(GstUserIdProperty, value); }
+        }
+
+        public String GstPassword
+        {
+            get { return (String)GetValue(GstPasswordProperty); }
+            set { SetValue(GstPasswordProperty, value); }
         }
         public String ReturnAckNo
         {
@@ -110,6 +117,12 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (bool)GetValue(HideTaxPayerActionProperty); }
             set { SetValue(HideTaxPayerActionProperty, value); }
+        }
+
+        public String ViewMode
+        {
+            get { return (String)GetValue(ViewModeProperty); }
+            set { SetValue(ViewModeProperty, value); }
         }
 
         private static async void ViewModeCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -210,6 +223,12 @@ namespace EvviTo.Controls.GSTR
             GSTR9NewUpload.blnPreventLoadDataEvent = false;
         }
 
+        public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus
+        {
+            get { return (ObservableCollection<ReturnStatusModel>)GetValue(DataSourceReturnStatusProperty); }
+            set { SetValue(DataSourceReturnStatusProperty, value); }
+        }
+
         public ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail> GstrErrorDetails
         {
             get { return (ObservableCollection<ReturnStatusModel.ReturnStatusErrorDetail>)GetValue(GstrErrorDetailsProperty); }
@@ -255,6 +274,17 @@ namespace EvviTo.Controls.GSTR
         {
             get { return (ObservableCollection<ListAuthPersonItem>)GetValue(AuthSignatoryProperty); }
             set { SetValue(AuthSignatoryProperty, value); }
+        }
+        private string SignID
+        {
+            get { return (String)GetValue(SignIDProperty); }
+            set { SetValue(SignIDProperty, value); }
+        }
+
+        private String EVCOTP
+        {
+            get { return (String)GetValue(EVCOTPProperty); }
+            set { SetValue(EVCOTPProperty, value); }
         }
 
         public String BranchName
@@ -312,6 +342,13 @@ namespace EvviTo.Controls.GSTR
             GSTR9NewUpload GSTR9NewUpload = (GSTR9NewUpload)d;
             // Case-sensitive match on "ESign" only.
             if (GSTR9NewUpload.SignType == "ESign") GSTR9NewUpload.SignID = GSTR9NewUpload.AuthPersonAadhaar;
+        }
+
+
+        private String AuthDesignation
+        {
+            get { return (String)GetValue(AuthDesignationProperty); }
+            set { SetValue(AuthDesignationProperty, value); }
         }
 
         private String AuthCityDistrict

@@ -1,7 +1,9 @@
+using Syncfusion.CompoundFile.XlsIO.Native;
 using Syncfusion.Data.Extensions;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Windows.Shared;
 using Syncfusion.Windows.Tools.Controls;
+using Syncfusion.XlsIO.Implementation.Shapes;
 using System;
 using System.Data.Entity;
 using System.IO;
@@ -11,6 +13,9 @@ using System.Windows.Input;
 using EvviTo.API;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
+using EvviTo.Data.DBOperations;
+using static EvviTo.Core.AppHelper;
+using static EvviTo.Core.CommonAPIMethods;
 
 namespace EvviTo.Controls.GSTR
 {

@@ -16,6 +16,7 @@ using EvviTo.Controls.Common;
 using Syncfusion.UI.Xaml;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.XlsIO;
+using Syncfusion.XlsIO.Implementation;
 
 
 using Path = System.IO.Path;

@@ -4,13 +4,19 @@ using System.Linq;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Core;
+using EvviTo.Core.Interfaces;
+using EvviTo.Core.Models;
+using EvviTo.Utility.Exceptions;
 using EvviTo.Controls;
 using EvviTo.Controls.Common;
 using System.Threading.Tasks;
 using System.Data.Entity;
+using EvviTo.API.GSTR9_API;
 using Newtonsoft.Json;
 using System.ComponentModel;
+using EvviTo.Core.Gstr3B;
 using System.IO.Compression;
+using Syncfusion.SfGrid.WPF;
 
 
 namespace EvviTo.Controls.GSTR

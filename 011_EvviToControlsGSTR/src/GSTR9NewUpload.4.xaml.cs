@@ -6,6 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using EvviTo.API.OtherApi;
+using EvviTo.BSAL.BusinessLogic;
 using EvviTo.Controls.GSTR.Tools;
 using EvviTo.Controls.Common;
 using EvviTo.Core;
@@ -14,6 +16,7 @@ using System.Windows.Forms;
 using GenerateUDIN;
 using MessageBox = System.Windows.MessageBox;
 using Syncfusion.UI.Xaml.Grid;
+using EvviTo.Controls.GSTR.Controls;
 
 namespace EvviTo.Controls.GSTR
 {

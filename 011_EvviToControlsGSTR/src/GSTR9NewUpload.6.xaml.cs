@@ -12,9 +12,12 @@ using System.Windows.Markup;
 using EvviTo.API;
 using EvviTo.Core;
 using static EvviTo.Core.Gstr9;
+using EvviTo.Core.Pocos;
 using static EvviTo.Core.SharedModel;
+using Syncfusion.XlsIO.Implementation;
 using Syncfusion.XlsIO;
 using System.Text.RegularExpressions;
+using Syncfusion.UI.Xaml.Cells;
 
 namespace EvviTo.Controls.GSTR
 {

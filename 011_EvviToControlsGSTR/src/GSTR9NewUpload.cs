@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Syncfusion.SfSkinManager;
+using Syncfusion.SfGrid.WPF;
 using Syncfusion.Data;
 using Syncfusion.Data.Extensions;
 using Syncfusion.XlsIO;

@@ -16,13 +16,16 @@ using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Data.Entity.Core.Objects;
 using EvviTo.API;
+using EvviTo.Core.ViewModel;
 using Syncfusion.Data.Extensions;
 using Syncfusion.Windows.Controls;
 using EvviTo.Controls.Common;
 using Newtonsoft.Json;
+using EvviTo.Core.BusinessLogic;
 using Newtonsoft.Json.Linq;
 using Syncfusion.XlsIO;
 using System.Windows.Media.Animation;
+using EvviTo.CompileQueries;
 
 namespace EvviTo.Controls.GSTR
 {
@@ -100,6 +103,17 @@ namespace EvviTo.Controls.GSTR
             catch
             {
 
+            }
+        }
+        Gstr9.Get8ADetails Table8ADetails
+        {
+            get
+            {
+                return (Gstr9.Get8ADetails)GetValue(Table8ADetailsProperty);
+            }
+            set
+            {
+                SetValue(Table8ADetailsProperty, value);
             }
         }
 
@@ -231,6 +245,30 @@ namespace EvviTo.Controls.GSTR
             set
             {
                 SetValue(ItcCashBalDetailsProperty, value);
+            }
+        }
+
+        Style GroupAreaBackground
+        {
+            get
+            {
+                return (Style)GetValue(GroupAreaBackgroundProperty);
+            }
+            set
+            {
+                SetValue(GroupAreaBackgroundProperty, value);
+            }
+        }
+
+        string signIDDesc
+        {
+            get
+            {
+                return (string)GetValue(signIDDescProperty);
+            }
+            set
+            {
+                SetValue(signIDDescProperty, value);
             }
         }
 

@@ -8,14 +8,20 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvviTo.API;
 using EvviTo.Controls.Common;
+using EvviTo.Controls.GSTR.Helper;
 using EvviTo.Core;
+using EvviTo.GSPConnector;
+using static EvviTo.Controls.Common.CommonTypes;
 using Syncfusion.UI.Xaml.Grid;
 using System.IO;
 using Newtonsoft.Json.Linq;
+using EvviTo.Controls.GSTR.DatabaseMerge;
 using static EvviTo.Core.Gstr9;
+using EvviTo.Controls.GSTR.DatabaseMerge.GSTR9CrossFYMerge;
 
 using Syncfusion.XlsIO;
 
+using Syncfusion.Office;
 using System.Windows.Forms;
 using System.Data.Entity;
 using MessageBox = System.Windows.MessageBox;

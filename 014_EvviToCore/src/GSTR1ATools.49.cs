@@ -8,9 +8,11 @@ using System.Security.Cryptography;
 using System.Security.Policy;
 using EvviTo.Core;
 using System.Data.Entity;
+using EvviTo.Context.Entity;
 
 using System.ComponentModel.DataAnnotations;
 
+using AppLic = EvviTo.API.AppLic;
 
 
 namespace EvviTo.Core
