@@ -357,7 +357,11 @@ namespace EvviTo.Controls.GSTR
             // Reconciliation view
             spReconcilation = new System.Windows.Controls.StackPanel { Visibility = System.Windows.Visibility.Collapsed };
             CloseReconcilationView = new System.Windows.Controls.Button { Content = "Close", HorizontalAlignment = System.Windows.HorizontalAlignment.Right };
-            CloseReconcilationView.Click += (s, e) => SaveAction();
+            CloseReconcilationView.Click += (s, e) =>
+            {
+                (Resources["SlideRightAnimation"] as System.Windows.Media.Animation.Storyboard).Begin(GSTR2Main);
+                (Resources["DisappearAnimation"] as System.Windows.Media.Animation.Storyboard).Begin(spReconcilation);
+            };
             spReconcilation.Children.Add(CloseReconcilationView);
 
             // Invoice view
