@@ -20,6 +20,54 @@ namespace EvviTo.Controls.GSTR
 
         #region Credit/Debit Note Matching
 
+        private sealed partial class ajl
+        {
+            internal bool MatchesNote(CreditDebit pr)
+            {
+                // Party and invoice number are compared ignoring case and outer spaces; dates,
+                // reason and type must be exactly equal, and the rate gets no tolerance.
+                return pr.NoteDate == rd.NoteDate
+                    && pr.CTIN.ToString().Trim().ToUpper() == rd.CTIN.ToString().Trim().ToUpper()
+                    && pr.Reason == rd.Reason
+                    && pr.InvoiceNum.ToString().Trim().ToUpper() == rd.InvoiceNum.ToString().Trim().ToUpper()
+                    && pr.InvoiceDate == rd.InvoiceDate
+                    && pr.NoteType == rd.NoteType
+                    && AmountsMatch(pr.NoteValue, rd.NoteValue, tnw.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.Rate, rd.Rate, 0)
+                    && AmountsMatch(pr.TaxableValue, rd.TaxableValue, tnw.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.IGSTAmt, rd.IGSTAmt, tnw.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.CGSTAmt, rd.CGSTAmt, tnw.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.SGSTAmt, rd.SGSTAmt, tnw.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.InvCessAmt, rd.InvCessAmt, tnw.AmountDifferenceAllowed);
+            }
+
+            internal bool MatchesNumberedNote(CreditDebit pr)
+            {
+                // A note without a number never matches, even when every other field agrees.
+                return !string.IsNullOrEmpty(pr.NoteNum) && MatchesNote(pr);
+            }
+
+            /// <summary>
+            /// Two amounts match when they agree after rounding or truncation,
+            /// or, if a tolerance is set, when they differ by no more than it.
+            /// </summary>
+            private static bool AmountsMatch(double? first, double? second, int amountDifferenceAllowed)
+            {
+                // A missing amount counts as zero, so null on one side matches 0.4 on the other.
+                double left = first ?? 0d;
+                double right = second ?? 0d;
+
+                // Math.Round uses banker's rounding here, so 2.5 and 1.5 both become 2; the Floor
+                // test also pairs 10.9 with 10.1, though 10.9 and 11.1 pair only by rounding.
+                if (Math.Round(left, 0) == Math.Round(right, 0) || Math.Floor(left) == Math.Floor(right))
+                    return true;
+
+                // With a tolerance of 2, amounts 100.4 and 102.3 match because they differ by 1.9;
+                // a tolerance of zero or less disables this check.
+                return amountDifferenceAllowed > 0 && Math.Abs(left - right) <= amountDifferenceAllowed;
+            }
+        }
+
         private sealed class ajm
         {
             public int AmountDifferenceAllowed;
