@@ -188,15 +188,15 @@ namespace EvviTo.Controls.GSTR
         /// Builds one GSTR-1A upload payload from the selected schedules and checks it against the
         /// JSON schema. It optionally logs the payload and then sends it. CurrentProcessRecords is
         /// carried across calls as a running record count. Each schedule is attempted only while
-        /// that count is at most MaxPayloadRecords, so a large return is sent in several payloads
+        /// that count is below MaxPayloadRecords, so a large return is sent in several payloads
         /// by calling this method repeatedly.
         /// </summary>
         public virtual async Task<API.TxnRespWithTransAndRefID> UplaodDataAsync(APISession ApiSesssion, string ReturnPeriod)
         {  
             EvviTo.JsonModels.Gstr1AJson jGSTR1 = new EvviTo.JsonModels.Gstr1AJson();
 
-            // Set true when any builder leaves its section non-null. If it stays false, the user
-            // is asked whether to file a nil return.
+            // Set true when any builder writes records. If it stays false, the user is asked
+            // whether to file a nil return.
             bool TransactionFound = false;
             // The split HSN layout (and its schema) is used on the terms ValidateHSN demands it.
             bool splitHsn = Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction ||
@@ -211,329 +211,65 @@ namespace EvviTo.Controls.GSTR
 
                 // The builders receive jGSTR1 and the record counter by ref. They fill their own
                 // section and advance the counter, so the order of schedules decides which ones
-                // fall into this payload once the limit is reached.
-                if (lstUploadSchedules.Contains("B2B") && CurrentProcessRecords <= MaxPayloadRecords)
+                // fall into this payload once the limit is reached. Each runs through
+                // BulidPayload.BuildSchedule, as GSTR-1's upload does: only while the payload is
+                // below the limit, and a schedule counts as found when it wrote records.
+                async Task Build(string schedule, string title, Action builder)
                 {
-                    ProgressPanel.progressText = "Checking and Generating Json for B2B...";
-                    // The short delays give the UI thread a chance to paint the new progress text
-                    // before the builder starts.
-                    await Task.Delay(100);
-                    await Task.Run(() => BulidPayload.GSTR1ABulidRegB2BJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.b2b != null)
+                    if (lstUploadSchedules.Contains(schedule) && CurrentProcessRecords < MaxPayloadRecords)
                     {
-                        TransactionFound = true;
+                        ProgressPanel.progressText = "Checking and Generating Json for " + title + "...";
+                        // The short delay gives the UI thread a chance to paint the new progress
+                        // text before the builder starts.
+                        await Task.Delay(100);
+                        if (await Task.Run(() => BulidPayload.BuildSchedule(ref CurrentProcessRecords, MaxPayloadRecords, builder)))
+                        {
+                            TransactionFound = true;
+                        }
                     }
                 }
-                if (lstUploadSchedules.Contains("B2BA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for B2BA...";
-                    await Task.Delay(100);
-                    await Task.Run(() => BulidPayload.GSTR1ABulidRegB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.b2ba != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("B2CL") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for B2CL...";
-                    await Task.Delay(100);
-                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CLJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.b2cl != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("B2CLA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for B2CLA...";
-                    await Task.Delay(100);
-                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CLAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.b2cla != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("B2CS") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for B2CS...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CSJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.b2cs != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("B2CSA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for B2CSA...";
 
-                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CSAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.b2csa != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("NIL") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for NIL...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidNilRatedJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.nil != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("EXP") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for EXP...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidExpJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.exp != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("EXPA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for EXPA...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidExpAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.expa != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("AT") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for AT...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidADVATJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.at != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("ATA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for ATA...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidADVATAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.ata != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("TXPD") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for TXPD...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidTxpdJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                    if (jGSTR1.txpd != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("TXPDA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for TXPDA...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidTxpdAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                    if (jGSTR1.txpda != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("HSN") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for HSN...";
-                    // The older HSN builder is chosen unless the split layout applies (splitHsn):
-                    // FY after 2024, a period other than 042025 and the HSN bifurcation flag on,
-                    // or a sandbox ASP from FY 2023-2024 outside its April to June. FY must begin
-                    // with a four-digit year or Convert.ToInt16 throws.
-                    if (!splitHsn)
-                    {
-                        await Task.Run(() => BulidPayload.GSTR1ABulidHsnJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    }
-                    else
-                    {
-                        await Task.Run(() => BulidPayload.GSTR1ABulidHsnBoJsonV1_3(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                        
-                    }
-
-                        // Both HSN builders report success through the same hsn section.
-                        if (jGSTR1.hsn != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("CDNR") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for CDNR...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnrJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.cdnr != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("CDNRA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for CDNRA...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnrAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.cdnra != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("CDNUR") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for CDNUR...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnUrJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.cdnur != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("CDNURA") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for CDNURA...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnUrAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords));
-                    if (jGSTR1.cdnura != null)
-                    {
-                        TransactionFound = true;
-                    }
-                }
-                if (lstUploadSchedules.Contains("DOC_ISSUE") && CurrentProcessRecords <= MaxPayloadRecords)
-                {
-                    ProgressPanel.progressText = "Checking and Generating Json for DOC_ISSUE...";
-                    await Task.Run(() => BulidPayload.GSTR1ABulidDocIssueJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                    if (jGSTR1.doc_issue != null)
-                    {
-                        TransactionFound = true;
-                    }  
-                }
+                await Build("B2B", "B2B", () => BulidPayload.GSTR1ABulidRegB2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("B2BA", "B2BA", () => BulidPayload.GSTR1ABulidRegB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("B2CL", "B2CL", () => BulidPayload.GSTR1ABulidB2CLJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("B2CLA", "B2CLA", () => BulidPayload.GSTR1ABulidB2CLAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("B2CS", "B2CS", () => BulidPayload.GSTR1ABulidB2CSJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("B2CSA", "B2CSA", () => BulidPayload.GSTR1ABulidB2CSAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("NIL", "NIL", () => BulidPayload.GSTR1ABulidNilRatedJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("EXP", "EXP", () => BulidPayload.GSTR1ABulidExpJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("EXPA", "EXPA", () => BulidPayload.GSTR1ABulidExpAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("AT", "AT", () => BulidPayload.GSTR1ABulidADVATJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("ATA", "ATA", () => BulidPayload.GSTR1ABulidADVATAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("TXPD", "TXPD", () => BulidPayload.GSTR1ABulidTxpdJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("TXPDA", "TXPDA", () => BulidPayload.GSTR1ABulidTxpdAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                // The older HSN builder is chosen unless the split layout applies (splitHsn):
+                // FY after 2024, a period other than 042025 and the HSN bifurcation flag on,
+                // or a sandbox ASP from FY 2023-2024 outside its April to June. FY must begin
+                // with a four-digit year or Convert.ToInt16 throws.
+                await Build("HSN", "HSN", () => { if (!splitHsn) BulidPayload.GSTR1ABulidHsnJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords); else BulidPayload.GSTR1ABulidHsnBoJsonV1_3(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords); });
+                await Build("CDNR", "CDNR", () => BulidPayload.GSTR1ABulidCdnrJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("CDNRA", "CDNRA", () => BulidPayload.GSTR1ABulidCdnrAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("CDNUR", "CDNUR", () => BulidPayload.GSTR1ABulidCdnUrJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("CDNURA", "CDNURA", () => BulidPayload.GSTR1ABulidCdnUrAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                await Build("DOC_ISSUE", "DOC_ISSUE", () => BulidPayload.GSTR1ABulidDocIssueJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
                 // The e-commerce schedules are built only in the corporate version with the
-                // e-commerce schedule shown. Otherwise they are ignored even if selected.
+                // e-commerce schedule shown. Otherwise they are ignored even if selected. Each
+                // sub-table is gated separately, so a payload can end part-way through SUPECO,
+                // SUPECOA, ECOM or ECOMA; the rest is picked up on a later call.
                 if (IsCorporateVersion && IsEcomScheduleVisible)
                 {
-                    if (lstUploadSchedules.Contains("SUPECO"))
-                    {
-                        // Each sub-table is checked against the limit separately, so a payload can
-                        // end part-way through SUPECO, SUPECOA, ECOM or ECOMA. The rest is then
-                        // picked up on a later call.
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for SUPECO - Section 52 Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            // The null-conditional access is needed because the parent supeco
-                            // section may not exist when the builder adds nothing.
-                            if (jGSTR1.supeco?.paytx != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for SUPECO - Section 9(5) Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.supeco?.clttx != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                    }
-                    if (lstUploadSchedules.Contains("SUPECOA"))
-                    {
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for SUPECOA - Section 52 Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoAF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.supecoa?.paytxa != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for SUPECOA - Section 9(5) Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoAF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.supecoa?.clttxa != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                    }
-                    if (lstUploadSchedules.Contains("ECOM"))
-                    {
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - B2B Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomB2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecom?.b2b != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - B2C Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomB2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecom?.b2c != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - URP2B Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomURP2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecom?.urp2b != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - URP2C Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomURP2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecom?.urp2c != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                    }
-
-                    if (lstUploadSchedules.Contains("ECOMA"))
-                    {
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - B2BA Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecoma?.b2ba != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - B2CA Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAB2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecoma?.b2ca != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - URP2BA Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAURP2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecoma?.urp2ba != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                        if (CurrentProcessRecords <= MaxPayloadRecords)
-                        {
-                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - URP2CA Details...";
-                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAURP2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords));
-                            if (jGSTR1.ecoma?.urp2ca != null)
-                            {
-                                TransactionFound = true;
-                            }
-                        }
-                    }
+                    await Build("SUPECO", "SUPECO - Section 52 Details", () => BulidPayload.GSTR1ABulidSupecoF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("SUPECO", "SUPECO - Section 9(5) Details", () => BulidPayload.GSTR1ABulidSupecoF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("SUPECOA", "SUPECOA - Section 52 Details", () => BulidPayload.GSTR1ABulidSupecoAF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("SUPECOA", "SUPECOA - Section 9(5) Details", () => BulidPayload.GSTR1ABulidSupecoAF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM - B2B Details", () => BulidPayload.GSTR1ABulidEcomB2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM - B2C Details", () => BulidPayload.GSTR1ABulidEcomB2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM - URP2B Details", () => BulidPayload.GSTR1ABulidEcomURP2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOM", "ECOM - URP2C Details", () => BulidPayload.GSTR1ABulidEcomURP2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA - B2BA Details", () => BulidPayload.GSTR1ABulidEcomAB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA - B2CA Details", () => BulidPayload.GSTR1ABulidEcomAB2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA - URP2BA Details", () => BulidPayload.GSTR1ABulidEcomAURP2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    await Build("ECOMA", "ECOMA - URP2CA Details", () => BulidPayload.GSTR1ABulidEcomAURP2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
                 }
             }
             catch (Exception e1)

@@ -40,9 +40,9 @@ namespace EvviTo.Core
                         {
                             // On hitting the limit, the current place-of-supply group is still
                             // attached with the invoices gathered so far; a group with no invoices
-                            // yet is attached empty. Items already flagged stay flagged, and items
+                            // yet is left out. Items already flagged stay flagged, and items
                             // of invoices not reached stay unflagged.
-                            jGSTR1A.b2cl.Add(B2CLInvories);
+                            if (B2CLInvories.inv.Count > 0) jGSTR1A.b2cl.Add(B2CLInvories);
                             return TotalRecordsProcessedForPayLoad;
                         }
                         CurrentProcessRecords++;
@@ -117,7 +117,7 @@ namespace EvviTo.Core
                         // MaxPayloadRecords.
                         if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         {
-                            jGSTR1A.b2cla.Add(B2CLAInvVals);
+                            if (B2CLAInvVals.inv.Count > 0) jGSTR1A.b2cla.Add(B2CLAInvVals);
                             return TotalRecordsProcessedForPayLoad;
                         }
                         CurrentProcessRecords++;

@@ -189,7 +189,7 @@ namespace EvviTo.Core
                         // types later in the loop are not emitted in this payload.
                         if (CurrentProcessRecords + (1) > MaxPayloadRecords)
                         {
-                            jGSTR1A.exp.Add(oExp);
+                            if (oExp.inv.Count > 0) jGSTR1A.exp.Add(oExp);
                             return AssignedCount;
                         }
                         CurrentProcessRecords++;
@@ -278,7 +278,7 @@ namespace EvviTo.Core
                         // already holds, and the method returns at once.
                         if (CurrentProcessRecords + (1) > MaxPayloadRecords)
                         {
-                            jGSTR1A.expa.Add(oExpa);
+                            if (oExpa.inv.Count > 0) jGSTR1A.expa.Add(oExpa);
                             return AssignedCount;
                         }
                         CurrentProcessRecords++;

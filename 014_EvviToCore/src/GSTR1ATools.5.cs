@@ -159,9 +159,9 @@ namespace EvviTo.Core
                     foreach (var cdn in gstr1A.CreditDebitsRegDealer.Where(x => x.CGSTIN == r).Select(x => new { ctlUploadFlag = x.ctlUploadFlag, ActionFlag = x.ActionFlag, CheckSum = x.CheckSum, NoteType = x.NoteType, NoteNum = x.NoteNum, NoteDate = x.NoteDate, PreGSTRegime = x.PreGSTRegime, InvoiceNum = x.InvoiceNum, InvoiceDate = x.InvoiceDate, InvoiceValue = x.InvoiceValue, DifferentialPercent = x.DifferentialPercent, PlaceOfSupply = x.PlaceOfSupply, ReverseCharge = x.ReverseCharge, InvoiceType = x.InvoiceType }).Distinct().OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
                     {
                          // When the budget is used up, the partly filled buyer is still added so
-                         // its processed notes are not lost. Returning here also skips all the
-                         // remaining buyers.
-                         if (CurrentProcessRecords + 1 > MaxPayloadRecords) { jGSTR1A.cdnr.Add(jcdnr); return NoOfRecords; }
+                         // its processed notes are not lost, unless it holds none yet. Returning
+                         // here also skips all the remaining buyers.
+                         if (CurrentProcessRecords + 1 > MaxPayloadRecords) { if (jcdnr.nt.Count > 0) jGSTR1A.cdnr.Add(jcdnr); return NoOfRecords; }
                         CurrentProcessRecords++;
 
                         JsonModels.Gstr1AJson.Cdnr.Nt jb2bi = new JsonModels.Gstr1AJson.Cdnr.Nt();

@@ -61,11 +61,11 @@ namespace EvviTo.Core
                                 // Each note costs one record against MaxPayloadRecords, a budget
                                 // shared with the other sections through the ref counter. When the
                                 // next note would exceed it, the recipient built so far is still
-                                // added, possibly with an empty nt list, and every later recipient
+                                // added if it holds a note, and every later recipient
                                 // is left out of this payload.
                                 if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                                 {
-                                    jGSTR1A.cdnra.Add(cdnra);
+                                    if (cdnra.nt.Count > 0) jGSTR1A.cdnra.Add(cdnra);
                                     return count;
                                 }
                                 CurrentProcessRecords++;

@@ -37,8 +37,8 @@ namespace EvviTo.Core
                         {
                             // The place-of-supply group is added before leaving so that invoices
                             // already built for this place are kept. If the limit is hit on its
-                            // first invoice, the group is added with an empty invoice list.
-                            jGSTR1.b2cl.Add(jb2cl); goto jsonGenarationIsCompleted;
+                            // first invoice, the group is left out.
+                            if (jb2cl.inv.Count > 0) jGSTR1.b2cl.Add(jb2cl); goto jsonGenarationIsCompleted;
                         }
                         CurrentProcessRecords++;
                         Gstr1Json.B2cl.Inv2 jb2clInv = new Gstr1Json.B2cl.Inv2();
@@ -118,7 +118,7 @@ namespace EvviTo.Core
                         // place-of-supply group is kept before stopping.
                         if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         {
-                            jGSTR1.b2cla.Add(jb2cla); goto jsonGenarationIsCompleted;
+                            if (jb2cla.inv.Count > 0) jGSTR1.b2cla.Add(jb2cla); goto jsonGenarationIsCompleted;
                         }
                         CurrentProcessRecords++;
                         Gstr1Json.B2cla.B2claInv jb2claInv = new Gstr1Json.B2cla.B2claInv();

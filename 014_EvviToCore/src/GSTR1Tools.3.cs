@@ -90,7 +90,7 @@ namespace EvviTo.Core
                     {
                         if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         {
-                            jGSTR1.exp.Add(objExp);
+                            if (objExp.inv.Count > 0) jGSTR1.exp.Add(objExp);
                             return p;
                         }
 
@@ -184,7 +184,7 @@ namespace EvviTo.Core
                     {
                         if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         {
-                            jGSTR1.expa.Add(objExp);
+                            if (objExp.inv.Count > 0) jGSTR1.expa.Add(objExp);
                             return p;
                         }
                         CurrentProcessRecords += 1;

@@ -105,10 +105,10 @@ namespace EvviTo.Core
 					{
 						// The record budget is counted per note, not per line item, so a note's
 						// lines are never split; the partly built buyer entry is still added so
-						// notes already counted are not lost.
+						// notes already counted are not lost, unless it holds no note yet.
 						if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
 						{
-							jGSTR1.cdnr.Add(ItemResult1);
+							if (ItemResult1.nt.Count > 0) jGSTR1.cdnr.Add(ItemResult1);
 							return ReturnNumberOfRecords;
 						}
 						CurrentProcessRecords += 1;
@@ -195,7 +195,7 @@ namespace EvviTo.Core
 					{
 						if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
 						{
-							jGSTR1.cdnra.Add(ItemResult1);
+							if (ItemResult1.nt.Count > 0) jGSTR1.cdnra.Add(ItemResult1);
 							return ReturnNumberOfRecords;
 						}
 						CurrentProcessRecords += 1;

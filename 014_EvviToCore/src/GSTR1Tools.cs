@@ -142,11 +142,11 @@ namespace EvviTo.Core
                         .Distinct()
                         .OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum))
                     {
-                        // When the limit is reached the current buyer is added even if it holds no
-                        // invoices yet.
+                        // When the limit is reached the current buyer is added only if it already
+                        // holds an invoice.
                         if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         {
-                            jGSTR1.b2ba.Add(b2ba);
+                            if (b2ba.inv.Count > 0) jGSTR1.b2ba.Add(b2ba);
                             return ReturnRecordCount;
                         }
                         CurrentProcessRecords++;

@@ -60,5 +60,18 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             Assert.Null(payload.cdnr);
             Assert.Equal("INV-1", Assert.Single(Assert.Single(payload.b2b).inv).inum);
         }
+
+        [Fact]
+        public void LimitOnANewBuyerInsideCDNR_SendsNoEmptyBuyer()
+        {
+            var register = Register();
+            register.CreditDebitsRegDealer.Add(new Gstr1.CreditDebitRegistredDealer { CGSTIN = "27AAACR5055K1Z7", NoteNum = "CN-2", NoteDate = new DateTime(2024, 4, 21), NoteType = "C", InvoiceValue = 1180, PlaceOfSupply = "27", ReverseCharge = "N", InvoiceType = "R", LineNo = 1, Rate = 18, TaxableValue = 1000, IGSTAmt = 180, ctlUploadFlag = "" });
+            var payload = new Gstr1Json();
+            int processed = 0;
+
+            BulidPayload.BuildSchedule(ref processed, 1, () => GSTR1Tools.AssignCdnrtoJson(register, payload, ref processed, 1));
+
+            Assert.Equal("CN-1", Assert.Single(Assert.Single(payload.cdnr).nt).nt_num);
+        }
     }
 }
