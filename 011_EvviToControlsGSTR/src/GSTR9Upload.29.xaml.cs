@@ -2,6 +2,7 @@
 using Syncfusion.Windows.Shared;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Syncfusion.UI.Xaml.Grid;
 using System.Windows.Input;
 using Syncfusion.Windows.Tools.Controls;
@@ -221,12 +222,17 @@ namespace EvviTo.Controls.GSTR
 
             GSTR9LayoutRoot = new Grid();
 
-            cboYear = new ComboBox();
+            cboYear = new ComboBox { ItemsSource = SharedLists.YearList };
+            cboYear.SetBinding(ComboBox.SelectedValueProperty, "FY");
             cboYear.SelectionChanged += FYSelectionChanged;
-            cboSignName = new ComboBox();
+            cboSignName = new ComboBox { DisplayMemberPath = "Name", SelectedValuePath = "PAN" };
+            cboSignName.SetBinding(ComboBox.ItemsSourceProperty, "AuthSignatory");
             cboSignName.SelectionChanged += PANFromName_SelectionChanged;
-            cboViewMode = new ComboBoxAdv();
+            cboViewMode = new ComboBoxAdv { ItemsSource = GstrLists.ViewModeGSTR9List };
+            cboViewMode.SetBinding(ComboBox.SelectedValueProperty, "ViewMode");
             cboViewMode.SelectionChanged += ViewModeSelectionChanged;
+            cboSignType = new ComboBox { ItemsSource = new[] { "DSC", "EVC", "ESign" } };
+            cboSignType.SetBinding(ComboBox.SelectedValueProperty, "SignType");
 
             var toolbar = Row(
                 btnSave = NewButton("Save", btnSave_Click),
@@ -236,18 +242,18 @@ namespace EvviTo.Controls.GSTR
                 btnExportToWord = NewButton("Export To Word", btnExportToWord_Click),
                 cboYear,
                 cboSignName,
-                txtSignID = NewText(),
+                txtSignID = NewText(new Binding { Path = new PropertyPath(SignIDProperty) }),
                 cboViewMode,
                 btnGetEVCOTP = NewButton("Get EVC OTP", btnGetEVCOTP_Click),
-                txtEVCOTP = NewText(),
-                txtAckNo = NewText(),
+                txtEVCOTP = NewText(new Binding { Path = new PropertyPath(EVCOTPProperty), UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged }),
+                txtAckNo = NewText(new Binding("ReturnAckNo")),
                 btnSendWhatsApp = NewButton("Send WhatsApp", btnSendWhatsApp_Click),
                 btnAutoFillGSTR9 = NewButton("Auto Fill", btnAutoFillGSTR9_Click),
                 btnUpload = NewButton("Upload", btnUpLoad_Click),
                 btnDownLoad = NewButton("Download", btnDownLoad_Click),
                 btnFreezeGSTR9 = NewButton("Freeze", btnFreezeGSTR9_Click),
                 btnGetLiability = NewButton("Get Liability", btnDownLoad_Click),
-                cboSignType = new ComboBox(),
+                cboSignType,
                 btnFileGSTR9 = NewButton("File Return", btnGSTR9Return_Click));
 
             prgBar = new ProgressControl();
@@ -341,16 +347,16 @@ namespace EvviTo.Controls.GSTR
         {
             return Rows(
                 btnCheckReturnStatus = NewButtonAdv("Check Return Status", btnCheckReturnStatus_Click),
-                sfReturnStatus = NewScheduleGrid());
+                sfReturnStatus = NewScheduleGrid("DataSourceReturnStatus"));
         }
 
         private UIElement BuildBasicDetails()
         {
             return Rows(
-                txtGSTIN = NewText(),
-                txtLegalName = NewText(),
-                txtTradeName = NewText(),
-                cboNil = new ComboBox());
+                txtGSTIN = NewText(new Binding("GSTIN")),
+                txtLegalName = NewText(new Binding("LegalName")),
+                txtTradeName = NewText(new Binding("TradeName")),
+                cboNil = NewCodeCombo(SharedLists.YesNoList, "DataSource.IsNil"));
         }
 
         private UIElement BuildTable4()
@@ -358,37 +364,38 @@ namespace EvviTo.Controls.GSTR
             // The TextChanged handler for Table 4 is attached only to the boxes the user types
             // into. The subtotal and total boxes are created without it, so when the handler
             // writes those totals it does not set itself off again.
+            const string t = "DataSource.Table4_DetailsOfAdvInOutDuringFyTaxPayable[0].";
             TextChangedEventHandler total = CalculateTotalForTable4;
             Tab4 = NewTablePanel(BrdTable4 = new Border(), Rows(
-                cboTable4ActionFlag = new ComboBox(),
-                Row(txtB2cTaxableValue = NewAmount(total), txtB2cCgst = NewAmount(total), txtB2cSgst = NewAmount(total),
-                    txtB2cIgst = NewAmount(total), txtB2cCess = NewAmount(total)),
-                Row(txtB2bTaxableValue = NewAmount(total), txtB2bCgst = NewAmount(total), txtB2bSgst = NewAmount(total),
-                    txtB2bIgst = NewAmount(total), txtB2bCess = NewAmount(total)),
-                Row(txtExportTaxableValue = NewAmount(total), txtExportIgst = NewAmount(total), txtExportCess = NewAmount(total)),
-                Row(txtSezTaxableValue = NewAmount(total), txtSezIgst = NewAmount(total), txtSezCess = NewAmount(total)),
-                Row(txtDeemedExportTaxableValue = NewAmount(total), txtDeemedExportCgst = NewAmount(total), txtDeemedExportSgst = NewAmount(total),
-                    txtDeemedExportIgst = NewAmount(total), txtDeemedExportCess = NewAmount(total)),
-                Row(txtAdvTaxTaxableValue = NewAmount(total), txtAdvTaxCgst = NewAmount(total), txtAdvTaxSgst = NewAmount(total),
-                    txtAdvTaxIgst = NewAmount(total), txtAdvTaxCess = NewAmount(total)),
-                Row(txtReverseChargTaxableValue = NewAmount(total), txtReverseChargCgst = NewAmount(total), txtReverseChargSgst = NewAmount(total),
-                    txtReverseChargIgst = NewAmount(total), txtReverseChargCess = NewAmount(total)),
-                Row(txtTable4G1 = NewText(), txtTable4EcomTaxableValue = NewAmount(total), txtTable4EcomCgst = NewAmount(total),
-                    txtTable4EcomSgst = NewAmount(total), txtTable4EcomIgst = NewAmount(total), txtTable4EcomCess = NewAmount(total)),
-                Row(table4PointH = NewText(), txtSubTotalAtoGTaxableValue = NewAmount(), txtSubTotalAtoGCgst = NewAmount(),
-                    txtSubTotalAtoGSgst = NewAmount(), txtSubTotalAtoGIgst = NewAmount(), txtSubTotalAtoGCess = NewAmount()),
-                Row(txtCreditNoteTaxableValue = NewAmount(total), txtCreditNoteCgst = NewAmount(total), txtCreditNoteSgst = NewAmount(total),
-                    txtCreditNoteIgst = NewAmount(total), txtCreditNoteCess = NewAmount(total)),
-                Row(txtDebitNoteTaxableValue = NewAmount(total), txtDebitNoteCgst = NewAmount(total), txtDebitNoteSgst = NewAmount(total),
-                    txtDebitNoteIgst = NewAmount(total), txtDebitNoteCess = NewAmount(total)),
-                Row(txtPositiveAmendmentTaxableValue = NewAmount(total), txtPositiveAmendmentCgst = NewAmount(total),
-                    txtPositiveAmendmentSgst = NewAmount(total), txtPositiveAmendmentIgst = NewAmount(total), txtPositiveAmendmentCess = NewAmount(total)),
-                Row(txtNegativeAmendmentTaxableValue = NewAmount(total), txtNegativeAmendmentCgst = NewAmount(total),
-                    txtNegativeAmendmentSgst = NewAmount(total), txtNegativeAmendmentIgst = NewAmount(total), txtNegativeAmendmentCess = NewAmount(total)),
-                Row(txtSubTotalItoLTaxableValue = NewAmount(), txtSubTotalItoLCgst = NewAmount(), txtSubTotalItoLSgst = NewAmount(),
-                    txtSubTotalItoLIgst = NewAmount(), txtSubTotalItoLCess = NewAmount()),
-                Row(txtTotalSuppliesAndAdvanceTaxableValue = NewAmount(), txtTotalSuppliesAndAdvanceCgst = NewAmount(),
-                    txtTotalSuppliesAndAdvanceSgst = NewAmount(), txtTotalSuppliesAndAdvanceIgst = NewAmount(), txtTotalSuppliesAndAdvanceCess = NewAmount())));
+                cboTable4ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtB2cTaxableValue = NewAmount(t + "B2cTaxableValue", total), txtB2cCgst = NewAmount(t + "B2cCgst", total), txtB2cSgst = NewAmount(t + "B2cSgst", total),
+                    txtB2cIgst = NewAmount(t + "B2cIgst", total), txtB2cCess = NewAmount(t + "B2cCess", total)),
+                Row(txtB2bTaxableValue = NewAmount(t + "B2bTaxableValue", total), txtB2bCgst = NewAmount(t + "B2bCgst", total), txtB2bSgst = NewAmount(t + "B2bSgst", total),
+                    txtB2bIgst = NewAmount(t + "B2bIgst", total), txtB2bCess = NewAmount(t + "B2bCess", total)),
+                Row(txtExportTaxableValue = NewAmount(t + "ExportTaxableValue", total), txtExportIgst = NewAmount(t + "ExportIgst", total), txtExportCess = NewAmount(t + "ExportCess", total)),
+                Row(txtSezTaxableValue = NewAmount(t + "SezTaxableValue", total), txtSezIgst = NewAmount(t + "SezIgst", total), txtSezCess = NewAmount(t + "SezCess", total)),
+                Row(txtDeemedExportTaxableValue = NewAmount(t + "DeemedExportTaxableValue", total), txtDeemedExportCgst = NewAmount(t + "DeemedExportCgst", total), txtDeemedExportSgst = NewAmount(t + "DeemedExportSgst", total),
+                    txtDeemedExportIgst = NewAmount(t + "DeemedExportIgst", total), txtDeemedExportCess = NewAmount(t + "DeemedExportCess", total)),
+                Row(txtAdvTaxTaxableValue = NewAmount(t + "AdvTaxTaxableValue", total), txtAdvTaxCgst = NewAmount(t + "AdvTaxCgst", total), txtAdvTaxSgst = NewAmount(t + "AdvTaxSgst", total),
+                    txtAdvTaxIgst = NewAmount(t + "AdvTaxIgst", total), txtAdvTaxCess = NewAmount(t + "AdvTaxCess", total)),
+                Row(txtReverseChargTaxableValue = NewAmount(t + "ReverseChargTaxableValue", total), txtReverseChargCgst = NewAmount(t + "ReverseChargCgst", total), txtReverseChargSgst = NewAmount(t + "ReverseChargSgst", total),
+                    txtReverseChargIgst = NewAmount(t + "ReverseChargIgst", total), txtReverseChargCess = NewAmount(t + "ReverseChargCess", total)),
+                Row(txtTable4G1 = NewText(), txtTable4EcomTaxableValue = NewAmount(t + "EcomTaxableValue", total), txtTable4EcomCgst = NewAmount(t + "EcomCgst", total),
+                    txtTable4EcomSgst = NewAmount(t + "EcomSgst", total), txtTable4EcomIgst = NewAmount(t + "EcomIgst", total), txtTable4EcomCess = NewAmount(t + "EcomCess", total)),
+                Row(table4PointH = NewText(), txtSubTotalAtoGTaxableValue = NewAmount(t + "SubTotalAtoGTaxableValue"), txtSubTotalAtoGCgst = NewAmount(t + "SubTotalAtoGCgst"),
+                    txtSubTotalAtoGSgst = NewAmount(t + "SubTotalAtoGSgst"), txtSubTotalAtoGIgst = NewAmount(t + "SubTotalAtoGIgst"), txtSubTotalAtoGCess = NewAmount(t + "SubTotalAtoGCess")),
+                Row(txtCreditNoteTaxableValue = NewAmount(t + "CreditNoteTaxableValue", total), txtCreditNoteCgst = NewAmount(t + "CreditNoteCgst", total), txtCreditNoteSgst = NewAmount(t + "CreditNoteSgst", total),
+                    txtCreditNoteIgst = NewAmount(t + "CreditNoteIgst", total), txtCreditNoteCess = NewAmount(t + "CreditNoteCess", total)),
+                Row(txtDebitNoteTaxableValue = NewAmount(t + "DebitNoteTaxableValue", total), txtDebitNoteCgst = NewAmount(t + "DebitNoteCgst", total), txtDebitNoteSgst = NewAmount(t + "DebitNoteSgst", total),
+                    txtDebitNoteIgst = NewAmount(t + "DebitNoteIgst", total), txtDebitNoteCess = NewAmount(t + "DebitNoteCess", total)),
+                Row(txtPositiveAmendmentTaxableValue = NewAmount(t + "PositiveAmendmentTaxableValue", total), txtPositiveAmendmentCgst = NewAmount(t + "PositiveAmendmentCgst", total),
+                    txtPositiveAmendmentSgst = NewAmount(t + "PositiveAmendmentSgst", total), txtPositiveAmendmentIgst = NewAmount(t + "PositiveAmendmentIgst", total), txtPositiveAmendmentCess = NewAmount(t + "PositiveAmendmentCess", total)),
+                Row(txtNegativeAmendmentTaxableValue = NewAmount(t + "NegativeAmendmentTaxableValue", total), txtNegativeAmendmentCgst = NewAmount(t + "NegativeAmendmentCgst", total),
+                    txtNegativeAmendmentSgst = NewAmount(t + "NegativeAmendmentSgst", total), txtNegativeAmendmentIgst = NewAmount(t + "NegativeAmendmentIgst", total), txtNegativeAmendmentCess = NewAmount(t + "NegativeAmendmentCess", total)),
+                Row(txtSubTotalItoLTaxableValue = NewAmount(t + "SubTotalItoLTaxableValue"), txtSubTotalItoLCgst = NewAmount(t + "SubTotalItoLCgst"), txtSubTotalItoLSgst = NewAmount(t + "SubTotalItoLSgst"),
+                    txtSubTotalItoLIgst = NewAmount(t + "SubTotalItoLIgst"), txtSubTotalItoLCess = NewAmount(t + "SubTotalItoLCess")),
+                Row(txtTotalSuppliesAndAdvanceTaxableValue = NewAmount(t + "TotalSuppliesAndAdvanceTaxableValue"), txtTotalSuppliesAndAdvanceCgst = NewAmount(t + "TotalSuppliesAndAdvanceCgst"),
+                    txtTotalSuppliesAndAdvanceSgst = NewAmount(t + "TotalSuppliesAndAdvanceSgst"), txtTotalSuppliesAndAdvanceIgst = NewAmount(t + "TotalSuppliesAndAdvanceIgst"), txtTotalSuppliesAndAdvanceCess = NewAmount(t + "TotalSuppliesAndAdvanceCess"))));
             return Tab4;
         }
 
@@ -397,25 +404,26 @@ namespace EvviTo.Controls.GSTR
             // The same rule applies here: only the input rows raise CalculateTotalForTable5.
             // Subtotal A to F, subtotal H to K, turnover on which tax was not paid, and the total
             // turnover row are all outputs.
+            const string t = "DataSource.Table5_DetailsOfOutSupplyDuringFyNoTaxPayable[0].";
             TextChangedEventHandler total = CalculateTotalForTable5;
             Tab5 = NewTablePanel(BrdTable5 = new Border(), Rows(
-                cboTable5ActionFlag = new ComboBox(),
-                Row(txtZeroRatedSupplyTaxableValue = NewAmount(total)),
-                Row(txtTable5SezTaxableValue = NewAmount(total)),
-                Row(txtTable5ReverseChargeTaxableValue = NewAmount(total)),
-                Row(txtTable5C1 = NewText(), txtTable5EcomTaxableValue = NewAmount(total)),
-                Row(txtTable5ExemptedTaxableValue = NewAmount(total)),
-                Row(txtTable5NilRatedTaxableValue = NewAmount(total)),
-                Row(txtTable5NonGstSupplyTaxableValue = NewAmount(total)),
-                Row(txtTable5SubTotalAtoFTaxableValue = NewAmount()),
-                Row(txtTable5CreditNoteTaxableValue = NewAmount(total)),
-                Row(txtTable5DebitNoteTaxableValue = NewAmount(total)),
-                Row(txtTable5PositiveAmendmentTaxableValue = NewAmount(total)),
-                Row(txtTable5NegativeAmendmentTaxableValue = NewAmount(total)),
-                Row(txtTable5SubTotalHtoKTaxableValue = NewAmount()),
-                Row(txtTable5TurnoverTaxNotPaidTaxableValue = NewAmount()),
-                Row(txtTable5NText = NewText(), txtTable5TotalTurnoverTaxableValue = NewAmount(), txtTable5TotalTurnoverCgst = NewAmount(),
-                    txtTable5TotalTurnoverSgst = NewAmount(), txtTable5TotalTurnoverIgst = NewAmount(), txtTable5TotalTurnoverCess = NewAmount())));
+                cboTable5ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtZeroRatedSupplyTaxableValue = NewAmount(t + "ZeroRatedSupplyTaxableValue", total)),
+                Row(txtTable5SezTaxableValue = NewAmount(t + "SezTaxableValue", total)),
+                Row(txtTable5ReverseChargeTaxableValue = NewAmount(t + "ReverseChargeTaxableValue", total)),
+                Row(txtTable5C1 = NewText(), txtTable5EcomTaxableValue = NewAmount(t + "EcomTaxableValue", total)),
+                Row(txtTable5ExemptedTaxableValue = NewAmount(t + "ExemptedTaxableValue", total)),
+                Row(txtTable5NilRatedTaxableValue = NewAmount(t + "NilRatedTaxableValue", total)),
+                Row(txtTable5NonGstSupplyTaxableValue = NewAmount(t + "NonGstSupplyTaxableValue", total)),
+                Row(txtTable5SubTotalAtoFTaxableValue = NewAmount(t + "SubTotalAtoFTaxableValue")),
+                Row(txtTable5CreditNoteTaxableValue = NewAmount(t + "CreditNoteTaxableValue", total)),
+                Row(txtTable5DebitNoteTaxableValue = NewAmount(t + "DebitNoteTaxableValue", total)),
+                Row(txtTable5PositiveAmendmentTaxableValue = NewAmount(t + "PositiveAmendmentTaxableValue", total)),
+                Row(txtTable5NegativeAmendmentTaxableValue = NewAmount(t + "NegativeAmendmentTaxableValue", total)),
+                Row(txtTable5SubTotalHtoKTaxableValue = NewAmount(t + "SubTotalHtoKTaxableValue")),
+                Row(txtTable5TurnoverTaxNotPaidTaxableValue = NewAmount(t + "TurnoverTaxNotPaidTaxableValue")),
+                Row(txtTable5NText = NewText(), txtTable5TotalTurnoverTaxableValue = NewAmount(t + "TotalTurnoverTaxableValue"), txtTable5TotalTurnoverCgst = NewAmount(t + "TotalTurnoverCgst"),
+                    txtTable5TotalTurnoverSgst = NewAmount(t + "TotalTurnoverSgst"), txtTable5TotalTurnoverIgst = NewAmount(t + "TotalTurnoverIgst"), txtTable5TotalTurnoverCess = NewAmount(t + "TotalTurnoverCess"))));
             return Tab5;
         }
 
@@ -423,86 +431,88 @@ namespace EvviTo.Controls.GSTR
         {
             // In Table 6, the first row (ITC taken through 3B) and the net ITC row for the year
             // have no handler. Editing either one does not trigger a recalculation of the table.
+            const string t = "DataSource.Table6_DetailsOfItcAvailedDuringFY[0].";
             TextChangedEventHandler total = CalculateTotalForTable6;
             Tab6 = NewTablePanel(BrdTable6 = new Border(), Rows(
-                cboTable6ActionFlag = new ComboBox(),
-                Row(txtTabe6Itc3BCgst = NewAmount(), txtTable6Itc3BSgst = NewAmount(), txtTable6Itc3BIgst = NewAmount(), txtTable6Itc3BCess = NewAmount()),
-                Row(txtTable6A1 = NewText(), txtTable6A1Desc = NewText(), txtTable6ItcPFYOtherCgst = NewAmount(total),
-                    txtTable6ItcPFYOtherSgst = NewAmount(total), txtTable6ItcPFYOtherIgst = NewAmount(total), txtTable6ItcPFYOtherCess = NewAmount(total)),
-                Row(txtTable6A2 = NewText(), txtTable6A2Desc = NewText(), txtTable6NetItcFYCgst = NewAmount(),
-                    txtTable6NetItcFYSgst = NewAmount(), txtTable6NetItcFYIgst = NewAmount(), txtTable6NetItcFYCess = NewAmount()),
-                Row(txtTable6SuppNonRchrgInputsCgst = NewAmount(total), txtTable6SuppNonRchrgInputsSgst = NewAmount(total),
-                    txtTable6SuppNonRchrgInputsIgst = NewAmount(total), txtTable6SuppNonRchrgInputsCess = NewAmount(total)),
-                Row(txtTable6SuppNonRchrgCapitalGoodsCgst = NewAmount(total), txtTable6SuppNonRchrgCapitalGoodsSgst = NewAmount(total),
-                    txtTable6SuppNonRchrgCapitalGoodsIgst = NewAmount(total), txtTable6SuppNonRchrgCapitalGoodsCess = NewAmount(total)),
-                Row(txtTable6SuppNonRchrgInputServicesCgst = NewAmount(total), txtTable6SuppNonRchrgInputServicesSgst = NewAmount(total),
-                    txtTable6SuppNonRchrgInputServicesIgst = NewAmount(total), txtTable6SuppNonRchrgInputServicesCess = NewAmount(total)),
-                Row(txtTable6SuppRchrgUnregInputsCgst = NewAmount(total), txtTable6SuppRchrgUnregInputsSgst = NewAmount(total),
-                    txtTable6SuppRchrgUnregInputsIgst = NewAmount(total), txtTable6SuppRchrgUnregInputsCess = NewAmount(total)),
-                Row(txtSuppRchrgUnregCapitalGoodsCgst = NewAmount(total), txtSuppRchrgUnregCapitalGoodsSgst = NewAmount(total),
-                    txtSuppRchrgUnregCapitalGoodsIgst = NewAmount(total), txtSuppRchrgUnregCapitalGoodsCess = NewAmount(total)),
-                Row(txtTable6SuppRchrgUnregInputServicesCgst = NewAmount(total), txtTable6SuppRchrgUnregInputServicesSgst = NewAmount(total),
-                    txtTable6SuppRchrgUnregInputServicesIgst = NewAmount(total), txtTable6SuppRchrgUnregInputServicesCess = NewAmount(total)),
-                Row(txtTable6SuppRchrgRegInputsCgst = NewAmount(total), txtTable6SuppRchrgRegInputsSgst = NewAmount(total),
-                    txtTable6SuppRchrgRegInputsIgst = NewAmount(total), txtTable6SuppRchrgRegInputsCess = NewAmount(total)),
-                Row(txtTable6txtTable6SuppRchrgRegCapitalGoodsCgst = NewAmount(total), txtTable6SuppRchrgRegCapitalGoodsSgst = NewAmount(total),
-                    txtTable6SuppRchrgRegCapitalGoodsIgst = NewAmount(total), txtTable6SuppRchrgRegCapitalGoodsCess = NewAmount(total)),
-                Row(txtTable6SuppRchrgRegInputServicesCgst = NewAmount(total), txtTable6SuppRchrgRegInputServicesSgst = NewAmount(total),
-                    txtTable6SuppRchrgRegInputServicesIgst = NewAmount(total), txtTable6SuppRchrgRegInputServicesCess = NewAmount(total)),
-                Row(txtTable6ImportOfGoodsInputsIgst = NewAmount(total), txtTable6ImportOfGoodsInputsCess = NewAmount(total)),
-                Row(txtTable6ImportOfGoodsCapitalGoodsIgst = NewAmount(total), txtTable6ImportOfGoodsCapitalGoodsCess = NewAmount(total)),
-                Row(txtTable6ImportOfServicesIgst = NewAmount(total), txtTable6ImportOfServicesCess = NewAmount(total)),
-                Row(txtTable6IsdCgst = NewAmount(total), txtTable6IsdSgst = NewAmount(total), txtTable6IsdIgst = NewAmount(total), txtTable6IsdCess = NewAmount(total)),
-                Row(txtTable6ItcClaimedCgst = NewAmount(total), txtTable6ItcClaimedSgst = NewAmount(total),
-                    txtTable6ItcClaimedIgst = NewAmount(total), txtTable6ItcClaimedCess = NewAmount(total)),
-                Row(txtTable6SubTotalBtoHCgst = NewAmount(), txtTable6SubTotalBtoHSgst = NewAmount(),
-                    txtTable6SubTotalBtoHIgst = NewAmount(), txtTable6SubTotalBtoHCess = NewAmount()),
-                Row(txtTable6J = NewText(), txtTable6JDesc = NewText(), txtTable6DifferenceCgst = NewAmount(),
-                    txtTable6DifferenceSgst = NewAmount(), txtTable6DifferenceIgst = NewAmount(), txtTable6DifferenceCess = NewAmount()),
-                Row(txtTable6Tran1Cgst = NewAmount(total), txtTable6Tran1Sgst = NewAmount(total)),
-                Row(txtTable6Tran2Cgst = NewAmount(total), txtTable6Tran2Sgst = NewAmount(total)),
-                Row(txtTable6MDesc = NewText(), txtTable6OtherItcCgst = NewAmount(total), txtTable6OtherItcSgst = NewAmount(total),
-                    txtTable6OtherItcIgst = NewAmount(total), txtTable6OtherItcCess = NewAmount(total)),
-                Row(txtTable6SubTotalKtoMCgst = NewAmount(), txtTable6SubTotalKtoMSgst = NewAmount(),
-                    txtTable6SubTotalKtoMIgst = NewAmount(), txtTable6SubTotalKtoMCess = NewAmount()),
-                Row(txtTable6TotalItcAvailedCgst = NewAmount(), txtTable6TotalItcAvailedSgst = NewAmount(),
-                    txtTable6TotalItcAvailedIgst = NewAmount(), txtTable6TotalItcAvailedCess = NewAmount())));
+                cboTable6ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtTabe6Itc3BCgst = NewAmount(t + "Itc3BCgst"), txtTable6Itc3BSgst = NewAmount(t + "Itc3BSgst"), txtTable6Itc3BIgst = NewAmount(t + "Itc3BIgst"), txtTable6Itc3BCess = NewAmount(t + "Itc3BCess")),
+                Row(txtTable6A1 = NewText(), txtTable6A1Desc = NewText(), txtTable6ItcPFYOtherCgst = NewAmount(t + "ItcPFYOtherCgst", total),
+                    txtTable6ItcPFYOtherSgst = NewAmount(t + "ItcPFYOtherSgst", total), txtTable6ItcPFYOtherIgst = NewAmount(t + "ItcPFYOtherIgst", total), txtTable6ItcPFYOtherCess = NewAmount(t + "ItcPFYOtherCess", total)),
+                Row(txtTable6A2 = NewText(), txtTable6A2Desc = NewText(), txtTable6NetItcFYCgst = NewAmount(t + "NetItcFYCgst"),
+                    txtTable6NetItcFYSgst = NewAmount(t + "NetItcFYSgst"), txtTable6NetItcFYIgst = NewAmount(t + "NetItcFYIgst"), txtTable6NetItcFYCess = NewAmount(t + "NetItcFYCess")),
+                Row(txtTable6SuppNonRchrgInputsCgst = NewAmount(t + "SuppNonRchrgInputsCgst", total), txtTable6SuppNonRchrgInputsSgst = NewAmount(t + "SuppNonRchrgInputsSgst", total),
+                    txtTable6SuppNonRchrgInputsIgst = NewAmount(t + "SuppNonRchrgInputsIgst", total), txtTable6SuppNonRchrgInputsCess = NewAmount(t + "SuppNonRchrgInputsCess", total)),
+                Row(txtTable6SuppNonRchrgCapitalGoodsCgst = NewAmount(t + "SuppNonRchrgCapitalGoodsCgst", total), txtTable6SuppNonRchrgCapitalGoodsSgst = NewAmount(t + "SuppNonRchrgCapitalGoodsSgst", total),
+                    txtTable6SuppNonRchrgCapitalGoodsIgst = NewAmount(t + "SuppNonRchrgCapitalGoodsIgst", total), txtTable6SuppNonRchrgCapitalGoodsCess = NewAmount(t + "SuppNonRchrgCapitalGoodsCess", total)),
+                Row(txtTable6SuppNonRchrgInputServicesCgst = NewAmount(t + "SuppNonRchrgInputServicesCgst", total), txtTable6SuppNonRchrgInputServicesSgst = NewAmount(t + "SuppNonRchrgInputServicesSgst", total),
+                    txtTable6SuppNonRchrgInputServicesIgst = NewAmount(t + "SuppNonRchrgInputServicesIgst", total), txtTable6SuppNonRchrgInputServicesCess = NewAmount(t + "SuppNonRchrgInputServicesCess", total)),
+                Row(txtTable6SuppRchrgUnregInputsCgst = NewAmount(t + "SuppRchrgUnregInputsCgst", total), txtTable6SuppRchrgUnregInputsSgst = NewAmount(t + "SuppRchrgUnregInputsSgst", total),
+                    txtTable6SuppRchrgUnregInputsIgst = NewAmount(t + "SuppRchrgUnregInputsIgst", total), txtTable6SuppRchrgUnregInputsCess = NewAmount(t + "SuppRchrgUnregInputsCess", total)),
+                Row(txtSuppRchrgUnregCapitalGoodsCgst = NewAmount(t + "SuppRchrgUnregCapitalGoodsCgst", total), txtSuppRchrgUnregCapitalGoodsSgst = NewAmount(t + "SuppRchrgUnregCapitalGoodsSgst", total),
+                    txtSuppRchrgUnregCapitalGoodsIgst = NewAmount(t + "SuppRchrgUnregCapitalGoodsIgst", total), txtSuppRchrgUnregCapitalGoodsCess = NewAmount(t + "SuppRchrgUnregCapitalGoodsCess", total)),
+                Row(txtTable6SuppRchrgUnregInputServicesCgst = NewAmount(t + "SuppRchrgUnregInputServicesCgst", total), txtTable6SuppRchrgUnregInputServicesSgst = NewAmount(t + "SuppRchrgUnregInputServicesSgst", total),
+                    txtTable6SuppRchrgUnregInputServicesIgst = NewAmount(t + "SuppRchrgUnregInputServicesIgst", total), txtTable6SuppRchrgUnregInputServicesCess = NewAmount(t + "SuppRchrgUnregInputServicesCess", total)),
+                Row(txtTable6SuppRchrgRegInputsCgst = NewAmount(t + "SuppRchrgRegInputsCgst", total), txtTable6SuppRchrgRegInputsSgst = NewAmount(t + "SuppRchrgRegInputsSgst", total),
+                    txtTable6SuppRchrgRegInputsIgst = NewAmount(t + "SuppRchrgRegInputsIgst", total), txtTable6SuppRchrgRegInputsCess = NewAmount(t + "SuppRchrgRegInputsCess", total)),
+                Row(txtTable6txtTable6SuppRchrgRegCapitalGoodsCgst = NewAmount(t + "SuppRchrgRegCapitalGoodsCgst", total), txtTable6SuppRchrgRegCapitalGoodsSgst = NewAmount(t + "SuppRchrgRegCapitalGoodsSgst", total),
+                    txtTable6SuppRchrgRegCapitalGoodsIgst = NewAmount(t + "SuppRchrgRegCapitalGoodsIgst", total), txtTable6SuppRchrgRegCapitalGoodsCess = NewAmount(t + "SuppRchrgRegCapitalGoodsCess", total)),
+                Row(txtTable6SuppRchrgRegInputServicesCgst = NewAmount(t + "SuppRchrgRegInputServicesCgst", total), txtTable6SuppRchrgRegInputServicesSgst = NewAmount(t + "SuppRchrgRegInputServicesSgst", total),
+                    txtTable6SuppRchrgRegInputServicesIgst = NewAmount(t + "SuppRchrgRegInputServicesIgst", total), txtTable6SuppRchrgRegInputServicesCess = NewAmount(t + "SuppRchrgRegInputServicesCess", total)),
+                Row(txtTable6ImportOfGoodsInputsIgst = NewAmount(t + "ImportOfGoodsInputsIgst", total), txtTable6ImportOfGoodsInputsCess = NewAmount(t + "ImportOfGoodsInputsCess", total)),
+                Row(txtTable6ImportOfGoodsCapitalGoodsIgst = NewAmount(t + "ImportOfGoodsCapitalGoodsIgst", total), txtTable6ImportOfGoodsCapitalGoodsCess = NewAmount(t + "ImportOfGoodsCapitalGoodsCess", total)),
+                Row(txtTable6ImportOfServicesIgst = NewAmount(t + "ImportOfServicesIgst", total), txtTable6ImportOfServicesCess = NewAmount(t + "ImportOfServicesCess", total)),
+                Row(txtTable6IsdCgst = NewAmount(t + "IsdCgst", total), txtTable6IsdSgst = NewAmount(t + "IsdSgst", total), txtTable6IsdIgst = NewAmount(t + "IsdIgst", total), txtTable6IsdCess = NewAmount(t + "IsdCess", total)),
+                Row(txtTable6ItcClaimedCgst = NewAmount(t + "ItcClaimedCgst", total), txtTable6ItcClaimedSgst = NewAmount(t + "ItcClaimedSgst", total),
+                    txtTable6ItcClaimedIgst = NewAmount(t + "ItcClaimedIgst", total), txtTable6ItcClaimedCess = NewAmount(t + "ItcClaimedCess", total)),
+                Row(txtTable6SubTotalBtoHCgst = NewAmount(t + "SubTotalBtoHCgst"), txtTable6SubTotalBtoHSgst = NewAmount(t + "SubTotalBtoHSgst"),
+                    txtTable6SubTotalBtoHIgst = NewAmount(t + "SubTotalBtoHIgst"), txtTable6SubTotalBtoHCess = NewAmount(t + "SubTotalBtoHCess")),
+                Row(txtTable6J = NewText(), txtTable6JDesc = NewText(), txtTable6DifferenceCgst = NewAmount(t + "DifferenceCgst"),
+                    txtTable6DifferenceSgst = NewAmount(t + "DifferenceSgst"), txtTable6DifferenceIgst = NewAmount(t + "DifferenceIgst"), txtTable6DifferenceCess = NewAmount(t + "DifferenceCess")),
+                Row(txtTable6Tran1Cgst = NewAmount(t + "Tran1Cgst", total), txtTable6Tran1Sgst = NewAmount(t + "Tran1Sgst", total)),
+                Row(txtTable6Tran2Cgst = NewAmount(t + "Tran2Cgst", total), txtTable6Tran2Sgst = NewAmount(t + "Tran2Sgst", total)),
+                Row(txtTable6MDesc = NewText(), txtTable6OtherItcCgst = NewAmount(t + "OtherItcCgst", total), txtTable6OtherItcSgst = NewAmount(t + "OtherItcSgst", total),
+                    txtTable6OtherItcIgst = NewAmount(t + "OtherItcIgst", total), txtTable6OtherItcCess = NewAmount(t + "OtherItcCess", total)),
+                Row(txtTable6SubTotalKtoMCgst = NewAmount(t + "SubTotalKtoMCgst"), txtTable6SubTotalKtoMSgst = NewAmount(t + "SubTotalKtoMSgst"),
+                    txtTable6SubTotalKtoMIgst = NewAmount(t + "SubTotalKtoMIgst"), txtTable6SubTotalKtoMCess = NewAmount(t + "SubTotalKtoMCess")),
+                Row(txtTable6TotalItcAvailedCgst = NewAmount(t + "TotalItcAvailedCgst"), txtTable6TotalItcAvailedSgst = NewAmount(t + "TotalItcAvailedSgst"),
+                    txtTable6TotalItcAvailedIgst = NewAmount(t + "TotalItcAvailedIgst"), txtTable6TotalItcAvailedCess = NewAmount(t + "TotalItcAvailedCess"))));
             return Tab6;
         }
 
         private UIElement BuildTable7()
         {
+            const string t = "DataSource.Table7_DetailsOfItcReversedAndIneligibleItc[0].";
             TextChangedEventHandler total = CalculateTotalForTable7;
 
             // Grid rows for other reversals feed Table 7 totals through CurrentCellEndEdit, not
             // TextChanged. A new value therefore counts only once the cell leaves edit mode.
-            sfTable7Other = NewEntryGrid();
+            sfTable7Other = NewEntryGrid(t + "OtherReversal");
             sfTable7Other.AddNewRowInitiating += AddNewRowInChildGrid;
             sfTable7Other.CurrentCellEndEdit += CurrentCellEndEditTable7Event;
 
             Tab7 = NewTablePanel(BrdTable7 = new Border(), Rows(
-                cboTable7ActionFlag = new ComboBox(),
-                Row(txtTable7Rule37Cgst = NewAmount(total), txtTable7Rule37Sgst = NewAmount(total),
-                    txtTable7Rule37Igst = NewAmount(total), txtTable7Rule37Cess = NewAmount(total)),
-                Row(txtTable7A1Desc = NewText(), txtTable7Rule37ACgst = NewAmount(total), txtTable7Rule37ASgst = NewAmount(total),
-                    txtTable7Rule37AIgst = NewAmount(total), txtTable7Rule37ACess = NewAmount(total)),
-                Row(txtTable7A2Desc = NewText(), txtTable7Rule38Cgst = NewAmount(total), txtTable7Rule38Sgst = NewAmount(total),
-                    txtTable7Rule38Igst = NewAmount(total), txtTable7Rule38Cess = NewAmount(total)),
-                Row(txtTable7Rule39Cgst = NewAmount(total), txtTable7Rule39Sgst = NewAmount(total),
-                    txtTable7Rule39Igst = NewAmount(total), txtTable7Rule39Cess = NewAmount(total)),
-                Row(txtTable7Rule42Cgst = NewAmount(total), txtTable7Rule42Sgst = NewAmount(total),
-                    txtTable7Rule42Igst = NewAmount(total), txtTable7Rule42Cess = NewAmount(total)),
-                Row(txtTable7Rule43Cgst = NewAmount(total), txtTable7Rule43Sgst = NewAmount(total),
-                    txtTable7Rule43Igst = NewAmount(total), txtTable7Rule43Cess = NewAmount(total)),
-                Row(txtTable7Sec17Cgst = NewAmount(total), txtTable7Sec17Sgst = NewAmount(total),
-                    txtTable7Sec17Igst = NewAmount(total), txtTable7Sec17Cess = NewAmount(total)),
-                Row(txtTable7ReversalTran1CreditCgst = NewAmount(total), txtTable7ReversalTran1CreditSgst = NewAmount(total)),
-                Row(txtTable7ReversalTran2CreditCgst = NewAmount(total), txtTable7ReversalTran2CreditSgst = NewAmount(total)),
+                cboTable7ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtTable7Rule37Cgst = NewAmount(t + "Rule37Cgst", total), txtTable7Rule37Sgst = NewAmount(t + "Rule37Sgst", total),
+                    txtTable7Rule37Igst = NewAmount(t + "Rule37Igst", total), txtTable7Rule37Cess = NewAmount(t + "Rule37Cess", total)),
+                Row(txtTable7A1Desc = NewText(), txtTable7Rule37ACgst = NewAmount(t + "Rule37ACgst", total), txtTable7Rule37ASgst = NewAmount(t + "Rule37ASgst", total),
+                    txtTable7Rule37AIgst = NewAmount(t + "Rule37AIgst", total), txtTable7Rule37ACess = NewAmount(t + "Rule37ACess", total)),
+                Row(txtTable7A2Desc = NewText(), txtTable7Rule38Cgst = NewAmount(t + "Rule38Cgst", total), txtTable7Rule38Sgst = NewAmount(t + "Rule38Sgst", total),
+                    txtTable7Rule38Igst = NewAmount(t + "Rule38Igst", total), txtTable7Rule38Cess = NewAmount(t + "Rule38Cess", total)),
+                Row(txtTable7Rule39Cgst = NewAmount(t + "Rule39Cgst", total), txtTable7Rule39Sgst = NewAmount(t + "Rule39Sgst", total),
+                    txtTable7Rule39Igst = NewAmount(t + "Rule39Igst", total), txtTable7Rule39Cess = NewAmount(t + "Rule39Cess", total)),
+                Row(txtTable7Rule42Cgst = NewAmount(t + "Rule42Cgst", total), txtTable7Rule42Sgst = NewAmount(t + "Rule42Sgst", total),
+                    txtTable7Rule42Igst = NewAmount(t + "Rule42Igst", total), txtTable7Rule42Cess = NewAmount(t + "Rule42Cess", total)),
+                Row(txtTable7Rule43Cgst = NewAmount(t + "Rule43Cgst", total), txtTable7Rule43Sgst = NewAmount(t + "Rule43Sgst", total),
+                    txtTable7Rule43Igst = NewAmount(t + "Rule43Igst", total), txtTable7Rule43Cess = NewAmount(t + "Rule43Cess", total)),
+                Row(txtTable7Sec17Cgst = NewAmount(t + "Sec17Cgst", total), txtTable7Sec17Sgst = NewAmount(t + "Sec17Sgst", total),
+                    txtTable7Sec17Igst = NewAmount(t + "Sec17Igst", total), txtTable7Sec17Cess = NewAmount(t + "Sec17Cess", total)),
+                Row(txtTable7ReversalTran1CreditCgst = NewAmount(t + "ReversalTran1CreditCgst", total), txtTable7ReversalTran1CreditSgst = NewAmount(t + "ReversalTran1CreditSgst", total)),
+                Row(txtTable7ReversalTran2CreditCgst = NewAmount(t + "ReversalTran2CreditCgst", total), txtTable7ReversalTran2CreditSgst = NewAmount(t + "ReversalTran2CreditSgst", total)),
                 sfTable7Other,
-                Row(txtTable7TotalItcReversedCgst = NewAmount(), txtTable7TotalItcReversedSgst = NewAmount(),
-                    txtTable7TotalItcReversedIgst = NewAmount(), txtTable7TotalItcReversedCess = NewAmount()),
-                Row(txtTable7NetItcAvailableCgst = NewAmount(), txtTable7NetItcAvailableSgst = NewAmount(),
-                    txtTable7NetItcAvailableIgst = NewAmount(), txtTable7NetItcAvailableCess = NewAmount())));
+                Row(txtTable7TotalItcReversedCgst = NewAmount(t + "TotalItcReversedCgst"), txtTable7TotalItcReversedSgst = NewAmount(t + "TotalItcReversedSgst"),
+                    txtTable7TotalItcReversedIgst = NewAmount(t + "TotalItcReversedIgst"), txtTable7TotalItcReversedCess = NewAmount(t + "TotalItcReversedCess")),
+                Row(txtTable7NetItcAvailableCgst = NewAmount(t + "NetItcAvailableCgst"), txtTable7NetItcAvailableSgst = NewAmount(t + "NetItcAvailableSgst"),
+                    txtTable7NetItcAvailableIgst = NewAmount(t + "NetItcAvailableIgst"), txtTable7NetItcAvailableCess = NewAmount(t + "NetItcAvailableCess"))));
             return Tab7;
         }
 
@@ -510,35 +520,36 @@ namespace EvviTo.Controls.GSTR
         {
             // In Table 8, the differences (A-B-C and G-H), ITC on imports not availed, and total
             // ITC lapsed are outputs with no handler.
+            const string t = "DataSource.Table8_OtherItcRelatedInfo[0].";
             TextChangedEventHandler total = CalculateTotalForTable8;
             Tab8 = NewTablePanel(BrdTable8 = new Border(), Rows(
-                cboTable8ActionFlag = new ComboBox(),
-                Row(txtTable8AText = NewText(), txtTable8Itc2aCgst = NewAmount(total), txtTable8Itc2aSgst = NewAmount(total),
-                    txtTable8Itc2aIgst = NewAmount(total), txtTable8Itc2aCess = NewAmount(total)),
-                Row(txtTable8BDesc = NewText(), txtTable8ItcTotalCgst = NewAmount(total), txtTable8ItcTotalSgst = NewAmount(total),
-                    txtTable8ItcTotalIgst = NewAmount(total), txtTable8ItcTotalCess = NewAmount(total)),
-                Row(Label8C = NewText(), txtTable8ItcInwardSupplyCgst = NewAmount(total), txtTable8ItcInwardSupplySgst = NewAmount(total),
-                    txtTable8ItcInwardSupplyIgst = NewAmount(total), txtTable8ItcInwardSupplyCess = NewAmount(total)),
-                Row(txtTable8DifferenceABCCgst = NewAmount(), txtTable8DifferenceABCSgst = NewAmount(),
-                    txtTable8DifferenceABCIgst = NewAmount(), txtTable8DifferenceABCCess = NewAmount()),
-                Row(txtTable8ItcNotAvailedCgst = NewAmount(total), txtTable8ItcNotAvailedSgst = NewAmount(total),
-                    txtTable8ItcNotAvailedIgst = NewAmount(total), txtTable8ItcNotAvailedCess = NewAmount(total)),
-                Row(txtTable8ItcNotEligibleCgst = NewAmount(total), txtTable8ItcNotEligibleSgst = NewAmount(total),
-                    txtTable8ItcNotEligibleIgst = NewAmount(total), txtTable8ItcNotEligibleCess = NewAmount(total)),
-                Row(txtTable8ImportOfGoodsTaxPaidCgst = NewAmount(total), txtTable8ImportOfGoodsTaxPaidSgst = NewAmount(total),
-                    txtTable8ImportOfGoodsTaxPaidIgst = NewAmount(total), txtTable8ImportOfGoodsTaxPaidCess = NewAmount(total)),
-                Row(txtTable8HDesc = NewText(), txtTable8ImportOfGoodsItcAvailedCgst = NewAmount(total),
-                    txtTable8ImportOfGoodsItcAvailedSgst = NewAmount(total), txtTable8ImportOfGoodsItcAvailedIgst = NewAmount(total),
-                    txtTable8ImportOfGoodsItcAvailedCess = NewAmount(total)),
-                Row(txtTable8H1Desc = NewText(), txtTable8ImportOfGoodsItcAvailedNextFYCgst = NewAmount(total),
-                    txtTable8ImportOfGoodsItcAvailedNextFYSgst = NewAmount(total), txtTable8ImportOfGoodsItcAvailedNextFYIgst = NewAmount(total),
-                    txtTable8ImportOfGoodsItcAvailedNextFYCess = NewAmount(total)),
-                Row(txtTable8IDesc = NewText(), txtTable8DifferenceGHCgst = NewAmount(), txtTable8DifferenceGHSgst = NewAmount(),
-                    txtTable8DifferenceGHIgst = NewAmount(), txtTable8DifferenceGHCess = NewAmount()),
-                Row(txtTable8ImportOfGoodsItcNotAvailedCgst = NewAmount(), txtTable8ImportOfGoodsItcNotAvailedSgst = NewAmount(),
-                    txtTable8ImportOfGoodsItcNotAvailedIgst = NewAmount(), txtTable8ImportOfGoodsItcNotAvailedCess = NewAmount()),
-                Row(txtTable8TotalItcLapsedCgst = NewAmount(), txtTable8TotalItcLapsedSgst = NewAmount(),
-                    txtTable8TotalItcLapsedIgst = NewAmount(), txtTable8TotalItcLapsedCess = NewAmount())));
+                cboTable8ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtTable8AText = NewText(), txtTable8Itc2aCgst = NewAmount(t + "Itc2aCgst", total), txtTable8Itc2aSgst = NewAmount(t + "Itc2aSgst", total),
+                    txtTable8Itc2aIgst = NewAmount(t + "Itc2aIgst", total), txtTable8Itc2aCess = NewAmount(t + "Itc2aCess", total)),
+                Row(txtTable8BDesc = NewText(), txtTable8ItcTotalCgst = NewAmount(t + "ItcTotalCgst", total), txtTable8ItcTotalSgst = NewAmount(t + "ItcTotalSgst", total),
+                    txtTable8ItcTotalIgst = NewAmount(t + "ItcTotalIgst", total), txtTable8ItcTotalCess = NewAmount(t + "ItcTotalCess", total)),
+                Row(Label8C = NewText(), txtTable8ItcInwardSupplyCgst = NewAmount(t + "ItcInwardSupplyCgst", total), txtTable8ItcInwardSupplySgst = NewAmount(t + "ItcInwardSupplySgst", total),
+                    txtTable8ItcInwardSupplyIgst = NewAmount(t + "ItcInwardSupplyIgst", total), txtTable8ItcInwardSupplyCess = NewAmount(t + "ItcInwardSupplyCess", total)),
+                Row(txtTable8DifferenceABCCgst = NewAmount(t + "DifferenceABCCgst"), txtTable8DifferenceABCSgst = NewAmount(t + "DifferenceABCSgst"),
+                    txtTable8DifferenceABCIgst = NewAmount(t + "DifferenceABCIgst"), txtTable8DifferenceABCCess = NewAmount(t + "DifferenceABCCess")),
+                Row(txtTable8ItcNotAvailedCgst = NewAmount(t + "ItcNotAvailedCgst", total), txtTable8ItcNotAvailedSgst = NewAmount(t + "ItcNotAvailedSgst", total),
+                    txtTable8ItcNotAvailedIgst = NewAmount(t + "ItcNotAvailedIgst", total), txtTable8ItcNotAvailedCess = NewAmount(t + "ItcNotAvailedCess", total)),
+                Row(txtTable8ItcNotEligibleCgst = NewAmount(t + "ItcNotEligibleCgst", total), txtTable8ItcNotEligibleSgst = NewAmount(t + "ItcNotEligibleSgst", total),
+                    txtTable8ItcNotEligibleIgst = NewAmount(t + "ItcNotEligibleIgst", total), txtTable8ItcNotEligibleCess = NewAmount(t + "ItcNotEligibleCess", total)),
+                Row(txtTable8ImportOfGoodsTaxPaidCgst = NewAmount(t + "ImportOfGoodsTaxPaidCgst", total), txtTable8ImportOfGoodsTaxPaidSgst = NewAmount(t + "ImportOfGoodsTaxPaidSgst", total),
+                    txtTable8ImportOfGoodsTaxPaidIgst = NewAmount(t + "ImportOfGoodsTaxPaidIgst", total), txtTable8ImportOfGoodsTaxPaidCess = NewAmount(t + "ImportOfGoodsTaxPaidCess", total)),
+                Row(txtTable8HDesc = NewText(), txtTable8ImportOfGoodsItcAvailedCgst = NewAmount(t + "ImportOfGoodsItcAvailedCgst", total),
+                    txtTable8ImportOfGoodsItcAvailedSgst = NewAmount(t + "ImportOfGoodsItcAvailedSgst", total), txtTable8ImportOfGoodsItcAvailedIgst = NewAmount(t + "ImportOfGoodsItcAvailedIgst", total),
+                    txtTable8ImportOfGoodsItcAvailedCess = NewAmount(t + "ImportOfGoodsItcAvailedCess", total)),
+                Row(txtTable8H1Desc = NewText(), txtTable8ImportOfGoodsItcAvailedNextFYCgst = NewAmount(t + "ImportOfGoodsItcAvailedNextFYCgst", total),
+                    txtTable8ImportOfGoodsItcAvailedNextFYSgst = NewAmount(t + "ImportOfGoodsItcAvailedNextFYSgst", total), txtTable8ImportOfGoodsItcAvailedNextFYIgst = NewAmount(t + "ImportOfGoodsItcAvailedNextFYIgst", total),
+                    txtTable8ImportOfGoodsItcAvailedNextFYCess = NewAmount(t + "ImportOfGoodsItcAvailedNextFYCess", total)),
+                Row(txtTable8IDesc = NewText(), txtTable8DifferenceGHCgst = NewAmount(t + "DifferenceGHCgst"), txtTable8DifferenceGHSgst = NewAmount(t + "DifferenceGHSgst"),
+                    txtTable8DifferenceGHIgst = NewAmount(t + "DifferenceGHIgst"), txtTable8DifferenceGHCess = NewAmount(t + "DifferenceGHCess")),
+                Row(txtTable8ImportOfGoodsItcNotAvailedCgst = NewAmount(t + "ImportOfGoodsItcNotAvailedCgst"), txtTable8ImportOfGoodsItcNotAvailedSgst = NewAmount(t + "ImportOfGoodsItcNotAvailedSgst"),
+                    txtTable8ImportOfGoodsItcNotAvailedIgst = NewAmount(t + "ImportOfGoodsItcNotAvailedIgst"), txtTable8ImportOfGoodsItcNotAvailedCess = NewAmount(t + "ImportOfGoodsItcNotAvailedCess")),
+                Row(txtTable8TotalItcLapsedCgst = NewAmount(t + "TotalItcLapsedCgst"), txtTable8TotalItcLapsedSgst = NewAmount(t + "TotalItcLapsedSgst"),
+                    txtTable8TotalItcLapsedIgst = NewAmount(t + "TotalItcLapsedIgst"), txtTable8TotalItcLapsedCess = NewAmount(t + "TotalItcLapsedCess"))));
             return Tab8;
         }
 
@@ -560,17 +571,17 @@ namespace EvviTo.Controls.GSTR
                 sf8ASummary)));
             // Each detail tab holds a schedule grid, so row validation goes through the shared
             // Schedule_RowValidated handler.
-            detailTabs.Items.Add(TabTable8AB2bDetails = NewTab("B2B", sfb2b = NewScheduleGrid()));
-            detailTabs.Items.Add(TabTable8AB2baDetails = NewTab("B2BA", sfb2ba = NewScheduleGrid()));
-            detailTabs.Items.Add(TabTable8ACdnDetails = NewTab("CDN", sfCdn = NewScheduleGrid()));
-            detailTabs.Items.Add(TabTable8ACdnaDetails = NewTab("CDNA", sfCdna = NewScheduleGrid()));
-            detailTabs.Items.Add(TabTable8AEcomDetails = NewTab("ECOM", sfecom = NewScheduleGrid()));
-            detailTabs.Items.Add(TabTable8AEcomaDetails = NewTab("ECOMA", sfecoma = NewScheduleGrid()));
+            detailTabs.Items.Add(TabTable8AB2bDetails = NewTab("B2B", sfb2b = NewScheduleGrid("DataSource.DetailsOfSection8A[0].B2B")));
+            detailTabs.Items.Add(TabTable8AB2baDetails = NewTab("B2BA", sfb2ba = NewScheduleGrid("DataSource.DetailsOfSection8A[0].B2BA")));
+            detailTabs.Items.Add(TabTable8ACdnDetails = NewTab("CDN", sfCdn = NewScheduleGrid("DataSource.DetailsOfSection8A[0].CDN")));
+            detailTabs.Items.Add(TabTable8ACdnaDetails = NewTab("CDNA", sfCdna = NewScheduleGrid("DataSource.DetailsOfSection8A[0].CDNA")));
+            detailTabs.Items.Add(TabTable8AEcomDetails = NewTab("ECOM", sfecom = NewScheduleGrid("DataSource.DetailsOfSection8A[0].ECOM")));
+            detailTabs.Items.Add(TabTable8AEcomaDetails = NewTab("ECOMA", sfecoma = NewScheduleGrid("DataSource.DetailsOfSection8A[0].ECOMA")));
 
             return Rows(
                 Row(btnGenerateUpdatedGSTR8AData = NewButtonAdv("Generate Updated 8A Data", btnGenerateUpdatedGSTR8AData_Click),
                     TokenIDLabel = new TextBlock { Text = "Token ID" },
-                    txtTokenID = NewText(),
+                    txtTokenID = NewText(new Binding("DataSource.TokenID")),
                     btnGetTable8ADetails = NewButtonAdv("Get 8A Details", btnGetTable8ADetails_Click),
                     btnGetNameFromGSTINForAllSchedule = NewButtonAdv("Get Names From GSTIN", btnGetNameFromGSTINForAllSchedule_Click),
                     btnExport8ADetailsToExcel = NewButtonAdv("Export To Excel", btnExport8ADetailsToExcel_Click)),
@@ -581,29 +592,30 @@ namespace EvviTo.Controls.GSTR
         {
             // Table 9 has one row per head. The payable and paid-by columns raise the total
             // handler; the total-paid and difference boxes are outputs.
+            const string t = "DataSource.Table9_DetailsOfTaxPaid[0].";
             TextChangedEventHandler total = CalculateTotalForTable9;
             Tab9 = NewTablePanel(BrdTable9 = new Border(), Rows(
-                cboTable9ActionFlag = new ComboBox(),
+                cboTable9ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
                 Row(Table9TotalTaxPaidLabel = NewText(), Table9DiffTaxPaidLabel = NewText()),
-                Row(txtTable9IgstTaxPayable = NewAmount(total), txtTable9IgstTaxPaidByCash = NewAmount(total),
-                    txtTable9IgstTaxPaidByItcCgst = NewAmount(total), txtTable9IgstTaxPaidByItcSgst = NewAmount(total),
-                    txtTable9IgstTaxPaidByItcIgst = NewAmount(total), txtTable9IgstTotalTaxPaid = NewAmount(), txtTable9IgstDifference = NewAmount()),
-                Row(txtTable9CgstTaxPayable = NewAmount(total), txtTable9CgstTaxPaidByCash = NewAmount(total),
-                    txtTable9CgstTaxPaidByItcCgst = NewAmount(total), txtTable9CgstTaxPaidByItcIgst = NewAmount(total),
-                    txtTable9CgstTotalTaxPaid = NewAmount(), txtTable9CgstDifference = NewAmount()),
-                Row(txtTable9SgstTaxPayable = NewAmount(total), txtTable9SgstTaxPaidByCash = NewAmount(total),
-                    txtTable9SgstTaxPaidByItcSgst = NewAmount(total), txtTable9SgstTaxPaidByItcIgst = NewAmount(total),
-                    txtTable9SgstTotalTaxPaid = NewAmount(), txtTable9SgstDifference = NewAmount()),
-                Row(txtTable9CessTaxPayable = NewAmount(total), txtTable9CessTaxPaidByCash = NewAmount(total),
-                    txtTable9CessTaxPaidByItcCess = NewAmount(total), txtTable9CessTotalTaxPaid = NewAmount(), txtTable9CessDifference = NewAmount()),
-                Row(txtTable9InterestPayable = NewAmount(total), txtTable9InterestPaidByCash = NewAmount(total),
-                    txtTable9InterestTotalTaxPaid = NewAmount(), txtTable9InterestDifference = NewAmount()),
-                Row(txtTable9LateFeesPayable = NewAmount(total), txtTable9LateFeesPaidByCash = NewAmount(total),
-                    txtTable9LateFeesTotalTaxPaid = NewAmount(), txtTable9LateFeesDifference = NewAmount()),
-                Row(txtTable9PenaltyPayable = NewAmount(total), txtTable9PenaltyPaidByCash = NewAmount(total),
-                    txtTable9PenaltyTotalTaxPaid = NewAmount(), txtTable9PenaltyDifference = NewAmount()),
-                Row(txtTable9OtherPayable = NewAmount(total), txtTable9OtherPaidByCash = NewAmount(total),
-                    txtTable9OtherTotalTaxPaid = NewAmount(), txtTable9OtherDifference = NewAmount())));
+                Row(txtTable9IgstTaxPayable = NewAmount(t + "IgstTaxPayable", total), txtTable9IgstTaxPaidByCash = NewAmount(t + "IgstTaxPaidByCash", total),
+                    txtTable9IgstTaxPaidByItcCgst = NewAmount(t + "IgstTaxPaidByItcCgst", total), txtTable9IgstTaxPaidByItcSgst = NewAmount(t + "IgstTaxPaidByItcSgst", total),
+                    txtTable9IgstTaxPaidByItcIgst = NewAmount(t + "IgstTaxPaidByItcIgst", total), txtTable9IgstTotalTaxPaid = NewAmount(t + "IgstTotalTaxPaid"), txtTable9IgstDifference = NewAmount(t + "IgstDifference")),
+                Row(txtTable9CgstTaxPayable = NewAmount(t + "CgstTaxPayable", total), txtTable9CgstTaxPaidByCash = NewAmount(t + "CgstTaxPaidByCash", total),
+                    txtTable9CgstTaxPaidByItcCgst = NewAmount(t + "CgstTaxPaidByItcCgst", total), txtTable9CgstTaxPaidByItcIgst = NewAmount(t + "CgstTaxPaidByItcIgst", total),
+                    txtTable9CgstTotalTaxPaid = NewAmount(t + "CgstTotalTaxPaid"), txtTable9CgstDifference = NewAmount(t + "CgstDifference")),
+                Row(txtTable9SgstTaxPayable = NewAmount(t + "SgstTaxPayable", total), txtTable9SgstTaxPaidByCash = NewAmount(t + "SgstTaxPaidByCash", total),
+                    txtTable9SgstTaxPaidByItcSgst = NewAmount(t + "SgstTaxPaidByItcSgst", total), txtTable9SgstTaxPaidByItcIgst = NewAmount(t + "SgstTaxPaidByItcIgst", total),
+                    txtTable9SgstTotalTaxPaid = NewAmount(t + "SgstTotalTaxPaid"), txtTable9SgstDifference = NewAmount(t + "SgstDifference")),
+                Row(txtTable9CessTaxPayable = NewAmount(t + "CessTaxPayable", total), txtTable9CessTaxPaidByCash = NewAmount(t + "CessTaxPaidByCash", total),
+                    txtTable9CessTaxPaidByItcCess = NewAmount(t + "CessTaxPaidByItcCess", total), txtTable9CessTotalTaxPaid = NewAmount(t + "CessTotalTaxPaid"), txtTable9CessDifference = NewAmount(t + "CessDifference")),
+                Row(txtTable9InterestPayable = NewAmount(t + "InterestPayable", total), txtTable9InterestPaidByCash = NewAmount(t + "InterestPaidByCash", total),
+                    txtTable9InterestTotalTaxPaid = NewAmount(t + "InterestTotalTaxPaid"), txtTable9InterestDifference = NewAmount(t + "InterestDifference")),
+                Row(txtTable9LateFeesPayable = NewAmount(t + "LateFeesPayable", total), txtTable9LateFeesPaidByCash = NewAmount(t + "LateFeesPaidByCash", total),
+                    txtTable9LateFeesTotalTaxPaid = NewAmount(t + "LateFeesTotalTaxPaid"), txtTable9LateFeesDifference = NewAmount(t + "LateFeesDifference")),
+                Row(txtTable9PenaltyPayable = NewAmount(t + "PenaltyPayable", total), txtTable9PenaltyPaidByCash = NewAmount(t + "PenaltyPaidByCash", total),
+                    txtTable9PenaltyTotalTaxPaid = NewAmount(t + "PenaltyTotalTaxPaid"), txtTable9PenaltyDifference = NewAmount(t + "PenaltyDifference")),
+                Row(txtTable9OtherPayable = NewAmount(t + "OtherPayable", total), txtTable9OtherPaidByCash = NewAmount(t + "OtherPaidByCash", total),
+                    txtTable9OtherTotalTaxPaid = NewAmount(t + "OtherTotalTaxPaid"), txtTable9OtherDifference = NewAmount(t + "OtherDifference"))));
             return Tab9;
         }
 
@@ -612,22 +624,23 @@ namespace EvviTo.Controls.GSTR
             // This one tab covers Tables 10 to 13. Only the Table 10 and 11 rows raise the total
             // handler, so the Table 12 and 13 rows and the turnover row are never changed by
             // recalculation triggers.
+            const string t = "DataSource.Table10_PrevYearTranDeclaredInCurrentFY[0].";
             TextChangedEventHandler total = CalculateTotalForTable10;
             Tab10 = NewTablePanel(BrdTable10 = new Border(), Rows(
-                cboTable10ActionFlag = new ComboBox(),
+                cboTable10ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
                 LabelPointV = NewText(),
-                Row(Point10Desc = NewText(), txtTable10DebitNoteAmendmentTaxableValue = NewAmount(total),
-                    txtTable10DebitNoteAmendmentCgst = NewAmount(total), txtTable10DebitNoteAmendmentSgst = NewAmount(total),
-                    txtTable10DebitNoteAmendmentIgst = NewAmount(total), txtTable10DebitNoteAmendmentCess = NewAmount(total)),
-                Row(Point11Desc = NewText(), txtTable11CreditNoteAmendmentTaxableValue = NewAmount(total),
-                    txtTable11CreditNoteAmendmentCgst = NewAmount(total), txtTable11CreditNoteAmendmentSgst = NewAmount(total),
-                    txtTable11CreditNoteAmendmentIgst = NewAmount(total), txtTable11CreditNoteAmendmentCess = NewAmount(total)),
-                Row(Point12Desc = NewText(), txtTable12ItcReversalCgst = NewAmount(), txtTable12ItcReversalSgst = NewAmount(),
-                    txtTable12ItcReversalIgst = NewAmount(), txtTable12ItcReversalCess = NewAmount()),
-                Row(Point13Desc = NewText(), txtTable13ItcAvailedCgst = NewAmount(), txtTable13ItcAvailedSgst = NewAmount(),
-                    txtTable13ItcAvailedIgst = NewAmount(), txtTable13ItcAvailedCess = NewAmount()),
-                Row(txtTable13TotalTurnoverTaxableValue = NewAmount(), txtTable13TotalTurnoverCgst = NewAmount(),
-                    txtTable13TotalTurnoverSgst = NewAmount(), txtTable13TotalTurnoverIgst = NewAmount(), txtTable13TurnoverCess = NewAmount())));
+                Row(Point10Desc = NewText(), txtTable10DebitNoteAmendmentTaxableValue = NewAmount(t + "DebitNoteAmendmentTaxableValue", total),
+                    txtTable10DebitNoteAmendmentCgst = NewAmount(t + "DebitNoteAmendmentCgst", total), txtTable10DebitNoteAmendmentSgst = NewAmount(t + "DebitNoteAmendmentSgst", total),
+                    txtTable10DebitNoteAmendmentIgst = NewAmount(t + "DebitNoteAmendmentIgst", total), txtTable10DebitNoteAmendmentCess = NewAmount(t + "DebitNoteAmendmentCess", total)),
+                Row(Point11Desc = NewText(), txtTable11CreditNoteAmendmentTaxableValue = NewAmount(t + "CreditNoteAmendmentTaxableValue", total),
+                    txtTable11CreditNoteAmendmentCgst = NewAmount(t + "CreditNoteAmendmentCgst", total), txtTable11CreditNoteAmendmentSgst = NewAmount(t + "CreditNoteAmendmentSgst", total),
+                    txtTable11CreditNoteAmendmentIgst = NewAmount(t + "CreditNoteAmendmentIgst", total), txtTable11CreditNoteAmendmentCess = NewAmount(t + "CreditNoteAmendmentCess", total)),
+                Row(Point12Desc = NewText(), txtTable12ItcReversalCgst = NewAmount(t + "ItcReversalCgst"), txtTable12ItcReversalSgst = NewAmount(t + "ItcReversalSgst"),
+                    txtTable12ItcReversalIgst = NewAmount(t + "ItcReversalIgst"), txtTable12ItcReversalCess = NewAmount(t + "ItcReversalCess")),
+                Row(Point13Desc = NewText(), txtTable13ItcAvailedCgst = NewAmount(t + "ItcAvailedCgst"), txtTable13ItcAvailedSgst = NewAmount(t + "ItcAvailedSgst"),
+                    txtTable13ItcAvailedIgst = NewAmount(t + "ItcAvailedIgst"), txtTable13ItcAvailedCess = NewAmount(t + "ItcAvailedCess")),
+                Row(txtTable13TotalTurnoverTaxableValue = NewAmount(t + "TotalTurnoverTaxableValue"), txtTable13TotalTurnoverCgst = NewAmount(t + "TotalTurnoverCgst"),
+                    txtTable13TotalTurnoverSgst = NewAmount(t + "TotalTurnoverSgst"), txtTable13TotalTurnoverIgst = NewAmount(t + "TotalTurnoverIgst"), txtTable13TurnoverCess = NewAmount(t + "TotalTurnoverCess"))));
             return Tab10;
         }
 
@@ -635,15 +648,16 @@ namespace EvviTo.Controls.GSTR
         {
             // In Table 14, payable and paid raise the handler and the difference for each head is
             // an output.
+            const string t = "DataSource.Table14_DifferentialTaxPaid[0].";
             TextChangedEventHandler total = CalculateTotalForTable14;
             Tab14 = NewTablePanel(BrdTable14 = new Border(), Rows(
-                cboTable14ActionFlag = new ComboBox(),
+                cboTable14ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
                 txtTable14Difference = NewText(),
-                Row(txtTable14IgstTaxPayable = NewAmount(total), txtTable14IgstTaxPaid = NewAmount(total), txtTable14IgstDifference = NewAmount()),
-                Row(txtTable14CgstTaxPayable = NewAmount(total), txtTable14CgstTaxPaid = NewAmount(total), txtTable14CgstDifference = NewAmount()),
-                Row(txtTable14SgstTaxPayable = NewAmount(total), txtTable14SgstTaxPaid = NewAmount(total), txtTable14SgstDifference = NewAmount()),
-                Row(txtTable14CessTaxPayable = NewAmount(total), txtTable14CessTaxPaid = NewAmount(total), txtTable14CessDifference = NewAmount()),
-                Row(txtTable14InterestPayable = NewAmount(total), txtTable14InterestPaid = NewAmount(total), txtTable14InterestDifference = NewAmount())));
+                Row(txtTable14IgstTaxPayable = NewAmount(t + "IgstTaxPayable", total), txtTable14IgstTaxPaid = NewAmount(t + "IgstTaxPaid", total), txtTable14IgstDifference = NewAmount(t + "IgstDifference")),
+                Row(txtTable14CgstTaxPayable = NewAmount(t + "CgstTaxPayable", total), txtTable14CgstTaxPaid = NewAmount(t + "CgstTaxPaid", total), txtTable14CgstDifference = NewAmount(t + "CgstDifference")),
+                Row(txtTable14SgstTaxPayable = NewAmount(t + "SgstTaxPayable", total), txtTable14SgstTaxPaid = NewAmount(t + "SgstTaxPaid", total), txtTable14SgstDifference = NewAmount(t + "SgstDifference")),
+                Row(txtTable14CessTaxPayable = NewAmount(t + "CessTaxPayable", total), txtTable14CessTaxPaid = NewAmount(t + "CessTaxPaid", total), txtTable14CessDifference = NewAmount(t + "CessDifference")),
+                Row(txtTable14InterestPayable = NewAmount(t + "InterestPayable", total), txtTable14InterestPaid = NewAmount(t + "InterestPaid", total), txtTable14InterestDifference = NewAmount(t + "InterestDifference"))));
             return Tab14;
         }
 
@@ -651,39 +665,41 @@ namespace EvviTo.Controls.GSTR
         {
             // No total handler is set on any Table 15 box, so nothing recalculates automatically
             // while these are edited.
+            const string t = "DataSource.Table15_OtherInfoDemandsAndRefunds[0].";
             Tab15 = NewTablePanel(BrdTable15 = new Border(), Rows(
-                cboTable15ActionFlag = new ComboBox(),
-                Row(txtTable15RefundClaimedCgst = NewAmount(), txtTable15RefundClaimedSgst = NewAmount(),
-                    txtTable15RefundClaimedIgst = NewAmount(), txtTable15RefundClaimedCess = NewAmount()),
-                Row(txtTable15RefundSanctionedCgst = NewAmount(), txtTable15RefundSanctionedSgst = NewAmount(),
-                    txtTable15RefundSanctionedIgst = NewAmount(), txtTable15RefundSanctionedCess = NewAmount()),
-                Row(txtTable15RefundRejectedCgst = NewAmount(), txtTable15RefundRejectedSgst = NewAmount(),
-                    txtTable15RefundRejectedIgst = NewAmount(), txtTable15RefundRejectedCess = NewAmount()),
-                Row(txtTable15RefundPendingCgst = NewAmount(), txtTable15RefundPendingSgst = NewAmount(),
-                    txtTable15RefundPendingIgst = NewAmount(), txtTable15RefundPendingCess = NewAmount()),
-                Row(txtTable15TaxDemandCgst = NewAmount(), txtTable15TaxDemandSgst = NewAmount(), txtTable15TaxDemandIgst = NewAmount(),
-                    txtTable15TaxDemandCess = NewAmount(), txtTable15TaxDemandInterest = NewAmount(), txtTable15TaxDemandPenalty = NewAmount(),
-                    txtTable15TaxDemandLateFee = NewAmount()),
-                Row(txtTable15TaxDemandPaidCgst = NewAmount(), txtTable15TaxDemandPaidSgst = NewAmount(), txtTable15TaxDemandPaidIgst = NewAmount(),
-                    txtTable15TaxDemandPaidCess = NewAmount(), txtTable15TaxDemandPaidInterest = NewAmount(), txtTable15TaxDemandPaidPenalty = NewAmount(),
-                    txtTable15TaxDemandPaidLateFee = NewAmount()),
-                Row(txtTable15TaxDemandPendingCgst = NewAmount(), txtTable15TaxDemandPendingSgst = NewAmount(), txtTable15TaxDemandPendingIgst = NewAmount(),
-                    txtTable15TaxDemandPendingCess = NewAmount(), txtTable15TaxDemandPendingInterest = NewAmount(), txtTable15TaxDemandPendingPenalty = NewAmount(),
-                    txtTable15TaxDemandPendingLateFee = NewAmount())));
+                cboTable15ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtTable15RefundClaimedCgst = NewAmount(t + "RefundClaimedCgst"), txtTable15RefundClaimedSgst = NewAmount(t + "RefundClaimedSgst"),
+                    txtTable15RefundClaimedIgst = NewAmount(t + "RefundClaimedIgst"), txtTable15RefundClaimedCess = NewAmount(t + "RefundClaimedCess")),
+                Row(txtTable15RefundSanctionedCgst = NewAmount(t + "RefundSanctionedCgst"), txtTable15RefundSanctionedSgst = NewAmount(t + "RefundSanctionedSgst"),
+                    txtTable15RefundSanctionedIgst = NewAmount(t + "RefundSanctionedIgst"), txtTable15RefundSanctionedCess = NewAmount(t + "RefundSanctionedCess")),
+                Row(txtTable15RefundRejectedCgst = NewAmount(t + "RefundRejectedCgst"), txtTable15RefundRejectedSgst = NewAmount(t + "RefundRejectedSgst"),
+                    txtTable15RefundRejectedIgst = NewAmount(t + "RefundRejectedIgst"), txtTable15RefundRejectedCess = NewAmount(t + "RefundRejectedCess")),
+                Row(txtTable15RefundPendingCgst = NewAmount(t + "RefundPendingCgst"), txtTable15RefundPendingSgst = NewAmount(t + "RefundPendingSgst"),
+                    txtTable15RefundPendingIgst = NewAmount(t + "RefundPendingIgst"), txtTable15RefundPendingCess = NewAmount(t + "RefundPendingCess")),
+                Row(txtTable15TaxDemandCgst = NewAmount(t + "TaxDemandCgst"), txtTable15TaxDemandSgst = NewAmount(t + "TaxDemandSgst"), txtTable15TaxDemandIgst = NewAmount(t + "TaxDemandIgst"),
+                    txtTable15TaxDemandCess = NewAmount(t + "TaxDemandCess"), txtTable15TaxDemandInterest = NewAmount(t + "TaxDemandInterest"), txtTable15TaxDemandPenalty = NewAmount(t + "TaxDemandPenalty"),
+                    txtTable15TaxDemandLateFee = NewAmount(t + "TaxDemandLateFee")),
+                Row(txtTable15TaxDemandPaidCgst = NewAmount(t + "TaxDemandPaidCgst"), txtTable15TaxDemandPaidSgst = NewAmount(t + "TaxDemandPaidSgst"), txtTable15TaxDemandPaidIgst = NewAmount(t + "TaxDemandPaidIgst"),
+                    txtTable15TaxDemandPaidCess = NewAmount(t + "TaxDemandPaidCess"), txtTable15TaxDemandPaidInterest = NewAmount(t + "TaxDemandPaidInterest"), txtTable15TaxDemandPaidPenalty = NewAmount(t + "TaxDemandPaidPenalty"),
+                    txtTable15TaxDemandPaidLateFee = NewAmount(t + "TaxDemandPaidLateFee")),
+                Row(txtTable15TaxDemandPendingCgst = NewAmount(t + "TaxDemandPendingCgst"), txtTable15TaxDemandPendingSgst = NewAmount(t + "TaxDemandPendingSgst"), txtTable15TaxDemandPendingIgst = NewAmount(t + "TaxDemandPendingIgst"),
+                    txtTable15TaxDemandPendingCess = NewAmount(t + "TaxDemandPendingCess"), txtTable15TaxDemandPendingInterest = NewAmount(t + "TaxDemandPendingInterest"), txtTable15TaxDemandPendingPenalty = NewAmount(t + "TaxDemandPendingPenalty"),
+                    txtTable15TaxDemandPendingLateFee = NewAmount(t + "TaxDemandPendingLateFee"))));
             return Tab15;
         }
 
         private UIElement BuildTable16()
         {
             // Table 16 likewise has no total handler.
+            const string t = "DataSource.Table16_SuppRecFromCompositionTaxPayerDeemedSupplyEtc[0].";
             Tab16 = NewTablePanel(BrdTable16 = new Border(), Rows(
-                cboTable16ActionFlag = new ComboBox(),
-                Row(txtTable16CompositionSupplyTaxableValue = NewAmount()),
-                Row(txtTable16DeemedSupplyTaxableValue = NewAmount(), txtTable16DeemedSupplyCgst = NewAmount(), txtTable16DeemedSupplySgst = NewAmount(),
-                    txtTable16DeemedSupplyIgst = NewAmount(), txtTable16DeemedSupplyCess = NewAmount()),
-                Row(txtTable16GoodsSentNotReturnedTaxableValue = NewAmount(), txtTable16GoodsSentNotReturnedCgst = NewAmount(),
-                    txtTable16GoodsSentNotReturnedSgst = NewAmount(), txtTable16GoodsSentNotReturnedIgst = NewAmount(),
-                    txtTable16GoodsSentNotReturnedCess = NewAmount())));
+                cboTable16ActionFlag = NewCodeCombo(GstrLists.Gstr9ActionFlag, t + "ActionFlag"),
+                Row(txtTable16CompositionSupplyTaxableValue = NewAmount(t + "CompositionSupplyTaxableValue")),
+                Row(txtTable16DeemedSupplyTaxableValue = NewAmount(t + "DeemedSupplyTaxableValue"), txtTable16DeemedSupplyCgst = NewAmount(t + "DeemedSupplyCgst"), txtTable16DeemedSupplySgst = NewAmount(t + "DeemedSupplySgst"),
+                    txtTable16DeemedSupplyIgst = NewAmount(t + "DeemedSupplyIgst"), txtTable16DeemedSupplyCess = NewAmount(t + "DeemedSupplyCess")),
+                Row(txtTable16GoodsSentNotReturnedTaxableValue = NewAmount(t + "GoodsSentNotReturnedTaxableValue"), txtTable16GoodsSentNotReturnedCgst = NewAmount(t + "GoodsSentNotReturnedCgst"),
+                    txtTable16GoodsSentNotReturnedSgst = NewAmount(t + "GoodsSentNotReturnedSgst"), txtTable16GoodsSentNotReturnedIgst = NewAmount(t + "GoodsSentNotReturnedIgst"),
+                    txtTable16GoodsSentNotReturnedCess = NewAmount(t + "GoodsSentNotReturnedCess"))));
             return Tab16;
         }
 
@@ -691,7 +707,7 @@ namespace EvviTo.Controls.GSTR
         {
             // Entry grids get paste, key-down and add-row handlers. This grid also gets row
             // validation and an end-edit handler for the HSN outward summary.
-            sfb2binv = NewEntryGrid();
+            sfb2binv = NewEntryGrid("DataSource.Table17_HsnOutSupplySummary");
             sfb2binv.RowValidated += Table17_RowValidated;
             sfb2binv.AddNewRowInitiating += AddNewRowInChildGrid;
             sfb2binv.CurrentCellEndEdit += CurrentCellEndEditTable17HsnOutSupplySummaryEvent;
@@ -718,7 +734,7 @@ namespace EvviTo.Controls.GSTR
         {
             // This mirrors Table 17, but for the inward HSN summary and with its own validation
             // and end-edit handlers.
-            sfb2biv = NewEntryGrid();
+            sfb2biv = NewEntryGrid("DataSource.Table18_HsnInSupplySummary");
             sfb2biv.RowValidated += Table18_RowValidated;
             sfb2biv.AddNewRowInitiating += AddNewRowInChildGrid;
             sfb2biv.CurrentCellEndEdit += CurrentCellEndEditTable18HsnInSupplySummaryEvent;
@@ -740,7 +756,7 @@ namespace EvviTo.Controls.GSTR
         private UIElement BuildPaymentOfTax()
         {
             // The tax payable grid is an entry grid with the schedule row validation added on top.
-            sfTaxPayable = NewEntryGrid();
+            sfTaxPayable = NewEntryGrid("DataSource.TaxPayableAndOffsetLiabilityDetails");
             sfTaxPayable.RowValidated += Schedule_RowValidated;
 
             return Rows(
@@ -751,7 +767,7 @@ namespace EvviTo.Controls.GSTR
 
         private UIElement BuildOffsetSummary()
         {
-            sfOffsetSummary = NewEntryGrid();
+            sfOffsetSummary = NewEntryGrid("DataSource.TaxPaidAndOffsetSummary");
             sfOffsetSummary.RowValidated += Schedule_RowValidated;
             return sfOffsetSummary;
         }
@@ -766,6 +782,7 @@ namespace EvviTo.Controls.GSTR
 
             docSoftwareValidationError = new DockPanel();
             docSoftwareValidationError.Children.Add(sfError = new SfDataGrid());
+            sfError.SetBinding(SfDataGrid.ItemsSourceProperty, "GstrErrorDetails");
 
             return Rows(docSchemaValidationError, docSoftwareValidationError);
         }
@@ -844,26 +861,39 @@ namespace EvviTo.Controls.GSTR
             return button;
         }
 
-        private static TextBox NewText()
+        private static TextBox NewText(Binding text = null)
         {
-            return new TextBox();
+            var box = new TextBox();
+            if (text != null)
+                box.SetBinding(TextBox.TextProperty, text);
+            return box;
+        }
+
+        private static ComboBox NewCodeCombo(System.Collections.IEnumerable items, string selectedCode)
+        {
+            var combo = new ComboBox { ItemsSource = items, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            combo.SetBinding(ComboBox.SelectedValueProperty, selectedCode);
+            return combo;
         }
 
         /// <summary>
         /// Leave changed as null for derived boxes, so that a handler writing totals into them does
-        /// not set itself off again.
+        /// not set itself off again. The box shows and takes the DataSource member at path; the
+        /// member is set as each key is typed, so the handler totals the new figure.
         /// </summary>
-        private static CurrencyTextBox NewAmount(TextChangedEventHandler changed = null)
+        private static CurrencyTextBox NewAmount(string path, TextChangedEventHandler changed = null)
         {
             var box = new CurrencyTextBox();
+            box.SetBinding(TextBox.TextProperty, new Binding(path) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
             if (changed != null)
                 box.TextChanged += changed;
             return box;
         }
 
-        private SfDataGrid NewScheduleGrid()
+        private SfDataGrid NewScheduleGrid(string rows)
         {
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, rows);
             grid.RowValidated += Schedule_RowValidated;
             return grid;
         }
@@ -873,9 +903,10 @@ namespace EvviTo.Controls.GSTR
         /// its cells bubble up to GridKeyDownEvent. Without handledEventsToo, keys that a cell has
         /// already marked handled never reach it.
         /// </summary>
-        private SfDataGrid NewEntryGrid()
+        private SfDataGrid NewEntryGrid(string rows)
         {
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, rows);
             grid.GridPasteContent += SfGrid_GridPasteContent;
             grid.AddHandler(Keyboard.KeyDownEvent, new KeyEventHandler(GridKeyDownEvent));
             grid.CurrentCellActivated += AddRowOnKeyDown;
