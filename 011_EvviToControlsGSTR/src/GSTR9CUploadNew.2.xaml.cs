@@ -884,8 +884,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     ValidationTab = Visibility.Visible;
                     SchemaErrorList = response.ErrorList;
-                    // Tab 15 is the schema validation tab that was just made visible.
-                    selectedTabIndex = 15;
+                    // Tab 12 is the schema validation tab that was just made visible.
+                    selectedTabIndex = 12;
                     ErrorList.ItemsSource = SchemaErrorList;
                 }
 

@@ -249,6 +249,13 @@ namespace EvviTo.Controls.GSTR
                     ds.AuditorRecomOnAdditionalLiability.Add(AuditorRecomOnAdditionalLiability);
                 }
 
+                if (ds.ItcCashBalDetails == null || ds.ItcCashBalDetails.Count == 0)
+                {
+                    ds.ItcCashBalDetails = new System.Collections.ObjectModel.ObservableCollection<ItcCashBalanceDetails> { new ItcCashBalanceDetails { Gstr9CId = ds.Gstr9CId } };
+                }
+                // Get Balance writes the fetched balance into this row, which is saved with the return.
+                ItcCashBalDetails = ds.ItcCashBalDetails.FirstOrDefault();
+
                 if (ds.Table6_ReasonsForReconciled == null)
                 {
                     ds.Table6_ReasonsForReconciled = new System.Collections.ObjectModel.ObservableCollection<Table6ReasonsForReconcile>();

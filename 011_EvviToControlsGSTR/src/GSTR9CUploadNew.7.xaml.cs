@@ -230,8 +230,8 @@ namespace EvviTo.Controls.GSTR
                         if (JsRes.ErrorList != null)
                         {
                             SchemaErrorList = JsRes.ErrorList;
-                            // Index 15 is assumed to be the schema-error tab.
-                            this.selectedTabIndex = 15;
+                            // Index 12 is the schema-error tab.
+                            this.selectedTabIndex = 12;
                             this.ErrorList.ItemsSource = SchemaErrorList;
                         }
                         else
