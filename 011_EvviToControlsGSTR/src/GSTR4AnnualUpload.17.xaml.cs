@@ -316,6 +316,9 @@ namespace EvviTo.Controls.GSTR
                 // reverse charge one; either stays null if the summary or offset rows are missing.
                 OffsetDetailOtherThanRevCharge = ds?.Gstr4Summary?.FirstOrDefault()?.OffsetDetails?.FirstOrDefault(x => x.TransactionCode == 30002);
                 OffsetDetailRevCharge = ds?.Gstr4Summary?.FirstOrDefault()?.OffsetDetails?.FirstOrDefault(x => x.TransactionCode == 30003);
+                // The balance left after the offsets, shown on the Tax Payment tab and handed on for the challan.
+                BalanceTaxPayable = new SharedModel.BalanceTaxPayableDetails();
+                CalculateBalanceTaxPayable(null, null);
             }
             catch (Exception ex)
             {
