@@ -260,6 +260,7 @@ namespace EvviTo.Controls.GSTR
 
             MainTab = new TabControlExt();
             MainTab.SelectionChanged += MainTab_SelectionChanged;
+            MainTab.SetBinding(TabControlExt.SelectedIndexProperty, new Binding { Path = new PropertyPath(selectedTabIndexProperty) });
             MainTab.Items.Add(NewTab("Summary", BuildSummary()));
             MainTab.Items.Add(NewTab("Return Status", BuildReturnStatus()));
             MainTab.Items.Add(NewTab("Basic Details", BuildBasicDetails()));
@@ -279,6 +280,7 @@ namespace EvviTo.Controls.GSTR
             MainTab.Items.Add(TabPaymentOfTax = NewTab("Payment of Tax", BuildPaymentOfTax()));
             MainTab.Items.Add(TabOffsetSummary = NewTab("Offset Summary", BuildOffsetSummary()));
             MainTab.Items.Add(TabValidation = NewTab("Validation", BuildValidation()));
+            TabValidation.SetBinding(UIElement.VisibilityProperty, new Binding { Path = new PropertyPath(ValidationTabProperty) });
             MainTab.Items.Add(TabInstruction = NewTab("Instructions", BuildInstruction()));
 
             var body = new DockPanel();
