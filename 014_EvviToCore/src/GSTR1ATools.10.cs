@@ -73,10 +73,11 @@ namespace EvviTo.Core
                     {
                         // The check runs before counting, so the count never exceeds
                         // MaxPayloadRecords. Example: with 499 of 500 used, one more item is taken
-                        // and the next one returns. On that early return the current jB2ca is not
-                        // added, even when it already holds items.
+                        // and the next one returns. On that early return the current jB2ca is
+                        // added when it already holds items.
                         if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
                         {
+                            if (jB2ca.itms.Count > 0) jGSTR1A.ecoma.b2ca.Add(jB2ca);
                             return result;
                         }
 
@@ -274,17 +275,15 @@ namespace EvviTo.Core
 
                     jURP2CA.itms = new List<Gstr1AJson.EcomaDetail.EcomURP2CA.ItemDetail>();
 
-                    // ActionFlag is not part of this filter, so two groups that differ only in
-                    // action flag both gather the same rows. Those rows count twice against the
-                    // limit.
                     foreach (var urp2caItem in gstr1A.EcomUrpToCaDetail
-                                    .Where(x => x.POS == urp2ca.POS &&
+                                    .Where(x => x.POS == urp2ca.POS && x.ActionFlag == urp2ca.ActionFlag &&
                                         x.SupplyType == urp2ca.SupplyType && x.OriginalMonth == urp2ca.OriginalMonth && x.ctlUploadFlag != "U")
                                     .OrderBy(x => x.POS).ThenBy(x => x.Rate))
                     {
-                        // On return, the group being built is dropped, just as in the b2ca method.
+                        // On return, the group being built is added when it holds items, just as in the b2ca method.
                         if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
                         {
+                            if (jURP2CA.itms.Count > 0) jGSTR1A.ecoma.urp2ca.Add(jURP2CA);
                             return result;
                         }
 

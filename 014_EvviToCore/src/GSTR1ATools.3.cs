@@ -259,7 +259,7 @@ namespace EvviTo.Core
 
                 jGSTR1A.expa = new List<JsonModels.Gstr1AJson.Expa>();
 
-                foreach (var ExpaType in gstr1A.ExportAmedment.Select(x => x.ExportType).Distinct())
+                foreach (var ExpaType in gstr1A.ExportAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => x.ExportType).Distinct())
                 {
                     var oExpa = new JsonModels.Gstr1AJson.Expa
                     {

@@ -126,15 +126,15 @@ namespace EvviTo.Core
                     }).Distinct();
                 foreach (var doc in docIssued)
                 {
-                    jGSTR1A.doc_issue = new Gstr1AJson.DocIssue();
-                    var doc1 = new Gstr1AJson.DocIssue();
+                    // Every group adds its documents to the one doc_issue section.
+                    var doc1 = jGSTR1A.doc_issue ?? new Gstr1AJson.DocIssue();
 
                     // Partial Properties
                     doc1.chksum = doc?.CheckSum ?? "";
                     if (ActionFlagAllowedList.Contains(doc?.ActionFlag ?? ""))
                         doc1.flag = doc?.ActionFlag ?? "";
-                    doc1.doc_det = new List<Gstr1AJson.DocIssue.Doc_Det>();
-                    // Each distinct DocumentNo becomes one doc_det entry. Rows sharing that number
+                    doc1.doc_det ??= new List<Gstr1AJson.DocIssue.Doc_Det>();
+                    // Each distinct DocumentNo becomes one doc_det entry, shared by the groups. Rows sharing that number
                     // become its docs list.
                     foreach (var docNo in gstr1A.DocIssued.Where(x => x.ctlUploadFlag == doc.ctlUploadFlag && x.ActionFlag == doc.ActionFlag && x.CheckSum == doc.CheckSum).Select(x => x.DocumentNo).Distinct())
                     {
@@ -148,7 +148,7 @@ namespace EvviTo.Core
                         else
                             CurrentProcessRecords++;
 
-                        var doc_det = new Gstr1AJson.DocIssue.Doc_Det();
+                        var doc_det = doc1.doc_det.FirstOrDefault(x => x.doc_num == docNo) ?? new Gstr1AJson.DocIssue.Doc_Det();
 
                         // Partial Properties
                         doc_det.doc_num = docNo;
@@ -157,7 +157,7 @@ namespace EvviTo.Core
                         // through DocIssuedNatureOfDocList. An unknown id gives an empty doc_typ.
                         string doc_typ = DocIssuedNatureOfDocList.Where(x => x.Code == gstr1A.DocIssued.Where(y => (y.DocumentNo == docNo) && (y.ctlUploadFlag == doc.ctlUploadFlag && y.ActionFlag == doc.ActionFlag && y.CheckSum == doc.CheckSum)).Select(x => x.DocumentNo).FirstOrDefault()).Select(x => x.Name).FirstOrDefault() ?? "";
                         doc_det.doc_typ = doc_typ;
-                        doc_det.docs = new List<Gstr1AJson.DocIssue.Doc_Det.Doc>();
+                        doc_det.docs ??= new List<Gstr1AJson.DocIssue.Doc_Det.Doc>();
                         // Ordering by SerialNo makes the docs list follow serial order.
                         foreach (var docIssued1 in gstr1A.DocIssued.Where(x => x.DocumentNo == docNo && (x.ctlUploadFlag == doc.ctlUploadFlag && x.ActionFlag == doc.ActionFlag && x.CheckSum == doc.CheckSum)).OrderBy(x => x.SerialNo))
                         {
@@ -179,7 +179,7 @@ namespace EvviTo.Core
 
                             doc_det.docs.Add(doc2);
                         }
-                        doc1.doc_det.Add(doc_det);
+                        if (!doc1.doc_det.Contains(doc_det)) doc1.doc_det.Add(doc_det);
                     }
                     jGSTR1A.doc_issue = doc1;
                     i++;

@@ -70,7 +70,7 @@ namespace EvviTo.Core
                     // Process each distinct invoice
                     foreach (var expinv in
                         gstr1.Export
-                            .Where(x => x.ExportType == exptype)
+                            .Where(x => x.ctlUploadFlag != "U" && x.ExportType == exptype)
                             .Select(f => new
                             {
                                 ActionFlag = f.ActionFlag,
@@ -158,7 +158,7 @@ namespace EvviTo.Core
             if (gstr1.ExportAmedment?.Count > 0)
             {
                 jGSTR1.expa = new List<Gstr1Json.Expa>();
-                foreach (var exptype in gstr1.ExportAmedment.Select(y => y.ExportType).Distinct())
+                foreach (var exptype in gstr1.ExportAmedment.Where(x => x.ctlUploadFlag != "U").Select(y => y.ExportType).Distinct())
                 {
                     var objExp = new Gstr1Json.Expa
                     {

@@ -226,15 +226,15 @@ namespace EvviTo.Core
 
                     foreach (var doc in CurrentInv)
                     {
-                        jGSTR1.doc_issue = new Gstr1Json.DocIssue();
-                        Gstr1Json.DocIssue docissued = new Gstr1Json.DocIssue();
+                        // Every group adds its documents to the one doc_issue section.
+                        Gstr1Json.DocIssue docissued = jGSTR1.doc_issue ?? new Gstr1Json.DocIssue();
                         docissued.chksum = doc?.CheckSum ?? "";
                         if (ActionFlagAllowedList.Contains(doc?.ActionFlag ?? ""))
                             docissued.flag = doc?.ActionFlag ?? "";
 
                         #region Documents
-                        docissued.doc_det = new List<Gstr1Json.DocIssue.Doc_Det>();
-                        // Each distinct DocumentNo in the group becomes one doc_det entry.
+                        docissued.doc_det ??= new List<Gstr1Json.DocIssue.Doc_Det>();
+                        // Each distinct DocumentNo becomes one doc_det entry, shared by the groups.
                         var docNos = gstr1.DocIssued.Where(x => x.ctlUploadFlag == doc?.ctlUploadFlag && x.ActionFlag == doc.ActionFlag && x.CheckSum == doc.CheckSum)
                            .Select(x => x.DocumentNo).Distinct();
 
@@ -252,14 +252,14 @@ namespace EvviTo.Core
 
                             CurrentProcessRecords++;
 
-                            Gstr1Json.DocIssue.Doc_Det docdet = new Gstr1Json.DocIssue.Doc_Det();
+                            Gstr1Json.DocIssue.Doc_Det docdet = docissued.doc_det.FirstOrDefault(x => x.doc_num == docNo) ?? new Gstr1Json.DocIssue.Doc_Det();
                             docdet.doc_num = docNo;
                             // The document type name is looked up by using the document number as
                             // a code. An unmatched code gives an empty type.
                             string docType = DocIssuedNatureOfDocList.Where(x => x.Code == docNo).Select(x => x.Name).FirstOrDefault() ?? "";
                             docdet.doc_typ = docType;
 
-                            docdet.docs = new List<Gstr1Json.DocIssue.Doc_Det.Doc>();
+                            docdet.docs ??= new List<Gstr1Json.DocIssue.Doc_Det.Doc>();
                             foreach (var item in gstr1.DocIssued.Where(x => x.ctlUploadFlag == doc?.ctlUploadFlag && x.ActionFlag == doc.ActionFlag && x.CheckSum == doc.CheckSum && x.DocumentNo == docNo).OrderBy(x => x.SerialNo))
                             {
                                 Gstr1Json.DocIssue.Doc_Det.Doc docitem = new Gstr1Json.DocIssue.Doc_Det.Doc();
@@ -275,10 +275,8 @@ namespace EvviTo.Core
                                 docdet.docs.Add(docitem);
                             }
                             #endregion
-                            docissued.doc_det.Add(docdet);
+                            if (!docissued.doc_det.Contains(docdet)) docissued.doc_det.Add(docdet);
                         }
-                        // Each group writes to the same doc_issue property, so when there are
-                        // several groups only the last one stays attached.
                         jGSTR1.doc_issue = docissued;
                         Count++;
                     }

@@ -52,12 +52,9 @@ namespace EvviTo.Core
 
                     foreach (var jB2CaInv in jB2CaTinPosRate)
                     {
-                        // The group being filled is returned before it is added to ecoma.b2ca, so
-                        // records already marked with PayLoadGeneratedFlag in this group do not
-                        // appear in the payload. For example, with a limit of 10 and 8 records
-                        // already counted, a group of 5 has 2 records marked and the whole group
-                        // is left out.
-                        if (CurrentProcessRecords + 1 > MaxPayloadRecords) { return CutIndex; }
+                        // At the limit the group being filled is added with the records it already
+                        // holds (the ones marked with PayLoadGeneratedFlag), then the method returns.
+                        if (CurrentProcessRecords + 1 > MaxPayloadRecords) { if (jsonEcoB2Ca.itms.Count > 0) { jGSTR1.ecoma.b2ca.Add(jsonEcoB2Ca); } return CutIndex; }
                         else { CurrentProcessRecords++; }
 
 
@@ -177,8 +174,8 @@ namespace EvviTo.Core
         /// <summary>
         /// Writes the amended unregistered-to-consumer supplies, one group per distinct action
         /// flag, supply type, place of supply and original month, with one item per stored record.
-        /// Stops at the payload limit in the same way as the B2CA writer, and the group being
-        /// filled when the limit is hit is dropped.
+        /// Stops at the payload limit in the same way as the B2CA writer, keeping the records the
+        /// group being filled already holds.
         /// </summary>
         public static int AssignEcomaURP2CatoJson(Gstr1 gstr1, EvviTo.JsonModels.Gstr1Json jGSTR1, ref int CurrentProcessRecords, int MaxPayloadRecords)
         {
@@ -208,7 +205,7 @@ namespace EvviTo.Core
 
                     foreach (var jB2CaInv in jB2CaInvs)
                     {
-                        if (CurrentProcessRecords + 1 > MaxPayloadRecords) { return CutIndex; }
+                        if (CurrentProcessRecords + 1 > MaxPayloadRecords) { if (jsonEcoU2Ca.itms.Count > 0) { jGSTR1.ecoma.urp2ca.Add(jsonEcoU2Ca); } return CutIndex; }
                         else { CurrentProcessRecords++; }
 
                         Gstr1Json.EcomaDetail.EcomURP2CA.ItemDetail jItemDetail = new Gstr1Json.EcomaDetail.EcomURP2CA.ItemDetail();

@@ -106,5 +106,50 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal(18.0, (double)hsn["rt"]);                                            // rate is sent after April 2021
             Assert.Null(json["hsn"]["data"]);
         }
+        [Fact]
+        public void Expa_AnExportTypeWhoseRowsAreAllUploaded_IsNotSent()
+        {
+            var gstr1 = new Gstr1 { ExportAmedment = new ObservableCollection<Gstr1.ExportInvAmedment>
+            {
+                new Gstr1.ExportInvAmedment { ExportType = "WPAY", InvoiceNo = "E-1", OriginalInvoiceNo = "O-1", Rate = 18, TaxableValue = 100, ctlUploadFlag = "U" },
+                new Gstr1.ExportInvAmedment { ExportType = "WOPAY", InvoiceNo = "E-2", OriginalInvoiceNo = "O-2", Rate = 0, TaxableValue = 200, ctlUploadFlag = "" },
+            } };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            GSTR1Tools.AssignExpatoJson(gstr1, jGstr1, ref processed, 500);
+
+            Assert.Equal("WOPAY", jGstr1.expa.Single().exp_typ);   // no WPAY group without invoices
+        }
+
+        [Fact]
+        public void EcomB2ca_GroupCutAtTheLimit_SendsTheRowsItMarked()
+        {
+            var gstr1 = new Gstr1 { EcomB2caDetail = new ObservableCollection<Gstr1.DBEcomB2caDetail>(
+                new[] { 5.0, 12, 18 }.Select(rt => new Gstr1.DBEcomB2caDetail { STIN = "27AAAAA0000A1Z5", POS = "27", SupplyType = "INTRA", OriginalMonth = "042024", Rate = rt, TaxableValue = 100, ctlUploadFlag = "" })) };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            GSTR1Tools.AssignEcomaB2CatoJson(gstr1, jGstr1, ref processed, 2);
+
+            Assert.Equal(2, jGstr1.ecoma.b2ca.Single().itms.Count);
+            Assert.Equal(2, gstr1.EcomB2caDetail.Count(x => x.PayLoadGeneratedFlag == 1));
+        }
+
+        [Fact]
+        public void DocIssued_TwoGroups_BothSent()
+        {
+            var gstr1 = new Gstr1 { DocIssued = new ObservableCollection<Gstr1.DocumentIssued>
+            {
+                new Gstr1.DocumentIssued { DocumentNo = 1, SerialNo = 1, FromSerailNo = "1", ToSerialNo = "10", TotalNo = 10, CheckSum = "A", ctlUploadFlag = "" },
+                new Gstr1.DocumentIssued { DocumentNo = 5, SerialNo = 1, FromSerailNo = "1", ToSerialNo = "3", TotalNo = 3, CheckSum = "", ctlUploadFlag = "" },
+            } };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            GSTR1Tools.AsignDocIssuedToJson(gstr1, jGstr1, ref processed, 500);
+
+            Assert.Equal(new[] { 1, 5 }, jGstr1.doc_issue.doc_det.Select(d => d.doc_num));
+        }
     }
 }
