@@ -16,6 +16,7 @@ using System.Runtime.Serialization.Json;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
+using Binding = System.Windows.Data.Binding;
 using System.Windows.Forms;
 using System.Windows.Input;
 using EvviTo.API;
@@ -171,15 +172,18 @@ namespace EvviTo.Controls.GSTR
             docTopPanel = new System.Windows.Controls.DockPanel { LastChildFill = false };
             System.Windows.Controls.DockPanel.SetDock(docTopPanel, System.Windows.Controls.Dock.Top);
 
-            cboYear = new System.Windows.Controls.ComboBox { Width = 90 };
+            cboYear = new System.Windows.Controls.ComboBox { Width = 90, ItemsSource = SharedLists.YearList };
+            cboYear.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "FY");
             cboYear.SelectionChanged += FYSelectionChanged;
             docTopPanel.Children.Add(cboYear);
 
-            cboMonth = new System.Windows.Controls.ComboBox { Width = 110 };
+            cboMonth = new System.Windows.Controls.ComboBox { Width = 110, ItemsSource = SharedLists.MonthList, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboMonth.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "Month");
             cboMonth.SelectionChanged += MonthSelectionChanged;
             docTopPanel.Children.Add(cboMonth);
 
-            cboViewMode = new ComboBoxAdv { Width = 120 };
+            cboViewMode = new ComboBoxAdv { Width = 120, ItemsSource = GstrLists.ViewModeGSTR2List };
+            cboViewMode.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "ViewMode");
             cboViewMode.SelectionChanged += ViewModeSelectionChanged;
             docTopPanel.Children.Add(cboViewMode);
 
@@ -230,6 +234,28 @@ namespace EvviTo.Controls.GSTR
             btnReconcilationView.Click += (s, e) => LoadData();
             docTopPanel.Children.Add(btnReconcilationView);
 
+            var btnDownloadSummary = new ButtonAdv { Label = "Get GSTR2 File Summary" };
+            btnDownloadSummary.Click += btnDownloadData_Click;
+            docTopPanel.Children.Add(btnDownloadSummary);
+
+            var btnSubmitGSTR2 = new ButtonAdv { Label = "Submit" };
+            btnSubmitGSTR2.Click += btnSubmitGSTR2_Click;
+            docTopPanel.Children.Add(btnSubmitGSTR2);
+
+            // Filing sends SignID and the EVC OTP the portal sends to the signatory
+            var txtSignID = new System.Windows.Controls.TextBox { Width = 110 };
+            txtSignID.SetBinding(System.Windows.Controls.TextBox.TextProperty, "SignID");
+            docTopPanel.Children.Add(txtSignID);
+            var btnGetEVCOTP = new ButtonAdv { Label = "Get EVC OTP" };
+            btnGetEVCOTP.Click += btnGetEVCOTP_Click;
+            docTopPanel.Children.Add(btnGetEVCOTP);
+            var txtEVCOTP = new System.Windows.Controls.TextBox { Width = 80, MaxLength = 6 };
+            txtEVCOTP.SetBinding(System.Windows.Controls.TextBox.TextProperty, new Binding("EVCOTP") { UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged });
+            docTopPanel.Children.Add(txtEVCOTP);
+            var btnFileGSTR2 = new ButtonAdv { Label = "File GSTR2" };
+            btnFileGSTR2.Click += btnFileGSTR2_Click;
+            docTopPanel.Children.Add(btnFileGSTR2);
+
             btnViewFormsAsPerRule = new System.Windows.Controls.Button { Content = "Help" };
             btnViewFormsAsPerRule.Click += btnHowToGenerateGstr2AJsonFromTally_Click;
             docTopPanel.Children.Add(btnViewFormsAsPerRule);
@@ -246,103 +272,106 @@ namespace EvviTo.Controls.GSTR
             System.Windows.Controls.DockPanel.SetDock(btnRefreshSummary, System.Windows.Controls.Dock.Top);
             summaryPanel.Children.Add(btnRefreshSummary);
             sfSummary = new SfDataGrid();
+            sfSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "Summary");
             sfSummary.QueryCoveredRange += sfSummary_QueryCoveredRange;
             summaryPanel.Children.Add(sfSummary);
             tabSummary = AddTab("Summary", summaryPanel);
 
             var returnStatusPanel = new System.Windows.Controls.StackPanel();
-            sfTokenDetail = CreateStatusGrid();
+            sfTokenDetail = CreateStatusGrid("DataSourceTokenDetails");
             returnStatusPanel.Children.Add(sfTokenDetail);
             btnCheckReturnStatus = new ButtonAdv { Label = "Check Return Status" };
             btnCheckReturnStatus.Click += btnCheckReturnStatus_Click;
             returnStatusPanel.Children.Add(btnCheckReturnStatus);
-            sfReturnStatus = CreateStatusGrid();
+            sfReturnStatus = CreateStatusGrid("DataSourceReturnStatus");
             returnStatusPanel.Children.Add(sfReturnStatus);
             tabReturnStatus = AddTab("Return Status", returnStatusPanel);
 
-            sfb2binv = CreateScheduleGrid(recordMenu, CurrentCellEndEditB2BEvent);
+            sfb2binv = CreateScheduleGrid(recordMenu, CurrentCellEndEditB2BEvent, "DataSource.B2BInvs");
             tabB2B = AddTab("B2B", sfb2binv);
-            sfb2bainv = CreateScheduleGrid(recordMenu, CurrentCellEndEditB2BAEvent);
+            sfb2bainv = CreateScheduleGrid(recordMenu, CurrentCellEndEditB2BAEvent, "DataSource.B2BAInvs");
             tabB2BA = AddTab("B2BA", sfb2bainv);
-            sfb2burinv = CreateScheduleGrid(recordMenu, CurrentCellEndEditB2BUREvent);
+            sfb2burinv = CreateScheduleGrid(recordMenu, CurrentCellEndEditB2BUREvent, "DataSource.B2burs");
             tabB2BUR = AddTab("B2BUR", sfb2burinv);
-            sfimpg = CreateScheduleGrid(recordMenu, CurrentCellEndEditImpgEvent);
+            sfimpg = CreateScheduleGrid(recordMenu, CurrentCellEndEditImpgEvent, "DataSource.importGoods");
             tabIMPG = AddTab("IMPG", sfimpg);
-            sfimpgnew = CreateScheduleGrid(recordMenu, null);
+            sfimpgnew = CreateScheduleGrid(recordMenu, null, "DataSource.Impg");
             tabIMPGNew = AddTab("IMPG", sfimpgnew);
-            sfimpgsez = CreateScheduleGrid(recordMenu, null);
+            sfimpgsez = CreateScheduleGrid(recordMenu, null, "DataSource.ImpgSez");
             tabIMPGSez = AddTab("IMPG SEZ", sfimpgsez);
-            sfimps = CreateScheduleGrid(recordMenu, CurrentCellEndEditImpsEvent);
+            sfimps = CreateScheduleGrid(recordMenu, CurrentCellEndEditImpsEvent, "DataSource.ImportServices");
             tabIMPS = AddTab("IMPS", sfimps);
-            sfcdn = CreateScheduleGrid(recordMenu, CurrentCellEndEditCDNEvent);
+            sfcdn = CreateScheduleGrid(recordMenu, CurrentCellEndEditCDNEvent, "DataSource.CreditDebits");
             tabCDN = AddTab("CDN", sfcdn);
-            sfcdna = CreateScheduleGrid(recordMenu, CurrentCellEndEditCDNAEvent);
+            sfcdna = CreateScheduleGrid(recordMenu, CurrentCellEndEditCDNAEvent, "DataSource.CreditDebitsAmendment");
             tabCDNA = AddTab("CDNA", sfcdna);
-            sfcdnur = CreateScheduleGrid(recordMenu, CurrentCellEndEditCDNUREvent);
+            sfcdnur = CreateScheduleGrid(recordMenu, CurrentCellEndEditCDNUREvent, "DataSource.CreditDebitsUnregister");
             tabCDNUR = AddTab("CDNUR", sfcdnur);
-            sfnil = CreateScheduleGrid(recordMenu, CurrentCellEndEditNilEvent);
+            sfnil = CreateScheduleGrid(recordMenu, CurrentCellEndEditNilEvent, "DataSource.nilData");
             tabNil = AddTab("Nil Rated", sfnil);
-            sftxi = CreateScheduleGrid(recordMenu, CurrentCellEndEditAdvTaxPaidEvent);
+            sftxi = CreateScheduleGrid(recordMenu, CurrentCellEndEditAdvTaxPaidEvent, "DataSource.AdvTaxPaidForReverseCharge");
             tabAdvTaxPaid = AddTab("Advance Tax Paid", sftxi);
-            sftaxpaid = CreateScheduleGrid(recordMenu, CurrentCellEndEditAdvTaxAdjustedEvent);
+            sftaxpaid = CreateScheduleGrid(recordMenu, CurrentCellEndEditAdvTaxAdjustedEvent, "DataSource.AdvanceAdjustedForReverseCharge");
             tabAdvAdjust = AddTab("Advance Adjusted", sftaxpaid);
 
             var itcPanel = new System.Windows.Controls.StackPanel();
-            cboActionFlag = new System.Windows.Controls.ComboBox { Width = 120, HorizontalAlignment = System.Windows.HorizontalAlignment.Left };
+            cboActionFlag = new System.Windows.Controls.ComboBox { Width = 120, HorizontalAlignment = System.Windows.HorizontalAlignment.Left, ItemsSource = GSTR2List.B2BActionFlag, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboActionFlag.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "DataSource.ItcReversal[0].ActionFlag");
             itcPanel.Children.Add(cboActionFlag);
             var itcAmounts = new System.Windows.Controls.Primitives.UniformGrid { Columns = 4 };
-            txtRule22IGSTAMT = AddAmountBox(itcAmounts);
-            txtRule22CGSTAMT = AddAmountBox(itcAmounts);
-            txtRule22SGSTAMT = AddAmountBox(itcAmounts);
-            txtRule22CESSAMT = AddAmountBox(itcAmounts);
-            txtRule71IGSTAMT = AddAmountBox(itcAmounts);
-            txtRule71CGSTAMT = AddAmountBox(itcAmounts);
-            txtRule71SGSTAMT = AddAmountBox(itcAmounts);
-            txtRule71CESSAMT = AddAmountBox(itcAmounts);
-            txtRule81IGSTAMT = AddAmountBox(itcAmounts);
-            txtRule81CGSTAMT = AddAmountBox(itcAmounts);
-            txtRule81SGSTAMT = AddAmountBox(itcAmounts);
-            txtRule81CESSAMT = AddAmountBox(itcAmounts);
-            txtRule72IGSTAMT = AddAmountBox(itcAmounts);
-            txtRule72CGSTAMT = AddAmountBox(itcAmounts);
-            txtRule72ISGSTAMT = AddAmountBox(itcAmounts);
-            txtRule72CESSAMT = AddAmountBox(itcAmounts);
-            txtRule72bIGSTAMT = AddAmountBox(itcAmounts);
-            txtRule72bCGSTAMT = AddAmountBox(itcAmounts);
-            txtRule72bISGSTAMT = AddAmountBox(itcAmounts);
-            txtRule72bCESSAMT = AddAmountBox(itcAmounts);
-            txtITCRevIGSTAMT = AddAmountBox(itcAmounts);
-            txtITCRevCGSTAMT = AddAmountBox(itcAmounts);
-            txtITCRevSGSTAMT = AddAmountBox(itcAmounts);
-            txtITCRevCESSAMT = AddAmountBox(itcAmounts);
-            txtOtherLiaIGSTAMT = AddAmountBox(itcAmounts);
-            txtOtherLiaCGSTAMT = AddAmountBox(itcAmounts);
-            txtOtherLiaSGSTAMT = AddAmountBox(itcAmounts);
-            txtOtherLiaCESSAMT = AddAmountBox(itcAmounts);
+            txtRule22IGSTAMT = AddAmountBox(itcAmounts, "Rule372IGSTAmt");
+            txtRule22CGSTAMT = AddAmountBox(itcAmounts, "Rule372CGSTAmt");
+            txtRule22SGSTAMT = AddAmountBox(itcAmounts, "Rule372SGSTAmt");
+            txtRule22CESSAMT = AddAmountBox(itcAmounts, "Rule372InvCessAmt");
+            txtRule71IGSTAMT = AddAmountBox(itcAmounts, "Rule421mIGSTAmt");
+            txtRule71CGSTAMT = AddAmountBox(itcAmounts, "Rule421mCGSTAmt");
+            txtRule71SGSTAMT = AddAmountBox(itcAmounts, "Rule421mSGSTAmt");
+            txtRule71CESSAMT = AddAmountBox(itcAmounts, "Rule421mInvCessAmt");
+            txtRule81IGSTAMT = AddAmountBox(itcAmounts, "Rule431hIGSTAmt");
+            txtRule81CGSTAMT = AddAmountBox(itcAmounts, "Rule431hCGSTAmt");
+            txtRule81SGSTAMT = AddAmountBox(itcAmounts, "Rule431hSGSTAmt");
+            txtRule81CESSAMT = AddAmountBox(itcAmounts, "Rule431hInvCessAmt");
+            txtRule72IGSTAMT = AddAmountBox(itcAmounts, "Rule422aIGSTAmt");
+            txtRule72CGSTAMT = AddAmountBox(itcAmounts, "Rule422aCGSTAmt");
+            txtRule72ISGSTAMT = AddAmountBox(itcAmounts, "Rule422aSGSTAmt");
+            txtRule72CESSAMT = AddAmountBox(itcAmounts, "Rule422aInvCessAmt");
+            txtRule72bIGSTAMT = AddAmountBox(itcAmounts, "Rule422bIGSTAmt");
+            txtRule72bCGSTAMT = AddAmountBox(itcAmounts, "Rule422bCGSTAmt");
+            txtRule72bISGSTAMT = AddAmountBox(itcAmounts, "Rule422bSGSTAmt");
+            txtRule72bCESSAMT = AddAmountBox(itcAmounts, "Rule422bInvCessAmt");
+            txtITCRevIGSTAMT = AddAmountBox(itcAmounts, "RevItcIGSTAmt");
+            txtITCRevCGSTAMT = AddAmountBox(itcAmounts, "RevItcCGSTAmt");
+            txtITCRevSGSTAMT = AddAmountBox(itcAmounts, "RevItcSGSTAmt");
+            txtITCRevCESSAMT = AddAmountBox(itcAmounts, "RevItcInvCessAmt");
+            txtOtherLiaIGSTAMT = AddAmountBox(itcAmounts, "OtherIGSTAmt");
+            txtOtherLiaCGSTAMT = AddAmountBox(itcAmounts, "OtherCGSTAmt");
+            txtOtherLiaSGSTAMT = AddAmountBox(itcAmounts, "OtherSGSTAmt");
+            txtOtherLiaCESSAMT = AddAmountBox(itcAmounts, "OtherInvCessAmt");
             itcPanel.Children.Add(itcAmounts);
             tabITCRevrsl = AddTab("ITC Reversal", itcPanel);
 
-            sfhsn = CreateScheduleGrid(recordMenu, CurrentCellEndEditHSNSummaryEvent);
+            sfhsn = CreateScheduleGrid(recordMenu, CurrentCellEndEditHSNSummaryEvent, "DataSource.HsnSummary");
             tabHSN = AddTab("HSN Summary", sfhsn);
 
             var gstnSummaryPanel = new System.Windows.Controls.StackPanel();
-            sfDownloadedSummary = CreateSummaryGrid(gstnSummaryPanel);
-            sfDownloadedSecSummary = CreateSummaryGrid(gstnSummaryPanel);
-            sfDownloadedCPSummary = CreateSummaryGrid(gstnSummaryPanel);
-            sfNilSecSummary = CreateSummaryGrid(gstnSummaryPanel);
+            sfDownloadedSummary = CreateSummaryGrid(gstnSummaryPanel, new Binding("GStr2ReturnDataSource.Gstr2Summaries"));
+            sfDownloadedSecSummary = CreateSummaryGrid(gstnSummaryPanel, new Binding("GStr2ReturnDataSource.Gstr2Summaries[0].SectionSummaries"));
+            sfDownloadedCPSummary = CreateSummaryGrid(gstnSummaryPanel, new Binding("SelectedItem.CounterPartySummaries") { Source = sfDownloadedSecSummary });
+            sfNilSecSummary = CreateSummaryGrid(gstnSummaryPanel, new Binding("GStr2ReturnDataSource.Gstr2Summaries[0].NilSectionSummaries"));
             tabGSTNSummary = AddTab("GSTN Summary", gstnSummaryPanel);
 
             ErrorList = new System.Windows.Controls.ListBox();
             tabValidation = AddTab("Validation", ErrorList);
 
-            sfIsd = CreateScheduleGrid(recordMenu, CurrentCellEndEditISDSummaryEvent);
+            sfIsd = CreateScheduleGrid(recordMenu, CurrentCellEndEditISDSummaryEvent, "DataSource.IsdDetail");
             tabISD = AddTab("ISD", sfIsd);
-            sfecominv = CreateScheduleGrid(recordMenu, CurrentCellEndEditECOMEvent);
+            sfecominv = CreateScheduleGrid(recordMenu, CurrentCellEndEditECOMEvent, "DataSource.EcomInvs");
             tabECOM = AddTab("ECOM", sfecominv);
-            sfecomainv = CreateScheduleGrid(recordMenu, CurrentCellEndEditECOMAEvent);
+            sfecomainv = CreateScheduleGrid(recordMenu, CurrentCellEndEditECOMAEvent, "DataSource.EcomaInvs");
             tabECOMA = AddTab("ECOMA", sfecomainv);
 
             sfDownloadLog = new SfDataGrid();
+            sfDownloadLog.SetBinding(SfDataGrid.ItemsSourceProperty, "DsAPICallingLog");
             AddTab("Download Log", sfDownloadLog);
 
             MsgStatusBar = new System.Windows.Controls.TextBlock();
@@ -363,14 +392,17 @@ namespace EvviTo.Controls.GSTR
             // Invoice view
             var invoiceToolbar = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
             System.Windows.Controls.DockPanel.SetDock(invoiceToolbar, System.Windows.Controls.Dock.Top);
-            cboPRInvType = new ComboBoxAdv { Width = 120 };
+            cboPRInvType = new ComboBoxAdv { Width = 120, ItemsSource = GSTR2List.B2BInvoiceType, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboPRInvType.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "RecB2BInvPR.InvoiceType");
             invoiceToolbar.Children.Add(cboPRInvType);
             var btnDeleteB2B = new System.Windows.Controls.Button { Content = "Delete" };
             btnDeleteB2B.Click += DeleteB2BRecordInPurchaseRegister;
             invoiceToolbar.Children.Add(btnDeleteB2B);
-            cboInvType = new ComboBoxAdv { Width = 120 };
+            cboInvType = new ComboBoxAdv { Width = 120, ItemsSource = GSTR2List.B2BInvoiceType, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboInvType.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "RecB2BInvAP.InvoiceType");
             invoiceToolbar.Children.Add(cboInvType);
-            cboB2BAction = new ComboBoxAdv { Width = 120 };
+            cboB2BAction = new ComboBoxAdv { Width = 120, ItemsSource = GSTR2List.RenconciliationActionFlag, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboB2BAction.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "RecB2BInvAP.ActionFlag");
             invoiceToolbar.Children.Add(cboB2BAction);
             txtSearchInv = new System.Windows.Controls.TextBox { Width = 150 };
             txtSearchInv.TextChanged += txtSearchInv_TextChanged;
@@ -385,6 +417,7 @@ namespace EvviTo.Controls.GSTR
             System.Windows.Controls.DockPanel.SetDock(B2BPager, System.Windows.Controls.Dock.Bottom);
 
             lvB2B = new System.Windows.Controls.ListView();
+            lvB2B.SetBinding(System.Windows.Controls.ItemsControl.ItemsSourceProperty, "RecB2BInvAP.b2bReconsile");
 
             var invoicePanel = new System.Windows.Controls.DockPanel();
             invoicePanel.Children.Add(invoiceToolbar);
@@ -398,7 +431,8 @@ namespace EvviTo.Controls.GSTR
             var btnDeleteCDN = new System.Windows.Controls.Button { Content = "Delete" };
             btnDeleteCDN.Click += DeleteCDNRecordInPurchaseRegister;
             cdnToolbar.Children.Add(btnDeleteCDN);
-            cboCDNActionFlag = new ComboBoxAdv { Width = 120 };
+            cboCDNActionFlag = new ComboBoxAdv { Width = 120, ItemsSource = GSTR2List.RenconciliationActionFlag, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboCDNActionFlag.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "RecCdnInvAP.ActionFlag");
             cdnToolbar.Children.Add(cboCDNActionFlag);
             txtSearchNoteNo = new System.Windows.Controls.TextBox { Width = 150 };
             txtSearchNoteNo.TextChanged += txtSearchNoteNo_TextChanged;
@@ -413,6 +447,7 @@ namespace EvviTo.Controls.GSTR
             System.Windows.Controls.DockPanel.SetDock(CDNPager, System.Windows.Controls.Dock.Bottom);
 
             lvCDN = new System.Windows.Controls.ListView();
+            lvCDN.SetBinding(System.Windows.Controls.ItemsControl.ItemsSourceProperty, "RecCdnInvAP.cdnReconsile");
 
             var cdnPanel = new System.Windows.Controls.DockPanel();
             cdnPanel.Children.Add(cdnToolbar);
@@ -455,9 +490,10 @@ namespace EvviTo.Controls.GSTR
         /// Status grids get row validation and begin-edit handling only. They have no paste
         /// handler, no context menu and no add-row behaviour.
         /// </summary>
-        private SfDataGrid CreateStatusGrid()
+        private SfDataGrid CreateStatusGrid(string itemsSourcePath)
         {
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSourcePath);
             grid.RowValidated += Schedule_RowValidated;
             grid.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
             return grid;
@@ -467,9 +503,10 @@ namespace EvviTo.Controls.GSTR
         /// Each grid is appended to host as it is created, so the order of the calls sets the order
         /// in which the grids stack.
         /// </summary>
-        private SfDataGrid CreateSummaryGrid(System.Windows.Controls.Panel host)
+        private SfDataGrid CreateSummaryGrid(System.Windows.Controls.Panel host, Binding itemsSource)
         {
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSource);
             grid.RowValidated += Schedule_RowValidated;
             host.Children.Add(grid);
             return grid;
@@ -481,9 +518,10 @@ namespace EvviTo.Controls.GSTR
         /// null. KeyDown is registered with AddHandler on the grid, so key presses in its cells
         /// reach GridKeyDownEvent as the event bubbles up.
         /// </summary>
-        private SfDataGrid CreateScheduleGrid(System.Windows.Controls.ContextMenu recordMenu, EventHandler<CurrentCellEndEditEventArgs> endEdit)
+        private SfDataGrid CreateScheduleGrid(System.Windows.Controls.ContextMenu recordMenu, EventHandler<CurrentCellEndEditEventArgs> endEdit, string itemsSourcePath)
         {
             var grid = new SfDataGrid { RecordContextMenu = recordMenu };
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSourcePath);
             grid.RowValidated += Schedule_RowValidated;
             grid.GridPasteContent += SfGrid_GridPasteContent;
             grid.CurrentCellBeginEdit += CurrentCellBeginEditEvent;
@@ -503,9 +541,10 @@ namespace EvviTo.Controls.GSTR
         /// and inserting or reordering a single call shifts every later amount into the wrong
         /// column.
         /// </summary>
-        private static CurrencyTextBox AddAmountBox(System.Windows.Controls.Panel host)
+        private static CurrencyTextBox AddAmountBox(System.Windows.Controls.Panel host, string itcReversalMember)
         {
             var box = new CurrencyTextBox();
+            box.SetBinding(System.Windows.Controls.TextBox.TextProperty, "DataSource.ItcReversal[0]." + itcReversalMember);
             host.Children.Add(box);
             return box;
         }
