@@ -253,6 +253,7 @@ namespace EvviTo.Controls.GSTR
             btnUnmarkAsUploaded.DropDownClosed += btnUnmarkAsUploaded_DropDownClosed;
 
             btnPrint = NewButton("Print", btnPrint_Click);
+            toolBar.Children.Add(NewButton("Load", btnLoad_Click));
             toolBar.Children.Add(btnSave);
             toolBar.Children.Add(btnGenerateGSTR2XJSon);
             toolBar.Children.Add(btnImportJson);
@@ -265,11 +266,14 @@ namespace EvviTo.Controls.GSTR
 
             // Period and signatory
             var periodPanel = new System.Windows.Controls.WrapPanel { Margin = new Thickness(2) };
-            cboYear = new System.Windows.Controls.ComboBox { MinWidth = 90, Margin = new Thickness(2) };
+            cboYear = new System.Windows.Controls.ComboBox { MinWidth = 90, Margin = new Thickness(2), ItemsSource = SharedLists.YearList };
+            cboYear.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "FY");
             cboYear.SelectionChanged += FYSelectionChanged;
-            cboMonth = new System.Windows.Controls.ComboBox { MinWidth = 90, Margin = new Thickness(2) };
+            cboMonth = new System.Windows.Controls.ComboBox { MinWidth = 90, Margin = new Thickness(2), ItemsSource = SharedLists.MonthList, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboMonth.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "Month");
             cboMonth.SelectionChanged += MonthSelectionChanged;
-            cboSignName = new System.Windows.Controls.ComboBox { MinWidth = 150, Margin = new Thickness(2) };
+            cboSignName = new System.Windows.Controls.ComboBox { MinWidth = 150, Margin = new Thickness(2), DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboSignName.SetBinding(System.Windows.Controls.ItemsControl.ItemsSourceProperty, "AuthSignatory");
             cboSignName.SelectionChanged += PANFromName_SelectionChanged;
             txtSignID = new System.Windows.Controls.TextBox { MinWidth = 110, Margin = new Thickness(2) };
             txtSignID.SetBinding(System.Windows.Controls.TextBox.TextProperty,
@@ -283,7 +287,8 @@ namespace EvviTo.Controls.GSTR
                     Mode = System.Windows.Data.BindingMode.TwoWay,
                     UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged
                 });
-            cboViewMode = new ComboBoxAdv { MinWidth = 110, Margin = new Thickness(2) };
+            cboViewMode = new ComboBoxAdv { MinWidth = 110, Margin = new Thickness(2), ItemsSource = GstrLists.ViewModeGSTR2XList };
+            cboViewMode.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "ViewMode");
             cboViewMode.SelectionChanged += ViewModeSelectionChanged;
             txtAckNo = new System.Windows.Controls.TextBox { MinWidth = 140, IsReadOnly = true, Margin = new Thickness(2) };
             txtAckNo.SetBinding(System.Windows.Controls.TextBox.TextProperty,
@@ -311,7 +316,8 @@ namespace EvviTo.Controls.GSTR
             btnUpload = NewButton("Upload", btnUpLoad_Click);
             btnDownLoad = NewButton("Download", btnDownLoad_Click);
             btnFreezeGSTR2X = NewButton("Proceed to File", btnProceedToFile_Click);
-            cboSignType = new System.Windows.Controls.ComboBox { MinWidth = 90, Margin = new Thickness(2) };
+            cboSignType = new System.Windows.Controls.ComboBox { MinWidth = 90, Margin = new Thickness(2), ItemsSource = SharedLists.SignType };
+            cboSignType.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "SignType");
             btnFileGSTR2X = NewButton("File GSTR-2X", btnGSTR2XReturn_Click);
             actionPanel.Children.Add(btnAutoFillGSTR2X);
             actionPanel.Children.Add(btnUpload);
@@ -333,6 +339,7 @@ namespace EvviTo.Controls.GSTR
 
             btnCheckReturnStatus = NewButton("Check Return Status", btnCheckReturnStatus_Click);
             sfReturnStatus = new SfDataGrid();
+            sfReturnStatus.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSourceReturnStatus");
             sfReturnStatus.RowValidated += Schedule_RowValidated;
             var returnStatusPanel = new System.Windows.Controls.DockPanel();
             System.Windows.Controls.DockPanel.SetDock(btnCheckReturnStatus, System.Windows.Controls.Dock.Top);
@@ -342,8 +349,11 @@ namespace EvviTo.Controls.GSTR
             MainTab.Items.Add(new TabItemExt { Header = "Return Status", Content = returnStatusPanel });
 
             txtGSTIN = new System.Windows.Controls.TextBox { MinWidth = 160, Margin = new Thickness(2) };
+            txtGSTIN.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding("GSTIN") { Mode = System.Windows.Data.BindingMode.OneWay });
             txtLegalName = new System.Windows.Controls.TextBox { MinWidth = 300, Margin = new Thickness(2) };
+            txtLegalName.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding("LegalName") { Mode = System.Windows.Data.BindingMode.OneWay });
             txtTradeName = new System.Windows.Controls.TextBox { MinWidth = 300, Margin = new Thickness(2) };
+            txtTradeName.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding("TradeName") { Mode = System.Windows.Data.BindingMode.OneWay });
             var taxPayerPanel = new System.Windows.Controls.StackPanel { Margin = new Thickness(4) };
             taxPayerPanel.Children.Add(NewLabel("GSTIN"));
             taxPayerPanel.Children.Add(txtGSTIN);
@@ -353,27 +363,27 @@ namespace EvviTo.Controls.GSTR
             taxPayerPanel.Children.Add(txtTradeName);
             MainTab.Items.Add(new TabItemExt { Header = "Tax Payer", Content = taxPayerPanel });
 
-            sfTds = NewScheduleGrid(CurrentCellEndEditTDSEvent, gridMenu);
+            sfTds = NewScheduleGrid(CurrentCellEndEditTDSEvent, gridMenu, "DataSource.TDS");
             TabTDS = new TabItemExt { Header = "TDS", Content = sfTds };
             MainTab.Items.Add(TabTDS);
 
-            sfTdsa = NewScheduleGrid(CurrentCellEndEditTDSAEvent, gridMenu);
+            sfTdsa = NewScheduleGrid(CurrentCellEndEditTDSAEvent, gridMenu, "DataSource.TDSA");
             TabTDSA = new TabItemExt { Header = "TDS Amendment", Content = sfTdsa };
             MainTab.Items.Add(TabTDSA);
 
-            sfTcs = NewScheduleGrid(CurrentCellEndEditTCSEvent, gridMenu);
+            sfTcs = NewScheduleGrid(CurrentCellEndEditTCSEvent, gridMenu, "DataSource.TCS");
             TabTCS = new TabItemExt { Header = "TCS", Content = sfTcs };
             MainTab.Items.Add(TabTCS);
 
-            sfTcsa = NewScheduleGrid(CurrentCellEndEditTCSAEvent, gridMenu);
+            sfTcsa = NewScheduleGrid(CurrentCellEndEditTCSAEvent, gridMenu, "DataSource.TCSA");
             TabTCSA = new TabItemExt { Header = "TCS Amendment", Content = sfTcsa };
             MainTab.Items.Add(TabTCSA);
 
-            sfDownloadedSummary = NewSummaryGrid();
-            sfTdsSummry = NewSummaryGrid();
-            sfTdsaSummry = NewSummaryGrid();
-            sfTcsSummry = NewSummaryGrid();
-            sfTcsaSummry = NewSummaryGrid();
+            sfDownloadedSummary = NewSummaryGrid("DataSource.Gstr2xSummary");
+            sfTdsSummry = NewSummaryGrid("DataSource.Gstr2xSummary[0].TdsSummary");
+            sfTdsaSummry = NewSummaryGrid("DataSource.Gstr2xSummary[0].TdsaSummary");
+            sfTcsSummry = NewSummaryGrid("DataSource.Gstr2xSummary[0].TcsSummary");
+            sfTcsaSummry = NewSummaryGrid("DataSource.Gstr2xSummary[0].TcsaSummary");
             var summaryPanel = new System.Windows.Controls.StackPanel();
             summaryPanel.Children.Add(sfDownloadedSummary);
             summaryPanel.Children.Add(NewLabel("TDS"));
@@ -398,6 +408,7 @@ namespace EvviTo.Controls.GSTR
             MainTab.Items.Add(TabValidation);
 
             sfDownloadLog = new SfDataGrid();
+            sfDownloadLog.SetBinding(SfDataGrid.ItemsSourceProperty, "DsAPICallingLog");
             MainTab.Items.Add(new TabItemExt { Header = "Download Log", Content = sfDownloadLog });
 
             System.Windows.Controls.Grid.SetRow(MainTab, 4);
@@ -431,7 +442,7 @@ namespace EvviTo.Controls.GSTR
         /// All four schedule grids share one context menu and the same validation, paste, key and
         /// add-row handlers. Only the end-edit handler differs per schedule.
         /// </summary>
-        private SfDataGrid NewScheduleGrid(EventHandler<CurrentCellEndEditEventArgs> endEdit, System.Windows.Controls.ContextMenu menu)
+        private SfDataGrid NewScheduleGrid(EventHandler<CurrentCellEndEditEventArgs> endEdit, System.Windows.Controls.ContextMenu menu, string itemsSourcePath)
         {
             var grid = new SfDataGrid
             {
@@ -439,6 +450,7 @@ namespace EvviTo.Controls.GSTR
                 AddNewRowPosition = AddNewRowPosition.Bottom,
                 ContextMenu = menu
             };
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSourcePath);
             // Each row is validated as soon as its edit is committed.
             grid.RowValidated += Schedule_RowValidated;
             grid.GridPasteContent += SfGrid_GridPasteContent;
@@ -453,9 +465,10 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Summary grids keep SfDataGrid's default of no editing and get only row validation.
         /// </summary>
-        private SfDataGrid NewSummaryGrid()
+        private SfDataGrid NewSummaryGrid(string itemsSourcePath)
         {
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSourcePath);
             grid.RowValidated += Schedule_RowValidated;
             return grid;
         }
