@@ -235,9 +235,11 @@ namespace EvviTo.Controls.GSTR
 
             // Period selection
             var periodPanel = new StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new Thickness(5) };
-            cboYear = new System.Windows.Controls.ComboBox { Width = 120, Margin = new Thickness(2) };
+            cboYear = new System.Windows.Controls.ComboBox { Width = 120, Margin = new Thickness(2), ItemsSource = SharedLists.YearList };
+            cboYear.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "FY");
             cboYear.SelectionChanged += FYSelectionChanged;
-            cboMonth = new System.Windows.Controls.ComboBox { Width = 120, Margin = new Thickness(2) };
+            cboMonth = new System.Windows.Controls.ComboBox { Width = 120, Margin = new Thickness(2), ItemsSource = SharedLists.MonthList, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            cboMonth.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "Month");
             cboMonth.SelectionChanged += MonthSelectionChanged;
             prgBar = new ProgressControl();
             periodPanel.Children.Add(new TextBlock { Text = "Financial Year", VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(2) });
@@ -255,8 +257,11 @@ namespace EvviTo.Controls.GSTR
             basicDetails.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             basicDetails.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             txtGSTIN = new System.Windows.Controls.TextBox { IsReadOnly = true, Margin = new Thickness(2) };
+            txtGSTIN.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding("GSTIN") { Mode = System.Windows.Data.BindingMode.OneWay });
             txtLegalName = new System.Windows.Controls.TextBox { IsReadOnly = true, Margin = new Thickness(2) };
+            txtLegalName.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding("LegalName") { Mode = System.Windows.Data.BindingMode.OneWay });
             txtTradeName = new System.Windows.Controls.TextBox { IsReadOnly = true, Margin = new Thickness(2) };
+            txtTradeName.SetBinding(System.Windows.Controls.TextBox.TextProperty, new System.Windows.Data.Binding("TradeName") { Mode = System.Windows.Data.BindingMode.OneWay });
             AddDetailRow(basicDetails, 0, "GSTIN", txtGSTIN);
             AddDetailRow(basicDetails, 1, "Legal Name", txtLegalName);
             AddDetailRow(basicDetails, 2, "Trade Name", txtTradeName);
@@ -265,17 +270,20 @@ namespace EvviTo.Controls.GSTR
 
             // Summary
             sfITCAvailableSummary = CreateScheduleGrid();
+            sfITCAvailableSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.ItcAvailableSummary");
             sfITCAvailableSummary.RowValidated += Schedule_RowValidated;
             sfITCAvailableSummary.QueryCoveredRange += sfITCAvailableSummary_QueryCoveredRange;
             TabItcAvailable = CreateTab("ITC Available", sfITCAvailableSummary);
             MainTab.Items.Add(TabItcAvailable);
 
             sfITCNotAvailableSummary = CreateScheduleGrid();
+            sfITCNotAvailableSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.ItcUnAvailableSummary");
             sfITCNotAvailableSummary.QueryCoveredRange += sfITCNotAvailableSummary_QueryCoveredRange;
             TabItcNotAvailable = CreateTab("ITC Not Available", sfITCNotAvailableSummary);
             MainTab.Items.Add(TabItcNotAvailable);
 
             sfITCReversalSummary = CreateScheduleGrid();
+            sfITCReversalSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSource.ItcReverseSummary");
             sfITCReversalSummary.RowValidated += Schedule_RowValidated;
             sfITCReversalSummary.QueryCoveredRange += sfITCReversalSummary_QueryCoveredRange;
             TabItcReversal = CreateTab("ITC Reversal", sfITCReversalSummary);
@@ -475,6 +483,7 @@ namespace EvviTo.Controls.GSTR
 
             // Download log
             sfDownloadLog = new SfDataGrid { AllowEditing = false };
+            sfDownloadLog.SetBinding(SfDataGrid.ItemsSourceProperty, "DsAPICallingLog");
             MainTab.Items.Add(CreateTab("Download Log", sfDownloadLog));
 
             System.Windows.Controls.Grid.SetRow(MainTab, 2);
