@@ -173,85 +173,85 @@ namespace EvviTo.Controls.GSTR
 
             this.btnB2BErrorRecord = this.CreateButton("Error Records", this.btnB2BErrorRecord_Click);
             this.btnB2BAllRecord = this.CreateButton("All Records", this.btnB2BAllRecord_Click);
-            this.sfb2binv = this.CreateScheduleGrid(this.CurrentCellEndEditB2BEvent, true);
+            this.sfb2binv = this.CreateScheduleGrid(this.CurrentCellEndEditB2BEvent, true, "DataSource.B2BInvs");
             this.TabB2B = this.CreateScheduleTab("B2B", this.btnB2BErrorRecord, this.btnB2BAllRecord, this.sfb2binv);
 
             this.btnB2BAErrorRecord = this.CreateButton("Error Records", this.btnB2BAErrorRecord_Click);
             this.btnB2BAAllRecord = this.CreateButton("All Records", this.btnB2BAAllRecord_Click);
-            this.sfb2bainv = this.CreateScheduleGrid(this.CurrentCellEndEditB2BAEvent, true);
+            this.sfb2bainv = this.CreateScheduleGrid(this.CurrentCellEndEditB2BAEvent, true, "DataSource.B2BAInvs");
             this.TabB2BA = this.CreateScheduleTab("B2BA", this.btnB2BAErrorRecord, this.btnB2BAAllRecord, this.sfb2bainv);
 
             this.btnB2BURErrorRecord = this.CreateButton("Error Records", this.btnB2BURErrorRecord_Click);
             this.btnB2BURAllRecord = this.CreateButton("All Records", this.btnB2BURAllRecord_Click);
-            this.sfb2bur = this.CreateScheduleGrid(this.CurrentCellEndEditB2BUREvent, true);
+            this.sfb2bur = this.CreateScheduleGrid(this.CurrentCellEndEditB2BUREvent, true, "DataSource.B2burs");
             this.TabB2BUR = this.CreateScheduleTab("B2BUR", this.btnB2BURErrorRecord, this.btnB2BURAllRecord, this.sfb2bur);
 
             this.btnB2BURAErrorRecord = this.CreateButton("Error Records", this.btnB2BURAErrorRecord_Click);
             this.btnB2BURAAllRecord = this.CreateButton("All Records", this.btnB2BURAAllRecord_Click);
-            this.sfb2bura = this.CreateScheduleGrid(this.CurrentCellEndEditB2BURAEvent, true);
+            this.sfb2bura = this.CreateScheduleGrid(this.CurrentCellEndEditB2BURAEvent, true, "DataSource.B2burAs");
             this.TabB2BURA = this.CreateScheduleTab("B2BURA", this.btnB2BURAErrorRecord, this.btnB2BURAAllRecord, this.sfb2bura);
 
             this.btnIMPSErrorRecord = this.CreateButton("Error Records", this.btnIMPSErrorRecord_Click);
             this.btnIMPSAllRecord = this.CreateButton("All Records", this.btnIMPSAllRecord_Click);
-            this.sfimps = this.CreateScheduleGrid(this.CurrentCellEndEditIMPSEvent, true);
+            this.sfimps = this.CreateScheduleGrid(this.CurrentCellEndEditIMPSEvent, true, "DataSource.ImportServices");
             this.TabImps = this.CreateScheduleTab("IMPS", this.btnIMPSErrorRecord, this.btnIMPSAllRecord, this.sfimps);
 
             this.btnIMPSAErrorRecord = this.CreateButton("Error Records", this.btnIMPSAErrorRecord_Click);
             this.btnIMPSAAllRecord = this.CreateButton("All Records", this.btnIMPSAAllRecord_Click);
-            this.sfimpsa = this.CreateScheduleGrid(this.CurrentCellEndEditIMPSAEvent, true);
+            this.sfimpsa = this.CreateScheduleGrid(this.CurrentCellEndEditIMPSAEvent, true, "DataSource.ImportServiceAmedments");
             this.TabImpsa = this.CreateScheduleTab("IMPSA", this.btnIMPSAErrorRecord, this.btnIMPSAAllRecord, this.sfimpsa);
 
             this.btnCDNRErrorRecord = this.CreateButton("Error Records", this.btnCDNRErrorRecord_Click);
             this.btnCDNRAllRecord = this.CreateButton("All Records", this.btnCDNRAllRecord_Click);
-            this.sfcdninv = this.CreateScheduleGrid(this.CurrentCellEndEdiCDNREvent, false);
+            this.sfcdninv = this.CreateScheduleGrid(this.CurrentCellEndEdiCDNREvent, false, "DataSource.CreditDebits");
             this.TabCDNR = this.CreateScheduleTab("CDNR", this.btnCDNRErrorRecord, this.btnCDNRAllRecord, this.sfcdninv);
 
             this.btnCDNRAErrorRecord = this.CreateButton("Error Records", this.btnCDNRAErrorRecord_Click);
             this.btnCDNRAAllRecord = this.CreateButton("All Records", this.btnCDNRAAllRecord_Click);
-            this.sfcdnainv = this.CreateScheduleGrid(this.CurrentCellEndEdiCDNRAEvent, false);
+            this.sfcdnainv = this.CreateScheduleGrid(this.CurrentCellEndEdiCDNRAEvent, false, "DataSource.CreditDebitAmedments");
             this.TabCDNRA = this.CreateScheduleTab("CDNRA", this.btnCDNRAErrorRecord, this.btnCDNRAAllRecord, this.sfcdnainv);
 
             this.btnCDNURErrorRecord = this.CreateButton("Error Records", this.btnCDNURErrorRecord_Click);
             this.btnCDNURAllRecord = this.CreateButton("All Records", this.btnCDNURAllRecord_Click);
-            this.sfcdnurinv = this.CreateScheduleGrid(this.CurrentCellEndEditCDNUREvent, false);
+            this.sfcdnurinv = this.CreateScheduleGrid(this.CurrentCellEndEditCDNUREvent, false, "DataSource.CreditDebitsUnregister");
             this.TabCDNUR = this.CreateScheduleTab("CDNUR", this.btnCDNURErrorRecord, this.btnCDNURAllRecord, this.sfcdnurinv);
 
             this.btnCDNURAErrorRecord = this.CreateButton("Error Records", this.btnCDNURAErrorRecord_Click);
             this.btnCDNURAAllRecord = this.CreateButton("All Records", this.btnCDNURAAllRecord_Click);
-            this.sfcdnurainv = this.CreateScheduleGrid(this.CurrentCellEndEditCDNURAEvent, false);
+            this.sfcdnurainv = this.CreateScheduleGrid(this.CurrentCellEndEditCDNURAEvent, false, "DataSource.CDNURA");
             this.TabCDNURA = this.CreateScheduleTab("CDNURA", this.btnCDNURAErrorRecord, this.btnCDNURAAllRecord, this.sfcdnurainv);
 
             this.btnTXOSErrorRecord = this.CreateButton("Error Records", this.btnTXOSErrorRecord_Click);
             this.btnTXOSAllRecord = this.CreateButton("All Records", this.btnTXOSAllRecord_Click);
-            this.sftxos = this.CreateScheduleGrid(this.CurrentCellEndEditTxOsEvent, true);
+            this.sftxos = this.CreateScheduleGrid(this.CurrentCellEndEditTxOsEvent, true, "DataSource.TaxOnOutwardSupply");
             this.TabTXOS = this.CreateScheduleTab("TXOS", this.btnTXOSErrorRecord, this.btnTXOSAllRecord, this.sftxos);
 
             this.btnTXOSAErrorRecord = this.CreateButton("Error Records", this.btnTXOSAErrorRecord_Click);
             this.btnTXOSAAllRecord = this.CreateButton("All Records", this.btnTXOSAAllRecord_Click);
-            this.sftxosa = this.CreateScheduleGrid(this.CurrentCellEndEditTxOsAEvent, true);
+            this.sftxosa = this.CreateScheduleGrid(this.CurrentCellEndEditTxOsAEvent, true, "DataSource.TaxOnOutwardSupplyAmedment");
             this.TabTXOSA = this.CreateScheduleTab("TXOSA", this.btnTXOSAErrorRecord, this.btnTXOSAAllRecord, this.sftxosa);
 
             this.btnATErrorRecord = this.CreateButton("Error Records", this.btnATErrorRecord_Click);
             this.btnATAllRecord = this.CreateButton("All Records", this.btnATAllRecord_Click);
-            this.sfAT = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxPaidEvent, true);
+            this.sfAT = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxPaidEvent, true, "DataSource.AdvTaxPaidForReverseCharge");
             this.TabAT = this.CreateScheduleTab("AT", this.btnATErrorRecord, this.btnATAllRecord, this.sfAT);
 
             this.btnATAErrorRecord = this.CreateButton("Error Records", this.btnATAErrorRecord_Click);
             this.btnATAAllRecord = this.CreateButton("All Records", this.btnATAAllRecord_Click);
-            this.sfATA = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxPaidAmedmentEvent, true);
+            this.sfATA = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxPaidAmedmentEvent, true, "DataSource.AdvTaxPaidForReverseChargeAmedment");
             this.TabATA = this.CreateScheduleTab("ATA", this.btnATAErrorRecord, this.btnATAAllRecord, this.sfATA);
 
             this.btnATADJErrorRecord = this.CreateButton("Error Records", this.btnATADJErrorRecord_Click);
             this.btnATADJAllRecord = this.CreateButton("All Records", this.btnATADJAllRecord_Click);
-            this.sfAdadj = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxAdjustedEvent, true);
+            this.sfAdadj = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxAdjustedEvent, true, "DataSource.AdvanceAdjusted");
             this.TabAtadj = this.CreateScheduleTab("ATADJ", this.btnATADJErrorRecord, this.btnATADJAllRecord, this.sfAdadj);
 
             this.btnATAADJErrorRecord = this.CreateButton("Error Records", this.btnATAADJErrorRecord_Click);
             this.btnATAADJAllRecord = this.CreateButton("All Records", this.btnATAADJAllRecord_Click);
-            this.sfATAadj = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxAdjustedAmedmentEvent, true);
+            this.sfATAadj = this.CreateScheduleGrid(this.CurrentCellEndEditAdvTaxAdjustedAmedmentEvent, true, "DataSource.AdvanceAdjustedAmedment");
             this.TabAtAadj = this.CreateScheduleTab("ATAADJ", this.btnATAADJErrorRecord, this.btnATAADJAllRecord, this.sfATAadj);
 
-            this.sfTDS = this.CreateScheduleGrid(null, true);
+            this.sfTDS = this.CreateScheduleGrid(null, true, "DataSource.TDSDetails");
             this.TabTDS = new TabItemExt { Header = "TDS", Content = this.sfTDS };
             this.MainTab.Items.Add(this.TabTDS);
 
@@ -259,6 +259,7 @@ namespace EvviTo.Controls.GSTR
             this.MainTab.Items.Add(this.TabPaymentOfTax);
 
             this.sfDebitEntries = new SfDataGrid();
+            this.sfDebitEntries.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSourceReturn.Gstr4Summaries[0].TaxPaidSummaryDetails");
             this.TabDebitEntries = new TabItemExt { Header = "Debit Entries", Content = this.sfDebitEntries };
             this.MainTab.Items.Add(this.TabDebitEntries);
 
@@ -300,13 +301,22 @@ namespace EvviTo.Controls.GSTR
         {
             // Changing the year raises FYSelectionChanged; the month, view mode and sign type
             // boxes have no selection handlers attached here.
-            this.cboYear = new ComboBox { MinWidth = 100 };
+            this.cboYear = new ComboBox { MinWidth = 100, ItemsSource = SharedLists.YearList };
+            this.cboYear.SetBinding(Selector.SelectedValueProperty, "FY");
             this.cboYear.SelectionChanged += this.FYSelectionChanged;
-            this.cboMonth = new ComboBox { MinWidth = 100 };
-            this.cboViewMode = new ComboBoxAdv { MinWidth = 100 };
-            this.cboSignType = new ComboBox { MinWidth = 80 };
+            this.cboMonth = new ComboBox { MinWidth = 100, ItemsSource = SharedLists.QuarterListNew, DisplayMemberPath = "Name", SelectedValuePath = "Code" };
+            this.cboMonth.SetBinding(Selector.SelectedValueProperty, "Month");
+            this.cboViewMode = new ComboBoxAdv { MinWidth = 100, ItemsSource = GstrLists.ViewModeGSTR1List };
+            this.cboViewMode.SetBinding(Selector.SelectedValueProperty, "ViewMode");
+            this.cboSignType = new ComboBox { MinWidth = 80, ItemsSource = SharedLists.SignType };
+            this.cboSignType.SetBinding(Selector.SelectedValueProperty, "SignType");
             this.txtSignID = new TextBox { MinWidth = 120 };
-            this.txtAckNo = new TextBox { MinWidth = 120 };
+            this.txtSignID.SetBinding(TextBox.TextProperty, "SignID");
+            var getEVCOTP = this.CreateButtonAdv("Get EVC OTP", this.btnGetEVCOTP_Click);
+            var txtEVCOTP = new TextBox { MinWidth = 80, MaxLength = 6 };
+            txtEVCOTP.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("EVCOTP") { UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged });
+            this.txtAckNo = new TextBox { MinWidth = 120, IsReadOnly = true };
+            this.txtAckNo.SetBinding(TextBox.TextProperty, "ReturnAckNo");
             this.btnSave = this.CreateButtonAdv("Save", this.btnSave_Click);
             // The check drop downs act on their list when they close, not when an item is checked,
             // so the user can tick several schedules first.
@@ -321,6 +331,7 @@ namespace EvviTo.Controls.GSTR
             var downloadData = this.CreateCheckDropDown("Download Data", this.DownloadData_DropDownClosed, false);
             this.btnGetGSTR4Summary = this.CreateButtonAdv("Get Summary", this.btnDownloadSummary_Click);
             this.btnProceedToFile = this.CreateButtonAdv("Proceed to File", this.btnProceedToFile_Click);
+            var submit = this.CreateButtonAdv("Submit", this.btnSubmitGSTR4_Click);
             this.btnGetLiability = this.CreateButtonAdv("Get Liability", this.btnGetLiability_Click);
             this.btnFileGSTR4 = this.CreateButtonAdv("File Return", this.btnGSTR4Return_Click);
             this.btnGetGSTR4FileSummary = this.CreateButtonAdv("Final Data", this.btnFinalData_Click);
@@ -330,10 +341,10 @@ namespace EvviTo.Controls.GSTR
             // new line when the window is narrow.
             foreach (var element in new UIElement[]
             {
-                this.cboYear, this.cboMonth, this.cboViewMode, this.cboSignType, this.txtSignID, this.txtAckNo,
+                this.cboYear, this.cboMonth, this.cboViewMode, this.cboSignType, this.txtSignID, getEVCOTP, txtEVCOTP, this.txtAckNo,
                 this.btnSave, generateJson, this.btnImportjson, markAsUploaded, unmarkAsUploaded,
                 this.btnImportErrorFile, validate, this.btnUpload, downloadData, this.btnGetGSTR4Summary,
-                this.btnProceedToFile, this.btnGetLiability, this.btnFileGSTR4, this.btnGetGSTR4FileSummary
+                this.btnProceedToFile, submit, this.btnGetLiability, this.btnFileGSTR4, this.btnGetGSTR4FileSummary
             })
             {
                 panel.Children.Add(element);
@@ -393,8 +404,11 @@ namespace EvviTo.Controls.GSTR
             // The GSTIN, legal name and trade name boxes are docked left in this order inside
             // docTurnover.
             this.txtGSTIN = new TextBox { MinWidth = 150 };
+            this.txtGSTIN.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("GSTIN") { Mode = System.Windows.Data.BindingMode.OneWay });
             this.txtLegalName = new TextBox { MinWidth = 200 };
+            this.txtLegalName.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("LegalName") { Mode = System.Windows.Data.BindingMode.OneWay });
             this.txtTradeName = new TextBox { MinWidth = 200 };
+            this.txtTradeName.SetBinding(TextBox.TextProperty, new System.Windows.Data.Binding("TradeName") { Mode = System.Windows.Data.BindingMode.OneWay });
             this.docTurnover = new DockPanel();
             foreach (var box in new[] { this.txtGSTIN, this.txtLegalName, this.txtTradeName })
             {
@@ -406,10 +420,12 @@ namespace EvviTo.Controls.GSTR
             // The return status grid is validated and edit-guarded like a schedule grid but takes
             // no paste, key or new-row handlers.
             this.sfReturnStatus = new SfDataGrid();
+            this.sfReturnStatus.SetBinding(SfDataGrid.ItemsSourceProperty, "DataSourceReturnStatus");
             this.sfReturnStatus.RowValidated += this.Schedule_RowValidated;
             this.sfReturnStatus.CurrentCellBeginEdit += this.CurrentCellBeginEditEvent;
 
             this.sfSummary = new SfDataGrid();
+            this.sfSummary.SetBinding(SfDataGrid.ItemsSourceProperty, "Summary");
             // QueryCoveredRange lets the summary grid merge cells across rows or columns.
             this.sfSummary.QueryCoveredRange += this.sfSummary_QueryCoveredRange;
 
@@ -432,12 +448,14 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="endEdit">Handler for the end of a cell edit, if any</param>
         /// <param name="allowNewRow">Whether new rows are initialised by the control</param>
+        /// <param name="itemsSourcePath">The DataSource schedule the grid shows</param>
         /// <returns>Schedule grid</returns>
-        private SfDataGrid CreateScheduleGrid(EventHandler<CurrentCellEndEditEventArgs> endEdit, bool allowNewRow)
+        private SfDataGrid CreateScheduleGrid(EventHandler<CurrentCellEndEditEventArgs> endEdit, bool allowNewRow, string itemsSourcePath)
         {
             // Every schedule grid gets the same validation, paste, begin-edit, key and
             // items-source handlers; only the end-edit handler and new-row setup differ.
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSourcePath);
             grid.RowValidated += this.Schedule_RowValidated;
             grid.GridPasteContent += this.SfGrid_GridPasteContent;
             grid.CurrentCellBeginEdit += this.CurrentCellBeginEditEvent;
@@ -500,11 +518,14 @@ namespace EvviTo.Controls.GSTR
             // panel.
             var getBalance = this.CreateButton("Get Balance", this.btnGetBalance_Click);
             this.btnAutoSetOffWithAPI = this.CreateButton("Auto Set Off", this.btnAutoSetOffWithAPI_Click);
+            var offsetLiability = this.CreateButton("Offset Liability", this.btnOffsetLiability_Click);
             this.lstTaxPayment = new ListView();
+            this.lstTaxPayment.SetBinding(ItemsControl.ItemsSourceProperty, "TaxPayableSummary");
 
             var buttons = new StackPanel { Orientation = Orientation.Horizontal };
             buttons.Children.Add(getBalance);
             buttons.Children.Add(this.btnAutoSetOffWithAPI);
+            buttons.Children.Add(offsetLiability);
             DockPanel.SetDock(buttons, Dock.Top);
 
             var panel = new DockPanel();
@@ -517,9 +538,10 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// These grids are only validated on row commit; they take no edit, paste or key handlers.
         /// </summary>
-        private SfDataGrid CreateValidatedGrid()
+        private SfDataGrid CreateValidatedGrid(System.Windows.Data.Binding itemsSource)
         {
             var grid = new SfDataGrid();
+            grid.SetBinding(SfDataGrid.ItemsSourceProperty, itemsSource);
             grid.RowValidated += this.Schedule_RowValidated;
             return grid;
         }
@@ -530,12 +552,12 @@ namespace EvviTo.Controls.GSTR
         /// <returns>Downloaded summary tab</returns>
         private TabItemExt CreateDownloadedSummaryTab()
         {
-            this.sfDownloadedSummary = this.CreateValidatedGrid();
-            this.sfDownloadedSecSummary = this.CreateValidatedGrid();
-            this.sfDownloadedCPSummary = this.CreateValidatedGrid();
-            this.sfDownloadedSCSummary = this.CreateValidatedGrid();
-            this.sfTaxPayableSummary = this.CreateValidatedGrid();
-            this.sfTaxPaidSummary = this.CreateValidatedGrid();
+            this.sfDownloadedSummary = this.CreateValidatedGrid(new System.Windows.Data.Binding("DataSourceReturn.Gstr4Summaries"));
+            this.sfDownloadedSecSummary = this.CreateValidatedGrid(new System.Windows.Data.Binding("DataSourceReturn.Gstr4Summaries[0].SectionSummaries"));
+            this.sfDownloadedCPSummary = this.CreateValidatedGrid(new System.Windows.Data.Binding("SelectedItem.CounterPartySummaries") { Source = this.sfDownloadedSecSummary });
+            this.sfDownloadedSCSummary = this.CreateValidatedGrid(new System.Windows.Data.Binding("SelectedItem.PosSummaries") { Source = this.sfDownloadedSecSummary });
+            this.sfTaxPayableSummary = this.CreateValidatedGrid(new System.Windows.Data.Binding("TaxPayableSummary"));
+            this.sfTaxPaidSummary = this.CreateValidatedGrid(new System.Windows.Data.Binding("DataSourceReturn.Gstr4Summaries[0].TaxPaidSummaryDetails"));
 
             var panel = new StackPanel();
             foreach (var grid in new[]
@@ -563,6 +585,7 @@ namespace EvviTo.Controls.GSTR
             this.docSchemaValidationError.Children.Add(this.ErrorList);
 
             this.sfError = new SfDataGrid();
+            this.sfError.SetBinding(SfDataGrid.ItemsSourceProperty, "ValidationErrorList");
             // Double-tapping an error row is handled by sfError_CellDoubleTapped.
             this.sfError.CellDoubleTapped += this.sfError_CellDoubleTapped;
             this.docSoftwareValidationError = new DockPanel();
