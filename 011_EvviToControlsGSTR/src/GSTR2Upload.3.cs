@@ -202,13 +202,22 @@ namespace EvviTo.Controls.GSTR
 
             var btnGenerateGSTR2JSon = new DropDownButtonAdv { Label = "Generate JSON" };
             btnGenerateGSTR2JSon.DropDownClosed += btnGenerateGSTR2JSon_DropDownClosed;
-            var jsonOptions = new CheckListBox();
-            var jsonOption = new CheckListBoxItem();
-            jsonOption.Selected += CheckListBoxItem_Selected;
-            jsonOption.Unselected += CheckListBoxItem_Unselected;
-            jsonOptions.Items.Add(jsonOption);
-            btnGenerateGSTR2JSon.Content = jsonOptions;
+            btnGenerateGSTR2JSon.Content = CreateScheduleList("B2B", "B2BA", "CDN", "CDNA", "IMPG", "IMPGSEZ", "ISD", "ECOM", "ECOMA");
             docTopPanel.Children.Add(btnGenerateGSTR2JSon);
+
+            // Each handler reads the checked schedule names from the list in its Content
+            var btnUploadGSTR2 = new DropDownButtonAdv { Label = "Upload", Content = CreateScheduleList("B2B", "B2BA", "CDN", "CDNA") };
+            btnUploadGSTR2.DropDownClosed += btnUploadGSTR2_DropDownClosed;
+            docTopPanel.Children.Add(btnUploadGSTR2);
+            var btnDownloadData = new DropDownButtonAdv { Label = "Download Data", Content = CreateScheduleList("B2B", "B2BA", "B2BUR", "IMPG", "IMPS", "CDN", "CDNUR", "Nil Supplies", "Advance Tax Paid", "Advance Adjusted", "HSN Summary", "ITC Reversal", "ECOM", "ECOMA") };
+            btnDownloadData.DropDownClosed += DownloadData_DropDownClosed;
+            docTopPanel.Children.Add(btnDownloadData);
+            var btnMarkAsUploaded = new DropDownButtonAdv { Label = "Mark As Uploaded", Content = CreateScheduleList("B2B", "B2BA", "B2BUR", "IMPG", "IMPGSEZ", "IMPS", "CDN", "CDNA", "CDNUR", "Nil_Supplies", "Advance Tax Paid", "Advance Adjusted", "HSN Summary", "ITC Reversal", "ECOM", "ECOMA") };
+            btnMarkAsUploaded.DropDownClosed += btnMarkAsUploaded_DropDownClosed;
+            docTopPanel.Children.Add(btnMarkAsUploaded);
+            var btnUnmarkAsUploaded = new DropDownButtonAdv { Label = "Unmark As Uploaded", Content = CreateScheduleList("B2B", "B2BA", "B2BUR", "IMPG", "IMPGSEZ", "IMPS", "CDN", "CDNA", "CDNUR", "Nil_Supplies", "Advance Tax Paid") };
+            btnUnmarkAsUploaded.DropDownClosed += btnUnmarkAsUploaded_DropDownClosed;
+            docTopPanel.Children.Add(btnUnmarkAsUploaded);
 
             btnImportJSonFile = new ButtonAdv { Label = "Import JSON" };
             btnImportJSonFile.Click += btnImportJson_Click;
@@ -280,6 +289,10 @@ namespace EvviTo.Controls.GSTR
             var returnStatusPanel = new System.Windows.Controls.StackPanel();
             sfTokenDetail = CreateStatusGrid("DataSourceTokenDetails");
             returnStatusPanel.Children.Add(sfTokenDetail);
+            var btnDownloadFromToken = new System.Windows.Controls.Button { Content = "Download Data From Token" };
+            btnDownloadFromToken.SetBinding(System.Windows.FrameworkElement.DataContextProperty, new Binding("SelectedItem") { Source = sfTokenDetail });
+            btnDownloadFromToken.Click += DownloadDataFromToten;
+            returnStatusPanel.Children.Add(btnDownloadFromToken);
             btnCheckReturnStatus = new ButtonAdv { Label = "Check Return Status" };
             btnCheckReturnStatus.Click += btnCheckReturnStatus_Click;
             returnStatusPanel.Children.Add(btnCheckReturnStatus);
@@ -473,6 +486,22 @@ namespace EvviTo.Controls.GSTR
             var item = new System.Windows.Controls.MenuItem { Header = header };
             item.Click += click;
             menu.Items.Add(item);
+        }
+
+        /// <summary>
+        /// "Select All" first (its handlers tick or untick the rest), then one item per schedule
+        /// name, spelled as the drop-down's handler tests it.
+        /// </summary>
+        private CheckListBox CreateScheduleList(params string[] schedules)
+        {
+            var list = new CheckListBox();
+            var selectAll = new CheckListBoxItem { Content = "Select All" };
+            selectAll.Selected += CheckListBoxItem_Selected;
+            selectAll.Unselected += CheckListBoxItem_Unselected;
+            list.Items.Add(selectAll);
+            foreach (var schedule in schedules)
+                list.Items.Add(new CheckListBoxItem { Content = schedule });
+            return list;
         }
 
         /// <summary>
