@@ -318,17 +318,21 @@ namespace EvviTo.Controls.GSTR
             this.txtAckNo = new TextBox { MinWidth = 120, IsReadOnly = true };
             this.txtAckNo.SetBinding(TextBox.TextProperty, "ReturnAckNo");
             this.btnSave = this.CreateButtonAdv("Save", this.btnSave_Click);
+            // The schedule names as the handlers test them: generate, upload and download name the
+            // amendments of advances "_ATA" / "_ATAADJ", marking and unmarking "Amedment".
+            var schedules = new[] { "B2B", "B2BA", "B2BUR", "B2BURA", "IMPS", "IMPSA", "CDNR", "CDNRA", "CDNUR", "CDNURA", "TXOS", "TXOSA", "Advance Paid Reverse Charge", "Advance Paid Reverse Charge_ATA", "Advance Adjusted", "Advance Adjusted_ATAADJ", "TDS" };
+            var flagSchedules = new[] { "B2B", "B2BA", "B2BUR", "B2BURA", "IMPS", "IMPSA", "CDNR", "CDNRA", "CDNUR", "CDNURA", "TXOS", "TXOSA", "Advance Paid Reverse Charge", "Advance Paid Reverse Charge Amedment", "Advance Adjusted", "Advance Adjusted Amedment", "TDS" };
             // The check drop downs act on their list when they close, not when an item is checked,
             // so the user can tick several schedules first.
-            var generateJson = this.CreateCheckDropDown("Generate JSON", this.btnGenerateGSTR4JSon_DropDownClosed, true);
+            var generateJson = this.CreateCheckDropDown("Generate JSON", this.btnGenerateGSTR4JSon_DropDownClosed, true, schedules);
             this.btnImportjson = this.CreateButtonAdv("Import JSON", this.btnImportJson_Click);
-            var markAsUploaded = this.CreateCheckDropDown("Mark as Uploaded", this.btnMarkAsUploaded_DropDownClosed, true);
-            var unmarkAsUploaded = this.CreateCheckDropDown("Unmark as Uploaded", this.btnUnmarkAsUploaded_DropDownClosed, true);
+            var markAsUploaded = this.CreateCheckDropDown("Mark as Uploaded", this.btnMarkAsUploaded_DropDownClosed, true, flagSchedules);
+            var unmarkAsUploaded = this.CreateCheckDropDown("Unmark as Uploaded", this.btnUnmarkAsUploaded_DropDownClosed, true, flagSchedules);
             this.btnImportErrorFile = this.CreateButtonAdv("Import Error File", this.btnImportError_Click);
             var validate = this.CreateButtonAdv("Validate", this.btnValidate_Click);
-            this.btnUpload = this.CreateCheckDropDown("Upload", this.btnUploadGSTR4_DropDownClosed, true);
+            this.btnUpload = this.CreateCheckDropDown("Upload", this.btnUploadGSTR4_DropDownClosed, true, schedules);
             // Download Data is the only check drop down built without a Select All item.
-            var downloadData = this.CreateCheckDropDown("Download Data", this.DownloadData_DropDownClosed, false);
+            var downloadData = this.CreateCheckDropDown("Download Data", this.DownloadData_DropDownClosed, false, schedules);
             this.btnGetGSTR4Summary = this.CreateButtonAdv("Get Summary", this.btnDownloadSummary_Click);
             this.btnProceedToFile = this.CreateButtonAdv("Proceed to File", this.btnProceedToFile_Click);
             var submit = this.CreateButtonAdv("Submit", this.btnSubmitGSTR4_Click);
@@ -373,22 +377,28 @@ namespace EvviTo.Controls.GSTR
         /// <param name="label">Caption</param>
         /// <param name="closed">Handler called when the drop down closes</param>
         /// <param name="withSelectAll">Whether the list holds a select all item</param>
+        /// <param name="schedules">The schedule items, named as the handler tests them</param>
         /// <returns>Drop down button</returns>
-        private DropDownButtonAdv CreateCheckDropDown(string label, RoutedEventHandler closed, bool withSelectAll)
+        private DropDownButtonAdv CreateCheckDropDown(string label, RoutedEventHandler closed, bool withSelectAll, string[] schedules)
         {
             // The closed handler receives the drop down; it has to read the checked items from the
             // CheckListBox held in Content.
             var dropDown = new DropDownButtonAdv { Label = label };
             dropDown.DropDownClosed += closed;
             var list = new CheckListBox();
-            // When present, Select All is always the first item of the list, ahead of any schedule
-            // items added later.
+            // When present, Select All is always the first item of the list, ahead of the schedule
+            // items.
             if (withSelectAll)
             {
                 var item = new CheckListBoxItem { Content = "Select All" };
                 ((ListBoxItem)item).Selected += this.CheckListBoxItem_Selected;
                 ((ListBoxItem)item).Unselected += this.CheckListBoxItem_Unselected;
                 list.Items.Add(item);
+            }
+
+            foreach (var schedule in schedules)
+            {
+                list.Items.Add(new CheckListBoxItem { Content = schedule });
             }
 
             dropDown.Content = list;
