@@ -240,16 +240,16 @@ namespace EvviTo.Controls.GSTR
             btnImportJson = NewButton("Import JSON", btnImportJson_Click);
             btnGetNameFromGSTIN = NewButton("Get Name from GSTIN", btnValidateGSTIN_Click);
 
-            var markAsUploadedItem = new CheckListBoxItem();
+            var markAsUploadedItem = new CheckListBoxItem { Content = "Select All" };
             markAsUploadedItem.Selected += CheckListBoxItem_Selected;
             markAsUploadedItem.Unselected += CheckListBoxItem_Unselected;
-            var btnMarkAsUploaded = new DropDownButtonAdv { Label = "Mark As Uploaded", Margin = new Thickness(2), Content = new CheckListBox { Items = { markAsUploadedItem } } };
+            var btnMarkAsUploaded = new DropDownButtonAdv { Label = "Mark As Uploaded", Margin = new Thickness(2), Content = new CheckListBox { Items = { markAsUploadedItem, new CheckListBoxItem { Content = "TDS" }, new CheckListBoxItem { Content = "TDSA" }, new CheckListBoxItem { Content = "TCS" }, new CheckListBoxItem { Content = "TCSA" } } } };
             btnMarkAsUploaded.DropDownClosed += btnMarkAsUploaded_DropDownClosed;
 
-            var unmarkAsUploadedItem = new CheckListBoxItem();
+            var unmarkAsUploadedItem = new CheckListBoxItem { Content = "Select All" };
             unmarkAsUploadedItem.Selected += CheckListBoxItem_Selected;
             unmarkAsUploadedItem.Unselected += CheckListBoxItem_Unselected;
-            var btnUnmarkAsUploaded = new DropDownButtonAdv { Label = "Unmark As Uploaded", Margin = new Thickness(2), Content = new CheckListBox { Items = { unmarkAsUploadedItem } } };
+            var btnUnmarkAsUploaded = new DropDownButtonAdv { Label = "Unmark As Uploaded", Margin = new Thickness(2), Content = new CheckListBox { Items = { unmarkAsUploadedItem, new CheckListBoxItem { Content = "TDS" }, new CheckListBoxItem { Content = "TDSA" }, new CheckListBoxItem { Content = "TCS" }, new CheckListBoxItem { Content = "TCSA" } } } };
             btnUnmarkAsUploaded.DropDownClosed += btnUnmarkAsUploaded_DropDownClosed;
 
             btnPrint = NewButton("Print", btnPrint_Click);
