@@ -202,7 +202,13 @@ namespace EvviTo.Controls.GSTR
 
             var btnGenerateGSTR2JSon = new DropDownButtonAdv { Label = "Generate JSON" };
             btnGenerateGSTR2JSon.DropDownClosed += btnGenerateGSTR2JSon_DropDownClosed;
-            btnGenerateGSTR2JSon.Content = CreateScheduleList("B2B", "B2BA", "CDN", "CDNA", "IMPG", "IMPGSEZ", "ISD", "ECOM", "ECOMA");
+            var jsonOptions = new CheckListBox();
+            var jsonOption = new CheckListBoxItem { Content = "Select All" };
+            jsonOption.Selected += CheckListBoxItem_Selected;
+            jsonOption.Unselected += CheckListBoxItem_Unselected;
+            jsonOptions.Items.Add(jsonOption);
+            AddSchedules(jsonOptions, "B2B", "B2BA", "CDN", "CDNA", "IMPG", "IMPGSEZ", "ISD", "ECOM", "ECOMA");
+            btnGenerateGSTR2JSon.Content = jsonOptions;
             docTopPanel.Children.Add(btnGenerateGSTR2JSon);
 
             // Each handler reads the checked schedule names from the list in its Content
@@ -499,9 +505,14 @@ namespace EvviTo.Controls.GSTR
             selectAll.Selected += CheckListBoxItem_Selected;
             selectAll.Unselected += CheckListBoxItem_Unselected;
             list.Items.Add(selectAll);
+            AddSchedules(list, schedules);
+            return list;
+        }
+
+        private static void AddSchedules(CheckListBox list, params string[] schedules)
+        {
             foreach (var schedule in schedules)
                 list.Items.Add(new CheckListBoxItem { Content = schedule });
-            return list;
         }
 
         /// <summary>
