@@ -245,6 +245,10 @@ namespace EvviTo.Controls.GSTR
             btnReconcileData.Click += btnReconcileData_Click;
             docTopPanel.Children.Add(btnReconcileData);
 
+            var btnAcceptReconciliation = new ButtonAdv { Label = "Accept Reconciliation" };
+            btnAcceptReconciliation.Click += btnAcceptReconcilation_Click;
+            docTopPanel.Children.Add(btnAcceptReconciliation);
+
             var btnReconcilationView = new ButtonAdv { Label = "Reconciliation View" };
             btnReconcilationView.Click += (s, e) => LoadData();
             docTopPanel.Children.Add(btnReconcilationView);
