@@ -255,6 +255,7 @@ namespace EvviTo.Controls.GSTR
             GSTR2BLayoutRoot.Children.Add(periodPanel);
 
             MainTab = new TabControlExt();
+            MainTab.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedIndexProperty, "selectedTabIndex");
 
             // Basic details
             var basicDetails = new System.Windows.Controls.Grid { Margin = new Thickness(5) };

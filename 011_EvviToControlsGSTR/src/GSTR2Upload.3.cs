@@ -281,6 +281,7 @@ namespace EvviTo.Controls.GSTR
 
             // Schedule tabs
             MainTab = new TabControlExt();
+            MainTab.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedIndexProperty, "selectedTabIndex");
             MainTab.SelectionChanged += MainTab_SelectionChanged;
 
             tabInstruction = AddTab("Instructions", null);

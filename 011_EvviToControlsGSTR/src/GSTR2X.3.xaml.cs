@@ -335,6 +335,7 @@ namespace EvviTo.Controls.GSTR
 
             // Tabs
             MainTab = new TabControlExt();
+            MainTab.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedIndexProperty, "selectedTabIndex");
             MainTab.SelectionChanged += MainTab_SelectionChanged;
 
             btnCheckReturnStatus = NewButton("Check Return Status", btnCheckReturnStatus_Click);
