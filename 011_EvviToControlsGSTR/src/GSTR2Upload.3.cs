@@ -404,6 +404,13 @@ namespace EvviTo.Controls.GSTR
             var mainPanel = new System.Windows.Controls.DockPanel();
             mainPanel.Children.Add(docTopPanel);
             mainPanel.Children.Add(MsgStatusBar);
+            var prgBar = new ProgressControl();
+            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
+            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
+            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
+            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            System.Windows.Controls.DockPanel.SetDock(prgBar, System.Windows.Controls.Dock.Bottom);
+            mainPanel.Children.Add(prgBar);
             mainPanel.Children.Add(MainTab);
             GSTR2Main = new System.Windows.Controls.ContentControl { Content = mainPanel };
 

@@ -205,7 +205,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Builds the whole screen in code. The context menu resource is added before any grid
         /// exists, so grids that look up "GridContextMenu" can find it. Rows 0 to 4 hold the
-        /// toolbars and row 5 holds the tabs.
+        /// toolbars, row 5 holds the tabs and row 6 the progress control.
         /// </summary>
         private void InitializeComponent()
         {
@@ -213,7 +213,7 @@ namespace EvviTo.Controls.GSTR
             Resources.Add("GridContextMenu", BuildGridContextMenu());
 
             GSTR3BLayoutRoot = new Grid();
-            for (int i = 0; i < 6; i++) GSTR3BLayoutRoot.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            for (int i = 0; i < 7; i++) GSTR3BLayoutRoot.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             GSTR3BLayoutRoot.RowDefinitions[5].Height = new GridLength(1, GridUnitType.Star);
             Content = GSTR3BLayoutRoot;
 
@@ -224,6 +224,13 @@ namespace EvviTo.Controls.GSTR
             ((Selector)MainTab).SelectionChanged += MainTab_SelectionChanged;
             Grid.SetRow(MainTab, 5);
             GSTR3BLayoutRoot.Children.Add(MainTab);
+            var prgBar = new ProgressControl();
+            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
+            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
+            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
+            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            Grid.SetRow(prgBar, 6);
+            GSTR3BLayoutRoot.Children.Add(prgBar);
             MainTab.Items.Add(BuildSummaryTab());
             MainTab.Items.Add(BuildReturnStatusTab());
             MainTab.Items.Add(BuildSuppliesTab());
