@@ -1,19 +1,20 @@
 // Stand-in for the GST portal (see GstPortalServer.cs): the recipient's invoice management system
 // (IMS, path returns/ims) as the 010 client (IMSAPI) speaks it.
-//  - B2B, B2BA, CN, DN, CNA, DNA: the recipient's inward documents, the rows of its suppliers'
-//    GSTR-1s naming it (b2b, b2ba, cdnr, cdnra, as GSTR-2A takes them: CounterpartyRows), of every
-//    period held; notes split by their type (C / D). Each carries the supplier (stin), the period,
+//  - B2B, B2BA, CN, DN, CNA, DNA, ECOM: the recipient's inward documents, the rows of its suppliers'
+//    GSTR-1s and GSTR-1As naming it (b2b, b2ba, cdnr, cdnra, as GSTR-2A takes them: CounterpartyRows;
+//    the e-commerce operators' ecom b2b rows: EcomRows), of every period held; notes split by their
+//    type (C / D). IMPG, IMPGSEZ: the bills of entry held for it (GstPortalServer.Records.cs). Each carries the supplier (stin), the period,
 //    the amounts added up over its items, whether the supplier has filed and the action the
 //    recipient saved (none until then). An optional stin narrows to one supplier.
 //  - GETCNT: per section the documents with no action, accepted, rejected and pending (all_oth for
-//    ALL_OTH; imp_gds for IMPG, none held, as no bill of entry reaches the server).
+//    ALL_OTH; imp_gds for IMPG, from the bills of entry).
 //  - SAVE: keeps the action (A / R / P) and remarks of each document sent that the recipient has;
-//    RESET clears them. A document it has not, or a SAVE action not A / R / P, is left out and
+//    RESET clears them (bills of entry by referenceId). A document it has not, or a SAVE action not A / R / P, is left out and
 //    reported. Both answer a reference whose status (RETSTATUS) is P, or PE with the error report,
 //    or ER for a payload not of the GSTIN, with the count processed / in error and the action type.
-//  - SUPB2B, SUPB2BA, SUPCDNR, SUPCDNRA (rtnfrm GSTR1): the supplier's view, its GSTR-1 rows of the
-//    period (as saved, cfs "Y" once filed) with each recipient's action on them (imsactn, N for none)
-//    and remarks. GSTR-1A and the e-commerce sections are not answered (not in the recipients' lists).
+//  - SUPB2B, SUPB2BA, SUPCDNR, SUPCDNRA (rtnfrm GSTR1 or GSTR1A): the supplier's view, its GSTR-1 /
+//    GSTR-1A rows of the period (as saved, cfs "Y" once filed) with each recipient's action on them
+//    (imsactn, N for none) and remarks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,11 +36,12 @@ namespace GstApiServer
             ["b2bcn"] = new[] { "cdnr", "nt", "nt_num", "C" },
             ["b2bdn"] = new[] { "cdnr", "nt", "nt_num", "D" },
             ["b2bcna"] = new[] { "cdnra", "nt", "nt_num", "C" },
-            ["b2bdna"] = new[] { "cdnra", "nt", "nt_num", "D" }
+            ["b2bdna"] = new[] { "cdnra", "nt", "nt_num", "D" },
+            ["ecom"] = new[] { "ecom", "inv", "inum", null }
         };
 
         /// <summary>The IMS section of a list call's action (CN -> b2bcn).</summary>
-        private static string ImsSection(string action) => action.StartsWith("B2B") ? action.ToLower() : "b2b" + action.ToLower();
+        private static string ImsSection(string action) => action.StartsWith("B2B") || action.StartsWith("ECOM") || action.StartsWith("IMPG") ? action.ToLower() : "b2b" + action.ToLower();
 
         /// <summary>The recipient's documents of the IMS section, from its suppliers' GSTR-1s of every period held.</summary>
         private List<JObject> ImsDocuments(string gstin, string section)
@@ -48,16 +50,17 @@ namespace GstApiServer
             var docs = new List<JObject>();
             lock (Sync)
             {
-                foreach (string period in Returns.Keys.Where(k => k.Split('|')[1] == "GSTR1").Select(k => k.Split('|')[2]).Distinct().OrderBy(p => p))
+                foreach (var fp in Returns.Keys.Select(k => k.Split('|')).Where(k => k[1] == "GSTR1" || k[1] == "GSTR1A" && map[0] != "ecom").Select(k => new { Form = k[1], Period = k[2] }).Distinct().OrderBy(p => p.Period).ThenBy(p => p.Form))
                 {
+                    string period = fp.Period;
                     JObject rows;
-                    try { rows = CounterpartyRows(gstin, period, map[0], map[1], map[0]); }
+                    try { rows = map[0] == "ecom" ? EcomRows(gstin, period) : CounterpartyRows(gstin, period, map[0], map[1], map[0], fp.Form); }
                     catch (PortalError) { continue; }
                     foreach (var row in rows[map[0]])
                         foreach (var d in row[map[1]].Where(d => map[3] == null || (string)d["ntty"] == map[3]))
                         {
                             var itms = (d["itms"] as JArray ?? new JArray()).Select(i => i["itm_det"] ?? i).ToList();
-                            var doc = new JObject { ["stin"] = row["ctin"], ["rtnprd"] = period, ["srcform"] = "R1" };
+                            var doc = new JObject { ["stin"] = row["ctin"], ["rtnprd"] = period, ["srcform"] = fp.Form == "GSTR1" ? "R1" : "R1A" };
                             foreach (var f in new[] { "oinum", "oidt", "ont_num", "ont_dt", map[2], map[2] == "inum" ? "idt" : "nt_dt", "inv_typ", "pos" })
                                 if (d[f] != null) doc[f] = d[f];
                             doc["val"] = Num(d["val"]);
@@ -81,6 +84,12 @@ namespace GstApiServer
         private JObject ImsInvoices(string gstin, string action, string stin)
         {
             string section = ImsSection(action);
+            if (section.StartsWith("impg"))
+            {
+                var boes = ImsBillsOfEntry(gstin, section);
+                if (boes.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + action);
+                return new JObject { ["rtin"] = gstin, ["boedata"] = new JObject { [section] = new JArray(boes) } };
+            }
             var docs = ImsDocuments(gstin, section).Where(d => String.IsNullOrEmpty(stin) || (string)d["stin"] == stin).ToList();
             if (docs.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + action);
             return new JObject { ["rtin"] = gstin, ["invdata"] = new JObject { [section] = new JArray(docs) } };
@@ -89,16 +98,15 @@ namespace GstApiServer
         /// <summary>Counts by action of the recipient's documents: all_oth (ALL_OTH) or imp_gds (IMPG).</summary>
         private JObject ImsCounts(string gstin, string sectionType)
         {
-            if (sectionType == "IMPG") return new JObject { ["imp_gds"] = new JObject { ["ttl_cnt"] = 0 } };
             var allOth = new JObject { ["ttl_cnt"] = 0 };
-            foreach (string section in ImsSections.Keys)
+            foreach (string section in sectionType == "IMPG" ? new[] { "impg", "impgsez" } : ImsSections.Keys.ToArray())
             {
-                var docs = ImsDocuments(gstin, section);
+                var docs = sectionType == "IMPG" ? ImsBillsOfEntry(gstin, section) : ImsDocuments(gstin, section);
                 string Act(JObject d) => (string)d["action"] ?? "N";
                 allOth[section] = new JObject { ["noaction"] = docs.Count(d => Act(d) == "N"), ["accept"] = docs.Count(d => Act(d) == "A"), ["reject"] = docs.Count(d => Act(d) == "R"), ["pending"] = docs.Count(d => Act(d) == "P") };
                 allOth["ttl_cnt"] = (int)allOth["ttl_cnt"] + docs.Count;
             }
-            return new JObject { ["all_oth"] = allOth };
+            return new JObject { [sectionType == "IMPG" ? "imp_gds" : "all_oth"] = allOth };
         }
 
         /// <summary>{"gstin", "rtnprd", "gstr1":{section:[...]}}: the supplier's GSTR-1 rows of the period with the recipients' actions.</summary>
@@ -109,11 +117,11 @@ namespace GstApiServer
             JArray rows = null;
             lock (Sync)
             {
-                if (map != null && returnForm == "GSTR1" && Returns.TryGetValue(Key(gstin, "GSTR1", period), out var saved))
+                if (map != null && (returnForm == "GSTR1" || returnForm == "GSTR1A") && Returns.TryGetValue(Key(gstin, returnForm, period), out var saved))
                     rows = (JArray)(saved[section] as JArray)?.DeepClone();
                 foreach (var row in rows?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                 {
-                    row["cfs"] = Filed.ContainsKey(Key(gstin, "GSTR1", period)) ? "Y" : "N";
+                    row["cfs"] = Filed.ContainsKey(Key(gstin, returnForm, period)) ? "Y" : "N";
                     foreach (var d in row[map[1]]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                     {
                         string imsSection = ImsSections.First(m => m.Value[0] == section && (m.Value[3] == null || m.Value[3] == (string)d["ntty"])).Key;
@@ -162,6 +170,18 @@ namespace GstApiServer
             foreach (var sec in (jPayload["boedata"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
                 foreach (var boe in sec.Value.OfType<JObject>())
                 {
+                    string act = (string)boe["action"];
+                    if (sec.Name.StartsWith("impg") && ImsBillsOfEntry(gstin, sec.Name).Any(b => (string)b["referenceId"] == (string)boe["referenceId"]) && (action == "RESET" || new[] { "A", "R", "P" }.Contains(act)))
+                    {
+                        lock (Sync)
+                        {
+                            if (action == "SAVE") ImsActions[gstin + "|" + sec.Name + "|" + (string)boe["referenceId"]] = new JObject { ["action"] = act, ["remarks"] = boe["remarks"] };
+                            else ImsActions.Remove(gstin + "|" + sec.Name + "|" + (string)boe["referenceId"]);
+                        }
+                        if (act != null) actions.Add(act);
+                        done++;
+                        continue;
+                    }
                     failed++;
                     if (!(errors[sec.Name] is JArray list)) errors[sec.Name] = list = new JArray();
                     list.Add(new JObject { ["rtin"] = gstin, ["error_cd"] = "RET191190", ["error_msg"] = "Bill of entry not found for the recipient", ["referenceId"] = new JArray(new JObject { ["referenceId"] = boe["referenceId"], ["rtnprd"] = boe["rtnprd"] }) });

@@ -3,19 +3,22 @@
 // 127.0.0.1 only and keeps everything in memory:
 //  - auth: OTPREQUEST (app key under the GSTN public key, whose private half only this server
 //    holds), AUTHTOKEN (OTP encrypted with the app key; answers an auth token and the session key
-//    SEK encrypted with the app key), REFRESHTOKEN, LOGOUT, EVCOTP. OTPs are random and handed to
-//    whoever listens to OtpIssued / asks OtpFor (they stand for the SMS / mail to the taxpayer).
+//    SEK encrypted with the app key), REFRESHTOKEN, EVCOTP. OTPs are random and handed to
+//    whoever listens to OtpIssued / asks OtpFor (they stand for the SMS / mail to the taxpayer); the
+//    mail forwarded to the GSP is kept under the GSTIN (login) or the EVC request's txn from its
+//    11th character, as the client asks for it (getemailfwdotp).
 //  - returns: every request carries username / auth-token / gstin headers of a live session.
 //    Bodies are {action, data = AES(SEK), hmac}; replies {status_cd, rek = AES(SEK, key),
 //    data = AES(key, Base64(json))}. Saves are stored per GSTIN / return / period and section;
 //    a save's status is P, or PE with the rows left out for an invalid GSTIN or a document
 //    without number / date / value, or ER for a payload not of the GSTIN or without its period;
 //    section downloads and summaries are computed from what was saved, proceed-to-file / submit
-//    give references whose status can be asked, filing (EVC) answers an acknowledgement number.
+//    give references whose status can be asked, filing (EVC, or DSC verified against the DSC the
+//    GSTIN registered) answers an acknowledgement number.
 //  - GSTR-2B (GET2B) is built for the recipient from the GSTR-1s its suppliers filed for the
 //    period: their B2B invoices and credit / debit notes naming it, with supplier totals, the
 //    trade names of the taxpayers the server holds and the ITC summary.
-//  - GSP utility: an ASP's session key, certificate, balance, transactions and API setting (from
+//  - GSP utility: an ASP's session key, certificate, transactions and API setting (from
 //    the ASPs registered with AddAsp and the server's own URLs).
 //  - ledgers and public search answer from the data the server holds (SetLedger / AddTaxpayer).
 //  - errors are answered as {"status_cd":"0","error":{"error_cd":..,"message":..}}.
@@ -47,6 +50,8 @@ namespace GstApiServer
         private readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
         /// <summary>OTP requests waiting for their token request, by user name.</summary>
         private readonly Dictionary<string, PendingOtp> PendingOtps = new Dictionary<string, PendingOtp>();
+        /// <summary>OTP mails forwarded to the GSP, by what the client asks with: the GSTIN (login), the EVC request's txn from its 11th character.</summary>
+        private readonly Dictionary<string, string> OtpMails = new Dictionary<string, string>();
         /// <summary>EVC OTPs issued, by GSTIN.</summary>
         private readonly Dictionary<string, string> EvcOtps = new Dictionary<string, string>();
         /// <summary>Saved return data by GSTIN|FORM|period: section name -> JSON.</summary>
@@ -79,6 +84,7 @@ namespace GstApiServer
         public string UrlLedger => BaseUrl + "/taxpayerapi/v0.3/ledgers";
         public string UrlAspUtil => BaseUrl + "/aspapi/v1.0";
         public string UrlPublicSearch => BaseUrl + "/commonapi/v1.1/search";
+        public string UrlPublicReturns => BaseUrl + "/commonapi/v1.0/returns";
 
         /// <summary>The GSTN public key (RSA key XML) the client encrypts its app key with.</summary>
         public string PublicKeyXml => Rsa.ToXmlString(false);
@@ -215,6 +221,15 @@ namespace GstApiServer
                 string form = segs.Length >= 4 ? segs[3].ToUpper() : "";
                 return ReturnCall(req, form, action, jBody);
             }
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "dsc")
+                return ReturnCall(req, "DSC", action, jBody);
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "notices")
+                return NoticeCall(req, SessionOf(req.Headers["username"], req.Headers["auth-token"]), action);
+            if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "einvoice" && action == "EINVHSN")
+            {
+                var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
+                return EncryptedOk(s, EInvoiceHsn(s.Gstin, q["ret_period"]));
+            }
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "document")
                 return DocumentCall(req, action, jBody);
             if (segs.Length >= 3 && segs[0] == "taxpayerapi" && segs[2] == "ledgers" && action == "RCLMOPNBAL")
@@ -251,6 +266,7 @@ namespace GstApiServer
                         string appKey = RsaDecryptKey((string)jBody["app_key"]);
                         string otp = Rnd.Next(100000, 999999).ToString();
                         lock (Sync) PendingOtps[user] = new PendingOtp { AppKey = appKey, Otp = otp, Gstin = gstin };
+                        lock (Sync) OtpMails[gstin] = otp;
                         OtpIssued?.Invoke(user, otp);
                         return Ok(new JObject { ["status_cd"] = "1" });
                     }
@@ -291,12 +307,6 @@ namespace GstApiServer
                             ["sek"] = Convert.ToBase64String(Aes(ns.Sek, newAppKey, true))
                         });
                     }
-                case "LOGOUT":
-                    {
-                        var s = SessionOf((string)jBody?["username"], (string)jBody?["auth_token"]);
-                        lock (Sync) Sessions.Remove(s.AuthToken);
-                        return Ok(new JObject { ["status_cd"] = "1" });
-                    }
                 case "EVCOTP":
                     {
                         var s = SessionOf(req.Headers["username"], req.Headers["auth-token"]);
@@ -304,6 +314,8 @@ namespace GstApiServer
                         if (gstin != s.Gstin) throw new PortalError(400, "AUTH4039", "GSTIN does not belong to the user");
                         string otp = Rnd.Next(100000, 999999).ToString();
                         lock (Sync) EvcOtps[gstin] = otp;
+                        string txn = req.Headers["txn"] ?? "";
+                        if (txn.Length > 10) lock (Sync) OtpMails[txn.Substring(10)] = otp;
                         OtpIssued?.Invoke(gstin, otp);
                         return Ok(new JObject { ["status_cd"] = "1" });
                     }
@@ -386,8 +398,23 @@ namespace GstApiServer
                     case "TDS" when form == "GSTR4A": return EncryptedOk(s, Gstr4ATds(gstin, period));
                     case "RETSUMPDF": return EncryptedOk(s, new JValue(Convert.ToBase64String(SummaryPdf(gstin, form, period))));
                     case "GET":
-                    case "TXIOS":
-                    case "TDSTCS": return EncryptedOk(s, AllSections(gstin, form, period));
+                    case "TXIOS": return EncryptedOk(s, AllSections(gstin, form, period));
+                    case "TDSTCS": return EncryptedOk(s, Gstr2XCredits(gstin, period));
+                    case "RTNCOMPLIST": return EncryptedOk(s, ComplianceList(gstin, req.QueryString));
+                    case "RTNCOMP": return EncryptedOk(s, ComplianceSummary(gstin, req.QueryString["refid"]));
+                    case "CALRCDS" when form == "GSTR9": return EncryptedOk(s, Gstr9AutoCalculated(gstin, period));
+                    case "FILEDETL8A": return EncryptedOk(s, Gstr9Table8AOf(gstin, req.QueryString));
+                    case "RECDS": return EncryptedOk(s, Gstr9ForGstr9C(gstin, period));
+                    case "IMPG" when form == "GSTR2A": case "IMPGSEZ" when form == "GSTR2A": return EncryptedOk(s, Gstr2AImports(gstin, period, action == "IMPGSEZ"));
+                    case "ISD" when form == "GSTR2A": return EncryptedOk(s, Gstr2AIsd(gstin, period));
+                    case "ECOM" when form == "GSTR2A": return EncryptedOk(s, EcomRows(gstin, period));
+                    case "ITC" when form == "GSTR6": return EncryptedOk(s, Gstr6ItcDetails(gstin, period));
+                    case "LATEFEE" when form == "GSTR6": return EncryptedOk(s, Gstr6LateFee(gstin, period));
+                    case "TDSTRACK": return EncryptedOk(s, TdsTrack(gstin, period));
+                    case "PITCTRACK": return EncryptedOk(s, PartialItcTrack(gstin, period));
+                    case "RETTRACK": return EncryptedOk(s, FiledList(gstin, req.QueryString["ret_period"]));
+                    case "SUPADDBK" when form == "IMS": return EncryptedOk(s, AddedBackLiability(gstin, period, req.QueryString["section"]));
+                    case "ECOM" when form == "IMS": case "IMPG" when form == "IMS": case "IMPGSEZ" when form == "IMS": return EncryptedOk(s, ImsInvoices(gstin, action, req.QueryString["stin"]));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "b2b", "inv", "b2b"));
                     case "SUPB2B" when form == "IMS": case "SUPB2BA" when form == "IMS": case "SUPCDNR" when form == "IMS": case "SUPCDNRA" when form == "IMS": return EncryptedOk(s, ImsSupplierView(gstin, period, action.Substring(3), req.QueryString["rtnfrm"]));
                     case "GETCNT" when form == "IMS": return EncryptedOk(s, ImsCounts(gstin, req.QueryString["sectyp"]));
@@ -447,8 +474,6 @@ namespace GstApiServer
                     return EncryptedOk(s, NewReference(gstin, form, period, action, "P"));
                 case "RETNEWPTF":
                 case "RETSUBMIT":
-                case "GENSUM":
-                case "GENERATE":
                     {
                         RequireNotFiled(key);
                         lock (Sync)
@@ -480,7 +505,10 @@ namespace GstApiServer
                 case "RECOMPINTR": return EncryptedOk(s, RecomputeInterest(gstin, form, period));
                 case "GEN2B": return EncryptedOk(s, Generate2B(gstin, form, jPayload));
                 case "RETLIABCNF": return EncryptedOk(s, DeclareGstr1ALiability(gstin, form, period, key));
-                case "GENITC": case "CROSSITC": goto case "GENERATE";
+                case "GENITC": case "CROSSITC": return EncryptedOk(s, Gstr6Itc(gstin, period, key, action));
+                case "SAVERTNCOMP": return EncryptedOk(s, SaveComplianceReply(gstin, jPayload));
+                case "GEN8AJSN": return EncryptedOk(s, Generate8A(gstin, jPayload));
+                case "REGDSC": return EncryptedOk(s, RegisterDsc(gstin, jPayload));
             }
             throw new PortalError(400, "RET11400", "Invalid action " + action);
         }
@@ -800,10 +828,8 @@ namespace GstApiServer
                 }
                 lock (Sync) EvcOtps.Remove(gstin);
             }
-            else
-            {
-                throw new PortalError(400, "RET11453", "DSC of the signatory is not registered");
-            }
+            else if (!DscSignatureValid(gstin, sid, Convert.FromBase64String(plainData), sign))
+                throw new PortalError(400, "RET11452", "Signature does not match the payload");
             lock (Sync)
             {
                 if (!Returns.ContainsKey(key)) throw new PortalError(400, "RET13509", "No data saved for the return period");
@@ -861,8 +887,10 @@ namespace GstApiServer
                     cashBal[u.Key + "_tot_bal"] = Num(cashBal[u.Key + "_tot_bal"]) - u.Value.Sum();
                 }
                 Returns[key]["tx_pmt"] = new JObject { ["pdcash"] = cash, ["pditc"] = itc };
+                var reference = NewReference(gstin, form, period, "RETOFFSET", "P");
+                DebitLedgers(gstin, period, (string)reference["reference_id"], cashUsed, itcUsed);
+                return reference;
             }
-            return NewReference(gstin, form, period, "RETOFFSET", "P");
         }
 
         private string DecryptPayload(Session s, JObject jBody)
@@ -1016,13 +1044,11 @@ namespace GstApiServer
                             ["LedgerVer"] = Version(UrlLedger),
                             ["UrlAspUtil"] = UrlAspUtil
                         });
-                case "getapibalance":
-                    RequireAspSecret(req, asp);
-                    lock (Sync) return Ok(new JObject { ["ApiBal"] = asp.Balance, ["ApiBalExpDt"] = asp.BalanceExp });
                 case "getemailfwdotp":
                     {
                         string key = req.Headers["gstin"] ?? "";
-                        string otp = OtpFor(key);
+                        string otp;
+                        lock (Sync) OtpMails.TryGetValue(key, out otp);
                         if (otp == null) throw new PortalError(200, "ASP404", "No forwarded OTP mail for " + key);
                         return new Reply { Status = 200, Body = otp };
                     }
@@ -1107,13 +1133,7 @@ namespace GstApiServer
                 return Ok(new JObject { ["response"] = resp });
             }
             if (action != "RETTRACK") throw new PortalError(400, "RT9000", "Invalid action " + action);
-            var list = new JArray();
-            lock (Sync)
-            {
-                foreach (var f in Filed.Values.Where(f => f.Gstin == gstin).OrderBy(f => f.FiledOn))
-                    list.Add(new JObject { ["valid"] = "Y", ["mof"] = "ONLINE", ["dof"] = f.FiledOn.ToString("dd-MM-yyyy"), ["rtntype"] = f.Form, ["ret_prd"] = f.Period, ["arn"] = f.Ack, ["status"] = "Filed" });
-            }
-            return Ok(new JObject { ["EFiledlist"] = list });
+            return Ok(FiledList(gstin, null));
         }
         #endregion
 

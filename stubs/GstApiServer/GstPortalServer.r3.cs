@@ -3,7 +3,8 @@
 //  - RETLIABBRKUP (GSTR-3B): the breakup of past periods' liability sent is kept with the saved
 //    return (liab_breakup), so it comes back with the return (RETSUM); answers a reference.
 //  - RECOMPINTR (GSTR-3B): the interest of the period is computed again from the returns held
-//    (as SYSINTR answers it); answers a reference whose status is asked later.
+//    (as SYSINTR answers it) and kept as the saved return's interest (intr_ltfee.intr_details);
+//    answers a reference whose status is asked later.
 //  - AUTOPOP (GSTR-4 annual): tables 4A / 4B, the supplies the taxpayer received from registered
 //    suppliers in the financial year, from the B2B invoices naming it in the GSTR-1s its suppliers
 //    filed: by supplier and place of supply, the items by rate; reverse charge (4B, b2br) apart
@@ -26,14 +27,13 @@
 //    (B2BA; CDNA / CDNRA) of the three likewise, from the GSTR-1 sections b2ba, cdnr and cdnra
 //    naming the recipient in its suppliers' GSTR-1s, cfs "Y" once the supplier has filed.
 //  - GSTR-4A TDS: the TDS naming the taxpayer in the GSTR-7s its deductors filed for the period.
-//  - GSTR-6 GENITC / CROSSITC: taken as a generate step on the saved return (as GENERATE).
 //  - RCLMOPNBAL (ledger): the opening balance of the credit reversal and re-claimed statement,
 //    signed by EVC as a filing is, is kept as that statement's balance (RCLMBAL answers it).
 //  - GETHSN (GSTR-9): the HSN summaries of the GSTR-1s and GSTR-1As the taxpayer filed for the
 //    financial year, month by month per form, and added up by HSN, unit and rate (hsn_summ).
 //  - ARNTRACK: the status of the filing whose acknowledgement (ARN) is asked.
 //  - documents (taxpayerapi/v1.1/document): DOCUPLOAD keeps the document sent and answers its id;
-//    DOCSTATUS answers P (processed) for a document the GSTIN uploaded.
+//    DOCSTATUS and DOCDOWNLOAD: see GstPortalServer.Records.cs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,7 +62,13 @@ namespace GstApiServer
         {
             if (!DateTime.TryParseExact(period ?? "", "MMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
                 throw new PortalError(400, "RET11405", "Invalid return period " + period);
-            SystemInterest(gstin, period);
+            var interest = SystemInterest(gstin, period)["interest"];
+            lock (Sync)
+            {
+                if (!Returns.TryGetValue(Key(gstin, form, period), out var saved)) throw new PortalError(400, "RET13509", "No data saved for the return period");
+                var intr = saved["intr_ltfee"] as JObject ?? (JObject)(saved["intr_ltfee"] = new JObject());
+                intr["intr_details"] = interest.DeepClone();
+            }
             return NewReference(gstin, form, period, "RECOMPINTR", "P");
         }
 
@@ -229,12 +235,12 @@ namespace GstApiServer
         /// {reply:[{ctin: supplier, cfs, docName:[...]}]}: the documents of section r1Section (b2b, b2ba, cdnr,
         /// cdnra) naming the recipient in its suppliers' GSTR-1s of the period.
         /// </summary>
-        private JObject CounterpartyRows(string gstin, string period, string r1Section, string docName, string reply)
+        private JObject CounterpartyRows(string gstin, string period, string r1Section, string docName, string reply, string form = "GSTR1")
         {
             var rows = new JArray();
             lock (Sync)
             {
-                foreach (var ret in Returns.Where(r => r.Key.EndsWith("|GSTR1|" + period) && !r.Key.StartsWith(gstin + "|")).OrderBy(r => r.Key))
+                foreach (var ret in Returns.Where(r => r.Key.EndsWith("|" + form + "|" + period) && !r.Key.StartsWith(gstin + "|")).OrderBy(r => r.Key))
                 {
                     var docs = (ret.Value[r1Section] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == gstin).SelectMany(r => r[docName] as JArray ?? new JArray()).ToList();
                     if (docs.Count > 0)
@@ -323,9 +329,16 @@ namespace GstApiServer
                 lock (Sync)
                 {
                     if (UploadedDocs.TryGetValue(req.QueryString["doc_id"] ?? "", out var d) && (string)d["gstin"] == gstin)
-                        return EncryptedOk(s, new JObject { ["doc_status"] = "P" });
+                        return EncryptedOk(s, DocumentStatus((JObject)d["doc"]));
                 }
                 throw new PortalError(200, "DOC9001", "No document found for the id " + req.QueryString["doc_id"]);
+            }
+            if (action == "DOCDOWNLOAD")
+            {
+                var doc = Document(gstin, req.QueryString["doc_id"]);
+                if (doc == null) throw new PortalError(200, "DOC9001", "No document found for the id " + req.QueryString["doc_id"]);
+                doc.Remove("id");
+                return EncryptedOk(s, doc);
             }
             throw new PortalError(400, "DOC9000", "Invalid action " + action);
         }
