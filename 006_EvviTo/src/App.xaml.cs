@@ -85,6 +85,8 @@ namespace EvviTo
                     AppSetting = JsonConvert.DeserializeObject<APPSetting>(File.ReadAllText(strAppSetting)) ?? new APPSetting();
                 if (!String.IsNullOrEmpty(AppSetting.HsnSacSearchURL))
                     EvviTo.Core.HSNTools.HsnSacSearchUrl = AppSetting.HsnSacSearchURL;
+                if (!String.IsNullOrEmpty(AppSetting.PublicAPIUrl)) EvviTo.API.APITools.PublicAPIUrl = AppSetting.PublicAPIUrl;
+                if (!String.IsNullOrEmpty(AppSetting.PublicReturnAPIUrl)) EvviTo.API.APITools.PublicReturnAPIUrl = AppSetting.PublicReturnAPIUrl;
 
                 string strWASetting = Path.Combine(SettingsFolder, "WhatsAppSetting.json");
                 if (File.Exists(strWASetting))

@@ -52,5 +52,8 @@ namespace EvviTo
         public bool BackupEachDatabaseSeperately { get; set; }
         /// <summary>Address of the online HSN/SAC search (HSNTools), when not the default.</summary>
         public string HsnSacSearchURL { get; set; }
+        /// <summary>Addresses of the public taxpayer search and of the public returns / preference calls (010 APITools), when not the default.</summary>
+        public string PublicAPIUrl { get; set; }
+        public string PublicReturnAPIUrl { get; set; }
     }
 }

@@ -378,10 +378,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The signature is stored on DataSource. The buttons turn green only when
                     // signing returns a non-empty value.
-                    DataSource.AuditedSignature = TPCrypto.DSCSign(response.Hash, false);
-                    // This text is appended whenever the hash request succeeds, even if the
-                    // signature comes back empty.
-                    response.TxnOutcome = $"{response.TxnOutcome} And Sign with Auditor DSC Successfully.";
+                    DataSource.AuditedSignature = TPCrypto.DSCSign(response.Hash, false, SignID);
+                    response.TxnOutcome = DataSource.AuditedSignature == null ? $"{response.TxnOutcome} But signing failed: no DSC {SignID} with its private key in the current user's store."
+                        : $"{response.TxnOutcome} And Sign with Auditor DSC Successfully.";
                     if (!string.IsNullOrEmpty(DataSource.AuditedSignature))
                     {
                         btnGenerateAndSignHash.Foreground = Brushes.Green;

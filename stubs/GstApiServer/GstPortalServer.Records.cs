@@ -13,8 +13,8 @@
 //    added up by HSN, unit and rate.
 //  - bills of entry: GSTR-2A IMPG / IMPGSEZ (by the month of their reference date) and the IMS
 //    IMPG / IMPGSEZ lists and counts (every bill held, with the action the recipient saved).
-//  - DSC: REGDSC keeps the certificate sent for the PAN; a DSC filing (sid the certificate's
-//    thumbprint) is accepted when its signature verifies against a certificate the GSTIN registered.
+//  - DSC: REGDSC keeps the certificate sent (cert) for the GSTIN; a DSC filing (and the DSC-signed
+//    RCLMOPNBAL) is accepted when its signature verifies against a certificate the GSTIN registered.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -151,14 +151,16 @@ namespace GstApiServer
             return NewReference(gstin, "DSC", "", "REGDSC", "P");
         }
 
-        /// <summary>Whether sign is the SHA-256 RSA signature of data by the GSTIN's registered DSC of that thumbprint.</summary>
-        private bool DscSignatureValid(string gstin, string thumbprint, byte[] data, string sign)
+        /// <summary>Whether sign is the SHA-256 RSA signature of data by a DSC the GSTIN registered.</summary>
+        private bool DscSignatureValid(string gstin, byte[] data, string sign)
         {
-            X509Certificate2 cert;
-            lock (Sync) cert = Dscs.TryGetValue(gstin, out var list) ? list.FirstOrDefault(c => String.Equals(c.Thumbprint, thumbprint, StringComparison.OrdinalIgnoreCase)) : null;
-            if (cert == null) throw new PortalError(400, "RET11453", "DSC of the signatory is not registered");
-            try { return ((RSA)cert.PublicKey.Key).VerifyData(data, Convert.FromBase64String(sign), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1); }
+            List<X509Certificate2> certs;
+            lock (Sync) certs = Dscs.TryGetValue(gstin, out var list) ? list.ToList() : new List<X509Certificate2>();
+            if (certs.Count == 0) throw new PortalError(400, "RET11453", "DSC of the signatory is not registered");
+            byte[] sig;
+            try { sig = Convert.FromBase64String(sign); }
             catch (FormatException) { return false; }
+            return certs.Any(c => ((RSA)c.PublicKey.Key).VerifyData(data, sig, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
         }
     }
 }

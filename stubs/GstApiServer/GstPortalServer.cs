@@ -805,7 +805,8 @@ namespace GstApiServer
 
         /// <summary>
         /// Files the return. EVC: sid is "PAN|OTP" with the OTP last sent to the GSTIN, sign the
-        /// HMAC-SHA256 of the payload under the OTP. The payload must be the summary of what is saved.
+        /// HMAC-SHA256 of the payload under the OTP. DSC: sign is the SHA-256 RSA signature of the
+        /// payload (Base64-decoded) by a DSC the GSTIN registered (REGDSC).
         /// </summary>
         private JObject FileReturn(Session s, string gstin, string form, string period, string key, JObject jBody)
         {
@@ -828,7 +829,7 @@ namespace GstApiServer
                 }
                 lock (Sync) EvcOtps.Remove(gstin);
             }
-            else if (!DscSignatureValid(gstin, sid, Convert.FromBase64String(plainData), sign))
+            else if (!DscSignatureValid(gstin, Convert.FromBase64String(plainData), sign))
                 throw new PortalError(400, "RET11452", "Signature does not match the payload");
             lock (Sync)
             {

@@ -204,7 +204,7 @@ namespace GstApiServer
         }
         /// <summary>
         /// Keeps the declared opening balance (opnbal) as the GSTIN's credit reversal and re-claimed
-        /// balance (ledger RCLMBAL, clsbal); EVC-signed as a filing, DSC refused.
+        /// balance (ledger RCLMBAL, clsbal); signed as a filing (EVC, or a DSC the GSTIN registered).
         /// </summary>
         private Reply SaveReclaimOpeningBalance(HttpListenerRequest req, JObject jBody)
         {
@@ -212,12 +212,14 @@ namespace GstApiServer
             string gstin = req.QueryString["gstin"] ?? req.Headers["gstin"] ?? s.Gstin;
             if (gstin != s.Gstin) throw new PortalError(403, "LG9001", "GSTIN does not belong to the user");
             string payload = DecryptPayload(s, jBody);
-            if (((string)jBody["st"] ?? "").ToUpper() != "EVC") throw new PortalError(400, "RET11453", "DSC of the signatory is not registered");
+            bool dsc = ((string)jBody["st"] ?? "").ToUpper() != "EVC";
+            if (dsc && !DscSignatureValid(gstin, System.Text.Encoding.UTF8.GetBytes(payload), (string)jBody["sign"] ?? ""))
+                throw new PortalError(400, "RET11452", "Signature does not match the payload");
             string otp;
             lock (Sync) EvcOtps.TryGetValue(gstin, out otp);
             var sid = ((string)jBody["sid"] ?? "").Split('|');
-            if (otp == null || sid.Length != 2 || sid[1] != otp) throw new PortalError(400, "RET11451", "Invalid EVC OTP");
-            using (var h = new System.Security.Cryptography.HMACSHA256(System.Text.Encoding.UTF8.GetBytes(otp)))
+            if (!dsc && (otp == null || sid.Length != 2 || sid[1] != otp)) throw new PortalError(400, "RET11451", "Invalid EVC OTP");
+            if (!dsc) using (var h = new System.Security.Cryptography.HMACSHA256(System.Text.Encoding.UTF8.GetBytes(otp)))
             {
                 string encoded = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(payload));
                 if (Convert.ToBase64String(h.ComputeHash(System.Text.Encoding.UTF8.GetBytes(encoded))) != (string)jBody["sign"])

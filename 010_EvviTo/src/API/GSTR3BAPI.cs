@@ -142,11 +142,16 @@ namespace EvviTo.API
             if (LogJsonFile) SharedAPI.LogJson("UploadData_Json", ApiSession, FormNo, APIAction, ReturnPeriod, jsonPayload);
 
             ApiSession.ReturnPeriod = ReturnPeriod;
+            string DscSign = SignType?.ToUpper() == "EVC" ? null : TPCrypto.DSCSign(Convert.ToBase64String(Encoding.UTF8.GetBytes(jsonPayload)), true, SignID);
             TxnResp StartResp = await ApiSession.StartAPITxn();
             HttpStatusCode RestResponseStatusCode = StartResp.RestResponseStatusCode;
             if (!(IsSuccess = StartResp.IsSuccess))
             {
                 ApiLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess, APIType.Ledger, ReturnPeriod, APITitle, StartResp.TxnOutcome, "", "");
+            }
+            else if (SignType?.ToUpper() != "EVC" && DscSign == null)
+            {
+                ApiLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess = false, APIType.Ledger, ReturnPeriod, APITitle, "DSC signing failed: no certificate " + SignID + " with its private key in the current user's store. Not sent.", "", "");
             }
             else
             {
@@ -163,7 +168,7 @@ namespace EvviTo.API
                 else
                 {
                     SignedReq.sid = SignID;
-                    SignedReq.sign = TPCrypto.DSCSign(EncodedPayload, true);
+                    SignedReq.sign = DscSign;
                 }
                 SignedReq.data = TPCrypto.AesEncryptBase64(Convert.ToBase64String(Encoding.UTF8.GetBytes(EncodedPayload)), ApiSession.ApiLoginDetails.SessionEK);
 

@@ -91,7 +91,8 @@ namespace EvviTo.API
         /// <summary>
         /// Files the return: the summary payload is sent encrypted with its signature. For EVC the
         /// signature is the HMAC of the payload under the OTP and sid is "PAN|OTP"; otherwise it is
-        /// the DSC signature of the payload.
+        /// the signature of the payload by the DSC whose thumbprint SignID is (sid), and the filing
+        /// fails unsent when that DSC cannot sign.
         /// </summary>
         public static async Task<TxnRespWithRefAck> FileReturnAsync<T>(APISession ApiSession, string FormNo, string RetPeriod, string SummaryPayload, string SignType, string SignID, bool LogJsonFile = false, string EvcOTP = "")
         {
@@ -102,11 +103,16 @@ namespace EvviTo.API
 
             if (LogJsonFile) LogJson("UploadData_Json", ApiSession, FormNo, APIAction, RetPeriod, SummaryPayload);
             ApiSession.ReturnPeriod = RetPeriod;
+            string DscSign = SignType?.ToUpper() == "EVC" ? null : TPCrypto.DSCSign(Convert.ToBase64String(Encoding.UTF8.GetBytes(SummaryPayload)), true, SignID);
             TxnResp StartResp = await ApiSession.StartAPITxn();
             RestResponseStatusCode = StartResp.RestResponseStatusCode;
             if (!(IsSuccess = StartResp.IsSuccess))
             {
                 ApiLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess, FormNo, RetPeriod, APITitle, StartResp.TxnOutcome, "", "");
+            }
+            else if (SignType?.ToUpper() != "EVC" && DscSign == null)
+            {
+                ApiLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess = false, FormNo, RetPeriod, APITitle, "DSC signing failed: no certificate " + SignID + " with its private key in the current user's store. Not filed.", "", "");
             }
             else
             {
@@ -123,7 +129,7 @@ namespace EvviTo.API
                 else
                 {
                     FileReq.sid = SignID;
-                    FileReq.sign = TPCrypto.DSCSign(EncodedPayload, true);
+                    FileReq.sign = DscSign;
                 }
                 FileReq.data = TPCrypto.AesEncryptBase64(Convert.ToBase64String(Encoding.UTF8.GetBytes(EncodedPayload)), ApiSession.ApiLoginDetails.SessionEK);
 
@@ -233,11 +239,15 @@ namespace EvviTo.API
 
         /// <summary>
         /// Registers the signer's DSC / e-sign with the portal; AckField is the PAN (DSC) or the
-        /// Aadhaar number (ESIGN).
+        /// Aadhaar number (ESIGN). A DSC is sent as its certificate (cert), the current user's
+        /// certificate of that thumbprint or whose subject names the PAN.
         /// </summary>
         public static async Task<TxnResp> RegisterDSCAsync(APISession ApiSession, string ReturnPeriod, string SignType, string AckField)
         {
-            string jsonPayload = JsonConvert.SerializeObject(new RegDscPl { gstin = ApiSession?.ApiLoginDetails?.GSTIN, pan = AckField, st = SignType }, APITools.jsonSettings);
+            var Dsc = SignType == "ESIGN" ? null : TPCrypto.FindDsc(AckField);
+            if (SignType != "ESIGN" && Dsc == null)
+                return new TxnResp { IsSuccess = false, TxnOutcome = "No DSC of " + AckField + " in the current user's certificate store." };
+            string jsonPayload = JsonConvert.SerializeObject(new RegDscPl { gstin = ApiSession?.ApiLoginDetails?.GSTIN, pan = AckField, st = SignType, cert = Dsc == null ? null : Convert.ToBase64String(Dsc.RawData) }, APITools.jsonSettings);
             string Url = ApiSession?.ApiSetting?.UrlReturn?.Replace("returns", "dsc");
             return await SendWithRefAsync(ApiSession, Method.POST, "REGDSC", "Register DSC", "DSC", ReturnPeriod, Url, jsonPayload, false);
         }
@@ -425,6 +435,8 @@ namespace EvviTo.API
             public string gstin { get; set; }
             public string pan { get; set; }
             public string st { get; set; }
+            [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+            public string cert { get; set; }
         }
         #endregion
     }

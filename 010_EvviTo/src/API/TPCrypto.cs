@@ -21,9 +21,26 @@ namespace EvviTo.API
         public static string GstnSandboxPublicKeyXml { get; set; }
 
         /// <summary>
-        /// The signing certificate (with private key) DSCSign uses; a setting.
+        /// The signing certificate (with private key) DSCSign uses: the DSC of the SignID it is
+        /// given, from the current user's certificate store.
         /// </summary>
         public static X509Certificate2 DscCertificate { get; set; }
+
+        /// <summary>
+        /// The current user's certificate (store My) of the thumbprint or, when none, whose subject
+        /// names the id (e.g. the PAN); null when there is none.
+        /// </summary>
+        public static X509Certificate2 FindDsc(string ThumbprintOrName)
+        {
+            if (String.IsNullOrEmpty(ThumbprintOrName)) return null;
+            using (var Store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+            {
+                Store.Open(OpenFlags.ReadOnly);
+                var Found = Store.Certificates.Find(X509FindType.FindByThumbprint, ThumbprintOrName, false);
+                if (Found.Count == 0) Found = Store.Certificates.Find(X509FindType.FindBySubjectName, ThumbprintOrName, false);
+                return Found.Count > 0 ? Found[0] : null;
+            }
+        }
 
         /// <summary>A new random 256-bit AES key, Base64.</summary>
         public static string GenAesKey()
@@ -104,13 +121,14 @@ namespace EvviTo.API
         }
 
         /// <summary>
-        /// Signs the data with the DSC (SHA-256 RSA signature, Base64). The failure is returned
-        /// as text, as the callers read it.
+        /// Signs the data with the DSC whose thumbprint SignID is (SHA-256 RSA signature, Base64);
+        /// null when that certificate with its private key is not in the current user's store.
         /// </summary>
-        public static string DSCSign(string Data, bool IsBase64Data)
+        public static string DSCSign(string Data, bool IsBase64Data, string SignID)
         {
+            DscCertificate = FindDsc(SignID);
             if (DscCertificate == null || !DscCertificate.HasPrivateKey)
-                return "Certificate not found";
+                return null;
             byte[] bData = IsBase64Data ? Convert.FromBase64String(Data) : Encoding.UTF8.GetBytes(Data);
             return Sign(DscCertificate, bData);
         }
