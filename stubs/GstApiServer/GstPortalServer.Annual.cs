@@ -5,8 +5,8 @@
 //    COMPLT once the reply is filed; RTNCOMP gives the two liabilities, their difference and the
 //    reply saved; SAVERTNCOMP keeps the reply (reasons, DRC-03 ARNs less those to delete) of a
 //    reference the GSTIN has; the reply is filed as a return (RETFILE, form RTNCOMP).
-//  - CALRCDS (GSTR-9): tables 4, 5 from the GSTR-1 / 1A filed for the financial year, 6A (itc_3b)
-//    and 9 (payable and paid) from the GSTR-3Bs filed for it.
+//  - CALRCDS (GSTR-9): tables 4, 5 from the GSTR-1 / 1A filed for the financial year, 4G (inward
+//    supplies on reverse charge), 6A (itc_3b) and 9 (payable and paid) from the GSTR-3Bs filed for it.
 //  - FILEDETL8A (GSTR-9): table 8A, the B2B invoices and notes naming the taxpayer in the GSTR-1s its
 //    suppliers filed for the year; GEN8AJSN computes it again and answers a token, FILEDETL8A with
 //    that token answers what it computed.
@@ -149,7 +149,9 @@ namespace GstApiServer
                     Add(t5, "non_gst", new JObject { ["txval"] = Num(nil["ngsup_amt"]) }, 1, true);
                 }
             }
-            foreach (var row in new[] { "b2c", "b2b", "exp", "sez", "deemed", "at" }) Add(t4, "sub_totalAG", t4[row]);
+            foreach (var r3 in r3bs) Add(t4, "rchrg", r3.SelectToken("sup_details.isup_rev"));
+            foreach (var row in new[] { "b2c", "b2b", "exp", "sez", "deemed", "at", "rchrg" }) Add(t4, "sub_totalAG", t4[row]);
+            t4["sub_totalAG1"] = t4["sub_totalAG"].DeepClone();
             Add(t4, "sup_adv", t4["sub_totalAG"]);
             Add(t4, "sup_adv", t4["cr_nt"], -1);
             Add(t4, "sup_adv", t4["dr_nt"]);

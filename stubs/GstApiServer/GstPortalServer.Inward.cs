@@ -139,10 +139,11 @@ namespace GstApiServer
             lock (Sync) own = Returns.TryGetValue(Key(gstin, "GSTR2X", period), out var o) ? o : new JObject();
             string Flag(string section, string ctin) => (string)(own[section] as JArray ?? new JArray()).FirstOrDefault(r => (string)r["ctin"] == ctin)?["flag"] ?? "N";
             var tds = FiledByOthers(gstin, "GSTR7", period).SelectMany(r7 => (r7.Value["tds"] as JArray ?? new JArray()).Where(t => (string)t["gstin_ded"] == gstin && (string)t["flag"] != "D")
-                .Select(t => new JObject
+                .Select(t =>
                 {
-                    ["ctin"] = r7.Key.Gstin, ["month"] = period, ["inum"] = t.SelectToken("inv[0].inum"), ["idt"] = t.SelectToken("inv[0].idt"), ["ival"] = Num(t.SelectToken("inv[0].ival")),
-                    ["amt_ded"] = Num(t["amt_ded"]), ["iamt"] = Num(t["iamt"]), ["camt"] = Num(t["camt"]), ["samt"] = Num(t["samt"]), ["flag"] = Flag("tds", r7.Key.Gstin)
+                    var row = new JObject { ["ctin"] = r7.Key.Gstin, ["month"] = period, ["amt_ded"] = Num(t["amt_ded"]), ["iamt"] = Num(t["iamt"]), ["camt"] = Num(t["camt"]), ["samt"] = Num(t["samt"]), ["flag"] = Flag("tds", r7.Key.Gstin) };
+                    if (t.SelectToken("inv[0]") is JObject inv) { row["inum"] = inv["inum"]; row["idt"] = inv["idt"]; row["ival"] = Num(inv["ival"]); }
+                    return row;
                 }));
             var tcs = FiledByOthers(gstin, "GSTR8", period).SelectMany(r8 => (r8.Value["tcs"] as JArray ?? new JArray()).Where(t => (string)t["stin"] == gstin && (string)t["flag"] != "D")
                 .Select(t =>

@@ -42,5 +42,12 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.True(token.IsSuccess, token.TxnOutcome);
             return session;
         }
+
+        /// <summary>Files by EVC as the screens do: the OTP asked for the GSTIN, then the filing call with it.</summary>
+        protected async Task<TxnRespWithRefAck> FiledByEvc(APISession session, string gstin, Func<string, Task<TxnRespWithRefAck>> file)
+        {
+            Assert.True((await AuthAPI.GetEVCOTPAsync(session, gstin, "R1", gstin.Substring(2, 10))).IsSuccess);
+            return await file(Server.OtpFor(gstin));
+        }
     }
 }
