@@ -7,6 +7,8 @@
 //    reference the GSTIN has; the reply is filed as a return (RETFILE, form RTNCOMP).
 //  - CALRCDS (GSTR-9): tables 4, 5 from the GSTR-1 / 1A filed for the financial year, 4G (inward
 //    supplies on reverse charge), 6A (itc_3b) and 9 (payable and paid) from the GSTR-3Bs filed for it.
+//  - CALRCDS (GSTR-9A): tables 6 (turnover and tax by rate) and 7 (inward supplies: B2B, from
+//    unregistered suppliers, import of services) from the GSTR-4s filed for the financial year.
 //  - FILEDETL8A (GSTR-9): table 8A, the B2B invoices and notes naming the taxpayer in the GSTR-1s its
 //    suppliers filed for the year; GEN8AJSN computes it again and answers a token, FILEDETL8A with
 //    that token answers what it computed.
@@ -188,6 +190,27 @@ namespace GstApiServer
             foreach (var h in TaxHeads)
                 t9[h]["total_tax_paid"] = Math.Round(((JObject)t9[h]).Properties().Where(p => p.Name != "txpyble").Sum(p => (double)p.Value), 2);
             return new JObject { ["gstin"] = gstin, ["fp"] = period, ["table4"] = t4, ["table5"] = t5, ["table6"] = new JObject { ["itc_3b"] = itc }, ["table9"] = t9 };
+        }
+
+        /// <summary>GSTR-9A tables 6 (outward supplies by rate) and 7 (inward supplies) from the year's filed GSTR-4s.</summary>
+        private JObject Gstr9AAutoCalculated(string gstin, string period)
+        {
+            var r4s = FiledInYear(gstin, "GSTR4", period);
+            if (r4s.Count == 0) throw new PortalError(200, "RET13509", "No GSTR-4 filed for the financial year of " + period);
+            var rates = r4s.SelectMany(r => Docs(r["txos"], "itms")).GroupBy(i => Num(i["rt"]))
+                .Select(g => new JObject { ["rt"] = g.Key, ["trnovr"] = Math.Round(g.Sum(i => Num(i["trnovr"])), 2), ["camt"] = Math.Round(g.Sum(i => Num(i["camt"])), 2), ["samt"] = Math.Round(g.Sum(i => Num(i["samt"])), 2) }).ToList();
+            var tot = new JObject { ["trnovr"] = rates.Sum(r => (double)r["trnovr"]), ["camt"] = rates.Sum(r => (double)r["camt"]), ["samt"] = rates.Sum(r => (double)r["samt"]) };
+            var t7 = new JObject();
+            foreach (var sec in new[] { "b2b", "b2bur", "imp_s" })
+            {
+                var sum = Amounts(null);
+                foreach (var doc in r4s.SelectMany(r => sec == "imp_s" ? Docs(r[sec], null) : Docs(r[sec], "inv")))
+                    foreach (var p in Amounts(doc).Properties()) sum[p.Name] = Math.Round((double)sum[p.Name] + (double)p.Value, 2);
+                t7[sec == "imp_s" ? "imps" : sec] = sum;
+            }
+            t7["tot"] = Amounts(null);
+            foreach (var p in ((JObject)t7["tot"]).Properties().ToList()) p.Value = Math.Round(new[] { "b2b", "b2bur", "imps" }.Sum(x => (double)t7[x][p.Name]), 2);
+            return new JObject { ["gstin"] = gstin, ["fp"] = period, ["table6"] = new JObject { ["tx_trnovr"] = new JArray(rates), ["tot"] = tot }, ["table7"] = t7 };
         }
 
         /// <summary>GSTR-9 table 8A: {gstin, fy, b2b:[{stin, rtnPrd, filingdt, documents}], cdn:[...]} from suppliers' filed GSTR-1s.</summary>

@@ -403,6 +403,7 @@ namespace GstApiServer
                     case "RTNCOMPLIST": return EncryptedOk(s, ComplianceList(gstin, req.QueryString));
                     case "RTNCOMP": return EncryptedOk(s, ComplianceSummary(gstin, req.QueryString["refid"]));
                     case "CALRCDS" when form == "GSTR9": return EncryptedOk(s, Gstr9AutoCalculated(gstin, period));
+                    case "CALRCDS" when form == "GSTR9A": return EncryptedOk(s, Gstr9AAutoCalculated(gstin, period));
                     case "FILEDETL8A": return EncryptedOk(s, Gstr9Table8AOf(gstin, req.QueryString));
                     case "RECDS": return EncryptedOk(s, Gstr9ForGstr9C(gstin, period));
                     case "IMPG" when form == "GSTR2A": case "IMPGSEZ" when form == "GSTR2A": return EncryptedOk(s, Gstr2AImports(gstin, period, action == "IMPGSEZ"));
