@@ -58,5 +58,26 @@ namespace EvviTo.Tests.EvviToAPI
             IMSTool.ExtractSupGstr1B2BFromJson((await IMSAPI.GetIMSSupplierInvoicesAsync(sup, Supplier, "022024", "B2B", "GSTR1")).RespObj, supView);
             Assert.Equal((1, 0), (IMSTool.GetB2bSummary(supView).AcceptedCount, IMSTool.GetB2bSummary(supView).NoActionCount));
         }
+
+        [Fact]
+        public async Task BillOfEntry_IsListedAcceptedAndCountedInRecipientsIms()
+        {
+            Server.AddRecords(Recipient, "{\"boe\":[{\"portcd\":\"INMAA1\",\"benum\":\"7654321\",\"bedt\":\"10-02-2024\",\"refdt\":\"12-02-2024\",\"txval\":20000,\"iamt\":3600,\"csamt\":0}]}");
+            var rcp = await LoggedIn("rcp_user", Recipient);
+            var ims = new IMSModel { GSTIN = Recipient };
+            IMSTool.ExtractIMPGFromJSon((await IMSAPI.GetIMSInvoicesAsync(rcp, Recipient, "IMPG")).RespObj, ims);
+            var boe = ims.ImpgInvs.Single();
+            Assert.Equal(("7654321", 3600.0, "022024"), (boe.BoeNo, boe.IGSTAmt.Value, boe.SupplierRetPeriod));
+
+            boe.ActionFlag = "A";
+            var jIms = new IMSJson { rtin = Recipient, reqtyp = "SAVE" };
+            int current = 0;
+            IMSTool.AssignImpgtoJson(ims, jIms, ref current, 500);
+            var save = await IMSAPI.SaveIMSAsync(rcp, "", jIms);
+            Assert.Equal("P", (await IMSAPI.GetIMSRequestStatusAsync<IMSReturnStatusJson>(rcp, Recipient, save.ReferenceID)).RespObj.status_cd);
+
+            IMSTool.ExtractIMPGSummaryFromJSon((await IMSAPI.GetIMSInvoiceCountAsync(rcp, Recipient, "IMPG")).RespObj, ims);
+            Assert.Equal((1, 1, 0), (ims.ImpgCount, ims.ImpgSummary.Single(x => x.SecName == "IMPG").AcceptedCount, ims.ImpgSummary.Single(x => x.SecName == "IMPG").NoActionCount));
+        }
     }
 }
