@@ -13,7 +13,7 @@
 //    suppliers filed for the year; GEN8AJSN computes it again and answers a token, FILEDETL8A with
 //    that token answers what it computed.
 //  - RECDS (GSTR-9C): the filed GSTR-9's turnover (5N), taxable turnover (5N less 5M), tax paid
-//    (table 9) and ITC availed (7J).
+//    (table 9, the payable where the paid is not sent) and ITC availed (7J).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -272,7 +272,7 @@ namespace GstApiServer
             var t9 = r9["table9"] ?? new JObject();
             var paid = new JObject();
             foreach (var h in new[] { "igst:iamt", "cgst:camt", "sgst:samt", "cess:csamt" }.Select(x => x.Split(':')))
-                paid[h[0]] = Math.Round(Num(t9[h[1]]?["total_tax_paid"]), 2);
+                paid[h[0]] = Math.Round(Num(t9[h[1]]?["total_tax_paid"] ?? t9[h[1]]?["txpyble"]), 2);
             var itc = r9.SelectToken("table7.net_itc_aval") ?? new JObject();
             var itc9 = new JObject { ["igst"] = Num(itc["iamt"]), ["cgst"] = Num(itc["camt"]), ["sgst"] = Num(itc["samt"]), ["cess"] = Num(itc["csamt"]) };
             return new JObject

@@ -12,7 +12,8 @@ namespace EvviTo.Tests.EvviToAPI
 {
     /// <summary>
     /// GSTR-9 as its screen runs it: Auto Fill takes the year's filed GSTR-1 and GSTR-3B into tables
-    /// 4 and 6, and Get 8A Details lists the invoices a supplier filed naming the taxpayer.
+    /// 4 and 6, Get 8A Details lists the invoices a supplier filed naming the taxpayer; GSTR-9C's Auto
+    /// Fill takes the filed GSTR-9.
     /// </summary>
     [Collection("GstPortal")]
     public class Gstr9ApiTests : GstPortalTestBase
@@ -50,6 +51,27 @@ namespace EvviTo.Tests.EvviToAPI
             var t4 = gstr9.Table4_DetailsOfAdvInOutDuringFyTaxPayable.Single();
             Assert.Equal((5000.0, 900.0, 5000.0), (t4.B2bTaxableValue.Value, t4.B2bIgst.Value, t4.SubTotalAtoGTaxableValue.Value));
             Assert.Equal(300.0, gstr9.Table6_DetailsOfItcAvailedDuringFY.Single().Itc3BIgst.Value);
+        }
+
+        [Fact]
+        public async Task Gstr9CAutoFill_TakesTheFiledGstr9()
+        {
+            var tp = await LoggedIn("tp_9", Gstin);
+            var gstr9 = new GSTR9Json
+            {
+                gstin = Gstin, fp = "032025",
+                table5 = new GSTR9Json.Table5 { total_tover = new GSTR9Json.TaxValWithIgstCgstSgstAndCess { txval = 100000 }, tover_tax_np = new GSTR9Json.TaxValWithoutTax { txval = 10000 } },
+                table9 = new GSTR9Json.Table9 { iamt = new GSTR9Json.Table9.Iamt { fp = "032025", txpyble = 16200, total_tax_paid = 16200 } }
+            };
+            await GSTR9API.SaveGstr9Async(tp, "032025", gstr9);
+            Assert.True((await FiledByEvc(tp, Gstin, otp => GSTR9API.FileGstr9WithPayloadAsync(tp, "032025", JsonConvert.SerializeObject(gstr9, APITools.jsonSettings), "EVC", "AAAPL1234C", false, otp))).IsSuccess);
+
+            var resp = await GSTR9CAPI.GetGstr9RecordsForGstr9CAsync(tp, "RECDS", "Get 9 Records for 9C", Gstin, "032025");
+            Assert.True(resp.IsSuccess, resp.TxnOutcome);
+            var gstr9C = new Gstr9C();
+            GSTR9CTools.ExtractGstr9ToGstr9CJsonData(resp.RespObj, gstr9C);
+
+            Assert.Equal((100000.0, 90000.0, 16200.0), (gstr9C.Table5_ReconciliationOfGrossTurnover.Single().AnnualTurnoverDeclaredInGstr9.Value, gstr9C.Table7_ReconciliationOfTaxableTurnover.Single().TaxableTurnoverDeclaredInGstr9.Value, gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.Single().TotalAmtPaidIgst.Value));
         }
 
         [Fact]
