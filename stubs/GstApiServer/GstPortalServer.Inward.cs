@@ -13,8 +13,9 @@
 //  - TDSTRACK: those TDS credits, claimed once the taxpayer filed its GSTR-2X accepting them;
 //    PITCTRACK: the period's inward invoices with the ITC availed in the filed GSTR-3B set against
 //    them in turn and the balance left; RETTRACK: the GSTIN's filings (of the period when asked).
-//  - IMS SUPADDBK: the supplier's credit notes its recipients rejected in IMS, whose reduction is
-//    added back to its liability, of the periods up to the one asked.
+//  - IMS SUPADDBK: the supplier's credit notes (and amendments lowering an invoice's value) its
+//    recipients rejected in IMS, whose reduction is added back to its liability, of the periods up
+//    to the one asked, all sections in one reply.
 //  - RETOFFSET also debits the cash and ITC ledgers held (CASH, ITC) with the amounts paid.
 using System;
 using System.Collections.Generic;
@@ -216,12 +217,15 @@ namespace GstApiServer
             return new JObject { ["EFiledlist"] = list };
         }
 
-        /// <summary>SUPADDBK: {gstin, rtnprd, rejInvAddBackLiab:{cdnr, cdnra}} the supplier's notes its recipients rejected.</summary>
-        private JObject AddedBackLiability(string gstin, string period, string section)
+        /// <summary>
+        /// SUPADDBK: {gstin, rtnprd, rejInvAddBackLiab:{b2ba, cdnr, cdnra}} the supplier's credit notes and
+        /// value-reducing amendments its recipients rejected, of the periods up to the one asked.
+        /// </summary>
+        private JObject AddedBackLiability(string gstin, string period)
         {
             var reply = new JObject();
             DateTime upto = DateTime.ParseExact(period, "MMyyyy", CultureInfo.InvariantCulture);
-            foreach (var sec in new[] { "cdnr", "cdnra" }.Where(s => String.IsNullOrEmpty(section) || s == section.ToLower()))
+            foreach (var sec in new[] { "b2ba:b2ba:inv:inum", "cdnr:b2bcn:nt:nt_num", "cdnra:b2bcna:nt:nt_num" }.Select(x => x.Split(':')))
             {
                 var rows = new JArray();
                 lock (Sync)
@@ -229,17 +233,18 @@ namespace GstApiServer
                     foreach (var act in ImsActions.Where(a => (string)a.Value["action"] == "R"))
                     {
                         var k = act.Key.Split('|');
-                        if (k[1] != (sec == "cdnr" ? "b2bcn" : "b2bcna") || k[2] != gstin || DateTime.ParseExact(k[4], "MMyyyy", CultureInfo.InvariantCulture) > upto) continue;
+                        if (k.Length != 5 || k[1] != sec[1] || k[2] != gstin || DateTime.ParseExact(k[4], "MMyyyy", CultureInfo.InvariantCulture) > upto) continue;
                         if (!Returns.TryGetValue(Key(gstin, "GSTR1", k[4]), out var r1)) continue;
-                        var nt = (r1[sec] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == k[0]).SelectMany(r => Docs(r, "nt")).FirstOrDefault(n => (string)n["nt_num"] == k[3]);
-                        if (nt == null) continue;
-                        var row = new JObject { ["ctin"] = k[0], ["tradenm"] = TradeName(k[0]), ["inv_typ"] = nt["inv_typ"] ?? "R", ["val"] = Num(nt["val"]), ["remarks"] = act.Value["remarks"], ["supPrd"] = k[4], ["form"] = "R1" };
-                        foreach (var p in Amounts(nt).Properties()) row[p.Name] = Math.Round((double)p.Value, 2);
-                        foreach (var f in new[] { "nt_num", "nt_dt", "ntty", "ont_num", "ont_dt" }) if (nt[f] != null) row[f] = nt[f];
+                        var doc = (r1[sec[0]] as JArray ?? new JArray()).Where(r => (string)r["ctin"] == k[0]).SelectMany(r => Docs(r, sec[2])).FirstOrDefault(n => (string)n[sec[3]] == k[3]);
+                        var original = sec[0] == "b2ba" ? Returns.Where(r => r.Key.StartsWith(gstin + "|GSTR1|")).SelectMany(r => Docs(r.Value["b2b"], "inv")).FirstOrDefault(i => (string)i["inum"] == (string)doc?["oinum"]) : null;
+                        if (doc == null || sec[0] == "b2ba" && (original == null || (double)Amounts(doc)["txval"] >= (double)Amounts(original)["txval"])) continue;
+                        var row = new JObject { ["ctin"] = k[0], ["tradenm"] = TradeName(k[0]), ["inv_typ"] = doc["inv_typ"] ?? "R", ["val"] = Num(doc["val"]), ["remarks"] = act.Value["remarks"], ["supPrd"] = k[4], ["form"] = "R1" };
+                        foreach (var p in Amounts(doc).Properties()) row[p.Name] = Math.Round((double)p.Value, 2);
+                        foreach (var f in new[] { "inum", "idt", "oinum", "oidt", "nt_num", "nt_dt", "ntty", "ont_num", "ont_dt" }) if (doc[f] != null) row[f] = doc[f];
                         rows.Add(row);
                     }
                 }
-                reply[sec] = rows;
+                reply[sec[0]] = rows;
             }
             return new JObject { ["gstin"] = gstin, ["rtnprd"] = period, ["rejInvAddBackLiab"] = NoData(reply, "SUPADDBK", period) };
         }

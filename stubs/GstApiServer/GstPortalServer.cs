@@ -414,7 +414,7 @@ namespace GstApiServer
                     case "TDSTRACK": return EncryptedOk(s, TdsTrack(gstin, period));
                     case "PITCTRACK": return EncryptedOk(s, PartialItcTrack(gstin, period));
                     case "RETTRACK": return EncryptedOk(s, FiledList(gstin, req.QueryString["ret_period"]));
-                    case "SUPADDBK" when form == "IMS": return EncryptedOk(s, AddedBackLiability(gstin, period, req.QueryString["section"]));
+                    case "SUPADDBK" when form == "IMS": return EncryptedOk(s, AddedBackLiability(gstin, period));
                     case "ECOM" when form == "IMS": case "IMPG" when form == "IMS": case "IMPGSEZ" when form == "IMS": return EncryptedOk(s, ImsInvoices(gstin, action, req.QueryString["stin"]));
                     case "B2B" when form == "GSTR2A" || form == "GSTR4A": return EncryptedOk(s, CounterpartyRows(gstin, period, "b2b", "inv", "b2b"));
                     case "SUPB2B" when form == "IMS": case "SUPB2BA" when form == "IMS": case "SUPCDNR" when form == "IMS": case "SUPCDNRA" when form == "IMS": return EncryptedOk(s, ImsSupplierView(gstin, period, action.Substring(3), req.QueryString["rtnfrm"]));

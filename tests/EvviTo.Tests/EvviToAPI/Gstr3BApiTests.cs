@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
@@ -58,6 +59,30 @@ namespace EvviTo.Tests.EvviToAPI
             var unreg = liab.inter_sup.osup_unreg_3_2.subtotal.Single();
             Assert.Equal<(string, double?)>((unreg.pos, unreg.txval), (auto.InterStateSupplyToUnRegisteredPerson.Single().PlaceOfSupply, auto.InterStateSupplyToUnRegisteredPerson.Single().TaxableValue));
             Assert.Equal<double?>(liab.elgitc.itc4a5.subtotal.iamt, auto.EligibleItcDetails.Single(x => x.PointNo == "4A5").Igst);
+        }
+
+        [Fact]
+        public async Task GetAddedBackLiability_ListsTheCreditNoteTheRecipientRejected()
+        {
+            var tp = await LoggedIn("tp_3b", Gstin);
+            var itm = new Gstr1Json.Cdnr.Nt.Itm3 { num = 1, itm_det = new Gstr1Json.Cdnr.Nt.Itm3.ItmDet3 { rt = 18, txval = 500, iamt = 90 } };
+            var note = new Gstr1Json.Cdnr.Nt { ntty = "C", nt_num = "CN-1", nt_dt = new DateTime(2024, 5, 20), val = 590, pos = "29", rchrg = "N", inv_typ = "R", itms = new List<Gstr1Json.Cdnr.Nt.Itm3> { itm } };
+            await GSTR1API.SaveGstr1Async(tp, Period, new Gstr1Json { gstin = Gstin, fp = Period, cdnr = new List<Gstr1Json.Cdnr> { new Gstr1Json.Cdnr { ctin = Supplier, nt = new List<Gstr1Json.Cdnr.Nt> { note } } } });
+            var rcp = await LoggedIn("sup_3b", Supplier);
+            var ims = new IMSModel { GSTIN = Supplier };
+            IMSTool.ExtractB2BCNFromJSon((await IMSAPI.GetIMSInvoicesAsync(rcp, Supplier, "CN")).RespObj, ims);
+            ims.B2BCDNR.Single().ActionFlag = "R";
+            var jIms = new IMSJson { rtin = Supplier, reqtyp = "SAVE" };
+            int current = 0;
+            IMSTool.AssignB2BCNToJson(ims, jIms, ref current, 500);
+            Assert.True((await IMSAPI.SaveIMSAsync(rcp, "", jIms)).IsSuccess);
+
+            var resp = await IMSAPI.GetIMSSupplierAddedBackLiabilityRecordsAsync(tp, Gstin, Period, "B2BA");
+            Assert.True(resp.IsSuccess, resp.TxnOutcome);
+            var gstr3b = new GSTR3B { SupB2BARejectedInvs = new ObservableCollection<GSTR3B.B2BARejInv>(), SupCDNRRejected = new ObservableCollection<GSTR3B.CDNRRejDetail>(), SupCDNRARejected = new ObservableCollection<GSTR3B.CDNRARejDetail>(), SupEcomaRejectedInvs = new ObservableCollection<GSTR3B.EcomaRejInv>() };
+            GSTR3BTools.ExtractIMSAddedBackLiabilityDetails(resp.RespObj, gstr3b);
+            var rejected = gstr3b.SupCDNRRejected.Single();
+            Assert.Equal((Supplier, "CN-1", 90.0), (rejected.Ctin, rejected.NoteNo, rejected.Igst.Value));
         }
 
         [Fact]
