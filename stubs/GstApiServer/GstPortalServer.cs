@@ -20,7 +20,11 @@
 //    trade names of the taxpayers the server holds and the ITC summary.
 //  - GSP utility: an ASP's session key, certificate, transactions and API setting (from
 //    the ASPs registered with AddAsp and the server's own URLs).
-//  - ledgers and public search answer from the data the server holds (SetLedger / AddTaxpayer).
+//  - ledgers and public search answer from the data the server holds (SetLedger / AddTaxpayer);
+//    what only the portal's other systems hold (notices, documents, bills of entry, e-invoices)
+//    comes from AddRecords (GstPortalServer.Records.cs). DRC-01B and the annual returns' computed
+//    figures: GstPortalServer.Annual.cs; ISD, ECOM, GSTR-6 ITC, GSTR-2X credits, tracking and the
+//    ledger debits of an offset: GstPortalServer.Inward.cs.
 //  - errors are answered as {"status_cd":"0","error":{"error_cd":..,"message":..}}.
 using System;
 using System.Collections.Concurrent;
