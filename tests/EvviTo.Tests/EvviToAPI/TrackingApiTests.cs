@@ -11,7 +11,8 @@ namespace EvviTo.Tests.EvviToAPI
     /// <summary>
     /// The tracking calls as their controls make them: Get TDS Details lists the TDS a deductor filed
     /// for the taxpayer, claimed once its GSTR-2X accepting it is filed; the return-file Auto Fill
-    /// lists the taxpayer's filings of the period.
+    /// lists the taxpayer's filings of the period; Get Partial ITC sets the ITC the filed GSTR-3B availed
+    /// against the period's inward invoices.
     /// </summary>
     [Collection("GstPortal")]
     public class TrackingApiTests : GstPortalTestBase
@@ -44,6 +45,23 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.Equal((200L, 200L), (after.cgcl, after.sgcl));
             var filed = (await ReturnAPI.ViewAndTrackReturnAsync(tp, Period)).RespObj.EFiledlist.Single();
             Assert.Equal(("GSTR2X", Period, "Filed"), (filed.rtntype, filed.ret_prd, filed.status));
+        }
+
+        [Fact]
+        public async Task PartialItc_SetsTheFiledGstr3BsItcAgainstTheInwardInvoices()
+        {
+            var sup = await LoggedIn("ded_track", Deductor);
+            Gstr1Json.B2b.Inv Inv(string inum, double txval, double iamt) => new Gstr1Json.B2b.Inv { inum = inum, idt = new DateTime(2024, 9, 4), val = txval + iamt, pos = "27", rchrg = "N", inv_typ = "R", itms = new List<Gstr1Json.B2b.Inv.Itm> { new Gstr1Json.B2b.Inv.Itm { num = 1, itm_det = new Gstr1Json.B2b.Inv.Itm.ItmDet { rt = 18, txval = txval, iamt = iamt } } } };
+            await GSTR1API.SaveGstr1Async(sup, Period, new Gstr1Json { gstin = Deductor, fp = Period, b2b = new List<Gstr1Json.B2b> { new Gstr1Json.B2b { ctin = Gstin, inv = new List<Gstr1Json.B2b.Inv> { Inv("P-1", 1000, 180), Inv("P-2", 500, 90) } } } });
+            var r1 = await GSTR1API.GetGstr1SummaryPayloadAsync(sup, Deductor, Period);
+            Assert.True((await FiledByEvc(sup, Deductor, otp => GSTR1API.FileGstr1WithPayloadAsync(sup, Period, r1.ResponsePayload, "EVC", "AABCR1718E", false, otp))).IsSuccess);
+            var tp = await LoggedIn("tp_track", Gstin);
+            var g3b = new GSTR3BJson { gstin = Gstin, ret_period = Period, itc_elg = new GSTR3BJson.ItcElg { itc_avl = new List<GSTR3BJson.ItcElg.ItcDetails> { new GSTR3BJson.ItcElg.ItcDetails { ty = "OTH", iamt = 200 } } } };
+            await GSTR3BAPI.SaveGstr3BAsync(tp, Period, g3b);
+            Assert.True((await FiledByEvc(tp, Gstin, otp => GSTR3BAPI.FileReturn3BAsync(tp, "GSTR3B", Period, Newtonsoft.Json.JsonConvert.SerializeObject(g3b, APITools.jsonSettings), "EVC", "AAAPL1234C", false, otp))).IsSuccess);
+
+            var partial = (await ReturnAPI.GetPartialITCDetailsAsync(tp, Gstin, Period)).RespObj.partial_itc;
+            Assert.Equal(new[] { ("P-1", 180L, 0L), ("P-2", 20L, 70L) }, partial.Select(p => (p.inv_num, p.igav, p.igbl)).ToArray());
         }
     }
 }
