@@ -109,7 +109,7 @@ namespace GstApiServer
             return new JObject { [sectionType == "IMPG" ? "imp_gds" : "all_oth"] = allOth };
         }
 
-        /// <summary>{"gstin", "rtnprd", "gstr1":{section:[...]}}: the supplier's GSTR-1 rows of the period with the recipients' actions.</summary>
+        /// <summary>{"gstin", "rtnprd", "gstr1" / "gstr1a":{section:[...]}}: the supplier's GSTR-1 / 1A rows of the period with the recipients' actions.</summary>
         private JObject ImsSupplierView(string gstin, string period, string invType, string returnForm)
         {
             string section = invType.ToLower();
@@ -132,7 +132,7 @@ namespace GstApiServer
                 }
             }
             if (rows == null || rows.Count == 0) throw new PortalError(200, "RET13509", "No data found for " + invType + " of " + returnForm + " for the return period " + period);
-            return new JObject { ["gstin"] = gstin, ["rtnprd"] = period, ["gstr1"] = new JObject { [section] = rows } };
+            return new JObject { ["gstin"] = gstin, ["rtnprd"] = period, [returnForm.ToLower()] = new JObject { [section] = rows } };
         }
 
         /// <summary>SAVE keeps, RESET clears the recipient's actions on the documents sent; answers the reference.</summary>

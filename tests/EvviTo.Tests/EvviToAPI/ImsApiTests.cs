@@ -60,6 +60,30 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task SuppliersGstr1AInvoice_IsAcceptedAndShownInItsGstr1ASupplierView()
+        {
+            var sup = await LoggedIn("sup_user", Supplier);
+            await GSTR1AAPI.SaveGstr1AAsync(sup, "032024", new Gstr1AJson
+            {
+                gstin = Supplier, fp = "032024",
+                b2b = new List<Gstr1AJson.B2b> { new Gstr1AJson.B2b { ctin = Recipient, inv = new List<Gstr1AJson.B2b.Inv> { new Gstr1AJson.B2b.Inv { inum = "A-3", idt = new DateTime(2024, 3, 9), val = 590, pos = "29", rchrg = "N", inv_typ = "R",
+                    itms = new List<Gstr1AJson.B2b.Inv.Itm> { new Gstr1AJson.B2b.Inv.Itm { num = 1, itm_det = new Gstr1AJson.B2b.Inv.Itm.ItmDet { rt = 18, txval = 500, iamt = 90 } } } } } } }
+            });
+            var rcp = await LoggedIn("rcp_user", Recipient);
+            var ims = new IMSModel { GSTIN = Recipient };
+            IMSTool.ExtractB2BFromJSon((await IMSAPI.GetIMSInvoicesAsync(rcp, Recipient, "B2B")).RespObj, ims);
+            ims.B2BInvs.Single(i => i.InvoiceNum == "A-3").ActionFlag = "A";
+            var jIms = new IMSJson { rtin = Recipient, reqtyp = "SAVE" };
+            int current = 0;
+            IMSTool.AssignB2BtoJson(ims, jIms, ref current, 500);
+            Assert.True((await IMSAPI.SaveIMSAsync(rcp, "", jIms)).IsSuccess);
+
+            var supView = new IMSSUPModel { GSTIN = Supplier, FilingPeriod = "032024", FormName = "GSTR1A" };
+            IMSTool.ExtractSupGstr1AB2BFromJson((await IMSAPI.GetIMSSupplierInvoicesAsync(sup, Supplier, "032024", "B2B", "GSTR1A")).RespObj, supView);
+            Assert.Equal((1, 0), (IMSTool.GetB2bSummary(supView).AcceptedCount, IMSTool.GetB2bSummary(supView).NoActionCount));
+        }
+
+        [Fact]
         public async Task BillOfEntry_IsListedAcceptedAndCountedInRecipientsIms()
         {
             Server.AddRecords(Recipient, "{\"boe\":[{\"portcd\":\"INMAA1\",\"benum\":\"7654321\",\"bedt\":\"10-02-2024\",\"refdt\":\"12-02-2024\",\"txval\":20000,\"iamt\":3600,\"csamt\":0}]}");
