@@ -49,8 +49,8 @@ namespace EvviTo
                 RaisePropertyChanged("signType");
             }
         }
-        private ObservableCollection<ListAuthPersonItem> _AuthSignatory;
-        public ObservableCollection<ListAuthPersonItem> AuthSignatory
+        private ObservableCollection<ListCodeItem> _AuthSignatory;
+        public ObservableCollection<ListCodeItem> AuthSignatory
         {
             get { return _AuthSignatory; }
             set
@@ -420,19 +420,17 @@ namespace EvviTo
                     #endregion
 
                     #region AuthSignatory
-                    AuthSignatory = new ObservableCollection<ListAuthPersonItem>();
+                    AuthSignatory = new ObservableCollection<ListCodeItem>();
                     // Distinct runs on whole entities, so it only drops rows that are identical as
                     // entities, not people who share a name or PAN.
                     var asp = db.dbAuthorizedPersons.Where(x => x.TPClientId == FormInfo.TaxPayerID && x.AuthSignatoryFlag == true).Distinct().ToList();
                     foreach (var authperson in asp)
                     {
-                        ListAuthPersonItem newItem = new ListAuthPersonItem();
+                        ListCodeItem newItem = new ListCodeItem();
                         // The parts are joined with single spaces even when MiddleName is empty or
                         // null, so such names carry a double or trailing space.
                         newItem.Name = authperson.FirstName + " " + authperson.MiddleName + " " + authperson.LastName;
-                        newItem.PAN = authperson.PAN;
-                        newItem.Designation = authperson.Designation;
-                        newItem.CityDistrict = authperson.District;
+                        newItem.Code = authperson.PAN;
                         AuthSignatory.Add(newItem);
                     }
                     // Name, PAN and Aadhaar come from three separate queries for the default
