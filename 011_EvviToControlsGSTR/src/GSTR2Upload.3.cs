@@ -451,7 +451,26 @@ namespace EvviTo.Controls.GSTR
             B2BPager.NextClick += B2BPager_NextClick;
             System.Windows.Controls.DockPanel.SetDock(B2BPager, System.Windows.Controls.Dock.Bottom);
 
-            lvB2B = new System.Windows.Controls.ListView();
+            // A reconcile row's columns: the given members, the ITC eligibility combo (its handler
+            // takes the ComboBoxAdv and its DataContext row), then the ITC available amounts it sets.
+            System.Windows.Controls.GridView ReconcileView(SelectionChangedEventHandler itcChanged, params string[] members)
+            {
+                var view = new System.Windows.Controls.GridView();
+                var cboItcElgType = new FrameworkElementFactory(typeof(ComboBoxAdv));
+                cboItcElgType.SetValue(System.Windows.Controls.ItemsControl.ItemsSourceProperty, GSTR2List.ITCEligibilityType);
+                cboItcElgType.SetValue(System.Windows.Controls.ItemsControl.DisplayMemberPathProperty, "Name");
+                cboItcElgType.SetValue(System.Windows.Controls.Primitives.Selector.SelectedValuePathProperty, "Code");
+                cboItcElgType.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, new Binding("ITCEligibilityType"));
+                cboItcElgType.AddHandler(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, itcChanged);
+                foreach (var member in members)
+                    view.Columns.Add(new System.Windows.Controls.GridViewColumn { Header = member, DisplayMemberBinding = new Binding(member) });
+                view.Columns.Add(new System.Windows.Controls.GridViewColumn { Header = "ITCEligibilityType", CellTemplate = new DataTemplate { VisualTree = cboItcElgType } });
+                foreach (var member in new[] { "TotalITCAvailableIGST", "TotalITCAvailableCGST", "TotalITCAvailableSGST", "TotalITCAvailableCess" })
+                    view.Columns.Add(new System.Windows.Controls.GridViewColumn { Header = member, DisplayMemberBinding = new Binding(member) });
+                return view;
+            }
+
+            lvB2B = new System.Windows.Controls.ListView { View = ReconcileView(cboB2BItcElgType_SelectionChanged, "InvoiceDate", "InvoiceValue", "POS", "ReverseCharge", "Rate", "TaxableValue", "IGSTAmt", "CGSTAmt", "SGSTAmt", "InvCessAmt") };
             lvB2B.SetBinding(System.Windows.Controls.ItemsControl.ItemsSourceProperty, "RecB2BInvAP.b2bReconsile");
 
             var invoicePanel = new System.Windows.Controls.DockPanel();
@@ -481,7 +500,7 @@ namespace EvviTo.Controls.GSTR
             CDNPager.NextClick += CDNPager_NextClick;
             System.Windows.Controls.DockPanel.SetDock(CDNPager, System.Windows.Controls.Dock.Bottom);
 
-            lvCDN = new System.Windows.Controls.ListView();
+            lvCDN = new System.Windows.Controls.ListView { View = ReconcileView(cboCDNItcElgType_SelectionChanged, "NoteDate", "NoteValue", "Reason", "PreGSTRegime", "InvoiceNum", "InvoiceDate", "Rate", "TaxableValue", "IGSTAmt", "CGSTAmt", "SGSTAmt", "InvCessAmt") };
             lvCDN.SetBinding(System.Windows.Controls.ItemsControl.ItemsSourceProperty, "RecCdnInvAP.cdnReconsile");
 
             var cdnPanel = new System.Windows.Controls.DockPanel();

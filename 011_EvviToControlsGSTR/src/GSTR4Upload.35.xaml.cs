@@ -533,7 +533,15 @@ namespace EvviTo.Controls.GSTR
             var getBalance = this.CreateButton("Get Balance", this.btnGetBalance_Click);
             this.btnAutoSetOffWithAPI = this.CreateButton("Auto Set Off", this.btnAutoSetOffWithAPI_Click);
             var offsetLiability = this.CreateButton("Offset Liability", this.btnOffsetLiability_Click);
-            this.lstTaxPayment = new ListView();
+            // Each payable row: its description, then per tax and head the amount payable and the
+            // amount Auto Set Off pays for it.
+            var taxPaymentView = new GridView();
+            foreach (var member in new[] { "TransactionDescription" }.Concat(from tax in new[] { "IGST", "CGST", "SGST", "Cess" } from head in new[] { "Tax", "Intrest", "Penalty", "Fees", "Other" } from paid in new[] { "", "Paid" } select tax + head + paid))
+            {
+                taxPaymentView.Columns.Add(new GridViewColumn { Header = member, DisplayMemberBinding = new System.Windows.Data.Binding(member) });
+            }
+
+            this.lstTaxPayment = new ListView { View = taxPaymentView };
             this.lstTaxPayment.SetBinding(ItemsControl.ItemsSourceProperty, "TaxPayableSummary");
 
             var buttons = new StackPanel { Orientation = Orientation.Horizontal };
