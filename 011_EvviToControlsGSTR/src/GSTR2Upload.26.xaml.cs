@@ -118,7 +118,7 @@ namespace EvviTo.Controls.GSTR
 
 
         private static readonly DependencyProperty ViewModeProperty = DependencyProperty.Register(
-          "ViewMode", typeof(string), typeof(GSTR2Upload), new PropertyMetadata(string.Empty,
+          "ViewMode", typeof(string), typeof(GSTR2Upload), new PropertyMetadata(GstrLists.ViewModeGSTR2List[0],
               new PropertyChangedCallback(ViewModeCallBack)));
 
 

@@ -47,7 +47,7 @@ namespace EvviTo.Controls.GSTR
         /// The callback runs only when the new value differs from the old one. Assigning the same
         /// FY again does not run FYCallBack.
         /// </summary>
-        public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(FYCallBack)));
+        public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(SharedLists.YearList[0], new PropertyChangedCallback(FYCallBack)));
 
         /// <summary>
         /// The field is private, but the property is still registered under "Month", so XAML
