@@ -43,7 +43,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty FYProperty =
            DependencyProperty.Register("FY", typeof(string), typeof(GSTR4AUpload),
-           new PropertyMetadata(SharedLists.YearList[0], new PropertyChangedCallback(FYCallBack)));
+           new PropertyMetadata(null, new PropertyChangedCallback(FYCallBack)));
 
         /// <summary>
         /// Month and ViewMode are registered privately, so outside code cannot reach them through

@@ -79,7 +79,7 @@ using Newtonsoft.Json;
             /// <summary>
             /// FY DependencyProperty
             /// </summary>
-            public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR4AnnualUpload), new PropertyMetadata(SharedLists.YearList[0], new PropertyChangedCallback(FYCallBack)));
+            public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR4AnnualUpload), new PropertyMetadata(null, new PropertyChangedCallback(FYCallBack)));
 
             /// <summary>
             /// ReturnAckNo DependencyProperty

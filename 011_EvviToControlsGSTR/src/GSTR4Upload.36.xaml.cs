@@ -47,14 +47,14 @@ namespace EvviTo.Controls.GSTR
         /// The callback runs only when the new value differs from the old one. Assigning the same
         /// FY again does not run FYCallBack.
         /// </summary>
-        public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(SharedLists.YearList[0], new PropertyChangedCallback(FYCallBack)));
+        public static readonly DependencyProperty FYProperty = DependencyProperty.Register("FY", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(null, new PropertyChangedCallback(FYCallBack)));
 
         /// <summary>
         /// The field is private, but the property is still registered under "Month", so XAML
         /// bindings can reach it by that name. The string must stay identical to the wrapper
         /// property name.
         /// </summary>
-        private static readonly DependencyProperty MonthProperty = DependencyProperty.Register("Month", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(string.Empty, new PropertyChangedCallback(MonthCallBack)));
+        private static readonly DependencyProperty MonthProperty = DependencyProperty.Register("Month", typeof(string), typeof(GSTR4Upload), new PropertyMetadata(null, new PropertyChangedCallback(MonthCallBack)));
 
         /// <summary>
         /// The callback fires when a different context instance is assigned, and also when it is

@@ -64,7 +64,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty FYProperty = DependencyProperty.Register(
                 "FY", typeof(string), typeof(GSTR6AUpload),
-                new PropertyMetadata(string.Empty, new PropertyChangedCallback(FYCallBack)));
+                new PropertyMetadata(null, new PropertyChangedCallback(FYCallBack)));
 
         /// <summary>
         /// Month holds a two-digit code. "00" means the whole financial year rather than a single

@@ -45,7 +45,7 @@ namespace EvviTo.Controls.GSTR
         /// Changing FY runs FYCallBack. The period-dependent state is refreshed there, not in the
         /// download methods.
         /// </summary>
-        public static readonly DependencyProperty FYProperty = DependencyProperty.Register(nameof(FY), typeof(string), typeof(GSTR9Upload), new PropertyMetadata(SharedLists.YearList[0], FYCallBack));
+        public static readonly DependencyProperty FYProperty = DependencyProperty.Register(nameof(FY), typeof(string), typeof(GSTR9Upload), new PropertyMetadata(null, FYCallBack));
         public static readonly DependencyProperty strTable8ASummaryNote1Property = DependencyProperty.Register(nameof(strTable8ASummaryNote1), typeof(string), typeof(GSTR9Upload), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty strTable8ASummaryNote2Property = DependencyProperty.Register(nameof(strTable8ASummaryNote2), typeof(string), typeof(GSTR9Upload), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty strTable8ASummaryNote3Property = DependencyProperty.Register(nameof(strTable8ASummaryNote3), typeof(string), typeof(GSTR9Upload), new PropertyMetadata(string.Empty));
