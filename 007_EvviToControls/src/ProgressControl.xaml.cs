@@ -216,6 +216,12 @@ namespace EvviTo.Controls
             // The context is set on the inner grid, not the control itself. Bindings the host puts
             // on this control then still resolve against the host's data context.
             LayoutRoot.DataContext = this;
+            // The control itself shows the ProgressControlModel it is given as DataContext (as
+            // DataContext="{Binding ProgressPanel}"); a host may bind or set these instead.
+            SetBinding(InProgressProperty, "inProgress");
+            SetBinding(ProgressTextProperty, "progressText");
+            SetBinding(APILastActionProperty, "apiLastAction");
+            SetBinding(DBLastActionProperty, "dbLastAction");
         }
 
         #region Activity Log Event

@@ -242,10 +242,7 @@ namespace EvviTo.Controls.GSTR
             cboMonth.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedValueProperty, "Month");
             cboMonth.SelectionChanged += MonthSelectionChanged;
             prgBar = new ProgressControl();
-            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            prgBar.SetBinding(DataContextProperty, "ProgressPanel");
             periodPanel.Children.Add(new TextBlock { Text = "Financial Year", VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(2) });
             periodPanel.Children.Add(cboYear);
             periodPanel.Children.Add(new TextBlock { Text = "Month", VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(2) });

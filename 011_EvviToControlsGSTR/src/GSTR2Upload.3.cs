@@ -405,10 +405,7 @@ namespace EvviTo.Controls.GSTR
             mainPanel.Children.Add(docTopPanel);
             mainPanel.Children.Add(MsgStatusBar);
             var prgBar = new ProgressControl();
-            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            prgBar.SetBinding(DataContextProperty, "ProgressPanel");
             System.Windows.Controls.DockPanel.SetDock(prgBar, System.Windows.Controls.Dock.Bottom);
             mainPanel.Children.Add(prgBar);
             mainPanel.Children.Add(MainTab);

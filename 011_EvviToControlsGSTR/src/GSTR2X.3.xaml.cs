@@ -416,10 +416,7 @@ namespace EvviTo.Controls.GSTR
             GSTR2XLayoutRoot.Children.Add(MainTab);
 
             prgBar = new ProgressControl();
-            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            prgBar.SetBinding(DataContextProperty, "ProgressPanel");
             System.Windows.Controls.Grid.SetRowSpan(prgBar, 5);
             GSTR2XLayoutRoot.Children.Add(prgBar);
 

@@ -225,10 +225,7 @@ namespace EvviTo.Controls.GSTR
             Grid.SetRow(MainTab, 5);
             GSTR3BLayoutRoot.Children.Add(MainTab);
             var prgBar = new ProgressControl();
-            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            prgBar.SetBinding(DataContextProperty, "ProgressPanel");
             Grid.SetRow(prgBar, 6);
             GSTR3BLayoutRoot.Children.Add(prgBar);
             MainTab.Items.Add(BuildSummaryTab());

@@ -157,10 +157,7 @@ namespace EvviTo.Controls.GSTR
             this.GSTR4LayoutRoot.Children.Add(this.txtNote);
 
             this.prgBar = new ProgressControl();
-            this.prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-            this.prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-            this.prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-            this.prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            this.prgBar.SetBinding(DataContextProperty, "ProgressPanel");
             Grid.SetRow(this.prgBar, 2);
             this.GSTR4LayoutRoot.Children.Add(this.prgBar);
 

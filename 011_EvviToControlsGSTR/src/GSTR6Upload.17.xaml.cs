@@ -256,10 +256,7 @@ namespace EvviTo.Controls.GSTR
 			btnFileGSTR6.Click += btnFileGSTR6_Click;
 			actionPanel.Children.Add(btnFileGSTR6);
 			var prgBar = new ProgressControl();
-			prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-			prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-			prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-			prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+			prgBar.SetBinding(DataContextProperty, "ProgressPanel");
 			actionPanel.Children.Add(prgBar);
 			System.Windows.Controls.Grid.SetRow(actionPanel, 1);
 			GSTR6LayoutRoot.Children.Add(actionPanel);

@@ -257,10 +257,7 @@ namespace EvviTo.Controls.GSTR
                 btnFileGSTR9 = NewButton("File Return", btnGSTR9Return_Click));
 
             prgBar = new ProgressControl();
-            prgBar.SetBinding(ProgressControl.InProgressProperty, "ProgressPanel.inProgress");
-            prgBar.SetBinding(ProgressControl.ProgressTextProperty, "ProgressPanel.progressText");
-            prgBar.SetBinding(ProgressControl.APILastActionProperty, "ProgressPanel.apiLastAction");
-            prgBar.SetBinding(ProgressControl.DBLastActionProperty, "ProgressPanel.dbLastAction");
+            prgBar.SetBinding(DataContextProperty, "ProgressPanel");
 
             MainTab = new TabControlExt();
             MainTab.SelectionChanged += MainTab_SelectionChanged;
