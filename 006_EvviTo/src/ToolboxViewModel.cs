@@ -159,7 +159,7 @@ namespace EvviTo
                 }
                 // The API-activation item asks for confirmation when the portal already reports
                 // API access as enabled for this taxpayer.
-                if (DockingAdapterViewModel.TPviewmodel?.TPInfo?.IsAPIEnabledOnGSTPortal == true && e.Text == "Activate API for TaxPayer")
+                if (DockingAdapterViewModel.TPviewmodel?.TPInfo?.IsAPIEnabledOnGSTPortal == true && e.Text == "Activate API")
                 {
                     if (System.Windows.MessageBox.Show("API access is already enabled on GST portal for selected TaxPayer. Do you want to continue?", "Activate API Access on GST Portal", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
                     {
@@ -491,6 +491,8 @@ namespace EvviTo
                         objWorkspace = new GSTR6AViewModel(inTPFInfo);
                         break;
                     case "GSTR-7":
+                    // Sent by the GSTR-7 screen's "GSTR7 Return" button.
+                    case "GSTR-7 Return":
                         if (inTPFInfo != null && !string.IsNullOrEmpty(inTPFInfo.GSTIN) && inTPFInfo.GSTIN.Length != 15)
                         {
                             MessageBox.Show(String.Format("Invalid GSTIN :'{0}'of TaxPayer. Length of GSTIN is {1}", inTPFInfo.GSTIN, inTPFInfo.GSTIN.Length), "Provide Valid GSTIN of TaxPayer");

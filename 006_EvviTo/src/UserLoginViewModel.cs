@@ -17,7 +17,7 @@ namespace EvviTo
         string _Password;
         String _ErrMsg;
         bool _InProgress;
-        bool _NotInProgress;
+        bool _NotInProgress = true;
 
         private static NLogLogger Logger = new NLogLogger(typeof(UserLoginViewModel));
         #endregion

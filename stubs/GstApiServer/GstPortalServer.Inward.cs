@@ -205,13 +205,13 @@ namespace GstApiServer
             return new JObject { ["partial_itc"] = list };
         }
 
-        /// <summary>{EFiledlist:[...]}: the GSTIN's filings, of the period when one is given.</summary>
-        private JObject FiledList(string gstin, string period)
+        /// <summary>{EFiledlist:[...]}: the GSTIN's filings, of the period (or the financial year from fyPeriod) when one is given.</summary>
+        private JObject FiledList(string gstin, string period, string fyPeriod = null)
         {
             var list = new JArray();
             lock (Sync)
             {
-                foreach (var f in Filed.Values.Where(f => f.Gstin == gstin && (String.IsNullOrEmpty(period) || f.Period == period)).OrderBy(f => f.FiledOn))
+                foreach (var f in Filed.Values.Where(f => f.Gstin == gstin && (String.IsNullOrEmpty(period) || f.Period == period) && (fyPeriod == null || InFinancialYear(f.Period, fyPeriod))).OrderBy(f => f.FiledOn))
                     list.Add(new JObject { ["valid"] = "Y", ["mof"] = "ONLINE", ["dof"] = f.FiledOn.ToString("dd-MM-yyyy"), ["rtntype"] = f.Form, ["ret_prd"] = f.Period, ["arn"] = f.Ack, ["status"] = "Filed" });
             }
             return new JObject { ["EFiledlist"] = list };

@@ -1139,7 +1139,8 @@ namespace GstApiServer
                 return Ok(new JObject { ["response"] = resp });
             }
             if (action != "RETTRACK") throw new PortalError(400, "RT9000", "Invalid action " + action);
-            return Ok(FiledList(gstin, null));
+            string fy = q["fy"]; // "2024-25"
+            return Ok(FiledList(gstin, null, String.IsNullOrEmpty(fy) ? null : "04" + fy.Substring(0, 4)));
         }
         #endregion
 
