@@ -468,11 +468,11 @@ namespace EvviTo.Controls.GSTR
             txtNetCess = NewAmountBox("NetInvCessAmt");
             AddRow(itcRows, "Net ITC available", txtNetIGST, txtNetCGST, txtNetSGST, txtNetCess);
             lbl4D = new TextBlock { Text = "4(D)", Margin = new Thickness(2) };
-            lbl4D1 = new TextBlock { Text = "4(D)(1)", Margin = new Thickness(2) };
-            lbl4D2 = new TextBlock { Text = "4(D)(2)", Margin = new Thickness(2) };
+            lbl4D1 = new TextBlock { Text = "4(D)(1)", Width = 320, VerticalAlignment = VerticalAlignment.Center };
+            lbl4D2 = new TextBlock { Text = "4(D)(2)", Width = 320, VerticalAlignment = VerticalAlignment.Center };
             itcRows.Children.Add(lbl4D);
-            itcRows.Children.Add(lbl4D1);
-            itcRows.Children.Add(lbl4D2);
+            AddRow(itcRows, null, lbl4D1, NewAmountBox("InelgibileIGSTAmt"), NewAmountBox("InelgibileCGSTAmt"), NewAmountBox("InelgibileSGSTAmt"), NewAmountBox("InelgibileInvCessAmt"));
+            AddRow(itcRows, null, lbl4D2, NewAmountBox("InelgOthIGSTAmt"), NewAmountBox("InelgOthCGSTAmt"), NewAmountBox("InelgOthSGSTAmt"), NewAmountBox("InelgOthInvCessAmt"));
             docEligibleITC.Children.Add(itcRows);
             stack.Children.Add(docEligibleITC);
 
@@ -514,6 +514,11 @@ namespace EvviTo.Controls.GSTR
         private TabItemExt BuildNilOrExemptTab()
         {
             docNilOrExempt = new DockPanel();
+            var nilRows = new StackPanel();
+            AddHeaderRow(nilRows, "Nature of supplies", "Inter-State", "Intra-State");
+            AddRow(nilRows, "From a supplier under composition scheme, exempt and nil rated supply", NewAmountBox("GSTInter"), NewAmountBox("GSTIntra"));
+            AddRow(nilRows, "Non GST supply", NewAmountBox("NonGSTInter"), NewAmountBox("NonGSTIntra"));
+            docNilOrExempt.Children.Add(nilRows);
             return new TabItemExt { Header = "Exempt, Nil And Non-GST Inward Supplies", Content = docNilOrExempt };
         }
 
