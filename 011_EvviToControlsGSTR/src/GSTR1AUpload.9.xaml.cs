@@ -211,65 +211,358 @@ namespace EvviTo.Controls.GSTR
 
                 // The builders receive jGSTR1 and the record counter by ref. They fill their own
                 // section and advance the counter, so the order of schedules decides which ones
-                // fall into this payload once the limit is reached. Each runs through
-                // BulidPayload.BuildSchedule, as GSTR-1's upload does: only while the payload is
-                // below the limit, and a schedule counts as found when it wrote records.
-                async Task Build(string schedule, string title, Action builder)
+                // fall into this payload once the limit is reached.
+                if (lstUploadSchedules.Contains("B2B") && CurrentProcessRecords < MaxPayloadRecords)
                 {
-                    if (lstUploadSchedules.Contains(schedule) && CurrentProcessRecords < MaxPayloadRecords)
+                    ProgressPanel.progressText = "Checking and Generating Json for B2B...";
+                    // The short delays give the UI thread a chance to paint the new progress text
+                    // before the builder starts.
+                    await Task.Delay(100);
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidRegB2BJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
                     {
-                        ProgressPanel.progressText = "Checking and Generating Json for " + title + "...";
-                        // The short delay gives the UI thread a chance to paint the new progress
-                        // text before the builder starts.
-                        await Task.Delay(100);
-                        if (await Task.Run(() => BulidPayload.BuildSchedule(ref CurrentProcessRecords, MaxPayloadRecords, builder)))
-                        {
-                            TransactionFound = true;
-                        }
+                        TransactionFound = true;
                     }
                 }
+                if (lstUploadSchedules.Contains("B2BA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for B2BA...";
+                    await Task.Delay(100);
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidRegB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("B2CL") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for B2CL...";
+                    await Task.Delay(100);
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CLJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("B2CLA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for B2CLA...";
+                    await Task.Delay(100);
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CLAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("B2CS") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for B2CS...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CSJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("B2CSA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for B2CSA...";
 
-                await Build("B2B", "B2B", () => BulidPayload.GSTR1ABulidRegB2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2BA", "B2BA", () => BulidPayload.GSTR1ABulidRegB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CL", "B2CL", () => BulidPayload.GSTR1ABulidB2CLJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CLA", "B2CLA", () => BulidPayload.GSTR1ABulidB2CLAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CS", "B2CS", () => BulidPayload.GSTR1ABulidB2CSJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("B2CSA", "B2CSA", () => BulidPayload.GSTR1ABulidB2CSAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("NIL", "NIL", () => BulidPayload.GSTR1ABulidNilRatedJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("EXP", "EXP", () => BulidPayload.GSTR1ABulidExpJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("EXPA", "EXPA", () => BulidPayload.GSTR1ABulidExpAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("AT", "AT", () => BulidPayload.GSTR1ABulidADVATJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("ATA", "ATA", () => BulidPayload.GSTR1ABulidADVATAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("TXPD", "TXPD", () => BulidPayload.GSTR1ABulidTxpdJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("TXPDA", "TXPDA", () => BulidPayload.GSTR1ABulidTxpdAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                // The older HSN builder is chosen unless the split layout applies (splitHsn):
-                // FY after 2024, a period other than 042025 and the HSN bifurcation flag on,
-                // or a sandbox ASP from FY 2023-2024 outside its April to June. FY must begin
-                // with a four-digit year or Convert.ToInt16 throws.
-                await Build("HSN", "HSN", () => { if (!splitHsn) BulidPayload.GSTR1ABulidHsnJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords); else BulidPayload.GSTR1ABulidHsnBoJsonV1_3(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords); });
-                await Build("CDNR", "CDNR", () => BulidPayload.GSTR1ABulidCdnrJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("CDNRA", "CDNRA", () => BulidPayload.GSTR1ABulidCdnrAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("CDNUR", "CDNUR", () => BulidPayload.GSTR1ABulidCdnUrJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("CDNURA", "CDNURA", () => BulidPayload.GSTR1ABulidCdnUrAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                await Build("DOC_ISSUE", "DOC_ISSUE", () => BulidPayload.GSTR1ABulidDocIssueJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidB2CSAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("NIL") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for NIL...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidNilRatedJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("EXP") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for EXP...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidExpJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("EXPA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for EXPA...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidExpAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("AT") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for AT...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidADVATJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("ATA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for ATA...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidADVATAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("TXPD") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for TXPD...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidTxpdJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("TXPDA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for TXPDA...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidTxpdAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("HSN") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for HSN...";
+                    int before = CurrentProcessRecords;
+                    // The older HSN builder is chosen unless the split layout applies (splitHsn):
+                    // FY after 2024, a period other than 042025 and the HSN bifurcation flag on,
+                    // or a sandbox ASP from FY 2023-2024 outside its April to June. FY must begin
+                    // with a four-digit year or Convert.ToInt16 throws.
+                    if (!splitHsn)
+                    {
+                        await Task.Run(() => BulidPayload.GSTR1ABulidHsnJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    }
+                    else
+                    {
+                        await Task.Run(() => BulidPayload.GSTR1ABulidHsnBoJsonV1_3(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                        
+                    }
+
+                        // Both HSN builders report success through the same record count.
+                        if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("CDNR") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for CDNR...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnrJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("CDNRA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for CDNRA...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnrAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("CDNUR") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for CDNUR...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnUrJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("CDNURA") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for CDNURA...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidCdnUrAJson(ReturnPeriod, _DataSource, ref jGSTR1,ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }
+                }
+                if (lstUploadSchedules.Contains("DOC_ISSUE") && CurrentProcessRecords < MaxPayloadRecords)
+                {
+                    ProgressPanel.progressText = "Checking and Generating Json for DOC_ISSUE...";
+                    int before = CurrentProcessRecords;
+                    await Task.Run(() => BulidPayload.GSTR1ABulidDocIssueJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (CurrentProcessRecords > before)
+                    {
+                        TransactionFound = true;
+                    }  
+                }
                 // The e-commerce schedules are built only in the corporate version with the
-                // e-commerce schedule shown. Otherwise they are ignored even if selected. Each
-                // sub-table is gated separately, so a payload can end part-way through SUPECO,
-                // SUPECOA, ECOM or ECOMA; the rest is picked up on a later call.
+                // e-commerce schedule shown. Otherwise they are ignored even if selected.
                 if (IsCorporateVersion && IsEcomScheduleVisible)
                 {
-                    await Build("SUPECO", "SUPECO - Section 52 Details", () => BulidPayload.GSTR1ABulidSupecoF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("SUPECO", "SUPECO - Section 9(5) Details", () => BulidPayload.GSTR1ABulidSupecoF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("SUPECOA", "SUPECOA - Section 52 Details", () => BulidPayload.GSTR1ABulidSupecoAF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("SUPECOA", "SUPECOA - Section 9(5) Details", () => BulidPayload.GSTR1ABulidSupecoAF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM - B2B Details", () => BulidPayload.GSTR1ABulidEcomB2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM - B2C Details", () => BulidPayload.GSTR1ABulidEcomB2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM - URP2B Details", () => BulidPayload.GSTR1ABulidEcomURP2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOM", "ECOM - URP2C Details", () => BulidPayload.GSTR1ABulidEcomURP2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA - B2BA Details", () => BulidPayload.GSTR1ABulidEcomAB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA - B2CA Details", () => BulidPayload.GSTR1ABulidEcomAB2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA - URP2BA Details", () => BulidPayload.GSTR1ABulidEcomAURP2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
-                    await Build("ECOMA", "ECOMA - URP2CA Details", () => BulidPayload.GSTR1ABulidEcomAURP2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                    if (lstUploadSchedules.Contains("SUPECO"))
+                    {
+                        // Each sub-table is checked against the limit separately, so a payload can
+                        // end part-way through SUPECO, SUPECOA, ECOM or ECOMA. The rest is then
+                        // picked up on a later call.
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for SUPECO - Section 52 Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for SUPECO - Section 9(5) Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                    }
+                    if (lstUploadSchedules.Contains("SUPECOA"))
+                    {
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for SUPECOA - Section 52 Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoAF52Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for SUPECOA - Section 9(5) Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidSupecoAF9_5Json(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                    }
+                    if (lstUploadSchedules.Contains("ECOM"))
+                    {
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - B2B Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomB2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - B2C Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomB2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - URP2B Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomURP2BJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOM - URP2C Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomURP2CJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                    }
+
+                    if (lstUploadSchedules.Contains("ECOMA"))
+                    {
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - B2BA Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAB2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - B2CA Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAB2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - URP2BA Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAURP2BAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                        if (CurrentProcessRecords < MaxPayloadRecords)
+                        {
+                            ProgressPanel.progressText = "Checking and Generating Json for ECOMA - URP2CA Details...";
+                            int before = CurrentProcessRecords;
+                            await Task.Run(() => BulidPayload.GSTR1ABulidEcomAURP2CAJson(ReturnPeriod, _DataSource, ref jGSTR1, ref CurrentProcessRecords, MaxPayloadRecords));
+                            if (CurrentProcessRecords > before)
+                            {
+                                TransactionFound = true;
+                            }
+                        }
+                    }
                 }
             }
             catch (Exception e1)
