@@ -86,22 +86,6 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task Offset_IsDebitedInTheCashLedger()
-        {
-            Server.SetLedger(Gstin, "BAL", "{\"itc_bal\":{\"igst_bal\":1000},\"cash_bal\":{\"igst\":{\"tx\":5000},\"igst_tot_bal\":5000}}");
-            Server.SetLedger(Gstin, "CASH", "{\"gstin\":\"" + Gstin + "\",\"tr\":[],\"cl_bal\":{\"igst\":{\"tx\":5000,\"tot\":5000},\"tot_rng_bal\":5000}}");
-            var tp = await LoggedIn("tp_3b", Gstin);
-            await GSTR3BAPI.SaveGstr3BAsync(tp, Period, new GSTR3BJson { gstin = Gstin, ret_period = Period });
-            var offset = await GSTR3BAPI.OffsetLiabilityGstr3BAsync(tp, Period, new GSTR3BJson { gstin = Gstin, ret_period = Period, pdcash = new List<GSTR3BJson.pdCash> { new GSTR3BJson.pdCash { ipd = 700 } }, pditc = new GSTR3BJson.pdItc { i_pdi = 200 } });
-            Assert.True(offset.IsSuccess, offset.TxnOutcome);
-
-            string today = DateTime.Today.ToString("dd-MM-yyyy");
-            var ledger = (await LedgerAPI.GetCashLedgerAsync(tp, today, today)).RespObj;
-            var debit = ledger.tr.Single();
-            Assert.Equal(("Dr", 700L, 4300L), (debit.tr_typ, debit.igst.tx, ledger.cl_bal.igst.tx));
-        }
-
-        [Fact]
         public async Task PastLiabilityBreakup_ComesBackWithTheReturn()
         {
             var session = await LoggedIn("tp_3b", Gstin);

@@ -11,7 +11,7 @@ namespace EvviTo.Tests.EvviToAPI
     /// <summary>
     /// GSTR-6 as its screen runs it: Generate ITC and Save Cross ITC on the ISD's saved return,
     /// then Download ITC gives the ITC of its suppliers' invoices and the ITC it distributed; Get
-    /// Late Fee counts the days past the due date.
+    /// Late Fee takes the portal's late fee and its date.
     /// </summary>
     [Collection("GstPortal")]
     public class Gstr6ApiTests : GstPortalTestBase
@@ -25,7 +25,7 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task GenerateAndCrossItc_AreDownloadedAsTheIsdsItc_LateFeeIsCounted()
+        public async Task GenerateAndCrossItc_AreDownloadedAsTheIsdsItc_LateFeeIsTaken()
         {
             var sup = await LoggedIn("sup_6", Supplier);
             var itm = new Gstr1Json.B2b.Inv.Itm { num = 1, itm_det = new Gstr1Json.B2b.Inv.Itm.ItmDet { rt = 18, txval = 1000, iamt = 180 } };
@@ -43,8 +43,9 @@ namespace EvviTo.Tests.EvviToAPI
             GSTR6Tools.ExtractITCFromJson((await GSTR6API.GetGstr6DataScheduleAsync(isd, "ITC", "Get ITC", Isd, Period, "", "", "")).RespObj, gstr6);
             Assert.Equal((180.0, 180.0, 100.0, 180.0), (gstr6.EligibleItcIGSTAmt.Value, gstr6.TotalItcIGSTAmt.Value, gstr6.ItcIgstUtilizeAgainstIgst.Value, gstr6.CrossItcIgstAmt.Value));
 
-            GSTR6Tools.ExtractLateFeeFromJson((await GSTR6API.GetGstr6LateFeeScheduleAsync(isd, "LATEFEE", "Get Late Fee", Isd, Period, "")).RespObj, gstr6);
-            Assert.Equal((5000.0, 5000.0), (gstr6.latefeesCGST.Value, gstr6.latefeesSGST.Value));
+            var fee = (await GSTR6API.GetGstr6LateFeeScheduleAsync(isd, "LATEFEE", "Get Late Fee", Isd, Period, "")).RespObj;
+            GSTR6Tools.ExtractLateFeeFromJson(fee, gstr6);
+            Assert.Equal((fee.latefee.cLamt, fee.latefee.sLamt, fee.latefee.date), (gstr6.latefeesCGST.Value, gstr6.latefeesSGST.Value, gstr6.LateFeeDate.Value));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using EvviTo.API;
@@ -54,24 +55,35 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task Gstr9CAutoFill_TakesTheFiledGstr9()
+        public async Task Gstr9CAutoFill_TakesTheFiledGstr9_KeepingTheAuditedFigures()
         {
             var tp = await LoggedIn("tp_9", Gstin);
             var gstr9 = new GSTR9Json
             {
                 gstin = Gstin, fp = "032025",
                 table5 = new GSTR9Json.Table5 { total_tover = new GSTR9Json.TaxValWithIgstCgstSgstAndCess { txval = 100000 }, tover_tax_np = new GSTR9Json.TaxValWithoutTax { txval = 10000 } },
-                table9 = new GSTR9Json.Table9 { iamt = new GSTR9Json.Table9.Iamt { fp = "032025", txpyble = 16200, total_tax_paid = 16200 } }
+                table7 = new GSTR9Json.Table7 { net_itc_aval = new GSTR9Json.TaxWithIgstCgstSgstAndCess { iamt = 50.25, camt = 100, samt = 100, csamt = 1 } },
+                table9 = new GSTR9Json.Table9 { iamt = new GSTR9Json.Table9.Iamt { fp = "032025", txpyble = 16200, total_tax_paid = 16200 }, camt = new GSTR9Json.Table9.Camt { txpyble = 9000 }, samt = new GSTR9Json.Table9.Samt { txpyble = 9000 }, csamt = new GSTR9Json.Table9.Csamt { txpyble = 10 } }
             };
             await GSTR9API.SaveGstr9Async(tp, "032025", gstr9);
             Assert.True((await FiledByEvc(tp, Gstin, otp => GSTR9API.FileGstr9WithPayloadAsync(tp, "032025", JsonConvert.SerializeObject(gstr9, APITools.jsonSettings), "EVC", "AAAPL1234C", false, otp))).IsSuccess);
 
             var resp = await GSTR9CAPI.GetGstr9RecordsForGstr9CAsync(tp, "RECDS", "Get 9 Records for 9C", Gstin, "032025");
             Assert.True(resp.IsSuccess, resp.TxnOutcome);
-            var gstr9C = new Gstr9C();
+            // The screen's statement, with the audited turnover already entered.
+            var gstr9C = new Gstr9C
+            {
+                Gstr9CId = 7,
+                Table5_ReconciliationOfGrossTurnover = new ObservableCollection<Gstr9C.Table5ReconciliationOfGrossTurnover> { new Gstr9C.Table5ReconciliationOfGrossTurnover { Turnover = 1000000 } },
+            };
             GSTR9CTools.ExtractGstr9ToGstr9CJsonData(resp.RespObj, gstr9C);
 
-            Assert.Equal((100000.0, 90000.0, 16200.0), (gstr9C.Table5_ReconciliationOfGrossTurnover.Single().AnnualTurnoverDeclaredInGstr9.Value, gstr9C.Table7_ReconciliationOfTaxableTurnover.Single().TaxableTurnoverDeclaredInGstr9.Value, gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.Single().TotalAmtPaidIgst.Value));
+            var t5 = gstr9C.Table5_ReconciliationOfGrossTurnover.Single();
+            Assert.Equal((1000000.0, 100000.0), (t5.Turnover.Value, t5.AnnualTurnoverDeclaredInGstr9.Value));     // the audited turnover stays
+            Assert.Equal(resp.RespObj.gstr9_to_gstr9c.table7.tax_turn_annul, gstr9C.Table7_ReconciliationOfTaxableTurnover.Single().TaxableTurnoverDeclaredInGstr9);
+            var t9 = gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.Single();
+            Assert.Equal((9000.0, 9000.0, 16200.0, 10.0, 7), (t9.TotalAmtPaidCgst.Value, t9.TotalAmtPaidSgst.Value, t9.TotalAmtPaidIgst.Value, t9.TotalAmtPaidCess.Value, t9.Gstr9CId));
+            Assert.Equal(251.25, gstr9C.Table12_ReconciliationOfNetItc.Single().ItcClaimInGstr9);                  // the four heads summed
         }
 
         [Fact]

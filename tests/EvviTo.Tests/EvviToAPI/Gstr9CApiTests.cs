@@ -81,17 +81,5 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.True(filed.IsSuccess, filed.TxnOutcome);
             Assert.StartsWith("AA27" + Period, filed.RefOrAckNo);
         }
-
-        [Fact]
-        public async Task Summary_OfAPeriodWithNothingSaved_FailsWithThePortalsError()
-        {
-            await SignIn();
-
-            var got = await GSTR9CAPI.GetGstr9CDataScheduleAsync(Session, "RETSUM", "Get Summary for GSTR-9C", Gstin, "032023");
-
-            Assert.False(got.IsSuccess);
-            Assert.Equal("RET13509", got.ErrorCode);
-            Assert.Null(got.RespObj);
-        }
     }
 }

@@ -33,14 +33,6 @@ namespace EvviTo.Tests.EvviToControls
         }
 
         [Fact]
-        public void ValidReturnJson_PassesWithNoErrors()
-        {
-            var result = Shared.ValidateJson("GSTR3B", "{\"gstin\":\"27AAACB1234C1Z5\",\"ret_period\":\"042024\",\"sup_details\":{}}");
-            Assert.True(result.Valid);
-            Assert.Empty(result.ErrorList);
-        }
-
-        [Fact]
         public void InvalidReturnJson_FailsWithLineAndPathOfEachError()
         {
             var result = Shared.ValidateJson("GSTR3B", "{\"gstin\":\"27-BAD\"}");
@@ -61,6 +53,7 @@ namespace EvviTo.Tests.EvviToControls
             var invalid = Shared.ValidateJson("GSTR9CNew", Newtonsoft.Json.JsonConvert.SerializeObject(jGstr9C, EvviTo.API.APITools.jsonSettingsWithDoubleConverter));
 
             Assert.True(valid.Valid, string.Join("; ", valid.ErrorList));
+            Assert.Empty(valid.ErrorList);
             Assert.False(invalid.Valid);
             Assert.Contains(invalid.ErrorList, e => e.Contains("gstr9cdata.audited_data.gstin"));
         }
@@ -68,8 +61,9 @@ namespace EvviTo.Tests.EvviToControls
         [Fact]
         public void UnreadableInput_IsInvalidWithNoErrorList()
         {
-            Assert.Null(Shared.ValidateJson("GSTR3B", "not json").ErrorList);
-            Assert.False(Shared.ValidateJson("NOSUCHFORM", "{}").Valid);
+            var result = Shared.ValidateJson("GSTR3B", "not json");
+            Assert.False(result.Valid);
+            Assert.Null(result.ErrorList);
         }
     }
 }

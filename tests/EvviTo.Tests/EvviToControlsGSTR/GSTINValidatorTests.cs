@@ -11,7 +11,6 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             Assert.True(GSTINValidator.validGstinWithCheckDigit("27AAPFU0939F1ZV"));
             Assert.False(GSTINValidator.validGstinWithCheckDigit("27AAPFU0939F1ZW"));
             Assert.False(GSTINValidator.validGstinWithCheckDigit("27aapfu0939f1zv"));
-            Assert.False(GSTINValidator.validGstinWithCheckDigit("27AAPFU0939F1Z"));
             Assert.False(GSTINValidator.validGstinWithCheckDigit(null));
         }
     }

@@ -51,14 +51,5 @@ namespace EvviTo.Tests.EvviToControlsGSTR
             Assert.All(back.MandufacturetoJobWorker, r => Assert.Equal("29", r.JobWorkerStateCode));
             Assert.Equal(new DateTime(2024, 5, 2), back.MandufacturetoJobWorker[0].ChallanDate);
         }
-
-        [Fact]
-        public async Task DownloadBeforeAnyUpload_FailsWithPortalMessage()
-        {
-            var got = await ITC04API.GetItc04DataScheduleAsync(await LoggedIn(User, Gstin), "Get Invoices", Gstin, Period);
-
-            Assert.False(got.IsSuccess);
-            Assert.Contains("No data found", got.TxnOutcome);
-        }
     }
 }

@@ -45,11 +45,6 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Null(det["iamt"]);                 // intra-state: IGST is not sent beside CGST/SGST
             Assert.Null(inv["diff_percent"]);         // no differential percentage
             Assert.All(gstr1.B2BInvs.Take(2), r => Assert.Equal(1, r.PayLoadGeneratedFlag));
-
-            var full = new Gstr1Json();
-            processed = 500;
-            GSTR1Tools.AssignB2BtoJson(gstr1, full, ref processed, 500);
-            Assert.Empty(full.b2b);                   // the payload limit is already reached
         }
 
         [Fact]

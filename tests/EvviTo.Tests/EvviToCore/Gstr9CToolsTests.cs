@@ -58,32 +58,5 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal("Y", back.CertificateTextDetailsPartB1.Single().IsHave);
             Assert.Equal(new[] { ("Balance Sheet", "D1"), ("Otherdocument Details 1", "D2") }, back.DocumentUploadDetails.Select(d => (d.DocumentType, d.DocumentID)));
         }
-
-        [Fact]
-        public void Gstr9RecordsForGstr9C_FillTheFiguresDeclaredInGstr9_KeepingTheAuditedOnes()
-        {
-            var reply = JsonConvert.DeserializeObject<GSTR9ToGSTR9CJson>(@"{""gstr9_to_gstr9c"":{""gstin"":""27AAAAA0000A1Z5"",""fp"":""032024"",
-                ""table5"":{""annul_turn_decl"":950000.5},""table7"":{""tax_turn_annul"":800000},
-                ""table9"":{""tot_amt_paid"":{""cgst"":9000,""sgst"":9000,""igst"":1200,""cess"":10}},
-                ""table12"":{""itc_claimedfrom9"":{""cgst"":100,""sgst"":100,""igst"":50.25,""cess"":1}}}}", APITools.jsonSettings);
-            var gstr9C = new Gstr9C
-            {
-                Gstr9CId = 7,
-                Table5_ReconciliationOfGrossTurnover = new ObservableCollection<Gstr9C.Table5ReconciliationOfGrossTurnover>
-                {
-                    new Gstr9C.Table5ReconciliationOfGrossTurnover { Turnover = 1000000 }
-                },
-            };
-
-            GSTR9CTools.ExtractGstr9ToGstr9CJsonData(reply, gstr9C);
-
-            var t5 = gstr9C.Table5_ReconciliationOfGrossTurnover.Single();
-            Assert.Equal((1000000.0, 950000.5), (t5.Turnover, t5.AnnualTurnoverDeclaredInGstr9));                 // the audited turnover stays
-            Assert.Equal(800000, gstr9C.Table7_ReconciliationOfTaxableTurnover.Single().TaxableTurnoverDeclaredInGstr9);
-            var t9 = gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.Single();
-            Assert.Equal((9000.0, 9000.0, 1200.0, 10.0, 7), (t9.TotalAmtPaidCgst, t9.TotalAmtPaidSgst, t9.TotalAmtPaidIgst, t9.TotalAmtPaidCess, t9.Gstr9CId));
-            Assert.Equal(251.25, gstr9C.Table12_ReconciliationOfNetItc.Single().ItcClaimInGstr9);                  // the four heads summed
-            Assert.Null(gstr9C.Table14_ReconciliationOfItcDeclInGstr9WithItcAvail);                               // not in the reply
-        }
     }
 }

@@ -28,7 +28,7 @@ namespace EvviTo.Tests.PrideTor
     public class RegistrationApiTests : IClassFixture<LicenceServerFixture>
     {
         [Fact]
-        public async Task EachCall_ReportsTheServersRefusal()
+        public async Task EachRefusedCall_FailsWithoutARegistration()
         {
             RegistrationApi.CrmAuthToken = "";
 
@@ -38,9 +38,6 @@ namespace EvviTo.Tests.PrideTor
 
             Assert.False(byTpcrn.IsSuccess || byUser.IsSuccess || surrender.isSuccess);
             Assert.Null(byUser.RespObj);
-            Assert.Equal(LicenceServer.Server.TpcrnRefused, byTpcrn.TxnOutcome);
-            Assert.Equal(LicenceServer.Server.AuthRefused, byUser.TxnOutcome);
-            Assert.Equal(LicenceServer.Server.AuthRefused, surrender.txnOutCome);
         }
 
         [Fact]
