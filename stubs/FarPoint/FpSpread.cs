@@ -1,6 +1,8 @@
 // Stand-in for FarPoint Spread (Windows Forms): the FpSpread control. It holds sheets, draws the
-// active sheet as a plain grid, makes the clicked row active, raises the events the callers
-// handle, and reads Excel files (OpenExcel) through ExcelDataReader.
+// active sheet as a plain grid, makes the clicked cell active, edits cells in place (a text box
+// over text, number and mask cells, a drop-down list over combo cells, a click toggles a check
+// box), raises the events the callers handle, and reads Excel files (OpenExcel) through
+// ExcelDataReader.
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -9,6 +11,7 @@ using System.IO;
 using System.Windows.Forms;
 using ExcelDataReader;
 using FarPoint.Excel;
+using FarPoint.Win.Spread.CellType;
 
 namespace FarPoint.Win.Spread
 {
@@ -48,8 +51,8 @@ namespace FarPoint.Win.Spread
     {
         private readonly FpSpread owner;
         internal SheetViewCollection(FpSpread owner) { this.owner = owner; }
-        public new void AddRange(IEnumerable<SheetView> sheets) { base.AddRange(sheets); owner.Invalidate(); }
-        public new void Add(SheetView sheet) { base.Add(sheet); owner.Invalidate(); }
+        public new void AddRange(IEnumerable<SheetView> sheets) { foreach (SheetView sheet in sheets) Add(sheet); }
+        public new void Add(SheetView sheet) { base.Add(sheet); sheet.Owner = owner; owner.Invalidate(); }
     }
 
     public class FpSpread : Control, ISupportInitialize
@@ -57,6 +60,13 @@ namespace FarPoint.Win.Spread
         private SheetView activeSheet;
         private const int HeaderHeight = 22;
         private const int RowHeaderWidth = 34;
+        private int activeColumn;
+        private int leftColumn;
+        private TextBox textEditor;
+        private ComboBox comboEditor;
+        private Control editor;
+        private int editRow, editColumn;
+        private string editText;
 
         public FpSpread()
         {
@@ -146,7 +156,7 @@ namespace FarPoint.Win.Spread
                 y += h;
             }
             int x = RowHeaderWidth;
-            for (int c = 0; c < sheet.ColumnCount; c++)
+            for (int c = leftColumn; c < sheet.ColumnCount; c++)
             {
                 Column col = sheet.Columns.Get(c);
                 if (!col.Visible) continue;
@@ -158,15 +168,22 @@ namespace FarPoint.Win.Spread
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            EndEdit(true, true);
+            Focus();
             int row, column;
             if (HitTest(e.Location, out row, out column))
             {
                 SheetView sheet = ActiveSheet;
                 sheet.ActiveRowIndex = row;
+                activeColumn = column;
                 OnEnterCell(new EnterCellEventArgs(row, column));
-                if (sheet.Cells[row, column].CellType is CellType.ButtonCellType
-                    || sheet.Columns.Get(column).CellType is CellType.ButtonCellType)
+                BaseCellType type = TypeAt(sheet, row, column);
+                if (type is ButtonCellType)
                     OnButtonClicked(new EditorNotifyEventArgs(row, column));
+                else if (type is CheckBoxCellType && !IsLocked(sheet, row, column))
+                    sheet.Cells[row, column].Value = !(sheet.Cells[row, column].Value is bool b && b);
+                else if (type is ComboBoxCellType)
+                    StartEdit(null);
                 Invalidate();
             }
             base.OnMouseDown(e);
@@ -176,17 +193,169 @@ namespace FarPoint.Win.Spread
         {
             int row, column;
             if (HitTest(e.Location, out row, out column))
+            {
                 OnCellDoubleClick(new CellClickEventArgs(row, column));
+                StartEdit(null);
+            }
             base.OnMouseDoubleClick(e);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            SheetView sheet = ActiveSheet;
-            if (sheet != null && (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Tab)
-                && sheet.ActiveRowIndex >= sheet.RowCount - 1)
-                OnAdvance(new AdvanceEventArgs(true));
+            if (e.KeyCode == Keys.F2) StartEdit(null);
             base.OnKeyDown(e);
+        }
+
+        /// <summary>Typing on the active cell starts its editor with the typed text (EditModeReplace).</summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            if (editor == null && !char.IsControl(e.KeyChar))
+            {
+                StartEdit(e.KeyChar.ToString());
+                e.Handled = true;
+            }
+            base.OnKeyPress(e);
+        }
+
+        /// <summary>
+        /// Enter and Tab commit the edit and move down or right (Shift+Tab left); moving past the
+        /// last row raises Advance, and the move follows when the handler added a row. Escape drops
+        /// the edit. The keys reach here from the grid and from its editors.
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            SheetView sheet = ActiveSheet;
+            if (sheet == null || sheet.RowCount == 0 || (comboEditor != null && comboEditor.DroppedDown))
+                return base.ProcessDialogKey(keyData);
+            if (keyData == Keys.Escape && editor != null) { EndEdit(false, true); return true; }
+            if (keyData != Keys.Enter && keyData != Keys.Tab && keyData != (Keys.Tab | Keys.Shift))
+                return base.ProcessDialogKey(keyData);
+            EndEdit(true, true);
+            int row = sheet.ActiveRowIndex, column = activeColumn;
+            if (keyData == Keys.Enter) row++;
+            else
+            {
+                int step = keyData == Keys.Tab ? 1 : -1;
+                do column += step; while (column >= 0 && column < sheet.ColumnCount && !IsTabStop(sheet, column));
+                if (column < 0 || column >= sheet.ColumnCount)
+                {
+                    row += step;
+                    column = step > 0 ? -1 : sheet.ColumnCount;
+                    do column += step; while (column >= 0 && column < sheet.ColumnCount && !IsTabStop(sheet, column));
+                }
+            }
+            if (row >= sheet.RowCount) OnAdvance(new AdvanceEventArgs(true));
+            if (row >= 0 && row < sheet.RowCount && column >= 0 && column < sheet.ColumnCount)
+            {
+                sheet.ActiveRowIndex = row;
+                activeColumn = column;
+                // Scrolls so the new active cell is in view.
+                if (leftColumn > column) leftColumn = column;
+                while (leftColumn < column && CellBounds(sheet, row, column).Right > Width) leftColumn++;
+                OnEnterCell(new EnterCellEventArgs(row, column));
+            }
+            Invalidate();
+            return true;
+        }
+
+        private static BaseCellType TypeAt(SheetView sheet, int row, int column)
+        {
+            return sheet.Cells[row, column].CellType ?? sheet.Columns.Get(column).CellType;
+        }
+
+        private static bool IsLocked(SheetView sheet, int row, int column)
+        {
+            return sheet.Cells[row, column].Locked || sheet.Columns.Get(column).Locked;
+        }
+
+        private static bool IsTabStop(SheetView sheet, int column)
+        {
+            return sheet.Columns.Get(column).Visible && sheet.Columns.Get(column).TabStop;
+        }
+
+        private Rectangle CellBounds(SheetView sheet, int row, int column)
+        {
+            int x = RowHeaderWidth, y = HeaderHeight;
+            for (int c = leftColumn; c < column; c++)
+                if (sheet.Columns.Get(c).Visible) x += (int)sheet.Columns.Get(c).Width;
+            for (int r = 0; r < row; r++) y += (int)sheet.Rows.Get(r).Height;
+            return new Rectangle(x, y, (int)sheet.Columns.Get(column).Width, (int)sheet.Rows.Get(row).Height);
+        }
+
+        /// <summary>
+        /// Opens the editor over the active cell: a text box holding the typed text (or the cell's
+        /// text), or for a combo cell a list of its Items, dropped down. Button, check box and locked
+        /// cells have no editor.
+        /// </summary>
+        private void StartEdit(string typed)
+        {
+            SheetView sheet = ActiveSheet;
+            if (editor != null || sheet == null || sheet.ActiveRowIndex >= sheet.RowCount || activeColumn >= sheet.ColumnCount) return;
+            editRow = sheet.ActiveRowIndex;
+            editColumn = activeColumn;
+            BaseCellType type = TypeAt(sheet, editRow, editColumn);
+            if (type is ButtonCellType || type is CheckBoxCellType || IsLocked(sheet, editRow, editColumn)) return;
+            Cell cell = sheet.Cells[editRow, editColumn];
+            ComboBoxCellType combo = type as ComboBoxCellType;
+            if (combo != null)
+            {
+                if (comboEditor == null)
+                {
+                    comboEditor = new ComboBox { Visible = false };
+                    comboEditor.Leave += (s, e) => EndEdit(true, false);
+                    comboEditor.DropDownClosed += (s, e) => ComboClosed();
+                    Controls.Add(comboEditor);
+                }
+                comboEditor.DropDownStyle = combo.Editable ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+                comboEditor.MaxDropDownItems = Math.Max(1, combo.MaxDrop);
+                comboEditor.Items.Clear();
+                comboEditor.Items.AddRange(combo.Items);
+                comboEditor.SelectedIndex = Array.IndexOf(combo.Items, cell.Text);
+                if (combo.Editable) comboEditor.Text = cell.Text;
+                editText = comboEditor.Text;
+                editor = comboEditor;
+            }
+            else
+            {
+                if (textEditor == null)
+                {
+                    textEditor = new TextBox { Visible = false, BorderStyle = BorderStyle.None };
+                    textEditor.Leave += (s, e) => EndEdit(true, false);
+                    Controls.Add(textEditor);
+                }
+                textEditor.Text = typed ?? cell.Text;
+                textEditor.SelectionStart = textEditor.Text.Length;
+                editText = cell.Text;
+                editor = textEditor;
+            }
+            editor.Bounds = CellBounds(sheet, editRow, editColumn);
+            editor.Visible = true;
+            editor.Focus();
+            if (combo != null) comboEditor.DroppedDown = true;
+        }
+
+        /// <summary>The picked item is stored in the cell before ComboCloseUp is raised.</summary>
+        private void ComboClosed()
+        {
+            if (editor != comboEditor) return;
+            if (comboEditor.Text != editText) ActiveSheet.Cells[editRow, editColumn].Text = editText = comboEditor.Text;
+            OnComboCloseUp(new EditorNotifyEventArgs(editRow, editColumn));
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Closes the editor, storing changed text through the cell type when commit is set. The
+        /// grid takes the focus back unless the editor closes because the focus went elsewhere.
+        /// </summary>
+        private void EndEdit(bool commit, bool refocus)
+        {
+            Control ed = editor;
+            if (ed == null) return;
+            editor = null;
+            if (commit && ed.Text != editText && editRow < ActiveSheet.RowCount) ActiveSheet.Cells[editRow, editColumn].Text = ed.Text;
+            if (refocus) Focus();
+            ed.Visible = false;
+            Invalidate();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -197,7 +366,7 @@ namespace FarPoint.Win.Spread
             Graphics g = e.Graphics;
             Font font = Font;
             int x = RowHeaderWidth;
-            for (int c = 0; c < sheet.ColumnCount && x < Width; c++)
+            for (int c = leftColumn; c < sheet.ColumnCount && x < Width; c++)
             {
                 Column col = sheet.Columns.Get(c);
                 if (!col.Visible) continue;
@@ -212,7 +381,7 @@ namespace FarPoint.Win.Spread
                     int h = (int)sheet.Rows.Get(r).Height;
                     Rectangle rc = new Rectangle(x, y, w, h);
                     if (r == sheet.ActiveRowIndex) g.FillRectangle(SystemBrushes.Info, rc);
-                    g.DrawRectangle(SystemPens.ControlLight, rc);
+                    g.DrawRectangle(r == sheet.ActiveRowIndex && c == activeColumn ? SystemPens.Highlight : SystemPens.ControlLight, rc);
                     g.DrawString(sheet.Cells[r, c].Text, font, SystemBrushes.WindowText, rc);
                     y += h;
                 }

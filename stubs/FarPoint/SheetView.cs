@@ -1,5 +1,6 @@
 // Stand-in for FarPoint Spread (Windows Forms): one sheet of cells. Values are stored per row, so
-// rows can be added, removed and read back; Text reads and writes through the cell's type.
+// rows can be added, removed and read back; Text reads and writes through the cell's type. A
+// changed value or row count redraws the grid showing the sheet.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -38,13 +39,13 @@ namespace FarPoint.Win.Spread
         public object Value
         {
             get { return value; }
-            set { this.value = value is DBNull ? null : value; }
+            set { this.value = value is DBNull ? null : value; sheet?.Owner?.Invalidate(); }
         }
 
         public string Text
         {
             get { return EffectiveType.FormatText(value); }
-            set { this.value = EffectiveType.ParseText(value); }
+            set { this.value = EffectiveType.ParseText(value); sheet?.Owner?.Invalidate(); }
         }
 
         internal bool IsEmpty
@@ -238,6 +239,8 @@ namespace FarPoint.Win.Spread
         public bool DataAutoSizeColumns { get; set; } = true;
         public bool DataAutoHeadings { get; set; } = true;
         public int ActiveRowIndex { get; set; }
+        /// <summary>The grid that shows this sheet, redrawn when the sheet changes.</summary>
+        internal System.Windows.Forms.Control Owner { get; set; }
 
         /// <summary>Clears every cell, row, column and setting.</summary>
         public void Reset()
@@ -262,6 +265,7 @@ namespace FarPoint.Win.Spread
                 List<Row> list = Rows.list;
                 if (list.Count > value) list.RemoveRange(value, list.Count - value);
                 rowCount = value;
+                Owner?.Invalidate();
             }
         }
 
@@ -306,6 +310,7 @@ namespace FarPoint.Win.Spread
             if (row < list.Count) list.RemoveRange(row, Math.Min(count, list.Count - row));
             rowCount -= count;
             if (ActiveRowIndex >= rowCount) ActiveRowIndex = Math.Max(0, rowCount - 1);
+            Owner?.Invalidate();
         }
 
         /// <summary>

@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
+using FarPoint.Win.Spread.CellType;
 using QuadeRex;
 using Xunit;
 
@@ -267,6 +269,35 @@ namespace EvviTo.Tests.QuadeRex
             Assert.Equal("KARNATAKA", p["State"]);
             Assert.Equal("Udupi", p["District"]);
             Assert.Equal("whd,wbu", p["NatureOfBusinessActivity"]);
+        }
+
+        [Fact]
+        public void ClosingAStateListOffersThatStatesDistrictsInTheRowsDistrictCell()
+        {
+            AddTaxpayer("Alpha Traders");
+            var ui = Ui.Run(u =>
+            {
+                var form = Ui.Open(new frmTaxPayerIndex());
+                // Promoters keep state and district in columns 24/25, signatories in 25/26, additional places in 6/7.
+                foreach (var g in new[] { Tuple.Create("fpSpread_pd_Directors", 24), Tuple.Create("fpSpread_asig_Details", 25), Tuple.Create("fpSpreadAddPlaceBus", 6) })
+                {
+                    FpSpread grid = Ui.Get<FpSpread>(form, g.Item1);
+                    SheetView sheet = Sheet(form, g.Item1 + "_Sheet1");
+                    int state = g.Item2;
+                    sheet.RowCount = 2;
+                    foreach (string picked in new[] { "Karnataka", "Delhi" })
+                    {
+                        // The list stores the picked state before it raises ComboCloseUp.
+                        sheet.Cells[1, state].Text = picked;
+                        typeof(FpSpread).GetMethod("OnComboCloseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(grid, new object[] { new EditorNotifyEventArgs(1, state) });
+                        string[] districts = ((ComboBoxCellType)sheet.Cells[1, state + 1].CellType).Items;
+                        Assert.Contains(picked == "Delhi" ? "Shahdara" : "Udupi", districts);
+                        Assert.DoesNotContain(picked == "Delhi" ? "Udupi" : "Shahdara", districts);
+                    }
+                }
+            });
+            Assert.Empty(ui.Messages);
         }
 
         [Fact]
