@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
@@ -289,8 +288,7 @@ namespace EvviTo.Tests.QuadeRex
                     {
                         // The list stores the picked state before it raises ComboCloseUp.
                         sheet.Cells[1, state].Text = picked;
-                        typeof(FpSpread).GetMethod("OnComboCloseUp", BindingFlags.Instance | BindingFlags.NonPublic)
-                            .Invoke(grid, new object[] { new EditorNotifyEventArgs(1, state) });
+                        Ui.Call(grid, "OnComboCloseUp", new EditorNotifyEventArgs(1, state));
                         string[] districts = ((ComboBoxCellType)sheet.Cells[1, state + 1].CellType).Items;
                         Assert.Contains(picked == "Delhi" ? "Shahdara" : "Udupi", districts);
                         Assert.DoesNotContain(picked == "Delhi" ? "Udupi" : "Shahdara", districts);
