@@ -352,7 +352,6 @@ namespace EvviTo.Controls.GSTR
                 if (lstUploadSchedules.Contains("HSN") && CurrentProcessRecords < MaxPayloadRecords)
                 {
                     ProgressPanel.progressText = "Checking and Generating Json for HSN...";
-                    int before = CurrentProcessRecords;
                     // The older HSN builder is chosen unless the split layout applies (splitHsn):
                     // FY after 2024, a period other than 042025 and the HSN bifurcation flag on,
                     // or a sandbox ASP from FY 2023-2024 outside its April to June. FY must begin
@@ -367,8 +366,8 @@ namespace EvviTo.Controls.GSTR
                         
                     }
 
-                        // Both HSN builders report success through the same record count.
-                        if (CurrentProcessRecords > before)
+                        // Both HSN builders report success through the same hsn section.
+                        if (jGSTR1.hsn != null)
                     {
                         TransactionFound = true;
                     }

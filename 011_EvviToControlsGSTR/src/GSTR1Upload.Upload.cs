@@ -63,6 +63,8 @@ namespace EvviTo.Controls.GSTR
                 await Build("TXPD", "TXPD", () => FillTXPDRecord(jGSTR1, MaxPayloadRecords));
                 await Build("TXPDA", "TXPDA", () => FillTXPDARecord(jGSTR1, MaxPayloadRecords));
                 await Build("HSN", "HSN", () => { if (splitHsn) FillHSN_B2B_B2C_Record(jGSTR1, MaxPayloadRecords); else FillHSNRecord(jGSTR1, MaxPayloadRecords); });
+                // The HSN builders leave the record count as it is: the hsn section they write tells.
+                TransactionFound |= jGSTR1.hsn != null;
                 await Build("CDNR", "CDNR", () => FillCDNRRecord(jGSTR1, MaxPayloadRecords));
                 await Build("CDNRA", "CDNRA", () => FillCDNRARecord(jGSTR1, MaxPayloadRecords));
                 await Build("CDNUR", "CDNUR", () => FillCDNURRecord(jGSTR1, MaxPayloadRecords));
