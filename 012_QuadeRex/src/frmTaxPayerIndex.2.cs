@@ -336,8 +336,8 @@ namespace QuadeRex
                     row["PassportNo"] = fpSpread_asig_Details_Sheet1.Cells[i, 19].Value;
                     row["AuthSignatoryFlag"] = true;
                     row["BuildingNo"] = fpSpread_asig_Details_Sheet1.Cells[i, 20].Value;
-                    row["NameOfPremise"] = fpSpread_asig_Details_Sheet1.Cells[i, 21].Value;
-                    row["FloorNo"] = fpSpread_asig_Details_Sheet1.Cells[i, 22].Value;
+                    row["NameOfPremise"] = fpSpread_asig_Details_Sheet1.Cells[i, 22].Value;
+                    row["FloorNo"] = fpSpread_asig_Details_Sheet1.Cells[i, 21].Value;
                     row["RoadStreet"] = fpSpread_asig_Details_Sheet1.Cells[i, 23].Value;
                     row["Locality"] = fpSpread_asig_Details_Sheet1.Cells[i, 24].Value;
                     row["State"] = fpSpread_asig_Details_Sheet1.Cells[i, 25].Text.ToUpper();

@@ -198,6 +198,8 @@ namespace EvviTo.Tests.QuadeRex
                 sig.Cells[0, 2].Text = "Meena";
                 sig.Cells[0, 14].Text = "Manager";
                 sig.Cells[0, 25].Text = "Kerala";
+                sig.Cells[0, 21].Text = "3";
+                sig.Cells[0, 22].Text = "Orchid Plaza";
                 Ui.Call(form, "btn_asig_SaveContinue_Click");
                 // Reloaded: the saved signatory is offered for verification with her designation.
                 form.cmb_ver_asig.SelectedIndex = 0;
@@ -206,6 +208,8 @@ namespace EvviTo.Tests.QuadeRex
             Assert.Equal(new[] { "Authorized Signatory Details Updated" }, ui.Messages);
             DataRow s = One("SELECT * FROM authorizedpersons WHERE TPClientId=" + id);
             Assert.Equal("Meena", s["FirstName"]);
+            Assert.Equal("3", s["FloorNo"]);
+            Assert.Equal("Orchid Plaza", s["NameOfPremise"]);
             Assert.Equal("KERALA", s["State"]);
             Assert.Equal(true, s["SetAsDefault"]);
             Assert.Equal(true, s["AuthSignatoryFlag"]);
