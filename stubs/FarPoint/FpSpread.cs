@@ -1,8 +1,8 @@
 // Stand-in for FarPoint Spread (Windows Forms): the FpSpread control. It holds sheets, draws the
-// active sheet as a plain grid, makes the clicked cell active, edits cells in place (a text box
-// over text, number and mask cells, a drop-down list over combo cells, a click toggles a check
-// box), raises the events the callers handle, and reads Excel files (OpenExcel) through
-// ExcelDataReader.
+// active sheet as a plain grid (button cells as buttons) with scroll bars where it does not fit
+// (ScrollBarPolicy.AsNeeded), makes the clicked cell active, edits cells in place (a text box over
+// text, number and mask cells, a drop-down list over combo cells, a click toggles a check box),
+// raises the events the callers handle, and reads Excel files (OpenExcel) through ExcelDataReader.
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -61,7 +61,9 @@ namespace FarPoint.Win.Spread
         private const int HeaderHeight = 22;
         private const int RowHeaderWidth = 34;
         private int activeColumn;
-        private int leftColumn;
+        private int leftColumn, topRow;
+        private readonly HScrollBar hScroll = new HBar { Visible = false, LargeChange = 1 };
+        private readonly VScrollBar vScroll = new VBar { Visible = false, LargeChange = 1 };
         private TextBox textEditor;
         private ComboBox comboEditor;
         private Control editor;
@@ -72,8 +74,17 @@ namespace FarPoint.Win.Spread
         {
             Sheets = new SheetViewCollection(this);
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            SetStyle(ControlStyles.ResizeRedraw, true);
             DoubleBuffered = true;
+            hScroll.Scroll += (s, e) => ScrollTo(e.NewValue, topRow);
+            vScroll.Scroll += (s, e) => ScrollTo(leftColumn, e.NewValue);
+            Controls.Add(hScroll);
+            Controls.Add(vScroll);
         }
+
+        /// <summary>Scroll bars that leave the focus in the grid or its editor when clicked.</summary>
+        private class HBar : HScrollBar { public HBar() { SetStyle(ControlStyles.Selectable, false); } }
+        private class VBar : VScrollBar { public VBar() { SetStyle(ControlStyles.Selectable, false); } }
 
         public SheetViewCollection Sheets { get; }
 
@@ -149,7 +160,7 @@ namespace FarPoint.Win.Spread
             SheetView sheet = ActiveSheet;
             if (sheet == null || p.Y < HeaderHeight || p.X < RowHeaderWidth) return false;
             int y = HeaderHeight;
-            for (int r = 0; r < sheet.RowCount && y <= p.Y; r++)
+            for (int r = topRow; r < sheet.RowCount && y <= p.Y; r++)
             {
                 int h = (int)sheet.Rows.Get(r).Height;
                 if (p.Y < y + h) { row = r; break; }
@@ -206,6 +217,12 @@ namespace FarPoint.Win.Spread
             base.OnKeyDown(e);
         }
 
+        /// <summary>Typed characters are the grid's input, not mnemonics of the form's buttons (those take Alt).</summary>
+        protected override bool IsInputChar(char charCode)
+        {
+            return !char.IsControl(charCode) || base.IsInputChar(charCode);
+        }
+
         /// <summary>Typing on the active cell starts its editor with the typed text (EditModeReplace).</summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
@@ -251,7 +268,9 @@ namespace FarPoint.Win.Spread
                 activeColumn = column;
                 // Scrolls so the new active cell is in view.
                 if (leftColumn > column) leftColumn = column;
-                while (leftColumn < column && CellBounds(sheet, row, column).Right > Width) leftColumn++;
+                while (leftColumn < column && CellBounds(sheet, row, column).Right > ViewSize.Width) leftColumn++;
+                if (topRow > row) topRow = row;
+                while (topRow < row && CellBounds(sheet, row, column).Bottom > ViewSize.Height) topRow++;
                 OnEnterCell(new EnterCellEventArgs(row, column));
             }
             Invalidate();
@@ -278,7 +297,7 @@ namespace FarPoint.Win.Spread
             int x = RowHeaderWidth, y = HeaderHeight;
             for (int c = leftColumn; c < column; c++)
                 if (sheet.Columns.Get(c).Visible) x += (int)sheet.Columns.Get(c).Width;
-            for (int r = 0; r < row; r++) y += (int)sheet.Rows.Get(r).Height;
+            for (int r = topRow; r < row; r++) y += (int)sheet.Rows.Get(r).Height;
             return new Rectangle(x, y, (int)sheet.Columns.Get(column).Width, (int)sheet.Rows.Get(row).Height);
         }
 
@@ -358,11 +377,74 @@ namespace FarPoint.Win.Spread
             Invalidate();
         }
 
+        /// <summary>The area cells are drawn in: the control less its shown scroll bars.</summary>
+        private Size ViewSize
+        {
+            get
+            {
+                return new Size(ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0),
+                    ClientSize.Height - (hScroll.Visible ? hScroll.Height : 0));
+            }
+        }
+
+        /// <summary>
+        /// Shows a scroll bar where the columns (rows) do not fit. It runs from the first shown column
+        /// (row) to the one from which the last is in full view, and sets the first one drawn.
+        /// </summary>
+        private void UpdateScrollBars(SheetView sheet)
+        {
+            int width = ClientSize.Width - RowHeaderWidth, height = ClientSize.Height - HeaderHeight, sumW = 0, sumH = 0;
+            for (int c = 0; c < sheet.ColumnCount; c++) sumW += ColumnWidth(sheet, c);
+            for (int r = 0; r < sheet.RowCount; r++) sumH += (int)sheet.Rows.Get(r).Height;
+            bool h = sumW > width, v = sumH > height - (h ? hScroll.Height : 0);
+            h = sumW > width - (v ? vScroll.Width : 0);
+            if (h) height -= hScroll.Height;
+            if (v) width -= vScroll.Width;
+            int maxLeft = sheet.ColumnCount, maxTop = sheet.RowCount;
+            while (maxLeft > 0 && ColumnWidth(sheet, maxLeft - 1) <= width) width -= ColumnWidth(sheet, --maxLeft);
+            while (maxTop > 0 && (int)sheet.Rows.Get(maxTop - 1).Height <= height) height -= (int)sheet.Rows.Get(--maxTop).Height;
+            maxLeft = Math.Max(0, Math.Min(maxLeft, sheet.ColumnCount - 1));
+            maxTop = Math.Max(0, Math.Min(maxTop, sheet.RowCount - 1));
+            int first = 0;
+            while (first < maxLeft && !sheet.Columns.Get(first).Visible) first++;
+            leftColumn = h ? Math.Max(first, Math.Min(leftColumn, maxLeft)) : 0;
+            topRow = v ? Math.Min(topRow, maxTop) : 0;
+            hScroll.SetBounds(0, ClientSize.Height - hScroll.Height, ClientSize.Width - (v ? vScroll.Width : 0), hScroll.Height);
+            vScroll.SetBounds(ClientSize.Width - vScroll.Width, 0, vScroll.Width, ClientSize.Height - (h ? hScroll.Height : 0));
+            hScroll.Maximum = maxLeft;
+            hScroll.Minimum = first;
+            vScroll.Maximum = maxTop;
+            hScroll.Value = leftColumn;
+            vScroll.Value = topRow;
+            hScroll.Visible = h;
+            vScroll.Visible = v;
+        }
+
+        private static int ColumnWidth(SheetView sheet, int column)
+        {
+            return sheet.Columns.Get(column).Visible ? (int)sheet.Columns.Get(column).Width : 0;
+        }
+
+        /// <summary>An open editor moves with its cell, and closes (keeping its text) when the cell scrolls out of view.</summary>
+        private void ScrollTo(int left, int top)
+        {
+            leftColumn = left;
+            topRow = top;
+            if (editor != null)
+            {
+                Rectangle bounds = CellBounds(ActiveSheet, editRow, editColumn);
+                if (editRow < topRow || editColumn < leftColumn || bounds.X >= ViewSize.Width || bounds.Y >= ViewSize.Height) EndEdit(true, true);
+                else editor.Bounds = bounds;
+            }
+            Invalidate();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
             SheetView sheet = ActiveSheet;
             if (sheet == null) return;
+            UpdateScrollBars(sheet);
             Graphics g = e.Graphics;
             Font font = Font;
             int x = RowHeaderWidth;
@@ -376,13 +458,15 @@ namespace FarPoint.Win.Spread
                 g.DrawRectangle(SystemPens.ControlDark, rh);
                 g.DrawString(col.Label ?? "", font, SystemBrushes.ControlText, rh);
                 int y = HeaderHeight;
-                for (int r = 0; r < sheet.RowCount && y < Height; r++)
+                for (int r = topRow; r < sheet.RowCount && y < Height; r++)
                 {
                     int h = (int)sheet.Rows.Get(r).Height;
                     Rectangle rc = new Rectangle(x, y, w, h);
                     if (r == sheet.ActiveRowIndex) g.FillRectangle(SystemBrushes.Info, rc);
                     g.DrawRectangle(r == sheet.ActiveRowIndex && c == activeColumn ? SystemPens.Highlight : SystemPens.ControlLight, rc);
-                    g.DrawString(sheet.Cells[r, c].Text, font, SystemBrushes.WindowText, rc);
+                    ButtonCellType button = TypeAt(sheet, r, c) as ButtonCellType;
+                    if (button != null) ControlPaint.DrawButton(g, rc, ButtonState.Normal);
+                    g.DrawString(button != null ? button.Text : sheet.Cells[r, c].Text, font, SystemBrushes.WindowText, rc);
                     y += h;
                 }
                 x += w;
