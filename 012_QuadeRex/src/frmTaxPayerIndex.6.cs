@@ -391,6 +391,8 @@ namespace QuadeRex
             // TabRegistration
             // 
             this.TabRegistration.ContextMenuStrip = this.mnuDelete;
+            // Sized before its pages are added: Mono gives each page its size then, and anchors the page's controls to it.
+            this.TabRegistration.Size = new System.Drawing.Size(1130, 773);
             this.TabRegistration.Controls.Add(this.tpBusDetails);
             this.TabRegistration.Controls.Add(this.tpPromoters);
             this.TabRegistration.Controls.Add(this.tpAuthSignatory);
@@ -406,7 +408,6 @@ namespace QuadeRex
             this.TabRegistration.Name = "TabRegistration";
             this.TabRegistration.Padding = new System.Drawing.Point(10, 10);
             this.TabRegistration.SelectedIndex = 0;
-            this.TabRegistration.Size = new System.Drawing.Size(1130, 773);
             this.TabRegistration.TabIndex = 0;
             this.TabRegistration.SelectedIndexChanged += new System.EventHandler(this.TabRegistration_SelectedIndexChanged);
             // 

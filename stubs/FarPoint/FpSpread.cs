@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using ExcelDataReader;
 using FarPoint.Excel;
@@ -64,7 +65,7 @@ namespace FarPoint.Win.Spread
         private int leftColumn, topRow;
         private readonly HScrollBar hScroll = new HBar { Visible = false, LargeChange = 1 };
         private readonly VScrollBar vScroll = new VBar { Visible = false, LargeChange = 1 };
-        private TextBox textEditor;
+        private MaskedTextBox textEditor;
         private ComboBox comboEditor;
         private Control editor;
         private int editRow, editColumn;
@@ -211,6 +212,13 @@ namespace FarPoint.Win.Spread
             base.OnMouseDoubleClick(e);
         }
 
+        /// <summary>A double click on a cell raises CellDoubleClick alone; DoubleClick is raised off the cells.</summary>
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            int row, column;
+            if (!HitTest(PointToClient(MousePosition), out row, out column)) base.OnDoubleClick(e);
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F2) StartEdit(null);
@@ -338,12 +346,15 @@ namespace FarPoint.Win.Spread
             {
                 if (textEditor == null)
                 {
-                    textEditor = new TextBox { Visible = false, BorderStyle = BorderStyle.None };
+                    textEditor = new MaskedTextBox { Visible = false, BorderStyle = BorderStyle.None };
                     textEditor.Leave += (s, e) => EndEdit(true, false);
                     Controls.Add(textEditor);
                 }
+                // A digit mask (012's dates, "##-##-####") puts its literals in as the user types.
+                string mask = (type as MaskCellType)?.Mask ?? "";
+                textEditor.Mask = mask.Any(char.IsLetter) ? "" : mask;
                 textEditor.Text = typed ?? cell.Text;
-                textEditor.SelectionStart = textEditor.Text.Length;
+                textEditor.SelectionStart = (typed ?? textEditor.Text).Length;
                 editText = cell.Text;
                 editor = textEditor;
             }
@@ -371,7 +382,9 @@ namespace FarPoint.Win.Spread
             Control ed = editor;
             if (ed == null) return;
             editor = null;
-            if (commit && ed.Text != editText && editRow < ActiveSheet.RowCount) ActiveSheet.Cells[editRow, editColumn].Text = ed.Text;
+            // A mask left with nothing typed leaves the cell empty, not its literals.
+            string text = ed == textEditor && textEditor.MaskedTextProvider?.AssignedEditPositionCount == 0 ? "" : ed.Text;
+            if (commit && text != editText && editRow < ActiveSheet.RowCount) ActiveSheet.Cells[editRow, editColumn].Text = text;
             if (refocus) Focus();
             ed.Visible = false;
             Invalidate();
