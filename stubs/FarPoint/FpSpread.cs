@@ -195,7 +195,11 @@ namespace FarPoint.Win.Spread
                 else if (type is CheckBoxCellType && !IsLocked(sheet, row, column))
                     sheet.Cells[row, column].Value = !(sheet.Cells[row, column].Value is bool b && b);
                 else if (type is ComboBoxCellType)
+                {
                     StartEdit(null);
+                    // The button's release goes to the editor, which then grabs the mouse for its list, as a click on a ComboBox does under Mono.
+                    if (editor == comboEditor) comboEditor.Capture = true;
+                }
                 Invalidate();
             }
             base.OnMouseDown(e);
