@@ -137,7 +137,7 @@ namespace EvviTo.Controls.Web{
         {
             // The option is matched by exact inner HTML rather than its value. Selecting it raises
             // change.
-            return "var text1='" + text + "'; $('" + selector + "').filter(function(){ return $(this).html()==text1;}).prop('selected', true).change(); ";
+            return "var text1='" + EscapeJS(text) + "'; $('" + selector + "').filter(function(){ return $(this).html()==text1;}).prop('selected', true).change(); ";
 
         }
 
