@@ -377,7 +377,7 @@ namespace EvviTo.Controls.Web
 				return;
 
 			String code;
-			var cashBal = EstimateTaxCalculation.CashCessBalance;
+			var cashBal = EstimateTaxCalculation?.CashCessBalance;
 			// The fixed delay gives the return dashboard time to render before the year and month
 			// drop-downs are queried.
 			await Task.Delay(5000);
@@ -439,6 +439,7 @@ namespace EvviTo.Controls.Web
 
 			String code;
 			var etc = EstimateTaxCalculation;
+			if (etc == null) return;
 
 			code = "input[name=\"iigst\"]";
 			if (!await tool.waitFor(code))
@@ -1044,8 +1045,12 @@ namespace EvviTo.Controls.Web
 			if (!await tool.waitFor(code))
 			{
 				Debug("Bank Details Data not found");
-				// When there are no bank rows, this logs out directly and the completion event is
-				// never raised.
+				// When there are no bank rows, this publishes the collected data and logs out
+				// directly.
+				Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+				{
+					TPInfoExtractCompleted?.Invoke(null, new CiEntityTPInfoExtractEventArgs() { TaxPayerInfo = this.TPinfo });
+				}));
 				code = "$('a[href=\"//services.gst.gov.in/services/logout\"]').get(0).click();";
 				tool.RunJS(code);
 				return;
@@ -1194,7 +1199,7 @@ namespace EvviTo.Controls.Web
 			// the challan amount is the payable minus what is already covered by cash and credit.
 			// For example, IGST payable 1000 with 300 from IGST credit and 200 from cash gives 500
 			// on the challan.
-			foreach (var x in OffsetLiability)
+			foreach (var x in OffsetLiability ?? new ObservableCollection<GSTR3B.Form3BOffsetLiabilityPanelModel>())
 			{
 				if (x.Description == "OTHER THAN REVERSE CHARGE [Current Payable]" || x.Description == "REVERSE CHARGE [Current Payable]")
 				{
