@@ -10,8 +10,8 @@ namespace EvviTo.Controls.Common
     public partial class PartialITCDetails : ApiUCBase
     {
         /// <summary>
-        /// Holds the last successful response; a failed call leaves it unchanged, so the previous
-        /// period's data can be returned again.
+        /// Holds the last successful response; a failed call clears it, so no earlier
+        /// period's data is returned again.
         /// </summary>
         private PartialITCDetailJson partialITCDetailJson;
 
@@ -62,6 +62,10 @@ namespace EvviTo.Controls.Common
             if (partialITCResp.IsSuccess)
             {
                 partialITCDetailJson = partialITCResp.RespObj;
+            }
+            else
+            {
+                partialITCDetailJson = null;
             }
             List<PartialITCItem> partialITCList = new List<PartialITCItem>();
             if (partialITCDetailJson != null && partialITCDetailJson.partial_itc != null)
