@@ -134,6 +134,8 @@ namespace EvviTo.Controls.Common
                 if (DatabaseContext != null)
                     SearchTaxpayerInfo = DatabaseContext.dbSearchTaxPayer
                     .FirstOrDefault(p => p.GSTIN == SearchGSTIN.Trim());
+                else
+                    SearchTaxpayerInfo = null;
 
                 if (SearchTaxpayerInfo != null)
                 {
