@@ -71,13 +71,15 @@ namespace EvviTo.Controls.Common
         }
 
         /// <summary>
-        /// NewValue is used without a null check, so setting SummaryData back to null throws here.
+        /// A null NewValue leaves the display properties as they were.
         /// </summary>
         private static void SummaryDataCallBack(DependencyObject d,
             DependencyPropertyChangedEventArgs e)
         {
             SummaryPanel uc = (SummaryPanel)d;
             Core.SummaryPanelModel smdata = (Core.SummaryPanelModel)e.NewValue;
+            if (smdata == null)
+                return;
             uc.SectionTitle = smdata.SectionTitle;
             uc.Count = smdata.Count;
             uc.SectionName = smdata.SectionName;
