@@ -11,7 +11,7 @@ namespace EvviTo.Controls.Common
 	public partial class TDSDetails : ApiUCBase
 	{
 		/// <summary>
-		/// Holds the last successful response and is read again after each call to build the list.
+		/// Holds the latest call's response, or null when that call failed, and is read after each call to build the list.
 		/// </summary>
 		private TDSDetailJson TdsDetailJson;
 
@@ -78,6 +78,10 @@ namespace EvviTo.Controls.Common
 			if (response.IsSuccess)
 			{
 				this.TdsDetailJson = response.RespObj;
+			}
+			else
+			{
+				this.TdsDetailJson = null;
 			}
 			List<TDSDetailItem> details = new List<TDSDetailItem>();
 			if (this.TdsDetailJson != null && this.TdsDetailJson.tds_dtls != null)
