@@ -769,9 +769,9 @@ namespace WAProAPI
                 ProcessStartInfo ProcessInfo;
                 Process Process;
                 // "/k" keeps the console open after the command runs, so the gateway lives inside
-                // that cmd window. The command is joined to the arguments without quotes, so a
-                // path with spaces splits into several arguments.
-                ProcessInfo = new ProcessStartInfo("cmd.exe", "/k " + command.ToString());
+                // that cmd window. The command is wrapped in quotes, with an outer pair that cmd
+                // strips, so a path with spaces stays one argument.
+                ProcessInfo = new ProcessStartInfo("cmd.exe", "/k \"\"" + command.ToString() + "\"\"");
                 ProcessInfo.UseShellExecute = false;
                 // The working directory is the executable's own folder, so relative files the
                 // gateway opens resolve there and not against this program's directory.
