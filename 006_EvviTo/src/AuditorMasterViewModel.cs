@@ -144,13 +144,14 @@ namespace EvviTo
 				}
 				else
 				{
-					for (int a = 0; a < item.SelectedItems.Count(); a++)
+					var selectedRows = item.SelectedItems.ToList();
+					foreach (var RowItem in selectedRows)
 					{
 						using (var db = new MainContext())
 						{
-							db.Entry(item.SelectedItems[0]).State = System.Data.Entity.EntityState.Deleted;
+							db.Entry(RowItem).State = System.Data.Entity.EntityState.Deleted;
 							await db.SaveChangesAsync();
-							itmSource.Remove(item.SelectedItems[0] as dynamic);
+							itmSource.Remove(RowItem as dynamic);
 						}
 					}
 				}
