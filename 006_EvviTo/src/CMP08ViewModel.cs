@@ -749,7 +749,7 @@ namespace EvviTo
 
         /// <summary>
         /// Filing counts as successful whenever the reference or acknowledgement is not empty. A
-        /// null value is not equal to "" and is stored as a Success with a null AckNo.
+        /// null value counts as empty and leaves the stored status as it was.
         /// </summary>
         public async void FileCMP08Completed(object sender, TxnRespWithRefAck e)
         {
@@ -761,7 +761,7 @@ namespace EvviTo
 
                 Logger.Debug("Entered FileCMP08Completed");
 
-                if (e.RefOrAckNo != "")
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db1 = new MainContext())
                     {
