@@ -153,9 +153,9 @@ namespace EvviTo
                 App.clientAddrDetail = new ClientAddressDetails();
                 using (var client = new WebClient())
                 {
-                    // DownloadString is synchronous and blocks the calling thread until the server
-                    // replies.
-                    string resp = client.DownloadString(apiurl);
+                    // DownloadStringTaskAsync is awaited, so the calling thread is not blocked
+                    // while the server replies.
+                    string resp = await client.DownloadStringTaskAsync(apiurl);
                     if (!string.IsNullOrEmpty(resp))
                     {
                         rslt = JsonConvert.DeserializeObject<APIResp>(resp);
