@@ -209,10 +209,9 @@ namespace EvviTo
                 var _activeWindow = DockingAdapter.Where(X => X.Name == AdapterDockingManager.ActiveWindow.Name).FirstOrDefault();
                 if (_activeWindow.CanClose)
                 {
-                    // ConfigureAwait(false) lets the code after the await resume off the UI
-                    // thread. Removing from the bound ObservableCollection there can throw, and
-                    // the catch logs it.
-                    await UnlockForm(_activeWindow.FormInfo).ConfigureAwait(false);
+                    // The code after the await resumes on the UI thread, so the docking manager
+                    // and the bound ObservableCollection can be used there.
+                    await UnlockForm(_activeWindow.FormInfo);
                     DockingAdapter.Remove((Workspace)((ContentControl)AdapterDockingManager.ActiveWindow).Content);
                 }
                 Logger.Debug("Exited CloseActiveWindow");
@@ -237,7 +236,7 @@ namespace EvviTo
                 // The close target is the ContentControl that hosts the pane; its Content is the
                 // Workspace.
                 var ws = (Workspace)((ContentControl)e.TargetItem).Content;
-                await UnlockForm(ws.FormInfo).ConfigureAwait(false);
+                await UnlockForm(ws.FormInfo);
                 DockingAdapter.Remove(ws);
                 Logger.Debug("Exited DockingManager_CloseButtonClick");
             }
