@@ -49,6 +49,7 @@ namespace EvviTo
             catch (Exception e)
             {
                 string vMsg = e.Message;
+                throw;
             }
         }
     }
