@@ -429,9 +429,9 @@ namespace EvviTo
                     {
                         foreach (TPHsnSac item in _TaxPayerInfo?.TPHsnSac)
                         {
-                            // A code is skipped if any row with the same Code exists, whatever its
-                            // TPClientId.
-                            if (db.dbTPHsnSac.Where(x => x.Code == item.Code).Count() == 0)
+                            // A code is skipped if this client already has a row with the same
+                            // Code.
+                            if (db.dbTPHsnSac.Where(x => x.Code == item.Code && x.TPClientId == TPInfo.TPClientId).Count() == 0)
                             {
                                 item.TPClientId = TPInfo.TPClientId;
                                 // Goods ("G") take their description from the HSN table and
