@@ -426,6 +426,8 @@ namespace EvviTo
                 foreach (var GstinRec in GSTINLstLocal)
                 {
 
+                    if (string.IsNullOrEmpty(GstinRec.GSTIN))
+                        continue;
                     ProgressPanel.progressText = $"Validating GSTIN {GstinRec.GSTIN}...";
                     await Task.Delay(10);
                     TxnRespWithObj<SearchTaxPayer> TPResp = new TxnRespWithObj<SearchTaxPayer>();
