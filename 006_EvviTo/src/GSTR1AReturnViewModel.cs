@@ -382,16 +382,24 @@ namespace EvviTo
         public async void DownloadDataCompleted(object sender, TxnRespWithObj<Gstr1AReturn> txnResp)
         {
             // The stored summary is deleted first and the downloaded one added after, in two
-            // saves. If the second save fails, the period is left with no summary row.
+            // saves inside one transaction. If the second save fails, the delete is rolled back.
             try
             {
-                //Remove existing entry
-                db.Entry(dsGSTR1AReturn).State = EntityState.Deleted;
-                await db.SaveChangesAsync();
-                // dsGSTR1AReturn still points at the deleted entity afterwards, and the bound
-                // summary is not replaced here.
-                db.dbGstr1AReturn.Add(txnResp.RespObj);
-                await db.SaveChangesAsync();                
+                using (var tx = db.Database.BeginTransaction())
+                {
+                    //Remove existing entry
+                    db.Entry(dsGSTR1AReturn).State = EntityState.Deleted;
+                    await db.SaveChangesAsync();
+                    // The bound summary and its id are replaced once the transaction commits.
+                    db.dbGstr1AReturn.Add(txnResp.RespObj);
+                    await db.SaveChangesAsync();
+                    tx.Commit();
+                }
+
+                dsGSTR1AReturn = txnResp.RespObj;
+                Gstr1ARetId = dsGSTR1AReturn.Gstr1ARetId;
+                if (dsGSTR1AReturn.SummaryAsOnDate != null)
+                    SummaryAsOnDate = dsGSTR1AReturn.SummaryAsOnDate.Value.ToString("dd-MM-yyyy HH:mm");
 
                 prgBar.dbLastAction = "Saved newly downloaded Summary";
             }
