@@ -365,6 +365,7 @@ namespace EvviTo
                             case "Public Limited Company":
                             case "Private Limited Company":
                             case "Unlimied Company":
+                            case "Unlimited Company":
                             case "Foreign Company":
                             case "Limited Liability Partnership":
                             case "Foreign Limited Liability Partnership":
@@ -615,7 +616,7 @@ namespace EvviTo
                     // Retypes the last character of the user name. The empty-name check above
                     // keeps Substring from getting a length of -1 here; if it throws anyway, the
                     // empty catch swallows it and the field keeps the InnerText value.
-                    wf.SendKeys.SendWait(usrxx.Substring(usrxx.Length - 1, 1));
+                    wf.SendKeys.SendWait("{" + usrxx.Substring(usrxx.Length - 1, 1) + "}");
                 }
                 catch { }
                 await Task.Delay(100);
@@ -639,7 +640,7 @@ namespace EvviTo
                 await Task.Delay(100);
                 try
                 {
-                    wf.SendKeys.SendWait(pwdxx.Substring(pwdxx.Length - 1, 1));
+                    wf.SendKeys.SendWait("{" + pwdxx.Substring(pwdxx.Length - 1, 1) + "}");
                 }
                 catch { }
                 await Task.Delay(100);
@@ -746,7 +747,7 @@ namespace EvviTo
                         // The text is upper-cased before comparing, so any casing of "Prepare
                         // Offline" matches. Errors in this step are shown to the user, while every
                         // earlier browser step fails silently.
-                        if (elem.innerText.ToUpper() == "PREPARE OFFLINE")
+                        if ((elem.innerText ?? "").ToUpper() == "PREPARE OFFLINE")
                             elem.click();
                     }
                 }
@@ -808,8 +809,8 @@ namespace EvviTo
             {
                 if (e == null) return;
                 Logger.Debug("Entered FileGstr1ADataCompleted");
-                // Only an empty number skips the save; a null number passes this test.
-                if (e.RefOrAckNo != "")
+                // An empty or null number skips the save.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
