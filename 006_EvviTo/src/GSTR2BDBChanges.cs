@@ -560,6 +560,7 @@ namespace EvviTo
             catch (Exception ex)
             {
                 string mErrorMsg = ex.Message;
+                throw;
             }
         }
     }
