@@ -393,7 +393,7 @@ namespace EvviTo
                 Logger.Debug("Entered FileGstr2DataCompleted");
 
                 //Update Status
-                if (e.RefOrAckNo != "")
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (var db = new MainContext())
                     {
