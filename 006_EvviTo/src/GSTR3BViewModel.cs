@@ -589,7 +589,7 @@ namespace EvviTo
         }
         /// <summary>
         /// Rebuilds every context for the newly selected year and runs that year's GSTR3B and GSTR1
-        /// schema updates. Unlike LoadGSTR3BData and MonthChanged, it does not reload
+        /// schema updates. Like LoadGSTR3BData and MonthChanged, it also reloads
         /// dsGSTR2AutoFilled.
         /// </summary>
         public async void FYChanged(object sender, SelectionChangedEventArgs e)
@@ -605,6 +605,7 @@ namespace EvviTo
                 this.dsGSTR1 = dbGStr1Context.dbGstr1.Where(s => s.ClientId == FormInfo.TaxPayerID && s.FormName != "GSTR1A" && s.FilingPeriod == this.FilingPeriod && s.ViewMode == this.ViewMode).FirstOrDefault();
 
                 dbGStr2Context = new GSTR2Context(Shared.GetCnStrFor(this.FormInfo.SelYear));
+                this.dsGSTR2AutoFilled = this.dbGStr2Context.dbGstr2.Where(s => s.ClientId == FormInfo.TaxPayerID && s.FilingPeriod == this.FilingPeriod && s.ViewMode == "Auto Filled Data").FirstOrDefault();
                 this.dsGSTR2 = this.dbGStr2Context.dbGstr2.Where(s => s.ClientId == FormInfo.TaxPayerID && s.FilingPeriod == this.FilingPeriod && s.ViewMode == this.ViewMode).FirstOrDefault();
                 dbChallanContext = new GSTContext(Shared.GetCnStrFor(this.FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
@@ -653,9 +654,9 @@ namespace EvviTo
                     return;
                 }
                 Logger.Debug("Entered FileGstr3BCompleted");
-                // An empty acknowledgement number writes nothing, so the earlier status row stays
-                // as it was.
-                if (e.RefOrAckNo != "")
+                // An empty or null acknowledgement number writes nothing, so the earlier status row
+                // stays as it was.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (var db = new MainContext())
                     {
