@@ -344,8 +344,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// Final filing is recorded only when an acknowledgement number comes back. A null
-        /// RefOrAckNo is not equal to "", so it still writes a row with a null AckNo.
+        /// Final filing is recorded only when an acknowledgement number comes back. A null or
+        /// empty RefOrAckNo writes nothing.
         /// </summary>
         public async void FileGstr4DataCompleted(object sender, TxnRespWithRefAck e)
         {
@@ -354,7 +354,7 @@ namespace EvviTo
                 if (e == null) return;
                 Logger.Debug("Entered FileGstr4DataCompleted");
 
-                if (e.RefOrAckNo != "")
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
