@@ -324,6 +324,7 @@ namespace EvviTo
                             case "Public Limited Company":
                             case "Private Limited Company":
                             case "Unlimied Company":
+                            case "Unlimited Company":
                             case "Foreign Company":
                             case "Public Sector Undertaking":
                             case "Foreign Limited Liability Partnership":
@@ -485,9 +486,8 @@ namespace EvviTo
 
                 Logger.Debug("Entered FileGstr6DataCompleted");
 
-                // An empty acknowledgement number means nothing is recorded. A null one is
-                // different from "" and is still saved.
-                if (e.RefOrAckNo != "")
+                // An empty or null acknowledgement number means nothing is recorded.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (var db = new MainContext())
                     {
