@@ -389,10 +389,9 @@ namespace EvviTo
             {
                 using (MainContext db1 = new MainContext())
                 {
-                    // The saved status row is found by the name of the selected month. The
-                    // constructor defaults SelMonth to "03" when it is empty, so this normally
+                    // The saved status row is found by the name of month code "03", which
                     // matches the period the completion handlers write.
-                    var RetPeriod = EvviTo.Controls.SharedLists.MonthList.Where(x => x.Code == FormInfo.SelMonth).Select(x => x.Name)
+                    var RetPeriod = EvviTo.Controls.SharedLists.MonthList.Where(x => x.Code == "03").Select(x => x.Name)
                      .FirstOrDefault();
                     // There are three separate queries on the same filter. Each one takes the
                     // first matching row on its own, so the ack number, status and date come from
@@ -578,7 +577,7 @@ namespace EvviTo
 
         /// <summary>
         /// Filing counts as done only when a reference or acknowledgement number comes back. An
-        /// empty value writes nothing, but a null value does not equal "" and so is still stored.
+        /// empty or null value writes nothing.
         /// </summary>
         public async void FileGstr9ACompleted(object sender, TxnRespWithRefAck e)
         {
@@ -586,7 +585,7 @@ namespace EvviTo
             {
                 if (e == null) return;
                 Logger.Debug("Entered FileGstr9ACompleted");
-                if (e.RefOrAckNo != "")
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
