@@ -224,9 +224,10 @@ namespace EvviTo
             catch (Exception ex)
             {
                 // Every failure lands here, including one from opening the connection. The first
-                // statement that throws skips all the later ones. The message is kept only in this
-                // local, so nothing reaches the caller.
+                // statement that throws skips all the later ones. The exception is then passed on
+                // to the caller.
                 var strline = ex.Message;
+                throw;
             }
 
         }
