@@ -696,8 +696,8 @@ namespace EvviTo
 
                 Logger.Debug("Entered FileGstr9CCompleted");
 
-                // A null RefOrAckNo is not equal to "" and so is still recorded as filed.
-                if (e.RefOrAckNo != "")
+                // A null or empty RefOrAckNo is not recorded as filed.
+                if (!String.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
