@@ -382,9 +382,10 @@ namespace EvviTo
             }
             catch (Exception ex)
             {
-                // The message is kept only in a local. The returned task completes normally, so
-                // callers cannot tell whether every step was applied.
+                // The message is kept in a local and the exception is passed on, so the returned
+                // task faults and callers can tell that not every step was applied.
                 string query1234 = ex.Message;
+                throw;
             }
         }
     }
