@@ -119,7 +119,7 @@ namespace EvviTo
                     // to the columns that may be blank; a value containing a single quote would
                     // break the filter string.
                     string str = @"Isnull(F1,'')= '" + dtdr[0] + "' AND F2= '" + dtdr[1] + "'  AND F3= '" + dtdr[2] + "' AND F4= '" + dtdr[3] + "' AND F5= '" + dtdr[4] + "' AND F6= '" + dtdr[5] + "' AND F7= '" + dtdr[6] + "' AND Isnull(F8,'')= '" + dtdr[7] + "' AND Isnull(F9,'')= '" + dtdr[8] + "' AND F10= '" + dtdr[9] + "' AND Isnull(F15,'')= '" + dtdr[10] + "'";
-                    rs = tempdata.Select(str);
+                    rs = tempdata.Select(str, "F12 Asc");
                     // This typed clone holds the note's rows with F12-F14 as double, so Compute
                     // can filter on a numeric rate and sum the amounts. Conversion fails if a cell
                     // is not numeric.
@@ -349,7 +349,7 @@ namespace EvviTo
                     // This matches all rows of one invoice and shipping bill combination. Rows at
                     // different rates still group together because F8 is not part of the key.
                     string str = @"Isnull(F1,'')= '" + dtdr[0] + "' AND Isnull(F2,'')= '" + dtdr[1] + "' AND F3= '" + dtdr[2] + "' AND F4= '" + dtdr[3] + "' AND Isnull(F5,'')= '" + dtdr[4].ToString() + "' AND IsNull(F6,'')= '" + dtdr[5].ToString() + "' AND Isnull(F7,'') = '" + dtdr[6].ToString() + "'";
-                    rs = tempdata.Select(str);
+                    rs = tempdata.Select(str, "F8 Asc");
                     DataTable dt2 = tempdata.Clone();
                     dt2.Columns["F8"].DataType = typeof(double);
                     dt2.Columns["F9"].DataType = typeof(double);
@@ -423,6 +423,7 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100.00);
                                 cmd.Parameters.AddWithValue("@InvCessAmt", dblCessAmt);
                                 cmd.ExecuteNonQuery();
+                                dblRate = dr[7].ToString();
                             }
 
                         }
@@ -503,7 +504,7 @@ namespace EvviTo
                     // Here F1 to F4 are compared without Isnull, so a row with a blank in any of
                     // them never matches its own group and is not imported.
                     string str = @"F1= '" + dtdr[0] + "' AND F2= '" + dtdr[1] + "' AND F3= '" + dtdr[2] + "' AND F4= '" + dtdr[3] + "' AND Isnull(F5,'')= '" + dtdr[4].ToString() + "' AND IsNull(F6,'')= '" + dtdr[5].ToString() + "' AND Isnull(F7,'') = '" + dtdr[6].ToString() + "'";
-                    rs = tempdata.Select(str);
+                    rs = tempdata.Select(str, "F8 Asc");
                     DataTable dt2 = tempdata.Clone();
                     dt2.Columns["F8"].DataType = typeof(double);
                     dt2.Columns["F9"].DataType = typeof(double);
@@ -568,6 +569,7 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100.00);
                                 cmd.ExecuteNonQuery();
+                                dblRate = dr[7].ToString();
                             }
 
                         }
