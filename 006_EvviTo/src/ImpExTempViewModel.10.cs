@@ -106,7 +106,7 @@ namespace EvviTo
                     // header value would break this filter expression, and the exception would be
                     // caught below.
                     string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND Isnull(F2,'')= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND Isnull(F4,'')= '" + r[3] + "' AND Isnull(F5,'')= '" + r[4] + "' AND Isnull(F6,'')= '" + r[5] + "'";
-                    drr = datatbl.Select(strr);
+                    drr = datatbl.Select(strr, "F8 Asc");
                     DataTable dtCaseProd = datatbl.Clone();
                     // The cloned table types the rate and value columns as double, so Compute can
                     // sum them as numbers. Importing a row whose text in these columns cannot be
@@ -228,9 +228,10 @@ namespace EvviTo
                                 {
                                     cmd.Parameters.AddWithValue("@PlaceOfSupply", "");
                                 }
-                                // IGST = rate × taxable value / 100. For example, rate 18 on a
-                                // taxable value of 150 gives 27.
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                double dblApplicablePct = (dr[6].ToString() == "" || dr[6].ToString() == " " || dr[6].ToString() == "0") ? 1 : Convert.ToDouble(dr[6]);
+                                // IGST = rate × taxable value / 100 × applicable % (blank = 1). For
+                                // example, rate 18 on a taxable value of 150 gives 27.
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr[5].ToString()) ? 0 : dr[5]));
                                 cmd.Parameters.AddWithValue("@LineNo", intLine);
 
@@ -338,11 +339,11 @@ namespace EvviTo
                     }
                     strNot = r[1].ToString().Trim();
                     DataRow[] drr;
-                    // The filter uses plain equality on F2..F6 and F9. A row with an empty value
+                    // The filter uses plain equality on F2..F4 and F9. A row with an empty value
                     // in one of these columns will not match its own header, so it produces no
-                    // line.
-                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] + "' AND F5= '" + r[4] + "' AND F6= '" + r[5] + "' AND Isnull(F7,'')= '" + r[6] + "' AND F9= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
-                    drr = datatbl.Select(strr);
+                    // line. A blank original invoice number or date (F5, F6) matches through Isnull.
+                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] + "' AND Isnull(F5,'')= '" + r[4] + "' AND Isnull(F6,'')= '" + r[5] + "' AND Isnull(F7,'')= '" + r[6] + "' AND F9= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
+                    drr = datatbl.Select(strr, "F10 Asc");
                     DataTable dtCaseProd = datatbl.Clone();
                     dtCaseProd.Columns["F10"].DataType = typeof(double);
                     dtCaseProd.Columns["F11"].DataType = typeof(double);
@@ -524,8 +525,8 @@ namespace EvviTo
                     }
                     strNot = r[1].ToString().Trim();
                     DataRow[] drr;
-                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] +  "' AND F5= '" + r[4] +  "' AND F6= '" + r[5] +  "' AND Isnull(F7,'')= '" + r[6] + "' AND F8= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
-                    drr = datatbl.Select(strr);
+                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] +  "' AND Isnull(F5,'')= '" + r[4] +  "' AND Isnull(F6,'')= '" + r[5] +  "' AND Isnull(F7,'')= '" + r[6] + "' AND F8= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
+                    drr = datatbl.Select(strr, "F10 Asc");
                     DataTable dtCaseProd = datatbl.Clone();
                     dtCaseProd.Columns["F10"].DataType = typeof(double);
                     dtCaseProd.Columns["F11"].DataType = typeof(double);
@@ -606,7 +607,8 @@ namespace EvviTo
                                 }
                                 cmd.Parameters.AddWithValue("@NoteType", dr[3]);
                                 cmd.Parameters.AddWithValue("@PreGSTRegime", dr[12]);
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                double dblApplicablePct = (dr[8].ToString() == "" || dr[8].ToString() == " " || dr[8].ToString() == "0") ? 1 : Convert.ToDouble(dr[8]);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr[7].ToString()) ? 0 : dr[7]));
                                 cmd.Parameters.AddWithValue("@LineNo", intLine);
 
