@@ -99,7 +99,7 @@ namespace EvviTo
                     // breaks the filter expression.
                     string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND Isnull(F2,'')= '" + dr1[1].ToString() + "'  AND Isnull(F3,'')= '" + dr1[2].ToString() + "' AND Isnull(F4,'')= '" + dr1[3].ToString() + "' AND F5 = '" + dr1[4].ToString() + "' AND Isnull(F6,'')= '" + dr1[5].ToString() + "' AND Isnull(F7,'')= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "'";
 
-                    DataRow[] dataRow = dt.Select(s1);
+                    DataRow[] dataRow = dt.Select(s1, "F10 Asc");
 
                     // This is a clone of the group's rows with the numeric columns typed as double
                     // so that Compute can sum them. In the source table those columns may hold
@@ -118,8 +118,8 @@ namespace EvviTo
                         // A new line is written only when the rate changes from the previous row
                         // and the note number is not already saved. The saved-note check uses
                         // dtcdnur, which was loaded once before the loop, so notes inserted during
-                        // this run are not in it. Rows are taken in the order dt.Select returns
-                        // them. That order is not the F10 sort on the default view.
+                        // this run are not in it. Rows are taken sorted by F10, so rows with the
+                        // same rate are consecutive.
                         if (dblRate != dr[9].ToString() && dtcdnur.Select("NoteNum= '" + dr[3].ToString() + "'").Length == 0)
                         {
                             intLineNo += 1;
@@ -207,10 +207,11 @@ namespace EvviTo
                                 MyCommand2.Parameters.AddWithValue("@PlaceOfSupply", "");
                             }
 
-                            // The IGST amount is derived from the rate and the summed taxable
-                            // value, not read from the sheet. For example, rate 18 on 1500 gives
-                            // 18 * 1500 / 100 = 270.
-                            MyCommand2.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            double dblApplicablePct = (dr[8].ToString() == "" || dr[8].ToString() == " " || dr[8].ToString() == "0") ? 1 : Convert.ToDouble(dr[8]);
+                            // The IGST amount is derived from the rate, the summed taxable value and
+                            // the applicable % (blank = 1), not read from the sheet. For example,
+                            // rate 18 on 1500 gives 18 * 1500 / 100 = 270.
+                            MyCommand2.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
 
                             MyCommand2.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(String.IsNullOrEmpty(dr[7].ToString()) ? 0 : dr[7]));
 
@@ -323,7 +324,7 @@ namespace EvviTo
 
                     string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND F2= '" + dr1[1].ToString() + "'  AND F3= '" + dr1[2].ToString() + "' AND F4= '" + dr1[3].ToString() + "' AND F5= '" + dr1[4].ToString() + "' AND F6= '" + dr1[5].ToString() + "' AND F7= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "' AND Isnull(F9,'')= '" + dr1[8].ToString() + "' AND Isnull(F10,'')= '" + dr1[9].ToString() + "'AND F11= '" + dr1[10].ToString() + "' AND Isnull(F15,'')= '" + dr1[11].ToString() + "'";
 
-                    DataRow[] dataRow = dt.Select(s1);
+                    DataRow[] dataRow = dt.Select(s1, "F12 Asc");
 
                     DataTable dataTable = dt.Clone();
 
@@ -522,7 +523,7 @@ namespace EvviTo
 
                     string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND F2= '" + dr1[1].ToString() + "'  AND F3= '" + dr1[2].ToString() + "' AND F4= '" + dr1[3].ToString() + "' AND F5= '" + dr1[4].ToString() + "' AND F6= '" + dr1[5].ToString() + "' AND F7= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "' AND Isnull(F9,'')= '" + dr1[8].ToString() + "' AND F10= '" + dr1[9].ToString() + "' AND Isnull(F15,'')= '" + dr1[10].ToString() + "'";
 
-                    DataRow[] dataRow = dt.Select(s1);
+                    DataRow[] dataRow = dt.Select(s1, "F12 Asc");
 
                     DataTable dataTable = dt.Clone();
 
@@ -618,7 +619,8 @@ namespace EvviTo
 
                             MyCommand2.Parameters.AddWithValue("@PreGSTRegime", dr[14]);
 
-                            MyCommand2.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            double dblApplicablePct = (dr[10].ToString() == "" || dr[10].ToString() == " " || dr[10].ToString() == "0") ? 1 : Convert.ToDouble(dr[10]);
+                            MyCommand2.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             MyCommand2.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(String.IsNullOrEmpty(dr[9].ToString()) ? 0 : dr[9]));
 
                             MyCommand2.Parameters.AddWithValue("@LineNo", intLineNo);
