@@ -91,7 +91,8 @@ namespace EvviTo
                 double Cessvalue1expA = 0.0;
                 foreach (DataRow dr1 in dt2.Rows)
                 {
-                    dblRate = "";
+                    // null, not "": a first row with a blank rate is then imported too, at rate 0.
+                    dblRate = null;
                     Cessvalue1expA = 0.00;
                     dblTaxableVal = 0.00;
                     DataRow[] ro;
@@ -100,7 +101,7 @@ namespace EvviTo
                     // '' and the invoice's rows would not be found. F3, F5 and F6 are compared
                     // without Isnull, so a blank in those cells finds no rows.
                     string drr = "Isnull(F1,'')= '" + dr1[0] + "' AND Isnull(F2,'')= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND Isnull(F4,'')= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND F6= '" + dr1[5] + "' AND Isnull(F7,'')= '" + dr1[6] + "' AND IsNull(F8,'')= '" + dr1[7] + "' AND Isnull(F9,'') = '" + dr1[8] + "'";
-                    ro = dt.Select(drr);
+                    ro = dt.Select(drr, "F10 Asc");
                     // dt8 is an empty clone, so its column types can still be changed. With double
                     // columns, Sum and the "F10=rate" filter work on numbers rather than text.
                     DataTable dt8 = dt.Clone();
@@ -133,13 +134,13 @@ namespace EvviTo
                                         // Totals every row of this invoice at the same rate. For
                                         // example, two rows at rate 18 with taxable values 100 and
                                         // 50 give 150.
-                                        dblTaxableVal = (Double)dt8.Compute("Sum(F11)", "F10=" + dr2[9] + "");
+                                        dblTaxableVal = (Double)dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                     }
                                     if ((dr2[11].ToString() != null) && (dr2[11].ToString() != ""))
                                     {
                                         // Cess is summed the same way. For example, 2.5 and 1.5 at
                                         // one rate give 4.
-                                        Cessvalue1expA = (Double)dt8.Compute("Sum(F12)", "F10=" + dr2[9] + "");
+                                        Cessvalue1expA = (Double)dt8.Compute("Sum(F12)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                     }
 
                                     cmd = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt)", cnGST);
@@ -193,9 +194,9 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@ShippingBillDate", DateTime.FromOADate(Convert.ToDouble(dr2[8].ToString())));
                                     }
                                     cmd.Parameters.AddWithValue("@ShippingBillPortCode", dr2[6]);
-                                    // WOPAY rows are stored at rate 0, so IGST becomes 0. Because
-                                    // dblRate is overwritten here, the value compared on the next
-                                    // row is the stored rate, not the sheet rate.
+                                    // WOPAY rows are stored at rate 0, so IGST becomes 0. dblRate
+                                    // is set back to the sheet rate after the insert, so the next
+                                    // row is compared with the sheet rate.
                                     if ((dr2[9].ToString() != "") && (dr2[0].ToString().ToUpper() != "WOPAY"))
                                     {
                                         dblRate = dr2[9].ToString();
@@ -215,6 +216,7 @@ namespace EvviTo
                                     // around the loop. If a later row fails, rows already inserted
                                     // stay in the table.
                                     cmd.ExecuteNonQuery();
+                                    dblRate = dr2[9].ToString();
                                 }
                             }
                     }
@@ -295,14 +297,14 @@ namespace EvviTo
                 dt.DefaultView.Sort = "F10 Asc";
                 foreach (DataRow dr1 in dt2.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     dblTaxableVal = 0.00;
                     DataRow[] ro;
                     // Unlike the import without differential percent, F1–F6 are compared without
                     // Isnull, so an invoice with any blank in those cells finds no rows and is not
                     // imported.
                     string drr = "F1= '" + dr1[0] + "' AND F2= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND F6= '" + dr1[5] + "' AND Isnull(F7,'')= '" + dr1[6] + "' AND IsNull(F8,'')= '" + dr1[7] + "' AND Isnull(F9,'') = '" + dr1[8] + "'";
-                    ro = dt.Select(drr);
+                    ro = dt.Select(drr, "F10 Asc");
                     DataTable dt8 = dt.Clone();
                     dt8.Columns["F10"].DataType = typeof(double);
                     dt8.Columns["F11"].DataType = typeof(double);
@@ -324,11 +326,11 @@ namespace EvviTo
                                 // 150.
                                 if ((dr2[10].ToString() != null) && (dr2[10].ToString() != ""))
                                 {
-                                    dblTaxableVal = (Double)dt8.Compute("Sum(F11)", "F10=" + dr2[9] + "");
+                                    dblTaxableVal = (Double)dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                 }
                                 if ((dr2[10].ToString() != null) && (dr2[10].ToString() != ""))
                                 {
-                                    dblTaxableVal = (Double)dt8.Compute("Sum(F11)", "F10=" + dr2[9] + "");
+                                    dblTaxableVal = (Double)dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                 }
 
                                 // No cess column is written, so the stored cess is whatever the
@@ -392,6 +394,7 @@ namespace EvviTo
                                 // and so 0 IGST.
                                 cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
                                 cmd.ExecuteNonQuery();
+                                dblRate = dr2[9].ToString();
                             }
                         }
                     }
@@ -472,14 +475,14 @@ namespace EvviTo
                 double Cessvalue1expA = 0.0;
                 foreach (DataRow dr1 in dt2.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     Cessvalue1expA = 0.00;
                     dblTaxableVal = 0.00;
                     DataRow[] ro;
                     // F1–F6 are matched without Isnull, so a blank in any of them means the
                     // invoice's rows are not found.
                     string drr = "F1= '" + dr1[0] + "' AND F2= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND F6= '" + dr1[5] + "' AND Isnull(F7,'')= '" + dr1[6] + "' AND IsNull(F8,'')= '" + dr1[7] + "' AND Isnull(F9,'') = '" + dr1[8] + "'";
-                    ro = dt.Select(drr);
+                    ro = dt.Select(drr, "F11 Asc");
                     DataTable dt8 = dt.Clone();
                     // Same reason as in the other importers: with double columns, Sum and the
                     // "F11=rate" filter work on numbers.
@@ -506,12 +509,12 @@ namespace EvviTo
                                 {
                                     // For example, rows at rate 18 with taxable values 200 and 100
                                     // give a taxable value of 300.
-                                    dblTaxableVal = (Double)dt8.Compute("Sum(F12)", "F11=" + dr2[10] + "");
+                                    dblTaxableVal = (Double)dt8.Compute("Sum(F12)", dr2[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr2[10] + "");
                                 }
                                 if ((dr2[12].ToString() != null) && (dr2[12].ToString() != ""))
                                 {
                                     // For example, cess values 5 and 3 at one rate give 8.
-                                    Cessvalue1expA = (Double)dt8.Compute("Sum(F13)", "F11=" + dr2[10] + "");
+                                    Cessvalue1expA = (Double)dt8.Compute("Sum(F13)", dr2[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr2[10] + "");
                                 }
 
                                 cmd = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
@@ -568,9 +571,10 @@ namespace EvviTo
                                 }
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
-                                // For example, rate 18 on 300 gives 54 IGST. The differential
-                                // percent is stored, not applied to this amount.
-                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                double dblApplicablePct = (dr2[9].ToString() == "" || dr2[9].ToString() == " " || dr2[9].ToString() == "0") ? 1 : Convert.ToDouble(dr2[9]);
+                                // For example, rate 18 on 300 gives 54 IGST. A differential
+                                // percent reduces it: 0.65 gives 35.1 (blank, " " or "0" = 1).
+                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
 
                                 cmd.Parameters.AddWithValue("@InvCessAmt", (Cessvalue1expA));
                                 // A blank, a single space or "0" is stored as NULL, so "no
@@ -586,6 +590,7 @@ namespace EvviTo
 
 
                                 cmd.ExecuteNonQuery();
+                                dblRate = dr2[10].ToString();
                             }
                         }
                     }
