@@ -96,7 +96,7 @@ namespace EvviTo
                         // A row is skipped if the return already has a row with the same two-digit
                         // place of supply and rate. Because dt is filled once before the loop,
                         // duplicates within the same sheet are not caught here.
-                        if (dt.Select("POS = '" + dt1.Rows[i][0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dt1.Rows[i][1].ToString() ?? "").Length == 0)
+                        if (dt.Select("POS = '" + dt1.Rows[i][0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dt1.Rows[i][1].ToString() != "" ? dt1.Rows[i][1].ToString() : "0") ?? "").Length == 0)
                         {
                             cmds = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
 
@@ -228,7 +228,7 @@ namespace EvviTo
                         // Duplicates are keyed on place of supply and rate only. Two rows that
                         // differ only in differential % count as duplicates, and the later one is
                         // dropped.
-                        if (dt.Select("POS = '" + dt1.Rows[i][0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dt1.Rows[i][2].ToString() ?? "").Length == 0)
+                        if (dt.Select("POS = '" + dt1.Rows[i][0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dt1.Rows[i][2].ToString() != "" ? dt1.Rows[i][2].ToString() : "0") ?? "").Length == 0)
                         {
                             cmds = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
 
@@ -244,18 +244,19 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dt1.Rows[i][3].ToString()) ? 0 : dt1.Rows[i][3]);
+                            double dblApplicablePct = (dt1.Rows[i][1].ToString() == "" || dt1.Rows[i][1].ToString() == " " || dt1.Rows[i][1].ToString() == "0") ? 1 : Convert.ToDouble(dt1.Rows[i][1]);
 
                             cmds.Parameters.AddWithValue("@POS", dt1.Rows[i][0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dt1.Rows[i][0].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmds.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmds.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                cmds.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmds.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmds.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmds.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmds.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmds.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmds.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmds.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmds.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -374,6 +375,7 @@ namespace EvviTo
 
                 MySqlCommand cmds = new MySqlCommand();
                 string strOrgMonth = "";
+                string strFinYear = "";
                 for (int i = 0; i < dt1.Rows.Count; i++)
                 {
                     // The section title and the "Original Place Of Supply" header row are skipped.
@@ -381,30 +383,28 @@ namespace EvviTo
                     // matter.
                     if (dt1.Rows.IndexOf(dt1.Rows[i]) >= 1 && dt1.Rows[i][0].ToString().ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") == false && dt1.Rows[i][2].ToString() != "Original Place Of Supply")
                     {
-                        if (dt.Select("POS = '" + dt1.Rows[i][2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dt1.Rows[i][3].ToString() ?? "").Length == 0)
-                        {
-                            cmds = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-
-                            cmds.Parameters.AddWithValue("@Gstr1Id", cntSav);
-
                             // Months from January to March belong to the second year of a
                             // financial-year label. The regex picks out those months so the year
                             // can be taken from the right side of the label.
                             MatchCollection match = Regex.Matches(dt1.Rows[i][1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
-                            // If the year cell is empty, strOrgMonth keeps its value from the
-                            // previous row, so a blank year is inherited from the row above.
+                            // If the year cell is empty, the financial-year label of the row above
+                            // is used, and this row's month takes its year from that label.
                             if (string.IsNullOrEmpty(dt1.Rows[i][0].ToString()) == false)
+                            {
+                                strFinYear = dt1.Rows[i][0].ToString();
+                            }
+                            if (strFinYear != "")
                             {
                                 if (match.Count > 0)
                                 {
                                     // For a label like "2017-18" with month "Feb", this gives
                                     // "2018". For "Apr" it gives "2017". The label must contain
                                     // '-', or Split(...)[1] throws.
-                                    strOrgMonth = "20" + dt1.Rows[i][0].ToString().Split('-')[1];
+                                    strOrgMonth = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strOrgMonth = dt1.Rows[i][0].ToString().Split('-')[0];
+                                    strOrgMonth = strFinYear.Split('-')[0];
                                 }
                             }
 
@@ -424,6 +424,11 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        if (dt.Select("POS = '" + dt1.Rows[i][2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dt1.Rows[i][3].ToString() != "" ? dt1.Rows[i][3].ToString() : "0") + " AND OriginalMonth = '" + orgMonth + "'" ?? "").Length == 0)
+                        {
+                            cmds = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+
+                            cmds.Parameters.AddWithValue("@Gstr1Id", cntSav);
                             cmds.Parameters.AddWithValue("@OriginalMonth", orgMonth);
                             if (dt1.Rows[i][3].ToString() != "")
                             {
@@ -531,29 +536,25 @@ namespace EvviTo
 
                 MySqlCommand cmds = new MySqlCommand();
                 string strOrgMonth = "";
+                string strFinYear = "";
                 for (int i = 0; i < dt1.Rows.Count; i++)
                 {
                     if (dt1.Rows.IndexOf(dt1.Rows[i]) >= 1 && dt1.Rows[i][0].ToString().ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") == false && dt1.Rows[i][2].ToString() != "Original Place Of Supply")
                     {
-                        // Duplicates are checked on POS and rate only. OriginalMonth is not part
-                        // of the key, so amendments to different original months with the same POS
-                        // and rate are dropped after the first.
-                        if (dt.Select("POS = '" + dt1.Rows[i][2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dt1.Rows[i][4].ToString() ?? "").Length == 0)
-                        {
-                            cmds = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-
-                            cmds.Parameters.AddWithValue("@Gstr1Id", cntSav);
-
                             MatchCollection match = Regex.Matches(dt1.Rows[i][1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (string.IsNullOrEmpty(dt1.Rows[i][0].ToString()) == false)
                             {
+                                strFinYear = dt1.Rows[i][0].ToString();
+                            }
+                            if (strFinYear != "")
+                            {
                                 if (match.Count > 0)
                                 {
-                                    strOrgMonth = "20" + dt1.Rows[i][0].ToString().Split('-')[1];
+                                    strOrgMonth = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strOrgMonth = dt1.Rows[i][0].ToString().Split('-')[0];
+                                    strOrgMonth = strFinYear.Split('-')[0];
                                 }
                             }
 
@@ -568,6 +569,13 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        // Duplicates are checked on POS, rate and original month, so amendments to
+                        // different original months with the same POS and rate are all kept.
+                        if (dt.Select("POS = '" + dt1.Rows[i][2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dt1.Rows[i][4].ToString() != "" ? dt1.Rows[i][4].ToString() : "0") + " AND OriginalMonth = '" + orgMonth + "'" ?? "").Length == 0)
+                        {
+                            cmds = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+
+                            cmds.Parameters.AddWithValue("@Gstr1Id", cntSav);
                             cmds.Parameters.AddWithValue("@OriginalMonth", orgMonth);
                             if (dt1.Rows[i][4].ToString() != "")
                             {
@@ -579,18 +587,19 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dt1.Rows[i][5].ToString()) ? 0 : dt1.Rows[i][5]);
+                            double dblApplicablePct = (dt1.Rows[i][3].ToString() == "" || dt1.Rows[i][3].ToString() == " " || dt1.Rows[i][3].ToString() == "0") ? 1 : Convert.ToDouble(dt1.Rows[i][3]);
 
                             cmds.Parameters.AddWithValue("@POS", dt1.Rows[i][2].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dt1.Rows[i][2].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmds.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmds.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                cmds.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmds.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmds.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmds.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmds.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmds.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmds.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmds.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmds.Parameters.AddWithValue("@SupplyType", "INTER");
