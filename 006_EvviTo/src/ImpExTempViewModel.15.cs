@@ -97,7 +97,7 @@ namespace EvviTo
                         // A row is skipped if a saved row already has the same two-character place
                         // of supply and rate. That is what keeps append mode from doubling
                         // existing entries.
-                        if (dt1.Select("POS = '" + Convert.ToString(dr[0]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + Convert.ToString(dr[1])).Length == 0)
+                        if (dt1.Select("POS = '" + Convert.ToString(dr[0]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (Convert.ToString(dr[1]) == "" ? "0" : Convert.ToString(dr[1]))).Length == 0)
                         {
                             cmd = new MySqlCommand("Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
                             cmd.Parameters.AddWithValue("@Gstr1Id", iGstr1Id);
@@ -228,7 +228,7 @@ namespace EvviTo
 
                         // The duplicate key uses the rate from the shifted column, not the
                         // differential percent.
-                        if (dt1.Select("POS = '" + Convert.ToString(dr[0]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + Convert.ToString(dr[2])).Length == 0)
+                        if (dt1.Select("POS = '" + Convert.ToString(dr[0]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (Convert.ToString(dr[2]) == "" ? "0" : Convert.ToString(dr[2]))).Length == 0)
                         {
                             cmd = new MySqlCommand("Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
                             cmd.Parameters.AddWithValue("@Gstr1Id", iGstr1Id);
@@ -243,18 +243,19 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[3].ToString()) ? 0 : dr[3]);
+                            double dblApplicablePct = (Convert.ToString(dr[1]) == "" || Convert.ToString(dr[1]) == " " || Convert.ToString(dr[1]) == "0") ? 1 : Convert.ToDouble(dr[1]);
                             cmd.Parameters.AddWithValue("@POS", Convert.ToString(dr[0]).Trim().PadLeft(2, '0').Substring(0, 2));
 
                             if (gstin.ToString().Substring(0, 2).Trim() == Convert.ToString(dr[0]).Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -336,8 +337,9 @@ namespace EvviTo
                 }
                 MySqlCommand cmd = new MySqlCommand();
                 // Declared outside the loop on purpose. A row with an empty year cell reuses the
-                // year from the previous row.
+                // financial year of the previous row.
                 string strYear = "";
+                string strFinYear = "";
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -383,27 +385,26 @@ namespace EvviTo
                     if (dt.Rows.IndexOf(dr) >= 1 && !Convert.ToString(dr[0]).StartsWith("Summary For Amendement Of Adjustment Advances") && Convert.ToString(dr[2]) != "Original Place Of Supply")
                     {
 
-                        if (dt1.Select("POS = '" + Convert.ToString(dr[2]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + Convert.ToString(dr[3])).Length == 0)
-                        {
-                            cmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", iGstr1Id);
-
                             // January to March belong to the second calendar year of a financial
                             // year. Later months belong to the first.
                             MatchCollection mcollection = Regex.Matches(dr[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(Convert.ToString(dr[0])))
+                            {
+                                strFinYear = Convert.ToString(dr[0]);
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
                             {
                                 if (mcollection.Count > 0)
                                 {
                                     // For a year such as "2017-18", a January-to-March month gives
                                     // "2018". This relies on the suffix after the dash being two
                                     // digits.
-                                    strYear = "20" + Convert.ToString(dr[0]).Split('-')[1];
+                                    strYear = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
                                     // Any other month gives "2017", the part before the dash.
-                                    strYear = Convert.ToString(dr[0]).Split('-')[0];
+                                    strYear = strFinYear.Split('-')[0];
                                 }
                             }
 
@@ -427,6 +428,10 @@ namespace EvviTo
                                 }
                             }
 
+                        if (dt1.Select("POS = '" + Convert.ToString(dr[2]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (Convert.ToString(dr[3]) == "" ? "0" : Convert.ToString(dr[3])) + " AND OriginalMonth = '" + month1 + "'").Length == 0)
+                        {
+                            cmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", iGstr1Id);
                             cmd.Parameters.AddWithValue("@OriginalMonth", month1);
 
                             if (Convert.ToString(dr[3]) != "")
@@ -495,6 +500,7 @@ namespace EvviTo
                 }
                 MySqlCommand cmd = new MySqlCommand();
                 string strYear = "";
+                string strFinYear = "";
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -538,22 +544,20 @@ namespace EvviTo
                     if (dt.Rows.IndexOf(dr) >= 1 && !Convert.ToString(dr[0]).StartsWith("Summary For Amendement Of Adjustment Advances") && Convert.ToString(dr[2]) != "Original Place Of Supply")
                     {
 
-                        // The duplicate check keys on the place of supply and the rate at index 4.
-                        if (dt1.Select("POS = '" + Convert.ToString(dr[2]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + Convert.ToString(dr[4])).Length == 0)
-                        {
-                            cmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", iGstr1Id);
-
                             MatchCollection mcollection = Regex.Matches(dr[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(Convert.ToString(dr[0])))
                             {
+                                strFinYear = Convert.ToString(dr[0]);
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
                                 if (mcollection.Count > 0)
                                 {
-                                    strYear = "20" + Convert.ToString(dr[0]).Split('-')[1];
+                                    strYear = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strYear = Convert.ToString(dr[0]).Split('-')[0];
+                                    strYear = strFinYear.Split('-')[0];
                                 }
                             }
 
@@ -571,6 +575,12 @@ namespace EvviTo
                                 }
                             }
 
+                        // The duplicate check keys on the place of supply, the rate at index 4 and
+                        // the original month.
+                        if (dt1.Select("POS = '" + Convert.ToString(dr[2]).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (Convert.ToString(dr[4]) == "" ? "0" : Convert.ToString(dr[4])) + " AND OriginalMonth = '" + month1 + "'").Length == 0)
+                        {
+                            cmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", iGstr1Id);
                             cmd.Parameters.AddWithValue("@OriginalMonth", month1);
 
                             if (Convert.ToString(dr[4]) != "")
@@ -583,19 +593,20 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[5].ToString()) ? 0 : dr[5]);
+                            double dblApplicablePct = (Convert.ToString(dr[3]) == "" || Convert.ToString(dr[3]) == " " || Convert.ToString(dr[3]) == "0") ? 1 : Convert.ToDouble(dr[3]);
 
                             cmd.Parameters.AddWithValue("@POS", Convert.ToString(dr[2]).Trim().PadLeft(2, '0').Substring(0, 2));
 
                             if (gstin.ToString().Substring(0, 2).Trim() == Convert.ToString(dr[2]).Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTER");
