@@ -119,12 +119,12 @@ namespace EvviTo
                                 // The duplicate check matches on invoice number plus a two-digit
                                 // place-of-supply code. It is taken from this cell when present,
                                 // otherwise from the first two characters of the client's GSTIN.
-                                if (item1[2].ToString() != "" && item1[2].ToString() != null)
+                                if (item1[3].ToString() != "" && item1[3].ToString() != null)
                                 {
                                     // POS is compared unquoted, so the stored column is matched as
                                     // a number; "7" is padded to "07" before the first two
                                     // characters are taken.
-                                    var select1 = "InvoiceNum= '" + item1[4].ToString() + "' AND POS= " + item1[2].ToString().PadLeft(2, '0').Substring(0, 2) + "";
+                                    var select1 = "InvoiceNum= '" + item1[0].ToString() + "' AND POS= " + item1[3].ToString().Split('-')[0].PadLeft(2, '0').Substring(0, 2) + "";
                                     if (dtServices.Select(select1).Length > 0)
                                     {
                                         continue;
@@ -132,7 +132,7 @@ namespace EvviTo
                                 }
                                 else
                                 {
-                                    var select12 = "InvoiceNum= '" + item1[4].ToString() + "' AND POS= " + gstin.ToString().Substring(0, 2) + "";
+                                    var select12 = "InvoiceNum= '" + item1[0].ToString() + "' AND POS= " + gstin.ToString().Substring(0, 2) + "";
                                     if (dtServices.Select(select12).Length > 0)
                                     {
                                         continue;
@@ -600,6 +600,7 @@ namespace EvviTo
                                 }
 
                                 dblRate1 = item1[10].ToString();
+                                dblTaxableVal = 0; dblAmount = 0; itcigst = 0; itcsgst = 0; itccgst = 0; itccess = 0;
                                 if (item1[11].ToString() != null && item1[11].ToString() != "")
                                 {
                                     // ITC sums are computed only when the current row has a value
@@ -677,14 +678,14 @@ namespace EvviTo
                                     // Unlike the other sheets, IGST, CGST and SGST are taken from
                                     // the sheet's own columns F13 to F15, summed per rate, and not
                                     // derived from the rate.
-                                    dblIGST = Convert.ToDouble(dt1.Compute("Sum(F13)", "F11=" + item1[10].ToString() + ""));
+                                    dblIGST = dt1.Compute("Sum(F13)", "F11=" + item1[10].ToString() + "") as double? ?? 0;
                                     query.Parameters.AddWithValue("@IGSTAmt", dblIGST);
                                 }
                                 {
-                                    dblcgst = Convert.ToDouble(dt1.Compute("Sum(F14)", "F11=" + item1[10].ToString() + ""));
+                                    dblcgst = dt1.Compute("Sum(F14)", "F11=" + item1[10].ToString() + "") as double? ?? 0;
                                     query.Parameters.AddWithValue("@CGSTAmt", dblcgst);
 
-                                    dblsgst = Convert.ToDouble(dt1.Compute("Sum(F15)", "F11=" + item1[10].ToString() + ""));
+                                    dblsgst = dt1.Compute("Sum(F15)", "F11=" + item1[10].ToString() + "") as double? ?? 0;
                                     query.Parameters.AddWithValue("@SGSTAmt", dblsgst);
                                 }
                                 query.Parameters.AddWithValue("@Rate", dblRate1);
