@@ -121,6 +121,12 @@ namespace EvviTo
                                 if (dtUserDetails.Select("NoteNum= '" + dr3[0].ToString() + "'").Length == 0)
                                 {
                                     dblRate = dr3[9].ToString();
+                                    dblTaxableVal = 0;
+                                    Cess_Amt = 0;
+                                    dTotalItcavailable_IGST = 0;
+                                    dTotalItcavailable_CGST = 0;
+                                    dTotalItcavailable_SGST = 0;
+                                    dTotalItcavailable_Cess = 0;
                                     if (dr3[10].ToString() != null && dr3[10].ToString() != "")
                                     {
                                         // Compute sums F11 over this note's rows whose F10 rate
@@ -190,7 +196,7 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@Reason", dr3[6]);
                                     // A blank note value is stored as 0.
                                     cmd.Parameters.AddWithValue("@NoteValue", (Convert.ToDouble(string.IsNullOrEmpty(dr3[8].ToString()) ? 0 : dr3[8])));
-                                    if (dr3[7].ToString() == "Intra State")
+                                    if (dr3[7].ToString().Replace(" ", "").ToUpper() == "INTRASTATE")
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         // For intra-state supplies the tax is split evenly between
@@ -201,12 +207,20 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@CGSTAmt", CGST_Amt);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", SGST_Amt);
                                     }
-                                    else if (dr3[7].ToString() == "Inter State")
+                                    else if (dr3[7].ToString().Replace(" ", "").ToUpper() == "INTERSTATE")
                                     {
                                         // For inter-state supplies the whole tax goes to IGST. For
                                         // example, rate 18 on 1000 gives an IGST of 180.
                                         IGST_Amt = (Convert.ToDouble(dblRate) * dblTaxableVal) / 100;
                                         cmd.Parameters.AddWithValue("@IGSTAmt", IGST_Amt);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", 0);
+                                    }
+                                    else
+                                    {
+                                        // Both labels above are matched without regard to case or
+                                        // spaces; any other supply type is stored with no tax.
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -476,12 +490,12 @@ namespace EvviTo
                         {
                             if(dr[2].ToString().Contains("-"))
                             {
-                                if (dtUserDetails.Select("Description = '" + dr[1].ToString() + "' AND UnitOfMeasure= '" + dr[2].ToString().Split('-')[0] + "'").Length != 0)
+                                if (dtUserDetails.Select("Description = '" + dr[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr[2].ToString().Split('-')[0] + "'").Length != 0)
                                 {
                                     continue;
                                 }
                             }
-                            else if (dtUserDetails.Select("Description = '" + dr[1].ToString() + "' AND UnitOfMeasure= '" + dr[2].ToString() + "'").Length != 0)
+                            else if (dtUserDetails.Select("Description = '" + dr[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr[2].ToString() + "'").Length != 0)
                             {
                                 continue;
                             }
@@ -491,7 +505,7 @@ namespace EvviTo
                             continue;
                         }
                         // Isnull lets groups with blank cells still match their own sheet rows.
-                        string sfilter = "Isnull(F1,'')= '" + dr[0] + "' AND Isnull(F2,'')= '" + dr[1] + "'  AND Isnull(F3,'')= '" + dr[2] + "'";
+                        string sfilter = "Isnull(F1,'')= '" + dr[0] + "' AND Isnull(F2,'')= '" + dr[1].ToString().Replace("'", "''") + "'  AND Isnull(F3,'')= '" + dr[2] + "'";
                         var foundRows = dtExcelData.Select(sfilter);
                         // Quantity and the amounts are added up over every sheet row of the group.
                         // Blank cells count as 0.
@@ -591,7 +605,7 @@ namespace EvviTo
                             // row is skipped. The place of supply is left-padded to two characters
                             // with '0' and cut to two, so "9" becomes "09" and "29-Name" becomes
                             // "29".
-                            if (dtUserDetails.Select("POS = '" + dr3[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr3[1].ToString() + "").Length == 0)
+                            if (dtUserDetails.Select("POS = '" + dr3[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr3[1].ToString() != "" ? dr3[1].ToString() : "0") + "").Length == 0)
                             {
                                 cmd = new MySqlCommand("Insert Into formgstr2taxliability (Gstr2Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,AdvAdApplicableTo) values (@Gstr2Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@AdvAdApplicableTo)", cnGST);
                                 cmd.Parameters.AddWithValue("@Gstr2Id", SaveID);
