@@ -128,7 +128,7 @@ namespace EvviTo
                     string strFilter = "F1= '" + rowExcel[0] +
                         "' AND F3= '" + rowExcel[1] +
                         "' AND F4= '" + rowExcel[2] + "'" +
-                        " AND F5= '" + rowExcel[3] + "' AND F6= '" + rowExcel[4] + "'" +
+                        " AND Isnull(F5,'')= '" + rowExcel[3] + "' AND Isnull(F6,'')= '" + rowExcel[4] + "'" +
                         " AND Isnull(F7,'')= '" + rowExcel[5].ToString() + "' AND IsNull(F9,'')= '" + rowExcel[6].ToString() + "'" +
                         " AND Isnull(F10,'') = '" + rowExcel[7].ToString() + "'";
                     rows = dtExcel.Select(strFilter).ToList();
@@ -216,6 +216,7 @@ namespace EvviTo
                                     // charge. Everything else is stored as "N".
                                     string strTag = (row[6].ToString().ToUpper().Contains("Y")) ? "Y" : "N";
                                     cmdgstin.Parameters.AddWithValue("@ReverseCharge", strTag);
+                                    double dblApplicablePct = (row[7].ToString() == "" || row[7].ToString() == " " || row[7].ToString() == "0") ? 1 : Convert.ToDouble(row[7]);
                                     // SEZ supplies are always IGST only, whatever the place of
                                     // supply. Without payment, the tax is 0.
                                     if (row[8].ToString() == "SEZ supplies with payment" || row[8].ToString() == "SEZ supplies without payment")
@@ -242,9 +243,9 @@ namespace EvviTo
                                         }
                                         if(row[8].ToString() == "SEZ supplies with payment")
                                         {
-                                            // IGST equals rate times taxable value over 100.
-                                            // Example: 18 and 1500 give 270.
-                                            cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            // IGST equals rate times taxable value over 100, times the
+                                            // applicable % (blank = 1). Example: 18 and 1500 give 270.
+                                            cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         }
                                         else
                                         {
@@ -257,20 +258,19 @@ namespace EvviTo
                                     {
                                         cmdgstin.Parameters.AddWithValue("@POS", row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                         // Intra-state when the place of supply matches the first
-                                        // two characters of the filer's own GSTIN. The match
-                                        // applies only when the raw cell holds at least two
-                                        // characters.
-                                        if (row[5].ToString().Length > 1 && (gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
+                                        // two characters of the filer's own GSTIN. A one-digit code
+                                        // is padded first, so "7" matches "07".
+                                        if (gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmdgstin.Parameters.AddWithValue("@IGSTAmt", 0);
                                             // Intra-state tax is split evenly between CGST and
                                             // SGST. Example: 18% of 1500 is 270, so 135 each.
-                                            cmdgstin.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                            cmdgstin.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                            cmdgstin.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                            cmdgstin.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                             cmdgstin.Parameters.AddWithValue("@CGSTAmt", 0);
                                             cmdgstin.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -285,12 +285,12 @@ namespace EvviTo
                                         if (row[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                         {
                                             cmdgstin.Parameters.AddWithValue("@IGSTAmt", 0);
-                                            cmdgstin.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                            cmdgstin.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                            cmdgstin.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                            cmdgstin.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                             cmdgstin.Parameters.AddWithValue("@CGSTAmt", 0);
                                             cmdgstin.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -481,11 +481,11 @@ namespace EvviTo
                     {
                         dtExcelRate.ImportRow(row);
                     }
-                    foreach (DataRow row in rows)
+                    dtExcelRate.DefaultView.Sort = "F12 Asc";
+                    foreach (DataRow row in dtExcelRate.DefaultView.ToTable().Rows)
                     {
                         // A line is written whenever the rate differs from the previous row's
-                        // rate. Rows of one rate split by another rate therefore produce another
-                        // line with the same full sum.
+                        // rate. Rows are sorted by rate, so each rate gives exactly one line.
                         if (dblRate != row[11].ToString())
                         {
                             // The existence check is keyed on recipient and revised invoice
@@ -558,7 +558,7 @@ namespace EvviTo
                                     cmdgstin.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble(string.IsNullOrEmpty(row[6].ToString()) ? 0 : row[6]));
                                     string strTag = (row[8].ToString().ToUpper().Contains("Y")) ? "Y" : "N";
                                     cmdgstin.Parameters.AddWithValue("@ReverseCharge", strTag);
-                                    if (row[8].ToString() == "SEZ supplies with payment" || row[8].ToString() == "SEZ supplies without payment")
+                                    if (row[9].ToString() == "SEZ supplies with payment" || row[9].ToString() == "SEZ supplies without payment")
                                     {
                                         if (row[7].ToString() == "28")
                                         {
@@ -572,7 +572,7 @@ namespace EvviTo
                                         {
                                             cmdgstin.Parameters.AddWithValue("@POS", row[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                         }
-                                        if (row[8].ToString() == "SEZ supplies with payment")
+                                        if (row[9].ToString() == "SEZ supplies with payment")
                                         {
                                             cmdgstin.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
                                         }
@@ -587,9 +587,8 @@ namespace EvviTo
                                     {
                                         cmdgstin.Parameters.AddWithValue("@POS", row[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                         // The intra-state test compares the padded place-of-supply
-                                        // code with the filer's state prefix. It applies only when
-                                        // the trimmed cell has at least two characters.
-                                        if (row[7].ToString().Trim().Length > 1 && (gstin.ToString().Substring(0, 2).Trim() == row[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
+                                        // code with the filer's state prefix, so "7" matches "07".
+                                        if (gstin.ToString().Substring(0, 2).Trim() == row[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmdgstin.Parameters.AddWithValue("@IGSTAmt", 0);
                                             cmdgstin.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
