@@ -492,12 +492,12 @@ namespace EvviTo
                     strFilter = ("F1= '" + dr[0].ToString().Replace("'", "''") + "'" +
                      " AND F2= '" + dr[1].ToString().Replace("'", "''") + "'" +
                      " AND F3= '" + dr[2].ToString().Replace("'", "''") + "" +
-                     "' AND F4= '" + dr[3].ToString().Replace("'", "''") + "'" +
-                     " AND F5= '" + dr[4].ToString().Replace("'", "''") + "'" +
+                     "' AND IsNull(F4,'')= '" + dr[3].ToString().Replace("'", "''") + "'" +
+                     " AND IsNull(F5,'')= '" + dr[4].ToString().Replace("'", "''") + "'" +
                      " AND Isnull(F6,'')= '" + dr[5].ToString().Replace("'", "''") + "'" +
                      " AND IsNull(F7,'')= '" + dr[6].ToString().Replace("'", "''") + "'" +
                      " AND Isnull(F8,'') = '" + dr[7].ToString().Replace("'", "''") + "'");
-                    drrate = dt.Select(strFilter);
+                    drrate = dt.Select(strFilter, "F9 Asc");
 
                     DataTable dtTemp = dt.Clone();
 
@@ -578,9 +578,10 @@ namespace EvviTo
                                     else
                                         cmd.Parameters.AddWithValue("@POS", drr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
 
-                                    // SEZ supplies always carry integrated tax only. For example,
-                                    // rate 18 on 1000 gives 180.
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    // SEZ supplies with payment carry integrated tax only. For
+                                    // example, rate 18 on 1000 gives 180; without payment the tax
+                                    // is zero.
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", drr[6].ToString() == "SEZ supplies with payment" ? Convert.ToDouble(dblRate) * dblTaxableVal / 100 : 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -595,9 +596,9 @@ namespace EvviTo
                                     // characters of the client's own GSTIN, the tax is split half
                                     // to central and half to state. Otherwise it is all
                                     // integrated. For example, 18 percent on 1000 gives 90 and 90,
-                                    // or 180. This comparison uses the original code, not the "37"
-                                    // replacement.
-                                    if (gstin.ToString().Trim().Substring(0, 2) == drr[4].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
+                                    // or 180. This comparison uses the stored code, so "28" counts
+                                    // as "37".
+                                    if (gstin.ToString().Trim().Substring(0, 2) == (drr[4].ToString() == "28" ? "37" : drr[4].ToString().Trim().PadLeft(2, '0').Substring(0, 2)))
                                     {
                                         //CGST and SGST Calculation
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
