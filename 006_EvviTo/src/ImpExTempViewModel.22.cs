@@ -126,8 +126,8 @@ namespace EvviTo
                     // Isnull on the optional columns makes a blank cell match the empty string
                     // taken from the distinct row. Without it, invoices with empty reverse charge,
                     // type or e-commerce fields would find no source rows.
-                    str = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5].ToString() + "' AND IsNull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'') = '" + dr[7].ToString() + "'";
-                    filterdetails = dtExceldt.Select(str);
+                    str = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND Isnull(F6,'')= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5].ToString() + "' AND IsNull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'') = '" + dr[7].ToString() + "'";
+                    filterdetails = dtExceldt.Select(str, "F10 Asc");
                     DataTable dt;
                     // The clone retypes rate, taxable value and cess as double before the rows are
                     // imported. This way Compute("Sum(...)") adds numbers and the "F10=" filter
@@ -255,7 +255,7 @@ namespace EvviTo
                                         // state code, tax is split evenly into central and state
                                         // parts. For example, 18% of 1500 gives CGST 135 and SGST
                                         // 135. Otherwise the full 270 goes to IGST.
-                                        if ((row[5].ToString().Length > 1) && gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -407,7 +407,7 @@ namespace EvviTo
                     REccess = dr[1].ToString().Trim();
                     List<System.Data.DataRow> filterdetails;
                     string str;
-                    str = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5].ToString() + "' AND IsNull(F9,'')= '" + dr[6] + "' AND Isnull(F10,'') = '" + dr[7].ToString() + "'";
+                    str = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND Isnull(F6,'')= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5].ToString() + "' AND IsNull(F9,'')= '" + dr[6] + "' AND Isnull(F10,'') = '" + dr[7].ToString() + "'";
                     filterdetails = dtExceldt.Select(str).ToList();
                     DataTable dt;
                     dt = dtExceldt.Clone();
@@ -480,6 +480,7 @@ namespace EvviTo
                                     string formattedRev;
                                     formattedRev = (row[6].ToString().ToUpper().Contains("Y") ? "Y" : "N");
                                     cmd.Parameters.AddWithValue("@ReverseCharge", formattedRev);
+                                    double dblApplicablePct = (row[7].ToString() == "" || row[7].ToString() == " " || row[7].ToString() == "0") ? 1 : Convert.ToDouble(row[7]);
                                     if (row[8].ToString() == "SEZ supplies with payment" || row[8].ToString() == "SEZ supplies without payment")
                                     {
                                         // "28" is the only place-of-supply value remapped for SEZ
@@ -498,7 +499,7 @@ namespace EvviTo
                                         }
                                         if (row[8].ToString() == "SEZ supplies with payment")
                                         {
-                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         }
                                         else
                                         {
@@ -513,15 +514,15 @@ namespace EvviTo
                                         // Same state-code comparison as the plain import: a
                                         // matching code splits tax in half between CGST and SGST,
                                         // anything else goes wholly to IGST.
-                                        if ((row[5].ToString().Length > 1) && gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                            cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                            cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                            cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                            cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                             cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                             cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -532,12 +533,12 @@ namespace EvviTo
                                         if (row[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                         {
                                             cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                            cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                            cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                            cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                            cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                             cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                             cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
