@@ -117,9 +117,9 @@ namespace EvviTo
                     string rowcriteria;
                     // Rebuilds the filter for this group's rows. Isnull maps empty optional cells
                     // to '' so that they match the blank strings held in dt.
-                    rowcriteria = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' AND F7= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6].ToString() + "' AND IsNull(F9,'')= '" + dr[7].ToString() + "' AND Isnull(F10,'') = '" + dr[8].ToString() + "' AND Isnull(F11,'') = '" + dr[9].ToString() + "'";
+                    rowcriteria = "F1= '" + QuoteFilterValue(dr[0]) + "' AND Isnull(F3,'')= '" + QuoteFilterValue(dr[1]) + "' AND F4= '" + QuoteFilterValue(dr[2]) + "' AND Isnull(F5,'')= '" + QuoteFilterValue(dr[3]) + "' AND Isnull(F6,'')= '" + QuoteFilterValue(dr[4]) + "' AND Isnull(F7,'')= '" + QuoteFilterValue(dr[5]) + "' AND Isnull(F8,'')= '" + QuoteFilterValue(dr[6]) + "' AND IsNull(F9,'')= '" + QuoteFilterValue(dr[7]) + "' AND Isnull(F10,'') = '" + QuoteFilterValue(dr[8]) + "' AND Isnull(F11,'') = '" + QuoteFilterValue(dr[9]) + "'";
 
-                    rows = DTExl.Select(rowcriteria);
+                    rows = DTExl.Select(rowcriteria, "F12 Asc");
                     // Copy of the group with rate, taxable value and cess typed as double, so that
                     // Compute sums them as numbers. ImportRow converts the cell values into those
                     // types.
@@ -136,8 +136,8 @@ namespace EvviTo
                         // A new line starts only when the rate differs from the previous row's
                         // rate, and only when the recipient and invoice number are not already
                         // stored. Rows of the same rate that follow each other collapse into one
-                        // line. A rate that reappears after another rate starts a second line.
-                        if (dblRate != dtrow[11].ToString() && dt1.Select("CTIN = '" + dtrow[0].ToString() + "' AND InvoiceNum= '" + dtrow[4].ToString() + "'").Length == 0)
+                        // line. The rows are sorted by rate, so each rate gives a single line.
+                        if (dblRate != dtrow[11].ToString() && dt1.Select("CTIN = '" + QuoteFilterValue(dtrow[0]) + "' AND InvoiceNum= '" + QuoteFilterValue(dtrow[4]) + "'").Length == 0)
                         {
                             lno = lno + 1;
                             dblRate = dtrow[11].ToString();
@@ -256,9 +256,9 @@ namespace EvviTo
                                     myCmd.Parameters.AddWithValue("@POS", dtrow[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                     // Same state as the filer's own id means intra-state, so the
                                     // tax is split evenly. For example, rate 18 on 1000 gives CGST
-                                    // 90 and SGST 90. A one-character state code never counts as
-                                    // the same state, because of the length check.
-                                    if (dtrow[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dtrow[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    // 90 and SGST 90. A one-digit state code is padded first, so
+                                    // "7" matches "07".
+                                    if (gstin.ToString().Substring(0, 2).Trim() == dtrow[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         myCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -419,9 +419,9 @@ namespace EvviTo
                     inv = dr[3].ToString().Trim();
                     DataRow[] rows;
                     string rowcriteria;
-                    rowcriteria = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' AND F7= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6].ToString() + "' AND IsNull(F9,'')= '" + dr[7].ToString() + "' AND Isnull(F11,'') = '" + dr[8].ToString() + "' AND Isnull(F12,'') = '" + dr[9].ToString() + "'";
+                    rowcriteria = "F1= '" + QuoteFilterValue(dr[0]) + "' AND Isnull(F3,'')= '" + QuoteFilterValue(dr[1]) + "' AND F4= '" + QuoteFilterValue(dr[2]) + "' AND Isnull(F5,'')= '" + QuoteFilterValue(dr[3]) + "' AND Isnull(F6,'')= '" + QuoteFilterValue(dr[4]) + "' AND Isnull(F7,'')= '" + QuoteFilterValue(dr[5]) + "' AND Isnull(F8,'')= '" + QuoteFilterValue(dr[6]) + "' AND IsNull(F9,'')= '" + QuoteFilterValue(dr[7]) + "' AND Isnull(F11,'') = '" + QuoteFilterValue(dr[8]) + "' AND Isnull(F12,'') = '" + QuoteFilterValue(dr[9]) + "'";
 
-                    rows = DTExl.Select(rowcriteria);
+                    rows = DTExl.Select(rowcriteria, "F13 Asc");
                     DataTable subDt = DTExl.Clone();
                     subDt.Columns["F13"].DataType = typeof(double);
                     subDt.Columns["F14"].DataType = typeof(double);
@@ -434,7 +434,7 @@ namespace EvviTo
                     {
                         // The rate is read from dtrow[12] (F13) here, not dtrow[11] as in the
                         // older layout.
-                        if (dblRate != dtrow[12].ToString() && dt1.Select("CTIN = '" + dtrow[0].ToString() + "' AND InvoiceNum= '" + dtrow[4].ToString() + "'").Length == 0)
+                        if (dblRate != dtrow[12].ToString() && dt1.Select("CTIN = '" + QuoteFilterValue(dtrow[0]) + "' AND InvoiceNum= '" + QuoteFilterValue(dtrow[4]) + "'").Length == 0)
                         {
                             lno = lno + 1;
                             dblRate = dtrow[12].ToString();
@@ -501,6 +501,7 @@ namespace EvviTo
                                 myCmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble((string.IsNullOrEmpty(dtrow[6].ToString()) ? 0 : dtrow[6])));
                                 string s1 = (dtrow[8].ToString().ToUpper().Contains("Y") ? "Y" : "N");
                                 myCmd.Parameters.AddWithValue("@ReverseCharge", s1);
+                                double dblApplicablePct = (dtrow[9].ToString() == "" || dtrow[9].ToString() == " " || dtrow[9].ToString() == "0") ? 1 : Convert.ToDouble(dtrow[9]);
                                 // The invoice type is read from dtrow[10] (F11) in this layout.
                                 // The tax split rules match the older import.
                                 if (dtrow[10].ToString() == "SEZ supplies with payment" || dtrow[10].ToString() == "SEZ supplies without payment")
@@ -519,7 +520,7 @@ namespace EvviTo
                                     }
                                     if (dtrow[10].ToString() == "SEZ supplies with payment")
                                     {
-                                        myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     }
                                     else
                                     {
@@ -531,15 +532,15 @@ namespace EvviTo
                                 else if (dtrow[7].ToString() != "")
                                 {
                                     myCmd.Parameters.AddWithValue("@POS", dtrow[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                                    if (dtrow[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dtrow[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    if (gstin.ToString().Substring(0, 2).Trim() == dtrow[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         myCmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                        myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                        myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                        myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         myCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         myCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -550,12 +551,12 @@ namespace EvviTo
                                     if (dtrow[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                     {
                                         myCmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                        myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                        myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                        myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         myCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         myCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -621,6 +622,10 @@ namespace EvviTo
                 strError = "B2BA,";
                 return false;
             }
+        }
+        private static string QuoteFilterValue(object value)
+        {
+            return value.ToString().Replace("'", "''");
         }
         /// <summary>
         /// Picks the b2cl import for whichever sheet layout is present. It returns true no matter
