@@ -120,9 +120,9 @@ namespace EvviTo
                     // Values are concatenated into the DataTable filter text, so a single quote in
                     // any cell makes the filter fail and sends the whole import to the catch
                     // block.
-                    string strFilter = "F1= '" + dr1[0] + "' AND F2= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "'  AND IsNull(F8,'')= '" + dr1[4].ToString() + "'";
+                    string strFilter = "F1= '" + dr1[0] + "' AND IsNull(F2,'')= '" + dr1[1] + "' AND IsNull(F3,'')= '" + dr1[2] + "' AND F4= '" + dr1[3] + "'  AND IsNull(F8,'')= '" + dr1[4].ToString() + "'";
 
-                    results = tbl.Select(strFilter);
+                    results = tbl.Select(strFilter, "F5 Asc");
 
                     // A typed copy of the group, so that Compute sums F6 and F7 as numbers instead
                     // of text.
@@ -310,9 +310,9 @@ namespace EvviTo
                     strInvNo = dr1[0].ToString().Trim();
 
                     DataRow[] results;
-                    string strFilter = "F1= '" + dr1[0] + "' AND F2= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "'  AND IsNull(F9,'')= '" + dr1[4].ToString() + "'";
+                    string strFilter = "F1= '" + dr1[0] + "' AND IsNull(F2,'')= '" + dr1[1] + "' AND IsNull(F3,'')= '" + dr1[2] + "' AND F4= '" + dr1[3] + "'  AND IsNull(F9,'')= '" + dr1[4].ToString() + "'";
 
-                    results = tbl.Select(strFilter);
+                    results = tbl.Select(strFilter, "F6 Asc");
 
                     DataTable dtTemp = tbl.Clone();
                     dtTemp.Columns["F6"].DataType = typeof(double);
@@ -385,7 +385,8 @@ namespace EvviTo
                             cmd.Parameters.AddWithValue("@LineNo", intRowCnt);
                             cmd.Parameters.AddWithValue("@Rate", dblRate);
                             cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            double dblApplicablePct = (dr[4].ToString() == "" || dr[4].ToString() == " " || dr[4].ToString() == "0") ? 1 : Convert.ToDouble(dr[4]);
+                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             cmd.Parameters.AddWithValue("@InvCessAmt", dblCessAmt);
                             // A blank, single-space or zero applicable percentage is stored as
                             // NULL instead of 0; any other value is converted to a double.
@@ -510,9 +511,9 @@ namespace EvviTo
                     strInvNo = dr1[3].ToString().Trim();
 
                     DataRow[] results;
-                    string strFilter = "F1= '" + dr1[0] + "' AND F2= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND F6= '" + dr1[5] + "' AND IsNull(F10,'')= '" + dr1[6].ToString() + "'";
+                    string strFilter = "F1= '" + dr1[0] + "' AND IsNull(F2,'')= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND IsNull(F6,'')= '" + dr1[5] + "' AND IsNull(F10,'')= '" + dr1[6].ToString() + "'";
 
-                    results = tbl.Select(strFilter);
+                    results = tbl.Select(strFilter, "F7 Asc");
 
                     DataTable dtTemp = tbl.Clone();
                     dtTemp.Columns["F7"].DataType = typeof(double);
