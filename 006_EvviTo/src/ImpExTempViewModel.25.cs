@@ -92,9 +92,9 @@ namespace EvviTo
                     }
                     strOrigInvNum = dr1[3].ToString().Trim();
 
-                    // The key is matched on all seven columns. IsNull maps a null F11 to '' so
-                    // that rows with no e-commerce GSTIN still match.
-                    DataRow[] data1 = filtereds.Select("F1= '" + dr1[0] + "' AND F2= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND F6= '" + dr1[5] + "' AND IsNull(F11,'')= '" + dr1[6] + "'");
+                    // The key is matched on all seven columns. IsNull maps a null F2, F6 or F11 to
+                    // '' so that rows with no original date, value or e-commerce GSTIN still match.
+                    DataRow[] data1 = filtereds.Select("F1= '" + dr1[0] + "' AND IsNull(F2,'')= '" + dr1[1] + "' AND F3= '" + dr1[2] + "' AND F4= '" + dr1[3] + "' AND F5= '" + dr1[4] + "' AND IsNull(F6,'')= '" + dr1[5] + "' AND IsNull(F11,'')= '" + dr1[6] + "'", "F8 Asc");
                     // Clone copies only the schema. The numeric columns are retyped before
                     // ImportRow so the imported text values are converted into doubles, which
                     // Compute needs.
@@ -172,9 +172,10 @@ namespace EvviTo
                                 command.Parameters.AddWithValue("@LineNo", lineNo);
                                 command.Parameters.AddWithValue("@Rate", dblRate);
                                 command.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                                // Only IGST is computed here: rate × taxable ÷ 100. For example,
-                                // 18 × 1200 ÷ 100 gives 216.
-                                command.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                double dblApplicablePct = (dr[6].ToString() == "" || dr[6].ToString() == " " || dr[6].ToString() == "0") ? 1 : Convert.ToDouble(dr[6]);
+                                // Only IGST is computed here: rate × taxable ÷ 100 × applicable %
+                                // (blank = 1). For example, 18 × 1200 ÷ 100 gives 216.
+                                command.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 command.Parameters.AddWithValue("@InvCessAmt", intCess);
                                 // Blank, a single space, or "0" stores NULL for the differential
                                 // percentage. Any other value is stored as a number.
@@ -317,7 +318,7 @@ namespace EvviTo
                                 // a row kept because its upload flag is 'U', is skipped. formtable
                                 // is loaded once before the loop, so duplicates inside the sheet
                                 // are not caught by this check.
-                                if (formtable.Select("POS = '" + dr1[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr1[2].ToString() + "").Length != 0)
+                                if (formtable.Select("POS = '" + (dr1[1].ToString() == "28" ? "37" : dr1[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr1[2].ToString() + "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -382,7 +383,7 @@ namespace EvviTo
                                 // supply. When they match, the tax is split into equal CGST and
                                 // SGST halves and IGST is zero. For example, rate 18 on 1000 gives
                                 // 90 CGST and 90 SGST.
-                                if (gstin.ToString().Substring(0, 2).Trim() == dr1[1].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (dr1[1].ToString() == "28" ? "37" : dr1[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     command.Parameters.AddWithValue("@IGSTAmt", 0);
                                     command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -516,7 +517,7 @@ namespace EvviTo
                             {
                                 // This skips pairs already in the table, matching the check in the
                                 // older layout, and also uses the snapshot taken before inserting.
-                                if (formtable.Select("POS = '" + dr1[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr1[3].ToString() + "").Length != 0)
+                                if (formtable.Select("POS = '" + (dr1[1].ToString() == "28" ? "37" : dr1[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr1[3].ToString() + "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -571,20 +572,21 @@ namespace EvviTo
                             else
                                 command.Parameters.AddWithValue("@POS", dr1[1].ToString());
 
+                            double dblApplicablePct = (dr1[2].ToString() == "" || dr1[2].ToString() == " " || dr1[2].ToString() == "0") ? 1 : Convert.ToDouble(dr1[2]);
                             if (dr1[1].ToString() != "")
                             {
                                 // Same split as the older layout. A matching state prefix means
                                 // intra-state CGST and SGST halves; anything else means IGST only.
-                                if (gstin.ToString().Substring(0, 2).Trim() == dr1[1].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (dr1[1].ToString() == "28" ? "37" : dr1[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     command.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    command.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    command.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     command.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    command.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    command.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     command.Parameters.AddWithValue("@CGSTAmt", 0);
                                     command.Parameters.AddWithValue("@SGSTAmt", 0);
                                     command.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -595,8 +597,8 @@ namespace EvviTo
                                 // A blank place of supply is treated as intra-state here too, so
                                 // the tax is halved into CGST and SGST.
                                 command.Parameters.AddWithValue("@IGSTAmt", 0);
-                                command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                command.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                command.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 command.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
 
