@@ -87,9 +87,9 @@ namespace EvviTo
                 myAdp.Fill(dtGSTR1);
 
 
-                // Rows are grouped by original period, place of supply and rate, and each group
-                // yields at most one saved row.
-                DataTable dist = dt.DefaultView.ToTable(true, "F2", "F3", "F5");
+                // Rows are grouped by financial year, original period, place of supply and rate,
+                // and each group yields at most one saved row.
+                DataTable dist = dt.DefaultView.ToTable(true, "F1", "F2", "F3", "F5");
                 dt.DefaultView.Sort = "F5 Asc";
 
                 double dblCessAmt = 0;
@@ -102,7 +102,7 @@ namespace EvviTo
                     dblTaxableVal = 0;
                     string OriginalYear = "";
                     DataRow[] drbycustid;
-                    string strWhere = "Isnull(F2,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[1].ToString().Trim() + "' AND F5='" + dr[2].ToString().Trim() + "'";
+                    string strWhere = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[2].ToString().Trim() + "' AND F5='" + dr[3].ToString().Trim() + "'";
 
                     drbycustid = dt.Select(strWhere);
 
@@ -158,12 +158,12 @@ namespace EvviTo
                                 // original month, place of supply and rate. Rows kept when
                                 // appending, or rows flagged 'U' that survived the delete, are
                                 // therefore never duplicated.
-                                if (dtGSTR1.Select("OriginalMonth ='" + j + "' AND POS = '" + row1[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + row1[4].ToString() ?? "").Length > 0)
+                                if (dtGSTR1.Select("OriginalMonth ='" + j + "' AND POS = '" + (row1[2].ToString() == "28" ? "37" : row1[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + row1[4].ToString() ?? "").Length > 0)
                                     continue;
                             }
                             else
                             {
-                                if (dtGSTR1.Select("POS = '" + row1[2].ToString() + "' AND Rate= " + row1[4].ToString() ?? "").Length > 0)
+                                if (dtGSTR1.Select("POS = '" + (row1[2].ToString() == "28" ? "37" : row1[2].ToString()) + "' AND Rate= " + row1[4].ToString() ?? "").Length > 0)
                                     continue;
                             }
 
@@ -194,8 +194,8 @@ namespace EvviTo
                             else
                                 cmdGST.Parameters.AddWithValue("@EcomType", "OE");
 
-                            // A place of supply of "28" is stored as "37". The same-state test
-                            // below still compares against the raw "28".
+                            // A place of supply of "28" is stored as "37", and the same-state
+                            // test below compares "37" too.
                             if (row1[2].ToString() == "28")
                                 cmdGST.Parameters.AddWithValue("@POS", "37");
                             else if (!String.IsNullOrEmpty(row1[2].ToString()))
@@ -210,7 +210,7 @@ namespace EvviTo
                                 // intra-state and the tax is split equally between central and
                                 // state. For example, 1500 at rate 18 gives 135 each. Otherwise
                                 // the whole 270 is integrated tax.
-                                if (gstin.ToString().Substring(0, 2).Trim() == row1[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (row1[2].ToString() == "28" ? "37" : row1[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
@@ -325,7 +325,7 @@ namespace EvviTo
                 myAdp.Fill(dtGSTR1);
 
 
-                DataTable dist = dt.DefaultView.ToTable(true, "F2", "F3", "F6");
+                DataTable dist = dt.DefaultView.ToTable(true, "F1", "F2", "F3", "F6");
                 dt.DefaultView.Sort = "F6 Asc";
 
                 double dblCessAmt = 0;
@@ -338,7 +338,7 @@ namespace EvviTo
                     dblTaxableVal = 0;
                     string OriginalYear = "";
                     DataRow[] drbycustid;
-                    string strWhere = "Isnull(F2,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[1].ToString().Trim() + "' AND F6='" + dr[2].ToString().Trim() + "'";
+                    string strWhere = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[2].ToString().Trim() + "' AND F6='" + dr[3].ToString().Trim() + "'";
 
                     drbycustid = dt.Select(strWhere);
 
@@ -379,12 +379,12 @@ namespace EvviTo
 
                             if (!String.IsNullOrEmpty(row1[1].ToString()))
                             {
-                                if (dtGSTR1.Select("OriginalMonth ='" + j + "' AND POS = '" + row1[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + row1[5].ToString() ?? "").Length > 0)
+                                if (dtGSTR1.Select("OriginalMonth ='" + j + "' AND POS = '" + (row1[2].ToString() == "28" ? "37" : row1[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + row1[5].ToString() ?? "").Length > 0)
                                     continue;
                             }
                             else
                             {
-                                if (dtGSTR1.Select("POS = '" + row1[2].ToString() + "' AND Rate= " + row1[5].ToString() ?? "").Length > 0)
+                                if (dtGSTR1.Select("POS = '" + (row1[2].ToString() == "28" ? "37" : row1[2].ToString()) + "' AND Rate= " + row1[5].ToString() ?? "").Length > 0)
                                     continue;
                             }
 
@@ -420,18 +420,19 @@ namespace EvviTo
                             else
                                 cmdGST.Parameters.AddWithValue("@POS", row1[2].ToString().Trim());
 
+                            double dblApplicablePct = (row1[4].ToString() == "" || row1[4].ToString() == " " || row1[4].ToString() == "0") ? 1 : Convert.ToDouble(row1[4]);
                             if (row1[2].ToString() != "")
                             {
-                                if (gstin.ToString().Substring(0, 2).Trim() == row1[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (row1[2].ToString() == "28" ? "37" : row1[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                    cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                    cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                     cmdGST.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -440,8 +441,8 @@ namespace EvviTo
                             else
                             {
                                 cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                 cmdGST.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             cmdGST.Parameters.AddWithValue("@Rate", dblRate);
