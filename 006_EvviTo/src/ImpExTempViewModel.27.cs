@@ -75,15 +75,15 @@ namespace EvviTo
                     dblRate = "";
                     dblInvCess = 0.00;
                     dblTaxableVal = 0.00;
-                    if (strInvNo.ToString().Trim() != dr[3].ToString().Trim())
+                    if (strInvNo.ToString().Trim() != dr[1].ToString().Trim())
                     {
                         lineno = 0;
                     }
-                    strInvNo = dr[3].ToString().Trim();
+                    strInvNo = dr[1].ToString().Trim();
 
                     DataRow[] filteredRows;
-                    string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND Isnull(F6,'')= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND F9= '" + dr[7] + "' ";
-                    filteredRows = dtl.Select(filter);
+                    string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND Isnull(F6,'')= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' ";
+                    filteredRows = dtl.Select(filter, "F11 Asc");
 
                     DataTable dt = dtl.Clone();
                     dt.Columns["F11"].DataType = typeof(double);
@@ -140,6 +140,7 @@ namespace EvviTo
                                
                                 string rc = drow[6].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                                 cmd.Parameters.AddWithValue("@ReverseCharge", rc);
+                                double dblApplicablePct = (drow[9].ToString() == "" || drow[9].ToString() == " " || drow[9].ToString() == "0") ? 1 : Convert.ToDouble(drow[9]);
                                 if (drow[7].ToString() == "Intra-State supplies attracting IGST" || drow[7].ToString() == "SEZ supplies with payment" || drow[7].ToString() == "SEZ supplies without payment")
                                 {
                                     if (drow[5].ToString() == "28")
@@ -154,9 +155,9 @@ namespace EvviTo
                                     {
                                         cmd.Parameters.AddWithValue("@PlaceOfSupply", drow[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                     }
-                                    if (drow[7].ToString() == "SEZ supplies with payment")
+                                    if (drow[7].ToString() == "SEZ supplies with payment" || drow[7].ToString() == "Intra-State supplies attracting IGST")
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     }
                                     else
                                     {
@@ -168,15 +169,15 @@ namespace EvviTo
                                 else if (drow[5].ToString() != "")
                                 {
                                     cmd.Parameters.AddWithValue("@PlaceOfSupply", drow[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                                    if ((drow[5].ToString().Length > 1) && (gstin.ToString().Substring(0, 2).Trim() == drow[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
+                                    if ((gstin.ToString().Substring(0, 2).Trim() == drow[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                        cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -187,12 +188,12 @@ namespace EvviTo
                                     if (drow[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                        cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -340,8 +341,8 @@ namespace EvviTo
                     strInvNo = dr[3].ToString().Trim();
 
                     DataRow[] filteredRows;
-                    string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "'  AND Isnull(F6,'')= '" + dr[5] + "' AND F8= '" + dr[6] + "' AND Isnull(F12,'')= '" + dr[7].ToString() + "'";
-                    filteredRows = dtl.Select(filter);
+                    string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND Isnull(F3,'')= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "'  AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND Isnull(F12,'')= '" + dr[7].ToString() + "'";
+                    filteredRows = dtl.Select(filter, "F9 Asc");
 
                     DataTable dt = dtl.Clone();
                     dt.Columns["F9"].DataType = typeof(double);
@@ -356,7 +357,7 @@ namespace EvviTo
                     }
                     foreach (DataRow drow in filteredRows)
                     {
-                        if (dblRate != drow[9].ToString())
+                        if (dblRate != drow[8].ToString())
                         {
 
                             if (cdnr.Select("CGSTIN = '" + drow[0].ToString() + "' AND NoteNum= '" + drow[3].ToString() + "'").Length == 0)
@@ -366,7 +367,7 @@ namespace EvviTo
                                     dblInvCess = 0.00;
                                     dblTaxableVal = 0.00;
 
-                                    if (drow[9].ToString() != null && drow[9].ToString() != "")
+                                    if (drow[8].ToString() != "" && drow[9].ToString() != null && drow[9].ToString() != "")
                                     {
                                         dblTaxableVal = (Double)dt.Compute("Sum(F10)", "F9=" + drow[8].ToString() + "");
                                     }
@@ -419,7 +420,8 @@ namespace EvviTo
                                     {
                                         dblRate = "0";
                                     }
-                                    dblTaxableVal = Convert.ToDouble(String.IsNullOrEmpty(drow[9].ToString()) ? 0 : drow[9]);
+                                    if (drow[8].ToString() == "")
+                                        dblTaxableVal = Convert.ToDouble(String.IsNullOrEmpty(drow[9].ToString()) ? 0 : drow[9]);
                                     if (drow[6].ToString() != "")
                                     {
                                         if (gstin.ToString().Substring(0, 2) == drow[6].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
