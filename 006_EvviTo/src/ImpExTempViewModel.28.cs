@@ -136,15 +136,15 @@ namespace EvviTo
 
 
                     DataRow[] result;
-                    // Finds every sheet row that belongs to this note. Isnull lets blank F1, F8
-                    // and F14 match the empty strings that come from the distinct row.
+                    // Finds every sheet row that belongs to this note. Isnull lets blank F1, F4,
+                    // F8, F10 and F14 match the empty strings that come from the distinct row.
                     string Wherecond = "Isnull(F1,'')= '" + row[0].ToString() + "' AND F3= '" +
-                                                    row[1].ToString() + "'  AND F4= '" + row[2] +
+                                                    row[1].ToString() + "'  AND Isnull(F4,'')= '" + row[2] +
                                                     "' AND F5= '" + row[3] + "' AND F6= '" + row[4] +
                                                     "' AND F7= '" + row[5] + "' AND Isnull(F8,'')= '" + row[6] +
-                                                    "' AND F10= '" + row[7] + "' AND Isnull(F14,'')= '" + row[8].ToString() +
+                                                    "' AND Isnull(F10,'')= '" + row[7] + "' AND Isnull(F14,'')= '" + row[8].ToString() +
                                                     "'";
-                    result = tbl.Select(Wherecond);
+                    result = tbl.Select(Wherecond, "F11 Asc");
 
                     // The copy retypes rate, taxable value and cess as double. Compute then sums
                     // them as numbers and matches the rate filter numerically, not as text.
@@ -450,12 +450,12 @@ namespace EvviTo
 
                             DataRow[] result;
                             string Wherecond = "Isnull(F1,'')= '" + row[0].ToString() + "' AND F3= '" +
-                                               row[1].ToString() + "'  AND F4= '" + row[2] +
+                                               row[1].ToString() + "'  AND Isnull(F4,'')= '" + row[2] +
                                                "' AND F5= '" + row[3] + "' AND F6= '" + row[4] +
                                                "' AND F7= '" + row[5] + "' AND Isnull(F8,'')= '" + row[6] +
-                                                      "' AND F9= '" + row[7] + "'  AND Isnull(F14,'')= '" + row[8].ToString() +
+                                                      "' AND Isnull(F9,'')= '" + row[7] + "'  AND Isnull(F14,'')= '" + row[8].ToString() +
                                                       "'";
-                    result = tbl.Select(Wherecond);
+                    result = tbl.Select(Wherecond, "F11 Asc");
 
                             DataTable tablecGSTIN = tbl.Clone();
 
@@ -566,6 +566,7 @@ namespace EvviTo
                                         {
                                             dblRate = "0";
                                         }
+                                        double dblApplicablePct = (dr[9].ToString() == "" || dr[9].ToString() == " " || dr[9].ToString() == "0") ? 1 : Convert.ToDouble(dr[9]);
                                         // Place of supply is read from F8 in this layout. Same
                                         // state as the taxpayer gives an equal CGST/SGST split,
                                         // otherwise the full amount goes to IGST.
@@ -576,14 +577,14 @@ namespace EvviTo
                                             {
                                                 Cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(0)));
                                                 Cmd.Parameters.AddWithValue("@CGSTAmt",
-                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2));
+                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2) * dblApplicablePct);
                                                 Cmd.Parameters.AddWithValue("@SGSTAmt",
-                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2));
+                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2) * dblApplicablePct);
                                             }
                                             else
                                             {
                                                 Cmd.Parameters.AddWithValue("@IGSTAmt",
-                                                    (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                                    (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                                 Cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(0)));
                                                 Cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(0)));
                                             }
@@ -598,14 +599,14 @@ namespace EvviTo
                                             {
                                                 Cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(0)));
                                                 Cmd.Parameters.AddWithValue("@CGSTAmt",
-                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2));
+                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2) * dblApplicablePct);
                                                 Cmd.Parameters.AddWithValue("@SGSTAmt",
-                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2));
+                                                    (((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2) * dblApplicablePct);
                                             }
                                             else
                                             {
                                                 Cmd.Parameters.AddWithValue("@IGSTAmt",
-                                                    (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                                    (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                                 Cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(0)));
                                                 Cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(0)));
                                             }
