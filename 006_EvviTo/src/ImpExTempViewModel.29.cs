@@ -111,7 +111,7 @@ namespace EvviTo
                     string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] +
                         "' AND F6= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9] + "'";
 
-                    DataRow[] drFound = dt.Select(filter);
+                    DataRow[] drFound = dt.Select(filter, "F13 Asc");
 
                     // The clone retypes rate, taxable value and cess to double so Compute can sum
                     // them. ImportRow converts each cell to the new type.
@@ -191,6 +191,9 @@ namespace EvviTo
                                 // Everything else becomes "N".
                                 string isrev = dr1[8].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                                 cmdGST.Parameters.AddWithValue("@ReverseCharge", isrev);
+                                if (dblRate == "")
+                                    dblRate = "0";
+                                double dblApplicablePct = (dr1[11].ToString() == "" || dr1[11].ToString() == " " || dr1[11].ToString() == "0") ? 1 : Convert.ToDouble(dr1[11]);
                                 // These supply types carry integrated tax only, whatever the place
                                 // of supply.
                                 if (dr1[9].ToString() == "Intra-State supplies attracting IGST" || dr1[9].ToString() == "SEZ supplies with payment" || dr1[9].ToString() == "SEZ supplies without payment")
@@ -213,11 +216,12 @@ namespace EvviTo
                                         cmdGST.Parameters.AddWithValue("@PlaceOfSupply", dr1[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                     }
 
-                                    if (dr1[9].ToString() == "SEZ supplies with payment")
+                                    if (dr1[9].ToString() == "SEZ supplies with payment" || dr1[9].ToString() == "Intra-State supplies attracting IGST")
                                     {
-                                        // Only SEZ with payment is taxed. At 18% on 1000 it gets
-                                        // IGST = 18 * 1000 / 100 = 180.
-                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        // SEZ with payment and intra-state supplies attracting
+                                        // IGST are taxed. At 18% on 1000 they get IGST = 18 *
+                                        // 1000 / 100 = 180.
+                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     }
                                     else
                                     {
@@ -233,15 +237,15 @@ namespace EvviTo
                                     // client's GSTIN, the tax is split evenly between central and
                                     // state. At 18% on 1000 that gives 90 each. Otherwise it is
                                     // all integrated tax, 180.
-                                    if (dr1[7].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dr1[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    if (gstin.ToString().Substring(0, 2).Trim() == dr1[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                        cmdGST.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                        cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                        cmdGST.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -254,12 +258,12 @@ namespace EvviTo
                                     if (dr1[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                     {
                                         cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                        cmdGST.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                        cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                        cmdGST.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -276,7 +280,7 @@ namespace EvviTo
                                 }
 
                                 // A blank rate is stored as "0". The tax amounts above were
-                                // already computed from the rate before this change.
+                                // computed with the same defaulted rate.
                                 if (dr1[12].ToString() != "")
                                     dblRate = dr1[12].ToString();
                                 else
@@ -420,12 +424,12 @@ namespace EvviTo
 
                     strNoteNo = dr[5].ToString().Trim();
 
-                    // F3 through F8 and F12 are compared without Isnull, so a blank cell in any of
-                    // them makes its rows match nothing.
+                    // F3 to F5, F7 and F8 are compared without Isnull, so a blank cell in any
+                    // of them makes its rows match nothing.
                     string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F3= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND F5= '" + dr[3] +
-                        "' AND F6= '" + dr[4] + "' AND F7= '" + dr[5] + "' AND F8= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9].ToString() + "' AND F12= '" + dr[10] + "' AND Isnull(F16,'')= '" + dr[11].ToString() + "'";
+                        "' AND Isnull(F6,'')= '" + dr[4] + "' AND F7= '" + dr[5] + "' AND F8= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9].ToString() + "' AND Isnull(F12,'')= '" + dr[10] + "' AND Isnull(F16,'')= '" + dr[11].ToString() + "'";
 
-                    DataRow[] drFound = dt.Select(filter);
+                    DataRow[] drFound = dt.Select(filter, "F13 Asc");
 
                     DataTable dtTaxRateWise = dt.Clone();
                     dtTaxRateWise.Columns["F13"].DataType = typeof(double);
