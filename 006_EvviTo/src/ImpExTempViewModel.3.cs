@@ -113,11 +113,11 @@ namespace EvviTo
                     // quote changes the filter text and makes Select throw, which ends the whole
                     // import through the catch.
                     string strR = "F1= '" + row1[0] + "' AND F3= '" + row1[1] + "' AND F4= '" + row1[2] + "'" +
-                                    " AND F5= '" + row1[3] + "' AND F6= '" + row1[4] + "' AND F7= '" + row1[5] + "'" +
+                                    " AND F5= '" + row1[3] + "' AND Isnull(F6,'')= '" + row1[4] + "' AND Isnull(F7,'')= '" + row1[5] + "'" +
                                     " AND Isnull(F8,'')= '" + row1[6].ToString() + "' AND IsNull(F9,'')= '" + row1[7].ToString() + "' " +
                                     " AND Isnull(F11,'') = '" + row1[8].ToString() + "' AND Isnull(F12,'') = '" + row1[9].ToString() + "'";
 
-                    foundRows = datatable.Select(strR);
+                    foundRows = datatable.Select(strR, "F13 Asc");
 
                     // The clone retypes rate, taxable value and cess as Double, and ImportRow
                     // converts the cell values. Compute then adds them as numbers instead of
@@ -134,8 +134,8 @@ namespace EvviTo
                     {
                         // Only the row where the rate differs from the previous row produces an
                         // insert. Later rows with the same rate are already covered by the
-                        // per-rate sum. Only the last rate is remembered, so a rate that comes
-                        // back after a different rate is inserted again as a new line.
+                        // per-rate sum. Rows are taken in rate order, so equal rates arrive
+                        // together and each rate is inserted once.
                         if (dblRate != dr[12].ToString())
                         {
                             // Skips an invoice already stored for this recipient. These are the
@@ -206,6 +206,7 @@ namespace EvviTo
                                     // becomes "Y". Everything else, including blank, becomes "N".
                                     string Reverse_Charge = (dr[8].ToString().ToUpper().Contains("Y")) ? "Y" : "N";
                                     cmdGSTR1.Parameters.AddWithValue("@ReverseCharge", Reverse_Charge);
+                                    double dblApplicablePct = (dr[9].ToString() == "" || dr[9].ToString() == " " || dr[9].ToString() == "0") ? 1 : Convert.ToDouble(dr[9]);
                                     // SEZ supplies are always taxed as integrated tax, never split
                                     // into central and state, whatever the place of supply.
                                     if (dr[10].ToString() == "SEZ supplies with payment" || dr[10].ToString() == "SEZ supplies without payment")
@@ -225,7 +226,7 @@ namespace EvviTo
                                         // rate 18 on 1500 gives 18*1500/100 = 270. Supplies
                                         // without payment store 0.
                                         if (dr[10].ToString() == "SEZ supplies with payment")
-                                            cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                         else
                                             cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", 0);
                                         cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", 0);
@@ -237,17 +238,17 @@ namespace EvviTo
                                         // Intra-state case: the first two characters of the
                                         // filer's GSTIN equal the two-digit place of supply. The
                                         // tax is split equally, so rate 18 on 1500 gives 135
-                                        // central and 135 state. A one-character place of supply
-                                        // always goes to the integrated branch.
-                                        if (dr[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dr[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        // central and 135 state. A one-digit place of supply is
+                                        // padded to two digits before the comparison.
+                                        if (dr[7].ToString().Trim().Length > 0 && gstin.ToString().Substring(0, 2).Trim() == dr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", 0);
-                                            cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
-                                            cmdGSTR1.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
+                                            cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
+                                            cmdGSTR1.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                             cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", 0);
                                             cmdGSTR1.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -262,12 +263,12 @@ namespace EvviTo
                                         if (dr[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                         {
                                             cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", 0);
-                                            cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
-                                            cmdGSTR1.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
+                                            cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
+                                            cmdGSTR1.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                            cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                             cmdGSTR1.Parameters.AddWithValue("@CGSTAmt", 0);
                                             cmdGSTR1.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -438,10 +439,10 @@ namespace EvviTo
                     POS = row1[0].ToString().Trim();
 
                     DataRow[] foundRows;
-                    string strR = "F1= '" + row1[0] + "' AND F2= '" + row1[1] + "' AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "'" +
+                    string strR = "F1= '" + row1[0] + "' AND IsNull(F2,'')= '" + row1[1] + "' AND IsNull(F3,'')= '" + row1[2] + "' AND F4= '" + row1[3] + "'" +
                                    "  AND IsNull(F8,'')= '" + row1[4].ToString() + "'";
 
-                    foundRows = filteredtlist.Select(strR);
+                    foundRows = filteredtlist.Select(strR, "F5 Asc");
 
                     DataTable dt1 = filteredtlist.Clone();
                     dt1.Columns["F5"].DataType = typeof(Double);
@@ -597,10 +598,10 @@ namespace EvviTo
                     POS = row1[0].ToString().Trim();
 
                     DataRow[] foundRows;
-                    string strR = "F1= '" + row1[0] + "' AND F2= '" + row1[1] + "' AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "'" +
+                    string strR = "F1= '" + row1[0] + "' AND IsNull(F2,'')= '" + row1[1] + "' AND IsNull(F3,'')= '" + row1[2] + "' AND F4= '" + row1[3] + "'" +
                                    "  AND IsNull(F9,'')= '" + row1[4].ToString() + "'";
 
-                    foundRows = filteredtlist.Select(strR);
+                    foundRows = filteredtlist.Select(strR, "F6 Asc");
 
                     DataTable dt1 = filteredtlist.Clone();
                     dt1.Columns["F6"].DataType = typeof(Double);
@@ -660,7 +661,8 @@ namespace EvviTo
                                 cmdGSTR1.Parameters.AddWithValue("@LineNo", LineNo);
                                 cmdGSTR1.Parameters.AddWithValue("@Rate", dblRate);
                                 cmdGSTR1.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                                cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                double dblApplicablePct = (dr[4].ToString() == "" || dr[4].ToString() == " " || dr[4].ToString() == "0") ? 1 : Convert.ToDouble(dr[4]);
+                                cmdGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmdGSTR1.Parameters.AddWithValue("@InvCessAmt", Amount);
                                 // A blank, single-space or "0" differential percentage is stored
                                 // as null. Any other value must convert to Double.
