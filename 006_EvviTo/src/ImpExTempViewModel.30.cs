@@ -116,9 +116,9 @@ namespace EvviTo
                     // Isnull on the optional columns lets blank cells match the blank strings
                     // produced by the distinct table. Cell text is placed inside quotes as it
                     // stands.
-                    string strExpression = "Isnull(F1,'')= '" + item[0].ToString() + "' AND F3= '" + item[1].ToString() + "'  AND F4= '" + item[2] + "' AND F5= '" + item[3] + "' AND F6= '" + item[4] + "' AND F7= '" + item[5] + "' AND F8= '" + item[6] + "' AND Isnull(F9,'')= '" + item[7] + "' AND Isnull(F10,'')= '" + item[8] + "' AND F11= '" + item[9] + "' AND Isnull(F16,'')= '" + item[10].ToString() + "'";
+                    string strExpression = "Isnull(F1,'')= '" + item[0].ToString() + "' AND F3= '" + item[1].ToString() + "'  AND F4= '" + item[2] + "' AND F5= '" + item[3] + "' AND Isnull(F6,'')= '" + item[4] + "' AND F7= '" + item[5] + "' AND F8= '" + item[6] + "' AND Isnull(F9,'')= '" + item[7] + "' AND Isnull(F10,'')= '" + item[8] + "' AND Isnull(F11,'')= '" + item[9] + "' AND Isnull(F16,'')= '" + item[10].ToString() + "'";
 
-                    foundRows = myDt.Select(strExpression);
+                    foundRows = myDt.Select(strExpression, "F13 Asc");
                     // The clone is empty, so its amount columns can still be retyped to double.
                     // Imported rows are then converted, which lets Compute sum them as numbers
                     // rather than text.
@@ -240,6 +240,7 @@ namespace EvviTo
                                 dblRate = "0";
                             }
 
+                            double dblApplicablePct = (row[11].ToString() == "" || row[11].ToString() == " " || row[11].ToString() == "0") ? 1 : Convert.ToDouble(row[11]);
                             // When the supply-type column is filled, a value starting with "INTRA"
                             // splits the tax into central and state halves, and any other value
                             // puts it all in IGST. For example, rate 18 on 1000 gives CGST 90 and
@@ -249,12 +250,12 @@ namespace EvviTo
                                 if (row[9].ToString().ToUpper().StartsWith("INTRA"))
                                 {
                                     cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                    cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                    cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -262,12 +263,12 @@ namespace EvviTo
                             else if (row[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                             {
                                 cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                cmdGST.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                cmdGST.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                             }
                             else
                             {
-                                cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
                             }
@@ -422,7 +423,7 @@ namespace EvviTo
                     DataRow[] foundRows;
                     string strExpression = "Isnull(F1,'')= '" + item[0].ToString() + "' AND Isnull(F2,'')= '" + item[1].ToString() + "'  AND F3= '" + item[2] + "' AND Isnull(F4,'')= '" + item[3] + "' AND Isnull(F5,'')= '" + item[4] + "' AND Isnull(F6,'')= '" + item[5] + "'";
 
-                    foundRows = myDt.Select(strExpression);
+                    foundRows = myDt.Select(strExpression, "F8 Asc");
                     DataTable GetDataToCompute = myDt.Clone();
 
                     GetDataToCompute.Columns["F7"].DataType = typeof(double);
@@ -523,9 +524,10 @@ namespace EvviTo
                             }
 
 
+                            double dblApplicablePct = (row[6].ToString() == "" || row[6].ToString() == " " || row[6].ToString() == "0") ? 1 : Convert.ToDouble(row[6]);
                             // This layout has no split tax. All tax is IGST, worked out as rate ×
-                            // taxable / 100, so 12 on 500 gives 60.
-                            cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            // taxable / 100 × applicable % (blank = 1), so 12 on 500 gives 60.
+                            cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             cmdGST.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(row[5].ToString()) ? 0 : row[5]));
                             cmdGST.Parameters.AddWithValue("@LineNo", letcount);
                             cmdGST.Parameters.AddWithValue("@Rate", dblRate);
@@ -637,9 +639,9 @@ namespace EvviTo
                     strP = item[1].ToString().Trim();
 
                     DataRow[] foundRows;
-                    string strExpression = "Isnull(F1,'')= '" + item[0].ToString() + "' AND F2= '" + item[1].ToString() + "'  AND F3= '" + item[2] + "' AND F4= '" + item[3] + "' AND F5= '" + item[4] + "' AND F6= '" + item[5] + "' AND Isnull(F7,'')= '" + item[6] + "' AND F9= '" + item[7] + "' AND Isnull(F13,'')= '" + item[8].ToString() + "'";
+                    string strExpression = "Isnull(F1,'')= '" + item[0].ToString() + "' AND F2= '" + item[1].ToString() + "'  AND F3= '" + item[2] + "' AND F4= '" + item[3] + "' AND Isnull(F5,'')= '" + item[4] + "' AND Isnull(F6,'')= '" + item[5] + "' AND Isnull(F7,'')= '" + item[6] + "' AND Isnull(F9,'')= '" + item[7] + "' AND Isnull(F13,'')= '" + item[8].ToString() + "'";
 
-                    foundRows = myDt.Select(strExpression);
+                    foundRows = myDt.Select(strExpression, "F10 Asc");
                     DataTable GetDataToCompute = myDt.Clone();
 
                     GetDataToCompute.Columns["F10"].DataType = typeof(double);
