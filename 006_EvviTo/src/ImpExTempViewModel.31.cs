@@ -96,9 +96,9 @@ namespace EvviTo
                     }
                     prevNoteType = dr[1].ToString().Trim();
                     // Rows are picked by matching every grouping column. The Isnull wrappers let
-                    // blank cells in F1, F7 and F13 match the empty string. A quote inside a cell
-                    // value would break this filter expression.
-                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND F8= '" + dr[7] + "' AND Isnull(F13,'')= '" + dr[8].ToString() + "'");
+                    // blank cells in F1, F5 to F7 and F13 match the empty string. A quote inside
+                    // a cell value would break this filter expression.
+                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND F8= '" + dr[7] + "' AND Isnull(F13,'')= '" + dr[8].ToString() + "'", "F10 Asc");
                     // Working copy with numeric rate and amount columns, so that Compute can sum
                     // them and filter on them as numbers.
                     DataTable dtImportSD = dtImport.Clone();
@@ -144,11 +144,11 @@ namespace EvviTo
 
                             // A date cell may arrive as text, containing / or -, or as an OLE
                             // Automation serial number. Text is parsed and the serial number is
-                            // converted with FromOADate. This branch tests dr1[2], not dr1[5], for
+                            // converted with FromOADate. This branch tests dr1[5] for
                             // emptiness.
                             if (dr1[5].ToString().Contains("/") || dr1[5].ToString().Contains("-"))
                                 cmdGSTDB.Parameters.AddWithValue("@OrginalInvoiceDate", Convert.ToDateTime(dr1[5]));
-                            else if (string.IsNullOrEmpty(dr1[2].ToString()))
+                            else if (string.IsNullOrEmpty(dr1[5].ToString()))
                                 cmdGSTDB.Parameters.AddWithValue("@OrginalInvoiceDate", dr1[5]);
                             else
                                 cmdGSTDB.Parameters.AddWithValue("@OrginalInvoiceDate", DateTime.FromOADate(Convert.ToDouble(dr1[5].ToString())));
@@ -161,9 +161,10 @@ namespace EvviTo
                                 cmdGSTDB.Parameters.AddWithValue("@NoteDate", DateTime.FromOADate(Convert.ToDouble(dr1[2].ToString())));
                             cmdGSTDB.Parameters.AddWithValue("@NoteType", dr1[3]);
                             cmdGSTDB.Parameters.AddWithValue("@PreGSTRegime", dr1[12]);
-                            // Integrated tax is rate times taxable value divided by 100. For
-                            // example, rate 18 on 1500 gives 270.
-                            cmdGSTDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * Convert.ToDouble(dblTaxableVal))/100);
+                            double dblApplicablePct = (dr1[8].ToString() == "" || dr1[8].ToString() == " " || dr1[8].ToString() == "0") ? 1 : Convert.ToDouble(dr1[8]);
+                            // Integrated tax is rate times taxable value divided by 100, times the
+                            // applicable % (blank = 1). For example, rate 18 on 1500 gives 270.
+                            cmdGSTDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * Convert.ToDouble(dblTaxableVal))/100 * dblApplicablePct);
                             cmdGSTDB.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr1[7].ToString()) ? 0 : dr1[7]));
                             cmdGSTDB.Parameters.AddWithValue("@LineNo", Convert.ToInt32(cnt));
                             cmdGSTDB.Parameters.AddWithValue("@Rate", dblRate);
@@ -293,7 +294,7 @@ namespace EvviTo
                     prevNoteType = dr[3].ToString().Trim();
                     // Every grouping column except F5 is wrapped in Isnull, so blank cells match
                     // the empty string.
-                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString() + "'  AND Isnull(F3,'')= '" + dr[2] + "' AND Isnull(F4,'')= '" + dr[3] + "' AND F5 = '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "'");
+                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString() + "'  AND Isnull(F3,'')= '" + dr[2] + "' AND Isnull(F4,'')= '" + dr[3] + "' AND F5 = '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "'", "F10 Asc");
                     DataTable dtImportSD = dtImport.Clone();
                     dtImportSD.Columns["F10"].DataType = typeof(double);
                     dtImportSD.Columns["F11"].DataType = typeof(double);
@@ -354,7 +355,8 @@ namespace EvviTo
                                 {
                                     cmdGSTDB.Parameters.AddWithValue("@PlaceOfSupply", "");
                                 }
-                                cmdGSTDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * Convert.ToDouble(dblTaxableVal))/100);
+                                double dblApplicablePct = (dr1[8].ToString() == "" || dr1[8].ToString() == " " || dr1[8].ToString() == "0") ? 1 : Convert.ToDouble(dr1[8]);
+                                cmdGSTDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * Convert.ToDouble(dblTaxableVal))/100 * dblApplicablePct);
                                 cmdGSTDB.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr1[7].ToString()) ? 0 : dr1[7]));
                                 cmdGSTDB.Parameters.AddWithValue("@LineNo", Convert.ToInt32(cnt));
                                 cmdGSTDB.Parameters.AddWithValue("@Rate", dblRate);
@@ -450,7 +452,7 @@ namespace EvviTo
                         cnt = 0;
                     }
                     prevNoteType = dr[5].ToString().Trim();
-                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND F11= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'");
+                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND F11= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'", "F12 Asc");
                     DataTable dtImportSD = dtImport.Clone();
                     dtImportSD.Columns["F12"].DataType = typeof(double);
                     dtImportSD.Columns["F13"].DataType = typeof(double);
