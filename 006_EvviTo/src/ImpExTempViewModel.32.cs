@@ -100,7 +100,7 @@ namespace EvviTo
 
                     DataRow[] drIGSTs;
 
-                    drIGSTs = dt.Select(strFilterRate);
+                    drIGSTs = dt.Select(strFilterRate, "F9 Asc");
                     // F9 to F11 are retyped to double on the copy so that Compute sums numbers and
                     // the rate filter compares numerically. ImportRow converts each cell, and a
                     // cell that cannot become a double throws into the catch.
@@ -195,9 +195,10 @@ namespace EvviTo
                                 }
                                 cmdGSTIdVal.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                                 cmdGSTIdVal.Parameters.AddWithValue("@Rate", dblRate);
-                                // IGST is rate times taxable value over 100. For example, 18 × 150
-                                // / 100 = 27. With WOPAY or a blank rate it is always 0.
-                                cmdGSTIdVal.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * (dblTaxableVal) / 100));
+                                double dblApplicablePct = (dr[7].ToString() == "" || dr[7].ToString() == " " || dr[7].ToString() == "0") ? 1 : Convert.ToDouble(dr[7]);
+                                // IGST is rate × taxable value / 100 × applicable % (blank = 1). For
+                                // example, 18 × 150 / 100 = 27. With WOPAY or a blank rate it is always 0.
+                                cmdGSTIdVal.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * (dblTaxableVal) / 100) * dblApplicablePct);
                                 cmdGSTIdVal.Parameters.AddWithValue("@InvCessAmt", dblIGSTTotal);
                                 // A blank, single-space or "0" differential percent is stored as
                                 // NULL rather than 0.
@@ -211,6 +212,7 @@ namespace EvviTo
                                 }
 
                                 cmdGSTIdVal.ExecuteNonQuery();
+                                dblRate = dr[8].ToString();
                             }
                         }
                     }
@@ -321,7 +323,8 @@ namespace EvviTo
                 double dblIGSTTotal = 0;
                 foreach (DataRow draType in dtType.Rows)
                 {
-                    dblRate = "";
+                    // null, not "": a first row with a blank rate is then imported too, at rate 0.
+                    dblRate = null;
                     dblIGSTTotal = 0;
                     dblTaxableVal = 0;
                     // F3, F5 and F6 are compared without Isnull, so rows with any of these cells
@@ -330,7 +333,7 @@ namespace EvviTo
                                     + "AND Isnull(F7,'')= '" + draType[6].ToString() + "' AND IsNull(F8,'')= '" + draType[7].ToString() + "' AND Isnull(F9,'') = '" + draType[8].ToString() + "'";
                     DataRow[] drIGSTs;
 
-                    drIGSTs = dt.Select(strFilterRate);
+                    drIGSTs = dt.Select(strFilterRate, "F10 Asc");
                     DataTable dtNew = dt.Clone();
                     dtNew.Columns["F10"].DataType = typeof(double);
                     dtNew.Columns["F11"].DataType = typeof(double);
@@ -357,14 +360,14 @@ namespace EvviTo
                                     // Sums F11 across this group's rows whose F10 rate equals this
                                     // row's rate. The sum runs only when this row's taxable cell
                                     // is filled.
-                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", "F10=" + dr[9].ToString()) ?? 0);
+                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
                                 if (dr[11].ToString() != null && dr[11].ToString() != "")
                                 {
                                     // F12 is totalled into InvCessAmt. As in the exp import, IGST
                                     // is not taken from the sheet but computed from rate and
                                     // taxable value.
-                                    dblIGSTTotal = (double) (dtNew.Compute("Sum(F12)", "F10=" + dr[9].ToString()) ?? 0);
+                                    dblIGSTTotal = (double) (dtNew.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
                                 cmdGSTIdVal = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt)", cnGST);
 
@@ -425,6 +428,7 @@ namespace EvviTo
                                 cmdGSTIdVal.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * (dblTaxableVal) / 100));
                                 cmdGSTIdVal.Parameters.AddWithValue("@InvCessAmt", dblIGSTTotal);
                                 cmdGSTIdVal.ExecuteNonQuery();
+                                dblRate = dr[9].ToString();
                             }
                         }
                     }
@@ -497,7 +501,7 @@ namespace EvviTo
 
                 foreach (DataRow draType in dtType.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     dblTaxableVal = 0;
                     // Every column from F1 to F6 is compared without Isnull, so a row with a blank
                     // in any of them joins no group.
@@ -505,7 +509,7 @@ namespace EvviTo
                                     + "AND Isnull(F7,'')= '" + draType[6].ToString() + "' AND IsNull(F8,'')= '" + draType[7].ToString() + "' AND Isnull(F9,'') = '" + draType[8].ToString() + "'";
                     DataRow[] drIGSTs;
 
-                    drIGSTs = dt.Select(strFilterRate);
+                    drIGSTs = dt.Select(strFilterRate, "F10 Asc");
                     DataTable dtNew = dt.Clone();
                     // Only F10 and F11 are retyped because this layout has no cess amount to sum.
                     dtNew.Columns["F10"].DataType = typeof(double);
@@ -529,11 +533,11 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 if (dr[10].ToString() != null && dr[10].ToString() != "")
                                 {
-                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", "F10=" + dr[9].ToString()) ?? 0);
+                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
                                 if (dr[10].ToString() != null && dr[10].ToString() != "")
                                 {
-                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", "F10=" + dr[9].ToString()) ?? 0);
+                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
                                 cmdGSTIdVal = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt)", cnGST);
 
@@ -594,6 +598,7 @@ namespace EvviTo
                                 // / 100 = 24.
                                 cmdGSTIdVal.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * (dblTaxableVal) / 100));
                                 cmdGSTIdVal.ExecuteNonQuery();
+                                dblRate = dr[9].ToString();
                             }
                         }
                     }
