@@ -46,6 +46,7 @@ namespace EvviTo
 
                 MySqlCommand cmd = new MySqlCommand();
                 string strYear = "";
+                string strFinYear = "";
                 // Only the 'Saved Data' GSTR1A record for this client and period is used. If
                 // several exist, the lowest Gstr1Id is taken.
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
@@ -100,27 +101,21 @@ namespace EvviTo
                     // column-caption row are skipped as well, so only data rows reach the insert.
                     if (dt.Rows.IndexOf(row) >= 1 && !(row[0].ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)")) && row[2].ToString() != "Original Place Of Supply")
                     {
-                        // A row is inserted only if no stored row has the same place of supply and
-                        // rate. Rows kept from an earlier upload therefore block a re-import of
-                        // the same pair. dbData is filled once before the loop, so two sheet rows
-                        // with the same pair are both inserted.
-                        if (dbData.Select("POS = '" + row[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + row[4]).Length == 0)
-                        {
-                            cmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", iStatId);
                             // January to March fall in the second calendar year of a financial
                             // year. For "2017-18", "February" gives year "2018" and "July" gives
                             // "2017".
                             MatchCollection collection = Regex.Matches(row[1].ToString(), @"^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
-                            // If the financial-year cell is blank, strYear keeps the previous
-                            // row's year, so a year on the first data row carries down to later
+                            // If the financial-year cell is blank, the previous row's financial
+                            // year is used, so a year on the first data row carries down to later
                             // rows.
                             if (!String.IsNullOrEmpty(row[0].ToString()))
+                                strFinYear = row[0].ToString();
+                            if (!String.IsNullOrEmpty(strFinYear))
                             {
                                 if (collection.Count > 0)
-                                    strYear = "20" + row[0].ToString().Split('-')[1];
+                                    strYear = "20" + strFinYear.Split('-')[1];
                                 else
-                                    strYear = row[0].ToString().Split('-')[0];
+                                    strYear = strFinYear.Split('-')[0];
                             }
                             string strMonth = "";
                             // The year 2017 is used only to produce month abbreviations. The
@@ -141,6 +136,14 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        // A row is inserted only if no stored row has the same place of supply,
+                        // rate and original month. Rows kept from an earlier upload therefore
+                        // block a re-import of the same key. dbData is filled once before the
+                        // loop, so two sheet rows with the same key are both inserted.
+                        if (dbData.Select("POS = '" + row[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (row[4].ToString() != "" ? row[4].ToString() : "0") + " AND OriginalMonth = '" + strMonth + "'").Length == 0)
+                        {
+                            cmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", iStatId);
                             cmd.Parameters.AddWithValue("@OriginalMonth", strMonth);
                             // The rate is kept as the cell's text. A blank cell becomes "0", so a
                             // row without a rate produces zero tax.
@@ -155,6 +158,7 @@ namespace EvviTo
 
                             // A blank advance amount is treated as 0.
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(row[5].ToString()) ? 0 : row[5]);
+                            double dblApplicablePct = (row[3].ToString() == "" || row[3].ToString() == " " || row[3].ToString() == "0") ? 1 : Convert.ToDouble(row[3]);
 
                             // Place of supply is stored as its first two characters. "7" becomes
                             // "07", and "29-Karnataka" becomes "29".
@@ -167,13 +171,13 @@ namespace EvviTo
                             if (gstin.ToString().Substring(0, 2).Trim() == row[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -295,7 +299,7 @@ namespace EvviTo
                         {
                             // The duplicate check is by place of supply and rate against rows
                             // present before the loop, as in the advance-received import.
-                            if (dbData.Select("POS = '" + row[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + row[1]).Length == 0)
+                            if (dbData.Select("POS = '" + row[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (row[1].ToString() != "" ? row[1].ToString() : "0")).Length == 0)
                             {
                                 cmd = new MySqlCommand("Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
                                 cmd.Parameters.AddWithValue("@Gstr1Id", iStatId);
@@ -413,7 +417,7 @@ namespace EvviTo
                         {
                             // Rate comes from column 2 here, because column 1 holds the
                             // differential percentage.
-                            if (dbData.Select("POS = '" + row[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + row[2]).Length == 0)
+                            if (dbData.Select("POS = '" + row[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (row[2].ToString() != "" ? row[2].ToString() : "0")).Length == 0)
                             {
                                 cmd = new MySqlCommand("Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
                                 cmd.Parameters.AddWithValue("@Gstr1Id", iStatId);
@@ -427,19 +431,20 @@ namespace EvviTo
                                 }
 
                                 dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(row[3].ToString()) ? 0 : row[3]);
+                                double dblApplicablePct = (row[1].ToString() == "" || row[1].ToString() == " " || row[1].ToString() == "0") ? 1 : Convert.ToDouble(row[1]);
 
 
                                 cmd.Parameters.AddWithValue("@POS", row[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 if (gstin.ToString().Substring(0, 2).Trim() == row[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -505,6 +510,7 @@ namespace EvviTo
 
                 MySqlCommand cmd = new MySqlCommand();
                 string strYear = "";
+                string strFinYear = "";
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -551,20 +557,18 @@ namespace EvviTo
                     if (dt.Rows.IndexOf(row) >= 1 && !(row[0].ToString().StartsWith("Summary For Amendement Of Adjustment Advances")) && row[2].ToString() != "Original Place Of Supply")
                     {
 
-                        if (dbData.Select("POS = '" + row[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + row[3]).Length == 0)
-                        {
-                            cmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", iStatId);
                             // Months January to March take the second year of the financial-year
                             // cell, and other months take the first. A blank year cell reuses the
-                            // previous row's year.
+                            // previous row's financial year.
                             MatchCollection collection = Regex.Matches(row[1].ToString(), @"^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!String.IsNullOrEmpty(row[0].ToString()))
+                                strFinYear = row[0].ToString();
+                            if (!String.IsNullOrEmpty(strFinYear))
                             {
                                 if (collection.Count > 0)
-                                    strYear = "20" + row[0].ToString().Split('-')[1];
+                                    strYear = "20" + strFinYear.Split('-')[1];
                                 else
-                                    strYear = row[0].ToString().Split('-')[0];
+                                    strYear = strFinYear.Split('-')[0];
                             }
                             string strMonth = "";
                             DateTime dtm = new DateTime(2017, 1, 1);
@@ -580,6 +584,12 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        // The duplicate check keys on the place of supply, the rate and the
+                        // original month.
+                        if (dbData.Select("POS = '" + row[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (row[3].ToString() != "" ? row[3].ToString() : "0") + " AND OriginalMonth = '" + strMonth + "'").Length == 0)
+                        {
+                            cmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", iStatId);
                             cmd.Parameters.AddWithValue("@OriginalMonth", strMonth);
                             if (row[3].ToString() != "")
                             {
