@@ -41,6 +41,7 @@ namespace EvviTo
 
                 object gstr1Id;
                 string strOriginalMonth = "";
+                string strFinYear = "";
 
                 // Looks up the saved GSTR1A header for this client and period. When several exist,
                 // the lowest Gstr1Id is used because of the ordering.
@@ -89,17 +90,6 @@ namespace EvviTo
                     // imported.
                     if (dt.Rows.IndexOf(dr) >= 1 && dr[0].ToString().StartsWith("Summary For Amendement Of Adjustment Advances") == false && dr[2].ToString() != "Original Place Of Supply")
                     {
-                        // POS is reduced to its first two characters after left-padding with '0',
-                        // so "7" and "07-Delhi" both become "07". A row with the same POS and rate
-                        // as an existing row is not inserted.
-                        if(dtExcelData.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[4].ToString() + "").Length == 0)
-                        {
-                            mysqlcmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount," +
-                                                        "IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values " +
-                                                        "(@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount," +
-                                                        "@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-
-                            mysqlcmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
                             // This tests column 1 for a January-to-March name, while the year
                             // below is taken from column 0. For those months the year is "20" plus
                             // the part after '-', so "2019-20" gives "2020". For other months the
@@ -108,19 +98,23 @@ namespace EvviTo
 
                             if (!string.IsNullOrEmpty(dr[0].ToString()))
                             {
+                                strFinYear = dr[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
                                 if (matchesEng.Count > 0)
                                 {
-                                    strOriginalMonth = "20" + dr[0].ToString().Split('-')[1];
+                                    strOriginalMonth = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strOriginalMonth = dr[0].ToString().Split('-')[0];
+                                    strOriginalMonth = strFinYear.Split('-')[0];
                                 }
                             }
 
                             
-                            // strOriginalMonth is declared outside the loop, so a row with an
-                            // empty column 0 reuses the year from the previous row.
+                            // strFinYear is declared outside the loop, so a row with an empty
+                            // column 0 reuses the financial year from the previous row.
                             string numMonth = "";
                             DateTime monthName = new DateTime(2017, 1, 1);
 
@@ -137,6 +131,17 @@ namespace EvviTo
                                 }
                             }
 
+                        // POS is reduced to its first two characters after left-padding with '0',
+                        // so "7" and "07-Delhi" both become "07". A row with the same POS, rate
+                        // and original month as an existing row is not inserted.
+                        if(dtExcelData.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[4].ToString() != "" ? dr[4].ToString() : "0") + " AND OriginalMonth = '" + numMonth + "'").Length == 0)
+                        {
+                            mysqlcmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount," +
+                                                        "IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values " +
+                                                        "(@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount," +
+                                                        "@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+
+                            mysqlcmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
                             mysqlcmd.Parameters.AddWithValue("@OriginalMonth", numMonth);
                             if (dr[4].ToString() != "")
                             {
@@ -148,6 +153,7 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[5].ToString()) ? 0 : dr[5]);
+                            double dblApplicablePct = (dr[3].ToString() == "" || dr[3].ToString() == " " || dr[3].ToString() == "0") ? 1 : Convert.ToDouble(dr[3]);
 
                             mysqlcmd.Parameters.AddWithValue("@POS", dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             // The POS is compared with the first two characters of the client's
@@ -157,13 +163,13 @@ namespace EvviTo
                             if (this.gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 mysqlcmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                mysqlcmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                mysqlcmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                mysqlcmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                mysqlcmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 mysqlcmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                mysqlcmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * (dblTaxableVal) / 100);
+                                mysqlcmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * (dblTaxableVal) / 100 * dblApplicablePct);
                                 mysqlcmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 mysqlcmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 mysqlcmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -455,14 +461,14 @@ namespace EvviTo
                         // stored in UnitOfMeasure, so the lookup must compare that same part.
                         if (dr[2].ToString().Contains("-"))
                         {
-                            if (dtExcelData.Select("Description = '" + dr[1].ToString() + "' AND UnitOfMeasure= '" + dr[2].ToString().Split('-')[0] + "'").Length != 0)
+                            if (dtExcelData.Select("Description = '" + dr[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr[2].ToString().Split('-')[0] + "'").Length != 0)
                             {
                                 continue;
                             }
                         }
                         else
                         {
-                            if (dtExcelData.Select("Description = '" + dr[1].ToString() + "' AND UnitOfMeasure= '" + dr[2].ToString() + "'").Length != 0)
+                            if (dtExcelData.Select("Description = '" + dr[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr[2].ToString() + "'").Length != 0)
                             {
                                 continue;
                             }
@@ -478,8 +484,8 @@ namespace EvviTo
                     // Groups by the trimmed HSN, description and UQC key from the previous loop,
                     // and sums the quantities and amounts of every sheet row that shares it.
                     // Isnull maps empty cells to '' so a blank HSN still matches. A quote inside a
-                    // description would break the filter expression.
-                    foreach (var row in dt.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString() + "' AND Isnull(F3,'')= '" + dr[2].ToString() + "'"))
+                    // description is doubled so the filter expression stays valid.
+                    foreach (var row in dt.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + dr[2].ToString() + "'"))
                     {
                         totQty = totQty + Convert.ToDouble(string.IsNullOrEmpty(row["F4"].ToString()) ? 0 : row["F4"]);
                         totValue = totValue + Convert.ToDouble(string.IsNullOrEmpty(row["F5"].ToString()) ? 0 : row["F5"]);
@@ -609,14 +615,14 @@ namespace EvviTo
 
                         if (dr[2].ToString().Contains("-"))
                         {
-                            if (dtExcelData.Select("Description = '" + dr[1].ToString() + "' AND UnitOfMeasure= '" + dr[2].ToString().Split('-')[0] + "'").Length != 0)
+                            if (dtExcelData.Select("Description = '" + dr[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr[2].ToString().Split('-')[0] + "'").Length != 0)
                             {
                                 continue;
                             }
                         }
                         else
                         {
-                            if (dtExcelData.Select("Description = '" + dr[1].ToString() + "' AND UnitOfMeasure= '" + dr[2].ToString() + "'").Length != 0)
+                            if (dtExcelData.Select("Description = '" + dr[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr[2].ToString() + "'").Length != 0)
                             {
                                 continue;
                             }
@@ -630,7 +636,7 @@ namespace EvviTo
                         }
                     }
 
-                    foreach (var row in dt.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString() + "' AND Isnull(F3,'')= '" + dr[2].ToString() + "'"))
+                    foreach (var row in dt.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + dr[2].ToString() + "'"))
                     {
                         totQty = totQty + Convert.ToDouble(string.IsNullOrEmpty(row["F4"].ToString()) ? 0 : row["F4"]);
                         totValue = totValue + Convert.ToDouble(string.IsNullOrEmpty(row["F5"].ToString()) ? 0 : row["F5"]);
