@@ -206,10 +206,8 @@ namespace EvviTo
                                 {
                                     cmd.Parameters.AddWithValue("@InvoiceDate", DateTime.FromOADate(Convert.ToDouble(dr_[5].ToString())));
                                 }
-                                // When the supply type is neither label, @SupplyType is never
-                                // added, and executing the insert then fails with a missing
-                                // parameter. That jumps to the catch and stops the rest of the
-                                // sheet.
+                                // When the supply type is neither label, @SupplyType is stored as
+                                // an empty string.
                                 if (dr_[8].ToString() == "Inter State")
                                 {
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -217,6 +215,10 @@ namespace EvviTo
                                 else if (dr_[8].ToString() == "Intra State")
                                 {
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                }
+                                else
+                                {
+                                    cmd.Parameters.AddWithValue("@SupplyType", "");
                                 }
                                 // Any value containing Y counts as yes, so "Yes" and "y" both
                                 // become Y, and an empty cell becomes N.
@@ -429,8 +431,7 @@ namespace EvviTo
                                 {
                                     cmd.Parameters.AddWithValue("@InvoiceDate", DateTime.FromOADate(Convert.ToDouble(dr_[7].ToString())));
                                 }
-                                // An unmatched supply type leaves @SupplyType unbound, and the
-                                // insert then fails into the catch.
+                                // An unmatched supply type is stored as an empty string.
                                 if (dr_[10].ToString() == "Inter State")
                                 {
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -438,6 +439,10 @@ namespace EvviTo
                                 else if (dr_[10].ToString() == "Intra State")
                                 {
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                }
+                                else
+                                {
+                                    cmd.Parameters.AddWithValue("@SupplyType", "");
                                 }
                                 string RC = (dr_[11].ToString().ToUpper().Contains("Y")) ? "Y" : "N";
                                 cmd.Parameters.AddWithValue("@ReverseCharge", RC);                              
@@ -643,8 +648,15 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
                                 }
-                                // For any other supply type, the IGST, CGST, SGST and SupplyType
-                                // parameters are never added, and the insert fails into the catch.
+                                // For any other supply type, the sheet's summed tax amounts are
+                                // kept and SupplyType is stored as an empty string.
+                                else
+                                {
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", dblIgstAmt);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", dblCgstAmt);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", dblSgstAmt);
+                                    cmd.Parameters.AddWithValue("@SupplyType", "");
+                                }
                                 cmd.Parameters.AddWithValue("@InvoiceType", dr_[7].ToString());
                                 string PreGSTRegime = (dr_[4].ToString().ToUpper().Contains("Y")) ? "Y" : "N";
                                 cmd.Parameters.AddWithValue("@PreGSTRegime", PreGSTRegime);
