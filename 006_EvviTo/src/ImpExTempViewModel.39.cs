@@ -233,13 +233,20 @@ namespace EvviTo
                                     {
                                         // For inter-state supply, IGST is worked out as rate ×
                                         // taxable ÷ 100, so 18 on 1000 gives 180, and CGST and
-                                        // SGST are stored as 0. For any other supply type text, no
-                                        // IGST, CGST, SGST or SupplyType parameter is added.
+                                        // SGST are stored as 0. For any other supply type text, the
+                                        // summed sheet amounts are stored with an empty SupplyType.
                                         dblIGSTAmt = (Convert.ToDouble(dblRate) * dblTaxableVal) / 100;
                                         cmd.Parameters.AddWithValue("@IGSTAmt", dblIGSTAmt);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", dblIGSTAmt);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", dblCGSTAMT);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", dblSGSTAmt);
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
 
                                     cmd.Parameters.AddWithValue("@InvoiceType", drRow[0].ToString());
@@ -554,6 +561,7 @@ namespace EvviTo
                     dblIGSTAmt = 0;
                     dblCGSTAmt = 0;
                     dblSGSTAMT = 0;
+                    dblRateVal = "";
 
                     // The caption row ("Place of supply *"), the short-code row ("pos") and rows
                     // with no supply type are skipped.
@@ -582,8 +590,8 @@ namespace EvviTo
                         }
                         foreach (DataRow drRow in drInvoice)
                         {
-                            // dblRateVal is not reset between groups. The first row of a new group
-                            // is skipped when its rate equals the last rate handled.
+                            // dblRateVal is reset for each group. A row is skipped when its rate
+                            // equals the last rate handled in the same group.
                             if (dblRateVal != drRow[2].ToString())
                             {
                                 // Place of supply is cut to a two-character code, and a single
@@ -629,8 +637,8 @@ namespace EvviTo
                                         dblRateVal = "0";
                                     }
                                     cmd.Parameters.AddWithValue("@POS", drRow[0].ToString().PadLeft(2, '0').Substring(0, 2));
-                                    // For a supply type other than these two, no SupplyType
-                                    // parameter is added.
+                                    // For a supply type other than these two, SupplyType is
+                                    // stored empty.
                                     if (drRow[1].ToString() == "Inter State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -638,6 +646,10 @@ namespace EvviTo
                                     else if (drRow[1].ToString() == "Intra State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
                                     cmd.Parameters.AddWithValue("@Rate", dblRateVal);
                                     cmd.Parameters.AddWithValue("@AdvanceReceivedAmt", dblTaxableVal);
