@@ -127,10 +127,11 @@ namespace EvviTo
                     Old_InvoiceNum = drow[3].ToString().Trim();
                     DataRow[] dr1;
                     DataRow[] Invdr;
-                    // Text columns are compared as quoted strings. IsNull on F10 makes an empty
-                    // e-commerce GSTIN match the blank value coming from the distinct row.
-                    string filter = "F1= '" + drow[0] + "' AND F2= '" + drow[1] + "' AND F3= '" + drow[2] + "' AND F4= '" + drow[3] + "' AND F5= '" + drow[4] + "' AND F6= '" + drow[5] + "' AND IsNull(F10,'')= '" + drow[6].ToString() + "'";
-                    dr1 = Foundtbl.Select(filter);
+                    // Text columns are compared as quoted strings. IsNull on F6 and F10 makes an
+                    // empty invoice value or e-commerce GSTIN match the blank value coming from
+                    // the distinct row.
+                    string filter = "F1= '" + drow[0] + "' AND F2= '" + drow[1] + "' AND F3= '" + drow[2] + "' AND F4= '" + drow[3] + "' AND F5= '" + drow[4] + "' AND Isnull(F6,'')= '" + drow[5] + "' AND IsNull(F10,'')= '" + drow[6].ToString() + "'";
+                    dr1 = Foundtbl.Select(filter, "F7 Asc");
 
                     // The clone retypes the rate, value and cess columns as Double so that Compute
                     // can sum them numerically. The sheet columns may have been read as text.
@@ -143,9 +144,8 @@ namespace EvviTo
                         test.ImportRow(dr);
                     foreach (DataRow dr in dr1)
                     {
-                        // Only the first row of each run of equal rates is inserted. dblRate is
-                        // not reset between the rows of a group, so a repeated rate later in the
-                        // group is skipped only when it directly follows itself.
+                        // Only the first row of each run of equal rates is inserted. dr1 is
+                        // selected in F7 order, so all rows of one rate form a single run.
                         if (dblRate != dr[6].ToString())
                         {
                             // An invoice with the same two-character POS and number already in the
@@ -347,8 +347,8 @@ namespace EvviTo
                     Old_InvoiceNum = drow[3].ToString().Trim();
                     DataRow[] dr1;
                     DataRow[] Invdr;
-                    string filter = "F1= '" + drow[0] + "' AND F2= '" + drow[1] + "' AND F3= '" + drow[2] + "' AND F4= '" + drow[3] + "' AND F5= '" + drow[4] + "' AND F6= '" + drow[5] + "' AND IsNull(F11,'')= '" + drow[6].ToString() + "'";
-                    dr1 = Foundtbl.Select(filter);
+                    string filter = "F1= '" + drow[0] + "' AND F2= '" + drow[1] + "' AND F3= '" + drow[2] + "' AND F4= '" + drow[3] + "' AND F5= '" + drow[4] + "' AND Isnull(F6,'')= '" + drow[5] + "' AND IsNull(F11,'')= '" + drow[6].ToString() + "'";
+                    dr1 = Foundtbl.Select(filter, "F8 Asc");
                     var test = Foundtbl.Clone();
                     test.Columns["F8"].DataType = typeof(Double);
                     test.Columns["F9"].DataType = typeof(Double);
@@ -443,7 +443,8 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                               
-                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate)) * dblTaxableVal / 100);
+                                double dblApplicablePct = (dr[6].ToString() == "" || dr[6].ToString() == " " || dr[6].ToString() == "0") ? 1 : Convert.ToDouble(dr[6]);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate)) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@InvCessAmt", Cess);
 
                                 // A blank, single-space or zero differential percent is stored as
@@ -619,7 +620,7 @@ namespace EvviTo
                                 // The existing-row check matches on POS and numeric rate. A POS
                                 // and rate already present, for example an uploaded row, is
                                 // skipped.
-                                if (dtformB2CSinv.Select("POS = '" + dr[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[2].ToString()).Length != 0)
+                                if (dtformB2CSinv.Select("POS = '" + (dr[1].ToString() == "28" ? "37" : dr[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr[2].ToString()).Length != 0)
                                 {
                                     continue;
                                 }
@@ -685,7 +686,7 @@ namespace EvviTo
                                 // code, the supply is intra-state and the tax is split in half
                                 // between CGST and SGST. For example, rate 18 on 1000 gives 90
                                 // CGST and 90 SGST. Otherwise it is all IGST, 180.
-                                if (gstin.ToString().Substring(0, 2).Trim() == dr[1].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (dr[1].ToString() == "28" ? "37" : dr[1].ToString().Trim().PadLeft(2, '0').Substring(0, 2)))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
