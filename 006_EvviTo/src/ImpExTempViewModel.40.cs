@@ -101,8 +101,8 @@ namespace EvviTo
                     strTemp = "";
 
                     // Skips the template's heading row, the "pos" label row and rows with no place
-                    // of supply.
-                    if (dr[2].ToString() != "Original Place of supply *" && dr[2].ToString() != "pos" && dr[2].ToString() != "")
+                    // of supply or no supply type.
+                    if (dr[2].ToString() != "Original Place of supply *" && dr[2].ToString() != "pos" && dr[2].ToString() != "" && dr[3].ToString() != "")
                     {
                         // Isnull makes blank cells equal '', which matches the values that ToTable
                         // produced for the same blanks, so groups with empty cells still find
@@ -196,7 +196,7 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@POS", dr1[2].ToString().PadLeft(2, '0').Substring(0, 2));
 
                                     // Only the exact labels "Inter State" and "Intra State" are
-                                    // mapped to INTER and INTRA.
+                                    // mapped to INTER and INTRA; any other label is stored empty.
                                     if (dr1[3].ToString() == "Inter State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -204,6 +204,10 @@ namespace EvviTo
                                     else if (dr1[3].ToString() == "Intra State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
 
                                     cmd.Parameters.AddWithValue("@Rate", strTemp);
@@ -364,6 +368,10 @@ namespace EvviTo
                                     else if (dr1[1].ToString() == "Intra State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
                                     cmd.Parameters.AddWithValue("@Rate", strTemp);
 
@@ -553,6 +561,10 @@ namespace EvviTo
                                     else if (dr1[3].ToString() == "Intra State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
 
                                     cmd.Parameters.AddWithValue("@Rate", strTemp);
