@@ -311,7 +311,8 @@ namespace EvviTo
                             cnGST);
                         // Rows whose cells repeat the column captions are header rows inside the
                         // data range and are skipped.
-                        if (r[2].ToString() != "Registration Number under CX/VAT of Supplier" &&
+                        if (r[1].ToString() != "" &&
+                            r[2].ToString() != "Registration Number under CX/VAT of Supplier" &&
                             r[3].ToString() != "Trade Name/Legal Name")
                         {
                             cmd.Parameters.AddWithValue("@Gstr10Id", id);
