@@ -88,8 +88,8 @@ namespace EvviTo
                         // plus the cleaned sheet name must exist as a public instance method with
                         // no parameters returning bool. If none matches, impMethod is null, the
                         // null-conditional yields null and the cast to bool throws, which lands in
-                        // the catch below and abandons the remaining sheets without closing the
-                        // workbook.
+                        // the catch below and abandons the remaining sheets; the workbook is still
+                        // closed in the finally block.
                         await (Task.Run(new Func<bool>(() => IsSheetImpSuccess = (bool)impMethod?.Invoke(this, null))));
 
                         // A sheet counts as Completed only when its importer returns true and
@@ -117,17 +117,25 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strMsg;
 
-                // Runs only when no exception escapes the loop. After an exception, the workbook,
-                // Excel and the connection are left open.
-                wb.Close(true, Type.Missing, Type.Missing);
-                excel.Quit();
-                con.Close();
                 this.prgBar.progressText = "";
 
             }
             catch (Exception ae)
             {
                 Logger.DBError(ae, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception ae)
+                {
+                    Logger.DBError(ae, prgBar);
+                }
             }
             // Outside the try, so the progress bar is always released, even after an error.
             this.prgBar.inProgress = false;
@@ -183,15 +191,25 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strMsg;
 
-                wb.Close(true, Type.Missing, Type.Missing);
-                excel.Quit();
-                con.Close();
                 this.prgBar.progressText = "";
 
             }
             catch (Exception ae)
             {
                 Logger.DBError(ae, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception ae)
+                {
+                    Logger.DBError(ae, prgBar);
+                }
             }
             this.prgBar.inProgress = false;
         }
@@ -244,15 +262,25 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strMsg;
 
-                wb.Close(true, Type.Missing, Type.Missing);
-                excel.Quit();
-                con.Close();
                 this.prgBar.progressText = "";
 
             }
             catch (Exception ae)
             {
                 Logger.DBError(ae, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception ae)
+                {
+                    Logger.DBError(ae, prgBar);
+                }
             }
             this.prgBar.inProgress = false;
         }
@@ -305,15 +333,25 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strMsg;
 
-                wb.Close(true, Type.Missing, Type.Missing);
-                excel.Quit();
-                con.Close();
                 this.prgBar.progressText = "";
 
             }
             catch (Exception ae)
             {
                 Logger.DBError(ae, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception ae)
+                {
+                    Logger.DBError(ae, prgBar);
+                }
             }
             this.prgBar.inProgress = false;
         }
@@ -338,8 +376,9 @@ namespace EvviTo
                 {
                     if (itm.IncludeSheet)
                     {
-                        // strError is not reset per sheet here, so an error left by an earlier
-                        // sheet or an earlier run marks every later sheet as Failed.
+                        // strError is cleared before each sheet, so a sheet is marked Failed only
+                        // for errors raised during its own import.
+                        strError = "";
                         this.prgBar.progressText = "Importing " + itm.SheetName + "...";
                         await Task.Delay(10);
 
@@ -372,15 +411,25 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strMsg;
 
-                wb.Close(true, Type.Missing, Type.Missing);
-                excel.Quit();
-                con.Close();
                 this.prgBar.progressText = "";
 
             }
             catch (Exception ae)
             {
                 Logger.DBError(ae, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception ae)
+                {
+                    Logger.DBError(ae, prgBar);
+                }
             }
             this.prgBar.inProgress = false;
         }
