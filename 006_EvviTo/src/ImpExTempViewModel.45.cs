@@ -64,14 +64,24 @@ namespace EvviTo
                 else
                     this.prgBar.dbLastAction = _Error;
 
-                wb.Close(true, Type.Missing, Type.Missing);
-                excel.Quit();
-                con.Close();
                 this.prgBar.progressText = "";
             }
             catch (Exception ex)
             {
                 Logger.DBError(ex, this.prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception ex)
+                {
+                    Logger.DBError(ex, this.prgBar);
+                }
             }
             // Runs after both success and a caught exception, so the progress state is always
             // cleared.
