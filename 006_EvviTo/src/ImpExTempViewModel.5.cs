@@ -140,7 +140,7 @@ namespace EvviTo
                                 // Rows are skipped when a row with the same two-digit POS and rate
                                 // is already stored under this Gstr1Id. This keeps a second run,
                                 // or a run in append mode, from inserting the same summary twice.
-                                if (checkDataTable.Select("POS = '" + drb2cs[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + drb2cs[3].ToString() ?? "").Length != 0)
+                                if (checkDataTable.Select("POS = '" + (drb2cs[1].ToString() == "28" ? "37" : drb2cs[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + drb2cs[3].ToString() ?? "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -194,22 +194,23 @@ namespace EvviTo
                             else
                                 cmd.Parameters.AddWithValue("@POS", drb2cs[1].ToString());
 
+                            double dblApplicablePct = (drb2cs[2].ToString() == "" || drb2cs[2].ToString() == " " || drb2cs[2].ToString() == "0") ? 1 : Convert.ToDouble(drb2cs[2]);
                             if (drb2cs[1].ToString() != "")
                             {
                                 // The first two characters of the seller's GSTIN are compared with
                                 // the padded POS. A match splits the tax evenly between central
                                 // and state. For example, rate 18 on 1500 gives CGST 135 and SGST
                                 // 135. Otherwise the full 270 goes to IGST.
-                                if (gstin.ToString().Substring(0, 2).Trim() == drb2cs[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (drb2cs[1].ToString() == "28" ? "37" : drb2cs[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -218,8 +219,8 @@ namespace EvviTo
                             else
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
 
@@ -345,7 +346,7 @@ namespace EvviTo
                 checkAdapter.Fill(checkDataTable);
 
                 //Group By YEAR, MONTH, POS and GST RATE
-                DataTable b2cs = datatable.DefaultView.ToTable(true, "F2", "F3", "F5");
+                DataTable b2cs = datatable.DefaultView.ToTable(true, "F1", "F2", "F3", "F5");
                 datatable.DefaultView.Sort = "F5 Asc";
 
                 double dblInvCessAmt;
@@ -360,7 +361,7 @@ namespace EvviTo
 
                     DataRow[] drs;
 
-                    string query = "Isnull(F2,'')= '" + drInv[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + drInv[1].ToString().Trim() + "' AND F5='" + drInv[2].ToString().Trim() + "'";
+                    string query = "Isnull(F1,'')= '" + drInv[0].ToString() + "' AND Isnull(F2,'')= '" + drInv[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + drInv[2].ToString().Trim() + "' AND F5='" + drInv[3].ToString().Trim() + "'";
                     drs = datatable.Select(query);
 
                     //Read Rows Based on Query from DataTable
@@ -415,14 +416,14 @@ namespace EvviTo
                             {
                                 // The duplicate check includes the original month, so the same POS
                                 // and rate may be stored once for each amended month.
-                                if (checkDataTable.Select("OriginalMonth ='" + monthnumber + "' AND POS = '" + drb2cs[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + drb2cs[4].ToString() ?? "").Length != 0)
+                                if (checkDataTable.Select("OriginalMonth ='" + monthnumber + "' AND POS = '" + (drb2cs[2].ToString() == "28" ? "37" : drb2cs[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + drb2cs[4].ToString() ?? "").Length != 0)
                                 {
                                     continue;
                                 }
                             }
                             else
                             {
-                                if (checkDataTable.Select("POS = '" + drb2cs[2].ToString() + "' AND Rate= " + drb2cs[4].ToString() ?? "").Length != 0)
+                                if (checkDataTable.Select("POS = '" + (drb2cs[2].ToString() == "28" ? "37" : drb2cs[2].ToString()) + "' AND Rate= " + drb2cs[4].ToString() ?? "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -465,7 +466,7 @@ namespace EvviTo
                                 // Same split as in the original import: CGST and SGST in halves
                                 // when the seller's state matches the POS, otherwise the full
                                 // amount goes to IGST.
-                                if (gstin.ToString().Substring(0, 2).Trim() == drb2cs[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (drb2cs[2].ToString() == "28" ? "37" : drb2cs[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
