@@ -78,9 +78,9 @@ namespace EvviTo
                 var dtInv = new DataTable("formgstr1b2csainv");
                 daB2CSAINV.Fill(dtInv);
 
-                // One output row is made for each distinct month, place of supply and rate taken
-                // from the sheet.
-                var B2CSAINV = Inv.DefaultView.ToTable(true, "F2", "F3", "F6");
+                // One output row is made for each distinct financial year, month, place of supply
+                // and rate taken from the sheet.
+                var B2CSAINV = Inv.DefaultView.ToTable(true, "F1", "F2", "F3", "F6");
 
                 Inv.DefaultView.Sort = "F6 Asc";
                 double dblIgstAmt = 0;
@@ -94,7 +94,7 @@ namespace EvviTo
                     string invmonth = "";
 
                     DataRow[] dr;
-                    string findB2CSAINV = "Isnull(F2,'')= '" + @InvData[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + @InvData[1].ToString().Trim() + "' AND F6='" + @InvData[2].ToString().Trim() + "'";
+                    string findB2CSAINV = "Isnull(F1,'')= '" + @InvData[0].ToString() + "' AND Isnull(F2,'')= '" + @InvData[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + @InvData[2].ToString().Trim() + "' AND F6='" + @InvData[3].ToString().Trim() + "'";
 
                     dr = Inv.Select(findB2CSAINV);
                     DataTable NewIInv = Inv.Clone();
@@ -155,7 +155,7 @@ namespace EvviTo
                                 // same original month, place of supply and rate. This keeps rows
                                 // kept from an earlier import, or left behind because they were
                                 // uploaded, from being inserted a second time.
-                                if (dtInv.Select("OriginalMonth ='" + strOrm + "' AND POS = '" + @row[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + @row[5].ToString() ?? "") != null && dtInv.Select("OriginalMonth ='" + strOrm + "' AND POS = '" + @row[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + @row[5].ToString() ?? "").Length > 0)
+                                if (dtInv.Select("OriginalMonth ='" + strOrm + "' AND POS = '" + (@row[2].ToString() == "28" ? "37" : @row[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + @row[5].ToString() ?? "") != null && dtInv.Select("OriginalMonth ='" + strOrm + "' AND POS = '" + (@row[2].ToString() == "28" ? "37" : @row[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + @row[5].ToString() ?? "").Length > 0)
                                 {
 
                                     continue;
@@ -164,8 +164,9 @@ namespace EvviTo
                             else
                             {
                                 // When there is no month text, duplicates are matched on place of
-                                // supply and rate only, and the place is compared unpadded.
-                                if (dtInv.Select("POS = '" + @row[2].ToString() + "' AND Rate= " + @row[5].ToString() ?? "") != null && dtInv.Select("POS = '" + @row[2].ToString() + "' AND Rate= " + @row[5].ToString() ?? "").Length > 0)
+                                // supply and rate only, and the place is compared unpadded (28 as
+                                // the stored 37).
+                                if (dtInv.Select("POS = '" + (@row[2].ToString() == "28" ? "37" : @row[2].ToString()) + "' AND Rate= " + @row[5].ToString() ?? "") != null && dtInv.Select("POS = '" + (@row[2].ToString() == "28" ? "37" : @row[2].ToString()) + "' AND Rate= " + @row[5].ToString() ?? "").Length > 0)
                                 {
                                     continue;
                                 }
@@ -214,24 +215,25 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@POS", row[2].ToString().Trim());
                             }
 
+                            double dblApplicablePct = (@row[4].ToString() == "" || @row[4].ToString() == " " || @row[4].ToString() == "0") ? 1 : Convert.ToDouble(@row[4]);
                             if (@row[2].ToString() != "")
                             {
-                                if (gstin.ToString().Substring(0, 2).Trim() == @row[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (@row[2].ToString() == "28" ? "37" : @row[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     // Intra-state supply (first two characters of the seller GSTIN
                                     // equal the place of supply): the tax is split evenly between
                                     // CGST and SGST with no IGST. For example, rate 18 on a
                                     // taxable value of 1000 gives 90 CGST and 90 SGST.
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
                                     // Inter-state supply: the whole tax goes to IGST. For example,
                                     // rate 18 on 1000 gives IGST 180.
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -241,8 +243,8 @@ namespace EvviTo
                             else
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
 
@@ -377,15 +379,15 @@ namespace EvviTo
                     dblRate = "";
                     dblIgstAmt = 0;
                     dblTaxableVal = 0;
-                    // The line number restarts when column F5 changes from one distinct row to the
-                    // next, so numbering counts within each note group.
-                    if (strInvNoTemp.ToString().Trim() != InvData[3].ToString().Trim())
+                    // The line number restarts when the note number (F3) changes from one distinct
+                    // row to the next, so numbering counts within each note.
+                    if (strInvNoTemp.ToString().Trim() != InvData[1].ToString().Trim())
                     {
                         lineno = 0;
                     }
-                    strInvNoTemp = InvData[3].ToString().Trim();
+                    strInvNoTemp = InvData[1].ToString().Trim();
                     DataRow[] dr;
-                    string finddata = "Isnull(F1,'')= '" + @InvData[0].ToString() + "' AND Isnull(F3,'')= '" + @InvData[1].ToString() + "'  AND F4= '" + InvData[2] + "' AND Isnull(F5,'')= '" + InvData[3] + "' AND Isnull(F6,'')= '" + InvData[4] + "' AND Isnull(F7,'')= '" + InvData[5] + "' AND Isnull(F8,'')= '" + InvData[6] + "' AND F9= '" + InvData[7] + "' ";
+                    string finddata = "Isnull(F1,'')= '" + @InvData[0].ToString() + "' AND Isnull(F3,'')= '" + @InvData[1].ToString() + "'  AND F4= '" + InvData[2] + "' AND Isnull(F5,'')= '" + InvData[3] + "' AND Isnull(F6,'')= '" + InvData[4] + "' AND Isnull(F7,'')= '" + InvData[5] + "' AND Isnull(F8,'')= '" + InvData[6] + "' AND Isnull(F9,'')= '" + InvData[7] + "' ";
 
 
                     dr = Inv.Select(finddata);
@@ -398,7 +400,7 @@ namespace EvviTo
                     foreach (DataRow dataRow in dr)
                         NewInv.ImportRow(dataRow);
 
-                    foreach (DataRow row in dr)
+                    foreach (DataRow row in dr.OrderBy(r => r[10].ToString()))
                     {
                         // A note is skipped entirely when the same buyer GSTIN and note number
                         // already exist in the saved table. Only the first row of each rate in a
@@ -456,9 +458,11 @@ namespace EvviTo
                             // is stored as "N".
                             var varREv = row[6].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                             cmd.Parameters.AddWithValue("@ReverseCharge", varREv);
+                            double dblApplicablePct = (row[9].ToString() == "" || row[9].ToString() == " " || row[9].ToString() == "0") ? 1 : Convert.ToDouble(row[9]);
                             // For these supply types, IGST applies only to SEZ supplies with
-                            // payment, and CGST and SGST are always zero. The place of supply
-                            // falls back to the state code at the start of the buyer GSTIN.
+                            // payment and intra-state supplies attracting IGST, and CGST and SGST
+                            // are always zero. The place of supply falls back to the state code at
+                            // the start of the buyer GSTIN.
                             if (row[7].ToString() == "Intra-State supplies attracting IGST" || row[7].ToString() == "SEZ supplies with payment" || row[7].ToString() == "SEZ supplies without payment")
                             {
                                 if (row[5].ToString() == "28")
@@ -472,8 +476,8 @@ namespace EvviTo
                                 else
                                     cmd.Parameters.AddWithValue("@PlaceOfSupply", row[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 
-                                if (row[7].ToString() == "SEZ supplies with payment")
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                if (row[7].ToString() == "SEZ supplies with payment" || row[7].ToString() == "Intra-State supplies attracting IGST")
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 else
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
@@ -482,18 +486,17 @@ namespace EvviTo
                             else if (row[5].ToString() != "")
                             {
                                 cmd.Parameters.AddWithValue("@PlaceOfSupply", row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                                // Intra-state supply needs a place code longer than one character
-                                // that matches the seller's state prefix. A one-character code
-                                // always goes to IGST.
-                                if (row[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                // Intra-state supply needs a place code, padded to two characters,
+                                // that matches the seller's state prefix.
+                                if (gstin.ToString().Substring(0, 2).Trim() == row[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -506,12 +509,12 @@ namespace EvviTo
                                 if (@row[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
