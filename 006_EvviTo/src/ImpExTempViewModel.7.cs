@@ -123,8 +123,8 @@ namespace EvviTo
                     DataRow[] rows;
                     // Isnull is used on columns that may be blank, so an empty cell matches an
                     // empty string instead of failing the comparison against null.
-                    string strSearch = "Isnull(F1,'')= '" + item[0].ToString() + "' AND F2= '" + item[1].ToString() + "'  AND F3= '" + item[2] + "' AND F4= '" + item[3]+ "' AND F5= '" + item[4] + "'  AND Isnull(F6,'')= '" + item[5] + "' AND F8= '" + item[6] + "' AND Isnull(F12,'')= '" + item[7].ToString() + "'";
-                    rows = dt.Select(strSearch);
+                    string strSearch = "Isnull(F1,'')= '" + item[0].ToString() + "' AND Isnull(F2,'')= '" + item[1].ToString() + "'  AND Isnull(F3,'')= '" + item[2] + "' AND F4= '" + item[3]+ "' AND F5= '" + item[4] + "'  AND Isnull(F6,'')= '" + item[5] + "' AND Isnull(F8,'')= '" + item[6] + "' AND Isnull(F12,'')= '" + item[7].ToString() + "'";
+                    rows = dt.Select(strSearch, "F9 Asc");
                     // The clone is retyped to double before rows are imported. This makes
                     // Compute("Sum") add the rate, taxable and cess columns as numbers rather than
                     // text.
@@ -138,7 +138,7 @@ namespace EvviTo
 
                     foreach (DataRow msDtr in rows)
                     {
-                        if (dblRate != msDtr[9].ToString())
+                        if (dblRate != msDtr[8].ToString())
                         {
 
                             // Skips a note whose GSTIN and note number already exist under this
@@ -240,9 +240,6 @@ namespace EvviTo
                                     dblRate = "0";
                                 }
 
-                                // From here on, the tax amounts and TaxableValue use this row's
-                                // own taxable value, not the per-rate sum computed above.
-                                dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(msDtr[9].ToString()) ? 0 : msDtr[9]);
                                 // When place of supply (F7) is given, its first two characters,
                                 // padded with a leading zero (for example "7" becomes "07"), are
                                 // compared with the state code at the start of the filer's GSTIN.
@@ -412,8 +409,8 @@ namespace EvviTo
                     DataRow[] rows;
                     // The group key also includes F8 and F14. A blank F8 or F14 matches through
                     // Isnull.
-                    string strSearch = "Isnull(F1,'')= '" + item[0].ToString() + "' AND F3= '" + item[1].ToString() + "'  AND F4= '" + item[2] + "' AND F5= '" + item[3] + "' AND F6= '" + item[4] + "' AND F7= '" + item[5] + "' AND Isnull(F8,'')= '" + item[6] + "' AND F10= '" + item[7] + "' AND Isnull(F14,'')= '" + item[8].ToString() + "'";
-                    rows = dt.Select(strSearch);
+                    string strSearch = "Isnull(F1,'')= '" + item[0].ToString() + "' AND Isnull(F3,'')= '" + item[1].ToString() + "'  AND Isnull(F4,'')= '" + item[2] + "' AND F5= '" + item[3] + "' AND F6= '" + item[4] + "' AND F7= '" + item[5] + "' AND Isnull(F8,'')= '" + item[6] + "' AND Isnull(F10,'')= '" + item[7] + "' AND Isnull(F14,'')= '" + item[8].ToString() + "'";
+                    rows = dt.Select(strSearch, "F11 Asc");
                     DataTable processed = dt.Clone();
                     processed.Columns["F11"].DataType = typeof(double);
                     processed.Columns["F12"].DataType = typeof(double);
@@ -438,7 +435,7 @@ namespace EvviTo
 
                             if (msDtr[11].ToString() != null && msDtr[11].ToString() != "")
                             {
-                                // Unlike the older layout, the stored TaxableValue and the tax
+                                // As in the older layout, the stored TaxableValue and the tax
                                 // amounts both use this per-rate sum of F12.
                                 dblTaxableVal = (double)processed.Compute("Sum(F12)", "F11=" + msDtr[10].ToString());
                             }
