@@ -113,10 +113,10 @@ namespace EvviTo
                     // Builds a filter that matches every sheet row of this note; the nullable
                     // columns go through Isnull so a blank cell matches the blank value in the
                     // distinct row.
-                    string stQuerry = "Isnull(F1,'')= '" + row[0].ToString() + "' AND F3= '" + row[1].ToString() + "'  AND F4= '" + row[2]
-                                         + "' AND F5= '" + row[3] + "' AND F6= '" + row[4] + "' AND F7= '" + row[5] + "' AND Isnull(F8,'')= '" + row[6] + "' AND F9= '" + row[7] + "'  AND Isnull(F14,'')= '" + row[8].ToString() + "'";
+                    string stQuerry = "Isnull(F1,'')= '" + row[0].ToString() + "' AND Isnull(F3,'')= '" + row[1].ToString() + "'  AND Isnull(F4,'')= '" + row[2]
+                                         + "' AND F5= '" + row[3] + "' AND F6= '" + row[4] + "' AND F7= '" + row[5] + "' AND Isnull(F8,'')= '" + row[6] + "' AND Isnull(F9,'')= '" + row[7] + "'  AND Isnull(F14,'')= '" + row[8].ToString() + "'";
 
-                    DataRow[] dtInv = dtGSTExcel.Select(stQuerry);
+                    DataRow[] dtInv = dtGSTExcel.Select(stQuerry, "F11 Asc");
 
                     // Makes a typed copy of this note's rows so that Sum over F12 and F13 adds
                     // numbers and does not fail on text columns.
@@ -223,6 +223,7 @@ namespace EvviTo
                             else { dblRate = "0"; }
 
 
+                            double dblApplicablePct = (invdr[9].ToString() == "" || invdr[9].ToString() == " " || invdr[9].ToString() == "0") ? 1 : Convert.ToDouble(invdr[9]);
                             // A filled place of supply is compared with the state code, which is
                             // the first two characters of the client's GSTIN. When they match, the
                             // tax is split in half into central and state parts: at 18% on 1000
@@ -233,13 +234,13 @@ namespace EvviTo
                                 if (gstin.ToString().Substring(0, 2).Trim() == invdr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                 {
                                     DBCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
 
                                 }
                                 else
                                 {
-                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     DBCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                     DBCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -247,12 +248,12 @@ namespace EvviTo
                             else if (invdr[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                             {
                                 DBCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                             }
                             else
                             {
-                                DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 DBCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                 DBCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                             }
@@ -408,10 +409,11 @@ namespace EvviTo
                         slno = 0;
                     }
                     Gstin = row[5].ToString().Trim();
-                    string stQuerry = "Isnull(F1,'')= '" + row[0].ToString() + "' AND Isnull(F3,'')= '" + row[1].ToString() + "'  AND F4= '" + row[2]
-                                         + "' AND Isnull(F5,'')= '" + row[3] + "' AND F6= '" + row[4] + "' AND Isnull(F7,'')= '" + row[5] + "' AND Isnull(F8,'')= '" + row[6] + "' AND Isnull(F9,'')= '" + row[7] + "' AND Isnull(F10,'')= '" + row[8] + "' AND Isnull(F11,'')= '" + row[9] + "'";
+                    // Single quotes in cell text are doubled so that the filter stays valid.
+                    string stQuerry = "Isnull(F1,'')= '" + row[0].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + row[1].ToString().Replace("'", "''") + "'  AND F4= '" + row[2].ToString().Replace("'", "''")
+                                         + "' AND Isnull(F5,'')= '" + row[3].ToString().Replace("'", "''") + "' AND F6= '" + row[4].ToString().Replace("'", "''") + "' AND Isnull(F7,'')= '" + row[5].ToString().Replace("'", "''") + "' AND Isnull(F8,'')= '" + row[6].ToString().Replace("'", "''") + "' AND Isnull(F9,'')= '" + row[7].ToString().Replace("'", "''") + "' AND Isnull(F10,'')= '" + row[8].ToString().Replace("'", "''") + "' AND Isnull(F11,'')= '" + row[9].ToString().Replace("'", "''") + "'";
 
-                    DataRow[] dtInv = dtGSTExcel.Select(stQuerry);
+                    DataRow[] dtInv = dtGSTExcel.Select(stQuerry, "F13 Asc");
                     DataTable dtInvFltr = dtGSTExcel.Clone();
                     dtInvFltr.Columns["F13"].DataType = typeof(double);
                     dtInvFltr.Columns["F14"].DataType = typeof(double);
@@ -429,7 +431,7 @@ namespace EvviTo
                         // skipped.
                         if (dblRate != invdr[12].ToString())
                         {
-                            DataRow[] dr2 = dtDatabase.Select("CGSTIN = '" + invdr[0].ToString() + "' AND NoteNum= '" + invdr[4].ToString() + "'");
+                            DataRow[] dr2 = dtDatabase.Select("CGSTIN = '" + invdr[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + invdr[4].ToString().Replace("'", "''") + "'");
                             if (dr2.Length > 0)
                             {
                                 continue;
@@ -491,9 +493,10 @@ namespace EvviTo
                             string strRC = invdr[8].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                             DBCommand.Parameters.AddWithValue("@ReverseCharge", strRC);
 
+                            double dblApplicablePct = (invdr[11].ToString() == "" || invdr[11].ToString() == " " || invdr[11].ToString() == "0") ? 1 : Convert.ToDouble(invdr[11]);
                             // For SEZ supplies and intra-state supplies that attract IGST, central
-                            // and state tax are always zero. Integrated tax is charged only for
-                            // SEZ supplies with payment.
+                            // and state tax are always zero. Integrated tax is charged for all of
+                            // them except SEZ supplies without payment.
                             if (invdr[9].ToString() == "Intra-State supplies attracting IGST" || invdr[9].ToString() == "SEZ supplies with payment" || invdr[9].ToString() == "SEZ supplies without payment")
                             {
                                 // A place of supply of 28 is stored as 37.
@@ -509,9 +512,9 @@ namespace EvviTo
                                 {
                                     DBCommand.Parameters.AddWithValue("@PlaceOfSupply", invdr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 }
-                                if (invdr[9].ToString() == "SEZ supplies with payment")
+                                if (invdr[9].ToString() == "SEZ supplies with payment" || invdr[9].ToString() == "Intra-State supplies attracting IGST")
                                 {
-                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 }
                                 else
                                 {
@@ -523,18 +526,18 @@ namespace EvviTo
                             else if (invdr[7].ToString() != "")
                             {
                                 DBCommand.Parameters.AddWithValue("@PlaceOfSupply", invdr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                                // A one-character place of supply never matches the client's
-                                // state, so it always falls through to integrated tax.
-                                if (invdr[7].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == invdr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                // A one-character place of supply is padded before comparing,
+                                // so "7" matches a client state code of 07.
+                                if (gstin.ToString().Substring(0, 2).Trim() == invdr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                 {
                                     DBCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
 
                                 }
                                 else
                                 {
-                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     DBCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                     DBCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -547,12 +550,12 @@ namespace EvviTo
                                 if (invdr[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                 {
                                     DBCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    DBCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    DBCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    DBCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     DBCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                     DBCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
