@@ -108,12 +108,12 @@ namespace EvviTo
                     sNoteNum = dr[5].ToString().Trim();
                     
                     DataRow[] criteria;
-                    // The criteria text is built by splicing in raw cell text. A single quote
-                    // inside any cell breaks the filter expression and aborts the import.
-                    string sCriteria = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F3= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] +
-                          "' AND F7= '" + dr[5] + "' AND F8= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9] +
-                          "' AND F12= '" + dr[10] + "' AND Isnull(F16,'')= '" + dr[11] + "'";
-                    criteria = dttbl.Select(sCriteria);
+                    // The criteria text is built by splicing in cell text, with single quotes
+                    // doubled so that the filter expression stays valid.
+                    string sCriteria = "Isnull(F1,'')= '" + dr[0].ToString().Replace("'", "''") + "' AND F3= '" + dr[1].ToString().Replace("'", "''") + "'  AND F4= '" + dr[2].ToString().Replace("'", "''") + "' AND Isnull(F5,'')= '" + dr[3].ToString().Replace("'", "''") + "' AND Isnull(F6,'')= '" + dr[4].ToString().Replace("'", "''") +
+                          "' AND F7= '" + dr[5].ToString().Replace("'", "''") + "' AND F8= '" + dr[6].ToString().Replace("'", "''") + "' AND Isnull(F9,'')= '" + dr[7].ToString().Replace("'", "''") + "' AND Isnull(F10,'')= '" + dr[8].ToString().Replace("'", "''") + "' AND Isnull(F11,'')= '" + dr[9].ToString().Replace("'", "''") +
+                          "' AND Isnull(F12,'')= '" + dr[10].ToString().Replace("'", "''") + "' AND Isnull(F16,'')= '" + dr[11].ToString().Replace("'", "''") + "'";
+                    criteria = dttbl.Select(sCriteria, "F13 Asc");
 
                     // The clone retypes rate, taxable value and cess as double so that Compute can
                     // sum them. ImportRow then converts the text; a non-numeric cell throws.
@@ -130,9 +130,8 @@ namespace EvviTo
                     foreach (DataRow drT in criteria)
                     {
                         // Only the first row of each rate within the matched rows produces an
-                        // insert. Because dttbl is sorted on F13 only through its DefaultView,
-                        // while Select returns rows in table order, a rate that comes back after a
-                        // different rate is inserted a second time.
+                        // insert. The matched rows are selected in F13 order, so rows of one
+                        // rate come next to each other.
                         if (dblRate != drT[12].ToString())
                         {
                             // A note is skipped if any row in dt, the table loaded before the
@@ -140,7 +139,7 @@ namespace EvviTo
                             // NoteNum. So after a non-append delete, rows that are still in dt
                             // keep the whole note out, and notes inserted during this run are
                             // never seen here.
-                            if (dt.Select("CGSTIN = '" + drT[0].ToString() + "' AND NoteNum= '" + drT[6].ToString() + "'").Length == 0)
+                            if (dt.Select("CGSTIN = '" + drT[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + drT[6].ToString().Replace("'", "''") + "'").Length == 0)
                             {
                                 iLine++;
                                 dblRate = drT[12].ToString();
@@ -352,9 +351,10 @@ namespace EvviTo
                     sNoteNum = dr[5].ToString().Trim();
 
                     DataRow[] criteria;
-                    string sCriteria = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F3= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] +
-                          "' AND F7= '" + dr[5] + "' AND F8= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F10,'')= '" + dr[8] + "' AND F11= '" + dr[9] + "' AND Isnull(F16,'')= '" + dr[10] + "'";
-                    criteria = dttbl.Select(sCriteria);
+                    // Single quotes in cell text are doubled so that the filter stays valid.
+                    string sCriteria = "Isnull(F1,'')= '" + dr[0].ToString().Replace("'", "''") + "' AND F3= '" + dr[1].ToString().Replace("'", "''") + "'  AND F4= '" + dr[2].ToString().Replace("'", "''") + "' AND Isnull(F5,'')= '" + dr[3].ToString().Replace("'", "''") + "' AND Isnull(F6,'')= '" + dr[4].ToString().Replace("'", "''") +
+                          "' AND F7= '" + dr[5].ToString().Replace("'", "''") + "' AND F8= '" + dr[6].ToString().Replace("'", "''") + "' AND Isnull(F9,'')= '" + dr[7].ToString().Replace("'", "''") + "' AND Isnull(F10,'')= '" + dr[8].ToString().Replace("'", "''") + "' AND Isnull(F11,'')= '" + dr[9].ToString().Replace("'", "''") + "' AND Isnull(F16,'')= '" + dr[10].ToString().Replace("'", "''") + "'";
+                    criteria = dttbl.Select(sCriteria, "F13 Asc");
 
                     DataTable dtTaxes = dttbl.Clone();
                     dtTaxes.Columns["F13"].DataType = typeof(double);
@@ -370,7 +370,7 @@ namespace EvviTo
                     {
                         if (dblRate != drT[12].ToString())
                         {
-                            if (dt.Select("CGSTIN = '" + drT[0].ToString() + "' AND NoteNum= '" + drT[6].ToString() + "'").Length == 0)
+                            if (dt.Select("CGSTIN = '" + drT[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + drT[6].ToString().Replace("'", "''") + "'").Length == 0)
                             {
                                 iLine++;
                                 dblRate = drT[12].ToString();
@@ -433,17 +433,18 @@ namespace EvviTo
                                 else
                                     dblRate = "0";
 
+                                double dblApplicablePct = (drT[11].ToString() == "" || drT[11].ToString() == " " || drT[11].ToString() == "0") ? 1 : Convert.ToDouble(drT[11]);
                                 if (drT[9].ToString() != "")
                                 {
                                     if (drT[9].ToString().ToUpper().StartsWith("INTRA") == true)
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
-                                        cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -453,12 +454,12 @@ namespace EvviTo
                                     if (drT[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim()) // Same State part
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
-                                        cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
