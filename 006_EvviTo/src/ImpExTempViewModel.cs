@@ -211,11 +211,11 @@ namespace EvviTo
                     }
                     invno = dr4[1].ToString().Trim();
                     DataRow[] rows;
-                    // Empty reverse-charge, type and e-commerce cells are compared through Isnull
-                    // so that blank cells still match their header row. A quote inside any value
-                    // would break this filter string.
-                    string str11 = "F1= '" + dr4[0] + "' AND F2= '" + dr4[1] + "' AND F3= '" + dr4[2] + "' AND F4= '" + dr4[3] + "' AND F5= '" + dr4[4] + "' AND Isnull(F6,'')= '" + dr4[5].ToString() + "' AND IsNull(F7,'')= '" + dr4[6].ToString() + "' AND Isnull(F8,'') = '" + dr4[7].ToString() + "'";
-                    rows = dtbs.Select(str11);
+                    // Empty value, place-of-supply, reverse-charge, type and e-commerce cells are
+                    // compared through Isnull so that blank cells still match their header row. A
+                    // quote inside any value would break this filter string.
+                    string str11 = "F1= '" + dr4[0] + "' AND F2= '" + dr4[1] + "' AND F3= '" + dr4[2] + "' AND Isnull(F4,'')= '" + dr4[3] + "' AND Isnull(F5,'')= '" + dr4[4] + "' AND Isnull(F6,'')= '" + dr4[5].ToString() + "' AND IsNull(F7,'')= '" + dr4[6].ToString() + "' AND Isnull(F8,'') = '" + dr4[7].ToString() + "'";
+                    rows = dtbs.Select(str11, "F9 Asc");
                     // A copy of the group with rate, taxable value and cess typed as double, so
                     // Compute can sum them; the source columns may be read as text.
                     DataTable dt34 = dtbs.Clone();
@@ -230,8 +230,8 @@ namespace EvviTo
                     {
                         // Writes one line per distinct rate, skipping consecutive rows with the
                         // rate just written and any invoice already in the table for this
-                        // recipient. Rows of one rate that are not adjacent would give a second
-                        // line for that rate.
+                        // recipient. The rows are selected in rate order, so rows of one rate are
+                        // adjacent.
                         if (dblRate != dr[8].ToString() && dtbf.Select("CTIN = '" + dr[0].ToString() + "' AND InvoiceNum= '" + dr[1].ToString() + "'").Length == 0)
                         
 
@@ -305,9 +305,16 @@ namespace EvviTo
                                         // recipient GSTIN, its state code, stand in for it.
                                         cmd_.Parameters.AddWithValue("@POS", dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                     }
-                                    // SEZ supplies always go to integrated tax, e.g. rate 18 on
-                                    // 1500 gives 270 IGST.
-                                    cmd_.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    // SEZ supplies with payment go to integrated tax, e.g. rate 18
+                                    // on 1500 gives 270 IGST; without payment the tax is zero.
+                                    if (dr[6].ToString() == "SEZ supplies with payment")
+                                    {
+                                        cmd_.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    }
+                                    else
+                                    {
+                                        cmd_.Parameters.AddWithValue("@IGSTAmt", 0);
+                                    }
                                     cmd_.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd_.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -325,7 +332,7 @@ namespace EvviTo
                                     // supply, so tax is halved into central and state shares, e.g.
                                     // rate 18 on 1500 gives 135 CGST and 135 SGST; otherwise the
                                     // whole 270 is IGST.
-                                    if (gstin.ToString().Trim().Substring(0, 2) == dr[4].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
+                                    if (gstin.ToString().Trim().Substring(0, 2) == (dr[4].ToString() == "28" ? "37" : dr[4].ToString().Trim().PadLeft(2, '0').Substring(0, 2)))
                                     {
 
                                         cmd_.Parameters.AddWithValue("@IGSTAmt", 0);
@@ -491,8 +498,8 @@ namespace EvviTo
                     }
                     invno = dr4[1].ToString().Trim();
                     DataRow[] rows;
-                    string str11 = "F1= '" + dr4[0] + "' AND F3= '" + dr4[1] + "' AND F4= '" + dr4[2] + "' AND F5= '" + dr4[3] + "' AND F6= '" + dr4[4] + "' AND Isnull(F7,'')= '" + dr4[5].ToString() + "' AND IsNull(F8,'')= '" + dr4[6].ToString() + "' AND Isnull(F9,'') = '" + dr4[7].ToString() + "'";
-                    rows = dtbs.Select(str11);
+                    string str11 = "F1= '" + dr4[0] + "' AND F3= '" + dr4[1] + "' AND F4= '" + dr4[2] + "' AND Isnull(F5,'')= '" + dr4[3] + "' AND Isnull(F6,'')= '" + dr4[4] + "' AND Isnull(F7,'')= '" + dr4[5].ToString() + "' AND IsNull(F8,'')= '" + dr4[6].ToString() + "' AND Isnull(F9,'') = '" + dr4[7].ToString() + "'";
+                    rows = dtbs.Select(str11, "F10 Asc");
                     DataTable dt34 = dtbs.Clone();
                     
                     dt34.Columns["F10"].DataType = typeof(double);
@@ -585,9 +592,9 @@ namespace EvviTo
                                 else if (dr[5].ToString() != "")
                                 {
                                     cmd_.Parameters.AddWithValue("@POS", dr[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                                    // A one-character place of supply never counts as intra-state
-                                    // here, so it is always charged as IGST.
-                                    if (dr[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dr[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    // A one-character place of supply is padded before comparing,
+                                    // so "7" matches a client state code of 07.
+                                    if (gstin.ToString().Substring(0, 2).Trim() == dr[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
 
                                         cmd_.Parameters.AddWithValue("@IGSTAmt", 0);
