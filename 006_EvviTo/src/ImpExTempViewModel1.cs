@@ -81,16 +81,17 @@ namespace EvviTo
                 double dblCess = 0;
                 foreach (DataRow dtRow in dtGroup.Rows)
                 {
-                    dblRate = "";
+                    // null, not "": a first row with a blank rate is then imported too, at rate 0.
+                    dblRate = null;
                     dblCess = 0;
                     dblTaxableVal = 0;
 
                     DataRow[] dtRowGrp;
                     string strExpr;
-                    // Blank cells in F7..F9 come back as DBNull. Isnull maps them to '' so they
+                    // Blank cells in F2..F9 come back as DBNull. Isnull maps them to '' so they
                     // match the empty string produced by ToString() on the group key.
-                    strExpr = "F1= '" + dtRow[0] + "' AND F2= '" + dtRow[1] + "' AND F3= '" + dtRow[2] + "' AND F4= '" + dtRow[3] + "' AND F5= '" + dtRow[4] + "' AND F6= '" + dtRow[5] + "' AND Isnull(F7,'')= '" + dtRow[6].ToString()+ "' AND IsNull(F8,'')= '" + dtRow[7].ToString() + "' AND Isnull(F9,'') = '" + dtRow[8].ToString() + "'";
-                    dtRowGrp = dt.Select(strExpr);
+                    strExpr = "F1= '" + dtRow[0] + "' AND Isnull(F2,'')= '" + dtRow[1] + "' AND Isnull(F3,'')= '" + dtRow[2] + "' AND Isnull(F4,'')= '" + dtRow[3] + "' AND Isnull(F5,'')= '" + dtRow[4] + "' AND Isnull(F6,'')= '" + dtRow[5] + "' AND Isnull(F7,'')= '" + dtRow[6].ToString()+ "' AND IsNull(F8,'')= '" + dtRow[7].ToString() + "' AND Isnull(F9,'') = '" + dtRow[8].ToString() + "'";
+                    dtRowGrp = dt.Select(strExpr, "F11 Asc");
                     // The clone is retyped before any rows are imported, so the F11..F13 values
                     // are converted to double and Compute can sum them numerically.
                     DataTable dtbl2 = dt.Clone();
@@ -121,11 +122,11 @@ namespace EvviTo
                             {
                                 // The rate is placed into the filter unquoted, so it is matched as
                                 // a number against the double F11 column.
-                                dblTaxableVal = (double)dtbl2.Compute("Sum(F12)", "F11=" + dtDataRow[10].ToString() + "");
+                                dblTaxableVal = (double)dtbl2.Compute("Sum(F12)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "");
                             }
                             if (dtDataRow[12].ToString() != null && dtDataRow[12].ToString() != "")
                             {
-                                dblTaxableVal = (double)dtbl2.Compute("Sum(F13)", "F11=" + dtDataRow[10].ToString() + "");
+                                dblTaxableVal = (double)dtbl2.Compute("Sum(F13)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "");
                             }
 
                             selCmd = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
@@ -180,9 +181,10 @@ namespace EvviTo
 
                             selCmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                             selCmd.Parameters.AddWithValue("@Rate", dblRate);
-                            // IGST = rate × taxable / 100; for example 18 and 1000 gives 180.
+                            double dblApplicablePct = (dtDataRow[9].ToString() == "" || dtDataRow[9].ToString() == " " || dtDataRow[9].ToString() == "0") ? 1 : Convert.ToDouble(dtDataRow[9]);
+                            // IGST = rate × taxable / 100 × applicable % (blank = 1); for example 18 and 1000 gives 180.
                             // Export amendments only ever fill IGST, never CGST or SGST.
-                            selCmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                            selCmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                             // Always 0 here: dblCess is reset and never read from the sheet.
                             selCmd.Parameters.AddWithValue("@InvCessAmt", dblCess);
                             // A blank, single-space or "0" differential percent is stored as NULL
@@ -196,6 +198,7 @@ namespace EvviTo
                                 selCmd.Parameters.AddWithValue("@DifferentialPercent", Convert.ToDouble(string.IsNullOrEmpty(dtDataRow[9].ToString()) ? 0 : dtDataRow[9]));
                             }
                             selCmd.ExecuteNonQuery();
+                            dblRate = dtDataRow[10].ToString();
                         }
 
 
@@ -299,7 +302,7 @@ namespace EvviTo
                     {
                         // Existing rows are matched on place-of-supply code and numeric rate. A
                         // code such as "7" pads to "07", and "29-Karnataka" yields "29".
-                        DataRow[] dtRows = dtbl17TaxLiability.Select("POS = '" + dtDataRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dtDataRow[1].ToString() + "");
+                        DataRow[] dtRows = dtbl17TaxLiability.Select("POS = '" + dtDataRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dtDataRow[1].ToString() != "" ? dtDataRow[1].ToString() : "0") + "");
                         if (dtRows.Length == 0)
                         {
                             selCmd = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
@@ -407,7 +410,7 @@ namespace EvviTo
                 {
                     if (dt.Rows.IndexOf(dtDataRow) >= 1 && dtDataRow[0].ToString() != "Summary For Advance Received (11B)" && dtDataRow[0].ToString() != "Place Of Supply")
                     {
-                        DataRow[] dtRows = dtbl17TaxLiability.Select("POS = '" + dtDataRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dtDataRow[2].ToString() + "");
+                        DataRow[] dtRows = dtbl17TaxLiability.Select("POS = '" + dtDataRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dtDataRow[2].ToString() != "" ? dtDataRow[2].ToString() : "0") + "");
                         if (dtRows.Length == 0)
                         {
                             selCmd = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
@@ -422,17 +425,18 @@ namespace EvviTo
                                 dblRate = "0";
                             }
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dtDataRow[3].ToString()) ? 0 : dtDataRow[3]);
+                            double dblApplicablePct = (dtDataRow[1].ToString() == "" || dtDataRow[1].ToString() == " " || dtDataRow[1].ToString() == "0") ? 1 : Convert.ToDouble(dtDataRow[1]);
                             selCmd.Parameters.AddWithValue("@POS", dtDataRow[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dtDataRow[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 selCmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                selCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                selCmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                selCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                selCmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 selCmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                selCmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                selCmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                 selCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 selCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 selCmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -509,9 +513,10 @@ namespace EvviTo
 
                 MySqlCommand selCmd = new MySqlCommand();
                 object Gstr1Id;
-                // Declared outside the row loop, so a row with an empty year cell reuses the year
-                // from the previous data row.
+                // Declared outside the row loop, so a row with an empty year cell reuses the
+                // financial year of the previous data row.
                 string originalYear = "";
+                string strFinYear = "";
                 selCmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=" + TPClientID + " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
                 selCmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
                 Gstr1Id = selCmd.ExecuteScalar();
@@ -550,24 +555,20 @@ namespace EvviTo
                     // is always skipped.
                     if (dt.Rows.IndexOf(dtDataRow) >= 1 && dtDataRow[0].ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") == false && dtDataRow[2].ToString() != "Original Place Of Supply")
                     {
-                        // Duplicates are matched on place of supply and rate only, not on original
-                        // month, so the same code and rate for two different months are imported
-                        // once.
-                        DataRow[] dtRows = dtbl17AdvRec.Select("POS = '" + dtDataRow[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dtDataRow[3].ToString() + "");
-                        if (dtRows.Length == 0)
-                        {
-                            selCmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-                            selCmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                             // January to March fall in the second calendar year of the financial
                             // year. For example, "2017-18" with "Feb" gives "2018", and with "Nov"
                             // gives "2017".
                             MatchCollection m = Regex.Matches(dtDataRow[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(dtDataRow[0].ToString()))
                             {
-                                if (m.Count > 0) { originalYear = "20" + dtDataRow[0].ToString().Split(new char[] { '-' })[1]; }
+                                strFinYear = dtDataRow[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
+                                if (m.Count > 0) { originalYear = "20" + strFinYear.Split(new char[] { '-' })[1]; }
                                 else
                                 {
-                                    originalYear = dtDataRow[0].ToString().Split(new char[] { '-' })[0];
+                                    originalYear = strFinYear.Split(new char[] { '-' })[0];
                                 }
                             }
                             string originalMonth = "";
@@ -585,6 +586,13 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        // Duplicates are matched on place of supply, rate and original month, so the
+                        // same code and rate for two different months are both imported.
+                        DataRow[] dtRows = dtbl17AdvRec.Select("POS = '" + dtDataRow[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dtDataRow[3].ToString() != "" ? dtDataRow[3].ToString() : "0") + " AND OriginalMonth = '" + originalMonth + "'");
+                        if (dtRows.Length == 0)
+                        {
+                            selCmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+                            selCmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                             selCmd.Parameters.AddWithValue("@OriginalMonth", originalMonth);
                             if (dtDataRow[3].ToString() != "")
                             {
