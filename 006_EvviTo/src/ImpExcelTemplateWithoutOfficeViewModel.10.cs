@@ -107,7 +107,7 @@ namespace EvviTo
                     string cdnuraFilterStr = "Isnull(F1,'')= '" + dRow[0].ToString() + "' AND Isnull(F2,'')= '" + dRow[1].ToString() + "'  AND Isnull(F3,'')= '" + dRow[2] + "' AND Isnull(F4,'')= '" + dRow[3] +
                             "' AND F5 = '" + dRow[4] + "' AND Isnull(F6,'')= '" + dRow[5] + "' AND Isnull(F7,'')= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "'";
 
-                    allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr);
+                    allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr, "F10 Asc");
 
                     // The clone retypes the rate, taxable and cess columns to double so that
                     // Compute("Sum(...)") adds numbers, not text. ImportRow converts each value on
@@ -124,10 +124,10 @@ namespace EvviTo
 
                     foreach (DataRow dr in allCDNURASel)
                     {
-                        // dblRate is a class field that holds the last rate inserted. A row with
-                        // the same rate as the one just written is skipped, so each rate gives one
-                        // insert whose amounts are sums over all rows at that rate.
-                        if (dblRate != dr[9].ToString())
+                        // Only the first row of each rate is inserted, so each rate gives one
+                        // insert whose amounts are sums over all rows at that rate. A blank rate
+                        // counts as a rate of its own.
+                        if (allCDNURASel.First(r => r[9].ToString() == dr[9].ToString()) == dr)
                         {
                             // dtCDNURA is loaded once before the loop, so this skips only notes
                             // already in the table before the import started. Those are notes kept
@@ -145,11 +145,11 @@ namespace EvviTo
                                     // Adds the taxable value of every row in this header group
                                     // with the same rate. For example, two rows at rate 18 with
                                     // values 100 and 50 give 150.
-                                    dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F11)", "F10=" + dr[9].ToString()));
+                                    dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()));
                                 }
                                 if (dr[11].ToString() != null && dr[11].ToString() != "")
                                 {
-                                    dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F12)", "F10=" + dr[9].ToString()));
+                                    dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()));
                                 }
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate," +
                                     "TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PlaceOfSupply,LineNo,TaxableValue,DifferentialPercent) " +
@@ -215,8 +215,10 @@ namespace EvviTo
 
                                 // IGST is rate times taxable value over 100. For example, rate 18
                                 // on 150 gives 27. It uses the summed taxable value, not the
-                                // per-row figure.
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                // per-row figure, reduced by the differential percentage when one
+                                // is given.
+                                double dblApplicablePct = (dr[8].ToString() == "" || dr[8].ToString() == " " || dr[8].ToString() == "0") ? 1 : Convert.ToDouble(dr[8]);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble((Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct));
 
                                 // A blank total note value is stored as 0.
                                 cmd.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr[7].ToString()) ? 0 : dr[7]));
@@ -326,7 +328,7 @@ namespace EvviTo
                     string cdnuraFilterStr = "Isnull(F1,'')= '" + dRow[0].ToString() + "' AND F2= '" + dRow[1].ToString() + "'  AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "' AND F5= '" + dRow[4] + "' AND F6= '" + dRow[5] +
                             "' AND F7= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9].ToString() + "'AND F11= '" + dRow[10] + "' AND Isnull(F15,'')= '" + dRow[11] + "'";
 
-                    allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr);
+                    allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr, "F12 Asc");
 
                     DataTable dt2 = cdnuraFiltered.Clone();
                     dt2.Columns["F12"].DataType = typeof(double);
@@ -340,7 +342,7 @@ namespace EvviTo
 
                     foreach (DataRow dr in allCDNURASel)
                     {
-                        if (dblRate != dr[11].ToString())
+                        if (allCDNURASel.First(r => r[11].ToString() == dr[11].ToString()) == dr)
                         {
                             DataRow[] selRow = dtCDNURA.Select("NoteNum= '" + dr[5].ToString() + "'");
                             if (selRow.Length == 0)
@@ -353,11 +355,11 @@ namespace EvviTo
                                 // sum is taken over rows of this group at the current rate.
                                 if (dr[12].ToString() != null && dr[12].ToString() != "")
                                 {
-                                    dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F13)", "F12=" + dr[11].ToString()));
+                                    dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
                                 if (dr[13].ToString() != null && dr[13].ToString() != "")
                                 {
-                                    dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F14)", "F12=" + dr[11].ToString()));
+                                    dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,Reasoncode," +
                                     "TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) " +
@@ -512,7 +514,7 @@ namespace EvviTo
                     string cdnuraFilterStr = "Isnull(F1,'')= '" + dRow[0].ToString() + "' AND F2= '" + dRow[1].ToString() + "'  AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "' AND F5= '" + dRow[4] + "' AND F6= '" + dRow[5] +
                             "' AND F7= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND F10= '" + dRow[9] + "' AND Isnull(F15,'')= '" + dRow[10] + "'";
 
-                    allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr);
+                    allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr, "F12 Asc");
 
                     DataTable dt2 = cdnuraFiltered.Clone();
                     dt2.Columns["F12"].DataType = typeof(double);
@@ -526,7 +528,7 @@ namespace EvviTo
 
                     foreach (DataRow dr in allCDNURASel)
                     {
-                        if (dblRate != dr[11].ToString())
+                        if (allCDNURASel.First(r => r[11].ToString() == dr[11].ToString()) == dr)
                         {
                             DataRow[] selRow = dtCDNURA.Select("NoteNum= '" + dr[5].ToString() + "'");
                             if (selRow.Length == 0)
@@ -537,11 +539,11 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 if (dr[12].ToString() != null && dr[12].ToString() != "")
                                 {
-                                    dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F13)", "F12=" + dr[11].ToString()));
+                                    dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
                                 if (dr[13].ToString() != null && dr[13].ToString() != "")
                                 {
-                                    dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F14)", "F12=" + dr[11].ToString()));
+                                    dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate," +
                                     "TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) " +
@@ -600,7 +602,8 @@ namespace EvviTo
 
                                 cmd.Parameters.AddWithValue("@NoteType", dr[7]);
                                 cmd.Parameters.AddWithValue("@PreGSTRegime", dr[14]);
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                double dblApplicablePct = (dr[10].ToString() == "" || dr[10].ToString() == " " || dr[10].ToString() == "0") ? 1 : Convert.ToDouble(dr[10]);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble((Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct));
 
                                 // In this layout the total note value is F10 (dr[9]), not F11.
                                 cmd.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr[9].ToString()) ? 0 : dr[9]));
