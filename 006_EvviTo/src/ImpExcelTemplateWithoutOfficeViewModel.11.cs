@@ -81,7 +81,7 @@ namespace EvviTo
 				double impExpCessAmount = 0.0;
 				foreach (DataRow dr in distinctExportTable.Rows)
 				{
-					dblRate = "";
+					dblRate = null;
 					impExpCessAmount = 0.0;
 					dblTaxableVal = 0;
 					// Blank F1, F2 and F5 to F7 are matched as empty text, so rows with empty
@@ -105,11 +105,11 @@ namespace EvviTo
 					foreach (DataRow drr1 in drr)
 					{
 
-						// The rate check only skips a row whose F8 matches the immediately
-						// previous row's rate; drr keeps filterTable's row order, not the F8 sort
-						// set on DefaultView, so non-adjacent rows with the same rate each reach
-						// the insert below.
-						if (!(dblRate == drr1[7].ToString()))
+						// The rate check skips a row whose F8 already appeared on an earlier row
+						// of this group; drr keeps filterTable's row order, not the F8 sort set on
+						// DefaultView, so earlier rows are searched rather than only the previous
+						// one.
+						if (!(dblRate == drr1[7].ToString()) && Array.FindIndex(drr, r => r[7].ToString() == drr1[7].ToString()) == Array.IndexOf(drr, drr1))
 						{
 							// An invoice already in the table for this ExportType and InvoiceNo is
 							// skipped. The table is read once before the loop, so rows inserted
@@ -127,11 +127,11 @@ namespace EvviTo
 									// F8. For example, rows at rate 18 with F9 of 1000 and 500
 									// give a taxable value of 1500, and IGST becomes 18 × 1500 /
 									// 100 = 270.
-									dblTaxableVal = (double)dtm.Compute("Sum(F9)", "F8=" + drr1[7].ToString());
+									dblTaxableVal = (double)dtm.Compute("Sum(F9)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString());
 								}
 								if ((drr1[9].ToString() != null && drr1[9].ToString() != ""))
 								{
-									impExpCessAmount = (double)dtm.Compute("Sum(F10)", "F8=" + drr1[7].ToString());
+									impExpCessAmount = (double)dtm.Compute("Sum(F10)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString());
 								}
 								cmdMySql = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt)", cnGST);
 								cmdMySql.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
@@ -265,7 +265,7 @@ namespace EvviTo
 
 				foreach (DataRow dr in distinctExportTable.Rows)
 				{
-					dblRate = "";
+					dblRate = null;
 					dblTaxableVal = 0;
 					// Plain equality on F1 and F2 never matches a null cell. Only F5 to F7 are
 					// null-tolerant here.
@@ -284,7 +284,7 @@ namespace EvviTo
 					foreach (DataRow drr1 in drr)
 					{
 
-						if (!(dblRate == drr1[7].ToString()))
+						if (!(dblRate == drr1[7].ToString()) && Array.FindIndex(drr, r => r[7].ToString() == drr1[7].ToString()) == Array.IndexOf(drr, drr1))
 						{
 							if (Impformgstr1exp_dt.Select("ExportType='" + Convert.ToString(drr1[0]) + "' and InvoiceNo= '" + Convert.ToString(drr1[1]) + "'").Length == 0)
 							{
@@ -293,7 +293,7 @@ namespace EvviTo
 								dblTaxableVal = 0;
 								if ((drr1[8].ToString() != null && drr1[8].ToString() != ""))
 								{
-									dblTaxableVal = (double)dtm.Compute("Sum(F9)", "F8=" + drr1[7].ToString());
+									dblTaxableVal = (double)dtm.Compute("Sum(F9)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString());
 								}
 
 
@@ -421,7 +421,7 @@ namespace EvviTo
 				double impExpCessAmount = 0.0;
 				foreach (DataRow dr in distinctExportTable.Rows)
 				{
-					dblRate = "";
+					dblRate = null;
 					impExpCessAmount = 0.0;
 					dblTaxableVal = 0;
 					string mfilter = "F1= '" + dr[0] + "' AND F2= '" + dr[1]
@@ -440,7 +440,7 @@ namespace EvviTo
 					foreach (DataRow drr1 in drr)
 					{
 
-						if (!(dblRate == drr1[8].ToString()))
+						if (!(dblRate == drr1[8].ToString()) && Array.FindIndex(drr, r => r[8].ToString() == drr1[8].ToString()) == Array.IndexOf(drr, drr1))
 						{
 							if (Impformgstr1exp_dt.Select("ExportType='" + Convert.ToString(drr1[0]) + "' and InvoiceNo= '" + Convert.ToString(drr1[1]) + "'").Length == 0)
 							{
@@ -450,11 +450,11 @@ namespace EvviTo
 								dblTaxableVal = 0;
 								if ((drr1[9].ToString() != null && drr1[9].ToString() != ""))
 								{
-									dblTaxableVal = (double)dtm.Compute("Sum(F10)", "F9=" + drr1[8].ToString());
+									dblTaxableVal = (double)dtm.Compute("Sum(F10)", drr1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drr1[8].ToString());
 								}
 								if ((drr1[10].ToString() != null && drr1[10].ToString() != ""))
 								{
-									impExpCessAmount = (double)dtm.Compute("Sum(F11)", "F9=" + drr1[8].ToString());
+									impExpCessAmount = (double)dtm.Compute("Sum(F11)", drr1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drr1[8].ToString());
 								}
 								cmdMySql = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
 								cmdMySql.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
@@ -505,7 +505,8 @@ namespace EvviTo
 								}
 								cmdMySql.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
 								cmdMySql.Parameters.AddWithValue("@Rate", dblRate);
-								cmdMySql.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+								double dblApplicablePct = (drr1[7].ToString() == "" || drr1[7].ToString() == " " || drr1[7].ToString() == "0") ? 1 : Convert.ToDouble(drr1[7]);
+								cmdMySql.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
 								cmdMySql.Parameters.AddWithValue("@InvCessAmt", impExpCessAmount);
 								// A blank, single-space or zero percent is stored as NULL, which
 								// means no differential percentage. Any other value is stored as a
