@@ -99,7 +99,7 @@ namespace EvviTo
                     {
 
                         //Added on 19-01-2019 to skip records for repeated Invoice No. and Export Type
-                        if (dblRate != dr1[9].ToString() && affectedrows.Select("ExportType='" + dr1[0].ToString() + "' and InvoiceNo= '" + dr1[3].ToString() + "'").Length == 0)
+                        if (foundRows1.First(r => r[9].ToString() == dr1[9].ToString()) == dr1 && affectedrows.Select("ExportType='" + dr1[0].ToString() + "' and InvoiceNo= '" + dr1[3].ToString() + "'").Length == 0)
                         {
                             dblRate = dr1[9].ToString();
                             dlTax = 0;
@@ -109,14 +109,14 @@ namespace EvviTo
                                 // Sums the taxable value of every row in this group with the same
                                 // rate, not only consecutive ones. For example, two rows at 18
                                 // with 100 and 50 give one stored row with TaxableValue 150.
-                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", "F10=" + dr1[9].ToString() + ""));
+                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
                             if (dr1[11].ToString() != null && dr1[11].ToString() != "")
                             {
                                 // Cess is summed the same way, per rate within the group. The
                                 // row's own cell only decides whether the sum is taken at all.
-                                dlTax = Convert.ToDouble(dt1.Compute("Sum(F12)", "F10=" + dr1[9].ToString() + ""));
+                                dlTax = Convert.ToDouble(dt1.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
 
@@ -158,8 +158,7 @@ namespace EvviTo
                             cmd.Parameters.AddWithValue("@ShippingBillPortCode", dr1[6]);
 
                             // WOPAY exports and a blank rate are stored at rate 0, so IGST becomes
-                            // 0. This also sets dblRate to "0", which the next row's
-                            // duplicate-rate check compares against.
+                            // 0. This also sets dblRate to "0".
                             if (dr1[9].ToString() != "" && dr1[0].ToString().ToUpper() != "WOPAY")
                             { dblRate = dr1[9].ToString(); }
                             else
@@ -259,7 +258,7 @@ namespace EvviTo
                     {
 
                         //Added on 19-01-2019 to skip records for repeated Invoice No. and Export Type
-                        if (dblRate != dr1[9].ToString() && affectedrows.Select("ExportType='" + dr1[0].ToString() + "' and InvoiceNo= '" + dr1[3].ToString() + "'").Length == 0)
+                        if (foundRows1.First(r => r[9].ToString() == dr1[9].ToString()) == dr1 && affectedrows.Select("ExportType='" + dr1[0].ToString() + "' and InvoiceNo= '" + dr1[3].ToString() + "'").Length == 0)
                         {
                             dblRate = dr1[9].ToString();
 
@@ -268,12 +267,12 @@ namespace EvviTo
                             {
                                 // Taxable value summed over all rows of this group that share the
                                 // rate in F10.
-                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", "F10=" + dr1[9].ToString() + ""));
+                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
                             if (dr1[10].ToString() != null && dr1[10].ToString() != "")
                             {
-                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", "F10=" + dr1[9].ToString() + ""));
+                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt)", cnGST);
@@ -408,7 +407,7 @@ namespace EvviTo
                     {
 
                         //Added on 19-01-2019 to skip records for repeated Invoice No. and Export Type
-                        if (dblRate != dr1[10].ToString() && affectedrows.Select("ExportType='" + dr1[0].ToString() + "' and InvoiceNo= '" + dr1[3].ToString() + "'").Length == 0)
+                        if (foundRows1.First(r => r[10].ToString() == dr1[10].ToString()) == dr1 && affectedrows.Select("ExportType='" + dr1[0].ToString() + "' and InvoiceNo= '" + dr1[3].ToString() + "'").Length == 0)
                         {
                             dblRate = dr1[10].ToString();
                             dlTax = 0;
@@ -417,13 +416,13 @@ namespace EvviTo
                             {
                                 // Taxable value summed over the group's rows with this rate. For
                                 // example, 100 and 300 at rate 5 give 400.
-                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F12)", "F11=" + dr1[10].ToString() + ""));
+                                dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F12)", dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString() + ""));
 
                             }
                             if (dr1[12].ToString() != null && dr1[12].ToString() != "")
                             {
                                 // Cess summed per rate within the group, taken from F13.
-                                dlTax = Convert.ToDouble(dt1.Compute("Sum(F13)", "F11=" + dr1[10].ToString() + ""));
+                                dlTax = Convert.ToDouble(dt1.Compute("Sum(F13)", dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString() + ""));
 
                             }
 
@@ -467,8 +466,10 @@ namespace EvviTo
 
                             cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                             cmd.Parameters.AddWithValue("@Rate", dblRate);
-                            // IGST is rate × taxable / 100. For example, 5 on 400 gives 20.
-                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            // IGST is rate × taxable / 100, times the differential percentage when
+                            // one is given. For example, 5 on 400 gives 20.
+                            double dblApplicablePct = (dr1[9].ToString() == "" || dr1[9].ToString() == " " || dr1[9].ToString() == "0") ? 1 : Convert.ToDouble(dr1[9]);
+                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             cmd.Parameters.AddWithValue("@InvCessAmt", dlTax);
 
                             // A blank, single-space or "0" differential percentage is stored as
