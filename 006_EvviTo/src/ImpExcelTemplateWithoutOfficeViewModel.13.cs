@@ -99,8 +99,8 @@ namespace EvviTo
                         {
                             // POS is the first two characters after left-padding to two, so "9"
                             // becomes "09" and "09-Goa" also becomes "09". The rate goes into the
-                            // filter unquoted, so an empty or non-numeric rate makes Select throw.
-                            DataRow[] dr2 = dtgstr1taxliability.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[1].ToString() + "");
+                            // filter unquoted, so a non-numeric rate makes Select throw.
+                            DataRow[] dr2 = dtgstr1taxliability.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[1].ToString() != "" ? dr[1].ToString() : "0") + "");
                             // The snapshot is not refreshed after each insert. Two sheet rows with
                             // the same POS and rate are therefore both inserted.
                             if (dr2.Length == 0)
@@ -214,7 +214,7 @@ namespace EvviTo
                         {
                             // The duplicate check keys on POS and rate only. Two rows that differ
                             // only in differential % count as the same.
-                            DataRow[] dr2 = dtgstr1taxliability.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[2].ToString() + "");
+                            DataRow[] dr2 = dtgstr1taxliability.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[2].ToString() != "" ? dr[2].ToString() : "0") + "");
                             if (dr2.Length == 0)
                             {
                                 cmd = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
@@ -223,17 +223,18 @@ namespace EvviTo
                                 // The amount comes from the fourth column because the applicable-%
                                 // column moves everything after POS one place to the right.
                                 dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[3].ToString()) ? 0 : dr[3]);
+                                double dblApplicablePct = (dr[1].ToString() == "" || dr[1].ToString() == " " || dr[1].ToString() == "0") ? 1 : Convert.ToDouble(dr[1]);
                                 cmd.Parameters.AddWithValue("@POS", dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 if (gstin.ToString().Substring(0, 2).Trim() == dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -311,9 +312,10 @@ namespace EvviTo
                 if (cnGST.State == ConnectionState.Closed) cnGST.Open();
 
                 MySqlCommand cmd = new MySqlCommand();
-                // This is declared outside the loop, so a row with an empty year reuses the year
-                // of the previous row that had one.
+                // These are declared outside the loop, so a row with an empty year reuses the
+                // financial year of the previous row that had one.
                 string strOrgMonth = "";
+                string strFinYear = "";
 
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=" + TPClientID + " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -360,27 +362,24 @@ namespace EvviTo
                         // so both are skipped.
                         if (!dr[0].ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") && dr[2].ToString() != "Original Place Of Supply")
                         {
-                            DataRow[] dr2 = dtgstr1taxliabilityamedment.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[3].ToString() + "");
-                            if (dr2.Length == 0)
-                            {
-                                cmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-                                cmd.Parameters.AddWithValue("@Gstr1Id", rowID);
-
-
                                 // January to March belong to the later half of a financial year.
                                 // For those months the year is taken from after the dash.
                                 MatchCollection results = Regex.Matches(dr[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                                 if (!string.IsNullOrEmpty(dr[0].ToString()))
                                 {
+                                    strFinYear = dr[0].ToString();
+                                }
+                                if (!string.IsNullOrEmpty(strFinYear))
+                                {
                                     if (results.Count > 0)
                                     {
                                         // For example, year "2017-18" with month "Feb" gives
                                         // "2018", and with month "Jul" gives "2017".
-                                        strOrgMonth = "20" + dr[0].ToString().Split('-')[1];
+                                        strOrgMonth = "20" + strFinYear.Split('-')[1];
                                     }
                                     else
                                     {
-                                        strOrgMonth = dr[0].ToString().Split('-')[0];
+                                        strOrgMonth = strFinYear.Split('-')[0];
                                     }
                                 }
 
@@ -401,6 +400,11 @@ namespace EvviTo
                                     }
                                 }
 
+                            DataRow[] dr2 = dtgstr1taxliabilityamedment.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[3].ToString() != "" ? dr[3].ToString() : "0") + " AND OriginalMonth = '" + strOrgMonthChild + "'");
+                            if (dr2.Length == 0)
+                            {
+                                cmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+                                cmd.Parameters.AddWithValue("@Gstr1Id", rowID);
                                 cmd.Parameters.AddWithValue("@OriginalMonth", strOrgMonthChild);
 
                                 dblRate = (dr[3].ToString() != "" ? dr[3].ToString() : "0");
@@ -454,6 +458,7 @@ namespace EvviTo
 
                 MySqlCommand cmd = new MySqlCommand();
                 string strOrgMonth = "";
+                string strFinYear = "";
 
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=" + TPClientID + " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -495,25 +500,20 @@ namespace EvviTo
                         if (!dr[0].ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") && dr[2].ToString() != "Original Place Of Supply")
                         {
 
-                            // The rate is read from the fifth column because the differential-%
-                            // column comes before it.
-                            DataRow[] dr2 = dtgstr1taxliabilityamedment.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[4].ToString() + "");
-                            if (dr2.Length == 0)
-                            {
-                                cmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-                                cmd.Parameters.AddWithValue("@Gstr1Id", rowID);
-
-
                                 MatchCollection results = Regex.Matches(dr[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                                 if (!string.IsNullOrEmpty(dr[0].ToString()))
                                 {
+                                    strFinYear = dr[0].ToString();
+                                }
+                                if (!string.IsNullOrEmpty(strFinYear))
+                                {
                                     if (results.Count > 0)
                                     {
-                                        strOrgMonth = "20" + dr[0].ToString().Split('-')[1];
+                                        strOrgMonth = "20" + strFinYear.Split('-')[1];
                                     }
                                     else
                                     {
-                                        strOrgMonth = dr[0].ToString().Split('-')[0];
+                                        strOrgMonth = strFinYear.Split('-')[0];
                                     }
                                 }
 
@@ -529,22 +529,29 @@ namespace EvviTo
                                     }
                                 }
 
+                            // The rate is read from the fifth column because the differential-%
+                            // column comes before it.
+                            DataRow[] dr2 = dtgstr1taxliabilityamedment.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[4].ToString() != "" ? dr[4].ToString() : "0") + " AND OriginalMonth = '" + strOrgMonthChild + "'");
+                            if (dr2.Length == 0)
+                            {
+                                cmd = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+                                cmd.Parameters.AddWithValue("@Gstr1Id", rowID);
                                 cmd.Parameters.AddWithValue("@OriginalMonth", strOrgMonthChild);
-
 
                                 dblRate = (dr[4].ToString() != "" ? dr[4].ToString() : "0");
                                 dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[5].ToString()) ? 0 : dr[5]);
+                                double dblApplicablePct = (dr[3].ToString() == "" || dr[3].ToString() == " " || dr[3].ToString() == "0") ? 1 : Convert.ToDouble(dr[3]);
                                 cmd.Parameters.AddWithValue("@POS", dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
