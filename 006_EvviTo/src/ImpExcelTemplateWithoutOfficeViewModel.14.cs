@@ -85,7 +85,7 @@ namespace EvviTo
                         // already exists for this return. dtAtAdjGh is filled once before the
                         // loop, so rows inserted during this loop are not in it. Repeated POS/Rate
                         // pairs within the sheet are therefore each inserted.
-                        if (dtAtAdjGh.Select("POS = '" + dR[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dR[1].ToString() + "").Length == 0)
+                        if (dtAtAdjGh.Select("POS = '" + dR[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dR[1].ToString() != "" ? dR[1].ToString() : "0") + "").Length == 0)
                         {
                             myCmd = new MySqlCommand("Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
                             myCmd.Parameters.AddWithValue("@Gstr1Id", idRet);
@@ -203,7 +203,7 @@ namespace EvviTo
                     {
                         // The duplicate check here uses the Rate from column 2, matching this
                         // layout.
-                        if (dtAtAdjGh.Select("POS = '" + dR[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dR[2].ToString() + "").Length == 0)
+                        if (dtAtAdjGh.Select("POS = '" + dR[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dR[2].ToString() != "" ? dR[2].ToString() : "0") + "").Length == 0)
                         {
                             myCmd = new MySqlCommand("Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
                             myCmd.Parameters.AddWithValue("@Gstr1Id", idRet);
@@ -214,18 +214,19 @@ namespace EvviTo
                             }
                             else { this.dblRate = "0"; }
                             this.dblTaxableVal = Convert.ToDouble((string.IsNullOrEmpty(dR[3].ToString())) ? 0 : dR[3]);
+                            double dblApplicablePct = ((dR[1].ToString() == "") || (dR[1].ToString() == " ") || (dR[1].ToString() == "0")) ? 1 : Convert.ToDouble(dR[1]);
 
                             myCmd.Parameters.AddWithValue("@POS", dR[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (this.gstin.ToString().Substring(0, 2).Trim() == (dR[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2)))
                             {
                                 myCmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2);
-                                myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2);
+                                myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 myCmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 myCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 myCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 myCmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -236,7 +237,7 @@ namespace EvviTo
 
                             // A blank, single-space or "0" differential percent is stored as NULL,
                             // and any other value is stored as a number. The tax amounts above are
-                            // computed from the full rate whether or not a percent is present.
+                            // computed from the rate reduced by this percent when one is present.
                             if ((dR[1].ToString() == "") || (dR[1].ToString() == " ") || (dR[1].ToString() == "0"))
                             {
                                 myCmd.Parameters.AddWithValue("@DifferentialPercent", null);
@@ -306,6 +307,7 @@ namespace EvviTo
                 MySqlCommand myCmd = new MySqlCommand();
                 Object idRet;
                 string strOriginalMonth = "";
+                string strFinYear = "";
                 myCmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 myCmd.Parameters.AddWithValue("@ClientId", this.TPClientID);
                 myCmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -344,31 +346,30 @@ namespace EvviTo
                     // "Original Place Of Supply" title rows are skipped.
                     if (atadjaTable.Rows.IndexOf(dR) >= 1 && dR[0].ToString().StartsWith("Summary For Amendement Of Adjustment Advances") != true && dR[2].ToString() != "Original Place Of Supply")
                     {
-                        if (dtAtAdjGh.Select("POS = '" + dR[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dR[3].ToString() + "").Length == 0)
-                        {
-                            myCmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-                            myCmd.Parameters.AddWithValue("@Gstr1Id", idRet);
-
                             // Months January to March belong to the second year of the
                             // financial-year text in column 0, and all other months belong to the
                             // first year. For example, "2017-18" with "January" gives "2018", and
                             // with "May" gives "2017".
                             MatchCollection matchedmonths = Regex.Matches(dR[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
-                            // strOriginalMonth is declared outside the loop. A row with an empty
-                            // year cell therefore reuses the year from the previous data row, or
-                            // "" if there has been none.
+                            // strFinYear is declared outside the loop. A row with an empty year
+                            // cell therefore reuses the financial year of the previous data row,
+                            // or "" if there has been none.
                             if (!string.IsNullOrEmpty(dR[0].ToString()))
+                            {
+                                strFinYear = dR[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
                             {
                                 if (matchedmonths.Count > 0)
                                 {
                                     // The two-digit suffix after the dash is prefixed with "20",
                                     // so "2017-18" becomes "2018". A year text without a dash
                                     // throws here, and the whole import ends.
-                                    strOriginalMonth = "20" + dR[0].ToString().Split('-')[1];
+                                    strOriginalMonth = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strOriginalMonth = dR[0].ToString().Split('-')[0];
+                                    strOriginalMonth = strFinYear.Split('-')[0];
                                 }
                             }
 
@@ -390,6 +391,10 @@ namespace EvviTo
                                 }
                             }
 
+                        if (dtAtAdjGh.Select("POS = '" + dR[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dR[3].ToString() != "" ? dR[3].ToString() : "0") + " AND OriginalMonth = '" + txtMonth + "'").Length == 0)
+                        {
+                            myCmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+                            myCmd.Parameters.AddWithValue("@Gstr1Id", idRet);
                             myCmd.Parameters.AddWithValue("@OriginalMonth", txtMonth);
                             if (dR[3].ToString() != "")
                             {
@@ -447,6 +452,7 @@ namespace EvviTo
                 MySqlCommand myCmd = new MySqlCommand();
                 Object idRet;
                 string strOriginalMonth = "";
+                string strFinYear = "";
                 myCmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 myCmd.Parameters.AddWithValue("@ClientId", this.TPClientID);
                 myCmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -483,23 +489,20 @@ namespace EvviTo
                 {
                     if (atadjaTable.Rows.IndexOf(dR) >= 1 && dR[0].ToString().StartsWith("Summary For Amendement Of Adjustment Advances") != true && dR[2].ToString() != "Original Place Of Supply")
                     {
-                        // In this layout the differential percent is in column 3, so Rate is taken
-                        // from column 4, the value from column 5 and the cess from column 6.
-                        if (dtAtAdjGh.Select("POS = '" + dR[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dR[4].ToString() + "").Length == 0)
-                        {
-                            myCmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-                            myCmd.Parameters.AddWithValue("@Gstr1Id", idRet);
-
                             MatchCollection matchedmonths = Regex.Matches(dR[1].ToString(), "^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(dR[0].ToString()))
                             {
+                                strFinYear = dR[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
                                 if (matchedmonths.Count > 0)
                                 {
-                                    strOriginalMonth = "20" + dR[0].ToString().Split('-')[1];
+                                    strOriginalMonth = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strOriginalMonth = dR[0].ToString().Split('-')[0];
+                                    strOriginalMonth = strFinYear.Split('-')[0];
                                 }
                             }
 
@@ -515,6 +518,12 @@ namespace EvviTo
                                 }
                             }
 
+                        // In this layout the differential percent is in column 3, so Rate is taken
+                        // from column 4, the value from column 5 and the cess from column 6.
+                        if (dtAtAdjGh.Select("POS = '" + dR[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dR[4].ToString() != "" ? dR[4].ToString() : "0") + " AND OriginalMonth = '" + txtMonth + "'").Length == 0)
+                        {
+                            myCmd = new MySqlCommand("Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+                            myCmd.Parameters.AddWithValue("@Gstr1Id", idRet);
                             myCmd.Parameters.AddWithValue("@OriginalMonth", txtMonth);
                             if (dR[4].ToString() != "")
                             {
@@ -523,19 +532,20 @@ namespace EvviTo
                             else { this.dblRate = "0"; }
 
                             this.dblTaxableVal = Convert.ToDouble((string.IsNullOrEmpty(dR[5].ToString())) ? 0 : dR[5]);
+                            double dblApplicablePct = ((dR[3].ToString() == "") || (dR[3].ToString() == " ") || (dR[3].ToString() == "0")) ? 1 : Convert.ToDouble(dR[3]);
 
                             myCmd.Parameters.AddWithValue("@POS", dR[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
 
                             if (this.gstin.ToString().Substring(0, 2).Trim() == (dR[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2)))
                             {
                                 myCmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2);
-                                myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2);
+                                myCmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                myCmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(this.dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 myCmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                myCmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 myCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 myCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 myCmd.Parameters.AddWithValue("@SupplyType", "INTER");
