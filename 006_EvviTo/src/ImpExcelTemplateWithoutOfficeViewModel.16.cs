@@ -517,14 +517,15 @@ namespace EvviTo
         public bool ImpGSTR1SupEcoSec52(DataTable ecoMainTable)
         {
             // Rows whose nature of supply is not exactly 'Liable to collect tax u/s 52(TCS)' after
-            // trimming are ignored. No such rows makes CopyToDataTable throw, and the import
-            // reports "SupEcoSec52".
+            // trimming are ignored. No such rows leaves the table empty, so nothing is inserted
+            // and saved rows are cleared as usual.
             try
             {
                 // Select the rows liable to collect tax u/s 52
                 DataTable ecoSec52Table = new DataTable();
 
-                ecoSec52Table = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'").CopyToDataTable();
+                DataRow[] ecoRows = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'");
+                ecoSec52Table = ecoRows.Length > 0 ? ecoRows.CopyToDataTable() : ecoMainTable.Clone();
                 
                 //Trim ETIN column
                 var strDataCol = ecoSec52Table.Columns.Cast<DataColumn>().Where(c => c.ColumnName == "F2").ToArray();
@@ -606,7 +607,8 @@ namespace EvviTo
 
                     // The clone keeps the structure but retypes the amount columns F4–F8 as
                     // double. ImportRow then converts the cell text, and Compute("Sum(...)")
-                    // returns a double for the cast. Text that cannot be converted throws.
+                    // returns a double, or no value when every cell is blank, which counts as 0.
+                    // Text that cannot be converted throws.
                     DataTable dtCloned = ecoSec52Table.Clone(); //just structure, no data
                     dtCloned.Columns["F4"].DataType = typeof(double);
                     dtCloned.Columns["F5"].DataType = typeof(double);
@@ -630,11 +632,11 @@ namespace EvviTo
                             // Sums taxable value, IGST, CGST, SGST and cess over all of this
                             // operator's rows. For example, rows of 1000 and 500 taxable give a
                             // SupplierVal of 1500.
-                            dblTaxableVal = (double)dtCloned.Compute("Sum(F4)", "F2='" + row[1].ToString() + "'");
-                            dblTotalIGSTAmt = (double)dtCloned.Compute("Sum(F5)", "F2='" + row[1].ToString() + "'");
-                            dblTotalCGSTAmt = (double)dtCloned.Compute("Sum(F6)", "F2='" + row[1].ToString() + "'");
-                            dblTotalSGSTAmt = (double)dtCloned.Compute("Sum(F7)", "F2='" + row[1].ToString() + "'");
-                            dblTotalCessAmt = (double)dtCloned.Compute("Sum(F8)", "F2='" + row[1].ToString() + "'");
+                            dblTaxableVal = dtCloned.Compute("Sum(F4)", "F2='" + row[1].ToString() + "'") as double? ?? 0;
+                            dblTotalIGSTAmt = dtCloned.Compute("Sum(F5)", "F2='" + row[1].ToString() + "'") as double? ?? 0;
+                            dblTotalCGSTAmt = dtCloned.Compute("Sum(F6)", "F2='" + row[1].ToString() + "'") as double? ?? 0;
+                            dblTotalSGSTAmt = dtCloned.Compute("Sum(F7)", "F2='" + row[1].ToString() + "'") as double? ?? 0;
+                            dblTotalCessAmt = dtCloned.Compute("Sum(F8)", "F2='" + row[1].ToString() + "'") as double? ?? 0;
 
                             MySqlCommand invDetcmd = new MySqlCommand("Insert Into formgstr1supecosec52detail (Gstr1Id,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
                             invDetcmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
@@ -648,6 +650,7 @@ namespace EvviTo
                             invDetcmd.Parameters.AddWithValue("@InvCessAmt", dblTotalCessAmt);                            
 
                             invDetcmd.ExecuteNonQuery();
+                            break;
 
                         }
 
