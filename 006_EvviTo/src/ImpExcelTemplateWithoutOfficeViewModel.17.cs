@@ -32,9 +32,9 @@ namespace EvviTo
             {
                 DataTable gstEcoTable = new DataTable();
 
-                // CopyToDataTable throws when no row matches, so a sheet without 9(5) rows ends up
-                // in the catch block and reports failure.
-                gstEcoTable = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'").CopyToDataTable();
+                // A sheet without 9(5) rows leaves the table empty, so nothing is inserted.
+                DataRow[] ecoRows = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'");
+                gstEcoTable = ecoRows.Length > 0 ? ecoRows.CopyToDataTable() : ecoMainTable.Clone();
 
                 DataColumn[] drfilterColumns = gstEcoTable.Columns.Cast<DataColumn>().Where(c => c.ColumnName == "F2").ToArray();
 
@@ -114,24 +114,24 @@ namespace EvviTo
                     foreach (DataRow DRw in dr)
                     {
                         // The duplicate check only sees rows loaded before this loop. The sums
-                        // cover every sheet row of the operator, so an operator listed on several
-                        // sheet rows gets one inserted row per sheet row, each holding the full
-                        // total.
+                        // cover every sheet row of the operator, so one row holding the full
+                        // total is inserted per operator.
                         if (string.IsNullOrEmpty(DRw[1].ToString()) || (dtgroup1.Select("ETIN = '" + DRw[1].ToString() + "'").Length == 0))
                         {
                             i = i + 1;
                             totIGST = 0; dblTaxableVal = 0; totCESS = 0;
-                            dblTaxableVal = Convert.ToDouble(dtCopied.Compute("Sum(F4)", "F2='" + DRw[1].ToString() + "'"));
-                            totIGST = Convert.ToDouble(dtCopied.Compute("Sum(F5)", "F2='" + DRw[1].ToString() + "'"));
-                            totCGST = Convert.ToDouble(dtCopied.Compute("Sum(F6)", "F2='" + DRw[1].ToString() + "'"));
-                            totSGST = Convert.ToDouble(dtCopied.Compute("Sum(F7)", "F2='" + DRw[1].ToString() + "'"));
-                            totCESS = Convert.ToDouble(dtCopied.Compute("Sum(F8)", "F2='" + DRw[1].ToString() + "'"));
+                            dblTaxableVal = dtCopied.Compute("Sum(F4)", "F2='" + DRw[1].ToString() + "'") as double? ?? 0;
+                            totIGST = dtCopied.Compute("Sum(F5)", "F2='" + DRw[1].ToString() + "'") as double? ?? 0;
+                            totCGST = dtCopied.Compute("Sum(F6)", "F2='" + DRw[1].ToString() + "'") as double? ?? 0;
+                            totSGST = dtCopied.Compute("Sum(F7)", "F2='" + DRw[1].ToString() + "'") as double? ?? 0;
+                            totCESS = dtCopied.Compute("Sum(F8)", "F2='" + DRw[1].ToString() + "'") as double? ?? 0;
 
                             MySqlCommand cmdAddGstr1 = new MySqlCommand("Insert Into formgstr1supecosec9of5detail (Gstr1Id,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
                             cmdAddGstr1.Parameters.AddWithValue("@Gstr1Id", objGSTR1Id); cmdAddGstr1.Parameters.AddWithValue("@ETIN", DRw[1].ToString().Trim());
                             cmdAddGstr1.Parameters.AddWithValue("@SupplierVal", dblTaxableVal); cmdAddGstr1.Parameters.AddWithValue("@IGSTAmt", totIGST); cmdAddGstr1.Parameters.AddWithValue("@CGSTAmt", totCGST);
                             cmdAddGstr1.Parameters.AddWithValue("@SGSTAmt", totSGST); cmdAddGstr1.Parameters.AddWithValue("@InvCessAmt", totCESS);
                             cmdAddGstr1.ExecuteNonQuery();
+                            break;
                         }
                     }
                 }
@@ -172,7 +172,8 @@ namespace EvviTo
             try
             {
                 DataTable gstEcoaTable = new DataTable();
-                gstEcoaTable = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'").CopyToDataTable();
+                DataRow[] ecoaRows = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'");
+                gstEcoaTable = ecoaRows.Length > 0 ? ecoaRows.CopyToDataTable() : ecoaMainTable.Clone();
                 DataColumn[] ecoafilterColumns = gstEcoaTable.Columns.Cast<DataColumn>().Where(c => c.ColumnName == "F5").ToArray();
 
                 foreach (DataRow drFilter in gstEcoaTable.Rows)
@@ -284,18 +285,19 @@ namespace EvviTo
                                 totIGST = 0; dblTaxableVal = 0; totCESS = 0;
                                 // The sums filter on the operator (F5) alone. Rows of one operator
                                 // that belong to different original months or original operators
-                                // are all added into each inserted row's values.
-                                dblTaxableVal = Convert.ToDouble(dtCopied.Compute("Sum(F7)", "F5='" + DRw[4].ToString() + "'"));
-                                totIGST = Convert.ToDouble(dtCopied.Compute("Sum(F8)", "F5='" + DRw[4].ToString() + "'"));
-                                totCGST = Convert.ToDouble(dtCopied.Compute("Sum(F9)", "F5='" + DRw[4].ToString() + "'"));
-                                totSGST = Convert.ToDouble(dtCopied.Compute("Sum(F10)", "F5='" + DRw[4].ToString() + "'"));
-                                totCESS = Convert.ToDouble(dtCopied.Compute("Sum(F11)", "F5='" + DRw[4].ToString() + "'"));
+                                // are all added into the one inserted row's values.
+                                dblTaxableVal = dtCopied.Compute("Sum(F7)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                                totIGST = dtCopied.Compute("Sum(F8)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                                totCGST = dtCopied.Compute("Sum(F9)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                                totSGST = dtCopied.Compute("Sum(F10)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                                totCESS = dtCopied.Compute("Sum(F11)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
 
                                 MySqlCommand cmdAddGstr1 = new MySqlCommand("Insert Into formgstr1supecoasec52detail (Gstr1Id,OrginalEtin,OrginalMonth,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OrginalEtin,@OrginalMonth,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
                                 cmdAddGstr1.Parameters.AddWithValue("@Gstr1Id", objGSTR1Id); cmdAddGstr1.Parameters.AddWithValue("@ETIN", DRw[4].ToString().Trim()); cmdAddGstr1.Parameters.AddWithValue("@OrginalMonth", Vessel); cmdAddGstr1.Parameters.AddWithValue("@OrginalEtin", DRw[3].ToString().Trim());
                                 cmdAddGstr1.Parameters.AddWithValue("@SupplierVal", dblTaxableVal); cmdAddGstr1.Parameters.AddWithValue("@IGSTAmt", totIGST); cmdAddGstr1.Parameters.AddWithValue("@CGSTAmt", totCGST);
                                 cmdAddGstr1.Parameters.AddWithValue("@SGSTAmt", totSGST); cmdAddGstr1.Parameters.AddWithValue("@InvCessAmt", totCESS);
                                 cmdAddGstr1.ExecuteNonQuery();
+                                break;
                             }
                         }
                     }
@@ -319,7 +321,8 @@ namespace EvviTo
             try
             {
                 DataTable gstEcoaTable = new DataTable();
-                gstEcoaTable = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'").CopyToDataTable();
+                DataRow[] ecoaRows = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'");
+                gstEcoaTable = ecoaRows.Length > 0 ? ecoaRows.CopyToDataTable() : ecoaMainTable.Clone();
                 DataColumn[] ecoafilterColumns = gstEcoaTable.Columns.Cast<DataColumn>().Where(c => c.ColumnName == "F5").ToArray();
                 foreach (DataRow drFilter in gstEcoaTable.Rows)
                 {
@@ -405,11 +408,11 @@ namespace EvviTo
                         {
                             i = i + 1;
                             totIGST = 0; dblTaxableVal = 0; totCESS = 0;
-                            dblTaxableVal = Convert.ToDouble(dtCopied.Compute("Sum(F7)", "F5='" + DRw[4].ToString() + "'"));
-                            totIGST = Convert.ToDouble(dtCopied.Compute("Sum(F8)", "F5='" + DRw[4].ToString() + "'"));
-                            totCGST = Convert.ToDouble(dtCopied.Compute("Sum(F9)", "F5='" + DRw[4].ToString() + "'"));
-                            totSGST = Convert.ToDouble(dtCopied.Compute("Sum(F10)", "F5='" + DRw[4].ToString() + "'"));
-                            totCESS = Convert.ToDouble(dtCopied.Compute("Sum(F11)", "F5='" + DRw[4].ToString() + "'"));
+                            dblTaxableVal = dtCopied.Compute("Sum(F7)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                            totIGST = dtCopied.Compute("Sum(F8)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                            totCGST = dtCopied.Compute("Sum(F9)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                            totSGST = dtCopied.Compute("Sum(F10)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
+                            totCESS = dtCopied.Compute("Sum(F11)", "F5='" + DRw[4].ToString() + "'") as double? ?? 0;
 
                             MySqlCommand cmdAddGstr1 = new MySqlCommand("Insert Into formgstr1supecoasec9of5detail (Gstr1Id,OrginalEtin,OrginalMonth,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OrginalEtin,@OrginalMonth,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
                             cmdAddGstr1.Parameters.AddWithValue("@Gstr1Id", objGSTR1Id); cmdAddGstr1.Parameters.AddWithValue("@OrginalEtin", DRw[3].ToString().Trim()); cmdAddGstr1.Parameters.AddWithValue("@OrginalMonth", Vessel); cmdAddGstr1.Parameters.AddWithValue("@ETIN", DRw[4].ToString().Trim());
@@ -417,6 +420,7 @@ namespace EvviTo
                             cmdAddGstr1.Parameters.AddWithValue("@SGSTAmt", totSGST); cmdAddGstr1.Parameters.AddWithValue("@InvCessAmt", totCESS);
                             
                             cmdAddGstr1.ExecuteNonQuery();
+                            break;
                         }
                     }
                 }
