@@ -233,7 +233,7 @@ namespace EvviTo
                                         // state prefix of the filer's GSTIN. The tax is then split
                                         // evenly. For example, rate 18 on 1000 gives 90 CGST and
                                         // 90 SGST instead of 180 IGST.
-                                        if (dr[7].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == dr[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
@@ -444,7 +444,7 @@ namespace EvviTo
                             if (!String.IsNullOrEmpty(dr[0].ToString()) && !String.IsNullOrEmpty(dr[2].ToString()))
                             {
                                 //Check already exists.
-                                if (dtEcomInvoiceb2c.Select("STIN = '" + dr[0].ToString() + "' And POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[4].ToString() + "" ?? "").Length != 0)
+                                if (dtEcomInvoiceb2c.Select("STIN = '" + dr[0].ToString() + "' And POS = '" + (dr[2].ToString() == "28" ? "37" : dr[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr[4].ToString() + "" ?? "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -483,7 +483,7 @@ namespace EvviTo
 
                             if (dr[2].ToString() != "")
                             {
-                                if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
