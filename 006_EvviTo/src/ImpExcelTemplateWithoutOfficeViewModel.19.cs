@@ -216,7 +216,7 @@ namespace EvviTo
                                     {
                                         cmd.Parameters.AddWithValue("@POS", rL1[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
 
-                                        if (rL1[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == rL1[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == rL1[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             // On an intra-state supply the tax is split evenly
@@ -407,7 +407,7 @@ namespace EvviTo
                                 // A place of supply and rate pair already stored for this return
                                 // is skipped, which keeps repeat imports while appending from
                                 // producing duplicates.
-                                if (dtbl.Select("POS = '" + rL1[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + rL1[2].ToString()).Count() == 0)
+                                if (dtbl.Select("POS = '" + (rL1[0].ToString() == "28" ? "37" : rL1[0].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + rL1[2].ToString()).Count() == 0)
                                 {
                                     slno++;
                                 }
