@@ -100,7 +100,7 @@ namespace EvviTo
                     // only group together when all of F1 to F8 agree. Empty F6, F7 and F8 compare
                     // as empty strings through Isnull.
                     string strQuery = "F1= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5].ToString() + "' AND IsNull(F7,'')= '" + dr[6].ToString() + "' AND Isnull(F8,'') = '" + dr[7].ToString() + "'";
-                    dt = tb.Select(strQuery);
+                    dt = tb.Select(strQuery, "F9 Asc");
                     // dtDistinct gives F9, F10 and F11 a numeric type, so Compute can sum them and
                     // the "F9=rate" filter compares numbers rather than text.
                     DataTable dtDistinct = tb.Clone();
@@ -114,10 +114,9 @@ namespace EvviTo
 
                     foreach (DataRow dr1 in dt)
                     {
-                        // A new line starts only when the rate differs from the last inserted one,
-                        // and the sheet rows are sorted by invoice date (F3), not rate. If the
-                        // same rate shows up again after a different one, a second line with the
-                        // same rate is inserted, and its sums repeat the first.
+                        // A new line starts only when the rate differs from the last inserted one.
+                        // The sheet rows of the invoice are read sorted by rate (F9), so rows
+                        // sharing a rate sit together and give a single line.
                         if (!(dblRate == dr1[8].ToString()))
                         {
                             // An invoice already in the table for this recipient and number is
@@ -214,10 +213,17 @@ namespace EvviTo
                                             // the recipient id are used as the state code.
                                             cmdGST.Parameters.AddWithValue("@POS", (dr1[0].ToString().Trim().PadLeft(2, '0')).Substring(0, 2));
                                         }
-                                        // SEZ lines always get integrated tax at rate times value,
-                                        // here even when the supply is without payment. For
+                                        // SEZ lines with payment get integrated tax at rate times
+                                        // value; supplies without payment carry none. For
                                         // example, 18 and 1000 give 180.
-                                        cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        if (dr1[6].ToString() == "SEZ supplies with payment")
+                                        {
+                                            cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        }
+                                        else
+                                        {
+                                            cmdGST.Parameters.AddWithValue("@IGSTAmt", (0));
+                                        }
                                         cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
 
@@ -418,7 +424,7 @@ namespace EvviTo
 
                     DataRow[] dt;
                     string strQuery = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' AND F7= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6].ToString() + "' AND IsNull(F9,'')= '" + dr[7].ToString() + "' AND Isnull(F10,'') = '" + dr[8].ToString() + "' AND Isnull(F11,'') = '" + dr[9].ToString() + "'";
-                    dt = tb.Select(strQuery);
+                    dt = tb.Select(strQuery, "F12 Asc");
                     DataTable dtDistinct = tb.Clone();
                     dtDistinct.Columns["F12"].DataType = typeof(Double);
                     dtDistinct.Columns["F13"].DataType = typeof(Double);
@@ -533,10 +539,9 @@ namespace EvviTo
                                         if (dr1[7].ToString() != "")
                                         {
                                             cmdGST.Parameters.AddWithValue("@POS", (dr1[7].ToString().Trim().PadLeft(2, '0')).Substring(0, 2));
-                                            // A one-character place of supply is always treated as
-                                            // interstate here, even when padding would match the
-                                            // supplier's state.
-                                            if (dr1[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == ((dr1[7].ToString().PadLeft(2, '0')).Substring(0, 2)).Trim())
+                                            // A one-character place of supply is padded first, so
+                                            // "7" matches a supplier whose state code is 07.
+                                            if (gstin.ToString().Substring(0, 2).Trim() == ((dr1[7].ToString().PadLeft(2, '0')).Substring(0, 2)).Trim())
                                             {
                                                 cmdGST.Parameters.AddWithValue("@IGSTAmt", (0));
                                                 cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
