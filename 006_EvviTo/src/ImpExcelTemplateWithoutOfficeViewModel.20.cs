@@ -106,7 +106,7 @@ namespace EvviTo
                     // joined into the filter text unescaped, so a single quote in any of them
                     // breaks the expression and the catch below ends the whole import.
                     string strcondition = "F1= '" + dr[0] + "' AND F3= '" + dr[1] + "' AND F5= '" + dr[2] + "' AND F6= '" + dr[3] + "' AND F7= '" + dr[4] + "' AND F8= '" + dr[5] + "' AND Isnull(F9,'')= '" + dr[6].ToString() + "' AND IsNull(F10,'')= '" + dr[7].ToString() + "' AND Isnull(F11,'') = '" + dr[8].ToString() + "'";
-                    DataRow[] drrate = dt.Select(strcondition);
+                    DataRow[] drrate = dt.Select(strcondition, "F12 Asc");
                     DataTable dtrate = dt.Clone();
                     // The clone's columns are retyped before the rows are imported so that
                     // ImportRow converts the text to double. A cell that cannot be converted
@@ -245,7 +245,7 @@ namespace EvviTo
                                     // and the tax is split in half. For example, 18% on 1000 gives
                                     // CGST 90 and SGST 90. Otherwise the supply is INTER, and IGST
                                     // is the full 180.
-                                    if (drd[9].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == drd[9].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    if (gstin.ToString().Substring(0, 2).Trim() == drd[9].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                         cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -436,7 +436,7 @@ namespace EvviTo
                     dblTaxableVal = 0;
                     string strMonthCode = "";
                     string strcondition = "Isnull(F1,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[2].ToString().Trim() + "' AND Isnull(F5,'')= '" + dr[3].ToString().Trim() + "'";
-                    DataRow[] drrate = dtso.Select(strcondition);
+                    DataRow[] drrate = dtso.Select(strcondition, "F6 Asc");
                     DataTable dtrate = dtso.Clone();
                     dtrate.Columns["F6"].DataType = typeof(double);
                     dtrate.Columns["F7"].DataType = typeof(double);
@@ -488,9 +488,10 @@ namespace EvviTo
                             if (!string.IsNullOrEmpty(drd[1].ToString()))
                             {
                                 // Skips a rate that is already stored for this identifier,
-                                // original month and place of supply. The rate is joined into the
-                                // filter as a number, so a blank rate makes the filter invalid.
-                                if ((db2catable.Select("STIN ='" + drd[2].ToString() + "' And OriginalMonth ='" + US + "' AND POS = '" + drd[4].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + drd[5].ToString() + "").Length == 0))
+                                // original month and place of supply (28 as the 37 it is stored
+                                // as). The rate is joined into the filter as a number, so a blank
+                                // rate makes the filter invalid.
+                                if ((db2catable.Select("STIN ='" + drd[2].ToString() + "' And OriginalMonth ='" + US + "' AND POS = '" + (drd[4].ToString() == "28" ? "37" : drd[4].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + drd[5].ToString() + "").Length == 0))
                                 {
                                     intSrNo = intSrNo + 1;
                                     dblRate = drd[5].ToString();
@@ -534,7 +535,7 @@ namespace EvviTo
                                     {
 
 
-                                        if (gstin.ToString().Substring(0, 2).Trim() == drd[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == (drd[4].ToString() == "28" ? "37" : drd[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                         {
                                             cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                             cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -568,8 +569,8 @@ namespace EvviTo
                             {
                                 // Rows without a month are checked on identifier, place of supply
                                 // and rate only. The raw place of supply is used here, without the
-                                // two-digit padding.
-                                if ((db2catable.Select("STIN ='" + drd[2].ToString() + "' And POS = '" + drd[4].ToString() + "' AND Rate= " + drd[5].ToString() + "").Length == 0))
+                                // two-digit padding; 28 is looked for as the 37 it is stored as.
+                                if ((db2catable.Select("STIN ='" + drd[2].ToString() + "' And POS = '" + (drd[4].ToString() == "28" ? "37" : drd[4].ToString()) + "' AND Rate= " + drd[5].ToString() + "").Length == 0))
                                 {
                                     intSrNo = intSrNo + 1;
                                     dblRate = drd[5].ToString();
@@ -607,7 +608,7 @@ namespace EvviTo
                                     {
 
 
-                                        if (gstin.ToString().Substring(0, 2).Trim() == drd[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == (drd[4].ToString() == "28" ? "37" : drd[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                         {
                                             cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                             cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
