@@ -105,7 +105,7 @@ namespace EvviTo
                     // F8 and F9 are compared through Isnull so that empty cells match the empty
                     // strings that DataTable.ToTable produced for them.
                     string strW = "F1= '" + myRow[0] + "' AND F3= '" + myRow[1] + "' AND F4= '" + myRow[2] + "' AND F5= '" + myRow[3] + "' AND F6= '" + myRow[4] + "' AND F7= '" + myRow[5] + "' AND Isnull(F8,'')= '" + myRow[6].ToString() + "' AND IsNull(F9,'')= '" + myRow[7].ToString() + "'";
-                    rowsEcoAURP2BA = b2baMainTable2.Select(strW);
+                    rowsEcoAURP2BA = b2baMainTable2.Select(strW, "F10 Asc");
                     DataTable uniqueHSNCols2 = b2baMainTable2.Clone();
                     // Rate, taxable value and cess are typed as double on the empty clone, before
                     // any row is imported. Compute then returns a double, so the casts below hold.
@@ -235,9 +235,9 @@ namespace EvviTo
                                         mysqlCmd.Parameters.AddWithValue("@POS", myRow2[8].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                         // The supply is intra-state only when the first two
                                         // characters of the client GSTIN match the padded place of
-                                        // supply. A one-character place of supply always counts as
-                                        // inter-state here.
-                                        if (myRow2[8].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == (myRow2[8].ToString()).PadLeft(2, '0').Substring(0, 2).Trim())
+                                        // supply. A one-character place of supply is padded before
+                                        // the comparison.
+                                        if (myRow2[8].ToString().Trim().Length > 0 && gstin.ToString().Substring(0, 2).Trim() == (myRow2[8].ToString()).PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             mysqlCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             mysqlCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
@@ -423,7 +423,7 @@ namespace EvviTo
                     // Empty year and month cells are matched through Isnull against the empty
                     // strings produced by ToTable.
                     string strW = "Isnull(F1,'')= '" + myRow[0].ToString().Trim() + "' AND Isnull(F2,'')= '" + myRow[1].ToString().Trim() + "' AND F3='" + myRow[2].ToString().Trim() + "'";
-                    rowsEcoAURP2CA = ecoaurp2caMainTable2.Select(strW);
+                    rowsEcoAURP2CA = ecoaurp2caMainTable2.Select(strW, "F4 Asc");
                     DataTable uniqueHSNCols = ecoaurp2caMainTable2.Clone();
                     // Typed as double before the import so that Compute sums numbers and returns a
                     // double.
@@ -470,13 +470,13 @@ namespace EvviTo
                                 }
                             }
                             // With a month present, duplicates are checked by month, padded place
-                            // of supply and rate. Without one, only the raw place of supply and
-                            // the rate are checked.
+                            // of supply (28 as the 37 it is stored as) and rate. Without one, only
+                            // the raw place of supply (28 again as 37) and the rate are checked.
                             if (string.IsNullOrEmpty(myRow2[1].ToString()) == false)
                             {
                                 // The existing rows are read once, before the loop, so rows
                                 // inserted in this run do not block later ones.
-                                if (ecoaurp2cadetails.Select("OriginalMonth ='" + strOriginalMonth + "' AND POS = '" + (myRow2[2].ToString()).PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + myRow2[3].ToString() + "").Length == 0)
+                                if (ecoaurp2cadetails.Select("OriginalMonth ='" + strOriginalMonth + "' AND POS = '" + (myRow2[2].ToString() == "28" ? "37" : (myRow2[2].ToString()).PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + myRow2[3].ToString() + "").Length == 0)
                                 {
                                     i = i + 1;
                                     dblRate = myRow2[3].ToString();
@@ -512,7 +512,7 @@ namespace EvviTo
                                     // tax is split into CGST and SGST.
                                     if (myRow2[2].ToString() != "")
                                     {
-                                        if (gstin.ToString().Substring(0, 2).Trim() == (myRow2[2].ToString()).PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == (myRow2[2].ToString() == "28" ? "37" : (myRow2[2].ToString()).PadLeft(2, '0').Substring(0, 2).Trim()))
                                         {
                                             mysqlCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             mysqlCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
@@ -546,7 +546,7 @@ namespace EvviTo
                             }
                             else
                             {
-                                if (ecoaurp2cadetails.Select("POS = '" + myRow2[2].ToString() + "' AND Rate= " + myRow2[3].ToString() + "").Length == 0)
+                                if (ecoaurp2cadetails.Select("POS = '" + (myRow2[2].ToString() == "28" ? "37" : myRow2[2].ToString()) + "' AND Rate= " + myRow2[3].ToString() + "").Length == 0)
                                 {
                                     i = i + 1;
                                     dblRate = myRow2[3].ToString();
@@ -575,7 +575,7 @@ namespace EvviTo
                                     else { mysqlCmd.Parameters.AddWithValue("@POS", myRow2[2].ToString().Trim()); }
                                     if (myRow2[2].ToString() != "")
                                     {
-                                        if (gstin.ToString().Substring(0, 2).Trim() == (myRow2[2].ToString()).PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == (myRow2[2].ToString() == "28" ? "37" : (myRow2[2].ToString()).PadLeft(2, '0').Substring(0, 2).Trim()))
                                         {
                                             mysqlCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             mysqlCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
