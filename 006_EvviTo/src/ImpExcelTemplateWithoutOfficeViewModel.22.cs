@@ -94,8 +94,8 @@ namespace EvviTo
                 // A single invoice whose rows differ in any of these fields splits into several
                 // groups.
                 DataTable dtCTIN = dtExcel1.DefaultView.ToTable(true, new string[] { "F1", "F2", "F3", "F4", "F5", "F6", "F7", "F14" });
-                // These totals are reset for every invoice group. Within a group they keep their
-                // last value across rates when a rate row's cell is empty, because each Compute
+                // These totals are reset for every invoice group and again for every rate, so a
+                // rate whose first row has an empty cell stores 0 for it, because each Compute
                 // assignment is guarded by that row's own cell.
                 double cessAmt = 0.0, igstAmt_ITC = 0.0, cgstAmt_ITC = 0.0, sgstAmt_ITC = 0.0, cessAmt_ITC = 0.0, igstAmt = 0.0, cgstAmt = 0.0, sgstAmt = 0.0;
                 foreach (DataRow dr_CTIN in dtCTIN.Rows)
@@ -168,6 +168,7 @@ namespace EvviTo
                                 else
                                 {
                                     dblRate = dr_rate[7].ToString();
+                                    dblTaxableVal = 0; cessAmt = 0; igstAmt_ITC = 0; cgstAmt_ITC = 0; sgstAmt_ITC = 0; cessAmt_ITC = 0; igstAmt = 0; cgstAmt = 0; sgstAmt = 0;
 
 
                                     if (dr_rate[8].ToString() != null && dr_rate[8].ToString() != "")
@@ -191,9 +192,9 @@ namespace EvviTo
 
                                     cmd = new MySqlCommand("Insert Into formgstr2b2binv " +
                                                                         "(Gstr2Id,CTIN,InvoiceNum,InvoiceDate,InvoiceValue,POS,ReverseCharge,InvoiceType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,ITCEligibilityType,InvCessAmt,TotalITCAvailableIGST,TotalITCAvailableCGST," +
-                                                                        "TotalITCAvailableSGST) " +
+                                                                        "TotalITCAvailableSGST,TotalITCAvailableCess) " +
                                                                         "values (@Gstr2Id,@CTIN,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@ReverseCharge,@InvoiceType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt," +
-                                                                        "@ITCEligibilityType,@InvCessAmt,@TotalITCAvailableIGST,@TotalITCAvailableCGST,@TotalITCAvailableSGST)", cnGST);
+                                                                        "@ITCEligibilityType,@InvCessAmt,@TotalITCAvailableIGST,@TotalITCAvailableCGST,@TotalITCAvailableSGST,@TotalITCAvailableCess)", cnGST);
                                     cmd.Parameters.AddWithValue("@Gstr2Id", intGstr2Id);
                                     // The supplier GSTIN is upper-cased and cut to its 15
                                     // characters only when it is longer than that. A shorter value
@@ -476,15 +477,17 @@ namespace EvviTo
                             else
                             {
 
-                                // The duplicate key here is the invoice number plus the first two
-                                // characters of the padded place-of-supply cell. It is compared as
-                                // a number, so "07-StateName" matches a stored POS of 7 or 07.
-                                if (dtb2burcheck.Select("InvoiceNum= '" + dr_rate[1] + "' AND POS= " + (dr_rate[4]).ToString().PadLeft(2, '0').Substring(0, 2) + "").Length != 0)
+                                // The duplicate key here is the invoice number plus the part of
+                                // the place-of-supply cell before the first '-', padded to two
+                                // digits as it is stored. It is compared as text, so "7-StateName"
+                                // matches a stored POS of 07.
+                                if (dtb2burcheck.Select("InvoiceNum= '" + dr_rate[1] + "' AND POS= '" + (dr_rate[4]).ToString().Split('-')[0].PadLeft(2, '0') + "'").Length != 0)
                                 {
                                 }
                                 else
                                 {
                                     dblRate = dr_rate[6].ToString();
+                                    dblTaxableVal = 0; cessAmt = 0; igstAmt_ITC = 0; cgstAmt_ITC = 0; sgstAmt_ITC = 0; cessAmt_ITC = 0; igstAmt = 0; cgstAmt = 0; sgstAmt = 0;
 
                                     if (dr_rate[7].ToString() != null && dr_rate[7].ToString() != "")
                                         dblTaxableVal = (double)drCopy.Compute("Sum(F8)", "F7=" + dr_rate[6]);
@@ -506,9 +509,9 @@ namespace EvviTo
 
                                     cmd = new MySqlCommand("Insert Into formgstr2b2bur " +
                                                                         "(Gstr2Id,InvoiceNum,InvoiceDate,InvoiceValue,POS,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,ITCEligibilityType,InvCessAmt,TotalITCAvailableIGST,TotalITCAvailableCGST," +
-                                                                        "TotalITCAvailableSGST) " +
+                                                                        "TotalITCAvailableSGST,TotalITCAvailableCess) " +
                                                                         "values (@Gstr2Id,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt," +
-                                                                        "@ITCEligibilityType,@InvCessAmt,@TotalITCAvailableIGST,@TotalITCAvailableCGST,@TotalITCAvailableSGST)", cnGST);
+                                                                        "@ITCEligibilityType,@InvCessAmt,@TotalITCAvailableIGST,@TotalITCAvailableCGST,@TotalITCAvailableSGST,@TotalITCAvailableCess)", cnGST);
                                     cmd.Parameters.AddWithValue("@Gstr2Id", intGstr2Id);
                                     cmd.Parameters.AddWithValue("@InvoiceNum", dr_rate[1].ToString().Trim());
 
@@ -529,7 +532,7 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble(string.IsNullOrEmpty(dr_rate[3].ToString()) ? 0 : dr_rate[3]));
 
 
-                                    if (dr_rate[5].ToString() == "Inter State")
+                                    if (dr_rate[5].ToString().Replace(" ", "").ToUpper() == "INTERSTATE")
                                     {
                                         // Inter-state tax is all IGST, calculated as rate times
                                         // taxable value. For example, rate 18 on 1000 gives 180.
@@ -540,10 +543,11 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
                                     }
                                     // Intra-state tax is split evenly. For example, rate 18 on
-                                    // 1000 gives CGST 90 and SGST 90. A supply type that is
-                                    // neither label adds no IGST/CGST/SGST or SupplyType
-                                    // parameters.
-                                    if (dr_rate[5].ToString() == "Intra State")
+                                    // 1000 gives CGST 90 and SGST 90. Both labels match in any
+                                    // case and spacing, e.g. "inter state". A supply type that is
+                                    // neither label stores zero IGST/CGST/SGST and an empty
+                                    // SupplyType.
+                                    else if (dr_rate[5].ToString().Replace(" ", "").ToUpper() == "INTRASTATE")
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         // These calculated amounts also serve as the fallback
@@ -555,6 +559,13 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@SGSTAmt", sgstAmt);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
 
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
 
                                     if (dr_rate[4].ToString() != "")
