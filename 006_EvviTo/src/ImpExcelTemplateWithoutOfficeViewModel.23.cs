@@ -130,21 +130,22 @@ namespace EvviTo
                             if (dblRate != dr2[4].ToString())
                             {
 
-                                if (dr2[2].ToString() != "" && dr2[2].ToString() != null)
+                                if (dr2[3].ToString() != "" && dr2[3].ToString() != null)
                                 {
-                                    // The first two characters of the zero-padded F3 text go into
+                                    // The F4 code before the first '-', zero-padded, goes into
                                     // the filter unquoted, e.g. "7" becomes 07.
-                                    if (dt.Select("InvoiceNum= '" + dr2[4].ToString() + "' AND POS= " + dr2[2].ToString().PadLeft(2, '0').Substring(0, 2) + "").Length > 0)
+                                    if (dt.Select("InvoiceNum= '" + dr2[0].ToString() + "' AND POS= " + dr2[3].ToString().Split('-')[0].PadLeft(2, '0') + "").Length > 0)
                                     { continue; }
                                 }
                                 else
                                 {
-                                    // With F3 empty, the first two characters of gstin are used
+                                    // With F4 empty, the first two characters of gstin are used
                                     // instead.
-                                    if (dt.Select("InvoiceNum= '" + dr2[4].ToString() + "' AND POS= " + gstin.ToString().Substring(0, 2) + "").Length > 0)
+                                    if (dt.Select("InvoiceNum= '" + dr2[0].ToString() + "' AND POS= " + gstin.ToString().Substring(0, 2) + "").Length > 0)
                                     { continue; }
                                 }
                                 dblRate = dr2[4].ToString();
+                                dblTaxableVal = 0; tivacess = 0; taiipamt = 0; taiicamt = 0;
 
                                 if (dr2[5].ToString() != null && dr2[5].ToString() != "")
                                 {
@@ -367,6 +368,7 @@ namespace EvviTo
                                 if (dt.Select("EntryBillNum= '" + dr2[1].ToString() + "'").Length > 0)
                                 { continue; }
                                 dblRate = dr2[6].ToString();
+                                dblTaxableVal = 0; tivacess = 0; taiipamt = 0; taiicamt = 0;
 
                                 if (dr2[7].ToString() != null && dr2[7].ToString() != "")
                                 {
