@@ -157,12 +157,13 @@ namespace EvviTo
                                 if (dt1.Select("CTIN = '" + dr1[0].ToString() + "' AND NoteNum= '" + dr1[1].ToString() + "'").Length == 0)
                                 {
                                     StrRate = dr1[10].ToString();
+                                    dblTaxableVal = 0; dblIGST = 0; dblITCIGST = 0; dblITCCGST = 0; dblITCSGST = 0; dblITCCess = 0; dblIGTmp = 0; dblCGTmp = 0; dblSGTmp = 0;
                                     if (dr1[11].ToString() != null && dr1[11].ToString() != "")
                                     {
                                         // Each sum is taken over every row of the note group with
                                         // this rate, not just the current row. It is only computed
                                         // when the current row's cell is non-empty; otherwise the
-                                        // value reset at the top of the group is used.
+                                        // value reset for this rate is used.
                                         dblTaxableVal = Convert.ToDouble(dtTmp.Compute("Sum(F12)", "F11=" + dr1[10].ToString()));
                                     }
                                     if (dr1[15].ToString() != null && dr1[15].ToString() != "")
@@ -448,6 +449,7 @@ namespace EvviTo
                         dtTmp.Columns["F10"].DataType = typeof(double);
                         dtTmp.Columns["F11"].DataType = typeof(double);
                         dtTmp.Columns["F15"].DataType = typeof(double);
+                        dtTmp.Columns["F17"].DataType = typeof(double);
                         dtTmp.Columns["F18"].DataType = typeof(double);
                         dtTmp.Columns["F19"].DataType = typeof(double);
                         dtTmp.Columns["F20"].DataType = typeof(double);
@@ -466,6 +468,7 @@ namespace EvviTo
                                 if (dt1.Select("NoteNum= '" + dr1[0].ToString() + "'").Length == 0)
                                 {
                                     dblRate = dr1[9].ToString();
+                                    dblTaxableVal = 0; dblIGST = 0; dblITCIGST = 0; dblITCCGST = 0; dblITCSGST = 0; dblITCCess = 0; dblIGTmp = 0; dblCGTmp = 0; dblSGTmp = 0;
                                     if (dr1[10].ToString() != null && dr1[10].ToString() != "")
                                     {
                                         dblTaxableVal = Convert.ToDouble(dtTmp.Compute("Sum(F11)", "F10=" + dr1[9].ToString()));
@@ -532,8 +535,9 @@ namespace EvviTo
                                     // Tax is derived from rate and taxable value instead of being
                                     // read from the sheet. Intra-state splits it equally between
                                     // CGST and SGST, e.g. rate 18 on 1000 gives 90 each.
-                                    // Inter-state puts it all in IGST, e.g. 180.
-                                    if (dr1[7].ToString() == "Intra State")
+                                    // Inter-state puts it all in IGST, e.g. 180. Both labels
+                                    // match in any case and spacing; other text stores zero tax.
+                                    if (dr1[7].ToString().Replace(" ", "").ToUpper() == "INTRASTATE")
                                     {
                                         mcGST2.Parameters.AddWithValue("@IGSTAmt", 0);
                                         dblCGTmp = (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2;
@@ -541,10 +545,16 @@ namespace EvviTo
                                         mcGST2.Parameters.AddWithValue("@CGSTAmt", dblCGTmp);
                                         mcGST2.Parameters.AddWithValue("@SGSTAmt", dblSGTmp);
                                     }
-                                    else if (dr1[7].ToString() == "Inter State")
+                                    else if (dr1[7].ToString().Replace(" ", "").ToUpper() == "INTERSTATE")
                                     {
                                         dblIGTmp = Convert.ToDouble(dblRate) * dblTaxableVal / 100;
                                         mcGST2.Parameters.AddWithValue("@IGSTAmt", dblIGTmp);
+                                        mcGST2.Parameters.AddWithValue("@CGSTAmt", 0);
+                                        mcGST2.Parameters.AddWithValue("@SGSTAmt", 0);
+                                    }
+                                    else
+                                    {
+                                        mcGST2.Parameters.AddWithValue("@IGSTAmt", 0);
                                         mcGST2.Parameters.AddWithValue("@CGSTAmt", 0);
                                         mcGST2.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
