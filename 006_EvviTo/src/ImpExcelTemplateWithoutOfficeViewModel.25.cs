@@ -226,11 +226,11 @@ namespace EvviTo
                         {
                             if (dr1[2].ToString().Contains("-"))
                             {
-                                blnNewHsn = dtTarget.Select("Description = '" + dr1[1].ToString() + "' AND UnitOfMeasure= '" + dr1[2].ToString().Split('-')[0] + "'").ToArray().Length == 0;
+                                blnNewHsn = dtTarget.Select("Description = '" + dr1[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr1[2].ToString().Split('-')[0] + "'").ToArray().Length == 0;
                             }
                             else
                             {
-                                blnNewHsn = dtTarget.Select("Description = '" + dr1[1].ToString() + "' AND UnitOfMeasure= '" + dr1[2].ToString() + "'").ToArray().Length == 0;
+                                blnNewHsn = dtTarget.Select("Description = '" + dr1[1].ToString().Replace("'", "''") + "' AND UnitOfMeasure= '" + dr1[2].ToString() + "'").ToArray().Length == 0;
                             }
 
                         }
@@ -245,7 +245,7 @@ namespace EvviTo
                             // DBNull group key turns into. Example: two lines with the same HSN,
                             // description and unit and quantities 5 and 3 give one row with
                             // quantity 8.
-                            foreach (DataRow dr in dtexcelHSN.Select("Isnull(F1,'')= '" + dr1[0] + "' AND Isnull(F2,'')= '" + dr1[1] + "'  AND Isnull(F3,'')= '" + dr1[2] + "'"))
+                            foreach (DataRow dr in dtexcelHSN.Select("Isnull(F1,'')= '" + dr1[0] + "' AND Isnull(F2,'')= '" + dr1[1].ToString().Replace("'", "''") + "'  AND Isnull(F3,'')= '" + dr1[2] + "'"))
                             {
                                 dblQuantity = dblQuantity + Convert.ToDouble(string.IsNullOrEmpty(dr["F4"].ToString()) ? 0 : dr["F4"]);
                                 dblTotalVal = dblTotalVal + Convert.ToDouble(string.IsNullOrEmpty(dr["F5"].ToString()) ? 0 : dr["F5"]);
@@ -367,7 +367,7 @@ namespace EvviTo
                         // "07" and "07-Name" gives "07". Only rows already stored are checked, so
                         // two sheet rows with the same place and rate are both inserted. The rate
                         // is put into the filter unquoted, so it needs to be a numeric literal.
-                        if (dtTarget.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[1].ToString() + "").ToArray().Length == 0)
+                        if (dtTarget.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[1].ToString() != "" ? dr[1].ToString() : "0") + "").ToArray().Length == 0)
                         {
 
 
@@ -497,7 +497,7 @@ namespace EvviTo
                     {
                         // Duplicate check on the two-character place of supply plus rate, against
                         // rows stored before this import began. For example, "9" becomes "09".
-                        if (dtTarget.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[1].ToString() + "").ToArray().Length == 0)
+                        if (dtTarget.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[1].ToString() != "" ? dr[1].ToString() : "0") + "").ToArray().Length == 0)
                         {
 
                             cmdGSTR2 = new MySqlCommand("Insert Into formgstr2taxpaid (Gstr2Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,AdvAdApplicableTo)"
