@@ -20,6 +20,7 @@ namespace EvviTo
         /// </summary>
         public Boolean ImpGSTR2itcr()
         {
+            MySqlTransaction tx = null;
             try
             {
                 var worksheet = wb.Worksheets["itcr"];
@@ -61,10 +62,12 @@ namespace EvviTo
 
                 // Without append, earlier reversal rows for this return are removed first, so the
                 // insert below leaves exactly one row. With append on, each import adds another
-                // row.
+                // row. The delete and the insert share one transaction, so a failure in between
+                // keeps the earlier rows.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
-                    MySqlCommand cmdD = new MySqlCommand("Delete from formgstr2itcreversal where Gstr2Id=@Gstr2Id", cnGST);
+                    MySqlCommand cmdD = new MySqlCommand("Delete from formgstr2itcreversal where Gstr2Id=@Gstr2Id", cnGST, tx);
                     cmdD.Parameters.AddWithValue("@Gstr2Id", retClmProofId);
                     cmdD.ExecuteNonQuery();
                 }
@@ -183,7 +186,7 @@ namespace EvviTo
                 MySqlCommand cmdl = new MySqlCommand("Insert Into formgstr2itcreversal (Gstr2Id,Rule372IGSTAmt,Rule372CGSTAmt,Rule372SGSTAmt,Rule372InvCessAmt," +
                     "Rule421mIGSTAmt,Rule421mCGSTAmt,Rule421mSGSTAmt,Rule421mInvCessAmt,Rule431hIGSTAmt,Rule431hCGSTAmt,Rule431hSGSTAmt,Rule431hInvCessAmt," +
                     "Rule422aIGSTAmt,Rule422aCGSTAmt,Rule422aSGSTAmt,Rule422aInvCessAmt,Rule422bIGSTAmt,Rule422bCGSTAmt,Rule422bSGSTAmt,Rule422bInvCessAmt," +
-                    "RevItcIGSTAmt,RevItcCGSTAmt,RevItcSGSTAmt,RevItcInvCessAmt,OtherIGSTAmt,OtherCGSTAmt,OtherSGSTAmt,OtherInvCessAmt) Values (@Gstr2Id,@Rule372IGSTAmt,@Rule372CGSTAmt,@Rule372SGSTAmt,@Rule372InvCessAmt,@Rule421mIGSTAmt,@Rule421mCGSTAmt,@Rule421mSGSTAmt,@Rule421mInvCessAmt,@Rule431hIGSTAmt,@Rule431hCGSTAmt,@Rule431hSGSTAmt,@Rule431hInvCessAmt,@Rule422aIGSTAmt,@Rule422aCGSTAmt,@Rule422aSGSTAmt,@Rule422aInvCessAmt,@Rule422bIGSTAmt,@Rule422bCGSTAmt,@Rule422bSGSTAmt,@Rule422bInvCessAmt,@RevItcIGSTAmt,@RevItcCGSTAmt,@RevItcSGSTAmt,@RevItcInvCessAmt,@OtherIGSTAmt,@OtherCGSTAmt,@OtherSGSTAmt,@OtherInvCessAmt) ", cnGST);
+                    "RevItcIGSTAmt,RevItcCGSTAmt,RevItcSGSTAmt,RevItcInvCessAmt,OtherIGSTAmt,OtherCGSTAmt,OtherSGSTAmt,OtherInvCessAmt) Values (@Gstr2Id,@Rule372IGSTAmt,@Rule372CGSTAmt,@Rule372SGSTAmt,@Rule372InvCessAmt,@Rule421mIGSTAmt,@Rule421mCGSTAmt,@Rule421mSGSTAmt,@Rule421mInvCessAmt,@Rule431hIGSTAmt,@Rule431hCGSTAmt,@Rule431hSGSTAmt,@Rule431hInvCessAmt,@Rule422aIGSTAmt,@Rule422aCGSTAmt,@Rule422aSGSTAmt,@Rule422aInvCessAmt,@Rule422bIGSTAmt,@Rule422bCGSTAmt,@Rule422bSGSTAmt,@Rule422bInvCessAmt,@RevItcIGSTAmt,@RevItcCGSTAmt,@RevItcSGSTAmt,@RevItcInvCessAmt,@OtherIGSTAmt,@OtherCGSTAmt,@OtherSGSTAmt,@OtherInvCessAmt) ", cnGST, tx);
 
                 cmdl.Parameters.AddWithValue("@Gstr2Id", retClmProofId);
                 cmdl.Parameters.AddWithValue("@Rule372IGSTAmt", rule372IGSTAmt); cmdl.Parameters.AddWithValue("@Rule372CGSTAmt", rule372CGSTAmt);
@@ -207,11 +210,13 @@ namespace EvviTo
                 cmdl.Parameters.AddWithValue("@OtherIGSTAmt", otherIGSTAmt); cmdl.Parameters.AddWithValue("@OtherCGSTAmt", otherCGSTAmt);
                 cmdl.Parameters.AddWithValue("@OtherSGSTAmt", otherSGSTAmt); cmdl.Parameters.AddWithValue("@OtherInvCessAmt", otherInvCessAmt);
                 cmdl.ExecuteNonQuery();
+                tx.Commit();
 
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // This message is kept for the caller. The log entry carries the actual exception.
                 strError = "Error in Importing the excel file.";
@@ -231,6 +236,7 @@ namespace EvviTo
         /// </summary>
         public Boolean ImpITC04Mfg_to_JW()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet worksheet = wb.Worksheets["Mfg_to_JW"];
@@ -264,12 +270,13 @@ namespace EvviTo
                     cmdE.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     retItcId = cmdE.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows flagged 'U' survive the replace. NULL is tested separately because "<>
                     // 'U'" is not true for a NULL flag in SQL, and those rows would otherwise be
                     // kept too.
-                    cmdE = new MySqlCommand("Delete from formitc04manufacturetojobworker  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
+                    cmdE = new MySqlCommand("Delete from formitc04manufacturetojobworker  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST, tx);
                     cmdE.Parameters.AddWithValue("@ItcId", retItcId);
                     cmdE.ExecuteNonQuery();
                 }
@@ -280,7 +287,7 @@ namespace EvviTo
                     // the seventh row of the used range.
                     if (dtO.Rows.IndexOf(dr) > 5)
                     {
-                        cmdE = new MySqlCommand("Insert Into formitc04manufacturetojobworker (ItcId,CTIN,JobWorkerStateCode,ChallanNum,ChallanDate,GoodsType,DescriptionOfGoods,UnitofMeasure,Quantity,TaxableValue,IGSTTaxRate,CGSTTaxRate,SGSTTaxRate,CessTax) values (@ItcId,@CTIN,@JobWorkerStateCode,@ChallanNum,@ChallanDate,@GoodsType,@DescriptionOfGoods,@UnitofMeasure,@Quantity,@TaxableValue,@IGSTTaxRate,@CGSTTaxRate,@SGSTTaxRate,@CessTax);", cnGST);
+                        cmdE = new MySqlCommand("Insert Into formitc04manufacturetojobworker (ItcId,CTIN,JobWorkerStateCode,ChallanNum,ChallanDate,GoodsType,DescriptionOfGoods,UnitofMeasure,Quantity,TaxableValue,IGSTTaxRate,CGSTTaxRate,SGSTTaxRate,CessTax) values (@ItcId,@CTIN,@JobWorkerStateCode,@ChallanNum,@ChallanDate,@GoodsType,@DescriptionOfGoods,@UnitofMeasure,@Quantity,@TaxableValue,@IGSTTaxRate,@CGSTTaxRate,@SGSTTaxRate,@CessTax);", cnGST, tx);
 
                         // Heading text repeated further down the sheet is skipped. Blank rows are
                         // not skipped here and are inserted with empty or zero values.
@@ -320,8 +327,8 @@ namespace EvviTo
 
 
                             // Quantity, value, rates and cess default to 0 when blank. Non-numeric
-                            // text throws and ends the import at this row, after the earlier rows
-                            // were already inserted.
+                            // text throws and ends the import at this row; the rows inserted and
+                            // deleted so far are rolled back.
                             cmdE.Parameters.AddWithValue("@Quantity", Convert.ToDouble(String.IsNullOrEmpty(dr[7].ToString()) ? 0 : dr[7]));
                             cmdE.Parameters.AddWithValue("@TaxableValue", Convert.ToDouble(String.IsNullOrEmpty(dr[8].ToString()) ? 0 : dr[8]));
                             cmdE.Parameters.AddWithValue("@IGSTTaxRate", Convert.ToDouble(String.IsNullOrEmpty(dr[10].ToString()) ? 0 : dr[10]));
@@ -336,11 +343,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // This text names the failed section and ends with a comma, so it can be joined
                 // with other section names.
