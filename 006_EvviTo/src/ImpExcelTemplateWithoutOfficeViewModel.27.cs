@@ -16,6 +16,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpITC04Table5A()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet Worksheet = wb.Worksheets["Table 5A"];
@@ -53,13 +54,15 @@ namespace EvviTo
                 }
                 // When appending is off, earlier rows for this return are removed before the
                 // import. Rows marked 'U' for ctlUploadFlag are always kept, and a NULL flag
-                // counts as deletable. The delete runs before any row is parsed, so a failure
-                // partway through leaves only the rows inserted so far, plus the kept rows.
+                // counts as deletable. The delete and the inserts share one transaction, so a
+                // failure partway through restores the earlier rows.
                 if (!AppendON)
                 {
+                    tx = cnGST.BeginTransaction();
                     cmd1 = new MySqlCommand("Delete from formitc04jobworkertomanufacturetable5a " +
                         " where ItcId=@ItcId" +
                         " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
+                    cmd1.Transaction = tx;
                     cmd1.Parameters.AddWithValue("@ItcId", InsID);
                     cmd1.ExecuteNonQuery();
                 }
@@ -83,6 +86,7 @@ namespace EvviTo
                                         "values (@ItcId,@CTIN,@StateCode,@OriginalChallanNum,@OriginalChallanDate,@JobWorkerChallanNum,@JobWorkerChallanDate,@NatureOfJobDone,@GoodsDescription" +
                                         ",@UnitofMeasure,@Quantity,@QuantityOfGoodsLost,@UnitofMeasureGoodsLost,@ActionFlag);"
                                          , cnGST);
+                        cmd1.Transaction = tx;
                         // Rows whose first cell repeats a known title or column heading are
                         // skipped without inserting, so a header block pasted again lower in the
                         // sheet is not stored as data. The command is already built by this point,
@@ -147,15 +151,17 @@ namespace EvviTo
                         }
                     }
                 }
+                tx?.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
                 // Any exception, whether from parsing or the database, logs the error, records
-                // this sheet's name in strError and returns false. Rows already inserted are not
-                // rolled back.
+                // this sheet's name in strError and returns false. Rows already inserted are only
+                // rolled back when appending is off.
                 Logger.DBError(ex, prgBar);
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 strError = "Table 5A,";
                 return false;
             }
