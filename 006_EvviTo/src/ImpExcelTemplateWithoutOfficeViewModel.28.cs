@@ -14,6 +14,7 @@ namespace EvviTo
     {
         public bool ImpITC04JW_to_Mfg()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet wsData = wb.Worksheets["JW_to_Mfg"];
@@ -47,13 +48,14 @@ namespace EvviTo
                     ItcId = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 //Clear uploaded data
                 if (!AppendON)
                 {
                     // Only rows whose ctlUploadFlag is not 'U' are replaced. "IS NULL" is needed
                     // because "<> 'U'" is not true for a NULL flag, so without it rows with no
                     // flag would be kept.
-                    cmd = new MySqlCommand("Delete from formitc04jobworkertomanufacture  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
+                    cmd = new MySqlCommand("Delete from formitc04jobworkertomanufacture  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST, tx);
                     cmd.Parameters.AddWithValue("@ItcId", ItcId);
                     cmd.ExecuteNonQuery();
                 }
@@ -67,7 +69,7 @@ namespace EvviTo
                         "OriginalChallanNum,OriginalChallanDate,JobWorkerChallanNum,JobWorkerChallanDate,JobWorkerCTIN," +
                         "JobWorkerStateCode,InvoiceNum,InvoiceDate,GoodsDescription,UnitofMeasure,Quantity,TaxableValue) values " +
                         "(@ItcId,@CTIN,@StateCode,@NatureofTransaction,@OriginalChallanNum,@OriginalChallanDate,@JobWorkerChallanNum," +
-                        "@JobWorkerChallanDate,@JobWorkerCTIN,@JobWorkerStateCode,@InvoiceNum,@InvoiceDate,@GoodsDescription,@UnitofMeasure,@Quantity,@TaxableValue);", cnGST);
+                        "@JobWorkerChallanDate,@JobWorkerCTIN,@JobWorkerStateCode,@InvoiceNum,@InvoiceDate,@GoodsDescription,@UnitofMeasure,@Quantity,@TaxableValue);", cnGST, tx);
 
                     cmd.Parameters.AddWithValue("@ItcId", ItcId);
                     cmd.Parameters.AddWithValue("@CTIN", drX[0].ToString().ToUpper().Trim());
@@ -129,18 +131,20 @@ namespace EvviTo
                     else { cmd.Parameters.AddWithValue("@UnitofMeasure", ""); }
 
                     // Blank cells become 0. A non-numeric cell throws, which ends the whole sheet
-                    // in the catch below. Rows already inserted by then are left in place.
+                    // in the catch below. Rows already inserted by then are rolled back.
                     cmd.Parameters.AddWithValue("@Quantity", Convert.ToDouble(string.IsNullOrEmpty(drX[13].ToString()) ? 0 : drX[13]));
                     cmd.Parameters.AddWithValue("@TaxableValue", Convert.ToDouble(string.IsNullOrEmpty(drX[14].ToString()) ? 0 : drX[14]));
 
                     cmd.ExecuteNonQuery();
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
                 // The returned false and the section label in strError are how the caller learns
                 // which sheet failed.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Job Worker to Manufacture,";
                 return false;
