@@ -114,7 +114,7 @@ namespace EvviTo
                     "' AND Isnull(F6,'')= '" + rowB2BAdd[5] +
                     "' AND IsNull(F7,'')= '" + rowB2BAdd[6] +
                     "' AND Isnull(F8,'') = '" + rowB2BAdd[7] + "'";
-                    drs = b2bTable.Select(selectQuery);
+                    drs = b2bTable.Select(selectQuery, "F9");
                     DataTable dtTemp = b2bTable.Clone();
                     // The clone retypes the rate, taxable and cess columns to double so that Sum
                     // in Compute and the numeric filter "F9=<rate>" work on numbers rather than
@@ -129,8 +129,8 @@ namespace EvviTo
                     {
                         // Within one group only the first row of each rate run is inserted, and
                         // Compute already totals every row of that rate. The check compares only
-                        // against the previous rate, so if rows of one rate are not next to each
-                        // other, a second line with the same total is produced.
+                        // against the previous rate, and the group's rows are sorted by rate so
+                        // that rows of one rate are next to each other.
                         if (dblRate != rowB2B[8].ToString())
                         {
                             // An invoice whose CTIN and number already exist in the snapshot
@@ -178,8 +178,8 @@ namespace EvviTo
                                     if ((rowB2B[6].ToString() == ("SEZ supplies with payment") || rowB2B[6].ToString() == ("SEZ supplies without payment")))
                                     {
                                         // A place-of-supply code of 28 is stored as 37. SEZ
-                                        // supplies are always charged as integrated tax, whatever
-                                        // the place of supply.
+                                        // supplies with payment are charged as integrated tax,
+                                        // whatever the place of supply.
                                         if (rowB2B[4].ToString() == "28")
                                             cmd.Parameters.AddWithValue("@POS", "37");
                                         else if (rowB2B[4].ToString() != "" && rowB2B[4].ToString() != null)
@@ -188,8 +188,12 @@ namespace EvviTo
                                             cmd.Parameters.AddWithValue("@POS", rowB2B[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
 
                                         // IGST is the rate percentage of the summed taxable value.
-                                        // Example: rate 12 on 2000 gives 240.
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        // Example: rate 12 on 2000 gives 240. Supplies without
+                                        // payment carry no tax.
+                                        if (rowB2B[6].ToString() == "SEZ supplies with payment")
+                                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                        else
+                                            cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -373,7 +377,7 @@ namespace EvviTo
                     "' AND Isnull(F8,'')= '" + rowB2BAdd[6] +
                     "' AND IsNull(F9,'')= '" + rowB2BAdd[7] +
                     "' AND Isnull(F10,'') = '" + rowB2BAdd[8] + "' AND Isnull(F11,'') = '" + rowB2BAdd[9] + "'";
-                    drs = b2baTable.Select(selectQuery);
+                    drs = b2baTable.Select(selectQuery, "F12");
                     DataTable dtTemp = b2baTable.Clone();
                     // Same retyping as in the B2B import, applied to the amendment sheet's rate
                     // (F12), taxable (F13) and cess (F14) columns.
@@ -451,10 +455,9 @@ namespace EvviTo
                                     {
                                         cmd.Parameters.AddWithValue("@POS", rowB2Ba[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
 
-                                        // The same-state check requires at least two characters in
-                                        // the place of supply, so a single-digit code always falls
-                                        // through to integrated tax.
-                                        if (rowB2Ba[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == rowB2Ba[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim()) //GSTIN
+                                        // The same-state check pads a single-digit place of
+                                        // supply to two digits before comparing.
+                                        if (gstin.ToString().Substring(0, 2).Trim() == rowB2Ba[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()) //GSTIN
                                         {
                                             cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
