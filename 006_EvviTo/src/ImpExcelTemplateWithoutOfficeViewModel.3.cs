@@ -93,7 +93,7 @@ namespace EvviTo
                     // matches the empty value that the distinct row holds.
                     string filter = "F1= '" + (rowHeading[0]) + "' AND F3= '" + (rowHeading[1]) + "' AND F4= '" + (rowHeading[2]) + "' AND F5= '" + (rowHeading[3]) + "' AND F6= '" + (rowHeading[4]) + "' AND F7= '" + (rowHeading[5]) + "' AND Isnull(F8,'')= '" + (rowHeading[6]) + "' AND IsNull(F9,'')= '" + (rowHeading[7]) + "' AND Isnull(F11,'') = '" + (rowHeading[8]) + "' AND Isnull(F12,'') = '" + (rowHeading[9]) + "'";
 
-                    DataRow[] resultSet = dtResult.Select(filter);
+                    DataRow[] resultSet = dtResult.Select(filter, "F13");
 
                     // Clone keeps the sheet's column types. F13 to F15 are switched to double
                     // before the import so that Compute can sum them and compare rates as numbers.
@@ -137,6 +137,7 @@ namespace EvviTo
                                 if (row[0].ToString() != "GSTIN/UIN of Recipient" && row[0].ToString() != "No. of Recipients" && row[0].ToString() != "Summary For B2BA" && row[3].ToString() != "")
                                 {
                                     cmd.Parameters.AddWithValue("@Gstr1Id", result);
+                                    double dblApplicablePct = (row[9].ToString() == "" || row[9].ToString() == " " || row[9].ToString() == "0") ? 1 : Convert.ToDouble(row[9]);
                                     // CTIN is upper-cased, trimmed and cut to 15 characters.
                                     if (row[0].ToString().ToUpper().Trim().Length > 15) { cmd.Parameters.AddWithValue("@CTIN", row[0].ToString().ToUpper().Trim().Substring(0, 15)); }
                                     else { cmd.Parameters.AddWithValue("@CTIN", row[0].ToString().ToUpper().Trim()); }
@@ -185,7 +186,7 @@ namespace EvviTo
                                         // SEZ supplies get IGST only when made with payment. For
                                         // example, 12% of 2000 gives 240. CGST and SGST are always
                                         // 0 for SEZ rows.
-                                        if (row[10].ToString() == "SEZ supplies with payment") { cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100); }
+                                        if (row[10].ToString() == "SEZ supplies with payment") { cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct); }
                                         else { cmd.Parameters.AddWithValue("@IGSTAmt", 0); }
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
@@ -198,17 +199,17 @@ namespace EvviTo
                                             // Intra-state when the supplier GSTIN's first two
                                             // characters equal the place of supply. The tax is
                                             // then split in half: 18% of 1000 is 180, so CGST and
-                                            // SGST are 90 each. A one-character POS always falls
-                                            // to IGST here.
-                                            if (row[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == row[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                            // SGST are 90 each. A one-character POS is padded to
+                                            // two digits first.
+                                            if (gstin.ToString().Substring(0, 2).Trim() == row[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                             {
                                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                             }
                                             else
                                             {
-                                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                             }
@@ -222,12 +223,12 @@ namespace EvviTo
                                             if (row[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                             {
                                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                                cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                                cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                             }
                                             else
                                             {
-                                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                             }
@@ -387,7 +388,7 @@ namespace EvviTo
                     // distinct row's empty value.
                     string filter = "F1= '" + (rowH[0]) + "' AND F2= '" + (rowH[1]) + "' AND F3= '" + (rowH[2]) + "' AND F4= '" + (rowH[3]) + "'  AND IsNull(F8,'')= '" + (rowH[4]) + "'";
 
-                    DataRow[] resultSet = dtResult.Select(filter);
+                    DataRow[] resultSet = dtResult.Select(filter, "F5");
 
                     // F5 to F7 are made double in the copy so that Compute sums numbers and
                     // matches rates numerically.
@@ -404,7 +405,7 @@ namespace EvviTo
                     {
                         if (dblRate != row[4].ToString())
                         {
-                            if (dtdata.Select("POS = '" + row[3].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND InvoiceNum= '" + row[1].ToString() + "'").Length == 0)
+                            if (dtdata.Select("POS = '" + row[3].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND InvoiceNum= '" + row[0].ToString().Trim() + "'").Length == 0)
                             {
                                 iRow += 1;
                                 dblRate = row[4].ToString();
@@ -528,7 +529,7 @@ namespace EvviTo
 
                     string filter = "F1= '" + (rowH[0]) + "' AND F2= '" + (rowH[1]) + "' AND F3= '" + (rowH[2]) + "' AND F4= '" + (rowH[3]) + "'  AND IsNull(F9,'')= '" + (rowH[4]) + "'";
 
-                    DataRow[] resultSet = dtResult.Select(filter);
+                    DataRow[] resultSet = dtResult.Select(filter, "F6");
 
                     // F6 to F8 are typed double in the copy so that Compute can sum taxable value
                     // and cess per rate.
@@ -547,7 +548,7 @@ namespace EvviTo
                         // starts a new line.
                         if (dblRate != row[5].ToString())
                         {
-                            if (dtdata.Select("POS = '" + row[3].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND InvoiceNum= '" + row[1].ToString() + "'").Length == 0)
+                            if (dtdata.Select("POS = '" + row[3].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND InvoiceNum= '" + row[0].ToString().Trim() + "'").Length == 0)
                             {
                                 iRow += 1;
                                 dblRate = row[5].ToString();
@@ -558,6 +559,7 @@ namespace EvviTo
                                 if (row[7].ToString() != null && row[7].ToString() != "")
                                 { dbCessAmt = ((Double)dtCopy.Compute("Sum(F8)", "F6=" + row[5].ToString() + "")); }
 
+                                double dblApplicablePct = (row[4].ToString() == "" || row[4].ToString() == " " || row[4].ToString() == "0") ? 1 : Convert.ToDouble(row[4]);
                                 cmd = new MySqlCommand("Insert Into formgstr1b2clinv (Gstr1Id,InvoiceNum,InvoiceDate,InvoiceValue,POS,EcomCTIN,LineNo,TaxableValue,Rate,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@EcomCTIN,@LineNo,@TaxableValue,@Rate,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
                                 cmd.Parameters.AddWithValue("@Gstr1Id", result);
                                 cmd.Parameters.AddWithValue("@InvoiceNum", row[0].ToString().Trim());
@@ -578,7 +580,7 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@LineNo", iRow);
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@InvCessAmt", dbCessAmt);
                                 // Blank, a single space or "0" in the differential percent column
                                 // becomes NULL.
