@@ -80,8 +80,8 @@ namespace EvviTo
                 // is left out of the key. F10 and F13 to F15 vary per line inside one invoice and
                 // are summed or read per rate.
                 DataTable dtCBDistinct = dtB2ba.DefaultView.ToTable(true, dtB2ba.Columns[0].ColumnName, dtB2ba.Columns[2].ColumnName, dtB2ba.Columns[3].ColumnName, dtB2ba.Columns[4].ColumnName, dtB2ba.Columns[5].ColumnName, dtB2ba.Columns[6].ColumnName, dtB2ba.Columns[7].ColumnName, dtB2ba.Columns[8].ColumnName, dtB2ba.Columns[10].ColumnName, dtB2ba.Columns[11].ColumnName);
-                // This sort on F13 applies to the DefaultView only. Select below returns rows in
-                // table order, so this sort does not order dRow by rate.
+                // This sort on F13 applies to the DefaultView only. The Select below orders dRow
+                // by F13 itself, so rows of equal rate come together.
                 dtB2ba.DefaultView.Sort = dtB2ba.Columns[12].ColumnName + " Asc";
 
                 double dblIRTaxableVal = 0;
@@ -103,7 +103,7 @@ namespace EvviTo
                     // the filter text, so a value with a single quote breaks the filter expression
                     // and the whole import falls to the catch block.
                     String strVal = "F1= '" + DR[0] + "' AND F3= '" + DR[1] + "' AND F4= '" + DR[2] + "' AND F5= '" + DR[3] + "' AND F6= '" + DR[4] + "' AND F7= '" + DR[5] + "' AND Isnull(F8,'')= '" + DR[6].ToString() + "' AND IsNull(F9,'')= '" + DR[7].ToString() + "' AND Isnull(F11,'') = '" + DR[8].ToString() + "' AND Isnull(F12,'') = '" + DR[9].ToString() + "'";
-                    DataRow[] dRow = dtB2ba.Select(strVal);
+                    DataRow[] dRow = dtB2ba.Select(strVal, dtB2ba.Columns[12].ColumnName + " Asc");
                     DataTable dtClone = dtB2ba.Clone();
                     dtClone.Columns["F13"].DataType = typeof(double);
                     dtClone.Columns["F14"].DataType = typeof(double);
@@ -115,9 +115,9 @@ namespace EvviTo
                     }
                     foreach (DataRow DR1 in dRow)
                     {
-                        // The rows are in sheet order, so one line is written for each change of
-                        // rate. Rates 18, 18, 5 give two lines. Rates 18, 5, 18 give three lines,
-                        // and the first and third both carry the full 18% sum.
+                        // The rows are ordered by rate, so one line is written for each distinct
+                        // rate. Rates 18, 5, 18 give two lines, each carrying its full per-rate
+                        // sum.
                         if (dblRate != DR1[12].ToString())
                         {
                             // Skip invoices already saved for this CTIN and invoice number
@@ -192,6 +192,7 @@ namespace EvviTo
                                     // charge. Everything else is stored as 'N'.
                                     string strVal1 = DR1[8].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                                     cmd.Parameters.AddWithValue("@ReverseCharge", strVal1);
+                                    double dblApplicablePct = (DR1[9].ToString() == "" || DR1[9].ToString() == " " || DR1[9].ToString() == "0") ? 1 : Convert.ToDouble(DR1[9]);
                                     if (DR1[10].ToString() == "SEZ supplies with payment" || DR1[10].ToString() == "SEZ supplies without payment")
                                     {
                                         // For SEZ rows the POS cell value "28" is stored as "37".
@@ -203,7 +204,7 @@ namespace EvviTo
                                         // SEZ with payment is charged as IGST only, for example
                                         // 18% of 1500 = 270. Without payment, no tax is charged.
                                         if (DR1[10].ToString() == "SEZ supplies with payment")
-                                        { cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100)); }
+                                        { cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct); }
                                         else
                                         { cmd.Parameters.AddWithValue("@IGSTAmt", 0); }
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
@@ -219,15 +220,15 @@ namespace EvviTo
                                             // split equally between CGST and SGST. For example,
                                             // 18% of 1500 = 270 becomes 135 + 135. Otherwise the
                                             // full amount goes to IGST.
-                                            if (DR1[7].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == DR1[7].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                            if (gstin.ToString().Substring(0, 2).Trim() == DR1[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                             {
                                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
-                                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
+                                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2 * dblApplicablePct);
+                                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2 * dblApplicablePct);
                                             }
                                             else
                                             {
-                                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                             }
@@ -243,12 +244,12 @@ namespace EvviTo
                                             if (DR1[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                             {
                                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
-                                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2);
+                                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2 * dblApplicablePct);
+                                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal) / 2 * dblApplicablePct);
                                             }
                                             else
                                             {
-                                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                             }
@@ -386,7 +387,7 @@ namespace EvviTo
                     if (strCTIN.ToString().Trim() != DR[0].ToString().Trim()) { LineNo = 0; }
                     strCTIN = DR[0].ToString().Trim();
                     String strVal = "F1= '" + DR[0] + "' AND F2= '" + DR[1] + "' AND F3= '" + DR[2] + "' AND F4= '" + DR[3] + "'  AND IsNull(F8,'')= '" + DR[4].ToString() + "'";
-                    DataRow[] dRow = dtb2cl.Select(strVal);
+                    DataRow[] dRow = dtb2cl.Select(strVal, dtb2cl.Columns[4].ColumnName + " Asc");
                     DataTable dtClone = dtb2cl.Clone();
                     dtClone.Columns["F5"].DataType = typeof(double);
                     dtClone.Columns["F6"].DataType = typeof(double);
@@ -398,8 +399,8 @@ namespace EvviTo
                     }
                     foreach (DataRow DR1 in dRow)
                     {
-                        // One line per run of equal rates in sheet order, the same as in the B2BA
-                        // import.
+                        // One line per distinct rate, the rows being ordered by rate, the same as
+                        // in the B2BA import.
                         if (dblRate != DR1[4].ToString())
                         {
                             // Skip invoices already saved for this POS and invoice number
@@ -519,7 +520,7 @@ namespace EvviTo
                     if (strCTIN.ToString().Trim() != DR[0].ToString().Trim()) { LineNo = 0; }
                     strCTIN = DR[0].ToString().Trim();
                     String strVal = "F1= '" + DR[0] + "' AND F2= '" + DR[1] + "' AND F3= '" + DR[2] + "' AND F4= '" + DR[3] + "'  AND IsNull(F9,'')= '" + DR[4].ToString() + "'";
-                    DataRow[] dRow = dtb2cl.Select(strVal);
+                    DataRow[] dRow = dtb2cl.Select(strVal, dtb2cl.Columns[5].ColumnName + " Asc");
                     DataTable dtClone = dtb2cl.Clone();
                     dtClone.Columns["F6"].DataType = typeof(double);
                     dtClone.Columns["F7"].DataType = typeof(double);
@@ -573,7 +574,8 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@LineNo", LineNo);
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                                cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                double dblApplicablePct = (DR1[4].ToString() == "" || DR1[4].ToString() == " " || DR1[4].ToString() == "0") ? 1 : Convert.ToDouble(DR1[4]);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@InvCessAmt", dblIRTaxableVal);
                                 if (DR1[4].ToString() == "" || DR1[4].ToString() == " " || DR1[4].ToString() == "0")
                                 {
