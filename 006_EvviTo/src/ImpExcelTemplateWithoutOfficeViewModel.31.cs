@@ -129,9 +129,9 @@ namespace EvviTo
                     {
 
                         // dblRate holds the last rate written for this group. This skips a row
-                        // only when it directly follows a row with the same rate; the per-rate
+                        // when an earlier row of the group has the same rate; the per-rate
                         // sums below already cover all rows of that rate.
-                        if (dblRate != r[6].ToString())
+                        if (Array.IndexOf(drv, r) == Array.FindIndex(drv, x => x[6].ToString() == r[6].ToString()))
                         {
                             // An invoice with this place of supply that was already stored before
                             // the run is skipped entirely, so appending the same sheet again does
@@ -340,7 +340,7 @@ namespace EvviTo
                     foreach (DataRow r in drv)
                     {
 
-                        if (dblRate != r[7].ToString())
+                        if (Array.IndexOf(drv, r) == Array.FindIndex(drv, x => x[7].ToString() == r[7].ToString()))
                         {
                             // Skips an invoice and place already stored before this run, so a
                             // repeated append does not duplicate it.
@@ -426,7 +426,8 @@ namespace EvviTo
                                 cmdGST.Parameters.AddWithValue("@LineNo", lineNUM);
                                 cmdGST.Parameters.AddWithValue("@Rate", dblRate);
                                 cmdGST.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                                cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                double dblApplicablePct = (r[6].ToString() == "" || r[6].ToString() == " " || r[6].ToString() == "0") ? 1 : Convert.ToDouble(r[6]);
+                                cmdGST.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmdGST.Parameters.AddWithValue("@InvCessAmt", dblInvTotal);
                                 // A blank, single-space or zero differential percent is stored as
                                 // null instead of a number, so only a real differential rate is
@@ -584,7 +585,8 @@ namespace EvviTo
                             {
                                 // A place and rate pair already stored before the run is skipped,
                                 // so appending the same sheet again does not add a second row.
-                                if (dtb2cs.Select("POS = '" + r[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + r[2].ToString() + "").Length != 0)
+                                // Place 28 is looked for as the 37 it is stored as.
+                                if (dtb2cs.Select("POS = '" + (r[1].ToString() == "28" ? "37" : r[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + r[2].ToString() + "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -645,7 +647,7 @@ namespace EvviTo
                                 // client's GSTIN, the supply counts as intra-state and tax is
                                 // split into two equal halves. For example, rate 18 on 1000 gives
                                 // CGST 90 and SGST 90. Otherwise the full 180 goes to IGST.
-                                if (gstin.ToString().Substring(0, 2).Trim() == r[1].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (r[1].ToString() == "28" ? "37" : r[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
