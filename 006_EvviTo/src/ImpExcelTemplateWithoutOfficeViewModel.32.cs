@@ -109,7 +109,7 @@ namespace EvviTo
                                 // padded to two characters and cut to two, so "9" is checked as
                                 // "09" and a longer value only by its first two characters, the
                                 // same form written at the insert below.
-                                if (b2csTable.Select("POS = '" + resultrow[1].ToString().PadLeft(2,'0').Substring(0, 2) + "' AND Rate= " + resultrow[3].ToString()  + "").Length > 0)
+                                if (b2csTable.Select("POS = '" + (resultrow[1].ToString() == "28" ? "37" : resultrow[1].ToString().PadLeft(2,'0').Substring(0, 2)) + "' AND Rate= " + resultrow[3].ToString()  + "").Length > 0)
                                     continue;
                             }
                             else
@@ -160,23 +160,24 @@ namespace EvviTo
                             {
                                 cmdGST.Parameters.AddWithValue("@POS", resultrow[1].ToString());
                             }
+                            double dblApplicablePct = (resultrow[2].ToString() == "" || resultrow[2].ToString() == " " || resultrow[2].ToString() == "0") ? 1 : Convert.ToDouble(resultrow[2]);
                             if (resultrow[1].ToString() != "")
                             {
                                 // The supplier's state is the first two characters of gstin. A
                                 // matching place of supply is split into equal central and state
                                 // halves; otherwise the whole amount is integrated.
-                                if (gstin.ToString().Substring(0, 2).Trim() == resultrow[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (resultrow[1].ToString() == "28" ? "37" : resultrow[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                     // For example, rate 18 on 1500 gives 0.18 * 1500 / 2 = 135
                                     // each for CGST and SGST, and 270 as IGST in the other branch.
-                                    cmdGST.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2));
-                                    cmdGST.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2));
+                                    cmdGST.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2) * dblApplicablePct);
+                                    cmdGST.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2) * dblApplicablePct);
                                     cmdGST.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmdGST.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * ((dblTaxableVal)) / 100));
+                                    cmdGST.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * ((dblTaxableVal)) / 100) * dblApplicablePct);
                                     cmdGST.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -186,8 +187,8 @@ namespace EvviTo
                             {
                                 // A blank place of supply is treated as intra-state.
                                 cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmdGST.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2));
-                                cmdGST.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2));
+                                cmdGST.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2) * dblApplicablePct);
+                                cmdGST.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2) * dblApplicablePct);
                                 cmdGST.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             cmdGST.Parameters.AddWithValue("@Rate", dblRate);
@@ -299,7 +300,7 @@ namespace EvviTo
                 DataTable b2csaTable = new DataTable("formgstr1b2csainv");
                 adapterGST.Fill(b2csaTable);
                 //Fetch distinct records from DataRow
-                DataTable distinctTable = dtb2csa.DefaultView.ToTable(true, "F2", "F3", "F5");
+                DataTable distinctTable = dtb2csa.DefaultView.ToTable(true, "F1", "F2", "F3", "F5");
                 dtb2csa.DefaultView.Sort = "F5 Asc";
                 double taxAmt = 0;
                 int recCount = 0;
@@ -310,7 +311,7 @@ namespace EvviTo
                     dblTaxableVal = 0;
                     string newInvoiceYear = "";
                     DataRow[] result;
-                    string stringSelect = "Isnull(F2,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[1].ToString().Trim() + "' AND F5='" + dr[2].ToString().Trim() + "'";
+                    string stringSelect = "Isnull(F1,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[2].ToString().Trim() + "' AND F5='" + dr[3].ToString().Trim() + "'";
                     result = dtb2csa.Select(stringSelect);
                     DataTable newdt = dtb2csa.Clone();
                     newdt.Columns["F5"].DataType = typeof(double);
@@ -362,14 +363,16 @@ namespace EvviTo
                             if (!string.IsNullOrEmpty(resultrow[1].ToString()))
                             {
                                 // Duplicates in the amendment table also match on OriginalMonth,
-                                // so the same place and rate may be stored once per month.
-                                if (b2csaTable.Select("OriginalMonth ='" + originalMonth + "' AND POS = '" + resultrow[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + resultrow[4].ToString() + "").Length > 0)
+                                // so the same place and rate may be stored once per month. Place
+                                // 28 is looked for as the 37 it is stored as.
+                                if (b2csaTable.Select("OriginalMonth ='" + originalMonth + "' AND POS = '" + (resultrow[2].ToString() == "28" ? "37" : resultrow[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + resultrow[4].ToString() + "").Length > 0)
                                     continue;
                             }
                             else
                             {
-                                // With no month text, the raw POS is compared without padding.
-                                if (b2csaTable.Select("POS = '" + resultrow[2].ToString() + "' AND Rate= " + resultrow[4].ToString() + "").Length > 0)
+                                // With no month text, the raw POS is compared without padding
+                                // (28 again as 37).
+                                if (b2csaTable.Select("POS = '" + (resultrow[2].ToString() == "28" ? "37" : resultrow[2].ToString()) + "' AND Rate= " + resultrow[4].ToString() + "").Length > 0)
                                     continue;
                             }
 
@@ -420,7 +423,7 @@ namespace EvviTo
                             {
                                 // The same state comparison as above decides between the
                                 // central/state halves and the integrated amount.
-                                if (gstin.ToString().Substring(0, 2).Trim() == resultrow[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (resultrow[2].ToString() == "28" ? "37" : resultrow[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmdGST.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmdGST.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * ((dblTaxableVal)) / 2));
