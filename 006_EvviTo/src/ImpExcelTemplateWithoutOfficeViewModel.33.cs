@@ -96,9 +96,9 @@ namespace EvviTo
                 DataTable b2csaTable1 = new System.Data.DataTable("formgstr1b2csainv");
                 da1.Fill(b2csaTable1);
 
-                // One entry per distinct (F2, F3, F6) combination: original month, place of supply
-                // and rate. Each combination yields at most one inserted row.
-                DataTable b2csaTable2 = b2csaTable.DefaultView.ToTable(true, "F2", "F3", "F6");
+                // One entry per distinct (F1, F2, F3, F6) combination: financial year, original
+                // month, place of supply and rate. Each combination yields at most one inserted row.
+                DataTable b2csaTable2 = b2csaTable.DefaultView.ToTable(true, "F1", "F2", "F3", "F6");
 
                 b2csaTable.DefaultView.Sort = "F6 Asc";
                 double dblDiffAmt = 0;
@@ -111,7 +111,7 @@ namespace EvviTo
                     string strOrigMonth = "";
 
                     DataRow[] drrColl;
-                    string drString = "Isnull(F2,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[1].ToString().Trim() + "' AND F6='" + dr[2].ToString().Trim() + "'";
+                    string drString = "Isnull(F1,'')= '" + dr[0].ToString().Trim() + "' AND Isnull(F2,'')= '" + dr[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + dr[2].ToString().Trim() + "' AND F6='" + dr[3].ToString().Trim() + "'";
                     drrColl = b2csaTable.Select(drString);
                     DataTable dtcopy = b2csaTable.Clone();
                     // The clone retypes the rate, taxable and cess columns to double. ImportRow
@@ -165,17 +165,18 @@ namespace EvviTo
                             if (!string.IsNullOrEmpty(dr1[1].ToString()))
                             {
                                 // Skips a combination that already exists for this header with the
-                                // same original month, two-digit place of supply and rate. This
+                                // same original month, two-digit place of supply (28 as the 37 it
+                                // is stored as) and rate. This
                                 // prevents duplicates when appending or when uploaded rows were
                                 // kept.
-                                if (b2csaTable1.Select("OriginalMonth ='" + strOriginalMonthFinal + "' AND POS = '" + dr1[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr1[5].ToString() ?? "").Length != 0)
+                                if (b2csaTable1.Select("OriginalMonth ='" + strOriginalMonthFinal + "' AND POS = '" + (dr1[2].ToString() == "28" ? "37" : dr1[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr1[5].ToString() ?? "").Length != 0)
                                     continue;
                             }
                             else
                             {
-                                // When there is no original month, only place of supply and rate
-                                // are compared.
-                                if (b2csaTable1.Select("POS = '" + dr1[2].ToString() + "' AND Rate= " + dr1[5].ToString() ?? "").Length != 0)
+                                // When there is no original month, only place of supply (28 as
+                                // 37) and rate are compared.
+                                if (b2csaTable1.Select("POS = '" + (dr1[2].ToString() == "28" ? "37" : dr1[2].ToString()) + "' AND Rate= " + dr1[5].ToString() ?? "").Length != 0)
                                     continue;
                             }
                             rno = rno + 1;
@@ -222,25 +223,26 @@ namespace EvviTo
                             else
                                 cmd.Parameters.AddWithValue("@POS", dr1[2].ToString().Trim());
 
+                            double dblApplicablePct = (dr1[4].ToString() == "" || dr1[4].ToString() == " " || dr1[4].ToString() == "0") ? 1 : Convert.ToDouble(dr1[4]);
                             if (dr1[2].ToString() != "")
                             {
                                 // The first two characters of the client GSTIN are compared with
                                 // the place of supply. When they match, the supply is intra-state
                                 // and the tax is split evenly between CGST and SGST.
-                                if (gstin.ToString().Substring(0, 2).Trim() == (dr1[2].ToString().PadLeft(2, '0')).Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (dr1[2].ToString() == "28" ? "37" : (dr1[2].ToString().PadLeft(2, '0')).Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     // For rate 18 on 1500, total tax is 270, so CGST and SGST are
                                     // 135 each.
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
                                     // For an inter-state supply the whole amount goes to IGST: 18
                                     // × 1500 / 100 = 270.
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -250,8 +252,8 @@ namespace EvviTo
                             {
                                 // A blank place of supply is treated as intra-state.
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
 
@@ -391,19 +393,19 @@ namespace EvviTo
                     dblDiffAmt = 0;
                     dblTaxableVal = 0;
 
-                    // The line number starts again whenever the grouping value in position 3
+                    // The line number starts again whenever the note number in position 1
                     // changes. It is incremented before the insert, so the first line of a note
                     // gets 1.
-                    if (NoteNo.ToString().Trim() != dr[3].ToString().Trim())
+                    if (NoteNo.ToString().Trim() != dr[1].ToString().Trim())
                     {
                         rno = 0;
                     }
-                    NoteNo = dr[3].ToString().Trim();
+                    NoteNo = dr[1].ToString().Trim();
 
                     DataRow[] drrColl;
                     string drString = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND Isnull(F6,'')= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND F9= '" + dr[7] + "' ";
 
-                    drrColl = cdnsaTable.Select(drString);
+                    drrColl = cdnsaTable.Select(drString, "F11");
                     DataTable dtcopy = cdnsaTable.Clone();
                     // The rate, taxable and cess columns are retyped to double so the sums below
                     // add numbers.
@@ -471,8 +473,10 @@ namespace EvviTo
                             string rc = dr1[6].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                             cmd.Parameters.AddWithValue("@ReverseCharge", rc);
 
-                            // For these three supply types, CGST and SGST are always 0. Only "SEZ
-                            // supplies with payment" carries IGST. The place of supply falls back
+                            double dblApplicablePct = (dr1[9].ToString() == "" || dr1[9].ToString() == " " || dr1[9].ToString() == "0") ? 1 : Convert.ToDouble(dr1[9]);
+                            // For these three supply types, CGST and SGST are always 0. "SEZ
+                            // supplies with payment" and "Intra-State supplies attracting IGST"
+                            // carry IGST. The place of supply falls back
                             // to the recipient GSTIN's first two characters when F6 is blank.
                             if (dr1[7].ToString() == "Intra-State supplies attracting IGST" || dr1[7].ToString() == "SEZ supplies with payment" || dr1[7].ToString() == "SEZ supplies without payment")
                             {
@@ -489,9 +493,9 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@PlaceOfSupply", dr1[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 }
 
-                                if (dr1[7].ToString() == "SEZ supplies with payment")
+                                if (dr1[7].ToString() == "SEZ supplies with payment" || dr1[7].ToString() == "Intra-State supplies attracting IGST")
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                 }
                                 else
                                 {
@@ -504,17 +508,17 @@ namespace EvviTo
                             {
                                 cmd.Parameters.AddWithValue("@PlaceOfSupply", dr1[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
 
-                                // The length check means a one-character place of supply is always
-                                // treated as inter-state, even after padding.
-                                if (dr1[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dr1[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                // The place of supply is padded to two digits before it is
+                                // compared with the client GSTIN's state code.
+                                if (gstin.ToString().Substring(0, 2).Trim() == dr1[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -528,12 +532,12 @@ namespace EvviTo
                                 if (dr1[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
