@@ -138,11 +138,11 @@ namespace EvviTo
 
                     foreach (DataRow rows in row)
                     {
-                        // Inserts once per rate within the group, when the rate differs from the
-                        // previous line's rate. Lines of the same rate are only merged when they
-                        // are next to each other. The whole note is skipped if a row with this
+                        // Inserts once per rate within the group, at the first line with that
+                        // rate. Lines of the same rate are merged wherever they sit in the
+                        // group. The whole note is skipped if a row with this
                         // recipient GSTIN and note number is already stored.
-                        if (dblRate != rows[12].ToString() && dt.Select(("CGSTIN = '" + rows[0].ToString() + "' AND NoteNum= '" + rows[6].ToString() + "'")).Length == 0)
+                        if (Array.FindIndex(row, r => r[12].ToString() == rows[12].ToString()) == Array.IndexOf(row, rows) && dt.Select(("CGSTIN = '" + rows[0].ToString() + "' AND NoteNum= '" + rows[6].ToString() + "'")).Length == 0)
                         {
                             intSerial++;
                             dblRate = rows[12].ToString();
@@ -408,7 +408,8 @@ namespace EvviTo
                     {
                         // The rows indexes here: 9=F10 supply type, 10=F11 value, 11=F12
                         // differential %, 12=F13 rate, 13=F14 taxable, 14=F15 cess, 15=F16.
-                        if (dblRate != rows[12].ToString() && dt.Select(("CGSTIN = '" + rows[0].ToString() + "' AND NoteNum= '" + rows[6].ToString() + "'")).Length == 0)
+                        // As in the older layout, only the first line of each rate inserts.
+                        if (Array.FindIndex(row, r => r[12].ToString() == rows[12].ToString()) == Array.IndexOf(row, rows) && dt.Select(("CGSTIN = '" + rows[0].ToString() + "' AND NoteNum= '" + rows[6].ToString() + "'")).Length == 0)
                         {
                             intSerial++;
                             dblRate = rows[12].ToString();
@@ -498,6 +499,7 @@ namespace EvviTo
                                 dblRate = "0";
                             }
 
+                            double dblApplicablePct = (rows[11].ToString() == "" || rows[11].ToString() == " " || rows[11].ToString() == "0") ? 1 : Convert.ToDouble(rows[11]);
                             // The split rule is the same as in the older layout, read from F10
                             // here.
                             if (rows[9].ToString() != "")
@@ -505,12 +507,12 @@ namespace EvviTo
                                 if (rows[9].ToString().ToUpper().StartsWith("INTRA"))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -520,12 +522,12 @@ namespace EvviTo
                                 if (rows[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
