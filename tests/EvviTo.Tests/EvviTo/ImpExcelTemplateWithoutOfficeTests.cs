@@ -114,5 +114,56 @@ namespace EvviTo.Tests.EvviToProgram
             var line = Saved("GSTR1A").Rows.Cast<DataRow>().Single();
             Assert.Equal(("A-1", 1, 12d, 120d), ((string)line["InvoiceNum"], (int)line["LineNo"], (double)line["Rate"], (double)line["IGSTAmt"]));
         }
+
+        /// <summary>
+        /// Issue 47 (g): an export invoice whose rates come as 18, 5, 18 gives one line per rate; an operator on two
+        /// 9(5) rows with blank cess gives one summed row, and an eco sheet without 52 rows is no error.
+        /// </summary>
+        [Fact]
+        public void Issue47g_RepeatedRatesAndOperatorsSavedOnce_BlankCessIsZero_MissingEcoSectionIsNoError()
+        {
+            string own = "t47g_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            DataTable Sheet(int columns, params object[][] rows)
+            {
+                var t = new DataTable();
+                for (int c = 1; c <= columns; c++) t.Columns.Add("F" + c, typeof(object));
+                foreach (var r in rows) t.Rows.Add(r.Select(v => v ?? DBNull.Value).ToArray());
+                return t;
+            }
+            DataRow[] Rows(string sql)
+            {
+                var t = new DataTable();
+                using (var con = new MySqlConnection(Server + "Database=" + own)) new MySqlDataAdapter(sql, con).Fill(t);
+                return t.Rows.Cast<DataRow>().ToArray();
+            }
+            Sql(Server, "CREATE DATABASE " + own);
+            try
+            {
+                using (var con = new MySqlConnection(Server + "Database=" + own))
+                    new MySqlScript(con, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBSchema", "FinancialYear.sql"))).Execute();
+                typeof(ImpExcelTemplateWithoutOfficeViewModel).GetField("cnGST", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(vm, new MySqlConnection(Server + "Database=" + own));
+                var may = new DateTime(2024, 5, 10);
+
+                Assert.True(vm.ImpGSTR1expWithoutDP(Sheet(10,
+                    new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 18, 1000, null },
+                    new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 5, 500, null },
+                    new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 18, 500, null })));
+                Assert.Equal(new[] { (5d, 500d, 25d), (18d, 1500d, 270d) },
+                    Rows("SELECT Rate, TaxableValue, IGSTAmt FROM formgstr1exportinv ORDER BY Rate").Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+
+                var eco = Sheet(8,
+                    new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 1000, 180, null, null, null },
+                    new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 500, 90, null, null, null });
+                Assert.True(vm.ImpGSTR1SupEcoSec9Of5(eco));
+                Assert.True(vm.ImpGSTR1SupEcoSec52(eco));
+                var op = Rows("SELECT SupplierVal, IGSTAmt, InvCessAmt FROM formgstr1supecosec9of5detail").Single();
+                Assert.Equal((1500d, 270d, 0d), ((double)op[0], (double)op[1], (double)op[2]));
+            }
+            finally
+            {
+                Sql(Server, "DROP DATABASE IF EXISTS " + own);
+            }
+        }
     }
 }
