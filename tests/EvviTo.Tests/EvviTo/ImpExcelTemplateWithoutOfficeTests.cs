@@ -115,55 +115,104 @@ namespace EvviTo.Tests.EvviToProgram
             Assert.Equal(("A-1", 1, 12d, 120d), ((string)line["InvoiceNum"], (int)line["LineNo"], (double)line["Rate"], (double)line["IGSTAmt"]));
         }
 
-        /// <summary>
-        /// Issue 47 (g): an export invoice whose rates come as 18, 5, 18 gives one line per rate; an operator on two
-        /// 9(5) rows with blank cess gives one summed row, and an eco sheet without 52 rows is no error.
-        /// </summary>
-        [Fact]
-        public void Issue47g_RepeatedRatesAndOperatorsSavedOnce_BlankCessIsZero_MissingEcoSectionIsNoError()
+        // The cases below hand a sheet table as ExportDataTable gives it (columns F1, F2 ... typed object; numbers
+        // as double, dates as DateTime) straight to the public import method of its layout.
+
+        static DataTable Sheet(params object[][] rows)
         {
-            string own = "t47g_" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            DataTable Sheet(int columns, params object[][] rows)
-            {
-                var t = new DataTable();
-                for (int c = 1; c <= columns; c++) t.Columns.Add("F" + c, typeof(object));
-                foreach (var r in rows) t.Rows.Add(r.Select(v => v ?? DBNull.Value).ToArray());
-                return t;
-            }
-            DataRow[] Rows(string sql)
-            {
-                var t = new DataTable();
-                using (var con = new MySqlConnection(Server + "Database=" + own)) new MySqlDataAdapter(sql, con).Fill(t);
-                return t.Rows.Cast<DataRow>().ToArray();
-            }
-            Sql(Server, "CREATE DATABASE " + own);
-            try
-            {
-                using (var con = new MySqlConnection(Server + "Database=" + own))
-                    new MySqlScript(con, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBSchema", "FinancialYear.sql"))).Execute();
-                typeof(ImpExcelTemplateWithoutOfficeViewModel).GetField("cnGST", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .SetValue(vm, new MySqlConnection(Server + "Database=" + own));
-                var may = new DateTime(2024, 5, 10);
+            var t = new DataTable();
+            for (int c = 1; c <= rows.Max(r => r.Length); c++) t.Columns.Add("F" + c, typeof(object));
+            foreach (var r in rows) t.Rows.Add(r.Select(v => v ?? DBNull.Value).ToArray());
+            return t;
+        }
 
-                Assert.True(vm.ImpGSTR1expWithoutDP(Sheet(10,
-                    new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 18, 1000, null },
-                    new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 5, 500, null },
-                    new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 18, 500, null })));
-                Assert.Equal(new[] { (5d, 500d, 25d), (18d, 1500d, 270d) },
-                    Rows("SELECT Rate, TaxableValue, IGSTAmt FROM formgstr1exportinv ORDER BY Rate").Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+        DataTable Query(string sql)
+        {
+            var dt = new DataTable();
+            using (var con = new MySqlConnection(Server + "Database=" + db)) new MySqlDataAdapter(sql, con).Fill(dt);
+            return dt;
+        }
 
-                var eco = Sheet(8,
-                    new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 1000, 180, null, null, null },
-                    new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 500, 90, null, null, null });
-                Assert.True(vm.ImpGSTR1SupEcoSec9Of5(eco));
-                Assert.True(vm.ImpGSTR1SupEcoSec52(eco));
-                var op = Rows("SELECT SupplierVal, IGSTAmt, InvCessAmt FROM formgstr1supecosec9of5detail").Single();
-                Assert.Equal((1500d, 270d, 0d), ((double)op[0], (double)op[1], (double)op[2]));
-            }
-            finally
+        [Fact]
+        public void Gstr1AB2bOldLayout_RateRepeatedAfterAnotherRate_SavesOneLinePerRate()
+        {
+            var may = new DateTime(2024, 5, 10);
+            Assert.True(vm.ImpGSTR1Ab2bOld(Sheet(
+                new object[] { "29AABCS1429B1ZB", "A-1", may, 2006d, "29-Karnataka", "N", "Regular B2B", null, 18d, 1000d, null },
+                new object[] { "29AABCS1429B1ZB", "A-1", may, 2006d, "29-Karnataka", "N", "Regular B2B", null, 5d, 500d, null },
+                new object[] { "29AABCS1429B1ZB", "A-1", may, 2006d, "29-Karnataka", "N", "Regular B2B", null, 18d, 200d, null })));
+
+            Assert.Equal(new[] { (5d, 500d, 25d), (18d, 1200d, 216d) },
+                Saved("GSTR1A").Rows.Cast<DataRow>().Select(r => ((double)r["Rate"], (double)r["TaxableValue"], (double)r["IGSTAmt"])));
+        }
+
+        [Fact]
+        public void Gstr1B2clSheet_AppendedTwice_SavesTheInvoiceOnce()
+        {
+            var sheet = Sheet(new object[] { "L-1", new DateTime(2024, 5, 12), 295000d, "29-Karnataka", 18d, 250000d, null, null });
+            vm.AppendON = true;
+
+            Assert.True(vm.ImpGSTR1b2clold(sheet));
+            Assert.True(vm.ImpGSTR1b2clold(sheet));
+
+            Assert.Equal(1L, Query("SELECT COUNT(*) FROM formgstr1b2clinv").Rows[0][0]);
+        }
+
+        [Fact]
+        public void Gstr1ACdnrNote_IntraStateSupplyAttractingIgst_StoresIgst()
+        {
+            Assert.True(vm.ImpGSTR1AcdnrWithPosAndReverseCharge(Sheet(new object[] { "27AADCB2230M1Z3", "Moon", "N-1",
+                new DateTime(2024, 5, 20), "C", "27-Maharashtra", "N", "Intra-State supplies attracting IGST", 1180d, null, 18d, 1000d, null })));
+
+            var note = Query("SELECT IGSTAmt, CGSTAmt, SGSTAmt FROM formgstr1cdnr").Rows.Cast<DataRow>().Single();
+            Assert.Equal((180d, 0d, 0d), ((double)note[0], (double)note[1], (double)note[2]));
+        }
+
+        [Fact]
+        public void Itc04JwToMfgSheet_ReplaceImportFailsOnABadCell_KeepsTheSavedRows()
+        {
+            void Import(params object[][] rows)
             {
-                Sql(Server, "DROP DATABASE IF EXISTS " + own);
+                using (var book = new XLWorkbook())
+                {
+                    var ws = book.AddWorksheet("JW_to_Mfg");
+                    ws.Cell(1, 1).Value = "ITC-04";
+                    for (int r = 0; r < rows.Length; r++)
+                        for (int c = 0; c < rows[r].Length; c++) ws.Cell(7 + r, c + 1).Value = XLCellValue.FromObject(rows[r][c]);
+                    book.SaveAs(file);
+                }
+                Assert.True(((Task<bool>)typeof(ImpExcelTemplateWithoutOfficeViewModel).GetMethod("ReadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null)).Result);
             }
+            object[] Row(string challan, object quantity) => new object[] { "27AADCB2230M1Z3", "27-Maharashtra", "Goods Received back from JW",
+                challan, new DateTime(2024, 5, 2), "J-" + challan, new DateTime(2024, 5, 9), "", "", "", "", "Bolts", "", quantity, 1000d };
+            vm.AppendON = false;
+
+            Import(Row("C-1", 5d));
+            Assert.True(vm.ImpITC04JW_to_Mfg());
+            Import(Row("C-2", 7d), Row("C-3", "seven"));
+            Assert.False(vm.ImpITC04JW_to_Mfg());
+
+            Assert.Equal(new[] { "C-1" }, Query("SELECT OriginalChallanNum FROM formitc04jobworkertomanufacture").Rows.Cast<DataRow>().Select(r => (string)r[0]));
+        }
+
+        [Fact]
+        public void ExpSheetAndEcoSheet_RateRepeatedAfterAnotherRate_AndBlankCess_SaveOneLinePerRateAndOperator()
+        {
+            var may = new DateTime(2024, 5, 10);
+            Assert.True(vm.ImpGSTR1expWithoutDP(Sheet(
+                new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 18, 1000, null },
+                new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 5, 500, null },
+                new object[] { "WPAY", "E-1", may, 2000, "INBOM4", "SB-1", null, 18, 500, null })));
+            Assert.Equal(new[] { (5d, 500d, 25d), (18d, 1500d, 270d) },
+                Query("SELECT Rate, TaxableValue, IGSTAmt FROM formgstr1exportinv ORDER BY Rate").Rows.Cast<DataRow>().Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+
+            var eco = Sheet(
+                new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 1000, 180, null, null, null },
+                new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 500, 90, null, null, null });
+            Assert.True(vm.ImpGSTR1SupEcoSec9Of5(eco));
+            Assert.True(vm.ImpGSTR1SupEcoSec52(eco));
+            var op = Query("SELECT SupplierVal, IGSTAmt, InvCessAmt FROM formgstr1supecosec9of5detail").Rows.Cast<DataRow>().Single();
+            Assert.Equal((1500d, 270d, 0d), ((double)op[0], (double)op[1], (double)op[2]));
         }
     }
 }
