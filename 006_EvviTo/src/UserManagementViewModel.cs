@@ -480,13 +480,13 @@ namespace EvviTo
                 var contextMenu = (ContextMenu)menuItem.Parent;
                 var item = (SfDataGrid)contextMenu.PlacementTarget;
                 var itmSource = item.ItemsSource;
-                for (int i = 0; i < (item.SelectedItems.Count()); i++)
+                foreach (var row in item.SelectedItems.ToList())
                 {
                     using (var db = new MainContext())
                     {
-                        db.Entry(item.SelectedItems[0]).State = System.Data.Entity.EntityState.Deleted;
+                        db.Entry(row).State = System.Data.Entity.EntityState.Deleted;
                         await db.SaveChangesAsync();
-                        ((dynamic)itmSource).Remove(item.SelectedItems[0]);
+                        ((dynamic)itmSource).Remove(row);
                     }
                 }
             }
