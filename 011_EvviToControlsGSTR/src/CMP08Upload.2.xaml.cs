@@ -285,14 +285,14 @@ namespace EvviTo.Controls.GSTR
                 dynamic lstel = grd.ItemsSource;
                 if (MessageBox.Show("Do you want to Delete Selected Rows?", "EvviTo - Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    for (int i = 0; i < grd.SelectedItems.Count(); i++)
+                    foreach (var row in grd.SelectedItems.ToList())
                     {
-                        dynamic obje = grd.SelectedItems[0];
+                        dynamic obje = row;
                         bool addstate = false;
                         // Only rows with a positive Id are marked Deleted in the context. Rows
                         // with no saved Id are just removed from the list.
                         if (obje.Id > 0) { addstate = true; }
-                        if (addstate) { DatabaseContext.Entry(grd.SelectedItems[0]).State = System.Data.Entity.EntityState.Deleted; }
+                        if (addstate) { DatabaseContext.Entry(row).State = System.Data.Entity.EntityState.Deleted; }
                         lstel.Remove(obje);
                     }
 
