@@ -71,12 +71,12 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        for (int i = 0; i < Datagrid.SelectedItems.Count(); i++)
+                        foreach (var row in Datagrid.SelectedItems.ToList())
                         {
 
-                            dynamic item = Datagrid.SelectedItems[0];
+                            dynamic item = row;
 
-                            string name = Datagrid.SelectedItems[0].GetType().Name;
+                            string name = row.GetType().Name;
                             if (name == "InterUnregisteredDetail" || name == "Gstr3BPastLiabilityBreakup")
                             {
                                 if (item.Id > 0)
