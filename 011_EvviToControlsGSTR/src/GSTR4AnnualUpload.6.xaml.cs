@@ -67,14 +67,14 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        for (int i = 0; i < gridRecords.SelectedItems.Count(); i++)
+                        foreach (var row in gridRecords.SelectedItems.ToList())
                         {
-                            // Each pass reads the first selected item rather than the item at
-                            // index i.
-                            dynamic record = gridRecords.SelectedItems[0];
+                            // A copy of the selection is walked, as Remove below also takes the
+                            // row out of the selection.
+                            dynamic record = row;
                             if (record.Id > 0)
                             {
-                                dynamic dr = gridRecords.SelectedItems[0];
+                                dynamic dr = row;
                                 DatabaseContext.Entry(dr).State = System.Data.Entity.EntityState.Deleted;
                                 if (record.Gstr4AnnualId > 0) itmSource.Remove(record);
                                 await Task.Delay(10);
