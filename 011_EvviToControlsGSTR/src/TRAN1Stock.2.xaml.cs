@@ -47,16 +47,16 @@ namespace EvviTo.Controls.GSTR
                 var Mboxresult1 = WPFMessageBox.Show("Do you want to Delete Selected Rows?", "EvviTo - Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (Mboxresult1 == MessageBoxResult.Yes)
                 {
-                    for (int i = 0; i < ContextMenu.SelectedItems.Count(); i++)
+                    foreach (var row in ContextMenu.SelectedItems.ToList())
                     {
-                        // Each pass reads the first selected item, not item i.
-                        dynamic rowselect = ContextMenu.SelectedItems[0];
+                        // A copy of the selection is walked, as Remove below also takes the row out of it.
+                        dynamic rowselect = row;
                         var canRemove = false; 
                         // This dispatches on the run-time type name, because each row type keeps
                         // its key under a different property. A key above zero marks a row that
                         // already exists in the database. An unlisted type leaves canRemove false,
                         // so the row is only taken off the grid.
-                        switch (ContextMenu.SelectedItems[0].GetType().Name)
+                        switch (row.GetType().Name)
                         {
                             case "CenvatCredit":
                                 if (rowselect.CenvatId > 0)
@@ -157,7 +157,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // This only changes the entity state in the context. No save is made
                             // in this method.
-                            DatabaseContext.Entry((dynamic)ContextMenu.SelectedItems[0]).State = EntityState.Deleted;
+                            DatabaseContext.Entry((dynamic)row).State = EntityState.Deleted;
                         }
                         // Every selected row is removed from the bound collection, whether it was
                         // saved or not.
