@@ -83,15 +83,13 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        for (int i = 0; i < sfDataGrid.SelectedItems.Count(); i++)
+                        foreach (var row in sfDataGrid.SelectedItems.ToList())
                         {
-                            // Index 0 is read on every pass, so a loop only works through the
-                            // selection if each Remove call also drops that row from
-                            // SelectedItems; a row with Gstr9Id of 0 stays at index 0 and is
-                            // handled again.
-                            dynamic obj = sfDataGrid.SelectedItems[0];
+                            // A copy of the selection is walked, as Remove below also takes the
+                            // row out of SelectedItems and a row with Gstr9Id of 0 stays in it.
+                            dynamic obj = row;
                             bool dFlag = false;
-                            var itemType = sfDataGrid.SelectedItems[0].GetType().Name; //This is for Delete Individual Table Values
+                            var itemType = row.GetType().Name; //This is for Delete Individual Table Values
                             if (obj.Id > 0)
                                 dFlag = true;
                             else
@@ -99,7 +97,7 @@ namespace EvviTo.Controls.GSTR
 
                             if (dFlag == true)
                             {
-                                dynamic dobj = sfDataGrid.SelectedItems[0];
+                                dynamic dobj = row;
                                 DatabaseContext.Entry(dobj).State = System.Data.Entity.EntityState.Deleted;
                             }
                             if (obj.Gstr9Id > 0)
