@@ -762,9 +762,9 @@ namespace EvviTo
 
                 Logger.Debug("Entered FileGstr9DataCompleted");
 
-                // Filing is recorded only when an ack number came back. A null RefOrAckNo is not
-                // equal to "", so it still passes this check and is stored as the ack number.
-                if (e.RefOrAckNo != "")
+                // Filing is recorded only when an ack number came back; a null or empty one writes
+                // nothing.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
 
                     using (MainContext dbMain = new MainContext())
