@@ -857,9 +857,8 @@ namespace EvviTo
             {
                 if (e == null) return;
                 Logger.Debug("Entered FileGstr9CCompleted");
-                // Only an empty string skips the save. A null RefOrAckNo passes this check and is
-                // stored as the ack number.
-                if (e.RefOrAckNo != "")
+                // An empty or null RefOrAckNo skips the save.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
