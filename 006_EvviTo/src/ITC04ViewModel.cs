@@ -483,10 +483,8 @@ namespace EvviTo
                     return;
                 }
                 Logger.Debug("Entered FileItc04DataCompleted");
-                // The filing result is stored only when RefOrAckNo is not an empty string. A null
-                // RefOrAckNo is not equal to "", so it still passes this check and gets saved as
-                // the AckNo.
-                if (e.RefOrAckNo != "")
+                // The filing result is stored only when RefOrAckNo is neither null nor empty.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (var db1 = new MainContext())
                     {
