@@ -581,8 +581,7 @@ namespace EvviTo
 
 
         /// <summary>
-        /// An empty acknowledgement number records nothing. A null RefOrAckNo is not equal to "",
-        /// so it passes this check and is saved as the AckNo.
+        /// An empty or null acknowledgement number records nothing.
         /// </summary>
         public async void FileGstr4AnnualDataCompleted(object sender, TxnRespWithRefAck e)
         {
@@ -590,7 +589,7 @@ namespace EvviTo
             {
                 if (e == null) return;
                 Logger.Debug("Entered FileGstr4AnnualDataCompleted");
-                if (e.RefOrAckNo != "")
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (var db = new MainContext())
                     {
