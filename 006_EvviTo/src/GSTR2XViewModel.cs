@@ -334,6 +334,7 @@ namespace EvviTo
                             case "Public Limited Company":
                             case "Public Sector Undertaking":
                             case "Unlimied Company":
+                            case "Unlimited Company":
                             case "Foreign Company":
                                 signType = "DSC";
                                 break;
@@ -544,9 +545,8 @@ namespace EvviTo
                     return;
                 Logger.Debug("Entered FileGstr2xDataCompleted");
 
-                // An empty reference number leaves the stored status untouched. A null one differs
-                // from "" and still writes a row with a null AckNo.
-                if (e.RefOrAckNo != "")
+                // An empty or null reference number leaves the stored status untouched.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
