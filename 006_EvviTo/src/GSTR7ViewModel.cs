@@ -143,6 +143,7 @@ namespace EvviTo
                             // Matched literally against the stored text, so the spelling here must
                             // stay the same as the data.
                             case "Unlimied Company":
+                            case "Unlimited Company":
                             case "Foreign Company":
                             case "Public Sector Undertaking": signType = "DSC";
                                 break;
@@ -348,7 +349,7 @@ namespace EvviTo
                 await Task.Delay(100);
                 // Takes exactly one trailing character; the earlier empty check guarantees the
                 // user ID has at least one, so Length - 1 is never negative.
-                try { SendKeys.SendWait(UserID.Substring(UserID.Length - 1, 1)); } catch { }
+                try { SendKeys.SendWait("{" + UserID.Substring(UserID.Length - 1, 1) + "}"); } catch { }
                 await Task.Delay(100);
 
                 try { wb.Document.GetElementById("user_pass").Focus(); } catch { }
@@ -357,7 +358,7 @@ namespace EvviTo
                 try { SendKeys.SendWait("{BS}"); } catch { }
                 await Task.Delay(100);
                 // The earlier empty check guarantees at least one character here as well.
-                try { SendKeys.SendWait(Password.Substring(Password.Length - 1, 1)); } catch { }
+                try { SendKeys.SendWait("{" + Password.Substring(Password.Length - 1, 1) + "}"); } catch { }
                 await Task.Delay(100);
 
                 // Leaves focus on the captcha box for the user to fill in; the code then waits
@@ -436,7 +437,7 @@ namespace EvviTo
                         // Matched in upper case, so any casing of the label counts. Unlike the
                         // earlier steps, a failure here is shown to the user instead of being
                         // swallowed.
-                        if (item.innerText.ToUpper() == "PREPARE OFFLINE") item.click();
+                        if ((item.innerText ?? "").ToUpper() == "PREPARE OFFLINE") item.click();
                     }
                 }
                 catch (Exception ex) { MessageBox.Show(ex.Message); }
@@ -505,9 +506,8 @@ namespace EvviTo
 
                 Logger.Debug("Entered FileGstr7DataCompleted");
 
-                // Only an empty string skips saving. A null RefOrAckNo passes this check and is
-                // stored.
-                if (e.RefOrAckNo != "")
+                // An empty or null RefOrAckNo skips saving.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (MainContext db = new MainContext())
                     {
