@@ -327,6 +327,7 @@ namespace EvviTo
                             case "Public Limited Company":
                             case "Private Limited Company":
                             case "Unlimied Company":
+                            case "Unlimited Company":
                             case "Foreign Company":
                             case "Limited Liability Partnership":
                             case "Foreign Limited Liability Partnership":
@@ -645,7 +646,7 @@ namespace EvviTo
                     // Typing the last character again after the backspace makes the page see a
                     // real keystroke on the field, not just a value set through the DOM. An empty
                     // user name never gets here, because of the check above.
-                    System.Windows.Forms.SendKeys.SendWait(gstPortalUserName.Substring(gstPortalUserName.Length - 1, 1));
+                    System.Windows.Forms.SendKeys.SendWait("{" + gstPortalUserName.Substring(gstPortalUserName.Length - 1, 1) + "}");
                 }
                 catch
                 {
@@ -683,7 +684,7 @@ namespace EvviTo
                 {
                     // Retypes the last character of the password as a key press, the same way as
                     // the user name.
-                    System.Windows.Forms.SendKeys.SendWait(gstPortalPassword.Substring(gstPortalPassword.Length - 1, 1));
+                    System.Windows.Forms.SendKeys.SendWait("{" + gstPortalPassword.Substring(gstPortalPassword.Length - 1, 1) + "}");
                 }
                 catch
                 {
@@ -808,7 +809,7 @@ namespace EvviTo
                     foreach (mshtml.IHTMLElement el in coll)
                     {
                         // The match ignores case, so any casing of the button text is clicked.
-                        if (el.innerText.ToUpper() == "PREPARE OFFLINE")
+                        if ((el.innerText ?? "").ToUpper() == "PREPARE OFFLINE")
                             el.click();
 
                     }
@@ -900,9 +901,8 @@ namespace EvviTo
                 Logger.Debug("Entered FileGstr1DataCompleted");
 
 
-                // An empty acknowledgement number leaves the stored status unchanged. A null one
-                // is still saved.
-                if (e.RefOrAckNo != "")
+                // An empty or null acknowledgement number leaves the stored status unchanged.
+                if (!string.IsNullOrEmpty(e.RefOrAckNo))
                 {
                     using (var db = new MainContext())
                     {
