@@ -563,7 +563,7 @@ namespace EvviTo.Controls.GSTR
                 await System.Threading.Tasks.Task.Delay(1000);
                 try
                 {
-                    SendKeys.SendWait(GstUserId.Substring(GstUserId.Length - 1, 1));
+                    SendKeys.SendWait("{" + GstUserId.Substring(GstUserId.Length - 1, 1) + "}");
                 }
                 catch
                 {
@@ -593,7 +593,7 @@ namespace EvviTo.Controls.GSTR
                 await System.Threading.Tasks.Task.Delay(1000);
                 try
                 {
-                    SendKeys.SendWait(GstPassword.Substring(GstPassword.Length - 1, 1));
+                    SendKeys.SendWait("{" + GstPassword.Substring(GstPassword.Length - 1, 1) + "}");
                 }
                 catch
                 {
