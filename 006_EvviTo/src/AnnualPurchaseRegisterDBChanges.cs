@@ -31,6 +31,7 @@ namespace EvviTo
             catch (Exception e)
             {
                 string vMsg = e.Message;
+                throw;
             }
 
         }
