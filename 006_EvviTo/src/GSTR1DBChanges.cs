@@ -68,6 +68,7 @@ namespace EvviTo
             catch (Exception e)
             {
                 string vMsg = e.Message;
+                throw;
             }
 
         }
