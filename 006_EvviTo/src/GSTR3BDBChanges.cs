@@ -27,8 +27,8 @@ namespace EvviTo
                 bool IsTableSchemaNull = (App.dtTableSchemaInfo == null || App.dtTableSchemaInfo.Rows.Count == 0);
 
                 // With no cached schema every CREATE TABLE is attempted. A table that already
-                // exists makes the statement fail, the catch swallows it, and the tables after it
-                // are skipped for this run.
+                // exists makes the statement fail; ExecuteNonQuery swallows that error, and the
+                // tables after it are still tried.
                 if (IsTableSchemaNull || App.dtTableSchemaInfo.Select(string.Format("TABLE_SCHEMA='{0}' And TABLE_NAME='formgstr3bb2barejecteddetail'", DBName)).Length == 0)
                 {
                     // The foreign key needs `formgstr3b` with an indexed `Gstr3BId` to exist
@@ -73,8 +73,8 @@ namespace EvviTo
             }
             catch (Exception ex)
             {
-                // Errors are discarded, so the caller cannot tell whether any table was created.
                 var str = ex.Message;
+                throw;
             }
         }
     }
