@@ -19,10 +19,9 @@ namespace EvviTo
         public static async Task UpdateGstr9DBChanges(string cnStr, string DBName)
         {
             // The whole body is one try block, covering the connection, every check and every
-            // ALTER. The first exception, from opening the connection, from evaluating a filter or
-            // from any statement, skips all later columns and lands in the catch below. The
-            // returned task therefore always completes normally, and the caller cannot tell how
-            // many columns were added.
+            // ALTER. A failed ALTER is swallowed inside ExecuteNonQuery. Any other exception, such
+            // as a connection that does not open, skips all later columns and is passed on to the
+            // caller by the catch below.
             try
             {
 
@@ -735,10 +734,11 @@ namespace EvviTo
             }
             catch (Exception ex)
             {
-                // Every failure ends here. The message goes into a local and nothing else, and the
-                // exception is not rethrown. Columns after the failing statement are attempted
-                // again only on a later call, and only if the cache still does not list them then.
+                // The exception is passed on, so the caller can tell the columns may be missing.
+                // Columns after the failing step are attempted again only on a later call, and
+                // only if the cache still does not list them then.
                 string strErr = ex.Message;
+                throw;
 
 
             }
