@@ -82,6 +82,7 @@ namespace EvviTo
             catch (Exception ex)
             {
                 string s = ex.Message;
+                throw;
             }
         }
 
