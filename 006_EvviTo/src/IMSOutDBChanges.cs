@@ -185,6 +185,7 @@ namespace EvviTo
                 // Any exception thrown above ends the method at that statement, so none of the
                 // later tables or columns in this method are processed on that run.
                 string s = ex.Message;
+                throw;
             }
         }
 
