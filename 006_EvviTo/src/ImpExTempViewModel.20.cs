@@ -82,7 +82,7 @@ namespace EvviTo
                         // rate; a sheet row matching one is skipped rather than updated. With
                         // append off, only rows kept by the delete above (upload flag 'U') can
                         // match, so those are never overwritten by the import.
-                        DataRow[] rows = table.Select("POS = '" + newRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + newRow[1] + "" ?? "");
+                        DataRow[] rows = table.Select("POS = '" + newRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (newRow[1].ToString() != "" ? newRow[1].ToString() : "0") + "" ?? "");
                         if (rows.Length == 0)
                         {
                             cmGST = new MySqlCommand("Insert Into formgstr2taxpaid (Gstr2Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,AdvAdApplicableTo) values (@Gstr2Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@AdvAdApplicableTo)", cnGST);
