@@ -644,15 +644,18 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble(string.IsNullOrEmpty(dr[2].ToString()) ? 0 : dr[2]));
 
                                     // Only the exact texts "Inter State" and "Intra State" set the
-                                    // supply type; any other value leaves @SupplyType unset and
-                                    // the insert then fails.
+                                    // supply type; any other value is stored empty.
                                     if (dr[4].ToString() == "Inter State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
                                     }
-                                    if (dr[4].ToString() == "Intra State")
+                                    else if (dr[4].ToString() == "Intra State")
                                     {
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
                                     
                                     // POS has no fallback here and is left-padded to two
