@@ -195,16 +195,19 @@ namespace EvviTo
                                     // A blank invoice value is stored as 0, in this method only.
                                     // The two methods below convert their value cell directly.
                                     cmdGSTR4.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble((string.IsNullOrEmpty(drRowData[4].ToString()) ? 0 : drRowData[4])));
-                                    // If F7 matches neither label, no @SupplyType parameter is
-                                    // added, and the insert fails because of the unbound
-                                    // parameter.
+                                    // If F7 matches neither label, the supply type is stored
+                                    // empty.
                                     if (drRowData[6].ToString() == "Inter State")
                                     {
                                         cmdGSTR4.Parameters.AddWithValue("@SupplyType", "INTER");
                                     }
-                                    if (drRowData[6].ToString() == "Intra State")
+                                    else if (drRowData[6].ToString() == "Intra State")
                                     {
                                         cmdGSTR4.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmdGSTR4.Parameters.AddWithValue("@SupplyType", "");
                                     }
                                     // The place of supply is padded to two characters and
                                     // truncated to them. For example, "7" becomes "07", and
