@@ -105,17 +105,27 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strBasTalb;
 
-                // The workbook is closed with changes saved before Excel is quit; these steps are
-                // skipped when an exception is thrown, leaving Excel open.
-                wb.Close(true, System.Type.Missing, System.Type.Missing);
-                excel.Quit();
-                Marshal.ReleaseComObject(excel);
-                con.Close();
                 prgBar.progressText = "";
             }
             catch (Exception e)
             {
                 Logger.DBError(e, prgBar);
+            }
+            finally
+            {
+                // The workbook is closed with changes saved before Excel is quit, also when an
+                // exception was thrown.
+                try
+                {
+                    wb.Close(true, System.Type.Missing, System.Type.Missing);
+                    excel.Quit();
+                    Marshal.ReleaseComObject(excel);
+                    con.Close();
+                }
+                catch (Exception e)
+                {
+                    Logger.DBError(e, prgBar);
+                }
             }
             // Reached after success, after a logged exception and after early returns, since those
             // return before inProgress is set.
@@ -239,16 +249,24 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strBasTalb;
 
-                wb.Close(true, System.Type.Missing, System.Type.Missing);
-                excel.Quit();
-                
-                con.Close();
-
                 prgBar.progressText = "";
             }
             catch (Exception e)
             {
                 Logger.DBError(e, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, System.Type.Missing, System.Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception e)
+                {
+                    Logger.DBError(e, prgBar);
+                }
             }
             prgBar.inProgress = false;
         }
@@ -360,15 +378,24 @@ namespace EvviTo
                 else
                     prgBar.dbLastAction = strBasTalb;
 
-                wb.Close(true, System.Type.Missing, System.Type.Missing);
-                excel.Quit();
-                con.Close();
-
                 prgBar.progressText = "";
             }
             catch (Exception e)
             {
                 Logger.DBError(e, prgBar);
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, System.Type.Missing, System.Type.Missing);
+                    excel.Quit();
+                    con.Close();
+                }
+                catch (Exception e)
+                {
+                    Logger.DBError(e, prgBar);
+                }
             }
             prgBar.inProgress = false;
         }
@@ -453,16 +480,26 @@ namespace EvviTo
                     prgBar.dbLastAction = strBasTalb;
                 prgBar.inProgress = false;
 
-                wb.Close(true, System.Type.Missing, System.Type.Missing);
-                excel.Quit();
-                Marshal.ReleaseComObject(excel);
-                con.Close();
                 prgBar.progressText = "";
             }
             catch (Exception e)
             {
                 Logger.DBError(e, prgBar);
                 prgBar.inProgress = false;
+            }
+            finally
+            {
+                try
+                {
+                    wb.Close(true, System.Type.Missing, System.Type.Missing);
+                    excel.Quit();
+                    Marshal.ReleaseComObject(excel);
+                    con.Close();
+                }
+                catch (Exception e)
+                {
+                    Logger.DBError(e, prgBar);
+                }
             }
         }
 
