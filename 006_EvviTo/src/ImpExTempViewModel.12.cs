@@ -90,14 +90,15 @@ namespace EvviTo
                 {
                     // These rate and amount holders are reset for each invoice group, so the first
                     // row of a new invoice is never compared with the previous invoice's rate.
-                    dblRate = "";
+                    // null, not "": a first row with a blank rate is then imported too, at rate 0.
+                    dblRate = null;
                     dblCessAmt = 0;
                     dblTaxableVal = 0;
                     // Blank cells in F1, F2 and F5 to F7 are compared as '' through Isnull. F3 and
                     // F4 are compared directly, so a row with an empty invoice date or invoice
                     // value never matches its own key and is not imported.
                     string strSelect1 = "Isnull(F1,'')= '" + dr[0] + "' AND Isnull(F2,'')= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND IsNull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'') = '" + dr[6] + "'" ?? "";
-                    DataRow[] foundRow = dt.Select(strSelect1);
+                    DataRow[] foundRow = dt.Select(strSelect1, "F8 Asc");
 
                     // The clone gets double-typed F8 to F10, so ImportRow converts the cell values
                     // and Compute("Sum") adds them as numbers, and the "F8=18" filter compares
@@ -126,9 +127,9 @@ namespace EvviTo
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
                             if (foundRow1[8].ToString() != null && foundRow1[8].ToString() != "")
-                            { dblTaxableVal = (double)foundRowt.Compute("Sum(F9)", "F8=" + foundRow1[7].ToString() ?? ""); }
+                            { dblTaxableVal = (double)foundRowt.Compute("Sum(F9)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString()); }
                             if (foundRow1[9].ToString() != null && foundRow1[9].ToString() != "")
-                            { dblCessAmt = (double)foundRowt.Compute("Sum(F10)", "F8=" + foundRow1[7].ToString() ?? ""); }
+                            { dblCessAmt = (double)foundRowt.Compute("Sum(F10)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString()); }
 
                             myCommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt)", cnGST);
 
@@ -189,6 +190,7 @@ namespace EvviTo
                             myCommand.Parameters.AddWithValue("@InvCessAmt", dblCessAmt);
 
                             myCommand.ExecuteNonQuery();
+                            dblRate = foundRow1[7].ToString();
                         }
                     }
                 }
@@ -258,13 +260,13 @@ namespace EvviTo
 
                 foreach (DataRow dr in dt1.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     dblTaxableVal = 0;
                     // In this older layout F1 and F2 are compared without Isnull, so a row with a
                     // blank export type or invoice number is never matched. This layout has no
                     // cess column.
                     string strSelect1 = "F1= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND IsNull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'') = '" + dr[6] + "'" ?? "";
-                    DataRow[] foundRow = dt.Select(strSelect1);
+                    DataRow[] foundRow = dt.Select(strSelect1, "F8 Asc");
 
                     DataTable foundRowt = dt.Clone();
                     // Change data type for exp$ sheet.
@@ -285,7 +287,7 @@ namespace EvviTo
                            
                             dblTaxableVal = 0;
                             if (foundRow1[8].ToString() != null && foundRow1[8].ToString() != "")
-                            { dblTaxableVal = (double)foundRowt.Compute("Sum(F9)", "F8=" + foundRow1[7].ToString() ?? ""); }
+                            { dblTaxableVal = (double)foundRowt.Compute("Sum(F9)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString()); }
                         
                             myCommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt)", cnGST);
 
@@ -333,6 +335,7 @@ namespace EvviTo
                             myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
 
                             myCommand.ExecuteNonQuery();
+                            dblRate = foundRow1[7].ToString();
                         }
                     }
                 }
@@ -406,7 +409,7 @@ namespace EvviTo
                 foreach (DataRow dr in dt1.Rows)
                 {
                     string strSelect1 = "F1= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND IsNull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'') = '" + dr[6] + "'" ?? "";
-                    DataRow[] foundRow = dt.Select(strSelect1);
+                    DataRow[] foundRow = dt.Select(strSelect1, "F9 Asc");
 
                     DataTable foundRowt = dt.Clone();
 
@@ -416,7 +419,7 @@ namespace EvviTo
                     foundRowt.Columns["F11"].DataType = typeof(double);
                     // These are reset per invoice group here, before the rows are imported, rather
                     // than at the top of the loop.
-                    dblRate = "";
+                    dblRate = null;
                     dblCessAmt = 0;
                     dblTaxableVal = 0;
                     foreach (DataRow foundRow1 in foundRow)
@@ -432,9 +435,9 @@ namespace EvviTo
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
                             if (foundRow1[9].ToString() != null && foundRow1[9].ToString() != "")
-                            { dblTaxableVal = (double)foundRowt.Compute("Sum(F10)", "F9=" + foundRow1[8].ToString() ?? ""); }
+                            { dblTaxableVal = (double)foundRowt.Compute("Sum(F10)", foundRow1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + foundRow1[8].ToString()); }
                             if (foundRow1[10].ToString() != null && foundRow1[10].ToString() != "")
-                            { dblCessAmt = (double)foundRowt.Compute("Sum(F11)", "F9=" + foundRow1[8].ToString() ?? ""); }
+                            { dblCessAmt = (double)foundRowt.Compute("Sum(F11)", foundRow1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + foundRow1[8].ToString()); }
 
                             myCommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
 
@@ -480,7 +483,8 @@ namespace EvviTo
                             else { dblRate = "0"; }
                             myCommand.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                             myCommand.Parameters.AddWithValue("@Rate", dblRate);
-                            myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            double dblApplicablePct = (foundRow1[7].ToString() == "" || foundRow1[7].ToString() == " " || foundRow1[7].ToString() == "0") ? 1 : Convert.ToDouble(foundRow1[7]);
+                            myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             myCommand.Parameters.AddWithValue("@InvCessAmt", dblCessAmt);
                             // A differential percentage that is blank, a single space or "0" is
                             // stored as NULL. Any other value must convert to a double.
@@ -494,6 +498,7 @@ namespace EvviTo
                             }
 
                             myCommand.ExecuteNonQuery();
+                            dblRate = foundRow1[8].ToString();
                         }
                     }
                 }
