@@ -458,7 +458,7 @@ namespace EvviTo
 
                                     // Inter-state supplies put the whole tax in IGST: rate 18 on
                                     // taxable 1000 gives 18 * 1000 / 100 = 180.
-                                    if (dr2[5].ToString() == "Inter State")
+                                    if (dr2[5].ToString().Replace(" ", "").ToUpper() == "INTERSTATE")
                                     {
                                         invoiceIGST = Convert.ToDouble(dblRate) * dblTaxableVal / 100;
                                         cmd.Parameters.AddWithValue("@IGSTAmt", invoiceIGST);
@@ -467,10 +467,10 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
                                     }
                                     // Intra-state supplies split the tax equally: rate 18 on
-                                    // taxable 1000 gives CGST 90 and SGST 90. Supply types other
-                                    // than these two exact strings add none of the tax or
-                                    // SupplyType parameters.
-                                    if (dr2[5].ToString() == "Intra State")
+                                    // taxable 1000 gives CGST 90 and SGST 90. Both labels are
+                                    // matched without regard to case or spaces; any other supply
+                                    // type is stored with no tax and an empty SupplyType.
+                                    else if (dr2[5].ToString().Replace(" ", "").ToUpper() == "INTRASTATE")
                                     {
 
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
@@ -481,6 +481,13 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@CGSTAmt", invoiceCGST);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", invoiceSGST);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
+                                    }
+                                    else
+                                    {
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", 0);
+                                        cmd.Parameters.AddWithValue("@SupplyType", "");
                                     }
 
                                     if (dr2[4].ToString() != "")
