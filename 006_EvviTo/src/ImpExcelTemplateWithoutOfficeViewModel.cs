@@ -181,8 +181,8 @@ namespace EvviTo
                     strInvTypeBefore = rowInv[1].ToString().Trim();
 
                     List<DataRow> invDataRow;
-                    string strInvSelect = "F1= '" + rowInv[0] + "' AND F3= '" + rowInv[1] + "' AND F4= '" + rowInv[2] + "' AND F5= '" + rowInv[3] + "' " +
-                                    "AND F6= '" + rowInv[4] + "' AND Isnull(F7,'')= '" + rowInv[5].ToString() + "' AND IsNull(F9,'')= '" + rowInv[6].ToString() +
+                    string strInvSelect = "F1= '" + rowInv[0] + "' AND F3= '" + rowInv[1] + "' AND F4= '" + rowInv[2] + "' AND Isnull(F5,'')= '" + rowInv[3] + "' " +
+                                    "AND Isnull(F6,'')= '" + rowInv[4] + "' AND Isnull(F7,'')= '" + rowInv[5].ToString() + "' AND IsNull(F9,'')= '" + rowInv[6].ToString() +
                                      "' AND Isnull(F10,'') = '" + rowInv[7].ToString() + "'";
 
                     invDataRow = b2bTempTable.Select(strInvSelect).ToList<DataRow>();
@@ -240,6 +240,9 @@ namespace EvviTo
                             if (rowRev[0].ToString() != "GSTIN/UIN of Recipient" && rowRev[0].ToString() != "No. of Recipients" && rowRev[0].ToString() != "Summary For B2B(4)" && rowRev[3].ToString() != "")
                             {
                                 objCmd.Parameters.AddWithValue("@Gstr1Id", objScalar);
+                                // Tax is charged at the applicable percentage of the rate (F8);
+                                // a blank, a space or "0" there means the full rate.
+                                double dblApplicablePct = (rowRev[7].ToString().Trim() == "" || rowRev[7].ToString() == "0") ? 1 : Convert.ToDouble(rowRev[7]);
                                 // The recipient GSTIN is upper-cased and cut to 15 characters to
                                 // fit the stored identifier.
                                 if (rowRev[0].ToString().ToUpper().Trim().Length > 15)
@@ -300,10 +303,10 @@ namespace EvviTo
 
                                     if (rowRev[8].ToString() == "SEZ supplies with payment")
                                     {
-                                        // Integrated tax is rate × taxable ÷ 100. For example, 18
-                                        // percent on 1000 gives 180. Without payment, no tax is
-                                        // stored.
-                                        objCmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                        // Integrated tax is rate × taxable ÷ 100, times the
+                                        // applicable percentage. For example, 18 percent on 1000
+                                        // gives 180. Without payment, no tax is stored.
+                                        objCmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct);
                                     }
                                     else
                                     {
@@ -319,20 +322,20 @@ namespace EvviTo
                                         objCmd.Parameters.AddWithValue("@POS", rowRev[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                         // When the supplier GSTIN's first two characters equal the
                                         // place-of-supply code, the supply is treated as
-                                        // intra-state. A single-character entry never matches
-                                        // here.
-                                        if (rowRev[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == rowRev[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        // intra-state. A single-character entry is padded first,
+                                        // so "7" matches 07.
+                                        if (gstin.ToString().Substring(0, 2).Trim() == rowRev[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             objCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             // Intra-state tax is split evenly between the central
                                             // and state amounts. For example, 18 percent on 1000
                                             // gives 90 each.
-                                            objCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                            objCmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                            objCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                            objCmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            objCmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                            objCmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct);
                                             objCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                             objCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -347,12 +350,12 @@ namespace EvviTo
                                         if (rowRev[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                         {
                                             objCmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                            objCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                            objCmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                            objCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                            objCmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                         }
                                         else
                                         {
-                                            objCmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
+                                            objCmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100) * dblApplicablePct);
                                             objCmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                             objCmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         }
@@ -494,15 +497,15 @@ namespace EvviTo
                     strInvTypeBefore = rowInv[1].ToString().Trim();
 
                     DataRow[] invDataRow;
-                    string strInvSelect = "F1= '" + rowInv[0] + "' AND F3= '" + rowInv[1] + "' AND F4= '" + rowInv[2] + "' AND F5= '" + rowInv[3] + "' " +
-                                    "AND F6= '" + rowInv[4] + "' AND Isnull(F7,'')= '" + rowInv[5].ToString() + "' AND IsNull(F8,'')= '" + rowInv[6].ToString() + 
+                    string strInvSelect = "F1= '" + rowInv[0] + "' AND F3= '" + rowInv[1] + "' AND F4= '" + rowInv[2] + "' AND Isnull(F5,'')= '" + rowInv[3] + "' " +
+                                    "AND Isnull(F6,'')= '" + rowInv[4] + "' AND Isnull(F7,'')= '" + rowInv[5].ToString() + "' AND IsNull(F8,'')= '" + rowInv[6].ToString() + 
                                     "' AND Isnull(F9,'') = '" + rowInv[7].ToString() + "'";
 
-                    invDataRow = b2bTempTable.Select(strInvSelect);
+                    invDataRow = b2bTempTable.Select(strInvSelect, "F10 Asc");
 
                     DataTable tmpdtb2bTempTable = b2bTempTable.Clone();
                     // The typed copy lets Sum add the taxable value and cess as numbers. The rows
-                    // below are still walked in their selected order, without sorting by rate.
+                    // below are walked in rate order (F10), as selected.
                     tmpdtb2bTempTable.Columns["F10"].DataType = typeof(double);
                     tmpdtb2bTempTable.Columns["F11"].DataType = typeof(double);
                     tmpdtb2bTempTable.Columns["F12"].DataType = typeof(double);
@@ -516,8 +519,8 @@ namespace EvviTo
                     foreach (DataRow rowRev in invDataRow)
                     {
                         // A new stored line starts whenever the rate differs from the previous
-                        // row's rate. Because rows are not sorted by rate, a rate that recurs
-                        // after a different one starts another line with the same summed totals.
+                        // row's rate. Rows are sorted by rate, so each rate of the invoice gives
+                        // one line with its summed totals.
                         if ((dblRate != rowRev[9].ToString() &&
                             dtb2bInv.Select("CTIN = '" + rowRev[0].ToString() + "' AND InvoiceNum= '" + rowRev[2].ToString() + "'").Length == 0))
                         {
@@ -604,7 +607,7 @@ namespace EvviTo
                                     if (rowRev[5].ToString() != "")
                                     {
                                         objCmd.Parameters.AddWithValue("@POS", rowRev[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                                        if (rowRev[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == rowRev[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == rowRev[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             objCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                             objCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
