@@ -103,7 +103,7 @@ namespace EvviTo
                     // character inside any cell breaks the expression and sends the whole sheet to
                     // the catch block.
                     string sfltr = "F1= '" + rw[0] + "' AND F2= '" + rw[1] + "' AND F3= '" + rw[2] + "' AND F4= '" + rw[3] + "' AND F5= '" + rw[4] + "' AND F6= '" + rw[5] + "' AND IsNull(F10,'')= '" + rw[6].ToString() + "'";
-                    drw = b2claTable.Select(sfltr);
+                    drw = b2claTable.Select(sfltr, "F7 Asc");
 
                     // A clone with numeric rate, taxable and cess columns, so Compute can sum them
                     // and compare rates as numbers rather than text.
@@ -120,8 +120,8 @@ namespace EvviTo
                     {
                         // Inserts once per rate change within the group, and skips the group
                         // entirely when an invoice with this number and two-digit place-of-supply
-                        // prefix is already stored. Equal rates must sit next to each other in drw
-                        // for this to work, because only the previous rate is remembered.
+                        // prefix is already stored. Equal rates sit next to each other in drw,
+                        // which is sorted by rate, as only the previous rate is remembered.
                         if (dblRate != rw1[6].ToString() && dt.Select("POS = '" + rw1[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND InvoiceNum= '" + rw1[3].ToString() + "'").Length == 0)
                         {
                             LineNo = LineNo + 1;
@@ -290,7 +290,7 @@ namespace EvviTo
 
                     DataRow[] drw;
                     string sfltr = "F1= '" + rw[0] + "' AND F2= '" + rw[1] + "' AND F3= '" + rw[2] + "' AND F4= '" + rw[3] + "' AND F5= '" + rw[4] + "' AND F6= '" + rw[5] + "' AND IsNull(F11,'')= '" + rw[6].ToString() + "'";
-                    drw = b2claTable.Select(sfltr);
+                    drw = b2claTable.Select(sfltr, "F8 Asc");
 
                     DataTable tempdt = b2claTable.Clone();
                     tempdt.Columns["F8"].DataType = typeof(double);
@@ -320,6 +320,7 @@ namespace EvviTo
                                 doutcess = (double)tempdt.Compute("Sum(F10)", "F8=" + rw1[7].ToString());
                             }
 
+                            double dblApplicablePct = (rw1[6].ToString() == "" || rw1[6].ToString() == " " || rw1[6].ToString() == "0") ? 1 : Convert.ToDouble(rw1[6]);
                             cmd = new MySqlCommand("Insert Into formgstr1b2clainv (Gstr1Id,OriginalInvoiceNum,OriginalInvoiceDate,InvoiceNum,InvoiceDate,InvoiceValue,POS,EcomCTIN,LineNo,TaxableValue,Rate,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalInvoiceNum,@OriginalInvoiceDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@EcomCTIN,@LineNo,@TaxableValue,@Rate,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
                             cmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
                             cmd.Parameters.AddWithValue("@OriginalInvoiceNum", rw1[0].ToString().Trim());
@@ -372,7 +373,7 @@ namespace EvviTo
                             cmd.Parameters.AddWithValue("@LineNo", LineNo);
                             cmd.Parameters.AddWithValue("@Rate", dblRate);
                             cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
-                            cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                            cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                             cmd.Parameters.AddWithValue("@InvCessAmt", doutcess);
                             // A blank, a single space or zero differential percent is stored as
                             // NULL. Any other value is converted to double, and text that isn't a
@@ -519,7 +520,7 @@ namespace EvviTo
                                 // Skips a place and rate pair already present in the stored lines.
                                 // As with the invoices above, pairs inserted during this run
                                 // aren't seen by this check.
-                                if (dt.Select("POS = '" + rw1[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + rw1[2].ToString() + "" + "").Length != 0)
+                                if (dt.Select("POS = '" + (rw1[1].ToString() == "28" ? "37" : rw1[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + rw1[2].ToString() + "" + "").Length != 0)
                                 {
                                     continue;
                                 }
@@ -579,9 +580,9 @@ namespace EvviTo
                                 // If the place of supply matches the state prefix of the client's
                                 // GSTIN, the tax is split evenly into central and state shares.
                                 // For example, rate 18 on 1000 gives 90 each. Otherwise the full
-                                // 180 is integrated tax. The comparison uses the sheet value
-                                // before the "28" to "37" change.
-                                if (gstin.ToString().Substring(0, 2).Trim() == rw1[1].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                // 180 is integrated tax. The comparison uses the stored code,
+                                // after the "28" to "37" change.
+                                if (gstin.ToString().Substring(0, 2).Trim() == (rw1[1].ToString() == "28" ? "37" : rw1[1].ToString().Trim().PadLeft(2, '0').Substring(0, 2)))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
