@@ -107,7 +107,7 @@ namespace EvviTo {
 								// skipped rather than inserted again. With appending on this keeps
 								// a re-import from duplicating rows, and rows flagged 'U', which
 								// the delete keeps, also block a new row for the same key.
-								if (tblB2C.Select("POS = '" + dr[1].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[3].ToString() + "").Length > 0)
+								if (tblB2C.Select("POS = '" + (dr[1].ToString() == "28" ? "37" : dr[1].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr[3].ToString() + "").Length > 0)
 									continue;
 							} else {
 								if (tblB2C.Select("POS = '" + dr[1].ToString() + "' AND Rate= " + dr[3].ToString() + "").Length > 0)
@@ -121,6 +121,7 @@ namespace EvviTo {
 								dblTaxableVal = Convert.ToDouble(S1.Compute("Sum(F5)", "F4=" + dr[3].ToString() + ""));
 							if (dr[5].ToString() != null && dr[5].ToString() != "")
 								invCessAmt = Convert.ToDouble(S1.Compute("Sum(F6)", "F4=" + dr[3].ToString() + ""));
+							double dblApplicablePct = (dr[2].ToString() == "" || dr[2].ToString() == " " || dr[2].ToString() == "0") ? 1 : Convert.ToDouble(dr[2]);
 							cmd = new MySqlCommand("Insert Into formgstr1b2csinv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,DifferentialPercent) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@DifferentialPercent) ", cnGST);
 							cmd.Parameters.AddWithValue("@Gstr1Id", ret);
 							cmd.Parameters.AddWithValue("@EcomCTIN", dr[6].ToString().Trim());
@@ -141,24 +142,25 @@ namespace EvviTo {
 								cmd.Parameters.AddWithValue("@POS", dr[1].ToString());
 							if (dr[1].ToString() != "") {
 								// The first two characters of the GSTIN are compared with the
-								// place of supply padded to two digits. When they match, the tax
+								// place of supply padded to two digits (28 read as the stored
+								// 37). When they match, the tax
 								// is split evenly into central and state: 18% of 1500 is 270, so
 								// CGST 135 and SGST 135. When they differ, all 270 goes to IGST.
-								if (gstin.ToString().Substring(0, 2).Trim() == dr[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim()) {
+								if (gstin.ToString().Substring(0, 2).Trim() == (dr[1].ToString() == "28" ? "37" : dr[1].ToString().PadLeft(2, '0').Substring(0, 2).Trim())) {
 									cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-									cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-									cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+									cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+									cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
 									cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
 								} else {
-									cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+									cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
 									cmd.Parameters.AddWithValue("@CGSTAmt", 0);
 									cmd.Parameters.AddWithValue("@SGSTAmt", 0);
 									cmd.Parameters.AddWithValue("@SupplyType", "INTER");
 								}
 							} else {
 								cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-								cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-								cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+								cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+								cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
 								cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
 							}
 							cmd.Parameters.AddWithValue("@Rate", dblRate);
@@ -249,9 +251,8 @@ namespace EvviTo {
 				DataTable tblB2c = new DataTable("formgstr1b2csainv");
 				adpt.Fill(tblB2c);
 
-				// Groups are keyed by financial year, original month and rate. Place of supply is
-				// matched per row inside the group.
-				DataTable DistinctTable = dt.DefaultView.ToTable(true, "F2", "F3", "F5");
+				// Groups are keyed by financial year, original month, place of supply and rate.
+				DataTable DistinctTable = dt.DefaultView.ToTable(true, "F1", "F2", "F3", "F5");
 				dt.DefaultView.Sort = "F5 Asc";
 				double invCessAmt = 0;
 				int i = 0;
@@ -260,7 +261,7 @@ namespace EvviTo {
 					invCessAmt = 0;
 					dblTaxableVal = 0;
 					string originalmonth = "";
-					string SUB = "Isnull(F2,'')= '" + row[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + row[1].ToString().Trim() + "' AND F5='" + row[2].ToString().Trim() + "'";
+					string SUB = "Isnull(F1,'')= '" + row[0].ToString() + "' AND Isnull(F2,'')= '" + row[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + row[2].ToString().Trim() + "' AND F5='" + row[3].ToString().Trim() + "'";
 					DataRow[] results1 = dt.Select(SUB);
 					DataTable S1 = dt.Clone();
 					S1.Columns["F5"].DataType = typeof(Double);
@@ -300,10 +301,10 @@ namespace EvviTo {
 								}
 							}
 							if (!string.IsNullOrEmpty(dr[1].ToString())) {
-								if (tblB2c.Select("OriginalMonth ='" + monthnumber + "' AND POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[4].ToString() + "").Length > 0)
+								if (tblB2c.Select("OriginalMonth ='" + monthnumber + "' AND POS = '" + (dr[2].ToString() == "28" ? "37" : dr[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr[4].ToString() + "").Length > 0)
 									continue;
 							} else {
-								if (tblB2c.Select("POS = '" + dr[2].ToString() + "' AND Rate= " + dr[4].ToString() + "").Length > 0)
+								if (tblB2c.Select("POS = '" + (dr[2].ToString() == "28" ? "37" : dr[2].ToString()) + "' AND Rate= " + dr[4].ToString() + "").Length > 0)
 									continue;
 							}
 							i++;
@@ -331,7 +332,7 @@ namespace EvviTo {
 							else
 								cmd.Parameters.AddWithValue("@POS", dr[2].ToString().Trim());
 							if (dr[2].ToString() != "") {
-								if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()) {
+								if (gstin.ToString().Substring(0, 2).Trim() == (dr[2].ToString() == "28" ? "37" : dr[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())) {
 									cmd.Parameters.AddWithValue("@IGSTAmt", 0);
 									cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
 									cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
