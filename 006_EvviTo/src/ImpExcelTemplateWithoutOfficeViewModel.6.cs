@@ -72,8 +72,9 @@ namespace EvviTo
 				// inserted during this run are not in this table.
 				sda.Fill(dtRows1);
 
-				// One pass runs per distinct financial year, original month and rate combination.
-				DataTable b2csaDistinctRecords = b2csaTable1.DefaultView.ToTable(true,"F2","F3","F6");
+				// One pass runs per distinct financial year, original month, place of supply and
+				// rate combination.
+				DataTable b2csaDistinctRecords = b2csaTable1.DefaultView.ToTable(true,"F1","F2","F3","F6");
 				b2csaTable1.DefaultView.Sort = "F6 Asc";
 				double igstAmount = 0;
 				int i = 0;
@@ -85,7 +86,7 @@ namespace EvviTo
 					string org_financial_year = "";
 					// Values are put directly into the filter text, so a quote inside a cell value
 					// breaks the expression and ends in the catch.
-					string filter = "Isnull(F2,'')= '" + headers[0].ToString().Trim() + "' AND Isnull(F3,'')= '" + headers[1].ToString().Trim() + "' AND F6='" + headers[2].ToString().Trim() + "'";
+					string filter = "Isnull(F1,'')= '" + headers[0].ToString() + "' AND Isnull(F2,'')= '" + headers[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + headers[2].ToString().Trim() + "' AND F6='" + headers[3].ToString().Trim() + "'";
                     DataRow[] tmpdr = b2csaTable1.Select(filter);
                     DataTable tmpdt = b2csaTable1.Clone();
 
@@ -134,13 +135,13 @@ namespace EvviTo
 							{
 								// A row already stored with the same original month, place of
 								// supply and rate is skipped, so appending does not duplicate it.
-								if (dtRows1.Select("OriginalMonth ='"+org_month+"' AND POS = '"+ b2csa[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + b2csa[5].ToString() + "" ?? "").Length > 0)
+								if (dtRows1.Select("OriginalMonth ='"+org_month+"' AND POS = '"+ (b2csa[2].ToString() == "28" ? "37" : b2csa[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + b2csa[5].ToString() + "" ?? "").Length > 0)
 								{
 									continue;
 								}
 							}
 							else {
-								if (dtRows1.Select("POS = '" + b2csa[2].ToString() + "' AND Rate= " + b2csa[5].ToString() + "" ?? "").Length > 0)
+								if (dtRows1.Select("POS = '" + (b2csa[2].ToString() == "28" ? "37" : b2csa[2].ToString()) + "' AND Rate= " + b2csa[5].ToString() + "" ?? "").Length > 0)
 								{
 									continue;
 								}
@@ -164,6 +165,7 @@ namespace EvviTo
 								// (InvCessAmt), not as IGST, despite the variable name.
 								igstAmount = Convert.ToDouble(tmpdt.Compute("Sum(F8)", "F6=" + b2csa[5].ToString() + "" ?? ""));
 							}
+							double dblApplicablePct = (b2csa[4].ToString() == "" || b2csa[4].ToString() == " " || b2csa[4].ToString() == "0") ? 1 : Convert.ToDouble(b2csa[4]);
 							cmd = new MySqlCommand("Insert Into formgstr1b2csainv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,OriginalMonth,DifferentialPercent) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@OriginalMonth,@DifferentialPercent) ", cnGST);
 							cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
 							cmd.Parameters.AddWithValue("@OriginalMonth", org_month);
@@ -190,22 +192,23 @@ namespace EvviTo
 							}
 							if (b2csa[2].ToString() != "")
 							{
-								// Same state code in the seller's GSTIN and the place of supply
-								// means an intra-state supply, so tax is split evenly into central
+								// Same state code in the seller's GSTIN and the place of supply (28
+								// read as the stored 37) means an intra-state supply, so tax is
+								// split evenly into central
 								// and state halves. Example: rate 18 on taxable 1000 gives 180,
 								// stored as CGST 90 and SGST 90.
-								if (gstin.ToString().Substring(0, 2).Trim() == b2csa[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+								if (gstin.ToString().Substring(0, 2).Trim() == (b2csa[2].ToString() == "28" ? "37" : b2csa[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
 								{
 									cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-									cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
-									cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
+									cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
+									cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
 									cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
 								}
 								else
 								{
 									// A different state means inter-state, so the whole tax goes
 									// to IGST. Example: rate 12 on taxable 500 gives IGST 60.
-									cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+									cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
 									cmd.Parameters.AddWithValue("@CGSTAmt", 0);
 									cmd.Parameters.AddWithValue("@SGSTAmt", 0);
 									cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -216,8 +219,8 @@ namespace EvviTo
 								// A blank place of supply is treated as intra-state, with the same
 								// even CGST/SGST split.
 								cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-								cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
-								cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
+								cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
+								cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
 								cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
 							}
 
@@ -341,16 +344,16 @@ cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId a
                     igstAmount = 0;
                     dblTaxableVal = 0;
 
-                    // The line number restarts whenever the note date changes between groups.
+                    // The line number restarts whenever the note number changes between groups.
                     // Since it starts at 0 and is incremented before each insert, the first line
                     // is 1.
-                    if (validateRecord.ToString().Trim() != cdnheaders[3].ToString().Trim()){
+                    if (validateRecord.ToString().Trim() != cdnheaders[1].ToString().Trim()){
                         lineNo = 0;
                     }
-                validateRecord = cdnheaders[3].ToString().Trim();
+                validateRecord = cdnheaders[1].ToString().Trim();
 
 string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull(F3,'')= '" + cdnheaders[1].ToString() + "'  AND F4= '" + cdnheaders[2] + "' AND Isnull(F5,'')= '" + cdnheaders[3] + "' AND Isnull(F6,'')= '" + cdnheaders[4] + "' AND Isnull(F7,'')= '" + cdnheaders[5] + "' AND Isnull(F8,'')= '" + cdnheaders[6] + "' AND F9= '" + cdnheaders[7] + "' ";
-                    DataRow[] tmpdr = cdnTable1.Select(rowFilter);
+                    DataRow[] tmpdr = cdnTable1.Select(rowFilter, "F11 Asc");
                     DataTable tmpdt = cdnTable1.Clone();
 
                     tmpdt.Columns["F11"].DataType = typeof(double);
@@ -386,6 +389,7 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                             igstAmount = Convert.ToDouble(tmpdt.Compute("Sum(F13)", "F11=" + cdnr[10].ToString() + "" ?? ""));
                         }
 
+                        double dblApplicablePct = (cdnr[9].ToString() == "" || cdnr[9].ToString() == " " || cdnr[9].ToString() == "0") ? 1 : Convert.ToDouble(cdnr[9]);
                         cmd = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PlaceOfSupply,ReverseCharge,InvoiceType,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PlaceOfSupply,@ReverseCharge,@InvoiceType,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
                         cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                         // The recipient GSTIN is upper-cased and cut to 15 characters.
@@ -415,8 +419,9 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                         cmd.Parameters.AddWithValue("@NoteType", cdnr[4]);
                         string reverseCharge = cdnr[6].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                         cmd.Parameters.AddWithValue("@ReverseCharge", reverseCharge);
-                        // For these supply types, CGST and SGST are always zero. Only "SEZ
-                        // supplies with payment" carries IGST; the others store IGST 0.
+                        // For these supply types, CGST and SGST are always zero. "SEZ supplies
+                        // with payment" and intra-state supplies attracting IGST carry IGST;
+                        // SEZ supplies without payment store IGST 0.
                         if (cdnr[7].ToString() == "Intra-State supplies attracting IGST" || cdnr[7].ToString() == "SEZ supplies with payment" || cdnr[7].ToString() == "SEZ supplies without payment")
                         {
                             if (cdnr[5].ToString() == "28")
@@ -433,9 +438,9 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                                 // recipient GSTIN are used as the state code.
                                 cmd.Parameters.AddWithValue("@PlaceOfSupply", cdnr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             }
-                            if (cdnr[7].ToString() == "SEZ supplies with payment")
+                            if (cdnr[7].ToString() == "SEZ supplies with payment" || cdnr[7].ToString() == "Intra-State supplies attracting IGST")
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             }
                             else
                             {
@@ -449,18 +454,18 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                         else if (cdnr[5].ToString()!="" )
                         {
                             cmd.Parameters.AddWithValue("@PlaceOfSupply", cdnr[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
-                            // Intra-state is decided only when the place text has more than one
-                            // character and its two-digit code matches the seller's GSTIN prefix.
-                            // Otherwise the full tax goes to IGST.
-                            if (cdnr[5].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == cdnr[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                            // Intra-state is decided when the place text, padded to a two-digit
+                            // code, matches the seller's GSTIN prefix. Otherwise the full tax goes
+                            // to IGST.
+                            if (gstin.ToString().Substring(0, 2).Trim() == cdnr[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
-                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
+                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                             }
@@ -473,12 +478,12 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                             if (cdnr[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
-                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2));
+                                cmd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2) * dblApplicablePct);
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                             }
