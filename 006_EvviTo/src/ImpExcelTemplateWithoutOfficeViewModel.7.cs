@@ -115,7 +115,7 @@ namespace EvviTo
                     // Collects every sheet row sharing this distinct row's key columns. These rows
                     // can differ only in F11 to F13, the rate, taxable and cess values. Isnull
                     // treats an empty cell and a null cell as equal for F1, F8 and F14.
-                    DataRow[] aResult = cdnrTemp.Select("Isnull(F1,'')= '" + drError[0].ToString() + "' AND F3= '" + drError[1] + "'  AND F4= '" + drError[2] + "' AND F5= '" + drError[3] + "' AND F6= '" + drError[4] + "' AND F7= '" + drError[5] + "' AND Isnull(F8,'')= '" + drError[6] + "' AND F9= '" + drError[7] + "'  AND Isnull(F14,'')= '" + drError[8].ToString() + "'");
+                    DataRow[] aResult = cdnrTemp.Select("Isnull(F1,'')= '" + drError[0].ToString() + "' AND F3= '" + drError[1] + "'  AND F4= '" + drError[2] + "' AND F5= '" + drError[3] + "' AND F6= '" + drError[4] + "' AND F7= '" + drError[5] + "' AND Isnull(F8,'')= '" + drError[6] + "' AND F9= '" + drError[7] + "'  AND Isnull(F14,'')= '" + drError[8].ToString() + "'", "F11 Asc");
 
                     // Clone copies only the schema, and no rows exist yet. That is why F11 to F13
                     // can still be retyped to Double here; the type cannot change once the table
@@ -163,6 +163,7 @@ namespace EvviTo
                                     dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F13)", "F11=" + Error[10].ToString()));
                                 }
 
+                                double dblApplicablePct = (Error[9].ToString() == "" || Error[9].ToString() == " " || Error[9].ToString() == "0") ? 1 : Convert.ToDouble(Error[9]);
                                 objUpd = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
                                 objUpd.Parameters.AddWithValue("@Gstr1Id", sResult);
                                 // The recipient GSTIN is upper-cased and trimmed, then cut to its
@@ -237,12 +238,12 @@ namespace EvviTo
                                     if ((gstin.ToString().Substring(0, 2).Trim()) == Error[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                     {
                                         objUpd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
-                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
+                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
+                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100));
+                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100) * dblApplicablePct);
                                         objUpd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         objUpd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -256,12 +257,12 @@ namespace EvviTo
                                     if ((Error[0].ToString().Substring(0, 2).Trim()) == (gstin.ToString().Substring(0, 2).Trim()))
                                     {
                                         objUpd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
-                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
+                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
+                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100));
+                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100) * dblApplicablePct);
                                         objUpd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         objUpd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -409,8 +410,8 @@ namespace EvviTo
                 msd.SelectCommand.Parameters.AddWithValue("@Gstr1Id", sResult);
                 DataTable dataTable = new DataTable("formgstr1cdnra");
                 msd.Fill(dataTable);
-                // Ten distinct key columns are used here. Index 5 is F7, the column used below to
-                // restart line numbering.
+                // Ten distinct key columns are used here. Index 3 is F5, the note number, used
+                // below to restart line numbering.
                 DataTable gstr1ImpCDNRA = cdnraTemp.DefaultView.ToTable(true, "F1", "F3", "F4", "F5", "F6", "F7", "F8", "F9", "F10", "F11");
                 double dblInvoiceCessAmt = 0;
                 foreach (DataRow drError in gstr1ImpCDNRA.Rows)
@@ -419,18 +420,18 @@ namespace EvviTo
                     dblInvoiceCessAmt = 0;
                     dblTaxableVal = 0;
 
-                    // Line numbering restarts whenever the F7 value changes between consecutive
-                    // distinct rows.
-                    if (strTempInvNum.ToString().Trim() != drError[5].ToString().Trim())
+                    // Line numbering restarts whenever the note number (F5) changes between
+                    // consecutive distinct rows.
+                    if (strTempInvNum.ToString().Trim() != drError[3].ToString().Trim())
                     {
                         lineNum = 0;
                     }
 
-                    strTempInvNum = drError[5].ToString().Trim();
+                    strTempInvNum = drError[3].ToString().Trim();
 
                     // Every key column except F4 and F6 is compared through Isnull, so empty and
                     // null cells match each other.
-                    DataRow[] aResult = cdnraTemp.Select("Isnull(F1,'')= '" + drError[0].ToString() + "' AND Isnull(F3,'')= '" + drError[1] + "'  AND F4= '" + drError[2] + "' AND Isnull(F5,'')= '" + drError[3] + "' AND F6= '" + drError[4] + "' AND Isnull(F7,'')= '" + drError[5] + "' AND Isnull(F8,'')= '" + drError[6] + "' AND Isnull(F9,'')= '" + drError[7] + "' AND Isnull(F10,'')= '" + drError[8] + "' AND Isnull(F11,'')= '" + drError[9] + "'");
+                    DataRow[] aResult = cdnraTemp.Select("Isnull(F1,'')= '" + drError[0].ToString() + "' AND Isnull(F3,'')= '" + drError[1] + "'  AND F4= '" + drError[2] + "' AND Isnull(F5,'')= '" + drError[3] + "' AND F6= '" + drError[4] + "' AND Isnull(F7,'')= '" + drError[5] + "' AND Isnull(F8,'')= '" + drError[6] + "' AND Isnull(F9,'')= '" + drError[7] + "' AND Isnull(F10,'')= '" + drError[8] + "' AND Isnull(F11,'')= '" + drError[9] + "'", "F13 Asc");
 
                     // The empty clone lets the rate, taxable and cess columns (F13 to F15) be
                     // retyped to Double before any rows are imported, so Compute sums them as
@@ -467,6 +468,7 @@ namespace EvviTo
                                     dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F15)", "F13=" + Error[12].ToString()));
                                 }
 
+                                double dblApplicablePct = (Error[11].ToString() == "" || Error[11].ToString() == " " || Error[11].ToString() == "0") ? 1 : Convert.ToDouble(Error[11]);
                                 objUpd = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PlaceOfSupply,ReverseCharge,InvoiceType,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PlaceOfSupply,@ReverseCharge,@InvoiceType,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
                                 objUpd.Parameters.AddWithValue("@Gstr1Id", sResult);
                                 if (Error[0].ToString().ToUpper().Trim().Length > 15)
@@ -508,9 +510,9 @@ namespace EvviTo
                                 // as "Y"; everything else, including an empty cell, becomes "N".
                                 var ReverseCharge = Error[8].ToString().ToUpper().Contains("Y") ? "Y" : "N";
                                 objUpd.Parameters.AddWithValue("@ReverseCharge", (ReverseCharge));
-                                // These three supply types never carry CGST or SGST. Only "SEZ
-                                // supplies with payment" gets IGST at the rate; the other two
-                                // store IGST as 0.
+                                // These three supply types never carry CGST or SGST. "SEZ
+                                // supplies with payment" and intra-state supplies attracting IGST
+                                // get IGST at the rate; SEZ supplies without payment store 0.
                                 if (Error[9].ToString() == "Intra-State supplies attracting IGST" || Error[9].ToString() == "SEZ supplies with payment" || Error[9].ToString() == "SEZ supplies without payment")
                                 {
                                     // A place-of-supply value of "28" is stored as "37". Any other
@@ -528,9 +530,9 @@ namespace EvviTo
                                     {
                                         objUpd.Parameters.AddWithValue("@PlaceOfSupply", (Error[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2)));
                                     }
-                                    if (Error[9].ToString() == "SEZ supplies with payment")
+                                    if (Error[9].ToString() == "SEZ supplies with payment" || Error[9].ToString() == "Intra-State supplies attracting IGST")
                                     {
-                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100));
+                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100) * dblApplicablePct);
                                     }
                                     else
                                     {
@@ -542,17 +544,17 @@ namespace EvviTo
                                 else if (Error[7].ToString() != "")
                                 {
                                     objUpd.Parameters.AddWithValue("@PlaceOfSupply", (Error[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2)));
-                                    // A one-character place of supply never counts as intra-state
-                                    // here, so it always goes to IGST.
-                                    if (Error[7].ToString().Length > 1 && (gstin.ToString().Substring(0, 2).Trim()) == Error[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    // A one-character place of supply is padded first, so "7"
+                                    // matches a seller whose state code is 07.
+                                    if ((gstin.ToString().Substring(0, 2).Trim()) == Error[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         objUpd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
-                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
+                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
+                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100));
+                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100) * dblApplicablePct);
                                         objUpd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         objUpd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -566,12 +568,12 @@ namespace EvviTo
                                     if ((Error[0].ToString().Substring(0, 2).Trim()) == (gstin.ToString().Substring(0, 2).Trim()))
                                     {
                                         objUpd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
-                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2));
+                                        objUpd.Parameters.AddWithValue("@CGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
+                                        objUpd.Parameters.AddWithValue("@SGSTAmt", ((Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100));
+                                        objUpd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate)) * dblTaxableVal / 100) * dblApplicablePct);
                                         objUpd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         objUpd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
