@@ -90,7 +90,7 @@ namespace EvviTo
                     // makes blank optional cells match the empty string that the distinct table
                     // carries.
                     string strexpression = "Isnull(F1,'')= '" + dt2[0].ToString() + "' AND F3= '" + dt2[1].ToString() + "'  AND F4= '" + dt2[2] + "' AND F5= '" + dt2[3] + "' AND F6= '" + dt2[4] + "' AND F7= '" + dt2[5] + "' AND F8= '" + dt2[6] + "' AND Isnull(F9,'')= '" + dt2[7] + "' AND Isnull(F10,'')= '" + dt2[8] + "' AND Isnull(F11,'')= '" + dt2[9].ToString() + "' AND F12= '" + dt2[10] + "' AND Isnull(F16,'')= '" + dt2[11].ToString() + "'";
-                    foundRow = cdnraTable.Select(strexpression);
+                    foundRow = cdnraTable.Select(strexpression, "F13 Asc");
                     // The clone retypes rate, taxable value and cess as Double so the Compute sums
                     // below can be cast straight to double. ImportRow converts the imported values
                     // to these types.
@@ -326,7 +326,7 @@ namespace EvviTo
                     // Matches every sheet row of this group. Isnull lines up blank cells with the
                     // empty strings in the distinct table.
                     string strexpression = "Isnull(F1,'')= '" + dt2[0].ToString() + "' AND F3= '" + dt2[1].ToString() + "'  AND F4= '" + dt2[2] + "' AND F5= '" + dt2[3] + "' AND F6= '" + dt2[4] + "' AND F7= '" + dt2[5] + "' AND F8= '" + dt2[6] + "' AND Isnull(F9,'')= '" + dt2[7] + "' AND Isnull(F10,'')= '" + dt2[8] + "' AND F11= '" + dt2[9] + "' AND Isnull(F16,'')= '" + dt2[10].ToString() + "'";
-                    foundRow = cdnraTable.Select(strexpression);
+                    foundRow = cdnraTable.Select(strexpression, "F13 Asc");
                     // The rate, taxable value and cess columns are retyped to Double so the sums
                     // below cast cleanly.
                     DataTable table2 = cdnraTable.Clone();
@@ -355,6 +355,7 @@ namespace EvviTo
                             {
                                 dblCess = (double)table2.Compute("Sum(F15)", "F13=" + dt3[12].ToString() + "");
                             }
+                            double dblApplicablePct = (dt3[11].ToString() == "" || dt3[11].ToString() == " " || dt3[11].ToString() == "0") ? 1 : Convert.ToDouble(dt3[11]);
                             myCommand = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
                             myCommand.Parameters.AddWithValue("@Gstr1Id", result);
                             if (dt3[0].ToString().ToUpper().Trim().Length > 15)
@@ -432,12 +433,12 @@ namespace EvviTo
                                 if (dt3[9].ToString().ToUpper().StartsWith("INTRA"))
                                 {
                                     myCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    myCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    myCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    myCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    myCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     myCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                     myCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
@@ -449,12 +450,12 @@ namespace EvviTo
                                 if (dt3[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                 {
                                     myCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    myCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
-                                    myCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
+                                    myCommand.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
+                                    myCommand.Parameters.AddWithValue("@SGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2 * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                    myCommand.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                     myCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                     myCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
