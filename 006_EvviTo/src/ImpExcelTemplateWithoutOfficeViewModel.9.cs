@@ -134,7 +134,7 @@ namespace EvviTo
                     // catch block.
                     string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND Isnull(F2,'')= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND Isnull(F4,'')= '" + rws[3] + "' AND Isnull(F5,'')= '" + rws[4] + "' AND Isnull(F6,'')= '" + rws[5] + "'";
 
-                    tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2);
+                    tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2, "F8 Asc");
                     DataTable tblUploadedcdnur1 = tblcdnurDelinking.Clone();
 
                     // The clone gets numeric amount and rate columns so the Sum expressions and
@@ -201,6 +201,7 @@ namespace EvviTo
                                         dblCessAmt = 0.00; //To prevent exception
                                     }
                                 }
+                                double dblApplicablePct = (item[6].ToString() == "" || item[6].ToString() == " " || item[6].ToString() == "0") ? 1 : Convert.ToDouble(item[6]);
                                 cmdcdnurGSTR1 = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PlaceOfSupply,LineNo,TaxableValue,DifferentialPercent) " +
                                                                  "values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PlaceOfSupply,@LineNo,@TaxableValue,@DifferentialPercent)", cnGST);
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@Gstr1Id", Gstr1Id8);
@@ -239,7 +240,7 @@ namespace EvviTo
                                 }
                                 // IGST is derived from the rate and the summed taxable value, for
                                 // example 18 * 1500 / 100 = 270, rather than read from the sheet.
-                                cmdcdnurGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmdcdnurGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(String.IsNullOrEmpty(item[5].ToString()) ? 0 : item[5]));
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@LineNo", P);
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@Rate", dblRate);
@@ -358,10 +359,11 @@ namespace EvviTo
 
                     strB2B1T1 = rws[1].ToString().Trim();
                     DataRow[] tblB2Bcdnur1 = null;
-                    // Most columns are compared without Isnull, so a row whose F2–F6 or F9 is
-                    // empty matches nothing and is never imported.
-                    string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND F5= '" + rws[4] + "' AND F6= '" + rws[5] + "' AND Isnull(F7,'')= '" + rws[6] + "' AND F9= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
-                    tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2);
+                    // Most columns are compared without Isnull, so a row whose F2–F4 or F9 is
+                    // empty matches nothing and is never imported. F5 and F6, the original
+                    // invoice number and date, may be blank.
+                    string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND Isnull(F5,'')= '" + rws[4] + "' AND Isnull(F6,'')= '" + rws[5] + "' AND Isnull(F7,'')= '" + rws[6] + "' AND F9= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
+                    tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2, "F10 Asc");
 
                     DataTable tblUploadedcdnur1 = tblcdnurDelinking.Clone();
                     tblUploadedcdnur1.Columns["F10"].DataType = typeof(double);
@@ -532,9 +534,9 @@ namespace EvviTo
 
                     // The distinct key and this filter include the F8 differential percent, so
                     // notes that differ only in that column are processed as separate groups.
-                    string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND F5= '" + rws[4] + "' AND F6= '" + rws[5]
+                    string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND Isnull(F5,'')= '" + rws[4] + "' AND Isnull(F6,'')= '" + rws[5]
                         + "' AND Isnull(F7,'')= '" + rws[6] + "' AND F8= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
-                    tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2);
+                    tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2, "F10 Asc");
                     DataTable tblUploadedcdnur1 = tblcdnurDelinking.Clone();
                     tblUploadedcdnur1.Columns["F10"].DataType = typeof(double);
                     tblUploadedcdnur1.Columns["F11"].DataType = typeof(double);
@@ -566,6 +568,7 @@ namespace EvviTo
                                 {
                                     dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", "F10=" + item[9].ToString() + "");
                                 }
+                                double dblApplicablePct = (item[8].ToString() == "" || item[8].ToString() == " " || item[8].ToString() == "0") ? 1 : Convert.ToDouble(item[8]);
                                 cmdcdnurGSTR1 = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) " +
                                                                  "values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate,@DifferentialPercent)", cnGST);
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@Gstr1Id", Gstr1Id3);
@@ -592,7 +595,7 @@ namespace EvviTo
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@NoteType", item[3]);
 
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@PreGSTRegime", item[12]);
-                                cmdcdnurGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                                cmdcdnurGSTR1.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(String.IsNullOrEmpty(item[7].ToString()) ? 0 : item[7]));
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@LineNo", P);
                                 cmdcdnurGSTR1.Parameters.AddWithValue("@Rate", dblRate);
