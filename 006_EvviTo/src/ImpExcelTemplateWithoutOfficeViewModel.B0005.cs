@@ -99,7 +99,9 @@ namespace EvviTo
 
                 foreach (DataRow dr in cdnMaintbl.Rows)
                 {
-                    dblRate = "";
+                    // null, not "", so that a first line with a blank rate (sorted first) is
+                    // written too.
+                    dblRate = null;
                     excessRec = 0;
                     dblTaxableVal = 0;
                     // lineNo restarts when the note number changes. This follows the order of
@@ -113,7 +115,7 @@ namespace EvviTo
                     // Values are pasted into the filter unescaped, so a quote inside any cell
                     // makes Select throw and the whole import fails.
                     string selection = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "'  AND Isnull(F6,'')= '" + dr[5] + "' AND F8= '" + dr[6] + "' AND Isnull(F12,'')= '" + dr[7].ToString() + "'";
-                    dLines = cdnTable.Select(selection);
+                    dLines = cdnTable.Select(selection, "F9 Asc");
                     DataTable newTable = cdnTable.Clone();
                     // The clone gets double rate, taxable and cess columns so Compute can filter
                     // by numeric rate and sum as doubles. ImportRow converts text values, and a
@@ -128,22 +130,21 @@ namespace EvviTo
 
                     foreach (DataRow dr1 in dLines)
                     {
-                        // A line whose taxable value equals the last handled rate is skipped,
-                        // since dblRate holds a rate while dr1[9] is the taxable value. Otherwise
+                        // A line whose rate equals the last handled rate is skipped. Otherwise
                         // a line is written only when the recipient and note number are absent
                         // from the snapshot.
-                        if ((dblRate == dr1[9].ToString())) { }
+                        if ((dblRate == dr1[8].ToString())) { }
                         else if ((dtGST1cdnrdata.Select("CGSTIN = '" + dr1[0].ToString() + "' AND NoteNum= '" + dr1[3].ToString() + "'")).Length == 0)
                         {
                             lineNo += 1;
                             dblRate = dr1[8].ToString();
                             excessRec = 0;
                             dblTaxableVal = 0;
-                            if (dr1[9].ToString() != null && dr1[9].ToString() != "")
+                            if (dr1[8].ToString() != "" && dr1[9].ToString() != null && dr1[9].ToString() != "")
                             {
                                 // Taxable value is summed over all lines of the group at the same
-                                // rate. For example, two 18% lines of 1000 and 500 give 1500. It
-                                // is replaced by this line's own value further down.
+                                // rate. For example, two 18% lines of 1000 and 500 give 1500. A
+                                // blank rate leaves no sum; the line's own value is used below.
                                 dblTaxableVal = (double)newTable.Compute("Sum(F10)", "F9=" + dr1[8].ToString() + "" ?? "");
                             }
                             if (dr1[10].ToString() != null && dr1[10].ToString() != "")
@@ -207,9 +208,10 @@ namespace EvviTo
                             {
                                 dblRate = "0";
                             }
-                            // This overrides the per-rate sum with the current line's taxable
-                            // value, and this value drives the tax and TaxableValue columns.
-                            dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr1[9].ToString()) ? 0 : dr1[9]);
+                            // A blank rate takes the current line's taxable value, as it has
+                            // no per-rate sum.
+                            if (dr1[8].ToString() == "")
+                                dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr1[9].ToString()) ? 0 : dr1[9]);
                             if (dr1[6].ToString() != "")
                             {
                                 // Place of supply is compared with the first two characters of the
@@ -352,7 +354,7 @@ namespace EvviTo
                     oldNoteNo = dr[3].ToString().Trim();
                     DataRow[] dLines;
                     string selection = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F3= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' AND F7= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND F10= '" + dr[7] + "' AND Isnull(F14,'')= '" + dr[8].ToString() + "'";
-                    dLines = cdnTable.Select(selection);
+                    dLines = cdnTable.Select(selection, "F11 Asc");
                     DataTable newTable = cdnTable.Clone();
                     // The rate, taxable and cess columns become double so Compute can filter and
                     // sum them numerically.
