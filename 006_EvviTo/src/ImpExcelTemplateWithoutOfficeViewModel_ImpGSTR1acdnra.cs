@@ -130,13 +130,13 @@ namespace EvviTo
                     dblCess = 0;
                     dblTaxableVal = 0;
 
-                    // iLineNo restarts whenever the value in the sixth distinct column changes
-                    // from the previous group, so line numbers count within that key.
-                    if (strTmp.ToString().Trim() != dr[5].ToString().Trim())
+                    // iLineNo restarts whenever the note number (F5) changes from the previous
+                    // group, so line numbers count within one note.
+                    if (strTmp.ToString().Trim() != dr[3].ToString().Trim())
                     {
                         iLineNo = 0;
                     }
-                    strTmp = dr[5].ToString().Trim();
+                    strTmp = dr[3].ToString().Trim();
 
                     DataRow[] drList = null;
                     // Rebuilds the group's source rows by matching every key column. Values are
@@ -146,7 +146,7 @@ namespace EvviTo
                                     " AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND F6= '" + dr[4] + "'" +
                                     " AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "'" +
                                     " AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9] + "'";
-                    drList = newcdnaTbl.Select(dtstr);
+                    drList = newcdnaTbl.Select(dtstr, "F13 Asc");
 
                     // A typed copy of the group so Compute can sum rate, taxable value and cess as
                     // numbers; ImportRow converts the text cells, which fails for non-numeric
@@ -163,8 +163,7 @@ namespace EvviTo
                     foreach (DataRow drin in drList)
                     {
                         // Only the first row of each run of equal rates inserts a line; the rows
-                        // are not sorted by rate here, so the same rate seen again after another
-                        // one is tried again.
+                        // are sorted by rate (F13), so each rate of the note gives one line.
                         if (dblRate != drin[12].ToString())
                         {
                             // A note already stored for this recipient is skipped whole, which
@@ -185,6 +184,7 @@ namespace EvviTo
                                 if (drin[14].ToString() != null && drin[14].ToString() != "")
                                     dblCess = (double)newcdnNoteTbl.Compute("Sum(F15)", "F13=" + drin[12].ToString() ?? "");
 
+                                double dblApplicablePct = (drin[11].ToString() == "" || drin[11].ToString() == " " || drin[11].ToString() == "0") ? 1 : Convert.ToDouble(drin[11]);
                                 myCommand = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PlaceOfSupply,ReverseCharge,InvoiceType,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PlaceOfSupply,@ReverseCharge,@InvoiceType,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
                                 myCommand.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
                                 // The recipient's GSTIN is upper-cased and cut to 15 characters.
@@ -245,11 +245,11 @@ namespace EvviTo
                                     {
                                         myCommand.Parameters.AddWithValue("@PlaceOfSupply", drin[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                     }
-                                    if (drin[9].ToString() == "SEZ supplies with payment")
+                                    if (drin[9].ToString() == "SEZ supplies with payment" || drin[9].ToString() == "Intra-State supplies attracting IGST")
                                     {
                                         // IGST = rate × taxable value / 100; e.g. 18 on 1500 gives
-                                        // 270. Other types in this branch get zero.
-                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                        // 270. SEZ supplies without payment get zero.
+                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                     }
                                     else
                                     {
@@ -264,15 +264,16 @@ namespace EvviTo
                                     // When the place of supply matches the first two characters of
                                     // our GSTIN, the tax is split into equal central and state
                                     // halves: 18 on 1500 gives 135 each. Otherwise it is all IGST.
-                                    if (drin[7].ToString().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == drin[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    // A one-character place of supply is padded first.
+                                    if (gstin.ToString().Substring(0, 2).Trim() == drin[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         myCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
-                                        myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
+                                        myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
+                                        myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                         myCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                         myCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -286,12 +287,12 @@ namespace EvviTo
                                     if (drin[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                     {
                                         myCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
-                                        myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
+                                        myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
+                                        myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                         myCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                         myCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
