@@ -98,7 +98,7 @@ namespace EvviTo
                                     " AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' " +
                                     " AND F7= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND F9= '" + dr[7] + "' " +
                                     " AND Isnull(F14,'')= '" + dr[8].ToString() + "'";
-                    drList = newcdnTbl.Select(dtstr);
+                    drList = newcdnTbl.Select(dtstr, "F11 Asc");
 
                     // Typed copy so Compute can sum F12 and F13 per rate; a non-numeric cell in
                     // those columns makes ImportRow throw.
@@ -113,7 +113,8 @@ namespace EvviTo
 
                     foreach (DataRow drin in drList)
                     {
-                        // A line is inserted only when the rate differs from the row before it.
+                        // A line is inserted only when the rate differs from the row before it;
+                        // the rows are sorted by rate (F11).
                         if (dblRate != drin[10].ToString())
                         {
                             // Notes already stored for this recipient and note number are skipped.
@@ -131,6 +132,7 @@ namespace EvviTo
                                 if (drin[12].ToString() != null && drin[12].ToString() != "")
                                     dblCess = (double)newcdnNoteTbl.Compute("Sum(F13)", "F11=" + drin[10].ToString() ?? "");
 
+                                double dblApplicablePct = (drin[9].ToString() == "" || drin[9].ToString() == " " || drin[9].ToString() == "0") ? 1 : Convert.ToDouble(drin[9]);
                                 myCommand = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
                                 myCommand.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
                                 if (drin[0].ToString().ToUpper().Trim().Length > 15)
@@ -197,12 +199,12 @@ namespace EvviTo
                                     if (gstin.ToString().Substring(0, 2).Trim() == drin[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                                     {
                                         myCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
-                                        myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
+                                        myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
+                                        myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
                                     }
                                     else
                                     {
-                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                        myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                         myCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                         myCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
@@ -210,12 +212,12 @@ namespace EvviTo
                                 else if (drin[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                 {
                                     myCommand.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
-                                    myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2));
+                                    myCommand.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
+                                    myCommand.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2) * dblApplicablePct);
                                 }
                                 else
                                 {
-                                    myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                    myCommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                     myCommand.Parameters.AddWithValue("@CGSTAmt", 0);
                                     myCommand.Parameters.AddWithValue("@SGSTAmt", 0);
                                 }
