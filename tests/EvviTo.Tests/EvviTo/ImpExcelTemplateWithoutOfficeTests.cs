@@ -196,6 +196,31 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1B2bReceiverNameLayout_RateRepeatedAfterAnotherRate_SavesOneLinePerRate()
+        {
+            var may = new DateTime(2024, 5, 10);
+            Assert.True(vm.ImpGSTR1b2bNew(Sheet(
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2006d, "29-Karnataka", "N", "Regular B2B", null, 18d, 1000d, null },
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2006d, "29-Karnataka", "N", "Regular B2B", null, 5d, 500d, null },
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2006d, "29-Karnataka", "N", "Regular B2B", null, 18d, 200d, null })));
+
+            Assert.Equal(new[] { (5d, 500d, 25d), (18d, 1200d, 216d) },
+                Saved("GSTR1").Rows.Cast<DataRow>().Select(r => ((double)r["Rate"], (double)r["TaxableValue"], (double)r["IGSTAmt"])));
+        }
+
+        [Fact]
+        public void Gstr1CdnrNotes_IntraStateSupplyAttractingIgst_StoresIgst_AndNumbersLinesPerNote()
+        {
+            var may = new DateTime(2024, 5, 20);
+            Assert.True(vm.ImpGSTR1cdnrWithPosAndReverseCharge(Sheet(
+                new object[] { "27AADCB2230M1Z3", "Moon", "N-1", may, "C", "27-Maharashtra", "N", "Intra-State supplies attracting IGST", 1180d, null, 18d, 1000d, null },
+                new object[] { "27AADCB2230M1Z3", "Moon", "N-2", may, "C", "27-Maharashtra", "N", "Regular B2B", 1050d, null, 5d, 1000d, null })));
+
+            Assert.Equal(new[] { ("N-1", 1, 180d, 0d), ("N-2", 1, 0d, 25d) }, Query("SELECT NoteNum, LineNo, IGSTAmt, CGSTAmt FROM formgstr1cdnr ORDER BY NoteNum")
+                .Rows.Cast<DataRow>().Select(r => ((string)r[0], (int)r[1], (double)r[2], (double)r[3])));
+        }
+
+        [Fact]
         public void ExpSheetAndEcoSheet_RateRepeatedAfterAnotherRate_AndBlankCess_SaveOneLinePerRateAndOperator()
         {
             var may = new DateTime(2024, 5, 10);
