@@ -119,7 +119,7 @@ namespace EvviTo
                         "  AND F3= '" + row[2] + "' AND F4= '" + row[3] + "' AND F5= '" + row[4] + "'" +
                         "  AND Isnull(F6,'')= '" + row[5] + "' AND F8= '" + row[6] + "' AND Isnull(F12,'')= '" + row[7].ToString() + "'";
 
-                    rows = CDNs.Select(column);
+                    rows = CDNs.Select(column, "F9 Asc");
                     DataTable CDN = CDNs.Clone();
                     // The Compute calls below need numeric columns: rate, taxable value and cess
                     // are retyped to double before the rows are imported.
@@ -137,13 +137,13 @@ namespace EvviTo
                         // once, so rows inserted during this loop are not seen by this check.
                         // Uploaded rows kept by the delete, or every existing row in append mode,
                         // block re-import of that note.
-                        if (!(dblRate == taxRow[9].ToString()) && cdnTable.Select("CGSTIN = '" + taxRow[0].ToString() + "' AND NoteNum= '" + taxRow[3].ToString() + "'").Length == 0)
+                        if (!(dblRate == taxRow[8].ToString()) && cdnTable.Select("CGSTIN = '" + taxRow[0].ToString() + "' AND NoteNum= '" + taxRow[3].ToString() + "'").Length == 0)
                         {
                             lineNo = lineNo + 1;
                             dblRate = taxRow[8].ToString();
                             Cess = 0;
                             dblTaxableVal = 0;
-                            if (taxRow[9].ToString() != null && taxRow[9].ToString() != "")
+                            if (taxRow[8].ToString() != "" && taxRow[9].ToString() != null && taxRow[9].ToString() != "")
                             {
                                 // F9 was retyped to double in CDN, so this sums the taxable values
                                 // of all rows in the group with the same rate as a numeric
@@ -226,7 +226,8 @@ namespace EvviTo
                             {
                                 dblRate = "0";
                             }
-                            dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(taxRow[9].ToString()) ? 0 : taxRow[9]);
+                            if (taxRow[8].ToString() == "")
+                                dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(taxRow[9].ToString()) ? 0 : taxRow[9]);
                             if (taxRow[6].ToString() != "")
                             {
                                 // The first two characters of the client's GSTIN are its state
@@ -370,7 +371,7 @@ namespace EvviTo
                         "  AND F10 = '" + row[7] + "'"
                         + " AND Isnull(F14,'')= '" + row[8].ToString() + "'";
 
-                    rows = CDNs.Select(column);
+                    rows = CDNs.Select(column, "F11 Asc");
                     DataTable CDN = CDNs.Clone();
                     CDN.Columns["F11"].DataType = typeof(double);
                     CDN.Columns["F12"].DataType = typeof(double);
