@@ -131,7 +131,7 @@ namespace EvviTo
                     DataRow[] drsingle;
                     // Blank cells are compared as empty strings through Isnull, so groups whose
                     // key columns are empty still find their rows.
-                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND Isnull(F2,'')= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND Isnull(F4,'')= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "'");
+                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND Isnull(F2,'')= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND Isnull(F4,'')= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "'", "F8 Asc");
 
                     // The clone retypes the rate, taxable value and cess columns to double before
                     // the rows are imported. This makes Compute sum and compare them as numbers
@@ -235,9 +235,11 @@ namespace EvviTo
                             {
                                 cmd.Parameters.AddWithValue("@PlaceOfSupply", "");
                             }
-                            // IGST is computed as rate × summed taxable value / 100 rather than
-                            // read from the sheet. For example, 18 × 1500 / 100 = 270.
-                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            double dblApplicablePct = (r2[6].ToString() == "" || r2[6].ToString() == " " || r2[6].ToString() == "0") ? 1 : Convert.ToDouble(r2[6]);
+                            // IGST is computed as rate × summed taxable value / 100, times the
+                            // applicable percentage when one is given, rather than read from the
+                            // sheet. For example, 18 × 1500 / 100 = 270.
+                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             // An empty note value is stored as 0.
                             cmd.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(r2[5].ToString()) ? 0 : r2[5]));
                             cmd.Parameters.AddWithValue("@LineNo", i);
@@ -343,7 +345,7 @@ namespace EvviTo
                     }
                     b2B = row1[1].ToString().Trim();
                     DataRow[] drsingle;
-                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND F5= '" + row1[4] + "' AND F6= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND F9= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'");
+                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND F9= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'", "F10 Asc");
 
                     DataTable fltdr = tblFilter.Clone();
                     fltdr.Columns["F10"].DataType = typeof(double);
@@ -510,7 +512,7 @@ namespace EvviTo
                     }
                     b2B = row1[1].ToString().Trim();
                     DataRow[] drsingle;
-                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND F5= '" + row1[4] + "' AND F6= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND F8= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'");
+                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND F8= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'", "F10 Asc");
 
                     DataTable filterdr = tblFilter.Clone();
                     filterdr.Columns["F10"].DataType = typeof(double);
@@ -579,7 +581,8 @@ namespace EvviTo
                             }
                             cmd.Parameters.AddWithValue("@NoteType", r2[3]);
                             cmd.Parameters.AddWithValue("@PreGSTRegime", r2[12]);
-                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100);
+                            double dblApplicablePct = (r2[8].ToString() == "" || r2[8].ToString() == " " || r2[8].ToString() == "0") ? 1 : Convert.ToDouble(r2[8]);
+                            cmd.Parameters.AddWithValue("@IGSTAmt", Convert.ToDouble(dblRate) * dblTaxableVal / 100 * dblApplicablePct);
                             // The note value is read from the same F8 column used for the
                             // differential percent below.
                             cmd.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(r2[7].ToString()) ? 0 : r2[7]));
