@@ -93,7 +93,7 @@ namespace EvviTo
                     // the expression and the whole import fails into the catch. Isnull lets empty
                     // cells match the empty strings the distinct table gives back.
                     string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F2,'')= '" + dr[1].ToString() + "'  AND Isnull(F3,'')= '" + dr[2] + "' AND Isnull(F4,'')= '" + dr[3] + "' AND F5 = '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "'";
-                    cdnuraGetData = cdnuraTab.Select(strFilterCondition);
+                    cdnuraGetData = cdnuraTab.Select(strFilterCondition, "F10 Asc");
                     // A typed copy of the note's rows, so Sum over F11 and F12 adds numbers rather
                     // than failing on text columns.
                     DataTable cdnuraTable1 = cdnuraTab.Clone();
@@ -168,9 +168,11 @@ namespace EvviTo
                                     cmdGST.Parameters.AddWithValue("@PlaceOfSupply", drCdnura[6].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                                 else
                                     cmdGST.Parameters.AddWithValue("@PlaceOfSupply", "");
-                                // IGST is derived, not read: rate times taxable value over 100.
-                                // Example: 18 and 1500 give 270.
-                                cmdGST.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                double dblApplicablePct = (drCdnura[8].ToString() == "" || drCdnura[8].ToString() == " " || drCdnura[8].ToString() == "0") ? 1 : Convert.ToDouble(drCdnura[8]);
+                                // IGST is derived, not read: rate times taxable value over 100,
+                                // times the applicable percentage when one is given. Example: 18
+                                // and 1500 give 270.
+                                cmdGST.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                 cmdGST.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(drCdnura[7].ToString()) ? 0 : drCdnura[7]));
                                 cmdGST.Parameters.AddWithValue("@LineNo", lineno);
                                 cmdGST.Parameters.AddWithValue("@Rate", dblRate);
@@ -261,7 +263,7 @@ namespace EvviTo
                     // Unlike the other layout, F2 to F7 and F11 are compared without Isnull, so a
                     // note with an empty cell there matches no rows and gets no lines.
                     string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND F11= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'";
-                    cdnuraGetData = cdnuraTab.Select(strFilterCondition);
+                    cdnuraGetData = cdnuraTab.Select(strFilterCondition, "F12 Asc");
                     DataTable cdnuraTable1 = cdnuraTab.Clone();
                     cdnuraTable1.Columns["F12"].DataType = typeof(System.Double);
                     cdnuraTable1.Columns["F13"].DataType = typeof(System.Double);
@@ -400,7 +402,7 @@ namespace EvviTo
                     strNoteNum = dr[5].ToString().Trim();
                     DataRow[] cdnuraGetData;
                     string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND F10= '" + dr[9]  + "' AND Isnull(F15,'')= '" + dr[10] + "'";
-                    cdnuraGetData = cdnuraTab.Select(strFilterCondition);
+                    cdnuraGetData = cdnuraTab.Select(strFilterCondition, "F12 Asc");
                     DataTable cdnuraTable1 = cdnuraTab.Clone();
                     cdnuraTable1.Columns["F12"].DataType = typeof(System.Double);
                     cdnuraTable1.Columns["F13"].DataType = typeof(System.Double);
@@ -458,7 +460,8 @@ namespace EvviTo
                                     cmdGST.Parameters.AddWithValue("@NoteDate", DateTime.FromOADate(Convert.ToDouble(drCdnura[6].ToString())));
                                 cmdGST.Parameters.AddWithValue("@NoteType", drCdnura[7]);
                                 cmdGST.Parameters.AddWithValue("@PreGSTRegime", drCdnura[14]);
-                                cmdGST.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                double dblApplicablePct = (drCdnura[10].ToString() == "" || drCdnura[10].ToString() == " " || drCdnura[10].ToString() == "0") ? 1 : Convert.ToDouble(drCdnura[10]);
+                                cmdGST.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                 cmdGST.Parameters.AddWithValue("@TotalNoteValue", Convert.ToDouble(string.IsNullOrEmpty(drCdnura[9].ToString()) ? 0 : drCdnura[9]));
                                 cmdGST.Parameters.AddWithValue("@LineNo", lineno);
                                 cmdGST.Parameters.AddWithValue("@Rate", dblRate);
