@@ -130,11 +130,12 @@ namespace EvviTo
                     //Marge data with the tax rate
                     foreach (DataRow drexp in foundRows)
                     {
-                        // A row is written only when its rate differs from the rate last written
-                        // for this invoice, and when the export type and invoice number are not
-                        // already in the saved table. Each rate of an invoice thus becomes one
+                        // A row is written only when it is the first row of its rate in this
+                        // invoice (the rows come in sheet order, not by rate, and a WOPAY line
+                        // leaves dblRate at "0"), and when the export type and invoice number are
+                        // not already in the saved table. Each rate of an invoice thus becomes one
                         // database row.
-                        if (dblRate != drexp[7].ToString() && dt.Select("ExportType='" + drexp[0].ToString() + "' and InvoiceNo= '" + drexp[1].ToString() + "'").Length == 0)
+                        if (dblRate != drexp[7].ToString() && Array.FindIndex(foundRows, r => r[7].ToString() == drexp[7].ToString()) == Array.IndexOf(foundRows, drexp) && dt.Select("ExportType='" + drexp[0].ToString() + "' and InvoiceNo= '" + drexp[1].ToString() + "'").Length == 0)
                         {
                             dblRate = drexp[7].ToString();
                             igstAmt = 0.0;
@@ -325,9 +326,9 @@ namespace EvviTo
                     //Marge data with the tax rate
                     foreach (DataRow drexp in foundRows)
                     {
-                        // The merge rule is the same as in the other layouts: one row per rate
-                        // change, and invoices already saved are skipped.
-                        if (dblRate != drexp[7].ToString() && dt.Select("ExportType='" + drexp[0].ToString() + "' and InvoiceNo= '" + drexp[1].ToString() + "'").Length == 0)
+                        // The merge rule is the same as in the other layouts: one row per rate,
+                        // and invoices already saved are skipped.
+                        if (dblRate != drexp[7].ToString() && Array.FindIndex(foundRows, r => r[7].ToString() == drexp[7].ToString()) == Array.IndexOf(foundRows, drexp) && dt.Select("ExportType='" + drexp[0].ToString() + "' and InvoiceNo= '" + drexp[1].ToString() + "'").Length == 0)
                         {
                             dblRate = drexp[7].ToString();
                             dblTaxableVal = 0.0;
@@ -503,7 +504,7 @@ namespace EvviTo
                     {
                         // Rate comparison and grouping use index 8, one column later than in the
                         // layouts without the differential percent.
-                        if (dblRate != drexp[8].ToString() && dt.Select("ExportType='" + drexp[0].ToString() + "' and InvoiceNo= '" + drexp[1].ToString() + "'").Length == 0)
+                        if (dblRate != drexp[8].ToString() && Array.FindIndex(foundRows, r => r[8].ToString() == drexp[8].ToString()) == Array.IndexOf(foundRows, drexp) && dt.Select("ExportType='" + drexp[0].ToString() + "' and InvoiceNo= '" + drexp[1].ToString() + "'").Length == 0)
                         {
                             dblRate = drexp[8].ToString();
                             igstAmt = 0.0;
@@ -565,7 +566,8 @@ namespace EvviTo
                             }
                             mycommand.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                             mycommand.Parameters.AddWithValue("@Rate", dblRate);
-                            mycommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                            double dblApplicablePct = (drexp[7].ToString() == "" || drexp[7].ToString() == " " || drexp[7].ToString() == "0") ? 1 : Convert.ToDouble(drexp[7]);
+                            mycommand.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                             mycommand.Parameters.AddWithValue("@InvCessAmt", igstAmt);
                             // A blank, single-space or "0" differential percent is stored as NULL,
                             // so only a real percentage is kept.
