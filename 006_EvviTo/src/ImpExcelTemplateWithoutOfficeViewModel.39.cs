@@ -96,7 +96,7 @@ namespace EvviTo
                         // ta is loaded once before the loop and never refreshed. Duplicates within
                         // the sheet itself are therefore all inserted, and only rows already in
                         // the database block an insert.
-                        if (ta.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[1].ToString() + "").Length == 0)
+                        if (ta.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[1].ToString() != "" ? dr[1].ToString() : "0") + "").Length == 0)
                         {
                             cmdDB = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
 
@@ -214,7 +214,7 @@ namespace EvviTo
                     {
                         // Rate comes from column 2 here, not column 1, because the
                         // differential-percent column shifts the layout.
-                        if (ta.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[2].ToString() + "").Length == 0)
+                        if (ta.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[2].ToString() != "" ? dr[2].ToString() : "0") + "").Length == 0)
                         {
                             cmdDB = new MySqlCommand("Insert Into formgstr1taxliability (Gstr1Id,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
 
@@ -229,17 +229,18 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[3].ToString()) ? 0 : dr[3]);
+                            double dblApplicablePct = (dr[1].ToString() == "" || dr[1].ToString() == " " || dr[1].ToString() == "0") ? 1 : Convert.ToDouble(dr[1]);
                             cmdDB.Parameters.AddWithValue("@POS", dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmdDB.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmdDB.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                cmdDB.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                cmdDB.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                cmdDB.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                 cmdDB.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmdDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                cmdDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                 cmdDB.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmdDB.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmdDB.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -318,6 +319,7 @@ namespace EvviTo
                 }
                 MySqlCommand cmdDB = new MySqlCommand();
                 string MonthName = "";
+                string strFinYear = "";
                 cmdDB = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
                 cmdDB.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmdDB.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -362,31 +364,28 @@ namespace EvviTo
                     // The first row, summary title rows and repeated header rows are skipped.
                     if (atadjTable.Rows.IndexOf(dr) >= 1 && !dr[0].ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") && dr[2].ToString() != "Original Place Of Supply")
                     {
-                        // Duplicates are matched on the original POS and the rate. The original
-                        // month is not part of the check.
-                        if (ta.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[3].ToString() + "").Length == 0)
-                        {
-                            cmdDB = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-
-                            cmdDB.Parameters.AddWithValue("@Gstr1Id", Gstr1ID);
                             // This checks whether the original month is January, February or
                             // March. Those months belong to the second calendar year of the
                             // financial year.
                             MatchCollection regmonth = Regex.Matches(dr[1].ToString(), @"^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             // With a year such as "2017-18", January to March give "2018" and the
-                            // other months give "2017". When the year cell is blank, MonthName
-                            // keeps the value from the previous row.
+                            // other months give "2017". When the year cell is blank, the
+                            // financial year of the previous row is used.
                             if (!string.IsNullOrEmpty(dr[0].ToString()))
+                            {
+                                strFinYear = dr[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
                             {
                                 if (regmonth.Count > 0)
                                 {
                                     // Only a two-digit second part fits this rule. "2017-18" gives
                                     // "20" + "18".
-                                    MonthName = "20" + dr[0].ToString().Split('-')[1];
+                                    MonthName = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    MonthName = dr[0].ToString().Split('-')[0];
+                                    MonthName = strFinYear.Split('-')[0];
 
                                 }
 
@@ -410,6 +409,13 @@ namespace EvviTo
                                 }
                             }
 
+                        // Duplicates are matched on the original POS, the rate and the original
+                        // month.
+                        if (ta.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[3].ToString() != "" ? dr[3].ToString() : "0") + " AND OriginalMonth = '" + OM + "'").Length == 0)
+                        {
+                            cmdDB = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+
+                            cmdDB.Parameters.AddWithValue("@Gstr1Id", Gstr1ID);
                             cmdDB.Parameters.AddWithValue("@OriginalMonth", OM);
                             if (dr[3].ToString() != "")
                             {
@@ -472,6 +478,7 @@ namespace EvviTo
                 }
                 MySqlCommand cmdDB = new MySqlCommand();
                 string MonthName = "";
+                string strFinYear = "";
                 cmdDB = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
                 cmdDB.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmdDB.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -512,22 +519,20 @@ namespace EvviTo
                     dr = atadjTable.Rows[row];
                     if (atadjTable.Rows.IndexOf(dr) >= 1 && !dr[0].ToString().StartsWith("Summary For Amended Tax Liability(Advance Received)") && dr[2].ToString() != "Original Place Of Supply")
                     {
-                        // Rate comes from column 4 in this layout.
-                        if (ta.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[4].ToString() + "").Length == 0)
-                        {
-                            cmdDB = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-
-                            cmdDB.Parameters.AddWithValue("@Gstr1Id", Gstr1ID);
                             MatchCollection regmonth = Regex.Matches(dr[1].ToString(), @"^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(dr[0].ToString()))
                             {
+                                strFinYear = dr[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
                                 if (regmonth.Count > 0)
                                 {
-                                    MonthName = "20" + dr[0].ToString().Split('-')[1];
+                                    MonthName = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    MonthName = dr[0].ToString().Split('-')[0];
+                                    MonthName = strFinYear.Split('-')[0];
 
                                 }
 
@@ -546,6 +551,13 @@ namespace EvviTo
                                 }
                             }
 
+                        // Rate comes from column 4 in this layout. The original month is part of
+                        // the duplicate check.
+                        if (ta.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[4].ToString() != "" ? dr[4].ToString() : "0") + " AND OriginalMonth = '" + OM + "'").Length == 0)
+                        {
+                            cmdDB = new MySqlCommand("Insert Into formgstr1taxliabilityamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+
+                            cmdDB.Parameters.AddWithValue("@Gstr1Id", Gstr1ID);
                             cmdDB.Parameters.AddWithValue("@OriginalMonth", OM);
                             if (dr[4].ToString() != "")
                             {
@@ -557,17 +569,18 @@ namespace EvviTo
                             }
 
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[5].ToString()) ? 0 : dr[5]);
+                            double dblApplicablePct = (dr[3].ToString() == "" || dr[3].ToString() == " " || dr[3].ToString() == "0") ? 1 : Convert.ToDouble(dr[3]);
                             cmdDB.Parameters.AddWithValue("@POS", dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmdDB.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmdDB.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
-                                cmdDB.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                cmdDB.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
+                                cmdDB.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2 * dblApplicablePct);
                                 cmdDB.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmdDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100));
+                                cmdDB.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal / 100) * dblApplicablePct);
                                 cmdDB.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmdDB.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmdDB.Parameters.AddWithValue("@SupplyType", "INTER");
