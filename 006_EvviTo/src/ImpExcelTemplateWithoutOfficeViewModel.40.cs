@@ -75,7 +75,7 @@ namespace EvviTo
                     {
                         // A row is inserted only if no loaded row has the same place of supply and
                         // rate.
-                        DataRow[] maxRow = dt.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[1].ToString() ?? "");
+                        DataRow[] maxRow = dt.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[1].ToString() != "" ? dr[1].ToString() : "0") ?? "");
                         if (maxRow.Length == 0)
                         {
                             cmd = new MySqlCommand(@"Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
@@ -181,7 +181,7 @@ namespace EvviTo
                     {
                         // The duplicate key uses the rate from F3, because F2 holds the
                         // differential percentage in this layout.
-                        DataRow[] maxRow = dt.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[2].ToString() ?? "");
+                        DataRow[] maxRow = dt.Select("POS = '" + dr[0].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[2].ToString() != "" ? dr[2].ToString() : "0") ?? "");
                         if (maxRow.Length == 0)
                         {
                             cmd = new MySqlCommand(@"Insert Into formgstr1taxpaid (Gstr1Id,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
@@ -195,17 +195,18 @@ namespace EvviTo
                                 dblRate = "0";
                             }
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[3].ToString()) ? 0 : dr[3]);
+                            double dblApplicablePct = (dr[1].ToString() == "" || dr[1].ToString() == " " || dr[1].ToString() == "0") ? 1 : Convert.ToDouble(dr[1]);
                             cmd.Parameters.AddWithValue("@POS", dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dr[0].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -282,9 +283,9 @@ namespace EvviTo
                 {
                     cnGST.Open();
                 }
-                // strorimthpr is declared outside the loop. A row with an empty year cell
-                // therefore reuses the year from the previous row.
-                MySqlCommand cmd = new MySqlCommand(); object Gstr1Id; string strorimthpr = "";
+                // strFinYear is declared outside the loop. A row with an empty year cell
+                // therefore reuses the financial year of the previous row.
+                MySqlCommand cmd = new MySqlCommand(); object Gstr1Id; string strorimthpr = ""; string strFinYear = "";
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='" + "Saved Data" + "' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -323,11 +324,6 @@ namespace EvviTo
                     // place-of-supply heading in F3.
                     if (atadja.Rows.IndexOf(dr) >= 1 && dr[0].ToString().StartsWith("Summary For Amendement Of Adjustment Advances") == false && dr[2].ToString() != "Original Place Of Supply")
                     {
-                        DataRow[] maxRow = dt.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[3].ToString() ?? "");
-                        if (maxRow.Length == 0)
-                        {
-                            cmd = new MySqlCommand(@"Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                             // January to March fall in the second calendar year of a
                             // financial-year range, so these months take the part after the
                             // hyphen. For example, "2017-18" with "January" gives 2018, and with
@@ -336,13 +332,17 @@ namespace EvviTo
                             MatchCollection matches = Regex.Matches(dr[1].ToString(), @"^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(dr[0].ToString()))
                             {
+                                strFinYear = dr[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
                                 if (matches.Count > 0)
                                 {
-                                    strorimthpr = "20" + dr[0].ToString().Split('-')[1];
+                                    strorimthpr = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strorimthpr = dr[0].ToString().Split('-')[0];
+                                    strorimthpr = strFinYear.Split('-')[0];
                                 }
                             }
                             string monthOriginal = "";
@@ -361,6 +361,13 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        // The duplicate key is the place of supply, the rate and the original
+                        // month.
+                        DataRow[] maxRow = dt.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[3].ToString() != "" ? dr[3].ToString() : "0") + " AND OriginalMonth = '" + monthOriginal + "'" ?? "");
+                        if (maxRow.Length == 0)
+                        {
+                            cmd = new MySqlCommand(@"Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                             cmd.Parameters.AddWithValue("@OriginalMonth", monthOriginal);
                             if (dr[3].ToString() != "")
                             {
@@ -416,7 +423,7 @@ namespace EvviTo
                 {
                     cnGST.Open();
                 }
-                MySqlCommand cmd = new MySqlCommand(); object Gstr1Id; string strorimthpr = "";
+                MySqlCommand cmd = new MySqlCommand(); object Gstr1Id; string strorimthpr = ""; string strFinYear = "";
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId and FilingPeriod=@FilingPeriod and ViewMode='" + "Saved Data" + "' and FormName = 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@ClientId", TPClientID);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
@@ -453,22 +460,20 @@ namespace EvviTo
                 {
                     if (atadja.Rows.IndexOf(dr) >= 1 && dr[0].ToString().StartsWith("Summary For Amendement Of Adjustment Advances") == false && dr[2].ToString() != "Original Place Of Supply")
                     {
-                        // The duplicate key uses the rate from F5 in this layout.
-                        DataRow[] maxRow = dt.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[4].ToString() ?? "");
-                        if (maxRow.Length == 0)
-                        {
-                            cmd = new MySqlCommand(@"Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                             MatchCollection matches = Regex.Matches(dr[1].ToString(), @"^(?i)(jan(uary)?|feb(ruary)?|mar(ch)?)", RegexOptions.IgnoreCase);
                             if (!string.IsNullOrEmpty(dr[0].ToString()))
                             {
+                                strFinYear = dr[0].ToString();
+                            }
+                            if (!string.IsNullOrEmpty(strFinYear))
+                            {
                                 if (matches.Count > 0)
                                 {
-                                    strorimthpr = "20" + dr[0].ToString().Split('-')[1];
+                                    strorimthpr = "20" + strFinYear.Split('-')[1];
                                 }
                                 else
                                 {
-                                    strorimthpr = dr[0].ToString().Split('-')[0];
+                                    strorimthpr = strFinYear.Split('-')[0];
                                 }
                             }
                             string monthOriginal = "";
@@ -482,6 +487,13 @@ namespace EvviTo
                                     break;
                                 }
                             }
+                        // The duplicate key uses the rate from F5 in this layout, and the original
+                        // month.
+                        DataRow[] maxRow = dt.Select("POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + (dr[4].ToString() != "" ? dr[4].ToString() : "0") + " AND OriginalMonth = '" + monthOriginal + "'" ?? "");
+                        if (maxRow.Length == 0)
+                        {
+                            cmd = new MySqlCommand(@"Insert Into formgstr1taxpaidamedment (Gstr1Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmount,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmount,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
                             cmd.Parameters.AddWithValue("@OriginalMonth", monthOriginal);
                             if (dr[4].ToString() != "")
                             {
@@ -492,17 +504,18 @@ namespace EvviTo
                                 dblRate = "0";
                             }
                             dblTaxableVal = Convert.ToDouble(string.IsNullOrEmpty(dr[5].ToString()) ? 0 : dr[5]);
+                            double dblApplicablePct = (dr[3].ToString() == "" || dr[3].ToString() == " " || dr[3].ToString() == "0") ? 1 : Convert.ToDouble(dr[3]);
                             cmd.Parameters.AddWithValue("@POS", dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2));
                             if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2))
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                             }
                             else
                             {
-                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
+                                cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
                                 cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTER");
