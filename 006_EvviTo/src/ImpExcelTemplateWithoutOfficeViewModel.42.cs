@@ -449,10 +449,10 @@ namespace EvviTo
             {
                 DataTable dtSupEcoSec52Data = new DataTable();
                 // Only rows whose first column is exactly 'Liable to collect tax u/s 52(TCS)'
-                // pass. The "not like" terms cannot reject such a row. An empty result throws in
-                // CopyToDataTable, so the method returns false and appends "SupEcoSec52," to
-                // strError.
-                dtSupEcoSec52Data = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'").CopyToDataTable(); ;
+                // pass. The "not like" terms cannot reject such a row. No such rows leaves the
+                // table empty, so nothing is inserted.
+                DataRow[] ecoRows = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'");
+                dtSupEcoSec52Data = ecoRows.Length > 0 ? ecoRows.CopyToDataTable() : ecoMainTable.Clone();
                 DataColumn[] BlankedColumnInDataTable = dtSupEcoSec52Data.Columns.Cast<DataColumn>().Where(c => c.ColumnName == "F2").ToArray();
                 foreach (DataRow dr in dtSupEcoSec52Data.Rows)
                 {
@@ -539,9 +539,9 @@ namespace EvviTo
                     }
                     foreach (DataRow dr1 in drInorder)
                     {
-                        // dt1 is not refreshed after an insert. An identifier with several rows is
-                        // therefore inserted once per row, and each insert carries the full sum
-                        // for that identifier.
+                        // dt1 is not refreshed after an insert, so the loop stops after the first
+                        // insert: an identifier with several rows gets one row carrying the full
+                        // sum for that identifier.
                         if (string.IsNullOrEmpty(dr1[1].ToString()) || dt1.Select("ETIN = '" + dr1[1].ToString() + "'").Length == 0)
                         {
                             i1++;
@@ -550,11 +550,11 @@ namespace EvviTo
                             dblTaxableVal = 0;
                             fIGSTAmt = 0;
 
-                            dblTaxableVal = Convert.ToDouble(inTrans.Compute("Sum(F4)", "F2='" + dr1[1].ToString() + "'"));
-                            fIGSTAmt = Convert.ToDouble(inTrans.Compute("Sum(F5)", "F2='" + dr1[1].ToString() + "'"));
-                            fCGSTAmt = Convert.ToDouble(inTrans.Compute("Sum(F6)", "F2='" + dr1[1].ToString() + "'"));
-                            fSGSTAmt = Convert.ToDouble(inTrans.Compute("Sum(F7)", "F2='" + dr1[1].ToString() + "'"));
-                            fInvCessAmt = Convert.ToDouble(inTrans.Compute("Sum(F8)", "F2='" + dr1[1].ToString() + "'"));
+                            dblTaxableVal = inTrans.Compute("Sum(F4)", "F2='" + dr1[1].ToString() + "'") as double? ?? 0;
+                            fIGSTAmt = inTrans.Compute("Sum(F5)", "F2='" + dr1[1].ToString() + "'") as double? ?? 0;
+                            fCGSTAmt = inTrans.Compute("Sum(F6)", "F2='" + dr1[1].ToString() + "'") as double? ?? 0;
+                            fSGSTAmt = inTrans.Compute("Sum(F7)", "F2='" + dr1[1].ToString() + "'") as double? ?? 0;
+                            fInvCessAmt = inTrans.Compute("Sum(F8)", "F2='" + dr1[1].ToString() + "'") as double? ?? 0;
 
                             mycmd = new MySqlCommand("Insert Into formgstr1supecosec52detail (Gstr1Id,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) " +
                                "values (@Gstr1Id,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
@@ -570,6 +570,7 @@ namespace EvviTo
                             mycmd.Parameters.AddWithValue("@InvCessAmt", fInvCessAmt);
 
                             mycmd.ExecuteNonQuery();
+                            break;
                         }
                     }
                 }
