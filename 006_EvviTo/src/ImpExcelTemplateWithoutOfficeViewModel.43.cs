@@ -30,7 +30,7 @@ namespace EvviTo
         /// Imports the "Liable to pay tax u/s 9(5)" rows of an ECO sheet already exported with
         /// columns named F1..Fn. It writes one detail row per operator ID (F2) that is not yet
         /// stored for this period. It returns false, and appends "SupEcoSec9Of5," to strError, if
-        /// any step throws, including when no row matches the filter.
+        /// any step throws.
         /// </summary>
         public bool ImpGSTR1ASupEcoSec9Of5(DataTable ecoMainTable)
         {
@@ -38,9 +38,9 @@ namespace EvviTo
             {
                 DataTable dt = new DataTable();
 
-                // CopyToDataTable throws when the filter matches no rows, so a sheet without 9(5)
-                // rows ends in the catch block and returns false.
-                dt = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'").CopyToDataTable();
+                // A sheet without 9(5) rows leaves the table empty, so nothing is inserted.
+                DataRow[] ecoRows = ecoMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Supplies through ECO-14%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'");
+                dt = ecoRows.Length > 0 ? ecoRows.CopyToDataTable() : ecoMainTable.Clone();
                 DataColumn[] colArrGSTR1A = dt.Columns.Cast<DataColumn>().Where(c => (c.ColumnName == "F2")).ToArray();
 
                 foreach (DataRow row in dt.Rows)
@@ -150,11 +150,11 @@ namespace EvviTo
                             taxableval = 0;
                             // The sums use only this operator's rows. For example, two rows with
                             // F4 = 1000 and 500 give a SupplierVal of 1500.
-                            dblTaxableVal = double.Parse(dttemp.Compute("Sum(F4)", "F2='" + ETINRow[1].ToString() + "'").ToString());
-                            igst = double.Parse(dttemp.Compute("Sum(F5)", "F2='" + ETINRow[1].ToString() + "'").ToString());
-                            cgst = double.Parse(dttemp.Compute("Sum(F6)", "F2='" + ETINRow[1].ToString() + "'").ToString());
-                            sgst = double.Parse(dttemp.Compute("Sum(F7)", "F2='" + ETINRow[1].ToString() + "'").ToString());
-                            cess = double.Parse(dttemp.Compute("Sum(F8)", "F2='" + ETINRow[1].ToString() + "'").ToString());
+                            dblTaxableVal = dttemp.Compute("Sum(F4)", "F2='" + ETINRow[1].ToString() + "'") as double? ?? 0;
+                            igst = dttemp.Compute("Sum(F5)", "F2='" + ETINRow[1].ToString() + "'") as double? ?? 0;
+                            cgst = dttemp.Compute("Sum(F6)", "F2='" + ETINRow[1].ToString() + "'") as double? ?? 0;
+                            sgst = dttemp.Compute("Sum(F7)", "F2='" + ETINRow[1].ToString() + "'") as double? ?? 0;
+                            cess = dttemp.Compute("Sum(F8)", "F2='" + ETINRow[1].ToString() + "'") as double? ?? 0;
 
                             MySqlCommand cmdMySql1 = new MySqlCommand("Insert Into formgstr1supecosec9of5detail (Gstr1Id,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) "
                                         + " values (@Gstr1Id,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
@@ -166,6 +166,7 @@ namespace EvviTo
                             cmdMySql1.Parameters.AddWithValue("@SGSTAmt", sgst);
                             cmdMySql1.Parameters.AddWithValue("@InvCessAmt", cess);
                             cmdMySql1.ExecuteNonQuery();
+                            break;
                         }
                     }
                 }
@@ -211,8 +212,9 @@ namespace EvviTo
             {
                 DataTable dt = new DataTable();
 
-                // If no row matches, CopyToDataTable throws and the method returns false.
-                dt = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'").CopyToDataTable();
+                // If no row matches, the table is left empty and nothing is inserted.
+                DataRow[] ecoaRows = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to collect tax u/s 52(TCS)'");
+                dt = ecoaRows.Length > 0 ? ecoaRows.CopyToDataTable() : ecoaMainTable.Clone();
                 DataColumn[] colArrGSTR1A = dt.Columns.Cast<DataColumn>().Where(c => (c.ColumnName == "F5")).ToArray();
 
                 foreach (DataRow row in dt.Rows)
@@ -348,11 +350,11 @@ namespace EvviTo
                             taxableval = 0;
                             // Sums are filtered on F5 only, but dttemp holds just this group's
                             // rows, so each total covers one year, month and ETIN.
-                            dblTaxableVal = double.Parse(dttemp.Compute("Sum(F7)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            igst = double.Parse(dttemp.Compute("Sum(F8)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            cgst = double.Parse(dttemp.Compute("Sum(F9)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            sgst = double.Parse(dttemp.Compute("Sum(F10)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            cess = double.Parse(dttemp.Compute("Sum(F11)", "F5='" + ETINRow[4].ToString() + "'").ToString());
+                            dblTaxableVal = dttemp.Compute("Sum(F7)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            igst = dttemp.Compute("Sum(F8)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            cgst = dttemp.Compute("Sum(F9)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            sgst = dttemp.Compute("Sum(F10)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            cess = dttemp.Compute("Sum(F11)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
 
                             MySqlCommand cmdMySql1 = new MySqlCommand("Insert Into formgstr1supecoasec52detail (Gstr1Id,OrginalEtin,OrginalMonth,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) "
                                         + " values (@Gstr1Id,@OrginalEtin,@OrginalMonth,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
@@ -366,6 +368,7 @@ namespace EvviTo
                             cmdMySql1.Parameters.AddWithValue("@SGSTAmt", sgst);
                             cmdMySql1.Parameters.AddWithValue("@InvCessAmt", cess);
                             cmdMySql1.ExecuteNonQuery();
+                            break;
                         }
                     }
                 }
@@ -389,8 +392,9 @@ namespace EvviTo
             {
                 DataTable dt = new DataTable();
 
-                // If no row matches, CopyToDataTable throws and the method returns false.
-                dt = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'").CopyToDataTable();
+                // If no row matches, the table is left empty and nothing is inserted.
+                DataRow[] ecoaRows = ecoaMainTable.Select("TRIM(F1) is Not NULL And TRIM(F1) Not like 'Nature of Supply%' And TRIM(F1) Not like 'Summary For Amended Supplies through ECO-14A%' And TRIM(F1) ='Liable to pay tax u/s 9(5)'");
+                dt = ecoaRows.Length > 0 ? ecoaRows.CopyToDataTable() : ecoaMainTable.Clone();
                 DataColumn[] colArrGSTR1A = dt.Columns.Cast<DataColumn>().Where(c => (c.ColumnName == "F5")).ToArray();
 
                 foreach (DataRow row in dt.Rows)
@@ -519,11 +523,11 @@ namespace EvviTo
                             taxableval = 0;
                             // dttemp holds only this group's rows, so filtering on F5 alone sums
                             // just the group. For example, 200 + 300 in F7 gives 500.
-                            dblTaxableVal = double.Parse(dttemp.Compute("Sum(F7)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            igst = double.Parse(dttemp.Compute("Sum(F8)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            cgst = double.Parse(dttemp.Compute("Sum(F9)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            sgst = double.Parse(dttemp.Compute("Sum(F10)", "F5='" + ETINRow[4].ToString() + "'").ToString());
-                            cess = double.Parse(dttemp.Compute("Sum(F11)", "F5='" + ETINRow[4].ToString() + "'").ToString());
+                            dblTaxableVal = dttemp.Compute("Sum(F7)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            igst = dttemp.Compute("Sum(F8)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            cgst = dttemp.Compute("Sum(F9)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            sgst = dttemp.Compute("Sum(F10)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
+                            cess = dttemp.Compute("Sum(F11)", "F5='" + ETINRow[4].ToString() + "'") as double? ?? 0;
 
                             MySqlCommand cmdMySql1 = new MySqlCommand("Insert Into formgstr1supecoasec9of5detail (Gstr1Id,OrginalEtin,OrginalMonth,ETIN,SupplierVal,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) "
                                         + " values (@Gstr1Id,@OrginalEtin,@OrginalMonth,@ETIN,@SupplierVal,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt) ", cnGST);
@@ -537,6 +541,7 @@ namespace EvviTo
                             cmdMySql1.Parameters.AddWithValue("@SGSTAmt", sgst);
                             cmdMySql1.Parameters.AddWithValue("@InvCessAmt", cess);
                             cmdMySql1.ExecuteNonQuery();
+                            break;
                         }
                     }
                 }
