@@ -244,7 +244,7 @@ namespace EvviTo
                                             // example, a rate of 18 on 1500 gives CGST = SGST =
                                             // 18/100*1500/2 = 135. Otherwise the whole 270 is
                                             // IGST.
-                                            if (dr5[7].ToString().Length > 1 && (gstin.ToString().Substring(0, 2).Trim() == dr5[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
+                                            if (gstin.ToString().Substring(0, 2).Trim() == dr5[7].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                             {
                                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                                 cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -432,11 +432,12 @@ namespace EvviTo
                         {
                             if (!string.IsNullOrEmpty(drecoB2C[0].ToString()) && !string.IsNullOrEmpty(drecoB2C[2].ToString()))
                             {
-                                // Groups whose supplier, POS and rate are already stored are
-                                // skipped, and so is their serial number. Unlike the B2B import,
-                                // the serial number here never resets and keeps rising across the
+                                // Groups whose supplier, POS (28 as the 37 it is stored as) and
+                                // rate are already stored are skipped, and so is their serial
+                                // number. Unlike the B2B import, the serial number here never
+                                // resets and keeps rising across the
                                 // whole sheet.
-                                if (dt.Select("STIN = '" + drecoB2C[0].ToString() + "' And POS = '" + drecoB2C[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + drecoB2C[4].ToString() + "" ?? "").Length > 0)
+                                if (dt.Select("STIN = '" + drecoB2C[0].ToString() + "' And POS = '" + (drecoB2C[2].ToString() == "28" ? "37" : drecoB2C[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + drecoB2C[4].ToString() + "" ?? "").Length > 0)
                                 {
                                     continue;
                                 }
@@ -479,7 +480,7 @@ namespace EvviTo
                             // with the state code in this client's GSTIN.
                             if (drecoB2C[2].ToString() != "")
                             {
-                                if (gstin.ToString().Substring(0, 2).Trim() == drecoB2C[2].ToString().Substring(0, 2).PadLeft(2, '0').Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (drecoB2C[2].ToString() == "28" ? "37" : drecoB2C[2].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
