@@ -232,7 +232,7 @@ namespace EvviTo
                                     // two-digit place of supply. When they match, the supply is
                                     // intrastate and the tax is split in half, for example 18% of
                                     // 1000 gives 90 CGST and 90 SGST.
-                                    if (varinvoice[5].ToString().Length > 1 && (gstin.ToString().Substring(0, 2).Trim() == varinvoice[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
+                                    if (gstin.ToString().Substring(0, 2).Trim() == varinvoice[5].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         mySqlCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         mySqlCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
@@ -437,7 +437,7 @@ namespace EvviTo
                         }
 
                         string strPOS = varinvoice[0].ToString();
-                        string strExistingPOS = string.IsNullOrEmpty(strPOS) ? strPOS : strPOS.PadLeft(2, '0').Substring(0, 2);
+                        string strExistingPOS = string.IsNullOrEmpty(strPOS) ? strPOS : (strPOS == "28" ? "37" : strPOS.PadLeft(2, '0').Substring(0, 2));
                         // A place of supply and rate already in the table is not inserted again.
                         // The place code is normalised to two digits first so that it compares the
                         // same way it is stored.
@@ -484,7 +484,7 @@ namespace EvviTo
 
                         if (strPOS != "")
                         {
-                            if (gstin.ToString().Substring(0, 2).Trim() == strPOS.Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                            if (gstin.ToString().Substring(0, 2).Trim() == (strPOS == "28" ? "37" : strPOS.Trim().PadLeft(2, '0').Substring(0, 2).Trim()))
                             {
                                 mySqlCmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                 mySqlCmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100 * dblTaxableVal) / 2);
