@@ -114,7 +114,7 @@ namespace EvviTo
                     // or place of supply is blank still match their own rows.
                     strexpression = "F1= '" + drSTINRTIN[0] + "' AND F3= '" + drSTINRTIN[1] + "' AND F5= '" + drSTINRTIN[2] + "' AND F6= '" + drSTINRTIN[3] + "' AND F7= '" + drSTINRTIN[4] + "' AND F8= '" + drSTINRTIN[5] + "' AND Isnull(F9,'')= '" + drSTINRTIN[6].ToString() + "' AND IsNull(F10,'')= '" + drSTINRTIN[7].ToString() + "' AND Isnull(F11,'') = '" + drSTINRTIN[8].ToString() + "'";
 
-                    foundRows = _import.Select(strexpression);
+                    foundRows = _import.Select(strexpression, "F12 Asc");
                     DataTable _importRate = _import.Clone();
                     // The copy is retyped before rows are imported so that F12 to F14 are held as
                     // doubles and Compute can sum them. A non-numeric cell in those columns makes
@@ -133,7 +133,8 @@ namespace EvviTo
                     {
                         {
                             // At most one row is written per tax rate within a group, and only
-                            // when the rate differs from the last one written. The existing-detail
+                            // when the rate differs from the last one written; the rows come
+                            // sorted by rate. The existing-detail
                             // table was loaded once before the loop, so rows inserted during this
                             // run are not seen by this check. An invoice already stored for the
                             // same supplier and recipient is skipped entirely.
@@ -257,9 +258,8 @@ namespace EvviTo
                                         // Intra-state applies when the first two characters of the
                                         // client GSTIN match the padded place of supply. The tax
                                         // is then split evenly: rate 18 on 1000 gives CGST 90 and
-                                        // SGST 90. A single-character place of supply always falls
-                                        // to inter-state here.
-                                        if (drsale[9].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == drsale[9].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        // SGST 90.
+                                        if (gstin.ToString().Substring(0, 2).Trim() == drsale[9].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                         {
                                             command.Parameters.AddWithValue("@IGSTAmt", 0);
                                             command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -496,9 +496,10 @@ namespace EvviTo
                             if (!string.IsNullOrEmpty(drsale[1].ToString()))
                             {
                                 // When a month is present, a duplicate means the same GSTIN,
-                                // original month, padded place of supply and rate. Such rows are
+                                // original month, padded place of supply (28 as the 37 it is
+                                // stored as) and rate. Such rows are
                                 // not inserted again.
-                                if (dtformgstr1ecomb2cadetail.Select("STIN ='" + drsale[2].ToString() + "' And OriginalMonth ='" + OriginalMonth + "' AND POS = '" + drsale[4].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + drsale[5].ToString() ?? "").Length == 0)
+                                if (dtformgstr1ecomb2cadetail.Select("STIN ='" + drsale[2].ToString() + "' And OriginalMonth ='" + OriginalMonth + "' AND POS = '" + (drsale[4].ToString() == "28" ? "37" : drsale[4].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + drsale[5].ToString() ?? "").Length == 0)
                                 {
                                     srno = srno + 1;
                                     dblRate = drsale[5].ToString();
@@ -536,7 +537,7 @@ namespace EvviTo
                                     }
                                     if (drsale[4].ToString() != "")
                                     {
-                                        if (gstin.ToString().Substring(0, 2).Trim() == drsale[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == (drsale[4].ToString() == "28" ? "37" : drsale[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                         {
                                             command.Parameters.AddWithValue("@IGSTAmt", 0);
                                             command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
@@ -569,9 +570,9 @@ namespace EvviTo
                             else
                             {
                                 // Without a month, the duplicate check uses the raw
-                                // place-of-supply text and ignores OriginalMonth. OriginalMonth is
+                                // place-of-supply text (28 again as 37) and ignores OriginalMonth. OriginalMonth is
                                 // then stored as an empty string.
-                                if (dtformgstr1ecomb2cadetail.Select("STIN ='" + drsale[2].ToString() + "' And POS = '" + drsale[4].ToString() + "' AND Rate= " + drsale[5].ToString() ?? "").Length == 0)
+                                if (dtformgstr1ecomb2cadetail.Select("STIN ='" + drsale[2].ToString() + "' And POS = '" + (drsale[4].ToString() == "28" ? "37" : drsale[4].ToString()) + "' AND Rate= " + drsale[5].ToString() ?? "").Length == 0)
                                 {
                                     srno = srno + 1;
                                     dblRate = drsale[5].ToString();
@@ -607,7 +608,7 @@ namespace EvviTo
                                     }
                                     if (drsale[4].ToString() != "")
                                     {
-                                        if (gstin.ToString().Substring(0, 2).Trim() == drsale[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                        if (gstin.ToString().Substring(0, 2).Trim() == (drsale[4].ToString() == "28" ? "37" : drsale[4].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                         {
                                             command.Parameters.AddWithValue("@IGSTAmt", 0);
                                             command.Parameters.AddWithValue("@CGSTAmt", Convert.ToDouble(dblRate) / 100 * dblTaxableVal / 2);
