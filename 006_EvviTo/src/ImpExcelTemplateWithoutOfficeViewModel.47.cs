@@ -315,7 +315,7 @@ namespace EvviTo
                     // an apostrophe breaks the expression and sends the whole import to the catch.
                     // F8 and F9 go through Isnull so that empty cells still match.
                     string _strEComm = "F1= '" + drMaster[0] + "' AND F3= '" + drMaster[1] + "' AND F4= '" + drMaster[2] + "' AND F5= '" + drMaster[3] + "' AND F6= '" + drMaster[4] + "' AND F7= '" + drMaster[5] + "' AND Isnull(F8,'')= '" + drMaster[6].ToString() + "' AND IsNull(F9,'')= '" + drMaster[7].ToString() + "'";
-                    filteredRows = dtecoaurp2ba.Select(_strEComm);
+                    filteredRows = dtecoaurp2ba.Select(_strEComm, "F10 Asc");
 
                     // The copy retypes rate, taxable value and cess as double so that Compute can
                     // sum them. ImportRow converts the text cells, and a non-numeric cell throws
@@ -333,7 +333,8 @@ namespace EvviTo
                     foreach (DataRow dr in filteredRows)
                     {
                         // A new row is written only when the rate differs from the previous row's
-                        // rate and this recipient and revised invoice are not already saved.
+                        // rate (the rows come sorted by rate) and this recipient and revised
+                        // invoice are not already saved.
                         // Repeated rate lines of the same invoice are folded into one row.
                         if (dblRate != dr[9].ToString() && dtec2ba.Select("RTIN = '" + dr[0].ToString() + "' AND InvNo= '" + dr[4].ToString() + "'").Length == 0)
                         {
@@ -451,7 +452,7 @@ namespace EvviTo
                                     // characters of gstin, so tax is split evenly between CGST and
                                     // SGST. For example, rate 18 on 1000 gives 90 CGST and 90
                                     // SGST.
-                                    if (dr[8].ToString().Trim().Length > 1 && gstin.ToString().Substring(0, 2).Trim() == dr[8].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                    if (gstin.ToString().Substring(0, 2).Trim() == dr[8].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
@@ -639,7 +640,7 @@ namespace EvviTo
                     string sHeader = "";
                     DataRow[] filteredRows;
                     string _strEComm = "Isnull(F1,'')= '" + drMaster[0].ToString().Trim() + "' AND Isnull(F2,'')= '" + drMaster[1].ToString().Trim() + "' AND F3='" + drMaster[2].ToString().Trim() + "'";
-                    filteredRows = dtecoaurp2ca.Select(_strEComm);
+                    filteredRows = dtecoaurp2ca.Select(_strEComm, "F4 Asc");
 
                     DataTable sortedTable = dtecoaurp2ca.Clone();
                     sortedTable.Columns["F4"].DataType = typeof(double);
@@ -691,14 +692,15 @@ namespace EvviTo
 
                             if (!string.IsNullOrEmpty(dr[1].ToString()))
                             {
-                                // Skips a rate already saved for this month and place. The rate is
-                                // put into the filter unquoted, so it must be numeric text.
-                                if (dtec2ca.Select("OriginalMonth ='" + _originalMonth + "' AND POS = '" + dr[2].ToString().PadLeft(2, '0').Substring(0, 2) + "' AND Rate= " + dr[3] + "" + "").Length > 0)
+                                // Skips a rate already saved for this month and place (28 as the
+                                // 37 it is stored as). The rate is put into the filter unquoted,
+                                // so it must be numeric text.
+                                if (dtec2ca.Select("OriginalMonth ='" + _originalMonth + "' AND POS = '" + (dr[2].ToString() == "28" ? "37" : dr[2].ToString().PadLeft(2, '0').Substring(0, 2)) + "' AND Rate= " + dr[3] + "" + "").Length > 0)
                                 {
                                     continue;
                                 }
                             }
-                            else if (dtec2ca.Select("POS = '" + dr[2].ToString() + "' AND Rate= " + dr[3] + "" + "").Length > 0)
+                            else if (dtec2ca.Select("POS = '" + (dr[2].ToString() == "28" ? "37" : dr[2].ToString()) + "' AND Rate= " + dr[3] + "" + "").Length > 0)
                             {
                                 continue;
                             }
@@ -736,7 +738,7 @@ namespace EvviTo
                             // gstin.
                             if (dr[2].ToString() != "")
                             {
-                                if (gstin.ToString().Substring(0, 2).Trim() == dr[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim())
+                                if (gstin.ToString().Substring(0, 2).Trim() == (dr[2].ToString() == "28" ? "37" : dr[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
