@@ -239,5 +239,32 @@ namespace EvviTo.Tests.EvviToProgram
             var op = Query("SELECT SupplierVal, IGSTAmt, InvCessAmt FROM formgstr1supecosec9of5detail").Rows.Cast<DataRow>().Single();
             Assert.Equal((1500d, 270d, 0d), ((double)op[0], (double)op[1], (double)op[2]));
         }
+
+        [Fact]
+        public void Gstr1AExpSheet_WopayRateRepeatedAfterAnotherRate_SavesOneLinePerRate()
+        {
+            var may = new DateTime(2024, 5, 10);
+            Assert.True(vm.ImpGSTR1AexpWithoutDP(Sheet(
+                new object[] { "WOPAY", "E-1", may, 2000d, "INBOM4", "SB-1", null, 18d, 1000d, null },
+                new object[] { "WOPAY", "E-1", may, 2000d, "INBOM4", "SB-1", null, 5d, 500d, null },
+                new object[] { "WOPAY", "E-1", may, 2000d, "INBOM4", "SB-1", null, 18d, 500d, null })));
+
+            Assert.Equal(new[] { (0d, 500d, 0d), (0d, 1500d, 0d) },
+                Query("SELECT Rate, TaxableValue, IGSTAmt FROM formgstr1exportinv ORDER BY TaxableValue").Rows.Cast<DataRow>().Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+        }
+
+        [Fact]
+        public void Gstr1AEcoSheet_OperatorOnTwoRowsWithBlankCess_SavesOneRow_MissingSectionIsNoError()
+        {
+            var eco = Sheet(
+                new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 1000d, 180d, null, null, null },
+                new object[] { "Liable to pay tax u/s 9(5)", "29AAACE1234F1Z1", "Eco One", 500d, 90d, null, null, null });
+
+            Assert.True(vm.ImpGSTR1ASupEcoSec9Of5(eco));
+            Assert.True(vm.ImpGSTR1ASupEcoSec52(eco));
+
+            var op = Query("SELECT SupplierVal, IGSTAmt, InvCessAmt FROM formgstr1supecosec9of5detail").Rows.Cast<DataRow>().Single();
+            Assert.Equal((1500d, 270d, 0d), ((double)op[0], (double)op[1], (double)op[2]));
+        }
     }
 }
