@@ -3,6 +3,7 @@ using MySql.Data.MySqlClient;
 using Syncfusion.XlsIO;
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Data;
 using System.Linq;
 using System.Windows;
@@ -570,6 +571,11 @@ namespace EvviTo
                     SGSTAmt = 0;
                     InvCessAmt = 0;
                     cnt += 1;
+
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    double grpRate = Convert.ToDouble(string.IsNullOrEmpty((grp[2].ToString())) ? 0 : grp[2]);
+                    if (tblFormGstr1HSN.Select("HsnSac = '" + grp[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + grp[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + grpRate.ToString(CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
 
                     // The filter names F6 before F3, so grp[2] (rate) is matched to F6 and grp[1]
                     // (UQC) to F3, following the column order of ToTable, not the order written
