@@ -970,7 +970,6 @@ namespace EvviTo
                                     strExcelMonth = ws.GetValueRowCol(i, 5).ToString();
                                     break;
                                 }
-                                i++;
                             }
                             blnMessage = true;
                         }
