@@ -149,7 +149,7 @@ namespace EvviTo
                             }
                             if (dr1[10].ToString() != null && dr1[10].ToString() != "")
                             {
-                                excessRec = (double)newTable.Compute("Sum(F11)", "F9=" + dr1[8].ToString() + "" ?? "");
+                                excessRec = dr1[8].ToString() == "" ? Convert.ToDouble(dr1[10]) : (double)newTable.Compute("Sum(F11)", "F9=" + dr1[8].ToString() + "" ?? "");
                             }
                             cmdGST = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo)", cnGST);
 
@@ -368,10 +368,10 @@ namespace EvviTo
 
                     foreach (DataRow dr1 in dLines)
                     {
-                        // Note number is at index 4 in this layout. As in the old layout, the
-                        // first test compares dblRate with the rate column, so repeated lines at
-                        // the same rate are skipped.
-                        if ((dblRate == dr1[10].ToString())) { }
+                        // Note number is at index 4 in this layout. The first test skips a line
+                        // when an earlier line of the group has the same rate, so repeated lines
+                        // at the same rate are skipped.
+                        if (Array.FindIndex(dLines, r => r[10].ToString() == dr1[10].ToString()) < Array.IndexOf(dLines, dr1)) { }
                         else if ((dtGST1cdnrdata.Select("CGSTIN = '" + dr1[0].ToString() + "' AND NoteNum= '" + dr1[4].ToString() + "'")).Length == 0)
                         {
                             lineNo += 1;
@@ -383,11 +383,11 @@ namespace EvviTo
                                 // Per-rate totals are summed here, but dblTaxableVal is not
                                 // reassigned later, so these summed values are what get stored in
                                 // this layout.
-                                dblTaxableVal = (double)newTable.Compute("Sum(F12)", "F11=" + dr1[10].ToString() + "" ?? "");
+                                dblTaxableVal = (double)newTable.Compute("Sum(F12)", (dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString()));
                             }
                             if (dr1[12].ToString() != null && dr1[12].ToString() != "")
                             {
-                                excessRec = (double)newTable.Compute("Sum(F13)", "F11=" + dr1[10].ToString() + "" ?? "");
+                                excessRec = (double)newTable.Compute("Sum(F13)", (dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString()));
                             }
                             cmdGST = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo)", cnGST);
 
