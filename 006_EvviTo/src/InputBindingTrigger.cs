@@ -80,14 +80,15 @@ namespace EvviTo
                         usercontrol = GetParentUserControl(AssociatedObject);
                         // The Contains check stops a repeated Loaded event from adding the same
                         // binding twice.
-                        if (usercontrol.InputBindings.Contains(InputBinding) == false)
+                        if (usercontrol != null && usercontrol.InputBindings.Contains(InputBinding) == false)
                             usercontrol.InputBindings.Add(InputBinding);
                     });
                     AssociatedObject.Unloaded += new RoutedEventHandler((a, b) =>
                     {
                         // This uses the UserControl captured on Loaded. If Unloaded runs before
                         // any Loaded, usercontrol is still null.
-                        usercontrol.InputBindings.Remove(InputBinding);
+                        if (usercontrol != null)
+                            usercontrol.InputBindings.Remove(InputBinding);
 
                     });
                 }
@@ -99,11 +100,15 @@ namespace EvviTo
 
         /// <summary>
         /// Walks up the logical Parent chain until it finds a UserControl. If it reaches an element
-        /// with no FrameworkElement parent, the next call receives null, and the "is" test then
-        /// dereferences null.
+        /// with no FrameworkElement parent, it returns null.
         /// </summary>
         UserControl GetParentUserControl(FrameworkElement frameworkElement)
         {
+            if (frameworkElement == null)
+            {
+                return null;
+            }
+
             if(frameworkElement is UserControl ==true)
             {
                 return frameworkElement as UserControl;
