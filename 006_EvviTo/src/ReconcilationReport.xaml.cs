@@ -82,6 +82,8 @@ namespace EvviTo
                     if (dFrmPeriod > dToPeriod)
                     {
                         System.Windows.MessageBox.Show("From period must be before To Period");
+                        ProgressControlPanel.inProgress = false;
+                        return;
                     }
                     // The list always starts with the From period. When From and To are the same
                     // month, the list holds just that one period.
@@ -383,27 +385,27 @@ namespace EvviTo
                         xlWorkSheet.Range[$"{excelSheetColoumn}10"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.OutInvCessAmt ?? 0.0)).ToString();
 
                         //Total Tax    
-                        xlWorkSheet.Range[$"{excelSheetColoumn}11"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => (x.OutTaxableValue ?? 0.0) + (x.OutIGSTAmt ?? 0.0) + (x.OutCGSTAmt ?? 0.0) + (x.OutSGSTAmt ?? 0.0) + (x.OutInvCessAmt ?? 0.0))).ToString();
+                        xlWorkSheet.Range[$"{excelSheetColoumn}11"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => (x.OutIGSTAmt ?? 0.0) + (x.OutCGSTAmt ?? 0.0) + (x.OutSGSTAmt ?? 0.0) + (x.OutInvCessAmt ?? 0.0))).ToString();
 
                         //b)
                         xlWorkSheet.Range[$"{excelSheetColoumn}14"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.ZeroTaxableValue ?? 0.0)).ToString();
                         // Rows 14 to 17 are the zero-rated section: taxable value, IGST and cess,
-                        // then their combined sum on row 17.
+                        // then the sum of IGST and cess on row 17.
                         xlWorkSheet.Range[$"{excelSheetColoumn}15"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.ZeroIGSTAmt ?? 0.0)).ToString();
                         xlWorkSheet.Range[$"{excelSheetColoumn}16"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.ZeroInvCessAmt ?? 0.0)).ToString();
-                        xlWorkSheet.Range[$"{excelSheetColoumn}17"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => (x.ZeroTaxableValue ?? 0.0) + (x.ZeroIGSTAmt ?? 0.0) + (x.ZeroInvCessAmt ?? 0.0))).ToString();
+                        xlWorkSheet.Range[$"{excelSheetColoumn}17"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => (x.ZeroIGSTAmt ?? 0.0) + (x.ZeroInvCessAmt ?? 0.0))).ToString();
                         //c)
                         xlWorkSheet.Range[$"{excelSheetColoumn}20"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.NilTaxableValue ?? 0.0)).ToString();
 
                         //d)
                         xlWorkSheet.Range[$"{excelSheetColoumn}23"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.InTaxableValue ?? 0.0)).ToString();
                         // Rows 23 to 28 are the reverse-charge inward section. Row 28 adds the
-                        // taxable value and all four tax fields.
+                        // four tax fields.
                         xlWorkSheet.Range[$"{excelSheetColoumn}24"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.InIGSTAmt ?? 0.0)).ToString();
                         xlWorkSheet.Range[$"{excelSheetColoumn}25"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.InCGSTAmt ?? 0.0)).ToString();
                         xlWorkSheet.Range[$"{excelSheetColoumn}26"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.InSGSTAmt ?? 0.0)).ToString();
                         xlWorkSheet.Range[$"{excelSheetColoumn}27"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.InInvCessAmt ?? 0.0)).ToString();
-                        xlWorkSheet.Range[$"{excelSheetColoumn}28"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => (x.InTaxableValue ?? 0.0) + (x.InIGSTAmt ?? 0.0) + (x.InCGSTAmt ?? 0.0) + (x.InSGSTAmt ?? 0.0) + (x.InInvCessAmt ?? 0.0))).ToString();
+                        xlWorkSheet.Range[$"{excelSheetColoumn}28"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => (x.InIGSTAmt ?? 0.0) + (x.InCGSTAmt ?? 0.0) + (x.InSGSTAmt ?? 0.0) + (x.InInvCessAmt ?? 0.0))).ToString();
 
                         //e)
                         xlWorkSheet.Range[$"{excelSheetColoumn}31"].Value2 = Convert.ToDouble(query?.ToList()?.Where(x => x.FilingPeriod == FY)?.Sum(x => x.NonGstOutTaxableValue ?? 0.0)).ToString();
