@@ -45,12 +45,12 @@ namespace EvviTo
                     return null;
                 if (Core.Job.GSTR2BData.itc_avl_data.sumry == null)
                     return null;
-                // Only these four headings are kept. Every derived property below filters this
+                // Only the headings listed here are kept. Every derived property below filters this
                 // result again by one heading. A heading not in this list never reaches those
                 // properties, whatever the source data holds. The headings are compared with C#
                 // string equality, which is ordinal and case-sensitive, so spacing and case must
                 // match the source exactly.
-                var a = Core.Job.GSTR2BData.itc_avl_data?.sumry?.FindAll(x => x.Heading == "B2B - Invoices (Amendment)" || x.Heading == "B2B - Debit notes (Amendment)" || x.Heading == "ISD - Invoices" || x.Heading == "ISD - Invoices (Amendment)");
+                var a = Core.Job.GSTR2BData.itc_avl_data?.sumry?.FindAll(x => x.Heading == "B2B - Invoices (Amendment)" || x.Heading == "B2B - Debit notes (Amendment)" || x.Heading == "ISD - Invoices" || x.Heading == "ISD - Invoices (Amendment)" || x.Heading == "B2B - Invoices" || x.Heading == "B2B - Debit notes" || x.Heading == "IMPGSEZ (Amendment)" || x.Heading == "IMPGSEZ - Import of goods from SEZ");
                 if (a == null)
                 {
                     return null;
@@ -346,9 +346,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The record list comes from the "B2B - Invoices" heading. That heading is not one of the
-        /// four kept by ItcAvailableSumryReconcile, so the lookup below finds no row and the empty
-        /// collection is returned.
+        /// The record list comes from the "B2B - Invoices" heading, which ItcAvailableSumryReconcile
+        /// keeps. The empty collection is returned only when no such row exists.
         /// </summary>
         public ObservableCollection<DocB2bData> b2b_invRecon
         {
@@ -416,8 +415,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The lookup uses "B2B - Debit notes", which the source filter does not keep, so this
-        /// returns the empty collection whenever the summary is present.
+        /// The lookup uses "B2B - Debit notes", which the source filter keeps, so this
+        /// returns the empty collection only when no such row exists.
         /// </summary>
         public ObservableCollection<DocCdnrData> cdnrRecon
         {
@@ -548,8 +547,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The lookup uses "B2B - Debit notes", which the source filter drops, so the result is
-        /// empty whenever the summary is present.
+        /// The lookup uses "B2B - Debit notes", which the source filter keeps, so the result is
+        /// empty only when no such row exists.
         /// </summary>
         public ObservableCollection<DocCdnraData> cdnraRecon
         {
@@ -613,7 +612,7 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// "ISD - Invoices" is one of the four kept headings, so this can return rows from the docs
+        /// "ISD - Invoices" is one of the kept headings, so this can return rows from the docs
         /// list of that section.
         /// </summary>
         public ObservableCollection<DocIsdData> isd_invRecon
@@ -713,8 +712,8 @@ namespace EvviTo
         #endregion
         #region impgSez
         /// <summary>
-        /// The lookup uses "IMPGSEZ (Amendment)", which the source filter does not keep, so this
-        /// returns the empty collection whenever the summary is present.
+        /// The lookup uses "IMPGSEZ (Amendment)", which the source filter keeps, so this
+        /// returns the empty collection only when no such row exists.
         /// </summary>
         public ObservableCollection<CpImpgSezSummy> cp_impg_sez
         {
@@ -746,8 +745,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The lookup uses "IMPGSEZ - Import of goods from SEZ", which is also outside the four
-        /// kept headings, so the result is empty whenever the summary is present.
+        /// The lookup uses "IMPGSEZ - Import of goods from SEZ", which is also among the
+        /// kept headings, so the result is empty only when no such row exists.
         /// </summary>
         public ObservableCollection<CpImpgSezSummy> cp_impg_sezRecon
         {
@@ -782,7 +781,7 @@ namespace EvviTo
         #region ItcNotAvailableSumry
 
         /// <summary>
-        /// The same four-heading filter as ItcAvailableSumryReconcile, applied to the
+        /// A heading filter like that of ItcAvailableSumryReconcile, applied to the
         /// credit-not-available block. It returns null at the first missing level, a new collection
         /// on every read, and nothing is written back.
         /// </summary>
@@ -796,9 +795,9 @@ namespace EvviTo
                     return null;
                 if (Core.Job.GSTR2BData.itc_not_avl.sumry == null)
                     return null;
-                // Any property below that looks up a heading outside these four gets no row and
+                // Any property below that looks up a heading outside these gets no row and
                 // returns an empty collection or an empty grid source.
-                var a = Core.Job.GSTR2BData.itc_not_avl?.sumry?.FindAll(x => x.Heading == "B2B - Invoices (Amendment)" || x.Heading == "B2B - Debit notes (Amendment)" || x.Heading == "ISD - Invoices" || x.Heading == "ISD - Invoices (Amendment)");
+                var a = Core.Job.GSTR2BData.itc_not_avl?.sumry?.FindAll(x => x.Heading == "B2B - Invoices (Amendment)" || x.Heading == "B2B - Debit notes (Amendment)" || x.Heading == "ISD - Invoices" || x.Heading == "ISD - Invoices (Amendment)" || x.Heading == "B2B - Invoices" || x.Heading == "B2B - Debit notes");
                 if (a == null)
                 {
                     return null;
@@ -929,8 +928,8 @@ namespace EvviTo
         }
 
         /// <summary>
-        /// The "B2B - Invoices" heading is outside the source filter, so this yields an empty
-        /// collection whenever the block is present.
+        /// The "B2B - Invoices" heading is kept by the source filter, so this yields an empty
+        /// collection only when no such row exists.
         /// </summary>
         public IEnumerable<ItcNotAvailableSumry> B2BNotAvl
         {
@@ -963,8 +962,8 @@ namespace EvviTo
         }
 
         /// <summary>
-        /// The "B2B - Debit notes" heading is outside the source filter, so the result is empty
-        /// whenever the block is present.
+        /// The "B2B - Debit notes" heading is kept by the source filter, so the result is empty
+        /// only when no such row exists.
         /// </summary>
         public IEnumerable<ItcNotAvailableSumry> B2BDNotAvl
         {
@@ -1070,8 +1069,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The "B2B - Invoices" heading is dropped by the source filter, so the empty collection is
-        /// returned whenever the block is present.
+        /// The "B2B - Invoices" heading is kept by the source filter, so the empty collection is
+        /// returned only when no such row exists.
         /// </summary>
         public ObservableCollection<DocB2bData> b2b_invNotAvlRecon
         {
@@ -1138,8 +1137,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The lookup heading "B2B - Debit notes" is outside the source filter, so the result is
-        /// empty when the block is present.
+        /// The lookup heading "B2B - Debit notes" is kept by the source filter, so the result is
+        /// empty only when no such row exists.
         /// </summary>
         public ObservableCollection<DocCdnrData> cdnrNotAvlRecon
         {
@@ -1270,8 +1269,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// The lookup heading "B2B - Debit notes" is not kept by the source filter, so this is
-        /// empty whenever the block is present.
+        /// The lookup heading "B2B - Debit notes" is kept by the source filter, so this is
+        /// empty only when no such row exists.
         /// </summary>
         public ObservableCollection<DocCdnraData> cdnraNotAvlRecon
         {
