@@ -184,6 +184,7 @@ namespace EvviTo
                 var Gstr3BData = Gstr3bContext.dbGstr3B.Where(a => a.ClientId == FormInfo.TaxPayerID && FilingPeriodList.Contains(a.FilingPeriod) && a.ViewMode == SelectedViewMode);
                 var SaveDialogBox = new SaveFileDialog();
                 SaveDialogBox.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialogBox.RestoreDirectory = true;
                 // The default name has the form "<GSTIN>-<FY>- GSTR3B_Annual Data dd-MM-yyyy". The
                 // filter adds the .xlsx extension.
                 SaveDialogBox.FileName = String.Format("{0}-{1}- GSTR3B_Annual Data {2}", FormInfo.GSTIN, SelectedFY, DateTime.Now.ToString("dd-MM-yyyy"));
@@ -450,17 +451,17 @@ namespace EvviTo
                                     // Each part is rounded separately, so D can differ from their
                                     // rounded sum by a paisa. For example, 1.004 + 1.004 gives
                                     // 2.01 in D but 1.00 + 1.00 in the parts.
-                                    worksheet.Range[$"{l}D"].Value2 = Math.Round(Convert.ToDouble((IGST.Sum(x => x.IgstUtilizeItcIgst ?? 0) + IGST.Sum(x => x.IgstUtilizeItcCgst ?? 0)) + IGST.Sum(x => x.IgstUtilizeItcSgst ?? 0) + IGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}E"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeItcIgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}F"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeItcCgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}G"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeItcSgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}I"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}J"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2);
+                                    worksheet.Range[$"D{l}"].Value2 = Math.Round(Convert.ToDouble((IGST.Sum(x => x.IgstUtilizeItcIgst ?? 0) + IGST.Sum(x => x.IgstUtilizeItcCgst ?? 0)) + IGST.Sum(x => x.IgstUtilizeItcSgst ?? 0) + IGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
+                                    worksheet.Range[$"E{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeItcIgst ?? 0)), 2);
+                                    worksheet.Range[$"F{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeItcCgst ?? 0)), 2);
+                                    worksheet.Range[$"G{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeItcSgst ?? 0)), 2);
+                                    worksheet.Range[$"I{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
+                                    worksheet.Range[$"J{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2);
                                 }
                                 if (CGST != null)
                                 {
-                                    worksheet.Range[$"{l}L"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}M"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
+                                    worksheet.Range[$"L{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
+                                    worksheet.Range[$"M{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2);
                                 }
                                 // Each increment moves down one row inside the same four-row
                                 // block. The next period's switch resets l to that period's own
@@ -473,17 +474,17 @@ namespace EvviTo
                                 {
                                     // The CGST row has no ITC SGST part, so its total adds only
                                     // the ITC IGST, ITC CGST and cash amounts.
-                                    worksheet.Range[$"{l}D"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeItcIgst ?? 0) + IGST.Sum(x => x.CgstUtilizeItcCgst ?? 0) + IGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}E"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeItcIgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}F"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeItcCgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}I"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}J"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2);
-                                    worksheet.Range[$"{l}K"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeCashFee ?? 0)), 2);
+                                    worksheet.Range[$"D{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeItcIgst ?? 0) + IGST.Sum(x => x.CgstUtilizeItcCgst ?? 0) + IGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
+                                    worksheet.Range[$"E{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeItcIgst ?? 0)), 2);
+                                    worksheet.Range[$"F{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeItcCgst ?? 0)), 2);
+                                    worksheet.Range[$"I{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
+                                    worksheet.Range[$"J{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2);
+                                    worksheet.Range[$"K{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CgstUtilizeCashFee ?? 0)), 2);
                                 }
                                 if (CGST != null)
                                 {
-                                    worksheet.Range[$"{l}L"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}M"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
+                                    worksheet.Range[$"L{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
+                                    worksheet.Range[$"M{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2);
                                 }
                                 l++;
                                 //GSTR 3B CGST Utilized END
@@ -492,17 +493,17 @@ namespace EvviTo
                                 if (IGST != null)
                                 {
                                     // The SGST row has no ITC CGST part, so F is not written.
-                                    worksheet.Range[$"{l}D"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeItcIgst ?? 0) + IGST.Sum(x => x.SgstUtilizeItcSgst ?? 0) + IGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}E"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeItcIgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}G"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeItcSgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}I"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}J"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2);
-                                    worksheet.Range[$"{l}K"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeCashFee ?? 0)), 2);
+                                    worksheet.Range[$"D{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeItcIgst ?? 0) + IGST.Sum(x => x.SgstUtilizeItcSgst ?? 0) + IGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
+                                    worksheet.Range[$"E{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeItcIgst ?? 0)), 2);
+                                    worksheet.Range[$"G{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeItcSgst ?? 0)), 2);
+                                    worksheet.Range[$"I{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
+                                    worksheet.Range[$"J{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2);
+                                    worksheet.Range[$"K{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.SgstUtilizeCashFee ?? 0)), 2);
                                 }
                                 if (CGST != null)
                                 {
-                                    worksheet.Range[$"{l}L"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
-                                    worksheet.Range[$"{l}M"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
+                                    worksheet.Range[$"L{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
+                                    worksheet.Range[$"M{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2);
                                 }
                                 l++;
                                 //SGST Utilized END
@@ -513,15 +514,15 @@ namespace EvviTo
 
                                     // Cess is paid only from cess credit or cash, so its total has
                                     // two parts and the credit part goes to H.
-                                    worksheet.Range[$"{l}D"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeItcCess ?? 0) + IGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
-                                    worksheet.Range[$"{l}H"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeItcCess ?? 0)), 2);
-                                    worksheet.Range[$"{l}I"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
-                                    worksheet.Range[$"{l}J"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2);
+                                    worksheet.Range[$"D{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeItcCess ?? 0) + IGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
+                                    worksheet.Range[$"H{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeItcCess ?? 0)), 2);
+                                    worksheet.Range[$"I{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
+                                    worksheet.Range[$"J{l}"].Value2 = Math.Round(Convert.ToDouble(IGST.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2);
                                 }
                                 if (CGST != null)
                                 {
-                                    worksheet.Range[$"{l}L"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
-                                    worksheet.Range[$"{l}M"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
+                                    worksheet.Range[$"L{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
+                                    worksheet.Range[$"M{l}"].Value2 = Math.Round(Convert.ToDouble(CGST.Sum(x => x.CessUtilizeCashCess ?? 0)), 2);
                                 }
                                 // Cess Utilized END
                             }
