@@ -102,7 +102,7 @@ namespace EvviTo
                                     // GSTR2 row for the period is loaded before matching.
                                     // FirstOrDefault takes the first row that pairs with any
                                     // status RefId.
-                                    var gstr2Filestatus = gstr2list.Join(gstr2b_response_DocRefid_List,
+                                    var gstr2Filestatus = gstr2list.AsEnumerable().Join(gstr2b_response_DocRefid_List,
                                                                 TD => TD.refid,
                                                                R6 => R6.RefId,
                                                                (TD, R6) => new { Gstr2FileStatus = TD.FileStatus.Description, Gstr2ViewMode = TD.ViewMode, gstr2refid = R6.RefId, gstr2bRefid = R6.Gstr2bFileStatus }).FirstOrDefault();
@@ -125,10 +125,10 @@ namespace EvviTo
 
                                         if (gstr2list.Count() > 0)
                                         {
-                                            // The Max here is over all GSTR2 rows, not only this
-                                            // period's rows, so the Id used for the date and the
-                                            // detail lists is the newest record overall.
-                                            intGstr2Id = dbContext.GSTR2.Max(a => a.Id);
+                                            // The Max here is over this period's GSTR2 rows, so
+                                            // the Id used for the date and the detail lists is
+                                            // the newest record of the period.
+                                            intGstr2Id = gstr2list.Max(a => a.Id);
                                             // Itc_doc_date values are compared as strings, so
                                             // "latest" means the largest value in text order.
                                             MaxGstr2InvDate = intGstr2Id > 0 ? dbContext.GSTR2.Where(x => x.Id == intGstr2Id).Select(u => u.ItcavailablesummaryList.Max(a => a.Itc_doc_date)).FirstOrDefault() : "";
@@ -137,16 +137,15 @@ namespace EvviTo
                                         if (gstr2blist.Count() > 0)
                                         {
                                             // As with GSTR2, this takes the highest Gstr2B Id
-                                            // across every month, not just the selected period.
-                                            intGstr2bId = gstr2b_dbContext.Gstr2B.Max(a => a.Id);
+                                            // of the selected period.
+                                            intGstr2bId = gstr2blist.Max(a => a.Id);
                                             MaxGstr2BInvDate = intGstr2bId > 0 ? gstr2b_dbContext.Gstr2B.Where(x => x.Id == intGstr2bId).Select(u => u.ItcavailablesummaryList.Max(a => a.Itc_doc_date)).FirstOrDefault() : "";
 
                                         }
 
-                                        // Max over an empty set of non-nullable ints throws in
-                                        // Entity Framework, so a period with no GSTR3B row ends in
-                                        // the catch rather than reaching the check for > 0.
-                                        int intGstr3bId = dbContext.GSTR3B.Where(x => x.ReturnMonth == ReturnMonth).Max(a => a.Id);
+                                        // A period with no GSTR3B row gives 0, so the check
+                                        // for > 0 skips it.
+                                        int intGstr3bId = dbContext.GSTR3B.Where(x => x.ReturnMonth == ReturnMonth).Select(a => (int?)a.Id).Max() ?? 0;
                                         if (intGstr3bId > 0)
                                         {
                                             GSTR3B gstr3blist = dbContext.GSTR3B.Where(x => x.Id == intGstr3bId).FirstOrDefault();
