@@ -83,16 +83,12 @@ namespace EvviTo
 
                     sfd.InitialDirectory = SaveExcelFilePath + "Reconcilation";
 
-                    // The report is always written here, under a name built from the company GSTIN
-                    // and the period with "/" replaced by "-", before the dialog opens; the path
-                    // chosen in the dialog is not used to write the file.
-                    var strmPath = SaveExcelFilePath + "Reconcilation\\" + $"_Reconcilation_{ApiCommonData.objCompanyDetails.GSTIN}_" + strFilingPeriod.Replace("/", "-") + ".xlsx";
-                    ExcelReportHelpers.WriteExcel(workbook, strmPath);
                     sfd.Filter = "Excel Files|*.xlsx*;";
-                    // Rating is updated only when the user confirms the dialog; cancelling still
-                    // leaves the file written above.
+                    // The file is written and the rating updated only when the user confirms the
+                    // dialog; cancelling writes nothing.
                     if (sfd.ShowDialog() == DialogResult.OK)
                     {
+                        ExcelReportHelpers.WriteExcel(workbook, sfd.FileName);
                         RatingViewModel.Instance.UpdateRating();
                     }
                 }
