@@ -94,7 +94,7 @@ namespace EvviTo
                     // that holds several rows for the id asks the user to pick one before the next
                     // section is queried.
                     var gstr2B_B2BSummary = from b2bsummary in gstr2BContext.CpB2bSummys
-                                            where (b2bsummary.Gstr2B.FilingPeriod == TransactionMonth) && (b2bsummary.Gstr2BId == processGstr2BId)
+                                            where (b2bsummary.Gstr2B.FilingPeriod == TransactionMonth)
                                             select b2bsummary;
 
                     Gstr2BIdItemList = gstr2B_B2BSummary
