@@ -195,6 +195,7 @@ namespace EvviTo
 
                 sfd = new System.Windows.Forms.SaveFileDialog();
                 sfd.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                sfd.RestoreDirectory = true;
                 // The suggested file name is the GSTIN, the FY and today's date. The dialog filter
                 // limits the save to .xlsx. If the user cancels, nothing is read from the template
                 // and nothing is written.
@@ -487,12 +488,11 @@ namespace EvviTo
                             }
                         }
                     }
-                    // The success message appears before SaveAs runs. If the save then fails, the
-                    // exception is logged but the user has already seen "Export to Excel
-                    // Successful".
-                    MessageBox.Show("Export to Excel Successful");
+                    // The success message appears only after SaveAs has run. If the save fails, the
+                    // exception is logged and no success message is shown.
                     await Task.Delay(10);
                     workbook.SaveAs(sfd.FileName);
+                    MessageBox.Show("Export to Excel Successful");
                     workbook.Close();
 
                     workbook = null;
