@@ -201,6 +201,7 @@ namespace EvviTo
                 // but the progress panel is still reset at the end.
                 var saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                 saveFileDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                saveFileDialog.RestoreDirectory = true;
                 // The suggested name combines the GSTIN, the fiscal year and today's date, for
                 // example "<GSTIN>-2019-2020- GSTR6A_Annual Data 05-06-2020".
                 saveFileDialog.FileName = string.Format("{0}-{1}- GSTR6A_Annual Data {2}", this.FormInfo.GSTIN, this.SelectedFY, DateTime.Now.ToString("dd-MM-yyyy"));
@@ -307,7 +308,7 @@ namespace EvviTo
                                 }
                                 if (b2balist != null && b2balist.ToList().Count > 0)
                                 {
-                                    sheet = workBook.Worksheets[1];
+                                    sheet = workBook.Worksheets[2];
                                     foreach (var b2ba in b2balist.ToList().Where(x => x.Gstr6AId == Gstr6AID))
                                     {
                                         var CusName = "";
@@ -354,7 +355,7 @@ namespace EvviTo
 
                                 if (cdnlist != null && cdnlist.ToList().Count > 0)
                                 {
-                                    sheet = workBook.Worksheets[1];
+                                    sheet = workBook.Worksheets[3];
                                     foreach (var cdn in cdnlist.ToList().Where(x => x.Gstr6AId == Gstr6AID))
                                     {
                                         var CusName = "";
@@ -404,7 +405,7 @@ namespace EvviTo
                                 }
                                 if (cdnalist != null && cdnalist.ToList().Count > 0)
                                 {
-                                    sheet = workBook.Worksheets[1];
+                                    sheet = workBook.Worksheets[4];
                                     foreach (var cdna in cdnalist.ToList().Where(x => x.Gstr6AId == Gstr6AID))
                                     {
                                         var CusName = "";
@@ -453,13 +454,13 @@ namespace EvviTo
                             }
                         }
                     }
-                    MessageBox.Show("Export to Excel Successful");
                     await Task.Delay(10);
                     workBook.SaveAs(saveFileDialog.FileName);
                     // The workbook is closed after saving, which releases its handle on the output
                     // file.
                     workBook.Close();
                     workBook = null;
+                    MessageBox.Show("Export to Excel Successful");
                 }
             }
             catch (Exception e)
