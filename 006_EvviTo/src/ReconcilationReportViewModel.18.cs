@@ -122,6 +122,7 @@ namespace EvviTo
 
                 var save = new System.Windows.Forms.SaveFileDialog();
                 save.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                save.RestoreDirectory = true;
                 save.FileName = string.Format("{0}-{1}- GSTR7_Annual Data {2}", FormInfo.GSTIN, SelectedFY, DateTime.Now.ToString("dd-MM-yyyy"));
                 if (save.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -381,9 +382,9 @@ namespace EvviTo
                                     row3 = 40;
                                     break;
                             }
-                            // This lookup filters on filing period only, with no client or
+                            // This lookup filters on client and filing period, with no
                             // view-mode condition. That differs from the gstr7Data query above.
-                            EvviTo.Core.GSTR7Return gstr7ret = Gstr7DbContext.dbGstr7Return.FirstOrDefault(x => x.FilingPeriod == fp);
+                            EvviTo.Core.GSTR7Return gstr7ret = Gstr7DbContext.dbGstr7Return.FirstOrDefault(x => x.ClientId == FormInfo.TaxPayerID && x.FilingPeriod == fp);
 
                             if (gstr7ret != null && gstr7ret.offsetliability != null && gstr7ret.offsetliability.Count > 0)
                             {
@@ -426,13 +427,13 @@ namespace EvviTo
                             }
                         }
                     }
-                    // The success message is shown before SaveAs. A failure while saving is still
+                    // The success message is shown after SaveAs. A failure while saving is
                     // caught and logged below.
-                    MessageBox.Show("Export to Excel Successful");
                     await Task.Delay(10);
                     workbook.SaveAs(save.FileName);
                     workbook.Close();
                     workbook = null;
+                    MessageBox.Show("Export to Excel Successful");
                 }
             }
             catch (Exception ex)
