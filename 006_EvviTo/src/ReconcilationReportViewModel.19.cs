@@ -167,6 +167,7 @@ namespace EvviTo
                 #endregion
                 SaveFileDialog sfd = new SaveFileDialog();
                 sfd.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                sfd.RestoreDirectory = true;
                 sfd.FileName = string.Format("{0}-{1}- Cmp08_Annual Data {2}", FormInfo.GSTIN, SelectedFY, DateTime.Now.ToString("dd-MM-yyyy"));
                 // If the dialog is cancelled, nothing is written and the deferred detail queries
                 // are never executed.
@@ -297,7 +298,7 @@ namespace EvviTo
                                     sheet.Range["K" + startRow].Value2 = data?.NegativeLiabilitiesReverseChargeIgst ?? 0;
                                     sheet.Range["L" + startRow].Value2 = data?.NegativeLiabilitiesReverseChargeCgst ?? 0;
                                     sheet.Range["M" + startRow].Value2 = data?.NegativeLiabilitiesReverseChargeSgst ?? 0;
-                                    sheet.Range["N" + startRow].Value2 = data?.NegativeLiabilitiesReverseChargeSgst ?? 0;
+                                    sheet.Range["N" + startRow].Value2 = data?.NegativeLiabilitiesReverseChargeCess ?? 0;
                                     sheet.Range["O" + startRow].Value2 = data?.NegativeLiabilitiesOtherReverseChargeIgst ?? 0;
                                     sheet.Range["P" + startRow].Value2 = data?.NegativeLiabilitiesOtherReverseChargeCgst ?? 0;
                                     sheet.Range["Q" + startRow].Value2 = data?.NegativeLiabilitiesOtherReverseChargeSgst ?? 0;
@@ -362,13 +363,13 @@ namespace EvviTo
                         }
                     }
 
-                    System.Windows.MessageBox.Show("Export to Excel Successful");
                     await Task.Delay(10);
                     // The workbook is written to the path chosen in the dialog.
                     workbook.SaveAs(sfd.FileName);
                     // Closing the workbook releases it after the file has been written.
                     workbook.Close();
                     workbook = null;
+                    System.Windows.MessageBox.Show("Export to Excel Successful");
                 }
 
 
