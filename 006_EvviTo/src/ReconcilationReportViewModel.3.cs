@@ -159,10 +159,10 @@ namespace EvviTo
             }
             catch (Exception ex)
             {
-                // A failure is logged here and not rethrown, so the caller goes on to convert and
-                // open a document that may be only partly filled. Every value written after the
-                // failing bookmark is left out.
+                // A failure is logged here and rethrown, so the caller does not convert or open
+                // a document that may be only partly filled.
                 Logger.Error(ex);
+                throw;
             }
         }
     }
