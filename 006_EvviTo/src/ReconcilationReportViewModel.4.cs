@@ -43,8 +43,8 @@ namespace EvviTo
 				// The short delays yield to the dispatcher so the new progress text is drawn
 				// before the next blocking step.
 				await Task.Delay(10);
-				// Population errors are caught and logged inside GSTR2PopulateDetail, so
-				// conversion still goes ahead with a partly filled template.
+				// Population errors are logged inside GSTR2PopulateDetail and rethrown, so a
+				// partly filled template is not converted.
 				GSTR2PopulateDetail();
 				#endregion
 
@@ -113,16 +113,14 @@ namespace EvviTo
 				}
 				if (ToMonth == "00")
 				{
-					// When ToMonth is "00" the end period is built from p2Start, not p2End, so it
-					// takes p2Start's year with the month set to March. Replace only acts if "00"
-					// is still in p2Start, so this runs before nothing else rewrites it, but it
-					// follows the Month check above.
-					p2End = p2Start.Replace("00", "03");
+					// When ToMonth is "00" the end period is March of the selected financial year,
+					// taken from the same period helper so the year follows the financial year.
+					p2End = Shared.GetReturnFilingPeriod("03", SelectedFY);
 				}
 				// The period strings are MMyyyy; prefixing "01" gives a full ddMMyyyy date, e.g.
 				// "042024" becomes "01042024" → 1 Apr 2024, shown as "Apr-2024". A string not of
-				// exactly six digits throws FormatException, which the catch below logs, so the
-				// rest of the bookmarks stay unfilled.
+				// exactly six digits throws FormatException, which the catch below logs and
+				// rethrows.
 				DateTime dtpStart = DateTime.ParseExact("01" + p2Start, "ddMMyyyy",
 						new CultureInfo("en-US"));
 				DateTime dtpEnd = DateTime.ParseExact("01" + p2End, "ddMMyyyy",
@@ -306,6 +304,7 @@ namespace EvviTo
 			catch (Exception e)
 			{
 				Logger.Error(e);
+				throw;
 			}
 		}
 
