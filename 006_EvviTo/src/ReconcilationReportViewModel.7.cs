@@ -794,10 +794,10 @@ namespace EvviTo
 
                             // Values are rounded to two decimals and written as text through
                             // Value2. A null amount is written as 0.
-                            sheet.Range[$"{row3B}B"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.OutTaxableValue ?? 0), 2).ToString();
-                            sheet.Range[$"{row3B}C"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.ZeroTaxableValue ?? 0), 2).ToString();
-                            sheet.Range[$"{row3B}D"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.NilTaxableValue ?? 0), 2).ToString();
-                            sheet.Range[$"{row3B}E"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.NonGstOutTaxableValue ?? 0), 2).ToString();
+                            sheet.Range[$"B{row3B}"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.OutTaxableValue ?? 0), 2).ToString();
+                            sheet.Range[$"C{row3B}"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.ZeroTaxableValue ?? 0), 2).ToString();
+                            sheet.Range[$"D{row3B}"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.NilTaxableValue ?? 0), 2).ToString();
+                            sheet.Range[$"E{row3B}"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.NonGstOutTaxableValue ?? 0), 2).ToString();
 
                             // Tax-paid columns are written only when offset lines exist. With no
                             // lines, G–AL for this month stay blank.
@@ -813,63 +813,63 @@ namespace EvviTo
                                     // IGST total = IGST paid from IGST, CGST and SGST credit, plus
                                     // IGST paid in cash. For example, 100 + 20 + 30 + 50 gives
                                     // 200.
-                                    sheet.Range[$"{row3B}G"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcIgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcCgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcSgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"G{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcIgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcCgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcSgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
                                     // CGST total adds credit from IGST and CGST plus cash. There
                                     // is no SGST-credit term, because the sheet has no column for
                                     // CGST paid by SGST credit.
-                                    sheet.Range[$"{row3B}H"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcIgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcCgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"H{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcIgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcCgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
                                     // SGST total adds credit from IGST and SGST plus cash. There
                                     // is no CGST-credit term.
-                                    sheet.Range[$"{row3B}I"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcIgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcSgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"I{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcIgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcSgst ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
                                     // Cess is paid only from cess credit or from cash.
-                                    sheet.Range[$"{row3B}J"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeItcCess ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
+                                    sheet.Range[$"J{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeItcCess ?? 0) + form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
                                     // K–R break down the credit part of G–J by head. For each
                                     // head, the credit columns plus the matching cash column in
                                     // S–V add up to its G–J total.
-                                    sheet.Range[$"{row3B}K"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcIgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}L"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcCgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}M"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcSgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}N"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcIgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}O"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcCgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}P"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcIgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}Q"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcSgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}R"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeItcCess ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}S"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}T"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}U"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}V"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
+                                    sheet.Range[$"K{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"L{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcCgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"M{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeItcSgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"N{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"O{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeItcCgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"P{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"Q{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeItcSgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"R{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeItcCess ?? 0)), 2).ToString();
+                                    sheet.Range[$"S{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"T{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"U{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"V{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
                                     // Interest values come from the cash-interest fields. The
                                     // "Interest Paid by Cash" group (AA–AD) is filled from the
                                     // same fields.
-                                    sheet.Range[$"{row3B}W"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}X"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}Y"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}Z"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AA"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AB"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AC"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AD"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"W{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"X{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"Y{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"Z{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"AA{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"AB{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"AC{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"AD{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
                                     // Late-fee values come from the cash-fee fields. The "Late
                                     // Fees Paid by Cash" group (AI–AL) is filled from the same
                                     // fields.
-                                    sheet.Range[$"{row3B}AE"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AF"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AG"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AH"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AI"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AJ"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AK"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3B}AL"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AE{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AF{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AG{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AH{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AI{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AJ{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AK{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AL{row3B}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityOtherThanReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
                                 }
                             }
 
                             // Inward values come from the return record itself, not from the
                             // offset lines, so they are written even when there are no offset
                             // lines.
-                            sheet.Range[$"{row3BOffset}B"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.InTaxableValue ?? 0), 2).ToString();
+                            sheet.Range[$"B{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(gstr3bData?.InTaxableValue ?? 0), 2).ToString();
                             // Exempt & Nil adds the inter-state and intra-state amounts.
-                            sheet.Range[$"{row3BOffset}C"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.GSTInter ?? 0) + (gstr3bData?.GSTIntra ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BOffset}D"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NonGSTInter ?? 0) + (gstr3bData?.NonGSTIntra ?? 0)), 2).ToString();
+                            sheet.Range[$"C{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.GSTInter ?? 0) + (gstr3bData?.GSTIntra ?? 0)), 2).ToString();
+                            sheet.Range[$"D{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NonGSTInter ?? 0) + (gstr3bData?.NonGSTIntra ?? 0)), 2).ToString();
 
                             // Reverse-charge payment columns are written only when offset lines
                             // exist. Otherwise F–AC of the inward row stay blank.
@@ -884,34 +884,34 @@ namespace EvviTo
                                     // Reverse-charge tax is paid only in cash, so the cash fields
                                     // fill both the payable group (F–I) and the paid-by-cash group
                                     // (J–M).
-                                    sheet.Range[$"{row3BOffset}F"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}G"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}H"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}I"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
+                                    sheet.Range[$"F{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"G{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"H{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"I{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
 
-                                    sheet.Range[$"{row3BOffset}J"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}K"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}L"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}M"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
+                                    sheet.Range[$"J{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashIgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"K{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashCgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"L{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashSgst ?? 0)), 2).ToString();
+                                    sheet.Range[$"M{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashCess ?? 0)), 2).ToString();
                                     // The interest and late-fee groups use the same source field
                                     // for "payable" and "paid by cash", just as in the outward
                                     // table.
-                                    sheet.Range[$"{row3BOffset}N"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}O"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}P"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}Q"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}R"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}S"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}T"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}U"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}V"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}W"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}X"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}Y"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}Z"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}AA"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}AB"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
-                                    sheet.Range[$"{row3BOffset}AC"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"N{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"O{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"P{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"Q{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"R{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.IgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"S{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"T{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.SgstUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"U{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(x => x.CessUtilizeCashInterest ?? 0)), 2).ToString();
+                                    sheet.Range[$"V{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"W{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"X{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"Y{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"Z{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.IgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AA{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AB{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.SgstUtilizeCashFee ?? 0)), 2).ToString();
+                                    sheet.Range[$"AC{row3BOffset}"].Value2 = Math.Round(Convert.ToDouble(form3bOffsetLiabilityReverseCharge.Sum(X => X.CessUtilizeCashFee ?? 0)), 2).ToString();
 
                                 }
                             }
@@ -919,32 +919,32 @@ namespace EvviTo
                             // Eligible ITC for IGST adds import of goods, import of services, ISD
                             // and all other ITC. CGST and SGST have no import terms, so they add
                             // only ISD and other ITC.
-                            sheet.Range[$"{row3BITC}B"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.IMPGIGSTAmt ?? 0) + (gstr3bData?.IMPSIGSTAmt ?? 0) + (gstr3bData?.ISDIGSTAmt ?? 0) + (gstr3bData?.OtherIGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}C"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISDCGSTAmt ?? 0) + (gstr3bData?.OtherCGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}D"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISDSGSTAmt ?? 0) + (gstr3bData?.OtherSGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}E"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.IMPGInvCessAmt ?? 0) + (gstr3bData?.IMPSInvCessAmt ?? 0) + (gstr3bData?.ISDInvCessAmt ?? 0) + (gstr3bData?.OtherInvCessAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"B{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.IMPGIGSTAmt ?? 0) + (gstr3bData?.IMPSIGSTAmt ?? 0) + (gstr3bData?.ISDIGSTAmt ?? 0) + (gstr3bData?.OtherIGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"C{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISDCGSTAmt ?? 0) + (gstr3bData?.OtherCGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"D{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISDSGSTAmt ?? 0) + (gstr3bData?.OtherSGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"E{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.IMPGInvCessAmt ?? 0) + (gstr3bData?.IMPSInvCessAmt ?? 0) + (gstr3bData?.ISDInvCessAmt ?? 0) + (gstr3bData?.OtherInvCessAmt ?? 0)), 2).ToString();
                             // The ITC columns are taken from the return record and are written for
                             // every period that has a record, whether or not offset lines exist.
-                            sheet.Range[$"{row3BITC}F"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCIGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}G"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCCGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}H"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCSGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}I"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCInvCessAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}J"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetIGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}K"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetCGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}L"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetSGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}M"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetInvCessAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"F{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCIGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"G{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCCGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"H{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCSGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"I{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.ISRCInvCessAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"J{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetIGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"K{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetCGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"L{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetSGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"M{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.NetInvCessAmt ?? 0)), 2).ToString();
                             // ITC reversed for each head adds the rule-based reversal and other
                             // reversals.
-                            sheet.Range[$"{row3BITC}N"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleIGSTAmt ?? 0) + (gstr3bData?.OtherRevIGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}O"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleCGSTAmt ?? 0) + (gstr3bData?.OtherRevCGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}P"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleSGSTAmt ?? 0) + (gstr3bData?.OtherRevSGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}Q"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleInvCessAmt ?? 0) + (gstr3bData?.OtherRevInvCessAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"N{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleIGSTAmt ?? 0) + (gstr3bData?.OtherRevIGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"O{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleCGSTAmt ?? 0) + (gstr3bData?.OtherRevCGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"P{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleSGSTAmt ?? 0) + (gstr3bData?.OtherRevSGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"Q{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.RuleInvCessAmt ?? 0) + (gstr3bData?.OtherRevInvCessAmt ?? 0)), 2).ToString();
                             // ITC ineligible for each head adds two amounts: the ineligible amount
                             // and the other ineligible amount.
-                            sheet.Range[$"{row3BITC}R"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileIGSTAmt ?? 0) + (gstr3bData?.InelgOthIGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}S"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileCGSTAmt ?? 0) + (gstr3bData?.InelgOthCGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}T"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileSGSTAmt ?? 0) + (gstr3bData?.InelgOthSGSTAmt ?? 0)), 2).ToString();
-                            sheet.Range[$"{row3BITC}U"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileInvCessAmt ?? 0) + (gstr3bData?.InelgOthInvCessAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"R{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileIGSTAmt ?? 0) + (gstr3bData?.InelgOthIGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"S{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileCGSTAmt ?? 0) + (gstr3bData?.InelgOthCGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"T{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileSGSTAmt ?? 0) + (gstr3bData?.InelgOthSGSTAmt ?? 0)), 2).ToString();
+                            sheet.Range[$"U{row3BITC}"].Value2 = Math.Round(Convert.ToDouble((gstr3bData?.InelgibileInvCessAmt ?? 0) + (gstr3bData?.InelgOthInvCessAmt ?? 0)), 2).ToString();
                         }
 
                     }
