@@ -119,9 +119,9 @@ namespace EvviTo
 
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                System.Windows.MessageBox.Show("Export to Excel failed: " + ex.Message);
             }
         }
 
