@@ -644,7 +644,15 @@ namespace EvviTo
             // This local hides the taxpayerdetials property, which is left unchanged by this
             // method.
             List<TaxPayerInfo> taxpayerdetials = new List<TaxPayerInfo>();
-            taxpayerdetials = await db.dbTaxPayerInfo.ToListAsync();
+            try
+            {
+                taxpayerdetials = await db.dbTaxPayerInfo.ToListAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
             dsTaxpayerInfo = new ObservableCollection<TaxPayerInfo>();
             foreach (TaxPayerInfo tpInfo in taxpayerdetials)
