@@ -46,7 +46,7 @@ namespace EvviTo
             LoadApiSetting();
             // With the sandbox ASP a fixed address is sent as the user IP; otherwise a fixed label
             // is sent.
-            if (ApiSetting.ASPName?.ToUpper() == "GSTN_SANDBOX") UserIP = "123.123.123.123"; else UserIP = "DeskTopApp";
+            if (ApiSetting?.ASPName?.ToUpper() == "GSTN_SANDBOX") UserIP = "123.123.123.123"; else UserIP = "DeskTopApp";
         }
 
         #region ConstructionATestClienr
