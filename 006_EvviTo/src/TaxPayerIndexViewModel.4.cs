@@ -58,17 +58,19 @@ namespace EvviTo
 
                     // The bank details and the document form each get a blank row, tagged with
                     // this client, when none exist, so the bound forms always have something to
-                    // edit. The Add will throw if the collection itself is null.
+                    // edit. A null collection is first replaced with an empty one.
                     if (TPInfo.BankDetails == null || TPInfo.BankDetails.Count == 0)
                     {
                         BankDetails b = new BankDetails();
                         b.TPClientId = selectedTP.TPClientId;
+                        if (TPInfo.BankDetails == null) TPInfo.BankDetails = new ObservableCollection<BankDetails>();
                         TPInfo.BankDetails.Add(b);
                     }
                     if (TPInfo.DocumentUploadMaster == null || TPInfo.DocumentUploadMaster.Count == 0)
                     {
                         DocumentUpload d = new DocumentUpload();
                         d.TPClientId = selectedTP.TPClientId;
+                        if (TPInfo.DocumentUploadMaster == null) TPInfo.DocumentUploadMaster = new ObservableCollection<DocumentUpload>();
                         TPInfo.DocumentUploadMaster.Add(d);
                     }
 
