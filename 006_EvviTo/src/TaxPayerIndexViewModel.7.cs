@@ -423,6 +423,31 @@ namespace EvviTo
 		private async void ChromeDriverDownloadCompleted(object sender, AsyncCompletedEventArgs e)
 		{
 			await Task.Delay(2000);
+			if (e.Error != null || e.Cancelled)
+			{
+				if (e.Error != null)
+					Logger.Error(e.Error);
+				try
+				{
+					var driverPath = AppDomain.CurrentDomain.BaseDirectory + "\\chromedriver.exe";
+					if (File.Exists(driverPath + ".bak"))
+					{
+						if (File.Exists(driverPath))
+							File.Delete(driverPath);
+						File.Move(driverPath + ".bak", driverPath);
+					}
+				}
+				catch (Exception ex)
+				{
+					Logger.Error(ex);
+				}
+				ProgressPanel.apiLastAction = "Chrome Driver Update Failed.";
+				MsgStatusBar = "Chrome Driver Update Failed.";
+				ProgressPanel.progressText = "";
+				ProgressPanel.inProgress = false;
+				System.Windows.Forms.MessageBox.Show("Chrome Driver Update Failed.");
+				return;
+			}
 			ProgressPanel.apiLastAction = "Chrome Driver Update Successfully.";
 			MsgStatusBar = "Chrome Driver Update Successfully.";
 			ProgressPanel.progressText = "";
