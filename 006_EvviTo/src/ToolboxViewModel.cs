@@ -678,9 +678,9 @@ namespace EvviTo
                     {
                         ctx.dbUserFormLocking.Remove(objUserFormLocking);
                         ctx.Entry(objUserFormLocking).State = EntityState.Deleted;
-                        // The save is started without waiting for it, so this method returns
-                        // before the delete is known to be stored.
-                        ctx.SaveChangesAsync();
+                        // The save completes before this method returns, so the delete is stored
+                        // or its error is logged.
+                        ctx.SaveChanges();
                     }
                 }
             }
@@ -702,13 +702,14 @@ namespace EvviTo
                 UserFormLocking objFormLocking = ctx.dbUserFormLocking.Where(x => x.FormName == FormName && x.TPClientID == ClientID && x.UserName == App.strOperatorID && x.FY == FY).FirstOrDefault();
                 if (objFormLocking != null)
                 {
-                    // A lock already held by this machine means the form is already open here, so
-                    // opening is refused and no second row is written.
-                    if (objFormLocking.ComputerName == Environment.MachineName)
+                    // An unexpired lock already held by this machine means the form is already
+                    // open here, so opening is refused and no second row is written. An expired
+                    // one from this machine is removed and replaced.
+                    if (objFormLocking.ComputerName == Environment.MachineName && objFormLocking.ExpiryTime > DateTime.Now)
                     {
                         return true;
                     }
-                    else if (MessageBox.Show("This Form is already open on Computer:" + objFormLocking.ComputerName + " by User: " + objFormLocking.UserName + " For the selected TaxPayer. Click Yes to remove lock. Click No to avoid data loss and close the Form from the said computer.", "Form Already Open", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                    else if (objFormLocking.ComputerName == Environment.MachineName || MessageBox.Show("This Form is already open on Computer:" + objFormLocking.ComputerName + " by User: " + objFormLocking.UserName + " For the selected TaxPayer. Click Yes to remove lock. Click No to avoid data loss and close the Form from the said computer.", "Form Already Open", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
 
                         ctx.dbUserFormLocking.Remove(objFormLocking);
