@@ -103,12 +103,16 @@ namespace EvviTo.Controls
 
                 if (response.Valid == false)
                 {
-                    // A null error list means reading or parsing threw, so the user sees neither
-                    // errors nor a success message.
+                    // A null error list means reading or parsing threw, so the user is told the
+                    // files could not be read or parsed.
                     if (response.ErrorList != null)
                     {
                         this.SchemaErrorList = response.ErrorList;
                         this.ErrorList.ItemsSource = SchemaErrorList;
+                    }
+                    else
+                    {
+                        MessageBox.Show("Validation could not be performed. Check that both files exist and contain valid JSON.");
                     }
                 }
                 else {
