@@ -6,8 +6,8 @@ namespace EvviTo.Controls
     using System.Windows.Markup;
 
     /// <summary>
-    /// Matching runs in order and the first hit wins, so "Return Filed Failed" contains "Return
-    /// Filed" and turns green here; its pink branch below is never reached.
+    /// Matching runs in order and the first hit wins; "Return Filed Failed" is kept out of the
+    /// green branch so that it reaches its pink branch below.
     /// </summary>
     public class ReturnStatusConverter : MarkupExtension, IValueConverter
     {
@@ -29,7 +29,7 @@ namespace EvviTo.Controls
             {
                 return "Transparent";
             }
-            else if (value.ToString().Contains("Success") || value.ToString().Contains("Return Filed"))
+            else if (value.ToString().Contains("Success") || (value.ToString().Contains("Return Filed") && value.ToString() != "Return Filed Failed"))
             {
                 return "LightGreen";
             }
