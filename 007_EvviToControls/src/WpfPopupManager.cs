@@ -31,6 +31,20 @@ namespace EvviTo.Controls
             // The dispatcher falls back from the one passed in, to the application's, to the
             // current thread's.
             _dispatcher = dispatcher ?? Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
+            CreateWindow();
+        }
+
+        /// <summary>
+        /// A closed window cannot be shown again, so the one that closes is replaced.
+        /// </summary>
+        private static void OnWindowClosed(object sender, System.EventArgs e)
+        {
+            if (ReferenceEquals(_window, sender))
+                CreateWindow();
+        }
+
+        private static void CreateWindow()
+        {
             // The overlay covers the work area, which excludes the taskbar.
             var workArea = SystemParameters.WorkArea;
 
@@ -41,6 +55,7 @@ namespace EvviTo.Controls
                 Width = workArea.Width,
                 Height = workArea.Height,
             };
+            _window.Closed += OnWindowClosed;
         }
 
         public void Show(object content, int PopUpHeight, int PopUpWidth,
@@ -73,8 +88,8 @@ namespace EvviTo.Controls
                 Height = PopUpHeight,
                 Width = PopUpWidth,
             };
-            // ShowDialog blocks until the window closes. A closed WPF window cannot be shown
-            // again, so later calls need a new manager.
+            // ShowDialog blocks until the window closes. A closed window is replaced by a new
+            // one, so later calls can show again.
             if (IsModal == true)
             {
                 _window.ShowDialog();
