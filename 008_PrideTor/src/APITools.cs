@@ -21,7 +21,11 @@ namespace PrideTor
             }
             if (response.StatusCode != HttpStatusCode.OK && response.StatusCode != HttpStatusCode.Accepted)
             {
-                var strResponse = JsonConvert.DeserializeObject<TxnResp>(response.Content);
+                TxnResp strResponse = null;
+                try { strResponse = JsonConvert.DeserializeObject<TxnResp>(response.Content); }
+                catch (JsonException) { }
+                if (strResponse == null)
+                    return SetAPITxnLogArgs(false, response.StatusCode.ToString(), "Unexpected response from API. " + response.StatusDescription + " " + response.ErrorMessage);
                 strOutCome = SetAPITxnLogArgs(strResponse.isSuccess, strResponse.ErrorCode, strResponse.txnOutCome);
             }
 
