@@ -216,6 +216,7 @@ namespace EvviToBackup
                 string port;
                 string user;
                 string password;
+                string host = "";
                 port = "";
                 user = "";
                 password = "";
@@ -250,9 +251,11 @@ namespace EvviToBackup
                             File.Delete(fileName);
                         }
 
-                        // Port, user and password are taken from the first selected entry only and
-                        // reused for every later database. Entries with different credentials are
-                        // dumped with the first entry's ones.
+                        // Port, user and password are taken from each selected entry in turn, so
+                        // every database is dumped with its own settings.
+                        port = "";
+                        user = "";
+                        password = "";
                         if (String.IsNullOrEmpty(port))
                         {
                             port = dbConfig?.Port ?? "3306";
@@ -268,7 +271,7 @@ namespace EvviToBackup
                         String fn;
                         if (port == "33061")
                         {
-                            fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --port=" + "33061" + " --single-transaction --quick --databases " + QuoteArgument(dbConfig.DBName.Trim()) + " --result-file=\"" + fileName + "\"";
+                            fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --host=" + QuoteArgument(dbConfig.DBHost) + " --port=" + "33061" + " --single-transaction --quick --databases " + QuoteArgument(dbConfig.DBName.Trim()) + " --result-file=\"" + fileName + "\"";
                             p.StartInfo.Arguments = fn;
                             p.Start();
                             StreamWriter s = p.StandardInput;
@@ -279,18 +282,26 @@ namespace EvviToBackup
                             // The wait ensures the .sql file is complete before it is zipped
                             // below.
                             p.WaitForExit();
+                            if (p.ExitCode != 0)
+                            {
+                                blnIsWarning = true;
+                            }
                             p.Close();
                             blnIsSuccess = true;
                         }
                         else
                         {
-                            fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --port=" + QuoteArgument(port) + " --single-transaction --quick --databases " + QuoteArgument(dbConfig.DBName.Trim()) + " --result-file=\"" + fileName + "\"";
+                            fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --host=" + QuoteArgument(dbConfig.DBHost) + " --port=" + QuoteArgument(port) + " --single-transaction --quick --databases " + QuoteArgument(dbConfig.DBName.Trim()) + " --result-file=\"" + fileName + "\"";
                             p.StartInfo.Arguments = fn;
                             p.Start();
                             StreamWriter s = p.StandardInput;
                             StreamReader r = p.StandardOutput;
                             s.Close();
                             p.WaitForExit();
+                            if (p.ExitCode != 0)
+                            {
+                                blnIsWarning = true;
+                            }
                             p.Close();
                             blnIsSuccess = true;
                         }
@@ -349,31 +360,43 @@ namespace EvviToBackup
                         {
                             password = dbConfig?.DBPassword ?? "";
                         }
+                        if (String.IsNullOrEmpty(host))
+                        {
+                            host = dbConfig.DBHost;
+                        }
                         // Each name is quoted separately and space-separated, so one mysqldump
                         // call with --databases dumps them all into one file.
                         complete.Append(QuoteArgument(dbConfig.DBName.Trim()) + " ");
                     }
                     if (port == "33061")
                     {
-                        String fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --port=" + "33061" + " --single-transaction --quick --databases " + complete.ToString().Trim() + " --result-file=\"" + fileName + "\"";
+                        String fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --host=" + QuoteArgument(host) + " --port=" + "33061" + " --single-transaction --quick --databases " + complete.ToString().Trim() + " --result-file=\"" + fileName + "\"";
                         p.StartInfo.Arguments = fn;
                         p.Start();
                         StreamWriter s = p.StandardInput;
                         StreamReader r = p.StandardOutput;
                         s.Close();
                         p.WaitForExit();
+                        if (p.ExitCode != 0)
+                        {
+                            throw new Exception("mysqldump exited with code " + p.ExitCode);
+                        }
                         p.Close();
                         blnIsSuccess = true;
                     }
                     else
                     {
-                        String fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --port=" + QuoteArgument(port) + " --single-transaction --quick --databases " + complete.ToString().Trim() + " --result-file=\"" + fileName + "\"";
+                        String fn = "--user=" + QuoteArgument(user) + " --password=" + QuoteArgument(password) + " --host=" + QuoteArgument(host) + " --port=" + QuoteArgument(port) + " --single-transaction --quick --databases " + complete.ToString().Trim() + " --result-file=\"" + fileName + "\"";
                         p.StartInfo.Arguments = fn;
                         p.Start();
                         StreamWriter s = p.StandardInput;
                         StreamReader r = p.StandardOutput;
                         s.Close();
                         p.WaitForExit();
+                        if (p.ExitCode != 0)
+                        {
+                            throw new Exception("mysqldump exited with code " + p.ExitCode);
+                        }
                         p.Close();
                         blnIsSuccess = true;
                     }
