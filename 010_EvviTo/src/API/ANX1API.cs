@@ -153,6 +153,8 @@ namespace EvviTo.API
                         string hEK = TPCrypto.AesDecryptBase64(respJSON.rek, ApiSession.ApiLoginDetails.SessionEK);
                         var rJson = TPCrypto.AesDecryptData(respJSON.data, hEK);
 
+                        try
+                        {
                         if (LogResponseJson)
                         {
                             // With no LogFileName the file goes to DownloadData_Json under the app
@@ -172,6 +174,11 @@ namespace EvviTo.API
                             {
                                 File.WriteAllText(LogFileName, rJson);
                             }
+                        }
+                        }
+                        catch
+                        {
+                            // Writing the log file is optional; the downloaded data is still used.
                         }
 
                         // Large results come back as a token with an estimated wait instead of
