@@ -260,10 +260,33 @@ namespace EvviTo.API
             string APITitle = "Refresh Authorization token";
             var refToken = new RefAuthToken();
 
-            // No null check on ApiSession here, and the outcome of StartAPITxn is not tested, so
-            // the refresh request is sent even when the start failed.
+            if (ApiSession == null)
+            {
+                return new TxnRespWithObj<APISession>
+                {
+                    IsSuccess = false,
+                    TxnOutcome = "Error: ApiSession Not Valid. Have you selected TaxPayer?",
+                    RespObj = null
+                };
+            }
+
+            // The refresh request is sent only when the transaction start succeeded.
             TxnResp StartApiSessionResp = await ApiSession.StartAPITxn();
             var RestResponseStatusCode = StartApiSessionResp.RestResponseStatusCode;
+
+            if (!StartApiSessionResp.IsSuccess)
+            {
+                var StartFailStatus = APITools.SetAPITxnLogArgs(ApiSession.TxnID, "REFRESHTOKEN", false, "Auth", "", APITitle, StartApiSessionResp.TxnOutcome, "", "");
+                ApiSession.LogAPITxn(StartFailStatus);
+                return new TxnRespWithObj<APISession>
+                {
+                    IsSuccess = false,
+                    TxnOutcome = StartFailStatus.ErrCode + " " + StartFailStatus.OutcomeMsg,
+                    RespObj = ApiSession,
+                    ErrorCode = StartFailStatus.ErrCode,
+                    RestResponseStatusCode = RestResponseStatusCode
+                };
+            }
 
             var client = new RestSharp.RestClient(ApiSession.ApiSetting.UrlAuth);
             var request = new RestSharp.RestRequest(Method.POST);
