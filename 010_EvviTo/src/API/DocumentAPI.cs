@@ -106,8 +106,9 @@ namespace EvviTo.API
                     }
                     catch
                     {
-                        // Unlike download and status, a decryption or parse failure here leaves
-                        // bSuccess true, so the caller can see success with an empty DocumentId.
+                        // As in download and status, a decryption or parse failure here turns the
+                        // overall result into failure.
+                        bSuccess = false;
                         strOutcome = Resources.DecryptionError;
                     }
                     txnLogArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, docUploadRequest.action, bSuccess, "DOCUPLOAD", "", APITitle,
