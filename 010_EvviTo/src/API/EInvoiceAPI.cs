@@ -258,19 +258,21 @@ namespace EvviTo.API
                     {
                         var GetError = JsonConvert.DeserializeObject<RespErrorPl>(decryptJson);
                         getRetStatus = JsonConvert.DeserializeObject<FileDetailResponse>(decryptJson, APITools.jsonSettings);
-                        // The call still reports success, because Outcome was set by the response
-                        // scan and is only cleared by an exception. Callers need to check the
-                        // outcome text or the response contents.
+                        // The call reports failure, and the error body is still returned in the
+                        // response contents.
+                        Outcome = false;
                         strOutcome = GetError.error_report.error_cd + ":" + GetError.error_report.error_msg;
                     }
                     else if (decryptJson.Contains("errorDetails"))
                     {
                         var GetOtherError = JsonConvert.DeserializeObject<RespErrorPlOther>(decryptJson);
                         getRetStatus = JsonConvert.DeserializeObject<FileDetailResponse>(decryptJson, APITools.jsonSettings);
+                        Outcome = false;
                         strOutcome = GetOtherError.error_report.errCd + ":" + GetOtherError.error_report.errMsg;
                     }
                     else if (decryptJson.ToUpper().Contains("ERRMSG"))
                     {
+                        Outcome = false;
                         strOutcome = "Error in Processing. Error msg not as per schema or model.";
                     }
                     else
@@ -323,13 +325,14 @@ namespace EvviTo.API
                     IrnListJson IrnListDetails = new IrnListJson();
                     IrnListDetails.RequestDate = "";
                     IrnListDetails.irnList = new List<IrnListJson.IrnListRespJson>();
+                    bool allFilesDownloaded = true;
                     foreach (FileDetailResponse.FileDetail fileDtl in tokenResponse.urls)
                     {
 
                         var getLargeGzipFromAsp = await AspAPI.DownloadIRNListLargeFile(fileDtl);
 
-                        // A failed download is skipped without any record of it. The overall
-                        // result still reports success with only the invoices that were fetched.
+                        // A failed download is skipped. The overall result then reports failure
+                        // with only the invoices that were fetched.
                         if (getLargeGzipFromAsp.IsSuccess)
                         {
                             string[] fileUrlPath = fileDtl.ul.Split('/');
@@ -374,8 +377,10 @@ namespace EvviTo.API
                                 }
                             }
                         }
+                        else allFilesDownloaded = false;
                     }
-                    txnResp.IsSuccess = true;
+                    txnResp.IsSuccess = allFilesDownloaded;
+                    if (!allFilesDownloaded) txnResp.TxnOutcome = "One or more files could not be downloaded.";
                     txnResp.RespObj = IrnListDetails;
 
                 }
@@ -537,7 +542,7 @@ namespace EvviTo.API
                 ApiSession.ReturnPeriod = Period;
                 // Value throws if the ASP name or any link before it is null, because the
                 // null-conditional chain then yields a null bool.
-                bool IsSandbox = (ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")).Value;
+                bool IsSandbox = ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true;
 
                 // A new transaction is started for each attempt, so the retry is logged under a
                 // fresh transaction id.
