@@ -409,6 +409,7 @@ namespace EvviTo.API
                             // Outcome becomes "code:message". If error_report is absent the
                             // dereference throws and the result is reported as a decryption error.
                             Outcome = ErrorResp.error_report.error_cd + ":" + ErrorResp.error_report.error_msg;
+                            IsSuccess = false;
                         }
                         else if (un_res.Contains("No Record found for the provided Inputs"))
                         {
