@@ -117,11 +117,9 @@ namespace EvviTo.API
                     break;
                 }
 
-                // The nullable result of the null-conditional chain is cast to bool. ApiSession,
-                // ApiSetting and ASPName must therefore be non-null, or the cast throws before any
-                // request is made. Any ASP name containing "sandbox" in any case selects the
-                // sandbox version.
-                bool IsSandbox = (bool)ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX");
+                // A missing ASP name counts as not sandbox. Any ASP name containing "sandbox" in
+                // any case selects the sandbox version.
+                bool IsSandbox = ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true;
                 RestClient ApiRestClient;
                 if (IsSandbox == true)
                 {
@@ -146,6 +144,10 @@ namespace EvviTo.API
                 if (statecode != "")
                 {
                     ApiRestRequest.AddParameter("state_cd", statecode, ParameterType.QueryString);
+                }
+                if (!string.IsNullOrEmpty(CGstin))
+                {
+                    ApiRestRequest.AddParameter("ctin", CGstin, ParameterType.QueryString);
                 }
                 ApiRestRequest.AddParameter("ret_period", Period, ParameterType.QueryString);
                 ApiRestRequest.AddParameter("gstin", Gstin, ParameterType.QueryString);
@@ -280,9 +282,8 @@ namespace EvviTo.API
                 TxnResp TxnResp = await ApiSession.StartAPITxn();
                 RestResponseStatusCode = TxnResp.RestResponseStatusCode;
 
-                // The same non-null precondition holds here, and the URL below dereferences
-                // UrlReturn without null checks.
-                bool IsSandbox = (bool)ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX");
+                // The URL below dereferences UrlReturn without null checks.
+                bool IsSandbox = ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true;
                 string ApiRestClientUrl = "";
                 if (IsSandbox == true)
                 {
@@ -379,6 +380,7 @@ namespace EvviTo.API
                 {
                     // On a decryption failure, GstRefId keeps whatever was set before the failure,
                     // often the empty string.
+                    IsSuccess = false;
                     LogOutcomeMsg = Properties.Resources.DecryptionError;
                 }
                 // The reference ID is passed in the last log slot, which the download calls use
@@ -424,7 +426,7 @@ namespace EvviTo.API
             {
                 TxnResp TxnResp = await ApiSession.StartAPITxn();
                 RestResponseStatusCode = TxnResp.RestResponseStatusCode;
-                bool IsSandbox = (bool)ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX");
+                bool IsSandbox = ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true;
 
                 if (!(IsSuccess = TxnResp.IsSuccess))
                 {
@@ -533,13 +535,15 @@ namespace EvviTo.API
             }
             ApiSession.LogAPITxn(ApiLogArgs);
 
-            // Unlike the section download, the token and the estimated time are not copied into
-            // the result, so a token reply looks like success with a null RespObj.
+            // As in the section download, the token and the estimated time are copied into the
+            // result, so a token reply carries a null RespObj with a TokenNumber set.
             return new TxnRespWithObj<Gstr1EInvoiceJson>
             {
                 IsSuccess = IsSuccess,
                 TxnOutcome = ApiLogArgs.ErrCode + " " + ApiLogArgs.OutcomeMsg,
                 RespObj = gstr1JSonobj,
+                TokenNumber = TokenNo,
+                EstimatedTime = EstTime,
                 ErrorCode = ApiLogArgs.ErrCode,
                 RestResponseStatusCode = RestResponseStatusCode
             };
@@ -564,7 +568,7 @@ namespace EvviTo.API
             {
                 // The sandbox flag is read before StartAPITxn here. The result is the same because
                 // the setting is not changed in between.
-                bool IsSandbox = (bool)ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX");
+                bool IsSandbox = ApiSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true;
                 TxnResp TxnResp = await ApiSession.StartAPITxn();
                 RestResponseStatusCode = TxnResp.RestResponseStatusCode;
 
