@@ -215,8 +215,12 @@ namespace EvviTo.API
 
                 if (Status_Filter != "") request.AddParameter("status_filter", Status_Filter, ParameterType.QueryString);
 
+                // The supplier GSTIN is added only when it is non-empty. Both null and "" skip it.
+                if (!string.IsNullOrEmpty(CGstin))
+                    request.AddParameter("ctin", CGstin, ParameterType.QueryString);
+
                 // For the ISD and ATXLI actions the taxpayer id is sent as "stin" instead of
-                // "gstin". CGstin is never sent by this method.
+                // "gstin".
                 if (APIAction == "ISD" || APIAction == "ATXLI")
                     request.AddParameter("stin", Gstin, ParameterType.QueryString);
                 else
