@@ -54,7 +54,7 @@ namespace EvviTo.API
             APITxnLogArgs logArgs;
             statusCode = txnResp.RestResponseStatusCode;
             // True when the configured ASP name contains "SANDBOX", in any letter case.
-            bool IsSandbox = (bool)ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX");
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
             if (IsSuccess = txnResp.IsSuccess)
             {
                 RestClient client;
@@ -154,7 +154,7 @@ namespace EvviTo.API
             var txnResp = await ApiSession.StartAPITxn();
             APITxnLogArgs logArgs;
             statusCode = txnResp.RestResponseStatusCode;
-            bool IsSandbox = (bool)ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX");
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
 
 
             if (IsSuccess = txnResp.IsSuccess)
@@ -259,7 +259,7 @@ namespace EvviTo.API
             var txnResp = await ApiSession.StartAPITxn();
             APITxnLogArgs logArgs;
             statusCode = txnResp.RestResponseStatusCode;
-            bool IsSandbox = (bool)ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX");
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
             if (IsSuccess = txnResp.IsSuccess)
             {
                 RestClient client;
@@ -379,7 +379,7 @@ namespace EvviTo.API
             var txnResp = await ApiSession.StartAPITxn();
             var statusCode = txnResp.RestResponseStatusCode;
             APITxnLogArgs logArgs;
-            bool IsSandbox = (bool)ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX");
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
             if (IsSandbox)
                 BaseUrl = ApiSession.ApiSetting.UrlReturn.Replace("0.3", "4.0") + "/" + FormNo.ToLower();
             else
@@ -427,6 +427,7 @@ namespace EvviTo.API
                     }
                     catch
                     {
+                        IsSuccess = false;
                         OutcomeMsg = Resources.DecryptionError;
                     }
                     logArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, reqGen8A.action, IsSuccess, FormNo, "", APITitle, OutcomeMsg, "", GstRefId);
@@ -451,7 +452,7 @@ namespace EvviTo.API
             string APIAction = "GETHSN";
             string APITitle = "Get R1R1A HSN Data";
 
-            bool IsSandbox = (bool)ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX");
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
             HttpStatusCode statusCode = HttpStatusCode.Unused;
             GSTR9R1R1AHsnDataJson HsnDataJSonobj = null;
             ApiSession.ReturnPeriod = ReturnPeriod;
