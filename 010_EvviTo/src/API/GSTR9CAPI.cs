@@ -88,10 +88,8 @@ namespace EvviTo.API
             ApiSession.ReturnPeriod = Period;
             TxnResp Header = await ApiSession.StartAPITxn(false, false);
             HttpStatusCode StatusCode = Header.RestResponseStatusCode;
-            // If ASPName is null, the ?. chain yields a null bool? and .Value throws
-            // InvalidOperationException, so every call needs an ASP name configured. Only the
-            // upper-cased name containing SANDBOX sets the flag.
-            bool IsSandbox = (ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX")).Value;
+            // Only an upper-cased ASP name containing SANDBOX sets the flag; a null name does not.
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
 
             APITxnLogArgs LogArgs;
 
@@ -224,7 +222,7 @@ namespace EvviTo.API
             ApiSession.ReturnPeriod = Period;
             TxnResp Header = await ApiSession.StartAPITxn(false, false);
             HttpStatusCode StatusCode = Header.RestResponseStatusCode;
-            bool IsSandbox = (ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX")).Value;
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
 
             APITxnLogArgs logArgs;
 
@@ -326,7 +324,7 @@ namespace EvviTo.API
             ApiSession.ReturnPeriod = Period;
             TxnResp Header = await ApiSession.StartAPITxn(false, false);
             HttpStatusCode StatusCode = Header.RestResponseStatusCode;
-            bool IsSandbox = (ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX")).Value;
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
 
             APITxnLogArgs LogArgs;
 
@@ -458,7 +456,7 @@ namespace EvviTo.API
             string APIAction = "RETGENCERT";
 
             ReqPlWoSign requestGenerateCert = new ReqPlWoSign();
-            bool IsSandbox = (ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX")).Value;
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
             
             // This only carries RespObj out of the try block. Its other fields are not returned.
             TxnRespWithObj<GSTR9CData.GSTR9CCertificate> responseGenerateCertificate = new TxnRespWithObj<GSTR9CData.GSTR9CCertificate>() { IsSuccess = false, TxnOutcome = "", RespObj = null };
@@ -573,6 +571,7 @@ namespace EvviTo.API
                     }
                     catch
                     {
+                        Success = false;
                         TxnOutcome = Resources.DecryptionError;
                     }
                     LogArgs = API.APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, Success, FormNo, returnPeriod, APITitle, TxnOutcome, "", "");                    
@@ -608,7 +607,7 @@ namespace EvviTo.API
 
             TxnResp Header = await ApiSession.StartAPITxn(false, false);
             HttpStatusCode HTTPStatusCode = Header.RestResponseStatusCode;
-            bool IsSandbox = (ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX")).Value;
+            bool IsSandbox = ApiSession.ApiSetting.ASPName?.ToUpper().Contains("SANDBOX") == true;
 
             string UrlReturn;
             if (IsSandbox)
@@ -699,6 +698,7 @@ namespace EvviTo.API
                     }
                     catch
                     {
+                        Success = false;
                         TxnOutcome = Resources.DecryptionError;
                     }
                     LogArgs = API.APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, Success, FormNo, returnPeriod, APITitle, TxnOutcome, "", "");
