@@ -1350,7 +1350,7 @@ namespace EvviTo.JsonModels
                 /// <summary>
                 /// pos is read here to decide whether the doc writes it, when null or "".
                 /// </summary>
-                public bool ShouldSerializpos()
+                public bool ShouldSerializepos()
                 {
                     if (string.IsNullOrEmpty(pos))
                     {
@@ -1518,7 +1518,7 @@ namespace EvviTo.JsonModels
                     }
                 }
                 public string pos { get; set; }
-                public bool ShouldSerializpos()
+                public bool ShouldSerializepos()
                 {
                     if (string.IsNullOrEmpty(pos))
                     {
