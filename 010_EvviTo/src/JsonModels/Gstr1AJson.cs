@@ -2635,15 +2635,15 @@ namespace EvviTo.JsonModels
                 [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
                 public List<ItemDetail> itms { get; set; }
                 /// <summary>
-                /// Here iamt and camt/samt are switched by amount as elsewhere, and csamt is tied
-                /// to the same test as iamt.
+                /// Here iamt and camt/samt are switched by amount as elsewhere, and csamt is always
+                /// written.
                 /// </summary>
                 public class ItemDetail
                 {
                     public double csamt { get; set; }
                     public bool ShouldSerializecsamt()
                     {
-                        return APITools.CheckCgstSgstForIgst(camt, samt);
+                        return true;
                     }
                     public double samt { get; set; }
                     public bool ShouldSerializesamt()
