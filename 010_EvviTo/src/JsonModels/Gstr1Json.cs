@@ -1666,13 +1666,13 @@ namespace EvviTo.JsonModels
                 public List<ItemDetail> itms { get; set; }
 
                 /// <summary>
-                /// The amount fields here each call the APITools cross checks, so which amounts
-                /// appear depends on the values of the others in the same row.
+                /// The tax amount fields here other than csamt call the APITools cross checks, so
+                /// which amounts appear depends on the values of the others in the same row.
                 /// </summary>
                 public class ItemDetail
                 {
                     public double csamt { get; set; }
-                    public bool ShouldSerializecsamt() { return APITools.CheckCgstSgstForIgst(camt, samt) == true; }
+                    public bool ShouldSerializecsamt() { return true; }
                     public double samt { get; set; }
                     public bool ShouldSerializesamt() { return APITools.CheckIgstForSgstCgst(iamt) == true; }
                     public double rt { get; set; }
