@@ -1232,7 +1232,7 @@ namespace EvviTo.JsonModels
 
                     public String odocnum { get; set; }
 
-                    public bool ShouldSerializerodocnum()
+                    public bool ShouldSerializeodocnum()
                     {
                         if (!string.IsNullOrEmpty(odocnum))
                         {
@@ -1603,7 +1603,7 @@ namespace EvviTo.JsonModels
 
             public DateTime date { get; set; }
 
-            public bool ShouldSerializerdate()
+            public bool ShouldSerializedate()
             {
                 return APITools.CheckDate(this.date);
             }
