@@ -407,7 +407,7 @@ public partial class GSTR4AnnualUpload : ApiUCBase
 
 
                     bookmarksNavigator.MoveToBookmark("IgstInterestPayable");
-                    var IgstInterestPayable = Smry?.BalancePaidSummary?.Sum(x => x.IgstInterest) ?? 0;
+                    var IgstInterestPayable = Smry?.OffsetDetails?.Sum(x => x.IgstInterestPayable) ?? 0;
                     bookmarksNavigator.InsertText(IgstInterestPayable.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("IgstInterestPaid");
@@ -435,7 +435,7 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                     bookmarksNavigator.InsertText(CgstPaid.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("CgstInterestPayable");
-                    var CgstInterestPayable = Smry?.BalancePaidSummary?.Sum(x => x.CgstInterest) ?? 0;
+                    var CgstInterestPayable = Smry?.OffsetDetails?.Sum(x => x.CgstInterestPayable) ?? 0;
                     bookmarksNavigator.InsertText(CgstInterestPayable.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("CgstInterestPaid");
@@ -472,7 +472,7 @@ public partial class GSTR4AnnualUpload : ApiUCBase
                     bookmarksNavigator.InsertText(SgstPaid.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("SgstInterestPayable");
-                    var SgstInterestPayable = Smry?.BalancePaidSummary?.Sum(x => x.SgstInterest) ?? 0;
+                    var SgstInterestPayable = Smry?.OffsetDetails?.Sum(x => x.SgstInterestPayable) ?? 0;
                     bookmarksNavigator.InsertText(SgstInterestPayable.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("SgstInterestPaid");
@@ -506,15 +506,15 @@ public partial class GSTR4AnnualUpload : ApiUCBase
 
 
                     bookmarksNavigator.MoveToBookmark("CessPaid");
-                    var CessPaid = Smry?.BalancePaidSummary?.Sum(x => x.Sgst) ?? 0;
+                    var CessPaid = Smry?.BalancePaidSummary?.Sum(x => x.Cess) ?? 0;
                     bookmarksNavigator.InsertText(CessPaid.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("CessInterestPayable");
-                    var CessInterestPayable = Smry?.BalancePaidSummary?.Sum(x => x.SgstInterest) ?? 0;
+                    var CessInterestPayable = Smry?.OffsetDetails?.Sum(x => x.CessInterestPayable) ?? 0;
                     bookmarksNavigator.InsertText(CessInterestPayable.ToString("N2", new CultureInfo("en-IN")));
 
                     bookmarksNavigator.MoveToBookmark("CessInterestPaid");
-                    var CessInterestPaid = Smry?.BalancePaidSummary?.Sum(x => x.SgstInterest) ?? 0;
+                    var CessInterestPaid = Smry?.BalancePaidSummary?.Sum(x => x.CessInterest) ?? 0;
                     bookmarksNavigator.InsertText(CessInterestPaid.ToString("N2", new CultureInfo("en-IN")));
                 }
 
