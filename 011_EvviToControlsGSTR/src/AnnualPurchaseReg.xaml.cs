@@ -301,8 +301,8 @@ namespace EvviTo.Controls.GSTR
                 if (record == null) { return; }
                 string CTIN = record?.SupplierGstin ?? "";
                 MasterContext ctx = SearchTaxPayerDBContext;
-                if (dataGrid.CurrentColumn.MappingName == "Ctin")
-                { record.SupplierGstin = ((ctx.dbGSTINMasterList.FirstOrDefault(x => (x.TPClientId == TaxPayerID) && (x.GSTIN == CTIN)))?.TraderName) ?? ""; }
+                if (dataGrid.CurrentColumn.MappingName == "SupplierGstin")
+                { record.TradeName = ((ctx.dbGSTINMasterList.FirstOrDefault(x => (x.TPClientId == TaxPayerID) && (x.GSTIN == CTIN)))?.TraderName) ?? ""; }
                 // Only TotalAmount is refreshed after an edit; TotalTax keeps the value set when
                 // the edit began.
                 record.TotalAmount = Math.Round(record?.TaxableValue ?? 0, 2) + Math.Round(record?.Igst ?? 0, 2) + Math.Round(record.Cgst ?? 0, 2)
