@@ -161,9 +161,10 @@ namespace EvviTo.Controls.GSTR
                     // The forwarded-OTP lookup uses the session transaction ID from character 10
                     // onward. Substring throws if TxnID is shorter than that.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
-                    // The handler is added on every successful OTP request. A second request on
-                    // the same timer adds it again, and each tick then runs OTPTimerTick once per
-                    // subscription.
+                    // The handler is detached before it is attached and the countdown restarts, so a
+                    // repeated request leaves one subscription and a full five-minute window.
+                    timOTP.Elapsed -= new ElapsedEventHandler(OTPTimerTick);
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += new ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
@@ -224,15 +225,25 @@ namespace EvviTo.Controls.GSTR
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
-                EVCOTP = strOTPRetResp;
+                if (!string.IsNullOrEmpty(strOTPRetResp) && strOTPRetResp.Length == 6)
+                {
+                    EVCOTP = strOTPRetResp;
+                }
             }
             else
             {
                 OTPFetchInProgress = false;
                 if (!string.IsNullOrEmpty(strOTPRetResp))
                 {
-                    RespErrPl rejson = JsonConvert.DeserializeObject<RespErrPl>(strOTPRetResp);
-                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + System.Environment.NewLine + rejson.error.error_cd + ":" + rejson.error.message;
+                    try
+                    {
+                        RespErrPl rejson = JsonConvert.DeserializeObject<RespErrPl>(strOTPRetResp);
+                        ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + System.Environment.NewLine + rejson.error.error_cd + ":" + rejson.error.message;
+                    }
+                    catch (Exception)
+                    {
+                        ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + System.Environment.NewLine + strOTPRetResp;
+                    }
                 }
                 else
                 {
