@@ -452,6 +452,8 @@ namespace EvviTo.Controls.GSTR
                 // The payable totals are taken from the model's own Payable fields, not from the
                 // local values reduced above. So each total stays the full amount owed. For
                 // example, tax 600.4 + interest 10 + late fee 0 + penalty 0 + others 0 = 610.4.
+                if (this.TaxPayableAndOffsetDetailsRevCharge != null)
+                {
                 TaxPayableAndOffsetDetailsRevCharge.CgstTotalPayable = (TaxPayableAndOffsetDetailsRevCharge?.CgstTaxPayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CgstInterestPayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CgstLateFeePayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CgstPenaltyPayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CgstOthersPayable ?? 0);
                 // The paid total adds up the five PaidByCash fields for this head. A field that no
                 // block above set keeps its earlier value, so a value left from an earlier run is
@@ -466,6 +468,7 @@ namespace EvviTo.Controls.GSTR
 
                 TaxPayableAndOffsetDetailsRevCharge.CessTotalPayable = (TaxPayableAndOffsetDetailsRevCharge?.CessTaxPayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessInterestPayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessLateFeePayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessPenaltyPayable ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessOthersPayable ?? 0);
                 TaxPayableAndOffsetDetailsRevCharge.CessTotalPaidByCash = (TaxPayableAndOffsetDetailsRevCharge?.CessTaxPaidByCash ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessInterestPaidByCash ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessLateFeePaidByCash ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessPenaltyPaidByCash ?? 0) + (TaxPayableAndOffsetDetailsRevCharge?.CessOthersPaidByCash ?? 0);
+                }
 
                 // Second pass. It starts from whatever the reverse-charge pass left in each tmp
                 // pot. For example, CGST tax cash of 1000 against a reverse-charge due of 600.4
