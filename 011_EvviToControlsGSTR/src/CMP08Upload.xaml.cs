@@ -169,11 +169,12 @@ namespace EvviTo.Controls.GSTR
         static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             CMP08Upload control = (CMP08Upload)d;
+            string oldPeriod = control.FilingPeriod;
             // The period is rebuilt from both Month and FY, so changing either one leads to the
             // same reload path.
             control.FilingPeriod = Shared.GetReturnFilingPeriod(control.Month, control.FY);
 
-            if (control.IsFormDataChanged == true)
+            if (control.IsFormDataChanged == true && control.FilingPeriod == oldPeriod)
             {
                 control.SaveReturnStatusDataBegin?.Invoke(control, null);
                 await control.SaveReturnStatusData();
@@ -228,8 +229,7 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Pending edits are saved before the reload for the new period, so the reload does not
-        /// overwrite unsaved changes. The status events are raised here without a status reload.
-        /// Only the form data is reloaded.
+        /// overwrite unsaved changes. The status data and the form data are then reloaded.
         /// </summary>
         static async void FilingPeriodCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -246,6 +246,7 @@ namespace EvviTo.Controls.GSTR
                 filing.SaveDataCompleted?.Invoke(filing, null);
             }
             filing.LoadReturnStatusDataBegin?.Invoke(filing, new EventArgs());
+            filing.LoadReturnStatusData();
             filing.LoadReturnStatusDataCompleted?.Invoke(filing, new EventArgs());
 
             //Load CMP08
@@ -480,6 +481,7 @@ namespace EvviTo.Controls.GSTR
         {
             // The signatory's code is looked up by display name. If the name occurs twice, the
             // first match wins. If no entry matches, SignID becomes null.
+            if (cboSignName.SelectedItem == null) return;
             SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name).Select(x => x.Code).FirstOrDefault();
         }
 
