@@ -510,6 +510,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     DbDRC01BRefRes = DatabaseContext.dbDrc01BReferenceIDDetails.Create();
                     DbDRC01BRefRes.Drc01BId = DRC01BID;
+                    DbDRC01BRefRes.ReferenceID = RefID;
                     DbDRC01BRefRes.FilingPeriod = TaxPeriod;
                     DbDRC01BRefRes.FY = EvviTo.Core.Shared.GetFYFromFilingPeriod(TaxPeriod);
                     DbDRC01BRefRes.FormType = "DRC01B";
@@ -711,6 +712,9 @@ namespace EvviTo.Controls.GSTR
                 if (_Session.EnableAutoOTPAuth && _Session.IsOTPEmailForwarded)
                 {
                     EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
+                    timOTP.Stop();
+                    timOTP.Elapsed -= new System.Timers.ElapsedEventHandler(OTPTimerTick);
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += new System.Timers.ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
@@ -749,16 +753,25 @@ namespace EvviTo.Controls.GSTR
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
-                EVCOTP = resStr;
+                if (!String.IsNullOrEmpty(resStr) && resStr.Length == 6)
+                    EVCOTP = resStr;
             }
             else
             {
                 OTPFetchInProgress = false;
                 if (!String.IsNullOrEmpty(resStr))
                 {
-                    RespErrPl respError = JsonConvert.DeserializeObject<RespErrPl>(resStr);
+                    RespErrPl respError = null;
+                    try
+                    {
+                        respError = JsonConvert.DeserializeObject<RespErrPl>(resStr);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
                     ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + Environment.NewLine +
-                        respError.error.error_cd + ":" + respError.error.message;
+                        respError?.error?.error_cd + ":" + respError?.error?.message;
                 }
                 else
                 {
