@@ -813,9 +813,9 @@ namespace EvviTo.Controls.GSTR
 
                             if (SetEntityState)
                             {
-                                // The entity state is set on SelectedItems[0] as it stands at this
-                                // point in the loop, not on x.
-                                dynamic SelItem = sfDataGrid.SelectedItems[0];
+                                // The entity state is set on x, the row being processed in
+                                // this pass of the loop.
+                                dynamic SelItem = x;
                                 DatabaseContext.Entry(SelItem).State = EntityState.Deleted;
                             }
 
