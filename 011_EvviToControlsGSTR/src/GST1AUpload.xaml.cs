@@ -412,11 +412,10 @@ namespace EvviTo.Controls.GSTR
                                             }
 
 
-                                            // In the yearly path these e-commerce blocks do not
-                                            // check whether "ECOM" or "ECOMA" was selected. Stored
-                                            // rows therefore replace downloaded ones whenever the
-                                            // stored list is not null.
-                                            if (dbgstr1.EcomB2bDetail != null)
+                                            // As in the single-month path, the e-commerce sections
+                                            // are carried over only when "ECOM" or "ECOMA" was not
+                                            // selected and the stored list is not null.
+                                            if (!lstDownloadSchedules.Contains("ECOM") && dbgstr1.EcomB2bDetail != null)
                                             {
                                                 txnResp.RespObj.EcomB2bDetail = new ObservableCollection<Gstr1.DBEcomB2bDetail>();
                                                 foreach (Gstr1.DBEcomB2bDetail obj in dbgstr1.EcomB2bDetail)
@@ -426,7 +425,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomB2cDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOM") && dbgstr1.EcomB2cDetail != null)
                                             {
                                                 txnResp.RespObj.EcomB2cDetail = new ObservableCollection<Gstr1.DBEcomB2cDetail>();
                                                 foreach (Gstr1.DBEcomB2cDetail obj in dbgstr1.EcomB2cDetail)
@@ -436,7 +435,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomUrpToBDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOM") && dbgstr1.EcomUrpToBDetail != null)
                                             {
                                                 txnResp.RespObj.EcomUrpToBDetail = new ObservableCollection<Gstr1.DBEcomUrpToBDetail>();
                                                 foreach (Gstr1.DBEcomUrpToBDetail obj in dbgstr1.EcomUrpToBDetail)
@@ -446,7 +445,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomUrpToCDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOM") && dbgstr1.EcomUrpToCDetail != null)
                                             {
                                                 txnResp.RespObj.EcomUrpToCDetail = new ObservableCollection<Gstr1.DBEcomUrpToCDetail>();
                                                 foreach (Gstr1.DBEcomUrpToCDetail obj in dbgstr1.EcomUrpToCDetail)
@@ -456,7 +455,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomB2baDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOMA") && dbgstr1.EcomB2baDetail != null)
                                             {
                                                 txnResp.RespObj.EcomB2baDetail = new ObservableCollection<Gstr1.DBEcomB2baDetail>();
                                                 foreach (Gstr1.DBEcomB2baDetail obj in dbgstr1.EcomB2baDetail)
@@ -466,7 +465,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomB2caDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOMA") && dbgstr1.EcomB2caDetail != null)
                                             {
                                                 txnResp.RespObj.EcomB2caDetail = new ObservableCollection<Gstr1.DBEcomB2caDetail>();
                                                 foreach (Gstr1.DBEcomB2caDetail obj in dbgstr1.EcomB2caDetail)
@@ -476,7 +475,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomUrpToBaDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOMA") && dbgstr1.EcomUrpToBaDetail != null)
                                             {
                                                 txnResp.RespObj.EcomUrpToBaDetail = new ObservableCollection<Gstr1.DBEcomUrpToBaDetail>();
                                                 foreach (Gstr1.DBEcomUrpToBaDetail obj in dbgstr1.EcomUrpToBaDetail)
@@ -486,7 +485,7 @@ namespace EvviTo.Controls.GSTR
                                                 }
                                             }
 
-                                            if (dbgstr1.EcomUrpToCaDetail != null)
+                                            if (!lstDownloadSchedules.Contains("ECOMA") && dbgstr1.EcomUrpToCaDetail != null)
                                             {
                                                 txnResp.RespObj.EcomUrpToCaDetail = new ObservableCollection<Gstr1.DBEcomUrpToCaDetail>();
                                                 foreach (Gstr1.DBEcomUrpToCaDetail obj in dbgstr1.EcomUrpToCaDetail)
