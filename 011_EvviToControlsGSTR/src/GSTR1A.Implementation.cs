@@ -54,7 +54,7 @@ namespace EvviTo.Controls.GSTR
             // Convert.ToInt16 throws. For example, FY "2025-2026" with period "052025" passes the
             // first branch.
             if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) ||
-                (GstSession != null && (bool)((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") &&
+                (GstSession != null && ((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true &&
                ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
             {
                 // The summaries are counted only when HSN itself was selected, in addition to the
