@@ -292,9 +292,8 @@ namespace EvviTo.Controls.GSTR
                         DataSource.ctlUploadFlag = "U";
                     }
                 }
-                // Unlike the large-consumer handlers, a cess edit here does not refresh the total;
-                // only an IGSTAmt edit does.
-                if (Grid.CurrentColumn.MappingName == "IGSTAmt")
+                // As in the large-consumer handlers, a cess or IGSTAmt edit refreshes the total.
+                if (Grid.CurrentColumn.MappingName == "InvCessAmt" || Grid.CurrentColumn.MappingName == "IGSTAmt")
                 {
                     double IGSTAmt = DataSource?.IGSTAmt ?? 0;
                     Grid.View.GetItemProperties().SetValue(DataSource, (TaxableValue + IGSTAmt + InvCessAmt), "TotalAmount");
@@ -384,7 +383,7 @@ namespace EvviTo.Controls.GSTR
                         DataSource.ctlUploadFlag = "U";
                     }
                 }
-                if (Grid.CurrentColumn.MappingName == "IGSTAmt")
+                if (Grid.CurrentColumn.MappingName == "InvCessAmt" || Grid.CurrentColumn.MappingName == "IGSTAmt")
                 {
                     double IGSTAmt = DataSource?.IGSTAmt ?? 0;
                     Grid.View.GetItemProperties().SetValue(DataSource, (TaxableValue + IGSTAmt + InvCessAmt), "TotalAmount");
