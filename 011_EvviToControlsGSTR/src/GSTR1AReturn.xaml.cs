@@ -406,6 +406,7 @@ namespace EvviTo.Controls.GSTR
 
             ProgressPanel.progressText = "Converting Response....";
             var txnResp = await GSTR1AAPI.GetGstr1ASummaryAsync(ApiSession, GSTIN, FilingPeriod, LogUploadDownloadJson);
+            allTxnResp.IsSuccess = txnResp.IsSuccess;
 
             if (txnResp.IsSuccess)
             {
@@ -457,6 +458,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (System.Exception dbEx)
             {
+                InProgress = false;
                 Logger.DBError(dbEx, ProgressPanel);
             }
         }
@@ -479,6 +481,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (System.Exception dbEx)
             {
+                InProgress = false;
                 Logger.DBError(dbEx, ProgressPanel);
             }
         }
