@@ -160,9 +160,9 @@ namespace EvviTo.Controls.GSTR
                     || sfGrid.CurrentColumn.MappingName == "CTIN" || sfGrid.CurrentColumn.MappingName == "POS")
                 {
                     // SEWP, SEWOP and rows with a positive differential percent always get
-                    // integrated tax only, whatever the states are. SEWOP clears IGST, yet the
-                    // total still adds the computed tax. Example: 1000 at 18% with no cess gives a
-                    // total of 1180 while IGST is null.
+                    // integrated tax only, whatever the states are. SEWOP clears IGST, and the
+                    // total leaves the tax out. Example: 1000 at 18% with no cess gives a
+                    // total of 1000 while IGST is null.
                     if (InvType == "SEWP" || InvType == "SEWOP" || differentialPer > 0)
                     {
                         if (InvType == "SEWOP")
@@ -177,7 +177,7 @@ namespace EvviTo.Controls.GSTR
                         }
                         sfGrid.View.GetItemProperties().SetValue(b2BInv, null, "CGSTAmt");
                         sfGrid.View.GetItemProperties().SetValue(b2BInv, null, "SGSTAmt");
-                        sfGrid.View.GetItemProperties().SetValue(b2BInv, (tValue + Math.Round(tValue * (rate / 100), 2)
+                        sfGrid.View.GetItemProperties().SetValue(b2BInv, (tValue + (InvType == "SEWOP" ? 0 : Math.Round(tValue * (rate / 100), 2))
                                +cess), "TotalAmount");
                     }
                     else if (InvType == "DE")
