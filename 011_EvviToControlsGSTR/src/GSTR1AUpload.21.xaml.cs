@@ -129,9 +129,9 @@ namespace EvviTo.Controls.GSTR
                             await DatabaseContext.SaveChangesAsync();
                         }
                         DataSourceReturn = txnResp.RespObj;
-                        // The freshly built summary is marked Modified rather than added, so the
-                        // save writes it as an existing row.
-                        DatabaseContext.Entry<Gstr1Return>(DataSourceReturn).State = System.Data.Entity.EntityState.Modified;
+                        // The freshly built summary is marked Added, so the save inserts it as a
+                        // new row.
+                        DatabaseContext.Entry<Gstr1Return>(DataSourceReturn).State = System.Data.Entity.EntityState.Added;
                         await DatabaseContext.SaveChangesAsync();
                         this.selectedTabIndex = 16;
                     }
@@ -268,6 +268,10 @@ namespace EvviTo.Controls.GSTR
                         s.FormName = "GSTR1A";
                         s.RefID = txnResp.ReferenceID;
                         s.TransID = this.GstSession.TxnID;
+                        if (DataSourceReturnStatus == null)
+                        {
+                            DataSourceReturnStatus = new ObservableCollection<ReturnStatusModel>();
+                        }
                         DataSourceReturnStatus.Add(s);
                         selectedTabIndex = 1;
 
