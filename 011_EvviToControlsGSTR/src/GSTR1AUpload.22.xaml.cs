@@ -60,9 +60,9 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 Gstr1Return.Gstr1Summary R1Summary = DataSourceReturn.Gstr1Summaries.FirstOrDefault();
-                // R1Summary may be null here when the summary list is empty, and this call then
-                // throws; the catch below swallows it.
-                Gstr1Return.Gstr1Summary.SectionSummary B2BSummary = R1Summary.SectionSummaries.FirstOrDefault(x => x.SectionName.ToLower() == "b2b");
+                // R1Summary is null when the summary list is empty; the count checks below are
+                // then skipped.
+                Gstr1Return.Gstr1Summary.SectionSummary B2BSummary = R1Summary?.SectionSummaries?.FirstOrDefault(x => x.SectionName.ToLower() == "b2b");
 
                 var gstr1data = await DatabaseContext.dbGstr1.Where(x => x.ClientId == TaxPayerID && x.FormName == "GSTR1A" && x.ViewMode == "Download Data" && x.FilingPeriod == FilingPeriod).FirstOrDefaultAsync();
                 // Counts distinct B2B invoices by the tuple of GSTIN, number, date, value and
@@ -102,7 +102,7 @@ namespace EvviTo.Controls.GSTR
                         // bifurcation flag on, or on a sandbox ASP for 2023-2024 from July onward
                         // or any later year; otherwise a single "hsn" section is compared.
                         if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) ||
-                            (GstSession != null && (bool)GstSession.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") &&
+                            (GstSession != null && GstSession.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true &&
                             ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                         {
                             Gstr1Return.Gstr1Summary.SectionSummary hsnB2BSummary = R1Summary.SectionSummaries.FirstOrDefault(x => x.SectionName.ToLower() == "hsn_b2b");
@@ -140,11 +140,15 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+                return;
+            }
 
 
-            // Runs whether the checks above passed or threw; only an early return from a failed
-            // check stops filing.
+            // Runs only when the checks above passed; an early return from a failed check or an
+            // error in the checks stops filing.
             if (MessageBox.Show("It is recommended to check the downloaded summary before Filing the Return using DSC / EVC. Do you want to File Return?",
                     "File Return with DSC / EVC", MessageBoxButton.YesNo, MessageBoxImage.Question)
                             == MessageBoxResult.Yes)
