@@ -184,7 +184,7 @@ namespace EvviTo.Controls.GSTR {
                             // that month, so for month 02 DaysInMonth gives 28 or 29 depending on
                             // the year. Any invoice dated after that day is outside the return
                             // period.
-                            if(item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4))) {
+                            if(item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))))) {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
                                 item.InvoiceDateValidationFlag = 2;
@@ -195,7 +195,7 @@ namespace EvviTo.Controls.GSTR {
                             // The lower bound is the first day of the filing month moved back 18
                             // months. For month 07 it becomes day 01 of month 01 of the previous
                             // year.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18)) {
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18)) {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
                                 item.InvoiceDateValidationFlag = 2;
