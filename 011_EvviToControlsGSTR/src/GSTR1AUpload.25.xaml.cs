@@ -71,6 +71,7 @@ namespace EvviTo.Controls.GSTR
                         eb2bInv.SGSTAmtValidationFlag = 0;
                         eb2bInv.TaxableValueValidationFlag = 0;
                         eb2bInv.ErrorMessage = "";
+                        if (eb2bInv.ctlUploadFlag == "V") { eb2bInv.ctlUploadFlag = ""; }
                         // In a Save view mode the action flag is cleared before validation.
                         if (DataSource.ViewMode.Contains("Save"))
                             eb2bInv.ActionFlag = "";
@@ -165,12 +166,11 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY, and the last day of that month is
-                            // built as a dd/MM/yyyy string. For "022024" that gives 29 days and
-                            // "29/02/2024". The parse follows the current culture, so it expects a
-                            // day-first date format. The result is midnight at the start of that
+                            // built from year, month and day. For "022024" that gives 29 days and
+                            // 29/02/2024, whatever the culture. The result is midnight at the start of that
                             // day, so a date with a later time on the same day counts as beyond
                             // the period.
-                            if (eb2bInv.OriginalInvoiceDate.Value > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (eb2bInv.OriginalInvoiceDate.Value > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 flag = false;
                                 eb2bInv.ctlUploadFlag = "V";
@@ -185,7 +185,7 @@ namespace EvviTo.Controls.GSTR
                                 // "022024" that is 01/02/2024 minus 18 months, which is 1 August
                                 // 2022. A date on that day still passes, and any earlier date
                                 // fails.
-                                var eighteenMonthsOlderdate = DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18);
+                                var eighteenMonthsOlderdate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18);
                                 if (eb2bInv.OriginalInvoiceDate.Value < eighteenMonthsOlderdate)
                                 {
                                     flag = false;
@@ -237,7 +237,7 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            if (eb2bInv.InvoiceDate.Value > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (eb2bInv.InvoiceDate.Value > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 flag = false;
                                 eb2bInv.ctlUploadFlag = "V";
@@ -248,7 +248,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             else
                             {
-                                var eighteenMonthsOlderdate = DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18);
+                                var eighteenMonthsOlderdate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18);
                                 if (eb2bInv.InvoiceDate.Value < eighteenMonthsOlderdate)
                                 {
                                     flag = false;
