@@ -166,10 +166,10 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY, so characters 0-1 give the month and
-                            // 2-5 the year. For "032024" the upper bound is 31/03/2024. The string
-                            // is built in day/month/year order, so DateTime.Parse depends on the
-                            // current culture reading that order.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // 2-5 the year. For "032024" the upper bound is 31/03/2024. The date
+                            // is built from year, month and day values, so the current culture
+                            // does not affect it.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 IsValid = false;
                                 item.ctlUploadFlag = "V";
@@ -183,7 +183,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is 18 months before the first day of the filing
                             // month. For "032024" the start is 01/03/2024, so invoices before
                             // 01/09/2022 fail.
-                            DateTime dtReturnFilingStartDate = DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime dtReturnFilingStartDate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1);
                             // A date exactly on the 18-month boundary is still accepted, because
                             // the comparison is strict.
                             if (item.InvoiceDate < dtReturnFilingStartDate.AddMonths(-18))
