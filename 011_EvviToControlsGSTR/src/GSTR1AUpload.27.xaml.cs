@@ -123,7 +123,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += msg;
                             AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, msg, "", "", 0);
                         }
-                        else if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                        else if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                         {
                             valid = false;
                             item.ctlUploadFlag = "V";
@@ -136,7 +136,7 @@ namespace EvviTo.Controls.GSTR
                         // Runs even when the date is missing (a null comparison is false) or
                         // already later than the period. Lower bound is the first of the filing
                         // month minus 18 months: for "032024" that is 01/09/2022.
-                        if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                        if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                         {
                             valid = false;
                             item.ctlUploadFlag = "V";
@@ -168,7 +168,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += msg;
                             AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, msg, "", "", 0);
                         }
-                        else if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                        else if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                         {
                             valid = false;
                             item.ctlUploadFlag = "V";
@@ -182,7 +182,7 @@ namespace EvviTo.Controls.GSTR
                             // Only reached when the date exists and is within the period end, so
                             // at most one date error is logged per invoice date, unlike the
                             // original date above.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 valid = false;
                                 item.ctlUploadFlag = "V";
