@@ -103,12 +103,11 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY, with the month at 0–1 and the year
-                            // at 2–5, and is rebuilt as a day/month/year string for the last day
-                            // of that month. For example, "032024" becomes "31/03/2024".
-                            // DateTime.Parse uses the current culture, so this only reads
-                            // correctly where the day comes first. A FilingPeriod shorter than six
+                            // at 2–5, and is turned into the last day of that month. For example,
+                            // "032024" becomes 31/03/2024, whatever the current culture.
+                            // A FilingPeriod shorter than six
                             // characters throws here and ends up in the catch.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 wOK = false;
                                 item.ctlUploadFlag = "V";
@@ -122,7 +121,7 @@ namespace EvviTo.Controls.GSTR
                             // The earliest allowed date is 18 months before the first day of the
                             // filing month. For example, "032024" gives 01/03/2024, and the limit
                             // becomes 01/09/2022. An invoice dated on that day still passes.
-                            var startDate = DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            var startDate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1);
                             if (item.InvoiceDate < startDate.AddMonths(-18))
                             {
                                 wOK = false;
