@@ -131,11 +131,10 @@ namespace EvviTo.Controls.GSTR
                             {
                                 // FilingPeriod is read as MMYYYY: the first two characters are the
                                 // month and the next four the year. For "022024",
-                                // DaysInMonth(2024, 2) is 29, so the limit string is "29/02/2024".
-                                // It is built day/month/year and passed to DateTime.Parse with the
-                                // current culture. A period too short for Substring throws and
+                                // DaysInMonth(2024, 2) is 29, so the limit is 29/02/2024, whatever
+                                // the current culture. A period too short for Substring throws and
                                 // lands in the catch below.
-                                if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                                if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                                 {
                                     Check = false;
                                     item.ctlUploadFlag = "V";
@@ -148,9 +147,9 @@ namespace EvviTo.Controls.GSTR
 
                             // The lower bound is the first day of the filing month minus 18
                             // months. For "022024", "01/02/2024" gives 01/08/2022, and a date
-                            // before that fails. A null InvoiceDate compares false, so it is not
+                            // before that fails. A null OriginalInvoiceDate compares false, so it is not
                             // caught here.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 Check = false;
                                 item.ctlUploadFlag = "V";
@@ -198,7 +197,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             else
                             {
-                                if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                                if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                                 {
                                     Check = false;
                                     item.ctlUploadFlag = "V";
@@ -208,7 +207,7 @@ namespace EvviTo.Controls.GSTR
                                     AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Error, "", "", 0);
                                 }
 
-                                if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                                if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                                 {
                                     Check = false;
                                     item.ctlUploadFlag = "V";
