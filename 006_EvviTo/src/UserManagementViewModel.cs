@@ -390,7 +390,7 @@ namespace EvviTo
 
                 using (var db = new MainContext())
                 {
-                    UserGroupList = new ObservableCollection<UserGroup>(db.dbUserGroup.Where(x => x.UserName == selectedUserName && x.GroupPermission == 1).ToList());
+                    UserGroupList = new ObservableCollection<UserGroup>(db.dbUserGroup.Where(x => x.UserName == selectedUserName).ToList());
                     foreach (string TPGroup in db.dbTaxPayerInfo.Where(x => x.Group != null).Select(x => x.Group).Distinct().ToList())
                     {
                         if (UserGroupList.Where(x => x.GroupName == TPGroup).Count() == 0)
