@@ -77,6 +77,16 @@ namespace EvviTo.Tests.EvviToBackup
         }
 
         [Fact]
+        public void BackupAllDatabase_FailedDump_LeavesNoZip()
+        {
+            WriteSettings(false, Entry(A), Entry("t009_missing_" + Suffix));
+
+            RunBackup();
+
+            Assert.Empty(Directory.GetFiles(outDir, "*.zip"));
+        }
+
+        [Fact]
         public void BackupAllDatabase_WithoutDbSetting_WritesNothing()
         {
             WriteSettings(false);
