@@ -154,10 +154,9 @@ namespace EvviTo.Controls.GSTR
                             // FilingPeriod is read as MMYYYY: characters 0-1 give the month and
                             // 2-5 the year. For month 02 of a leap year, the limit becomes day 29
                             // of that month. The limit falls at midnight, so a note dated on the
-                            // last day with a later time of day also fails. The built string is
-                            // day/month/year and is parsed with the current culture.
-                            if (item.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)),
-                    Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // last day with a later time of day also fails. The date is built from year,
+                            // month and day, so the current culture does not affect it.
+                            if (item.NoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 Noerr = false;
                                 item.ctlUploadFlag = "V";
@@ -354,7 +353,7 @@ namespace EvviTo.Controls.GSTR
             {
                 // Any exception is logged and swallowed, so the awaiting caller always completes
                 // normally. This includes a FilingPeriod too short for the Substring calls, or one
-                // that DateTime.Parse rejects.
+                // that is not a valid month and year.
                 Logger.DBError(ex, ProgressPanel);
             }
         }
