@@ -163,11 +163,10 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY: characters 0-1 give the month and
-                            // 2-5 the year. For example, "022024" builds "29/02/2024", the last
-                            // day of that period. Parsing uses the current culture, so a day-first
-                            // date format is assumed. The result is midnight, so a note dated
+                            // 2-5 the year. For example, "022024" gives 29/02/2024, the last
+                            // day of that period, whatever the current culture. The result is midnight, so a note dated
                             // later on that last day still counts as after it.
-                            DateTime filp = DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime filp = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
                             // The checks are in an else-if chain, so a date past the return period
                             // is not also compared with the invoice date.
                             if (item.OriginalNoteDate > filp)
@@ -220,7 +219,7 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             //Note Date should not greater than filing period 
-                            DateTime filp = DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime filp = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
                             // Unlike the original note date, both checks below run independently,
                             // so one row can collect two date errors.
                             if (item.NoteDate > filp)
