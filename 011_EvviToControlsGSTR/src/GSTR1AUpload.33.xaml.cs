@@ -81,10 +81,9 @@ namespace EvviTo.Controls.GSTR
                         {
                             // FilingPeriod is read as MMYYYY and turned into the last day of that
                             // month. For example, "032024" gives DaysInMonth(2024, 3) = 31 and the
-                            // string "31/03/2024". Parsing uses the current culture, so this
-                            // string must read as day/month/year there. The result is midnight of
+                            // date 31/03/2024, whatever the current culture. The result is midnight of
                             // that day.
-                            DateTime calculatedReturnDate = Convert.ToDateTime(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime calculatedReturnDate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
                             if (item.NoteDate > calculatedReturnDate)
                             {
                                 validatedFlag = false;
