@@ -101,7 +101,7 @@ namespace EvviTo.Controls.GSTR
                             dr.ErrorMessage = dr.ErrorMessage + ErrMsg;
                             AddErrorToValidationErrorList("CDNURA", "", dr.NoteNum, "", ErrMsg);
                         }
-                        else if (dr.OriginalNoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                        else if (dr.OriginalNoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                         {
                             IsValid = false;
                             dr.ctlUploadFlag = "V";
@@ -144,7 +144,7 @@ namespace EvviTo.Controls.GSTR
                             dr.ErrorMessage = dr.ErrorMessage + ErrMsg;
                             AddErrorToValidationErrorList("CDNURA", "", dr.NoteNum, "", ErrMsg);
                         }
-                        else if (dr.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                        else if (dr.NoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                         {
                             IsValid = false;
                             dr.ctlUploadFlag = "V";
