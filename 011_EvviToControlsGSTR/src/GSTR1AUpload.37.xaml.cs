@@ -219,11 +219,10 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            // FilingPeriod is read as MMYYYY. For "032024" the string becomes
-                            // "31/03/2024", the last day of the return month. The string is in
-                            // day/month/year order, so DateTime.Parse reads it as intended only
-                            // under a culture that puts the day first.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // FilingPeriod is read as MMYYYY. For "032024" the limit becomes
+                            // 31/03/2024, the last day of the return month, whatever the current
+                            // culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -235,7 +234,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is the first day of the filing month minus 18
                             // months. For "032024" it is 01/03/2024 minus 18 months, which is
                             // 01/09/2022. Dates on that day or later pass.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -272,7 +271,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // The original invoice date is bounded by the same end-of-period limit
                             // as the invoice date.
-                            if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -283,7 +282,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             // The same 18-month lower bound applies, counted from the first day of
                             // the filing month.
-                            if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
