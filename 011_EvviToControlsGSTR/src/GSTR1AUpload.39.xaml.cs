@@ -165,9 +165,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY, and the limit is the last day of
-                            // that month. Example: "032024" gives 31/03/2024. The string is parsed
-                            // with the current culture, so a day-first date format is assumed.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // that month. Example: "032024" gives 31/03/2024, whatever the current
+                            // culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -180,7 +180,7 @@ namespace EvviTo.Controls.GSTR
                             // Lower limit is the first day of the filing month moved back 18
                             // months. Example: "032024" gives 01/09/2022. An earlier invoice date
                             // fails.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
