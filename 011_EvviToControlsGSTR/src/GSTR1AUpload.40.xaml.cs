@@ -208,11 +208,10 @@ namespace EvviTo.Controls.GSTR
 						else
 						{
 							// FilingPeriod is read as MMYYYY: characters 0-1 are the month and 2-5
-							// the year. The upper bound is the last day of that month, built as a
-							// dd/MM/yyyy string, so "022024" gives 29/02/2024. An invoice dated
+							// the year. The upper bound is the last day of that month, built from
+							// year, month and day, so "022024" gives 29/02/2024. An invoice dated
 							// later in that month still passes, because only the day is compared.
-							if (item.InvoiceDate > DateTime.Parse(string.Concat(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)),
-								Convert.ToInt16(FilingPeriod.Substring(0, 2))), "/", FilingPeriod.Substring(0, 2), "/", FilingPeriod.Substring(2, 4))))
+							if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
 							{
 								blnValid = false;
 								item.ctlUploadFlag = "V";
@@ -225,7 +224,7 @@ namespace EvviTo.Controls.GSTR
 							}
 							// The lower bound is the first day of the filing month moved back 18
 							// months, so "032024" gives 01/09/2022. Dates on that day pass.
-							if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+							if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
 							{
 								blnValid = false;
 								item.ctlUploadFlag = "V";
@@ -268,8 +267,7 @@ namespace EvviTo.Controls.GSTR
 						}
 						else
 						{
-							if (item.OriginalInvoiceDate > DateTime.Parse(string.Concat(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)),
-								Convert.ToInt16(FilingPeriod.Substring(0, 2))), "/", FilingPeriod.Substring(0, 2), "/", FilingPeriod.Substring(2, 4))))
+							if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
 							{
 								blnValid = false;
 								item.ctlUploadFlag = "V";
@@ -280,7 +278,7 @@ namespace EvviTo.Controls.GSTR
 
 								AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, i, "", "", 0d);
 							}
-							if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+							if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
 							{
 								blnValid = false;
 								item.ctlUploadFlag = "V";
