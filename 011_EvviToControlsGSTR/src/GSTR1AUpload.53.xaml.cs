@@ -429,6 +429,10 @@ namespace EvviTo.Controls.GSTR
                         // A synchronous reply ("Y") is recorded as already checked with status
                         // "P", so it will not block the next Proceed to File. Any other reply is
                         // added unchecked and a status check starts at once.
+                        if (DataSourceReturnStatus == null)
+                        {
+                            DataSourceReturnStatus = new ObservableCollection<ReturnStatusModel>();
+                        }
                         if (!string.IsNullOrEmpty(txnResp.isSync) && txnResp.isSync == "Y")
                         {
                             tmpReturnStatus.CheckedFlag = 1;
