@@ -184,7 +184,7 @@ namespace EvviTo.Controls.GSTR
                 if (dataGrid.CurrentColumn.MappingName == "InvoiceType" || dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" || dataGrid.CurrentColumn.MappingName == "RTIN" || dataGrid.CurrentColumn.MappingName == "POS")
                 {
                     // SEWP and SEWOP rows are always inter-state, whatever the GSTIN. SEWOP
-                    // carries no IGST, yet TotalAmount still adds the computed rate amount.
+                    // carries no IGST, and TotalAmount leaves the tax out.
                     if (InvoiceType == "SEWP" || InvoiceType == "SEWOP")
                     {
                         if (InvoiceType == "SEWOP")
@@ -200,7 +200,7 @@ namespace EvviTo.Controls.GSTR
                         // The total is rebuilt from TaxableValue, the rounded tax and the cess
                         // read before this edit. It does not re-read the amount columns set just
                         // above.
-                        dataGrid.View.GetItemProperties().SetValue(Record, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
+                        dataGrid.View.GetItemProperties().SetValue(Record, TaxableValue + (InvoiceType == "SEWOP" ? 0 : Math.Round(TaxableValue * (Rate / 100), 2)) + InvCessAmt, "TotalAmount");
                         dataGrid.View.GetItemProperties().SetValue(Record, "INTER", "SupplyType");
                     }
                     else
