@@ -107,8 +107,8 @@ namespace EvviTo.Controls.GSTR
                 // the row.
                 if (dataGrid.CurrentColumn.MappingName == "InvoiceType" || dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" || dataGrid.CurrentColumn.MappingName == "RTIN" || dataGrid.CurrentColumn.MappingName == "POS")
                 {
-                    // SEWP gets IGST at the rate. SEWOP gets a null IGST, but its TotalAmount
-                    // still adds the rate-based tax. Both types are always INTER.
+                    // SEWP gets IGST at the rate. SEWOP gets a null IGST, and its TotalAmount
+                    // leaves the tax out. Both types are always INTER.
                     if (InvoiceType == "SEWP" || InvoiceType == "SEWOP")
                     {
                         if (InvoiceType == "SEWOP") dataGrid.View.GetItemProperties().SetValue(editedObj, null, "IGSTAmt");
@@ -118,7 +118,7 @@ namespace EvviTo.Controls.GSTR
                         dataGrid.View.GetItemProperties().SetValue(editedObj, null, "SGSTAmt");
                         // Example: TaxableValue 1000 at Rate 18 gives IGST 180, so TotalAmount is
                         // 1180 plus InvCessAmt.
-                        dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
+                        dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + (InvoiceType == "SEWOP" ? 0 : Math.Round(TaxableValue * (Rate / 100), 2)) + InvCessAmt, "TotalAmount");
                         dataGrid.View.GetItemProperties().SetValue(editedObj, "INTER", "SupplyType");
                     }
                     else if (InvoiceType == "DE")
