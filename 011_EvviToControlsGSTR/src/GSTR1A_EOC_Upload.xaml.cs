@@ -210,10 +210,9 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            // FilingPeriod is read as MMYYYY. For "032024" this builds the string
-                            // "31/03/2024", the last day of the period. DateTime.Parse reads it in
-                            // day/month order only if the current culture does.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + (FilingPeriod.Substring(0, 2)) + "/" + (FilingPeriod.Substring(2, 4))))
+                            // FilingPeriod is read as MMYYYY. For "032024" this builds
+                            // 31/03/2024, the last day of the period, whatever the current culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -224,7 +223,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             // The lower bound is the first day of the period minus 18 months. For
                             // "032024" that is 01/03/2024 minus 18 months, which gives 01/09/2022.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
