@@ -1095,10 +1095,9 @@ namespace EvviTo.Controls.GSTR
                         // Chooses between the split HSN grids (separate B2B and B2C) and the
                         // single HSN grid. This test must match the one in the no-HSN-errors
                         // branch below, or grouping is added to one grid and cleared from another.
-                        // The cast to bool throws if the session's ApiSetting or ASPName is null
-                        // while GstSession is not.
+                        // A null ApiSetting or ASPName counts as not sandbox.
                         if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) ||
-                            (GstSession != null && (bool)GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
+                            (GstSession != null && GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                         {
                             sfHSNB2BSummaryNew.ShowGroupDropArea = true;
                             sfHSNB2BSummaryNew.IsGroupDropAreaExpanded = true;
@@ -1137,7 +1136,7 @@ namespace EvviTo.Controls.GSTR
                         // Same test as in the error branch above. Keep the two in step so the grid
                         // that was grouped is the one that gets cleared.
                         if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) ||
-                            (GstSession != null && (bool)GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
+                            (GstSession != null && GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                         {
                             sfHSNB2BSummaryNew.GroupColumnDescriptions.Clear();
                             sfHSNB2CSummaryNew.GroupColumnDescriptions.Clear();
