@@ -123,8 +123,7 @@ namespace EvviTo.Controls.GSTR
                     DataGridName.CurrentColumn.MappingName == "POS")
                 {
                     // SEWP and SEWOP rows are always INTER, whatever RTIN or POS hold. SEWOP
-                    // clears IGST, but the total on the next lines still adds the rate-based tax
-                    // to the taxable value.
+                    // clears IGST, and the total on the next lines leaves the tax out.
                     if (strInvoiceType == "SEWP" || strInvoiceType == "SEWOP")
                     {
                         if (strInvoiceType == "SEWOP")
@@ -140,7 +139,7 @@ namespace EvviTo.Controls.GSTR
                         // The total is recomputed from the rate rather than read back from the
                         // IGST cell. For example taxable 1000 at 18% with cess 10 gives 1000 + 180
                         // + 10 = 1190.
-                        DataGridName.View.GetItemProperties().SetValue(ExecSelected, (dblTaxableValue + (Math.Round(dblTaxableValue * (dblTaxRate / 100), 2)) + dblInvCessAmt), "TotalAmount");
+                        DataGridName.View.GetItemProperties().SetValue(ExecSelected, (dblTaxableValue + (strInvoiceType == "SEWOP" ? 0 : Math.Round(dblTaxableValue * (dblTaxRate / 100), 2)) + dblInvCessAmt), "TotalAmount");
                         DataGridName.View.GetItemProperties().SetValue(ExecSelected, "INTER", "SupplyType");
                     }
                     else if (strInvoiceType == "DE")
