@@ -170,7 +170,7 @@ namespace EvviTo.Controls.GSTR
                     // characters and start with a year, or Substring and Convert throw into the
                     // catch block.
                     if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction)
-                        || (GstSession != null && (bool)GstSession.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")
+                        || (GstSession != null && GstSession.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true
                             && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                     {
                         if (_DataSource?.HsnB2BSummary?.Where(x => x.ctlUploadFlag != "U").Count() > 5000 && lstUploadSchedules.Contains("HSN"))
