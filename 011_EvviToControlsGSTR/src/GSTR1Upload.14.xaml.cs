@@ -156,7 +156,7 @@ namespace EvviTo.Controls.GSTR
                         s.View.GetItemProperties().SetValue(entry, null, "SGSTAmt");
                         // For example, a taxable value of 1000 at rate 18 with cess 10 gives 1000
                         // + 180 + 10 = 1190.
-                        s.View.GetItemProperties().SetValue(entry, taxableValue + (Math.Round(taxableValue * (rate / 100), 2)) + cess, "TotalAmount");
+                        s.View.GetItemProperties().SetValue(entry, taxableValue + (invoiceType == "SEWOP" ? 0 : Math.Round(taxableValue * (rate / 100), 2)) + cess, "TotalAmount");
                     }
 
                     else if (invoiceType == "DE")
