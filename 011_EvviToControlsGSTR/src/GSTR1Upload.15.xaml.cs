@@ -290,7 +290,7 @@ namespace EvviTo.Controls.GSTR
                     o.ctlUploadFlag = "U";
                 }
 
-                if (s.CurrentColumn.MappingName == "IGSTAmt")
+                if (s.CurrentColumn.MappingName == "InvCessAmt" || s.CurrentColumn.MappingName == "IGSTAmt")
                 {
                     var IGST = o?.IGSTAmt != null ? o?.IGSTAmt : 0;
                     s.View.GetItemProperties().SetValue(o, TaxableValue + IGST + CessValue, "TotalAmount");
@@ -375,7 +375,7 @@ namespace EvviTo.Controls.GSTR
                     o.ctlUploadFlag = "U";
                 }
 
-                if (s.CurrentColumn.MappingName == "IGSTAmt")
+                if (s.CurrentColumn.MappingName == "InvCessAmt" || s.CurrentColumn.MappingName == "IGSTAmt")
                 {
                     var IGST = o?.IGSTAmt != null ? o?.IGSTAmt : 0;
                     s.View.GetItemProperties().SetValue(o, TaxableValue + IGST + CessValue, "TotalAmount");
