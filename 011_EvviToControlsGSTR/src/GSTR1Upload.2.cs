@@ -196,7 +196,7 @@ namespace EvviTo.Controls.GSTR
 				// anything. FY must start with four digits or Convert.ToInt16 throws and the outer
 				// catch logs it, leaving later schedules unmarked.
 				if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction == true) ||
-					 (GstSession != null && (bool)((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") ||
+					 (GstSession != null && ((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") ||
 					 (Convert.ToInt16(FY.Substring(0, 4)) > 2023))))
 				{
 					if (dsGSTR1?.HsnB2BSummary?.Where(x => (x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)).Select(x => new { x.TotalValue, x.Quantity, x.HsnSac, x.Description, x.TaxableValue }).Distinct().Count() > 0)
