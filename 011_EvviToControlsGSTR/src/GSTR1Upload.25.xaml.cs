@@ -973,9 +973,9 @@ namespace EvviTo.Controls.GSTR
                         // Chooses which HSN grid is on screen. The split B2B/B2C grids are used in
                         // two cases. The first is a start year after 2024, a filing period other
                         // than 042025, and the bifurcation flag set. The second is a sandbox ASP,
-                        // for FY 2023-2024 outside April to June or for any later year. The (bool)
-                        // cast needs the session, its ApiSetting and ASPName to be non-null.
-                        if ((Convert.ToInt16(this.FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && (bool)this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") && ((this.FY == "2023-2024" && this.Month != "04" && this.Month != "05" && this.Month != "06") || Convert.ToInt16(this.FY.Substring(0, 4)) > 2023)))
+                        // for FY 2023-2024 outside April to June or for any later year. A null
+                        // ApiSetting or ASPName counts as not sandbox.
+                        if ((Convert.ToInt16(this.FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && ((this.FY == "2023-2024" && this.Month != "04" && this.Month != "05" && this.Month != "06") || Convert.ToInt16(this.FY.Substring(0, 4)) > 2023)))
                         {
                             sfHSNB2BSummaryNew.ShowGroupDropArea = true;
                             sfHSNB2BSummaryNew.IsGroupDropAreaExpanded = true;
@@ -1016,7 +1016,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         // The same grid choice as the error branch, so the grouping is cleared
                         // from the grid that is actually shown.
-                        if ((Convert.ToInt16(this.FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && (bool)this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") && ((this.FY == "2023-2024" && this.Month != "04" && this.Month != "05" && this.Month != "06") || Convert.ToInt16(this.FY.Substring(0, 4)) > 2023)))
+                        if ((Convert.ToInt16(this.FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true && ((this.FY == "2023-2024" && this.Month != "04" && this.Month != "05" && this.Month != "06") || Convert.ToInt16(this.FY.Substring(0, 4)) > 2023)))
                         {
                             sfHSNB2BSummaryNew.GroupColumnDescriptions.Clear();
                             sfHSNB2CSummaryNew.GroupColumnDescriptions.Clear();
