@@ -274,6 +274,10 @@ namespace EvviTo.Controls.GSTR
                         // This replaces the transaction ID set a few lines above with the
                         // session's TxnID, so the stored TransID is the session value.
                         returnStatusModel.TransID = GstSession.TxnID;
+                        if (DataSourceReturnStatus == null)
+                        {
+                            DataSourceReturnStatus = new System.Collections.ObjectModel.ObservableCollection<ReturnStatusModel>();
+                        }
                         DataSourceReturnStatus.Add(returnStatusModel);
 
                         selectedTabIndex = 1;
