@@ -75,9 +75,9 @@ namespace EvviTo.Controls.GSTR
                     }
 
                     Gstr1Return.Gstr1Summary? R1Summary = DataSourceReturn.Gstr1Summaries.FirstOrDefault();
-                    // R1Summary can be null here when Gstr1Summaries is empty, so this dereference
-                    // throws and lands in the catch below, which skips all count checks.
-                    Gstr1Return.Gstr1Summary.SectionSummary? B2BSummary = R1Summary.SectionSummaries.FirstOrDefault(x => x.SectionName.ToLower() == "b2b");
+                    // R1Summary can be null here when Gstr1Summaries is empty; the count checks
+                    // below are then skipped.
+                    Gstr1Return.Gstr1Summary.SectionSummary? B2BSummary = R1Summary?.SectionSummaries?.FirstOrDefault(x => x.SectionName.ToLower() == "b2b");
 
                     //Downloaded Data fetch
                     Core.Gstr1? DownloadData = await DatabaseContext.dbGstr1.Where(x => x.ClientId == this.TaxPayerID && x.FormName != "GSTR1A" && x.ViewMode == "Download Data" && x.FilingPeriod == this.FilingPeriod).FirstOrDefaultAsync();
@@ -147,7 +147,11 @@ namespace EvviTo.Controls.GSTR
                     }
 
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Logger.DBError(ex, ProgressPanel);
+                    return;
+                }
                 #endregion
 
                 if (MessageBox.Show("It is recommended to check the downloaded summary before Filing the Return using DSC / EVC. Do you want to File Return?", "File Return with DSC / EVC", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
