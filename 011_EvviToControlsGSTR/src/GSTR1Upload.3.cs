@@ -299,6 +299,10 @@ namespace EvviTo.Controls.GSTR
                             // A synchronous response means the portal has already accepted the
                             // request. The status row is therefore stored as already checked with
                             // status "P", and no status poll is needed.
+                            if (DataSourceReturnStatus == null)
+                            {
+                                DataSourceReturnStatus = new ObservableCollection<ReturnStatusModel>();
+                            }
                             if (!string.IsNullOrEmpty(txnResp.isSync) && txnResp.isSync == "Y")
                             {
                                 mNew.CheckedFlag = 1;
