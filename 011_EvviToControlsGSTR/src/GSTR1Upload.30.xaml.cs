@@ -197,9 +197,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY. The upper bound is the last day of
-                            // that month, built as a day/month/year string. For example, "032024"
-                            // gives "31/03/2024".
-                            if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // that month, built from year, month and day. For example, "032024"
+                            // gives 31/03/2024.
+                            if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 validated = false;
                                 item.ctlUploadFlag = "V";
@@ -208,7 +208,7 @@ namespace EvviTo.Controls.GSTR
                                 item.ErrorMessage += invalidmsg;
                                 AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, invalidmsg, "", "", 0);
                             }
-                            else if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            else if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 validated = false;
                                 item.ctlUploadFlag = "V";
@@ -262,7 +262,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // Uses the same month-end bound as the original date. Only the dates
                             // within the filing month or earlier pass.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 validated = false;
                                 item.ctlUploadFlag = "V";
@@ -272,7 +272,7 @@ namespace EvviTo.Controls.GSTR
 
                                 AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, invalidmsg, "", "", 0);
                             }
-                            else if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            else if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 validated = false;
                                 item.ctlUploadFlag = "V";
