@@ -127,10 +127,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY. For "022024" the limit is
-                            // "29/02/2024", because DaysInMonth gives 29. DateTime.Parse reads
-                            // this string using the current culture, so the order of day and month
-                            // depends on the machine settings.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // 29/02/2024, because DaysInMonth gives 29, whatever the current
+                            // culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 TabB2CLFlag = false;
                                 item.ctlUploadFlag = "V";
@@ -140,9 +139,8 @@ namespace EvviTo.Controls.GSTR
                                 AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum, item.POS, str, "", "", 0);
                             }
                             // The lower bound is the first day of the period month minus 18
-                            // months. For "022024" that is 01/08/2022. It is parsed the same
-                            // culture-dependent way as the check above.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            // months. For "022024" that is 01/08/2022.
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 TabB2CLFlag = false;
                                 item.ctlUploadFlag = "V";
