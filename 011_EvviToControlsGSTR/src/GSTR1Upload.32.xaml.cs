@@ -156,11 +156,10 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            // FilingPeriod is read as MMYYYY. Its last day is built as
-                            // "dd/MM/yyyy" and parsed with the current culture. Example: "032024"
-                            // becomes "31/03/2024". A culture that reads month first would fail to
-                            // parse this string or read the wrong date.
-                            if (item.OriginalNoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // FilingPeriod is read as MMYYYY. Its last day is built from year,
+                            // month and day, whatever the current culture. Example: "032024"
+                            // becomes 31/03/2024.
+                            if (item.OriginalNoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
@@ -208,7 +207,7 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // Same period-end cutoff as the original note date.
-                            if (item.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.NoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
