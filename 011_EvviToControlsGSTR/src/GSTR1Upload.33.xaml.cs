@@ -88,10 +88,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY, so characters 0-2 are the month and
-                            // 2-6 the year. For "032024" this builds "31/03/2024". DateTime.Parse
-                            // reads that string with the current culture, so it only gives the
-                            // month end when the culture orders dates day first.
-                            if (item.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2,4)), Convert.ToInt16(FilingPeriod.Substring(0,2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // 2-6 the year. For "032024" this builds 31/03/2024, whatever the
+                            // current culture.
+                            if (item.NoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
