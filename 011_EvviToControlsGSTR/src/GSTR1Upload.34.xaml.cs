@@ -102,10 +102,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY: month from chars 0-1, year from
-                            // chars 2-5. The string built is last-day/month/year, so for "032024"
-                            // it is "31/03/2024". DateTime.Parse reads it with the current
-                            // culture, so the check depends on a day-first date format.
-                            if (item.OriginalNoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // chars 2-5. The date built is the last day of that month, so for
+                            // "032024" it is 31/03/2024, whatever the current culture.
+                            if (item.OriginalNoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 statusFlag = false;
                                 item.ctlUploadFlag = "V";
@@ -166,7 +165,7 @@ namespace EvviTo.Controls.GSTR
                             // Same return-period end date as the original note date check. Here
                             // the invoice-date check below runs even when this one fails, so one
                             // row can collect both messages.
-                            if (item.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.NoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 statusFlag = false;
                                 item.ctlUploadFlag = "V";
