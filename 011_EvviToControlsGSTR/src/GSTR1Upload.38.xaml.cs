@@ -204,10 +204,10 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY; the upper bound is the last day of
-                            // that month, built as "dd/MM/yyyy" and parsed with the current
+                            // that month, built from year, month and day whatever the current
                             // culture. For "032024" it is 31/03/2024. A date on the last day that
                             // carries a time of day compares as later.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -218,7 +218,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             // The lower bound is the first day of the period month minus 18
                             // months. For "032024" it is 01/09/2022.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
