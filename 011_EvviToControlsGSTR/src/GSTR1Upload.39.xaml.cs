@@ -203,9 +203,8 @@ namespace EvviTo.Controls.GSTR
                         {
                             // The upper limit is the last day of the filing month. FilingPeriod is
                             // read as MMYYYY, for example "032024" gives month 03, year 2024, so
-                            // the limit is 31/03/2024. The string "dd/MM/yyyy" is parsed with the
-                            // current culture.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // the limit is 31/03/2024, whatever the current culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -218,7 +217,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower limit is the first day of the filing month minus 18
                             // months. For 032024 that is 01/09/2022. Dates on that day itself are
                             // accepted.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -257,7 +256,7 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -267,7 +266,7 @@ namespace EvviTo.Controls.GSTR
                                 AddErrorToValidationErrorList("EcomB2BA", item.STIN, item.InvNo, item.POS, ErrMsg, "", "");
                             }
 
-                            if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
