@@ -132,8 +132,8 @@ namespace EvviTo.Controls.GSTR
                 // CGST 90 plus SGST 90 and the same 1180 on the intra-state path, plus any cess.
                 if (sfdata.CurrentColumn.MappingName == "InvoiceType" || sfdata.CurrentColumn.MappingName == "Rate" || sfdata.CurrentColumn.MappingName == "TaxableValue" || sfdata.CurrentColumn.MappingName == "RTIN" || sfdata.CurrentColumn.MappingName == "POS")
                 {
-                    // SEWP and SEWOP are always treated as inter-state. SEWOP clears IGST, yet the
-                    // total still adds the rate-based tax amount.
+                    // SEWP and SEWOP are always treated as inter-state. SEWOP clears IGST, and the
+                    // total leaves the tax out.
                     if (InvoiceType == "SEWP" || InvoiceType == "SEWOP")
                     {
                         if (InvoiceType == "SEWOP")
@@ -146,7 +146,7 @@ namespace EvviTo.Controls.GSTR
                         }
                         sfdata.View.GetItemProperties().SetValue(rowData, null, "CGSTAmt");
                         sfdata.View.GetItemProperties().SetValue(rowData, null, "SGSTAmt");
-                        sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round(TaxableValue * (Rate / 100), 2)) + InvCessAmt, "TotalAmount");
+                        sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (InvoiceType == "SEWOP" ? 0 : Math.Round(TaxableValue * (Rate / 100), 2)) + InvCessAmt, "TotalAmount");
                         sfdata.View.GetItemProperties().SetValue(rowData, "INTER", "SupplyType");
                     }
                     else if (InvoiceType == "DE")
