@@ -412,10 +412,8 @@ namespace EvviTo.Controls.GSTR
                 // the sum is recomputed rather than accumulated.
                 if (this.GstSession != null)
                 {
-                    // The cast to bool throws if the setting, the provider name or the session
-                    // cast yields null. That exception lands in the catch and skips the
-                    // credit/debit and e-commerce sections below.
-                    if ((bool)((APISession)this.GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX"))
+                    // A null setting, provider name or session cast counts as not sandbox.
+                    if (((APISession)this.GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX") == true)
                     {
                         // This applies for 2023-2024 except months "04", "05" and "06", and for
                         // every financial year starting after 2023. FY must begin with a
