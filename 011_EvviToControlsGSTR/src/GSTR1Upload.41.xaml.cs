@@ -159,11 +159,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY: characters 0-1 are the month and 2-5
-                            // the year. This builds the last day of that month as "DD/MM/YYYY",
-                            // e.g. "032024" gives "31/03/2024". DateTime.Parse uses the current
-                            // culture, so the string is only read correctly where the day comes
-                            // first.
-                            if (item.InvoiceDate > DateTime.Parse(string.Concat(new object[] { DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))), "/", FilingPeriod.Substring(0, 2), "/", FilingPeriod.Substring(2, 4) })))
+                            // the year. This builds the last day of that month, e.g. "032024"
+                            // gives 31/03/2024, whatever the current culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -176,7 +174,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is the first day of the filing month moved back 18
                             // months, e.g. "032024" gives 01/03/2024 and then 01/09/2022. An
                             // invoice dated exactly on that day passes.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
