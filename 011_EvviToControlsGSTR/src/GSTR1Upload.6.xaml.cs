@@ -966,7 +966,7 @@ namespace EvviTo.Controls.GSTR
 
                 // B2B_CDN_HSN
                 if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction == true) ||
-                    (GstSession != null && (bool)((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper().Contains("SANDBOX") && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
+                    (GstSession != null && ((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper().Contains("SANDBOX") == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                 {
                     // Split HSN rows, one for B2B and one for B2C, are shown in two cases. The
                     // first is when FY starts after 2024, the period is not "042025", and the
