@@ -184,7 +184,7 @@ namespace EvviTo.Controls.GSTR
 
                         sfData.View.GetItemProperties().SetValue(SectionData, null, "CGSTAmt");
                         sfData.View.GetItemProperties().SetValue(SectionData, null, "SGSTAmt");
-                        sfData.View.GetItemProperties().SetValue(SectionData, (TaxableVal + Math.Round(TaxableVal * (Rate / 100), 2) + InvCessAmt), "TotalAmount");
+                        sfData.View.GetItemProperties().SetValue(SectionData, (TaxableVal + (InvoiceType == "SEWOP" ? 0 : Math.Round(TaxableVal * (Rate / 100), 2)) + InvCessAmt), "TotalAmount");
                         sfData.View.GetItemProperties().SetValue(SectionData, "INTER", "SupplyType");
                     }
                     else if (InvoiceType == "DE")
