@@ -114,8 +114,8 @@ namespace EvviTo.Controls.GSTR
 
                     if (strInvoiceType == "SEWP" || strInvoiceType == "SEWOP")
                     {
-                        // SEWOP rows carry no integrated tax, but their total is still computed
-                        // from the rate at 122. SEWP rows get integrated tax at the full rate.
+                        // SEWOP rows carry no integrated tax, and their total leaves the tax out.
+                        // SEWP rows get integrated tax at the full rate.
                         if (strInvoiceType == "SEWOP")
                         {
                             sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, null, "IGSTAmt");
@@ -133,7 +133,7 @@ namespace EvviTo.Controls.GSTR
 
                         // The total is recomputed from scratch here rather than read back from the
                         // cells, so it always matches the amounts just set.
-                        sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100), 2) + sngInvCessAmt, "TotalAmount");
+                        sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, sngTaxableValue + (strInvoiceType == "SEWOP" ? 0 : Math.Round(sngTaxableValue * (sngRate / 100), 2)) + sngInvCessAmt, "TotalAmount");
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, "INTER", "SupplyType");
 
                     }
