@@ -194,10 +194,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY. For "032024" the month is "03", the
-                            // year is "2024", and DaysInMonth(2024, 3) is 31. The parsed string is
-                            // "31/03/2024", the last day of the period, so parsing relies on a
-                            // culture that reads day first.
-                            DateTime result = DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            // year is "2024", and DaysInMonth(2024, 3) is 31. The date is
+                            // 31/03/2024, the last day of the period, whatever the current culture.
+                            DateTime result = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
                             // An invoice dated after the last day of the return period is
                             // rejected.
                             if (item.InvoiceDate > result)
@@ -212,7 +211,7 @@ namespace EvviTo.Controls.GSTR
                             // This builds the first day of the period. For "032024" that is
                             // 01/03/2024, and going back 18 months gives 01/09/2022. Dates before
                             // that are rejected.
-                            DateTime dtFilingDate = DateTime.Parse("01" + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime dtFilingDate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1);
                             if (item.InvoiceDate < dtFilingDate.AddMonths(-18))
                             {
                                 blnValid = false;
@@ -248,7 +247,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // The original invoice date follows the same period bounds, 18 month
                             // limit and registration rule as the invoice date.
-                            DateTime result = DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime result = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
                             if (item.OriginalInvoiceDate > result)
                             {
                                 blnValid = false;
@@ -258,7 +257,7 @@ namespace EvviTo.Controls.GSTR
                                 item.ErrorMessage = item.ErrorMessage + strValidationError;
                                 AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
                             }
-                            DateTime dtFilingDate = DateTime.Parse("01" + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            DateTime dtFilingDate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1);
                             if (item.OriginalInvoiceDate < dtFilingDate.AddMonths(-18))
                             {
                                 blnValid = false;
