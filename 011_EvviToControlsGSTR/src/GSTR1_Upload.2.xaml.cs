@@ -60,17 +60,14 @@ namespace EvviTo.Controls.GSTR
                         else if (!Shared.checkPattern(item.OriginalInvoiceNo, "^[a-zA-Z0-9-/]+$") || item?.OriginalInvoiceNo?.Length > 16)
                         { valid = false; item.ctlUploadFlag = "V"; item.OriginalInvoiceNoValidationFlag = 2; Desc = "Invalid Original Invoice No. No Special character allowed except - and /. Don't give space. Max length 16. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
 
-                        // The upper bound is the last day of the filing month, parsed from
-                        // FilingPeriod as MMYYYY in day/month/year order; for "022024" that is
-                        // 29/02/2024.
+                        // The upper bound is the last day of the filing month, built from
+                        // FilingPeriod as MMYYYY; for "022024" that is 29/02/2024.
                         if (item.OriginalInvoiceDate == null) { valid = false; item.ctlUploadFlag = "V"; item.OriginalInvoiceDateValidationFlag = 2; Desc = "Original Invoice Date Not Given. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
-                        else if (item.OriginalInvoiceDate > DateTime.Parse(System.DateTime.DaysInMonth(System.Convert.ToInt16(FilingPeriod.Substring(2, 4)), System.Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4))) { valid = false; item.ctlUploadFlag = "V"; item.OriginalInvoiceDateValidationFlag = 2; Desc = "Invoice Date should not greater than return period. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
+                        else if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))))) { valid = false; item.ctlUploadFlag = "V"; item.OriginalInvoiceDateValidationFlag = 2; Desc = "Invoice Date should not greater than return period. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
 
-                        // This lower bound is read from InvoiceDate, but a failure sets the
-                        // OriginalInvoiceDate flag, so the same invoice-date message can also
-                        // appear from the later check. For period "052024" the limit is 01/05/2024
-                        // minus 18 months, 01/11/2022.
-                        if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18)) { valid = false; item.ctlUploadFlag = "V"; item.OriginalInvoiceDateValidationFlag = 2; Desc = "Invoice Date should not be 18 months older. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
+                        // This lower bound is read from OriginalInvoiceDate. For period "052024"
+                        // the limit is 01/05/2024 minus 18 months, 01/11/2022.
+                        if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18)) { valid = false; item.ctlUploadFlag = "V"; item.OriginalInvoiceDateValidationFlag = 2; Desc = "Invoice Date should not be 18 months older. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
 
                         // The count includes the row itself, so more than one match means a
                         // duplicate; both matching rows get flagged, and rows marked "U" are
@@ -83,8 +80,8 @@ namespace EvviTo.Controls.GSTR
                         if (item.InvoiceDate == null) { valid = false; item.ctlUploadFlag = "V"; item.InvoiceDateValidationFlag = 2; Desc = "Invoice Date Not Given. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
                         else
                         {
-                            if (item.InvoiceDate > DateTime.Parse(System.DateTime.DaysInMonth(System.Convert.ToInt16(FilingPeriod.Substring(2, 4)), System.Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4))) { valid = false; item.ctlUploadFlag = "V"; item.InvoiceDateValidationFlag = 2; Desc = "Invoice Date should not greater than return period. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
-                            if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18)) { valid = false; item.ctlUploadFlag = "V"; item.InvoiceDateValidationFlag = 2; Desc = "Invoice Date should not be 18 months older. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))))) { valid = false; item.ctlUploadFlag = "V"; item.InvoiceDateValidationFlag = 2; Desc = "Invoice Date should not greater than return period. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18)) { valid = false; item.ctlUploadFlag = "V"; item.InvoiceDateValidationFlag = 2; Desc = "Invoice Date should not be 18 months older. "; item.ErrorMessage = item.ErrorMessage + Desc; AddErrorToValidationErrorList("EXPORT_A", "", item.InvoiceNo, "", Desc, "", "", 0); }
                         }
 
                         // Null or empty invoice numbers stop here, so the pattern and length
