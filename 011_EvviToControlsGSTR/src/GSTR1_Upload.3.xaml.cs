@@ -147,9 +147,9 @@ namespace EvviTo.Controls.GSTR
                             // FilingPeriod is read as two month digits followed by four year
                             // digits, and the result is the last day of that month. For month 02
                             // in a leap year, DaysInMonth gives 29, so notes dated up to the 29th
-                            // pass. The string is built day/month/year, so parsing relies on the
-                            // current culture reading that order.
-                            DateTime _maxdate = DateTime.Parse(DateTime.DaysInMonth((int)Convert.ToInt16(FilingPeriod.Substring(2, 4)), (int)Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4));
+                            // pass. The date is built from year, month and day, so the current
+                            // culture does not affect it.
+                            DateTime _maxdate = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
 
                             if (item.NoteDate > _maxdate)
                             {
