@@ -118,9 +118,9 @@ namespace EvviTo.Controls.GSTR
 						else
 						{
 							// FilingPeriod is read as MMYYYY. For "032024", DaysInMonth(2024, 3) =
-							// 31 builds "31/03/2024", the last day of the period. The string is
-							// parsed with the current culture, as day/month/year.
-							if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+							// 31 builds 31/03/2024, the last day of the period, whatever the
+							// current culture.
+							if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
 							{
 								isValid = false;
 								item.ctlUploadFlag = "V";
@@ -133,7 +133,7 @@ namespace EvviTo.Controls.GSTR
 						// The lower bound is the 1st of the period month minus 18 months.
 						// "01/03/2024" gives 1 Sep 2022. A null date compares false here, so a
 						// missing date gets only the "Not Given" message.
-						if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+						if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
 						{
 							isValid = false;
 							item.ctlUploadFlag = "V";
@@ -169,7 +169,7 @@ namespace EvviTo.Controls.GSTR
 						}
 						else
 						{
-							if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+							if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
 							{
 								isValid = false;
 								item.ctlUploadFlag = "V";
@@ -182,7 +182,7 @@ namespace EvviTo.Controls.GSTR
 							{
 								// The 18-month check runs only when the date is not past the
 								// period, so at most one date message is added.
-								if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+								if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
 								{
 									isValid = false;
 									item.ctlUploadFlag = "V";
