@@ -119,10 +119,8 @@ namespace EvviTo.Controls.GSTR
                         {
                             // The upper bound is the last day of the filing month. FilingPeriod is
                             // read as MMYYYY: characters 0-2 are the month, 2-6 the year. For
-                            // "032024" this builds "31/03/2024". DateTime.Parse follows the
-                            // current culture, so this day-first string only parses as meant under
-                            // a day/month/year culture.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth((Convert.ToInt16(FilingPeriod.Substring(2, 4))), (Convert.ToInt16(FilingPeriod.Substring(0, 2)))) + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // "032024" this builds 31/03/2024, whatever the current culture.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
@@ -134,7 +132,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is the first of the filing month moved back 18
                             // months. For "032024" that is 01/09/2022, and an invoice dated
                             // 31/08/2022 is rejected.
-                            if (item.InvoiceDate < (DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18)))
+                            if (item.InvoiceDate < (new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18)))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
