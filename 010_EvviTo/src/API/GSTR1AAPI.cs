@@ -437,8 +437,7 @@ namespace EvviTo.API
                 }
                 catch
                 {
-                    // A decrypt or parse failure replaces the outcome text, but isSuccess keeps
-                    // the value taken from the scanned response.
+                    isSuccess = false;
                     APIOutcome = Resources.DecryptionError;
                 }
                 apiTxnLog = APITools.SetAPITxnLogArgs(ApiSession.TxnID, resetGstr1.action, isSuccess, FormNo, ReturnPeriod, APITitle, APIOutcome, "", GstRefId);
@@ -750,8 +749,7 @@ namespace EvviTo.API
                     }
                     catch
                     {
-                        // A decrypt or parse failure changes only the message. isSuccess stays
-                        // true from the HTTP scan, and the IDs may be empty.
+                        isSuccess = false;
                         APIOutcome = Resources.DecryptionError;
                     }
                     apiTxnLog = APITools.SetAPITxnLogArgs(ApiSession.TxnID, saveGstr.action, isSuccess, FormNo, returnPeriod, APITitle, APIOutcome, GstTxnId, GstRefId);
