@@ -120,8 +120,7 @@ namespace EvviTo.API
                 }
                 catch (Exception ex)
                 {
-                    // A decryption failure changes the message, but IsSuccess stays true, so the
-                    // caller still sees success.
+                    IsSuccess = false;
                     OutcomeMessage = EvviTo.API.Properties.Resources.DecryptionError;
                 }
 
