@@ -84,8 +84,7 @@ namespace EvviTo.API
             restResponseStatusCode = restResponse.StatusCode;
             ApiTxnLogArgs = APITools.ScanAPIResponse(ApiSession.TxnID, FormNo, returnPeriod, APITitle, saveGstr.action, restResponse);
 
-            // This assignment sets IsSuccess. A later decryption failure only changes the message
-            // and leaves IsSuccess true.
+            // This assignment sets IsSuccess. A later decryption failure turns it false.
             if (IsSuccess = ApiTxnLogArgs.IsSuccess)
             {
                 try
@@ -99,6 +98,7 @@ namespace EvviTo.API
                 }
                 catch (Exception ex)
                 {
+                    IsSuccess = false;
                     OutcomeMessage = EvviTo.API.Properties.Resources.DecryptionError;
                 }
 
