@@ -103,6 +103,7 @@ namespace EvviTo.API
                     {
                         // Any exception from parsing or decryption lands here and keeps the empty
                         // notification id.
+                        blnStatusFlag = false;
                         strStatusMsg = Properties.Resources.DecryptionError;
                     }
 
@@ -177,8 +178,6 @@ namespace EvviTo.API
                 IRestResponse response = await client.ExecuteTaskAsync(request);
                 TxnstatusCode = response.StatusCode;
                 APITxnLogArgsObj = APITools.ScanAPIResponse(ApiSession.TxnID, "CommunicationAPI", string.Empty, APITitle, saveGstr.action, response);
-                // As in create, a decryption failure still reports success because blnStatusFlag
-                // is not reset in the catch.
                 if (blnStatusFlag = APITxnLogArgsObj.IsSuccess)
                 {
                     try
@@ -192,6 +191,7 @@ namespace EvviTo.API
 
                     catch
                     {
+                        blnStatusFlag = false;
                         strStatusMsg = Properties.Resources.DecryptionError;
                     }
 
@@ -275,6 +275,7 @@ namespace EvviTo.API
 
                     catch
                     {
+                        blnStatusFlag = false;
                         strStatusMsg = Properties.Resources.DecryptionError;
                     }
 
