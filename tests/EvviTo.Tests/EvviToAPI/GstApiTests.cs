@@ -261,6 +261,30 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task CancelFlag_StopsTheTokenRefreshToo()
+        {
+            var session = await LoggedInSession();
+            string token = session.ApiLoginDetails.AuthToken;
+            session.StartingApiTxn += (s, e) => { session.CancelApiMsg = "API not allowed."; session.CancleApiTxn = true; };
+            int before = Server.RequestCount;
+
+            var refresh = await AuthAPI.RefreshAuthTokenAsync(session);
+
+            Assert.False(refresh.IsSuccess);
+            Assert.Equal((before, token), (Server.RequestCount, session.ApiLoginDetails.AuthToken));
+        }
+
+        [Fact]
+        public void AmendedEcomB2cItem_WithCentralAndStateTax_KeepsItsCess()
+        {
+            string r1 = Newtonsoft.Json.JsonConvert.SerializeObject(new Gstr1Json.EcomaDetail.EcomB2ca.ItemDetail { rt = 18, txval = 1000, camt = 90, samt = 90, csamt = 12 }, APITools.jsonSettings);
+            string r1a = Newtonsoft.Json.JsonConvert.SerializeObject(new Gstr1AJson.EcomaDetail.EcomB2ca.ItemDetail { rt = 18, txval = 1000, camt = 90, samt = 90, csamt = 12 }, APITools.jsonSettings);
+
+            Assert.Contains("\"csamt\":12", r1);
+            Assert.Contains("\"csamt\":12", r1a);
+        }
+
+        [Fact]
         public async Task Gstr1ADeclaration_CarriesTheGstr1LiabilityThenItsConfirmation()
         {
             var session = await LoggedInSession();
