@@ -81,5 +81,18 @@ namespace EvviTo.Tests.EvviToAPI
             Assert.True(filed.IsSuccess, filed.TxnOutcome);
             Assert.StartsWith("AA27" + Period, filed.RefOrAckNo);
         }
+
+        [Fact]
+        public async Task CertificateReplyThatCannotBeRead_IsAFailure()
+        {
+            await SignIn();
+            // The portal echoes cert_data; an errors value that is no list cannot be read into the certificate.
+            var request = new Newtonsoft.Json.Linq.JObject { ["isauditor"] = "N", ["cert_data"] = new Newtonsoft.Json.Linq.JObject { ["errors"] = "none" } };
+
+            var cert = await GSTR9CAPI.GenerateCertificateAsync(Session, "GSTR9C", Period, request);
+
+            Assert.False(cert.IsSuccess, cert.TxnOutcome);
+            Assert.Null(cert.RespObj);
+        }
     }
 }
