@@ -35,6 +35,8 @@ namespace EvviTo.Controls.GSTR
                     // Only the part of TxnID after its first 10 characters is used to look up the
                     // forwarded OTP.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
+                    timOTP.Elapsed -= new ElapsedEventHandler(OTPTimerTick);
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += new ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
@@ -88,15 +90,24 @@ namespace EvviTo.Controls.GSTR
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
-                EVCOTP = respOtp;
+                if (!string.IsNullOrEmpty(respOtp) && respOtp.Length == 6)
+                    EVCOTP = respOtp;
             }
             else
             {
                 OTPFetchInProgress = false;
                 if (!string.IsNullOrEmpty(respOtp))
                 {
-                    RespErrPl response = JsonConvert.DeserializeObject<RespErrPl>(respOtp);
-                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + Environment.NewLine + response.error.error_cd + ":" + response.error.message;
+                    RespErrPl response = null;
+                    try
+                    {
+                        response = JsonConvert.DeserializeObject<RespErrPl>(respOtp);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + Environment.NewLine + response?.error?.error_cd + ":" + response?.error?.message;
                 }
                 else
                 {
