@@ -94,6 +94,7 @@ namespace EvviTo.Controls.GSTR
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     // Detaching before attaching keeps exactly one handler on the timer when the
                     // button is pressed more than once.
+                    SecondsElapsed = 300;
                     timOTP.Elapsed -= OTPTimerTick;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
@@ -153,17 +154,24 @@ namespace EvviTo.Controls.GSTR
 
                 // OTPFetchInProgress is left set on success, so no further fetch starts even if
                 // the timer runs again.
-                EVCOTP = OTPRespJson;
+                if (!string.IsNullOrEmpty(OTPRespJson) && OTPRespJson.Length == 6)
+                    EVCOTP = OTPRespJson;
             }
             else
             {
                 OTPFetchInProgress = false;
                 if (!string.IsNullOrEmpty(OTPRespJson))
                 {
-                    // Assumes a non-OTP response carries an error object; a body without one
-                    // throws when error_cd is read.
-                    var Resp = JsonConvert.DeserializeObject<RespErrPl>(OTPRespJson);
-                    ProgressPanel.apiLastAction = $"Fetch OTP from eMail attempt: {FetchOTPAttempt}{Environment.NewLine}{Resp.error.error_cd}:{Resp.error.message}";
+                    RespErrPl Resp = null;
+                    try
+                    {
+                        Resp = JsonConvert.DeserializeObject<RespErrPl>(OTPRespJson);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = $"Fetch OTP from eMail attempt: {FetchOTPAttempt}{Environment.NewLine}{Resp?.error?.error_cd}:{Resp?.error?.message}";
                 }
                 else
                 {
