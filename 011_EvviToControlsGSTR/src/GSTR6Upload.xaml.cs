@@ -84,8 +84,8 @@ namespace EvviTo.Controls.GSTR
 
             // FilingPeriod is derived from both Month and FY, so a change to either one recomputes
             // it. Setting FilingPeriod then fires its own callback, which saves and may load. This
-            // callback also saves when IsFormDataChanged is true, so one FY change can start two
-            // save sequences.
+            // callback saves only when the period did not change, so one FY change starts one save.
+            string oldPeriod = ctrl.FilingPeriod;
             ctrl.FilingPeriod = Shared.GetReturnFilingPeriod(ctrl.Month, ctrl.FY);
 
             // The license check is repeated from LicenseYearCallBack because it depends on both
@@ -102,7 +102,7 @@ namespace EvviTo.Controls.GSTR
             }
             // The Begin and Completed events surround each await, so the host can show progress
             // and block input while the save runs.
-            if (ctrl.IsFormDataChanged == true)
+            if (ctrl.IsFormDataChanged == true && ctrl.FilingPeriod == oldPeriod)
             {
                 ctrl.SaveReturnStatusDataBegin?.Invoke(ctrl, null);
 
@@ -514,11 +514,11 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Looks up the code of the first signatory whose Name matches the selected item. Duplicate
-        /// names resolve to the first entry. A null SelectedItem would throw inside the lambda only
-        /// if AuthSignatory has entries, because the lambda runs once per item.
+        /// names resolve to the first entry. A cleared selection leaves SignID unchanged.
         /// </summary>
         private void PANFromName_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
+            if (cboSignName.SelectedItem == null) return;
             SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name)
                                          .Select(x => x.Code).FirstOrDefault();
         }
