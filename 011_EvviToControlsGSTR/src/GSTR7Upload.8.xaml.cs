@@ -478,6 +478,7 @@ namespace EvviTo.Controls.GSTR
 					EvcOTPTxnID = GstSession.TxnID.Substring(10);
 					// The handler is detached before it is attached, so repeated OTP requests
 					// leave exactly one OTPTimerTick subscription instead of stacking duplicates.
+					SecondsElapsed = 300;
 					timOTP.Elapsed -= OTPTimerTick;
 					timOTP.Elapsed += OTPTimerTick;
 					timOTP.Start();
