@@ -34,7 +34,8 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 // Stopping the timer ends further fetch attempts once an OTP is in hand.
                 timOTP.Stop();
-                EVCOTP = ResponseJson;
+                if (!string.IsNullOrEmpty(ResponseJson) && ResponseJson.Length == 6)
+                    EVCOTP = ResponseJson;
             }
             else
             {
@@ -43,9 +44,17 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Non-OTP responses are expected to carry an error code and message in the
                     // RespErrPl shape.
-                    var ErrorDetails = JsonConvert.DeserializeObject<RespErrPl>(ResponseJson);
+                    RespErrPl ErrorDetails = null;
+                    try
+                    {
+                        ErrorDetails = JsonConvert.DeserializeObject<RespErrPl>(ResponseJson);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
                     ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + Environment.NewLine +
-                    ErrorDetails.error.error_cd + ":" + ErrorDetails.error.message;
+                    ErrorDetails?.error?.error_cd + ":" + ErrorDetails?.error?.message;
                 }
                 else
                 {
