@@ -119,11 +119,12 @@ namespace EvviTo.Controls.GSTR
         private async static void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var control = (GSTR7Upload)d;
+            string oldPeriod = control.FilingPeriod;
             control.FilingPeriod = Shared.GetReturnFilingPeriod(control.Month, control.FY);
 
-            // These saves run after FilingPeriod has already been reassigned, so the period-change
-            // callback may also see IsFormDataChanged and start its own save.
-            if (control.IsFormDataChanged)
+            // When the period changed, its callback has already started the save, so these saves
+            // run only for an unchanged period.
+            if (control.IsFormDataChanged && control.FilingPeriod == oldPeriod)
             {
                 control.SaveReturnStatusDataBegin?.Invoke(control, null);
                 await control.SaveReturnStatusData();
@@ -347,6 +348,7 @@ namespace EvviTo.Controls.GSTR
         {
             // The signatory is matched by name and the sign ID becomes that entry's Code. If no
             // entry has that name, the sign ID becomes null.
+            if (cboSignName.SelectedItem == null) return;
             SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name).Select(x => x.Code).FirstOrDefault();
         }
 
