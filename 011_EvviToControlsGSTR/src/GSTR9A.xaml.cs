@@ -555,8 +555,10 @@ namespace EvviTo.Controls.GSTR
                     // The forwarded-OTP lookup uses the session transaction id from its eleventh
                     // character on; the id must be longer than ten characters.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
-                    // The handler is attached on every successful request, so repeated requests
-                    // add further handlers to the same timer.
+                    // The handler is detached before it is attached and the countdown restarts, so a
+                    // repeated request leaves one subscription and a full five-minute window.
+                    timOTP.Elapsed -= OTPTimerTick;
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
 
@@ -607,12 +609,13 @@ namespace EvviTo.Controls.GSTR
 
 
             // Success means a six-character reply, or an OTP already held. In the second case
-            // EVCOTP is still overwritten with the reply, which may be empty.
+            // the held OTP is kept unless the reply is itself an OTP.
             if (!string.IsNullOrEmpty(emailOTP) && emailOTP.Length == 6 || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
-                EVCOTP = emailOTP;
+                if (!string.IsNullOrEmpty(emailOTP) && emailOTP.Length == 6)
+                    EVCOTP = emailOTP;
             }
             else
             {
@@ -620,10 +623,17 @@ namespace EvviTo.Controls.GSTR
 
                 if (!string.IsNullOrEmpty(emailOTP))
                 {
-                    // A reply that is not six characters is parsed as an error object; a reply
-                    // that is not JSON of that shape throws out of this async void method.
-                    var errResp = JsonConvert.DeserializeObject<RespErrPl>(emailOTP);
-                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + Environment.NewLine + errResp.error.error_cd + ":" + errResp.error.message;
+                    // A reply that is not six characters is parsed as an error object.
+                    RespErrPl errResp = null;
+                    try
+                    {
+                        errResp = JsonConvert.DeserializeObject<RespErrPl>(emailOTP);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + Environment.NewLine + errResp?.error?.error_cd + ":" + errResp?.error?.message;
                 }
                 else
                 {
