@@ -211,6 +211,7 @@ namespace EvviTo.Controls.GSTR
         {
             // SignID becomes the Code of the first signatory whose Name matches the selection. If
             // no name matches, SignID is null.
+            if (cboSignName.SelectedItem == null) return;
             SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name).Select(x=>x.Code).FirstOrDefault();
         }
 
