@@ -643,7 +643,10 @@ namespace EvviTo.Controls.GSTR
                     // The part of the session TxnID from index 10 onward identifies this OTP for
                     // the timer. TxnID must have at least 10 characters.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
-                    // The handler is added on every successful request.
+                    // The handler is detached before it is attached and the countdown restarts, so a
+                    // repeated request leaves one subscription and a full five-minute window.
+                    timOTP.Elapsed -= OTPTimerTick;
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
