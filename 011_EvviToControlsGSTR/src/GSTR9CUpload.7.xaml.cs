@@ -69,13 +69,14 @@ namespace EvviTo.Controls.GSTR
             FetchOTPAttempt++;
             string sResp = await EvviTo.API.GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
             // && binds tighter than ||, so this succeeds when the response is six characters long
-            // or when EVCOTP already holds six characters. Either way, EVCOTP is then set to
-            // sResp.
+            // or when EVCOTP already holds six characters. An OTP already held is replaced
+            // only by a six-character sResp.
             if (!string.IsNullOrEmpty(sResp) && sResp.Length == 6 || !string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6)
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";                
                 timOTP.Stop();
-                EVCOTP = sResp;
+                if (!string.IsNullOrEmpty(sResp) && sResp.Length == 6)
+                    EVCOTP = sResp;
             }
             else
             {
@@ -84,8 +85,16 @@ namespace EvviTo.Controls.GSTR
                 {
                     // A non-empty response that is not six characters long is read as an error
                     // JSON body, and its code and message are shown.
-                    RespErrPl resperr = JsonConvert.DeserializeObject<RespErrPl>(sResp);
-                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + System.Environment.NewLine + resperr.error.error_cd + ":" + resperr.error.message;
+                    RespErrPl resperr = null;
+                    try
+                    {
+                        resperr = JsonConvert.DeserializeObject<RespErrPl>(sResp);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + System.Environment.NewLine + resperr?.error?.error_cd + ":" + resperr?.error?.message;
                 }
                 else
                 {
