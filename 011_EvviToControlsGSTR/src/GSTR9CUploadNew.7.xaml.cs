@@ -272,8 +272,10 @@ namespace EvviTo.Controls.GSTR
                     // the OTP lookup; a TxnID shorter than 10 characters throws here, and this
                     // handler has no catch around it.
                     EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
-                    // The handler is added each time an OTP is requested, so asking more than once
-                    // makes it run several times per tick.
+                    // The handler is detached before it is attached and the countdown restarts, so a
+                    // repeated request leaves one subscription and a full five-minute window.
+                    timOTP.Elapsed -= OTPTimerTick;
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
@@ -316,11 +318,12 @@ namespace EvviTo.Controls.GSTR
             FetchOTPAttempt++;
             string otpResp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
             // An OTP already held in EVCOTP also counts as success, and in that case it is
-            // overwritten with otpResp. OTPFetchInProgress stays true on success, so the timer
+            // kept unless otpResp is itself an OTP. OTPFetchInProgress stays true on success, so the timer
             // starts no more fetches.
             if (!string.IsNullOrEmpty(otpResp) && otpResp.Length == 6 || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6)) // Directly OTP Received from API
             {
-                EVCOTP = otpResp;
+                if (!string.IsNullOrEmpty(otpResp) && otpResp.Length == 6)
+                    EVCOTP = otpResp;
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
             }
@@ -331,8 +334,16 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Any reply that is not empty and is not a 6-character OTP is read as an error
                     // payload.
-                    RespErrPl err = JsonConvert.DeserializeObject<RespErrPl>(otpResp);
-                    ProgressPanel.apiLastAction = $"Fetch OTP from eMail attempt: {FetchOTPAttempt.ToString()}{Environment.NewLine}{err.error.error_cd}:{err.error.message}";
+                    RespErrPl err = null;
+                    try
+                    {
+                        err = JsonConvert.DeserializeObject<RespErrPl>(otpResp);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = $"Fetch OTP from eMail attempt: {FetchOTPAttempt.ToString()}{Environment.NewLine}{err?.error?.error_cd}:{err?.error?.message}";
                 }
                 else
                 {
