@@ -95,14 +95,12 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        // Each pass reads SelectedItems[0], because removing a row from the source
-                        // also drops it from the selection, so the next selected row moves to the
-                        // front.
-                        for (int i = 0; i < ((Syncfusion.UI.Xaml.Grid.SfGridBase)item).SelectedItems.Count(); i++)
+                        // The selection is copied first, because removing a row from the source
+                        // also drops it from the selection.
+                        foreach (dynamic DelItem in ((Syncfusion.UI.Xaml.Grid.SfGridBase)item).SelectedItems.ToList())
                         {
-                            dynamic DelItem = ((Syncfusion.UI.Xaml.Grid.SfGridBase)item).SelectedItems[0];
                             bool blnDeleteEntityFromDB = false;
-                            var strName = ((Syncfusion.UI.Xaml.Grid.SfGridBase)item).SelectedItems[0].GetType().Name;
+                            var strName = DelItem.GetType().Name;
                             if (DelItem.Id > 0)
                                 blnDeleteEntityFromDB = true;
                             else
@@ -110,7 +108,7 @@ namespace EvviTo.Controls.GSTR
 
                             if (blnDeleteEntityFromDB)
                             {
-                                dynamic EntityToBeDeleted = ((Syncfusion.UI.Xaml.Grid.SfGridBase)item).SelectedItems[0];
+                                dynamic EntityToBeDeleted = DelItem;
                                 DatabaseContext.Entry(EntityToBeDeleted).State = System.Data.Entity.EntityState.Deleted;
                             }
 
