@@ -460,8 +460,10 @@ namespace EvviTo.Controls.GSTR
           // The fetch request uses the part of the session TxnID from index 10 on. TxnID must be
           // longer than 10 characters.
           EvcOTPTxnID = GstSession.TxnID.Substring(10);
-          // A handler is added on every successful request. Repeated clicks attach OTPTimerTick
-          // more than once, so each tick runs it several times.
+          // The handler is detached before it is attached and the countdown restarts, so a
+          // repeated request leaves one subscription and a full five-minute window.
+          timOTP.Elapsed -= new ElapsedEventHandler(OTPTimerTick);
+          SecondsElapsed = 300;
           timOTP.Elapsed += new ElapsedEventHandler(OTPTimerTick);
           timOTP.Start();
         }
@@ -505,12 +507,13 @@ namespace EvviTo.Controls.GSTR
       var Result = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
       string OTPValue = Result;
       // A 6-character reply counts as the OTP. So does an EVCOTP already holding 6 characters, in
-      // which case it is overwritten with the new reply, which may be empty.
+      // which case it is kept unless the reply is itself an OTP.
       if ((!string.IsNullOrEmpty(OTPValue) && OTPValue.Length == 6) || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
       {
         ProgressPanel.apiLastAction = "OTP Fetched Successfully";
         timOTP.Stop();
-        EVCOTP = OTPValue;
+        if (!string.IsNullOrEmpty(OTPValue) && OTPValue.Length == 6)
+          EVCOTP = OTPValue;
       }
       else
       {
@@ -519,8 +522,16 @@ namespace EvviTo.Controls.GSTR
         {
           // Any non-empty reply that is not a 6-character OTP is read as an error payload with
           // error_cd and message.
-          RespErrPl _error = JsonConvert.DeserializeObject<RespErrPl>(OTPValue);
-          ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + Environment.NewLine + _error.error.error_cd + ":" + _error.error.message;
+          RespErrPl _error = null;
+          try
+          {
+            _error = JsonConvert.DeserializeObject<RespErrPl>(OTPValue);
+          }
+          catch (JsonException ex)
+          {
+            Logger.Error(ex);
+          }
+          ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + Environment.NewLine + _error?.error?.error_cd + ":" + _error?.error?.message;
         }
         else
         {
