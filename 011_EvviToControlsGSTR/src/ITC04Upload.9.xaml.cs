@@ -321,9 +321,10 @@ namespace EvviTo.Controls.GSTR
                     // Only the part of the session TxnID after its first ten characters is used as
                     // the transaction ID for the forwarded-OTP lookup.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
-                    // The handler is added each time this succeeds, so requesting the code again
-                    // adds another subscription and each tick then runs OTPTimerTick once per
-                    // subscription.
+                    // The handler is detached before it is attached and the countdown restarts, so a
+                    // repeated request leaves one subscription and a full five-minute window.
+                    timOTP.Elapsed -= OTPTimerTick;
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
@@ -375,10 +376,10 @@ namespace EvviTo.Controls.GSTR
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
-                // EVCOTP takes the fetched response, so the second test above, which checks an OTP
-                // already in EVCOTP, also stops the timer and then replaces EVCOTP with this
-                // response.
-                EVCOTP = EmailResponce;
+                // An OTP already in EVCOTP also stops the timer; it is replaced only by a
+                // six-character response.
+                if (!string.IsNullOrEmpty(EmailResponce) && EmailResponce.Length == 6)
+                    EVCOTP = EmailResponce;
             }
             else
             {
@@ -386,11 +387,19 @@ namespace EvviTo.Controls.GSTR
                 OTPFetchInProgress = false;
                 if (!string.IsNullOrEmpty(EmailResponce))
                 {
-                    RespErrPl err = JsonConvert.DeserializeObject<RespErrPl>(EmailResponce);
+                    RespErrPl err = null;
+                    try
+                    {
+                        err = JsonConvert.DeserializeObject<RespErrPl>(EmailResponce);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
                     // FetchOTPAttempt counts every attempt across the session, so the message
                     // shows the running number, for example "attempt: 3" on the third failed poll.
                     ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + this.FetchOTPAttempt.ToString() +
-                        Environment.NewLine + err.error.error_cd + ":" + err.error.message;
+                        Environment.NewLine + err?.error?.error_cd + ":" + err?.error?.message;
                 }
                 else
                 {
@@ -610,6 +619,7 @@ namespace EvviTo.Controls.GSTR
         {
             // The signatory code is matched on display name, so when two signatories share a name
             // the first one listed is used, and a name with no match sets SignID to null.
+            if (cboSignName.SelectedItem == null) return;
             SignID = AuthSignatory.Where(x => x.Name == ((ListCodeItem)cboSignName.SelectedItem).Name).Select(x => x.Code).FirstOrDefault();
         }
 
