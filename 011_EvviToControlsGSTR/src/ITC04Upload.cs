@@ -76,11 +76,10 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        for (var i = 0; i < dataGrid.SelectedItems.Count(); i++)
+                        // The selection is copied first, because removing a row also drops it
+                        // from the selection.
+                        foreach (dynamic it2 in dataGrid.SelectedItems.ToList())
                         {
-                            // Index 0 is read on every pass, so each pass acts on whichever row is
-                            // first in the selection at that moment.
-                            dynamic it2 = dataGrid.SelectedItems[0];
 
                             if (it2.InvId > 0)
                                 DatabaseContext.Entry(it2).State = System.Data.Entity.EntityState.Deleted;
