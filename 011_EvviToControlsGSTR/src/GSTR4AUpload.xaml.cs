@@ -451,11 +451,12 @@ namespace EvviTo.Controls.GSTR
             // The period is "03" followed by everything from the sixth character of FY on, so an
             // FY shaped like "abcd-ef" gives "03ef". FY must have at least five characters or
             // Substring throws, and nothing here catches that.
+            string oldPeriod = app.FilingPeriod;
             app.FilingPeriod = "03" + app.FY.Substring(5);
 
             // Pending edits are saved before the period moves on. This save uses the FilingPeriod
             // already set to the new year.
-            if (app.IsFormDataChanged)
+            if (app.IsFormDataChanged && app.FilingPeriod == oldPeriod)
             {
                 app.SaveDataBegin?.Invoke(app, null);
 
