@@ -335,8 +335,9 @@ namespace EvviTo.Controls.GSTR
             GSTR6AUpload gstr6AUpload = (GSTR6AUpload)d;
             // Substring(5) takes everything after "YYYY-". FY must therefore be at least 5
             // characters long, or this throws.
+            string oldPeriod = gstr6AUpload.FilingPeriod;
             gstr6AUpload.FilingPeriod = "03" + gstr6AUpload.FY.Substring(5);
-            if (gstr6AUpload.IsFormDataChanged)
+            if (gstr6AUpload.IsFormDataChanged && gstr6AUpload.FilingPeriod == oldPeriod)
             {
                 gstr6AUpload.SaveDataBegin?.Invoke(gstr6AUpload, null);
                 await gstr6AUpload.SaveGSTR6AData();
@@ -1762,6 +1763,7 @@ namespace EvviTo.Controls.GSTR
             {
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 SaveDialog.FileName = string.Format("{0}-{1}-GSTR6A", GSTIN, FilingPeriod);
 
                 if (SaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
