@@ -306,13 +306,14 @@ namespace EvviTo.Controls.GSTR
             // The period is always "03" followed by the FY text from index 5 on; for FY
             // "2023-2024" that gives "032024". FY must be at least 6 characters or Substring
             // throws.
+            string oldPeriod = GSTR9NewUpload.FilingPeriod;
             GSTR9NewUpload.FilingPeriod = "03" + GSTR9NewUpload.FY.Substring(5);
             // The licence check receives the current LicenseVersion and its result replaces it, so
             // the version depends on the value left by the previous FY.
             GSTR9NewUpload.LicenseVersion = Shared.CheckFYLicenseAvailable(GSTR9NewUpload.LicenseYear, GSTR9NewUpload.FY, GSTR9NewUpload.LicenseVersion);
             // Pending edits are saved after the period and licence are updated from the new FY
             // value, so the saves run against the newly selected year's period.
-            if (GSTR9NewUpload.IsFormDataChanged)
+            if (GSTR9NewUpload.IsFormDataChanged && GSTR9NewUpload.FilingPeriod == oldPeriod)
             {
                 // The return status is saved and awaited before the return data, each wrapped in
                 // its own Begin and Completed events, so listeners see two separate save phases in
