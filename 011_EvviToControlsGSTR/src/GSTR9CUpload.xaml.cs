@@ -305,13 +305,14 @@ namespace EvviTo.Controls.GSTR
             // Substring(5) needs FY to be at least five characters long, or it throws. For a
             // nine-character FY, the result is "03" followed by FY's last four characters, giving
             // a six-character period.
+            string oldPeriod = obj.FilingPeriod;
             obj.FilingPeriod = "03" + obj.FY.Substring(5);
             // Re-checks the license against the newly chosen year. The result replaces
             // LicenseVersion.
             obj.LicenseVersion = Shared.CheckFYLicenseAvailable(obj.LicenseYear, obj.FY, obj.LicenseVersion);
             // The save runs before FilingPeriod is reassigned. Each step is awaited, so the status
             // record is written before the return data, and both are written before any reload.
-            if (obj.IsFormDataChanged)
+            if (obj.IsFormDataChanged && obj.FilingPeriod == oldPeriod)
             {
                 obj.SaveReturnStatusDataBegin?.Invoke(obj, null);
                 await obj.SaveReturnStatusData();
