@@ -38,13 +38,14 @@ namespace EvviTo.Controls.GSTR
             // Expects FY as "start year, one separator character, end year". For "2023-2024",
             // Substring(5) is "2024", so FilingPeriod becomes "032024": the March period that
             // closes the year. This line runs before the null/empty check further down.
+            string oldPeriod = uc.FilingPeriod;
             uc.FilingPeriod = "03" + uc.FY.Substring(5);
             // The current LicenseVersion is passed in and replaced by the result, so each FY
             // change rechecks the licence from the value the last check left.
             uc.LicenseVersion = Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
             // Pending edits are written before the controls for the new year are switched, so the
             // fields are saved while they still hold what the user typed.
-            if (uc.IsFormDataChanged)
+            if (uc.IsFormDataChanged && uc.FilingPeriod == oldPeriod)
             {
                 // Return status is saved before the GSTR9 data. Each save sits between its own
                 // Begin and Completed events, so listeners can show progress for each step. The
