@@ -79,10 +79,11 @@ namespace EvviTo.Controls.GSTR
             var vm = (GSTR9AUpload)d;
             // FilingPeriod is "03" followed by FY from index 5 on, so FY must be at least 5
             // characters long or Substring throws. Example: FY "2023-2024" gives "032024".
+            string oldPeriod = vm.FilingPeriod;
             vm.FilingPeriod = $"03{vm.FY.Substring(5)}";
             // Both saves run only when IsFormDataChanged is set. The callback never clears the
             // flag itself, so a later FY change saves again unless something else resets it.
-            if (vm.IsFormDataChanged)
+            if (vm.IsFormDataChanged && vm.FilingPeriod == oldPeriod)
             {
                 // The return status is saved and awaited before the GSTR9A data is saved. The
                 // Begin and Completed events wrap each save separately, so a listener sees two
