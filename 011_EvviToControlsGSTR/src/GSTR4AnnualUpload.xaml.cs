@@ -210,14 +210,14 @@ namespace EvviTo.Controls.GSTR
 			// to carry at least five characters before the part kept. A value shaped like
 			// "AAAA-BB" gives "03BB". A FY shorter than five characters throws
 			// ArgumentOutOfRangeException here, and exactly five gives just "03".
+			string oldPeriod = obj.FilingPeriod;
 			obj.FilingPeriod = "03" + obj.FY.Substring(5);
 			// Recomputed on every FY change, so LicenseYear and LicenseVersion must be set before
 			// FY for this check to see them.
 			obj.LicenseVersion = Shared.CheckFYLicenseAvailable(obj.LicenseYear, obj.FY, obj.LicenseVersion);
 			// Assigning FilingPeriod above fires its own callback (when the value changes), and
-			// that callback saves changed data synchronously up to its first await. This block can
-			// therefore run the same save a second time.
-			if (obj.IsFormDataChanged)
+			// that callback saves changed data, so this block saves only when the period is unchanged.
+			if (obj.IsFormDataChanged && obj.FilingPeriod == oldPeriod)
 			{
 				// Return status is saved before the return data. The Begin and Completed events
 				// bracket each save so listeners can track progress.
