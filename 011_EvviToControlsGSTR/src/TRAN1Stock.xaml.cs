@@ -46,9 +46,10 @@ namespace EvviTo.Controls.GSTR
             var TRAN1 = (TRAN1Stock)d;
 
            // Setting FilingPeriod triggers its own callback, which saves pending edits and
-           // reloads, so the save below only runs if changes remain after that.
+           // reloads, so the save below runs only when the period is unchanged.
+           string oldPeriod = TRAN1.FilingPeriod;
            TRAN1.FilingPeriod = Shared.GetReturnFilingPeriod(TRAN1.Month, TRAN1.FY);
-            if (TRAN1.IsFormDataChanged)
+            if (TRAN1.IsFormDataChanged && TRAN1.FilingPeriod == oldPeriod)
             {
                 TRAN1.SaveDataBegin?.Invoke(TRAN1, null);
                 TRAN1.SaveTran1Data();
