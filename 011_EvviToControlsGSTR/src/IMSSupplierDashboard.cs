@@ -87,6 +87,7 @@ namespace EvviTo.Controls.GSTR
             IMSSupplierDashboard ImsDashboard = ((IMSSupplierDashboard)d);
             // "00" means all months; no single filing period exists for it, so FilingPeriod keeps
             // its old value and no reload is raised from here.
+            string oldPeriod = ImsDashboard.FilingPeriod;
             if (ImsDashboard.Month != "00")
             { ImsDashboard.FilingPeriod = Shared.GetReturnFilingPeriod(ImsDashboard.Month, ImsDashboard.FY); }
 
@@ -106,7 +107,7 @@ namespace EvviTo.Controls.GSTR
             // Pending edits are saved under the period still held in FilingPeriod. If the line
             // above already changed it, FilingPeriodCallBack has also run and may be saving the
             // same edits.
-            if (ImsDashboard.IsFormDataChanged == true)
+            if (ImsDashboard.IsFormDataChanged == true && ImsDashboard.FilingPeriod == oldPeriod)
             {
 
                 ImsDashboard.SaveDataBegin?.Invoke(ImsDashboard, null);
