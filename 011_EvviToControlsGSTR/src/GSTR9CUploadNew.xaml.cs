@@ -194,6 +194,7 @@ namespace EvviTo.Controls.GSTR
             // Derives the filing period from the year text: "03" plus everything after the fifth
             // character. For FY "2023-24" this gives "0324". It assumes FY is at least five
             // characters in that shape, and a shorter value throws here.
+            string oldPeriod = GSTR9CUploadNew.FilingPeriod;
             GSTR9CUploadNew.FilingPeriod = "03" + GSTR9CUploadNew.FY.Substring(5);
             GSTR9CUploadNew.LicenseVersion = Shared.CheckFYLicenseAvailable(GSTR9CUploadNew.LicenseYear, GSTR9CUploadNew.FY, GSTR9CUploadNew.LicenseVersion);
             // Years starting 2024 or later show the extra e-commerce rows (Table 7 D1, Table 9 K2,
@@ -265,7 +266,7 @@ namespace EvviTo.Controls.GSTR
             // Pending edits are saved only after the layout is switched for the new year. Unlike
             // the filing period and view mode callbacks, no reload follows here. The data reload
             // comes from the FilingPeriod change set above.
-            if (GSTR9CUploadNew.IsFormDataChanged)
+            if (GSTR9CUploadNew.IsFormDataChanged && GSTR9CUploadNew.FilingPeriod == oldPeriod)
             {
                 // Status data is saved before the form data, each wrapped in its Begin and
                 // Completed events, so listeners can track the two saves separately.
