@@ -105,6 +105,7 @@ namespace EvviTo.Controls.GSTR
 
             // Setting FilingPeriod raises FilingPeriodCallBack, which can save and reload before
             // the ReturnPeriodForFiling mapping below has run.
+            string oldPeriod = sheetsControl.FilingPeriod;
             sheetsControl.FilingPeriod
                 = Shared.GetReturnFilingPeriod(sheetsControl.Month, sheetsControl.FY);
 
@@ -162,7 +163,7 @@ namespace EvviTo.Controls.GSTR
             // Unsaved edits are written before the period moves on, status first and then return
             // data. Each save is awaited, so its Completed event is raised only after that save
             // has finished.
-            if (sheetsControl.IsFormDataChanged)
+            if (sheetsControl.IsFormDataChanged && sheetsControl.FilingPeriod == oldPeriod)
             {
                 sheetsControl.SaveReturnStatusDataBegin?.Invoke(sheetsControl, null);
                 // This callback is async void, so WPF does not wait for it: the FY property
