@@ -130,13 +130,14 @@ namespace EvviTo.Controls.GSTR
         {
             var Itc04upload = (ITC04Upload)d;
 
+            string oldPeriod = Itc04upload.FilingPeriod;
             Itc04upload.FilingPeriod = Shared.GetReturnFilingPeriod(Itc04upload.Month, Itc04upload.FY);
             // FY must hold at least four characters, or Substring throws. The stored period is
             // Month followed directly by those four characters.
             Itc04upload.ReturnFilingPeriod = Itc04upload.Month + Itc04upload.FY.Substring(0, 4);
             Itc04upload.LicenseVersion = Shared.CheckFYLicenseAvailable(Itc04upload.LicenseYear, Itc04upload.FY, Itc04upload.LicenseVersion);
 
-            if (Itc04upload.IsFormDataChanged) // User has made some changes in the form. 
+            if (Itc04upload.IsFormDataChanged && Itc04upload.FilingPeriod == oldPeriod) // User has made some changes in the form. 
             {
                 Itc04upload.SaveReturnStatusDataBegin?.Invoke(Itc04upload, null);
                 await Itc04upload.SaveReturnStatusData();
