@@ -1,8 +1,14 @@
 extern alias EvviToApp;
+using System;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
 using System.Runtime.Serialization;
 using EvviTo.Core;
 using EvviToApp::EvviTo;
+using Syncfusion.DocIO;
+using Syncfusion.DocIO.DLS;
 using Xunit;
 using static EvviTo.Core.Gstr1;
 
@@ -63,6 +69,34 @@ namespace EvviTo.Tests.EvviToApp
             Assert.Equal(1000 + 100 - 40 - 50 + 200 - 80, report.GSTR1OutTaxableValue);
             Assert.Equal(2000 + 500 - 300 + 70, report.GSTR1ZeroTaxableValue);
             Assert.Equal(90, report.GSTR1ZeroIGSTAmt);
+        }
+
+        [Fact]
+        public void Gstr2Preview_WholeYearEndsInMarchOfTheFollowingYear()
+        {
+            var report = (ReconcilationReportViewModel)FormatterServices.GetUninitializedObject(typeof(ReconcilationReportViewModel));
+            report.FormInfo = new SharedModel.TPFormInfo();
+            report.SelectedFY = "2023-2024";
+            report.Month = "00";
+            report.ToMonth = "00";
+            report.document = new WordDocument(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "ReconcileGSTR2.docx"), FormatType.Docx);
+            typeof(ReconcilationReportViewModel).GetMethod("GSTR2PopulateDetail", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(report, null);
+
+            string saved = Path.GetTempFileName();
+            try
+            {
+                report.document.Save(saved, FormatType.Docx);
+                string body;
+                using (var zip = ZipFile.OpenRead(saved))
+                using (var reader = new StreamReader(zip.GetEntry("word/document.xml").Open()))
+                    body = reader.ReadToEnd();
+                Assert.Contains(">Apr-2023<", body);
+                Assert.Contains(">Mar-2024<", body);
+            }
+            finally
+            {
+                File.Delete(saved);
+            }
         }
     }
 }
