@@ -147,11 +147,11 @@ namespace EvviTo
                     }
                     foreach (DataRow r2 in drsingle)
                     {
-                        // A line is written only when the rate changes from the previous row and
-                        // the note number is not already in the stored snapshot. Further rows at
-                        // the same rate add nothing more because the sums below already cover
-                        // every row of the group at that rate.
-                        if (dblRate != r2[7].ToString() && aTable.Select("NoteNum= '" + r2[1].ToString() + "'").Length == 0)
+                        // A line is written only for the first row of each rate (a blank rate
+                        // counts as a rate of its own) whose note number is not already in the
+                        // stored snapshot. Further rows at the same rate add nothing more because
+                        // the sums below already cover every row of the group at that rate.
+                        if (drsingle.First(r => r[7].ToString() == r2[7].ToString()) == r2 && aTable.Select("NoteNum= '" + r2[1].ToString() + "'").Length == 0)
                         {
                             i++;
                             dblRate = r2[7].ToString();
@@ -163,7 +163,7 @@ namespace EvviTo
                             // example, two 18% rows of 1000 and 500 give 1500.
                             if (r2[8].ToString() != null && r2[8].ToString() != "")
                             {
-                                object udidbl = fltdr.Compute("Sum(F9)", "F8=" + r2[7].ToString() + " And Isnull(F9,0) >= 0");
+                                object udidbl = fltdr.Compute("Sum(F9)", (r2[7].ToString() == "" ? "F8 IS NULL" : "F8=" + r2[7].ToString()) + " And Isnull(F9,0) >= 0");
                                 // Compute returns DBNull when no row matches the filter, and that
                                 // case is stored as 0.
                                 if (!DBNull.Value.Equals(udidbl))
@@ -179,7 +179,7 @@ namespace EvviTo
                             // the note at this rate, leaving out negative values.
                             if (r2[9].ToString() != null && r2[9].ToString() != "")
                             {
-                                object udidbl = fltdr.Compute("Sum(F10)", "F8=" + r2[7].ToString() + " And Isnull(F10,0) >= 0");
+                                object udidbl = fltdr.Compute("Sum(F10)", (r2[7].ToString() == "" ? "F8 IS NULL" : "F8=" + r2[7].ToString()) + " And Isnull(F10,0) >= 0");
                                 if (!DBNull.Value.Equals(udidbl))
                                 {
                                     dblCess = (double)udidbl;
@@ -345,7 +345,7 @@ namespace EvviTo
                     }
                     b2B = row1[1].ToString().Trim();
                     DataRow[] drsingle;
-                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND F9= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'", "F10 Asc");
+                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND Isnull(F9,'')= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'", "F10 Asc");
 
                     DataTable fltdr = tblFilter.Clone();
                     fltdr.Columns["F10"].DataType = typeof(double);
@@ -361,7 +361,7 @@ namespace EvviTo
                     {
                         // Rate comes from F10 in this layout. Rows at a repeated rate are folded
                         // into the line already written for that rate.
-                        if (dblRate != r2[9].ToString() && aTable.Select("NoteNum= '" + r2[1].ToString() + "'").Length == 0)
+                        if (drsingle.First(r => r[9].ToString() == r2[9].ToString()) == r2 && aTable.Select("NoteNum= '" + r2[1].ToString() + "'").Length == 0)
                         {
                             i++;
                             dblRate = r2[9].ToString();
@@ -372,11 +372,11 @@ namespace EvviTo
                             {
                                 // Taxable value and cess are summed per rate across the group
                                 // without a sign filter, so negative cells reduce the total.
-                                dblTaxableVal = (double)fltdr.Compute("Sum(F11)", "F10=" + r2[9].ToString());
+                                dblTaxableVal = (double)fltdr.Compute("Sum(F11)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
                             if (r2[11].ToString() != null && r2[11].ToString() != "")
                             {
-                                dblCess = (double)fltdr.Compute("Sum(F12)", "F10=" + r2[9].ToString());
+                                dblCess = (double)fltdr.Compute("Sum(F12)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
                             cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
@@ -512,7 +512,7 @@ namespace EvviTo
                     }
                     b2B = row1[1].ToString().Trim();
                     DataRow[] drsingle;
-                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND F8= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'", "F10 Asc");
+                    drsingle = tblFilter.Select("Isnull(F1,'')= '" + row1[0].ToString() + "' AND F2= '" + row1[1].ToString() + "'  AND F3= '" + row1[2] + "' AND F4= '" + row1[3] + "' AND Isnull(F5,'')= '" + row1[4] + "' AND Isnull(F6,'')= '" + row1[5] + "' AND Isnull(F7,'')= '" + row1[6] + "' AND Isnull(F8,'')= '" + row1[7] + "' AND Isnull(F13,'')= '" + row1[8].ToString() + "'", "F10 Asc");
 
                     DataTable filterdr = tblFilter.Clone();
                     filterdr.Columns["F10"].DataType = typeof(double);
@@ -526,7 +526,7 @@ namespace EvviTo
 
                     foreach (DataRow r2 in drsingle)
                     {
-                        if (dblRate != r2[9].ToString() && aTable.Select("NoteNum= '" + r2[1].ToString() + "'").Length == 0)
+                        if (drsingle.First(r => r[9].ToString() == r2[9].ToString()) == r2 && aTable.Select("NoteNum= '" + r2[1].ToString() + "'").Length == 0)
                         {
                             i++;
                             dblRate = r2[9].ToString();
@@ -535,11 +535,11 @@ namespace EvviTo
 
                             if (r2[10].ToString() != null && r2[10].ToString() != "")
                             {
-                                dblTaxableVal = (double)filterdr.Compute("Sum(F11)", "F10=" + r2[9].ToString());
+                                dblTaxableVal = (double)filterdr.Compute("Sum(F11)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
                             if (r2[11].ToString() != null && r2[11].ToString() != "")
                             {
-                                dblCess = (double)filterdr.Compute("Sum(F12)", "F10=" + r2[9].ToString());
+                                dblCess = (double)filterdr.Compute("Sum(F12)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate,@DifferentialPercent)", cnGST);
                             cmd.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
