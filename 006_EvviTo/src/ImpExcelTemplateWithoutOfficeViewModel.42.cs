@@ -111,6 +111,9 @@ namespace EvviTo
 
                     totalQuantity = 0; totalValue = 0; taxableValue = 0; integratedTaxAmount = 0; centralTaxAmount = 0; stateUTTaxAmount = 0; cessAmt = 0;
                     i1++;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dt1.Select("HsnSac = '" + dr[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dr[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dr[2].ToString()) ? "0" : dr[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
 
                     // The filter is built from cell text wrapped in single quotes. A value that
                     // contains a quote breaks the expression and ends in the catch block.
@@ -161,7 +164,7 @@ namespace EvviTo
 
         /// <summary>
         /// Same flow as the hsn(b2b) import, applied to the "hsn(b2c)" sheet. Its delete acts on
-        /// formgstr1hsnb2csummary, its insert targets the table named in the statement below, and a
+        /// formgstr1hsnb2csummary, its insert targets the same table, and a
         /// failure appends "HSN-B2C," to strError.
         /// </summary>
         public bool ImpGSTR1Ahsnb2c()
@@ -237,6 +240,9 @@ namespace EvviTo
 
                     totalQuantity = 0; totalValue = 0; taxableValue = 0; integratedTaxAmount = 0; centralTaxAmount = 0; stateUTTaxAmount = 0; cessAmt = 0;
                     i1++;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dt1.Select("HsnSac = '" + dr[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dr[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dr[2].ToString()) ? "0" : dr[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
 
                     // A quote inside a cell value breaks this filter expression.
                     foreach (DataRow drh in (dtHSNB2B.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F6,'')= '" + dr[2].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'")))
@@ -251,7 +257,7 @@ namespace EvviTo
                     }
 
 
-                    mycmd = new MySqlCommand("Insert Into formgstr1hsnb2bsummary (Gstr1Id,SNo,HsnSac,Description,UnitOfMeasure,Quantity,TotalValue,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,Rate) " +
+                    mycmd = new MySqlCommand("Insert Into formgstr1hsnb2csummary (Gstr1Id,SNo,HsnSac,Description,UnitOfMeasure,Quantity,TotalValue,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,Rate) " +
                                "values (@Gstr1Id,@SNo,@HsnSac,@Description,@UnitOfMeasure,@Quantity,@TotalValue,@TaxableValue,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@Rate)", cnGST);
                     mycmd.Parameters.AddWithValue("@Gstr1Id", obj1);
                     mycmd.Parameters.AddWithValue("@HsnSac", dr[0]);
