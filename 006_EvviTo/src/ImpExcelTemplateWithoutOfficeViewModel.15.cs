@@ -581,9 +581,10 @@ namespace EvviTo
                     dCessAmt = 0;
                     SNO++;
                     // Rows are grouped by HSN, UQC and rate, so one HSN code at two rates yields
-                    // two summary rows. Unlike the older layouts, there is no check against rows
-                    // already saved, so with AppendON set a second import of the same sheet
-                    // inserts the same groups again.
+                    // two summary rows. A group is skipped if a stored row has the same HSN code,
+                    // unit and rate.
+                    if (dtHsnSummary.Select("HsnSac = '" + sel[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + sel[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(sel[2].ToString()) ? 0 : sel[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
                     foreach (DataRow dr in dtInward.Select("Isnull(F1,'')= '" + sel[0].ToString().Replace("'", "''") + "' AND Isnull(F6,'')= '" + sel[2].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + sel[1].ToString().Replace("'", "''") + "'"))
                     {
                         txblValue = txblValue + Convert.ToDouble((string.IsNullOrEmpty(dr["F4"].ToString())) ? 0 : dr["F4"]);
