@@ -102,9 +102,8 @@ namespace EvviTo
                 }
                 if (!AppendON)
                 {
-                    // Rows whose ctlUploadFlag is 'U' survive a re-import, so imported groups are
-                    // added next to them. When AppendON is set nothing is deleted and the new rows
-                    // are added to the existing ones.
+                    // Rows whose ctlUploadFlag is 'U' survive a re-import. When AppendON is set
+                    // nothing is deleted. Groups already stored are skipped below.
                     cmd = new MySqlCommand("Delete from formgstr1hsnb2bsummary  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
                     cmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
                     cmd.ExecuteNonQuery();
@@ -134,6 +133,9 @@ namespace EvviTo
                     // SNo runs 1, 2, 3 … in the order of the distinct groups. It restarts on every
                     // import, even when appending.
                     sNo = sNo + 1;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtInvMaster.Select("HsnSac = '" + row[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + (row[0].ToString().StartsWith("99") ? "NA" : row[1].ToString().Split('-')[0].Replace("'", "''")) + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(row[2].ToString()) ? 0 : row[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
 
                     // Selects every sheet row of the current group. Isnull(...,'') makes a blank
                     // cell match a blank group key.
@@ -279,6 +281,9 @@ namespace EvviTo
                     dblTotCessAmt = 0;
                     dblQuantity = 0;
                     sNo = sNo + 1;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtInvMaster.Select("HsnSac = '" + row[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + (row[0].ToString().StartsWith("99") ? "NA" : row[1].ToString().Split('-')[0].Replace("'", "''")) + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(row[2].ToString()) ? 0 : row[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
 
                     foreach (DataRow row1 in data1.Select("Isnull(F1,'')= '" + row[0].ToString() + "' AND Isnull(F6,'')= '" + row[2].ToString() + "' AND Isnull(F3,'')= '" + row[1].ToString() + "'"))
                     {
