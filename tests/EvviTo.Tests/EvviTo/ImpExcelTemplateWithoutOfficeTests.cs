@@ -266,5 +266,54 @@ namespace EvviTo.Tests.EvviToProgram
             var op = Query("SELECT SupplierVal, IGSTAmt, InvCessAmt FROM formgstr1supecosec9of5detail").Rows.Cast<DataRow>().Single();
             Assert.Equal((1500d, 270d, 0d), ((double)op[0], (double)op[1], (double)op[2]));
         }
+
+        [Fact]
+        public void HsnSheetFromMay2021_AppendedTwice_SavesEachGroupOnce()
+        {
+            var hsn = Sheet(new object[] { "HSN", "Description", "UQC", "Total Quantity", "Total Value", "Rate", "Taxable Value", "Integrated Tax Amount", "Central Tax Amount", "State/UT Tax Amount", "Cess Amount" },
+                new object[] { "1001", null, "NOS-NUMBERS", 10d, 1180d, 18d, 1000d, 180d, 0d, 0d, null });
+            vm.AppendON = true;
+
+            Assert.True(vm.ImpGSTR1AhsnWithRateFromMay2021(hsn));
+            Assert.True(vm.ImpGSTR1AhsnWithRateFromMay2021(hsn));
+            Assert.True(vm.ImpGSTR1hsnWithRateFromMay2021(hsn));
+            Assert.True(vm.ImpGSTR1hsnWithRateFromMay2021(hsn));
+
+            Assert.Equal(new[] { ("GSTR1", 1000d), ("GSTR1A", 1000d) }, Query("SELECT f.FormName, h.TaxableValue FROM formgstr1hsnsummary h JOIN FormGstr1 f ON f.Gstr1Id = h.Gstr1Id ORDER BY f.FormName")
+                .Rows.Cast<DataRow>().Select(r => ((string)r[0], (double)r[1])));
+        }
+
+        [Fact]
+        public void Gstr1AHsnB2cSheet_SavesToTheB2cSummary_AppendedTwiceSavesEachGroupOnce()
+        {
+            using (var book = new XLWorkbook())
+            {
+                var ws = book.AddWorksheet("hsn(b2c)");
+                ws.Cell(1, 1).Value = "Summary For HSN(12)";
+                object[] head = { "HSN", "Description", "UQC", "Total Quantity", "Total Value", "Rate", "Taxable Value", "Integrated Tax Amount", "Central Tax Amount", "State/UT Tax Amount", "Cess Amount" };
+                object[] row = { "1001", "", "NOS-NUMBERS", 10d, 1180d, 18d, 1000d, 0d, 90d, 90d, 0d };
+                for (int c = 0; c < head.Length; c++) { ws.Cell(4, c + 1).Value = XLCellValue.FromObject(head[c]); ws.Cell(5, c + 1).Value = XLCellValue.FromObject(row[c]); }
+                book.SaveAs(file);
+            }
+            Assert.True(((Task<bool>)typeof(ImpExcelTemplateWithoutOfficeViewModel).GetMethod("ReadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null)).Result);
+            vm.AppendON = true;
+
+            Assert.True(vm.ImpGSTR1Ahsnb2c());
+            Assert.True(vm.ImpGSTR1Ahsnb2c());
+
+            Assert.Equal(0L, Query("SELECT COUNT(*) FROM formgstr1hsnb2bsummary").Rows[0][0]);
+            Assert.Equal(new[] { ("1001", "NOS", 1000d) }, Query("SELECT HsnSac, UnitOfMeasure, TaxableValue FROM formgstr1hsnb2csummary")
+                .Rows.Cast<DataRow>().Select(r => ((string)r[0], (string)r[1], (double)r[2])));
+        }
+
+        [Fact]
+        public void Gstr1ACdnurDifferentialLayout_BlankNoteValue_SavesTheNote()
+        {
+            // The dates are text here: the layout's header check compares F3 with the header label.
+            Assert.True(vm.ImpGSTR1AcdnurWithDP(Sheet(new object[] { "B2CL", "N-1", "2024-05-20", "C", "INV-1", "2024-04-02", "29-Karnataka", null, null, 18d, 1000d, null, "N" })));
+
+            var note = Query("SELECT NoteNum, TotalNoteValue, IGSTAmt FROM formgstr1cdnur").Rows.Cast<DataRow>().Single();
+            Assert.Equal(("N-1", 0d, 180d), ((string)note[0], (double)note[1], (double)note[2]));
+        }
     }
 }
