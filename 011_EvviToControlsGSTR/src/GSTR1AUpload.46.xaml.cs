@@ -53,6 +53,8 @@ namespace EvviTo.Controls.GSTR
                     // Substring(10) throws if TxnID is shorter than ten characters. The part after
                     // the first ten characters is the id the forwarding service is queried with.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
+                    timOTP.Elapsed -= OTPTimerTick;
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
@@ -101,7 +103,8 @@ namespace EvviTo.Controls.GSTR
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                 timOTP.Stop();
-                EVCOTP = fwdOTP;
+                if (!string.IsNullOrEmpty(fwdOTP) && fwdOTP.Length == 6)
+                    EVCOTP = fwdOTP;
             }
             else
             {
@@ -111,8 +114,16 @@ namespace EvviTo.Controls.GSTR
                 {
                     // A non-empty response that is not a six-character code is read as an error
                     // payload with error_cd and message.
-                    RespErrPl rsp = JsonConvert.DeserializeObject<RespErrPl>(fwdOTP);
-                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + Environment.NewLine + rsp.error.error_cd + ":" + rsp.error.message;
+                    RespErrPl rsp = null;
+                    try
+                    {
+                        rsp = JsonConvert.DeserializeObject<RespErrPl>(fwdOTP);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt + Environment.NewLine + rsp?.error?.error_cd + ":" + rsp?.error?.message;
                 }
                 else
                     ProgressPanel.apiLastAction = "Failed to Get OTP Response from OTP Server";
