@@ -51,8 +51,10 @@ namespace EvviTo.Controls.GSTR
                     // The first ten characters of the session transaction ID are dropped; the rest
                     // is the ID the OTP lookup uses.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
-                    // The handler is added on every successful send, so repeated clicks attach it
-                    // again and each tick then runs it more than once.
+                    // The handler is detached before it is attached and the countdown restarts, so a
+                    // repeated request leaves one subscription and a full five-minute window.
+                    timOTP.Elapsed -= new System.Timers.ElapsedEventHandler(OTPTimerTick);
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += new System.Timers.ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
@@ -114,9 +116,17 @@ namespace EvviTo.Controls.GSTR
                 if (!string.IsNullOrEmpty(email))
                 {
                     // A reply that is not six characters is read as a JSON error body.
-                    RespErrPl errorResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<RespErrPl>(email);
+                    RespErrPl errorResponse = null;
+                    try
+                    {
+                        errorResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<RespErrPl>(email);
+                    }
+                    catch (Newtonsoft.Json.JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
                     ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + FetchOTPAttempt.ToString() + System.Environment.NewLine
-                    + errorResponse.error.error_cd + ":" + errorResponse.error.message;
+                    + errorResponse?.error?.error_cd + ":" + errorResponse?.error?.message;
                 }else{
                     ProgressPanel.apiLastAction = "Failed to Get OTP Response from OTP Server";
                 }
