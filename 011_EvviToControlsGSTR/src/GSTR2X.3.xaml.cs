@@ -508,9 +508,10 @@ namespace EvviTo.Controls.GSTR
                     // The transaction id used for the email lookup drops the first 10 characters
                     // of TxnID. Substring throws if TxnID is shorter than 10.
                     EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
-                    // The handler is removed before it is added so a repeated OTP request does not
-                    // attach it twice and double the countdown per tick.
+                    // The handler is removed before it is added and the countdown restarts, so a
+                    // repeated OTP request leaves one subscription and a full five-minute window.
                     timOTP.Elapsed -= OTPTimerTick;
+                    SecondsElapsed = 300;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
@@ -583,8 +584,16 @@ namespace EvviTo.Controls.GSTR
                 {
                     // A non-empty response that is not a 6-character OTP is read as an error
                     // payload with error.error_cd and error.message.
-                    RespErrPl errPl = JsonConvert.DeserializeObject<RespErrPl>(emailFwdOtpResp);
-                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + this.FetchOTPAttempt.ToString() + Environment.NewLine + errPl.error.error_cd + ":" + errPl.error.message;
+                    RespErrPl errPl = null;
+                    try
+                    {
+                        errPl = JsonConvert.DeserializeObject<RespErrPl>(emailFwdOtpResp);
+                    }
+                    catch (JsonException ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                    ProgressPanel.apiLastAction = "Fetch OTP from eMail attempt: " + this.FetchOTPAttempt.ToString() + Environment.NewLine + errPl?.error?.error_cd + ":" + errPl?.error?.message;
                 }
                 else
                     ProgressPanel.apiLastAction = "Failed to Get OTP Response from OTP Server";
