@@ -832,6 +832,8 @@ namespace EvviTo.Controls.GSTR
                         // OTP fetch. A TxnID shorter than 10 characters makes Substring throw, and
                         // that error is only logged.
                         this.EvcOTPTxnID = GstSession.TxnID.Substring(10);
+                        this.timOTP.Elapsed -= new ElapsedEventHandler(this.OTPTimerTick);
+                        this.SecondsElapsed = 300;
                         this.timOTP.Elapsed += new ElapsedEventHandler(this.OTPTimerTick);
                         this.timOTP.Start();
                     }
