@@ -38,7 +38,8 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.apiLastAction = "OTP Fetched Successfully";
                     // Stopping the timer ends further polling ticks once a passcode is in hand.
                     timOTP.Stop();
-                    EVCOTP = str;
+                    if (!string.IsNullOrEmpty(str) && str.Length == 6)
+                        EVCOTP = str;
                 }
                 else
                 {
