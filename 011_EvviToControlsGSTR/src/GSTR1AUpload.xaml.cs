@@ -164,6 +164,7 @@ namespace EvviTo.Controls.GSTR
         private async static void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR1AUpload sender = (GSTR1AUpload)d;
+            string oldPeriod = sender.FilingPeriod;
             // Month "00" means no month is chosen, so the filing period is kept as it was.
             if (sender.Month != "00")
                 sender.FilingPeriod = Shared.GetReturnFilingPeriod(sender.Month, sender.FY);
@@ -179,7 +180,7 @@ namespace EvviTo.Controls.GSTR
             // Pending edits are saved before anything else is redrawn for the new year. The return
             // status is saved first and then the return data, each between its own begin and
             // completed events so listeners can show progress.
-            if (sender.IsFormDataChanged == true)
+            if (sender.IsFormDataChanged == true && sender.FilingPeriod == oldPeriod)
             {
                 sender.SaveReturnStatusDataBegin?.Invoke(sender, null);
                 await sender.SaveReturnStatusData();
