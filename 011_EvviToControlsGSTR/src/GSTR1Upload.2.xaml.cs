@@ -31,6 +31,7 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR1Upload obj = (GSTR1Upload)d;
+            string oldPeriod = obj.FilingPeriod;
 
             // "00" is used as a no-month value. FilingPeriod is left unchanged in that case, so
             // its callback does not fire for it.
@@ -50,7 +51,7 @@ namespace EvviTo.Controls.GSTR
                 obj.txtNote.Visibility = Visibility.Collapsed;
             }
 
-            if (obj.IsFormDataChanged)
+            if (obj.IsFormDataChanged && obj.FilingPeriod == oldPeriod)
             {
                 obj.SaveReturnStatusDataBegin?.Invoke(obj, null);
                 // The return status is saved before the return data itself. Listeners see a
