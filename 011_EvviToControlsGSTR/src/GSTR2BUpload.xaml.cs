@@ -177,6 +177,7 @@ namespace EvviTo.Controls.GSTR
         private async static void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR2BUpload uc = (GSTR2BUpload)d;
+            string oldPeriod = uc.FilingPeriod;
             // "00" means no month is chosen, so the filing period is left as it was. Changing
             // FilingPeriod fires FilingPeriodCallBack, which saves and reloads, so that is what
             // actually switches the data to the new year.
@@ -188,8 +189,8 @@ namespace EvviTo.Controls.GSTR
             // previous value as well as on LicenseYear and FY.
             uc.LicenseVersion = EvviTo.Controls.Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
             // Edits are saved before anything else can reload the grid, so unsaved changes for the
-            // old period are written first.
-            if (uc.IsFormDataChanged)
+            // old period are written first. When the period changed, its callback already saves.
+            if (uc.IsFormDataChanged && uc.FilingPeriod == oldPeriod)
             {
                 uc.SaveDataBegin?.Invoke(uc, null);
                 await uc.SaveGSTR2BData();
