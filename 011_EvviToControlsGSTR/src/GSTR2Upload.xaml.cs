@@ -113,12 +113,13 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR2Upload Gstr2Upload = (GSTR2Upload)d;
+            string oldPeriod = Gstr2Upload.FilingPeriod;
             if (Gstr2Upload.Month != "00")
             {
                 Gstr2Upload.FilingPeriod = Shared.GetReturnFilingPeriod(Gstr2Upload.Month, Gstr2Upload.FY);
             }
             Gstr2Upload.LicenseVersion = Shared.CheckFYLicenseAvailable(Gstr2Upload.LicenseYear, Gstr2Upload.FY, Gstr2Upload.LicenseVersion);
-            if (Gstr2Upload.IsFormDataChanged)
+            if (Gstr2Upload.IsFormDataChanged && Gstr2Upload.FilingPeriod == oldPeriod)
             {
                 Gstr2Upload.SaveReturnStatusDataBegin?.Invoke(Gstr2Upload, null);
                 await Gstr2Upload.SaveReturnStatusData();
