@@ -157,6 +157,7 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR2XUpload _gstrUpload = (GSTR2XUpload)d;
+            string oldPeriod = _gstrUpload.FilingPeriod;
             _gstrUpload.FilingPeriod = Shared.GetReturnFilingPeriod(_gstrUpload.Month, _gstrUpload.FY);
             _gstrUpload.LicenseVersion = Shared.CheckFYLicenseAvailable(_gstrUpload.LicenseYear, _gstrUpload.FY, _gstrUpload.LicenseVersion);
 
@@ -172,7 +173,7 @@ namespace EvviTo.Controls.GSTR
 
             // Pending edits are saved under the period already held in the session before the new
             // year's data is loaded. The return status is saved first, then the return data.
-            if (_gstrUpload.IsFormDataChanged)
+            if (_gstrUpload.IsFormDataChanged && _gstrUpload.FilingPeriod == oldPeriod)
             {
                 _gstrUpload.SaveReturnStatusDataBegin?.Invoke(_gstrUpload, null);
                 await _gstrUpload.SaveReturnStatusData();
