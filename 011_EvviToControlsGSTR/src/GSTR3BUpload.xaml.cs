@@ -138,6 +138,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var viewModel = (GSTR3BUpload)d;
+                string oldPeriod = viewModel.FilingPeriod;
 
                 // Month "00" is treated as no month chosen, so FilingPeriod keeps its previous
                 // value rather than being derived from "00".
@@ -161,7 +162,7 @@ namespace EvviTo.Controls.GSTR
                 // applied, so the balance ITC is stored against what the user was editing. Return
                 // status is saved first, then the return data. Each save is wrapped by its own
                 // Begin/Completed events, in that order.
-                if (viewModel.IsFormDataChanged == true)
+                if (viewModel.IsFormDataChanged == true && viewModel.FilingPeriod == oldPeriod)
                 {
                     viewModel.SaveReturnStatusDataBegin?.Invoke(viewModel, null);
                     viewModel.SaveReturnStatusData();
