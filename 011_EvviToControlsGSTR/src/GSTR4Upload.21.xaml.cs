@@ -128,7 +128,7 @@ namespace EvviTo.Controls.GSTR
 							var y1 = FilingPeriod.Substring(2, 4);
 							var m2 = "";
 							var m = FilingPeriod.Substring(0, 2);
-							// Any other code leaves m1 and m2 empty, so the Convert and Parse
+							// Any other code leaves m1 and m2 empty, so the Convert
 							// calls below throw. The catch then logs the error and skips the rest
 							// of the rows.
 							switch (m)
@@ -151,9 +151,7 @@ namespace EvviTo.Controls.GSTR
 									break;
 							}
 
-							// The date text is built day first and read by DateTime.Parse, so it
-							// follows the current culture's date order.
-							if (item.InvoiceDate > DateTime.Parse(System.DateTime.DaysInMonth(Convert.ToInt16(y1), Convert.ToInt16(m2)) + "/" + m2 + "/" + y1))
+							if (item.InvoiceDate > new DateTime(Convert.ToInt16(y1), Convert.ToInt16(m2), System.DateTime.DaysInMonth(Convert.ToInt16(y1), Convert.ToInt16(m2))))
 							{
 								valFlag = false;
 								item.ctlUploadFlag = "V";
@@ -163,7 +161,7 @@ namespace EvviTo.Controls.GSTR
 								AddErrorToValidationErrorList("B2B", item.CTIN, item.InvoiceNum, item.POS, errorMessage);
 							}
 							//--Invoice Date should not be 18 month older
-							if (item.InvoiceDate < DateTime.Parse("01/" + m1 + "/" + y1).AddMonths(-18))
+							if (item.InvoiceDate < new DateTime(Convert.ToInt16(y1), Convert.ToInt16(m1), 1).AddMonths(-18))
 							{
 								valFlag = false;
 								item.ctlUploadFlag = "V";
