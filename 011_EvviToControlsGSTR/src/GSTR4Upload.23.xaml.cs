@@ -81,7 +81,7 @@ namespace EvviTo.Controls.GSTR
                             string m3 = "";
                             // The first two characters of FilingPeriod choose the quarter's first
                             // and last month, and characters 2–5 give the year. Any other prefix
-                            // leaves m1 and m3 empty, so the Parse and Convert calls below throw.
+                            // leaves m1 and m3 empty, so the Convert calls below throw.
                             // The catch then logs the exception and stops the whole validation
                             // run.
                             switch (FilingPeriod.Substring(0, 2))
@@ -104,12 +104,9 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
 
-                            // The last day of the period's final month is built as a
-                            // "day/month/year" string, so DateTime.Parse reads it correctly only
-                            // under a culture that puts the day first. For FilingPeriod "142019"
-                            // the string is "30/09/2019".
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(m2), Convert.ToInt16(m3))
-                                + "/" + m3 + "/" + m2))
+                            // The upper limit is the last day of the period's final month. For
+                            // FilingPeriod "142019" it is 30/09/2019.
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(m2), Convert.ToInt16(m3), DateTime.DaysInMonth(Convert.ToInt16(m2), Convert.ToInt16(m3))))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
@@ -121,7 +118,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower limit is the first day of the period's first month, moved
                             // back 18 months. For FilingPeriod "132019" it is 01/04/2019 minus 18
                             // months, which is 01/10/2017.
-                            if (item.InvoiceDate < DateTime.Parse("01/" + m1 + "/" + m2).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(m2), Convert.ToInt16(m1), 1).AddMonths(-18))
                             {
                                 flag = false;
                                 item.ctlUploadFlag = "V";
