@@ -104,7 +104,7 @@ namespace EvviTo.Controls.GSTR
                             string YYYY = FilingPeriod.Substring(2, 4);
                             string enddate = "";
                             // A code outside 13 to 16 leaves startdate and enddate empty, so the
-                            // conversion or parse below throws and the catch ends validation for
+                            // conversion below throws and the catch ends validation for
                             // every row.
                             switch (FilingPeriod.Substring(0, 2))
                             {
@@ -114,11 +114,9 @@ namespace EvviTo.Controls.GSTR
                                 case "16": startdate = "01"; enddate = "03"; break;
                             }
 
-                            // The upper bound is the last day of the quarter's final month, built
-                            // as a day/month/year text, for example code 14 in 2023 gives
-                            // "30/09/2023". The parse depends on the current culture reading that
-                            // order.
-                            if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(YYYY), Convert.ToInt16(enddate)).ToString() + "/" + enddate + "/" + YYYY))
+                            // The upper bound is the last day of the quarter's final month, for
+                            // example code 14 in 2023 gives 30/09/2023.
+                            if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(YYYY), Convert.ToInt16(enddate), DateTime.DaysInMonth(Convert.ToInt16(YYYY), Convert.ToInt16(enddate))))
                             {
                                 HasError = false;
                                 item.ctlUploadFlag = "V";
@@ -135,7 +133,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is 18 months before the first day of the quarter,
                             // for example code 14 in 2023 gives 01/07/2023 minus 18 months, which
                             // is 01/01/2022. Earlier dates fail and that day itself passes.
-                            if (item.OriginalInvoiceDate < DateTime.Parse("01/" + startdate + "/" + YYYY).AddMonths(-18))
+                            if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(YYYY), Convert.ToInt16(startdate), 1).AddMonths(-18))
                             {
                                 HasError = false;
                                 item.ctlUploadFlag = "V";
@@ -185,7 +183,7 @@ namespace EvviTo.Controls.GSTR
 
                             // The same quarter bounds are worked out again for the amended invoice
                             // date.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(YYYY), Convert.ToInt16(enddate)).ToString() + "/" + enddate + "/" + YYYY))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(YYYY), Convert.ToInt16(enddate), DateTime.DaysInMonth(Convert.ToInt16(YYYY), Convert.ToInt16(enddate))))
                             {
                                 HasError = false;
                                 item.ctlUploadFlag = "V";
@@ -195,7 +193,7 @@ namespace EvviTo.Controls.GSTR
                                 AddErrorToValidationErrorList("B2BUR", "", item.InvoiceNum, item.POS, ErrorString);
                             }
 
-                            if (item.InvoiceDate < DateTime.Parse("01/" + startdate + "/" + YYYY).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(YYYY), Convert.ToInt16(startdate), 1).AddMonths(-18))
                             {
                                 HasError = false;
                                 item.ctlUploadFlag = "V";
