@@ -93,10 +93,8 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
                             // This builds the last day of the quarter's last month. For period
-                            // "132018", DaysInMonth(2018, 6) is 30, giving "30/06/2018". The
-                            // string is day-first, so parsing it depends on the current culture's
-                            // date order.
-                            if (entry.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(yy), Convert.ToInt16(mm)) + "/" + mm + "/" + yy))
+                            // "132018", DaysInMonth(2018, 6) is 30, giving 30/06/2018.
+                            if (entry.InvoiceDate > new DateTime(Convert.ToInt16(yy), Convert.ToInt16(mm), DateTime.DaysInMonth(Convert.ToInt16(yy), Convert.ToInt16(mm))))
                             {
                                 b_IsIMPSSuccess = false;
                                 entry.ctlUploadFlag = "V";
@@ -105,11 +103,10 @@ namespace EvviTo.Controls.GSTR
                                 entry.ErrorMessage = entry.ErrorMessage + options;
                                 AddErrorToValidationErrorList("IMPS", "", entry.InvoiceNum, entry.POS, options);
                             }
-                            // The date is parsed with the current culture, and dd holds the
-                            // quarter's first month. Under a day-first culture, "01/04/2018" is 1
+                            // dd holds the quarter's first month. For "132018" that is 1
                             // April 2018, and 18 months earlier is 1 October 2016. Invoices before
                             // that date are rejected.
-                            var i_CDNRSubStractYear = DateTime.Parse("01/" + dd + "/" + yy).AddMonths(-18);
+                            var i_CDNRSubStractYear = new DateTime(Convert.ToInt16(yy), Convert.ToInt16(dd), 1).AddMonths(-18);
                             if (entry.InvoiceDate < i_CDNRSubStractYear)
                             {
                                 b_IsIMPSSuccess = false;
