@@ -101,7 +101,7 @@ namespace EvviTo.Controls.GSTR
                                 string Yr = FilingPeriod.Substring(2, 4);
                                 string Tm = "";
                                 // Codes 13 to 16 map to the months of a quarter. Any other code
-                                // leaves Fm and Tm empty, so the date parsing below throws and the
+                                // leaves Fm and Tm empty, so the conversion below throws and the
                                 // catch block ends the run.
                                 switch (FilingPeriod.Substring(0, 2))
                                 {
@@ -126,10 +126,8 @@ namespace EvviTo.Controls.GSTR
                                 }
 
                                 // The upper bound is the last day of the quarter's final month.
-                                // For code "14" with year 2018 it is 30/09/2018. The string is
-                                // built day first, so DateTime.Parse depends on the current
-                                // culture reading dates in day/month/year order.
-                                if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(Yr), Convert.ToInt16(Tm)) + "/" + Tm + "/" + Yr))
+                                // For code "14" with year 2018 it is 30/09/2018.
+                                if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(Yr), Convert.ToInt16(Tm), DateTime.DaysInMonth(Convert.ToInt16(Yr), Convert.ToInt16(Tm))))
                                 {
                                     result = false;
                                     item.ctlUploadFlag = "V";
@@ -141,7 +139,7 @@ namespace EvviTo.Controls.GSTR
                                 // The lower bound is 18 months before the first day of the
                                 // quarter. For code "14" with year 2018 it is 01/07/2018 minus 18
                                 // months, which gives 01/01/2017.
-                                if (item.OriginalInvoiceDate < DateTime.Parse("01/" + Fm + "/" + Yr).AddMonths(-18))
+                                if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(Yr), Convert.ToInt16(Fm), 1).AddMonths(-18))
                                 {
                                     result = false;
                                     item.ctlUploadFlag = "V";
@@ -206,7 +204,7 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
 
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(Yr), Convert.ToInt16(Tm)) + "/" + Tm + "/" + Yr))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(Yr), Convert.ToInt16(Tm), DateTime.DaysInMonth(Convert.ToInt16(Yr), Convert.ToInt16(Tm))))
                             {
                                 result = false;
                                 item.ctlUploadFlag = "V";
@@ -215,7 +213,7 @@ namespace EvviTo.Controls.GSTR
                                 item.ErrorMessage += v;
                                 AddErrorToValidationErrorList("IMPS", "", item.InvoiceNum, item.POS, v);
                             }
-                            if (item.InvoiceDate < DateTime.Parse("01/" + Fm + "/" + Yr).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(Yr), Convert.ToInt16(Fm), 1).AddMonths(-18))
                             {
                                 result = false;
                                 item.ctlUploadFlag = "V";
