@@ -179,10 +179,8 @@ namespace EvviTo.Controls.GSTR
                             }
 
                             // The upper bound is the last day of the quarter's closing month. For
-                            // example, "142018" gives DaysInMonth(2018, 9) = 30 and the string
-                            // "30/09/2018". The string is built day first, so DateTime.Parse must
-                            // run under a culture that reads day/month/year.
-                            if (CDNRAItem.OriginalNoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(filingPeriodToYear), Convert.ToInt16(filingPeriodToMonth)) + "/" + filingPeriodToMonth + "/" + filingPeriodToYear))
+                            // example, "142018" gives DaysInMonth(2018, 9) = 30 and 30/09/2018.
+                            if (CDNRAItem.OriginalNoteDate > new DateTime(Convert.ToInt16(filingPeriodToYear), Convert.ToInt16(filingPeriodToMonth), DateTime.DaysInMonth(Convert.ToInt16(filingPeriodToYear), Convert.ToInt16(filingPeriodToMonth))))
                             {
                                 isValidated = false;
                                 CDNRAItem.ctlUploadFlag = "V";
@@ -194,7 +192,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is the first day of the quarter moved back 18
                             // months. For example, "142018" gives 01/07/2018 minus 18 months,
                             // which is 01/01/2017. A date exactly on that bound passes.
-                            if (CDNRAItem.OriginalNoteDate < DateTime.Parse("01/" + filingPeriodFromMonth + "/" + filingPeriodToYear).AddMonths(-18))
+                            if (CDNRAItem.OriginalNoteDate < new DateTime(Convert.ToInt16(filingPeriodToYear), Convert.ToInt16(filingPeriodFromMonth), 1).AddMonths(-18))
                             {
                                 isValidated = false;
                                 CDNRAItem.ctlUploadFlag = "V";
@@ -262,8 +260,8 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
                             // This bound works the same way as the original-date bound: the last
-                            // day of the quarter, parsed as day/month/year.
-                            if (CDNRAItem.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriodToYear), Convert.ToInt16(FilingPeriodToMonth)) + "/" + FilingPeriodToMonth + "/" + FilingPeriodToYear))
+                            // day of the quarter.
+                            if (CDNRAItem.NoteDate > new DateTime(Convert.ToInt16(FilingPeriodToYear), Convert.ToInt16(FilingPeriodToMonth), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriodToYear), Convert.ToInt16(FilingPeriodToMonth))))
                             {
                                 isValidated = false;
                                 CDNRAItem.ctlUploadFlag = "V";
