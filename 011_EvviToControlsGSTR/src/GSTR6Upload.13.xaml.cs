@@ -137,10 +137,10 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // FilingPeriod is read as MMYYYY. Characters 0-1 are the month and 2-5
-                            // are the year. The upper bound is the last day of that month, built
-                            // as a day/month/year string. For example, "032024" gives 31/03/2024.
+                            // are the year. The upper bound is the last day of that month. For
+                            // example, "032024" gives 31/03/2024.
                             // An original invoice dated on that last day still passes.
-                            if (item.OriginalInvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 valid = false;
                                 item.ctlUploadFlag = "V";
@@ -149,7 +149,7 @@ namespace EvviTo.Controls.GSTR
                                 item.ErrorMessage = item.ErrorMessage + error;
                                 AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, error, "", "");
                             }
-                            else if (item.OriginalInvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            else if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 valid = false;
                                 item.ctlUploadFlag = "V";
@@ -190,7 +190,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // This is the same period ceiling as the original invoice date check,
                             // applied to the amended invoice date.
-                            if (item.InvoiceDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 valid = false;
                                 item.ctlUploadFlag = "V";
@@ -199,7 +199,7 @@ namespace EvviTo.Controls.GSTR
                                 item.ErrorMessage = item.ErrorMessage + error;
                                 AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, error, "", "");
                             }
-                            else if (item.InvoiceDate < DateTime.Parse("01/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                            else if (item.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                             {
                                 valid = false;
                                 item.ctlUploadFlag = "V";
