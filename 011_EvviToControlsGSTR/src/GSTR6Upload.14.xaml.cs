@@ -160,11 +160,9 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             // The period end is derived from FilingPeriod as two month digits
-                            // followed by four year digits. The string is built as day/month/year
-                            // with the month's last day. For example, month "02" in a leap year
-                            // yields day 29. The text is parsed with the current culture, so this
-                            // relies on a day-first date format.
-                            if (item.OriginalNoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // followed by four year digits, at the month's last day. For example,
+                            // month "02" in a leap year yields day 29.
+                            if (item.OriginalNoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 Isvalid = false;
                                 item.ctlUploadFlag = "V";
@@ -219,7 +217,7 @@ namespace EvviTo.Controls.GSTR
                             // Same period-end bound as for the original note date. Unlike that
                             // check, the invoice-date comparison below runs even when this one
                             // fails, so one row can collect both messages.
-                            if (item.NoteDate > DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))).ToString() + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            if (item.NoteDate > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)))))
                             {
                                 Isvalid = false;
                                 item.ctlUploadFlag = "V";
