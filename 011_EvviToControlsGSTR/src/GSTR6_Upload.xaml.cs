@@ -132,9 +132,8 @@ namespace EvviTo.Controls.GSTR
                             // characters and the year in the next four. For example, "022024"
                             // gives 29 days, so the cutoff is 29/02/2024.
                             int iDays = DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)));
-                            // The cutoff string is built day first and parsed with the current
-                            // culture. A note dated after the last day of the filing month fails.
-                            if ((Convert.ToDateTime(cdn_Item.NoteDate)) > DateTime.Parse(iDays + "/" + FilingPeriod.Substring(0, 2) + "/" + FilingPeriod.Substring(2, 4)))
+                            // A note dated after the last day of the filing month fails.
+                            if ((Convert.ToDateTime(cdn_Item.NoteDate)) > new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), iDays))
                             {
                                 result = false;
                                 cdn_Item.ctlUploadFlag = "V";
