@@ -116,9 +116,9 @@ namespace EvviTo.Controls.GSTR
                                     monMax = "03";
                                     break;
                             }
-                            // The bound is built as a day/month/year string from the last day of
-                            // monMax. Any date after that day falls outside the return period.
-                            if (obj.OriginalNoteDate > System.DateTime.Parse(System.DateTime.DaysInMonth(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMax)).ToString() + "/" + monMax + "/" + yrMax))
+                            // The bound is the last day of monMax. Any date after that day falls
+                            // outside the return period.
+                            if (obj.OriginalNoteDate > new System.DateTime(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMax), System.DateTime.DaysInMonth(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMax))))
                             {
                                 c1 = false;
                                 obj.ctlUploadFlag = "V";
@@ -130,7 +130,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is the first day of the quarter moved back 18
                             // months. For "132018" that is 01/04/2018 minus 18 months, which gives
                             // 01/10/2016.
-                            if (obj.OriginalNoteDate < System.DateTime.Parse("01/" + monMin + "/" + yrMax).AddMonths(-18))
+                            if (obj.OriginalNoteDate < new System.DateTime(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMin), 1).AddMonths(-18))
                             {
                                 c1 = false;
                                 obj.ctlUploadFlag = "V";
@@ -182,7 +182,7 @@ namespace EvviTo.Controls.GSTR
                                     monMax = "03";
                                     break;
                             }
-                            if (obj.NoteDate > System.DateTime.Parse(System.DateTime.DaysInMonth(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMax)).ToString() + "/" + monMax + "/" + yrMax))
+                            if (obj.NoteDate > new System.DateTime(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMax), System.DateTime.DaysInMonth(System.Convert.ToInt16(yrMax), System.Convert.ToInt16(monMax))))
                             {
                                 c1 = false;
                                 obj.ctlUploadFlag = "V";
