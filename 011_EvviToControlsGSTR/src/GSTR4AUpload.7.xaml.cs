@@ -39,6 +39,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 // The default name is "<GSTIN>-<FilingPeriod>-GSTR4A" and the filter adds .xlsx.
                 // With GSTIN "X" and period "P", the suggested file is "X-P-GSTR4A.xlsx".
                 SaveDialog.FileName = string.Format("{0}-{1}-GSTR4A",
