@@ -49,6 +49,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Forms.SaveFileDialog SaveDialog = new Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 // The default file name combines GSTIN and FY so exports for different taxpayers
                 // or years do not collide. The dialog adds the .xlsx extension from the filter.
                 SaveDialog.FileName = string.Format("{0}-{1}-GSTR-9 Table-8A Details", GSTIN, FY);
