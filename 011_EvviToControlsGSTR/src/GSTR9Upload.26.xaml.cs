@@ -53,6 +53,7 @@ namespace EvviTo.Controls.GSTR
             {
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 // The default name combines GSTIN and FY. The filter makes the dialog add the
                 // .xlsx extension.
                 SaveDialog.FileName = string.Format("{0}-{1}-GSTR-9 Table-8A Details", GSTIN, FY);
