@@ -193,6 +193,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                     SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                    SaveDialog.RestoreDirectory = true;
                     SaveDialog.FileName = string.Format("{0}-{1}-GSTR-1 and GSTR-1A HSN Summary Data", GSTIN, FilingPeriod);
                     if (SaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
