@@ -41,6 +41,7 @@ namespace EvviTo.Controls.GSTR
             {
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 // The default name combines the GSTIN and today's date, for example
                 // "<GSTIN>-GSTR-2A Reconciliation Report - 05-Jan-2024". The .xlsx extension comes
                 // from the filter.
