@@ -49,7 +49,7 @@ namespace EvviTo.Controls.GSTR
             {
                 // The suggested name follows the pattern GSTIN-IMS-dd-MM-yyyy using today's date.
                 // The .xlsx extension comes from the dialog filter.
-                System.Windows.Forms.SaveFileDialog SaveDialog = new SaveFileDialog() { Filter = "Excel Files (*.xlsx)|*.xlsx", FileName = $"{GSTIN}-IMS-{DateTime.Today.ToString("dd-MM-yyyy")}" };
+                System.Windows.Forms.SaveFileDialog SaveDialog = new SaveFileDialog() { Filter = "Excel Files (*.xlsx)|*.xlsx", RestoreDirectory = true, FileName = $"{GSTIN}-IMS-{DateTime.Today.ToString("dd-MM-yyyy")}" };
 
                 // Cancelling the dialog skips the whole export. The progress panel is still reset
                 // after the try block.
