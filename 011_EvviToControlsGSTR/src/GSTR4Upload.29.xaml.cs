@@ -100,9 +100,8 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
                             // Builds the last day of that closing month, e.g. code "14", year
-                            // "2018" gives 30/09/2018. The string is parsed with the current
-                            // culture, so this assumes a day/month/year date format.
-                            var FPeriod = System.DateTime.Parse(DateTime.DaysInMonth(System.Convert.ToInt16(Year), System.Convert.ToInt16(Month)) + "/" + Month + "/" + Year);
+                            // "2018" gives 30/09/2018, whatever the current culture.
+                            var FPeriod = new DateTime(System.Convert.ToInt16(Year), System.Convert.ToInt16(Month), DateTime.DaysInMonth(System.Convert.ToInt16(Year), System.Convert.ToInt16(Month)));
                             // A note dated after the last day of the return period fails.
                             if (item.NoteDate > FPeriod)
                             {
