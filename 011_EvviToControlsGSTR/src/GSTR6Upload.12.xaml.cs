@@ -244,11 +244,10 @@ namespace EvviTo.Controls.GSTR
                             else
                             {
                                 // FilingPeriod is read as MMYYYY: characters 0-1 are the month and
-                                // 2-5 the year. For "032024" this builds "31/03/2024", the last
-                                // day of the period. The string is parsed with the current
-                                // culture, so it assumes a day-first date format. An invoice dated
+                                // 2-5 the year. For "032024" this gives 31/03/2024, the last
+                                // day of the period, whatever the current culture. An invoice dated
                                 // after that day is rejected.
-                                DateTime dt = DateTime.Parse(DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))) + @"/" + FilingPeriod.Substring(0, 2) + @"/"  + FilingPeriod.Substring(2, 4));
+                                DateTime dt = new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), DateTime.DaysInMonth(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2))));
                                 if (obj.InvoiceDate > dt)
                                 {
                                     blnValid = false;
@@ -261,7 +260,7 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 // check if invoice is not 18 month older
 
-                                if (obj.InvoiceDate < DateTime.Parse(@"01/" + FilingPeriod.Substring(0, 2) + @"/" + FilingPeriod.Substring(2, 4)).AddMonths(-18))
+                                if (obj.InvoiceDate < new DateTime(Convert.ToInt16(FilingPeriod.Substring(2, 4)), Convert.ToInt16(FilingPeriod.Substring(0, 2)), 1).AddMonths(-18))
                                 {
                                     blnValid = false;
                                     obj.ctlUploadFlag = "V";
