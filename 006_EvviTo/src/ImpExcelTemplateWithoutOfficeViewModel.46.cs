@@ -138,7 +138,7 @@ namespace EvviTo
                             // table was loaded once before the loop, so rows inserted during this
                             // run are not seen by this check. An invoice already stored for the
                             // same supplier and recipient is skipped entirely.
-                            if (dblRate != drsale[11].ToString() && dtformgstr1b2bdetail.Select("STIN = '" + drsale[0].ToString() + "' And RTIN ='" + drsale[1].ToString() + "' AND InvNo= '" + drsale[6].ToString() + "'").Length == 0)
+                            if (dblRate != drsale[11].ToString() && dtformgstr1b2bdetail.Select("STIN = '" + drsale[0].ToString() + "' And RTIN ='" + drsale[2].ToString() + "' AND InvNo= '" + drsale[6].ToString() + "'").Length == 0)
                             {
                                 srno = srno + 1;
                                 dblRate = drsale[11].ToString();
@@ -383,7 +383,7 @@ namespace EvviTo
                     {
                         // F3 holds the GSTIN. It is trimmed so that grouping and the duplicate
                         // checks compare it without stray spaces.
-                        row.SetField(col, row.Field<string>(col).Trim());
+                        row.SetField(col, row.Field<string>(col)?.Trim());
                     }
                 }
 
@@ -445,7 +445,7 @@ namespace EvviTo
                     string expression = "Isnull(F1,'')= '" + drSTINRTIN[0].ToString().Trim() + "' AND Isnull(F2,'')= '" + drSTINRTIN[1].ToString().Trim() + "' AND Isnull(F3,'')= '" + drSTINRTIN[2].ToString().Trim() + "' AND Isnull(F5,'')= '" + drSTINRTIN[3].ToString().Trim() + "'";
                     DataRow[] foundRows;
 
-                    foundRows = _import.Select(expression);
+                    foundRows = _import.Select(expression, "F6 Asc");
                     DataTable _importRate = _import.Clone();
                     // As in the B2B import, rate, taxable value and cess are retyped to double so
                     // Compute can sum them.
