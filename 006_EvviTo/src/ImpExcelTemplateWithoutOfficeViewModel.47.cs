@@ -288,8 +288,8 @@ namespace EvviTo
                 // one per tax rate.
                 DataTable dtEcommAURP2BAMaster = dtecoaurp2ba.DefaultView.ToTable(true, "F1", "F3", "F4", "F5", "F6", "F7", "F8", "F9");
 
-                // This sort affects only the DefaultView. Select below ignores it and keeps table
-                // order, so rows of one invoice come out in sheet order, not sorted by rate.
+                // This sort affects only the DefaultView. Select below passes its own sort on F10,
+                // so rows of one invoice come out grouped by rate.
                 dtecoaurp2ba.DefaultView.Sort = "F10 Asc";
 
                 double F12 = 0;
