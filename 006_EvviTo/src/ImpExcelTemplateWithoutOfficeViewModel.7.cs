@@ -133,10 +133,10 @@ namespace EvviTo
 
                     foreach (DataRow Error in aResult)
                     {
-                        // A row whose rate equals the previous row's rate is skipped, because the
-                        // Compute sums below already cover every row at that rate. Example: rows
-                        // at 18, 18 and 5 give two inserts, one for 18 and one for 5.
-                        if (!(dblRate == Error[10].ToString()))
+                        // Only the first row of each rate (a blank rate counts as a rate of its
+                        // own) is inserted, because the Compute sums below already cover every row
+                        // at that rate. Example: rows at 18, 18 and 5 give two inserts.
+                        if (aResult.First(r => r[10].ToString() == Error[10].ToString()) == Error)
                         {
                             // A note whose recipient and note number are already stored is not
                             // imported again. This covers uploaded notes kept by the delete and
@@ -156,11 +156,11 @@ namespace EvviTo
                                     // that have the same rate. Example: two rows at rate 18 with
                                     // 1000 and 500 give 1500. The cess in F13 is summed the same
                                     // way.
-                                    dblTaxableVal = (double)(aCopied.Compute("Sum(F12)", "F11=" + Error[10].ToString()));
+                                    dblTaxableVal = (double)(aCopied.Compute("Sum(F12)", Error[10].ToString() == "" ? "F11 IS NULL" : "F11=" + Error[10].ToString()));
                                 }
                                 if (Error[12].ToString() != null && Error[12].ToString() != "")
                                 {
-                                    dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F13)", "F11=" + Error[10].ToString()));
+                                    dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F13)", Error[10].ToString() == "" ? "F11 IS NULL" : "F11=" + Error[10].ToString()));
                                 }
 
                                 double dblApplicablePct = (Error[9].ToString() == "" || Error[9].ToString() == " " || Error[9].ToString() == "0") ? 1 : Convert.ToDouble(Error[9]);
@@ -448,7 +448,7 @@ namespace EvviTo
 
                     foreach (DataRow Error in aResult)
                     {
-                        if (!(dblRate == Error[12].ToString()))
+                        if (aResult.First(r => r[12].ToString() == Error[12].ToString()) == Error)
                         {
                             if (dataTable.Select("CGSTIN = '" + Error[0].ToString() + "' AND NoteNum= '" + Error[4].ToString() + "'").Length == 0)
                             {
@@ -461,11 +461,11 @@ namespace EvviTo
                                 {
                                     // Sums F14 over this note's rows at the same rate, and F15 for
                                     // cess, in the same way as the CDNR taxable total.
-                                    dblTaxableVal = (double)(aCopied.Compute("Sum(F14)", "F13=" + Error[12].ToString()));
+                                    dblTaxableVal = (double)(aCopied.Compute("Sum(F14)", Error[12].ToString() == "" ? "F13 IS NULL" : "F13=" + Error[12].ToString()));
                                 }
                                 if (Error[14].ToString() != null && Error[14].ToString() != "")
                                 {
-                                    dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F15)", "F13=" + Error[12].ToString()));
+                                    dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F15)", Error[12].ToString() == "" ? "F13 IS NULL" : "F13=" + Error[12].ToString()));
                                 }
 
                                 double dblApplicablePct = (Error[11].ToString() == "" || Error[11].ToString() == " " || Error[11].ToString() == "0") ? 1 : Convert.ToDouble(Error[11]);
@@ -497,7 +497,7 @@ namespace EvviTo
                                 {
                                     objUpd.Parameters.AddWithValue("@NoteDate", (Convert.ToDateTime(Error[5])));
                                 }
-                                else if (string.IsNullOrEmpty(Error[7].ToString()))
+                                else if (string.IsNullOrEmpty(Error[5].ToString()))
                                 {
                                     objUpd.Parameters.AddWithValue("@NoteDate", (Error[5]));
                                 }
