@@ -89,7 +89,7 @@ namespace EvviTo
                     // Rebuilds the group key to pull back every sheet row of this note. Isnull
                     // makes blank optional cells match the empty string that the distinct table
                     // carries.
-                    string strexpression = "Isnull(F1,'')= '" + dt2[0].ToString() + "' AND F3= '" + dt2[1].ToString() + "'  AND F4= '" + dt2[2] + "' AND F5= '" + dt2[3] + "' AND F6= '" + dt2[4] + "' AND F7= '" + dt2[5] + "' AND F8= '" + dt2[6] + "' AND Isnull(F9,'')= '" + dt2[7] + "' AND Isnull(F10,'')= '" + dt2[8] + "' AND Isnull(F11,'')= '" + dt2[9].ToString() + "' AND F12= '" + dt2[10] + "' AND Isnull(F16,'')= '" + dt2[11].ToString() + "'";
+                    string strexpression = "Isnull(F1,'')= '" + dt2[0].ToString() + "' AND F3= '" + dt2[1].ToString() + "'  AND F4= '" + dt2[2] + "' AND F5= '" + dt2[3] + "' AND F6= '" + dt2[4] + "' AND F7= '" + dt2[5] + "' AND F8= '" + dt2[6] + "' AND Isnull(F9,'')= '" + dt2[7] + "' AND Isnull(F10,'')= '" + dt2[8] + "' AND Isnull(F11,'')= '" + dt2[9].ToString() + "' AND Isnull(F12,'')= '" + dt2[10] + "' AND Isnull(F16,'')= '" + dt2[11].ToString() + "'";
                     foundRow = cdnraTable.Select(strexpression, "F13 Asc");
                     // The clone retypes rate, taxable value and cess as Double so the Compute sums
                     // below can be cast straight to double. ImportRow converts the imported values
@@ -325,7 +325,7 @@ namespace EvviTo
                     DataRow[] foundRow;
                     // Matches every sheet row of this group. Isnull lines up blank cells with the
                     // empty strings in the distinct table.
-                    string strexpression = "Isnull(F1,'')= '" + dt2[0].ToString() + "' AND F3= '" + dt2[1].ToString() + "'  AND F4= '" + dt2[2] + "' AND F5= '" + dt2[3] + "' AND F6= '" + dt2[4] + "' AND F7= '" + dt2[5] + "' AND F8= '" + dt2[6] + "' AND Isnull(F9,'')= '" + dt2[7] + "' AND Isnull(F10,'')= '" + dt2[8] + "' AND F11= '" + dt2[9] + "' AND Isnull(F16,'')= '" + dt2[10].ToString() + "'";
+                    string strexpression = "Isnull(F1,'')= '" + dt2[0].ToString() + "' AND F3= '" + dt2[1].ToString() + "'  AND F4= '" + dt2[2] + "' AND F5= '" + dt2[3] + "' AND F6= '" + dt2[4] + "' AND F7= '" + dt2[5] + "' AND F8= '" + dt2[6] + "' AND Isnull(F9,'')= '" + dt2[7] + "' AND Isnull(F10,'')= '" + dt2[8] + "' AND Isnull(F11,'')= '" + dt2[9] + "' AND Isnull(F16,'')= '" + dt2[10].ToString() + "'";
                     foundRow = cdnraTable.Select(strexpression, "F13 Asc");
                     // The rate, taxable value and cess columns are retyped to Double so the sums
                     // below cast cleanly.
