@@ -153,10 +153,10 @@ namespace EvviTo
 
                     foreach (DataRow item in tblB2Bcdnur1)
                     {
-                        // Only the first row of each run of equal rates inserts a line; later rows
-                        // with the same rate are already covered by the sums taken over
-                        // tblUploadedcdnur1.
-                        if (dblRate != item[7].ToString())
+                        // Only the first row of each rate (a blank rate counts as a rate of its
+                        // own) inserts a line; later rows with the same rate are already covered
+                        // by the sums taken over tblUploadedcdnur1.
+                        if (tblB2Bcdnur1.First(r => r[7].ToString() == item[7].ToString()) == item)
                         {
                             // A note number already present in the return is skipped entirely, so
                             // on append an existing note is never duplicated or updated. The
@@ -174,7 +174,7 @@ namespace EvviTo
                                     // Sums taxable values for every row of this note that shares
                                     // the rate, ignoring negatives. For example, rows at rate 18
                                     // with 1000 and 500 give 1500.
-                                    sumObject = tblUploadedcdnur1.Compute("Sum(F9)", "F8=" + item[7].ToString() + " And Isnull(F9,0) >= 0");
+                                    sumObject = tblUploadedcdnur1.Compute("Sum(F9)", (item[7].ToString() == "" ? "F8 IS NULL" : "F8=" + item[7].ToString()) + " And Isnull(F9,0) >= 0");
                                     // Compute returns DBNull when no row passes the filter, such
                                     // as when every value is negative or empty, so the taxable
                                     // value falls back to zero.
@@ -191,7 +191,7 @@ namespace EvviTo
                                 if (item[9].ToString() != null && item[9].ToString() != "")
                                 {
                                     object sumObjectCess;
-                                    sumObjectCess = tblUploadedcdnur1.Compute("Sum(F10)", "F8=" + item[7].ToString() + " And Isnull(F10,0) >= 0");
+                                    sumObjectCess = tblUploadedcdnur1.Compute("Sum(F10)", (item[7].ToString() == "" ? "F8 IS NULL" : "F8=" + item[7].ToString()) + " And Isnull(F10,0) >= 0");
                                     if (!Convert.IsDBNull(sumObjectCess))
                                     {
                                         dblCessAmt = (double)sumObjectCess;
@@ -359,10 +359,10 @@ namespace EvviTo
 
                     strB2B1T1 = rws[1].ToString().Trim();
                     DataRow[] tblB2Bcdnur1 = null;
-                    // Most columns are compared without Isnull, so a row whose F2–F4 or F9 is
+                    // Most columns are compared without Isnull, so a row whose F2–F4 is
                     // empty matches nothing and is never imported. F5 and F6, the original
                     // invoice number and date, may be blank.
-                    string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND Isnull(F5,'')= '" + rws[4] + "' AND Isnull(F6,'')= '" + rws[5] + "' AND Isnull(F7,'')= '" + rws[6] + "' AND F9= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
+                    string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND Isnull(F5,'')= '" + rws[4] + "' AND Isnull(F6,'')= '" + rws[5] + "' AND Isnull(F7,'')= '" + rws[6] + "' AND Isnull(F9,'')= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
                     tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2, "F10 Asc");
 
                     DataTable tblUploadedcdnur1 = tblcdnurDelinking.Clone();
@@ -377,7 +377,7 @@ namespace EvviTo
 
                     foreach (DataRow item in tblB2Bcdnur1)
                     {
-                        if (dblRate != item[9].ToString())
+                        if (tblB2Bcdnur1.First(r => r[9].ToString() == item[9].ToString()) == item)
                         {
                             if (tblcdnurGSTR1.Select("NoteNum= '" + item[1].ToString() + "'").Length == 0)
                             {
@@ -391,11 +391,11 @@ namespace EvviTo
                                     // Unlike the delinking import, this sum has no DBNull guard,
                                     // so the cast throws if no row matches and the section fails
                                     // into the catch block.
-                                    dblTaxableVal = (double)tblUploadedcdnur1.Compute("Sum(F11)", "F10=" + item[9].ToString() + "");
+                                    dblTaxableVal = (double)tblUploadedcdnur1.Compute("Sum(F11)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
                                 if (item[11].ToString() != null && item[11].ToString() != "")
                                 {
-                                    dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", "F10=" + item[9].ToString() + "");
+                                    dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
                                 cmdcdnurGSTR1 = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) " +
                                                                  "values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
@@ -532,10 +532,10 @@ namespace EvviTo
                     strB2B1T1 = rws[1].ToString().Trim();
                     DataRow[] tblB2Bcdnur1 = null;
 
-                    // The distinct key and this filter include the F8 differential percent, so
+                    // The distinct key and this filter include the F8 note value, so
                     // notes that differ only in that column are processed as separate groups.
                     string cdnurUploded2 = "Isnull(F1,'')= '" + rws[0].ToString() + "' AND F2= '" + rws[1].ToString() + "'  AND F3= '" + rws[2] + "' AND F4= '" + rws[3] + "' AND Isnull(F5,'')= '" + rws[4] + "' AND Isnull(F6,'')= '" + rws[5]
-                        + "' AND Isnull(F7,'')= '" + rws[6] + "' AND F8= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
+                        + "' AND Isnull(F7,'')= '" + rws[6] + "' AND Isnull(F8,'')= '" + rws[7] + "' AND Isnull(F13,'')= '" + rws[8].ToString() + "'";
                     tblB2Bcdnur1 = tblcdnurDelinking.Select(cdnurUploded2, "F10 Asc");
                     DataTable tblUploadedcdnur1 = tblcdnurDelinking.Clone();
                     tblUploadedcdnur1.Columns["F10"].DataType = typeof(double);
@@ -549,7 +549,7 @@ namespace EvviTo
 
                     foreach (DataRow item in tblB2Bcdnur1)
                     {
-                        if (dblRate != item[9].ToString())
+                        if (tblB2Bcdnur1.First(r => r[9].ToString() == item[9].ToString()) == item)
                         {
                             if (tblcdnurGSTR1.Select("NoteNum= '" + item[1].ToString() + "'").Length == 0)
                             {
@@ -562,11 +562,11 @@ namespace EvviTo
                                 {
                                     // This cast has no DBNull guard, so a filter that matches no
                                     // row throws and the whole section fails.
-                                    dblTaxableVal = (double)tblUploadedcdnur1.Compute("Sum(F11)", "F10=" + item[9].ToString() + "");
+                                    dblTaxableVal = (double)tblUploadedcdnur1.Compute("Sum(F11)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
                                 if (item[11].ToString() != null && item[11].ToString() != "")
                                 {
-                                    dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", "F10=" + item[9].ToString() + "");
+                                    dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
                                 double dblApplicablePct = (item[8].ToString() == "" || item[8].ToString() == " " || item[8].ToString() == "0") ? 1 : Convert.ToDouble(item[8]);
                                 cmdcdnurGSTR1 = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) " +
@@ -655,16 +655,15 @@ namespace EvviTo
             }
 
 
-            // Both layout checks run independently: a sheet whose F11 header reads 'Applicable %
-            // of Tax Rate' imports with the DP variant, and then, unless F9 also carries that
-            // header, the old-layout import runs on the same table as well.
+            // The layout checks are exclusive: a sheet whose F11 header reads 'Applicable %
+            // of Tax Rate' imports with the DP variant only.
             if (wsSellerGSTINcdnurabel.Select("F11 = 'Applicable % of Tax Rate'").Length > 0)
             {
                 ImpGSTR1cdnuraWithDP(wsSellerGSTINcdnurabel);
             }
-            // The F9 header check picks the delinking layout; any sheet without it, including one
-            // already handled by the F11 check, falls through to the old-layout import.
-            if (wsSellerGSTINcdnurabel.Select("F9 = 'Applicable % of Tax Rate'").Length > 0)
+            // The F9 header check picks the delinking layout; any other sheet falls through to
+            // the old-layout import.
+            else if (wsSellerGSTINcdnurabel.Select("F9 = 'Applicable % of Tax Rate'").Length > 0)
             {
                 ImpGSTR1cdnuraWithInvoiceDelinking(wsSellerGSTINcdnurabel);
             }
