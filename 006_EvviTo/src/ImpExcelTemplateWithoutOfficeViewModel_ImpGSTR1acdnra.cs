@@ -143,7 +143,7 @@ namespace EvviTo
                     // inserted between single quotes, so a quote in any cell breaks the filter
                     // expression and the import stops in the catch block.
                     string dtstr = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'" +
-                                    " AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND F6= '" + dr[4] + "'" +
+                                    " AND Isnull(F4,'')= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] + "' AND F6= '" + dr[4] + "'" +
                                     " AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "'" +
                                     " AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9] + "'";
                     drList = newcdnaTbl.Select(dtstr, "F13 Asc");
@@ -162,9 +162,9 @@ namespace EvviTo
 
                     foreach (DataRow drin in drList)
                     {
-                        // Only the first row of each run of equal rates inserts a line; the rows
-                        // are sorted by rate (F13), so each rate of the note gives one line.
-                        if (dblRate != drin[12].ToString())
+                        // Only the first row of each rate (a blank rate counts as a rate of its
+                        // own) inserts a line, so each rate of the note gives one line.
+                        if (Array.FindIndex(drList, r => r[12].ToString() == drin[12].ToString()) == Array.IndexOf(drList, drin))
                         {
                             // A note already stored for this recipient is skipped whole, which
                             // stops duplicates when appending; the check uses the snapshot from
@@ -180,9 +180,9 @@ namespace EvviTo
                                 // with the same rate. Example: two rows at 18 with taxable values
                                 // 1000 and 500 give 1500.
                                 if (drin[13].ToString() != null && drin[13].ToString() != "")
-                                    dblTaxableVal = (double)newcdnNoteTbl.Compute("Sum(F14)", "F13=" + drin[12].ToString() ?? "");
+                                    dblTaxableVal = (double)newcdnNoteTbl.Compute("Sum(F14)", drin[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drin[12].ToString());
                                 if (drin[14].ToString() != null && drin[14].ToString() != "")
-                                    dblCess = (double)newcdnNoteTbl.Compute("Sum(F15)", "F13=" + drin[12].ToString() ?? "");
+                                    dblCess = (double)newcdnNoteTbl.Compute("Sum(F15)", drin[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drin[12].ToString());
 
                                 double dblApplicablePct = (drin[11].ToString() == "" || drin[11].ToString() == " " || drin[11].ToString() == "0") ? 1 : Convert.ToDouble(drin[11]);
                                 myCommand = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PlaceOfSupply,ReverseCharge,InvoiceType,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PlaceOfSupply,@ReverseCharge,@InvoiceType,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
@@ -217,7 +217,7 @@ namespace EvviTo
                                 {
                                     myCommand.Parameters.AddWithValue("@NoteDate", Convert.ToDateTime(drin[5]));
                                 }
-                                else if (string.IsNullOrEmpty(drin[7].ToString()))
+                                else if (string.IsNullOrEmpty(drin[5].ToString()))
                                 {
                                     myCommand.Parameters.AddWithValue("@NoteDate", drin[5]);
                                 }
