@@ -92,12 +92,12 @@ namespace EvviTo
                     strTmp = dr[3].ToString().Trim();
 
                     DataRow[] drList = null;
-                    // Filter built from the key values in quotes; a quote in a cell breaks it and
-                    // sends the import to the catch block.
-                    string dtstr = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F3= '" + dr[1].ToString() + "' " +
-                                    " AND F4= '" + dr[2] + "' AND F5= '" + dr[3] + "' AND F6= '" + dr[4] + "' " +
-                                    " AND F7= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND F9= '" + dr[7] + "' " +
-                                    " AND Isnull(F14,'')= '" + dr[8].ToString() + "'";
+                    // Filter built from the key values in quotes; quotes inside a cell are
+                    // doubled so they stay part of the value.
+                    string dtstr = "Isnull(F1,'')= '" + dr[0].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + dr[1].ToString().Replace("'", "''") + "' " +
+                                    " AND F4= '" + dr[2].ToString().Replace("'", "''") + "' AND F5= '" + dr[3].ToString().Replace("'", "''") + "' AND F6= '" + dr[4].ToString().Replace("'", "''") + "' " +
+                                    " AND F7= '" + dr[5].ToString().Replace("'", "''") + "' AND Isnull(F8,'')= '" + dr[6].ToString().Replace("'", "''") + "' AND F9= '" + dr[7].ToString().Replace("'", "''") + "' " +
+                                    " AND Isnull(F14,'')= '" + dr[8].ToString().Replace("'", "''") + "'";
                     drList = newcdnTbl.Select(dtstr, "F11 Asc");
 
                     // Typed copy so Compute can sum F12 and F13 per rate; a non-numeric cell in
@@ -113,12 +113,12 @@ namespace EvviTo
 
                     foreach (DataRow drin in drList)
                     {
-                        // A line is inserted only when the rate differs from the row before it;
-                        // the rows are sorted by rate (F11).
-                        if (dblRate != drin[10].ToString())
+                        // A line is inserted only for the first row of each rate (a blank rate
+                        // counts as a rate of its own).
+                        if (Array.FindIndex(drList, r => r[10].ToString() == drin[10].ToString()) == Array.IndexOf(drList, drin))
                         {
                             // Notes already stored for this recipient and note number are skipped.
-                            bool boolValRowExists = newcdnTblToture.Select("CGSTIN = '" + drin[0].ToString() + "' AND NoteNum= '" + drin[4].ToString() + "'").Length > 0;
+                            bool boolValRowExists = newcdnTblToture.Select("CGSTIN = '" + drin[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + drin[4].ToString().Replace("'", "''") + "'").Length > 0;
                             if (!boolValRowExists)
                             {
                                 iLineNo = iLineNo + 1;
@@ -128,9 +128,9 @@ namespace EvviTo
                                 // Sums over the note's rows at this rate: rows of 1000 and 500 at
                                 // 12 give a taxable value of 1500.
                                 if (drin[11].ToString() != null && drin[11].ToString() != "")
-                                    dblTaxableVal = (double)newcdnNoteTbl.Compute("Sum(F12)", "F11=" + drin[10].ToString() ?? "");
+                                    dblTaxableVal = (double)newcdnNoteTbl.Compute("Sum(F12)", drin[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drin[10].ToString());
                                 if (drin[12].ToString() != null && drin[12].ToString() != "")
-                                    dblCess = (double)newcdnNoteTbl.Compute("Sum(F13)", "F11=" + drin[10].ToString() ?? "");
+                                    dblCess = (double)newcdnNoteTbl.Compute("Sum(F13)", drin[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drin[10].ToString());
 
                                 double dblApplicablePct = (drin[9].ToString() == "" || drin[9].ToString() == " " || drin[9].ToString() == "0") ? 1 : Convert.ToDouble(drin[9]);
                                 myCommand = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
