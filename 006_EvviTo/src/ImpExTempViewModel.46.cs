@@ -71,11 +71,11 @@ namespace EvviTo
                             // A blank cell gives a null Value, so ToString throws and the whole
                             // read ends in the catch block.
                             strExcelGSTIN = worksheet.Cells[4, 5].Value.ToString();
-                            // Checks only rows 12, 14, 16 and 18; if none holds the label,
-                            // strExcelMonth stays empty.
-                            for (int i = 12; i < 19; i += 2)
+                            // Checks rows 12 to 18; if none holds the label, strExcelMonth
+                            // stays empty.
+                            for (int i = 12; i < 19; i++)
                             {
-                                if (worksheet.Cells[i, 2].Value.ToString().Contains("For the Month of"))
+                                if (Convert.ToString(worksheet.Cells[i, 2].Value).Contains("For the Month of"))
                                 {
                                     strExcelMonth = worksheet.Cells[i, 5].Value.ToString();
                                     break;
