@@ -134,7 +134,7 @@ namespace EvviTo
                     {
                         // Only the first row of each rate inside a note is inserted; the rows that
                         // follow with the same rate are already counted in that rate's sum.
-                        if (dblRate != invdr[10].ToString())
+                        if (Array.FindIndex(dtInv, r => r[10].ToString() == invdr[10].ToString()) == Array.IndexOf(dtInv, invdr))
                         {
                             // A note whose recipient and note number already exist in the database
                             // is skipped for every rate, so in append mode earlier imports are not
@@ -156,12 +156,12 @@ namespace EvviTo
                                 // The taxable value is the sum of F12 over all rows of this note
                                 // with the same rate; for example, two rows of 1000 and 500 at
                                 // rate 18 give 1500.
-                                dblTaxableVal = (double)dtInvFltr.Compute("Sum(F12)", "F11=" + invdr[10].ToString() ?? "");
+                                dblTaxableVal = (double)dtInvFltr.Compute("Sum(F12)", invdr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + invdr[10].ToString());
                             }
                             if (invdr[12].ToString() != null && invdr[12].ToString() != "")
                             {
                                 // The cess sum is passed to the command as InvCessAmt.
-                                intTxble = (double)dtInvFltr.Compute("Sum(F13)", "F11=" + invdr[10].ToString() ?? "");
+                                intTxble = (double)dtInvFltr.Compute("Sum(F13)", invdr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + invdr[10].ToString());
                             }
                             DBCommand = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
 
@@ -429,7 +429,7 @@ namespace EvviTo
                         // Only the first row of each rate within an amended note is inserted, and
                         // amendments already stored with the same recipient and note number are
                         // skipped.
-                        if (dblRate != invdr[12].ToString())
+                        if (Array.FindIndex(dtInv, r => r[12].ToString() == invdr[12].ToString()) == Array.IndexOf(dtInv, invdr))
                         {
                             DataRow[] dr2 = dtDatabase.Select("CGSTIN = '" + invdr[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + invdr[4].ToString().Replace("'", "''") + "'");
                             if (dr2.Length > 0)
@@ -447,11 +447,11 @@ namespace EvviTo
                             {
                                 // The taxable value and cess are summed over this note's rows that
                                 // have the same rate in F13.
-                                dblTaxableVal = (double)dtInvFltr.Compute("Sum(F14)", "F13=" + invdr[12].ToString() ?? "");
+                                dblTaxableVal = (double)dtInvFltr.Compute("Sum(F14)", invdr[12].ToString() == "" ? "F13 IS NULL" : "F13=" + invdr[12].ToString());
                             }
                             if (invdr[14].ToString() != null && invdr[14].ToString() != "")
                             {
-                                intTxble = (double)dtInvFltr.Compute("Sum(F15)", "F13=" + invdr[12].ToString() ?? "");
+                                intTxble = (double)dtInvFltr.Compute("Sum(F15)", invdr[12].ToString() == "" ? "F13 IS NULL" : "F13=" + invdr[12].ToString());
                             }
                             DBCommand = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PlaceOfSupply,ReverseCharge,InvoiceType,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PlaceOfSupply,@ReverseCharge,@InvoiceType,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
 
