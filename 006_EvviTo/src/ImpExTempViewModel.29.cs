@@ -108,7 +108,7 @@ namespace EvviTo
                     // Optional columns are wrapped in Isnull so a blank cell matches the empty
                     // string from the distinct row. A quote inside a cell value would break this
                     // filter expression.
-                    string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'  AND F4= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] +
+                    string filter = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND Isnull(F3,'')= '" + dr[1].ToString() + "'  AND Isnull(F4,'')= '" + dr[2] + "' AND Isnull(F5,'')= '" + dr[3] +
                         "' AND F6= '" + dr[4] + "' AND Isnull(F7,'')= '" + dr[5] + "' AND Isnull(F8,'')= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F10,'')= '" + dr[8] + "' AND Isnull(F11,'')= '" + dr[9] + "'";
 
                     DataRow[] drFound = dt.Select(filter, "F13 Asc");
@@ -126,9 +126,9 @@ namespace EvviTo
 
                     foreach (DataRow dr1 in drFound)
                     {
-                        // Rows repeating the rate just handled are skipped, because the per-rate
-                        // sum below already includes them.
-                        if (dblRate != dr1[12].ToString())
+                        // Rows repeating a rate already handled are skipped (a blank rate counts
+                        // as a rate of its own), because the per-rate sum below includes them.
+                        if (Array.FindIndex(drFound, r => r[12].ToString() == dr1[12].ToString()) == Array.IndexOf(drFound, dr1))
                         {
                             // A note whose recipient and note number already exist under this
                             // return is not inserted again.
@@ -141,10 +141,10 @@ namespace EvviTo
                                 // Taxable value is the sum over every row of this note with the
                                 // same rate. For example, 18% rows of 1000 and 500 give 1500.
                                 if (dr1[13].ToString() != null && dr1[13].ToString() != "")
-                                    dblTaxableVal = (double)dtTaxRateWise.Compute("Sum(F14)", "F13=" + dr1[12].ToString() + "" ?? "");
+                                    dblTaxableVal = (double)dtTaxRateWise.Compute("Sum(F14)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
                                 if (dr1[14].ToString() != null && dr1[14].ToString() != "")
-                                    dblCess = (double)dtTaxRateWise.Compute("Sum(F15)", "F13=" + dr1[12].ToString() + "" ?? "");
+                                    dblCess = (double)dtTaxRateWise.Compute("Sum(F15)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
 
                                 cmdGST = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PlaceOfSupply,ReverseCharge,InvoiceType,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent) values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PlaceOfSupply,@ReverseCharge,@InvoiceType,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
@@ -179,7 +179,7 @@ namespace EvviTo
                                 {
                                     cmdGST.Parameters.AddWithValue("@NoteDate", Convert.ToDateTime(dr1[5]));
                                 }
-                                else if (String.IsNullOrEmpty(dr1[7].ToString()))
+                                else if (String.IsNullOrEmpty(dr1[5].ToString()))
                                     cmdGST.Parameters.AddWithValue("@NoteDate", dr1[5]);
                                 else
                                 {
@@ -442,7 +442,7 @@ namespace EvviTo
 
                     foreach (DataRow dr1 in drFound)
                     {
-                        if (dblRate != dr1[12].ToString())
+                        if (Array.FindIndex(drFound, r => r[12].ToString() == dr1[12].ToString()) == Array.IndexOf(drFound, dr1))
                         {
                             // In this layout the note number is in the seventh column, used both
                             // for the duplicate check and for the NoteNum value.
@@ -453,10 +453,10 @@ namespace EvviTo
                                 dblCess = 0;
                                 dblTaxableVal = 0;
                                 if (dr1[13].ToString() != null && dr1[13].ToString() != "")
-                                    dblTaxableVal = (double)dtTaxRateWise.Compute("Sum(F14)", "F13=" + dr1[12].ToString() + "" ?? "");
+                                    dblTaxableVal = (double)dtTaxRateWise.Compute("Sum(F14)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
                                 if (dr1[14].ToString() != null && dr1[14].ToString() != "")
-                                    dblCess = (double)dtTaxRateWise.Compute("Sum(F15)", "F13=" + dr1[12].ToString() + "" ?? "");
+                                    dblCess = (double)dtTaxRateWise.Compute("Sum(F15)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
                                 cmdGST = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,Reason,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo)" +
                                     " values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@Reason,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo)", cnGST);
