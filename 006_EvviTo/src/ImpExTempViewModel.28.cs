@@ -161,10 +161,10 @@ namespace EvviTo
 
                     foreach (DataRow dr in result)
                     {
-                        // Because rows are sorted by rate, this check writes one line per distinct
-                        // rate within the note. Later rows with the same rate are already included
-                        // in that line's sums.
-                        if (!(dblRate == dr[10].ToString()))
+                        // This check writes one line per distinct rate within the note (a blank
+                        // rate counts as a rate of its own). Later rows with the same rate are
+                        // already included in that line's sums.
+                        if (Array.FindIndex(result, r => r[10].ToString() == dr[10].ToString()) == Array.IndexOf(result, dr))
                         {
 
 
@@ -182,11 +182,11 @@ namespace EvviTo
                                     // Sums taxable value across all of the note's rows that share
                                     // this rate. For example, two 18% rows of 1000 and 500 give
                                     // 1500.
-                                    dblTaxableVal = (double)tablecGSTIN.Compute("Sum(F12)", "F11=" + dr[10].ToString() + "" ?? "");
+                                    dblTaxableVal = (double)tablecGSTIN.Compute("Sum(F12)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                 }
                                 if (dr[12].ToString() != null && dr[12].ToString() != "")
                                 {
-                                    dblCESS = (double)tablecGSTIN.Compute("Sum(F13)", "F11=" + dr[10].ToString() + "" ?? "");
+                                    dblCESS = (double)tablecGSTIN.Compute("Sum(F13)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                 }
 
 
@@ -449,11 +449,11 @@ namespace EvviTo
 
 
                             DataRow[] result;
-                            string Wherecond = "Isnull(F1,'')= '" + row[0].ToString() + "' AND F3= '" +
-                                               row[1].ToString() + "'  AND Isnull(F4,'')= '" + row[2] +
-                                               "' AND F5= '" + row[3] + "' AND F6= '" + row[4] +
-                                               "' AND F7= '" + row[5] + "' AND Isnull(F8,'')= '" + row[6] +
-                                                      "' AND Isnull(F9,'')= '" + row[7] + "'  AND Isnull(F14,'')= '" + row[8].ToString() +
+                            string Wherecond = "Isnull(F1,'')= '" + row[0].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" +
+                                               row[1].ToString().Replace("'", "''") + "'  AND Isnull(F4,'')= '" + row[2].ToString().Replace("'", "''") +
+                                               "' AND F5= '" + row[3].ToString().Replace("'", "''") + "' AND F6= '" + row[4].ToString().Replace("'", "''") +
+                                               "' AND F7= '" + row[5].ToString().Replace("'", "''") + "' AND Isnull(F8,'')= '" + row[6].ToString().Replace("'", "''") +
+                                                      "' AND Isnull(F9,'')= '" + row[7].ToString().Replace("'", "''") + "'  AND Isnull(F14,'')= '" + row[8].ToString().Replace("'", "''") +
                                                       "'";
                     result = tbl.Select(Wherecond, "F11 Asc");
 
@@ -470,13 +470,13 @@ namespace EvviTo
 
                             foreach (DataRow dr in result)
                             {
-                                // Writes one line per distinct rate within the note, relying on
-                                // the F11 sort.
-                                if (!(dblRate == dr[10].ToString()))
+                                // Writes one line per distinct rate within the note (a blank
+                                // rate counts as a rate of its own).
+                                if (Array.FindIndex(result, r => r[10].ToString() == dr[10].ToString()) == Array.IndexOf(result, dr))
                                 {
                                     // The note is skipped if this recipient and note number are
                                     // already stored.
-                                    if (dtb.Select("CGSTIN = '" + dr[0].ToString() + "' AND NoteNum= '" + dr[4].ToString() + "'").Length ==
+                                    if (dtb.Select("CGSTIN = '" + dr[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + dr[4].ToString().Replace("'", "''") + "'").Length ==
                                 0)
                                     {
                                         i++;
@@ -489,11 +489,11 @@ namespace EvviTo
                                             // this rate.
                                             dblTaxableVal =
                                                 (double)
-                                                tablecGSTIN.Compute("Sum(F12)", "F11=" + dr[10].ToString() + "" ?? "");
+                                                tablecGSTIN.Compute("Sum(F12)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                         }
                                         if (dr[12].ToString() != null && dr[12].ToString() != "")
                                         {
-                                            dblCESS = (double) tablecGSTIN.Compute("Sum(F13)", "F11="+dr[10].ToString()+"" ?? "");
+                                            dblCESS = (double) tablecGSTIN.Compute("Sum(F13)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                         }
 
 
