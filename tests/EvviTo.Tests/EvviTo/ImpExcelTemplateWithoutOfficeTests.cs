@@ -18,7 +18,7 @@ namespace EvviTo.Tests.EvviToProgram
     /// by the screen's ReadSheets and imported sheet by sheet as its ImportGSTR1Sheets does, into a financial-year
     /// database of its own made from the shipped schema.
     /// </summary>
-    public class ImpExcelTemplateWithoutOfficeTests : IDisposable
+    public partial class ImpExcelTemplateWithoutOfficeTests : IDisposable
     {
         const string Server = "Server=127.0.0.1;Port=3306;Uid=root;Pwd=evvito;SslMode=None;";
         const string Gstin = "27AAACT1234F1Z5";

@@ -1,0 +1,59 @@
+using System;
+using System.Data;
+using System.Linq;
+using Xunit;
+
+namespace EvviTo.Tests.EvviToProgram
+{
+    public partial class ImpExcelTemplateWithoutOfficeTests
+    {
+        [Fact]
+        public void Gstr1CdnrNoteWithDP_LineWithBlankRate_IsSavedAtRateZero()
+        {
+            var may = new DateTime(2024, 5, 20);
+            Assert.True(vm.ImpGSTR1cdnrWithDP(Sheet(
+                new object[] { "29AABCS1429B1ZB", "Sun", "I-1", may, "N-1", may, "C", "29-Karnataka", 1280d, null, null, 100d, null, "N" },
+                new object[] { "29AABCS1429B1ZB", "Sun", "I-1", may, "N-1", may, "C", "29-Karnataka", 1280d, null, 18d, 1000d, null, "N" })));
+
+            Assert.Equal(new[] { (0d, 100d, 0d), (18d, 1000d, 180d) }, Query("SELECT Rate, TaxableValue, IGSTAmt FROM formgstr1cdnr ORDER BY Rate")
+                .Rows.Cast<DataRow>().Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+        }
+
+        [Fact]
+        public void Gstr1CdnrOldLayout_BlankRateLineWithCess_AndTwoLinesAtOneRate_SumCessPerRate()
+        {
+            var may = new DateTime(2024, 5, 20);
+            Assert.True(vm.ImpGSTR1cdnrOld(Sheet(
+                new object[] { "29AABCS1429B1ZB", "I-1", may, "N-1", may, "C", "29-Karnataka", 1600d, null, 100d, 3d, "N" },
+                new object[] { "29AABCS1429B1ZB", "I-1", may, "N-1", may, "C", "29-Karnataka", 1600d, 18d, 1000d, 10d, "N" },
+                new object[] { "29AABCS1429B1ZB", "I-1", may, "N-1", may, "C", "29-Karnataka", 1600d, 18d, 500d, 5d, "N" })));
+
+            Assert.Equal(new[] { (0d, 100d, 3d), (18d, 1500d, 15d) }, Query("SELECT Rate, TaxableValue, InvCessAmt FROM formgstr1cdnr ORDER BY Rate")
+                .Rows.Cast<DataRow>().Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+        }
+
+        [Fact]
+        public void Gstr1CdnraOldLayout_BlankInvoiceValue_NoteIsSaved()
+        {
+            var may = new DateTime(2024, 5, 20);
+            Assert.True(vm.ImpGSTR1cdnraOld(Sheet(new object[] { "29AABCS1429B1ZB", "Sun", "N-0", may, "I-1", may, "N-1", may, "C", "01-Sales Return",
+                "29-Karnataka", null, 18d, 1000d, null, "N" })));
+
+            var note = Query("SELECT NoteNum, InvoiceValue, TaxableValue FROM formgstr1cdnra").Rows.Cast<DataRow>().Single();
+            Assert.Equal(("N-1", 0d, 1000d), ((string)note[0], (double)note[1], (double)note[2]));
+        }
+
+        [Fact]
+        public void Gstr1AEcoB2baSheet_AppendedTwice_SavesTheInvoiceOnce()
+        {
+            var may = new DateTime(2024, 5, 10);
+            var sheet = Sheet(new object[] { "29AAACE1234F1Z1", "Eco One", "29AABCS1429B1ZB", "Sun", "O-1", may, "A-1", may, 1180d, "29-Karnataka", "Regular B2B", 18d, 1000d, null });
+            vm.AppendON = true;
+
+            Assert.True(vm.ImpGSTR1AEcomAB2BA(sheet));
+            Assert.True(vm.ImpGSTR1AEcomAB2BA(sheet));
+
+            Assert.Equal(1L, Query("SELECT COUNT(*) FROM formgstr1ecomb2badetail").Rows[0][0]);
+        }
+    }
+}
