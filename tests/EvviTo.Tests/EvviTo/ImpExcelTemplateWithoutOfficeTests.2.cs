@@ -1,6 +1,11 @@
+extern alias EvviToApp;
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using ClosedXML.Excel;
+using EvviToApp::EvviTo;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToProgram
@@ -54,6 +59,33 @@ namespace EvviTo.Tests.EvviToProgram
             Assert.True(vm.ImpGSTR1AEcomAB2BA(sheet));
 
             Assert.Equal(1L, Query("SELECT COUNT(*) FROM formgstr1ecomb2badetail").Rows[0][0]);
+        }
+
+        [Fact]
+        public void Gstr1CdnuraSheetWithPercentColumn_IsImportedOnlyByThePercentLayout()
+        {
+            const string may = "2024-05-20";
+            object[][] rows = {
+                new object[] { "UR Type", "Original Note Number", "Original Note date", "Original Invoice Number", "Original Invoice date", "Revised Note Number",
+                    "Revised Note/Refund Voucher date", "Note Type", "Place Of Supply", "Note Value", "Applicable % of Tax Rate", "Rate", "Taxable Value", "Cess Amount", "Pre GST" },
+                new object[] { "B2CL", "C-0", may, "I-0", may, "C-1", may, "C", "29-Karnataka", 1180d, null, 18d, 1000d, null, "N" } };
+            using (var book = new XLWorkbook())
+            {
+                var ws = book.AddWorksheet("cdnura");
+                ws.Cell(1, 1).Value = "Summary For CDNURA";
+                ws.Cell(2, 1).Value = "No. of Notes/Vouchers";
+                for (int r = 0; r < rows.Length; r++)
+                    for (int c = 0; c < rows[r].Length; c++)
+                        if (rows[r][c] != null) ws.Cell(4 + r, c + 1).Value = XLCellValue.FromObject(rows[r][c]);
+                book.SaveAs(file);
+            }
+            Assert.True(((Task<bool>)typeof(ImpExcelTemplateWithoutOfficeViewModel).GetMethod("ReadSheets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null)).Result);
+            vm.AppendON = false;
+
+            Assert.True(vm.ImpGSTR1cdnura());
+
+            var note = Query("SELECT NoteNum, Rate, TaxableValue, IGSTAmt FROM formgstr1cdnura").Rows.Cast<DataRow>().Single();
+            Assert.Equal(("C-1", 18d, 1000d, 180d), ((string)note[0], (double)note[1], (double)note[2], (double)note[3]));
         }
     }
 }
