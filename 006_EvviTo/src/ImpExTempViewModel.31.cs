@@ -96,9 +96,9 @@ namespace EvviTo
                     }
                     prevNoteType = dr[1].ToString().Trim();
                     // Rows are picked by matching every grouping column. The Isnull wrappers let
-                    // blank cells in F1, F5 to F7 and F13 match the empty string. A quote inside
+                    // blank cells in F1, F5 to F8 and F13 match the empty string. A quote inside
                     // a cell value would break this filter expression.
-                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND F8= '" + dr[7] + "' AND Isnull(F13,'')= '" + dr[8].ToString() + "'", "F10 Asc");
+                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND Isnull(F6,'')= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F13,'')= '" + dr[8].ToString() + "'", "F10 Asc");
                     // Working copy with numeric rate and amount columns, so that Compute can sum
                     // them and filter on them as numbers.
                     DataTable dtImportSD = dtImport.Clone();
@@ -111,10 +111,10 @@ namespace EvviTo
                     }
                     foreach (DataRow dr1 in drImportRows)
                     {
-                        // The grouped rows are sorted by rate (F10), so a new rate value starts a
-                        // new stored line. Several spreadsheet rows with the same rate collapse
-                        // into one insert.
-                        if (dblRate != dr1[9].ToString())
+                        // The first row of each rate (a blank rate counts as a rate of its own)
+                        // starts a new stored line. Several spreadsheet rows with the same rate
+                        // collapse into one insert.
+                        if (Array.FindIndex(drImportRows, r => r[9].ToString() == dr1[9].ToString()) == Array.IndexOf(drImportRows, dr1))
                         {
                             // A note number already present in the saved return is never inserted
                             // again. With AppendON set, earlier notes are kept and repeats are
@@ -126,9 +126,9 @@ namespace EvviTo
                             dblRate = dr1[9].ToString();
                             totalVal = 0; dblTaxableVal = 0;
                             if (dr1[10].ToString() != null && dr1[10].ToString() != "")
-                                dblTaxableVal = (double)dtImportSD.Compute("Sum(F11)", "F10=" + dr1[9].ToString() + "");
+                                dblTaxableVal = (double)dtImportSD.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
                             if (dr1[11].ToString() != null && dr1[11].ToString() != "")
-                                totalVal = (double)dtImportSD.Compute("Sum(F12)", "F10=" + dr1[9].ToString() + "");
+                                totalVal = (double)dtImportSD.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
                             cmdGSTDB = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate,@DifferentialPercent)", cnGST);
                             cmdGSTDB.Parameters.AddWithValue("@Gstr1Id", result);
                             if (dr1[9].ToString() != "")
@@ -303,7 +303,7 @@ namespace EvviTo
                         dtImportSD.ImportRow(dr1);
                     }
                     foreach (DataRow dr1 in drImportRows) {
-                        if (dblRate != dr1[9].ToString())
+                        if (Array.FindIndex(drImportRows, r => r[9].ToString() == dr1[9].ToString()) == Array.IndexOf(drImportRows, dr1))
                         {
                             // Duplicates are checked on the revised note number in column 4, which
                             // is the one stored as NoteNum.
@@ -313,9 +313,9 @@ namespace EvviTo
                                 dblRate = dr1[9].ToString();
                                 totalVal = 0; dblTaxableVal = 0;
                                 if (dr1[10].ToString() != null && dr1[10].ToString() != "")
-                                    dblTaxableVal = (double)dtImportSD.Compute("Sum(F11)", "F10=" + dr1[9].ToString() + "");
+                                    dblTaxableVal = (double)dtImportSD.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
                                 if (dr1[11].ToString() != null && dr1[11].ToString() != "")
-                                    totalVal = (double)dtImportSD.Compute("Sum(F12)", "F10=" + dr1[9].ToString() + "");
+                                    totalVal = (double)dtImportSD.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
                                 cmdGSTDB = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PlaceOfSupply,LineNo,TaxableValue,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PlaceOfSupply,@LineNo,@TaxableValue,@DifferentialPercent)", cnGST);
                                 cmdGSTDB.Parameters.AddWithValue("@Gstr1Id", result);
                                 if (dr1[9].ToString() != "") {
@@ -452,7 +452,7 @@ namespace EvviTo
                         cnt = 0;
                     }
                     prevNoteType = dr[5].ToString().Trim();
-                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND F11= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'", "F12 Asc");
+                    DataRow[] drImportRows = dtImport.Select("Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND Isnull(F11,'')= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'", "F12 Asc");
                     DataTable dtImportSD = dtImport.Clone();
                     dtImportSD.Columns["F12"].DataType = typeof(double);
                     dtImportSD.Columns["F13"].DataType = typeof(double);
@@ -463,7 +463,7 @@ namespace EvviTo
                     }
                     foreach (DataRow dr1 in drImportRows)
                     {
-                        if (dblRate != dr1[11].ToString())
+                        if (Array.FindIndex(drImportRows, r => r[11].ToString() == dr1[11].ToString()) == Array.IndexOf(drImportRows, dr1))
                         {
                             // Duplicates are checked on the revised note number in column 5, which
                             // is the one stored as NoteNum.
@@ -473,9 +473,9 @@ namespace EvviTo
                                 dblRate = dr1[11].ToString();
                                 totalVal = 0; dblTaxableVal = 0;
                                 if (dr1[12].ToString() != null && dr1[12].ToString() != "")
-                                    dblTaxableVal = (double)dtImportSD.Compute("Sum(F13)", "F12=" + dr1[11].ToString() + "");
+                                    dblTaxableVal = (double)dtImportSD.Compute("Sum(F13)", dr1[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr1[11].ToString());
                                 if (dr1[13].ToString() != null && dr1[13].ToString() != "")
-                                    totalVal = (double)dtImportSD.Compute("Sum(F14)", "F12=" + dr1[11].ToString() + "");
+                                    totalVal = (double)dtImportSD.Compute("Sum(F14)", dr1[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr1[11].ToString());
                                 cmdGSTDB = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
                                 cmdGSTDB.Parameters.AddWithValue("@Gstr1Id", result);
                                 if (dr1[11].ToString() != "")
