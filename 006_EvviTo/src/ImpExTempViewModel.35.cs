@@ -117,6 +117,9 @@ namespace EvviTo
                     // The serial number starts at 1 and rises once per grouped output row, not
                     // once per sheet row.
                     sNo++;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtMySQL.Select("HsnSac = '" + dataRow[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dataRow[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dataRow[2].ToString()) ? 0 : dataRow[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
                     // The filter is built as text, so single quotes in the cell values are doubled
                     // to keep the expression valid. Isnull maps a null cell to '' so that it
                     // matches the empty string that ToString produced for the key.
@@ -250,6 +253,9 @@ namespace EvviTo
                     sAmt = 0;
                     cess = 0;
                     sNo++;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtMySQL.Select("HsnSac = '" + dataRow[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dataRow[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dataRow[2].ToString()) ? 0 : dataRow[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
                     foreach (System.Data.DataRow db in dt.Select("Isnull(F1,'')= '" + dataRow[0].ToString().Replace("'", "''") + "' AND Isnull(F6,'')= '" + dataRow[2].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + dataRow[1].ToString().Replace("'", "''") + "'"))
                     {
                         quantity = quantity + Convert.ToDouble((string.IsNullOrEmpty(db["F4"].ToString()) ? 0 : db["F4"]));
@@ -371,6 +377,9 @@ namespace EvviTo
                     sAmt = 0;
                     cess = 0;
                     sNo++;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtMySQL.Select("HsnSac = '" + dataRow[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dataRow[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dataRow[2].ToString()) ? 0 : dataRow[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
                     // Doubled quotes keep the filter expression valid when a code or unit contains
                     // an apostrophe.
                     foreach (System.Data.DataRow db in dt.Select("Isnull(F1,'')= '" + dataRow[0].ToString().Replace("'", "''") + "' AND Isnull(F6,'')= '" + dataRow[2].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + dataRow[1].ToString().Replace("'", "''") + "'"))
