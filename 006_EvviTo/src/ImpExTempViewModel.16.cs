@@ -110,6 +110,9 @@ namespace EvviTo
                     // SNo counts groups from 1 within this import. It does not continue from rows
                     // kept by append mode or by the upload-flag rule.
                     i = i + 1;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtHS.Select("HsnSac = '" + dRw[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dRw[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dRw[2].ToString()) ? 0 : dRw[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
                     // The filter is built as a string, so single quotes in the values are doubled
                     // to keep the expression valid. Isnull makes a null F6 match the empty string
                     // that a null yields through ToString.
@@ -243,6 +246,9 @@ namespace EvviTo
                     SGSTAmt = 0;
                     Cess = 0;
                     i = i + 1;
+                    // A group is skipped if a stored row has the same HSN code, unit and rate.
+                    if (dtHS.Select("HsnSac = '" + dRw[0].ToString().Replace("'", "''") + "' AND UnitOfMeasure = '" + dRw[1].ToString().Split('-')[0].Replace("'", "''") + "' AND Isnull(Rate,0) = " + Convert.ToDouble(string.IsNullOrEmpty(dRw[2].ToString()) ? 0 : dRw[2]).ToString(System.Globalization.CultureInfo.InvariantCulture)).Length != 0)
+                    { continue; }
                     foreach (DataRow dRw1 in dt.Select("Isnull(F1,'')= '" + dRw[0].ToString().Replace("'", "''") + "' AND Isnull(F6,'')= '" + dRw[2].ToString().Replace("'", "''") + "' AND Isnull(F3,'')= '" + dRw[1].ToString().Replace("'", "''") + "'"))
                     {
                         Qty = Qty + Convert.ToDouble(String.IsNullOrEmpty(dRw1["F4"].ToString()) ? 0 : dRw1["F4"]);
