@@ -324,9 +324,9 @@ namespace EvviTo
 
                     DataRow[] allCDNURASel;
                     // Unlike the first reader, most columns here are compared without Isnull. A
-                    // null cell in F2 to F7 or F11 never matches, so such rows produce no insert.
+                    // null cell in F2 to F7 never matches, so such rows produce no insert.
                     string cdnuraFilterStr = "Isnull(F1,'')= '" + dRow[0].ToString() + "' AND F2= '" + dRow[1].ToString() + "'  AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "' AND F5= '" + dRow[4] + "' AND F6= '" + dRow[5] +
-                            "' AND F7= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9].ToString() + "'AND F11= '" + dRow[10] + "' AND Isnull(F15,'')= '" + dRow[11] + "'";
+                            "' AND F7= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9].ToString() + "'AND Isnull(F11,'')= '" + dRow[10] + "' AND Isnull(F15,'')= '" + dRow[11] + "'";
 
                     allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr, "F12 Asc");
 
@@ -512,7 +512,7 @@ namespace EvviTo
 
                     DataRow[] allCDNURASel;
                     string cdnuraFilterStr = "Isnull(F1,'')= '" + dRow[0].ToString() + "' AND F2= '" + dRow[1].ToString() + "'  AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "' AND F5= '" + dRow[4] + "' AND F6= '" + dRow[5] +
-                            "' AND F7= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND F10= '" + dRow[9] + "' AND Isnull(F15,'')= '" + dRow[10] + "'";
+                            "' AND F7= '" + dRow[6] + "' AND Isnull(F8,'')= '" + dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9] + "' AND Isnull(F15,'')= '" + dRow[10] + "'";
 
                     allCDNURASel = cdnuraFiltered.Select(cdnuraFilterStr, "F12 Asc");
 
