@@ -260,9 +260,9 @@ namespace EvviTo
                     if (strNoteNum.ToString().Trim() != dr[5].ToString().Trim()) lineno = 0;
                     strNoteNum = dr[5].ToString().Trim();
                     DataRow[] cdnuraGetData;
-                    // Unlike the other layout, F2 to F7 and F11 are compared without Isnull, so a
+                    // Unlike the other layout, F2 to F7 are compared without Isnull, so a
                     // note with an empty cell there matches no rows and gets no lines.
-                    string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND F11= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'";
+                    string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "'AND Isnull(F11,'')= '" + dr[10] + "' AND Isnull(F15,'')= '" + dr[11] + "'";
                     cdnuraGetData = cdnuraTab.Select(strFilterCondition, "F12 Asc");
                     DataTable cdnuraTable1 = cdnuraTab.Clone();
                     cdnuraTable1.Columns["F12"].DataType = typeof(System.Double);
@@ -401,7 +401,7 @@ namespace EvviTo
                     if (strNoteNum.ToString().Trim() != dr[5].ToString().Trim()) lineno = 0;
                     strNoteNum = dr[5].ToString().Trim();
                     DataRow[] cdnuraGetData;
-                    string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND F10= '" + dr[9]  + "' AND Isnull(F15,'')= '" + dr[10] + "'";
+                    string strFilterCondition = "Isnull(F1,'')= '" + dr[0].ToString() + "' AND F2= '" + dr[1].ToString() + "'  AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7] + "' AND Isnull(F9,'')= '" + dr[8] + "' AND Isnull(F10,'')= '" + dr[9]  + "' AND Isnull(F15,'')= '" + dr[10] + "'";
                     cdnuraGetData = cdnuraTab.Select(strFilterCondition, "F12 Asc");
                     DataTable cdnuraTable1 = cdnuraTab.Clone();
                     cdnuraTable1.Columns["F12"].DataType = typeof(System.Double);
