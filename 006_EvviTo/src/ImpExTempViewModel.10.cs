@@ -123,10 +123,10 @@ namespace EvviTo
 
                     foreach (DataRow dr in drr)
                     {
-                        // A row starts a new line only when its rate differs from the previous
-                        // row's. Rows sharing a rate are not inserted again, because their values
-                        // are already in the per-rate sums.
-                        if (dblRate != dr[7].ToString())
+                        // Only the first row of each rate (a blank rate counts as a rate of its
+                        // own) starts a line. Rows sharing a rate are not inserted again, because
+                        // their values are already in the per-rate sums.
+                        if (Array.FindIndex(drr, r => r[7].ToString() == dr[7].ToString()) == Array.IndexOf(drr, dr))
                         {
                             // A note number already stored for this return is skipped whole, so
                             // re-importing the same sheet in append mode does not duplicate notes.
@@ -150,7 +150,7 @@ namespace EvviTo
                                     // rate. Negative values are excluded, and an empty cell counts
                                     // as 0. For example, rows at rate 18 with values 100 and 50
                                     // give a taxable value of 150.
-                                    Object sum = dtCaseProd.Compute("Sum(F9)", "F8=" + dr[7].ToString() + " And Isnull(F9,0) >= 0");
+                                    Object sum = dtCaseProd.Compute("Sum(F9)", (dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString()) + " And Isnull(F9,0) >= 0");
                                     if (!DBNull.Value.Equals(sum))
                                     {
                                         // Compute returns DBNull when no rows match, for example
@@ -172,7 +172,7 @@ namespace EvviTo
                                 {
                                     // Cess (F10) is summed in the same way as the taxable value.
                                     // Negative cess amounts are excluded.
-                                    Object sum = dtCaseProd.Compute("Sum(F10)", "F8=" + dr[7].ToString() + " And Isnull(F10,0) >= 0");
+                                    Object sum = dtCaseProd.Compute("Sum(F10)", (dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString()) + " And Isnull(F10,0) >= 0");
                                     if (!DBNull.Value.Equals(sum))
                                     {
                                         dblInvVal = (double)sum;
@@ -339,10 +339,10 @@ namespace EvviTo
                     }
                     strNot = r[1].ToString().Trim();
                     DataRow[] drr;
-                    // The filter uses plain equality on F2..F4 and F9. A row with an empty value
+                    // The filter uses plain equality on F2..F4. A row with an empty value
                     // in one of these columns will not match its own header, so it produces no
                     // line. A blank original invoice number or date (F5, F6) matches through Isnull.
-                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] + "' AND Isnull(F5,'')= '" + r[4] + "' AND Isnull(F6,'')= '" + r[5] + "' AND Isnull(F7,'')= '" + r[6] + "' AND F9= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
+                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] + "' AND Isnull(F5,'')= '" + r[4] + "' AND Isnull(F6,'')= '" + r[5] + "' AND Isnull(F7,'')= '" + r[6] + "' AND Isnull(F9,'')= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
                     drr = datatbl.Select(strr, "F10 Asc");
                     DataTable dtCaseProd = datatbl.Clone();
                     dtCaseProd.Columns["F10"].DataType = typeof(double);
@@ -356,7 +356,7 @@ namespace EvviTo
 
                     foreach (DataRow dr in drr)
                     {
-                        if (dblRate != dr[9].ToString())
+                        if (Array.FindIndex(drr, r => r[9].ToString() == dr[9].ToString()) == Array.IndexOf(drr, dr))
                         {
                             if (((updata.Select("NoteNum= '" + dr[1].ToString() + "'"))).Length > 0)
                             {
@@ -377,14 +377,14 @@ namespace EvviTo
                                     // Unlike the first layout, the result is cast to double
                                     // directly. This throws when no row matches, and the whole
                                     // import then fails. Negative values are included in the sum.
-                                    dblTaxableVal = (double)dtCaseProd.Compute("Sum(F11)", "F10=" + dr[9].ToString());
+                                    dblTaxableVal = (double)dtCaseProd.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString());
                                 }
                                 if ((dr[11].ToString() == null) || (dr[11].ToString() == ""))
                                 {
                                 }
                                 else
                                 {
-                                    dblInvVal = (double)dtCaseProd.Compute("Sum(F12)", "F10=" + dr[9].ToString());
+                                    dblInvVal = (double)dtCaseProd.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString());
 
                                 }
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
@@ -525,7 +525,7 @@ namespace EvviTo
                     }
                     strNot = r[1].ToString().Trim();
                     DataRow[] drr;
-                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] +  "' AND Isnull(F5,'')= '" + r[4] +  "' AND Isnull(F6,'')= '" + r[5] +  "' AND Isnull(F7,'')= '" + r[6] + "' AND F8= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
+                    string strr = "Isnull(F1,'')= '" + r[0].ToString() + "' AND F2= '" + r[1].ToString() + "'  AND F3= '" + r[2] + "' AND F4= '" + r[3] +  "' AND Isnull(F5,'')= '" + r[4] +  "' AND Isnull(F6,'')= '" + r[5] +  "' AND Isnull(F7,'')= '" + r[6] + "' AND Isnull(F8,'')= '" + r[7] + "' AND Isnull(F13,'')= '" + r[8].ToString() + "'";
                     drr = datatbl.Select(strr, "F10 Asc");
                     DataTable dtCaseProd = datatbl.Clone();
                     dtCaseProd.Columns["F10"].DataType = typeof(double);
@@ -539,7 +539,7 @@ namespace EvviTo
 
                     foreach (DataRow dr in drr)
                     {
-                        if (dblRate != dr[9].ToString())
+                        if (Array.FindIndex(drr, r => r[9].ToString() == dr[9].ToString()) == Array.IndexOf(drr, dr))
                         {
                             if (((updata.Select("NoteNum= '" + dr[1].ToString() + "'"))).Length > 0)
                             {
@@ -557,14 +557,14 @@ namespace EvviTo
                                 }
                                 else
                                 {
-                                    dblTaxableVal = (double)dtCaseProd.Compute("Sum(F11)", "F10=" + dr[9].ToString());
+                                    dblTaxableVal = (double)dtCaseProd.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString());
                                 }
                                 if ((dr[11].ToString() == null) || (dr[11].ToString() == ""))
                                 {
                                 }
                                 else
                                 {
-                                    dblInvVal = (double)dtCaseProd.Compute("Sum(F12)", "F10=" + dr[9].ToString());
+                                    dblInvVal = (double)dtCaseProd.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString());
 
                                 }
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate,@DifferentialPercent)", cnGST);
