@@ -322,7 +322,7 @@ namespace EvviTo
                     }
                     invDate = dr1[5].ToString().Trim();
 
-                    string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND F2= '" + dr1[1].ToString() + "'  AND F3= '" + dr1[2].ToString() + "' AND F4= '" + dr1[3].ToString() + "' AND F5= '" + dr1[4].ToString() + "' AND F6= '" + dr1[5].ToString() + "' AND F7= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "' AND Isnull(F9,'')= '" + dr1[8].ToString() + "' AND Isnull(F10,'')= '" + dr1[9].ToString() + "'AND F11= '" + dr1[10].ToString() + "' AND Isnull(F15,'')= '" + dr1[11].ToString() + "'";
+                    string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND F2= '" + dr1[1].ToString() + "'  AND F3= '" + dr1[2].ToString() + "' AND F4= '" + dr1[3].ToString() + "' AND F5= '" + dr1[4].ToString() + "' AND F6= '" + dr1[5].ToString() + "' AND F7= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "' AND Isnull(F9,'')= '" + dr1[8].ToString() + "' AND Isnull(F10,'')= '" + dr1[9].ToString() + "'AND Isnull(F11,'')= '" + dr1[10].ToString() + "' AND Isnull(F15,'')= '" + dr1[11].ToString() + "'";
 
                     DataRow[] dataRow = dt.Select(s1, "F12 Asc");
 
@@ -521,7 +521,7 @@ namespace EvviTo
                     }
                     invDate = dr1[5].ToString().Trim();
 
-                    string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND F2= '" + dr1[1].ToString() + "'  AND F3= '" + dr1[2].ToString() + "' AND F4= '" + dr1[3].ToString() + "' AND F5= '" + dr1[4].ToString() + "' AND F6= '" + dr1[5].ToString() + "' AND F7= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "' AND Isnull(F9,'')= '" + dr1[8].ToString() + "' AND F10= '" + dr1[9].ToString() + "' AND Isnull(F15,'')= '" + dr1[10].ToString() + "'";
+                    string s1 = "Isnull(F1,'')= '" + dr1[0].ToString() + "' AND F2= '" + dr1[1].ToString() + "'  AND F3= '" + dr1[2].ToString() + "' AND F4= '" + dr1[3].ToString() + "' AND F5= '" + dr1[4].ToString() + "' AND F6= '" + dr1[5].ToString() + "' AND F7= '" + dr1[6].ToString() + "' AND Isnull(F8,'')= '" + dr1[7].ToString() + "' AND Isnull(F9,'')= '" + dr1[8].ToString() + "' AND Isnull(F10,'')= '" + dr1[9].ToString() + "' AND Isnull(F15,'')= '" + dr1[10].ToString() + "'";
 
                     DataRow[] dataRow = dt.Select(s1, "F12 Asc");
 
