@@ -89,9 +89,9 @@ namespace EvviTo
                     // empty.
                     if (dr[0].ToString() != "No of Notes/Vouchers" && dr[0].ToString() != "Summary For CDNUR(6C)" && dr[0].ToString() != "Note/Voucher Number" && dr[1].ToString() != "")
                     {
-                        // Isnull is used on F5, F7 and F16 so that blank cells in those columns
+                        // Isnull is used on F5, F7, F9 and F16 so that blank cells in those columns
                         // still match their group.
-                        string sfilter = "F1= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND F9= '" + dr[7] + "' AND Isnull(F16,'')= '" + dr[8] + "'";
+                        string sfilter = "F1= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND Isnull(F5,'')= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND Isnull(F7,'')= '" + dr[6] + "' AND Isnull(F9,'')= '" + dr[7] + "' AND Isnull(F16,'')= '" + dr[8] + "'";
                         var foundRows = dtExcelData.Select(sfilter);
 
                         DataTable dtnew = dtExcelData.Clone();
