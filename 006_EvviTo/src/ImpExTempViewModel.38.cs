@@ -99,7 +99,7 @@ namespace EvviTo
                         // match. A value containing a single quote would break this filter
                         // expression.
                         string w = "Isnull(F1,'')= '" + dRow[0] + "' AND Isnull(F2,'')= '" + dRow[1] + "' AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "'  AND F5= '" + dRow[4] + "' AND F6= '" + dRow[5] + "' AND Isnull(F7,'')= '" + dRow[6] + "' AND Isnull(F8,'')= '" +
-                        dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9] + "' AND F11 = '" + dRow[10].ToString() + "'";
+                        dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9] + "' AND Isnull(F11,'') = '" + dRow[10].ToString() + "'";
 
                         DataRow[] dr;
                         dr = dt.Select(w);
@@ -324,10 +324,10 @@ namespace EvviTo
                     // number.
                     if (dRow[1].ToString() != "Original GSTIN of Supplier *" && dRow[1].ToString() != "ctin" && dRow[2].ToString() != "")
                     {
-                        // Columns F3 to F8 and F13 are compared without Isnull, so a group with an
+                        // Columns F3 to F8 are compared without Isnull, so a group with an
                         // empty cell in any of them matches no rows and is silently skipped.
                         string w = "Isnull(F1,'')= '" + dRow[0] + "' AND Isnull(F2,'')= '" + dRow[1] + "' AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "'  AND F5= '" + dRow[4] + "' AND F6= '" + dRow[5] + "' AND F7= '" + dRow[6] + "' AND F8= '" + dRow[7] + "' AND Isnull(F9,'')= '" +
-                        dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9] + "' AND Isnull(F11,'') = '" + dRow[10].ToString() + "' AND Isnull(F12,'') = '" + dRow[11].ToString() + "' AND F13 = '" + dRow[12] + "'";
+                        dRow[8] + "' AND Isnull(F10,'')= '" + dRow[9] + "' AND Isnull(F11,'') = '" + dRow[10].ToString() + "' AND Isnull(F12,'') = '" + dRow[11].ToString() + "' AND Isnull(F13,'') = '" + dRow[12] + "'";
 
                         DataRow[] dr;
                         dr = dt.Select(w);
@@ -536,10 +536,10 @@ namespace EvviTo
                     // API-key row identified by nt_num, plus rows with no note date.
                     if (dRow[5].ToString() != "Document Type *" && dRow[0].ToString() != "nt_num" && dRow[1].ToString() != "")
                     {
-                        // F1 to F4, F6 and F9 must be non-null to match, because only F5, F7 and
-                        // F8 are wrapped in Isnull.
+                        // F1 to F4 and F6 must be non-null to match, because only F5 and F7 to
+                        // F9 are wrapped in Isnull.
                         string w = "F1= '" + dRow[0] + "' AND F2= '" + dRow[1] + "' AND F3= '" + dRow[2] + "' AND F4= '" + dRow[3] + "' AND Isnull(F5,'')= '" + dRow[4] + "' AND F6= '" + dRow[5] + "' AND Isnull(F7,'')= '" + dRow[6] + "' AND Isnull(F8,'')= '" +
-                        dRow[7] + "' AND F9= '" + dRow[8] + "'";
+                        dRow[7] + "' AND Isnull(F9,'')= '" + dRow[8] + "'";
 
                         DataRow[] dr;
                         dr = dt.Select(w);
