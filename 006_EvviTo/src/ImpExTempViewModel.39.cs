@@ -89,7 +89,7 @@ namespace EvviTo
                         DataRow[] drinvoice;
 
                         string strSearch;
-                        strSearch = "Isnull(F1,'')= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7].ToString() + "' AND Isnull(F9,'')= '" + dr[8].ToString() + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "' AND F11= '" + dr[10] + "'";
+                        strSearch = "Isnull(F1,'')= '" + dr[0] + "' AND F2= '" + dr[1] + "' AND F3= '" + dr[2] + "' AND F4= '" + dr[3] + "' AND F5= '" + dr[4] + "' AND F6= '" + dr[5] + "' AND F7= '" + dr[6] + "' AND Isnull(F8,'')= '" + dr[7].ToString() + "' AND Isnull(F9,'')= '" + dr[8].ToString() + "' AND Isnull(F10,'')= '" + dr[9].ToString() + "' AND Isnull(F11,'')= '" + dr[10] + "'";
                         drinvoice = dtB2BSales.Select(strSearch);
                         DataTable dtinvoice = dtB2BSales.Clone();
 
