@@ -291,6 +291,7 @@ namespace EvviTo.Controls.Common
             {
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 // The suggested file name starts with the GSTIN, e.g. "<GSTIN>-RCM Liability
                 // Statement.xlsx".
                 SaveDialog.FileName = String.Format("{0}-RCM Liability Statement", this.GSTIN);
