@@ -211,6 +211,7 @@ namespace EvviTo.Controls.Common
             {
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "Excel Files (*.xlsx)|*.xlsx";
+                SaveDialog.RestoreDirectory = true;
                 SaveDialog.FileName = string.Format("{0}-Electronic Credit Reversal and Re-claimed Statement", GSTIN);
                 // Cancelling the dialog writes nothing, but the progress flag is still reset
                 // below.
