@@ -138,7 +138,7 @@ namespace EvviTo
 
                     foreach (DataRow msDtr in rows)
                     {
-                        if (dblRate != msDtr[8].ToString())
+                        if (Array.FindIndex(rows, r => r[8].ToString() == msDtr[8].ToString()) == Array.IndexOf(rows, msDtr))
                         {
 
                             // Skips a note whose GSTIN and note number already exist under this
@@ -148,8 +148,8 @@ namespace EvviTo
 
 
 
-                                // dblRate holds the last inserted rate, so consecutive rows of the
-                                // same group with that rate do not produce a second line.
+                                // Only the first row of each rate (a blank rate counts as a rate of
+                                // its own) makes a line; later rows at that rate are in its sums.
                                 LineNo = LineNo + 1;
                                 dblRate = msDtr[8].ToString();
                                 dblQuantity = 0;
@@ -159,13 +159,13 @@ namespace EvviTo
                                 {
                                     // Sums the taxable value of every row in this group with the
                                     // same rate. With two rows of 500 at rate 18, this gives 1000.
-                                    dblTaxableVal = (double)processed.Compute("Sum(F10)", "F9=" + msDtr[8].ToString());
+                                    dblTaxableVal = (double)processed.Compute("Sum(F10)", msDtr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + msDtr[8].ToString());
                                 }
                                 if (msDtr[10].ToString() != null && msDtr[10].ToString() != "")
                                 {
                                     // The cess total is summed the same way and is stored as
                                     // InvCessAmt.
-                                    dblQuantity = (double)processed.Compute("Sum(F11)", "F9=" + msDtr[8].ToString());
+                                    dblQuantity = (double)processed.Compute("Sum(F11)", msDtr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + msDtr[8].ToString());
                                 }
 
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo) values (@Gstr1Id,@CGSTIN,@NoteType,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo)", cnGST);
@@ -423,7 +423,7 @@ namespace EvviTo
                     {
                         // The duplicate check is combined with the rate check, so an existing
                         // GSTIN and note number skips every rate line of that note.
-                        if (dblRate != msDtr[10].ToString() && msdbset.Select("CGSTIN = '" + msDtr[0].ToString() + "' AND NoteNum= '" + msDtr[4].ToString() + "'").Length == 0)
+                        if (Array.FindIndex(rows, r => r[10].ToString() == msDtr[10].ToString()) == Array.IndexOf(rows, msDtr) && msdbset.Select("CGSTIN = '" + msDtr[0].ToString() + "' AND NoteNum= '" + msDtr[4].ToString() + "'").Length == 0)
                         {
 
 
@@ -437,11 +437,11 @@ namespace EvviTo
                             {
                                 // As in the older layout, the stored TaxableValue and the tax
                                 // amounts both use this per-rate sum of F12.
-                                dblTaxableVal = (double)processed.Compute("Sum(F12)", "F11=" + msDtr[10].ToString());
+                                dblTaxableVal = (double)processed.Compute("Sum(F12)", msDtr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + msDtr[10].ToString());
                             }
                             if (msDtr[12].ToString() != null && msDtr[12].ToString() != "")
                             {
-                                dblQuantity = (double)processed.Compute("Sum(F13)", "F11=" + msDtr[10].ToString());
+                                dblQuantity = (double)processed.Compute("Sum(F13)", msDtr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + msDtr[10].ToString());
                             }
 
 
