@@ -98,7 +98,7 @@ namespace EvviTo
                     }
                     foreach (DataRow drow in filteredRows)
                     {
-                        if (dblRate != drow[10].ToString())
+                        if (Array.FindIndex(filteredRows, r => r[10].ToString() == drow[10].ToString()) == Array.IndexOf(filteredRows, drow))
                         {
 
                             if (cdnr.Select("CGSTIN = '" + drow[0].ToString() + "' AND NoteNum= '" + drow[2].ToString() + "'").Length == 0)
@@ -110,11 +110,11 @@ namespace EvviTo
 
                                 if (drow[11].ToString() != null && drow[11].ToString() != "")
                                 {
-                                    dblTaxableVal = (Double)dt.Compute("Sum(F12)", "F11=" + drow[10].ToString() + "");
+                                    dblTaxableVal = (Double)dt.Compute("Sum(F12)", drow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drow[10].ToString());
                                 }
                                 if (drow[12].ToString() != null && drow[12].ToString() != "")
                                 {
-                                    dblInvCess = (Double)dt.Compute("Sum(F13)", "F11=" + drow[10].ToString() + "");
+                                    dblInvCess = (Double)dt.Compute("Sum(F13)", drow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drow[10].ToString());
                                 }
 
                                 Double dblInvValue = Convert.ToDouble(String.IsNullOrEmpty(drow[8].ToString()) ? 0 : drow[8]);
@@ -331,7 +331,9 @@ namespace EvviTo
 
                 foreach (DataRow dr in dtgstr1.Rows)
                 {
-                    dblRate = "";
+                    // null, not "", so that a first line with a blank rate (sorted first) is
+                    // written too.
+                    dblRate = null;
                     dblInvCess = 0.00;
                     dblTaxableVal = 0.00;
                     if (strInvNo.ToString().Trim() != dr[3].ToString().Trim())
@@ -373,7 +375,7 @@ namespace EvviTo
                                     }
                                     if (drow[10].ToString() != null && drow[10].ToString() != "")
                                     {
-                                        dblInvCess = (Double)dt.Compute("Sum(F11)", "F9=" + drow[8].ToString() + "");
+                                        dblInvCess = drow[8].ToString() == "" ? Convert.ToDouble(drow[10]) : (Double)dt.Compute("Sum(F11)", "F9=" + drow[8].ToString() + "");
                                     }
 
                                     cmd = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt," +
