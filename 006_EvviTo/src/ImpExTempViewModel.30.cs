@@ -135,10 +135,10 @@ namespace EvviTo
                     foreach (DataRow row in foundRows)
                     {
 
-                        // A line is written only when the rate differs from the last one handled
-                        // in this note. The whole note is skipped if the recipient GSTIN and note
-                        // number already exist in the table loaded before the loop.
-                        if ((dblRate != row[12].ToString()) && dtGST.Select("CGSTIN = '" + row[0].ToString() + "' AND NoteNum= '" + row[6].ToString() + "'").Count() == 0)
+                        // A line is written only for the first row of each rate in this note (a
+                        // blank rate is a rate of its own). The note is skipped if its recipient GSTIN
+                        // and note number already exist in the table loaded before the loop.
+                        if ((Array.FindIndex(foundRows, r => r[12].ToString() == row[12].ToString()) == Array.IndexOf(foundRows, row)) && dtGST.Select("CGSTIN = '" + row[0].ToString() + "' AND NoteNum= '" + row[6].ToString() + "'").Count() == 0)
                         {
                             letcount = letcount + 1;
 
@@ -148,11 +148,11 @@ namespace EvviTo
                             {
                                 // This sums every row of the note at this rate. For example, two
                                 // rows at 18 with taxable values 100 and 50 give 150.
-                                dblTaxableVal = (double)GetDataToCompute.Compute("Sum(F14)", "F13=" + row[12].ToString());
+                                dblTaxableVal = (double)GetDataToCompute.Compute("Sum(F14)", row[12].ToString() == "" ? "F13 IS NULL" : "F13=" + row[12].ToString());
                             }
                             if (row[14].ToString() != null && row[14].ToString() != "")
                             {
-                                dblInvCessAmt = (double)GetDataToCompute.Compute("Sum(F15)", "F13=" + row[12].ToString());
+                                dblInvCessAmt = (double)GetDataToCompute.Compute("Sum(F15)", row[12].ToString() == "" ? "F13 IS NULL" : "F13=" + row[12].ToString());
                             }
 
 
@@ -440,7 +440,7 @@ namespace EvviTo
 
                         // Existing rows are matched on note number only, because unregistered
                         // notes have no recipient GSTIN.
-                        if ((dblRate != row[7].ToString() ) && dtGST.Select("NoteNum= '" + row[1].ToString() + "'").Count() == 0)
+                        if ((Array.FindIndex(foundRows, r => r[7].ToString() == row[7].ToString()) == Array.IndexOf(foundRows, row)) && dtGST.Select("NoteNum= '" + row[1].ToString() + "'").Count() == 0)
                         {
                             letcount = letcount + 1;
 
@@ -452,7 +452,7 @@ namespace EvviTo
                                 // Only non-negative taxable values are summed, and blanks count as
                                 // 0. If no row qualifies, Compute returns DBNull, which is stored
                                 // as 0.
-                                sumObject = GetDataToCompute.Compute("Sum(F9)", "F8=" + row[7].ToString() + " And Isnull(F9,0) >= 0");
+                                sumObject = GetDataToCompute.Compute("Sum(F9)", (row[7].ToString() == "" ? "F8 IS NULL" : "F8=" + row[7].ToString()) + " And Isnull(F9,0) >= 0");
                                 if (!DBNull.Value.Equals(sumObject))
                                 {
                                     dblTaxableVal = (double)sumObject;
@@ -467,7 +467,7 @@ namespace EvviTo
                                 object sumObject;
                                 // Cess follows the same rule: negative values are left out, and an
                                 // empty result becomes 0.
-                                sumObject = GetDataToCompute.Compute("Sum(F10)", "F8=" + row[7].ToString() + " And Isnull(F10,0) >= 0");
+                                sumObject = GetDataToCompute.Compute("Sum(F10)", (row[7].ToString() == "" ? "F8 IS NULL" : "F8=" + row[7].ToString()) + " And Isnull(F10,0) >= 0");
                                 if (!DBNull.Value.Equals(sumObject))
                                 {
                                     dblInvCessAmt = (double)sumObject;
@@ -657,7 +657,7 @@ namespace EvviTo
 
                         // Rate change and duplicate note number rules are the same as in the other
                         // imports.
-                        if ((dblRate != row[9].ToString()) && dtGST.Select("NoteNum= '" + row[1].ToString() + "'").Count() == 0)
+                        if ((Array.FindIndex(foundRows, r => r[9].ToString() == row[9].ToString()) == Array.IndexOf(foundRows, row)) && dtGST.Select("NoteNum= '" + row[1].ToString() + "'").Count() == 0)
                         {
                             letcount = letcount + 1;
 
@@ -668,11 +668,11 @@ namespace EvviTo
                                 // Unlike the delinking layout, negative amounts are included in
                                 // this sum. A rate with no matching numeric rows makes the cast
                                 // fail, which is caught by the catch block below.
-                                dblTaxableVal = (double)GetDataToCompute.Compute("Sum(F11)", "F10=" + row[9].ToString());
+                                dblTaxableVal = (double)GetDataToCompute.Compute("Sum(F11)", row[9].ToString() == "" ? "F10 IS NULL" : "F10=" + row[9].ToString());
                             }
                             if (row[11].ToString() != null && row[11].ToString() != "")
                             {
-                                dblInvCessAmt = (double)GetDataToCompute.Compute("Sum(F12)", "F10=" + row[9].ToString());
+                                dblInvCessAmt = (double)GetDataToCompute.Compute("Sum(F12)", row[9].ToString() == "" ? "F10 IS NULL" : "F10=" + row[9].ToString());
                             }
 
                             cmdGST = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
