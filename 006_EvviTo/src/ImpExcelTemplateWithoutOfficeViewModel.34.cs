@@ -100,7 +100,9 @@ namespace EvviTo
                 double Cess = 0;
                 foreach (DataRow row in cdnTaxTable.Rows)
                 {
-                    dblRate = "";
+                    // null, not "", so that a first line with a blank rate (sorted first) is
+                    // written too.
+                    dblRate = null;
                     Cess = 0;
                     dblTaxableVal = 0;
                     // The line counter restarts only when this group's note number differs from
@@ -153,7 +155,7 @@ namespace EvviTo
                             }
                             if (taxRow[10].ToString() != null && taxRow[10].ToString() != "")
                             {
-                                Cess = (double)CDN.Compute("Sum(F11)", "F9=" + taxRow[8].ToString() + "" ?? "");
+                                Cess = taxRow[8].ToString() == "" ? Convert.ToDouble(taxRow[10]) : (double)CDN.Compute("Sum(F11)", "F9=" + taxRow[8].ToString() + "" ?? "");
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue" +
             ",Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo) values " +
@@ -384,7 +386,7 @@ namespace EvviTo
                     {
                         // Duplicate check by recipient and note number against rows present before
                         // this run, as in the older layout.
-                        if (!(dblRate == taxRow[10].ToString()) && cdnTable.Select("CGSTIN = '" + taxRow[0].ToString() + "' AND NoteNum= '" + taxRow[4].ToString() + "'").Length == 0)
+                        if (rows.First(r => r[10].ToString() == taxRow[10].ToString()) == taxRow && cdnTable.Select("CGSTIN = '" + taxRow[0].ToString() + "' AND NoteNum= '" + taxRow[4].ToString() + "'").Length == 0)
                         {
                             lineNo = lineNo + 1;
                             dblRate = taxRow[10].ToString();
@@ -394,11 +396,11 @@ namespace EvviTo
                             {
                                 // F11 is numeric in CDN, so this sums F12 for every row in the
                                 // group with the same rate.
-                                dblTaxableVal = (double)CDN.Compute("Sum(F12)", "F11=" + taxRow[10].ToString() + "" ?? "");
+                                dblTaxableVal = (double)CDN.Compute("Sum(F12)", taxRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + taxRow[10].ToString());
                             }
                             if (taxRow[12].ToString() != null && taxRow[12].ToString() != "")
                             {
-                                Cess = (double)CDN.Compute("Sum(F13)", "F11=" + taxRow[10].ToString() + "" ?? "");
+                                Cess = (double)CDN.Compute("Sum(F13)", taxRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + taxRow[10].ToString());
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1cdnr (Gstr1Id,CGSTIN,NoteType,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue" +
             ",Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo) values " +
