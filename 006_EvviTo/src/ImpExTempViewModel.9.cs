@@ -130,9 +130,8 @@ namespace EvviTo
                     foreach (DataRow drT in criteria)
                     {
                         // Only the first row of each rate within the matched rows produces an
-                        // insert. The matched rows are selected in F13 order, so rows of one
-                        // rate come next to each other.
-                        if (dblRate != drT[12].ToString())
+                        // insert (a blank rate counts as a rate of its own).
+                        if (Array.FindIndex(criteria, r => r[12].ToString() == drT[12].ToString()) == Array.IndexOf(criteria, drT))
                         {
                             // A note is skipped if any row in dt, the table loaded before the
                             // delete and before this loop, already has the same CGSTIN and
@@ -146,9 +145,9 @@ namespace EvviTo
                                 taxval1 = 0;
                                 dblTaxableVal = 0;
                                 if (drT[13].ToString() != null && drT[13].ToString() != "")
-                                    dblTaxableVal = (double)dtTaxes.Compute("Sum(F14)", "F13=" + drT[12].ToString() + "");
+                                    dblTaxableVal = (double)dtTaxes.Compute("Sum(F14)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
                                 if (drT[14].ToString() != null && drT[14].ToString() != "")
-                                    taxval1 = (double)dtTaxes.Compute("Sum(F15)", "F13=" + drT[12].ToString() + "");
+                                    taxval1 = (double)dtTaxes.Compute("Sum(F15)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
 
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,Reason,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo)" +
                                                            " values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@Reason,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo)", cnGST);
@@ -368,7 +367,7 @@ namespace EvviTo
 
                     foreach (DataRow drT in criteria)
                     {
-                        if (dblRate != drT[12].ToString())
+                        if (Array.FindIndex(criteria, r => r[12].ToString() == drT[12].ToString()) == Array.IndexOf(criteria, drT))
                         {
                             if (dt.Select("CGSTIN = '" + drT[0].ToString().Replace("'", "''") + "' AND NoteNum= '" + drT[6].ToString().Replace("'", "''") + "'").Length == 0)
                             {
@@ -379,9 +378,9 @@ namespace EvviTo
                                 // Same per-rate sums as the old layout. Example: rate 5 with 2000
                                 // and 1000 gives a taxable value of 3000.
                                 if (drT[13].ToString() != null && drT[13].ToString() != "")
-                                    dblTaxableVal = (double)dtTaxes.Compute("Sum(F14)", "F13=" + drT[12].ToString() + "");
+                                    dblTaxableVal = (double)dtTaxes.Compute("Sum(F14)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
                                 if (drT[14].ToString() != null && drT[14].ToString() != "")
-                                    taxval1 = (double)dtTaxes.Compute("Sum(F15)", "F13=" + drT[12].ToString() + "");
+                                    taxval1 = (double)dtTaxes.Compute("Sum(F15)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
 
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent)" +
                                                            " values (@Gstr1Id,@CGSTIN,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@CDNApplicableTo,@DifferentialPercent)", cnGST);
