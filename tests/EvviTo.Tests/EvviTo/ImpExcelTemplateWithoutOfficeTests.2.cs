@@ -25,6 +25,17 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1ACdnurDifferentialLayout_LineWithBlankRate_IsSavedAtRateZero()
+        {
+            Assert.True(vm.ImpGSTR1AcdnurWithDP(Sheet(
+                new object[] { "B2CL", "N-1", "2024-05-20", "C", "INV-1", "2024-04-02", "29-Karnataka", 1280d, null, null, 100d, null, "N" },
+                new object[] { "B2CL", "N-1", "2024-05-20", "C", "INV-1", "2024-04-02", "29-Karnataka", 1280d, null, 18d, 1000d, null, "N" })));
+
+            Assert.Equal(new[] { (0d, 100d, 0d), (18d, 1000d, 180d) }, Query("SELECT Rate, TaxableValue, IGSTAmt FROM formgstr1cdnur ORDER BY Rate")
+                .Rows.Cast<DataRow>().Select(r => ((double)r[0], (double)r[1], (double)r[2])));
+        }
+
+        [Fact]
         public void Gstr1CdnrOldLayout_BlankRateLineWithCess_AndTwoLinesAtOneRate_SumCessPerRate()
         {
             var may = new DateTime(2024, 5, 20);
