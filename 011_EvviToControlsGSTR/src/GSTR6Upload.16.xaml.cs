@@ -92,9 +92,9 @@ namespace EvviTo.Controls.GSTR
                     // The forwarded-OTP lookup is keyed by TxnID with its first ten characters
                     // dropped; a TxnID shorter than ten characters throws here.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
+                    SecondsElapsed = 300;
                     // Detaching before attaching keeps exactly one handler on the timer when the
                     // button is pressed more than once.
-                    SecondsElapsed = 300;
                     timOTP.Elapsed -= OTPTimerTick;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
