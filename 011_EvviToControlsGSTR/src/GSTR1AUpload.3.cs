@@ -205,7 +205,7 @@ namespace EvviTo.Controls.GSTR
                 // except months 04, 05 and 06. FY must start with a four-digit year, or
                 // Convert.ToInt16 throws and the catch below ends the whole cleanup. For example,
                 // FY "2025-2026" with FilingPeriod "052025" and the flag on enters this block.
-                if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && (this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")).Value && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
+                if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && (this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")) == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                 {
                     if (DataSource.HsnB2BSummary != null)
                     {
@@ -226,7 +226,7 @@ namespace EvviTo.Controls.GSTR
                 #region HSNB2CSummary
                 // Same period test as the HSN B2B block above; the two conditions must stay
                 // identical so the B2B and B2C HSN summaries are cleaned for the same periods.
-                if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && (this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")).Value && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
+                if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction) || (this.GstSession != null && (this.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")) == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
                 {
                     if (DataSource.HsnB2CSummary != null)
                     {
