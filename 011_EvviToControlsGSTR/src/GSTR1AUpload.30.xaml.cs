@@ -269,9 +269,9 @@ namespace EvviTo.Controls.GSTR
                         //Clearing Error Msgs
                         item.ActionFlagValidationFlag = 0;
                         item.CGSTAmtValidationFlag = 0;
-                        // A value of 1 is kept here as in ValidateB2CS. Unlike that method,
-                        // ctlUploadFlag is not reset in this method, so a row keeps "V" from an
-                        // earlier run.
+                        // A value of 1 is kept here as in ValidateB2CS. As in that method,
+                        // ctlUploadFlag is reset below, so a row fixed since an earlier run drops
+                        // out of the "V" group.
                         if (item.EcomCTINValidationFlag != 1)
                             item.EcomCTINValidationFlag = 0;
                         item.EcomTypeValidationFlag = 0;
@@ -284,6 +284,7 @@ namespace EvviTo.Controls.GSTR
                         item.SupplyTypeValidationFlag = 0;
                         item.TaxableValueValidationFlag = 0;
                         item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
 
                         if (DataSource.ViewMode.Contains("Save"))
                         {
@@ -328,7 +329,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += errorMessage;
                             AddErrorToValidationErrorList("B2CSA", "", "", item.POS, errorMessage, "", "", 0);
                         }
-                        else if (Convert.ToInt16(item.OriginalMonth.Substring(0, 2)) > 12 || Convert.ToInt16(item.OriginalMonth.Substring(0, 2)) <= 0)
+                        else if (!item.OriginalMonth.All(c => c >= '0' && c <= '9') || Convert.ToInt16(item.OriginalMonth.Substring(0, 2)) > 12 || Convert.ToInt16(item.OriginalMonth.Substring(0, 2)) <= 0)
                         {
                             IsValid = false;
                             item.ctlUploadFlag = "V";
@@ -359,10 +360,10 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("B2CSA", "", "", item.POS, errorMessage, "", "", 0);
                         }
 
-                        // This count runs against DataSource.B2CS, not B2CSA, using this amendment
-                        // row's key fields. The flags and messages are written to the amendment
-                        // row.
-                        if (DataSource?.B2CS?.Where(x => x.POS == item.POS && x.SupplyType == item.SupplyType && x.Rate == item.Rate && x.EcomType == item.EcomType)?.Count() > 1)
+                        // This count runs against DataSource.B2CSA, using this amendment
+                        // row's key fields, including the original period. The flags and
+                        // messages are written to the amendment row.
+                        if (DataSource?.B2CSA?.Where(x => x.POS == item.POS && x.SupplyType == item.SupplyType && x.Rate == item.Rate && x.EcomType == item.EcomType && x.OriginalMonth == item.OriginalMonth)?.Count() > 1)
                         {
                             IsValid = false;
 
@@ -401,10 +402,10 @@ namespace EvviTo.Controls.GSTR
                         }
 
 
-                        // This uses the same B2CS lookup and condition as the duplicate check
+                        // This uses the same B2CSA lookup and condition as the duplicate check
                         // above, so both messages are always added together. This one also marks
                         // the Rate cell.
-                        if (DataSource?.B2CS?.Where(x => x.POS == item.POS && x.SupplyType == item.SupplyType && x.Rate == item.Rate && x.EcomType == item.EcomType)?.Count() > 1)
+                        if (DataSource?.B2CSA?.Where(x => x.POS == item.POS && x.SupplyType == item.SupplyType && x.Rate == item.Rate && x.EcomType == item.EcomType && x.OriginalMonth == item.OriginalMonth)?.Count() > 1)
                         {
                             IsValid = false;
 
@@ -496,8 +497,7 @@ namespace EvviTo.Controls.GSTR
                         sfb2csainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                         Syncfusion.Data.Group b = null;
                         // The last group is expected to hold the "V" rows under ascending key
-                        // order. If this list also contains "U" rows, these may have come from an
-                        // earlier run, since ctlUploadFlag is not reset in this method.
+                        // order ("", "U", "V"), so "U" rows from an earlier upload sort before it.
                         b = sfb2csainv.View.Groups[sfb2csainv.View.Groups.Count - 1] as Syncfusion.Data.Group;
                         sfb2csainv.ExpandGroup(b);
                     }
