@@ -242,11 +242,11 @@ namespace EvviTo.Controls.GSTR
                 ///Adv/Adv Adjusted Amendment
                 TabTxpdA.Foreground = System.Windows.Media.Brushes.Black;
                 // This is the same flow as the tax-paid check, plus validation of the original
-                // return period. It has no check on the advance adjusted amount.
+                // return period.
                 if (DataSource?.taxPaidAmedment?.Count > 0)
                 {
-                    // Unlike the tax-paid loop, ctlUploadFlag is not cleared here. A row flagged
-                    // "V" by an earlier run keeps that flag even if it now passes every check.
+                    // As in the tax-paid loop, ctlUploadFlag is cleared before the checks, so a row
+                    // flagged "V" by an earlier run that now passes drops out of the invalid group.
                     foreach (var item in DataSource?.taxPaidAmedment?.Where(x => x.ctlUploadFlag != "U"))
                     {
                         string error = "";
@@ -254,6 +254,7 @@ namespace EvviTo.Controls.GSTR
                         item.ErrorMessage = "";
                         item.ActionFlagValidationFlag = 0;
                         item.OriginalMonthValidationFlag = 0;
+                        item.ctlUploadFlag = "";
                         item.AdvanceAdjustedAmountValidationFlag = 0;
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
@@ -305,10 +306,9 @@ namespace EvviTo.Controls.GSTR
                             }
                             else
                             {
-                                // Convert.ToInt16 throws on a non-numeric month such as "AB2024".
-                                // The exception skips the remaining rows and is only logged in the
-                                // catch block, so the rows after it are not validated.
-                                if (Convert.ToInt16(item.OriginalMonth.Substring(0, 2)) > 12 || Convert.ToInt16(item.OriginalMonth.Substring(0, 2)) <= 0)
+                                // A non-numeric month or year such as "AB2024" is reported as an
+                                // invalid period, so the remaining rows are still validated.
+                                if (!short.TryParse(item.OriginalMonth.Substring(0, 2), out short month) || !short.TryParse(item.OriginalMonth.Substring(2, 4), out short year) || month > 12 || month <= 0)
                                 {
                                     isvalid = false;
                                     item.ctlUploadFlag = "V";
@@ -428,6 +428,17 @@ namespace EvviTo.Controls.GSTR
                                     AddErrorToValidationErrorList("AdvAdjustedAmedment", "", "", item.POS, error);
                                 }
                             }
+                        }
+
+                        // As in the tax-paid loop, only negative amounts are flagged.
+                        if (item?.AdvanceAdjustedAmount < 0)
+                        {
+                            isvalid = false;
+                            item.ctlUploadFlag = "V";
+                            item.AdvanceAdjustedAmountValidationFlag = 2;
+                            error = "Invalid Advance Adjusted Amount Amt Value. It must be greater than 0. ";
+                            item.ErrorMessage += error;
+                            AddErrorToValidationErrorList("AdvAdjustedAmedment", "", "", item.POS, error);
                         }
                     }
 
