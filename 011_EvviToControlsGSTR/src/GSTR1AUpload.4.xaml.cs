@@ -335,7 +335,7 @@ public partial class GSTR1AUpload : ApiUCBase
 			if (!isHsnBifurcated && this.GstSession != null)
 			{
 				bool? isSandbox = ((APISession)this.GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX");
-				isHsnBifurcated = isSandbox.Value
+				isHsnBifurcated = (isSandbox ?? false)
 					&& ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023);
 			}
 			// When this is false, the split summaries keep their previous totals.
