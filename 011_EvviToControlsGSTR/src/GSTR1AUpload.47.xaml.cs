@@ -190,7 +190,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Both failure paths above leave the row at "V". This block records
                             // the error for either of them.
-                            if (item.ctlUploadFlag == "V")
+                            if (item.CtinValidationFlag == 2)
                             {
                                 // Appended rather than assigned, so an EcomCTIN failure on the
                                 // same row can add its own text after this one.
@@ -272,7 +272,7 @@ namespace EvviTo.Controls.GSTR
                             }
 
 
-                            if (item.ctlUploadFlag == "V")
+                            if (item.EcomCTINValidationFlag == 2)
                             {
                                 item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -381,6 +381,9 @@ namespace EvviTo.Controls.GSTR
                                         item.CtinValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        this.AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                     }
                                 }
                                 else
@@ -450,6 +453,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        this.AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                     }
                                 }
                                 else
@@ -572,6 +578,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        this.AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                     }
                                 }
                                 else
@@ -688,6 +697,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        this.AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                     }
                                 }
                                 else
@@ -804,6 +816,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        this.AddErrorToValidationErrorList("B2CS", "", "", item.POS, ErrorDescription, "", "");
                                     }
                                 }
                                 else
@@ -918,6 +933,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        this.AddErrorToValidationErrorList("B2CSA", "", "", item.POS, ErrorDescription, "", "");
                                     }
                                 }
                                 else
