@@ -1442,7 +1442,7 @@ namespace EvviTo.Controls.GSTR
                                             // The OriginalSTIN outcome is kept apart from
                                             // STINValidationFlag.
                                             recordEcomB2caDetail.OriginalSTINValidationFlag = 1;
-                                            if (!string.IsNullOrEmpty(getnamefromGSTINResp?.RespObj?.TradeName ?? "")) { recordEcomB2caDetail.STINTradeName = getnamefromGSTINResp?.RespObj?.TradeName ?? ""; } else { recordEcomB2caDetail.STINTradeName = getnamefromGSTINResp?.RespObj?.BusinessLegalName ?? ""; }
+                                            if (!string.IsNullOrEmpty(getnamefromGSTINResp?.RespObj?.TradeName ?? "")) { recordEcomB2caDetail.OriginalSTINTradeName = getnamefromGSTINResp?.RespObj?.TradeName ?? ""; } else { recordEcomB2caDetail.OriginalSTINTradeName = getnamefromGSTINResp?.RespObj?.BusinessLegalName ?? ""; }
 
                                             // Check if the entry for GSTIN is already available in the GSTIN Data
                                             var ExistingGSTINEntry = SearchTaxPayerDBContext.dbGSTINMasterList.FirstOrDefault(x => x.TPClientId == TaxPayerID && x.GSTIN.ToUpper().Trim() == recordEcomB2caDetail.OriginalSTIN.ToUpper().Trim());
@@ -2817,7 +2817,7 @@ namespace EvviTo.Controls.GSTR
                                         // The OriginalSTIN outcome has its own flag, separate from
                                         // STINValidationFlag.
                                         recordEcomB2caDetail.OriginalSTINValidationFlag = 1;
-                                        if (!string.IsNullOrEmpty(getnamefromGSTINResp?.RespObj?.TradeName ?? "")) { recordEcomB2caDetail.STINTradeName = getnamefromGSTINResp?.RespObj?.TradeName ?? ""; } else { recordEcomB2caDetail.STINTradeName = getnamefromGSTINResp?.RespObj?.BusinessLegalName ?? ""; }
+                                        if (!string.IsNullOrEmpty(getnamefromGSTINResp?.RespObj?.TradeName ?? "")) { recordEcomB2caDetail.OriginalSTINTradeName = getnamefromGSTINResp?.RespObj?.TradeName ?? ""; } else { recordEcomB2caDetail.OriginalSTINTradeName = getnamefromGSTINResp?.RespObj?.BusinessLegalName ?? ""; }
 
                                         // Check if the entry for GSTIN is already available in the GSTIN Data
                                         var ExistingGSTINEntry = SearchTaxPayerDBContext.dbGSTINMasterList.FirstOrDefault(x => x.TPClientId == TaxPayerID && x.GSTIN.ToUpper().Trim() == recordEcomB2caDetail.OriginalSTIN.ToUpper().Trim());
