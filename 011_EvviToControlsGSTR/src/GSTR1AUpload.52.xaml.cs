@@ -308,6 +308,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Cleared per row before the lookup.
                         item.ErrorMessage = "";
+                        if (string.IsNullOrEmpty(item.EcomCTIN)) { continue; }
                         // The operator ID is normalized before the search.
                         TPSearch.SearchGSTIN = item.EcomCTIN.Trim().ToUpper();
                         ret = await TPSearch.SearchTaxPayer();
@@ -358,6 +359,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Cleared per row.
                         item.ErrorMessage = "";
+                        if (string.IsNullOrEmpty(item.EcomCTIN)) { continue; }
                         // The operator ID is normalized before the search.
                         TPSearch.SearchGSTIN = item.EcomCTIN.Trim().ToUpper();
                         ret = await TPSearch.SearchTaxPayer();
