@@ -131,18 +131,18 @@ namespace EvviTo.Controls.GSTR
 
                                 var currentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 
-                                if (!Directory.Exists("LargeFile"))
+                                if (!Directory.Exists(Path.Combine(currentDirectory, "LargeFile")))
                                 {
-                                    Directory.CreateDirectory("LargeFile");
+                                    Directory.CreateDirectory(Path.Combine(currentDirectory, "LargeFile"));
                                 }
-                                if (!Directory.Exists($"LargeFile\\{GSTIN}"))
+                                if (!Directory.Exists(Path.Combine(currentDirectory, "LargeFile", GSTIN)))
                                 {
-                                    Directory.CreateDirectory($"LargeFile\\{GSTIN}");
+                                    Directory.CreateDirectory(Path.Combine(currentDirectory, "LargeFile", GSTIN));
                                 }
 
                                 // The archive is written under a folder per GSTIN. A file with the
                                 // same name from an earlier download is overwritten.
-                                File.WriteAllBytes($"LargeFile\\{GSTIN}\\" + ExtractZipFileName, txnRespFile.RespObj);
+                                File.WriteAllBytes(Path.Combine(currentDirectory, "LargeFile", GSTIN, ExtractZipFileName), txnRespFile.RespObj);
                                 await Task.Delay(2000);
                                 string strPath = currentDirectory + $"\\LargeFile\\{GSTIN}";
                                 // This takes the first file in the GSTIN folder that matches the
@@ -161,11 +161,14 @@ namespace EvviTo.Controls.GSTR
                                 var jsonString = TPCrypto.AesDecryptData(extractedFile, txnRespFileDetails.RespObj.ek);
                                 var gstr1AJsonObj = JsonConvert.DeserializeObject<Gstr1AJson>(jsonString, APITools.jsonSettings);
                                 GSTR1ATools.ExtractB2BFromJSon(gstr1AJsonObj, dsGetGstr1);
+                                GSTR1ATools.ExtractCDNRFromJSon(gstr1AJsonObj, dsGetGstr1);
+                                GSTR1ATools.ExtractEcomB2BFromJSon(gstr1AJsonObj, dsGetGstr1);
+                                GSTR1ATools.ExtractEcomUrp2BFromJSon(gstr1AJsonObj, dsGetGstr1);
 
-                                // Each downloaded file adds rows from only one schedule, checked
-                                // in this order: B2B, then credit/debit notes, then e-commerce
-                                // B2B, then e-commerce URP-to-B. The first schedule with rows
-                                // wins, and the continue skips the rest for that file.
+                                // Each downloaded file adds rows from every schedule that has
+                                // them, in this order: B2B, then credit/debit notes, then
+                                // e-commerce B2B, then e-commerce URP-to-B. Merged rows are
+                                // cleared so a later file does not add them again.
                                 if (dsGetGstr1.B2BInvs.Count > 0)
                                 {
                                     if (DataSource.B2BInvs == null)
@@ -218,7 +221,7 @@ namespace EvviTo.Controls.GSTR
                                         DataSource.B2BInvs.Add(tmpInv);
                                     }
 
-                                    continue;
+                                    dsGetGstr1.B2BInvs.Clear();
                                 }
 
                                 if (dsGetGstr1.CreditDebitsRegDealer.Count > 0)
@@ -277,7 +280,7 @@ namespace EvviTo.Controls.GSTR
 
                                         DataSource.CreditDebitsRegDealer.Add(tmpCdnr);
                                     }
-                                    continue;
+                                    dsGetGstr1.CreditDebitsRegDealer.Clear();
                                 }
 
                                 // E-commerce schedules are merged only in the corporate version
@@ -320,7 +323,7 @@ namespace EvviTo.Controls.GSTR
                                         DataSource.EcomB2bDetail.Add(tmpinv);
                                     }
 
-                                    continue;
+                                    dsGetGstr1.EcomB2bDetail.Clear();
                                 }
 
                                 if (IsCorporateVersion && IsEcomScheduleVisible && dsGetGstr1.EcomUrpToBDetail.Count > 0)
@@ -357,6 +360,7 @@ namespace EvviTo.Controls.GSTR
 
                                         DataSource.EcomUrpToBDetail.Add(tmpinv);
                                     }
+                                    dsGetGstr1.EcomUrpToBDetail.Clear();
                                 }
                             }
                             else
