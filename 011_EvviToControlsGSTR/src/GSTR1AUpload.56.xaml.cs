@@ -103,8 +103,8 @@ namespace EvviTo.Controls.GSTR
                 }
                
                 // Rate, TaxableValue and POS also appear in the SupplyType block further down. For
-                // those columns both blocks run, and the later block's values are the ones left on
-                // the row.
+                // those columns both blocks run, except on SEWOP rows, and the later block's values
+                // are the ones left on the row.
                 if (dataGrid.CurrentColumn.MappingName == "InvoiceType" || dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" || dataGrid.CurrentColumn.MappingName == "RTIN" || dataGrid.CurrentColumn.MappingName == "POS")
                 {
                     // SEWP gets IGST at the rate. SEWOP gets a null IGST, and its TotalAmount
@@ -125,9 +125,9 @@ namespace EvviTo.Controls.GSTR
                     {
                         // The first two characters of the taxpayer GSTIN and the RTIN are
                         // compared. Different prefixes mean INTER, matching ones mean INTRA. An
-                        // RTIN shorter than two characters, including an empty one, makes
-                        // Substring throw, and the catch logs it.
-                        if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
+                        // RTIN shorter than two characters, including an empty one, gives null
+                        // here, which never equals a string, so it takes the INTER branch.
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             dataGrid.View.GetItemProperties().SetValue(editedObj, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(editedObj, null, "CGSTAmt");
@@ -149,7 +149,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else if (string.IsNullOrEmpty(POS.ToString()))
                     {
-                        if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             dataGrid.View.GetItemProperties().SetValue(editedObj, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(editedObj, null, "CGSTAmt");
@@ -186,19 +186,19 @@ namespace EvviTo.Controls.GSTR
                         dataGrid.View.GetItemProperties().SetValue(editedObj, "INTRA", "SupplyType");
                     }
                 }
-                // SupplyType here is the value read before the block above. An INTER or INTRA just
-                // written there does not change which branch runs.
-                if (dataGrid.CurrentColumn.MappingName == "SupplyType" || dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" || dataGrid.CurrentColumn.MappingName == "POS")
+                // SupplyType here is read from the row, so an INTER or INTRA just written above
+                // decides which branch runs. SEWOP rows keep the split set above.
+                if (InvoiceType != "SEWOP" && (dataGrid.CurrentColumn.MappingName == "SupplyType" || dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" || dataGrid.CurrentColumn.MappingName == "POS"))
                 {
                     // Any value other than "INTER", including empty, is treated as INTRA and
                     // rewritten as "INTRA".
-                    if (SupplyType == "INTER")
+                    if ((editedObj.SupplyType ?? "") == "INTER")
                     {
                         dataGrid.View.GetItemProperties().SetValue(editedObj, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(editedObj, null, "CGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(editedObj, null, "SGSTAmt");
-                        // Unlike the INTRA branch below, this total adds no InvCessAmt.
-                        dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                        // Like the INTRA branch below, this total adds InvCessAmt.
+                        dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                     }
                     else
                     {
@@ -353,7 +353,7 @@ namespace EvviTo.Controls.GSTR
                             dataGrid.View.GetItemProperties().SetValue(editedObj, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(editedObj, null, "CGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(editedObj, null, "SGSTAmt");
-                            dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                            dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                         }
                         else
                         {
@@ -370,8 +370,8 @@ namespace EvviTo.Controls.GSTR
                         dataGrid.View.GetItemProperties().SetValue(editedObj, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(editedObj, null, "CGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(editedObj, null, "SGSTAmt");
-                        // This total adds no InvCessAmt, while the INTRA totals do.
-                        dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                        // This total adds InvCessAmt, as the INTRA totals do.
+                        dataGrid.View.GetItemProperties().SetValue(editedObj, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                     }
                     else
                     {
