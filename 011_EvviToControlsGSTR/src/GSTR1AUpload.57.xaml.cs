@@ -78,10 +78,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<DBSupEcoASec9Of5Detail> dbSupEcoSec52Details = new List<DBSupEcoASec9Of5Detail>();
                     // This copies the selected row's flag to every row with the same ETIN whose
-                    // ctlUploadFlag is null. Rows whose flag is "" or "U" are not touched, so the
-                    // selected row is usually not in this list. An ETIN match is exact here: case
-                    // and spaces count.
-                    dbSupEcoSec52Details = new List<DBSupEcoASec9Of5Detail>(DataSource.SupEcoASec9Of5Detail.Where(x => x.ETIN == Etin && x.ctlUploadFlag == null).ToList());
+                    // ctlUploadFlag is null or "". Rows whose flag is "U" are not touched. An ETIN
+                    // match is exact here: case and spaces count.
+                    dbSupEcoSec52Details = new List<DBSupEcoASec9Of5Detail>(DataSource.SupEcoASec9Of5Detail.Where(x => x.ETIN == Etin && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < dbSupEcoSec52Details.Count; i++)
                     {
                         dbSupEcoSec52Details[i].ActionFlag = ActionFlag;
@@ -176,8 +175,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<DBSupEcoASec52Detail> dbSupEcoSec52Details = new List<DBSupEcoASec52Detail>();
                     // The edited flag spreads only to rows with the same ETIN whose ctlUploadFlag
-                    // is null. Rows holding "" or "U" keep their own flag.
-                    dbSupEcoSec52Details = new List<DBSupEcoASec52Detail>(DataSource.SupEcoASec52Detail.Where(x => x.ETIN == Etin && x.ctlUploadFlag == null).ToList());
+                    // is null or "". Rows holding "U" keep their own flag.
+                    dbSupEcoSec52Details = new List<DBSupEcoASec52Detail>(DataSource.SupEcoASec52Detail.Where(x => x.ETIN == Etin && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < dbSupEcoSec52Details.Count; i++)
                     {
                         dbSupEcoSec52Details[i].ActionFlag = ActionFlag;
@@ -267,8 +266,8 @@ namespace EvviTo.Controls.GSTR
                 if (currentGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<DBSupEcoSec52Detail> dbSupEcoSec52Details = new List<DBSupEcoSec52Detail>();
-                    // Only rows with a null upload flag and the same ETIN take the new ActionFlag.
-                    dbSupEcoSec52Details = new List<DBSupEcoSec52Detail>(DataSource.SupEcoSec52Detail.Where(x => x.ETIN == Etin && x.ctlUploadFlag == null).ToList());
+                    // Only rows with a null or "" upload flag and the same ETIN take the new ActionFlag.
+                    dbSupEcoSec52Details = new List<DBSupEcoSec52Detail>(DataSource.SupEcoSec52Detail.Where(x => x.ETIN == Etin && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < dbSupEcoSec52Details.Count; i++)
                     {
                         dbSupEcoSec52Details[i].ActionFlag = ActionFlag;
@@ -359,9 +358,9 @@ namespace EvviTo.Controls.GSTR
                 if (currentGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<DBSupEcoSec9Of5Detail> dbSupEcoSec9Of5Details = new List<DBSupEcoSec9Of5Detail>();
-                    // The new ActionFlag reaches only rows with the same ETIN and a null upload
-                    // flag.
-                    dbSupEcoSec9Of5Details = new List<DBSupEcoSec9Of5Detail>(DataSource.SupEcoSec9Of5Detail.Where(x => x.ETIN == Etin && x.ctlUploadFlag == null).ToList());
+                    // The new ActionFlag reaches only rows with the same ETIN and a null or ""
+                    // upload flag.
+                    dbSupEcoSec9Of5Details = new List<DBSupEcoSec9Of5Detail>(DataSource.SupEcoSec9Of5Detail.Where(x => x.ETIN == Etin && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < dbSupEcoSec9Of5Details.Count; i++)
                     {
                         dbSupEcoSec9Of5Details[i].ActionFlag = ActionFlag;
@@ -482,11 +481,11 @@ namespace EvviTo.Controls.GSTR
                         if (Supplytype == "INTER")
                         {
                             // Example: TaxableValue 1000 at Rate 18 gives IGST 180 and TotalAmount
-                            // 1180. This total does not add InvCessAmt.
+                            // 1180 with cess 0. This total adds InvCessAmt.
                             currentGrid.View.GetItemProperties().SetValue(selectedRow, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             currentGrid.View.GetItemProperties().SetValue(selectedRow, null, "CGSTAmt");
                             currentGrid.View.GetItemProperties().SetValue(selectedRow, null, "SGSTAmt");
-                            currentGrid.View.GetItemProperties().SetValue(selectedRow, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                            currentGrid.View.GetItemProperties().SetValue(selectedRow, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                         }
                         else
                         {
@@ -504,11 +503,11 @@ namespace EvviTo.Controls.GSTR
                     {
                         currentGrid.View.GetItemProperties().SetValue(selectedRow, "INTER", "SupplyType");
                         // The full rate goes to IGST and CGST and SGST are cleared. The total adds
-                        // IGST only, without cess.
+                        // IGST and cess.
                         currentGrid.View.GetItemProperties().SetValue(selectedRow, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                         currentGrid.View.GetItemProperties().SetValue(selectedRow, null, "CGSTAmt");
                         currentGrid.View.GetItemProperties().SetValue(selectedRow, null, "SGSTAmt");
-                        currentGrid.View.GetItemProperties().SetValue(selectedRow, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                        currentGrid.View.GetItemProperties().SetValue(selectedRow, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                     }
                     else
                     {
