@@ -86,9 +86,9 @@ namespace EvviTo.Controls.GSTR
                     else
                         CommonMehods.ShowError(errmsg);
                 }
+                // Resetting here makes every double click start a new count.
+                ClickCount = 0;
             }
-            // Resetting here makes every double click start a new count.
-            ClickCount = 0;
         }
         private async void btnProcess_Click(object sender, RoutedEventArgs e)
         {
@@ -111,12 +111,12 @@ namespace EvviTo.Controls.GSTR
                     {
                         _DataSource.ClearValues();
                     });
-                    ReaderPrams readerPrams = new ReaderPrams
+                    ReaderPrams readerPrams = dispatcher.Invoke(() => new ReaderPrams
                     {
                         Gstin = cmbGstin.Text,
                         RetPer = dtTaxPeriod.SelectedDate.ToString("ddMMyyyy"),
                         IsOnlyHeaderMap = false
-                    };
+                    });
                     GSTR1AExcel excel = new GSTR1AExcel();
                     ErrorModel err = excel.ReadExcel(readerPrams);
                     // A warning still imports the valid rows; only other statuses skip the import
@@ -179,6 +179,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Log.LogException($"Error on prepare GSTR1A Excel-{ex.Message}", ex);
+                pageIndicator.EndProcess();
+                CommonMehods.ShowError(new ErrorModel { Description = ex.Message });
             }
             finally
             {
@@ -197,13 +199,9 @@ namespace EvviTo.Controls.GSTR
                 CommonMehods.ShowMessage(ExceptionMessages.NoGstin);
                 return;
             }
-            // The new row carries the screen's GSTIN and the period in Period3 format, then goes
-            // in at the index the grid reports.
+            // The new row carries the screen's GSTIN and the period in Period3 format; the grid
+            // adds it to the source when the row is committed.
             e.NewObject = new Gstr1Model { Gstin = Gstin, TaxPeriod = taxPeriod.ToString(TaxReturnCommonPeriod.Period3) };
-            await dispatcher.InvokeAsync(() =>
-             {
-                 _DataSource.Insert(e.RowIndex, e.NewObject);
-             });
         }
 
         private void chkDataLoad_Click(object sender, RoutedEventArgs e)
@@ -278,6 +276,7 @@ namespace EvviTo.Controls.GSTR
         {
             // Export and import share _IsProcess, so neither can start while the other runs.
             if (_IsProcess) return;
+            _IsProcess = true;
             try
             {
                 string gstin = cmbGstin.Text;
