@@ -63,19 +63,17 @@ namespace EvviTo.Controls.GSTR
                                 // by this name, so an archive whose inner file is named
                                 // differently is not found.
                                 var ExtractFileName = (ULString.Split('/')[5]).Split('?')[0].Replace("tar.gz", "json");
-                                if (!Directory.Exists("LargeFile"))
+                                if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile"))
                                 {
-                                    Directory.CreateDirectory("LargeFile");
+                                    Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile");
                                 }
-                                if (!Directory.Exists("LargeFile\\" + GSTIN))
+                                if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile\\" + GSTIN))
                                 {
-                                    Directory.CreateDirectory("LargeFile\\" + GSTIN);
+                                    Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile\\" + GSTIN);
                                 }
-                                // The relative path "LargeFile\..." resolves against the current
-                                // working directory, while the extraction below uses
-                                // AppDomain.BaseDirectory. Both point at the same folder only when
-                                // the working directory is the application folder.
-                                File.WriteAllBytes("LargeFile\\" + GSTIN + "\\" + ExtractZipFileName, txnRespFile.RespObj);
+                                // The archive is written under AppDomain.BaseDirectory, the same
+                                // folder the extraction below reads from.
+                                File.WriteAllBytes(AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile\\" + GSTIN + "\\" + ExtractZipFileName, txnRespFile.RespObj);
                                 // Fixed two second pause between writing the archive and
                                 // extracting it. It adds two seconds per file URL, so a token with
                                 // ten files spends twenty seconds here alone.
@@ -566,10 +564,16 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception e1)
             {
-                // An exception in any builder is only logged, and execution continues with
-                // whatever sections were built. A partial payload can still go on to validation
-                // and upload.
+                // An exception in any builder is logged and a failure result is returned, so a
+                // partial payload is never validated or uploaded.
                 Logger.Error(e1);
+                return new API.TxnRespWithTransAndRefID()
+                {
+                    IsSuccess = false,
+                    ReferenceID = "",
+                    TransactionID = "",
+                    TxnOutcome = "Error - " + e1.Message
+                };
             }
             // The prompt appears only when nothing was built. Answering No returns a failure
             // result without contacting the server, and answering Yes continues with an empty
