@@ -30,7 +30,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(100);
 
                 bool blnValid = true;
-                int cp = DataSource?.SupEcoSec9Of5Detail?.Count ?? 0;
+                int cp = DataSource?.SupEcoASec9Of5Detail?.Count ?? 0;
                 int CurrentRecord = 0;
                 string Cell;
 
