@@ -102,9 +102,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     var itemrecord = new List<Gstr1.DBEcomB2baDetail>();
                     // Copies the new action flag to every row with the same STIN, RTIN and invoice
-                    // number whose upload flag is null. Rows already flagged, including those set
-                    // to "" just above, are skipped.
-                    itemrecord = DataSource.EcomB2baDetail.Where(x => x.STIN == STIN && x.RTIN == RTIN && x.InvNo == InvNo && x.ctlUploadFlag == null).ToList().ToList();
+                    // number whose upload flag is null or "", which includes rows reset by an
+                    // edit. Rows marked "U" are skipped.
+                    itemrecord = DataSource.EcomB2baDetail.Where(x => x.STIN == STIN && x.RTIN == RTIN && x.InvNo == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList().ToList();
                     for (int i = 0; i < itemrecord.Count; i++)
                     {
                         itemrecord[i].ActionFlag = ActionFlag;
@@ -164,10 +164,11 @@ namespace EvviTo.Controls.GSTR
                     {
                         // For DE, integrated tax applies only when the first two characters of
                         // STIN differ from those of POS. An empty STIN falls through to the split.
-                        // A STIN or POS shorter than two characters throws in Substring.
+                        // A STIN shorter than two characters, or a one-character POS, throws in
+                        // Substring; an empty POS counts as a mismatch.
                         if (!string.IsNullOrEmpty(STIN))
                         {
-                            if (STIN.Substring(0, 2) != (POS != null ? POS.ToString()?.Substring(0, 2) : null))
+                            if (STIN.Substring(0, 2) != (!string.IsNullOrEmpty(POS?.ToString()) ? POS.ToString()?.Substring(0, 2) : null))
                             {
                                 EcomB2baGrid.View.GetItemProperties().SetValue(records, Math.Round(_InvTaxableamt * (_TaxRate / 100), 2), "IGSTAmt");
                                 EcomB2baGrid.View.GetItemProperties().SetValue(records, null, "CGSTAmt");
@@ -194,11 +195,11 @@ namespace EvviTo.Controls.GSTR
                     else
                     {
                         // If POS is empty, the state prefix of this screen's GSTIN is compared
-                        // with RTIN. If either is empty, the split tax applies by default. A null
-                        // POS throws on ToString here.
+                        // with RTIN. If either is empty, or RTIN is shorter than two characters,
+                        // the split tax applies by default. A null POS throws on ToString here.
                         if (string.IsNullOrEmpty(POS.ToString()))
                         {
-                            if (!string.IsNullOrEmpty(GSTIN) && !string.IsNullOrEmpty(RTIN))
+                            if (!string.IsNullOrEmpty(GSTIN) && RTIN.Length >= 2)
                             {
                                 if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
                                 {
