@@ -22,22 +22,23 @@ namespace EvviTo.Controls.GSTR
                 objOpenFile.Filter = "Error Report File(*.zip) | *.zip";
                 objOpenFile.Title = "Select Error Report file ";
                 if (objOpenFile.ShowDialog() == System.Windows.Forms.DialogResult.Cancel) { return; }
-                // "Temp" is a relative path, so it resolves against the process's current working
-                // directory, which an open-file dialog can change.
-                if (!Directory.Exists("Temp"))
+                // "Temp" is resolved against the application's base directory, so an open-file
+                // dialog changing the current working directory does not move it.
+                string strTempDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                if (!Directory.Exists(strTempDir))
                 {
-                    Directory.CreateDirectory("Temp");
+                    Directory.CreateDirectory(strTempDir);
                 }
                 // Old files are cleared first because ExtractToDirectory throws if an entry's
                 // target file already exists. Only top-level files are removed, so subfolders from
                 // earlier archives remain.
-                Array.ForEach(Directory.GetFiles("Temp"), path => File.Delete(path));
-                System.IO.Compression.ZipFile.ExtractToDirectory(objOpenFile.FileName, "Temp");
+                Array.ForEach(Directory.GetFiles(strTempDir), path => File.Delete(path));
+                System.IO.Compression.ZipFile.ExtractToDirectory(objOpenFile.FileName, strTempDir);
                 string strfile = "";
                 // Only the first file found is read, so the archive is expected to hold a single
                 // error report. If it is empty, strfile stays "" and ReadAllText throws into the
                 // catch below.
-                var strFldr = Directory.GetFiles("Temp");
+                var strFldr = Directory.GetFiles(strTempDir);
                 foreach (string fle in strFldr)
                 {
                     strfile = fle;
