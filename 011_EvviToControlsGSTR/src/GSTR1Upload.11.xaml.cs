@@ -573,7 +573,7 @@ namespace EvviTo.Controls.GSTR
                                         // Order matters here. The old row is marked for removal
                                         // first, the merged response becomes DataSource, upload
                                         // flags are set for the selected schedules, and then it is
-                                        // marked Modified and saved. The children moved onto it
+                                        // marked Added and saved. The children moved onto it
                                         // above are saved with it.
                                         DatabaseContext.dbGstr1.Remove(savedRec);
                                         DataSource = txnResp.RespObj;
@@ -581,9 +581,9 @@ namespace EvviTo.Controls.GSTR
                                         // Upload flags are set only for the schedules that were
                                         // selected, that is, the ones refreshed from the portal.
                                         await SetUploadFlag(lstDownloadSchedules, true);
-                                        // The response object is attached as Modified rather than
+                                        // The response object is a new row, so it is attached as
                                         // Added before SaveGSTR1Data runs.
-                                        this.DatabaseContext.Entry(this.DataSource).State = EntityState.Modified;
+                                        this.DatabaseContext.Entry(this.DataSource).State = EntityState.Added;
                                         SaveDataBegin?.Invoke(this, null);
                                         await SaveGSTR1Data();
                                     }
@@ -600,9 +600,9 @@ namespace EvviTo.Controls.GSTR
                                     if (txnResp.RespObj != null)
                                     {
                                         PayloadGenerationCompleteFlag = true;
-                                        // The object is attached as Modified and saved through the
+                                        // The object is attached as Added and saved through the
                                         // context directly, not through SaveGSTR1Data.
-                                        this.DatabaseContext.Entry(txnResp.RespObj).State = EntityState.Modified;
+                                        this.DatabaseContext.Entry(txnResp.RespObj).State = EntityState.Added;
                                         await this.DatabaseContext.SaveChangesAsync();
                                     }
                                 }
@@ -1057,7 +1057,7 @@ namespace EvviTo.Controls.GSTR
                                     DataSource = txnResp.RespObj;
                                     PayloadGenerationCompleteFlag = true;
                                     await SetUploadFlag(lstDownloadSchedules, true);
-                                    this.DatabaseContext.Entry(this.DataSource).State = EntityState.Modified;
+                                    this.DatabaseContext.Entry(this.DataSource).State = EntityState.Added;
                                     SaveDataBegin?.Invoke(this, null);
                                     await SaveGSTR1Data();
                                 }
@@ -1073,7 +1073,7 @@ namespace EvviTo.Controls.GSTR
                                     DataSource = txnResp.RespObj;
                                     PayloadGenerationCompleteFlag = true;
                                     await SetUploadFlag(lstDownloadSchedules, true);
-                                    this.DatabaseContext.Entry(this.DataSource).State = EntityState.Modified;
+                                    this.DatabaseContext.Entry(this.DataSource).State = EntityState.Added;
                                     SaveDataBegin?.Invoke(this, null);
                                     await SaveGSTR1Data();
                                     SaveDataCompleted?.Invoke(this, null);
