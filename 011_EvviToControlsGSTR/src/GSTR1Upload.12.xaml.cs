@@ -1059,10 +1059,12 @@ namespace EvviTo.Controls.GSTR
             catch (Exception Ex)
             {
                 // Exceptions are logged and not rethrown, so callers always get a result object
-                // back. IsSuccess and TxnOutcome keep whatever they held when the failure
-                // happened, and can still read as success. RespObj is attached only if the
+                // back. The result is marked failed and the exception message is appended to the
+                // outcome. RespObj is attached only if the
                 // exception came after the merge result was assigned.
                 Logger.DBError(Ex, this.ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome += Ex.Message;
             }
             return allTxnResp;
 
