@@ -137,14 +137,13 @@ namespace EvviTo.Controls.GSTR
                     if (string.IsNullOrEmpty(Pos.ToString()))
                     {
                         // Example: taxable 1000 at rate 18 gives IGST 180, with CGST and SGST
-                        // cleared, and a total of 1180. No cess is added to the total in this
-                        // branch.
+                        // cleared, and a total of 1180 plus cess.
                         if (SupplyType == "INTER" || DiffPercent > 0)
                         {
                             dataGrid.View.GetItemProperties().SetValue(data, Math.Round((TaxableValue * (rate / 100)), 2), "IGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(data, null, "CGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(data, null, "SGSTAmt");
-                            dataGrid.View.GetItemProperties().SetValue(data, TaxableValue + (Math.Round(TaxableValue * (rate / 100), 2)), "TotalAmount");
+                            dataGrid.View.GetItemProperties().SetValue(data, TaxableValue + (Math.Round(TaxableValue * (rate / 100), 2)) + cess, "TotalAmount");
                         }
                         else
                         {
@@ -165,7 +164,7 @@ namespace EvviTo.Controls.GSTR
                         dataGrid.View.GetItemProperties().SetValue(data, Math.Round((TaxableValue * (rate / 100)), 2), "IGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(data, null, "CGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(data, null, "SGSTAmt");
-                        dataGrid.View.GetItemProperties().SetValue(data, TaxableValue + (Math.Round(TaxableValue * (rate / 100), 2)), "TotalAmount");
+                        dataGrid.View.GetItemProperties().SetValue(data, TaxableValue + (Math.Round(TaxableValue * (rate / 100), 2)) + cess, "TotalAmount");
                     }
                     else
                     {
@@ -250,12 +249,11 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // A new action flag is copied to every row with the same counterparty GSTIN and
-                // note number whose upload flag is null. Rows flagged "" or "U" are skipped, and
-                // that includes this row after the reset above.
+                // note number whose upload flag is null or "". Rows flagged "U" are skipped.
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<CreditDebitRegistredDealer> AmountTaxes = new List<CreditDebitRegistredDealer>();
-                    AmountTaxes = new List<CreditDebitRegistredDealer>(DataSource.CreditDebitsRegDealer.Where(x => x.CGSTIN == CTIN && x.NoteNum == Notenum && x.ctlUploadFlag == null).ToList());
+                    AmountTaxes = new List<CreditDebitRegistredDealer>(DataSource.CreditDebitsRegDealer.Where(x => x.CGSTIN == CTIN && x.NoteNum == Notenum && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < AmountTaxes.Count; i++)
                     {
                         AmountTaxes[i].ActionFlag = ActionFlag;
@@ -385,11 +383,11 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // The new action flag goes only to rows with the same counterparty GSTIN and note
-                // number whose upload flag is still null.
+                // number whose upload flag is null or "".
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<CreditDebitRegistredDealerAmendment> AmountTaxes = new List<CreditDebitRegistredDealerAmendment>();
-                    AmountTaxes = new List<CreditDebitRegistredDealerAmendment>(DataSource.CreditDebitsRegDealerAmedment.Where(x => x.CGSTIN == CTIN && x.NoteNum == Notenum && x.ctlUploadFlag == null).ToList());
+                    AmountTaxes = new List<CreditDebitRegistredDealerAmendment>(DataSource.CreditDebitsRegDealerAmedment.Where(x => x.CGSTIN == CTIN && x.NoteNum == Notenum && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < AmountTaxes.Count; i++)
                     {
                         AmountTaxes[i].ActionFlag = ActionFlag;
@@ -480,11 +478,11 @@ namespace EvviTo.Controls.GSTR
                 double cess = data?.InvCessAmt ?? 0;
 
                 // Without a counterparty GSTIN, the rows sharing an action flag are matched on
-                // note type and note number, and only those whose upload flag is null.
+                // note type and note number, and only those whose upload flag is null or "".
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<CreditDebitUnRegistredDealer> AmountTaxes = new List<CreditDebitUnRegistredDealer>();
-                    AmountTaxes = new List<CreditDebitUnRegistredDealer>(DataSource.CreditDebitsUnRegDealer.Where(x => x.Type == Type && x.NoteNum == NoteNum && x.ctlUploadFlag == null).ToList());
+                    AmountTaxes = new List<CreditDebitUnRegistredDealer>(DataSource.CreditDebitsUnRegDealer.Where(x => x.Type == Type && x.NoteNum == NoteNum && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < AmountTaxes.Count; i++)
                     {
                         AmountTaxes[i].ActionFlag = ActionFlag;
