@@ -82,13 +82,13 @@ namespace EvviTo.Controls.GSTR
                         foreach (var tokenDetail in DataSourceTokenDetails)
                         {
                             // Id 0 marks a token that was never saved, so it is inserted; any
-                            // other Id is attached as Modified so that all of its columns are
-                            // written back.
+                            // other Id, except a token just removed above, is attached as Modified
+                            // so that all of its columns are written back.
                             if (tokenDetail.Id == 0)
                             {
                                 DatabaseReturnStatusContext.dbDownloadTokenDetail.Add(tokenDetail);
                             }
-                            else
+                            else if (!data.Any(d => d.Id == tokenDetail.Id))
                             {
                                 DatabaseReturnStatusContext.Entry(tokenDetail).State = EntityState.Modified;
                             }
