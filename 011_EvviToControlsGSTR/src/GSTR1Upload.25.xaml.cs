@@ -626,9 +626,9 @@ namespace EvviTo.Controls.GSTR
                                         ict.ActionFlag = "";
                                 }
                         }
-                        // Only the CDNURA sub-tab is turned red here. The combined tab's red comes
-                        // from the CDNUR region above.
+                        // Both the CDNURA sub-tab and the combined CDNUR/CDNURA tab are turned red.
                         TabCDNURA.Foreground = System.Windows.Media.Brushes.Red;
+                        TabCDNUROrCDNURA.Foreground = System.Windows.Media.Brushes.Red;
                         sfcdnurainv.ShowGroupDropArea = true;
                         sfcdnurainv.IsGroupDropAreaExpanded = true;
                         sfcdnurainv.AutoExpandGroups = true;
