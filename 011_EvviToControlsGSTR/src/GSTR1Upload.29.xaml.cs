@@ -362,9 +362,9 @@ namespace EvviTo.Controls.GSTR
 
                         if ((item?.CTIN?.Trim().Length ?? 0) > 0)
                         {
-                            if (string.IsNullOrEmpty(item.POS))
+                            if (string.IsNullOrEmpty(item.POS) || item.POS == GSTIN.Trim().Substring(0, 2))
                             {
-                                if (GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
+                                if (!string.IsNullOrEmpty(item.POS) || GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
                                 {
                                     if ((item?.IGSTAmt ?? 0) > 0 && item.InvoiceType != "SEWP" && item.InvoiceType != "SEWOP")
                                     {
@@ -398,9 +398,9 @@ namespace EvviTo.Controls.GSTR
 
                         if ((item?.CTIN?.Trim().Length ?? 0) > 0)
                         {
-                            if (string.IsNullOrEmpty(item.POS))
+                            if (string.IsNullOrEmpty(item.POS) || item.POS != GSTIN.Trim().Substring(0, 2))
                             {
-                                if (GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
+                                if (!string.IsNullOrEmpty(item.POS) || GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
                                 {
                                     if ((item?.CGSTAmt ?? 0) > 0 && (item?.SGSTAmt ?? 0) > 0)
                                     {
