@@ -189,7 +189,8 @@ namespace EvviTo.Controls.GSTR
                         NewInv.Reason = dsUploaded.Reason;
                         NewInv.ReconcilationFlag = 1;
                         NewInv.SGSTAmt = dsUploaded.SGSTAmt;
-                        NewInv.SGSTAmt = dsUploaded.SGSTAmt;
+                        NewInv.TaxableValue = dsUploaded.TaxableValue;
+                        NewInv.TotalAmount = dsUploaded.TotalAmount;
 
                         DatabaseContext.dbGstr1CDNR.Add(NewInv);
                         DatabaseContext.SaveChanges();
