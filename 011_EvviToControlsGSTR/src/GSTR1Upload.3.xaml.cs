@@ -480,8 +480,8 @@ namespace EvviTo.Controls.GSTR
                     return;
                 }
                 // The return status is saved before the return data, and each save is wrapped in
-                // its own begin and completed events. If the status save throws, the data save and
-                // both later events are skipped and the error is only logged.
+                // its own begin and completed events. Both saves catch their own errors and show
+                // them in the progress panel, so a failed save does not stop the events below.
                 SaveReturnStatusDataBegin?.Invoke(sender, e);
                 await SaveReturnStatusData();
                 SaveReturnStatusDataCompleted?.Invoke(sender, e);
@@ -500,9 +500,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 // The handler is async void, so any exception that is not caught here would end up
-                // on the dispatcher. Errors are logged only and the user sees no message; a failed
-                // save can therefore leave SaveDataBegin raised without a matching
-                // SaveDataCompleted.
+                // on the dispatcher. Only an event handler or the rebuild of count, totals and
+                // blank rows can throw here, and such an error is logged only.
                 Logger.Error(ex);
             }
         }
