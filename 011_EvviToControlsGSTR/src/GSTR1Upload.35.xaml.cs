@@ -228,9 +228,8 @@ namespace EvviTo.Controls.GSTR
                 TabTxpdA.Foreground = Brushes.Black;
                 if (DataSource?.taxPaidAmedment?.Count > 0)
                 {
-                    // Rows flagged "U" are skipped. Unlike the first method, ctlUploadFlag is not
-                    // reset here, so a row keeps whatever flag it already had unless a check sets
-                    // it to "V".
+                    // Rows flagged "U" are skipped. As in the first method, ctlUploadFlag is reset
+                    // here, so only rows failing this pass end up flagged "V".
                     foreach (var item in DataSource?.taxPaidAmedment?.Where(x => x.ctlUploadFlag != "U"))
                     {
                         var errMes = "";
@@ -245,6 +244,7 @@ namespace EvviTo.Controls.GSTR
                         item.RateValidationFlag = 0;
                         item.SGSTAmtValidationFlag = 0;
                         item.SupplyTypeValidationFlag = 0;
+                        item.ctlUploadFlag = "";
 
                         //ActionFlag
                         if (DataSource.ViewMode.Contains("Save"))
@@ -276,7 +276,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage = item.ErrorMessage + errMes;
                             AddErrorToValidationErrorList("AdvAdjustedAmedment", "", "", item.POS, errMes, "", "", 0);
                         }
-                        else if (item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6)
+                        else if (item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6 || !item.OriginalMonth.All(c => c >= '0' && c <= '9'))
                         {
                             validationFailed = true;
                             item.ctlUploadFlag = "V";
@@ -395,6 +395,17 @@ namespace EvviTo.Controls.GSTR
                                     AddErrorToValidationErrorList("AdvAdjustedAmedment", "", "", item.POS, errMes, "", "", 0);
                                 }
                             }
+                        }
+
+                        // Advance AdjustedAmount
+                        if ((item?.AdvanceAdjustedAmount ?? 0) < 0)
+                        {
+                            validationFailed = true;
+                            item.ctlUploadFlag = "V";
+                            item.AdvanceAdjustedAmountValidationFlag = 2;
+                            errMes = "Invalid Advance Adjusted Amount Amt Value. It must be greater than 0. ";
+                            item.ErrorMessage = item.ErrorMessage + errMes;
+                            AddErrorToValidationErrorList("AdvAdjustedAmedment", "", "", item.POS, errMes, "", "", 0);
                         }
                     }
 
