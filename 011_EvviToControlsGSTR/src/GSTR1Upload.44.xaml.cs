@@ -136,7 +136,8 @@ namespace EvviTo.Controls.GSTR
                     // GSTR1A form is replaced, so a GSTR1A record for the same period stays in
                     // place.
                     var ds = await DatabaseContext.dbGstr1.Where(s => s.ClientId == TaxPayerID && s.FormName != "GSTR1A" && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefaultAsync();
-                    DatabaseContext.dbGstr1.Remove(ds);
+                    if (ds != null)
+                        DatabaseContext.dbGstr1.Remove(ds);
                     DataSource = dsGetGstr1;
                     // Marking the new object as Added makes the save insert it as a fresh record
                     // alongside the removal of the old one, rather than updating the earlier
