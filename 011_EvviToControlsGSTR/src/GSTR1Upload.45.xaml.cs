@@ -38,8 +38,8 @@ namespace EvviTo.Controls.GSTR {
                         // collapse to one row. Only element 0 is used later, to find the schedule
                         // type.
                         System.Collections.Generic.List<object> source2 = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(source));
-                        // With no cells selected the list is empty, and the method skips straight
-                        // to the success message.
+                        // With no cells selected the list is empty, and the method shows no
+                        // message.
                         if (System.Linq.Enumerable.Count(source2) > 0) {
                             // This is the short type name without its namespace, so it must match
                             // the case labels exactly. A type with no matching case falls through
@@ -405,6 +405,7 @@ namespace EvviTo.Controls.GSTR {
                             // This yields back to the dispatcher briefly before the message box
                             // below is shown. No other work depends on the delay.
                             await System.Threading.Tasks.Task.Delay(10);
+                            System.Windows.MessageBox.Show("All Rows Deleted Successfully.");
                         }
                     } else if (System.Linq.Enumerable.Count(sfDataGrid.SelectedItems) > 0) {
                         // This mirrors the cell-mode switch case for case. Any schedule type added
@@ -750,9 +751,9 @@ namespace EvviTo.Controls.GSTR {
                         }
                         // This gives the dispatcher the same short yield as the cell-mode branch.
                         await System.Threading.Tasks.Task.Delay(10);
+                        System.Windows.MessageBox.Show("All Rows Deleted Successfully.");
                     }
                 }
-                System.Windows.MessageBox.Show("All Rows Deleted Successfully.");
             } catch (System.Exception ex) {
                 // Errors are only logged. Entity states already set to Deleted before the
                 // exception stay set in the context.
