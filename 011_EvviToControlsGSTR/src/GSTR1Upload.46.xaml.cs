@@ -207,7 +207,7 @@ namespace EvviTo.Controls.GSTR
                     #region Export
                     b2b_taxablevalue += Convert.ToDouble(DataSource?.Export?.Where(x => x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null).Sum(t => t.TaxableValue));
                     b2b_igstamt += Convert.ToDouble(DataSource?.Export?.Where(x => x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null).Sum(t => t?.IGSTAmt ?? 0));
-                    b2b_invcessamt = 0.0;
+                    b2b_invcessamt += Convert.ToDouble(DataSource?.Export?.Where(x => x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null).Sum(t => t?.InvCessAmt ?? 0));
                     #endregion
                 }
                 // Zero-rated figure is the SEZ/zero-rate B2B invoices and exports, plus export
