@@ -216,7 +216,7 @@ namespace EvviTo.Controls.GSTR
                             // One reporting step covers both ways the buyer ID can fail above: a
                             // failed search, or a newly inserted ID with an inactive or cancelled
                             // status.
-                            if (item.ctlUploadFlag == "V")
+                            if (item.CtinValidationFlag == 2)
                             {
                                 // Appended, not assigned. A row that fails both checks carries
                                 // both texts with no separator, for example "X" followed by
@@ -373,6 +373,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     foreach (var item in DataSource?.B2BAInvs.Where(x => x.ctlUploadFlag != "U"))
                     {
+                        item.ErrorMessage = "";
                         if (!string.IsNullOrEmpty(item.CTIN))
                         {
                             TPSearch.SearchGSTIN = item.CTIN.Trim().ToUpper();
@@ -416,6 +417,9 @@ namespace EvviTo.Controls.GSTR
                                         item.CtinValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
                                     }
 
                                 }
@@ -495,6 +499,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
                                     }
                                 }
                                 else
@@ -613,6 +620,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum,item.POS, ErrorDescription, "", "", 0.0);
                                     }
                                 }
                                 else
@@ -730,6 +740,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
                                     }
 
                                 }
@@ -850,6 +863,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        AddErrorToValidationErrorList("B2CS", "", "", item.POS, ErrorDescription, "", "", 0.0);
                                     }
 
                                 }
@@ -966,6 +982,9 @@ namespace EvviTo.Controls.GSTR
                                         item.EcomCTINValidationFlag = 2;
                                         item.ctlUploadFlag = "V";
                                         ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                        blnValid = false;
+                                        AddErrorToValidationErrorList("B2CSA", "", "", item.POS, ErrorDescription, "", "", 0.0);
                                     }
 
                                 }
