@@ -292,11 +292,10 @@ namespace EvviTo.Controls.GSTR
                 // set. The second clause applies only when the API setting's ASP name contains
                 // SANDBOX. In that case it takes the split form for 2023-2024 from month 07 on,
                 // and for any year starting after 2023. FY must begin with four digits, because
-                // Convert.ToInt16 throws on anything else. Any such exception, or a null from the
-                // ASPName chain hitting .Value, lands in the outer empty catch, and then none of
-                // the schedules after this point get blank rows.
+                // Convert.ToInt16 throws on anything else. Any such exception lands in the outer
+                // empty catch, and then none of the schedules after this point get blank rows.
                 if ((Convert.ToInt16(gstr1upload.FY.Substring(0, 4)) > 2024 && gstr1upload.FilingPeriod != "042025" && gstr1upload.IsHSNBifurcationInR1andR1AImplementedInProduction)
-                    || (gstr1upload.GstSession != null && (gstr1upload.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")).Value && ((gstr1upload.FY == "2023-2024" && (gstr1upload.Month != "04" && gstr1upload.Month != "05" && gstr1upload.Month != "06")) || Convert.ToInt16(gstr1upload.FY.Substring(0,4))>2023)))
+                    || (gstr1upload.GstSession != null && (gstr1upload.GstSession?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")) == true && ((gstr1upload.FY == "2023-2024" && (gstr1upload.Month != "04" && gstr1upload.Month != "05" && gstr1upload.Month != "06")) || Convert.ToInt16(gstr1upload.FY.Substring(0,4))>2023)))
                 {
                     // Only the split HSN collections get blank rows here; the combined HsnSac
                     // collection is left as it is.
