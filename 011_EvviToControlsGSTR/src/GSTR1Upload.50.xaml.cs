@@ -1865,11 +1865,11 @@ namespace EvviTo.Controls.GSTR
                                                 recordEcomB2caDetail.OriginalSTINValidationFlag = 1;
                                                 if (!string.IsNullOrEmpty(txnRespWithObj?.RespObj?.TradeName ?? ""))
                                                 {
-                                                    recordEcomB2caDetail.STINTradeName = txnRespWithObj?.RespObj?.TradeName ?? "";
+                                                    recordEcomB2caDetail.OriginalSTINTradeName = txnRespWithObj?.RespObj?.TradeName ?? "";
                                                 }
                                                 else
                                                 {
-                                                    recordEcomB2caDetail.STINTradeName = txnRespWithObj?.RespObj?.BusinessLegalName ?? "";
+                                                    recordEcomB2caDetail.OriginalSTINTradeName = txnRespWithObj?.RespObj?.BusinessLegalName ?? "";
                                                 }
 
                                                 var getRecord = SearchTaxPayerDBContext.dbGSTINMasterList.FirstOrDefault(x => x.TPClientId == TaxPayerID && x.GSTIN.ToUpper().Trim() == recordEcomB2caDetail.OriginalSTIN.ToUpper().Trim());
@@ -3766,11 +3766,11 @@ namespace EvviTo.Controls.GSTR
                                             recordEcomB2caDetail.OriginalSTINValidationFlag = 1;
                                             if (!string.IsNullOrEmpty(txnRespWithObj?.RespObj?.TradeName ?? ""))
                                             {
-                                                recordEcomB2caDetail.STINTradeName = txnRespWithObj?.RespObj?.TradeName ?? "";
+                                                recordEcomB2caDetail.OriginalSTINTradeName = txnRespWithObj?.RespObj?.TradeName ?? "";
                                             }
                                             else
                                             {
-                                                recordEcomB2caDetail.STINTradeName = txnRespWithObj?.RespObj?.BusinessLegalName ?? "";
+                                                recordEcomB2caDetail.OriginalSTINTradeName = txnRespWithObj?.RespObj?.BusinessLegalName ?? "";
                                             }
 
                                             var getRecord = SearchTaxPayerDBContext.dbGSTINMasterList.FirstOrDefault(x => x.TPClientId == TaxPayerID && x.GSTIN.ToUpper().Trim() == recordEcomB2caDetail.OriginalSTIN.ToUpper().Trim());
