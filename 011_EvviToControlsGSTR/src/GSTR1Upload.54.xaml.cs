@@ -83,12 +83,14 @@ namespace EvviTo.Controls.GSTR
                     // A row is picked when its party number has a blank name or its e-commerce
                     // number has a blank name. Where is evaluated lazily, but the loop only
                     // changes properties of rows and never the list itself, so enumeration stays
-                    // valid. Inside the loop, CTIN is searched for every picked row and EcomCTIN
+                    // valid. Inside the loop, CTIN and EcomCTIN are each searched
                     // whenever it is present. A row picked for just one blank name therefore has
                     // both names fetched again and overwritten.
                     foreach (var item in DataSource?.B2BInvs?.Where(x => (!(string.IsNullOrEmpty(x.CTIN)) && string.IsNullOrEmpty(x.CTINTradeName)) || (!(string.IsNullOrEmpty(x.EcomCTIN)) && string.IsNullOrEmpty(x.EcomCTINTradeName))))
                     {
                         item.ErrorMessage = "";
+                        if (!string.IsNullOrEmpty(item.CTIN))
+                        {
                         // The number is trimmed and upper-cased only for the search. The row keeps
                         // the text as entered.
                         TPSearch.SearchGSTIN = item.CTIN.Trim().ToUpper();
@@ -174,6 +176,7 @@ namespace EvviTo.Controls.GSTR
                             // the next run. The search's outcome text becomes the row's message.
                             item.ErrorMessage = result.TxnOutcome;
                         }
+                        }
                         // This lookup runs whether or not the CTIN lookup above succeeded.
                         if (!string.IsNullOrEmpty(item.EcomCTIN))
                         {
@@ -250,6 +253,8 @@ namespace EvviTo.Controls.GSTR
                     foreach (var item in DataSource?.B2BAInvs?.Where(x => (!(string.IsNullOrEmpty(x.CTIN)) && string.IsNullOrEmpty(x.CTINTradeName)) || (!(string.IsNullOrEmpty(x.EcomCTIN)) && string.IsNullOrEmpty(x.EcomCTINTradeName))))
                     {
                         item.ErrorMessage = "";
+                        if (!string.IsNullOrEmpty(item.CTIN))
+                        {
                         TPSearch.SearchGSTIN = item.CTIN.Trim().ToUpper();
                         result = await TPSearch.SearchTaxPayer();
                         if (result.IsSuccess)
@@ -301,6 +306,7 @@ namespace EvviTo.Controls.GSTR
                         else
                         {
                             item.ErrorMessage = result.TxnOutcome;
+                        }
                         }
                         if (!string.IsNullOrEmpty(item.EcomCTIN))
                         {
