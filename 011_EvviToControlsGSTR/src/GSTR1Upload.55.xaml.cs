@@ -136,16 +136,14 @@ namespace EvviTo.Controls.GSTR
                                 if (!Directory.Exists("LargeFile\\" + GSTIN))
                                     Directory.CreateDirectory("LargeFile\\" + GSTIN);
 
-                                // The archive is written relative to the current directory, but
-                                // the extraction path below is built from the application base
-                                // directory; the two only agree when the process runs from its
-                                // base directory.
+                                // The archive is written relative to the current directory, and
+                                // the extraction path below resolves that same folder.
                                 File.WriteAllBytes(@"LargeFile\" + GSTIN + @"\" + ExtractZipFileName, txnRespFile.RespObj);
                                 
                                 // Fixed pause after writing the archive before it is located and
                                 // extracted.
                                 await Task.Delay(2000);
-                                string ExtractZipDirectoryPath = AppDomain.CurrentDomain.BaseDirectory + @"\LargeFile\" + GSTIN;
+                                string ExtractZipDirectoryPath = Path.GetFullPath(@"LargeFile\" + GSTIN);
                                 // The first file matching the archive name in the GSTIN folder is
                                 // extracted into that same folder, so files from earlier downloads
                                 // for this GSTIN stay alongside the new ones.
@@ -162,11 +160,12 @@ namespace EvviTo.Controls.GSTR
                                 // are shared across every downloaded file; the branches below copy
                                 // from whatever it holds after each extraction.
                                 GSTR1Tools.ExtractB2BFromJSon(objGetGstr1, dsGetGstr1);
+                                GSTR1Tools.ExtractCDNRFromJSon(objGetGstr1, dsGetGstr1);
+                                GSTR1Tools.ExtractEcomB2BFromJSon(objGetGstr1, dsGetGstr1);
+                                GSTR1Tools.ExtractEcomUrp2BFromJSon(objGetGstr1, dsGetGstr1);
 
-                                // Only one schedule is merged per file, checked in this order: B2B
-                                // invoices, then credit/debit notes, then the two e-commerce
-                                // schedules. If B2B rows are present, notes in the same object are
-                                // not copied for that file.
+                                // Each schedule is merged in this order: B2B invoices, then
+                                // credit/debit notes, then the two e-commerce schedules.
                                 if (dsGetGstr1.B2BInvs.Count > 0)
                                 {
                                     if (DataSource.B2BInvs == null)
@@ -214,7 +213,7 @@ namespace EvviTo.Controls.GSTR
                                         });
                                     }
                                 }
-                                else if (dsGetGstr1.CreditDebitsRegDealer.Count > 0)
+                                if (dsGetGstr1.CreditDebitsRegDealer.Count > 0)
                                 {
                                     if (DataSource.CreditDebitsRegDealer == null)
                                         DataSource.CreditDebitsRegDealer = new ObservableCollection<Gstr1.CreditDebitRegistredDealer>();
@@ -266,7 +265,7 @@ namespace EvviTo.Controls.GSTR
                                         });
                                     }
                                 }
-                                else if (IsCorporateVersion && IsEcomScheduleVisible && dsGetGstr1.EcomB2bDetail.Count > 0)
+                                if (IsCorporateVersion && IsEcomScheduleVisible && dsGetGstr1.EcomB2bDetail.Count > 0)
                                 {
                                     if (DataSource.EcomB2bDetail == null)
                                         DataSource.EcomB2bDetail = new ObservableCollection<Gstr1.DBEcomB2bDetail>();
@@ -298,7 +297,7 @@ namespace EvviTo.Controls.GSTR
                                         });
                                     }
                                 }
-                                else if (IsCorporateVersion && IsEcomScheduleVisible && dsGetGstr1.EcomUrpToBDetail.Count > 0)
+                                if (IsCorporateVersion && IsEcomScheduleVisible && dsGetGstr1.EcomUrpToBDetail.Count > 0)
                                 {
                                     if (DataSource.EcomUrpToBDetail == null)
                                         DataSource.EcomUrpToBDetail = new ObservableCollection<Gstr1.DBEcomUrpToBDetail>();
