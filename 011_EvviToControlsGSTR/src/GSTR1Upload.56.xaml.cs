@@ -81,6 +81,12 @@ namespace EvviTo.Controls.GSTR
                             B2BSavedItem.OriginalPeriod = B2BDownloadItem.OriginalPeriod;
                             B2BSavedItem.POS = B2BDownloadItem.POS;
                             B2BSavedItem.Rate = B2BDownloadItem.Rate;
+                            B2BSavedItem.InvoiceSourceType = B2BDownloadItem.InvoiceSourceType;
+                            B2BSavedItem.IRN = B2BDownloadItem.IRN;
+                            B2BSavedItem.IrnGenDate = B2BDownloadItem.IrnGenDate;
+                            B2BSavedItem.EInvoiceStatus = B2BDownloadItem.EInvoiceStatus;
+                            B2BSavedItem.AutoDraftStatus = B2BDownloadItem.AutoDraftStatus;
+                            B2BSavedItem.AutoDraftedDate = B2BDownloadItem.AutoDraftedDate;
                             // A ReconcilationFlag of 1 on both the saved row and the download row
                             // marks the pair as handled once the data is reloaded.
                             B2BSavedItem.ReconcilationFlag = 1;
@@ -122,6 +128,12 @@ namespace EvviTo.Controls.GSTR
                             oB2BInv.OriginalPeriod = B2BDownloadItem.OriginalPeriod;
                             oB2BInv.POS = B2BDownloadItem.POS;
                             oB2BInv.Rate = B2BDownloadItem.Rate;
+                            oB2BInv.InvoiceSourceType = B2BDownloadItem.InvoiceSourceType;
+                            oB2BInv.IRN = B2BDownloadItem.IRN;
+                            oB2BInv.IrnGenDate = B2BDownloadItem.IrnGenDate;
+                            oB2BInv.EInvoiceStatus = B2BDownloadItem.EInvoiceStatus;
+                            oB2BInv.AutoDraftStatus = B2BDownloadItem.AutoDraftStatus;
+                            oB2BInv.AutoDraftedDate = B2BDownloadItem.AutoDraftedDate;
                             oB2BInv.ReconcilationFlag = 1;
                             oB2BInv.ReverseCharge = B2BDownloadItem.ReverseCharge;
                             oB2BInv.SGSTAmt = B2BDownloadItem.SGSTAmt;
@@ -226,9 +238,8 @@ namespace EvviTo.Controls.GSTR
                     oB2BInv.TaxableValue = item.TaxableValue;
                     oB2BInv.TotalAmount = item.TotalAmount;
                     oB2BInv.UploadedBy = item.UploadedBy;
-                    // ViewMode is copied from the source item rather than forced to "Saved Data",
-                    // unlike in the overwrite handler.
-                    oB2BInv.ViewMode = item.ViewMode;
+                    // The copy is stored as saved data, as in the overwrite handler.
+                    oB2BInv.ViewMode = "Saved Data";
                     DatabaseContext.dbGstr1B2BInv.Add(oB2BInv);
                     await DatabaseContext.SaveChangesAsync();
 
@@ -297,7 +308,7 @@ namespace EvviTo.Controls.GSTR
                         // All rate lines of an invoice therefore carry one action.
                         List<EvviTo.Core.Gstr1.B2BInv> lstB2Binv = new List<EvviTo.Core.Gstr1.B2BInv>();
                         lstB2Binv = B2BNotInDownloadData.Where(x => (x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper())
-                                    && (x.InvoiceNum.ToString().Trim().ToUpper()) == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
+                                    && ((x.InvoiceNum ?? "").Trim().ToUpper()) == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
 
                         for (int i = 0; i < lstB2Binv.Count; i++)
                         {
