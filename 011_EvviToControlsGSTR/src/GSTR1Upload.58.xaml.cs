@@ -128,7 +128,8 @@ namespace EvviTo.Controls.GSTR
                             // same flag is then set on the source row.
                             insertRecord.ReconcilationFlag = Convert.ToByte(1);
                             insertRecord.SGSTAmt = rowData.SGSTAmt;
-                            insertRecord.SGSTAmt = rowData.SGSTAmt;
+                            insertRecord.TaxableValue = rowData.TaxableValue;
+                            insertRecord.TotalAmount = rowData.TotalAmount;
                             DatabaseContext.dbGstr1CDNR.Add(insertRecord);
                             DatabaseContext.SaveChanges();
                             rowData.ReconcilationFlag = Convert.ToByte(1);
