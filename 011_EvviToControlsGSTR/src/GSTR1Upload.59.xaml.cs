@@ -124,10 +124,9 @@ namespace EvviTo.Controls.GSTR
 
                 foreach (var gstr1SavedData in MyGstr1SavedDataRecords)
                 {
-                    // Saved invoices need both an invoice number and a customer GSTIN. A saved row
-                    // with no invoice number is therefore never loaded, even though the
-                    // match-without-invoice-number step later looks for exactly such rows.
-                    var B2bListSavedData = gstr1SavedData.B2BInvs.Where(x => !string.IsNullOrEmpty(x.InvoiceNum) && !string.IsNullOrEmpty(x.CTIN)).ToList();
+                    // Saved invoices need a customer GSTIN. A saved row with no invoice number is
+                    // still loaded, so the match-without-invoice-number step can find it.
+                    var B2bListSavedData = gstr1SavedData.B2BInvs.Where(x => !string.IsNullOrEmpty(x.CTIN)).ToList();
                     if (B2bListSavedData != null)
                     {
                         await Task.Delay(1);
@@ -143,7 +142,7 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
 
-                    // Saved notes likewise need both a note number and the counterparty GSTIN in
+                    // Saved notes need both a note number and the counterparty GSTIN in
                     // CGSTIN.
                     var CdnListSavedData = gstr1SavedData.CreditDebitsRegDealer.Where(x => !string.IsNullOrEmpty(x.NoteNum) && !string.IsNullOrEmpty(x.CGSTIN)).ToList();
                     if (CdnListSavedData != null)
