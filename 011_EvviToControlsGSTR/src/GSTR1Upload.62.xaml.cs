@@ -222,10 +222,8 @@ namespace EvviTo.Controls.GSTR
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, Math.Round(sngTaxableValue * (sngRate / 100) ,2), "IGSTAmt");
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, null, "CGSTAmt");
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, null, "SGSTAmt");
-                        // The INTER totals in this branch leave out cess, while the INTRA totals
-                        // include it. So the same row can show different totals depending on which
-                        // column was edited.
-                        sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100),2), "TotalAmount");
+                        // The INTER totals in this branch include cess, as the INTRA totals do.
+                        sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToBDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100),2) + sngInvCessAmt, "TotalAmount");
                     }
                     else
                     {
@@ -355,7 +353,7 @@ namespace EvviTo.Controls.GSTR
                             sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, Math.Round(sngTaxableValue* (sngRate / 100),2), "IGSTAmt");
                             sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, null, "CGSTAmt");
                             sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, null, "SGSTAmt");
-                            sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100), 2), "TotalAmount");
+                            sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100), 2) + sngInvCessAmt, "TotalAmount");
                         }
                         else
                         {
@@ -372,7 +370,7 @@ namespace EvviTo.Controls.GSTR
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, Math.Round( sngTaxableValue * (sngRate / 100),2), "IGSTAmt");
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, null, "CGSTAmt");
                         sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, null, "SGSTAmt");
-                        sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100), 2), "TotalAmount");
+                        sfGrid.View.GetItemProperties().SetValue(dBEcomUrpToCDetail, sngTaxableValue + Math.Round(sngTaxableValue * (sngRate / 100), 2) + sngInvCessAmt, "TotalAmount");
                     }
                     else
                     {
