@@ -100,8 +100,8 @@ namespace EvviTo.Controls.GSTR
                             gridView.View.GetItemProperties().SetValue(row, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             gridView.View.GetItemProperties().SetValue(row, null, "CGSTAmt");
                             gridView.View.GetItemProperties().SetValue(row, null, "SGSTAmt");
-                            // Unlike the INTRA branch, this total leaves out the cess.
-                            gridView.View.GetItemProperties().SetValue(row, TaxableValue + Math.Round((TaxableValue * (Rate / 100)), 2), "TotalAmount");
+                            // As in the INTRA branch, this total includes the cess.
+                            gridView.View.GetItemProperties().SetValue(row, TaxableValue + Math.Round((TaxableValue * (Rate / 100)), 2) + CessAmount, "TotalAmount");
                         }
                         else
                         {
@@ -125,9 +125,9 @@ namespace EvviTo.Controls.GSTR
                             gridView.View.GetItemProperties().SetValue(row, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
                             gridView.View.GetItemProperties().SetValue(row, null, "CGSTAmt");
                             gridView.View.GetItemProperties().SetValue(row, null, "SGSTAmt");
-                            // In this branch the total is only the taxable value plus IGST, so
-                            // 1000 at 18 gives 1180 whatever InvCessAmt holds.
-                            gridView.View.GetItemProperties().SetValue(row, (TaxableValue + Math.Round((TaxableValue * (Rate / 100)), 2)), "TotalAmount");
+                            // In this branch the total is the taxable value plus IGST and cess, so
+                            // 1000 at 18 with cess 5 gives 1185.
+                            gridView.View.GetItemProperties().SetValue(row, (TaxableValue + Math.Round((TaxableValue * (Rate / 100)), 2) + CessAmount), "TotalAmount");
                         }
                         else
                         {
@@ -181,10 +181,10 @@ namespace EvviTo.Controls.GSTR
                 if (gridView.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<DBSupEcoSec9Of5Detail> list = new List<DBSupEcoSec9Of5Detail>();
-                    // Only rows with the same ETIN whose ctlUploadFlag is still null receive the
-                    // flag. Rows whose state was set to "" or "U" are skipped. The comparison on
-                    // ETIN is exact here, unlike the lookup below.
-                    list = new List<DBSupEcoSec9Of5Detail>(DataSource.SupEcoSec9Of5Detail.Where(x => x.ETIN == ETIN && x.ctlUploadFlag == null).ToList());
+                    // Only rows with the same ETIN whose ctlUploadFlag is null or "" receive the
+                    // flag. Rows whose state was set to "U" are skipped. The comparison on ETIN
+                    // is exact here, unlike the lookup below.
+                    list = new List<DBSupEcoSec9Of5Detail>(DataSource.SupEcoSec9Of5Detail.Where(x => x.ETIN == ETIN && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int k = 0; k < list.Count; k++)
                     {
                         list[k].ActionFlag = Flag;
@@ -265,9 +265,9 @@ namespace EvviTo.Controls.GSTR
                 if (gridView.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<DBSupEcoSec52Detail> list = new List<DBSupEcoSec52Detail>();
-                    // The same rule applies here: only rows with the same ETIN and a null upload
-                    // state are updated.
-                    list = new List<DBSupEcoSec52Detail>(DataSource.SupEcoSec52Detail.Where(x => x.ETIN == ETIN && x.ctlUploadFlag == null).ToList());
+                    // The same rule applies here: only rows with the same ETIN and a null or ""
+                    // upload state are updated.
+                    list = new List<DBSupEcoSec52Detail>(DataSource.SupEcoSec52Detail.Where(x => x.ETIN == ETIN && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int k = 0; k < list.Count; k++)
                     {
                         list[k].ActionFlag = Flag;
@@ -339,8 +339,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<DBSupEcoASec9Of5Detail> list = new List<DBSupEcoASec9Of5Detail>();
                     // The flag is copied only among the amendment rows with this ETIN and a null
-                    // upload state.
-                    list = new List<DBSupEcoASec9Of5Detail>(DataSource.SupEcoASec9Of5Detail.Where(x => x.ETIN == ETIN && x.ctlUploadFlag == null).ToList());
+                    // or "" upload state.
+                    list = new List<DBSupEcoASec9Of5Detail>(DataSource.SupEcoASec9Of5Detail.Where(x => x.ETIN == ETIN && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int k = 0; k < list.Count; k++)
                     {
                         list[k].ActionFlag = Flag;
@@ -412,8 +412,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<DBSupEcoASec52Detail> list = new List<DBSupEcoASec52Detail>();
                     // The flag is copied only among the amendment rows with this ETIN and a null
-                    // upload state.
-                    list = new List<DBSupEcoASec52Detail>(DataSource.SupEcoASec52Detail.Where(x => x.ETIN == ETIN && x.ctlUploadFlag == null).ToList());
+                    // or "" upload state.
+                    list = new List<DBSupEcoASec52Detail>(DataSource.SupEcoASec52Detail.Where(x => x.ETIN == ETIN && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int k = 0; k < list.Count; k++)
                     {
                         list[k].ActionFlag = Flag;
