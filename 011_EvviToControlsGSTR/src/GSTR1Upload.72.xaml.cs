@@ -79,10 +79,9 @@ namespace EvviTo.Controls.GSTR
                             if (list.Count >= 3)
                             {
                                 // FindLast returns the nearest earlier match. This first pass
-                                // trims the code and requires the same rate and unit. item.HsnSac
-                                // must not be null here, because Trim on the edited row would
-                                // throw.
-                                EvviTo.Core.Gstr1.HsnSummary hsnSummary = list.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure);
+                                // trims the code and requires the same rate and unit. A null
+                                // item.HsnSac matches no row in this pass.
+                                EvviTo.Core.Gstr1.HsnSummary hsnSummary = list.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == item.HsnSac?.Trim() && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure);
                                 if (hsnSummary == null)
                                 {
                                     // The fallback drops the rate check and compares code and
@@ -130,7 +129,7 @@ namespace EvviTo.Controls.GSTR
                             List<EvviTo.Core.Gstr1.HsnB2BSummaryDetail> b2bList = returnData.HsnB2BDetails.GetRange(0, b2bIndex);
                             if (b2bList.Count >= 3)
                             {
-                                EvviTo.Core.Gstr1.HsnB2BSummaryDetail hsnB2BSummaryDetail = b2bList.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == b2bItem.HsnSac.Trim() && x.Rate == b2bItem.Rate && x.UnitOfMeasure == b2bItem.UnitOfMeasure);
+                                EvviTo.Core.Gstr1.HsnB2BSummaryDetail hsnB2BSummaryDetail = b2bList.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == b2bItem.HsnSac?.Trim() && x.Rate == b2bItem.Rate && x.UnitOfMeasure == b2bItem.UnitOfMeasure);
                                 if (hsnB2BSummaryDetail == null)
                                 {
                                     hsnB2BSummaryDetail = b2bList.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == b2bItem.HsnSac && x.Description == b2bItem.Description && x.UnitOfMeasure == b2bItem.UnitOfMeasure);
@@ -179,7 +178,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The same two-pass match as the other grids, applied to
                     // returnData.HsnB2CDetails.
-                    EvviTo.Core.Gstr1.HsnB2CSummaryDetail hsnB2CSummaryDetail = b2cList.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == b2cItem.HsnSac.Trim() && x.Rate == b2cItem.Rate && x.UnitOfMeasure == b2cItem.UnitOfMeasure);
+                    EvviTo.Core.Gstr1.HsnB2CSummaryDetail hsnB2CSummaryDetail = b2cList.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == b2cItem.HsnSac?.Trim() && x.Rate == b2cItem.Rate && x.UnitOfMeasure == b2cItem.UnitOfMeasure);
                     if (hsnB2CSummaryDetail == null)
                     {
                         hsnB2CSummaryDetail = b2cList.FindLast(x => !string.IsNullOrEmpty(x.HsnSac) && x.HsnSac == b2cItem.HsnSac && x.Description == b2cItem.Description && x.UnitOfMeasure == b2cItem.UnitOfMeasure);
