@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 // Rows flagged 3 exist only in the download, so they are left out; a saved row is
                 // "not in download" only if no other downloaded row matches it.
-                List<CreditDebitRegistredDealer> CDNDownloadDataToCheck = DataSourceDownloadCDN.Where(rd => !(rd.ReconcilationFlag == 3)).ToList();
+                List<CreditDebitRegistredDealer> CDNDownloadDataToCheck = (DataSourceDownloadCDN ?? Enumerable.Empty<CreditDebitRegistredDealer>()).Where(rd => !(rd.ReconcilationFlag == 3)).ToList();
                 if (CDNDownloadDataToCheck != null)
                 {
                     // A saved row counts as present when GSTIN (trimmed, case-insensitive), note
@@ -129,7 +129,7 @@ namespace EvviTo.Controls.GSTR
                                         // The saved counterpart must match on the same key as the
                                         // missing-data check plus Rate, so each rate line is
                                         // compared with the saved line at that rate.
-                                        var SavedItem = DataSourceSavedDataCDN.FirstOrDefault(rd => rd.CGSTIN.Trim().ToUpper() == InvItem.CGSTIN.Trim().ToUpper() && rd.NoteNum == InvItem.NoteNum && rd.NoteDate == InvItem.NoteDate && rd.InvoiceNum == InvItem.InvoiceNum && rd.InvoiceDate == InvItem.InvoiceDate && rd.NoteType == InvItem.NoteType && rd.ViewMode == InvItem.ViewMode && rd.Rate == InvItem.Rate);
+                                        var SavedItem = DataSourceSavedDataCDN?.FirstOrDefault(rd => rd.CGSTIN.Trim().ToUpper() == InvItem.CGSTIN.Trim().ToUpper() && rd.NoteNum == InvItem.NoteNum && rd.NoteDate == InvItem.NoteDate && rd.InvoiceNum == InvItem.InvoiceNum && rd.InvoiceDate == InvItem.InvoiceDate && rd.NoteType == InvItem.NoteType && rd.ViewMode == InvItem.ViewMode && rd.Rate == InvItem.Rate);
                                         // All flags are reset first because rows are reused across
                                         // runs and a flag set on an earlier pass would stay
                                         // otherwise. 0 means equal and 2 means differs.
@@ -191,7 +191,7 @@ namespace EvviTo.Controls.GSTR
                                 // ignoring dates and type. A note with several downloaded and
                                 // saved versions can therefore list the same saved lines under
                                 // each.
-                                var CDNDataSavedCompare = DataSourceSavedDataCDN.Where(x => x.CGSTIN == ctin.CGSTIN && x.NoteNum == note.NoteNum).OrderBy(x => x.Rate).ToList();
+                                var CDNDataSavedCompare = DataSourceSavedDataCDN?.Where(x => x.CGSTIN == ctin.CGSTIN && x.NoteNum == note.NoteNum).OrderBy(x => x.Rate).ToList();
                                 if (CDNDataSavedCompare != null)
                                 {
                                     foreach (var InvItem in CDNDataSavedCompare)
