@@ -57,7 +57,7 @@ namespace EvviTo.Controls.GSTR
                 // matches "AB12". A null amount counts as 0.
                 if (x.CTIN.ToString().Trim().ToUpper() == y.CTIN.ToString().Trim().ToUpper() && !string.IsNullOrEmpty(x.InvoiceNum)
 
-                  && x.InvoiceNum.ToString().Trim().ToUpper() == y.InvoiceNum.ToString().Trim().ToUpper()
+                  && x.InvoiceNum.ToString().Trim().ToUpper() == y.InvoiceNum?.ToString().Trim().ToUpper()
 
                       && x.InvoiceDate == y.InvoiceDate &&
                       (
@@ -104,7 +104,7 @@ namespace EvviTo.Controls.GSTR
             {
 
                 if (x.CTIN.ToString().Trim().ToUpper() == y.CTIN.ToString().Trim().ToUpper() && !string.IsNullOrEmpty(x.InvoiceNum)
-                  && x.InvoiceNum.ToString().Trim().ToUpper() == y.InvoiceNum.ToString().Trim().ToUpper()
+                  && x.InvoiceNum.ToString().Trim().ToUpper() == y.InvoiceNum?.ToString().Trim().ToUpper()
                       && x.InvoiceDate == y.InvoiceDate &&
                       (
                          Math.Round(x.InvoiceValue ?? 0, 0) == Math.Round(y.InvoiceValue ?? 0, 0)
@@ -153,7 +153,7 @@ namespace EvviTo.Controls.GSTR
                 // The empty-invoice-number guard applies only to x. A blank number on x always
                 // returns false.
                 return (x.CTIN.ToString().Trim().ToUpper() == y.CTIN.ToString().Trim().ToUpper() && !string.IsNullOrEmpty(x.InvoiceNum)
-                  && x.InvoiceNum.ToString().Trim().ToUpper() == y.InvoiceNum.ToString().Trim().ToUpper()
+                  && x.InvoiceNum.ToString().Trim().ToUpper() == y.InvoiceNum?.ToString().Trim().ToUpper()
                       && x.InvoiceType == y.InvoiceType);
             }
 
