@@ -80,11 +80,10 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var item in gstr2aRecipientList)
                     {
-                        // The lookup uses the untrimmed value but the key is stored trimmed. A
-                        // code with surrounding spaces passes this check again on a later row and
-                        // then Add throws on the duplicate trimmed key. For example, " 07" then
-                        // "07" both reach Add with key "07".
-                        if (!_stateCodes.ContainsKey(Convert.ToString(item[44])))
+                        // The lookup and the stored key both use the trimmed value, so a code with
+                        // surrounding spaces and its unpadded form share one entry. For example,
+                        // " 07" then "07" both map to key "07".
+                        if (!_stateCodes.ContainsKey(Convert.ToString(item[44]).Trim()))
                         {
                             // StateCode keeps the untrimmed text while the dictionary key is
                             // trimmed, so code that compares StateCode against the keys can see
@@ -97,7 +96,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     foreach (var item in obj1)
                     {
-                        if (!_stateCodes.ContainsKey(Convert.ToString(item[44])))
+                        if (!_stateCodes.ContainsKey(Convert.ToString(item[44]).Trim()))
                         {
                             _stateCodes.Add(Convert.ToString(item[44]).Trim(), new GSTStateCode() { StateName = Convert.ToString(item[9]), StateCode = Convert.ToString(item[44]) });
                         }
