@@ -43,6 +43,7 @@ namespace EvviTo.Controls.GSTR
                 // only logs it, so the user sees no message.
                 ContextMenu parent = (ContextMenu)((MenuItem)sender).Parent;
                 SfDataGrid _item = (SfDataGrid)parent.PlacementTarget;
+                bool marked = false;
                 // Nothing below is marked unless the user answers Yes here.
                 if (MessageBox.Show("Do you want to Mark All Record as Deleted for which TaxPayer Action is Uploaded?", "GalreRen GST - Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -495,6 +496,7 @@ namespace EvviTo.Controls.GSTR
                             // This short delay yields to the dispatcher so the grid can redraw the
                             // changed flags before the success message blocks the UI thread.
                             await Task.Delay(10);
+                            marked = true;
                         }
                     }
                     else if (((ObservableCollection<object>)_item.SelectedItems).Count() > 0)
@@ -892,11 +894,13 @@ namespace EvviTo.Controls.GSTR
                         // This yields to the dispatcher for the same reason as the delay in the
                         // cell branch.
                         await Task.Delay(10);
+                        marked = true;
                     }
                 }
-                // This message is shown after the branches finish, whether or not any row actually
-                // changed its flag.
-                MessageBox.Show("All Mark for Delete Successfully.");
+                // This message is shown after a schedule has been processed, whether or not any row
+                // actually changed its flag.
+                if (marked)
+                    MessageBox.Show("All Mark for Delete Successfully.");
             }
             catch (Exception ex)
             {
