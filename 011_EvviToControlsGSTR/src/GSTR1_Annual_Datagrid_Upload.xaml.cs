@@ -229,8 +229,8 @@ namespace EvviTo.Controls.GSTR
 
                 if (DataSource?.TaxLiabilitiesAmedment?.Count > 0)
                 {
-                    // Unlike the base method, this loop leaves ctlUploadFlag as it is. A row stays
-                    // "V" from an earlier run even if it now passes.
+                    // As in the base method, this loop clears ctlUploadFlag, so a row is grouped
+                    // as "V" only if this run finds an error in it.
                     foreach (Core.Gstr1.TaxLiabilityAmedment item in DataSource?.TaxLiabilitiesAmedment.Where(x=>x.ctlUploadFlag!="U"))
                     {
                         string strErrMsg = "";
@@ -238,6 +238,7 @@ namespace EvviTo.Controls.GSTR
                         item.ActionFlagValidationFlag = 0;
                         item.AdvanceReceivedAmtValidationFlag = 0;
                         item.OriginalMonthValidationFlag = 0;
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
                         item.InvCessAmtValidationFlag = 0;
@@ -271,7 +272,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage = item.ErrorMessage + strErrMsg;
                             AddErrorToValidationErrorList("AdvReceivedAmedment", "", "", item.POS, strErrMsg, "", "", 0);
                         }
-                        else if (item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6)
+                        else if (item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6 || !item.OriginalMonth.All(c => c >= '0' && c <= '9'))
                         {
                             RetVal = false;
                             item.ctlUploadFlag = "V";
