@@ -299,6 +299,7 @@ namespace EvviTo.Controls.GSTR
 						item.SupplyTypeValidationFlag = 0;
 						item.TaxableValueValidationFlag = 0;
 						item.ErrorMessage = "";
+						item.ctlUploadFlag = "";
 						if ( DataSource.ViewMode.Contains("Save") )
 							item.ActionFlag = "";
 
@@ -319,7 +320,7 @@ namespace EvviTo.Controls.GSTR
 								AddErrorToValidationErrorList ( "B2CSA", "", "", item.POS, validStr, "", "" );
 							}
 						}
-						// OriginalMonth is read as MMYYYY, so exactly 6 characters are required.
+						// OriginalMonth is read as MMYYYY, so exactly 6 digits are required.
 						if ( String.IsNullOrEmpty ( item.OriginalMonth ) )
 						{
 							validData = false;
@@ -329,7 +330,8 @@ namespace EvviTo.Controls.GSTR
 							item.ErrorMessage +=  validStr;
 							AddErrorToValidationErrorList ( "B2CSA", "", "", item.POS, validStr, "", "" );
 						}
-						else if ( item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6 )
+						else if ( item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6
+							   || !item.OriginalMonth.All ( c => c >= '0' && c <= '9' ) )
 						{
 							validData = false;
 							item.ctlUploadFlag = "V";
@@ -368,13 +370,14 @@ namespace EvviTo.Controls.GSTR
 							item.ErrorMessage += validStr;
 							AddErrorToValidationErrorList ( "B2CSA", "", "", item.POS, validStr, "", "" );
 						}
-						// The duplicate count runs over the B2CS list using this row's key values.
-						// Any value above 1 flags the row.
-						if ( DataSource ? .B2CS ? .Where ( x =>
+						// The duplicate count runs over the B2CSA list using this row's key values,
+						// including the original period. Any value above 1 flags the row.
+						if ( DataSource ? .B2CSA ? .Where ( x =>
 														( x.POS == item.POS &&
 														x.SupplyType == item.SupplyType
 														&& x.Rate == item.Rate
-														 && x.EcomType == item.EcomType ) )?.Count ( ) > 1 )
+														 && x.EcomType == item.EcomType
+														 && x.OriginalMonth == item.OriginalMonth ) )?.Count ( ) > 1 )
 						{
 							validData = false;
 							item.ctlUploadFlag = "V";
@@ -403,9 +406,10 @@ namespace EvviTo.Controls.GSTR
 							item.ErrorMessage += validStr;
 							AddErrorToValidationErrorList ( "B2CSA", "", "", item.POS, validStr, "", "" );
 						}
-						if ( DataSource ? .B2CS ? .Where ( x =>
+						if ( DataSource ? .B2CSA ? .Where ( x =>
 														 x.POS == item.POS && x.SupplyType == item.SupplyType
-														 && x.Rate == item.Rate && x.EcomType == item.EcomType )
+														 && x.Rate == item.Rate && x.EcomType == item.EcomType
+														 && x.OriginalMonth == item.OriginalMonth )
 														 ?.Count ( ) > 1 )
 						{
 							validData = false;
