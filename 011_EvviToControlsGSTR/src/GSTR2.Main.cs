@@ -47,10 +47,9 @@ namespace EvviTo.Controls.GSTR
                         // v is never reassigned, so the flag below depends on f alone.
                         bool v = true;
                         bool f;
-                        // For a full match, the taxable value must also be equal, and at least one
-                        // tax head must be equal. One equal head is enough even when the other
-                        // heads differ.
-                        if (dsPR.B2BInvs.Where(pr => pr.CTIN == rdB2b.CTIN && pr.InvoiceNum == rdB2b.InvoiceNum && pr.Rate == rdB2b.Rate && pr.TaxableValue == rdB2b.TaxableValue && ((pr.TotalITCAvailableIGST == rdB2b.TotalITCAvailableIGST) || (pr.TotalITCAvailableCGST == rdB2b.TotalITCAvailableCGST) || (pr.TotalITCAvailableSGST == rdB2b.TotalITCAvailableSGST) || (pr.TotalITCAvailableCess == rdB2b.TotalITCAvailableCess))).Count() > 0)
+                        // For a full match, the taxable value and every tax head must also be
+                        // equal.
+                        if (dsPR.B2BInvs.Where(pr => pr.CTIN == rdB2b.CTIN && pr.InvoiceNum == rdB2b.InvoiceNum && pr.Rate == rdB2b.Rate && pr.TaxableValue == rdB2b.TaxableValue && (pr.TotalITCAvailableIGST == rdB2b.TotalITCAvailableIGST) && (pr.TotalITCAvailableCGST == rdB2b.TotalITCAvailableCGST) && (pr.TotalITCAvailableSGST == rdB2b.TotalITCAvailableSGST) && (pr.TotalITCAvailableCess == rdB2b.TotalITCAvailableCess)).Count() > 0)
                         {
                             f = true;
                             // Every register row with the same CTIN, invoice, rate and taxable
@@ -90,9 +89,10 @@ namespace EvviTo.Controls.GSTR
 
                     }
                 }
-                // Register rows that carry an eligibility type are copied as new supplier-side
-                // rows with flag 4. ToList snapshots the register first.
-                foreach (var moveb2b in dsPR.B2BInvs.Where(s => s.ITCEligibilityType != null).ToList())
+                // Register rows that carry an eligibility type and have no supplier row with the
+                // same CTIN, invoice number and rate are copied as new supplier-side rows with
+                // flag 4. ToList snapshots the register first.
+                foreach (var moveb2b in dsPR.B2BInvs.Where(s => s.ITCEligibilityType != null && !dsRD.B2BInvs.Any(r => r.CTIN == s.CTIN && r.InvoiceNum == s.InvoiceNum && r.Rate == s.Rate)).ToList())
                 {
                     B2BInv newb2b = new B2BInv();
                     newb2b.ActionFlag = moveb2b.ActionFlag;
@@ -133,16 +133,16 @@ namespace EvviTo.Controls.GSTR
                 //CDNR
                 foreach (var rd in dsRD.CreditDebits)
                 {
-                    if (dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteDate == rd.NoteDate && pr.Rate == rd.Rate && ((pr.TotalITCAvailableIGST > 0 && rd.TotalITCAvailableIGST > 0) || (pr.TotalITCAvailableCGST > 0 && rd.TotalITCAvailableCGST > 0) || (pr.TotalITCAvailableSGST > 0 && rd.TotalITCAvailableSGST > 0) || (pr.TotalITCAvailableCess > 0 && rd.TotalITCAvailableCess > 0))).Count() > 0)
+                    if (dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteNum == rd.NoteNum && pr.Rate == rd.Rate && ((pr.TotalITCAvailableIGST > 0 && rd.TotalITCAvailableIGST > 0) || (pr.TotalITCAvailableCGST > 0 && rd.TotalITCAvailableCGST > 0) || (pr.TotalITCAvailableSGST > 0 && rd.TotalITCAvailableSGST > 0) || (pr.TotalITCAvailableCess > 0 && rd.TotalITCAvailableCess > 0))).Count() > 0)
                     {
-                        // The full-match rule is the same as for B2B: equal taxable value plus at
-                        // least one equal tax head. The flag is set before the amounts are copied.
-                        if (dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteDate == rd.NoteDate && pr.Rate == rd.Rate && pr.TaxableValue == rd.TaxableValue && ((pr.TotalITCAvailableIGST == rd.TotalITCAvailableIGST) || (pr.TotalITCAvailableCGST == rd.TotalITCAvailableCGST) || (pr.TotalITCAvailableSGST == rd.TotalITCAvailableSGST) || (pr.TotalITCAvailableCess == rd.TotalITCAvailableCess))).Count() > 0)
+                        // The full-match rule is the same as for B2B: equal taxable value and every
+                        // tax head equal. The flag is set before the amounts are copied.
+                        if (dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteNum == rd.NoteNum && pr.Rate == rd.Rate && pr.TaxableValue == rd.TaxableValue && (pr.TotalITCAvailableIGST == rd.TotalITCAvailableIGST) && (pr.TotalITCAvailableCGST == rd.TotalITCAvailableCGST) && (pr.TotalITCAvailableSGST == rd.TotalITCAvailableSGST) && (pr.TotalITCAvailableCess == rd.TotalITCAvailableCess)).Count() > 0)
                         {
                             rd.ReconcilationFlag = 1;
                             // With several matching register notes, the last one's eligibility and
                             // amounts remain.
-                            foreach (var prdata in dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteDate == rd.NoteDate && pr.Rate == rd.Rate && pr.TaxableValue == rd.TaxableValue).ToList())
+                            foreach (var prdata in dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteNum == rd.NoteNum && pr.Rate == rd.Rate && pr.TaxableValue == rd.TaxableValue).ToList())
                             {
                                 rd.ITCEligibilityType = prdata.ITCEligibilityType;
                                 rd.TotalITCAvailableCess = prdata.TotalITCAvailableCess;
@@ -157,7 +157,7 @@ namespace EvviTo.Controls.GSTR
                             rd.ReconcilationFlag = 2;
                         }
                     }
-                    else if (dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteDate == rd.NoteDate).Count() > 0)
+                    else if (dsPR.CreditDebits.Where(pr => pr.CTIN == rd.CTIN && pr.NoteNum == rd.NoteNum).Count() > 0)
                     {
                         rd.ReconcilationFlag = 2;
                     }
@@ -169,7 +169,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 // Appended notes keep the register's upload flag; it is not cleared as it is for
                 // B2B.
-                foreach (var moveCDN in dsPR.CreditDebits.Where(s => s.ITCEligibilityType != null).ToList())
+                foreach (var moveCDN in dsPR.CreditDebits.Where(s => s.ITCEligibilityType != null && !dsRD.CreditDebits.Any(r => r.CTIN == s.CTIN && r.NoteNum == s.NoteNum && r.Rate == s.Rate)).ToList())
                 {
                     CreditDebit newCDN = new CreditDebit();
                     newCDN.ActionFlag = moveCDN.ActionFlag;
