@@ -51,7 +51,7 @@ namespace EvviTo.Controls.GSTR
                     CdnrNotInGstr2B = new ObservableCollection<AnnualPurchaseRegisterInfo>(DataSourcePurchaseReg.Where(pr => pr.ReconcilationFlag == 6 && (pr.DocumentType == "D" || pr.DocumentType == "C")).ToList());
                 }
 
-                if (DataSourceAutoFillCDNR != null)
+                if (DataSourceAutoFillCDNRA != null)
                 {
                     ProgressPanel.progressText = "Getting CDNRA Exact Match Records...";
                     await Task.Delay(20);
@@ -192,7 +192,7 @@ namespace EvviTo.Controls.GSTR
                             if (matchRecord != null)
                             {
                                 matchRecord.FilingPeriodInAnx2 = CdnraMismatchInvItem.FilingPeriod;
-                                CdnrMismatch.Add(matchRecord);
+                                CdnraMismatch.Add(matchRecord);
                             }
                         }
                     }
@@ -353,7 +353,7 @@ namespace EvviTo.Controls.GSTR
                             if (matchRecord != null)
                             {
                                 matchRecord.FilingPeriodInAnx2 = CdnraPartialMatchInvItem.FilingPeriod;
-                                CdnrPartialMatch.Add(matchRecord);
+                                CdnraPartialMatch.Add(matchRecord);
                             }
                         }
                     }
