@@ -178,9 +178,8 @@ namespace EvviTo.Controls.GSTR
 
                 foreach (var itemB2bNotInPR in B2bNotInPurchaseRegister)
                 {
-                    // The register header is looked up for FYSavedData but is created with
-                    // FYAutoFill. If the two years differ, the lookup never finds the created
-                    // header, and another header is created for every invoice.
+                    // The register header is looked up and created for FYSavedData, so a header
+                    // created for one invoice is found again for the next.
                     var checkRec = await DatabaseContextSavedData.dbAnnualPurchaseRegister.FirstOrDefaultAsync(s => s.ClientId == TaxPayerID && s.FY == FYSavedData);
                     AnnualPurchaseRegisterModel fpr = checkRec;
                     int PurchaseRegisterId;
@@ -194,7 +193,7 @@ namespace EvviTo.Controls.GSTR
                         // be attached to the detail row.
                         fpr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         fpr.ClientId = TaxPayerID;
-                        fpr.FY = FYAutoFill;
+                        fpr.FY = FYSavedData;
                         fpr.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(fpr);
                         await DatabaseContextSavedData.SaveChangesAsync();
