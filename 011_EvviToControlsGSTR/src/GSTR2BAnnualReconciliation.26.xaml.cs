@@ -222,6 +222,7 @@ namespace EvviTo.Controls.GSTR
                             x =>
                                 (x.ReconcilationFlag != 1) &&
                                 (x.ReconcilationFlag != 3) &&
+                                (x.ReconcilationFlag != 2) &&
                                 (x.SupplierGstin.ToUpper() == rdCdnrRecordForPartialMatch.SupplierGstin.ToUpper()) &&
                                 (x.DocumentType == rdCdnrRecordForPartialMatch.DocumentType) &&
                                 (
