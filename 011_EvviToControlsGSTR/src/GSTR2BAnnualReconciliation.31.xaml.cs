@@ -29,8 +29,8 @@ namespace EvviTo.Controls.GSTR
         private async void tabB2baReconcilationMainTab_SelectedIndexChanged(DependencyObject d,
            DependencyPropertyChangedEventArgs e)
         {
-            // Unlike the main tab handler, the sub-tab handlers do not show progress and do not
-            // catch errors from the grid load.
+            // Like the main tab handler, the sub-tab handlers show progress and catch errors from
+            // the grid load, because AssignItemSourceToGrid does both itself.
             await AssignItemSourceToGrid();
         }
 
