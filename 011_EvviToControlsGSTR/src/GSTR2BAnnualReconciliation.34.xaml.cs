@@ -1064,7 +1064,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // This save writes the reset flags on the GSTR-2B lines tracked by the
                     // auto-fill context. It runs once, after every period has been processed.
-                    DatabaseContextAutoFill.SaveChangesAsync();
+                    await DatabaseContextAutoFill.SaveChangesAsync();
                 }
 
 
@@ -1161,7 +1161,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // This save writes the reset flags on the purchase register entities tracked
                     // by the saved-data context.
-                    DatabaseContextSavedData.SaveChangesAsync();
+                    await DatabaseContextSavedData.SaveChangesAsync();
                 }
 
                 //-----------add count of records existing in databases
