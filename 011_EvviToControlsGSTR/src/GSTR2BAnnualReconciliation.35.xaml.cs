@@ -25,8 +25,8 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Loads the annual purchase register for _filter, resets the grid source, filter,
-        /// TotalCount and Row, and clears IsBusy. Exceptions are only logged, so IsBusy stays set
-        /// if the request or binding throws.
+        /// TotalCount and Row, and clears IsBusy. Exceptions are only logged, and IsBusy is also
+        /// cleared if the request or binding throws.
         /// </summary>
         private async Task GetAnnualDataAsync()
         {
@@ -76,6 +76,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var log = new CustomLogger();
                 log.WriteLog(ex);
+                IsBusy = false;
             }
         }
 
@@ -161,18 +162,29 @@ namespace EvviTo.Controls.GSTR
         private async void btnRefreshGSTR2B_Click(object sender, RoutedEventArgs e)
         {
             ((MainWindow)Application.Current.MainWindow).ShowHide_ProgressLoader(true);
-            // Cleared and BackPeriod run one after the other, each awaited before the next starts.
-            // If either throws, the progress loader stays shown and the buttons stay visible,
-            // since this handler has no catch.
-            await ClearRegisterWithGstr2BAsync();
-            await BackPeriodWithGstr2BAsync();
-            // The refresh button is hidden both here and on the shared Indicator_Back resource, so
-            // it does not reappear on the other screen. If that resource is absent or of another
-            // type, the cast yields null and line 150 throws.
-            Indicator_Back shipRunIndicatorColor = Application.Current.FindResource("Indicator_Back") as Indicator_Back;
-            btnRefreshGSTR2B.Visibility = Visibility.Collapsed;
-            shipRunIndicatorColor.RefreshGstr2BButton.Visibility = Visibility.Collapsed;
-            ((MainWindow)Application.Current.MainWindow).ShowHide_ProgressLoader(false);
+            try
+            {
+                // Cleared and BackPeriod run one after the other, each awaited before the next starts.
+                // If either throws, the error is logged, the progress loader is hidden and the
+                // buttons stay visible.
+                await ClearRegisterWithGstr2BAsync();
+                await BackPeriodWithGstr2BAsync();
+                // The refresh button is hidden both here and on the shared Indicator_Back resource, so
+                // it does not reappear on the other screen. If that resource is absent or of another
+                // type, the cast yields null and the line below throws into the catch.
+                Indicator_Back shipRunIndicatorColor = Application.Current.FindResource("Indicator_Back") as Indicator_Back;
+                btnRefreshGSTR2B.Visibility = Visibility.Collapsed;
+                shipRunIndicatorColor.RefreshGstr2BButton.Visibility = Visibility.Collapsed;
+            }
+            catch (Exception ex)
+            {
+                var log = new CustomLogger();
+                log.WriteLog(ex);
+            }
+            finally
+            {
+                ((MainWindow)Application.Current.MainWindow).ShowHide_ProgressLoader(false);
+            }
         }
         private async void btnExportGstr2BAnnualXL_Click(object sender, RoutedEventArgs e)
         {
@@ -205,10 +217,10 @@ namespace EvviTo.Controls.GSTR
 
                 #region Work on Data
 
-                // Row is the same field that GetAnnualDataAsync sets to the first record's RowId,
-                // and it is advanced once per item here without being reset. The labels therefore
-                // land on rows Row + 1 onward. For example, Row = 1 puts the first item's labels
-                // on row 2, directly under the header.
+                // Row is the same field that GetAnnualDataAsync sets to the first record's RowId.
+                // It is reset to 1 here and advanced once per item, so the labels land on rows
+                // Row + 1 onward, starting at row 2, directly under the header.
+                Row = 1;
                 foreach (var item in list)
                 {
 
@@ -217,15 +229,15 @@ namespace EvviTo.Controls.GSTR
                     // than six characters makes Substring throw.
                     worksheet.Range[Row + 1, (int)Column.FilingPeriodId].Value = ListCodeItem.FilingPeriods.FirstOrDefault(x => x.Code == item.FilingPeriod.Substring(0, 2)).Text + item.FilingPeriod.Substring(2, 4);
                     // Each lookup overwrites a raw code cell with its display text. FirstOrDefault
-                    // returns null for a code missing from its list, and reading .Text then
-                    // throws.
-                    worksheet.Range[Row + 1, (int)Column.DocumentTypeId].Value = ListCodeItem.D_DocTypes.FirstOrDefault(x => x.Code == item.DocumentType).Text;
-                    worksheet.Range[Row + 1, (int)Column.TypeOfInwardSupplyId].Value = ListCodeItem.E_InwardSupplyTypes.FirstOrDefault(x => x.Code == item.TypeOfInwardSupply).Text;
+                    // returns null for a code missing from its list, and the cell text is then
+                    // left empty.
+                    worksheet.Range[Row + 1, (int)Column.DocumentTypeId].Value = ListCodeItem.D_DocTypes.FirstOrDefault(x => x.Code == item.DocumentType)?.Text;
+                    worksheet.Range[Row + 1, (int)Column.TypeOfInwardSupplyId].Value = ListCodeItem.E_InwardSupplyTypes.FirstOrDefault(x => x.Code == item.TypeOfInwardSupply)?.Text;
 
-                    worksheet.Range[Row + 1, (int)Column.SupplierFilingPeriodId].Value = ListCodeItem.FilingPeriods.FirstOrDefault(x => x.Code == item.SupplierFilingPeriod.Substring(0, 2)).Text + item.SupplierFilingPeriod.Substring(2, 4);
+                    worksheet.Range[Row + 1, (int)Column.SupplierFilingPeriodId].Value = ListCodeItem.FilingPeriods.FirstOrDefault(x => x.Code == item.SupplierFilingPeriod.Substring(0, 2))?.Text + item.SupplierFilingPeriod.Substring(2, 4);
 
-                    worksheet.Range[Row + 1, (int)Column.ITCAvilabiltyId].Value = ListCodeItem.ITCAvailbilityCodes.FirstOrDefault(x => x.Code == item.ITCAvailability).Text;
-                    worksheet.Range[Row + 1, (int)Column.ReasonId].Value = ListCodeItem.A_ECO_ITCNotAvails.FirstOrDefault(x => x.Code == item.ReasonItcUnavailability).Text;
+                    worksheet.Range[Row + 1, (int)Column.ITCAvilabiltyId].Value = ListCodeItem.ITCAvailbilityCodes.FirstOrDefault(x => x.Code == item.ITCAvailability)?.Text;
+                    worksheet.Range[Row + 1, (int)Column.ReasonId].Value = ListCodeItem.A_ECO_ITCNotAvails.FirstOrDefault(x => x.Code == item.ReasonItcUnavailability)?.Text;
 
 
 
@@ -274,7 +286,7 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// Same export as btnExportGstr2BAnnualXL_Click, but taken from grdAmend. Widths are still
-        /// repeated per column of Grid, and rows still start from the shared Row field.
+        /// repeated per column of Grid, and rows are counted in the shared Row field from 1.
         /// </summary>
         private async void  fnExportGstr2BAnnualXLAmendment()
         {
@@ -303,17 +315,18 @@ namespace EvviTo.Controls.GSTR
 
                 #region Work on Data
 
+                Row = 1;
                 foreach (var item in list)
                 {
 
                     worksheet.Range[Row + 1, (int)Column.FilingPeriodId].Value = ListCodeItem.FilingPeriods.FirstOrDefault(x => x.Code == item.FilingPeriod.Substring(0, 2)).Text + item.FilingPeriod.Substring(2, 4);
-                    worksheet.Range[Row + 1, (int)Column.DocumentTypeId].Value = ListCodeItem.D_DocTypes.FirstOrDefault(x => x.Code == item.DocumentType).Text;
-                    worksheet.Range[Row + 1, (int)Column.TypeOfInwardSupplyId].Value = ListCodeItem.E_InwardSupplyTypes.FirstOrDefault(x => x.Code == item.TypeOfInwardSupply).Text;
+                    worksheet.Range[Row + 1, (int)Column.DocumentTypeId].Value = ListCodeItem.D_DocTypes.FirstOrDefault(x => x.Code == item.DocumentType)?.Text;
+                    worksheet.Range[Row + 1, (int)Column.TypeOfInwardSupplyId].Value = ListCodeItem.E_InwardSupplyTypes.FirstOrDefault(x => x.Code == item.TypeOfInwardSupply)?.Text;
 
-                    worksheet.Range[Row + 1, (int)Column.SupplierFilingPeriodId].Value = ListCodeItem.FilingPeriods.FirstOrDefault(x => x.Code == item.SupplierFilingPeriod.Substring(0, 2)).Text + item.SupplierFilingPeriod.Substring(2, 4);
+                    worksheet.Range[Row + 1, (int)Column.SupplierFilingPeriodId].Value = ListCodeItem.FilingPeriods.FirstOrDefault(x => x.Code == item.SupplierFilingPeriod.Substring(0, 2))?.Text + item.SupplierFilingPeriod.Substring(2, 4);
 
-                    worksheet.Range[Row + 1, (int)Column.ITCAvilabiltyId].Value = ListCodeItem.ITCAvailbilityCodes.FirstOrDefault(x => x.Code == item.ITCAvailability).Text;
-                    worksheet.Range[Row + 1, (int)Column.ReasonId].Value = ListCodeItem.A_ECO_ITCNotAvails.FirstOrDefault(x => x.Code == item.ReasonItcUnavailability).Text;
+                    worksheet.Range[Row + 1, (int)Column.ITCAvilabiltyId].Value = ListCodeItem.ITCAvailbilityCodes.FirstOrDefault(x => x.Code == item.ITCAvailability)?.Text;
+                    worksheet.Range[Row + 1, (int)Column.ReasonId].Value = ListCodeItem.A_ECO_ITCNotAvails.FirstOrDefault(x => x.Code == item.ReasonItcUnavailability)?.Text;
 
 
 
