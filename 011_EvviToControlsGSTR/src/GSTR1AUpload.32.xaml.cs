@@ -39,14 +39,15 @@ namespace EvviTo.Controls.GSTR
                 if ((DataSource?.CreditDebitsRegDealerAmedment?.Count ?? 0) > 0)
                 {
                     // Rows with ctlUploadFlag "U" are skipped and keep their existing flags and
-                    // messages. Rows that fail get "V", which stays set for the next run, so they
-                    // are checked again.
+                    // messages. Every other row has its flag cleared and is checked again; rows
+                    // that fail get "V".
                     foreach (var item in DataSource?.CreditDebitsRegDealerAmedment.Where(x => x.ctlUploadFlag != "U"))
                     {
                         // err is reused by every check; each check overwrites it before appending,
                         // so it only holds the latest message.
                         string err = "";
                         item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.ActionFlagValidationFlag = 0;
                         item.CGSTAmtValidationFlag = 0;
                         // A receiver GSTIN already confirmed (flag 1) is not reset, so the
@@ -106,9 +107,8 @@ namespace EvviTo.Controls.GSTR
                             item.CGSTINValidationFlag = 2;
                             err = "GSTIN Not Given. ";
                         }
-                        // This tests the row flag, not this section alone. A row left "V" from an
-                        // earlier run gets err logged again even if its GSTIN passed, and err may
-                        // still be empty then.
+                        // The flag was cleared at the top of the loop, so "V" here means a GSTIN
+                        // check above failed and err holds its message.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage += err;
