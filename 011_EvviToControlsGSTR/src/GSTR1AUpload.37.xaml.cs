@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
                 bool blnValid = true;
                 // The loop below runs only when this count is above zero. A null DataSource or a
                 // null list gives a null count, and null > 0 is false, so nothing is validated.
-                var ds = DataSource?.B2BAInvs?.Count;
+                var ds = DataSource?.EcomB2baDetail?.Count;
                 var CurrentRecord = 0;
                 tabEcomB2ba.Foreground = System.Windows.Media.Brushes.Black;
                 // Drops any grouping from an earlier run, so a clean pass leaves the grid
@@ -52,8 +52,10 @@ namespace EvviTo.Controls.GSTR
                             item.STINValidationFlag = 0;
                         }
 
-                        // Every other field flag is cleared on each run, so a row corrected since
-                        // the last pass no longer shows as invalid.
+                        // Every other field flag, the message and the row flag are cleared on each
+                        // run, so a row corrected since the last pass no longer shows as invalid.
+                        item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.OriginalInvNoValidationFlag = 0;
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
@@ -98,8 +100,7 @@ namespace EvviTo.Controls.GSTR
                             item.STINValidationFlag = 2;
                             errorMessage = "Invalid GSTIN. ";
                         }
-                        // ErrorMessage is appended to, never reset here, so messages from earlier
-                        // passes stay on the row.
+                        // The row flag was cleared above, so "V" here means the GSTIN check failed.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage = item.ErrorMessage + errorMessage;
@@ -108,6 +109,7 @@ namespace EvviTo.Controls.GSTR
                         }
                         // The recipient GSTIN follows the same rule as the supplier GSTIN: empty
                         // is invalid, and a value already marked 1 is skipped.
+                        errorMessage = "";
                         if (!string.IsNullOrEmpty(item.RTIN))
                         {
                             if (item.RTINValidationFlag != 1)
@@ -130,7 +132,9 @@ namespace EvviTo.Controls.GSTR
                             item.RTINValidationFlag = 2;
                             errorMessage = "Invalid GSTIN. ";
                         }
-                        if (item.ctlUploadFlag == "V")
+                        // errorMessage is cleared before the recipient GSTIN block, so a message
+                        // is added here only when that block found an error.
+                        if (errorMessage != "")
                         {
                             item.ErrorMessage = item.ErrorMessage + errorMessage;
                             blnValid = false;
