@@ -49,8 +49,10 @@ namespace EvviTo.Controls.GSTR
 						if (item.OriginalRTINValidationFlag != 1)
 							item.OriginalRTINValidationFlag = 0;
 
-						// Every other flag is cleared on each run, so a field corrected since the
-						// last run no longer shows as an error.
+						// Every other flag, the message and the row flag are cleared on each run,
+						// so a field corrected since the last run no longer shows as an error.
+						item.ErrorMessage = "";
+						item.ctlUploadFlag = "";
 						item.CGSTAmtValidationFlag = 0;
 						item.IGSTAmtValidationFlag = 0;
 						item.InvCessAmtValidationFlag = 0;
@@ -96,8 +98,7 @@ namespace EvviTo.Controls.GSTR
 							i = "Invalid GSTIN. ";
 						}
 
-						// The flag is tested rather than a local result, so a row already marked
-						// "V" before this run adds the message again.
+						// The row flag was cleared above, so "V" here means the GSTIN check failed.
 						if (item.ctlUploadFlag == "V")
 						{
 							item.ErrorMessage += i;
@@ -105,6 +106,7 @@ namespace EvviTo.Controls.GSTR
 							AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, i, "", "", 0d);
 						}
 
+						i = "";
 						if (!string.IsNullOrEmpty(item.OriginalRTIN))
 						{
 							if (item.OriginalRTINValidationFlag != 1)
@@ -128,9 +130,9 @@ namespace EvviTo.Controls.GSTR
 							i = "Invalid Original Receiver GSTIN. ";
 						}
 
-						// The variable i is not cleared after the GSTIN block, so the message
-						// appended here can be the earlier text when no new error was found.
-						if (item.ctlUploadFlag == "V")
+						// i is cleared before the original GSTIN block, so a message is appended
+						// here only when that block found an error.
+						if (i != "")
 						{
 							item.ErrorMessage += i;
 							blnValid = false;
