@@ -37,9 +37,9 @@ namespace EvviTo.Controls.GSTR
                 // render first.
                 await Task.Delay(100);
                 bool blnValid = true;
-                // Whether any checking happens at all is decided by the B2BInvs count, not by the
-                // number of EcomB2bDetail rows.
-                int ds = DataSource?.B2BInvs?.Count ?? 0;
+                // Whether any checking happens at all is decided by the number of EcomB2bDetail
+                // rows.
+                int ds = DataSource?.EcomB2bDetail?.Count ?? 0;
                 int CurrentRecord = 0;
                 int? i;
                 tabEcomB2b.Foreground = System.Windows.Media.Brushes.Black;
