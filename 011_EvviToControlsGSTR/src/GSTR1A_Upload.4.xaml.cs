@@ -146,9 +146,9 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Only the first two characters of the taxpayer GSTIN and of RTIN are
                         // compared, as state codes; differing codes make this an INTER supply with
-                        // all tax as IGST. A null RTIN gives null here, which never equals a
-                        // string, so it also takes the INTER branch.
-                        if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
+                        // all tax as IGST. An RTIN shorter than two characters gives null here,
+                        // which never equals a string, so it also takes the INTER branch.
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             DataGridName.View.GetItemProperties().SetValue(ExecSelected, Math.Round(dblTaxableValue * (dblTaxRate / 100), 2), "IGSTAmt");
                             DataGridName.View.GetItemProperties().SetValue(ExecSelected, null, "CGSTAmt");
@@ -171,7 +171,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else if (string.IsNullOrEmpty(strPOS.ToString()))
                     {
-                        if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             DataGridName.View.GetItemProperties().SetValue(ExecSelected, Math.Round(dblTaxableValue * (dblTaxRate / 100), 2), "IGSTAmt");
                             DataGridName.View.GetItemProperties().SetValue(ExecSelected, null, "CGSTAmt");
