@@ -55,6 +55,11 @@ namespace EvviTo.Controls.GSTR
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     timOTP.Elapsed -= OTPTimerTick;
                     SecondsElapsed = 300;
+                    // The OTP of an earlier request is no longer valid; left in place, the first
+                    // poll would take it as fetched and stop the timer. The flag an earlier
+                    // success left set would keep every poll from starting.
+                    EVCOTP = "";
+                    OTPFetchInProgress = false;
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
