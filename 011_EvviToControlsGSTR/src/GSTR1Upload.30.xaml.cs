@@ -90,9 +90,10 @@ namespace EvviTo.Controls.GSTR
                         item.SGSTAmtValidationFlag = 0;
                         // Validate Taxable Value
                         item.TaxableValueValidationFlag = 0;
-                        // ErrorMessage is rebuilt on every run. ctlUploadFlag is not cleared here,
-                        // so a row set to "V" by an earlier run still reads "V" below.
+                        // ErrorMessage is rebuilt on every run, and a "V" left on ctlUploadFlag by
+                        // an earlier run is cleared so the checks below decide it again.
                         item.ErrorMessage = "";
+                        if (item.ctlUploadFlag == "V") item.ctlUploadFlag = "";
                         // In a view mode containing "Save", the row's ActionFlag is also cleared.
                         if (DataSource.ViewMode.Contains("Save"))
                         {
@@ -135,7 +136,7 @@ namespace EvviTo.Controls.GSTR
                         }
 
                         // Records the CTIN failure. The test reads ctlUploadFlag rather than
-                        // CtinValidationFlag, so any row already flagged "V" enters this block.
+                        // CtinValidationFlag; at this point only a CTIN failure has set it to "V".
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage += invalidmsg;
@@ -410,7 +411,7 @@ namespace EvviTo.Controls.GSTR
                         // Validate IGST Amount
                         // If GSTR1 POS = Our GSTIN then SGST & CGST Amount Must be 0
                         // If GSTR1 POS = Other State then IGST Amount Must be 0
-                        if (item?.CTIN?.Trim().Length > 0)
+                        if (item?.CTIN?.Trim().Length > 0 && string.IsNullOrEmpty(item.POS))
                         {
                             if (string.IsNullOrEmpty(item.POS))
                             {
@@ -454,7 +455,7 @@ namespace EvviTo.Controls.GSTR
                         // Validate CGST and SGST Amount
                         // If GSTR1 POS = Our GSTIN then SGST & CGST Amount Must be 0
                         // If GSTR1 POS = Other State then IGST Amount Must be 0
-                        if (item?.CTIN?.Trim().Length > 0)
+                        if (item?.CTIN?.Trim().Length > 0 && string.IsNullOrEmpty(item.POS))
                         {
                             if (string.IsNullOrEmpty(item.POS))
                             {
