@@ -70,6 +70,9 @@ namespace EvviTo.Controls.GSTR
                         item.PlaceOfSupplyValidationFlag = 0;
                         item.ReverseChargeValidationFlag = 0;
                         item.InvoiceTypeValidationFlag = 0;
+                        // The row flag is cleared too, so a row fixed since an earlier run is
+                        // marked "V" only if a check below fails again.
+                        item.ctlUploadFlag = "";
 
                         // In a view mode containing "Save", the row's action flag is cleared
                         // before checking.
@@ -107,9 +110,8 @@ namespace EvviTo.Controls.GSTR
                             item.CGSTINValidationFlag = 2;
                             Message = "GSTIN Not Given. ";
                         }
-                        // The error is added only when ctlUploadFlag is "V". A row that already
-                        // carried "V" from an earlier run would also log Message here, and Message
-                        // may still be empty at this point.
+                        // The error is added only when ctlUploadFlag is "V". The flag was cleared
+                        // above, so here only a GSTIN check can have set it, together with Message.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage = item.ErrorMessage + Message;
