@@ -39,9 +39,9 @@ namespace EvviTo.Controls.GSTR
                 // Yields once so the progress panel can render before the loop starts.
                 await Task.Delay(100);
                 bool blnValid = true;
-                // The row count comes from B2BInvs, not EcomB2bDetail, so the loop is skipped
-                // whenever B2BInvs is null or empty, even if there are e-commerce rows.
-                int ds = DataSource?.B2BInvs?.Count ?? 0;
+                // The row count comes from EcomB2bDetail, so the loop is skipped only when there
+                // are no e-commerce rows.
+                int ds = DataSource?.EcomB2bDetail?.Count ?? 0;
                 int CurrentRecord = 0;
 
                 tabEcomB2b.Foreground = Brushes.Black;
@@ -69,8 +69,10 @@ namespace EvviTo.Controls.GSTR
                         if (item.STINValidationFlag != 1)
                             item.STINValidationFlag = 0;
 
-                        // All other field flags are cleared each run; 2 marks a failed field and 0
-                        // a field not in error.
+                        // All other field flags, the message and the row flag are cleared each run;
+                        // 2 marks a failed field and 0 a field not in error.
+                        item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
                         item.InvCessAmtValidationFlag = 0;
@@ -117,9 +119,7 @@ namespace EvviTo.Controls.GSTR
                             strErrMsg = "Invalid GSTIN. ";
                         }
 
-                        // This block reads ctlUploadFlag, which may be "V" from an earlier run, so
-                        // a row that failed before gets strErrMsg appended again even when STIN
-                        // now passes.
+                        // The row flag was cleared above, so "V" here means the STIN check failed.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage += strErrMsg;
@@ -128,6 +128,7 @@ namespace EvviTo.Controls.GSTR
                         }
 
                         // Same check as STIN, applied to RTIN.
+                        strErrMsg = "";
                         if (!string.IsNullOrEmpty(item.RTIN))
                         {
                             if (item.RTINValidationFlag != 1)
@@ -151,10 +152,9 @@ namespace EvviTo.Controls.GSTR
                             strErrMsg = "Invalid GSTIN. ";
                         }
 
-                        // Because ctlUploadFlag is still "V" after an STIN failure, this block
-                        // also fires for that row, so the same message can be appended and logged
-                        // twice.
-                        if (item.ctlUploadFlag == "V")
+                        // strErrMsg is cleared before the RTIN block, so a message is appended and
+                        // logged here only when that block found an error.
+                        if (strErrMsg != "")
                         {
                             item.ErrorMessage += strErrMsg;
                             blnValid = false;
