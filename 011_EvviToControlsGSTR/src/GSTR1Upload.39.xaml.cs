@@ -38,10 +38,10 @@ namespace EvviTo.Controls.GSTR
                 // the loop starts.
                 await Task.Delay(100);
                 bool blnValid = true;
-                // The row count comes from B2BAInvs, but the loop runs over EcomB2baDetail. When
-                // B2BAInvs is null or empty, no EcomB2ba row is checked and the method returns
-                // without changing the grid.
-                int ds = DataSource?.B2BAInvs?.Count ?? 0;
+                // The row count comes from EcomB2baDetail, the list the loop runs over. When it is
+                // null or empty, no EcomB2ba row is checked and the method returns without
+                // changing the grid.
+                int ds = DataSource?.EcomB2baDetail?.Count ?? 0;
                 int CurrentRecord = 0;
                 tabEcomB2ba.Foreground = Brushes.Black;
 
@@ -57,9 +57,8 @@ namespace EvviTo.Controls.GSTR
 
                 if (ds > 0)
                 {
-                    // Rows already flagged "U" are skipped. Rows flagged "V" on an earlier run are
-                    // checked again but keep their "V" flag, because nothing in this loop sets the
-                    // flag back.
+                    // Rows already flagged "U" are skipped. Every other row has its message and
+                    // flag cleared below and is checked again.
                     foreach (var item in DataSource?.EcomB2baDetail?.Where(x => x.ctlUploadFlag != "U"))
                     {
                         var ErrMsg = "";
@@ -67,10 +66,12 @@ namespace EvviTo.Controls.GSTR
                         ErrMsg = "";
 
                         // A GSTIN that passed before (flag 1) keeps its flag and is not validated
-                        // again. Every other field flag is reset to 0 so that only the errors of
-                        // this run are shown.
+                        // again. Every other field flag, the message and the row flag are reset so
+                        // that only the errors of this run are shown.
                         if (item.RTINValidationFlag != 1) { item.RTINValidationFlag = 0; }
                         if (item.STINValidationFlag != 1) { item.STINValidationFlag = 0; }
+                        item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.OriginalInvNoValidationFlag = 0;
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
@@ -115,9 +116,7 @@ namespace EvviTo.Controls.GSTR
                             item.STINValidationFlag = 2;
                             ErrMsg = "Invalid GSTIN. ";
                         }
-                        // This tests the row flag, not the result of the GSTIN check. A row
-                        // already flagged "V" therefore gets ErrMsg appended again, and ErrMsg may
-                        // be empty here.
+                        // The row flag was cleared above, so "V" here means the GSTIN check failed.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage = item.ErrorMessage + ErrMsg;
@@ -125,9 +124,10 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("EcomB2BA", item.STIN, item.InvNo, item.POS, ErrMsg, "", "");
                         }
 
-                        // Because of the second condition, a receiver GSTIN that passed before
-                        // (flag 1) goes to the else branch and is marked invalid.
-                        if (!string.IsNullOrEmpty(item.RTIN) && (item.RTINValidationFlag != 1))
+                        // A receiver GSTIN that passed before (flag 1) keeps its flag. An empty
+                        // one goes to the else branch and is marked invalid.
+                        ErrMsg = "";
+                        if (!string.IsNullOrEmpty(item.RTIN))
                         {
                             if (item.RTINValidationFlag != 1)
                             {
@@ -149,9 +149,9 @@ namespace EvviTo.Controls.GSTR
                             item.RTINValidationFlag = 2;
                             ErrMsg = "Invalid GSTIN. ";
                         }
-                        // The same row-flag test as for STIN, so errors found earlier in this row
-                        // can cause a second entry here, listed under "EcomB2B".
-                        if (item.ctlUploadFlag == "V")
+                        // ErrMsg is cleared before the receiver GSTIN block, so a message is added
+                        // here only when that block found an error. It is listed under "EcomB2B".
+                        if (ErrMsg != "")
                         {
                             item.ErrorMessage = item.ErrorMessage + ErrMsg;
                             blnValid = false;
