@@ -59,7 +59,8 @@ namespace EvviTo.Controls.GSTR
                     TabEcomA.Foreground = Brushes.Black;
                 }
                 // Values are captured once, before any cell is rewritten. The calculations below
-                // therefore use the row as it stood when editing ended.
+                // therefore use the row as it stood when editing ended, except the SupplyType test
+                // of the last block.
                 var POS = rowData?.POS ?? "";
                 var RTIN = rowData?.RTIN ?? "";
                 var ORTIN = rowData?.OriginalRTIN ?? "";
@@ -154,9 +155,9 @@ namespace EvviTo.Controls.GSTR
 
                         // Compares the first two characters of the taxpayer's GSTIN with those of
                         // RTIN. Different prefixes give the IGST-only split, and equal prefixes
-                        // give the CGST/SGST halves. An RTIN shorter than two characters throws
-                        // here, and the catch below logs it, leaving the row partly updated.
-                        if (GSTIN.Substring(0, 2) != RTIN.ToString().Substring(0, 2))
+                        // give the CGST/SGST halves. An RTIN shorter than two characters gives null
+                        // here, which never equals a string, so it takes the IGST-only split.
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             sfdata.View.GetItemProperties().SetValue(rowData, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             sfdata.View.GetItemProperties().SetValue(rowData, null, "CGSTAmt");
@@ -182,7 +183,7 @@ namespace EvviTo.Controls.GSTR
                         if (string.IsNullOrEmpty(POS.ToString()))
                         {
 
-                            if (GSTIN.Substring(0, 2) != RTIN.ToString().Substring(0, 2))
+                            if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                             {
                                 sfdata.View.GetItemProperties().SetValue(rowData, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                                 sfdata.View.GetItemProperties().SetValue(rowData, null, "CGSTAmt");
@@ -221,15 +222,15 @@ namespace EvviTo.Controls.GSTR
                 }
                 // This block runs after the one above, so for Rate, TaxableValue and POS edits its
                 // tax split and SupplyType are the ones left on the row. It branches on SupplyType
-                // as read before any of the writes above.
-                if (sfdata.CurrentColumn.MappingName == "SupplyType" || sfdata.CurrentColumn.MappingName == "Rate" || sfdata.CurrentColumn.MappingName == "TaxableValue" || sfdata.CurrentColumn.MappingName == "POS")
+                // as it stands after the writes above. SEWOP rows keep the split set above.
+                if (InvoiceType != "SEWOP" && (sfdata.CurrentColumn.MappingName == "SupplyType" || sfdata.CurrentColumn.MappingName == "Rate" || sfdata.CurrentColumn.MappingName == "TaxableValue" || sfdata.CurrentColumn.MappingName == "POS"))
                 {
-                    if (SupplyType == "INTER")
+                    if ((rowData.SupplyType ?? "") == "INTER")
                     {
                         sfdata.View.GetItemProperties().SetValue(rowData, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
                         sfdata.View.GetItemProperties().SetValue(rowData, null, "CGSTAmt");
                         sfdata.View.GetItemProperties().SetValue(rowData, null, "SGSTAmt");
-                        sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round((TaxableValue * (Rate / 100)), 2)), "TotalAmount");
+                        sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round((TaxableValue * (Rate / 100)), 2)) + InvCessAmt, "TotalAmount");
                     }
                     else
                     {
@@ -407,7 +408,7 @@ namespace EvviTo.Controls.GSTR
                             sfdata.View.GetItemProperties().SetValue(rowData, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
                             sfdata.View.GetItemProperties().SetValue(rowData, null, "CGSTAmt");
                             sfdata.View.GetItemProperties().SetValue(rowData, null, "SGSTAmt");
-                            sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round((TaxableValue * (Rate / 100)), 2)), "TotalAmount");
+                            sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round((TaxableValue * (Rate / 100)), 2)) + InvCessAmt, "TotalAmount");
                         }
                         else
                         {
@@ -424,7 +425,7 @@ namespace EvviTo.Controls.GSTR
                         sfdata.View.GetItemProperties().SetValue(rowData, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
                         sfdata.View.GetItemProperties().SetValue(rowData, null, "CGSTAmt");
                         sfdata.View.GetItemProperties().SetValue(rowData, null, "SGSTAmt");
-                        sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round((TaxableValue * (Rate / 100)), 2)), "TotalAmount");
+                        sfdata.View.GetItemProperties().SetValue(rowData, TaxableValue + (Math.Round((TaxableValue * (Rate / 100)), 2)) + InvCessAmt, "TotalAmount");
                     }
                     else
                     {
