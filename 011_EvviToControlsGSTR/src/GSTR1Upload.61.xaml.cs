@@ -104,11 +104,11 @@ namespace EvviTo.Controls.GSTR
                 {
                     // A new action flag is copied to every row with the same RTIN, STIN and
                     // invoice number, so all lines of one invoice carry the same action. Rows
-                    // whose ctlUploadFlag is not null are left untouched, and that includes "" and
-                    // "U".
+                    // whose ctlUploadFlag is neither null nor "", such as "U", are left
+                    // untouched.
                     var EcomB2bDetail = new List<Gstr1.DBEcomB2bDetail>();
                     EcomB2bDetail = new List<Gstr1.DBEcomB2bDetail>(DataSource.EcomB2bDetail
-                                .Where(x => x.RTIN == RTIN && x.STIN == STIN && x.InvNo == InvNo && x.ctlUploadFlag == null).ToList());
+                                .Where(x => x.RTIN == RTIN && x.STIN == STIN && x.InvNo == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
 
                     for (int i = 0; i < EcomB2bDetail.Count; i++)
                     {
@@ -190,9 +190,9 @@ namespace EvviTo.Controls.GSTR
                     else if (InvoiceType == "DE")
                     {
                         // For DE invoices, the first two characters of the taxpayer's GSTIN are
-                        // compared with those of RTIN. An RTIN shorter than two characters makes
-                        // Substring throw, and the catch logs it.
-                        if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
+                        // compared with those of RTIN. An RTIN shorter than two characters gives
+                        // null here, which never equals a string, so it takes the INTER branch.
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             sfData.View.GetItemProperties().SetValue(SectionData, Math.Round((TaxableVal * (Rate / 100)), 2), "IGSTAmt");
                             sfData.View.GetItemProperties().SetValue(SectionData, null, "CGSTAmt");
@@ -214,7 +214,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else if (string.IsNullOrEmpty(POS.ToString()))
                     {
-                        if (GSTIN.Substring(0, 2) != RTIN?.ToString()?.Substring(0, 2))
+                        if (GSTIN.Substring(0, 2) != (RTIN.Length >= 2 ? RTIN.Substring(0, 2) : null))
                         {
                             sfData.View.GetItemProperties().SetValue(SectionData, Math.Round((TaxableVal * (Rate / 100)), 2), "IGSTAmt");
                             sfData.View.GetItemProperties().SetValue(SectionData, null, "CGSTAmt");
