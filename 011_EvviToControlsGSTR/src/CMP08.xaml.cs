@@ -162,9 +162,13 @@ namespace EvviTo.Controls.GSTR
                     // onward. Substring throws if TxnID is shorter than that.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     // The handler is detached before it is attached and the countdown restarts, so a
-                    // repeated request leaves one subscription and a full five-minute window.
+                    // repeated request leaves one subscription and a full five-minute window. The
+                    // fetch flag and the OTP of an earlier request are cleared, so the polls fetch
+                    // the new OTP.
                     timOTP.Elapsed -= new ElapsedEventHandler(OTPTimerTick);
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     timOTP.Elapsed += new ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
