@@ -715,6 +715,8 @@ namespace EvviTo.Controls.GSTR
                     timOTP.Stop();
                     timOTP.Elapsed -= new System.Timers.ElapsedEventHandler(OTPTimerTick);
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     timOTP.Elapsed += new System.Timers.ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
