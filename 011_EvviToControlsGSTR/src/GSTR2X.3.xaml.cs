@@ -510,8 +510,12 @@ namespace EvviTo.Controls.GSTR
                     EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
                     // The handler is removed before it is added and the countdown restarts, so a
                     // repeated OTP request leaves one subscription and a full five-minute window.
+                    // The fetch flag and the OTP of an earlier request are cleared, so the polls
+                    // fetch the new OTP.
                     timOTP.Elapsed -= OTPTimerTick;
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
