@@ -834,6 +834,8 @@ namespace EvviTo.Controls.GSTR
                         this.EvcOTPTxnID = GstSession.TxnID.Substring(10);
                         this.timOTP.Elapsed -= new ElapsedEventHandler(this.OTPTimerTick);
                         this.SecondsElapsed = 300;
+                        this.OTPFetchInProgress = false;
+                        this.EVCOTP = "";
                         this.timOTP.Elapsed += new ElapsedEventHandler(this.OTPTimerTick);
                         this.timOTP.Start();
                     }
