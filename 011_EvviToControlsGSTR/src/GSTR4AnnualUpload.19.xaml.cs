@@ -37,6 +37,8 @@ namespace EvviTo.Controls.GSTR
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     timOTP.Elapsed -= new ElapsedEventHandler(OTPTimerTick);
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     timOTP.Elapsed += new ElapsedEventHandler(OTPTimerTick);
                     timOTP.Start();
                 }
