@@ -93,6 +93,8 @@ namespace EvviTo.Controls.GSTR
                     // dropped; a TxnID shorter than ten characters throws here.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     // Detaching before attaching keeps exactly one handler on the timer when the
                     // button is pressed more than once.
                     timOTP.Elapsed -= OTPTimerTick;
@@ -152,8 +154,8 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = $"OTP Fetched Successfully";
                 timOTP.Stop();
 
-                // OTPFetchInProgress is left set on success, so no further fetch starts even if
-                // the timer runs again.
+                // OTPFetchInProgress is left set on success, so no further fetch starts until a
+                // new OTP request clears it.
                 if (!string.IsNullOrEmpty(OTPRespJson) && OTPRespJson.Length == 6)
                     EVCOTP = OTPRespJson;
             }
