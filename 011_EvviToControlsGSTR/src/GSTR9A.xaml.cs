@@ -556,9 +556,13 @@ namespace EvviTo.Controls.GSTR
                     // character on; the id must be longer than ten characters.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     // The handler is detached before it is attached and the countdown restarts, so a
-                    // repeated request leaves one subscription and a full five-minute window.
+                    // repeated request leaves one subscription and a full five-minute window. The
+                    // fetch flag and the OTP of an earlier request are cleared, so the polls fetch
+                    // the new OTP.
                     timOTP.Elapsed -= OTPTimerTick;
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
 
@@ -582,8 +586,8 @@ namespace EvviTo.Controls.GSTR
             }
             tSpan = TimeSpan.FromSeconds(SecondsElapsed);
 
-            // OTPFetchInProgress prevents overlapping lookups; it is cleared only when a lookup
-            // fails, so after success no more lookups start.
+            // OTPFetchInProgress prevents overlapping lookups; it is cleared when a lookup fails
+            // or a new OTP is requested, so after success no more lookups start.
             if (_Session.TryFetchOTPEverySeconds > 0 && !OTPFetchInProgress && SecondsElapsed % _Session.TryFetchOTPEverySeconds == 0)
             {
                 OTPFetchInProgress = true;
