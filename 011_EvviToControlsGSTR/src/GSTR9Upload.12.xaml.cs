@@ -461,9 +461,12 @@ namespace EvviTo.Controls.GSTR
           // longer than 10 characters.
           EvcOTPTxnID = GstSession.TxnID.Substring(10);
           // The handler is detached before it is attached and the countdown restarts, so a
-          // repeated request leaves one subscription and a full five-minute window.
+          // repeated request leaves one subscription and a full five-minute window. The fetch
+          // flag and the OTP of an earlier request are cleared, so the polls fetch the new OTP.
           timOTP.Elapsed -= new ElapsedEventHandler(OTPTimerTick);
           SecondsElapsed = 300;
+          OTPFetchInProgress = false;
+          EVCOTP = "";
           timOTP.Elapsed += new ElapsedEventHandler(OTPTimerTick);
           timOTP.Start();
         }
@@ -488,8 +491,8 @@ namespace EvviTo.Controls.GSTR
 
       tSpan = TimeSpan.FromSeconds(SecondsElapsed);
 
-      // OTPFetchInProgress keeps polls from overlapping. It is cleared only when a fetch fails, so
-      // after a success no further poll starts. The fetch is sent to the Dispatcher because it
+      // OTPFetchInProgress keeps polls from overlapping. It is cleared when a fetch fails or a new
+      // OTP is requested, so after a success no further poll starts. The fetch is sent to the Dispatcher because it
       // touches UI-bound state from the timer thread.
       if (_Session.TryFetchOTPEverySeconds > 0 && !OTPFetchInProgress && (SecondsElapsed % _Session.TryFetchOTPEverySeconds) == 0)
       {
