@@ -644,9 +644,13 @@ namespace EvviTo.Controls.GSTR
                     // the timer. TxnID must have at least 10 characters.
                     EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     // The handler is detached before it is attached and the countdown restarts, so a
-                    // repeated request leaves one subscription and a full five-minute window.
+                    // repeated request leaves one subscription and a full five-minute window. The
+                    // fetch flag and the OTP of an earlier request are cleared, so the polls fetch
+                    // the new OTP.
                     timOTP.Elapsed -= OTPTimerTick;
                     SecondsElapsed = 300;
+                    OTPFetchInProgress = false;
+                    EVCOTP = "";
                     timOTP.Elapsed += OTPTimerTick;
                     timOTP.Start();
                 }
