@@ -261,6 +261,7 @@ namespace EvviTo.Controls.GSTR
 				ContextMenu pp = (ContextMenu)r.Parent;
 				SfDataGrid cc = (SfDataGrid)pp.PlacementTarget;
 				var aa = cc.ItemsSource;
+				bool marked = false;
 				if (MessageBox.Show("Do you want to Mark All Record as Deleted for which TaxPayer Action is Uploaded?", "GalreRen GST - Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
 					if (cc.SelectionUnit == GridSelectionUnit.Cell)
@@ -303,6 +304,7 @@ namespace EvviTo.Controls.GSTR
 									break;
 							}
 							await Task.Delay(10);
+							marked = true;
 						}
 					}
 					else
@@ -333,10 +335,12 @@ namespace EvviTo.Controls.GSTR
 									break;
 							}
 							await Task.Delay(10);
+							marked = true;
 						}
 					}
 				}
-				MessageBox.Show("All Mark for Delete Successfully.");
+				if (marked)
+					MessageBox.Show("All Mark for Delete Successfully.");
 			}
 			catch (Exception ex)
 			{
@@ -479,6 +483,8 @@ namespace EvviTo.Controls.GSTR
 					// The handler is detached before it is attached, so repeated OTP requests
 					// leave exactly one OTPTimerTick subscription instead of stacking duplicates.
 					SecondsElapsed = 300;
+					OTPFetchInProgress = false;
+					EVCOTP = "";
 					timOTP.Elapsed -= OTPTimerTick;
 					timOTP.Elapsed += OTPTimerTick;
 					timOTP.Start();
