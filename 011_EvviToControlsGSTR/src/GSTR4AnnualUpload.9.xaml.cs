@@ -103,8 +103,9 @@ namespace EvviTo.Controls.GSTR
                 var ContextMenu = (ContextMenu)((MenuItem)sender).Parent;
                 SfDataGrid SourceGrid = (SfDataGrid)ContextMenu.PlacementTarget;
                 var SelectedRows = SourceGrid.ItemsSource;
+                bool marked = false;
 
-                // Answering No skips the marking, but the success message below is still shown.
+                // Answering No skips the marking and the success message below.
                 if (MessageBox.Show("Do you want to Mark All Record as Deleted for which TaxPayer Action is Uploaded?", "GalreRen GST - Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     if (SourceGrid.SelectionUnit == GridSelectionUnit.Cell)//If Cell selection.
@@ -170,6 +171,7 @@ namespace EvviTo.Controls.GSTR
                             // The short await yields to the dispatcher after the flags change and
                             // before the success message is shown.
                             await Task.Delay(10);
+                            marked = true;
 
                         }
                     }
@@ -221,13 +223,15 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
                             await Task.Delay(10);
+                            marked = true;
 
                         }
                     }
                 }
-                // This runs on every path that returns no earlier, including No at the prompt and
-                // an empty selection, so it does not prove that any record changed.
-                MessageBox.Show("All Mark for Delete Successfully.");
+                // This is shown after a section has been processed, whether or not any record
+                // actually changed its flag.
+                if (marked)
+                    MessageBox.Show("All Mark for Delete Successfully.");
             }
             catch (Exception Ex)
             {
