@@ -51,6 +51,7 @@ namespace EvviTo.Controls.GSTR
                     var item = (SfDataGrid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
                     // The grid's ItemsSource is read here but not used further in this method.
                     var source = item.ItemsSource;
+                    bool marked = false;
 
                     // Nothing is changed unless the user answers Yes. The dialog covers every
                     // record of the section, not just the selection.
@@ -74,8 +75,8 @@ namespace EvviTo.Controls.GSTR
                             // decides the section below. A selection spread across rows still
                             // leads to one section being processed.
                             var uniqueItems = rows.Distinct().ToList();
-                            // With cell selection mode and nothing selected, no records change,
-                            // but the success message at the end is still shown.
+                            // With cell selection mode and nothing selected, no records change
+                            // and no success message is shown.
                             if (uniqueItems.Count() > 0)
                             {
                                 // The section is chosen by the runtime class name of the first
@@ -493,6 +494,7 @@ namespace EvviTo.Controls.GSTR
                                 // A short yield to the dispatcher after the bulk flag changes,
                                 // before the success message box is shown.
                                 await Task.Delay(10);
+                                marked = true;
                             }
                         }
                         else if (item.SelectedItems.Count() > 0)
@@ -856,12 +858,13 @@ namespace EvviTo.Controls.GSTR
                             // Same short yield as in the cell-mode branch, before the success
                             // message.
                             await Task.Delay(10);
+                            marked = true;
                         }
                     }
-                    // This message is shown whenever the license and status checks pass, whatever
-                    // the dialog answer or the number of records actually changed. Only the two
-                    // HSN detail cases return before it.
-                    MessageBox.Show("All Mark for Delete Successfully.");
+                    // This message is shown after a section has been processed, whether or not any
+                    // record actually changed its flag. The two HSN detail cases return before it.
+                    if (marked)
+                        MessageBox.Show("All Mark for Delete Successfully.");
                 }
 
             }
