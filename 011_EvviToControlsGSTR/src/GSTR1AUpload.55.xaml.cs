@@ -108,13 +108,13 @@ namespace EvviTo.Controls.GSTR
                 double InvCessAmt = Record?.InvCessAmt ?? 0;
 
                 // A changed ActionFlag is copied to every row of the same invoice, matched on
-                // RTIN, STIN and InvNo. Only rows whose ctlUploadFlag is null are changed, so rows
-                // already flagged keep their own flag.
+                // RTIN, STIN and InvNo. Only rows whose ctlUploadFlag is null or "" are changed, so
+                // rows flagged "U" keep their own flag.
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<DBEcomB2bDetail> dt = new List<DBEcomB2bDetail>();
-                    dt = new List<DBEcomB2bDetail>(DataSource.EcomB2bDetail.Where(x => x.RTIN == RTIN && x.STIN == STIN && x.InvNo == InvNo && x.ctlUploadFlag == null).ToList());
+                    dt = new List<DBEcomB2bDetail>(DataSource.EcomB2bDetail.Where(x => x.RTIN == RTIN && x.STIN == STIN && x.InvNo == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < dt.Count; i++)
                     {
                         dt[i].ActionFlag = ActionFlag;
@@ -491,9 +491,9 @@ namespace EvviTo.Controls.GSTR
                             dataGrid.View.GetItemProperties().SetValue(Record, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(Record, null, "CGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(Record, null, "SGSTAmt");
-                            // The inter-state total here is TaxableValue plus IGST only; cess is
-                            // not added in this branch.
-                            dataGrid.View.GetItemProperties().SetValue(Record, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                            // The inter-state total here is TaxableValue plus IGST plus cess, as
+                            // in the intra-state branch.
+                            dataGrid.View.GetItemProperties().SetValue(Record, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                         }
                         else
                         {
@@ -515,7 +515,7 @@ namespace EvviTo.Controls.GSTR
                             dataGrid.View.GetItemProperties().SetValue(Record, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(Record, null, "CGSTAmt");
                             dataGrid.View.GetItemProperties().SetValue(Record, null, "SGSTAmt");
-                            dataGrid.View.GetItemProperties().SetValue(Record, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2), "TotalAmount");
+                            dataGrid.View.GetItemProperties().SetValue(Record, TaxableValue + Math.Round(TaxableValue * (Rate / 100), 2) + InvCessAmt, "TotalAmount");
                         }
                         else
                         {
