@@ -110,9 +110,9 @@ namespace EvviTo.Controls.GSTR
                     {
                         List<DBEcomB2baDetail> lstRec = new List<DBEcomB2baDetail>();
                         // Copies the new ActionFlag to every row with the same STIN, RTIN and
-                        // InvNo whose ctlUploadFlag is still null. Rows whose flag was set,
-                        // including to "" just above, are left alone.
-                        lstRec = new List<DBEcomB2baDetail>((DataSource).EcomB2baDetail.Where(x => x.STIN == STIN && x.RTIN == RTIN && x.InvNo == InvNo && x.ctlUploadFlag == null).ToList());
+                        // InvNo whose ctlUploadFlag is null or "", the latter including rows
+                        // reset by an edit. Rows marked "U" are left alone.
+                        lstRec = new List<DBEcomB2baDetail>((DataSource).EcomB2baDetail.Where(x => x.STIN == STIN && x.RTIN == RTIN && x.InvNo == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                         for (int icounter = 0; icounter < lstRec.Count; icounter++)
                         {
                             lstRec[icounter].ActionFlag = R_ActionFlag;
