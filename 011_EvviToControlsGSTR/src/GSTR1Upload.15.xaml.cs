@@ -89,10 +89,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     var prt = new List<Gstr1.B2CLInv>();
                     // The edited action flag is copied to every row with the same POS and invoice
-                    // number whose upload flag is still null. Rows whose flag is empty or U are
-                    // left as they are, and that includes the edited row when its flag was just
-                    // reset.
-                    prt = DataSource.B2CLInvs.Where(x => x.POS == POS && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList();
+                    // number whose upload flag is null or empty. Rows whose flag is U are left as
+                    // they are.
+                    prt = DataSource.B2CLInvs.Where(x => x.POS == POS && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int item = 0; item < prt.Count; item++)
                     {
                         prt[item].ActionFlag = Action;
@@ -195,7 +194,7 @@ namespace EvviTo.Controls.GSTR
                 if (s.CurrentColumn.MappingName == "ActionFlag")
                 {
                     var prt = new List<Gstr1.B2CLAInv>();
-                    prt = DataSource.B2CLAInvs.Where(x => x.POS == POS && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList();
+                    prt = DataSource.B2CLAInvs.Where(x => x.POS == POS && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int item = 0; item < prt.Count; item++)
                     {
                         prt[item].ActionFlag = Action;
@@ -273,8 +272,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     var prt = new List<Gstr1.ExportInv>();
                     // Matching here is on export type and invoice number, and, as in the B2CL
-                    // grid, only rows whose upload flag is null are updated.
-                    prt = DataSource.Export.Where(x => x.ExportType == ExportType && x.InvoiceNo == InvNo && x.ctlUploadFlag == null).ToList();
+                    // grid, only rows whose upload flag is null or empty are updated.
+                    prt = DataSource.Export.Where(x => x.ExportType == ExportType && x.InvoiceNo == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int item = 0; item < prt.Count; item++)
                     {
                         prt[item].ActionFlag = Action;
@@ -359,7 +358,7 @@ namespace EvviTo.Controls.GSTR
                 if (s.CurrentColumn.MappingName == "ActionFlag")
                 {
                     var prt = new List<Gstr1.ExportInvAmedment>();
-                    prt = DataSource.ExportAmedment.Where(x => x.ExportType == ExportType && x.InvoiceNo == InvNo && x.ctlUploadFlag == null).ToList();
+                    prt = DataSource.ExportAmedment.Where(x => x.ExportType == ExportType && x.InvoiceNo == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int item = 0; item < prt.Count; item++)
                     {
                         prt[item].ActionFlag = Action;
