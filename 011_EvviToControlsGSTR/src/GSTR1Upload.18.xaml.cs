@@ -46,8 +46,7 @@ namespace EvviTo.Controls.GSTR
                     return;
 
 
-                // A row not already marked "U" is reset to "", so a null flag becomes "". Because
-                // of that, the edited row itself is left out of the null-flag copy below.
+                // A row not already marked "U" is reset to "", so a null flag becomes "".
                 if ((rowData?.ctlUploadFlag ?? "") != "U")
                 {
                     rowData.ctlUploadFlag = "";
@@ -65,13 +64,13 @@ namespace EvviTo.Controls.GSTR
 
 
                 // Only an edit to the action-flag column copies the new flag, and only to rows
-                // with the same POS and supply type whose upload flag is still null.
+                // with the same POS and supply type whose upload flag is null or "".
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<EvviTo.Core.Gstr1.TaxPaidAmedment> myList = new List<Gstr1.TaxPaidAmedment>();
 
-                    myList = new List<Gstr1.TaxPaidAmedment>(DataSource.taxPaidAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    myList = new List<Gstr1.TaxPaidAmedment>(DataSource.taxPaidAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < myList.Count; i++)
                     {
                         myList[i].ActionFlag = ActionFlag;
@@ -200,13 +199,13 @@ namespace EvviTo.Controls.GSTR
 
 
                 // No key filter is applied here, so a new action flag is copied to every nil row
-                // whose upload flag is still null.
+                // whose upload flag is null or "".
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<EvviTo.Core.Gstr1.NilSupply> myList = new List<Gstr1.NilSupply>();
 
-                    myList = new List<Gstr1.NilSupply>(DataSource.Nil.Where(x => x.ctlUploadFlag == null).ToList());
+                    myList = new List<Gstr1.NilSupply>(DataSource.Nil.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < myList.Count; i++)
                     {
                         myList[i].ActionFlag = ActionFlag;
@@ -454,13 +453,13 @@ namespace EvviTo.Controls.GSTR
                 int DocNo = rowData?.DocumentNo ?? 0;
 
                 // The flag is copied to rows with the same document number whose upload flag is
-                // still null.
+                // null or "".
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<EvviTo.Core.Gstr1.DocumentIssued> myList = new List<Gstr1.DocumentIssued>();
 
-                    myList = new List<Gstr1.DocumentIssued>(DataSource.DocIssued.Where(x => x.DocumentNo == DocNo && x.ctlUploadFlag == null).ToList());
+                    myList = new List<Gstr1.DocumentIssued>(DataSource.DocIssued.Where(x => x.DocumentNo == DocNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < myList.Count; i++)
                     {
                         myList[i].ActionFlag = ActionFlag;
