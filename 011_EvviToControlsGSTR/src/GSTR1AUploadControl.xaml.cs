@@ -65,10 +65,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     var list = new List<EvviTo.Core.Gstr1.CreditDebitUnRegistredDealerAmedment>();
                     // Spread the new action flag to every note with the same Type and NoteNum
-                    // whose ctlUploadFlag is still null. Rows already marked "" or "U" keep their
-                    // own flag. The edited row was set to "" just above unless it was "U", so it
-                    // is never part of this list.
-                    list = new List<EvviTo.Core.Gstr1.CreditDebitUnRegistredDealerAmedment>(DataSource.CreditDebitsUnRegDealerAmedment.Where(x => x.Type == Type && x.NoteNum == NoteNum && x.ctlUploadFlag == null).ToList());
+                    // whose ctlUploadFlag is null or "". Rows already marked "U" keep their own
+                    // flag.
+                    list = new List<EvviTo.Core.Gstr1.CreditDebitUnRegistredDealerAmedment>(DataSource.CreditDebitsUnRegDealerAmedment.Where(x => x.Type == Type && x.NoteNum == NoteNum && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < list.Count; i++)
                     {
                         list[i].ActionFlag = ActionFlag;
@@ -158,9 +157,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     var list = new List<EvviTo.Core.Gstr1.TaxLiability>();
                     // Rows are grouped by POS plus SupplyType, and only rows whose ctlUploadFlag
-                    // is still null take the new action flag. The edited row already holds "" or
-                    // "U" at this point, so it is skipped.
-                    list = new List<EvviTo.Core.Gstr1.TaxLiability>(DataSource.TaxLiabilities.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // is null or "" take the new action flag. Rows marked "U" are skipped.
+                    list = new List<EvviTo.Core.Gstr1.TaxLiability>(DataSource.TaxLiabilities.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < list.Count; i++)
                     {
                         list[i].ActionFlag = ActionFlag;
@@ -284,8 +282,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     var list = new List<EvviTo.Core.Gstr1.TaxLiabilityAmedment>();
                     // Same propagation rule as the advance-tax grid: rows with the same POS and
-                    // SupplyType and a null upload mark take the flag.
-                    list = new List<EvviTo.Core.Gstr1.TaxLiabilityAmedment>(DataSource.TaxLiabilitiesAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // SupplyType and a null or "" upload mark take the flag.
+                    list = new List<EvviTo.Core.Gstr1.TaxLiabilityAmedment>(DataSource.TaxLiabilitiesAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < list.Count; i++)
                     {
                         list[i].ActionFlag = ActionFlag;
@@ -402,9 +400,9 @@ namespace EvviTo.Controls.GSTR
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     var list = new List<EvviTo.Core.Gstr1.TaxPaid>();
-                    // Same propagation rule: rows with the same POS and SupplyType and a null
-                    // upload mark take the edited action flag.
-                    list = new List<EvviTo.Core.Gstr1.TaxPaid>(DataSource.taxPaid.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // Same propagation rule: rows with the same POS and SupplyType and a null or
+                    // "" upload mark take the edited action flag.
+                    list = new List<EvviTo.Core.Gstr1.TaxPaid>(DataSource.taxPaid.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < list.Count; i++)
                     {
                         list[i].ActionFlag = ActionFlag;
