@@ -42,10 +42,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr4.B2BInv> Invoicelst = new List<Gstr4.B2BInv>();
                     // Sibling rows are those with the same CTIN and invoice number whose upload
-                    // mark is still null. The row being edited has just had its mark set to ""
-                    // above, so it is not among them. This copies the new action flag across one
-                    // invoice, without touching rows already marked.
-                    Invoicelst = new List<Gstr4.B2BInv>(DataSource.B2BInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList());
+                    // mark is null or "". This copies the new action flag across one invoice,
+                    // without touching rows marked "U".
+                    Invoicelst = new List<Gstr4.B2BInv>(DataSource.B2BInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < Invoicelst.Count; i++)
                     {
                         Invoicelst[i].ActionFlag = flag;
@@ -149,9 +148,9 @@ namespace EvviTo.Controls.GSTR
                 if (DG.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr4.B2BAInv> Invoicelst = new List<Gstr4.B2BAInv>();
-                    // Siblings share the CTIN and invoice number and still have a null upload
-                    // mark. The edited row, whose mark was just set to "", is left out.
-                    Invoicelst = new List<Gstr4.B2BAInv>(DataSource.B2BAInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList());
+                    // Siblings share the CTIN and invoice number and have a null or "" upload
+                    // mark.
+                    Invoicelst = new List<Gstr4.B2BAInv>(DataSource.B2BAInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < Invoicelst.Count; i++)
                     {
                         Invoicelst[i].ActionFlag = flag;
@@ -236,9 +235,9 @@ namespace EvviTo.Controls.GSTR
 
                     List<Gstr4.B2BUr> Invoicelst = new List<Gstr4.B2BUr>();
                     // Unregistered suppliers have no CTIN, so sibling rows are matched on invoice
-                    // number and date instead. Only rows whose upload mark is still null take the
-                    // new flag.
-                    Invoicelst = new List<Gstr4.B2BUr>(DataSource.B2burs.Where(x => x.InvoiceNum == InvNo && x.InvoiceDate == InvDate && x.ctlUploadFlag == null).ToList());
+                    // number and date instead. Only rows whose upload mark is null or "" take
+                    // the new flag.
+                    Invoicelst = new List<Gstr4.B2BUr>(DataSource.B2burs.Where(x => x.InvoiceNum == InvNo && x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < Invoicelst.Count; i++)
                     {
                         Invoicelst[i].ActionFlag = flag;
@@ -315,8 +314,8 @@ namespace EvviTo.Controls.GSTR
 
                     List<Gstr4.B2BUrA> Invoicelst = new List<Gstr4.B2BUrA>();
                     // Amended unregistered rows are grouped by invoice number and date. Only rows
-                    // with a null upload mark take the changed flag.
-                    Invoicelst = new List<Gstr4.B2BUrA>(DataSource.B2burAs.Where(x => x.InvoiceNum == InvNo && x.InvoiceDate == InvDate && x.ctlUploadFlag == null).ToList());
+                    // with a null or "" upload mark take the changed flag.
+                    Invoicelst = new List<Gstr4.B2BUrA>(DataSource.B2burAs.Where(x => x.InvoiceNum == InvNo && x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < Invoicelst.Count; i++)
                     {
                         Invoicelst[i].ActionFlag = flag;
