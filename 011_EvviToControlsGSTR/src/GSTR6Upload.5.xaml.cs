@@ -96,9 +96,9 @@ namespace EvviTo.Controls.GSTR
                 if (datagrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr6.B2BInv> list = new();
-                    // Only lines of the same supplier and invoice whose upload flag is null take
-                    // the new action, so rows already flagged keep their own choice.
-                    list = new(DataSource.B2BInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList());
+                    // Only lines of the same supplier and invoice whose upload flag is null or ""
+                    // take the new action, so rows flagged "U" keep their own choice.
+                    list = new(DataSource.B2BInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < list.Count; i++)
                     {
                         list[i].ActionFlag = value;
