@@ -49,9 +49,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr6.B2BAInv> c = new List<Gstr6.B2BAInv>();
                     // The action flag is copied only to rows with the same CTIN and invoice number
-                    // whose ctlUploadFlag is still null. Rows already marked "" or "U" keep their
-                    // own flag, and that includes the edited row after the reset above.
-                    c = new List<Gstr6.B2BAInv>(DataSource.B2BAInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList());
+                    // whose ctlUploadFlag is null or "". Rows already marked "U" keep their own
+                    // flag.
+                    c = new List<Gstr6.B2BAInv>(DataSource.B2BAInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
 
                     for (int i = 0; i < c?.Count; i++)
                     {
@@ -148,8 +148,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr6.CDN> c = new List<Gstr6.CDN>();
                     // Note rows share the action flag when CTIN and note number match and
-                    // ctlUploadFlag is still null.
-                    c = new List<Gstr6.CDN>(DataSource.CreditDebit.Where(x => x.CTIN == CTIN && x.NoteNum == Notenum && x.ctlUploadFlag == null).ToList());
+                    // ctlUploadFlag is null or "".
+                    c = new List<Gstr6.CDN>(DataSource.CreditDebit.Where(x => x.CTIN == CTIN && x.NoteNum == Notenum && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < c?.Count; i++)
                     {
                         c[i].ActionFlag = actionFlag;
@@ -221,7 +221,7 @@ namespace EvviTo.Controls.GSTR
                     List<Gstr6.CDNA> c = new List<Gstr6.CDNA>();
                     // Amended notes also match on note date, so the same note number on another
                     // date keeps its own action flag.
-                    c = new List<Gstr6.CDNA>(DataSource.CreditDebitAmedment.Where(x => x.CTIN == CTIN && x.NoteNum == Notenum && x.NoteDate == NoteDate && x.ctlUploadFlag == null).ToList());
+                    c = new List<Gstr6.CDNA>(DataSource.CreditDebitAmedment.Where(x => x.CTIN == CTIN && x.NoteNum == Notenum && x.NoteDate == NoteDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < c?.Count; i++)
                     {
                         c[i].ActionFlag = actionFlag;
