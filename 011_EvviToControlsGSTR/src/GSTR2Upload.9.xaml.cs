@@ -72,11 +72,9 @@ namespace EvviTo.Controls.GSTR
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     var lst = new List<Gstr2.Txi>();
-                    // Only rows with the same POS and SupplyType whose ctlUploadFlag is still null
-                    // take the new action flag. A row that has been edited since loading has an
-                    // empty flag rather than null, so it is skipped, and so is the edited row
-                    // itself.
-                    lst = new List<Gstr2.Txi>(DataSource.AdvTaxPaidForReverseCharge.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // Only rows with the same POS and SupplyType whose ctlUploadFlag is null or ""
+                    // take the new action flag; rows marked "U" are skipped.
+                    lst = new List<Gstr2.Txi>(DataSource.AdvTaxPaidForReverseCharge.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (var i = 0; i < lst.Count; i++)
                     {
                         lst[i].ActionFlag = ActionFlag;
@@ -140,9 +138,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     var lst = new List<Gstr2.TaxPaid>();
                     // Same rule as the tax-on-advance grid: matching POS and SupplyType, and
-                    // ctlUploadFlag still null. Rows reset to "" by an earlier edit keep their own
-                    // action flag.
-                    lst = new List<Gstr2.TaxPaid>(DataSource.AdvanceAdjustedForReverseCharge.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // ctlUploadFlag null or "".
+                    lst = new List<Gstr2.TaxPaid>(DataSource.AdvanceAdjustedForReverseCharge.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (var i = 0; i < lst.Count; i++)
                     {
                         lst[i].ActionFlag = ActionFlag;
@@ -262,8 +259,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     var lst = new List<Gstr2.NilData>();
                     // Nil-rated rows have no key to match on, so every row whose ctlUploadFlag is
-                    // still null takes the edited row's action flag.
-                    lst = new List<Gstr2.NilData>(DataSource.nilData.Where(x => x.ctlUploadFlag == null).ToList());
+                    // null or "" takes the edited row's action flag.
+                    lst = new List<Gstr2.NilData>(DataSource.nilData.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (var i = 0; i < lst.Count; i++)
                     {
                         lst[i].ActionFlag = ActionFlag;
@@ -311,9 +308,9 @@ namespace EvviTo.Controls.GSTR
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     var lst = new List<Gstr2.ITCReversal>();
-                    // Every ITC reversal row whose ctlUploadFlag is still null takes the edited
+                    // Every ITC reversal row whose ctlUploadFlag is null or "" takes the edited
                     // row's action flag.
-                    lst = new List<Gstr2.ITCReversal>(DataSource.ItcReversal.Where(x => x.ctlUploadFlag == null).ToList());
+                    lst = new List<Gstr2.ITCReversal>(DataSource.ItcReversal.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (var i = 0; i < lst.Count; i++)
                     {
                         lst[i].ActionFlag = ActionFlag;
