@@ -74,9 +74,9 @@ namespace EvviTo.Controls.GSTR
 
                     List<Gstr2.IsdDtls> FilteredData = new List<Gstr2.IsdDtls>();
                     // Propagation matches supplier GSTIN and document number across the ISD rows
-                    // with an empty ctlUploadFlag, so every row of the same document receives the
-                    // same action.
-                    FilteredData = DataSource.IsdDetail.Where((Func<Gstr2.IsdDtls, bool>)(x => x.Gstin == CTIN && x.DocNum == InvNo && x.ctlUploadFlag == "")).ToList();
+                    // with a null or empty ctlUploadFlag, so every row of the same document
+                    // receives the same action.
+                    FilteredData = DataSource.IsdDetail.Where((Func<Gstr2.IsdDtls, bool>)(x => x.Gstin == CTIN && x.DocNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -151,9 +151,9 @@ namespace EvviTo.Controls.GSTR
 
                     List<Gstr2.B2BInv> FilteredData = new List<Gstr2.B2BInv>();
                     // The chosen action is copied to every row of the same supplier and invoice
-                    // number whose ctlUploadFlag is empty, so all line items of one invoice carry
-                    // one action. Rows flagged "U" are left out.
-                    FilteredData = DataSource.B2BInvs.Where((Func<Gstr2.B2BInv, bool>)(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == "")).ToList();
+                    // number whose ctlUploadFlag is null or empty, so all line items of one
+                    // invoice carry one action. Rows flagged "U" are left out.
+                    FilteredData = DataSource.B2BInvs.Where((Func<Gstr2.B2BInv, bool>)(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -296,7 +296,7 @@ namespace EvviTo.Controls.GSTR
                     }
 
                     List<Gstr2.B2BAInv> FilteredData = new List<Gstr2.B2BAInv>();
-                    FilteredData = DataSource.B2BAInvs.Where((Func<Gstr2.B2BAInv, bool>)(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == "")).ToList();
+                    FilteredData = DataSource.B2BAInvs.Where((Func<Gstr2.B2BAInv, bool>)(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -386,9 +386,9 @@ namespace EvviTo.Controls.GSTR
                     List<Gstr2.B2BUr> FilteredData = new List<Gstr2.B2BUr>();
                     // Unregistered purchases have no supplier GSTIN, so rows are grouped by
                     // invoice number, compared trimmed and case-insensitively, plus the exact
-                    // invoice date. Only rows whose ctlUploadFlag is null take the action, not
-                    // rows where it is the empty string set above.
-                    FilteredData = DataSource.B2burs.Where((Func<Gstr2.B2BUr, bool>)(x => x.InvoiceNum.ToUpper().Trim() == InvNo.ToUpper().Trim() && (x.InvoiceDate == InvDate && x.ctlUploadFlag == null))).ToList();
+                    // invoice date. Only rows whose ctlUploadFlag is null or empty take the
+                    // action.
+                    FilteredData = DataSource.B2burs.Where((Func<Gstr2.B2BUr, bool>)(x => x.InvoiceNum.ToUpper().Trim() == InvNo.ToUpper().Trim() && (x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag)))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -480,8 +480,8 @@ namespace EvviTo.Controls.GSTR
                     List<Gstr2.ImportGoods> FilteredData = new List<Gstr2.ImportGoods>();
                     // Import rows are grouped by bill of entry number, trimmed and
                     // case-insensitive, plus the exact date. As with unregistered purchases, the
-                    // match requires a null ctlUploadFlag, not an empty one.
-                    FilteredData = DataSource.importGoods.Where((Func<Gstr2.ImportGoods, bool>)(x => x.EntryBillNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() && (x.EntryBillDate == EntryDate && x.ctlUploadFlag == null))).ToList();
+                    // match requires a null or empty ctlUploadFlag.
+                    FilteredData = DataSource.importGoods.Where((Func<Gstr2.ImportGoods, bool>)(x => x.EntryBillNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() && (x.EntryBillDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag)))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
