@@ -132,7 +132,7 @@ namespace EvviTo.Controls.GSTR
             // qualifies. The FY string must begin with a four-digit year, and it is parsed outside
             // any try. For example, "2025-2026" gives 2025.
             if ((Convert.ToInt16(FY.Substring(0, 4)) > 2024 && FilingPeriod != "042025" && IsHSNBifurcationInR1andR1AImplementedInProduction)
-                || (GstSession != null && (((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")).Value
+                || (GstSession != null && (((APISession)GstSession)?.ApiSetting?.ASPName?.ToUpper()?.Contains("SANDBOX")) == true
                     && (FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06" || Convert.ToInt16(FY.Substring(0, 4)) > 2023)))
             {
                 // Both HSN summaries share one try, so if the B2B summary throws, the B2C summary
