@@ -183,7 +183,7 @@ namespace EvviTo.Controls.GSTR
                     // Sandbox periods start at July 2023. FY "2023-2024" with Month "07"
                     // qualifies, while Month "04", "05" or "06" of that year does not. Every FY
                     // starting after 2023, such as "2024-2025", qualifies in any month.
-                    isSandboxHsnPeriod = isSandbox.Value && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023);
+                    isSandboxHsnPeriod = isSandbox == true && ((FY == "2023-2024" && Month != "04" && Month != "05" && Month != "06") || Convert.ToInt16(FY.Substring(0, 4)) > 2023);
                 }
 
                 // The B2B and B2C HSN summaries are cleared only under one of the two rules above.
