@@ -53,8 +53,10 @@ namespace EvviTo.Controls.GSTR
                         {
                             item.OriginalRTINValidationFlag = ValidateFlag.None;
                         }
-                        // All other field flags are cleared on every pass, so only errors found in
-                        // this run stay marked in the grid.
+                        // All other field flags, the message and the row flag are cleared on every
+                        // pass, so only errors found in this run stay marked in the grid.
+                        item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = ValidateFlag.None;
                         item.IGSTAmtValidationFlag = ValidateFlag.None;
                         item.InvCessAmtValidationFlag = ValidateFlag.None;
@@ -98,8 +100,8 @@ namespace EvviTo.Controls.GSTR
                             item.RTINValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid GSTIN. ";
                         }
-                        // From here on, a "V" upload flag marks the row as failed. Later checks
-                        // set it again and none of them clear it.
+                        // The row flag was cleared above, so "V" here means the GSTIN check failed.
+                        // From here on, a "V" upload flag marks the row as failed.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
@@ -107,6 +109,7 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("EcomURP2BA", item.RTIN, item.InvNo, item.POS, strValidationError);
                         }
 
+                        strValidationError = "";
                         if (!string.IsNullOrEmpty(item.OriginalRTIN))
                         {
                             if (item.OriginalRTINValidationFlag != ValidateFlag.Valid)
@@ -129,7 +132,9 @@ namespace EvviTo.Controls.GSTR
                             item.OriginalRTINValidationFlag = ValidateFlag.Invalid;
                             strValidationError = "Invalid Original Receiver GSTIN. ";
                         }
-                        if (item.ctlUploadFlag == "V")
+                        // strValidationError is cleared before the original GSTIN block, so a
+                        // message is appended here only when that block found an error.
+                        if (strValidationError != "")
                         {
                             item.ErrorMessage = item.ErrorMessage + strValidationError;
                             blnValid = false;
