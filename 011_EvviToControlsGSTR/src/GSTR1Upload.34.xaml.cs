@@ -32,9 +32,8 @@ namespace EvviTo.Controls.GSTR
                 if (DataSource?.CreditDebitsUnRegDealerAmedment?.Count > 0)
                 {
                     // Rows already marked "U" are skipped and keep their flags and messages. Every
-                    // other row is cleared and checked again. A row that fails is set to "V", but
-                    // a row that passes keeps its old flag, so it is never reset to any other
-                    // value here.
+                    // other row is cleared, its upload flag included, and checked again. A row
+                    // that fails is set to "V".
                     foreach (var item in DataSource?.CreditDebitsUnRegDealerAmedment.Where(x => x.ctlUploadFlag != "U"))
                     {
                         string msg = "";
@@ -55,6 +54,7 @@ namespace EvviTo.Controls.GSTR
                         item.TaxableValueValidationFlag = 0;
                         item.TotalNoteValueValidationFlag = 0;
                         item.TypeValidationFlag = 0;
+                        item.ctlUploadFlag = "";
 
                         // In save view the action flag is blanked on every row checked.
                         if (DataSource.ViewMode.Contains("Save"))
