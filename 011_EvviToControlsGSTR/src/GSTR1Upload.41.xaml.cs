@@ -56,13 +56,15 @@ namespace EvviTo.Controls.GSTR
                         string currErrorMessage = "";
 
                         // A GSTIN that passed on an earlier run keeps flag 1 and is not checked
-                        // again below. Every other flag is reset to 0 on each pass, so stale
-                        // errors from a previous validation do not linger.
+                        // again below. Every other flag, the message and the row flag are reset on
+                        // each pass, so stale errors from a previous validation do not linger.
                         if (item.RTINValidationFlag != 1)
                         {
                             item.RTINValidationFlag = 0;
                         }
 
+                        item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
                         item.InvCessAmtValidationFlag = 0;
@@ -106,8 +108,7 @@ namespace EvviTo.Controls.GSTR
                             currErrorMessage = "Invalid GSTIN. ";
                         }
 
-                        // The test is on ctlUploadFlag, not on currErrorMessage. Rows that were
-                        // already "V" from an earlier pass also enter this block.
+                        // The row flag was cleared above, so "V" here means the GSTIN check failed.
                         if (item.ctlUploadFlag == "V")
                         {
                             item.ErrorMessage = item.ErrorMessage + currErrorMessage;
