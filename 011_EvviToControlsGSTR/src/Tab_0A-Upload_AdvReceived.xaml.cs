@@ -248,8 +248,8 @@ namespace EvviTo.Controls.GSTR
         #region Validate_33-AdvReceivedAmedment
         /// <summary>
         /// Does the same checks as ValidateAdvReceived for the amendment rows, plus checks on the
-        /// original return period. It has no check on negative amounts. ctlUploadFlag is not reset
-        /// here, so a row that was "V" before stays "V" even if it now passes.
+        /// original return period. It has no check on negative amounts. ctlUploadFlag is reset
+        /// here, so a row that was "V" before drops out of the "V" group once it passes.
         /// </summary>
         public async Task ValidateAdvReceivedAmedment()
         {
@@ -279,6 +279,7 @@ namespace EvviTo.Controls.GSTR
                         item.AdvanceReceivedAmtValidationFlag = 0;
 
                         item.OriginalMonthValidationFlag = 0;
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
                         item.InvCessAmtValidationFlag = 0;
@@ -305,7 +306,7 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("AdvReceivedAmedment", "", "", item.POS, ValidationMsg, "", "", 0);
                         }
 
-                        // OriginalMonth is treated as MMYYYY. It must be exactly six characters,
+                        // OriginalMonth is treated as MMYYYY. It must be exactly six digits,
                         // the first two must be a month from 1 to 12, and the last four must be
                         // the filing year or the year before it. The else-if chain reports only
                         // the first rule broken.
@@ -320,7 +321,7 @@ namespace EvviTo.Controls.GSTR
 
                             AddErrorToValidationErrorList("AdvReceivedAmedment", "", "", item.POS, ValidationMsg, "", "", 0);
                         }
-                        else if (item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6)
+                        else if (item.OriginalMonth.Length < 6 || item.OriginalMonth.Length > 6 || !item.OriginalMonth.All(c => c >= '0' && c <= '9'))
                         {
                             FlagBlnVald = false;
 
