@@ -25,19 +25,20 @@ namespace EvviTo.Controls.GSTR
                 {
                     return; 
                 }
-                if(!Directory.Exists("Temp"))
+                string strTempDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                if(!Directory.Exists(strTempDir))
                 {
-                   Directory.CreateDirectory("Temp");
+                   Directory.CreateDirectory(strTempDir);
                 }
                 // Only top-level files in Temp are deleted, so subfolders left by an earlier
                 // report stay. ExtractToDirectory throws if an entry's target file already exists,
                 // so clearing Temp first lets the same report be imported twice.
-                Array.ForEach(Directory.GetFiles("Temp"), path => File.Delete(path));
-                System.IO.Compression.ZipFile.ExtractToDirectory(frmOpnfd.FileName, "Temp");
+                Array.ForEach(Directory.GetFiles(strTempDir), path => File.Delete(path));
+                System.IO.Compression.ZipFile.ExtractToDirectory(frmOpnfd.FileName, strTempDir);
                 string exFile = "";
                 // Only the first file listed in Temp is used; if the zip held none, exFile stays
                 // empty and File.ReadAllText throws, which the catch below logs.
-                foreach (var file in Directory.GetFiles("Temp"))
+                foreach (var file in Directory.GetFiles(strTempDir))
                 {
                     exFile = file; 
                     break;
