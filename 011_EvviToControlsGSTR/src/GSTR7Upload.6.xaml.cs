@@ -141,21 +141,23 @@ namespace EvviTo.Controls.GSTR
                 {
                     return;
                 }
-                // The relative "Temp" folder resolves against the process's current directory.
-                if (!System.IO.Directory.Exists("Temp"))
+                // "Temp" is resolved against the application's base directory, so an open-file
+                // dialog changing the current working directory does not move it.
+                string strTempDir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                if (!System.IO.Directory.Exists(strTempDir))
                 {
-                    System.IO.Directory.CreateDirectory("Temp");
+                    System.IO.Directory.CreateDirectory(strTempDir);
                 }
                 // Old files are removed first so that the first file found after extraction comes
                 // from this archive; subfolders are neither cleared nor read.
-                Array.ForEach(System.IO.Directory.GetFiles("Temp"), delegate (string path) { System.IO.File.Delete(path); });
+                Array.ForEach(System.IO.Directory.GetFiles(strTempDir), delegate (string path) { System.IO.File.Delete(path); });
                 // ExtractToDirectory throws if an entry already exists, which clearing the folder
                 // avoids for top-level files.
-                System.IO.Compression.ZipFile.ExtractToDirectory(fd.FileName, "Temp");
+                System.IO.Compression.ZipFile.ExtractToDirectory(fd.FileName, strTempDir);
                 string FilePath = "";
                 // Only the first extracted file is read; an empty archive leaves FilePath empty
                 // and the read below throws into the catch.
-                foreach (string selectedfile in System.IO.Directory.GetFiles("Temp"))
+                foreach (string selectedfile in System.IO.Directory.GetFiles(strTempDir))
                 {
                     FilePath = selectedfile;
                     break;
