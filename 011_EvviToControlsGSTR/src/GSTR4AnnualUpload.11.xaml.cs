@@ -42,18 +42,19 @@ namespace EvviTo.Controls.GSTR
                 }
                 else
                 {
-                    // "Temp" is resolved against the current working directory, not the
-                    // application folder. Every file in it is deleted before extraction, because
+                    // "Temp" is resolved against the application folder, not the current working
+                    // directory. Every file in it is deleted before extraction, because
                     // ExtractToDirectory throws if an entry already exists there.
-                    if (!Directory.Exists("Temp")) Directory.CreateDirectory("Temp");
-                    Array.ForEach(Directory.GetFiles("Temp"), (path) => { File.Delete(path); });
+                    string strTempDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                    if (!Directory.Exists(strTempDir)) Directory.CreateDirectory(strTempDir);
+                    Array.ForEach(Directory.GetFiles(strTempDir), (path) => { File.Delete(path); });
 
-                    ZipFile.ExtractToDirectory(ofd.FileName, "Temp");
+                    ZipFile.ExtractToDirectory(ofd.FileName, strTempDir);
                     string jsonFile = "";
                     // Only the first file returned by GetFiles is read; the archive is expected to
                     // hold a single JSON report. If the archive is empty, jsonFile stays "" and
                     // File.ReadAllText throws. The catch below then logs it.
-                    foreach (var file in Directory.GetFiles("Temp"))
+                    foreach (var file in Directory.GetFiles(strTempDir))
                     {
                         jsonFile = file;
                         break;
