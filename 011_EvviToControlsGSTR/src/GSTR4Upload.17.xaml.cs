@@ -94,19 +94,20 @@ namespace EvviTo.Controls.GSTR
                 {
                     return;
                 }
-                if (!System.IO.Directory.Exists("Temp"))
+                string strTempDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                if (!System.IO.Directory.Exists(strTempDir))
                 {
-                    System.IO.Directory.CreateDirectory("Temp");
+                    System.IO.Directory.CreateDirectory(strTempDir);
                 }
                 // Files left from an earlier import are deleted first, so the file picked below
                 // comes from this archive. Subdirectories are not removed.
-                Array.ForEach(Directory.GetFiles("Temp"), path => File.Delete(path));
-                ZipFile.ExtractToDirectory(dlg.FileName, "Temp");
+                Array.ForEach(Directory.GetFiles(strTempDir), path => File.Delete(path));
+                ZipFile.ExtractToDirectory(dlg.FileName, strTempDir);
 
                 string errorfilepath = "";
                 // Only the first file found in Temp is read; any other files in the archive are
                 // ignored.
-                foreach (string file in System.IO.Directory.GetFiles("Temp"))
+                foreach (string file in System.IO.Directory.GetFiles(strTempDir))
                 {
                     errorfilepath = file;
                     break;
