@@ -146,20 +146,21 @@ namespace EvviTo.Controls.GSTR
                 {
                     return;
                 }
-                // "Temp" is relative to the current working directory, and every file in it is
+                // "Temp" is under the application's base directory, and every file in it is
                 // deleted first so extraction does not fail on existing names and no earlier
                 // report is read.
-                if (!Directory.Exists("Temp"))
+                string strTempDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                if (!Directory.Exists(strTempDir))
                 {
-                    Directory.CreateDirectory("Temp");
+                    Directory.CreateDirectory(strTempDir);
                 }
-                Array.ForEach(Directory.GetFiles("Temp"), path => { File.Delete(path); });
-                ZipFile.ExtractToDirectory(sfd.FileName, "Temp");
+                Array.ForEach(Directory.GetFiles(strTempDir), path => { File.Delete(path); });
+                ZipFile.ExtractToDirectory(sfd.FileName, strTempDir);
                 var strData = "";
                 // Only the first file found is read; if the zip holds several, which one is picked
                 // depends on the order GetFiles returns. If it is empty, strData stays "" and the
                 // read fails into the catch.
-                foreach (var file in Directory.GetFiles("Temp"))
+                foreach (var file in Directory.GetFiles(strTempDir))
                 {
                     strData = file;
                     break;
