@@ -601,25 +601,26 @@ namespace EvviTo.Controls.GSTR
                 }
 
 
-                // "Temp" is a relative path, so it resolves against the process working directory,
-                // not the application folder.
-                if (!Directory.Exists("Temp"))
+                // "Temp" is resolved against the application folder, not the process working
+                // directory, which an open-file dialog can change.
+                string strTempDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp");
+                if (!Directory.Exists(strTempDir))
                 {
-                    Directory.CreateDirectory("Temp");
+                    Directory.CreateDirectory(strTempDir);
                 }
 
-                Directory.GetFiles("Temp").ToList().ForEach(path => File.Delete(path));
+                Directory.GetFiles(strTempDir).ToList().ForEach(path => File.Delete(path));
                 // ZipFile.ExtractToDirectory throws if a file it would write already exists, so
                 // the Temp folder is emptied first. Only top-level files are deleted; subfolders
                 // stay.
-                System.IO.Compression.ZipFile.ExtractToDirectory(dlg.FileName, "Temp");
+                System.IO.Compression.ZipFile.ExtractToDirectory(dlg.FileName, strTempDir);
 
 
                 string fileSourceJson = "";
 
                 // Only the first extracted file is read. If the archive held no files, the path
                 // stays empty and the read below throws, which lands in the catch.
-                foreach (string jsonFile in Directory.GetFiles("Temp"))
+                foreach (string jsonFile in Directory.GetFiles(strTempDir))
                 {
                     fileSourceJson = jsonFile;
                     break;
