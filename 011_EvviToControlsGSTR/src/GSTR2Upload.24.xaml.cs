@@ -162,17 +162,17 @@ namespace EvviTo.Controls.GSTR
                             // example, "part1.tar.gz" becomes "part1.json".
                             string ExtractFileName = DownloadedURL.Split('/')[5].Split('?')[0].Replace("tar.gz", "json");
 
-                            // These folders are relative to the working directory, while
-                            // extraction below reads from the application base directory.
-                            if (!Directory.Exists("LargeFile"))
+                            // These folders are under the application base directory, where
+                            // extraction below reads from.
+                            if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile")))
                             {
-                                Directory.CreateDirectory("LargeFile");
+                                Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile"));
                             }
-                            if (!Directory.Exists("LargeFile\\" + GSTIN))
+                            if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN)))
                             {
-                                Directory.CreateDirectory("LargeFile\\" + GSTIN);
+                                Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN));
                             }
-                            File.WriteAllBytes("LargeFile\\" + GSTIN + "\\" + ExtractZipFileName, txnRespFile.RespObj);
+                            File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN, ExtractZipFileName), txnRespFile.RespObj);
 
                             // The method pauses two seconds after writing the archive and before
                             // reading it back for extraction.
@@ -425,7 +425,6 @@ namespace EvviTo.Controls.GSTR
                     return;
                 }
                 // An edited row that did not come from the portal ("U") gets an empty upload flag.
-                // The ActionFlag propagation below depends on this empty flag.
                 if ((obj?.ctlUploadFlag ?? "") != "U")
                 {
                     obj.ctlUploadFlag = "";
@@ -473,8 +472,8 @@ namespace EvviTo.Controls.GSTR
                     }
                     var ListGstr2 = new List<Gstr2.EcomDetails>();
                     // The chosen action is copied to every line of the same supplier and invoice
-                    // whose upload flag is empty.
-                    ListGstr2 = DataSource.EcomInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == "").ToList().ToList();
+                    // whose upload flag is null or empty.
+                    ListGstr2 = DataSource.EcomInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList().ToList();
                     for (int i = 0; i < ListGstr2.Count; i++)
                     {
                         ListGstr2[i].ActionFlag = ActionFlag;
