@@ -344,7 +344,8 @@ namespace EvviTo.Controls.GSTR
                     // The stored row is only marked for removal here. The delete reaches the
                     // database in the same save that inserts the new data.
                     Core.Gstr2x GSTR2XDataToDelete = await DatabaseContext.dbGstr2x.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefaultAsync();
-                    DatabaseContext.dbGstr2x.Remove(GSTR2XDataToDelete);
+                    if (GSTR2XDataToDelete != null)
+                        DatabaseContext.dbGstr2x.Remove(GSTR2XDataToDelete);
                     // The new model becomes the data source before the upload-flag question, so
                     // SetUploadFlag acts on the imported rows.
                     this.DataSource = dsGetGSTR2XModel;
