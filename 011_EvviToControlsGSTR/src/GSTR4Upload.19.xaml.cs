@@ -410,7 +410,8 @@ namespace EvviTo.Controls.GSTR
                     // The existing return for the same client, period and view mode is replaced,
                     // not merged with the imported one.
                     Gstr4 tempGstr4 = await DatabaseContext.dbGstr4.Where(p => (p.ClientId == TaxPayerID) && (p.FilingPeriod == FilingPeriod) && (p.ViewMode == ViewMode)).FirstOrDefaultAsync();
-                    DatabaseContext.dbGstr4.Remove(tempGstr4);
+                    if (tempGstr4 != null)
+                        DatabaseContext.dbGstr4.Remove(tempGstr4);
 
                     DataSource = dsGetGstr4;
                     // Upload flags are set on the new DataSource, so it must be assigned first.
