@@ -544,7 +544,8 @@ namespace EvviTo.Controls.GSTR {
                     // This is the existing return for the same client, period and view mode. It is
                     // removed and replaced by the imported one when the data is saved.
                     var ds = await DatabaseContext.dbGstr6.Where(s => s.ClientId == this.TaxPayerID && s.FilingPeriod == this.FilingPeriod && s.ViewMode == this.ViewMode).FirstOrDefaultAsync();
-                    DatabaseContext.dbGstr6.Remove(ds);
+                    if (ds != null)
+                        DatabaseContext.dbGstr6.Remove(ds);
                     
                     DataSource = dsGetGstr6;
 
