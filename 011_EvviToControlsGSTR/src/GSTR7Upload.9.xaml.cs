@@ -121,7 +121,8 @@ namespace EvviTo.Controls.GSTR
                         // The stored record for the same client, period and view mode is removed
                         // before the new one is added, so one record per key remains.
                         var ds = await DatabaseContext.dbGSTR7.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefaultAsync();
-                        DatabaseContext.dbGSTR7.Remove(ds);
+                        if (ds != null)
+                            DatabaseContext.dbGSTR7.Remove(ds);
                         DataSource = dsGetGstr7;
                         if (MessageBox.Show("Whether Json File you are importing is already uploaded on GST Portal?", "Import Json File", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                         {
