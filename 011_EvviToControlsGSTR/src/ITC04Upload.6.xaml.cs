@@ -206,7 +206,8 @@ namespace EvviTo.Controls.GSTR
                     ITC04Tools.ExtractJobworkertoManufactureTable5CFromJSon(j1Json, dsGetItc04);
 
                     Itc04 objItc04 = await DatabaseContext.dbItc04.Where(x => x.ClientId == TaxPayerID && x.FilingPeriod == FilingPeriod && x.ViewMode == ViewMode).FirstOrDefaultAsync();
-                    DatabaseContext.dbItc04.Remove(objItc04);
+                    if (objItc04 != null)
+                        DatabaseContext.dbItc04.Remove(objItc04);
 
                     DataSource = dsGetItc04;
                     await SetUploadFlag(lstImportJsonUloadFlag);
