@@ -184,7 +184,8 @@ namespace EvviTo.Controls.GSTR
             // The existing "IN" record for this taxpayer is removed and the new model is marked
             // Added, so the stored data is replaced as a whole rather than merged.
             IMSModel iMSModel = await DatabaseContext.dbImsMain.Where(s => s.ClientId == TaxPayerID && s.IMSType == "IN").FirstOrDefaultAsync();
-            DatabaseContext.dbImsMain.Remove(iMSModel);
+            if (iMSModel != null)
+              DatabaseContext.dbImsMain.Remove(iMSModel);
             // DataSource is reassigned before SaveIMSData so that the save and
             // MarkSchedulesWithData work on the imported model.
             DataSource = dsGetIms;
