@@ -48,8 +48,8 @@ namespace EvviTo.Controls.GSTR
                     CdnraNotInGstr4A = new ObservableCollection<AnnualPurchaseRegisterInfo>();
                 }
 
-                /* Check if the Auto Filled CDNR Data Source is not NULL */
-                if (DataSourceAutoFillCDNR != null)
+                /* Check if the Auto Filled CDNRA Data Source is not NULL */
+                if (DataSourceAutoFillCDNRA != null)
                 {
                     /* Update the Progress Text. */
                     ProgressPanel.progressText = "Getting CDNRA Exact Match Records...";
