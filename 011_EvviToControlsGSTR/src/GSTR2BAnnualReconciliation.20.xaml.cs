@@ -59,7 +59,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         AnnualPurchaseRegisterModel AnnualPurchaseRegData = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         AnnualPurchaseRegData.ClientId = TaxPayerID;
-                        AnnualPurchaseRegData.FY = FYAutoFill;
+                        AnnualPurchaseRegData.FY = FYSavedData;
                         AnnualPurchaseRegData.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AnnualPurchaseRegData);
                         // The header is saved at once so the database assigns its
@@ -182,7 +182,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         AnnualPurchaseRegisterModel AnnualPurchaseRegData = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         AnnualPurchaseRegData.ClientId = TaxPayerID;
-                        AnnualPurchaseRegData.FY = FYAutoFill;
+                        AnnualPurchaseRegData.FY = FYSavedData;
                         AnnualPurchaseRegData.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AnnualPurchaseRegData);
                         // The save assigns PurchaseRegisterId before any detail row refers to it.
@@ -292,7 +292,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         AnnualPurchaseRegisterModel AnnualPurchaseRegData = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         AnnualPurchaseRegData.ClientId = TaxPayerID;
-                        AnnualPurchaseRegData.FY = FYAutoFill;
+                        AnnualPurchaseRegData.FY = FYSavedData;
                         AnnualPurchaseRegData.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AnnualPurchaseRegData);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -403,7 +403,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         AnnualPurchaseRegisterModel AnnualPurchaseRegData = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         AnnualPurchaseRegData.ClientId = TaxPayerID;
-                        AnnualPurchaseRegData.FY = FYAutoFill;
+                        AnnualPurchaseRegData.FY = FYSavedData;
                         AnnualPurchaseRegData.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AnnualPurchaseRegData);
                         await DatabaseContextSavedData.SaveChangesAsync();
