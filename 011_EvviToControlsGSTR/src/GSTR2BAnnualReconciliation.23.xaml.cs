@@ -73,7 +73,7 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterModel pr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         pr.ClientId = TaxPayerID;
-                        pr.FY = FYAutoFill;
+                        pr.FY = FYSavedData;
                         pr.GSTIN = base.GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(pr);
                         // The header is saved before the detail is built, so the detail's
@@ -159,7 +159,7 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterModel pr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         pr.ClientId = TaxPayerID;
-                        pr.FY = FYAutoFill;
+                        pr.FY = FYSavedData;
                         pr.GSTIN = base.GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(pr);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -228,7 +228,7 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterModel pr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         pr.ClientId = TaxPayerID;
-                        pr.FY = FYAutoFill;
+                        pr.FY = FYSavedData;
                         pr.GSTIN = base.GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(pr);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -297,7 +297,7 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterModel pr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         pr.ClientId = TaxPayerID;
-                        pr.FY = FYAutoFill;
+                        pr.FY = FYSavedData;
                         pr.GSTIN = base.GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(pr);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -366,7 +366,7 @@ namespace EvviTo.Controls.GSTR
                         AnnualPurchaseRegisterModel pr = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         pr.ClientId = TaxPayerID;
-                        pr.FY = FYAutoFill;
+                        pr.FY = FYSavedData;
                         pr.GSTIN = base.GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(pr);
                         await DatabaseContextSavedData.SaveChangesAsync();
