@@ -66,10 +66,8 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 foreach (var itemB2bNotInPR in B2bNotInPurchaseRegister)
                 {
-                    // The lookup runs once per item and uses FYSavedData, but a newly created
-                    // register is stamped with FYAutoFill; when the two years differ, the lookup
-                    // never finds the row just created, so every item in the loop creates another
-                    // register row.
+                    // The lookup runs once per item and a new register is created for the same
+                    // FYSavedData, so the row created for one item is found again for the next.
                     var t1 = await DatabaseContextSavedData.dbAnnualPurchaseRegister.FirstOrDefaultAsync(s => s.ClientId == TaxPayerID && s.FY == FYSavedData);
                     int PurchaseRegisterId;
                     // A missing register for this client and year is created on demand and saved
@@ -78,7 +76,7 @@ namespace EvviTo.Controls.GSTR
                     if (t1 == null) {
                         var t2 = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         t2.ClientId = TaxPayerID;
-                        t2.FY = FYAutoFill;
+                        t2.FY = FYSavedData;
                         t2.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(t2);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -187,15 +185,15 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 foreach (var itemB2baNotInPR in B2baNotInPurchaseRegister)
                 {
-                    // As in the B2B handler, the lookup uses FYSavedData while a new register is
-                    // given FYAutoFill, so a year mismatch adds a new register for each item.
+                    // As in the B2B handler, the register is looked up and created for
+                    // FYSavedData.
                     var t1 = await DatabaseContextSavedData.dbAnnualPurchaseRegister.FirstOrDefaultAsync(s => s.ClientId == TaxPayerID && s.FY == FYSavedData);
                     int PurchaseRegisterId;
                     if (t1 == null)
                     {
                         var t2 = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         t2.ClientId = TaxPayerID;
-                        t2.FY = FYAutoFill;
+                        t2.FY = FYSavedData;
                         t2.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(t2);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -289,15 +287,15 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 foreach (var itemCdnrNotInPR in CdnrNotInPurchaseRegister)
                 {
-                    // This uses the same lookup-by-FYSavedData and create-with-FYAutoFill pattern
-                    // as the other handlers.
+                    // This uses the same lookup-and-create-by-FYSavedData pattern as the other
+                    // handlers.
                     var t1 = await DatabaseContextSavedData.dbAnnualPurchaseRegister.FirstOrDefaultAsync(s => s.ClientId == TaxPayerID && s.FY == FYSavedData);
                     int PurchaseRegisterId;
                     if (t1 == null)
                     {
                         var t2 = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         t2.ClientId = TaxPayerID;
-                        t2.FY = FYAutoFill;
+                        t2.FY = FYSavedData;
                         t2.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(t2);
                         await DatabaseContextSavedData.SaveChangesAsync();
@@ -391,15 +389,15 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 foreach (var itemCdnraNotInPR in CdnraNotInPurchaseRegister)
                 {
-                    // This uses the same lookup-by-FYSavedData and create-with-FYAutoFill pattern
-                    // as the other handlers.
+                    // This uses the same lookup-and-create-by-FYSavedData pattern as the other
+                    // handlers.
                     var t1 = await DatabaseContextSavedData.dbAnnualPurchaseRegister.FirstOrDefaultAsync(s => s.ClientId == TaxPayerID && s.FY == FYSavedData);
                     int PurchaseRegisterId;
                     if (t1 == null)
                     {
                         var t2 = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
                         t2.ClientId = TaxPayerID;
-                        t2.FY = FYAutoFill;
+                        t2.FY = FYSavedData;
                         t2.GSTIN = GSTIN;
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(t2);
                         await DatabaseContextSavedData.SaveChangesAsync();
