@@ -73,7 +73,7 @@ namespace EvviTo.Controls.GSTR
                         var AddPurchaseRegister = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         AddPurchaseRegister.ClientId = TaxPayerID;
-                        AddPurchaseRegister.FY = FYAutoFill;
+                        AddPurchaseRegister.FY = FYSavedData;
                         AddPurchaseRegister.GSTIN = GSTIN;
 
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AddPurchaseRegister);
@@ -174,7 +174,7 @@ namespace EvviTo.Controls.GSTR
                         var AddPurchaseRegister = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         AddPurchaseRegister.ClientId = TaxPayerID;
-                        AddPurchaseRegister.FY = FYAutoFill;
+                        AddPurchaseRegister.FY = FYSavedData;
                         AddPurchaseRegister.GSTIN = GSTIN;
 
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AddPurchaseRegister);
@@ -254,7 +254,7 @@ namespace EvviTo.Controls.GSTR
                         var AddPurchaseRegister = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         AddPurchaseRegister.ClientId = TaxPayerID;
-                        AddPurchaseRegister.FY = FYAutoFill;
+                        AddPurchaseRegister.FY = FYSavedData;
                         AddPurchaseRegister.GSTIN = GSTIN;
 
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AddPurchaseRegister);
@@ -334,7 +334,7 @@ namespace EvviTo.Controls.GSTR
                         var AddPurchaseRegister = DatabaseContextSavedData.dbAnnualPurchaseRegister.Create();
 
                         AddPurchaseRegister.ClientId = TaxPayerID;
-                        AddPurchaseRegister.FY = FYAutoFill;
+                        AddPurchaseRegister.FY = FYSavedData;
                         AddPurchaseRegister.GSTIN = GSTIN;
 
                         DatabaseContextSavedData.dbAnnualPurchaseRegister.Add(AddPurchaseRegister);
