@@ -326,7 +326,8 @@ namespace EvviTo.Controls.GSTR
                     crdr.Reason = item.Reason;
                     crdr.ReconcilationFlag = 1;
                     crdr.SGSTAmt = item.SGSTAmt;
-                    crdr.SGSTAmt = item.SGSTAmt;
+                    crdr.TaxableValue = item.TaxableValue;
+                    crdr.TotalAmount = item.TotalAmount;
                     DatabaseContext.dbGstr1CDNR.Add(crdr);
                     item.ReconcilationFlag = 1;                    
                     // Changes are saved after each note. A failure partway leaves the earlier
