@@ -170,7 +170,8 @@ namespace EvviTo.Controls.GSTR
                         credit.Reason = record.Reason;
                         credit.ReconcilationFlag = 1;
                         credit.SGSTAmt = record.SGSTAmt;
-                        credit.SGSTAmt = record.SGSTAmt;
+                        credit.TaxableValue = record.TaxableValue;
+                        credit.TotalAmount = record.TotalAmount;
                         DatabaseContextSavedData.dbGstr2CDN.Add(credit);
                         DatabaseContextSavedData.SaveChanges();
                         record.ReconcilationFlag = 1;
