@@ -144,7 +144,8 @@ namespace EvviTo.Controls.GSTR
                             // A flag of 1 marks the register copy as added through reconciliation.
                             savedData.ReconcilationFlag =1;
                             savedData.SGSTAmt = CDN.SGSTAmt;
-                            savedData.SGSTAmt = CDN.SGSTAmt;
+                            savedData.TaxableValue = CDN.TaxableValue;
+                            savedData.TotalAmount = CDN.TotalAmount;
 
 
                             // The copy goes into the saved-data context and is saved at once.
