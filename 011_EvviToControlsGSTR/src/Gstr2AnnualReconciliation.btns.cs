@@ -95,7 +95,8 @@ namespace EvviTo.Controls.GSTR
                     newCreditDebit.Reason = item.Reason;
                     newCreditDebit.ReconcilationFlag = 1;
                     newCreditDebit.SGSTAmt = item.SGSTAmt;
-                    newCreditDebit.SGSTAmt = item.SGSTAmt;
+                    newCreditDebit.TaxableValue = item.TaxableValue;
+                    newCreditDebit.TotalAmount = item.TotalAmount;
                     DatabaseContextSavedData.dbGstr2CDN.Add(newCreditDebit);
                     // Each note is saved on its own, so a failure partway leaves earlier notes
                     // already added and flagged.
