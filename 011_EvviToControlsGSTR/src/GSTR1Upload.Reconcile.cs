@@ -28,7 +28,7 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Getting B2B Records Not in Download Data...";
                 await Task.Delay(20);
                 List<B2BInv> B2BDownloadDataToCheck = (DataSourceDownloadB2B ?? new ObservableCollection<B2BInv>()).Where(rd => !(rd.ReconcilationFlag == 3)).ToList();
-                B2BNotInDownloadData = new ObservableCollection<B2BInv>(DataSourceSavedDataB2B.Where(rd => !(B2BDownloadDataToCheck.Any(w => (rd.CTIN ?? "").Trim().ToUpper() == (w.CTIN ?? "").Trim().ToUpper() && rd.InvoiceNum == w.InvoiceNum && rd.InvoiceDate == w.InvoiceDate && rd.InvoiceType == w.InvoiceType))).ToList());
+                B2BNotInDownloadData = new ObservableCollection<B2BInv>(DataSourceSavedDataB2B.Where(rd => rd.ReconcilationFlag != 1 && !(B2BDownloadDataToCheck.Any(w => (rd.CTIN ?? "").Trim().ToUpper() == (w.CTIN ?? "").Trim().ToUpper() && rd.InvoiceNum == w.InvoiceNum && rd.InvoiceDate == w.InvoiceDate && rd.InvoiceType == w.InvoiceType))).ToList());
                 foreach (var item in B2BNotInDownloadData)
                 {
                     SetB2BTradeName(item);
