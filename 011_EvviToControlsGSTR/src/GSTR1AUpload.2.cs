@@ -1443,10 +1443,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception e)
             {
-                // Exceptions are logged and not rethrown. The caller gets the result as it stood
-                // when the failure happened, and IsSuccess can still be true if no section had
-                // failed before the exception.
+                // Exceptions are logged and not rethrown. The result is marked failed and the
+                // exception message is appended to the outcome.
                 Logger.DBError(e, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome += e.Message;
             }
             return allTxnResp;
         }
