@@ -152,7 +152,7 @@ namespace EvviTo.Controls.GSTR
                                             // The downloaded statement becomes the grid source and
                                             // is saved in place of the removed records.
                                             DataSource = objSvcResp2B.RespObj;
-                                            DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                            DatabaseContext.Entry(DataSource).State = EntityState.Added;
                                             SaveDataBegin?.Invoke(this, null);
                                             await SaveGSTR2BData();
                                         }
@@ -165,7 +165,7 @@ namespace EvviTo.Controls.GSTR
                                         // There is no stored statement for this period, so the
                                         // downloaded one is saved as it is.
                                         DataSource = objSvcResp2B.RespObj;
-                                        DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                        DatabaseContext.Entry(DataSource).State = EntityState.Added;
                                         SaveDataBegin?.Invoke(this, null);
                                         await SaveGSTR2BData();
                                         SaveDataCompleted?.Invoke(this, null);
@@ -263,7 +263,7 @@ namespace EvviTo.Controls.GSTR
                                 // This runs whether or not a stored statement existed, so a
                                 // successful response is always saved.
                                 DataSource = objSvcResp2B.RespObj;
-                                DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                DatabaseContext.Entry(DataSource).State = EntityState.Added;
                                 SaveDataBegin?.Invoke(this, null);
                                 await SaveGSTR2BData();
                                 SaveDataCompleted?.Invoke(this, null);
