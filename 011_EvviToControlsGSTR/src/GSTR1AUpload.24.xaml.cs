@@ -330,10 +330,10 @@ namespace EvviTo.Controls.GSTR {
                         }
 
                         // Intra-state supply: when POS is empty, the state comes from the first
-                        // two characters of CTIN compared with the supplier GSTIN. When CTIN is
-                        // empty, POS is compared instead. In either case IGST is rejected, except
+                        // two characters of CTIN compared with the supplier GSTIN. When POS is
+                        // given, POS is compared instead. In either case IGST is rejected, except
                         // for SEWP and SEWOP invoice types, which may carry IGST.
-                        if ((item?.CTIN?.Trim().Length??0) > 0) {
+                        if ((item?.CTIN?.Trim().Length??0) > 0 && string.IsNullOrEmpty(item.POS)) {
                             if (string.IsNullOrEmpty(item.POS)) {
                                 if (GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2)) {
                                     if ((item?.IGSTAmt ?? 0) > 0 && item.InvoiceType != "SEWP" && item.InvoiceType != "SEWOP") {
@@ -362,7 +362,7 @@ namespace EvviTo.Controls.GSTR {
                         // Inter-state counterpart of the check above. A row is flagged only when
                         // CGST and SGST are both positive. A row with just one of them positive
                         // passes.
-                        if ((item?.CTIN?.Trim().Length?? 0) > 0) {
+                        if ((item?.CTIN?.Trim().Length?? 0) > 0 && string.IsNullOrEmpty(item.POS)) {
                             if (string.IsNullOrEmpty(item.POS)) {
                                 if (GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2)) {
                                     if ((item?.CGSTAmt ?? 0) > 0) {
