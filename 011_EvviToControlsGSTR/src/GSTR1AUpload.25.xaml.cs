@@ -375,11 +375,11 @@ namespace EvviTo.Controls.GSTR
                         }
 
                         // This is the intra-state rule, where supplier and place of supply share a
-                        // state. With a buyer GSTIN present, it only applies when POS is empty and
-                        // the first two characters of both GSTINs match. Without a buyer GSTIN,
-                        // POS is compared with the supplier's state code. Any IGST then fails,
-                        // unless the invoice type is SEWP or SEWOP.
-                        if (eb2bInv?.CTIN?.Trim().Length > 0)
+                        // state. With a buyer GSTIN and no POS, it applies when the first two
+                        // characters of both GSTINs match. Otherwise POS is compared with the
+                        // supplier's state code. Any IGST then fails, unless the invoice type is
+                        // SEWP or SEWOP.
+                        if (eb2bInv?.CTIN?.Trim().Length > 0 && String.IsNullOrEmpty(eb2bInv.POS))
                         {
                             if (String.IsNullOrEmpty(eb2bInv.POS))
                             {
@@ -416,7 +416,7 @@ namespace EvviTo.Controls.GSTR
                         // This is the inter-state counterpart of the rule above. When the states
                         // differ, a row fails only if both CGST and SGST are above zero. A row
                         // with just one of them above zero is not flagged here.
-                        if (eb2bInv?.CTIN?.Trim().Length > 0)
+                        if (eb2bInv?.CTIN?.Trim().Length > 0 && String.IsNullOrEmpty(eb2bInv.POS))
                         {
                             if (String.IsNullOrEmpty(eb2bInv.POS))
                             {
