@@ -701,9 +701,9 @@ namespace EvviTo.Controls.GSTR
                                     }
                                 }
                             }
-                            // Only the CDNURA sub-tab is set red here. The combined tab gets its
-                            // colour only from the CDNUR section.
+                            // Both the CDNURA sub-tab and the combined CDNUR/CDNURA tab are set red.
                             TabCDNURA.Foreground = Brushes.Red;
+                            TabCDNUROrCDNURA.Foreground = Brushes.Red;
                             sfcdnurainv.ShowGroupDropArea = true;
                             sfcdnurainv.IsGroupDropAreaExpanded = true;
                             sfcdnurainv.AutoExpandGroups = true;
