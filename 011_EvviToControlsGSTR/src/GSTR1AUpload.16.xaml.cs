@@ -87,10 +87,11 @@ namespace EvviTo.Controls.GSTR
                         foreach (var token in DataSourceTokenDetails)
                         {
                             // An Id of 0 marks a token not yet stored, so it is inserted. Any
-                            // other Id is attached as modified, so the existing row is updated.
+                            // other Id, except a token just removed above, is attached as
+                            // modified, so the existing row is updated.
                             if (token.Id == 0)
                                 DatabaseReturnStatusContext.dbDownloadTokenDetail.Add(token);
-                            else
+                            else if (!removelist.Any(d => d.Id == token.Id))
                                 DatabaseReturnStatusContext.Entry(token).State = System.Data.Entity.EntityState.Modified;
                             await DatabaseReturnStatusContext.SaveChangesAsync();
                         }
