@@ -286,11 +286,12 @@ namespace EvviTo.Controls.GSTR
                     foreach (var item in DataSourceTokenDetails)
 
                     {
-                        // An Id of 0 marks a token not yet stored, so it is inserted. Any other Id
-                        // is attached as modified and overwrites the stored row.
+                        // An Id of 0 marks a token not yet stored, so it is inserted. Any other Id,
+                        // except a token just removed above, is attached as modified and
+                        // overwrites the stored row.
                         if (item.Id == 0)
                             DatabaseReturnStatusContext.dbDownloadTokenDetail.Add(item);
-                        else
+                        else if (!collection.Any(d => d.Id == item.Id))
                             DatabaseReturnStatusContext.Entry(item).State = EntityState.Modified;
 
                         // Each token is saved on its own. A failure partway leaves the earlier
