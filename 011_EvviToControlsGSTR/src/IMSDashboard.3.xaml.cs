@@ -107,7 +107,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 DatabaseContext.dbDownloadTokenDetail.Add(dst);
                             }
-                            else
+                            else if (!ColItemsToRemove.Any(d => d.Id == dst.Id))
                             {
                                 DatabaseContext.Entry(dst).State = EntityState.Modified;
                             }
