@@ -211,6 +211,12 @@ namespace EvviTo.Controls.GSTR
                             matchingRecord.OriginalPeriod = CDNDownloadDataItem.OriginalPeriod;
                             matchingRecord.PreGSTRegime = CDNDownloadDataItem.PreGSTRegime;
                             matchingRecord.Rate = CDNDownloadDataItem.Rate;
+                            matchingRecord.InvoiceSourceType = CDNDownloadDataItem.InvoiceSourceType;
+                            matchingRecord.IRN = CDNDownloadDataItem.IRN;
+                            matchingRecord.IrnGenDate = CDNDownloadDataItem.IrnGenDate;
+                            matchingRecord.EInvoiceStatus = CDNDownloadDataItem.EInvoiceStatus;
+                            matchingRecord.AutoDraftStatus = CDNDownloadDataItem.AutoDraftStatus;
+                            matchingRecord.AutoDraftedDate = CDNDownloadDataItem.AutoDraftedDate;
                             matchingRecord.Reason = CDNDownloadDataItem.Reason;
                             // Setting the flag to 1 marks the saved line as reconciled with the
                             // portal copy.
@@ -257,6 +263,12 @@ namespace EvviTo.Controls.GSTR
                             Saved_Indi_CDN.OriginalPeriod = CDNDownloadDataItem.OriginalPeriod;
                             Saved_Indi_CDN.PreGSTRegime = CDNDownloadDataItem.PreGSTRegime;
                             Saved_Indi_CDN.Rate = CDNDownloadDataItem.Rate;
+                            Saved_Indi_CDN.InvoiceSourceType = CDNDownloadDataItem.InvoiceSourceType;
+                            Saved_Indi_CDN.IRN = CDNDownloadDataItem.IRN;
+                            Saved_Indi_CDN.IrnGenDate = CDNDownloadDataItem.IrnGenDate;
+                            Saved_Indi_CDN.EInvoiceStatus = CDNDownloadDataItem.EInvoiceStatus;
+                            Saved_Indi_CDN.AutoDraftStatus = CDNDownloadDataItem.AutoDraftStatus;
+                            Saved_Indi_CDN.AutoDraftedDate = CDNDownloadDataItem.AutoDraftedDate;
                             Saved_Indi_CDN.Reason = CDNDownloadDataItem.Reason;
                             Saved_Indi_CDN.ReconcilationFlag = 1;
                             Saved_Indi_CDN.SGSTAmt = CDNDownloadDataItem.SGSTAmt;
