@@ -47,9 +47,8 @@ namespace EvviTo.Controls.GSTR
                 }
 
 
-                // A row not yet marked "U" has its null upload flag turned into "". This also
-                // takes it out of the null-flag filter used when action flags are copied below.
-                // The tab headers are reset to black.
+                // A row not yet marked "U" has its null upload flag turned into "". The tab
+                // headers are reset to black.
                 if ((rowINV?.ctlUploadFlag ?? "") != "U")
                 {
                     rowINV.ctlUploadFlag = "";
@@ -66,15 +65,15 @@ namespace EvviTo.Controls.GSTR
                 var DifferentialPercent = rowINV?.DifferentialPercent ?? 0;
 
                 // Only an edit of the ActionFlag column copies the new flag to other rows, namely
-                // those with the same place of supply and supply type whose ctlUploadFlag is still
-                // null. Rows whose flag is "" or "U" keep their own action flag.
+                // those with the same place of supply and supply type whose ctlUploadFlag is null
+                // or "". Rows whose flag is "U" keep their own action flag.
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<EvviTo.Core.Gstr1.TaxPaidAmedment> gstrData = new List<EvviTo.Core.Gstr1.TaxPaidAmedment>();
 
                     gstrData = DataSource
                         .taxPaidAmedment
-                        .Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null)
+                        .Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag))
                         .ToList().ToList();
 
                     for (int j = 0; j < gstrData.Count; j++)
@@ -203,11 +202,11 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<EvviTo.Core.Gstr1.NilSupply> gstrData = new List<EvviTo.Core.Gstr1.NilSupply>();
 
-                    // This copies the flag to every nil-rated row whose upload flag is still null,
+                    // This copies the flag to every nil-rated row whose upload flag is null or "",
                     // with no key match.
                     gstrData = DataSource
                         .Nil
-                        .Where(x => x.ctlUploadFlag == null)
+                        .Where(x => string.IsNullOrEmpty(x.ctlUploadFlag))
                         .ToList().ToList();
 
                     for (int j = 0; j < gstrData.Count; j++)
@@ -436,7 +435,7 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Handles end-of-edit in the documents-issued grid. Action flags are copied only to rows
-        /// with the same DocumentNo and a null upload flag.
+        /// with the same DocumentNo and a null or "" upload flag.
         /// </summary>
         private void CurrentCellEndEditDocIssueEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -478,7 +477,7 @@ namespace EvviTo.Controls.GSTR
 
                     gstrData = DataSource
                         .DocIssued
-                        .Where(x => x.DocumentNo == DocNo && x.ctlUploadFlag == null)
+                        .Where(x => x.DocumentNo == DocNo && string.IsNullOrEmpty(x.ctlUploadFlag))
                         .ToList().ToList();
 
                     for (int j = 0; j < gstrData.Count; j++)
