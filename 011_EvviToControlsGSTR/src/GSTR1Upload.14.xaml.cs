@@ -70,9 +70,9 @@ namespace EvviTo.Controls.GSTR
                 if (s.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<B2BInv> filteredinv = new List<B2BInv>();
-                    // Rows match on CTIN and invoice number. Only rows whose upload flag is still
-                    // null get the new action flag, so rows holding "" or "U" keep their own.
-                    filteredinv = DataSource.B2BInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == invoiceNumber && x.ctlUploadFlag == null).ToList();
+                    // Rows match on CTIN and invoice number. Only rows whose upload flag is null or
+                    // "" get the new action flag, so rows holding "U" keep their own.
+                    filteredinv = DataSource.B2BInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == invoiceNumber && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < filteredinv.Count; i++)
                     {
                         filteredinv[i].ActionFlag = actionFlag;
@@ -313,9 +313,9 @@ namespace EvviTo.Controls.GSTR
                 if (s.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<B2BAInv> filteredinv = new List<B2BAInv>();
-                    // Only rows with the same CTIN and invoice number whose upload flag is still
-                    // null take the new action flag.
-                    filteredinv = DataSource.B2BAInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == invoiceNumber && x.ctlUploadFlag == null).ToList();
+                    // Only rows with the same CTIN and invoice number whose upload flag is null or
+                    // "" take the new action flag.
+                    filteredinv = DataSource.B2BAInvs.Where(x => x.CTIN == ctin && x.InvoiceNum == invoiceNumber && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < filteredinv.Count; i++)
                     {
                         filteredinv[i].ActionFlag = actionFlag;
