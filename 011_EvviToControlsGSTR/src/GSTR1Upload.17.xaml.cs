@@ -77,9 +77,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr1.CreditDebitUnRegistredDealerAmedment> UnRegDaelerLs = new List<Gstr1.CreditDebitUnRegistredDealerAmedment>();
                     // An edited action is applied to every line of the same note, matched by Type
-                    // and NoteNum, whose ctlUploadFlag is still null. Rows carrying "" or "U" are
-                    // left unchanged.
-                    UnRegDaelerLs = new List<Gstr1.CreditDebitUnRegistredDealerAmedment>(DataSource.CreditDebitsUnRegDealerAmedment.Where(x => x.Type == Type && x.NoteNum == NoteNum && x.ctlUploadFlag == null).ToList());
+                    // and NoteNum, whose ctlUploadFlag is null or "". Rows carrying "U" are left
+                    // unchanged.
+                    UnRegDaelerLs = new List<Gstr1.CreditDebitUnRegistredDealerAmedment>(DataSource.CreditDebitsUnRegDealerAmedment.Where(x => x.Type == Type && x.NoteNum == NoteNum && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < UnRegDaelerLs.Count; i++)
                     {
                         UnRegDaelerLs[i].ActionFlag = Action;
@@ -173,10 +173,10 @@ namespace EvviTo.Controls.GSTR
                 if (sfGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr1.TaxLiability> TaxLiabilityLs = new List<Gstr1.TaxLiability>();
-                    // The action is copied only to rows whose ctlUploadFlag is null. Rows already
-                    // flagged "U", or cleared to "", keep their own action. Matching is by exact
-                    // POS and SupplyType, so an empty POS matches other rows with an empty POS.
-                    TaxLiabilityLs = new List<Gstr1.TaxLiability>(DataSource.TaxLiabilities.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // The action is copied only to rows whose ctlUploadFlag is null or "". Rows
+                    // already flagged "U" keep their own action. Matching is by exact POS and
+                    // SupplyType, so an empty POS matches other rows with an empty POS.
+                    TaxLiabilityLs = new List<Gstr1.TaxLiability>(DataSource.TaxLiabilities.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < TaxLiabilityLs.Count; i++)
                     {
                         TaxLiabilityLs[i].ActionFlag = Action;
@@ -303,7 +303,7 @@ namespace EvviTo.Controls.GSTR
                 if (sfGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr1.TaxLiabilityAmedment> TaxLiabilityAmedmentLs = new List<Gstr1.TaxLiabilityAmedment>();
-                    TaxLiabilityAmedmentLs = new List<Gstr1.TaxLiabilityAmedment>(DataSource.TaxLiabilitiesAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    TaxLiabilityAmedmentLs = new List<Gstr1.TaxLiabilityAmedment>(DataSource.TaxLiabilitiesAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < TaxLiabilityAmedmentLs.Count; i++)
                     {
                         TaxLiabilityAmedmentLs[i].ActionFlag = Action;
@@ -418,8 +418,8 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr1.TaxPaid> TaxPaidLs = new List<Gstr1.TaxPaid>();
                     // The action is copied only to advance-adjusted rows with the same POS and
-                    // SupplyType whose ctlUploadFlag is null.
-                    TaxPaidLs = new List<Gstr1.TaxPaid>(DataSource.taxPaid.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    // SupplyType whose ctlUploadFlag is null or "".
+                    TaxPaidLs = new List<Gstr1.TaxPaid>(DataSource.taxPaid.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < TaxPaidLs.Count; i++)
                     {
                         TaxPaidLs[i].ActionFlag = Action;
