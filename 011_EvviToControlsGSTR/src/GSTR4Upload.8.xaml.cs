@@ -46,7 +46,7 @@ namespace EvviTo.Controls.GSTR
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr4.ImportService> Gstr4Updwte = new List<Gstr4.ImportService>();
-                    Gstr4Updwte = new List<Gstr4.ImportService>(DataSource.ImportServices.Where(x => x.InvoiceNum == EntryNo && x.InvoiceDate == EntryDate && x.ctlUploadFlag == null).ToList());
+                    Gstr4Updwte = new List<Gstr4.ImportService>(DataSource.ImportServices.Where(x => x.InvoiceNum == EntryNo && x.InvoiceDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
 
                     for (int i = 0; i < Gstr4Updwte.Count; i++)
                     {
@@ -112,7 +112,7 @@ namespace EvviTo.Controls.GSTR
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr4.ImportServiceAmedment> Gstr4Updwte = new List<Gstr4.ImportServiceAmedment>();
-                    Gstr4Updwte = new List<Gstr4.ImportServiceAmedment>(DataSource.ImportServiceAmedments.Where(x => x.InvoiceNum == EntryNo && x.InvoiceDate == EntryDate && x.ctlUploadFlag == null).ToList());
+                    Gstr4Updwte = new List<Gstr4.ImportServiceAmedment>(DataSource.ImportServiceAmedments.Where(x => x.InvoiceNum == EntryNo && x.InvoiceDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
 
                     for (int i = 0; i < Gstr4Updwte.Count; i++)
                     {
