@@ -43,8 +43,7 @@ namespace EvviTo.Controls.GSTR
                 if (record == null)
                     return;
                 // Rows already marked "U" keep their flag. Any other edited row gets an empty
-                // flag, so it no longer matches the null-flag filter below and is never part of
-                // its own propagation set.
+                // flag.
                 if ((record?.ctlUploadFlag ?? "") != "U")
                 {
                     record.ctlUploadFlag = "";
@@ -63,7 +62,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<AdvTaxPaid> recordstoupdate = new List<AdvTaxPaid>();
                     // update for all same POS and SupplyType combination
-                    recordstoupdate = new List<AdvTaxPaid>(DataSource.AdvTaxPaidForReverseCharge.Where(x => x.POS == pos && x.SupplyType == stype && x.ctlUploadFlag == null).ToList());
+                    recordstoupdate = new List<AdvTaxPaid>(DataSource.AdvTaxPaidForReverseCharge.Where(x => x.POS == pos && x.SupplyType == stype && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < recordstoupdate.Count; i++)
                         recordstoupdate[i].ActionFlag = actionflag;
                 }
@@ -171,7 +170,7 @@ namespace EvviTo.Controls.GSTR
                 if (record == null)
                     return;
                 // Rows already marked "U" keep their flag. Any other edited row gets an empty
-                // flag, which keeps it out of the null-flag filter below.
+                // flag.
                 if ((record?.ctlUploadFlag ?? "") != "U")
                 {
                     record.ctlUploadFlag = "";
@@ -187,7 +186,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<AdvTaxPaidAmedment> recordstoupdate = new List<AdvTaxPaidAmedment>();
                     // update for all same POS and SupplyType combination
-                    recordstoupdate = new List<AdvTaxPaidAmedment>(DataSource.AdvTaxPaidForReverseChargeAmedment.Where(x => x.POS == pos && x.SupplyType == stype && x.ctlUploadFlag == null).ToList());
+                    recordstoupdate = new List<AdvTaxPaidAmedment>(DataSource.AdvTaxPaidForReverseChargeAmedment.Where(x => x.POS == pos && x.SupplyType == stype && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < recordstoupdate.Count; i++)
                         recordstoupdate[i].ActionFlag = actionflag;
                 }
