@@ -59,12 +59,11 @@ namespace EvviTo.Controls.GSTR
                 var invCess = curRecord?.InvCessAmt ?? 0;
 
                 // Copies the new action flag to every row with the same place of supply and supply
-                // type whose marker is still null. Rows whose marker was just set to "" (including
-                // the edited row) or is "U" are not matched.
+                // type whose marker is null or "". Rows whose marker is "U" are not matched.
                 if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "ActionFlag")
                 {
                     List<Gstr4.AdvTaxAdj> respItems = new List<Gstr4.AdvTaxAdj>();
-                    respItems = new List<Gstr4.AdvTaxAdj>(DataSource.AdvanceAdjusted.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    respItems = new List<Gstr4.AdvTaxAdj>(DataSource.AdvanceAdjusted.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int n = 0; n < respItems.Count; n++)
                     {
                         respItems[n].ActionFlag = ActionFlag;
@@ -182,11 +181,11 @@ namespace EvviTo.Controls.GSTR
                 var invCess = curRecord?.InvCessAmt ?? 0;
 
                 // Propagates the flag only to amendment rows with the same place of supply and
-                // supply type whose marker is still null.
+                // supply type whose marker is null or "".
                 if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "ActionFlag")
                 {
                     List<Gstr4.AdvTaxAdjAmedment> respItems = new List<Gstr4.AdvTaxAdjAmedment>();
-                    respItems = new List<Gstr4.AdvTaxAdjAmedment>(DataSource.AdvanceAdjustedAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && x.ctlUploadFlag == null).ToList());
+                    respItems = new List<Gstr4.AdvTaxAdjAmedment>(DataSource.AdvanceAdjustedAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int n = 0; n < respItems.Count; n++)
                     {
                         respItems[n].ActionFlag = ActionFlag;
