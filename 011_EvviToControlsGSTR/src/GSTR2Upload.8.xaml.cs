@@ -48,8 +48,7 @@ namespace EvviTo.Controls.GSTR
                     return;
                 }
                 // Any upload flag other than "U" is reset to empty and the tab caption goes back
-                // to black. The edited row then holds "" rather than null, so the copy at line 64
-                // never matches it.
+                // to black.
                 if ((rowCell?.ctlUploadFlag ?? "") != "U")
                 {
                     rowCell.ctlUploadFlag = "";
@@ -66,12 +65,12 @@ namespace EvviTo.Controls.GSTR
                 double dTCessAmt = rowCell?.InvCessAmt ?? 0;
                 // Copies the chosen action to every import row with the same invoice number and
                 // date. Numbers are compared ignoring case and surrounding spaces. Only rows whose
-                // upload flag is still null are changed.
+                // upload flag is null or empty are changed.
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr2.ImportService> objects = new List<Gstr2.ImportService>();
                     objects = DataSource.ImportServices.Where(x => x.InvoiceNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() &&
-                        x.InvoiceDate == EntryDate && x.ctlUploadFlag == null).ToList();
+                        x.InvoiceDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < objects.Count; i++)
                     {
                         objects[i].ActionFlag = ActFlg;
@@ -386,13 +385,13 @@ namespace EvviTo.Controls.GSTR
                 
                 // With no counterparty identifier available, matching uses only the note number
                 // and date, ignoring case and surrounding spaces. Only rows whose upload flag is
-                // null are updated.
+                // null or empty are updated.
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr2.CDNur> objects = new List<Gstr2.CDNur>();
                     objects = DataSource.CreditDebitsUnregister.Where(x =>
                         x.NoteNum.ToUpper().Trim() == Notenum.ToUpper().Trim() && 
-                        x.NoteDate == NoteDate && x.ctlUploadFlag == null).ToList();
+                        x.NoteDate == NoteDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < objects.Count; i++)
                     {
                         objects[i].ActionFlag = ActFlg;
