@@ -95,8 +95,8 @@ namespace EvviTo.Controls.GSTR
                     {
                         List<EcomaDetails> list = new List<EcomaDetails>();
                         // The chosen action is copied to every row with the same CTIN and invoice
-                        // number whose upload flag is empty.
-                        list = new List<EcomaDetails>(DataSource.EcomaInvs.Where(x => x.CTIN == Ctin && x.InvoiceNum == InvNo && x.ctlUploadFlag == "").ToList());
+                        // number whose upload flag is null or empty.
+                        list = new List<EcomaDetails>(DataSource.EcomaInvs.Where(x => x.CTIN == Ctin && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
 
                         for (int i = 0; i < list.Count; i++)
                         {
