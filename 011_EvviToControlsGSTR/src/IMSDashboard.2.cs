@@ -66,26 +66,26 @@ namespace EvviTo.Controls.GSTR
                                 // name: "name.tar.gz" becomes "name.json". Only the first "tar.gz"
                                 // text matters in practice. A name without it is left unchanged.
                                 var ExtractFileName = txnURL.Split('/')[5].Split('?')[0].Replace("tar.gz", "json");
-                                // These paths are relative, so they resolve against the process's
-                                // current directory. Each taxpayer gets its own subfolder, which
-                                // keeps parts of different GSTINs apart.
-                                if (!Directory.Exists("LargeFile"))
+                                // These paths are under the application base directory, where the
+                                // extraction below reads from. Each taxpayer gets its own subfolder,
+                                // which keeps parts of different GSTINs apart.
+                                if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile")))
                                 {
-                                    Directory.CreateDirectory("LargeFile");
+                                    Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile"));
                                 }
-                                if (!Directory.Exists("LargeFile\\" + GSTIN))
+                                if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN)))
                                 {
-                                    Directory.CreateDirectory("LargeFile\\" + GSTIN);
+                                    Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN));
                                 }
                                 // An existing file with the same name is overwritten, so
                                 // downloading the same token again replaces the earlier archive.
-                                File.WriteAllBytes("LargeFile\\" + GSTIN + "\\" + ExtractZipFileName, txnRespFile.RespObj);
+                                File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN, ExtractZipFileName), txnRespFile.RespObj);
                                 // Two-second pause between writing the archive and reopening it
                                 // for extraction. It is awaited, so the UI stays responsive during
                                 // the wait.
                                 await Task.Delay(2000);
-                                // From here on, paths are built from the application base
-                                // directory rather than the relative path used for writing.
+                                // The archive is read back from the same folder under the
+                                // application base directory.
                                 var curLoc = AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile\\" + GSTIN;
                                 // GetFiles(...)[0] throws if the archive is not found, and the
                                 // whole token download then ends in the catch below.
