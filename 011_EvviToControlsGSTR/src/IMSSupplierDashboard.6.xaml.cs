@@ -92,21 +92,19 @@ namespace EvviTo.Controls.GSTR
                             string ExtractFileName = fileUrl.Split('/')[5].Split('?')[0].Replace("tar.gz", "json");
 
 
-                            // These paths are relative to the current working directory, but the
-                            // extraction below uses AppDomain.BaseDirectory. The two only meet
-                            // when both point to the same folder; otherwise GetFiles finds nothing
-                            // and [0] throws.
-                            if (!Directory.Exists("LargeFile"))
+                            // These folders are under the application base directory, where the
+                            // extraction below reads from.
+                            if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile")))
                             {
-                                Directory.CreateDirectory("LargeFile");
+                                Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile"));
                             }
-                            if (!Directory.Exists("LargeFile\\" + GSTIN))
+                            if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN)))
                             {
-                                Directory.CreateDirectory("LargeFile\\" + GSTIN);
+                                Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN));
                             }
 
                             // An archive with the same name from an earlier run is overwritten.
-                            File.WriteAllBytes("LargeFile\\" + GSTIN + "\\" + ExtractZipFileName, txnRespFile.RespObj);
+                            File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LargeFile", GSTIN, ExtractZipFileName), txnRespFile.RespObj);
                             // Fixed two-second wait between writing the archive and opening it.
                             await Task.Delay(int.Parse("2000"));
                             string dir = AppDomain.CurrentDomain.BaseDirectory + "\\LargeFile\\" + GSTIN;
