@@ -816,9 +816,9 @@ namespace EvviTo.Controls.GSTR
                     if (DataSource.ChallanFile != null)
                     {
                         byte[] bytes = DataSource.ChallanFile;
-                        if (!Directory.Exists("Temp"))
+                        if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp")))
                         {
-                            Directory.CreateDirectory("Temp");
+                            Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp"));
                         }
                         // The file name is built from CIN, ChallanDate and the total. Opening the
                         // same challan again overwrites the same file.
@@ -858,9 +858,9 @@ namespace EvviTo.Controls.GSTR
                     if (DataSource.AckFile != null)
                     {
                         byte[] bytes = DataSource.AckFile;
-                        if (!Directory.Exists("Temp"))
+                        if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp")))
                         {
-                            Directory.CreateDirectory("Temp");
+                            Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temp"));
                         }
                         var FilePath = AppDomain.CurrentDomain.BaseDirectory + @"Temp\Challan Ack " + DataSource.CIN + " - " + DataSource.ChallanDate + "-" + DataSource.ChallanTotalAmt.ToString() + ".pdf";
                         File.WriteAllBytes(FilePath, bytes);
