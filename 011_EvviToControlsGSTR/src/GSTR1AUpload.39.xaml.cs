@@ -58,6 +58,8 @@ namespace EvviTo.Controls.GSTR
                         if (item.RTINValidationFlag != 1)
                             item.RTINValidationFlag = 0;
 
+                        item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
                         item.InvCessAmtValidationFlag = 0;
