@@ -53,8 +53,8 @@ namespace EvviTo.Controls.GSTR
                 else if (txnResp.IsSuccess)
                 {
 
-                    // An exception while fetching or merging pages is swallowed here. The summary
-                    // below is then built from whatever was merged before the failure.
+                    // An exception while fetching or merging pages marks the result as failed. The
+                    // summary below is then built from whatever was merged before the failure.
                     try
                     {
                         // This only runs when the first response has no docdata but reports files.
@@ -82,8 +82,8 @@ namespace EvviTo.Controls.GSTR
                                 ProgressPanel.progressText = $"Requesting GSTR-2B Data for DocData file count {i}...";
                                 TxnRespWithObj<GSTR2BJson> txnRespDocCountX = await GSTR2BAPI.GetAllDetails(ApiSession, "Get GSTR-2B Data", GSTIN, ReturnPeriod, i.ToString(), LogUploadDownloadJson, FromDate);
                                 // A page that fails or has no docdata is skipped with no retry.
-                                // The merged data then lacks that page's documents, and the
-                                // outcome still reflects only the first call.
+                                // The merged data then lacks that page's documents, and a failed
+                                // page marks the result as failed with that page's outcome.
                                 if (txnRespDocCountX.IsSuccess && txnRespDocCountX.RespObj != null && txnRespDocCountX.RespObj.data != null && txnRespDocCountX.RespObj.data.docdata != null)
                                 {
                                     // Each category is appended only when the page has it.
@@ -161,7 +161,12 @@ namespace EvviTo.Controls.GSTR
                                     }
 
                                     // ITC reversal entries are appended into the itcrev containers
-                                    // that already exist on the first response's docdata.
+                                    // on the first response's docdata, which gets empty containers
+                                    // when it has none yet.
+                                    if (txnRespDocCountX.RespObj.data.docdata.itcrev != null && txnResp.RespObj.data.docdata.itcrev == null)
+                                    {
+                                        txnResp.RespObj.data.docdata.itcrev = new GSTR2BJson.Data.DocDataJson.ItcRevJson { b2b = new List<GSTR2BJson.Data.DocDataJson.B2BJson>(), b2ba = new List<GSTR2BJson.Data.DocDataJson.B2BAJson>(), cdnr = new List<GSTR2BJson.Data.DocDataJson.CDNRJson>(), cdnra = new List<GSTR2BJson.Data.DocDataJson.CDNRAJson>() };
+                                    }
                                     if (txnRespDocCountX.RespObj.data.docdata.itcrev != null)
                                     {
                                         if (txnRespDocCountX.RespObj.data.docdata.itcrev.b2b != null)
@@ -193,9 +198,15 @@ namespace EvviTo.Controls.GSTR
                                             }
                                         }
                                     }
-                                    // Rejected documents are appended into the docRejdata object
-                                    // that came with the first response. The same per-category
-                                    // rule applies as for accepted documents.
+                                    // Rejected documents are appended into the first response's
+                                    // docRejdata object, which gets empty lists when it has none
+                                    // yet. The same per-category rule applies as for accepted
+                                    // documents.
+                                    if (txnRespDocCountX.RespObj.data.docRejdata != null && txnResp.RespObj.data.docRejdata == null)
+                                    {
+                                        txnResp.RespObj.data.docRejdata = new GSTR2BJson.Data.DocDataJson { b2b = new List<GSTR2BJson.Data.DocDataJson.B2BJson>(), b2ba = new List<GSTR2BJson.Data.DocDataJson.B2BAJson>(), cdnr = new List<GSTR2BJson.Data.DocDataJson.CDNRJson>(), cdnra = new List<GSTR2BJson.Data.DocDataJson.CDNRAJson>(), impg = new List<GSTR2BJson.Data.DocDataJson.ImpgJson>(), impgsez = new List<GSTR2BJson.Data.DocDataJson.ImpgsezJson>(), isd = new List<GSTR2BJson.Data.DocDataJson.IsdJson>(), isda = new List<GSTR2BJson.Data.DocDataJson.IsdaJson>(), ecom = new List<GSTR2BJson.Data.DocDataJson.EcomDataJsosn>(), ecoma = new List<GSTR2BJson.Data.DocDataJson.EcomaDataJsosn>(),
+                                            itcrev = new GSTR2BJson.Data.DocDataJson.ItcRevJson { b2b = new List<GSTR2BJson.Data.DocDataJson.B2BJson>(), b2ba = new List<GSTR2BJson.Data.DocDataJson.B2BAJson>(), cdnr = new List<GSTR2BJson.Data.DocDataJson.CDNRJson>(), cdnra = new List<GSTR2BJson.Data.DocDataJson.CDNRAJson>() } };
+                                    }
                                     if (txnRespDocCountX.RespObj.data.docRejdata != null)
                                     {
                                         if (txnRespDocCountX.RespObj.data.docRejdata.b2b != null)
@@ -302,6 +313,11 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                 }
+                                else if (!txnRespDocCountX.IsSuccess)
+                                {
+                                    AllTxnResp.IsSuccess = false;
+                                    txnResp.TxnOutcome = txnRespDocCountX.TxnOutcome;
+                                }
 
 
                             }
@@ -309,12 +325,16 @@ namespace EvviTo.Controls.GSTR
 
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        AllTxnResp.IsSuccess = false;
+                        txnResp.TxnOutcome = ex.Message;
+                    }
 
                     // The first four characters of FY are read as the starting year. For example,
                     // "2024-25" gives 2024. The checks run from the newest rule set to the oldest,
                     // so the first match decides which extractor is used.
-                    if (Convert.ToInt32(FY.Substring(0, 4)) >= 2024)
+                    if (Convert.ToInt32(FY.Substring(0, 4)) >= 2025 || Convert.ToInt32(FY.Substring(0, 4)) == 2024 && !(Month == "04" || Month == "05" || Month == "06" || Month == "07" || Month == "08" || Month == "09"))
                     {
                         GSTR2BTools.ExtractSummaryFromJSonOct2024Onwards(txnResp.RespObj, dsGetGstr2B);
 
@@ -366,6 +386,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                AllTxnResp.IsSuccess = false;
+                AllTxnResp.TxnOutcome = ex.Message;
             }
             return AllTxnResp;
         }
