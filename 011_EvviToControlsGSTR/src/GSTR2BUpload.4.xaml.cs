@@ -235,6 +235,9 @@ namespace EvviTo.Controls.GSTR
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR2BData();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
+                    Gstr2BID = DataSource.Gstr2BId;
                     MessageBox.Show("Imported Successfully");
                     // The generation date is redisplayed from the imported summary, with a default
                     // date shown as blank.
