@@ -328,8 +328,12 @@ namespace EvviTo.Controls.GSTR
                             {
                                 ProgressPanel.progressText = $"Requesting GSTR-2B Data for DocData file count {i}...";
                                 TxnRespWithObj<GSTR2BJson> _txnResp = await GSTR2BAPI.GetAllDetails(GstSession, "Get GSTR-2B Data", GSTIN, FilingPeriod, i.ToString(), LogUploadDownloadJson);
-                                // A page that fails or returns no docdata is skipped without any
-                                // message, so the saved file can lack that page's documents.
+                                // A page that fails or returns no docdata stops the merge, so no
+                                // file is written and the error is logged.
+                                if (!_txnResp.IsSuccess || _txnResp.RespObj?.data?.docdata == null)
+                                {
+                                    throw new Exception($"GSTR-2B Data for DocData file count {i} not received. {_txnResp.TxnOutcome}");
+                                }
                                 if (_txnResp.IsSuccess)
                                 {
                                     if (_txnResp.RespObj != null && _txnResp.RespObj.data != null && _txnResp.RespObj.data.docdata != null)
