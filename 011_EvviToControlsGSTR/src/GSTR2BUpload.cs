@@ -40,6 +40,7 @@ namespace EvviTo.Controls.GSTR
                 // one the user right-clicked. It is not necessarily the grid that has focus.
                 var sfGrid = (SfDataGrid)parentMenu.PlacementTarget;
                 var itemsSource = sfGrid.ItemsSource;
+                bool marked = false;
 
                 // The user must confirm with Yes before any entity state is changed. Choosing No
                 // leaves the context untouched.
@@ -71,6 +72,7 @@ namespace EvviTo.Controls.GSTR
                             // has a different name and falls to the default case, where nothing is
                             // marked.
                             string entityname = selRows[0].GetType().Name;
+                            marked = true;
                             // Each case clears one table of the data source. The case labels must
                             // match the row class names, and each case must point at the matching
                             // set. The summary and document schedules each have their own set.
@@ -300,9 +302,10 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                     break;
-                                // An unrecognised type name marks nothing, but the flow still
-                                // continues to the notice after the branch.
+                                // An unrecognised type name marks nothing, and no notice is
+                                // shown after the branch.
                                 default:
+                                    marked = false;
                                     break;
                             } 
                             // This short await yields to the dispatcher so the UI can process
@@ -322,6 +325,7 @@ namespace EvviTo.Controls.GSTR
                             // above; a change made to one branch needs to be mirrored in the
                             // other.
                             string entityname = sfGrid.SelectedItems[0].GetType().Name;
+                            marked = true;
                             switch (entityname)
                             {
                                 case "CpB2bSummy":
@@ -539,6 +543,7 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     break;
                                 default:
+                                    marked = false;
                                     break;
                             }
                             // This yield matches the one in the cell branch so that both paths
@@ -547,9 +552,10 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
                 }
-                // This notice is shown after the confirmation block, whichever branch ran. Marking
-                // records does not by itself write anything to the database.
-                MessageBox.Show("All Rows Deleted Successfully.");
+                // This notice is shown after the confirmation block only when a schedule was
+                // marked. Marking records does not by itself write anything to the database.
+                if (marked)
+                    MessageBox.Show("All Rows Deleted Successfully.");
 
             }
             catch (Exception ex)
