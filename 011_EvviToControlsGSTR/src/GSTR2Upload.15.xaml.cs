@@ -49,9 +49,10 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 InProgress = true;
             }
-            catch
+            catch (Exception ex)
             {
-                //ignore
+                Logger.Error(ex);
+                MessageBox.Show("Unable to unmark records as uploaded: " + ex.Message);
             }
             InProgress = false;
         }
