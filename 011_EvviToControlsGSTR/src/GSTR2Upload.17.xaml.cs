@@ -102,8 +102,10 @@ namespace EvviTo.Controls.GSTR
 			}
 			catch (Exception ex)
 			{
-				// If an exception occurs, InProgress stays true and no completion event is raised.
+				// If an exception occurs, InProgress is cleared, the user is told, and no completion event is raised.
 				Logger.Error(ex);
+				InProgress = false;
+				MessageBox.Show("Reconciliation could not be completed: " + ex.Message);
 			}
 		}
 
@@ -134,6 +136,8 @@ namespace EvviTo.Controls.GSTR
 			catch (Exception ex)
 			{
 				Logger.Error(ex);
+				InProgress = false;
+				MessageBox.Show("Accept Reconciliation could not be completed: " + ex.Message);
 			}
 		}
 	}
