@@ -137,6 +137,7 @@ namespace EvviTo.Controls.GSTR
                 // Saves the shown invoice's choices before the position changes, so they apply to
                 // that invoice and not the previous one.
                 await SaveB2BAction();
+                if (RecB2BInvAP != null && RecB2BInvAP.b2bReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
 
                 B2BPager.Position--;
                 AssignB2bInvToRecModel(B2BPager.Position);
