@@ -167,7 +167,7 @@ namespace EvviTo.Controls.GSTR
                         DatabaseContext.dbGstr2CDN.Add(b2b);
                         await DatabaseContext.SaveChangesAsync();
                     }
-                    RecCdnInvPR.ReconcilationStatus = "Matched";
+                    RecCdnInvAP.ReconcilationStatus = "Matched";
                 }
             }
             catch (Exception ex)
