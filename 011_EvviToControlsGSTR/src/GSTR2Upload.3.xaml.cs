@@ -80,10 +80,9 @@ namespace EvviTo.Controls.GSTR
                         // step throws, the screen still reads "Data Uploaded" even though the
                         // history row may not be saved.
                         ReturnStatus = "Data Uploaded";
-                        // This calls the overload without a schedule list, so empty flags are
-                        // marked "U" in every collection it covers, not just the selected
-                        // schedules.
-                        await SetUploadFlag();
+                        // This calls the overload with the selected schedule list, so empty flags
+                        // are marked "U" only in the collections of the selected schedules.
+                        await SetUploadFlag(lstUploadSchedules);
                         // The reference comes from the portal response, but the transaction id is
                         // read from the session. The history row pairs the two for this filing
                         // period and form.
@@ -497,8 +496,8 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
                 }
-                // ECOM and ECOMA exist only in this overload, so the unfiltered SetUploadFlag used
-                // after upload never marks them.
+                // ECOM and ECOMA exist only in this overload, so the unfiltered SetUploadFlag
+                // never marks them.
                 if (lstSchedule.Contains("ECOM") && DataSource.EcomInvs != null)
                 {
                     foreach (var item in DataSource.EcomInvs)
