@@ -63,7 +63,9 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Communicating with server...";
             }
             catch (Exception ex)
-            { }
+            {
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
+            }
 
             // Answering Yes sends the return with no schedule data.
             if (HasData == false)
