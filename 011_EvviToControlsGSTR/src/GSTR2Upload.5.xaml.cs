@@ -1031,9 +1031,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // Exceptions are only logged against the progress panel. allTxnResp is returned in
-                // whatever state it had reached, and its IsSuccess is not changed here.
+                // Exceptions are logged against the progress panel. allTxnResp is returned in
+                // whatever state it had reached, marked as unsuccessful with the exception message.
                 Logger.APIError(ex, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
             }
 
             return allTxnResp;
