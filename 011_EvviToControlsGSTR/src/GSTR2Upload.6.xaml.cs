@@ -167,8 +167,8 @@ namespace EvviTo.Controls.GSTR
         }
         private async System.Threading.Tasks.Task<TxnRespWithObj<Gstr2Return>> GetGSTR2FileSummaryAsync(APISession APISession, string GSTIN, string ReturnPeriod)
         {
-            // Starts as success with an empty outcome; both the outcome and the object are always
-            // overwritten below, even when the portal call fails.
+            // Starts as success with an empty outcome; the flag, outcome and object are set below
+            // from the portal call's result.
             TxnRespWithObj<Gstr2Return> allTxnResp = new TxnRespWithObj<Gstr2Return>
             {
                 IsSuccess = true,
@@ -207,9 +207,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            // RespObj is always set, so the caller's null check never fails; on a failed call
-            // Gstr2Summaries is left as the new object has it.
-            allTxnResp.RespObj = ds;
+            // RespObj is set only when the portal call succeeds; on a failed call it stays null
+            // and the result reports the failure.
+            allTxnResp.IsSuccess = txnResp.IsSuccess;
+            allTxnResp.RespObj = txnResp.IsSuccess ? ds : null;
             allTxnResp.TxnOutcome = txnResp.TxnOutcome;
             return allTxnResp;
         }
