@@ -373,9 +373,8 @@ namespace EvviTo.Controls.GSTR
                 string SUPPLY_TYPE = gInv?.SupplyType ?? "";
                 string ActionStr = gInv?.ActionFlag ?? "";
                 string InvNo = gInv?.InvoiceNum ?? "";
-                // Reading InvoiceDate.Value throws when the date is empty, which ends the handler
-                // through the catch before any field is updated.
-                DateTime InvDate = gInv.InvoiceDate.Value;
+                // A null InvoiceDate stays null here, so the fields below are still updated.
+                DateTime? InvDate = gInv.InvoiceDate;
 
                 double _Rate = gInv?.Rate ?? 0;
                 double _TaxableValue = gInv?.TaxableValue ?? 0;
@@ -467,9 +466,9 @@ namespace EvviTo.Controls.GSTR
 
                 string ActionStr = gImpG?.ActionFlag ?? "";
                 string EntryNo = gImpG?.EntryBillNum ?? "";
-                // EntryBillDate.Value throws when the date is empty, so no recalculation happens
-                // for a bill of entry without a date.
-                DateTime EntryDate = gImpG.EntryBillDate.Value;
+                // A null EntryBillDate stays null here, so a bill of entry without a date is still
+                // recalculated.
+                DateTime? EntryDate = gImpG.EntryBillDate;
 
                 double _Rate = gImpG?.Rate ?? 0;
                 double _TaxableValue = gImpG?.TaxableValue ?? 0;
