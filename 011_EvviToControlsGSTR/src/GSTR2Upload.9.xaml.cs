@@ -197,10 +197,9 @@ namespace EvviTo.Controls.GSTR
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     var lst = new List<Gstr2.HsnSum>();
-                    // Unlike the other grids, the flag is copied to every row whose ctlUploadFlag
-                    // is "U", with no key match. A row that has just been edited is no longer "U",
-                    // so it is not part of this set.
-                    lst = new List<Gstr2.HsnSum>(DataSource.HsnSummary.Where(x =>  x.ctlUploadFlag == "U").ToList());
+                    // As in the nil-rated grid, the flag is copied to every row whose ctlUploadFlag
+                    // is null or "", with no key match.
+                    lst = new List<Gstr2.HsnSum>(DataSource.HsnSummary.Where(x =>  string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (var i = 0; i < lst.Count; i++)
                     {
                         lst[i].ActionFlag = ActionFlag;
