@@ -494,7 +494,7 @@ namespace EvviTo.Controls.GSTR
                 // Everything inside this block is added only when the condition on FY holds.
                 // Otherwise the summary moves straight from the SEZ-import rows to the e-commerce
                 // rows, and none of these sections appear.
-                if (FY == "2017-2018" && FY == "2018-2019")
+                if (FY == "2017-2018" || FY == "2018-2019")
                 {
                     // Unregistered-supplier, import, services-import, unregistered credit/debit,
                     // nil-rated, advance-tax, ITC-reversal, HSN and ISD sections follow in this
