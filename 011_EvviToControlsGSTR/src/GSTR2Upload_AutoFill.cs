@@ -90,8 +90,8 @@ namespace EvviTo.Controls.GSTR
                             if (DateTime.ParseExact("01" + strFilingPeriod, "ddMMyyyy", CultureInfo.InvariantCulture) > DateTime.Now)
                                 break;
 
-                            // Month is overwritten with each period's month, so after the loop it
-                            // holds the last month fetched, not "00".
+                            // Month is overwritten with each period's month while the loop runs
+                            // and is set back to "00" after it.
                             Month = strFilingPeriod.Substring(0, 2);
 
                             // The period string is passed directly here, while the single-month
@@ -282,6 +282,7 @@ namespace EvviTo.Controls.GSTR
                             // so listeners can show each month's outcome.
                             AutoFillCompleted?.Invoke(this, txnResp);
                         }
+                        Month = "00";
                     }
                     else
                     {
