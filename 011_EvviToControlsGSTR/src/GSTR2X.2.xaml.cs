@@ -90,9 +90,10 @@ namespace EvviTo.Controls.GSTR
                     }
                     foreach (Gstr2x.TdsCreditReceived item in DataSource?.TDS)
                     {
-                        // The error is cleared first so repeated runs do not pile up old messages
-                        // on a row.
+                        // The error and an earlier "V" flag are cleared first so repeated runs do
+                        // not pile up old messages on a row or keep a now valid row flagged.
                         item.ErrorMessage = "";
+                        if (item.ctlUploadFlag == "V") item.ctlUploadFlag = "";
                         TPSearch.SearchGSTIN = item.Ctin;
 
                         tp = await TPSearch.SearchTaxPayer();
@@ -163,11 +164,9 @@ namespace EvviTo.Controls.GSTR
                             ErrorDescription = tp.TxnOutcome;
                         }
 
-                        // This checks the flag rather than the lookup result, and the flag is
-                        // never cleared here. So a row that already carried "V" still counts as
-                        // invalid and has ErrorDescription appended, even when its lookup now
-                        // succeeds.
-                        if (item.ctlUploadFlag == "V")
+                        // This checks the lookup result, so only a row whose lookup failed in
+                        // this run counts as invalid and has that failure's text appended.
+                        if (!tp.IsSuccess)
                         {
                             item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                             blnValid = false;
@@ -219,6 +218,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (Gstr2x.TdsaCreditReceived item in DataSource?.TDSA)
                     {
                         item.ErrorMessage = "";
+                        if (item.ctlUploadFlag == "V") item.ctlUploadFlag = "";
                         TPSearch.SearchGSTIN = item.Ctin;
 
                         tp = await TPSearch.SearchTaxPayer();
@@ -274,7 +274,7 @@ namespace EvviTo.Controls.GSTR
                             ErrorDescription = tp.TxnOutcome;
                         }
 
-                        if (item.ctlUploadFlag == "V")
+                        if (!tp.IsSuccess)
                         {
                             item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                             blnValid = false;
@@ -320,6 +320,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (Gstr2x.TcsCreditReceived item in DataSource?.TCS)
                     {
                         item.ErrorMessage = "";
+                        if (item.ctlUploadFlag == "V") item.ctlUploadFlag = "";
                         TPSearch.SearchGSTIN = item.Ctin;
 
                         tp = await TPSearch.SearchTaxPayer();
@@ -375,7 +376,7 @@ namespace EvviTo.Controls.GSTR
                             ErrorDescription = tp.TxnOutcome;
                         }
 
-                        if (item.ctlUploadFlag == "V")
+                        if (!tp.IsSuccess)
                         {
                             item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                             blnValid = false;
@@ -420,6 +421,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (Gstr2x.TcsaCreditReceived item in DataSource?.TCSA)
                     {
                         item.ErrorMessage = "";
+                        if (item.ctlUploadFlag == "V") item.ctlUploadFlag = "";
                         TPSearch.SearchGSTIN = item.Ctin;
 
                         tp = await TPSearch.SearchTaxPayer();
@@ -475,7 +477,7 @@ namespace EvviTo.Controls.GSTR
                             ErrorDescription = tp.TxnOutcome;
                         }
 
-                        if (item.ctlUploadFlag == "V")
+                        if (!tp.IsSuccess)
                         {
                             item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                             blnValid = false;
