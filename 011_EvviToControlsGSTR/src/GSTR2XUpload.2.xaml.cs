@@ -489,10 +489,16 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // If conversion fails, the error is logged and the partly filled JSON still goes
-                // on to schema validation. Invalid output is then caught there instead of being
-                // sent.
+                // If conversion fails, the error is logged and the partly filled JSON is not
+                // validated or sent.
                 Logger.Error(ex);
+                return new TxnRespWithTransAndRefID
+                {
+                    IsSuccess = false,
+                    ReferenceID = "",
+                    TransactionID = "",
+                    TxnOutcome = "Error - Could not generate file. " + ex.Message
+                };
             }
 
             //API Call
