@@ -119,7 +119,7 @@ namespace EvviTo.Controls.GSTR
 
                 ReportHeaderDetailsEventArgs reportHeaderDetailsEventArgs = new ReportHeaderDetailsEventArgs
                 {
-                    ReportHeading = $"GSTR-1 - {FilingPeriod} - {grid?.Tag ?? ""}",
+                    ReportHeading = $"GSTR-2X - {FilingPeriod} - {grid?.Tag ?? ""}",
                     TaxpayerName = TaxPayerName,
                     GSTIN = GSTIN,
                     TradeName = TradeName
