@@ -17,8 +17,8 @@ namespace EvviTo.Controls.GSTR {
 
     /// <summary>
     /// Builds a status row for one filing from RetStatus, then asks the portal for its current
-    /// status. Exceptions are only logged, so the caller can get back IsSuccess true with a null
-    /// RespObj.
+    /// status. Exceptions are logged and returned as IsSuccess false with the exception message as
+    /// TxnOutcome.
     /// </summary>
     public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string FillingPeriod, ReturnStatusModel RetStatus) {
       TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
@@ -55,6 +55,8 @@ namespace EvviTo.Controls.GSTR {
         dbTxnResp.TxnOutcome = statusResp.TxnOutcome;
       } catch (Exception exp) {
         Logger.APIError(exp, ProgressPanel);
+        dbTxnResp.IsSuccess = false;
+        dbTxnResp.TxnOutcome = exp.Message;
       }
       return dbTxnResp;
     }
