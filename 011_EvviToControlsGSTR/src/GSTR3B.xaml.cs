@@ -58,9 +58,9 @@ namespace EvviTo.Controls.GSTR
                 // This condition must match the one guarding the offset liability section below,
                 // because the newer template carries bookmarks (payable breakdown and reversal
                 // rows) that the older ones lack. By C# precedence it reads as (FY 2024-2025 and
-                // month not April to August) or start year after 2025. So 2024-2025 month "09"
-                // picks this template, while 2025-2026 falls through to the next test.
-                if (FY == "2024-2025" && !(Month == "04" || Month == "05" || Month == "06" || Month == "07" || Month == "08") || Convert.ToInt16(FY.Substring(0, 4)) > 2025)
+                // month not April to August) or start year after 2024. So 2024-2025 month "09"
+                // and 2025-2026 both pick this template.
+                if (FY == "2024-2025" && !(Month == "04" || Month == "05" || Month == "06" || Month == "07" || Month == "08") || Convert.ToInt16(FY.Substring(0, 4)) > 2024)
                 {
                     document = new WordDocument("Templates\\GSTR3B-Sep-2024.docx", Syncfusion.DocIO.FormatType.Docx);
                 }
@@ -266,7 +266,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Must stay identical to the template test at the top, because only the newer
                 // template has the breakdown and reversal bookmarks written in this branch.
-                if (FY == "2024-2025" && !(Month == "04" || Month == "05" || Month == "06" || Month == "07" || Month == "08") || Convert.ToInt16(FY.Substring(0, 4)) > 2025)
+                if (FY == "2024-2025" && !(Month == "04" || Month == "05" || Month == "06" || Month == "07" || Month == "08") || Convert.ToInt16(FY.Substring(0, 4)) > 2024)
                 {
                     var payablerec = new List<Core.GSTR3B.Form3BOffsetLiabilityPanelModel>();
                     // Type 30002 rows are the payable entries. Each tax's payable figure is the
