@@ -98,9 +98,8 @@ namespace EvviTo.Controls.GSTR
                     {
                         EstimateTaxCalculation.IGSTPaidThroughItcIGST = Math.Round(Convert.ToDouble(igstPayable), MidpointRounding.AwayFromZero);
                         ITCIgst = Convert.ToDouble(ITCIgst - igstPayable);
-                        // Paid here equals the rounded liability, so what is left is only the
-                        // rounding difference, not a further amount due.
-                        igstPayable = Convert.ToDouble(EstimateTaxCalculation.IGSTPaidThroughItcIGST - Convert.ToDouble(igstPayable));
+                        // Paid here equals the rounded liability, so nothing further is due.
+                        igstPayable = 0;
                     }
                     else if (ITCIgst == igstPayable)
                     {
@@ -123,7 +122,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         EstimateTaxCalculation.CGSTPaidThroughItcCGST = Math.Round(Convert.ToDouble(cgstPayable), MidpointRounding.AwayFromZero);
                         ITCCgst = Convert.ToDouble(ITCCgst - cgstPayable);
-                        cgstPayable = Convert.ToDouble(EstimateTaxCalculation.CGSTPaidThroughItcCGST - Convert.ToDouble(cgstPayable));
+                        cgstPayable = 0;
                     }
                     else if (ITCCgst == cgstPayable)
                     {
@@ -146,7 +145,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         EstimateTaxCalculation.SGSTPaidThroughItcSGST = Math.Round(Convert.ToDouble(sgstPayable), MidpointRounding.AwayFromZero);
                         ITCSgst = Convert.ToDouble(ITCSgst - sgstPayable);
-                        sgstPayable = (Convert.ToDouble(EstimateTaxCalculation.SGSTPaidThroughItcSGST) - Convert.ToDouble(sgstPayable));
+                        sgstPayable = 0;
                     }
                     else if (ITCSgst == sgstPayable)
                     {
@@ -263,7 +262,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         EstimateTaxCalculation.CessPaidThroughItcCess = Math.Round(Convert.ToDouble(cessPayable), MidpointRounding.AwayFromZero);
                         ITCCess = Convert.ToDouble(ITCCess - cessPayable);
-                        cessPayable = (Convert.ToDouble(EstimateTaxCalculation.CessPaidThroughItcCess) - Convert.ToDouble(cessPayable));
+                        cessPayable = 0;
                     }
                     else if (ITCCess == cessPayable)
                     {
