@@ -244,12 +244,11 @@ namespace EvviTo.Controls.GSTR
                         {
                             if ((TotalTaxPaid_AfterImplicateNewITC + igstPayable) <= TotalTaxPaidForCalc)
                             {
-                                // Here the payable is fully covered. After rounding, igstPayable
-                                // becomes the difference between the rounded use and the unrounded
-                                // payable, so a fractional payable can leave a small remainder.
+                                // Here the payable is fully covered. The use is the rounded
+                                // payable, so nothing further is due.
                                 o.IgstUtilizeItcIgst = Math.Round(igstPayable, MidpointRounding.AwayFromZero);
                                 ITCIgstBalance -= igstPayable;
-                                igstPayable = (double)(o.IgstUtilizeItcIgst - igstPayable);
+                                igstPayable = 0;
                             }
                             else
                             {
@@ -265,7 +264,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             o.IgstUtilizeItcIgst = Math.Round(igstPayable, MidpointRounding.AwayFromZero);
                             ITCIgstBalance -= igstPayable;
-                            igstPayable = (double)(o.IgstUtilizeItcIgst - igstPayable);
+                            igstPayable = 0;
                         }
                     }
                     else if (ITCIgstBalance == igstPayable)
@@ -512,11 +511,11 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if ((TotalTaxPaid_AfterImplicateNewITC + cgstPayable) <= TotalTaxPaidForCalc)
                                 {
-                                    // The CGST payable is covered in full. Any remainder left by
-                                    // rounding stays in cgstPayable for cash.
+                                    // The CGST payable is covered in full by the rounded use, so
+                                    // nothing is left for cash.
                                     o.CgstUtilizeItcCgst = Math.Round(cgstPayable, MidpointRounding.AwayFromZero);
                                     ITCCgstBalance -= cgstPayable;
-                                    cgstPayable = (double)(o.CgstUtilizeItcCgst - cgstPayable);
+                                    cgstPayable = 0;
                                 }
                                 else
                                 {
@@ -531,7 +530,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 o.CgstUtilizeItcCgst = Math.Round(cgstPayable, MidpointRounding.AwayFromZero);
                                 ITCCgstBalance -= cgstPayable;
-                                cgstPayable = (double)(o.CgstUtilizeItcCgst - cgstPayable);
+                                cgstPayable = 0;
                             }
                         }
                         else if (ITCCgstBalance == cgstPayable)
@@ -604,11 +603,11 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if ((TotalTaxPaid_AfterImplicateNewITC + sgstPayable) <= TotalTaxPaidForCalc)
                                 {
-                                    // The SGST payable is covered in full. Any remainder left by
-                                    // rounding stays in sgstPayable for cash.
+                                    // The SGST payable is covered in full by the rounded use, so
+                                    // nothing is left for cash.
                                     o.SgstUtilizeItcSgst = Math.Round(sgstPayable, MidpointRounding.AwayFromZero);
                                     ITCSgstBalance -= sgstPayable;
-                                    sgstPayable = (double)(o.SgstUtilizeItcSgst - sgstPayable);
+                                    sgstPayable = 0;
                                 }
                                 else
                                 {
@@ -623,7 +622,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 o.SgstUtilizeItcSgst = Math.Round(sgstPayable, MidpointRounding.AwayFromZero);
                                 ITCSgstBalance -= sgstPayable;
-                                sgstPayable = (double)(o.SgstUtilizeItcSgst - sgstPayable);
+                                sgstPayable = 0;
                             }
                         }
                         else if (ITCSgstBalance == sgstPayable)
@@ -793,7 +792,7 @@ namespace EvviTo.Controls.GSTR
                                     // The cap binds, so the SGST credit use is limited to the
                                     // remaining room.
                                     o.IgstUtilizeItcSgst = Math.Round(Convert.ToDouble(TotalTaxPaidForCalc - TotalTaxPaid_AfterImplicateNewITC), MidpointRounding.AwayFromZero);
-                                    igstPayable -= (ITCSgstBalance);
+                                    igstPayable -= (o?.IgstUtilizeItcSgst ?? 0);
                                     ITCSgstBalance -= (TotalTaxPaidForCalc - TotalTaxPaid_AfterImplicateNewITC);
 
                                 }
@@ -886,7 +885,7 @@ namespace EvviTo.Controls.GSTR
                                     // The cap binds, so the SGST credit use is limited to the
                                     // remaining room.
                                     o.IgstUtilizeItcSgst = Math.Round(Convert.ToDouble(TotalTaxPaidForCalc - TotalTaxPaid_AfterImplicateNewITC), MidpointRounding.AwayFromZero);
-                                    igstPayable -= (ITCSgstBalance);
+                                    igstPayable -= (o?.IgstUtilizeItcSgst ?? 0);
                                     ITCSgstBalance -= (TotalTaxPaidForCalc - TotalTaxPaid_AfterImplicateNewITC);
 
                                 }
