@@ -223,10 +223,9 @@ namespace EvviTo.Controls.GSTR
                             {
                                 aOffsetLiability.IgstUtilizeItcIgst = Math.Round(taxIG, MidpointRounding.AwayFromZero);
                                 ITCIgBal = ITCIgBal - taxIG;
-                                // After paying the whole tax, taxIG keeps only the difference
-                                // between the rounded amount and the raw amount. This is under one
-                                // rupee and often 0.
-                                taxIG = (double)(aOffsetLiability.IgstUtilizeItcIgst - taxIG);
+                                // The whole tax is paid at its rounded amount, so nothing is
+                                // left due.
+                                taxIG = 0.0;
                             }
                             else
                             {
@@ -242,7 +241,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             aOffsetLiability.IgstUtilizeItcIgst = Math.Round(taxIG, MidpointRounding.AwayFromZero);
                             ITCIgBal = ITCIgBal - taxIG;
-                            taxIG = (double)(aOffsetLiability.IgstUtilizeItcIgst - taxIG);
+                            taxIG = 0.0;
                         }
                     }
                     else if (ITCIgBal == taxIG)
@@ -354,14 +353,16 @@ namespace EvviTo.Controls.GSTR
                     {
                         if (ApplyNewITCRule86B)
                         {
-                            // Half of the room left under the cap is split off for CGST. The other
-                            // half is kept back so SGST can still draw IGST credit. For example,
-                            // with MinBalance 1000 and Limit 600, 200 is used here.
+                            // Up to half of the room left under the cap is split off for CGST, but
+                            // never more than the CGST tax. The other half is kept back so SGST can
+                            // still draw IGST credit. For example, with MinBalance 1000 and Limit
+                            // 600, up to 200 is used here.
                             if ((Limit + (MinBalance - Limit) / 2) <= MinBalance)
                             {
-                                aOffsetLiability.CgstUtilizeItcIgst = Math.Round(Convert.ToDouble((MinBalance - Limit) / 2), MidpointRounding.AwayFromZero);
-                                ITCIgBal -= ((MinBalance - Limit) / 2);
-                                taxCG -= (MinBalance - Limit) / 2;
+                                double cgstShare = Math.Min(taxCG, (MinBalance - Limit) / 2);
+                                aOffsetLiability.CgstUtilizeItcIgst = Math.Round(Convert.ToDouble(cgstShare), MidpointRounding.AwayFromZero);
+                                ITCIgBal -= cgstShare;
+                                taxCG -= cgstShare;
                             }
                             else
                             {
@@ -474,9 +475,9 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     aOffsetLiability.CgstUtilizeItcCgst = Math.Round(taxCG, MidpointRounding.AwayFromZero);
                                     ITCCgBal -= taxCG;
-                                    // Only the rounding difference of under one rupee stays as tax
-                                    // here.
-                                    taxCG = (double)(aOffsetLiability.CgstUtilizeItcCgst - taxCG);
+                                    // The whole tax is paid at its rounded amount, so nothing is
+                                    // left due.
+                                    taxCG = 0.0;
                                 }
                                 else
                                 {
@@ -489,7 +490,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 aOffsetLiability.CgstUtilizeItcCgst = Math.Round(taxCG, MidpointRounding.AwayFromZero);
                                 ITCCgBal -= taxCG;
-                                taxCG = (double)(aOffsetLiability.CgstUtilizeItcCgst - taxCG);
+                                taxCG = 0.0;
                             }
                         }
                         else if (ITCCgBal == taxCG)
@@ -555,7 +556,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 aOffsetLiability.SgstUtilizeItcSgst = Math.Round(taxSG, MidpointRounding.AwayFromZero);
                                 ITCSgBal -= taxSG;
-                                taxSG = (double)(aOffsetLiability.SgstUtilizeItcSgst - taxSG);
+                                taxSG = 0.0;
                             }
                             else
                             {
@@ -568,7 +569,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             aOffsetLiability.SgstUtilizeItcSgst = Math.Round(taxSG, MidpointRounding.AwayFromZero);
                             ITCSgBal -= taxSG;
-                            taxSG = (double)(aOffsetLiability.SgstUtilizeItcSgst - taxSG);
+                            taxSG = 0.0;
                         }
                     }
                     else if (ITCSgBal == taxSG)
