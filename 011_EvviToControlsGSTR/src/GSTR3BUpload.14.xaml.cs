@@ -539,12 +539,10 @@ namespace EvviTo.Controls.GSTR
                             {
                                 form3BOffsetLiabilityPanelModel.IgstUtilizeItcIgst = Math.Round(_igstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                                 _availITCIGST -= _igstPayableOtherThanRevCharge1;
-                                // The remaining payable becomes the rounded amount minus the
-                                // unrounded one, which is just the rounding difference. Example:
-                                // 100.4 due gives 100 used and -0.4 left; 100.5 gives 101 used and
-                                // 0.5 left. Later steps act only on a positive remainder, so a
-                                // negative one stops further settlement of IGST.
-                                _igstPayableOtherThanRevCharge1 = form3BOffsetLiabilityPanelModel.IgstUtilizeItcIgst.Value - _igstPayableOtherThanRevCharge1;
+                                // The whole payable is used at its rounded amount, so nothing is
+                                // left due and later steps do no further settlement of IGST.
+                                // Example: 100.4 due gives 100 used; 100.5 gives 101 used.
+                                _igstPayableOtherThanRevCharge1 = 0.0;
                             }
                             else
                             {
@@ -559,7 +557,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             form3BOffsetLiabilityPanelModel.IgstUtilizeItcIgst = Math.Round(_igstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                             _availITCIGST -= _igstPayableOtherThanRevCharge1;
-                            _igstPayableOtherThanRevCharge1 = form3BOffsetLiabilityPanelModel.IgstUtilizeItcIgst.Value - _igstPayableOtherThanRevCharge1;
+                            _igstPayableOtherThanRevCharge1 = 0.0;
                         }
                     }
                     else if (_availITCIGST == _igstPayableOtherThanRevCharge1)
@@ -687,14 +685,13 @@ namespace EvviTo.Controls.GSTR
                             {
                                 if (ApplyNewITCRule86B)
                                 {
-                                    // Half the headroom plus the credit already used is never
-                                    // above the cap while the cap has not been exceeded, so this
-                                    // branch is normally the one taken.
-                                    if ((_usedITC + (_maxITCLimit - _usedITC) / 2) <= _maxITCLimit)
+                                    // The whole CGST due is used when it fits within the headroom
+                                    // left under the cap.
+                                    if ((_usedITC + _cgstPayableOtherThanRevCharge1) <= _maxITCLimit)
                                     {
-                                        form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst = Math.Round((_maxITCLimit - _usedITC) / 2, MidpointRounding.AwayFromZero);
-                                        _availITCIGST -= (_maxITCLimit - _usedITC) / 2;
-                                        _cgstPayableOtherThanRevCharge1 -= (_maxITCLimit - _usedITC) / 2;
+                                        form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst = Math.Round(_cgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
+                                        _availITCIGST -= _cgstPayableOtherThanRevCharge1;
+                                        _cgstPayableOtherThanRevCharge1 = 0.0;
                                     }
                                     else
                                     {
@@ -977,15 +974,13 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     else
                                     {
-                                        // When capped, the remaining payable is reduced by the
-                                        // full IGST balance rather than the capped amount. The
-                                        // credit is reduced by the headroom after _usedITC has
-                                        // already been raised to the cap, so that subtraction
-                                        // takes away zero.
+                                        // When capped, the remaining payable and the credit are
+                                        // both reduced by the headroom before _usedITC is raised
+                                        // to the cap.
                                         form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                        _usedITC += _maxITCLimit - _usedITC;
-                                        _cgstPayableOtherThanRevCharge1 -= _availITCIGST;
+                                        _cgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
                                         _availITCIGST -= _maxITCLimit - _usedITC;
+                                        _usedITC += _maxITCLimit - _usedITC;
                                     }
                                 }
                                 else
@@ -998,7 +993,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             else if (ApplyNewITCRule86B)
                             {
-                                if ((_usedITC + _igstPayableOtherThanRevCharge1) <= _maxITCLimit)
+                                if ((_usedITC + _cgstPayableOtherThanRevCharge1) <= _maxITCLimit)
                                 {
                                     form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst += Math.Round(_cgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                                     _availITCIGST -= _cgstPayableOtherThanRevCharge1;
@@ -1008,11 +1003,11 @@ namespace EvviTo.Controls.GSTR
                                 else
                                 {
                                     form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                    _usedITC += _maxITCLimit - _usedITC;
-                                    // _usedITC has just been raised to the cap, so headroom is now
-                                    // zero and these two subtractions have no effect.
+                                    // The credit and the payable are reduced by the headroom
+                                    // before _usedITC is raised to the cap.
                                     _availITCIGST -= _maxITCLimit - _usedITC;
                                     _cgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
+                                    _usedITC += _maxITCLimit - _usedITC;
                                 }
                             }
                             else
@@ -1179,12 +1174,12 @@ namespace EvviTo.Controls.GSTR
                                     else
                                     {
                                         form3BOffsetLiabilityPanelModel.SgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                        _usedITC += _maxITCLimit - _usedITC;
-                                        // When capped, the payable is reduced by the full IGST
-                                        // balance. The credit subtraction comes after _usedITC has
-                                        // reached the cap, so it removes zero.
-                                        _sgstPayableOtherThanRevCharge1 -= _availITCIGST;
+                                        // When capped, the remaining payable and the credit are
+                                        // both reduced by the headroom before _usedITC is raised
+                                        // to the cap.
+                                        _sgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
                                         _availITCIGST -= _maxITCLimit - _usedITC;
+                                        _usedITC += _maxITCLimit - _usedITC;
                                     }
                                 }
                                 else
@@ -1207,11 +1202,11 @@ namespace EvviTo.Controls.GSTR
                                 else
                                 {
                                     form3BOffsetLiabilityPanelModel.SgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                    _usedITC += _maxITCLimit - _usedITC;
-                                    // _usedITC is already at the cap here, so these subtractions
-                                    // remove zero.
+                                    // The credit and the payable are reduced by the headroom
+                                    // before _usedITC is raised to the cap.
                                     _availITCIGST -= _maxITCLimit - _usedITC;
                                     _sgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
+                                    _usedITC += _maxITCLimit - _usedITC;
                                 }
                             }
                             else
@@ -1394,11 +1389,11 @@ namespace EvviTo.Controls.GSTR
                                 else
                                 {
                                     form3BOffsetLiabilityPanelModel.SgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                    _usedITC += _maxITCLimit - _usedITC;
-                                    // _usedITC already equals the cap at this point, so the
-                                    // payable and credit subtractions below remove zero.
+                                    // The payable and the credit are reduced by the headroom
+                                    // before _usedITC is raised to the cap.
                                     _sgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
                                     _availITCIGST -= _maxITCLimit - _usedITC;
+                                    _usedITC += _maxITCLimit - _usedITC;
                                 }
                             }
                             else
@@ -1421,9 +1416,9 @@ namespace EvviTo.Controls.GSTR
                             else
                             {
                                 form3BOffsetLiabilityPanelModel.SgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                _usedITC += _maxITCLimit - _usedITC;
                                 _availITCIGST -= _maxITCLimit - _usedITC;
                                 _sgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
+                                _usedITC += _maxITCLimit - _usedITC;
                             }
                         }
                         else
@@ -1601,11 +1596,11 @@ namespace EvviTo.Controls.GSTR
                                 else
                                 {
                                     form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                    _usedITC += _maxITCLimit - _usedITC;
-                                    // _usedITC already equals the cap here, so these subtractions
-                                    // remove zero.
+                                    // The payable and the credit are reduced by the headroom
+                                    // before _usedITC is raised to the cap.
                                     _cgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
                                     _availITCIGST -= _maxITCLimit - _usedITC;
+                                    _usedITC += _maxITCLimit - _usedITC;
                                 }
                             }
                             else
@@ -1628,9 +1623,9 @@ namespace EvviTo.Controls.GSTR
                             else
                             {
                                 form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst += Math.Round(_maxITCLimit - _usedITC, MidpointRounding.AwayFromZero);
-                                _usedITC += _maxITCLimit - _usedITC;
                                 _availITCIGST -= _maxITCLimit - _usedITC;
                                 _cgstPayableOtherThanRevCharge1 -= _maxITCLimit - _usedITC;
+                                _usedITC += _maxITCLimit - _usedITC;
                             }
                         }
                         else
@@ -1699,13 +1694,13 @@ namespace EvviTo.Controls.GSTR
                         }
                         else if (ApplyNewITCRule86B)
                         {
-                            // As at 580, half the remaining headroom is assigned whatever CGST
-                            // owes, and the condition holds whenever the cap has not been passed.
-                            if ((_usedITC + (_maxITCLimit - _usedITC) / 2) <= _maxITCLimit)
+                            // The whole CGST due is used when it fits within the headroom
+                            // left under the cap.
+                            if ((_usedITC + _cgstPayableOtherThanRevCharge1) <= _maxITCLimit)
                             {
-                                form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst = Math.Round((_maxITCLimit - _usedITC) / 2, MidpointRounding.AwayFromZero);
-                                _availITCIGST -= (_maxITCLimit - _usedITC) / 2;
-                                _cgstPayableOtherThanRevCharge1 -= (_maxITCLimit - _usedITC) / 2;
+                                form3BOffsetLiabilityPanelModel.CgstUtilizeItcIgst = Math.Round(_cgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
+                                _availITCIGST -= _cgstPayableOtherThanRevCharge1;
+                                _cgstPayableOtherThanRevCharge1 = 0.0;
                             }
                             else
                             {
@@ -1810,9 +1805,9 @@ namespace EvviTo.Controls.GSTR
                             {
                                 form3BOffsetLiabilityPanelModel.CgstUtilizeItcCgst = Math.Round(_cgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                                 _availITCCGST -= _cgstPayableOtherThanRevCharge1;
-                                // As at 456, the remaining payable becomes only the rounding
-                                // difference, which can be negative.
-                                _cgstPayableOtherThanRevCharge1 = form3BOffsetLiabilityPanelModel.CgstUtilizeItcCgst.Value - _cgstPayableOtherThanRevCharge1;
+                                // As for IGST, the whole payable is used at its rounded amount,
+                                // so nothing is left due.
+                                _cgstPayableOtherThanRevCharge1 = 0.0;
                             }
                             else
                             {
@@ -1827,7 +1822,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             form3BOffsetLiabilityPanelModel.CgstUtilizeItcCgst = Math.Round(_cgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                             _availITCCGST -= _cgstPayableOtherThanRevCharge1;
-                            _cgstPayableOtherThanRevCharge1 = form3BOffsetLiabilityPanelModel.CgstUtilizeItcCgst.Value - _cgstPayableOtherThanRevCharge1;
+                            _cgstPayableOtherThanRevCharge1 = 0.0;
                         }
                     }
                     else if (_availITCCGST == _cgstPayableOtherThanRevCharge1)
@@ -1891,8 +1886,8 @@ namespace EvviTo.Controls.GSTR
                             {
                                 form3BOffsetLiabilityPanelModel.SgstUtilizeItcSgst = Math.Round(_sgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                                 _availITCSGST -= _sgstPayableOtherThanRevCharge1;
-                                // The payable is left as the rounding difference, as at 456.
-                                _sgstPayableOtherThanRevCharge1 = form3BOffsetLiabilityPanelModel.SgstUtilizeItcSgst.Value - _sgstPayableOtherThanRevCharge1;
+                                // Nothing is left due, as for IGST.
+                                _sgstPayableOtherThanRevCharge1 = 0.0;
                             }
                             else
                             {
@@ -1905,7 +1900,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             form3BOffsetLiabilityPanelModel.SgstUtilizeItcSgst = Math.Round(_sgstPayableOtherThanRevCharge1, MidpointRounding.AwayFromZero);
                             _availITCSGST -= _sgstPayableOtherThanRevCharge1;
-                            _sgstPayableOtherThanRevCharge1 = form3BOffsetLiabilityPanelModel.SgstUtilizeItcSgst.Value - _sgstPayableOtherThanRevCharge1;
+                            _sgstPayableOtherThanRevCharge1 = 0.0;
                         }
                     }
                     else if (_availITCSGST == _sgstPayableOtherThanRevCharge1)
@@ -1962,8 +1957,7 @@ namespace EvviTo.Controls.GSTR
                 if (radITCOrderCgstFirst?.IsChecked == true)
                 {
                     // CGST credit is offered to IGST first. It runs only when a positive IGST
-                    // payable is left; the rounding difference from 456 can leave a small positive
-                    // or a negative figure.
+                    // payable is left.
                     if (_igstPayableOtherThanRevCharge1 > 0.0 && _availITCCGST > 0.0)
                     {
                         if (_igstPayableOtherThanRevCharge1 > _availITCCGST)
@@ -2345,8 +2339,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 // Step 7: remaining tax on the other row is paid from whatever tax cash the
-                // reverse-charge row left. A zero or negative remaining payable, including a
-                // rounding difference, is skipped.
+                // reverse-charge row left. A zero or negative remaining payable is skipped.
                 if (_igstPayableOtherThanRevCharge1 > 0.0 && _remIPnlty > 0.0)
                 {
                     // Unlike the reverse-charge block, this tracks how much tax is left unpaid, so
