@@ -81,8 +81,8 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// Requests the GSTR3B status for one reference ID and builds a new ReturnStatusModel from
-        /// it. The input row is not modified. On an exception the result is still IsSuccess = true
-        /// with no RespObj, which the caller treats as success with nothing to apply.
+        /// it. The input row is not modified. On an exception the result is IsSuccess = false with
+        /// the exception message as TxnOutcome and no RespObj.
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod,ReturnStatusModel RetStatus)
         {
@@ -122,16 +122,19 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
             return dbTxnResp;
         }
         /// <summary>
         /// Replaces the stored GSTR3B status rows for this client and period with the rows in
-        /// memory. The old rows are deleted and committed first, then each new row and its error
-        /// details are added and saved one at a time.
+        /// memory. The old rows are deleted first, then each new row and its error details are
+        /// added and saved one at a time, all in one transaction committed at the end.
         /// </summary>
         public async void SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 // "00" is the month value for All. Status rows are stored per filing period, so a
@@ -144,14 +147,15 @@ namespace EvviTo.Controls.GSTR
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 this.InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // ToList always returns a list, so this collection is never null, and the null
                 // check below always passes.
                 ObservableCollection<ReturnStatusModel> DBDataSourceReturnStatus = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR3B").ToList());
                 if (DBDataSourceReturnStatus != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(DBDataSourceReturnStatus);
-                    // The delete is committed before the inserts. If an insert fails after this
-                    // point, the old rows stay deleted.
+                    // The delete is saved inside the transaction, so it is undone if an insert
+                    // fails after this point.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
 
                 }
@@ -171,6 +175,7 @@ namespace EvviTo.Controls.GSTR
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 this.IsFormDataChanged = false;
                 ProgressPanel.dbLastAction = "GSTR3B Saved Return Status Data to Database.";
 
@@ -180,6 +185,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(e, ProgressPanel);
             }
+            tx?.Dispose();
             InProgress = false;
         }
         /// <summary>
