@@ -232,7 +232,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         Forward.IgstUtilizeItcIgst = Math.Round(payableIgst, MidpointRounding.AwayFromZero);
                         itcIgst -= payableIgst;
-                        payableIgst = Convert.ToDouble(Forward.IgstUtilizeItcIgst - payableIgst);
+                        payableIgst = 0;
                     }
                     else if (itcIgst == payableIgst)
                     {
@@ -259,7 +259,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         Forward.CgstUtilizeItcCgst = Math.Round(payableCgst, MidpointRounding.AwayFromZero);
                         itcCgst -= payableCgst;
-                        payableCgst = Convert.ToDouble(Forward.CgstUtilizeItcCgst - payableCgst);
+                        payableCgst = 0;
                     }
                     else if (itcCgst == payableCgst)
                     {
@@ -283,7 +283,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         Forward.SgstUtilizeItcSgst = Math.Round(payableSgst, MidpointRounding.AwayFromZero);
                         itcSgst -= payableSgst;
-                        payableSgst = Convert.ToDouble(Forward.SgstUtilizeItcSgst - payableSgst);
+                        payableSgst = 0;
                     }
                     else if (itcSgst == payableSgst)
                     {
