@@ -135,8 +135,8 @@ namespace EvviTo.Controls.GSTR
                         DataSource.InterUnregisteredDetails = new ObservableCollection<EvviTo.Core.GSTR3B.InterUnregisteredDetail>();
                     }
 
-                    // The existing rows are marked for deletion in the context. They stay in the
-                    // collection, though, and the new rows below are appended after them. The
+                    // The existing rows are marked for deletion in the context. They are then
+                    // cleared from the collection, and the new rows below take their place. The
                     // removal is sent to the database only when the context is next saved, and
                     // this method saves nothing after this point.
                     if (DataSource.InterUnregisteredDetails.Count == 1)
@@ -148,6 +148,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         DatabaseContext.dbGstr3BInterUnregisteredDetail.RemoveRange(DataSource.InterUnregisteredDetails);
                     }
+                    DataSource.InterUnregisteredDetails.Clear();
 
                     // All three inter-state lists go into one collection and are told apart by
                     // Type: "UR" for unregistered, "COM" for composition and "P" for UIN holders.
