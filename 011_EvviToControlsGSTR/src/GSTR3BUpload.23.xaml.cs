@@ -55,10 +55,10 @@ namespace EvviTo.Controls.GSTR
                 jsonOpeningBalance.action = "S";
                 jsonOpeningBalance.gstin = GSTIN;
                 jsonOpeningBalance.opnbal = new JsonModels.Gstr3BBalanceDetail();
-                jsonOpeningBalance.opnbal.igst = 10000;
-                jsonOpeningBalance.opnbal.cgst = 10000;
-                jsonOpeningBalance.opnbal.sgst = 10000;
-                jsonOpeningBalance.opnbal.cess = 10000;
+                jsonOpeningBalance.opnbal.igst = this.DataSource?.ItcReversalOpeningBalIgst ?? 0;
+                jsonOpeningBalance.opnbal.cgst = this.DataSource?.ItcReversalOpeningBalCgst ?? 0;
+                jsonOpeningBalance.opnbal.sgst = this.DataSource?.ItcReversalOpeningBalSgst ?? 0;
+                jsonOpeningBalance.opnbal.cess = this.DataSource?.ItcReversalOpeningBalCess ?? 0;
 
                 // The signing inputs (SignType, SignID, EVCOTP) are passed through unchanged.
                 // SignID applies to auto signing and EVCOTP to EVC signing.
