@@ -74,9 +74,8 @@ namespace EvviTo.Controls.GSTR
                 objSummary.SgstMismatchFlag = 0;
                 cessData -= objSummary.Cess;
                 objSummary.CessMismatchFlag = 0;
-                // The breakup total is not rounded here, unlike the return total. It is rounded
-                // only when shown in the Difference row.
-                objSummary.TotalTax = objSummary.Igst + objSummary.Cgst + objSummary.Sgst + objSummary.Cess;
+                // The breakup total is rounded here, like the return total.
+                objSummary.TotalTax = Math.Round((objSummary.Igst + objSummary.Cgst + objSummary.Sgst + objSummary.Cess), 2);
                 totaltaxData -= objSummary.TotalTax;
                 objSummary.TotalTaxMismatchFlag = 0;
                 TotalSummary.Add(objSummary);
