@@ -564,9 +564,9 @@ namespace EvviTo.Controls.GSTR
            DependencyProperty.Register("LicenseYear", typeof(string), typeof(GSTR3BUpload), new PropertyMetadata(null, LicenseYearCallBack));
 
         public static readonly DependencyProperty BalanceItcAfterSetoffVisibilityProperty =
-            DependencyProperty.Register("BalanceItcAfterSetoffVisibility", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(null));
+            DependencyProperty.Register("BalanceItcAfterSetoffVisibility", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty ItcUtilizedAfterReturnFileVisibilityProperty =
-            DependencyProperty.Register("ItcUtilizedAfterReturnFileVisibility", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(null));
+            DependencyProperty.Register("ItcUtilizedAfterReturnFileVisibility", typeof(Visibility), typeof(GSTR3BUpload), new PropertyMetadata(Visibility.Visible));
     }
 }
