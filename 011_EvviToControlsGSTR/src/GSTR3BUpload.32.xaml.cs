@@ -45,7 +45,7 @@ namespace EvviTo.Controls.GSTR
             al.ViewMode = this.ViewMode;
 
             ProgressPanel.progressText = "Requesting Cash ITC Balance Details Data...";
-            var cashBalResponse = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, FilingPeriod);
+            var cashBalResponse = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
             if (cashBalResponse.IsSuccess)
             {
                 // Fills itcCashBalDtls in place from the ledger response. Only the success branch
