@@ -44,9 +44,9 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
-            // This runs even if filling the model threw, so a partly filled model is still
-            // serialized and sent on.
+            // This runs only when the model was filled without an exception.
             string payload = Newtonsoft.Json.JsonConvert.SerializeObject(jGSTR3B, Newtonsoft.Json.Formatting.Indented, APITools.jsonSettings);
 
             ProgressPanel.progressText = "Validation Json with Schema...";
