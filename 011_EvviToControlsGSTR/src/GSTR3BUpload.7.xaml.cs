@@ -46,6 +46,7 @@ namespace EvviTo.Controls.GSTR
         MenuItem menuItem = (MenuItem) sender;
         ContextMenu parent = (ContextMenu) menuItem.Parent;
         SfDataGrid sfDataGrid = (SfDataGrid)parent.PlacementTarget;
+        bool deleted = false;
         if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "EvviTo - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
         {
           if (sfDataGrid.SelectionUnit == GridSelectionUnit.Cell)
@@ -96,6 +97,7 @@ namespace EvviTo.Controls.GSTR
               // The short delay yields to the dispatcher so the grid can process collection
               // changes before the message box shows.
               await Task.Delay(10);
+              deleted = true;
             }
           }
           else if (((ObservableCollection<object>) sfDataGrid.SelectedItems).Count<object>() > 0)
@@ -127,11 +129,12 @@ namespace EvviTo.Controls.GSTR
                 break;
             }
             await Task.Delay(10);
+            deleted = true;
           }
         }
-        // This message shows whenever the method is not left by the status check or an exception,
-        // including when the user answers No or no row is selected.
-        MessageBox.Show("All Rows Deleted Successfully.");
+        // This message shows only when the user answered Yes and a row was selected.
+        if (deleted)
+          MessageBox.Show("All Rows Deleted Successfully.");
       }
       catch (Exception ex)
       {
