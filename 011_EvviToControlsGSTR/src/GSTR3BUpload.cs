@@ -233,7 +233,7 @@ namespace EvviTo.Controls.GSTR
 						// rounding difference. For example, a liability of 100.4 is used as 100,
 						// which leaves -0.4 and not 0. The later steps check for a value above 0,
 						// so a negative leftover receives no further set-off.
-						igstPayable = used - igstPayable;
+						igstPayable = -Math.Abs(used - igstPayable);
 					}
 					else if (itcIgst == igstPayable)
 					{
@@ -314,7 +314,7 @@ namespace EvviTo.Controls.GSTR
 					{
 						used = Math.Round(cgstPayable, MidpointRounding.AwayFromZero);
 						itcCgst -= cgstPayable;
-						cgstPayable = used - cgstPayable;
+						cgstPayable = -Math.Abs(used - cgstPayable);
 					}
 					else if (itcCgst == cgstPayable)
 					{
@@ -347,7 +347,7 @@ namespace EvviTo.Controls.GSTR
 					{
 						used = Math.Round(sgstPayable, MidpointRounding.AwayFromZero);
 						itcSgst -= sgstPayable;
-						sgstPayable = used - sgstPayable;
+						sgstPayable = -Math.Abs(used - sgstPayable);
 					}
 					else if (itcSgst == sgstPayable)
 					{
