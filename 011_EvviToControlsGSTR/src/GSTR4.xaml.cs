@@ -25,11 +25,15 @@ namespace EvviTo.Controls.GSTR
         #region  Data Load Save Button Events
 
         /// <summary>
-        /// Runs as async void from a click handler, so callers cannot await it. btnLoad_Click
-        /// raises LoadDataCompleted as soon as the first await yields, before the data has actually
-        /// loaded.
+        /// Runs as async void, so callers cannot await it. btnLoad_Click awaits
+        /// LoadGSTR4DataAsync instead, so LoadDataCompleted is raised after the data has loaded.
         /// </summary>
         public async void LoadGSTR4Data()
+        {
+            await LoadGSTR4DataAsync();
+        }
+
+        private async Task LoadGSTR4DataAsync()
         {
             try
             {
@@ -230,6 +234,11 @@ namespace EvviTo.Controls.GSTR
 
         public async void LoadReturnStatusData()
         {
+            await LoadReturnStatusDataAsync();
+        }
+
+        private async Task LoadReturnStatusDataAsync()
+        {
             try
             {
                 if (DatabaseReturnStatusContext == null || string.IsNullOrEmpty(FilingPeriod) || string.IsNullOrEmpty(ViewMode))
@@ -358,7 +367,7 @@ namespace EvviTo.Controls.GSTR
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
             // The result starts out as a success. If an exception occurs before the portal reply
-            // is copied in, the caller sees success with a null RespObj and nothing is updated.
+            // is copied in, the caller sees a failure with a null RespObj and nothing is updated.
             TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel> { IsSuccess = true, TxnOutcome = "" };
 
             try
@@ -404,24 +413,26 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
 
             return dbTxnResp;
         }
 
 
-        private void btnLoad_Click(object sender, RoutedEventArgs e)
+        private async void btnLoad_Click(object sender, RoutedEventArgs e)
         {
             try
             {
                 LoadDataBegin?.Invoke(this, null);
-                // These loaders are async void and are not awaited. Both may run against the
-                // screen at the same time, and the Completed events fire before the data is ready.
-                LoadGSTR4Data();
+                // The loaders are awaited in turn, so they do not run at the same time and each
+                // Completed event fires after its data is ready.
+                await LoadGSTR4DataAsync();
                 LoadDataCompleted?.Invoke(this, null);
 
                 LoadReturnStatusDataBegin(this, null);
-                LoadReturnStatusData();
+                await LoadReturnStatusDataAsync();
                 LoadReturnStatusDataCompleted(this, null);
             }
             catch (Exception ex)
