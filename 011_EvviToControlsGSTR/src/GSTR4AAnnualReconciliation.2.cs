@@ -34,6 +34,8 @@ namespace EvviTo.Controls.GSTR
                     return;
                 }
 
+                int deletedBefore = DatabaseContextSavedData.ChangeTracker.Entries().Count(x => x.State == System.Data.Entity.EntityState.Deleted);
+
                 // With no selected rows the switch is skipped, so nothing is marked for deletion.
                 if (sfDataGrid.SelectedItems.Count() > 0)
                 {
@@ -373,9 +375,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
 
-                // This runs after any case that ends in break, whether or not rows were marked.
-                // The two refused groups return before reaching it.
-                MessageBox.Show("All Rows Deleted Successfully.");
+                // This runs after any case that ends in break, but only reports success when rows
+                // were marked. The two refused groups return before reaching it.
+                if (DatabaseContextSavedData.ChangeTracker.Entries().Count(x => x.State == System.Data.Entity.EntityState.Deleted) > deletedBefore)
+                    MessageBox.Show("All Rows Deleted Successfully.");
             }
             catch (Exception ex)
             {
