@@ -638,33 +638,33 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void ClearOutAllGridData()
         {
-            sfB2bExactMatchInv.View.Records.Clear();
-            sfB2bPartialMatchInv.View.Records.Clear();
-            sfB2bProbableMatchInv.View.Records.Clear();
-            sfB2bMismatchInv.View.Records.Clear();
-            sfB2bNotInPRDataInv.View.Records.Clear();
-            sfB2bNotInGSTR4AInv.View.Records.Clear();
-            sfB2baExactMatchInv.View.Records.Clear();
-            sfB2baPartialMatchInv.View.Records.Clear();
-            sfB2baProbableMatchInv.View.Records.Clear();
-            sfB2baMismatchInv.View.Records.Clear();
-            sfB2baNotInPRDataInv.View.Records.Clear();
-            sfCdnrExactMatchInv.View.Records.Clear();
-            sfCdnrPartialMatchInv.View.Records.Clear();
-            sfCdnrProbableMatchInv.View.Records.Clear();
-            sfCdnrMismatchInv.View.Records.Clear();
-            sfCdnrNotInPRDataInv.View.Records.Clear();
-            sfCdnrNotInGSTR4AInv.View.Records.Clear();
-            sfCdnraExactMatchInv.View.Records.Clear();
-            sfCdnraPartialMatchInv.View.Records.Clear();
-            sfCdnraProbableMatchInv.View.Records.Clear();
-            sfCdnraMismatchInv.View.Records.Clear();
-            sfCdnraNotInPRDataInv.View.Records.Clear();
+            sfB2bExactMatchInv.View?.Records.Clear();
+            sfB2bPartialMatchInv.View?.Records.Clear();
+            sfB2bProbableMatchInv.View?.Records.Clear();
+            sfB2bMismatchInv.View?.Records.Clear();
+            sfB2bNotInPRDataInv.View?.Records.Clear();
+            sfB2bNotInGSTR4AInv.View?.Records.Clear();
+            sfB2baExactMatchInv.View?.Records.Clear();
+            sfB2baPartialMatchInv.View?.Records.Clear();
+            sfB2baProbableMatchInv.View?.Records.Clear();
+            sfB2baMismatchInv.View?.Records.Clear();
+            sfB2baNotInPRDataInv.View?.Records.Clear();
+            sfCdnrExactMatchInv.View?.Records.Clear();
+            sfCdnrPartialMatchInv.View?.Records.Clear();
+            sfCdnrProbableMatchInv.View?.Records.Clear();
+            sfCdnrMismatchInv.View?.Records.Clear();
+            sfCdnrNotInPRDataInv.View?.Records.Clear();
+            sfCdnrNotInGSTR4AInv.View?.Records.Clear();
+            sfCdnraExactMatchInv.View?.Records.Clear();
+            sfCdnraPartialMatchInv.View?.Records.Clear();
+            sfCdnraProbableMatchInv.View?.Records.Clear();
+            sfCdnraMismatchInv.View?.Records.Clear();
+            sfCdnraNotInPRDataInv.View?.Records.Clear();
 
-            sfB2bSummary.View.Records.Clear();
-            sfB2baSummary.View.Records.Clear();
-            sfCdnSummary.View.Records.Clear();
-            sfCdnaSummary.View.Records.Clear();
+            sfB2bSummary.View?.Records.Clear();
+            sfB2baSummary.View?.Records.Clear();
+            sfCdnSummary.View?.Records.Clear();
+            sfCdnaSummary.View?.Records.Clear();
         }
         #endregion
 
@@ -705,8 +705,8 @@ namespace EvviTo.Controls.GSTR
 
         #region Class :: GSTR4AAnnualReconciliation :: btnResetReconciliationFlag Click
         /// <summary>
-        /// Clears ReconcileFlag on the saved reconciled rows whose DOC_DATE year equals the value
-        /// selected in the saved-data combo.
+        /// Clears ReconcileFlag on the saved reconciled rows whose DOC_DATE year equals the
+        /// four-digit year at the start of the value selected in the saved-data combo.
         /// </summary>
         private void btnResetReconciliationFlag_Click(object sender, RoutedEventArgs e)
         {
@@ -723,7 +723,7 @@ namespace EvviTo.Controls.GSTR
                 if (General.CheckNetConnection_API())
                 {
                     string strUpdateStatement = "Update GSTR4A_Reconciled SET ReconcileFlag = '0' where strftime('%Y', DOC_DATE) = ? ;";
-                    result = connAPI.ExecuteNonQueryAsync(strUpdateStatement, new string[] { cboSavedDataYear.SelectedValue.ToString() }).Result;
+                    result = connAPI.ExecuteNonQueryAsync(strUpdateStatement, new string[] { cboSavedDataYear.SelectedValue.ToString().Substring(0, 4) }).Result;
 
                     // Re-applies the amount-difference handling after the flags change, then the
                     // grids are cleared so no stale flag state stays visible.
