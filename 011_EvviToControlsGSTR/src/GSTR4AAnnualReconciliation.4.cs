@@ -93,7 +93,7 @@ namespace EvviTo.Controls.GSTR
                                     // Every stored row with the same GSTIN, number and date gets
                                     // the flag, so duplicate notes in storage share one result.
                                     Item.ReconcilationFlag = 1;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
                         }
@@ -156,7 +156,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var Item in BlCDNRAUiList)
                                 {
                                     Item.ReconcilationFlag = 3;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
 
@@ -272,7 +272,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var Item in BlCDNRAUiList)
                                 {
                                     Item.ReconcilationFlag = 2;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
 
@@ -332,7 +332,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var Item in BlCDNRAUiList)
                                 {
                                     Item.ReconcilationFlag = 4;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
                         }
@@ -368,7 +368,7 @@ namespace EvviTo.Controls.GSTR
                             foreach (var Item in BlCDNRAUiList)
                             {
                                 Item.ReconcilationFlag = 5;
-                                DatabaseContextAutoFill.SaveChangesAsync();
+                                DatabaseContextAutoFill.SaveChanges();
                             }
                         }
                     }
