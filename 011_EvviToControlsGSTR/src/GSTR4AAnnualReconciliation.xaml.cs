@@ -49,6 +49,11 @@ namespace EvviTo.Controls.GSTR
             // Created before the DataContext is set, so bindings to ProgressPanel find a value on
             // their first evaluation.
             ProgressPanel = new ProgressControlModel();
+            // Each instance gets its own summary lists instead of the shared metadata defaults.
+            B2bReconciliationSummary = new ObservableCollection<ReconciliationSmryModel>();
+            B2baReconciliationSummary = new ObservableCollection<ReconciliationSmryModel>();
+            CdnrReconciliationSummary = new ObservableCollection<ReconciliationSmryModel>();
+            CdnraReconciliationSummary = new ObservableCollection<ReconciliationSmryModel>();
             // The DataContext is set on the inner layout root, not on the control itself. Bindings
             // inside the layout resolve against this control's properties, while bindings placed
             // on the control by its host keep the host's context.
