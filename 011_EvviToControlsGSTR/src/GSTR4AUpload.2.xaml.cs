@@ -68,9 +68,8 @@ namespace EvviTo.Controls.GSTR
                         {
 
                             // Month is overwritten with each quarter's month before the call.
-                            // After the loop it holds "03" and no longer "00", so the next
-                            // download by this control runs in single-period mode unless Month is
-                            // set back.
+                            // It is set back to "00" after the loop, so the next download by
+                            // this control still runs in quarterly mode.
                             Month = strFilingPeriod.Substring(0, 2);
                             await Task.Delay(20);
                             // Each quarter gets the same schedule selection, and its result is
@@ -179,6 +178,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             AutoFillCompleted?.Invoke(this, apiTxnResp);
                         }
+                        Month = "00";
                     }
                     else
                     {
@@ -650,9 +650,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // An exception returns whatever state had been built so far. IsSuccess may still
-                // be true while RespObj is unset.
+                // An exception returns whatever state had been built so far, marked as
+                // unsuccessful with the exception message.
                 Logger.DBError(ex, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
             }
             return allTxnResp;
         }
