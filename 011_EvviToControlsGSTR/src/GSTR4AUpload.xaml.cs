@@ -233,8 +233,8 @@ namespace EvviTo.Controls.GSTR
                     {
                         if (itemCdnra.Id > 0)
                         {
-                            // This total adds taxable value, IGST and cess only.
-                            itemCdnra.TotalAmount = (itemCdnra?.TaxableValue ?? 0) + (itemCdnra?.IgstAmount ?? 0) + (itemCdnra?.CessAmount ?? 0);
+                            // This total adds taxable value, IGST, CGST, SGST and cess.
+                            itemCdnra.TotalAmount = (itemCdnra?.TaxableValue ?? 0) + (itemCdnra?.IgstAmount ?? 0) + (itemCdnra?.CgstAmount ?? 0) + (itemCdnra?.SgstAmount ?? 0) + (itemCdnra?.CessAmount ?? 0);
 
                             if (sqlContext != null && !string.IsNullOrEmpty(itemCdnra.Ctin))
                             {
