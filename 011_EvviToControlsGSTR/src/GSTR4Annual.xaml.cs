@@ -33,7 +33,7 @@ namespace EvviTo.Controls.GSTR
         async public Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string FillingPeriod, ReturnStatusModel RetStatus)
         {
             // Starts as success with an empty outcome. If an exception is caught below, the caller
-            // still gets IsSuccess true with a null RespObj.
+            // gets IsSuccess false with a null RespObj.
             TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel> { IsSuccess = true, TxnOutcome = "" };
             try
             {
@@ -76,6 +76,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
            
             return dbTxnResp;
