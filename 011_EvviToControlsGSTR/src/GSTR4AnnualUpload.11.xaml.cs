@@ -149,9 +149,9 @@ namespace EvviTo.Controls.GSTR
 
                     sfB2br.ShowGroupDropArea = true;
                     sfB2br.IsGroupDropAreaExpanded = true;
-                    // This grid's group columns are not cleared before adding, unlike the B2BOR
-                    // and IMPS grids. A second import therefore adds another ctlUploadFlag
-                    // grouping on top of the first.
+                    // Clear before adding so that repeated imports do not stack duplicate
+                    // ctlUploadFlag group descriptions.
+                    sfB2br.GroupColumnDescriptions.Clear();
                     sfB2br.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
 
                     Syncfusion.Data.Group group1 = null;
@@ -203,6 +203,7 @@ namespace EvviTo.Controls.GSTR
 
                     sfB2bur.ShowGroupDropArea = true;
                     sfB2bur.IsGroupDropAreaExpanded = true;
+                    sfB2bur.GroupColumnDescriptions.Clear();
                     sfB2bur.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Syncfusion.Data.Group group1 = null;
 
