@@ -473,16 +473,19 @@ namespace EvviTo.Controls.GSTR
                     {
                         await SetUploadFlag(lstImportJsonUloadFlag, true, false);
                     }
-                    // The new model is attached as Modified, so the save treats it as an existing
-                    // record to update rather than a new one.
-                    DatabaseContext.Entry(DataSource).State = System.Data.Entity.EntityState.Modified;
+                    // The new model is attached as Added, so the save inserts it as a new record
+                    // in place of the removed one.
+                    DatabaseContext.Entry(DataSource).State = System.Data.Entity.EntityState.Added;
                     // The begin and completed events bracket the save. Completed is not raised if
                     // the save throws.
                     this.SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR4AnnualData();
                     this.SaveDataCompleted?.Invoke(this, null);
 
-                    // This message is reached only after the save returns without an exception.
+                    // The save logs its own errors, so a model still Added was not stored and
+                    // no success message is shown.
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
                     MessageBox.Show("Imported Successfully");
                 }
                 catch (Exception ex)
