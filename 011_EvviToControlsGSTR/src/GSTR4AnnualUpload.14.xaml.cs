@@ -34,12 +34,14 @@ namespace EvviTo.Controls.GSTR
 				if ((ReturnStatus?.Contains("Return Filed") ?? false) || (ReturnStatus?.Contains("Submitted") ?? false))
 				{
 					MessageBox.Show("This Action not allowed as Return Status is " + ReturnStatus);
+					InProgress = false;
 					return;
 				}
 				// Lookups that miss the local cache are billed at 0.25 API credits per GSTIN, so
 				// the user must confirm first. For example, 40 uncached GSTINs cost 10 credits.
 				if (MessageBox.Show("Validate GSTIN function will try to validate GSTIN from SearchTaxPayer cache in your local database. If not found in local DB cache, API call to Search TaxPayer GSTN Public API will be billed at 0.25 API credits for every GSTIN. Proceed with online validation using API?", "GSTIN Validation with API", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
 				{
+					InProgress = false;
 					return;
 				}
 				SearchTaxpayer TPSearch = new SearchTaxpayer();
