@@ -405,7 +405,7 @@ namespace EvviTo.Controls.GSTR
                     List<GSTR4AnnualReturnSummary.TdsTcsSmry> tdstcs = new List<GSTR4AnnualReturnSummary.TdsTcsSmry>();
                     // Each TDS/TCS entry takes one row starting at row 3, and only the second and
                     // later entries add a row.
-                    tdstcs = objAnnual4Json.TdsTcsSummary.ToList();
+                    tdstcs = objAnnual4Json.TdsTcsSummary?.ToList();
                     if(tdstcs != null)
                     {
                         var table4 = document.Sections[0].Tables[8];
@@ -516,11 +516,11 @@ namespace EvviTo.Controls.GSTR
                         bookmarksNavigator.InsertText(cns.ToString("N2", new System.Globalization.CultureInfo("en-IN")));
 
                         bookmarksNavigator.MoveToBookmark("CessPaid");
-                        double cscs = objAnnual4Json?.BalancePaidSummary?.Sum(x => x.Sgst) ?? 0;
+                        double cscs = objAnnual4Json?.BalancePaidSummary?.Sum(x => x.Cess) ?? 0;
                         bookmarksNavigator.InsertText(cscs.ToString("N2", new System.Globalization.CultureInfo("en-IN")));
 
                         bookmarksNavigator.MoveToBookmark("CessInterestPaid");
-                        double csit = objAnnual4Json?.BalancePaidSummary?.Sum(x => x.SgstInterest) ?? 0;
+                        double csit = objAnnual4Json?.BalancePaidSummary?.Sum(x => x.CessInterest) ?? 0;
                         bookmarksNavigator.InsertText(csit.ToString("N2", new System.Globalization.CultureInfo("en-IN")));
                     }                    
                 }
