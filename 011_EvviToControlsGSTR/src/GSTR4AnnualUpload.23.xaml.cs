@@ -278,7 +278,7 @@ namespace EvviTo.Controls.GSTR
                     // The group key here is Column1 plus reverse charge, place of supply, supply
                     // type and rate, so rows that differ only in supply type stay separate.
                     DataTable gridT = b2burTable.DefaultView.ToTable(true, "Column1", "Column2", "Column3", "Column4", "Column6");
-                    b2brTable.DefaultView.Sort = "Column3 Asc,Column4 Asc, Column2 Asc";
+                    b2burTable.DefaultView.Sort = "Column3 Asc,Column4 Asc, Column2 Asc";
                     foreach (DataRow dr in gridT.Rows)
                     {
                         var exp = "Column1= '" + dr[0] + "' AND Column2= '" + (dr[1]) + "' AND Column3= '" + (dr[2]) + "' AND Isnull(Column4,'') = '" + dr[3].ToString() + "' And Isnull(Column6,'') = '" + dr[4].ToString() + "'";
