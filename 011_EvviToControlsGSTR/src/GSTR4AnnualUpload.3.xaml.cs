@@ -93,11 +93,11 @@ namespace EvviTo.Controls.GSTR
                                 // time.
                                 if (!lstDownloadSchedules.Contains("Inward Outward Supply"))
                                 {
-                                    if (data.B2BOR != null)
+                                    if (!lstDownloadSchedules.Contains("B2BOR and B2BR") && data.B2BOR != null)
                                     {
-                                        // The B2BOR and B2BR lists are taken from the old row even
-                                        // when "B2BOR and B2BR" was ticked, so they replace what
-                                        // that call just extracted.
+                                        // The B2BOR and B2BR lists are taken from the old row only
+                                        // when "B2BOR and B2BR" was not ticked either, so they never
+                                        // replace what that call just extracted.
                                         txnResp.RespObj.B2BOR = new System.Collections.ObjectModel.ObservableCollection<GSTR4Annual.B2borInvoices>();
                                         foreach (var item in data.B2BOR)
                                         {
@@ -105,7 +105,7 @@ namespace EvviTo.Controls.GSTR
                                             txnResp.RespObj.B2BOR.Add(item);
                                         }
                                     }
-                                    if (data.B2BR != null)
+                                    if (!lstDownloadSchedules.Contains("B2BOR and B2BR") && data.B2BR != null)
                                     {
                                         txnResp.RespObj.B2BR = new System.Collections.ObjectModel.ObservableCollection<GSTR4Annual.B2brInvoices>();
                                         foreach (var item in data.B2BR)
@@ -280,9 +280,9 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // Errors here are only logged; serialisation and schema checks still run on what
-                // was built, and any gap shows up as a schema error.
+                // Errors here are logged and the upload stops, so incomplete data is never sent.
                 Logger.Error(ex);
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
             ProgressPanel.progressText = "Communicating with server...";
             string strJson = Newtonsoft.Json.JsonConvert.SerializeObject(jGSTR4Annual, Newtonsoft.Json.Formatting.Indented, APITools.jsonSettingsWithDoubleConverter);
@@ -484,6 +484,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.DBError(ex, this.ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
             }
             return allTxnResp;
         }
