@@ -245,7 +245,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 // A status code starting with "P" marks the filing as done and
                                 // sets the flag so later checks skip it.
-                                if (txnresp.RespObj.StatusCode.ToString().StartsWith("P"))
+                                if (txnresp.RespObj.StatusCode?.ToString().StartsWith("P") == true)
                                 {
                                     RetStatus.CheckedFlag = 1;
                                 }
