@@ -71,13 +71,13 @@ namespace EvviTo.Controls.GSTR
                     else
                     {
                         var cnt = dataGrid.SelectedItems.Count();
+                        var selectedSnapshot = dataGrid.SelectedItems.ToList();
                         for (int i = 0; i < cnt; i++)
                         {
-                            // Index 0 on every pass, not i: each Remove below shrinks
-                            // SelectedItems, so the next row moves to the front. A row with
-                            // Gstr4AId of 0 is never removed, stays at index 0 and is visited
-                            // again on the next pass.
-                            dynamic item = dataGrid.SelectedItems[0];
+                            // Rows are read from a copy taken before the loop: each Remove below
+                            // shrinks SelectedItems, so the copy keeps every selected row in place
+                            // and each is visited exactly once.
+                            dynamic item = selectedSnapshot[i];
                             if (item.Id > 0)
                             {
                                 DatabaseContext.Entry(item).State = EntityState.Deleted;
