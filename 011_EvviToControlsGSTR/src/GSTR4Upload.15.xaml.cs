@@ -473,7 +473,7 @@ namespace EvviTo.Controls.GSTR
                 // over.
                 lstMarkAsUploadedSchedules = new List<string>();
                 // If the sender is not a DropDownButtonAdv holding a CheckListBox, the collection
-                // is null. The foreach then throws, and the catch below swallows it.
+                // is null. The foreach then throws, and the catch below logs and reports it.
                 foreach (CheckListBoxItem o in (((sender as DropDownButtonAdv)?.Content as CheckListBox)?.SelectedItems))
                 {
                     lstMarkAsUploadedSchedules.Add(o.Content.ToString());
@@ -497,8 +497,9 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 InProgress = true;
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.DBError(ex, ProgressPanel);
             }
 
             // This line runs whether or not the try block threw, so InProgress always ends false
@@ -538,12 +539,13 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "";
                 InProgress = true;
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.DBError(ex, ProgressPanel);
             }
 
             // InProgress always ends false here, on both the success path and the
-            // swallowed-exception path.
+            // logged-exception path.
             InProgress = false;
 
         }
