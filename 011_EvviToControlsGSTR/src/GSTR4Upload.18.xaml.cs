@@ -69,10 +69,9 @@ namespace EvviTo.Controls.GSTR
                     TabB2B.Foreground = Brushes.Red;
                     sfb2binv.ShowGroupDropArea = true;
                     sfb2binv.IsGroupDropAreaExpanded = true;
-                    // The B2B, B2BA, CDNR and CDNRA grids add this grouping without clearing
-                    // first, unlike the other sections, so each call appends another ctlUploadFlag
-                    // description to whatever is already there.
-                    sfb2binv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                    // Like the other sections, the grouping is cleared before it is added, so a
+                    // repeated error report does not append another ctlUploadFlag description.
+                    sfb2binv.GroupColumnDescriptions.Clear(); sfb2binv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group singleExpandFlag = null;
                     // The expanded group is picked by counting back from the last group, based on
                     // which action flags remain. For example, with "I", "D" and "U" all present
@@ -80,13 +79,12 @@ namespace EvviTo.Controls.GSTR
                     if (DataSource.B2BInvs.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.B2BInvs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2BInvs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
                         // This index assumes View.Groups already reflects the grouping added
-                        // above. If fewer groups exist than the offset, the index is negative, and
-                        // the exception skips every later section.
-                        singleExpandFlag = sfb2binv.View.Groups[sfb2binv.View.Groups.Count - 3] as Group;
+                        // above. If fewer groups exist than the offset, the first group is taken.
+                        singleExpandFlag = sfb2binv.View.Groups[Math.Max(0, sfb2binv.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.B2BInvs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2BInvs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2binv.View.Groups[sfb2binv.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfb2binv.View.Groups[Math.Max(0, sfb2binv.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -130,17 +128,17 @@ namespace EvviTo.Controls.GSTR
                     TabB2BA.Foreground = Brushes.Red;
                     sfb2bainv.ShowGroupDropArea = true;
                     sfb2bainv.IsGroupDropAreaExpanded = true;
-                    sfb2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                    sfb2bainv.GroupColumnDescriptions.Clear(); sfb2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group singleExpandFlag = null;
                     // This uses the same group selection as the B2B grid. Its index arithmetic has
                     // the same limits on group count.
                     if (DataSource.B2BAInvs.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.B2BAInvs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2BAInvs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2bainv.View.Groups[sfb2bainv.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfb2bainv.View.Groups[Math.Max(0, sfb2bainv.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.B2BAInvs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2BAInvs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2bainv.View.Groups[sfb2bainv.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfb2bainv.View.Groups[Math.Max(0, sfb2bainv.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -181,11 +179,11 @@ namespace EvviTo.Controls.GSTR
                     Group singleExpandFlag = null;
                     if (DataSource.B2burs.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.B2burs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2burs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2bur.View.Groups[sfb2bur.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfb2bur.View.Groups[Math.Max(0, sfb2bur.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.B2burs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2burs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2bur.View.Groups[sfb2bur.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfb2bur.View.Groups[Math.Max(0, sfb2bur.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -226,11 +224,11 @@ namespace EvviTo.Controls.GSTR
                     Group singleExpandFlag = null;
                     if (DataSource.B2burAs.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.B2burAs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2burAs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2bura.View.Groups[sfb2bura.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfb2bura.View.Groups[Math.Max(0, sfb2bura.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.B2burAs.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.B2burAs.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfb2bura.View.Groups[sfb2bura.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfb2bura.View.Groups[Math.Max(0, sfb2bura.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -270,11 +268,11 @@ namespace EvviTo.Controls.GSTR
                     Group singleExpandFlag = null;
                     if (DataSource.ImportServices.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.ImportServices.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.ImportServices.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfimps.View.Groups[sfimps.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfimps.View.Groups[Math.Max(0, sfimps.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.ImportServices.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.ImportServices.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfimps.View.Groups[sfimps.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfimps.View.Groups[Math.Max(0, sfimps.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -312,11 +310,11 @@ namespace EvviTo.Controls.GSTR
                     Group singleExpandFlag = null;
                     if (DataSource.ImportServiceAmedments.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.ImportServiceAmedments.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.ImportServiceAmedments.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfimpsa.View.Groups[sfimpsa.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfimpsa.View.Groups[Math.Max(0, sfimpsa.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.ImportServiceAmedments.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.ImportServiceAmedments.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfimpsa.View.Groups[sfimpsa.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfimpsa.View.Groups[Math.Max(0, sfimpsa.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -353,16 +351,16 @@ namespace EvviTo.Controls.GSTR
                     TabCDNR.Foreground = Brushes.Red;
                     sfcdninv.ShowGroupDropArea = true;
                     sfcdninv.IsGroupDropAreaExpanded = true;
-                    // Like the B2B grid, this adds the grouping without clearing first.
-                    sfcdninv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                    // Like the B2B grid, this clears the grouping before adding it.
+                    sfcdninv.GroupColumnDescriptions.Clear(); sfcdninv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group singleExpandFlag = null;
                     if (DataSource.CreditDebits.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.CreditDebits.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CreditDebits.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdninv.View.Groups[sfcdninv.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfcdninv.View.Groups[Math.Max(0, sfcdninv.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.CreditDebits.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CreditDebits.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdninv.View.Groups[sfcdninv.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfcdninv.View.Groups[Math.Max(0, sfcdninv.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -397,17 +395,17 @@ namespace EvviTo.Controls.GSTR
                     TabCDNRA.Foreground = Brushes.Red;
                     sfcdnainv.ShowGroupDropArea = true;
                     sfcdnainv.IsGroupDropAreaExpanded = true;
-                    // This adds the grouping without clearing first, so repeated error reports
-                    // append duplicate ctlUploadFlag descriptions.
-                    sfcdnainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                    // The grouping is cleared before it is added, so repeated error reports do
+                    // not append duplicate ctlUploadFlag descriptions.
+                    sfcdnainv.GroupColumnDescriptions.Clear(); sfcdnainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group singleExpandFlag = null;
                     if (DataSource.CreditDebitAmedments.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.CreditDebitAmedments.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CreditDebitAmedments.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdnainv.View.Groups[sfcdnainv.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfcdnainv.View.Groups[Math.Max(0, sfcdnainv.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.CreditDebitAmedments.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CreditDebitAmedments.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdnainv.View.Groups[sfcdnainv.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfcdnainv.View.Groups[Math.Max(0, sfcdnainv.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -447,11 +445,11 @@ namespace EvviTo.Controls.GSTR
                     Group singleExpandFlag = null;
                     if (DataSource.CreditDebitsUnregister.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.CreditDebitsUnregister.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CreditDebitsUnregister.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdnurinv.View.Groups[sfcdnurinv.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfcdnurinv.View.Groups[Math.Max(0, sfcdnurinv.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.CreditDebitsUnregister.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CreditDebitsUnregister.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdnurinv.View.Groups[sfcdnurinv.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfcdnurinv.View.Groups[Math.Max(0, sfcdnurinv.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
@@ -492,11 +490,11 @@ namespace EvviTo.Controls.GSTR
                     Group singleExpandFlag = null;
                     if (DataSource.CDNURA.Where(a => a.ActionFlag == "I").Count() > 0 && DataSource.CDNURA.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CDNURA.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdnurainv.View.Groups[sfcdnurainv.View.Groups.Count - 3] as Group;
+                        singleExpandFlag = sfcdnurainv.View.Groups[Math.Max(0, sfcdnurainv.View.Groups.Count - 3)] as Group;
                     }
                     else if (DataSource.CDNURA.Where(a => a.ActionFlag == "D").Count() > 0 && DataSource.CDNURA.Where(a => a.ActionFlag == "U").Count() > 0)
                     {
-                        singleExpandFlag = sfcdnurainv.View.Groups[sfcdnurainv.View.Groups.Count - 2] as Group;
+                        singleExpandFlag = sfcdnurainv.View.Groups[Math.Max(0, sfcdnurainv.View.Groups.Count - 2)] as Group;
                     }
                     else
                     {
