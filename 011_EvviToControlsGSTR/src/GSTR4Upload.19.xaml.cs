@@ -176,13 +176,14 @@ namespace EvviTo.Controls.GSTR
         }
 
         /// <summary>
-        /// Always returns a Gstr4Return tagged with this filing period and client. Its summaries
-        /// are filled only when the portal call succeeded with a body; otherwise they stay unset
-        /// and the caller treats it as no data.
+        /// Returns a Gstr4Return tagged with this filing period and client only when the portal
+        /// call succeeded; its summaries are filled when the reply had a body. On a failed call
+        /// the result reports the failure with no object.
         /// </summary>
         private async Task<TxnRespWithObj<Gstr4Return>> GetGSTR4FileSummaryAsync(APISession ApiSession, string GSTIN, string ReturnPeriod)
         {
-            // Starts as success; the outcome text is replaced by the portal's outcome below.
+            // Starts as success; the flag, outcome and object are set below from the portal call's
+            // result.
             TxnRespWithObj<Gstr4Return> allTxnResp = new TxnRespWithObj<Gstr4Return> { IsSuccess = true, TxnOutcome = ""};
             var ds = new Gstr4Return();
             ds.FilingPeriod = FilingPeriod;
@@ -194,7 +195,8 @@ namespace EvviTo.Controls.GSTR
                 TaxPayableSummary = new ObservableCollection<EvviTo.Core.Gstr4Return.Gstr4Summary.TaxPayableSummary>();
                 GSTR4ReturnTools.ExtractSummaryFromJSon(getGstrSummaryResponse.RespObj, ds);
             }
-            allTxnResp.RespObj = ds;
+            allTxnResp.IsSuccess = getGstrSummaryResponse.IsSuccess;
+            allTxnResp.RespObj = getGstrSummaryResponse.IsSuccess ? ds : null;
             allTxnResp.TxnOutcome = getGstrSummaryResponse.TxnOutcome;
             return allTxnResp;
         }
@@ -428,6 +430,10 @@ namespace EvviTo.Controls.GSTR
                     LoadTotal(this);
                     AddBlankRows(this);
 
+                    // A failed save is only logged and leaves the return Added, so no success
+                    // message is shown then.
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
                     System.Windows.MessageBox.Show("Imported Successfully");
                 }
             }
