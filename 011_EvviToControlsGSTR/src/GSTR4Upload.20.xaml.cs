@@ -342,9 +342,6 @@ namespace EvviTo.Controls.GSTR
             }
             // Reached whether or not an exception occurred, so the busy state is always cleared.
             InProgress = false;
-            // Also set after an exception, so the flag reads true even when not every section was
-            // checked.
-            blnDataValidationCompleted = true;
         }
     }
 }
