@@ -184,9 +184,9 @@ namespace EvviTo.Controls.GSTR
                             }
 
                             // The upper bound is the last day of the quarter's final month, built
-                            // as a day/month/year string and parsed with the current culture. For
-                            // "142024", DaysInMonth(2024, 9) is 30, which gives "30/09/2024".
-                            if (item.OriginalInvoiceDate > Convert.ToDateTime(Convert.ToString(DateTime.DaysInMonth(Convert.ToInt16(QFYear), Convert.ToInt16(QTMonth)) + "/" + QTMonth + "/" + QFYear)))
+                            // from the year and month numbers. For
+                            // "142024", DaysInMonth(2024, 9) is 30, which gives 30 September 2024.
+                            if (item.OriginalInvoiceDate > new DateTime(Convert.ToInt16(QFYear), Convert.ToInt16(QTMonth), DateTime.DaysInMonth(Convert.ToInt16(QFYear), Convert.ToInt16(QTMonth))))
                             {
                                 stage = false;
                                 item.ctlUploadFlag = "V";
@@ -199,7 +199,7 @@ namespace EvviTo.Controls.GSTR
                             // The lower bound is the first day of the quarter minus 18 months. For
                             // "142024", "01/07/2024" minus 18 months is 01/01/2023, so earlier
                             // dates fail.
-                            if (item.OriginalInvoiceDate < Convert.ToDateTime("01/" + QFMonth + "/" + QFYear).AddMonths(-18))
+                            if (item.OriginalInvoiceDate < new DateTime(Convert.ToInt16(QFYear), Convert.ToInt16(QFMonth), 1).AddMonths(-18))
                             {
                                 stage = false;
                                 item.ctlUploadFlag = "V";
@@ -225,9 +225,9 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage = item.ErrorMessage + Errmsg;
                             AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, Errmsg);
                         }
-                        // This duplicate test looks in B2BInvs, not in the amended list, using the
-                        // same key of CTIN, number, rate and value.
-                        if (DataSource?.B2BInvs?.Where(x => x.CTIN == item.CTIN
+                        // This duplicate test looks in the amended list, using the same key of
+                        // CTIN, number, rate and value.
+                        if (DataSource?.B2BAInvs?.Where(x => x.CTIN == item.CTIN
                         && x.InvoiceNum == item.InvoiceNum && x.Rate == item.Rate
                         && x.InvoiceValue == item.InvoiceValue
                         )?.Count() > 1)
@@ -277,7 +277,7 @@ namespace EvviTo.Controls.GSTR
                                     break;
                             }
 
-                            if (item.InvoiceDate > Convert.ToDateTime(Convert.ToString(DateTime.DaysInMonth(Convert.ToInt16(QFYear), Convert.ToInt16(QTMonth)) + "/" + QTMonth + "/" + QFYear)))
+                            if (item.InvoiceDate > new DateTime(Convert.ToInt16(QFYear), Convert.ToInt16(QTMonth), DateTime.DaysInMonth(Convert.ToInt16(QFYear), Convert.ToInt16(QTMonth))))
                             {
                                 stage = false;
                                 item.ctlUploadFlag = "V";
@@ -287,7 +287,7 @@ namespace EvviTo.Controls.GSTR
                                 AddErrorToValidationErrorList("B2B", item.CTIN, item.InvoiceNum, item.POS, Errmsg);
                             }
 
-                            if (item.InvoiceDate < Convert.ToDateTime("01/" + QFMonth + "/" + QFYear).AddMonths(-18))
+                            if (item.InvoiceDate < new DateTime(Convert.ToInt16(QFYear), Convert.ToInt16(QFMonth), 1).AddMonths(-18))
                             {
                                 stage = false;
                                 item.ctlUploadFlag = "V";
@@ -350,9 +350,9 @@ namespace EvviTo.Controls.GSTR
                             }
                         }
 
-                        // The same supplier and invoice number in B2BInvs must always carry one
+                        // The same supplier and invoice number in B2BAInvs must always carry one
                         // invoice value. Two distinct values flag the row.
-                        if (DataSource?.B2BInvs?.Where(x => x.CTIN == item.CTIN
+                        if (DataSource?.B2BAInvs?.Where(x => x.CTIN == item.CTIN
                          && x.InvoiceNum == item.InvoiceNum
                          )?.Select(x => x.InvoiceValue)?.Distinct()?.Count() > 1)
                         {
@@ -365,8 +365,8 @@ namespace EvviTo.Controls.GSTR
                         }
 
                         // Each rate may appear only once per supplier and invoice number in
-                        // B2BInvs, so lines at the same rate must be merged into one entry.
-                        if (DataSource?.B2BInvs?.Where(x => x.CTIN == item.CTIN
+                        // B2BAInvs, so lines at the same rate must be merged into one entry.
+                        if (DataSource?.B2BAInvs?.Where(x => x.CTIN == item.CTIN
                            && x.InvoiceNum == item.InvoiceNum && x.Rate == item.Rate
                            )?.Count() > 1)
                         {
@@ -381,10 +381,10 @@ namespace EvviTo.Controls.GSTR
                         if (!string.IsNullOrEmpty(item.POS))
                         {
                             // The first two characters of POS and of the supplier GSTIN are
-                            // compared as state codes. A POS shorter than two characters makes
-                            // Substring throw, which ends the run. If CTIN is null, the comparison
-                            // is false and the check is skipped.
-                            if (item.POS.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
+                            // compared as state codes. A POS or CTIN shorter than two characters
+                            // skips the check. If CTIN is null, the comparison is false and the
+                            // check is skipped.
+                            if (item.POS.Trim().Length >= 2 && item?.CTIN?.Trim().Length >= 2 && item.POS.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
                             {
                                 if (item?.IGSTAmt > 0)
                                 {
@@ -401,7 +401,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // When POS is empty, the receiver's own GSTIN state code stands in for
                             // the place of supply.
-                            if (GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
+                            if (item?.CTIN?.Trim().Length >= 2 && GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
                             {
                                 if (item?.IGSTAmt > 0)
                                 {
@@ -417,7 +417,7 @@ namespace EvviTo.Controls.GSTR
 
                         if (!string.IsNullOrEmpty(item.POS))
                         {
-                            if (item.POS.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
+                            if (item.POS.Trim().Length >= 2 && !(item?.CTIN?.Trim().Length < 2) && item.POS.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
                             {
                                 if (item?.CGSTAmt > 0)
                                 {
@@ -438,7 +438,7 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            if (GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
+                            if (!(item?.CTIN?.Trim().Length < 2) && GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
                             {
                                 if (item?.CGSTAmt > 0)
                                 {
