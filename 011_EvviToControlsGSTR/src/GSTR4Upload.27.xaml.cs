@@ -1,5 +1,6 @@
 using System;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -145,12 +146,12 @@ namespace EvviTo.Controls.GSTR
                                     FinMoth = "03";
                                     break;
                             }
-                            // The date is built as day/month/year text, so the parse that follows
-                            // depends on the current culture reading that order.
+                            // The date is built as day/month/year text and parsed with that exact
+                            // format, independent of the current culture.
                             var ReturnPeriodLast = DateTime.DaysInMonth((int)Convert.ToInt16(Finyr), (int)Convert.ToInt16(FinMoth)) + "/" + FinMoth + "/" + Finyr;
                             // The last day is parsed at midnight. A note date later on that same
                             // day would therefore also count as after the period.
-                            if (item.NoteDate > DateTime.Parse(ReturnPeriodLast))
+                            if (item.NoteDate > DateTime.ParseExact(ReturnPeriodLast, "d/M/yyyy", CultureInfo.InvariantCulture))
                             {
                                 isValid = false;
                                 item.ctlUploadFlag = "V";
@@ -234,11 +235,10 @@ namespace EvviTo.Controls.GSTR
                         }
                         if (item.InvoiceDate != null)
                         {
-                            // The GST rollout date used here is 01/07/2017. It is also parsed
-                            // using the current culture.
+                            // The GST rollout date used here is 01/07/2017 (1 July 2017).
                             if ((item?.PreGSTRegime ?? "") == "Y")
                             {
-                                if (item.InvoiceDate >= (DateTime.Parse("01/07/2017")))
+                                if (item.InvoiceDate >= (new DateTime(2017, 7, 1)))
                                 {
                                     isValid = false;
                                     item.ctlUploadFlag = "V";
@@ -251,7 +251,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if ((item?.PreGSTRegime ?? "") == "N")
                             {
-                                if (item.InvoiceDate < (DateTime.Parse("01/07/2017")))
+                                if (item.InvoiceDate < (new DateTime(2017, 7, 1)))
                                 {
                                     isValid = false;
                                     item.ctlUploadFlag = "V";
@@ -298,13 +298,13 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage = item.ErrorMessage + ValidationError;
                             AddErrorToValidationErrorList("CDNR", item.CTIN, item.NoteNum, "", ValidationError);
                         }
-                        // An explicit supply type of "INTRA" is flagged without looking at the
-                        // amounts. Only when the type is blank does the code fall back to
+                        // An explicit supply type of "INTRA" is flagged when it carries an IGST
+                        // amount. Only when the type is blank does the code fall back to
                         // comparing the state codes, which are the first two characters of each
                         // GSTIN.
                         if (!string.IsNullOrEmpty(item.SupplyType))
                         {
-                            if (item.SupplyType == "INTRA")
+                            if (item.SupplyType == "INTRA" && item?.IGSTAmt > 0)
                             {
                                 isValid = false;
                                 item.ctlUploadFlag = "V";
@@ -314,7 +314,7 @@ namespace EvviTo.Controls.GSTR
                                 AddErrorToValidationErrorList("CDNR", item.CTIN, item.NoteNum, "", ValidationError);
                             }
                         }
-                        else if (GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
+                        else if (GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().PadRight(2).Substring(0, 2))
                         {
                             if (item?.IGSTAmt > 0)
                             {
@@ -326,9 +326,9 @@ namespace EvviTo.Controls.GSTR
                                 AddErrorToValidationErrorList("CDNR", item.CTIN, item.NoteNum, "", ValidationError);
                             }
                         }
-                        // An explicit "INTER" supply type is flagged without looking at the
-                        // amounts.
-                        if (!string.IsNullOrEmpty(item.SupplyType) && item.SupplyType == "INTER")
+                        // An explicit "INTER" supply type is flagged when it carries CGST and
+                        // SGST amounts.
+                        if (!string.IsNullOrEmpty(item.SupplyType) && item.SupplyType == "INTER" && item?.CGSTAmt > 0 && item?.SGSTAmt > 0)
                         {
                             isValid = false;
                             item.ctlUploadFlag = "V";
@@ -341,7 +341,7 @@ namespace EvviTo.Controls.GSTR
                         // A null CTIN makes this comparison true. The row is then flagged only if
                         // both CGST and SGST are greater than zero, so a row with just one of them
                         // passes.
-                        if (GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
+                        if (GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().PadRight(2).Substring(0, 2))
                         {
                             if (item?.CGSTAmt > 0 && item?.SGSTAmt > 0)
                             {
