@@ -216,10 +216,9 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("B2BA", CDNRAItem.CTIN, CDNRAItem.InvoiceNum, CDNRAItem.POS, errorMessage);
                         }
 
-                        // This duplicate search runs over CreditDebits rather than the amendment
-                        // list. A match needs the same CTIN, note number, rate and note type,
-                        // counted more than once.
-                        if ((DataSource?.CreditDebits?.Where(x => x.CTIN == CDNRAItem.CTIN && x.NoteNum == CDNRAItem.NoteNum && x.Rate == CDNRAItem.Rate && x.NoteType == CDNRAItem.NoteType)?.Count() ?? 0) > 1)
+                        // This duplicate search runs over the amendment list. A match needs the
+                        // same CTIN, note number, rate and note type, counted more than once.
+                        if ((DataSource?.CreditDebitAmedments?.Where(x => x.CTIN == CDNRAItem.CTIN && x.NoteNum == CDNRAItem.NoteNum && x.Rate == CDNRAItem.Rate && x.NoteType == CDNRAItem.NoteType)?.Count() ?? 0) > 1)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";
@@ -352,9 +351,9 @@ namespace EvviTo.Controls.GSTR
                         {
                             if ((CDNRAItem?.PreGSTRegime ?? "") == "Y")
                             {
-                                // 01/07/2017 is parsed in the same culture as the other dates. An
+                                // The boundary is 1 July 2017, independent of culture. An
                                 // invoice dated exactly on it counts as after rollout.
-                                if (CDNRAItem.InvoiceDate >= (DateTime.Parse("01/07/2017")))
+                                if (CDNRAItem.InvoiceDate >= (new DateTime(2017, 7, 1)))
                                 {
                                     isValidated = false;
                                     CDNRAItem.ctlUploadFlag = "V";
@@ -367,7 +366,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if ((CDNRAItem?.PreGSTRegime ?? "") == "N")
                             {
-                                if (CDNRAItem.InvoiceDate < (DateTime.Parse("01/07/2017")))
+                                if (CDNRAItem.InvoiceDate < (new DateTime(2017, 7, 1)))
                                 {
                                     isValidated = false;
                                     CDNRAItem.ctlUploadFlag = "V";
@@ -396,9 +395,9 @@ namespace EvviTo.Controls.GSTR
                             }
 
                         }
-                        // Rows sharing a CTIN and note number in CreditDebits must all carry one
-                        // note value. Two distinct values are enough to flag the row.
-                        if ((DataSource?.CreditDebits?.Where(x => x.CTIN == CDNRAItem.CTIN && x.NoteNum == CDNRAItem.NoteNum).Select(x => x.NoteValue).Distinct()?.Count() ?? 0) > 1)
+                        // Rows sharing a CTIN and note number in the amendment list must all carry
+                        // one note value. Two distinct values are enough to flag the row.
+                        if ((DataSource?.CreditDebitAmedments?.Where(x => x.CTIN == CDNRAItem.CTIN && x.NoteNum == CDNRAItem.NoteNum).Select(x => x.NoteValue).Distinct()?.Count() ?? 0) > 1)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";
@@ -407,9 +406,9 @@ namespace EvviTo.Controls.GSTR
                             CDNRAItem.ErrorMessage += errorMessage;
                             AddErrorToValidationErrorList("CDNR", CDNRAItem.CTIN, CDNRAItem.NoteNum, "", errorMessage);
                         }
-                        // Rows sharing a CTIN and note number in CreditDebits must have one row
-                        // per rate. A second row at the same rate is flagged.
-                        if ((DataSource?.CreditDebits?.Where(x => x.CTIN == CDNRAItem.CTIN && x.NoteNum == CDNRAItem.NoteNum && x.Rate == CDNRAItem.Rate)?.Count() ?? 0) > 1)
+                        // Rows sharing a CTIN and note number in the amendment list must have one
+                        // row per rate. A second row at the same rate is flagged.
+                        if ((DataSource?.CreditDebitAmedments?.Where(x => x.CTIN == CDNRAItem.CTIN && x.NoteNum == CDNRAItem.NoteNum && x.Rate == CDNRAItem.Rate)?.Count() ?? 0) > 1)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";
@@ -437,7 +436,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // A null CTIN compares unequal to the user's prefix, so the IGST check
                             // is skipped for that row.
-                            if (GSTIN.Trim().Substring(0, 2) == CDNRAItem?.CTIN?.Trim().Substring(0, 2) )
+                            if (GSTIN.Trim().Substring(0, 2) == CDNRAItem?.CTIN?.Trim().PadRight(2).Substring(0, 2) )
                             {
                                 if ((CDNRAItem?.IGSTAmt ?? 0) > 0)
                                 {
@@ -469,7 +468,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // Without a SupplyType, differing state prefixes mean inter-state, and
                             // the same both-positive rule applies to CGST and SGST.
-                            if (GSTIN.Trim().Substring(0, 2) != CDNRAItem?.CTIN?.Trim().Substring(0, 2))
+                            if (GSTIN.Trim().Substring(0, 2) != CDNRAItem?.CTIN?.Trim().PadRight(2).Substring(0, 2))
                             {
                                 if ((CDNRAItem?.CGSTAmt ?? 0) > 0 && (CDNRAItem?.SGSTAmt ?? 0) > 0)
                                 {
@@ -485,10 +484,10 @@ namespace EvviTo.Controls.GSTR
                         }
 
 
-                        // This duplicate check uses CreditDebits keyed on CTIN, invoice number,
+                        // This duplicate check uses the amendment list keyed on CTIN, invoice number,
                         // rate and note value. The count includes any matching row, so more than
                         // one means a repeat.
-                        if ((DataSource?.CreditDebits?.Where(x => x.CTIN == CDNRAItem.CTIN && x.InvoiceNum == CDNRAItem.InvoiceNum && x.Rate == CDNRAItem.Rate && x.NoteValue == CDNRAItem.NoteValue)?.Count() ?? 0) > 1)
+                        if ((DataSource?.CreditDebitAmedments?.Where(x => x.CTIN == CDNRAItem.CTIN && x.InvoiceNum == CDNRAItem.InvoiceNum && x.Rate == CDNRAItem.Rate && x.NoteValue == CDNRAItem.NoteValue)?.Count() ?? 0) > 1)
                         {
                             isValidated = false;
                             CDNRAItem.ctlUploadFlag = "V";
