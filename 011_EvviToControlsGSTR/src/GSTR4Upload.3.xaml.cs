@@ -563,7 +563,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 // This assumes the sender is a DropDownButtonAdv whose content is a CheckListBox.
-                // Any other sender throws inside the try and the upload is silently skipped.
+                // Any other sender throws inside the try and the error is reported.
                 var dropDownButton = sender as DropDownButtonAdv;
                 var checkList = dropDownButton.Content as CheckListBox;
                 // Closing the drop-down with nothing ticked only shows a message; nothing is saved
@@ -645,9 +645,12 @@ namespace EvviTo.Controls.GSTR
 
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
             // This sits outside the try, so the busy indicator is cleared after success, failure
-            // or a swallowed exception. It is not reached on the early returns, but InProgress is
+            // or a caught exception. It is not reached on the early returns, but InProgress is
             // only set once the upload starts.
             this.InProgress = false;
         }
