@@ -308,10 +308,10 @@ namespace EvviTo.Controls.GSTR
                         AT.SupplyTypeValidationFlag = 0;
                         AT.ctlUploadFlag = string.Empty;
                         if (DataSource.ViewMode.Contains("Save")) AT.ActionFlag = string.Empty;
-                        // This duplicate count runs against DataSource.AdvTaxPaidForReverseCharge,
-                        // not the amendment list. An amendment row is flagged only when more than
-                        // one advance-tax row matches its place, supply type and rate.
-                        if (DataSource?.AdvTaxPaidForReverseCharge?.Where(x => x.POS == AT.POS && x.SupplyType == AT.SupplyType && x.Rate == AT.Rate).Count() > 1)
+                        // This duplicate count runs against the amendment list. An amendment row
+                        // is flagged only when more than one amendment row matches its place,
+                        // supply type and rate.
+                        if (DataSource?.AdvTaxPaidForReverseChargeAmedment?.Where(x => x.POS == AT.POS && x.SupplyType == AT.SupplyType && x.Rate == AT.Rate).Count() > 1)
                         {
                             Validation = false;
                             AT.ctlUploadFlag = "V";
@@ -330,7 +330,7 @@ namespace EvviTo.Controls.GSTR
                             AT.ErrorMessage = AT.ErrorMessage + errormsg;
                             AddErrorToValidationErrorList("AT", "", "", AT.POS, errormsg);
                         }
-                        if (DataSource?.AdvTaxPaidForReverseCharge?.Where(x => x.POS == AT.POS && x.SupplyType == AT.SupplyType && x.Rate == AT.Rate).Count() > 1)
+                        if (DataSource?.AdvTaxPaidForReverseChargeAmedment?.Where(x => x.POS == AT.POS && x.SupplyType == AT.SupplyType && x.Rate == AT.Rate).Count() > 1)
                         {
                             Validation = false;
                             AT.ctlUploadFlag = "V";
