@@ -301,7 +301,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Runs the same checks as ValidateAtadj over the amendment rows. It also resets
         /// OriginalMonthValidationFlag. The duplicate counts here are taken over
-        /// DataSource.AdvanceAdjusted, and errors are recorded under section "ATADJ".
+        /// DataSource.AdvanceAdjustedAmedment, and errors are recorded under section "ATADJ".
         /// </summary>
         public async void ValidateAtAadj()
         {
@@ -352,7 +352,7 @@ namespace EvviTo.Controls.GSTR
 
                             // The count includes the row itself, so a result above 1 means at
                             // least one other row shares the same POS, SupplyType and Rate.
-                            if ((DataSource?.AdvanceAdjusted?.Where(x =>
+                            if ((DataSource?.AdvanceAdjustedAmedment?.Where(x =>
                                     x.POS        == item.POS &&
                                     x.SupplyType == item.SupplyType &&
                                     x.Rate       == item.Rate
@@ -389,7 +389,7 @@ namespace EvviTo.Controls.GSTR
 
                             #region Check for POS and Rate Duplicate
 
-                            if ((DataSource?.AdvanceAdjusted?.Where(x =>
+                            if ((DataSource?.AdvanceAdjustedAmedment?.Where(x =>
                                      x.POS        == item.POS &&
                                      x.SupplyType == item.SupplyType &&
                                      x.Rate       == item.Rate
