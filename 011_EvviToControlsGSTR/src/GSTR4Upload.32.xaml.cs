@@ -530,6 +530,7 @@ namespace EvviTo.Controls.GSTR
                             // the database row is replaced, so the collection does not hold both
                             // the old and the new balance.
                             DataSource.ItcCashBalDetails.Remove(ITCCashBalance);
+                            DataSource.ItcCashBalDetails.Add(TxnOutcmpt.RespObj);
                         }
                         // Only the first row for this return id is removed. The code expects at
                         // most one balance row per return.
