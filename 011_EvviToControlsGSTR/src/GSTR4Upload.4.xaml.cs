@@ -436,6 +436,16 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
                 }
+                if (lstSchedule.Contains("Advance Paid Reverse Charge"))
+                {
+                    if (DataSource?.AdvTaxPaidForReverseCharge != null)
+                    {
+                        foreach (var item in DataSource?.AdvTaxPaidForReverseCharge)
+                        {
+                            item.ctlUploadFlag = "";
+                        }
+                    }
+                }
                 if (lstSchedule.Contains("Advance Paid Reverse Charge Amedment"))
                 {
                     if (DataSource?.AdvTaxPaidForReverseChargeAmedment != null)
@@ -714,7 +724,7 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                 }
-                                if (!lstDownloadSchedules.Contains("Advance Paid Reverse Charge_ATA"))
+                                if (!lstDownloadSchedules.Contains("Advance Paid Reverse Charge Amedment"))
                                 {
                                     if (d.AdvTaxPaidForReverseChargeAmedment != null)
                                     {
@@ -738,7 +748,7 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                 }
-                                if (!lstDownloadSchedules.Contains("Advance Adjusted_ATAADJ"))
+                                if (!lstDownloadSchedules.Contains("Advance Adjusted Amedment"))
                                 {
                                     if (d.AdvanceAdjustedAmedment != null)
                                     {
@@ -799,12 +809,12 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Logger.DBError(ex, ProgressPanel);
             }
 
-            // This runs after both success and any swallowed exception, so the progress state is
+            // This runs after both success and any logged exception, so the progress state is
             // always cleared.
             InProgress = false;
 
