@@ -33,8 +33,8 @@ namespace EvviTo.Controls.GSTR
                 if (blnOffSet==false)
                 {
                     // The header is set inside each branch rather than once above. If the try
-                    // block fails before this point, the object is serialized without gstin and
-                    // fp, and it then fails schema validation instead of reaching the portal.
+                    // block fails before this point, the call returns a failed result and
+                    // nothing reaches the portal.
                     dsUplaodGstr4.gstin = GSTIN;
                     dsUplaodGstr4.fp = ReturnPeriodForFiling;
                     // Each schedule is added only if its exact key is in lstUploadSchedules. The
@@ -86,12 +86,17 @@ namespace EvviTo.Controls.GSTR
                     GSTR4Tools.AssignTaxPaymentorOffsettoJson(TaxPayableSummary, dsUplaodGstr4);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                TxnRespWithTransAndRefID errResult = new TxnRespWithTransAndRefID();
+                errResult.IsSuccess = false;
+                errResult.ReferenceID = "";
+                errResult.TransactionID = "";
+                errResult.TxnOutcome = "Error - Could not build the GSTR-4 file. " + ex.Message;
+                return errResult;
             }
-            // An exception thrown while filling the object is swallowed above. Execution still
-            // reaches serialization and validation, so a partly filled object is validated as it
-            // stands.
+            // An exception thrown while filling the object ends the call with a failed result,
+            // so a partly filled object is never validated or sent.
             ProgressPanel.progressText = "Communicating with server...";
             string strGstr4Json = Newtonsoft.Json.JsonConvert.SerializeObject(dsUplaodGstr4, Newtonsoft.Json.Formatting.Indented, APITools.jsonSettings);
             JSonValidatorResponse vresult = Shared.ValidateJson("GSTR4", strGstr4Json);
@@ -558,12 +563,15 @@ namespace EvviTo.Controls.GSTR
                         allTxnResp.TxnOutcome = "Get / Download Failed for Schedules: " + ErrMsg;
                     }
                 }
+                allTxnResp.TxnOutcome += TokenOutcomes;
             }
-            catch
+            catch (Exception ex)
             {
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = "Get / Download Failed: " + ex.Message;
             }
-            // An exception swallowed above still returns allTxnResp. It may then hold IsSuccess
-            // true with no RespObj, or an unformatted list of failures.
+            // An exception above returns allTxnResp marked as failed, with the error text as
+            // its outcome.
             return allTxnResp;
 
         }
