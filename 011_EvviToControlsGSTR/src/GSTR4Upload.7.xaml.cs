@@ -226,9 +226,9 @@ namespace EvviTo.Controls.GSTR
 
                 }
                 string pos = obj?.POS, type = obj?.SupplyType ?? "", flag = obj?.ActionFlag ?? "", InvNo = obj?.InvoiceNum ?? "";
-                // The explicit cast throws when the invoice date is null. The handler then stops
-                // and logs, before any flag copying or recalculation.
-                var InvDate = (DateTime)obj.InvoiceDate;
+                // The invoice date may still be null here. Such a row is then grouped with other
+                // rows that have no date yet.
+                var InvDate = obj.InvoiceDate;
                 double rate = obj?.Rate ?? 0, taxableAmt = obj?.TaxableValue ?? 0, invcess = obj?.InvCessAmt ?? 0;
                 if (DG.CurrentColumn.MappingName == "ActionFlag")
                 {
@@ -305,9 +305,9 @@ namespace EvviTo.Controls.GSTR
 
                 }
                 string pos = obj?.POS, type = obj?.SupplyType ?? "", flag = obj?.ActionFlag ?? "", InvNo = obj?.InvoiceNum ?? "";
-                // A null invoice date makes this cast throw, and the handler logs and stops before
-                // any update.
-                var InvDate = (DateTime)obj.InvoiceDate;
+                // The invoice date may still be null here. Such a row is then grouped with other
+                // rows that have no date yet.
+                var InvDate = obj.InvoiceDate;
                 double rate = obj?.Rate ?? 0, taxableAmt = obj?.TaxableValue ?? 0, invcess = obj?.InvCessAmt ?? 0;
                 if (DG.CurrentColumn.MappingName == "ActionFlag")
                 {
