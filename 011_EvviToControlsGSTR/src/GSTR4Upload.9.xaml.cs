@@ -50,9 +50,9 @@ namespace EvviTo.Controls.GSTR
                 var InvCessAmt = record?.InvCessAmt ?? 0;
                 var Notenum = record?.NoteNum ?? "";
                 var SupplyType = record?.SupplyType ?? "";
-                // NoteDate is dereferenced without a null fallback. A row with no note date throws
-                // here, is only logged, and gets no totals recalculated.
-                var NoteDate = record!.NoteDate.Value;
+                // NoteDate is kept nullable, so a row with no note date still gets its totals
+                // recalculated.
+                var NoteDate = record!.NoteDate;
                 var ActionFlag = record?.ActionFlag ?? "";
 
                 // An action flag applies to a whole note, so it is copied to every row with the
@@ -160,8 +160,8 @@ namespace EvviTo.Controls.GSTR
                 var InvCessAmt = record?.InvCessAmt ?? 0;
                 var Notenum = record?.NoteNum ?? "";
                 var SupplyType = record?.SupplyType ?? "";
-                // A missing note date throws here as well, and the edit is only logged.
-                var NoteDate = record!.NoteDate.Value;
+                // A missing note date is kept as null here as well.
+                var NoteDate = record!.NoteDate;
                 var ActionFlag = record?.ActionFlag ?? "";
 
                 if (_sfDataGrid.CurrentColumn.MappingName == "ActionFlag")
