@@ -57,9 +57,8 @@ namespace EvviTo.Controls.GSTR
 
                 string ActFlg = rowCell?.ActionFlag ?? "";
                 string EntryNo = rowCell?.InvoiceNum ?? "";
-                // A null InvoiceDate throws here, and the catch below ends the handler before any
-                // amount is recomputed.
-                DateTime EntryDate = (DateTime)rowCell.InvoiceDate;
+                // A null InvoiceDate stays null here, so the amounts below are still recomputed.
+                DateTime? EntryDate = rowCell.InvoiceDate;
                 double dTRate = rowCell?.Rate ?? 0;
                 double dTTVal = rowCell?.TaxableValue ?? 0;
                 double dTCessAmt = rowCell?.InvCessAmt ?? 0;
@@ -131,8 +130,8 @@ namespace EvviTo.Controls.GSTR
                 string CkSum = rowCell?.CheckSum ?? "";
                 string Notenum = rowCell?.NoteNum ?? "";
                 string dITC = rowCell?.ITCEligibilityType ?? "";
-                // A null NoteDate throws here, and the catch ends the handler silently.
-                DateTime NoteDate = (DateTime)rowCell.NoteDate;
+                // A null NoteDate stays null here, so the amounts below are still recomputed.
+                DateTime? NoteDate = rowCell.NoteDate;
 
                 // Fills the trade name from the taxpayer's GSTIN master list and prefers
                 // TraderName over LegalName. If no master row is found, the existing name is kept.
@@ -267,8 +266,8 @@ namespace EvviTo.Controls.GSTR
                 string CTIN = rowCell?.CTIN ?? "";
                 string CkSum = rowCell?.CheckSum ?? "";
                 string Notenum = rowCell?.NoteNum ?? "";
-                // A null NoteDate throws here, and the catch ends the handler.
-                DateTime NoteDate = (DateTime)rowCell.NoteDate;
+                // A null NoteDate stays null here, so the amounts below are still recomputed.
+                DateTime? NoteDate = rowCell.NoteDate;
 
                 // The trade name comes from the master list, preferring TraderName. An unmatched
                 // CTIN leaves the name unchanged.
@@ -379,8 +378,8 @@ namespace EvviTo.Controls.GSTR
                 double dTTVal = rowCell?.TaxableValue ?? 0;
                 double dTCessAmt = rowCell?.InvCessAmt ?? 0;
                 string Notenum = rowCell?.NoteNum ?? "";
-                // A null NoteDate throws here, and the catch ends the handler.
-                DateTime NoteDate = (DateTime)rowCell.NoteDate;
+                // A null NoteDate stays null here, so the amounts below are still recomputed.
+                DateTime? NoteDate = rowCell.NoteDate;
                 string ActFlg = rowCell?.ActionFlag ?? "";
                 
                 // With no counterparty identifier available, matching uses only the note number
