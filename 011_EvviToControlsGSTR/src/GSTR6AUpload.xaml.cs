@@ -538,6 +538,8 @@ namespace EvviTo.Controls.GSTR
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR6AData();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
                     LoadTotal(this);
 
                     System.Windows.MessageBox.Show("Imported Successfully");
@@ -814,6 +816,7 @@ namespace EvviTo.Controls.GSTR
                             // quarter's response.
                             AutoFillCompleted?.Invoke(this, txnResp);
                         }
+                        Month = "00";
                     }
                     else
                     {
@@ -1204,6 +1207,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.DBError(ex, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
             }
             return allTxnResp;
         }
@@ -2166,7 +2171,7 @@ namespace EvviTo.Controls.GSTR
                             // type are skipped without notice.
                             switch (sfSelectedGrid.SelectedItems[i].GetType().Name)
                             {
-                                case "B2b":
+                                case nameof(GSTR6A.B2bInvoices):
                                     var record = sfSelectedGrid.SelectedItems[i] as GSTR6A.B2bInvoices;
                                     if (!String.IsNullOrEmpty(record.Ctin))
                                     {
@@ -2241,7 +2246,7 @@ namespace EvviTo.Controls.GSTR
 
                                     await Task.Delay(10);
                                     break;
-                                case "B2ba":
+                                case nameof(GSTR6A.B2baInvoices):
                                     var recordB2ba = sfSelectedGrid.SelectedItems[i] as GSTR6A.B2baInvoices;
                                     if (!String.IsNullOrEmpty(recordB2ba.Ctin))
                                     {
@@ -2304,7 +2309,7 @@ namespace EvviTo.Controls.GSTR
 
                                     await Task.Delay(10);
                                         break;
-                                case "Cdn":
+                                case nameof(GSTR6A.CDNInvoices):
                                     var recordCdn = sfSelectedGrid.SelectedItems[i] as GSTR6A.CDNInvoices;
                                     if (!String.IsNullOrEmpty(recordCdn.Ctin))
                                     {
@@ -2366,7 +2371,7 @@ namespace EvviTo.Controls.GSTR
 
                                     await Task.Delay(10);
                                     break;
-                                case "Cdna":
+                                case nameof(GSTR6A.CDNAInvoices):
                                     var recordCdna = sfSelectedGrid.SelectedItems[i] as GSTR6A.CDNAInvoices;
                                     if (!String.IsNullOrEmpty(recordCdna.Ctin))
                                     {
