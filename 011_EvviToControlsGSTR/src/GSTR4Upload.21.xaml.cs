@@ -255,7 +255,7 @@ namespace EvviTo.Controls.GSTR
 						if (!string.IsNullOrEmpty(item.POS))
 						{
 							//Invalid IGST Amt Intra State Supply GSTIN and POS Code 2 Digits Code Match
-							if (item.POS.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
+							if (item.POS.Trim().Length >= 2 && item?.CTIN?.Trim().Length >= 2 && item.POS.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
 							{
 								if (item?.IGSTAmt > 0)
 								{
@@ -273,7 +273,7 @@ namespace EvviTo.Controls.GSTR
 						else
 						{
 							//Invalid IGST Amt Intra State Supply GSTIN and POS Code 2 Digits Code Match
-							if (GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
+							if (item?.CTIN?.Trim().Length >= 2 && GSTIN.Trim().Substring(0, 2) == item?.CTIN?.Trim().Substring(0, 2))
 							{
 								if (item?.IGSTAmt > 0)
 								{
@@ -290,7 +290,7 @@ namespace EvviTo.Controls.GSTR
 						if (!string.IsNullOrEmpty(item.POS))
 						{
 							//Invalid CGST and SGST Amt Inter State Supply GSTIN and POS Code 2 Digits Code Mismatch
-							if (item.POS.Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
+							if (item.POS.Trim().Length >= 2 && !(item?.CTIN?.Trim().Length < 2) && item.POS.Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
 							{
 								if (item?.CGSTAmt > 0)
 								{
@@ -312,7 +312,7 @@ namespace EvviTo.Controls.GSTR
 						else
 						{
 							//Invalid CGST and SGST Amt Inter State Supply GSTIN and POS Code 2 Digits Code Mismatch
-							if (GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
+							if (!(item?.CTIN?.Trim().Length < 2) && GSTIN.Trim().Substring(0, 2) != item?.CTIN?.Trim().Substring(0, 2))
 							{
 								if (item?.CGSTAmt > 0)
 								{
