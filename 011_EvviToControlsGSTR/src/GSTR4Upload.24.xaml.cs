@@ -223,9 +223,9 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("B2BUR", "", item.InvoiceNum, item.POS, ErrorString);
                         }
 
-                        // These duplicate and invoice-value checks count rows in B2burs, not in
-                        // the amended list being walked.
-                        if (DataSource?.B2burs?.Where(x => x.InvoiceNum == item.InvoiceNum && x.Rate == item.Rate && x.InvoiceValue == item.InvoiceValue)?.Count() > 1)
+                        // These duplicate and invoice-value checks count rows in the amended list
+                        // being walked.
+                        if (DataSource?.B2burAs?.Where(x => x.InvoiceNum == item.InvoiceNum && x.Rate == item.Rate && x.InvoiceValue == item.InvoiceValue)?.Count() > 1)
                         {
                             HasError = false;
                             item.ctlUploadFlag = "V";
@@ -237,7 +237,7 @@ namespace EvviTo.Controls.GSTR
 
                         // This fires when rows sharing the invoice number carry more than one
                         // distinct invoice value. The message text describes a different rule.
-                        if (DataSource?.B2burs?.Where(x => x.InvoiceNum == item.InvoiceNum)?.Select(x => x.InvoiceValue)?.Distinct()?.Count() > 1)
+                        if (DataSource?.B2burAs?.Where(x => x.InvoiceNum == item.InvoiceNum)?.Select(x => x.InvoiceValue)?.Distinct()?.Count() > 1)
                         {
                             HasError = false;
                             item.ctlUploadFlag = "V";
@@ -247,7 +247,7 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("B2BUR", "", item.InvoiceNum, item.POS, ErrorString);
                         }
 
-                        if (DataSource?.B2burs?.Where(x => x.InvoiceNum == item.InvoiceNum && x.Rate == item.Rate && x.InvoiceValue == item.InvoiceValue)?.Count() > 1)
+                        if (DataSource?.B2burAs?.Where(x => x.InvoiceNum == item.InvoiceNum && x.Rate == item.Rate && x.InvoiceValue == item.InvoiceValue)?.Count() > 1)
                         {
                             HasError = false;
                             item.ctlUploadFlag = "V";
