@@ -55,6 +55,9 @@ namespace EvviTo.Controls.GSTR
                         item.CGSTAmtValidationFlag = 0;
                         item.SGSTAmtValidationFlag = 0;
                         item.InvCessAmtValidationFlag = 0;
+                        item.NoteDateValidationFlag = 0;
+                        item.NoteTypeValidationFlag = 0;
+                        item.RateValidationFlag = 0;
                         item.ErrorMessage = "";
                         // Cleared before the checks so that only this run's failures set it to
                         // "V". The grid later groups on this column, which puts valid and invalid
@@ -188,12 +191,12 @@ namespace EvviTo.Controls.GSTR
                         }
                         if (item.InvoiceDate!=null)
                         {
-                            // The 01/07/2017 boundary is also parsed with the current culture. "Y"
+                            // The boundary is 1 July 2017, independent of culture. "Y"
                             // requires an invoice date before that day. Any value other than "Y"
                             // or "N" is not checked.
                             if ((item?.PreGSTRegime ?? "") == "Y")
                             {
-                                if(item.InvoiceDate >= DateTime.Parse("01/07/2017"))
+                                if(item.InvoiceDate >= new DateTime(2017, 7, 1))
                                 {
                                     ErrorFlg = false;
                                     item.ctlUploadFlag = "V";
@@ -206,7 +209,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if ((item?.PreGSTRegime ?? "") == "N")
                             {
-                                if (item.InvoiceDate < DateTime.Parse("01/07/2017"))
+                                if (item.InvoiceDate < new DateTime(2017, 7, 1))
                                 {
                                     ErrorFlg = false;
                                     item.ctlUploadFlag = "V";
