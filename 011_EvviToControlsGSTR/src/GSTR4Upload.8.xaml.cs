@@ -37,7 +37,7 @@ namespace EvviTo.Controls.GSTR
 
                 string AActionFlag = rowData?.ActionFlag ?? "";
                 string EntryNo = rowData?.InvoiceNum ?? "";
-                DateTime EntryDate = rowData.InvoiceDate.Value;
+                DateTime? EntryDate = rowData.InvoiceDate;
                 double Rate = rowData?.Rate ?? 0;
                 double Taxablevalue = rowData?.TaxableValue ?? 0;
                 double cessamt = rowData?.InvCessAmt ?? 0;
@@ -103,7 +103,7 @@ namespace EvviTo.Controls.GSTR
 
                 string AActionFlag = rowData?.ActionFlag ?? "";
                 string EntryNo = rowData?.InvoiceNum ?? "";
-                DateTime EntryDate = rowData.InvoiceDate.Value;
+                DateTime? EntryDate = rowData.InvoiceDate;
                 double Rate = rowData?.Rate ?? 0;
                 double Taxablevalue = rowData?.TaxableValue ?? 0;
                 double cessamt = rowData?.InvCessAmt ?? 0;
@@ -166,7 +166,7 @@ namespace EvviTo.Controls.GSTR
                 string GSTIN = rowData?.CTIN ?? "";
                 string Check1 = rowData?.CheckSum ?? "";
                 string Notenum = rowData?.NoteNum ?? "";
-                DateTime Notddate = rowData.NoteDate.Value;
+                DateTime? Notddate = rowData.NoteDate;
                 
                 string ActionFlag = rowData?.ActionFlag ?? "";
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
@@ -277,7 +277,7 @@ namespace EvviTo.Controls.GSTR
                 string GSTIN = rowData?.CTIN ?? "";
                 string Check1 = rowData?.CheckSum ?? "";
                 string Notenum = rowData?.NoteNum ?? "";
-                DateTime Notddate = rowData.NoteDate.Value;
+                DateTime? Notddate = rowData.NoteDate;
                 
                 string ActionFlag = rowData?.ActionFlag ?? "";
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
