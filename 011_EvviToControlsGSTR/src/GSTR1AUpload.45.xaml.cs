@@ -51,6 +51,7 @@ namespace EvviTo.Controls.GSTR
                 // InvalidCastException, which the catch logs with no message to the user.
                 ContextMenu contextMenu = (ContextMenu)((MenuItem)sender).Parent;
                 SfDataGrid grid = (SfDataGrid)contextMenu.PlacementTarget;
+                bool marked = false;
 
                 // Answering No skips the whole block, so nothing is marked and no success message
                 // appears.
@@ -74,18 +75,19 @@ namespace EvviTo.Controls.GSTR
                         // selected cells across two rows leave two entries.
                         var records2 = records.Distinct().ToList();
 
-                        // With no selected cells nothing is marked, but the success message at the
-                        // end is still shown.
+                        // With no selected cells nothing is marked and no success message is
+                        // shown.
                         if (records2.Count() > 0)
                         {
                             // Only the first entry's type picks the schedule. If the selection
                             // spans different row types, the other types are ignored.
                             var type = records2[0].GetType().Name;
+                            marked = true;
 
                             // Matching is on the short class name as a string. A row type whose
-                            // name matches no case falls through with no default, so nothing is
-                            // marked but success is still reported. Renaming an entity class
-                            // silently stops its case from matching.
+                            // name matches no case falls to the default, so nothing is marked and
+                            // no success is reported. Renaming an entity class silently stops its
+                            // case from matching.
                             switch (type)
                             {
                                 case "B2BInv":
@@ -486,6 +488,9 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                     break;
+                                default:
+                                    marked = false;
+                                    break;
                             }
                             // The short delay yields so the dispatcher can process pending UI work
                             // before the success message opens. The continuation resumes on the UI
@@ -498,9 +503,9 @@ namespace EvviTo.Controls.GSTR
                     {
                         // In row mode only the first selected item's type decides the schedule,
                         // and the whole schedule is marked, not just the selected items. With no
-                        // selected items this block is skipped, yet the success message below
-                        // still appears.
+                        // selected items this block is skipped and no success message appears.
                         var type = ((SfDataGrid)grid).SelectedItems[0].GetType().Name;
+                        marked = true;
 
                         switch (type)
                         {
@@ -871,15 +876,18 @@ namespace EvviTo.Controls.GSTR
                                     }
                                 }
                                 break;
+                            default:
+                                marked = false;
+                                break;
                         }
                         // Same yield as in the cell branch, to keep the UI responsive before the
                         // message box opens.
                         await Task.Delay(10);
                     }
-                    // This is shown whenever the user confirmed and no exception occurred, even
-                    // when no case matched or there was no selection. It confirms only that
-                    // entities were marked in the context.
-                    MessageBox.Show("All Rows Deleted Successfully.");
+                    // This is shown only when a schedule was marked and no exception occurred.
+                    // It confirms only that entities were marked in the context.
+                    if (marked)
+                        MessageBox.Show("All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
