@@ -144,11 +144,13 @@ namespace EvviTo.Controls.GSTR
                     // entity.
                     DatabaseContext.Entry(DataSource).State = System.Data.Entity.EntityState.Added;
                     // Listeners get the begin and completed events around the save so they can
-                    // show and clear progress; the completed event is only raised if the save does
-                    // not throw.
+                    // show and clear progress. The save logs its own errors without throwing; a
+                    // failed save leaves the new return Added, and no success message is shown.
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR1Data();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
                     // Schedule markers and the transaction count are rebuilt from the newly
                     // assigned data source, so they must run after it is replaced.
                     MarkSchedulesWithData(DataSource);
