@@ -126,12 +126,14 @@ namespace EvviTo.Controls.GSTR
                     // The new object is not attached to the context yet, so it is marked Added
                     // explicitly. This makes the save insert it in place of the removed row.
                     DatabaseContext.Entry(DataSource).State = EntityState.Added;
-                    // The begin and completed events bracket the save. If the save throws, control
-                    // goes to the catch, and the completed event and success message are not
-                    // raised.
+                    // The begin and completed events bracket the save. The save logs its own
+                    // errors without throwing; a failed save leaves the new return Added, and no
+                    // success message is shown.
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR1AData();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
                     // Schedule markers and the transaction count are recomputed from the saved
                     // data so the screen reflects the imported file rather than the replaced
                     // return.
