@@ -281,9 +281,9 @@ namespace EvviTo.Controls.GSTR
         }
 
         /// <summary>
-        /// Always returns a response object. If an exception occurs, IsSuccess stays true and
-        /// RespObj stays null. Callers test RespObj before reading fields, which is why that check
-        /// matters.
+        /// Always returns a response object. If an exception occurs, IsSuccess is false, with the
+        /// exception message as TxnOutcome, and RespObj stays null. Callers test RespObj before
+        /// reading fields, which is why that check matters.
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod,
             ReturnStatusModel RetStatus)
@@ -339,6 +339,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
             return dbTxnResp;
         }
