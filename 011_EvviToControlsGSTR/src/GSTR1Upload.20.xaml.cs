@@ -277,8 +277,8 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
-            // Starts as success, so an exception below returns IsSuccess true with an empty
-            // outcome and no RespObj. The caller then only reads TxnOutcome.
+            // Starts as success. An exception below returns IsSuccess false with the exception
+            // message as TxnOutcome and no RespObj.
             TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
             try
             {
@@ -318,6 +318,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
             return dbTxnResp;
         }
