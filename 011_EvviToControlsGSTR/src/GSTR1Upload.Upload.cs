@@ -90,7 +90,10 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception e1)
             {
+                // A failure in any builder returns a failure result, so a partial payload is never
+                // validated or uploaded.
                 Logger.Error(e1);
+                return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + e1.Message };
             }
             if (!TransactionFound)
             {
