@@ -168,8 +168,9 @@ namespace EvviTo.Controls.GSTR
 
 
             this.ProgressPanel.progressText = "Converting Response....";
-            // If the portal call fails or returns nothing, ds is still returned with only its
-            // header fields set, and the caller's summary check then skips saving.
+            // If the portal call fails, the result reports the failure with a null RespObj. If it
+            // returns nothing, ds is returned with only its header fields set, and the caller's
+            // summary check then skips saving.
             var txnResp = await GSTR1AAPI.GetGstr1ASummaryAsync(ApiSession, GSTIN, FilingPeriod, LogUploadDownloadJson, "L");
             if (txnResp.IsSuccess && txnResp.RespObj != null)
             {
@@ -198,7 +199,8 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            allTxnResp.RespObj = ds;
+            allTxnResp.IsSuccess = txnResp.IsSuccess;
+            allTxnResp.RespObj = txnResp.IsSuccess ? ds : null;
             allTxnResp.TxnOutcome = txnResp.TxnOutcome;
             return allTxnResp;
         }
