@@ -129,9 +129,9 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.progressText = "Downloading Data...";
                     ProgressPanel.apiLastAction = "";
                     ProgressPanel.dbLastAction = "";
-                    // The summary call always returns a non-null RespObj, even when the portal
-                    // call fails, so the null checks below rely on Gstr1Summaries being left null
-                    // by a failed download.
+                    // The summary call returns a null RespObj when the portal call fails, and a
+                    // return with Gstr1Summaries left null when the portal sent nothing, so the
+                    // null checks below skip both.
                     TxnRespWithObj<Gstr1Return> txnResp = await GetGSTR1FileSummaryAsync(GstSession, GSTIN, FilingPeriod);
                     DownloadDataCompleted?.Invoke(this, txnResp);
                     if (txnResp.RespObj != null)
@@ -206,9 +206,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            allTxnResp.RespObj = ds;
+            allTxnResp.IsSuccess = resJson.IsSuccess;
+            allTxnResp.RespObj = resJson.IsSuccess ? ds : null;
             // The outcome text is passed through even on failure, so callers can show the portal's
-            // message while RespObj holds an empty return.
+            // message while RespObj stays null.
             allTxnResp.TxnOutcome = resJson.TxnOutcome;
             return allTxnResp;
         }
