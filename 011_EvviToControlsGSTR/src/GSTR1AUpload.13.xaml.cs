@@ -271,11 +271,11 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<EvviTo.Core.Gstr1.HsnSummary> gstrData = new List<EvviTo.Core.Gstr1.HsnSummary>();
 
-                    // Unlike the other grids, this copies the action flag to rows already marked
-                    // "U", not to rows with a null flag.
+                    // This copies the action flag to rows whose flag is null or "", not to rows
+                    // already marked "U".
                     gstrData = DataSource
                         .HsnSac
-                        .Where(x => x.ctlUploadFlag == "U")
+                        .Where(x => string.IsNullOrEmpty(x.ctlUploadFlag))
                         .ToList().ToList();
 
                     for (int j = 0; j < gstrData.Count; j++)
@@ -303,7 +303,7 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Handles end-of-edit in the B2B commodity-code detail grid. It shares the HSN tab and the
-        /// "U"-row flag propagation.
+        /// flag propagation to rows not marked "U".
         /// </summary>
         private void CurrentCellEndEditHSNB2BEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -342,7 +342,7 @@ namespace EvviTo.Controls.GSTR
 
                     gstrData = DataSource
                         .HsnB2BSummary
-                        .Where(x => x.ctlUploadFlag == "U")
+                        .Where(x => string.IsNullOrEmpty(x.ctlUploadFlag))
                         .ToList().ToList();
 
                     for (int j = 0; j < gstrData.Count; j++)
@@ -369,7 +369,7 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// Handles end-of-edit in the B2C commodity-code detail grid. It shares the HSN tab and the
-        /// "U"-row flag propagation.
+        /// flag propagation to rows not marked "U".
         /// </summary>
         private void CurrentCellEndEditHSNB2CEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -407,7 +407,7 @@ namespace EvviTo.Controls.GSTR
 
                     gstrData = DataSource
                         .HsnB2CSummary
-                        .Where(x => x.ctlUploadFlag == "U")
+                        .Where(x => string.IsNullOrEmpty(x.ctlUploadFlag))
                         .ToList().ToList();
 
                     for (int j = 0; j < gstrData.Count; j++)
