@@ -100,8 +100,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Month is overwritten with the period being processed. The HSN
                             // condition below reads Month, so it sees the current period inside
-                            // this loop. After the loop ends, Month holds the last period
-                            // processed, not "00".
+                            // this loop. After the loop ends, Month is set back to "00".
                             Month = strFilingPeriod.Substring(0, 2);
                             await Task.Delay(20);
 
@@ -537,6 +536,7 @@ namespace EvviTo.Controls.GSTR
                                 }
                             }
                         }
+                        Month = "00";
                         // Set once after the loop, not once per period, so the view switches only
                         // after all available months have been processed.
                         ViewMode = "Download Data";
