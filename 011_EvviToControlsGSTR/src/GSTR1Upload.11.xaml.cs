@@ -127,7 +127,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             // Month is updated on each pass so that the Month checks in the HSN
                             // condition below see the period being processed. After the loop,
-                            // Month keeps the last period fetched.
+                            // Month is set back to "00".
                             this.Month = strFilingPeriod.Substring(0, 2);
 
                             // The short await lets the UI update progress between monthly
@@ -608,6 +608,7 @@ namespace EvviTo.Controls.GSTR
                                 }
                             }
                         }
+                        this.Month = "00";
                         // Set once after the loop, including when the first month is already in
                         // the future and nothing was fetched.
                         this.ViewMode = "Download Data";
