@@ -34,6 +34,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             // Failures anywhere below are logged through the progress panel and not rethrown, so
             // callers cannot tell a failed save from a successful one.
             try
@@ -41,18 +42,20 @@ namespace EvviTo.Controls.GSTR
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // return status
                 var statusexist = DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR1A").ToList()?.ToObservableCollection();
-                // Every stored status row for this client, period and GSTR1A is removed and
-                // committed before the current grid rows are added, so a save replaces the earlier
-                // set instead of adding duplicates.
+                // Every stored status row for this client, period and GSTR1A is removed before
+                // the current grid rows are added, so a save replaces the earlier set instead of
+                // adding duplicates. All saves below run in one transaction committed at the end,
+                // so a failure part way undoes the delete as well.
                 if (statusexist != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(statusexist);
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
-                // Each status record and its error details are added together and committed one
-                // record at a time, so a failure part way keeps the records already written.
+                // Each status record and its error details are added together and saved one
+                // record at a time.
                 foreach (ReturnStatusModel ps in DataSourceReturnStatus)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.Add(ps);
@@ -63,7 +66,7 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(et);
                         }
                     }
-                    // The error details share this commit with their parent status record.
+                    // The error details share this save with their parent status record.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
@@ -98,6 +101,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
+                tx.Commit();
                 // This is cleared only when every step above succeeded. After an exception the
                 // form still counts as changed.
                 IsFormDataChanged = false;
@@ -108,6 +112,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             // This runs after both success and failure, so the progress indicator is always
             // released.
             InProgress = false;
