@@ -34,19 +34,22 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // Materialised with ToList before RemoveRange, so the delete runs against a fixed
                 // set. The collection is never null, so the delete-and-save always runs, even when
                 // no rows match.
                 var result = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR1").ToList());
                 if (result != null)
                 {
-                    // Old rows are deleted and saved before the new ones are added, so status rows
-                    // end up replaced rather than merged for this client, period and form.
+                    // Old rows are deleted before the new ones are added, so status rows end up
+                    // replaced rather than merged for this client, period and form. All saves run
+                    // in one transaction committed at the end, so a failure undoes the delete.
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(result);
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
@@ -97,6 +100,7 @@ namespace EvviTo.Controls.GSTR
                     }                   
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
+                tx.Commit();
                 // Cleared only after every save has succeeded; on an exception the form stays
                 // marked as changed.
                 IsFormDataChanged = false;
@@ -107,6 +111,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(exDatabase, ProgressPanel);
             }
+            tx?.Dispose();
 
             InProgress = false;
         }
