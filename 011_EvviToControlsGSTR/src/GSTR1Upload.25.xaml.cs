@@ -110,6 +110,7 @@ namespace EvviTo.Controls.GSTR
                         // Grouping by ctlUploadFlag gives one group per flag value. View.Groups is
                         // read right after this, so the grouping must be added before any group is
                         // indexed.
+                        sfb2binv.GroupColumnDescriptions.Clear();
                         sfb2binv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                         Syncfusion.Data.Group Group = null;
 
@@ -174,6 +175,7 @@ namespace EvviTo.Controls.GSTR
                         TabB2BA.Foreground = System.Windows.Media.Brushes.Red;
                         sfb2bainv.ShowGroupDropArea = true;
                         sfb2bainv.IsGroupDropAreaExpanded = true;
+                        sfb2bainv.GroupColumnDescriptions.Clear();
                         sfb2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                         Syncfusion.Data.Group Group = null;
 
@@ -1077,9 +1079,10 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoCollectTaxSec52.Foreground = System.Windows.Media.Brushes.Red;
                                 sfSupEcoSec52.ShowGroupDropArea = true;
                                 sfSupEcoSec52.IsGroupDropAreaExpanded = true;
-                                // The grid is grouped without clearing first, and its error group
+                                // The grouping is cleared before it is added, and the error group
                                 // is picked and expanded by the same counting-back rule used for
                                 // B2B.
+                                sfSupEcoSec52.GroupColumnDescriptions.Clear();
                                 sfSupEcoSec52.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1136,6 +1139,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoPayTaxSec9Of5.Foreground = System.Windows.Media.Brushes.Red;
                                 sfSupEcoSec9Of5.ShowGroupDropArea = true;
                                 sfSupEcoSec9Of5.IsGroupDropAreaExpanded = true;
+                                sfSupEcoSec9Of5.GroupColumnDescriptions.Clear();
                                 sfSupEcoSec9Of5.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1190,6 +1194,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoaCollectTaxSec52.Foreground = System.Windows.Media.Brushes.Red;
                                 sfSupEcoASec52.ShowGroupDropArea = true;
                                 sfSupEcoASec52.IsGroupDropAreaExpanded = true;
+                                sfSupEcoASec52.GroupColumnDescriptions.Clear();
                                 sfSupEcoASec52.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1245,6 +1250,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoAPayTaxSec9Of5.Foreground = System.Windows.Media.Brushes.Red;
                                 sfSupEcoASec9Of5.ShowGroupDropArea = true;
                                 sfSupEcoASec9Of5.IsGroupDropAreaExpanded = true;
+                                sfSupEcoASec9Of5.GroupColumnDescriptions.Clear();
                                 sfSupEcoASec9Of5.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1305,6 +1311,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomB2b.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomB2binv.ShowGroupDropArea = true;
                                 sfEcomB2binv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2binv.GroupColumnDescriptions.Clear();
                                 sfEcomB2binv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1361,6 +1368,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomB2c.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomB2cinv.ShowGroupDropArea = true;
                                 sfEcomB2cinv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2cinv.GroupColumnDescriptions.Clear();
                                 sfEcomB2cinv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1420,6 +1428,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2b.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomUrp2binv.ShowGroupDropArea = true;
                                 sfEcomUrp2binv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2binv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2binv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1474,6 +1483,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2c.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomUrp2cinv.ShowGroupDropArea = true;
                                 sfEcomUrp2cinv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2cinv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2cinv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1532,6 +1542,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomB2ba.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomB2bainv.ShowGroupDropArea = true;
                                 sfEcomB2bainv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2bainv.GroupColumnDescriptions.Clear();
                                 sfEcomB2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1593,6 +1604,7 @@ namespace EvviTo.Controls.GSTR
                                 TabEcomOrEcomA.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomB2cainv.ShowGroupDropArea = true;
                                 sfEcomB2cainv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2cainv.GroupColumnDescriptions.Clear();
                                 sfEcomB2cainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1650,6 +1662,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2ba.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomUrp2bainv.ShowGroupDropArea = true;
                                 sfEcomUrp2bainv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2bainv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
@@ -1709,6 +1722,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2ca.Foreground = System.Windows.Media.Brushes.Red;
                                 sfEcomUrp2cainv.ShowGroupDropArea = true;
                                 sfEcomUrp2cainv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2cainv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2cainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                                 Syncfusion.Data.Group Group = null;
 
