@@ -98,9 +98,9 @@ namespace EvviTo.Controls.GSTR
                         TabB2B.Foreground = Brushes.Red;
                         sfb2binv.ShowGroupDropArea = true;
                         sfb2binv.IsGroupDropAreaExpanded = true;
-                        // Unlike most sections, this does not clear GroupColumnDescriptions first.
-                        // Calling this method again without an intermediate Clear adds a second
-                        // ctlUploadFlag description.
+                        // Clear before adding so that calling this method again does not stack a
+                        // second ctlUploadFlag description.
+                        sfb2binv.GroupColumnDescriptions.Clear();
                         sfb2binv.GroupColumnDescriptions.Add(
                             new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                             {
@@ -175,6 +175,7 @@ namespace EvviTo.Controls.GSTR
                             TabB2BA.Foreground = Brushes.Red;
                             sfb2bainv.ShowGroupDropArea = true;
                             sfb2bainv.IsGroupDropAreaExpanded = true;
+                            sfb2bainv.GroupColumnDescriptions.Clear();
                             sfb2bainv.GroupColumnDescriptions.Add(
                                 new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                 {
@@ -1190,6 +1191,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoCollectTaxSec52.Foreground = Brushes.Red;
                                 sfSupEcoSec52.ShowGroupDropArea = true;
                                 sfSupEcoSec52.IsGroupDropAreaExpanded = true;
+                                sfSupEcoSec52.GroupColumnDescriptions.Clear();
                                 sfSupEcoSec52.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1249,6 +1251,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoPayTaxSec9Of5.Foreground = Brushes.Red;
                                 sfSupEcoSec9Of5.ShowGroupDropArea = true;
                                 sfSupEcoSec9Of5.IsGroupDropAreaExpanded = true;
+                                sfSupEcoSec9Of5.GroupColumnDescriptions.Clear();
                                 sfSupEcoSec9Of5.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1306,6 +1309,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoaCollectTaxSec52.Foreground = Brushes.Red;
                                 sfSupEcoASec52.ShowGroupDropArea = true;
                                 sfSupEcoASec52.IsGroupDropAreaExpanded = true;
+                                sfSupEcoASec52.GroupColumnDescriptions.Clear();
                                 sfSupEcoASec52.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1363,6 +1367,7 @@ namespace EvviTo.Controls.GSTR
                                 tabSupecoAPayTaxSec9Of5.Foreground = Brushes.Red;
                                 sfSupEcoASec9Of5.ShowGroupDropArea = true;
                                 sfSupEcoASec9Of5.IsGroupDropAreaExpanded = true;
+                                sfSupEcoASec9Of5.GroupColumnDescriptions.Clear();
                                 sfSupEcoASec9Of5.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1429,6 +1434,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomB2b.Foreground = Brushes.Red;
                                 sfEcomB2binv.ShowGroupDropArea = true;
                                 sfEcomB2binv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2binv.GroupColumnDescriptions.Clear();
                                 sfEcomB2binv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1489,6 +1495,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomB2c.Foreground = Brushes.Red;
                                 sfEcomB2cinv.ShowGroupDropArea = true;
                                 sfEcomB2cinv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2cinv.GroupColumnDescriptions.Clear();
                                 sfEcomB2cinv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1550,6 +1557,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2b.Foreground = Brushes.Red;
                                 sfEcomUrp2binv.ShowGroupDropArea = true;
                                 sfEcomUrp2binv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2binv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2binv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1606,6 +1614,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2c.Foreground = Brushes.Red;
                                 sfEcomUrp2cinv.ShowGroupDropArea = true;
                                 sfEcomUrp2cinv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2cinv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2cinv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1668,6 +1677,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomB2ba.Foreground = Brushes.Red;
                                 sfEcomB2bainv.ShowGroupDropArea = true;
                                 sfEcomB2bainv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2bainv.GroupColumnDescriptions.Clear();
                                 sfEcomB2bainv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1734,6 +1744,7 @@ namespace EvviTo.Controls.GSTR
                                 TabEcomOrEcomA.Foreground = Brushes.Red;
                                 sfEcomB2cainv.ShowGroupDropArea = true;
                                 sfEcomB2cainv.IsGroupDropAreaExpanded = true;
+                                sfEcomB2cainv.GroupColumnDescriptions.Clear();
                                 sfEcomB2cainv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1795,6 +1806,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2ba.Foreground = Brushes.Red;
                                 sfEcomUrp2bainv.ShowGroupDropArea = true;
                                 sfEcomUrp2bainv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2bainv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2bainv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
@@ -1857,6 +1869,7 @@ namespace EvviTo.Controls.GSTR
                                 tabEcomUrp2ca.Foreground = Brushes.Red;
                                 sfEcomUrp2cainv.ShowGroupDropArea = true;
                                 sfEcomUrp2cainv.IsGroupDropAreaExpanded = true;
+                                sfEcomUrp2cainv.GroupColumnDescriptions.Clear();
                                 sfEcomUrp2cainv.GroupColumnDescriptions.Add(
                                     new Syncfusion.UI.Xaml.Grid.GroupColumnDescription
                                     {
