@@ -18,8 +18,9 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Runs validation for the GSTR-1 schedules. When ValidationFromUploadDropdown is false,
         /// every schedule is validated. When it is true, only the schedules named in
-        /// lstUploadSchedules are validated. On every path, blnDataValidationCompleted ends true
-        /// and InProgress ends false, including the early return for filed returns and the catch.
+        /// lstUploadSchedules are validated. blnDataValidationCompleted ends true on completion
+        /// and on the early return for filed returns, but stays false after the catch. InProgress
+        /// ends false on every path.
         /// </summary>
         private async Task ValidateData(bool ValidationFromUploadDropdown = false)
         {
@@ -514,14 +515,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception e)
             {
-                // An exception here stops the remaining schedules. The error is logged, and the
-                // flags below are still reset.
+                // An exception here stops the remaining schedules. The error is logged, and
+                // InProgress below is still reset.
                 Logger.DBError(e, ProgressPanel);
             }
             InProgress = false;
-            // The flag is set again here so the catch path also ends with validation marked
-            // completed.
-            blnDataValidationCompleted = true;
         }
     }
 }
