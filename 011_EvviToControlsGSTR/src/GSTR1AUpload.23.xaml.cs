@@ -33,8 +33,8 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.progressText = "Validating Data...";
             try
             {
-                // The flag reads false only while a check is running. Every exit path below sets
-                // it back to true, including the refusal, the exception and normal completion.
+                // The flag reads false while a check is running. It is set back to true by the
+                // refusal and normal completion, but stays false after an exception.
                 blnDataValidationCompleted = false;
                 // A null ReturnStatus makes both tests false, so validation goes ahead. Only text
                 // containing "Return Filed" or "Submitted" stops it.
@@ -341,7 +341,6 @@ namespace EvviTo.Controls.GSTR
             // This runs after both normal completion and a logged exception, but not after the
             // refusal, which returned earlier.
             InProgress = false;
-            blnDataValidationCompleted = true;
         }
     }
 }
