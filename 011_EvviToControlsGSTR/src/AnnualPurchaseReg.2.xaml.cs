@@ -217,6 +217,7 @@ namespace EvviTo.Controls.GSTR
                 var item = (SfDataGrid)((ContextMenu)contextMenu).PlacementTarget;
                 var itemssources = item.ItemsSource;
                 List<object> list = new List<object>();
+                bool marked = false;
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "EvviTo - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     if (item.SelectionUnit == GridSelectionUnit.Cell)
@@ -231,6 +232,7 @@ namespace EvviTo.Controls.GSTR
                         // limit which rows are removed.
                         if (list.Distinct().ToList().Count()>0)
                         {
+                            marked = true;
                             // Every stored row (Id above zero) is marked deleted, not just the
                             // selected ones. Unsaved rows keep Id 0 and stay. The delete reaches
                             // the database on the next SaveChanges.
@@ -249,6 +251,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else if (item.SelectedItems.Count() > 0)
                     {
+                        marked = true;
                         // Same as the cell-mode branch: the whole stored register is marked for
                         // deletion.
                         var items = DataSource.AnnualPurchaseRegisterDetails.Where(x => x.Id > 0).ToList();
@@ -263,7 +266,8 @@ namespace EvviTo.Controls.GSTR
                         }
                         await Task.Delay(10);
                     }
-                    MessageBox.Show("All Rows Deleted Successfully.");
+                    if (marked)
+                        MessageBox.Show("All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
