@@ -61,8 +61,8 @@ namespace EvviTo.Controls.GSTR
                         {
                             break;
                         }
-                        // Month is moved to each period in turn, so after the loop it holds the
-                        // last month fetched rather than "00".
+                        // Month is moved to each period in turn while the loop runs and is set
+                        // back to "00" after it.
                         Month = strFilingPeriod.Substring(0, 2);
                         await Task.Delay(20);
                         TxnRespWithObj<Gstr2x> allTxnResp = await GetGstr2xFullDataAsync(GstSession, GSTIN, strFilingPeriod, blnAutoFill);
@@ -102,6 +102,7 @@ namespace EvviTo.Controls.GSTR
                             }
                         }
                     }
+                    Month = "00";
                 }
                 else
                 {
