@@ -29,15 +29,17 @@ namespace EvviTo.Controls.GSTR
                 // SfDataGrid. Any other arrangement throws an InvalidCastException, which is
                 // caught below and only logged.
                 SfDataGrid item = (SfDataGrid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
+                bool marked = false;
 
                 // The confirmation comes first, so choosing No leaves the grid and the context
                 // untouched.
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "EvviTo - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    // With no row selected, the switch is skipped entirely and no entity is
-                    // marked.
+                    // With no row selected, the switch is skipped entirely, no entity is
+                    // marked and no success message is shown.
                     if (item.SelectedItems.Count() > 0)
                     {
+                        marked = true;
                         var name = item.Name;
 
                         // The grid is found by its x:Name. Renaming a grid in XAML makes it fall
@@ -380,9 +382,9 @@ namespace EvviTo.Controls.GSTR
                                 break;
                         }
                     }
-                    // This is reached after any non-refused case, whether or not anything was
-                    // marked.
-                    MessageBox.Show("All Rows Deleted Successfully.");
+                    // This is reached after any non-refused case when a row was selected.
+                    if (marked)
+                        MessageBox.Show("All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
