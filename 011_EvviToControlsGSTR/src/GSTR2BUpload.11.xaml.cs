@@ -61,8 +61,8 @@ namespace EvviTo.Controls.GSTR
                             // are not requested.
                             if (DateTime.ParseExact("01" + strFilingPeriod, "ddMMyyyy", CultureInfo.InvariantCulture) <= DateTime.Now)
                             {
-                                // Month follows the period being fetched. After the loop it holds
-                                // the last month that started on or before today.
+                                // Month follows the period being fetched while the loop runs and
+                                // is set back to "00" after it.
                                 Month = strFilingPeriod.Substring(0, 2);
                                 // This briefly yields between consecutive monthly requests.
                                 await Task.Delay(20);
@@ -179,6 +179,7 @@ namespace EvviTo.Controls.GSTR
                                 break;
                             }
                         }
+                        Month = "00";
                     }
                     else
                     {
