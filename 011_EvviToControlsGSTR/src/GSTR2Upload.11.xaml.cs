@@ -44,6 +44,7 @@ namespace EvviTo.Controls.GSTR
                 // message.
                 ContextMenu contextMenu = (ContextMenu)((MenuItem)sender).Parent;
                 SfDataGrid dg = (SfDataGrid)contextMenu.PlacementTarget;
+                bool marked = false;
                 // Only an explicit Yes continues. No, or closing the dialog, leaves the data
                 // untouched and shows no success message.
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "EvviTo - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -64,14 +65,15 @@ namespace EvviTo.Controls.GSTR
                         // duplicates are removed with the default equality comparer. Only the
                         // first distinct row is used, and only to learn the schedule type.
                         List<object> distinctRows = rowItems.Distinct().ToList();
-                        // If no cell is selected, nothing is marked. The success message is still
-                        // shown, because it sits outside this branch.
+                        // If no cell is selected, nothing is marked and no success message is
+                        // shown.
                         if (distinctRows.Count() > 0)
                         {
                             // The schedule is picked by the exact class name as a string. If an
                             // entity class is renamed, its row falls through to default, nothing
-                            // is marked, and the success message still appears. Mixed selections
-                            // are decided by whichever row comes first.
+                            // is marked, and no success message appears. Mixed selections are
+                            // decided by whichever row comes first.
+                            marked = true;
                             switch (distinctRows[0].GetType().Name)
                             {
                                 case "B2BInv":
@@ -298,9 +300,10 @@ namespace EvviTo.Controls.GSTR
                                         };
                                     }
                                     break;
-                                // An unrecognised type marks nothing. Execution still reaches the
-                                // success message.
+                                // An unrecognised type marks nothing, and no success message is
+                                // shown.
                                 default:
+                                    marked = false;
                                     break;
                             }
                             // Because of the short await, the handler yields to the dispatcher
@@ -317,6 +320,7 @@ namespace EvviTo.Controls.GSTR
                         // mapping below must match the cell-mode switch case for case. A type
                         // added to one switch and not the other is handled in one selection mode
                         // only.
+                        marked = true;
                         switch (dg.SelectedItems[0].GetType().Name)
                         {
                             case "B2BInv":
@@ -518,16 +522,18 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 break;
                             default:
+                                marked = false;
                                 break;
                         }
                         // Mirrors the short yield taken in cell mode before the confirmation
                         // message is shown.
                         await Task.Delay(10);
                     }
-                    // This is reached whenever the user confirmed and nothing threw. That includes
-                    // an empty selection, an unmatched type, or a schedule with no rows that have
-                    // Id > 0. In those cases nothing was marked.
-                    MessageBox.Show($"All Rows Deleted Successfully.");
+                    // The message is shown only when a schedule was matched. An empty selection or
+                    // an unmatched type shows nothing; a matched schedule with no rows that have
+                    // Id > 0 still shows it, although nothing was marked.
+                    if (marked)
+                        MessageBox.Show($"All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
