@@ -33,15 +33,17 @@ namespace EvviTo.Controls.GSTR
     #region Methods
     public async Task SaveReturnStatusData()
     {
+      DbContextTransaction tx = null;
       try
       {
         Logger.Debug("Entered SaveReturnStatusData");
         ProgressPanel.progressText = "Saving to Local...";
         InProgress = true;
+        tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 
         // Every GSTR2 status row for this client and period is removed and saved before the
-        // in-memory list is re-added. This way the table ends up holding exactly
-        // DataSourceReturnStatus, and an empty list leaves no rows.
+        // in-memory list is re-added, all in one transaction committed at the end. This way the
+        // table ends up holding exactly DataSourceReturnStatus, and an empty list leaves no rows.
         var dtres = DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR2").ToList();
         if (dtres != null)
         {
@@ -51,7 +53,7 @@ namespace EvviTo.Controls.GSTR
         foreach (ReturnStatusModel RetS in DataSourceReturnStatus)
         {
           // Each status row is added together with its error details and saved one row at a time.
-          // A failure part-way leaves the earlier rows stored and the deleted ones gone.
+          // A failure part-way rolls back the transaction, so the deleted rows are kept.
           DatabaseReturnStatusContext.dbReturnStatusDetail.Add(RetS);
           if (RetS.ReturnStatusErrorDetails != null)
               {
@@ -85,6 +87,7 @@ namespace EvviTo.Controls.GSTR
           }
           await DatabaseReturnStatusContext.SaveChangesAsync();
         }
+        tx.Commit();
         // The form counts as unchanged only when both the status save and the token save
         // completed.
         IsFormDataChanged = false;
@@ -95,6 +98,7 @@ namespace EvviTo.Controls.GSTR
       {
         Logger.DBError(ex, ProgressPanel);
       }
+      tx?.Dispose();
       // This runs after success and after a logged failure alike, so the progress indicator always
       // clears.
       InProgress = false;
@@ -452,7 +456,7 @@ namespace EvviTo.Controls.GSTR
     {
 
       // The result starts out as a success with an empty outcome. The API result overwrites it
-      // only when the call completes without an exception.
+      // when the call completes; an exception marks it unsuccessful with its message.
       TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
       try
       {
@@ -496,6 +500,8 @@ namespace EvviTo.Controls.GSTR
       catch (Exception ex)
       {
         Logger.APIError(ex, this.ProgressPanel);
+        dbTxnResp.IsSuccess = false;
+        dbTxnResp.TxnOutcome = ex.Message;
       }
 
       return dbTxnResp;
@@ -539,8 +545,9 @@ namespace EvviTo.Controls.GSTR
         ProgressPanel.apiLastAction = "";
         InProgress = true;
       }
-      catch
+      catch (Exception ex)
       {
+        Logger.DBError(ex, ProgressPanel);
       }
       InProgress = false;
     }
