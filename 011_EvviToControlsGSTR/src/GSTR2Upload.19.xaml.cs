@@ -170,6 +170,7 @@ namespace EvviTo.Controls.GSTR
                 // The save comes before the position change so the decision is stored against the
                 // record still on screen.
                 await SaveB2BAction();
+                if (RecB2BInvAP != null && RecB2BInvAP.b2bReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
 
                 // Increment page No.
                 B2BPager.Position = B2BPager.Position + 1;
@@ -313,6 +314,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 await SaveCDNAction();
+                if (RecCdnInvAP != null && RecCdnInvAP.cdnReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
 
                 // Decrement page No.
                 CDNPager.Position = CDNPager.Position - 1;
@@ -341,6 +343,7 @@ namespace EvviTo.Controls.GSTR
                 if (CDNPager.Position == CDNPager.Count) { return; }
 
                 await SaveCDNAction();
+                if (RecCdnInvAP != null && RecCdnInvAP.cdnReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
 
                 // Increment page No.
                 CDNPager.Position = CDNPager.Position + 1;
@@ -360,8 +363,9 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Runs before every page change. If any line of the current note has no ITC eligibility
-        /// type, it shows a message and returns without saving, but the page still moves. The check
-        /// is skipped when RecCdnInvAP is null, yet the ActionFlag test below still reads it.
+        /// type, it shows a message and returns without saving, and the pager handlers then keep the
+        /// page. The check is skipped when RecCdnInvAP is null, yet the ActionFlag test below still
+        /// reads it.
         /// </summary>
         private async Task SaveCDNAction()
         {
