@@ -57,8 +57,9 @@ namespace EvviTo.Controls.GSTR
                     // to the user.
                     sfb2binv.ShowGroupDropArea = true;
                     sfb2binv.IsGroupDropAreaExpanded = true;
-                    // Unlike most other sections, no Clear() precedes this Add, so calling the
-                    // method again stacks a second description for the same column on this grid.
+                    // Clear before adding, as in the other sections, so calling the method again
+                    // does not stack a second description for the same column on this grid.
+                    sfb2binv.GroupColumnDescriptions.Clear();
                     sfb2binv.GroupColumnDescriptions.Add(new Syncfusion.UI.Xaml.Grid.GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Syncfusion.Data.Group toBeExpanded = null;
                     if (DataSource.B2BInvs.Where(ij => ij.ctlUploadFlag == "E").Count() > 0
@@ -255,8 +256,9 @@ namespace EvviTo.Controls.GSTR
                     tabCDN.Foreground = System.Windows.Media.Brushes.Red;
                     sfcdn.ShowGroupDropArea = true;
                     sfcdn.IsGroupDropAreaExpanded = true;
-                    // As in B2B, no Clear() precedes this Add, so repeated calls stack grouping
-                    // descriptions for ctlUploadFlag on this grid.
+                    // As in B2B, the grouping is cleared before this Add, so repeated calls do not
+                    // stack descriptions for ctlUploadFlag on this grid.
+                    sfcdn.GroupColumnDescriptions.Clear();
                     sfcdn.GroupColumnDescriptions.Add(new Syncfusion.UI.Xaml.Grid.GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Syncfusion.Data.Group toBeExpanded = null;
                     if (DataSource.CreditDebits.Where(ij => ij.ctlUploadFlag == "E").Count() > 0
