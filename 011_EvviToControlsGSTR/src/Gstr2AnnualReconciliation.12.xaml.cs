@@ -51,9 +51,8 @@ namespace EvviTo.Controls.GSTR
                 string CheckSum = CDN?.CheckSum ?? "";
                 string Notenum = CDN?.NoteNum ?? "";
                 string ItcElgType = CDN?.ITCEligibilityType ?? "";
-                // A note without a date throws here. The empty catch below then ends the edit with
-                // nothing recalculated.
-                DateTime NoteDate = CDN.NoteDate.Value;
+                // A null NoteDate stays null here, so the amounts below are still recalculated.
+                DateTime? NoteDate = CDN.NoteDate;
                 string Action = CDN?.ActionFlag ?? "";
                 double Rate = CDN?.Rate ?? 0;
                 double TaxableValue = CDN?.TaxableValue ?? 0;
@@ -254,7 +253,7 @@ namespace EvviTo.Controls.GSTR
                 string CheckSum = CDN?.CheckSum ?? "";
                 string Notenum = CDN?.NoteNum ?? "";
                 string ItcElgType = CDN?.ITCEligibilityType ?? "";
-                DateTime NoteDate = CDN.NoteDate.Value;
+                DateTime? NoteDate = CDN.NoteDate;
                 string Action = CDN?.ActionFlag ?? "";
 
 
