@@ -38,14 +38,16 @@ namespace EvviTo.Controls.GSTR
                 var GetPopupMen = (sender as System.Windows.Controls.MenuItem).Parent as System.Windows.Controls.ContextMenu;
                 var GetGrid = ((Syncfusion.UI.Xaml.Grid.SfGridBase)(GetPopupMen.PlacementTarget)) as SfDataGrid;
                 var items = GetGrid.ItemsSource as IEnumerable<object>;
+                bool marked = false;
 
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "GalreRen GST - Delete Rows", System.Windows.MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // The delete runs only when at least one row is selected, although it removes
-                    // all matching rows and not only the selected ones. With nothing selected, the
-                    // success message below is still shown.
+                    // all matching rows and not only the selected ones. With nothing selected, no
+                    // success message is shown.
                     if (GetGrid.SelectedItems.Count() > 0)
                     {
+                        marked = true;
                         switch (GetGrid.Name)
                         {
                             // Grids that hold portal (auto-filled) rows are read-only, so the
@@ -159,9 +161,9 @@ namespace EvviTo.Controls.GSTR
                                 break;
                         }
                     }
-                    // This message is shown after the switch whether or not any row was marked,
-                    // including when no row is selected.
-                    MessageBox.Show("All Rows Deleted Successfully.");
+                    // This message is shown after the switch only when a row was selected.
+                    if (marked)
+                        MessageBox.Show("All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
