@@ -308,8 +308,8 @@ namespace EvviTo.Controls.GSTR
 
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
-            // IsSuccess starts as true and is overwritten only once the call returns. An exception
-            // before that point is logged and still yields a success result with no RespObj.
+            // IsSuccess starts as true and is overwritten once the call returns. An exception is
+            // logged and yields IsSuccess false with the exception message as TxnOutcome.
             var dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
             try
             {
@@ -354,6 +354,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
 
             return dbTxnResp;
@@ -523,7 +525,9 @@ namespace EvviTo.Controls.GSTR
                     await SaveCMP08Data();
 
                     SaveDataCompleted?.Invoke(this, null);
-                    MessageBox.Show("Imported Successfully");
+                    // A failed save is only logged and leaves the statement Added.
+                    if (DatabaseContext.Entry(DataSource).State != System.Data.Entity.EntityState.Added)
+                        MessageBox.Show("Imported Successfully");
                 }
             }
             catch (Exception ex)
