@@ -345,11 +345,13 @@ namespace EvviTo.Controls.GSTR
                     // fresh row instead of treating it as an existing entity.
                     this.DatabaseContext.Entry(DataSource).State = EntityState.Added;
                     // SaveDataBegin is raised before the awaited save and SaveDataCompleted after
-                    // it. If the save throws, SaveDataCompleted is not raised and the exception
-                    // goes to the catch block.
+                    // it. SaveGSTR3BData only logs a failed save, which leaves the record Added,
+                    // so no success message is shown then.
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR3BData();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (this.DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
                     MessageBox.Show("Imported Successfully");
                 }
             }
