@@ -76,8 +76,8 @@ namespace EvviTo.Controls.GSTR
                     DateTime dtCurrentDateTime = DateTime.Now;
                     if (dtDateTime > dtCurrentDateTime)  
                         break;
-                    // Month is overwritten with each period's month, so after a full-year run it
-                    // is no longer "00" and holds the last month that was processed.
+                    // Month is overwritten with each period's month while the loop runs and is
+                    // set back to "00" after it.
                     Month = strFilingPeriod.Substring(0, 2);
                         await Task.Delay(20);
                         var txnResp = await GetGstr3BFullDataAsync(GstSession, GSTIN, strFilingPeriod);
@@ -138,6 +138,7 @@ namespace EvviTo.Controls.GSTR
                             }
                          }
                     }
+                    Month = "00";
                     // Any failure while grouping the log is swallowed, so it cannot undo a
                     // download that has already been saved.
                     try
