@@ -611,12 +611,14 @@ namespace EvviTo.Controls.GSTR
 
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
 
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 
                 // All status rows for this client, filing period and form "CMP08" are read first,
                 // so the save replaces them and never appends duplicates.
@@ -625,15 +627,17 @@ namespace EvviTo.Controls.GSTR
 
                 if (oldRetStatusRecord != null)
                 {
-                    // The old rows are deleted and committed before the new ones are added.
+                    // The old rows are deleted and saved before the new ones are added.
                     // Re-adding the same entries into a context that still tracks them as deleted
-                    // would clash.
+                    // would clash. The save is inside the transaction, so the delete is undone if
+                    // an insert fails.
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(oldRetStatusRecord);
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
-                // Each status is committed with its error details in its own save, so a failure
-                // partway leaves the earlier statuses stored and stops at the failing one.
+                // Each status is saved with its error details in its own save. The transaction is
+                // committed only after the last one, so a failure partway stores none of them and
+                // keeps the old rows.
                 foreach (var Status in DataSourceReturnStatus)
                 {
 
@@ -649,6 +653,7 @@ namespace EvviTo.Controls.GSTR
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // The flag is cleared only when every save succeeded. After an exception it stays
                 // true, so the next period or view change tries the save again.
                 IsFormDataChanged = false;
@@ -661,6 +666,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             // This sits outside the try so the busy indicator is cleared on both the success and
             // the error path.
             InProgress = false;
