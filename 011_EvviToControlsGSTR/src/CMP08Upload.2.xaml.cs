@@ -97,7 +97,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
             }
             InProgress = false;
         }
@@ -182,11 +182,11 @@ namespace EvviTo.Controls.GSTR
             {
                 cmp08Json.gstin = GSTIN;
                 cmp08Json.ret_period = ReturnPeriod;
-                // Any failure while filling the JSON is logged and the partly filled object still
-                // goes on to schema validation.
+                // Any failure while filling the JSON is logged and the upload stops, so a partly
+                // filled object is never validated or sent.
                 cmp08Json.isnil = DataSource.IsNil;
                 CMP08Tool.AssignDetailstoJson(DataSource, cmp08Json);
-            } catch (Exception ex) { Logger.APIError(ex, ProgressPanel); }
+            } catch (Exception ex) { Logger.APIError(ex, ProgressPanel); return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message }; }
 
             string jsonstring = JsonConvert.SerializeObject(cmp08Json, Formatting.Indented, APITools.jsonSettings);
             ProgressPanel.progressText = "Validation Json with Schema...";
