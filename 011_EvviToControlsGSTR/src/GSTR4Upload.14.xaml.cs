@@ -192,25 +192,26 @@ namespace EvviTo.Controls.GSTR
 
 		/// <summary>
 		/// Replaces every stored status record for this client, period and form with the current
-		/// contents of DataSourceReturnStatus.
+		/// contents of DataSourceReturnStatus, in one transaction committed at the end.
 		/// </summary>
 		public async Task SaveReturnStatusData()
 		{
+			DbContextTransaction tx = null;
 			try
 			{
 				Logger.Debug("Entered SaveReturnStatusData");
 
 				ProgressPanel.progressText = "Saving to Local...";
 				InProgress = true;
+				tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 				// The query is materialised into a collection, so this check is always true; an
 				// empty result simply removes nothing.
 				ObservableCollection<ReturnStatusModel> apiSavedData = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR4").ToList());
 				if (apiSavedData != null)
 				{
 					DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(apiSavedData);
-					// The old records are deleted and saved before the new ones are added, so a
-					// failure while adding leaves the period with no stored status rather than a
-					// mix of old and new records.
+					// The delete is saved inside the transaction, so it is undone if an insert
+					// fails after this point.
 					await DatabaseReturnStatusContext.SaveChangesAsync();
 				}
 				foreach (var item in DataSourceReturnStatus)
@@ -225,12 +226,13 @@ namespace EvviTo.Controls.GSTR
 							DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(error);
 						}
 					}
-					// Saving after each item commits records one at a time, so an exception
-					// partway through keeps the items already saved.
+					// Saving after each item writes records one at a time inside the transaction,
+					// so an exception partway through undoes them and keeps the old rows.
 					await DatabaseReturnStatusContext.SaveChangesAsync();
 				}
 				// This final save also covers the case where DataSourceReturnStatus is empty.
 				await DatabaseReturnStatusContext.SaveChangesAsync();
+				tx.Commit();
 				// The form is marked unchanged only after every save has succeeded; a failure
 				// jumps past this line.
 				IsFormDataChanged = false;
@@ -241,6 +243,7 @@ namespace EvviTo.Controls.GSTR
 			{
 				Logger.DBError(ex, ProgressPanel);
 			}
+			tx?.Dispose();
 			// Runs after both success and failure, so the progress indicator is always cleared.
 			InProgress = false;
 		}
