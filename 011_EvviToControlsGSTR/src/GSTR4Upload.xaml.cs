@@ -264,15 +264,15 @@ namespace EvviTo.Controls.GSTR
             if (!sheetsControl.LoadEventOnlyOnButtonClick)
             {
                 sheetsControl.LoadDataBegin?.Invoke(sheetsControl, new EventArgs());
-                // This call is not awaited, so LoadDataCompleted can be raised before the data has
+                // This call is awaited, so LoadDataCompleted is raised after the data has
                 // actually arrived.
-                sheetsControl.LoadGSTR4Data();
+                await sheetsControl.LoadGSTR4DataAsync();
                 sheetsControl.LoadDataCompleted?.Invoke(sheetsControl, new EventArgs());
 
                 sheetsControl.LoadReturnStatusDataBegin?.Invoke(sheetsControl, new EventArgs());
-                // Status data loads after the return data call has been started, and the order of
-                // the Begin and Completed events is kept the same way.
-                sheetsControl.LoadReturnStatusData();
+                // Status data loads after the return data has finished loading, so the two loads
+                // do not run at the same time.
+                await sheetsControl.LoadReturnStatusDataAsync();
                 sheetsControl.LoadReturnStatusDataCompleted?.Invoke(sheetsControl, new EventArgs());
 
             }
@@ -340,11 +340,11 @@ namespace EvviTo.Controls.GSTR
                 if (!sheetsControl.LoadEventOnlyOnButtonClick)
                 {
                     sheetsControl.LoadDataBegin?.Invoke(sheetsControl, new EventArgs());
-                    sheetsControl.LoadGSTR4Data();
+                    await sheetsControl.LoadGSTR4DataAsync();
                     sheetsControl.LoadDataCompleted?.Invoke(sheetsControl, new EventArgs());
 
                     sheetsControl.LoadReturnStatusDataBegin?.Invoke(sheetsControl, new EventArgs());
-                    sheetsControl.LoadReturnStatusData();
+                    await sheetsControl.LoadReturnStatusDataAsync();
                     sheetsControl.LoadReturnStatusDataCompleted?.Invoke(sheetsControl, new EventArgs());
                 }
             }
@@ -361,7 +361,7 @@ namespace EvviTo.Controls.GSTR
         /// A new database context reloads the return data only; status data reloads through its own
         /// context property.
         /// </summary>
-        private static void DatabaseContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static async void DatabaseContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sheetsControl = ((GSTR4Upload)d);
             // Set before loading and never cleared here, so a ViewMode change after a new context
@@ -369,7 +369,7 @@ namespace EvviTo.Controls.GSTR
             // clears the flag.
             sheetsControl.blnPreventLoadDataEvent = true;
             sheetsControl.LoadDataBegin?.Invoke(sheetsControl, new EventArgs());
-            sheetsControl.LoadGSTR4Data();
+            await sheetsControl.LoadGSTR4DataAsync();
             sheetsControl.LoadDataCompleted?.Invoke(sheetsControl, new EventArgs());
         }
 
@@ -388,11 +388,11 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Reloads status whenever the status context is replaced, with no check for unsaved edits.
         /// </summary>
-        private static void DatabaseReturnStatusContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static async void DatabaseReturnStatusContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sheetsControl = ((GSTR4Upload)d);
             sheetsControl.LoadReturnStatusDataBegin?.Invoke(sheetsControl, new EventArgs());
-            sheetsControl.LoadReturnStatusData();
+            await sheetsControl.LoadReturnStatusDataAsync();
             sheetsControl.LoadReturnStatusDataCompleted?.Invoke(sheetsControl, new EventArgs());
         }
         #endregion
