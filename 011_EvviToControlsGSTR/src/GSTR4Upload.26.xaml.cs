@@ -243,9 +243,8 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += v;
                             AddErrorToValidationErrorList("IMPS", "", item.InvoiceNum, item.POS, v);
                         }
-                        // Duplicates are checked against ImportServices, not against the amendment
-                        // list being iterated.
-                        if ((DataSource?.ImportServices?.Where(x => (x.InvoiceNum == item.InvoiceNum) && (x.Rate == item.Rate) && (x.InvoiceValue == item.InvoiceValue)).Count()) > 1)
+                        // Duplicates are checked against the amendment list being iterated.
+                        if ((DataSource?.ImportServiceAmedments?.Where(x => (x.InvoiceNum == item.InvoiceNum) && (x.Rate == item.Rate) && (x.InvoiceValue == item.InvoiceValue)).Count()) > 1)
                         {
                             result = false;
                             item.ctlUploadFlag = "V";
@@ -266,9 +265,9 @@ namespace EvviTo.Controls.GSTR
                             AddErrorToValidationErrorList("IMPS", "", item.InvoiceNum, item.POS, v);
                         }
 
-                        // Flags the row when ImportServices rows with this invoice number carry
+                        // Flags the row when amendment rows with this invoice number carry
                         // more than one distinct invoice value.
-                        if ((DataSource?.ImportServices?.Where(x => x.InvoiceNum == item.InvoiceNum).Select(x => x.InvoiceValue).Distinct().Count()) > 1)
+                        if ((DataSource?.ImportServiceAmedments?.Where(x => x.InvoiceNum == item.InvoiceNum).Select(x => x.InvoiceValue).Distinct().Count()) > 1)
                         {
                             result = false;
                             item.ctlUploadFlag = "V";
@@ -277,7 +276,7 @@ namespace EvviTo.Controls.GSTR
                             item.ErrorMessage += v;
                             AddErrorToValidationErrorList("IMPS", "", item.InvoiceNum, item.POS, v);
                         }
-                        if ((DataSource?.ImportServices?.Where(x => (x.InvoiceNum == item.InvoiceNum) && (x.Rate == item.Rate) && (x.InvoiceValue == item.InvoiceValue)).Count()) > 1)
+                        if ((DataSource?.ImportServiceAmedments?.Where(x => (x.InvoiceNum == item.InvoiceNum) && (x.Rate == item.Rate) && (x.InvoiceValue == item.InvoiceValue)).Count()) > 1)
                         {
                             result = false;
                             item.ctlUploadFlag = "V";
