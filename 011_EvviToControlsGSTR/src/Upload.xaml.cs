@@ -270,7 +270,7 @@ namespace EvviTo.Controls.GSTR
                             // PreGSTRegime value skips both checks.
                             if ((obj?.PreGSTRegime ?? "") == "Y")
                             {
-                                if (obj.InvoiceDate >= System.DateTime.Parse("01/07/2017"))
+                                if (obj.InvoiceDate >= new System.DateTime(2017, 7, 1))
                                 {
                                     c1 = false;
                                     obj.ctlUploadFlag = "V";
@@ -283,7 +283,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if ((obj?.PreGSTRegime ?? "") == "N")
                             {
-                                if (obj.InvoiceDate < System.DateTime.Parse("01/07/2017"))
+                                if (obj.InvoiceDate < new System.DateTime(2017, 7, 1))
                                 {
                                     c1 = false;
                                     obj.ctlUploadFlag = "V";
