@@ -319,8 +319,8 @@ namespace EvviTo.Controls.GSTR
             this.txtAckNo = new TextBox { MinWidth = 120, IsReadOnly = true };
             this.txtAckNo.SetBinding(TextBox.TextProperty, "ReturnAckNo");
             this.btnSave = this.CreateButtonAdv("Save", this.btnSave_Click);
-            // The schedule names as the handlers test them: generate, upload and download name the
-            // amendments of advances "_ATA" / "_ATAADJ", marking and unmarking "Amedment".
+            // The schedule names as the handlers test them: generate and upload name the
+            // amendments of advances "_ATA" / "_ATAADJ", download, marking and unmarking "Amedment".
             var schedules = new[] { "B2B", "B2BA", "B2BUR", "B2BURA", "IMPS", "IMPSA", "CDNR", "CDNRA", "CDNUR", "CDNURA", "TXOS", "TXOSA", "Advance Paid Reverse Charge", "Advance Paid Reverse Charge_ATA", "Advance Adjusted", "Advance Adjusted_ATAADJ", "TDS" };
             var flagSchedules = new[] { "B2B", "B2BA", "B2BUR", "B2BURA", "IMPS", "IMPSA", "CDNR", "CDNRA", "CDNUR", "CDNURA", "TXOS", "TXOSA", "Advance Paid Reverse Charge", "Advance Paid Reverse Charge Amedment", "Advance Adjusted", "Advance Adjusted Amedment", "TDS" };
             // The check drop downs act on their list when they close, not when an item is checked,
@@ -333,7 +333,7 @@ namespace EvviTo.Controls.GSTR
             var validate = this.CreateButtonAdv("Validate", this.btnValidate_Click);
             this.btnUpload = this.CreateCheckDropDown("Upload", this.btnUploadGSTR4_DropDownClosed, true, schedules);
             // Download Data is the only check drop down built without a Select All item.
-            var downloadData = this.CreateCheckDropDown("Download Data", this.DownloadData_DropDownClosed, false, schedules);
+            var downloadData = this.CreateCheckDropDown("Download Data", this.DownloadData_DropDownClosed, false, flagSchedules);
             this.btnGetGSTR4Summary = this.CreateButtonAdv("Get Summary", this.btnDownloadSummary_Click);
             this.btnProceedToFile = this.CreateButtonAdv("Proceed to File", this.btnProceedToFile_Click);
             var submit = this.CreateButtonAdv("Submit", this.btnSubmitGSTR4_Click);
