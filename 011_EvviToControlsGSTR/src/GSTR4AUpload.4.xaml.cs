@@ -329,10 +329,12 @@ namespace EvviTo.Controls.GSTR
                     // along with the rows the Extract calls filled in.
                     DatabaseContext.Entry(DataSource).State = EntityState.Added;
                     // The save events surround the save the same way; "Imported Successfully" is
-                    // shown only if no exception was thrown.
+                    // shown only if the save stored the new model (a failed save leaves it Added).
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR4AData();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
                     System.Windows.MessageBox.Show("Imported Successfully");
 
                 }
