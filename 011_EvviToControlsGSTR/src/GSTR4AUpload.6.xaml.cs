@@ -45,6 +45,7 @@ namespace EvviTo.Controls.GSTR
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "GalreRen GST - Delete Rows",
                        MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
+                    int deletedBefore = DatabaseContext.ChangeTracker.Entries().Count(x => x.State == EntityState.Deleted);
                     // In cell selection mode the grid exposes cells, not rows, so the row objects
                     // are taken from each selected cell's RowData.
                     if (sfDataGrid.SelectionUnit == GridSelectionUnit.Cell)
@@ -200,9 +201,10 @@ namespace EvviTo.Controls.GSTR
                         // Yields to the UI dispatcher, the same as in the cell branch.
                         await Task.Delay(10);
                     }
-                    // This message appears after every confirmed run that does not throw. That
-                    // includes runs where nothing was selected or no case matched.
-                    MessageBox.Show("All Rows Deleted Successfully.");
+                    // This message appears only when the run marked rows for deletion, so not
+                    // when nothing was selected or no case matched.
+                    if (DatabaseContext.ChangeTracker.Entries().Count(x => x.State == EntityState.Deleted) > deletedBefore)
+                        MessageBox.Show("All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
