@@ -150,15 +150,17 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Replaces all stored status rows for this taxpayer under both form names "GSTR4X" and
         /// "GSTR4Annual" with the rows now in DataSourceReturnStatus; rows of other forms are left
-        /// alone.
+        /// alone. The delete and the re-adds run in one transaction committed at the end.
         /// </summary>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 
                 // ToList never returns null, so the check below always passes; an empty list
                 // simply removes nothing.
@@ -166,8 +168,8 @@ namespace EvviTo.Controls.GSTR
                 if (objReturnStatus != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(objReturnStatus);
-                    // The deletion is committed before the re-add, so if an add fails later the
-                    // old rows are already gone from the database.
+                    // The deletion is saved inside the transaction, so it is undone if an add
+                    // fails later.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
@@ -186,6 +188,7 @@ namespace EvviTo.Controls.GSTR
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // The changed flag is cleared only on success; on an exception it keeps its value
                 // and InProgress is still reset below.
                 IsFormDataChanged = false;
@@ -196,6 +199,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             InProgress = false;
         }
         /// <summary>
