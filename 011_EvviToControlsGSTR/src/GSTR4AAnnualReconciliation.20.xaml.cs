@@ -102,7 +102,7 @@ namespace EvviTo.Controls.GSTR
                                     Item.ReconcilationFlag = (byte)ReconcilationFlag.ExactMatch;
                                     // Each downloaded row is marked with the same status as its
                                     // supplier row so that both stores agree.
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
 
                             }
@@ -162,7 +162,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var rec in B2BADataSource)
                                 {
                                     rec.ReconcilationFlag = (byte)ReconcilationFlag.ProbableMatch;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
 
                             }
@@ -275,7 +275,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var rec in B2BADataSource)
                                 {
                                     rec.ReconcilationFlag = (byte)ReconcilationFlag.PartialMatch;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
 
                             }
@@ -326,7 +326,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var Item in B2BADataSource)
                                 {
                                     Item.ReconcilationFlag = (byte)ReconcilationFlag.Mismatch;
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
 
                             }
@@ -363,7 +363,7 @@ namespace EvviTo.Controls.GSTR
                             foreach (var Item in B2BADataSource)
                             {
                                 Item.ReconcilationFlag = (byte)ReconcilationFlag.NotInPurchaseRegister;
-                                DatabaseContextAutoFill.SaveChangesAsync();
+                                DatabaseContextAutoFill.SaveChanges();
                             }
 
                         }
