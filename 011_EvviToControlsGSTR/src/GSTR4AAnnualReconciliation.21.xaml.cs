@@ -88,10 +88,9 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var item in cdnr)
                                 {
                                     item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ExactMatch);
-                                    // The returned task is not awaited, and the call repeats for
-                                    // each row; all pending changes on the context are sent by
-                                    // whichever call runs.
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    // The save runs synchronously and repeats for each row, so
+                                    // it never overlaps the next query on the same context.
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
                         }
@@ -136,7 +135,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var item in cdnr)
                                 {
                                     item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.ProbableMatch);
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
                         }
@@ -191,7 +190,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var item in cdnr)
                                 {
                                     item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.PartialMatch);
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
                         }
@@ -236,7 +235,7 @@ namespace EvviTo.Controls.GSTR
                                 foreach (var item in cdnr)
                                 {
                                     item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.Mismatch);
-                                    DatabaseContextAutoFill.SaveChangesAsync();
+                                    DatabaseContextAutoFill.SaveChanges();
                                 }
                             }
                         }
@@ -267,7 +266,7 @@ namespace EvviTo.Controls.GSTR
                             foreach (var item in cdnr)
                             {
                                 item.ReconcilationFlag = Convert.ToByte(ReconcilationFlag.NotInPurchaseRegister);
-                                DatabaseContextAutoFill.SaveChangesAsync();
+                                DatabaseContextAutoFill.SaveChanges();
                             }
                         }
                     }
