@@ -89,6 +89,7 @@ namespace EvviTo.Controls.GSTR
                     sfb2binv.IsGroupDropAreaExpanded = false;
                     // The grouping must be added before View.Groups is read below, because the
                     // groups only exist once the grid is grouped by ctlUploadFlag.
+                    sfb2binv.GroupColumnDescriptions.Clear();
                     sfb2binv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
 
                     // This picks one group to expand, counting back from the end of View.Groups
@@ -169,6 +170,7 @@ namespace EvviTo.Controls.GSTR
                     sfb2bainv.ShowGroupDropArea = true;
                     sfb2bainv.IsGroupDropAreaExpanded = false;
                     // As in B2B, the grouping is added before View.Groups is indexed.
+                    sfb2bainv.GroupColumnDescriptions.Clear();
                     sfb2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
 
                     // This uses the same group-selection rule as the B2B grid above.
