@@ -118,9 +118,8 @@ namespace EvviTo.Controls.GSTR
 
             }
             // This runs even after an exception is logged, so the progress panel is always
-            // released. The completed flag is also set true on failure.
+            // released.
             InProgress = false;
-            blnDataValidationCompleted = true;
         }
 
         public async Task ValidateB2B()
