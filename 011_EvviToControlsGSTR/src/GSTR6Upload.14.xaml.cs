@@ -321,9 +321,8 @@ namespace EvviTo.Controls.GSTR
                         {
                             if ((item?.PreGSTRegime ?? "") == "Y")
                             {
-                                // The literal is parsed with the current culture, so its day/month
-                                // reading depends on the machine's date format.
-                                if (item.InvoiceDate >= DateTime.Parse("01/07/2017"))
+                                // The boundary is 1 July 2017, independent of culture.
+                                if (item.InvoiceDate >= new DateTime(2017, 7, 1))
                                 {
                                     Isvalid = false;
                                     item.ctlUploadFlag = "V";
@@ -336,7 +335,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if ((item?.PreGSTRegime ?? "") == "N")
                             {
-                                if (item.InvoiceDate < DateTime.Parse("01/07/2017"))
+                                if (item.InvoiceDate < new DateTime(2017, 7, 1))
                                 {
                                     Isvalid = false;
                                     item.ctlUploadFlag = "V";
