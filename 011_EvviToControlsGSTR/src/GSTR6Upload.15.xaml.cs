@@ -555,12 +555,14 @@ namespace EvviTo.Controls.GSTR {
                         await SetUploadFlag(lstImportJsonUloadFlag);
                     }
 
-                    // The new object is marked as modified before saving so that SaveGSTR6Data
-                    // persists it.
-                    DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                    // The new object is marked as added before saving so that SaveGSTR6Data
+                    // inserts it in place of the removed one.
+                    DatabaseContext.Entry(DataSource).State = EntityState.Added;
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR6Data();
                     SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
 
                     MessageBox.Show("Imported Successfully");
                 }
