@@ -449,10 +449,10 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // A failure while building the JSON is logged but does not stop the upload. The
-                // partly filled file still goes on to schema validation, which is where it gets
-                // rejected.
+                // A failure while building the JSON is logged and stops the upload, so the partly
+                // filled file is never validated or sent.
                 Logger.APIError(ex, ProgressPanel);
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
 
             ProgressPanel.progressText = "Communicating with server...";
