@@ -310,9 +310,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // An exception is only logged. The partial result is still returned with whatever
-                // IsSuccess and outcome it had reached.
+                // An exception is logged. The partial result is still returned, marked as
+                // unsuccessful with the exception message.
                 Logger.DBError(ex, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
             }
             return allTxnResp;
 
@@ -501,8 +503,8 @@ namespace EvviTo.Controls.GSTR
         }
 
         /// <summary>
-        /// Extraction runs only on success. On failure, the returned object holds just the period
-        /// and client, along with the portal's outcome text.
+        /// Extraction runs only on success. On failure, the result reports the failure with no
+        /// object, along with the portal's outcome text.
         /// </summary>
         private async Task<TxnRespWithObj<Gstr6Return>> GetGSTR6FileSummaryAsync(APISession APISession, string GSTIN, string ReturnPeriod)
         {
@@ -519,7 +521,8 @@ namespace EvviTo.Controls.GSTR
                 GSTR6ReturnTools.ExtractSummaryFromJSon(txnResp.RespObj, ds);
             }
 
-            allTxnResp.RespObj = ds;
+            allTxnResp.IsSuccess = txnResp.IsSuccess;
+            allTxnResp.RespObj = txnResp.IsSuccess ? ds : null;
             allTxnResp.TxnOutcome = txnResp.TxnOutcome;
             return allTxnResp;
         }
