@@ -213,9 +213,8 @@ namespace EvviTo.Controls.GSTR
                 double InvCessAmtCasted = gstr6?.InvCessAmt ?? 0;
                 string actionFlag = gstr6?.ActionFlag ?? "";
                 string Notenum = gstr6?.NoteNum ?? "";
-                // NoteDate is read through .Value, so a row without a note date throws before
-                // anything else happens, and the exception is only logged.
-                DateTime NoteDate = gstr6.NoteDate.Value;
+                // A null NoteDate stays null here, so the amounts below are still recomputed.
+                DateTime? NoteDate = gstr6.NoteDate;
                 if (grd.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr6.CDNA> c = new List<Gstr6.CDNA>();
