@@ -396,15 +396,17 @@ namespace EvviTo.Controls.GSTR
 
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // Existing status rows for this client, period and GSTR6 are deleted and saved
-                // first. Re-adding the current rows then replaces them instead of duplicating
-                // them. ToList never returns null, so the delete always runs, and it does nothing
-                // when nothing matches.
+                // first, inside the transaction. Re-adding the current rows then replaces them
+                // instead of duplicating them. ToList never returns null, so the delete always
+                // runs, and it does nothing when nothing matches.
                 var item = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR6").ToList());
                 if (item != null)
                 {
@@ -423,11 +425,12 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(errDetail);
                         }
                     }
-                    // Each status row is saved on its own. If a later row fails, the earlier ones
-                    // stay stored while the old rows are already gone.
+                    // Each status row is saved on its own. If a later row fails, the transaction
+                    // is not committed, so the old rows and none of the new ones stay stored.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // The changed flag is cleared only after every save succeeds. On an exception it
                 // keeps its value.
                 IsFormDataChanged = false;
@@ -438,6 +441,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             InProgress = false;
         }
 
