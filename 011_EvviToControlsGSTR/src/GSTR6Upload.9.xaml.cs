@@ -278,9 +278,9 @@ namespace EvviTo.Controls.GSTR
 
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
-            // Starts as a success with no RespObj. If an exception is caught below, this is what
-            // gets returned, and the caller then leaves the row's fields unchanged because RespObj
-            // is null.
+            // Starts as a success with no RespObj. If an exception is caught below, it is returned
+            // as IsSuccess false with the exception message, and the caller then marks the row to
+            // be queried again.
             TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel>
             {
                 IsSuccess = true,
@@ -332,6 +332,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
 
             return dbTxnResp;
@@ -634,9 +636,9 @@ namespace EvviTo.Controls.GSTR
 
 
             }
-    catch
+    catch (Exception ex)
     {
-
+        Logger.DBError(ex, ProgressPanel);
     }
             InProgress = false;
         }
@@ -673,9 +675,9 @@ namespace EvviTo.Controls.GSTR
 
 
             }
-    catch
+    catch (Exception ex)
     {
-
+        Logger.DBError(ex, ProgressPanel);
     }
             InProgress = false;
         }
