@@ -243,11 +243,11 @@ namespace EvviTo.Controls.GSTR
                         }
                         if (cdn_Item.InvoiceDate.HasValue)
                         {
-                            // "01/07/2017" is parsed with the current culture; read day first it
-                            // is the GST rollout date named in the message. A "Y" flag needs an
-                            // invoice before that date, and an "N" flag needs one on or after it.
-                            // Any other value skips both checks.
-                            if ((cdn_Item?.PreGSTRegime ?? "") == "Y" && cdn_Item.InvoiceDate >= DateTime.Parse("01/07/2017"))
+                            // The boundary is 1 July 2017, the GST rollout date named in the
+                            // message, independent of culture. A "Y" flag needs an invoice before
+                            // that date, and an "N" flag needs one on or after it. Any other value
+                            // skips both checks.
+                            if ((cdn_Item?.PreGSTRegime ?? "") == "Y" && cdn_Item.InvoiceDate >= new DateTime(2017, 7, 1))
                             {
                                 result = false;
                                 cdn_Item.ctlUploadFlag = "V";
@@ -257,7 +257,7 @@ namespace EvviTo.Controls.GSTR
                                 cdn_Item.ErrorMessage = cdn_Item.ErrorMessage + temp;
                                 AddErrorToValidationErrorList("CDN", cdn_Item.CTIN, cdn_Item.NoteNum, "", temp);
                             }
-                            if ((cdn_Item?.PreGSTRegime ?? "") == "N" && cdn_Item.InvoiceDate < DateTime.Parse("01/07/2017"))
+                            if ((cdn_Item?.PreGSTRegime ?? "") == "N" && cdn_Item.InvoiceDate < new DateTime(2017, 7, 1))
                             {
                                 result = false;
                                 cdn_Item.ctlUploadFlag = "V";
