@@ -302,11 +302,13 @@ namespace EvviTo.Controls.GSTR
         /// <returns></returns>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // All status rows for this client, period and form are deleted and re-added, so
                 // the saved set always mirrors DataSourceReturnStatus; an empty source clears them
                 // all.
@@ -315,8 +317,8 @@ namespace EvviTo.Controls.GSTR
                 if (existing != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(existing);
-                    // The delete is committed before the re-adds, so a failure part-way through
-                    // leaves fewer status rows than before rather than duplicates.
+                    // The delete is saved inside the transaction, so it is undone if a re-add
+                    // fails part-way through.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 foreach (ReturnStatusModel item in DataSourceReturnStatus)
@@ -329,11 +331,12 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(item1);
                         }
                     }
-                    // Each status record and its error details are committed together before the
-                    // next, so a failure keeps the records already saved.
+                    // Each status record and its error details are saved together before the
+                    // next. Nothing is committed until every record has been saved.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // The form is marked unchanged only when every save succeeded; an exception skips
                 // this line.
                 IsFormDataChanged = false;
@@ -344,6 +347,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             InProgress = false;
         }
 
