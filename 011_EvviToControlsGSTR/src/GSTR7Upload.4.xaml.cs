@@ -214,7 +214,7 @@ namespace EvviTo.Controls.GSTR
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
             // Starts as a success with no RespObj. If an exception is logged below, the caller
-            // gets IsSuccess true and a null RespObj, and line 156 skips that record.
+            // gets IsSuccess false and a null RespObj, and queries that record again next time.
             TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
 
             try
@@ -263,6 +263,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
             return dbTxnResp;
         }
