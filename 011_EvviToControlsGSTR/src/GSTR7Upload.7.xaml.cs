@@ -58,6 +58,7 @@ namespace EvviTo.Controls.GSTR
                         TabTDS.Foreground = Brushes.Red;
                         sftdsinv.ShowGroupDropArea = true;
                         sftdsinv.IsGroupDropAreaExpanded = true;
+                        sftdsinv.GroupColumnDescriptions.Clear();
                         sftdsinv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
 
                         // The error group is chosen by its position from the end of View.Groups.
@@ -116,6 +117,7 @@ namespace EvviTo.Controls.GSTR
                         TabTDSA.Foreground = Brushes.Red;
                         sftdsainv.ShowGroupDropArea = true;
                         sftdsainv.IsGroupDropAreaExpanded = true;
+                        sftdsainv.GroupColumnDescriptions.Clear();
                         sftdsainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
 
                         Group group = null;
@@ -220,8 +222,8 @@ namespace EvviTo.Controls.GSTR
                     // failed downloads.
                     DownloadDataCompleted?.Invoke(this, txnResp);
 
-                    // Local data is replaced only when summaries came back. RespObj itself is
-                    // always set by GetGSTR7FileSummaryAsync.
+                    // Local data is replaced only when summaries came back. RespObj is null when
+                    // the download failed.
                     if (txnResp.RespObj != null && txnResp.RespObj.Gstr7Summaries != null)
                     {
                         // The delete is saved on its own before the new return is added. If the
@@ -262,13 +264,14 @@ namespace EvviTo.Controls.GSTR
             ds.ClientId = TaxPayerID;
             ProgressPanel.progressText = "Converting Response....";
             var txnResp = await GSTR7API.GetGstr7SummaryAsync(ApiSession, GSTIN, FilingPeriod, LogUploadDownloadJson);
-            // If the call fails, the returned object carries only the period and client id.
+            // If the call fails, the result reports the failure and carries no object.
             if (txnResp.IsSuccess && txnResp.RespObj != null)
             {
                 GSTR7ReturnTools.ExtractSummaryFromJSon(txnResp.RespObj, ds);
                 GSTR7ReturnTools.ExtractOffsetLiabilityFromJSon(txnResp.RespObj, ds);
             }
-            allTxnResp.RespObj = ds;
+            allTxnResp.IsSuccess = txnResp.IsSuccess;
+            allTxnResp.RespObj = txnResp.IsSuccess ? ds : null;
             allTxnResp.TxnOutcome = txnResp.TxnOutcome;
 
             return allTxnResp;
