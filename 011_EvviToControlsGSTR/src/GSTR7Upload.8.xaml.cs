@@ -360,6 +360,7 @@ namespace EvviTo.Controls.GSTR
 				ContextMenu pp = (ContextMenu)r.Parent;
 				SfDataGrid cc = (SfDataGrid)pp.PlacementTarget;
 				var aa = cc.ItemsSource;
+				bool deleted = false;
 				if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "GalreRen GST - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
 					if (cc.SelectionUnit == GridSelectionUnit.Cell)
@@ -405,6 +406,7 @@ namespace EvviTo.Controls.GSTR
 									break;
 							}
 							await Task.Delay(10);
+							deleted = true;
 						}
 					}
 					else
@@ -438,10 +440,12 @@ namespace EvviTo.Controls.GSTR
 									break;
 							}
 							await Task.Delay(10);
+							deleted = true;
 						}
 					}
 				}
-				MessageBox.Show("All Rows Deleted Successfully.");
+				if (deleted)
+					MessageBox.Show("All Rows Deleted Successfully.");
 			}
 			catch (Exception ex)
 			{
