@@ -137,6 +137,8 @@ namespace EvviTo.Controls.GSTR
                         SaveDataBegin?.Invoke(this, null);
                         await SaveGSTR7Data();
                         SaveDataCompleted?.Invoke(this, null);
+                        if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                            return;
                         MessageBox.Show("Imported Successfully");
                     }
                 }
