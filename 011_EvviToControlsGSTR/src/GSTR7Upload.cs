@@ -441,10 +441,10 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
-            // TransactionFound stays false when neither schedule produced JSON, including when the
-            // JSON generation threw an exception. The user can still choose to send an empty (Nil)
-            // upload.
+            // TransactionFound stays false when neither schedule produced JSON. The user can still
+            // choose to send an empty (Nil) upload. A JSON generation error stops the upload above.
             if (!TransactionFound)
             {
                 if (MessageBox.Show("No Transaction found for upload in selected schedules. Do you want to upload with Nil i.e. No Transaction?" + Environment.NewLine + "Note: Records with Software Upload Flag  blank will be uploaded. Records already marked as uploaded will not be consider for upload. ",
@@ -584,6 +584,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.DBError(ex, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
             }
             return allTxnResp;
         }
