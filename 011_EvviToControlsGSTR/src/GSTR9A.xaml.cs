@@ -202,6 +202,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception exp)
             {
                 Logger.APIError(exp, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = exp.Message;
             }
 
             return dbTxnResp;
@@ -405,8 +407,6 @@ namespace EvviTo.Controls.GSTR
 
                     DataSource = dsGetGstr9A;
 
-                    Gstr9AID = DataSource.Gstr9AId;
-
                     // Marked Added explicitly so the save inserts the imported record rather than
                     // treating it as an existing one.
                     DatabaseContext.Entry(DataSource).State = EntityState.Added;
@@ -415,7 +415,13 @@ namespace EvviTo.Controls.GSTR
                     await SaveGSTR9AData();
                     SaveDataCompleted?.Invoke(this, null);
 
-                    MessageBox.Show("Imported Successfully");
+                    // A failed save leaves the record Added, and then no success is reported.
+                    // Otherwise the key given by the save is kept for rows pasted or added later.
+                    if (DatabaseContext.Entry(DataSource).State != EntityState.Added)
+                    {
+                        Gstr9AID = DataSource.Gstr9AId;
+                        MessageBox.Show("Imported Successfully");
+                    }
                 }
             }
             catch (Exception exp)
