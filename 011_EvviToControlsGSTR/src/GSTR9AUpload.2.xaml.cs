@@ -276,22 +276,25 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Replaces the stored GSTR9A status rows for this taxpayer and period. Existing rows are
         /// deleted, then every item in DataSourceReturnStatus is added back along with its error
-        /// details. The same items can therefore be saved repeatedly without piling up duplicate
-        /// rows.
+        /// details, all in one transaction committed at the end. The same items can therefore be
+        /// saved repeatedly without piling up duplicate rows.
         /// </summary>
         public async Task SaveReturnStatusData()
         {
+            System.Data.Entity.DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 var olditems = new System.Collections.ObjectModel.ObservableCollection<ReturnStatusModel>((from s in DatabaseReturnStatusContext.dbReturnStatusDetail where (s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9A") select s).ToList());
                 if (olditems != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(olditems);
-                    // The deletes are committed before the re-adds, so removing and adding the
-                    // same entity is never pending in one SaveChanges.
+                    // The deletes are saved before the re-adds, so removing and adding the same
+                    // entity is never pending in one SaveChanges. They are undone if a re-add
+                    // fails, because the transaction is then not committed.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 foreach(var item in DataSourceReturnStatus)
@@ -304,11 +307,12 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(errMsg);
                         }
                     }
-                    // Changes are committed after each item, so a failure part-way keeps the items
-                    // already written.
+                    // Changes are saved after each item inside the transaction, so a failure
+                    // part-way undoes them together with the deletes.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // The changed flag is cleared only when every step succeeded. A database error is
                 // logged and the flag stays true.
                 IsFormDataChanged = false;
@@ -319,6 +323,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             // InProgress is reset on both success and failure.
             InProgress = false;
         }
@@ -433,7 +438,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
             }
             // This is reached after errors and after a "No" answer, so the busy indicator never
             // stays on.
