@@ -141,9 +141,9 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 // If building the return throws, the error is logged and the partly filled object
-                // still goes on to serialisation and schema validation, which reports whatever is
-                // missing.
+                // is not validated or sent.
                 Logger.APIError(ex, ProgressPanel);
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
             // Serialisation uses the shared API settings, so the text checked here is formatted
             // the same way as other API payloads.
