@@ -176,11 +176,13 @@ namespace EvviTo.Controls.GSTR
         /// <returns></returns>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // Every stored status row for this client, period and form is deleted and then
                 // rewritten from DataSourceReturnStatus. The in-memory collection is therefore the
                 // full record. Anything missing from it is lost on save.
@@ -204,13 +206,13 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(subitems);
                         }
                     }
-                    // Changes are saved once per status row, so a failure part way through leaves
-                    // the earlier rows written and the later ones not. The delete above has
-                    // already been committed by then.
+                    // Changes are saved once per status row inside the transaction, so a failure
+                    // part way through undoes the earlier rows and the delete above.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 IsFormDataChanged = false;
                 ProgressPanel.dbLastAction = "GSTR9C Saved Return Status Data to Database.";
                 Logger.Debug("Exited SaveReturnStatusData");
@@ -219,6 +221,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             // InProgress is cleared after both success and a logged failure, because the catch
             // block does not rethrow.
             InProgress = false;
@@ -375,7 +378,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
             }
             InProgress = false;
         }
@@ -558,13 +561,13 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 // If mapping the form into the JSON object throws, the error is logged and the
-                // partly filled object is still serialized and validated. A schema failure is then
-                // the usual outcome.
+                // partly filled object is not validated or sent.
                 GSTR9CTools.AssignDetailstoJson(DataSource, GSTR9CJsonObj, false);
             }
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
             DoubleFormatConverter dc = new DoubleFormatConverter();
             string jsonString = JsonConvert.SerializeObject(GSTR9CJsonObj, Formatting.Indented, APITools.jsonSettingsWithDoubleConverter);
