@@ -37,6 +37,7 @@ namespace EvviTo.Controls.GSTR
                 var contextmenu = ((MenuItem)sender).Parent as ContextMenu;
                 var DataGrid = contextmenu.PlacementTarget as SfDataGrid;
                 var key = DataGrid.ItemsSource; 
+                int deletedBefore = DatabaseContext.ChangeTracker.Entries().Count(x => x.State == System.Data.Entity.EntityState.Deleted);
                 // Nothing is marked until the user answers Yes.
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "GalreRen GST - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -299,8 +300,9 @@ namespace EvviTo.Controls.GSTR
                         await Task.Delay(10);
                     }
                 }
-                // This message is shown on every path that reaches here without throwing.
-                MessageBox.Show("All Rows Deleted Successfully.");
+                // This message is shown only when rows were marked for deletion above.
+                if (DatabaseContext.ChangeTracker.Entries().Count(x => x.State == System.Data.Entity.EntityState.Deleted) > deletedBefore)
+                    MessageBox.Show("All Rows Deleted Successfully.");
             }
             catch (Exception ex)
             {
