@@ -31,7 +31,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Asks the portal for the GSTR9C status of RetStatus.RefID and returns a new
         /// ReturnStatusModel built from it. It also repaints every section tab from the error
-        /// report. Failures are logged and the default successful, empty response is returned.
+        /// report. Failures are logged and returned as IsSuccess false with the exception message.
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
@@ -117,7 +117,7 @@ namespace EvviTo.Controls.GSTR
                 }
             }
             catch (Exception ex)
-            { Logger.APIError(ex, ProgressPanel); }
+            { Logger.APIError(ex, ProgressPanel); dbTxnResp.IsSuccess = false; dbTxnResp.TxnOutcome = ex.Message; }
             return dbTxnResp;
         }
         #endregion
@@ -474,16 +474,21 @@ namespace EvviTo.Controls.GSTR
                         docPartB2.Visibility = Visibility.Hidden;
                         docPartB1.Visibility = Visibility.Visible;
                     }
-                    // The id is taken from the imported data so later saves target the new record.
-                    Gstr9CID = DataSource.Gstr9CId;
 
                     #region Save data
-                    DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                    DatabaseContext.Entry(DataSource).State = EntityState.Added;
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR9CData();
                     SaveDataCompleted?.Invoke(this, null);
                     #endregion Save data
-                    MessageBox.Show("Imported Successfully");
+                    // A failed save leaves the record Added, and then no success is reported.
+                    // Otherwise the id given by the save is kept, so rows added later belong to
+                    // the new record.
+                    if (DatabaseContext.Entry(DataSource).State != EntityState.Added)
+                    {
+                        Gstr9CID = DataSource.Gstr9CId;
+                        MessageBox.Show("Imported Successfully");
+                    }
                 }
             }
             catch (Exception ex)
