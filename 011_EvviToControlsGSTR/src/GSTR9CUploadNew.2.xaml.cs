@@ -467,27 +467,28 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // Only the GSTR9C records of this client and filing period are selected. Records
                 // of other forms or periods in the same table are left as they are.
                 ObservableCollection<ReturnStatusModel> dbFilledFormDetail = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9C").ToList());
                 if (dbFilledFormDetail != null)
                 {
-                    // The saved records are deleted and committed before DataSourceReturnStatus is
-                    // written back. The in-memory collection is then the only copy, so a failure
-                    // after this commit leaves no saved return status for the period until the
-                    // next successful save.
+                    // The saved records are deleted inside the transaction before
+                    // DataSourceReturnStatus is written back, so a failure after this point undoes
+                    // the delete and the saved return status stays as it was.
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(dbFilledFormDetail);
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
-                // Each return status is added together with its error details and committed on its
-                // own. A failure part way through keeps the records already committed and skips
-                // the rest, because the catch below ends the loop.
+                // Each return status is added together with its error details and saved on its
+                // own. A failure part way through undoes the records already saved and skips the
+                // rest, because the catch below ends the loop.
                 foreach (ReturnStatusModel returnStatus in DataSourceReturnStatus)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.Add(returnStatus);
@@ -505,6 +506,7 @@ namespace EvviTo.Controls.GSTR
                 // This final commit also persists anything still pending in the context when
                 // DataSourceReturnStatus is empty and the loop never ran.
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // IsFormDataChanged is cleared only when every step above succeeds. On an
                 // exception the flag keeps its value, so the form still shows unsaved changes.
                 IsFormDataChanged = false;
@@ -515,6 +517,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
 
             InProgress = false;
         }
@@ -673,7 +676,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
             }
 
             InProgress = false;
@@ -843,14 +846,14 @@ namespace EvviTo.Controls.GSTR
 
             try
             {
-                // An exception while mapping is logged and serialization still goes ahead with the
-                // partly filled json. The schema check below then decides whether the upload can
-                // proceed.
+                // An exception while mapping is logged and the partly filled json is not validated
+                // or sent.
                 GSTR9CTools.AssignDetailstoJson(DataSource, jsonObj, false);
             }
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
 
             var json = JsonConvert.SerializeObject(jsonObj, Formatting.Indented, APITools.jsonSettingsWithDoubleConverter);
