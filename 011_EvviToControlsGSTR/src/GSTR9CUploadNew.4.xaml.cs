@@ -51,6 +51,7 @@ namespace EvviTo.Controls.GSTR
 				// reference is caught and logged.
 				ContextMenu contextMenu = (sender as MenuItem).Parent as ContextMenu;
 				SfDataGrid sfGrid = contextMenu.PlacementTarget as SfDataGrid;
+				int deletedBefore = DatabaseContext.ChangeTracker.Entries().Count(x => x.State == EntityState.Deleted);
 				if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?",
 					"EvviTo - Delete Rows",
 					MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -75,7 +76,7 @@ namespace EvviTo.Controls.GSTR
 						{
 							// The schedule is matched on the short type name, so the case labels
 							// must stay nameof the row classes; a row type not listed here falls
-							// through and nothing is staged, yet the success message still shows.
+							// through and nothing is staged, so no success message shows.
 							String sType = lsingle[0].GetType().Name;
 							switch (sType)
 							{
@@ -261,7 +262,8 @@ namespace EvviTo.Controls.GSTR
 						await Task.Delay(10);
 					}
 					#endregion
-					MessageBox.Show("All Rows Deleted Successfully.");
+					if (DatabaseContext.ChangeTracker.Entries().Count(x => x.State == EntityState.Deleted) > deletedBefore)
+						MessageBox.Show("All Rows Deleted Successfully.");
 				}
 			}
 			catch (Exception ex)
