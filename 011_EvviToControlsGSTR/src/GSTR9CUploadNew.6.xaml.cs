@@ -138,9 +138,8 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// Queries the portal for one saved reference ID and builds a fresh status record from the
-        /// reply, then repaints the error marks on every table tab. Exceptions are logged and the
-        /// result built so far is returned; it starts as successful with no RespObj, which the
-        /// caller treats as nothing to update.
+        /// reply, then repaints the error marks on every table tab. Exceptions are logged and
+        /// returned as IsSuccess false with the exception message as TxnOutcome.
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
@@ -215,6 +214,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception exe)
             {
                 Logger.APIError(exe, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = exe.Message;
             }
 
             return dbTxnResp;
