@@ -98,16 +98,19 @@ namespace EvviTo.Controls.GSTR
 
                         LoadDatasourceDependentObject(dsGetGstr9C);
                         this.DataSource = dsGetGstr9C;
-                        // Gstr9CID is read before the save, so it holds whatever id
-                        // ExtractDetailsFromJson or the constructor set, not an id the database
-                        // gives out on insert.
-                        Gstr9CID = DataSource.Gstr9CId;
                         DatabaseContext.Entry(DataSource).State = System.Data.Entity.EntityState.Added;
                         SaveDataBegin?.Invoke(this, null);
                         await SaveGSTR9CData();
 
                         SaveDataCompleted?.Invoke(this, null);
-                        MessageBox.Show("Imported Successfully");
+                        // A failed save leaves the record Added, and then no success is reported.
+                        // Otherwise Gstr9CID takes the id the database gave out on insert, so
+                        // rows added later belong to the new record.
+                        if (DatabaseContext.Entry(DataSource).State != System.Data.Entity.EntityState.Added)
+                        {
+                            Gstr9CID = DataSource.Gstr9CId;
+                            MessageBox.Show("Imported Successfully");
+                        }
 
                     }
                 }
