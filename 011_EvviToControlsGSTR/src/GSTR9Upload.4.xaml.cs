@@ -491,25 +491,27 @@ namespace EvviTo.Controls.GSTR
         #region SaveReturnStatusData
         /// <summary>
         /// Replaces the saved GSTR9 status rows for this client and period. The existing rows are
-        /// deleted and committed first, then every row in DataSourceReturnStatus is added again
-        /// along with its error details. Running it twice therefore leaves one copy, not
-        /// duplicates.
+        /// deleted first, then every row in DataSourceReturnStatus is added again along with its
+        /// error details, all in one transaction committed at the end. Running it twice therefore
+        /// leaves one copy, not duplicates.
         /// </summary>
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 
                 var ddd = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9").ToList());
 
                 if (ddd != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(ddd);
-                    // The deletion is committed before the inserts, so a failure while adding
-                    // leaves no status rows for this period.
+                    // The deletion is saved inside the transaction, so it is undone if a failure
+                    // happens while adding.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
@@ -523,12 +525,13 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(drow);
                         }
                     }
-                    // Changes are saved after each status row, so rows before a failing one are
-                    // already stored when the catch runs.
+                    // Changes are saved after each status row inside the transaction, so rows
+                    // before a failing one are undone when the catch runs.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
 
                 // Reached only when every step succeeds. An exception leaves IsFormDataChanged
                 // set, so the next period or mode change tries the save again.
@@ -540,6 +543,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
             // Runs on both success and failure, so the progress indicator is always cleared.
             InProgress = false;
         }
