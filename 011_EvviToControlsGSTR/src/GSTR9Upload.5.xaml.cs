@@ -200,7 +200,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
             }
 
             // This sits outside the try block, so the busy state clears even when the upload
