@@ -21,8 +21,8 @@ namespace EvviTo.Controls.GSTR
         {
             GSTR9Json saveJsonData = new GSTR9Json();
 
-            // A failure while filling the schedules is only logged; the partly filled object still
-            // goes on to serialization and schema validation rather than aborting the upload.
+            // A failure while filling the schedules is logged and aborts the upload; the partly
+            // filled object is not validated or sent.
             try
             {
                 saveJsonData.gstin = GSTIN;
@@ -35,12 +35,12 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, this.ProgressPanel);
+                return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
             }
             string strJson = JsonConvert.SerializeObject(saveJsonData,Formatting.Indented, APITools.jsonSettings);
 
             ProgressPanel.progressText = "Validation Json with Schema...";
-            // Schema check runs on the serialized text, so it sees exactly what would be sent,
-            // including any fields left unset when assigning the schedules failed above.
+            // Schema check runs on the serialized text, so it sees exactly what would be sent.
             var valSchema = Shared.ValidateJson("GSTR9", strJson);
             // Earlier errors are cleared before the new result is known, so a valid run leaves the
             // list empty rather than showing stale errors.
