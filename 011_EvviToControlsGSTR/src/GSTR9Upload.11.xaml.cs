@@ -317,9 +317,10 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
-            // On an exception the result still reports IsSuccess true with whatever was filled in
-            // before the failure.
+            // On an exception the result reports IsSuccess false with the exception message.
             return dbTxnResp;
         }
     }
