@@ -353,7 +353,10 @@ namespace EvviTo.Controls.GSTR
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - " + ex.Message };
+            }
             ProgressPanel.progressText = "Communicating with server...";
 
             // The JSON is checked against the ITC04 schema before any network call, so malformed
@@ -430,7 +433,11 @@ namespace EvviTo.Controls.GSTR
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = ex.Message;
+            }
             return allTxnResp;
         }
 
