@@ -127,11 +127,13 @@ namespace EvviTo.Controls.GSTR
 
         public async Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 
                 // Every stored ITC04 status row for this client and period is removed, and the
                 // whole in-memory list is added back. The list must therefore hold every row to
@@ -157,12 +159,13 @@ namespace EvviTo.Controls.GSTR
                             DatabaseReturnStatusContext.dbReturnStatusErrorDetails.Add(error);
                         }
                     }
-                    // Each record and its error details are saved one at a time, so a failure
-                    // part-way leaves the earlier records stored.
+                    // Each record and its error details are saved one at a time, inside the
+                    // transaction, so a failure part-way undoes the delete and the earlier records.
                     await DatabaseReturnStatusContext.SaveChangesAsync();
                 }
 
                 await DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 IsFormDataChanged = false;
 
                 ProgressPanel.dbLastAction = "ITC04 Saved Return Status Data to Database.";
@@ -172,6 +175,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
 
             // InProgress is cleared on both success and failure.
             InProgress = false;
@@ -367,7 +371,7 @@ namespace EvviTo.Controls.GSTR
             string ReturnPeriod, ReturnStatusModel RetStatus)
         {
             // The response starts as successful with an empty outcome. If an exception is caught,
-            // it is returned with RespObj null, and the caller leaves that record untouched.
+            // it is returned as unsuccessful with RespObj null and the exception message.
             TxnRespWithObj<ReturnStatusModel> dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
             try
             {
@@ -409,6 +413,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                dbTxnResp.IsSuccess = false;
+                dbTxnResp.TxnOutcome = ex.Message;
             }
             return dbTxnResp;
         }
