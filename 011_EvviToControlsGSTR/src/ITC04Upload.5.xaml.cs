@@ -64,9 +64,9 @@ namespace EvviTo.Controls.GSTR
                     tabmfgtojw.Foreground = Brushes.Red;
                     this.sfMfgtojw.ShowGroupDropArea = true;
                     this.sfMfgtojw.IsGroupDropAreaExpanded = true;
-                    // Grouping is added on every call with errors and is cleared only when a
-                    // section has none, so repeated calls can add the same group description more
-                    // than once.
+                    // Grouping is cleared before it is added, so repeated calls with errors do not
+                    // stack the same group description more than once.
+                    this.sfMfgtojw.GroupColumnDescriptions.Clear();
                     this.sfMfgtojw.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group grp = null;
                     bool groupFound = false;
@@ -133,6 +133,7 @@ namespace EvviTo.Controls.GSTR
                     tabjwtomfg.Foreground = Brushes.Red;
                     this.sfjwtomfd.ShowGroupDropArea = true;
                     this.sfjwtomfd.IsGroupDropAreaExpanded = true;
+                    this.sfjwtomfd.GroupColumnDescriptions.Clear();
                     this.sfjwtomfd.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group grp = null;
                     bool groupFound = false;
@@ -186,6 +187,7 @@ namespace EvviTo.Controls.GSTR
                     tabTable5A.Foreground = Brushes.Red;
                     this.sfTable5A.ShowGroupDropArea = true;
                     this.sfTable5A.IsGroupDropAreaExpanded = true;
+                    this.sfTable5A.GroupColumnDescriptions.Clear();
                     this.sfTable5A.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group grp = null;
                     bool groupFound = false;
@@ -237,6 +239,7 @@ namespace EvviTo.Controls.GSTR
                     tabTable5B.Foreground = Brushes.Red;
                     this.sfTable5B.ShowGroupDropArea = true;
                     this.sfTable5B.IsGroupDropAreaExpanded = true;
+                    this.sfTable5B.GroupColumnDescriptions.Clear();
                     this.sfTable5B.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group grp = null;
                     bool groupFound = false;
@@ -288,6 +291,7 @@ namespace EvviTo.Controls.GSTR
                     tabTable5C.Foreground = Brushes.Red;
                     this.sfTable5C.ShowGroupDropArea = true;
                     this.sfTable5C.IsGroupDropAreaExpanded = true;
+                    this.sfTable5C.GroupColumnDescriptions.Clear();
                     this.sfTable5C.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                     Group grp = null;
                     bool groupFound = false;
