@@ -211,10 +211,12 @@ namespace EvviTo.Controls.GSTR
 
                     DataSource = dsGetItc04;
                     await SetUploadFlag(lstImportJsonUloadFlag);
-                    DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                    DatabaseContext.Entry(DataSource).State = EntityState.Added;
                     this.SaveDataBegin?.Invoke(this, null);
                     await SaveITC04Data();
                     this.SaveDataCompleted?.Invoke(this, null);
+                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
                     // Blank rows are added after saving, so they can be used for entry without
                     // being part of the imported data.
                     AddBlankRows(this);
@@ -285,6 +287,7 @@ namespace EvviTo.Controls.GSTR
                 if (ReturnStatus?.Contains("Return Filed") == true || ReturnStatus?.Contains("Submitted") == true)
                 {
                     MessageBox.Show("This Action not allowed as Return Status is " + ReturnStatus ?? "");
+                    InProgress = false;
                     return;
                 }
                 // The error list and its serial number are reset, so each run reports only its own
@@ -317,9 +320,6 @@ namespace EvviTo.Controls.GSTR
             }
 
             InProgress = false;
-            // The completed flag is set again here, so it ends true even after an early return or
-            // an exception.
-            blnDataValidationCompleted = true;
         }
 
         public async Task ValidateMfgToJW()
