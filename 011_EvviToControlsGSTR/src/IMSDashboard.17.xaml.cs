@@ -21,7 +21,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Builds one payload from every selected schedule, validates it against the save or reset
         /// schema, and submits it. Returns a failed response without calling the portal when
-        /// nothing was collected or validation fails.
+        /// nothing was collected, a builder throws or validation fails.
         /// </summary>
         private async Task<TxnRespWithTransAndRefID> UploadIMS(string RequestType)
         {
@@ -183,12 +183,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // A builder exception is only logged. Whatever schedules were added before it are
-                // still checked below and may still be uploaded.
+                // A builder exception is logged and the upload stops, so the schedules added
+                // before it are not uploaded on their own.
                 Logger.Error(ex);
+                return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - Could not generate file. " + ex.Message };
             }
-            // This also covers the case where an exception stopped collection before any rows were
-            // added.
             if (!invoicePresent)
             {
                 MessageBox.Show($"No Transaction found for upload in selected schedules.?{Environment.NewLine}" + "Note: For Selected Schedules, Records for which Action taken and Action taken is different than Previous Action will be uploaded", "Upload Data", MessageBoxButton.OK, MessageBoxImage.Asterisk);
