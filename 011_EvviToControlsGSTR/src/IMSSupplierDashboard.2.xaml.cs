@@ -75,9 +75,8 @@ namespace EvviTo.Controls.GSTR
 
                         foreach (String strFilingPeriod in FilingP)
                         {
-                            // Month is overwritten on every pass, so once the loop ends it holds
-                            // "03", not "00". A second click on the same screen then takes the
-                            // single-period branch unless Month is reset elsewhere.
+                            // Month is overwritten on every pass and is set back to "00" after
+                            // the loop, so a second click still downloads the whole year.
                             Month = strFilingPeriod.Substring(0, 2);
                             // The short delay returns control to the dispatcher so the UI can
                             // repaint between months.
@@ -264,6 +263,7 @@ namespace EvviTo.Controls.GSTR
                                 }
                             }
                         }
+                        Month = "00";
 
                     }
                     else  //Specific Return Period
