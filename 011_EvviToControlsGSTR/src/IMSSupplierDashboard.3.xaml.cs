@@ -480,9 +480,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception exGetImsTInv)
             {
-                // On an exception the result is returned in whatever state it had reached.
-                // IsSuccess may still be true and RespObj may still be null.
+                // On an exception the result is returned in whatever state it had reached,
+                // marked as unsuccessful with the exception message.
                 Logger.DBError(exGetImsTInv, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = exGetImsTInv.Message;
             }
 
             return allTxnResp;
