@@ -35,6 +35,7 @@ namespace EvviTo.Controls.GSTR
                 var item = ((((sender as MenuItem).Parent as ContextMenu).PlacementTarget as SfDataGrid));
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "GalreRen GST - Delete Rows", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
+                    int deletedBefore = DatabaseContext.ChangeTracker.Entries().Count(x => x.State == EntityState.Deleted);
                     // In cell selection mode several selected cells can belong to one row, so the
                     // row objects are gathered and de-duplicated before the schedule type is read.
                     if (item.SelectionUnit == GridSelectionUnit.Cell)
@@ -254,9 +255,10 @@ namespace EvviTo.Controls.GSTR
                         }
                         await Task.Delay(10);
                     }
-                    // This message also appears when the selection is empty or the row type
-                    // matches no case, even though nothing was marked for deletion.
-                    MessageBox.Show("All Rows Deleted Successfully.");
+                    // This message appears only when rows were marked for deletion, not when the
+                    // selection is empty or the row type matches no case.
+                    if (DatabaseContext.ChangeTracker.Entries().Count(x => x.State == EntityState.Deleted) > deletedBefore)
+                        MessageBox.Show("All Rows Deleted Successfully.");
                 }
             }
             catch (Exception ex)
