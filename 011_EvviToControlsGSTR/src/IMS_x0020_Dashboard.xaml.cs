@@ -88,6 +88,7 @@ namespace EvviTo.Controls.GSTR
                     sfB2B.IsGroupDropAreaExpanded = true;
                     // Grouping by ctlUploadFlag splits the rows into one group per distinct flag
                     // value. The index arithmetic below depends on this grouping.
+                    sfB2B.GroupColumnDescriptions.Clear();
                     sfB2B.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(B2BInv.ctlUploadFlag)
@@ -156,6 +157,7 @@ namespace EvviTo.Controls.GSTR
                     TabB2BA.Foreground = Brushes.Red;
                     sfB2BA.ShowGroupDropArea = true;
                     sfB2BA.IsGroupDropAreaExpanded = true;
+                    sfB2BA.GroupColumnDescriptions.Clear();
                     sfB2BA.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(B2BAInv.ctlUploadFlag)
@@ -213,6 +215,7 @@ namespace EvviTo.Controls.GSTR
                     sfB2BCDNR.ShowGroupDropArea = true;
                     sfB2BCDNR.IsGroupDropAreaExpanded = true;
 
+                    sfB2BCDNR.GroupColumnDescriptions.Clear();
                     sfB2BCDNR.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(B2BCreditDebit.ctlUploadFlag)
@@ -272,6 +275,7 @@ namespace EvviTo.Controls.GSTR
                     sfB2BCDNRA.ShowGroupDropArea = true;
                     sfB2BCDNRA.IsGroupDropAreaExpanded = true;
 
+                    sfB2BCDNRA.GroupColumnDescriptions.Clear();
                     sfB2BCDNRA.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(B2BCreditDebitAmendment.ctlUploadFlag)
@@ -329,8 +333,9 @@ namespace EvviTo.Controls.GSTR
                     sfB2BCDNR.ShowGroupDropArea = true;
                     sfB2BCDNR.IsGroupDropAreaExpanded = true;
 
-                    // This is the same grid as in the B2BDN section. When both sections report
-                    // errors, this call runs a second time on that grid.
+                    // This is the same grid as in the B2BDN section. The grouping is cleared first,
+                    // so when both sections report errors it is not added twice.
+                    sfB2BCDNR.GroupColumnDescriptions.Clear();
                     sfB2BCDNR.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(B2BCreditDebit.ctlUploadFlag)
@@ -390,7 +395,8 @@ namespace EvviTo.Controls.GSTR
                     sfB2BCDNRA.IsGroupDropAreaExpanded = true;
 
                     // This is the same grid as in the B2BDNA section, which may already have added
-                    // this grouping.
+                    // this grouping, so it is cleared first.
+                    sfB2BCDNRA.GroupColumnDescriptions.Clear();
                     sfB2BCDNRA.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(B2BCreditDebitAmendment.ctlUploadFlag)
@@ -451,6 +457,7 @@ namespace EvviTo.Controls.GSTR
 
 
 
+                    sfEcom.GroupColumnDescriptions.Clear();
                     sfEcom.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(EcomDetails.ctlUploadFlag)
@@ -510,6 +517,7 @@ namespace EvviTo.Controls.GSTR
 
                     // The column name is taken from EcomDetails, the same type used by the ECOM
                     // grid.
+                    sfEcomA.GroupColumnDescriptions.Clear();
                     sfEcomA.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(EcomDetails.ctlUploadFlag)
@@ -569,6 +577,7 @@ namespace EvviTo.Controls.GSTR
 
 
 
+                    sfIMPG.GroupColumnDescriptions.Clear();
                     sfIMPG.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(IMPGDetail.ctlUploadFlag)
@@ -625,6 +634,7 @@ namespace EvviTo.Controls.GSTR
                     sfIMPGA.ShowGroupDropArea = true;
                     sfIMPGA.IsGroupDropAreaExpanded = true;
 
+                    sfIMPGA.GroupColumnDescriptions.Clear();
                     sfIMPGA.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(IMPGADetail.ctlUploadFlag)
@@ -682,6 +692,7 @@ namespace EvviTo.Controls.GSTR
                     sfIMPGSEZ.ShowGroupDropArea = true;
                     sfIMPGSEZ.IsGroupDropAreaExpanded = true;
 
+                    sfIMPGSEZ.GroupColumnDescriptions.Clear();
                     sfIMPGSEZ.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(IMPGSezDetail.ctlUploadFlag)
@@ -737,6 +748,7 @@ namespace EvviTo.Controls.GSTR
                     sfIMPGSEZA.ShowGroupDropArea = true;
                     sfIMPGSEZA.IsGroupDropAreaExpanded = true;
 
+                    sfIMPGSEZA.GroupColumnDescriptions.Clear();
                     sfIMPGSEZA.GroupColumnDescriptions.Add(new GroupColumnDescription()
                     {
                         ColumnName = nameof(IMPGSezaDetail.ctlUploadFlag)
