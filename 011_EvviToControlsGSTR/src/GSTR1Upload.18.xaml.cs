@@ -261,14 +261,14 @@ namespace EvviTo.Controls.GSTR
                 String ActionFlag = rowData?.ActionFlag ?? "";
 
 
-                // Unlike the other tables, the flag is copied to rows already marked "U", not to
-                // rows whose flag is null.
+                // As in the other tables, the flag is copied to rows whose flag is null or "", not
+                // to rows already marked "U".
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<EvviTo.Core.Gstr1.HsnSummary> myList = new List<Gstr1.HsnSummary>();
 
-                    myList = new List<Gstr1.HsnSummary>(DataSource.HsnSac.Where(x => x.ctlUploadFlag == "U").ToList());
+                    myList = new List<Gstr1.HsnSummary>(DataSource.HsnSac.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < myList.Count; i++)
                     {
                         myList[i].ActionFlag = ActionFlag;
@@ -325,13 +325,13 @@ namespace EvviTo.Controls.GSTR
                 String ActionFlag = rowData?.ActionFlag ?? "";
 
 
-                // The flag is copied only to B2B HSN rows already marked "U".
+                // The flag is copied only to B2B HSN rows whose flag is null or "".
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<EvviTo.Core.Gstr1.HsnB2BSummaryDetail> myList = new List<Gstr1.HsnB2BSummaryDetail>();
 
-                    myList = new List<Gstr1.HsnB2BSummaryDetail>(DataSource.HsnB2BSummary.Where(x => x.ctlUploadFlag == "U").ToList());
+                    myList = new List<Gstr1.HsnB2BSummaryDetail>(DataSource.HsnB2BSummary.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < myList.Count; i++)
                     {
                         myList[i].ActionFlag = ActionFlag;
@@ -387,13 +387,13 @@ namespace EvviTo.Controls.GSTR
                 String ActionFlag = rowData?.ActionFlag ?? "";
 
 
-                // The flag is copied only to B2C HSN rows already marked "U".
+                // The flag is copied only to B2C HSN rows whose flag is null or "".
                 if (grid.CurrentColumn.MappingName == "ActionFlag")
                 {
 
                     List<EvviTo.Core.Gstr1.HsnB2CSummaryDetail> myList = new List<Gstr1.HsnB2CSummaryDetail>();
 
-                    myList = new List<Gstr1.HsnB2CSummaryDetail>(DataSource.HsnB2CSummary.Where(x => x.ctlUploadFlag == "U").ToList());
+                    myList = new List<Gstr1.HsnB2CSummaryDetail>(DataSource.HsnB2CSummary.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < myList.Count; i++)
                     {
                         myList[i].ActionFlag = ActionFlag;
