@@ -132,13 +132,13 @@ namespace EvviTo.Controls.GSTR
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR1AData();
                     SaveDataCompleted?.Invoke(this, null);
-                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
-                        return;
                     // Schedule markers and the transaction count are recomputed from the saved
                     // data so the screen reflects the imported file rather than the replaced
                     // return.
                     MarkSchedulesWithData(DataSource);
                     NumberOfTransactions = GetCountOfTotalTransactionsInAllSchedules();
+                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
                     MessageBox.Show("Imported Successfully");
                 }
             }

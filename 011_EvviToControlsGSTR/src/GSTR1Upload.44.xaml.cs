@@ -149,12 +149,12 @@ namespace EvviTo.Controls.GSTR
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR1Data();
                     SaveDataCompleted?.Invoke(this, null);
-                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
-                        return;
                     // Schedule markers and the transaction count are rebuilt from the newly
                     // assigned data source, so they must run after it is replaced.
                     MarkSchedulesWithData(DataSource);
                     NumberOfTransactions = GetCountOfTotalTransactionsInAllSchedules();
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
                     MessageBox.Show("Imported Successfully");
                 }
             }

@@ -235,16 +235,16 @@ namespace EvviTo.Controls.GSTR
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR2BData();
                     SaveDataCompleted?.Invoke(this, null);
-                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
-                        return;
-                    Gstr2BID = DataSource.Gstr2BId;
-                    MessageBox.Show("Imported Successfully");
                     // The generation date is redisplayed from the imported summary, with a default
                     // date shown as blank.
                     if (DataSource != null && DataSource.GenerationDate != null && (DataSource.GenerationDate) != default(DateTime))
                         GenerationDate = ((DateTime)DataSource.GenerationDate).ToString("dd-MM-yyyy");
                     else
                         GenerationDate = "";
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
+                    Gstr2BID = DataSource.Gstr2BId;
+                    MessageBox.Show("Imported Successfully");
                 }
 
             }

@@ -538,10 +538,10 @@ namespace EvviTo.Controls.GSTR
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR6AData();
                     SaveDataCompleted?.Invoke(this, null);
-                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
-                        return;
                     LoadTotal(this);
 
+                    if (DatabaseContext.Entry(DataSource).State == System.Data.Entity.EntityState.Added)
+                        return;
                     System.Windows.MessageBox.Show("Imported Successfully");
                 }
             }

@@ -215,12 +215,12 @@ namespace EvviTo.Controls.GSTR
                     this.SaveDataBegin?.Invoke(this, null);
                     await SaveITC04Data();
                     this.SaveDataCompleted?.Invoke(this, null);
-                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
-                        return;
                     // Blank rows are added after saving, so they can be used for entry without
                     // being part of the imported data.
                     AddBlankRows(this);
 
+                    if (DatabaseContext.Entry(DataSource).State == EntityState.Added)
+                        return;
                     MessageBox.Show("Imported Successfully");
                 }
             }
