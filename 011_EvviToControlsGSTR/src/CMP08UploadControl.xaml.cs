@@ -309,7 +309,8 @@ namespace EvviTo.Controls.GSTR
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
             // IsSuccess starts as true and is overwritten once the call returns. An exception is
-            // logged and yields IsSuccess false with the exception message as TxnOutcome.
+            // logged; one before the status record is built yields IsSuccess false with the
+            // exception message as TxnOutcome.
             var dbTxnResp = new TxnRespWithObj<ReturnStatusModel>() { IsSuccess = true, TxnOutcome = "" };
             try
             {
@@ -354,8 +355,11 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
-                dbTxnResp.IsSuccess = false;
-                dbTxnResp.TxnOutcome = ex.Message;
+                if (dbTxnResp.RespObj == null)
+                {
+                    dbTxnResp.IsSuccess = false;
+                    dbTxnResp.TxnOutcome = ex.Message;
+                }
             }
 
             return dbTxnResp;

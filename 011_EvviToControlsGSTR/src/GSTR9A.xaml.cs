@@ -202,8 +202,11 @@ namespace EvviTo.Controls.GSTR
             catch (Exception exp)
             {
                 Logger.APIError(exp, ProgressPanel);
-                dbTxnResp.IsSuccess = false;
-                dbTxnResp.TxnOutcome = exp.Message;
+                if (dbTxnResp.RespObj == null)
+                {
+                    dbTxnResp.IsSuccess = false;
+                    dbTxnResp.TxnOutcome = exp.Message;
+                }
             }
 
             return dbTxnResp;

@@ -31,7 +31,8 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Asks the portal for the GSTR9C status of RetStatus.RefID and returns a new
         /// ReturnStatusModel built from it. It also repaints every section tab from the error
-        /// report. Failures are logged and returned as IsSuccess false with the exception message.
+        /// report. Failures are logged; one before the status record is built is returned as
+        /// IsSuccess false with the exception message.
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
@@ -117,7 +118,7 @@ namespace EvviTo.Controls.GSTR
                 }
             }
             catch (Exception ex)
-            { Logger.APIError(ex, ProgressPanel); dbTxnResp.IsSuccess = false; dbTxnResp.TxnOutcome = ex.Message; }
+            { Logger.APIError(ex, ProgressPanel); if (dbTxnResp.RespObj == null) { dbTxnResp.IsSuccess = false; dbTxnResp.TxnOutcome = ex.Message; } }
             return dbTxnResp;
         }
         #endregion

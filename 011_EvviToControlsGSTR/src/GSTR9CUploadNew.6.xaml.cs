@@ -138,8 +138,9 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// Queries the portal for one saved reference ID and builds a fresh status record from the
-        /// reply, then repaints the error marks on every table tab. Exceptions are logged and
-        /// returned as IsSuccess false with the exception message as TxnOutcome.
+        /// reply, then repaints the error marks on every table tab. Exceptions are logged; one
+        /// before the status record is built is returned as IsSuccess false with the exception
+        /// message as TxnOutcome.
         /// </summary>
         public async Task<TxnRespWithObj<ReturnStatusModel>> GetReturnStatusDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod, ReturnStatusModel RetStatus)
         {
@@ -214,8 +215,11 @@ namespace EvviTo.Controls.GSTR
             catch (Exception exe)
             {
                 Logger.APIError(exe, ProgressPanel);
-                dbTxnResp.IsSuccess = false;
-                dbTxnResp.TxnOutcome = exe.Message;
+                if (dbTxnResp.RespObj == null)
+                {
+                    dbTxnResp.IsSuccess = false;
+                    dbTxnResp.TxnOutcome = exe.Message;
+                }
             }
 
             return dbTxnResp;

@@ -317,10 +317,14 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
-                dbTxnResp.IsSuccess = false;
-                dbTxnResp.TxnOutcome = ex.Message;
+                if (dbTxnResp.RespObj == null)
+                {
+                    dbTxnResp.IsSuccess = false;
+                    dbTxnResp.TxnOutcome = ex.Message;
+                }
             }
-            // On an exception the result reports IsSuccess false with the exception message.
+            // An exception before the status record is built makes the result report IsSuccess
+            // false with the exception message.
             return dbTxnResp;
         }
     }
