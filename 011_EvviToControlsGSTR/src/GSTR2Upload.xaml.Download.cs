@@ -301,9 +301,9 @@ namespace EvviTo.Controls.GSTR
                                         // the same save.
                                         await SetUploadFlag(lstDownloadSchedules);
 
-                                        // Marked Modified rather than Added. Persisting the object
-                                        // depends on how SaveGSTR2Data handles this state.
-                                        DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                        // Marked Added, so the save inserts the new object with
+                                        // its carried-over rows.
+                                        DatabaseContext.Entry(DataSource).State = EntityState.Added;
 
                                         SaveDataBegin?.Invoke(this, null);
 
@@ -325,7 +325,7 @@ namespace EvviTo.Controls.GSTR
                                     DataSource.Gstr2ADownloadDate = DateTime.Now;
                                     strGstr2ADownloadDate = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt");
 
-                                    DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                    DatabaseContext.Entry(DataSource).State = EntityState.Added;
 
                                     SaveDataBegin?.Invoke(this, null);
 
@@ -532,7 +532,7 @@ namespace EvviTo.Controls.GSTR
                                     DataSource.Gstr2ADownloadDate = DateTime.Now;
                                     strGstr2ADownloadDate = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt");
 
-                                    DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                    DatabaseContext.Entry(DataSource).State = EntityState.Added;
 
                                     SaveDataBegin?.Invoke(this, null);
 
@@ -552,7 +552,7 @@ namespace EvviTo.Controls.GSTR
                                 DataSource.Gstr2ADownloadDate = DateTime.Now;
                                 strGstr2ADownloadDate = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt");
 
-                                DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                DatabaseContext.Entry(DataSource).State = EntityState.Added;
 
                                 SaveDataBegin?.Invoke(this, null);
 

@@ -784,9 +784,9 @@ namespace EvviTo.Controls.GSTR
                             // set only after this, so they land on the rows that will be saved.
                             DataSource = txnResp.RespObj;
                             await SetUploadFlag(lstDownloadSchedules);
-                            // The entity is marked Modified so that SaveGSTR4Data writes the whole
+                            // The entity is marked Added so that SaveGSTR4Data inserts the whole
                             // return, including the rows just moved onto it.
-                            DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                            DatabaseContext.Entry(DataSource).State = EntityState.Added;
                             SaveDataBegin?.Invoke(this, null);
                             // The begin and completed events are raised around the save, so
                             // listeners can show and hide save progress.
@@ -799,7 +799,7 @@ namespace EvviTo.Controls.GSTR
                             // response is used as it came back, with nothing merged in.
                             DataSource = txnResp.RespObj;
                             await SetUploadFlag(lstDownloadSchedules);
-                            DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                            DatabaseContext.Entry(DataSource).State = EntityState.Added;
                             SaveDataBegin?.Invoke(this, null);
                             await SaveGSTR4Data();
                             SaveDataCompleted?.Invoke(this, null);

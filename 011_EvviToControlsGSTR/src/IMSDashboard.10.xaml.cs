@@ -233,13 +233,13 @@ namespace EvviTo.Controls.GSTR
                                 DataSource = txnResp.RespObj;
                                 PayloadGenerationCompleteFlag = true;
                                 // Upload flags are set for the downloaded schedules before the
-                                // entity is marked Modified and saved, so the flags are saved with
+                                // entity is marked Added and saved, so the flags are saved with
                                 // it.
                                 await SetUploadFlag(lstDownloadSchedules, true, false, false);
-                                // Marking the whole entity Modified makes SaveIMSData write the
-                                // record even though it was built from the API response rather
-                                // than loaded by this context.
-                                DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                // Marking the whole entity Added makes SaveIMSData insert the
+                                // record, which was built from the API response rather than
+                                // loaded by this context.
+                                DatabaseContext.Entry(DataSource).State = EntityState.Added;
                                 SaveDataBegin?.Invoke(this, null);
                                 await SaveIMSData();
                             }
@@ -255,7 +255,7 @@ namespace EvviTo.Controls.GSTR
                                 DataSource = txnResp.RespObj;
                                 PayloadGenerationCompleteFlag = true;
                                 await SetUploadFlag(lstDownloadSchedules, true, false, false);
-                                DatabaseContext.Entry(DataSource).State = EntityState.Modified;
+                                DatabaseContext.Entry(DataSource).State = EntityState.Added;
                                 SaveDataBegin?.Invoke(this, null);
                                 await SaveIMSData();
                                 SaveDataCompleted?.Invoke(this, null);
