@@ -394,8 +394,8 @@ namespace EvviTo.Controls.GSTR
         }
         public async Task<TxnRespWithObj<Itc04>> GetItc04FullDataAsync(APISession ApiSession, string GSTIN, string ReturnPeriod)
         {
-            // The result starts out successful with an empty outcome. On an API failure, only the
-            // outcome text is replaced by the API's message.
+            // The result starts out successful with an empty outcome. On an API failure it is
+            // marked failed with the API's message as its outcome.
             TxnRespWithObj<Itc04> allTxnResp = new TxnRespWithObj<Itc04>() { IsSuccess = true, TxnOutcome = "" };
             try
             {
@@ -429,6 +429,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 else
                 {
+                    allTxnResp.IsSuccess = false;
                     allTxnResp.TxnOutcome = txnResp.TxnOutcome;
                 }
 
