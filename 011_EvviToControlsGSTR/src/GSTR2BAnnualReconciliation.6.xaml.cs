@@ -29,7 +29,6 @@ namespace EvviTo.Controls.GSTR
                 // SfDataGrid. Any other arrangement throws an InvalidCastException, which is
                 // caught below and only logged.
                 SfDataGrid item = (SfDataGrid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
-                bool marked = false;
 
                 // The confirmation comes first, so choosing No leaves the grid and the context
                 // untouched.
@@ -39,7 +38,6 @@ namespace EvviTo.Controls.GSTR
                     // marked and no success message is shown.
                     if (item.SelectedItems.Count() > 0)
                     {
-                        marked = true;
                         var name = item.Name;
 
                         // The grid is found by its x:Name. Renaming a grid in XAML makes it fall
@@ -381,10 +379,9 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 break;
                         }
-                    }
-                    // This is reached after any non-refused case when a row was selected.
-                    if (marked)
+                        // This is reached after any non-refused case.
                         MessageBox.Show("All Rows Deleted Successfully.");
+                    }
                 }
             }
             catch (Exception ex)

@@ -136,8 +136,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Saves the shown invoice's choices before the position changes, so they apply to
                 // that invoice and not the previous one.
-                await SaveB2BAction();
-                if (RecB2BInvAP != null && RecB2BInvAP.b2bReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
+                if (!await SaveB2BAction()) return;
 
                 B2BPager.Position--;
                 AssignB2bInvToRecModel(B2BPager.Position);
@@ -149,7 +148,7 @@ namespace EvviTo.Controls.GSTR
             }
         }
 
-        private async Task SaveB2BAction()
+        private async Task<bool> SaveB2BAction()
         {
             try
             {
@@ -160,7 +159,7 @@ namespace EvviTo.Controls.GSTR
                     if (RecB2BInvAP.b2bReconsile.Where(x => string.IsNullOrEmpty(x.ITCEligibilityType)).Count() > 0)
                     {
                         MessageBox.Show("ITC Eligibility Type Not Selected. It is mandatory.");
-                        return;
+                        return false;
                     }
                 }
 
@@ -180,6 +179,7 @@ namespace EvviTo.Controls.GSTR
             {
                 MsgStatusBar.Text = Logger.ErrorMsg(ex);
             }
+            return true;
         }
     }
 }

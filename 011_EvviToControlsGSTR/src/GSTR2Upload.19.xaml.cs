@@ -169,8 +169,7 @@ namespace EvviTo.Controls.GSTR
 
                 // The save comes before the position change so the decision is stored against the
                 // record still on screen.
-                await SaveB2BAction();
-                if (RecB2BInvAP != null && RecB2BInvAP.b2bReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
+                if (!await SaveB2BAction()) return;
 
                 // Increment page No.
                 B2BPager.Position = B2BPager.Position + 1;
@@ -313,8 +312,7 @@ namespace EvviTo.Controls.GSTR
 
             try
             {
-                await SaveCDNAction();
-                if (RecCdnInvAP != null && RecCdnInvAP.cdnReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
+                if (!await SaveCDNAction()) return;
 
                 // Decrement page No.
                 CDNPager.Position = CDNPager.Position - 1;
@@ -342,8 +340,7 @@ namespace EvviTo.Controls.GSTR
                 // record.
                 if (CDNPager.Position == CDNPager.Count) { return; }
 
-                await SaveCDNAction();
-                if (RecCdnInvAP != null && RecCdnInvAP.cdnReconsile.Any(x => string.IsNullOrEmpty(x.ITCEligibilityType))) return;
+                if (!await SaveCDNAction()) return;
 
                 // Increment page No.
                 CDNPager.Position = CDNPager.Position + 1;
@@ -367,7 +364,7 @@ namespace EvviTo.Controls.GSTR
         /// page. The check is skipped when RecCdnInvAP is null, yet the ActionFlag test below still
         /// reads it.
         /// </summary>
-        private async Task SaveCDNAction()
+        private async Task<bool> SaveCDNAction()
         {
             try
             {
@@ -377,7 +374,7 @@ namespace EvviTo.Controls.GSTR
                     if (RecCdnInvAP.cdnReconsile.Where(x => string.IsNullOrEmpty(x.ITCEligibilityType)).Count() > 0)
                     {
                         MessageBox.Show("ITC Eligibility Type Not Selected. It is mandatory.");
-                        return;
+                        return false;
                     }
                 }
 
@@ -404,6 +401,7 @@ namespace EvviTo.Controls.GSTR
             {
                 MsgStatusBar.Text = Logger.ErrorMsg(ex);
             }
+            return true;
         }
 
         /// <summary>

@@ -38,7 +38,6 @@ namespace EvviTo.Controls.GSTR
                 var GetPopupMen = (sender as System.Windows.Controls.MenuItem).Parent as System.Windows.Controls.ContextMenu;
                 var GetGrid = ((Syncfusion.UI.Xaml.Grid.SfGridBase)(GetPopupMen.PlacementTarget)) as SfDataGrid;
                 var items = GetGrid.ItemsSource as IEnumerable<object>;
-                bool marked = false;
 
                 if (MessageBox.Show("Do you want to delete All Rows (Records) for selected schedule?", "GalreRen GST - Delete Rows", System.Windows.MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -47,7 +46,6 @@ namespace EvviTo.Controls.GSTR
                     // success message is shown.
                     if (GetGrid.SelectedItems.Count() > 0)
                     {
-                        marked = true;
                         switch (GetGrid.Name)
                         {
                             // Grids that hold portal (auto-filled) rows are read-only, so the
@@ -160,10 +158,9 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 break;
                         }
-                    }
-                    // This message is shown after the switch only when a row was selected.
-                    if (marked)
+                        // This message is shown after the switch.
                         MessageBox.Show("All Rows Deleted Successfully.");
+                    }
                 }
             }
             catch (Exception ex)
