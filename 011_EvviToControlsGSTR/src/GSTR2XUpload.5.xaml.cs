@@ -358,7 +358,8 @@ namespace EvviTo.Controls.GSTR
                     // to update rows by key.
                     this.DatabaseContext.Entry(this.DataSource).State = System.Data.Entity.EntityState.Added;
                     // The begin and completed events bracket the save so listeners can show and
-                    // hide progress. If the save throws, the completed event is not raised.
+                    // hide progress. The save logs its own errors; a failed save leaves the graph
+                    // Added, and no success message is shown.
                     SaveDataBegin?.Invoke(this, null);
                     await SaveGSTR2XData();
                     SaveDataCompleted?.Invoke(this, null);

@@ -343,7 +343,7 @@ namespace EvviTo.Controls.GSTR
                 dsGetGSTR4Annual.ViewMode = this.ViewMode;
                 dsGetGSTR4Annual.ClientId = this.TaxPayerID;
                 // Reads this.DataSource, so a DataSource must be loaded before any download, or
-                // the catch below logs the error and the empty starting response is returned.
+                // the catch below logs the error and a failed response is returned.
                 dsGetGSTR4Annual.IsNil = this.DataSource.IsNil;
                 dsGetGSTR4Annual.IsReset = this.DataSource.IsReset;
 
