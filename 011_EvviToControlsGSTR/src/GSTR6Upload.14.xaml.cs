@@ -55,6 +55,7 @@ namespace EvviTo.Controls.GSTR
                         // it to ErrorMessage.
                         string eMsg = ""; ;
                         item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         item.CGSTAmtValidationFlag = 0;
                         item.CtinValidationFlag = 0;
                         item.IGSTAmtValidationFlag = 0;
@@ -444,7 +445,7 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Validates ISD distribution rows. Only the recipient GSTIN is checked, and rows flagged
-        /// "U" are skipped. Unlike the note validation, ctlUploadFlag is cleared first, so a
+        /// "U" are skipped. As in the note validation, ctlUploadFlag is cleared first, so a
         /// corrected row loses an earlier "V".
         /// </summary>
         async public Task ValidateISD()
