@@ -733,7 +733,7 @@ namespace EvviTo.Controls.GSTR
                         returnStatusModel.RefID = txnResp.ReferenceID;
                         returnStatusModel.TransID = GstSession.TxnID;
 
-                        DataSourceReturnStatus.Add(returnStatusModel);
+                        DataSourceReturnStatus?.Add(returnStatusModel);
                         // The view switches to the return-status tab before the status row is
                         // saved.
                         selectedTabIndex = 1;
@@ -751,9 +751,9 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Logger.APIError(ex, ProgressPanel);
             }
             this.InProgress = false;
 
