@@ -252,13 +252,11 @@ namespace EvviTo.Controls.GSTR
                                 if (gstr6 != null)
                                 {
                                     // The condition tests the saved copy's cash balance details,
-                                    // but the items are copied from the current DataSource. This
-                                    // needs DataSource to be non-null whenever the saved copy has
-                                    // cash balance rows.
+                                    // and the items are carried over from that saved copy.
                                     if (gstr6.CashBalDetails?.Count > 0)
                                     {
                                         txnResp.RespObj.CashBalDetails = new ObservableCollection<Gstr6.CashBalanceDetails>();
-                                        foreach (var detailsCash in DataSource?.CashBalDetails)
+                                        foreach (var detailsCash in gstr6.CashBalDetails)
                                         {
                                             detailsCash.Gstr6Id = 0;
                                             txnResp.RespObj.CashBalDetails.Add(detailsCash);
