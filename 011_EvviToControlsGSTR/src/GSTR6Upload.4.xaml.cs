@@ -479,11 +479,13 @@ namespace EvviTo.Controls.GSTR
 
                         if (txnResp.RespObj.Gstr6Summaries != null)
                         {
-                            // The old summary row is removed and saved before the new object is
-                            // marked Added. Both writes go through the same context and are saved
-                            // one after the other.
-                            DatabaseContext.dbGstr6Return.Remove(DataSourceReturn);
-                            await DatabaseContext.SaveChangesAsync();
+                            // The old summary row, if one is loaded, is only marked for removal
+                            // here. The delete and the insert of the new object both happen in the
+                            // single save below.
+                            if (DataSourceReturn != null)
+                            {
+                                DatabaseContext.dbGstr6Return.Remove(DataSourceReturn);
+                            }
                             DataSourceReturn = txnResp.RespObj;
                             DatabaseContext.Entry(DataSourceReturn).State = EntityState.Added;
                             await DatabaseContext.SaveChangesAsync();
@@ -588,7 +590,7 @@ namespace EvviTo.Controls.GSTR
 
                         rsResult.TransID = GstSession.TxnID;
 
-                        DataSourceReturnStatus.Add(rsResult);
+                        DataSourceReturnStatus?.Add(rsResult);
 
 
                         selectedTabIndex = 1;
