@@ -104,11 +104,12 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        for (var index = 0; index < ((ObservableCollection<object>)Grids.SelectedItems).Count(); index++)
+                        var selectedRows = ((ObservableCollection<object>)Grids.SelectedItems).ToList();
+                        for (var index = 0; index < selectedRows.Count; index++)
                         {
-                            dynamic _tempvar = ((ObservableCollection<object>)Grids.SelectedItems)[0];
+                            dynamic _tempvar = selectedRows[index];
                             bool IsValid = false;
-                            switch (((ObservableCollection<object>)Grids.SelectedItems)[0].GetType().Name)
+                            switch (selectedRows[index].GetType().Name)
                             {
                                 case nameof(B2BInv):
                                 case nameof(B2BAInv):
@@ -129,7 +130,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             if (IsValid)
                             {
-                                dynamic _db = ((ObservableCollection<object>)Grids.SelectedItems)[0];
+                                dynamic _db = selectedRows[index];
                                 DatabaseContext.Entry(_db).State = EntityState.Deleted;
                             }
                             if (_tempvar.Gstr6Id > 0)
