@@ -309,7 +309,7 @@ namespace EvviTo.Controls.GSTR
                 InProgress = true;
                 // Blank grid rows are marked for removal so the save below does not persist empty
                 // entries.
-                RemoveBlankRows();
+                await RemoveBlankRows();
                 await DatabaseContext.SaveChangesAsync();
                 ProgressPanel.dbLastAction = "Local: GSTR6 Saved to Database.";
                 ProgressPanel.progressText = "";
@@ -324,7 +324,7 @@ namespace EvviTo.Controls.GSTR
             InProgress = false;
         }
 
-        private async void RemoveBlankRows()
+        private async Task RemoveBlankRows()
         {
             try
             {
