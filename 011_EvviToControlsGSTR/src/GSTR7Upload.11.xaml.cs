@@ -172,10 +172,9 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(200);
                 if ((DataSource?.Tds?.Count ?? 0)>0)
                 {
-                    // Rows are taken when either CheckSum or GSTIN is set, so a row with a
-                    // CheckSum but no GSTIN still reaches the Trim below; any exception ends the
+                    // Only rows with a GSTIN are taken; any exception ends the
                     // whole run in the catch, and rows after it keep their earlier flags.
-                    foreach (var item in DataSource?.Tds.Where(x => !string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.GSTIN)))
+                    foreach (var item in DataSource?.Tds.Where(x => !string.IsNullOrEmpty(x.GSTIN)))
                     {
                         item.ErrorMessage = "";
                         TPSearch.SearchGSTIN = item.GSTIN.Trim().ToUpper();
@@ -247,7 +246,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(200);
                 if ((DataSource?.Tdsa?.Count ?? 0)>0)
                 {
-                    foreach (var item in DataSource?.Tdsa.Where(x => !string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.GSTIN)))
+                    foreach (var item in DataSource?.Tdsa.Where(x => !string.IsNullOrEmpty(x.GSTIN)))
                     {
                         item.ErrorMessage = "";
                         TPSearch.SearchGSTIN = item.GSTIN.Trim().ToUpper();
@@ -331,8 +330,8 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(200);
                 if ((DataSource?.Tds?.Count ?? 0)>0)
                 {
-                    // The Tds pass here skips rows that have no GSTIN, while the Tdsa pass below
-                    // also takes rows that have only a CheckSum.
+                    // The Tds pass here and the Tdsa pass below both skip rows that have no
+                    // GSTIN.
                     foreach (var item in DataSource?.Tds.Where(x => !string.IsNullOrEmpty(x.GSTIN)))
                     {
                         item.ErrorMessage = "";
@@ -385,7 +384,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(200);
                 if ((DataSource?.Tdsa?.Count ?? 0)>0)
                 {
-                    foreach (var item in DataSource?.Tdsa.Where(x => !string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.GSTIN)))
+                    foreach (var item in DataSource?.Tdsa.Where(x => !string.IsNullOrEmpty(x.GSTIN)))
                     {
                         item.ErrorMessage = "";
                         TPSearch.SearchGSTIN = item.GSTIN.Trim().ToUpper();
