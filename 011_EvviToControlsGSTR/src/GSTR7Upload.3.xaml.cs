@@ -452,8 +452,9 @@ namespace EvviTo.Controls.GSTR
                     LoadReturnAckNo?.Invoke(null, null);
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Logger.DBError(ex, ProgressPanel);
                 }
 
 
