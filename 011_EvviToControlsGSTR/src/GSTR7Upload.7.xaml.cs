@@ -226,10 +226,10 @@ namespace EvviTo.Controls.GSTR
                     // the download failed.
                     if (txnResp.RespObj != null && txnResp.RespObj.Gstr7Summaries != null)
                     {
-                        // The delete is saved on its own before the new return is added. If the
-                        // second save fails, no return is stored.
-                        DatabaseContext.dbGstr7Return.Remove(DataSourceReturn);
-                        await DatabaseContext.SaveChangesAsync();
+                        // The old return, if one is loaded, is only marked for removal here. The
+                        // delete and the insert of the new return happen in the single save below.
+                        if (DataSourceReturn != null)
+                            DatabaseContext.dbGstr7Return.Remove(DataSourceReturn);
 
                         DataSourceReturn = txnResp.RespObj;
                         DatabaseContext.Entry(DataSourceReturn).State = EntityState.Added;
@@ -264,14 +264,15 @@ namespace EvviTo.Controls.GSTR
             ds.ClientId = TaxPayerID;
             ProgressPanel.progressText = "Converting Response....";
             var txnResp = await GSTR7API.GetGstr7SummaryAsync(ApiSession, GSTIN, FilingPeriod, LogUploadDownloadJson);
-            // If the call fails, the result reports the failure and carries no object.
+            // If the call fails or returns no summary, the result reports the failure and carries
+            // no object.
             if (txnResp.IsSuccess && txnResp.RespObj != null)
             {
                 GSTR7ReturnTools.ExtractSummaryFromJSon(txnResp.RespObj, ds);
                 GSTR7ReturnTools.ExtractOffsetLiabilityFromJSon(txnResp.RespObj, ds);
             }
-            allTxnResp.IsSuccess = txnResp.IsSuccess;
-            allTxnResp.RespObj = txnResp.IsSuccess ? ds : null;
+            allTxnResp.IsSuccess = txnResp.IsSuccess && txnResp.RespObj != null;
+            allTxnResp.RespObj = allTxnResp.IsSuccess ? ds : null;
             allTxnResp.TxnOutcome = txnResp.TxnOutcome;
 
             return allTxnResp;
