@@ -470,7 +470,17 @@ namespace EvviTo.Controls.GSTR
 			}
 
 			InProgress = true;
-			var txnResp = await AuthAPI.GetEVCOTPAsync(GstSession, this.GSTIN, "R7", SignID);
+			TxnRespWithRefAck txnResp;
+			try
+			{
+				txnResp = await AuthAPI.GetEVCOTPAsync(GstSession, this.GSTIN, "R7", SignID);
+			}
+			catch (Exception ex)
+			{
+				Logger.APIError(ex, ProgressPanel);
+				InProgress = false;
+				return;
+			}
 
 			if (txnResp.IsSuccess)
 			{
