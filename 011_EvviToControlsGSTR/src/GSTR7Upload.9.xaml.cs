@@ -25,7 +25,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            string ResponseJson = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string ResponseJson;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                ResponseJson = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                ResponseJson = null;
+            }
             // A six-character response is taken as the OTP itself, and any other non-empty
             // response is read as an error payload. An OTP already held in EVCOTP also ends the
             // polling.
