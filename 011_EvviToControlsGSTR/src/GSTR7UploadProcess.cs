@@ -198,7 +198,7 @@ namespace EvviTo.Controls.GSTR
                             RefID = txnResp.ReferenceID
                         };
                         returnStatus.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(returnStatus);
+                        DataSourceReturnStatus?.Add(returnStatus);
                         // Switches to the first tab after a successful freeze.
                         selectedTabIndex = 0;
                         // The return status is saved first, then the GSTR-7 data. Each save is
