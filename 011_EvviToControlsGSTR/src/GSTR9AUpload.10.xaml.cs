@@ -41,14 +41,32 @@ namespace EvviTo.Controls.GSTR
                                                 x.ViewMode == "Download Data" &&
                                                 x.FilingPeriod == FilingPeriod).FirstOrDefaultAsync();
 
-                // When no saved record exists, the saved boxes are not cleared. They keep any
-                // figures from an earlier load, for example one made under a different taxpayer or
-                // period.
+                // Every box is cleared first, so a table with no record stays blank instead of
+                // keeping figures from an earlier load, for example one made under a different
+                // taxpayer or period.
+                txtSumm6SavedTurnover.Text = txtSumm6SavedCgst.Text = txtSumm6SavedSgst.Text =
+                    txtSumm7SavedTaxableValue.Text = txtSumm7SavedCgst.Text = txtSumm7SavedSgst.Text = txtSumm7SavedIgst.Text = txtSumm7SavedCess.Text =
+                    txtSumm8SavedTaxableValue.Text = txtSumm8SavedCgst.Text = txtSumm8SavedSgst.Text = txtSumm8SavedIgst.Text = txtSumm8SavedCess.Text =
+                    txtSumm9SavedTaxPayable.Text = txtSumm9SavedPaid.Text =
+                    txtSumm10SavedTurnover.Text = txtSumm10SavedCgst.Text = txtSumm10SavedSgst.Text = txtSumm10SavedIgst.Text = txtSumm10SavedCess.Text =
+                    txtSumm14SavedTaxPayable.Text = txtSumm14SavedTaxPaid.Text =
+                    txtSumm15SavedRfdClaimed.Text = txtSumm15SavedRfdSactioned.Text = txtSumm15SavedRfdRejected.Text = txtSumm15SavedRfdPending.Text =
+                    txtSumm15SavedDmdOfTax.Text = txtSumm15SavedDmdPaid.Text = txtSumm15SavedDmdPending.Text =
+                    txtSumm16SavedTotalCreditReversed.Text = txtSumm16SavedTotalCreditAvailed.Text = string.Empty;
+                txtSumm6DownloadTurnover.Text = txtSumm6DownloadCgst.Text = txtSumm6DownloadSgst.Text =
+                    txtSumm7DownloadTaxableValue.Text = txtSumm7DownloadCgst.Text = txtSumm7DownloadSgst.Text = txtSumm7DownloadIgst.Text = txtSumm7DownloadCess.Text =
+                    txtSumm8DownloadTaxableValue.Text = txtSumm8DownloadCgst.Text = txtSumm8DownloadSgst.Text = txtSumm8DownloadIgst.Text = txtSumm8DownloadCess.Text =
+                    txtSumm9DownloadTaxPayable.Text = txtSumm9DownloadPaid.Text =
+                    txtSumm10DownloadTurnover.Text = txtSumm10DownloadCgst.Text = txtSumm10DownloadSgst.Text = txtSumm10DownloadIgst.Text = txtSumm10DownloadCess.Text =
+                    txtSumm14DownloadTaxPayable.Text = txtSumm14DownloadTaxPaid.Text =
+                    txtSumm15DownloadRfdClaimed.Text = txtSumm15DownloadRfdSactioned.Text = txtSumm15DownloadRfdRejected.Text = txtSumm15DownloadRfdPending.Text =
+                    txtSumm15DownloadDmdOfTax.Text = txtSumm15DownloadDmdPaid.Text = txtSumm15DownloadDmdPending.Text =
+                    txtSumm16DownloadTotalCreditReversed.Text = txtSumm16DownloadTotalCreditAvailed.Text = string.Empty;
                 if (gstr9ASavedData != null)
                 {
                     // Only the first row of each table collection is used; any further rows are
                     // ignored. A null collection and an empty collection both yield null here, and
-                    // in either case that table's boxes are left untouched.
+                    // in either case that table's boxes are left blank.
                     Gstr9A.Table6DetailsOfTaxableOutwordSupplies savedData6 = gstr9ASavedData.Table6_DetailsOfTaxableOutwordSupplies?.FirstOrDefault();
                     if (savedData6 != null)
                     {
@@ -300,8 +318,7 @@ namespace EvviTo.Controls.GSTR
             {
                 // Any exception, including one from the database queries, is logged through
                 // ProgressPanel and swallowed. Boxes filled before the failure keep their new text
-                // and later ones keep their old text, so the screen can show a mix of the two
-                // loads.
+                // and later ones stay blank; if a query fails, every box keeps its old text.
                 Logger.DBError(ex, ProgressPanel);
             }
         }
