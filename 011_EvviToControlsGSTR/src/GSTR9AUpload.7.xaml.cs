@@ -59,8 +59,8 @@ namespace EvviTo.Controls.GSTR
                 double taxPayDemandCgstTax = 0, taxPayDemandSgstTax = 0, taxPayDemandCgstInterest = 0, taxPayDemandSgstInterest = 0, taxPayDemandCgstFee = 0, taxPayDemandSgstFee = 0,
                     taxPayDemandCgstPenality = 0, taxPayDemandSgstPenality = 0, taxPayDemandCgstOther = 0, taxPayDemandSgstOther = 0;
                 // Transaction code 30002 selects the demand row, and only the first match is used.
-                // If the row is missing, its locals stay zero and its offset blocks do nothing.
-                // The totals at the end still dereference the row.
+                // If the row is missing, its locals stay zero, its offset blocks do nothing and
+                // its totals at the end are skipped.
                 var taxPayExp = DataSource.TaxPayableAndOffsetLiabilityDetails.Where(t => t.TransactionCode == 30002).FirstOrDefault();
                 if (taxPayExp != null)
                 {
@@ -80,7 +80,7 @@ namespace EvviTo.Controls.GSTR
                     taxPayUnsetCgstPenality = 0, taxPayUnsetSgstPenality = 0, taxPayUnsetCgstOther = 0, taxPayUnsetSgstOther = 0;
                 // Transaction code 30003 selects the unsettled row, which is offset first. If it
                 // is missing, its offset blocks are skipped because every liability stays zero,
-                // but the totals that follow write through the null reference.
+                // and its totals are skipped as well.
                 var taxPayUnSetExp = DataSource.TaxPayableAndOffsetLiabilityDetails.Where(t => t.TransactionCode == 30003).FirstOrDefault();
                 if (taxPayUnSetExp != null)
                 {
@@ -277,10 +277,13 @@ namespace EvviTo.Controls.GSTR
                 // Payable totals sum the five payable heads, and Paid totals sum the five paid
                 // heads. A head that was skipped keeps whatever Paid value it already had, and
                 // that value is still counted here.
-                taxPayUnSetExp.CgstTotalPayable = (taxPayUnSetExp?.CgstTaxPayable ?? 0) + (taxPayUnSetExp?.CgstInterestPayable ?? 0) + (taxPayUnSetExp?.CgstFeesPayable ?? 0) + (taxPayUnSetExp?.CgstPenaltyPayable ?? 0) + (taxPayUnSetExp?.CgstOtherPayable ?? 0);
-                taxPayUnSetExp.CgstTotalPaid = (taxPayUnSetExp?.CgstTaxPaid ?? 0) + (taxPayUnSetExp?.CgstIntrestPaid ?? 0) + (taxPayUnSetExp?.CgstFeesPaid ?? 0) + (taxPayUnSetExp?.CgstPenaltyPaid ?? 0) + (taxPayUnSetExp?.CgstOtherPaid ?? 0);
-                taxPayUnSetExp.SgstTotalPayable = (taxPayUnSetExp?.SgstTaxPayable ?? 0) + (taxPayUnSetExp?.SgstInterestPayable ?? 0) + (taxPayUnSetExp?.SgstFeesPayable ?? 0) + (taxPayUnSetExp?.SgstPenaltyPayable ?? 0) + (taxPayUnSetExp?.SgstOtherPayable ?? 0);
-                taxPayUnSetExp.SgstTotalPaid = (taxPayUnSetExp?.SgstTaxPaid ?? 0) + (taxPayUnSetExp?.SgstInterestPaid ?? 0) + (taxPayUnSetExp?.SgstFeesPaid ?? 0) + (taxPayUnSetExp?.SgstPenaltyPaid ?? 0) + (taxPayUnSetExp?.SgstOtherPaid ?? 0);
+                if (taxPayUnSetExp != null)
+                {
+                    taxPayUnSetExp.CgstTotalPayable = (taxPayUnSetExp?.CgstTaxPayable ?? 0) + (taxPayUnSetExp?.CgstInterestPayable ?? 0) + (taxPayUnSetExp?.CgstFeesPayable ?? 0) + (taxPayUnSetExp?.CgstPenaltyPayable ?? 0) + (taxPayUnSetExp?.CgstOtherPayable ?? 0);
+                    taxPayUnSetExp.CgstTotalPaid = (taxPayUnSetExp?.CgstTaxPaid ?? 0) + (taxPayUnSetExp?.CgstIntrestPaid ?? 0) + (taxPayUnSetExp?.CgstFeesPaid ?? 0) + (taxPayUnSetExp?.CgstPenaltyPaid ?? 0) + (taxPayUnSetExp?.CgstOtherPaid ?? 0);
+                    taxPayUnSetExp.SgstTotalPayable = (taxPayUnSetExp?.SgstTaxPayable ?? 0) + (taxPayUnSetExp?.SgstInterestPayable ?? 0) + (taxPayUnSetExp?.SgstFeesPayable ?? 0) + (taxPayUnSetExp?.SgstPenaltyPayable ?? 0) + (taxPayUnSetExp?.SgstOtherPayable ?? 0);
+                    taxPayUnSetExp.SgstTotalPaid = (taxPayUnSetExp?.SgstTaxPaid ?? 0) + (taxPayUnSetExp?.SgstInterestPaid ?? 0) + (taxPayUnSetExp?.SgstFeesPaid ?? 0) + (taxPayUnSetExp?.SgstPenaltyPaid ?? 0) + (taxPayUnSetExp?.SgstOtherPaid ?? 0);
+                }
 
                 // The demand row is offset with whatever cash the unsettled row left. Cash that
                 // dropped by an unrounded amount can differ from the sum of the rounded Paid
@@ -446,10 +449,13 @@ namespace EvviTo.Controls.GSTR
                 }
                 // Demand row totals are recomputed in the same way, after all of its heads are
                 // offset.
-                taxPayExp.CgstTotalPayable = (taxPayExp?.CgstTaxPayable ?? 0) + (taxPayExp?.CgstInterestPayable ?? 0) + (taxPayExp?.CgstFeesPayable ?? 0) + (taxPayExp?.CgstPenaltyPayable ?? 0) + (taxPayExp?.CgstOtherPayable ?? 0);
-                taxPayExp.CgstTotalPaid = (taxPayExp?.CgstTaxPaid ?? 0) + (taxPayExp?.CgstIntrestPaid ?? 0) + (taxPayExp?.CgstFeesPaid ?? 0) + (taxPayExp?.CgstPenaltyPaid ?? 0) + (taxPayExp?.CgstOtherPaid ?? 0);
-                taxPayExp.SgstTotalPayable = (taxPayExp?.SgstTaxPayable ?? 0) + (taxPayExp?.SgstInterestPayable ?? 0) + (taxPayExp?.SgstFeesPayable ?? 0) + (taxPayExp?.SgstPenaltyPayable ?? 0) + (taxPayExp?.SgstOtherPayable ?? 0);
-                taxPayExp.SgstTotalPaid = (taxPayExp?.SgstTaxPaid ?? 0) + (taxPayExp?.SgstInterestPaid ?? 0) + (taxPayExp?.SgstFeesPaid ?? 0) + (taxPayExp?.SgstPenaltyPaid ?? 0) + (taxPayExp?.SgstOtherPaid ?? 0);
+                if (taxPayExp != null)
+                {
+                    taxPayExp.CgstTotalPayable = (taxPayExp?.CgstTaxPayable ?? 0) + (taxPayExp?.CgstInterestPayable ?? 0) + (taxPayExp?.CgstFeesPayable ?? 0) + (taxPayExp?.CgstPenaltyPayable ?? 0) + (taxPayExp?.CgstOtherPayable ?? 0);
+                    taxPayExp.CgstTotalPaid = (taxPayExp?.CgstTaxPaid ?? 0) + (taxPayExp?.CgstIntrestPaid ?? 0) + (taxPayExp?.CgstFeesPaid ?? 0) + (taxPayExp?.CgstPenaltyPaid ?? 0) + (taxPayExp?.CgstOtherPaid ?? 0);
+                    taxPayExp.SgstTotalPayable = (taxPayExp?.SgstTaxPayable ?? 0) + (taxPayExp?.SgstInterestPayable ?? 0) + (taxPayExp?.SgstFeesPayable ?? 0) + (taxPayExp?.SgstPenaltyPayable ?? 0) + (taxPayExp?.SgstOtherPayable ?? 0);
+                    taxPayExp.SgstTotalPaid = (taxPayExp?.SgstTaxPaid ?? 0) + (taxPayExp?.SgstInterestPaid ?? 0) + (taxPayExp?.SgstFeesPaid ?? 0) + (taxPayExp?.SgstPenaltyPaid ?? 0) + (taxPayExp?.SgstOtherPaid ?? 0);
+                }
 
             }
             catch (Exception ex)
