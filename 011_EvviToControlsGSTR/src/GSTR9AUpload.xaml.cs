@@ -77,6 +77,8 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var vm = (GSTR9AUpload)d;
+            if (vm.FY == null || vm.FY.Length < 5)
+                return;
             // FilingPeriod is "03" followed by FY from index 5 on, so FY must be at least 5
             // characters long or Substring throws. Example: FY "2023-2024" gives "032024".
             string oldPeriod = vm.FilingPeriod;
