@@ -93,10 +93,10 @@ namespace EvviTo.Controls.GSTR
                         // is added, so each statement keeps only one generated certificate;
                         // removal and insertion are both committed by the SaveGSTR9CData call
                         // below.
-                        var certTextB1 = DatabaseContext.dbGstr9cGeneratedCertTextPartB1.Where(x => x.Gstr9CId == DataSource.Gstr9CId).FirstOrDefault();
+                        var certTextB1 = DatabaseContext.dbGstr9cGeneratedCertTextPartB1.Where(x => x.Gstr9CId == DataSource.Gstr9CId).ToList();
                         if (certTextB1 != null)
                         {
-                            DatabaseContext.dbGstr9cGeneratedCertTextPartB1.Remove(certTextB1);
+                            DatabaseContext.dbGstr9cGeneratedCertTextPartB1.RemoveRange(certTextB1);
                         }
 
                         var certTextQualB1 = DatabaseContext.dbGstr9cGeneratedCertTextPartB1Qualification.Where(x => x.Gstr9CId == DataSource.Gstr9CId).ToList();
@@ -108,10 +108,10 @@ namespace EvviTo.Controls.GSTR
                             }
                         }
 
-                        var certTextB2 = DatabaseContext.dbGstr9cGeneratedCertTextPartB2.Where(x => x.Gstr9CId == DataSource.Gstr9CId).FirstOrDefault();
+                        var certTextB2 = DatabaseContext.dbGstr9cGeneratedCertTextPartB2.Where(x => x.Gstr9CId == DataSource.Gstr9CId).ToList();
                         if (certTextB2 != null)
                         {
-                            DatabaseContext.dbGstr9cGeneratedCertTextPartB2.Remove(certTextB2);
+                            DatabaseContext.dbGstr9cGeneratedCertTextPartB2.RemoveRange(certTextB2);
                         }
 
                         var certTextQualB2 = DatabaseContext.dbGstr9cGeneratedCertTextPartB2Qualification.Where(x => x.Gstr9CId == DataSource.Gstr9CId).ToList();
