@@ -1217,35 +1217,35 @@ namespace EvviTo.Controls.GSTR
                 // Maharashtra". When State is empty, the text ends with ", ".
                 StringBuilder Address = new StringBuilder();
 
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorBuildingNo))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorBuildingNo))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorBuildingNo).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorFlatNo))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorFlatNo))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorFlatNo).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorBuildingName))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorBuildingName))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorBuildingName).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorRoadStreet))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorRoadStreet))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorRoadStreet).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorCity))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorCity))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorCity).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorDistrict))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorDistrict))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorDistrict).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorPincode))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorPincode))
                 {
                     Address.Append("Pincode: " + AuditorRecomOnAdditionalLiability.AuditorPincode).Append(", ");
                 }
-                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability.AuditorState))
+                if (!String.IsNullOrEmpty(AuditorRecomOnAdditionalLiability?.AuditorState))
                 {
                     Address.Append(AuditorRecomOnAdditionalLiability.AuditorState);
                 }
@@ -1296,6 +1296,7 @@ namespace EvviTo.Controls.GSTR
                     var dialog = new System.Windows.Forms.SaveFileDialog();
                     dialog.Filter = "Export File Name (*.docx)|*.docx";
                     dialog.FilterIndex = 1;
+                    dialog.RestoreDirectory = true;
                     // The suggested name uses the GSTIN property, not DataSource.GSTIN, e.g.
                     // "<GSTIN>-<FY>-GSTR9C.docx".
                     dialog.FileName = String.Format("{0}-{1}-GSTR9C.docx", GSTIN, FY);
