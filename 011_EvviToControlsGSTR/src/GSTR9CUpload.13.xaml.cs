@@ -156,6 +156,7 @@ namespace EvviTo.Controls.GSTR
                         System.Windows.Forms.SaveFileDialog saveFile1 = new System.Windows.Forms.SaveFileDialog();
                         saveFile1.Filter = "Export File Name (*.docx)|*.docx";
                         saveFile1.FilterIndex = 1;
+                        saveFile1.RestoreDirectory = true;
                         saveFile1.FileName = string.Format("{0}-{1}-GSTR9C Certificate.docx", GSTIN, FY);
                         if (saveFile1.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                         {
@@ -284,6 +285,7 @@ namespace EvviTo.Controls.GSTR
                         System.Windows.Forms.SaveFileDialog saveFile1 = new System.Windows.Forms.SaveFileDialog();
                         saveFile1.Filter = "Export File Name (*.docx)|*.docx";
                         saveFile1.FilterIndex = 1;
+                        saveFile1.RestoreDirectory = true;
                         saveFile1.FileName = string.Format("{0}-{1}-GSTR9C Certificate.docx", GSTIN, FY);
                         if (saveFile1.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                         {
@@ -421,6 +423,7 @@ namespace EvviTo.Controls.GSTR
                     btnGenerateHashFile.Foreground = System.Windows.Media.Brushes.Green;
                     System.Windows.Forms.SaveFileDialog save = new System.Windows.Forms.SaveFileDialog
                     { Filter = "GSTR-9C Hash File to be Sign by Auditor (*.txt)|*.txt", FilterIndex = 1, FileName = GSTIN + "_" + FilingPeriod + "_GSTR9C_Hash" };
+                    save.RestoreDirectory = true;
                     if (save.ShowDialog() != System.Windows.Forms.DialogResult.Cancel)
                     {
                         // The hash is written alone, with no line break, so the auditor's tool
@@ -464,12 +467,14 @@ namespace EvviTo.Controls.GSTR
                         Filter = "Hash File Signed with Auditor DSC (*.txt) | *.txt",
                         Title = "Import Hash File Signed with Auditor DSC"
                     };
+                    openFileDialog.RestoreDirectory = true;
 
-                    // Returning here skips the InProgress reset at the end of the method, so the
-                    // panel stays busy after a cancel; the same holds for the three error returns
+                    // Returning here clears InProgress first, so the panel is released after a
+                    // cancel; the same holds for the three error returns
                     // below.
                     if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                     {
+                        this.InProgress = false;
                         return;
                     }
 
@@ -477,6 +482,7 @@ namespace EvviTo.Controls.GSTR
                     if (string.IsNullOrEmpty(signedHash))
                     {
                         this.ProgressPanel.dbLastAction = "Error ImportSignedHash: Invalid File. Please import proper file";
+                        this.InProgress = false;
                         return;
                     }
 
@@ -487,6 +493,7 @@ namespace EvviTo.Controls.GSTR
                     if (signedHashArray.Count() <= 1)
                     {
                         this.ProgressPanel.dbLastAction = "Error ImportSignedHash: Invalid File. Please import proper file";
+                        this.InProgress = false;
                         return;
                     }
                     // AuditedSignature was set to "Hash:" plus the server hash, so element 1 is
@@ -500,6 +507,7 @@ namespace EvviTo.Controls.GSTR
                     if (Hash != SignHash)
                     {
                         this.ProgressPanel.dbLastAction = "Error ImportSignedHash: Generated Hash not match with Imported Signed Hash File Hash.";
+                        this.InProgress = false;
                         return;
                     }
 
