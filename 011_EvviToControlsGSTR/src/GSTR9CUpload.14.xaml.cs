@@ -61,7 +61,14 @@ namespace EvviTo.Controls.GSTR
         {
             // The name is resolved by the shell through the working directory and PATH. No
             // arguments are passed.
-            Process.Start("GstDscUtility");
+            try
+            {
+                Process.Start("GstDscUtility");
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
         }
 
         private void GenerateUDIN(object sender, RoutedEventArgs e)
@@ -105,7 +112,7 @@ namespace EvviTo.Controls.GSTR
             var res = new clsUdinGeraration();
 
             // lst is passed by ref, so Generate may change or replace the list the caller holds.
-            res.Generate(CertificateDetails.MembershipNo, udinModel.MemberPassword, udinModel.DocumentType, udinModel.ParticularOfSection, "", udinModel.DateOfSigningReport, udinModel.DocumentDescription, udinModel.InternalRemark, ref lst);
+            res.Generate(udinModel.MembershipNo, udinModel.MemberPassword, udinModel.DocumentType, udinModel.ParticularOfSection, "", udinModel.DateOfSigningReport, udinModel.DocumentDescription, udinModel.InternalRemark, ref lst);
         }
 
         /// <summary>
