@@ -103,12 +103,23 @@ namespace EvviTo.Controls.GSTR
                 DocVerificationError.Visibility = Visibility.Hidden;
                 TabVerification.Foreground = System.Windows.Media.Brushes.Black;
 
-                // Document messages are cleared here because MarkErrorInDataSource appends to them
-                // with +=. Otherwise repeated status checks would pile up old errors.
+                // Document, section and top-level messages are cleared here because
+                // MarkErrorInDataSource appends to them with +=. Otherwise repeated status checks
+                // would pile up old errors.
                 foreach (var item in DataSource.DocumentUploadDetails)
                 {
                     item.ErrorMessage = "";
                 }
+                Table5_ReconciliationOfGrossTurnover.ErrorMessage = "";
+                Table7_ReconciliationOfTaxableTurnover.ErrorMessage = "";
+                Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.ErrorMessage = "";
+                Table11_AdditionalAmtPayableButNotPaid.ErrorMessage = "";
+                Table12_ReconciliationOfNetItc.ErrorMessage = "";
+                Table14_ReconciliationOfItcDeclInGstr9WithItcAvail.ErrorMessage = "";
+                Table16_TaxPayableOnUnReconciledDifferenceInItc.ErrorMessage = "";
+                AuditorRecomOnAdditionalLiability.ErrorMessage = "";
+                CertificateDetails.ErrorMessage = "";
+                DataSource.ErrorMessage = "";
 
                 // Markers are repainted only when the portal sent an error report. Without one,
                 // everything stays in the reset state above.
@@ -421,6 +432,7 @@ namespace EvviTo.Controls.GSTR
                 System.Windows.Forms.OpenFileDialog OpenDialog = new System.Windows.Forms.OpenFileDialog();
                 OpenDialog.Filter = "Json File(*.json) | *.json";
                 OpenDialog.Title = "Select GSTR-9C Json File For Import";
+                OpenDialog.RestoreDirectory = true;
                 if (OpenDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 { return; }
 
@@ -460,7 +472,8 @@ namespace EvviTo.Controls.GSTR
                                                   s.ViewMode == ViewMode).FirstOrDefaultAsync();
                     // The stored record for this client, period and view mode is removed before
                     // the imported object takes its place and is saved.
-                    DatabaseContext.dbGstr9c.Remove(tempDS);
+                    if (tempDS != null)
+                        DatabaseContext.dbGstr9c.Remove(tempDS);
 
                     LoadDatasourceDependentObject(dsGetGstr9C);
                     DataSource = dsGetGstr9C;
@@ -552,6 +565,7 @@ namespace EvviTo.Controls.GSTR
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "GSTR-9C JSon Files (*.json)|*.json";
                 SaveDialog.FilterIndex = 1;
+                SaveDialog.RestoreDirectory = true;
                 // The suggested file name is GSTIN_period, for example "<gstin>_032019".
                 SaveDialog.FileName = _DataSource.GSTIN + "_" + _DataSource.FilingPeriod;
                 if (SaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
