@@ -1705,20 +1705,19 @@ namespace EvviTo.Controls.GSTR
                     var saveFileDialog2 = new System.Windows.Forms.SaveFileDialog();
                     saveFileDialog2.Filter = "Export File Name (*.docx)|*.docx";
                     saveFileDialog2.FilterIndex = 1;
+                    saveFileDialog2.RestoreDirectory = true;
                     // The suggested file name is "{GSTIN}-{FY}-GSTR9C.docx". It uses the GSTIN
                     // property, not DataSource.GSTIN, so the two must agree for the name to match
                     // the content.
                     saveFileDialog2.FileName = string.Format("{0}-{1}-GSTR9C.docx", GSTIN, FY);
 
-                    // A cancelled dialog records the status text shown here.
-                    if (saveFileDialog2.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
+                    // A confirmed dialog saves the document and records the status text shown here.
+                    if (saveFileDialog2.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
+                        // The document is written as .docx to the name chosen in the dialog.
+                        document.Save(saveFileDialog2.FileName, FormatType.Docx);
                         ProgressPanel.apiLastAction = "GSTR-9C Exported to Word.";
                     }
-
-                    // The document is written as .docx to whatever name the dialog holds when this
-                    // line runs.
-                    document.Save(saveFileDialog2.FileName, FormatType.Docx);
 
                 }
                 else
