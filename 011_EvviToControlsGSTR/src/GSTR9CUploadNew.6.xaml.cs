@@ -198,12 +198,21 @@ namespace EvviTo.Controls.GSTR
 
                 TabUploadDocuments.Foreground = Brushes.Black;
 
-                // Document messages are cleared here because MarkErrorInDataSource only appends to
-                // them.
+                // Document, table and top-level messages are cleared here because
+                // MarkErrorInDataSource only appends to them.
                 foreach (EvviTo.Core.Gstr9C.DocumentUpload document in DataSource.DocumentUploadDetails)
                 {
                     document.ErrorMessage = "";
                 }
+                Table5_ReconciliationOfGrossTurnover.ErrorMessage = "";
+                Table7_ReconciliationOfTaxableTurnover.ErrorMessage = "";
+                Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.ErrorMessage = "";
+                Table11_AdditionalAmtPayableButNotPaid.ErrorMessage = "";
+                Table12_ReconciliationOfNetItc.ErrorMessage = "";
+                Table14_ReconciliationOfItcDeclInGstr9WithItcAvail.ErrorMessage = "";
+                Table16_TaxPayableOnUnReconciledDifferenceInItc.ErrorMessage = "";
+                AuditorRecomOnAdditionalLiability.ErrorMessage = "";
+                DataSource.ErrorMessage = "";
 
                 if (txnResp.RespObj != null && txnResp.RespObj.error_report != null)
                 {
@@ -228,7 +237,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Appends the portal's errors to each table's ErrorMessage as numbered lines "n.
         /// code:attribute:message" and colours the matching tab red. The table ErrorMessage strings
-        /// are appended to and not cleared here, so repeated checks add to the earlier text. Any
+        /// are appended to and not cleared here, so the caller must clear them first. Any
         /// exception is logged and leaves the marks applied so far.
         /// </summary>
         private void MarkErrorInDataSource(Gstr9CReturnStatusJson ReturnStatus)
@@ -432,7 +441,7 @@ namespace EvviTo.Controls.GSTR
                     // added once per document.
                     foreach (var document in this.DataSource.DocumentUploadDetails)
                     {
-                        foreach (var error in errorReport.certificate.cert_data.errors)
+                        foreach (var error in errorReport.dcupdtls.errors)
                         {
                             i++;
 
