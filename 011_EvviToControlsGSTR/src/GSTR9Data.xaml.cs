@@ -21,8 +21,8 @@ namespace EvviTo.Controls.GSTR
         public virtual async Task<TxnRespWithTransAndRefID> UplaodDataAsync(APISession ApiSesssion, string ReturnPeriod)
         {
             GSTR9Json jGSTR9 = new GSTR9Json();
-            // If filling the model throws, the error is logged and the partly filled model still
-            // goes on to validation, which should then report what is missing.
+            // If filling the model throws, the error is logged and an unsuccessful response is
+            // returned, so a partly filled model is neither validated nor uploaded.
             try
             {
                 jGSTR9.gstin = GSTIN;
@@ -32,6 +32,7 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.APIError(ex, ProgressPanel);
+                return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - Could not prepare data for upload. " + ex.Message };
             }
             string payload = JsonConvert.SerializeObject(jGSTR9, Newtonsoft.Json.Formatting.Indented, APITools.jsonSettings);
             ProgressPanel.progressText = "Validation Json with Schema...";
