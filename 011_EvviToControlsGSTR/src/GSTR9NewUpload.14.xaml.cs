@@ -286,7 +286,7 @@ namespace EvviTo.Controls.GSTR
                 bookmarkNavigator.MoveToBookmark("ItcInwardSupplySgst");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.ItcInwardSupplySgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                 bookmarkNavigator.MoveToBookmark("ItcInwardSupplyIgst");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.ItcInwardSupplyIgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                 bookmarkNavigator.MoveToBookmark("ItcInwardSupplyCess");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.ItcInwardSupplyCess ?? 0).ToString("N2", new CultureInfo("en-IN")));
-                bookmarkNavigator.MoveToBookmark("DifferenceABCCgst");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo.DifferenceABCCgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
+                bookmarkNavigator.MoveToBookmark("DifferenceABCCgst");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.DifferenceABCCgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                 bookmarkNavigator.MoveToBookmark("DifferenceABCSgst");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.DifferenceABCSgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                 bookmarkNavigator.MoveToBookmark("DifferenceABCIgst");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.DifferenceABCIgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                 bookmarkNavigator.MoveToBookmark("DifferenceABCCess");bookmarkNavigator.InsertText((Table8_OtherItcRelatedInfo?.DifferenceABCCess ?? 0).ToString("N2", new CultureInfo("en-IN")));
@@ -538,6 +538,7 @@ namespace EvviTo.Controls.GSTR
                     SaveFileDialog SaveDialog = new SaveFileDialog();
                     SaveDialog.Filter = "Export File Name (*.docx)|*.docx";
                     SaveDialog.FilterIndex = 1;
+                    SaveDialog.RestoreDirectory = true;
                     // The suggested file name is GSTIN-FY-GSTR9.docx. If the user cancels, nothing
                     // is saved and the last-action text is not updated.
                     SaveDialog.FileName = $"{GSTIN}-{FY}-GSTR9.docx";
