@@ -91,15 +91,10 @@ namespace EvviTo.Controls.GSTR
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                     return;
                 int iRow = 0;
-                // Existing rows are deleted and committed before the file is read. A parse error
-                // later on leaves the database table empty, with only the rows read so far shown
-                // in the grid.
-                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
-                {
-                    DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
-                    DatabaseContext.SaveChanges();
-                }
-                DataSource.Table17_HsnOutSupplySummary = new System.Collections.ObjectModel.ObservableCollection<Gstr9.Table17HsnOutSupplySummary>();
+                // Rows are read into a new collection first. Existing rows are deleted and
+                // committed only after the whole file has been read, so a parse error keeps them.
+                var importedRows = new System.Collections.ObjectModel.ObservableCollection<Gstr9.Table17HsnOutSupplySummary>();
+                bool endReached = false;
                 using (var sr = new StreamReader(openFileDialog.FileName))
                 {
                     while (!sr.EndOfStream)
@@ -116,8 +111,8 @@ namespace EvviTo.Controls.GSTR
                             // without any message.
                             if (string.IsNullOrEmpty(columns[0]))
                             {
-                                MessageBox.Show("File Imported Successfully");
-                                return;
+                                endReached = true;
+                                break;
                             }
                             Gstr9.Table17HsnOutSupplySummary hsn = new Gstr9.Table17HsnOutSupplySummary()
                             {
@@ -130,9 +125,8 @@ namespace EvviTo.Controls.GSTR
                             if (columns.Length > 2 && columns[2].Contains("-")) hsn.UnitOfMeasure = columns[2].Split('-')[0];
                             if (columns.Length > 3 && !string.IsNullOrEmpty(columns[3])) hsn.Quantity = Convert.ToDouble(columns[3]);
                             if (columns.Length > 4 && !string.IsNullOrEmpty(columns[4])) hsn.TaxableValue = Convert.ToDouble(columns[4].Replace(",", ""));
-                            // Only the first character is kept. An empty column throws here, and
-                            // the exception is logged by the catch below.
-                            if (columns.Length > 5) hsn.IsConcesstional = columns[5].Substring(0, 1);
+                            // Only the first character is kept. An empty column leaves it unset.
+                            if (columns.Length > 5 && !string.IsNullOrEmpty(columns[5])) hsn.IsConcesstional = columns[5].Substring(0, 1);
                             if (columns.Length > 6 && !string.IsNullOrEmpty(columns[6])) hsn.Rate = Convert.ToDouble(columns[6].Replace("%", "")); //Rate
                             if (columns.Length > 7 && !string.IsNullOrEmpty(columns[7])) hsn.Igst = Convert.ToDouble(columns[7].Replace(",", ""));
                             if (columns.Length > 8 && !string.IsNullOrEmpty(columns[8])) hsn.Cgst = Convert.ToDouble(columns[8].Replace(",", ""));
@@ -145,10 +139,21 @@ namespace EvviTo.Controls.GSTR
                             // Cess is read but not included in the total. For example, 90 + 45 +
                             // 45 gives 180.00.
                             hsn.TotalTax = Math.Round((hsn.Igst ?? 0) + (hsn.Cgst ?? 0) + (hsn.Sgst ?? 0), 2);
-                            DataSource.Table17_HsnOutSupplySummary.Add(hsn);
+                            importedRows.Add(hsn);
                         }
                         iRow++;
                     }
+                }
+                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
+                {
+                    DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
+                    DatabaseContext.SaveChanges();
+                }
+                DataSource.Table17_HsnOutSupplySummary = importedRows;
+                if (endReached)
+                {
+                    MessageBox.Show("File Imported Successfully");
+                    return;
                 }
 
             }
@@ -180,9 +185,8 @@ namespace EvviTo.Controls.GSTR
                 }
                 DataSource.Table17_HsnOutSupplySummary = new System.Collections.ObjectModel.ObservableCollection<Gstr9.Table17HsnOutSupplySummary>();
                 // Distinct compares all six fields by value, so rows differing only in Description
-                // or UnitOfMeasure stay as separate groups. The sums below match on only four of
-                // them (IsConcesstional, HsnSac, ActionFlag, Rate), so each such group gets the
-                // same totals.
+                // or UnitOfMeasure stay as separate groups. The sums below match on the same six
+                // fields, so each group gets only its own totals.
                 foreach (var item in dt.Select(x => new { x.ActionFlag, x.HsnSac, x.Rate, x.UnitOfMeasure, x.IsConcesstional, x.Description }).Distinct())
                 {
                     var newRow = new Gstr9.Table17HsnOutSupplySummary();
@@ -194,16 +198,16 @@ namespace EvviTo.Controls.GSTR
                         newRow.Description = item.Description;
                         // Sum over nullable doubles treats null as zero, so a group whose values
                         // are all null sums to 0.
-                        newRow.ActualTax = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.ActualTax);
-                        newRow.Cess = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.Cess);
-                        newRow.Cgst = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.Cgst);
-                        newRow.Igst = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.Igst);
-                        newRow.Sgst = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.Sgst);
-                        newRow.TaxableValue = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.TaxableValue);
-                        newRow.TotalTax = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.TotalTax);
+                        newRow.ActualTax = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.ActualTax);
+                        newRow.Cess = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.Cess);
+                        newRow.Cgst = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.Cgst);
+                        newRow.Igst = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.Igst);
+                        newRow.Sgst = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.Sgst);
+                        newRow.TaxableValue = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.TaxableValue);
+                        newRow.TotalTax = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.TotalTax);
                         newRow.UnitOfMeasure = item.UnitOfMeasure;
                         newRow.IsConcesstional = item.IsConcesstional;
-                        newRow.Quantity = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate).Sum(x => x.Quantity);
+                        newRow.Quantity = dt.Where(x => x.IsConcesstional == item.IsConcesstional && x.HsnSac == item.HsnSac && x.ActionFlag == item.ActionFlag && x.Rate == item.Rate && x.Description == item.Description && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.Quantity);
                         newRow.Rate = item.Rate;
                     }
                     DataSource.Table17_HsnOutSupplySummary.Add(newRow);
@@ -239,14 +243,10 @@ namespace EvviTo.Controls.GSTR
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                     return;
                 int iRow = 0;
-                // Existing rows are deleted and committed before the file is read. A parse error
-                // later on leaves the database table empty.
-                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
-                {
-                    DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
-                    DatabaseContext.SaveChanges();
-                }
-                DataSource.Table18_HsnInSupplySummary = new System.Collections.ObjectModel.ObservableCollection<Gstr9.Table18HsnInSupplySummary>();
+                // Rows are read into a new collection first. Existing rows are deleted and
+                // committed only after the whole file has been read, so a parse error keeps them.
+                var importedRows = new System.Collections.ObjectModel.ObservableCollection<Gstr9.Table18HsnInSupplySummary>();
+                bool endReached = false;
                 using (var sr = new StreamReader(openFileDialog.FileName))
                 {
                     while (!sr.EndOfStream)
@@ -259,8 +259,8 @@ namespace EvviTo.Controls.GSTR
                             // place the success message appears.
                             if (string.IsNullOrEmpty(columns[0]))
                             {
-                                MessageBox.Show("File Imported Successfully");
-                                return;
+                                endReached = true;
+                                break;
                             }
                             // Unlike table 17, the HSN code here is stored without trimming.
                             Gstr9.Table18HsnInSupplySummary hsn = new Gstr9.Table18HsnInSupplySummary()
@@ -272,9 +272,8 @@ namespace EvviTo.Controls.GSTR
                             if (columns.Length > 2 && columns[2].Contains("-")) hsn.UnitOfMeasure = columns[2].Split('-')[0];
                             if (columns.Length > 3 && !string.IsNullOrEmpty(columns[3])) hsn.Quantity = Convert.ToDouble(columns[3]);
                             if (columns.Length > 4 && !string.IsNullOrEmpty(columns[4])) hsn.TaxableValue = Convert.ToDouble(columns[4].Replace(",", ""));
-                            // Only the first character is kept. An empty column throws here, and
-                            // the exception is caught and logged.
-                            if (columns.Length > 5) hsn.IsConcesstional = columns[5].Substring(0, 1);
+                            // Only the first character is kept. An empty column leaves it unset.
+                            if (columns.Length > 5 && !string.IsNullOrEmpty(columns[5])) hsn.IsConcesstional = columns[5].Substring(0, 1);
                             if (columns.Length > 6 && !string.IsNullOrEmpty(columns[6])) hsn.Rate = Convert.ToDouble(columns[6].Replace("%", "")); //Rate
                             if (columns.Length > 7 && !string.IsNullOrEmpty(columns[7])) hsn.Igst = Convert.ToDouble(columns[7].Replace(",", ""));
                             if (columns.Length > 8 && !string.IsNullOrEmpty(columns[8])) hsn.Cgst = Convert.ToDouble(columns[8].Replace(",", ""));
@@ -285,10 +284,21 @@ namespace EvviTo.Controls.GSTR
                             hsn.ActualTax = Math.Round((hsn.TaxableValue ?? 0) * ((hsn.Rate ?? 0) / 100), 2);
                             hsn.TotalTax = Math.Round((hsn.Igst ?? 0) + (hsn.Cgst ?? 0) + (hsn.Sgst ?? 0), 2);
 
-                            DataSource.Table18_HsnInSupplySummary.Add(hsn);
+                            importedRows.Add(hsn);
                         }
                         iRow++;
                     }
+                }
+                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
+                {
+                    DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
+                    DatabaseContext.SaveChanges();
+                }
+                DataSource.Table18_HsnInSupplySummary = importedRows;
+                if (endReached)
+                {
+                    MessageBox.Show("File Imported Successfully");
+                    return;
                 }
             }
             catch (Exception ex)
