@@ -92,10 +92,9 @@ namespace EvviTo.Controls.GSTR
                             // A row is a duplicate when another row has the same trimmed HSN,
                             // Rate, trimmed unit and concession flag; the row itself is always in
                             // the list, hence Count() > 1. Every row in the group gets flagged,
-                            // not just the later ones. Rows with an empty HSN are skipped, but a
-                            // matching row with a null unit would throw here and end the whole run
-                            // in the catch.
-                            var dupeList = (from x in DataSource.Table18_HsnInSupplySummary where (!string.IsNullOrEmpty(x.HsnSac)) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && x.UnitOfMeasure.Trim() == item.UnitOfMeasure.Trim() && x.IsConcesstional == item.IsConcesstional select x).ToList();
+                            // not just the later ones. Rows with an empty HSN or an empty unit
+                            // are skipped.
+                            var dupeList = (from x in DataSource.Table18_HsnInSupplySummary where (!string.IsNullOrEmpty(x.HsnSac)) && x.HsnSac.Trim() == item.HsnSac.Trim() && x.Rate == item.Rate && (!string.IsNullOrEmpty(x.UnitOfMeasure)) && x.UnitOfMeasure.Trim() == item.UnitOfMeasure.Trim() && x.IsConcesstional == item.IsConcesstional select x).ToList();
                             if (dupeList != null && dupeList.Count() > 1)
                             {
                                 check = false;
