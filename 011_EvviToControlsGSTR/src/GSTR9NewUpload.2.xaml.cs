@@ -79,11 +79,13 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(FilingPeriodProperty, value); }
         }
 
+        private String savingFilingPeriod;
+
         /// <summary>
         /// Runs when the filing period changes. Unsaved edits are written first and only then
         /// reloaded, so the status and form data in memory are not discarded. At this point
-        /// FilingPeriod already holds the new value, so the save uses the new period's key rather
-        /// than the old one.
+        /// FilingPeriod already holds the new value, so the save is given the old period's key
+        /// explicitly.
         /// </summary>
         private static async void FilingPeriodCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -94,7 +96,9 @@ namespace EvviTo.Controls.GSTR
             if (GSTR9NewUpload.IsFormDataChanged)
             {
                 GSTR9NewUpload.SaveReturnStatusDataBegin?.Invoke(GSTR9NewUpload, null);
+                GSTR9NewUpload.savingFilingPeriod = (String)e.OldValue;
                 await GSTR9NewUpload.SaveReturnStatusData();
+                GSTR9NewUpload.savingFilingPeriod = null;
                 GSTR9NewUpload.SaveReturnStatusDataCompleted?.Invoke(GSTR9NewUpload, null);
 
                 GSTR9NewUpload.SaveDataBegin?.Invoke(GSTR9NewUpload, null);
@@ -479,7 +483,8 @@ namespace EvviTo.Controls.GSTR
                 // in-memory set, so the database ends up holding exactly what
                 // DataSourceReturnStatus holds. ToList runs the query before RemoveRange, so the
                 // tracked rows are gathered before any of them are removed.
-                var ds = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == this.TaxPayerID && s.FilingPeriod == this.FilingPeriod && s.FormName == "GSTR9").ToList());
+                var period = savingFilingPeriod ?? this.FilingPeriod;
+                var ds = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == this.TaxPayerID && s.FilingPeriod == period && s.FormName == "GSTR9").ToList());
                 // A collection built from ToList is never null, so this block always runs. An
                 // empty match just removes nothing.
                 if (ds != null)
