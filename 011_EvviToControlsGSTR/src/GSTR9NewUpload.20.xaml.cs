@@ -24,13 +24,12 @@ namespace EvviTo.Controls.GSTR
                     data.Add(newData);
                 }
 
-                // An empty summary skips the delete and its save, leaving nothing to remove.
+                // An empty summary skips the delete, leaving nothing to remove.
                 if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
                 {
-                    // The old rows are deleted and saved before the merged ones are built, so a
-                    // failure after this point leaves the table emptied in the database.
+                    // The old rows are marked for deletion here and saved together with the
+                    // merged ones below.
                     DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
-                    DatabaseContext.SaveChanges();
                 }
 
                 DataSource.Table18_HsnInSupplySummary = new ObservableCollection<Gstr9.Table18HsnInSupplySummary>();
@@ -54,18 +53,19 @@ namespace EvviTo.Controls.GSTR
                     newItem.ActionFlag = item.ActionFlag;
                     newItem.HsnSac = item.HsnSac;
                     newItem.Description = item.Description;
-                    // Each amount is summed over all copied rows sharing this HsnSac and Rate,
-                    // whatever their other fields hold.
-                    newItem.ActualTax = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.ActualTax);
-                    newItem.Cess = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.Cess);
-                    newItem.Cgst = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.Cgst);
-                    newItem.Igst = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.Igst);
-                    newItem.Sgst = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.Sgst);
-                    newItem.TaxableValue = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.TaxableValue);
-                    newItem.TotalTax = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.TotalTax);
+                    // Each amount is summed over all copied rows sharing every field of this
+                    // distinct mix.
+                    var matching = data.Where(x => x.ActionFlag == item.ActionFlag && x.HsnSac == item.HsnSac && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure && x.IsConcesstional == item.IsConcesstional && x.Description == item.Description).ToList();
+                    newItem.ActualTax = matching.Sum(x => x.ActualTax);
+                    newItem.Cess = matching.Sum(x => x.Cess);
+                    newItem.Cgst = matching.Sum(x => x.Cgst);
+                    newItem.Igst = matching.Sum(x => x.Igst);
+                    newItem.Sgst = matching.Sum(x => x.Sgst);
+                    newItem.TaxableValue = matching.Sum(x => x.TaxableValue);
+                    newItem.TotalTax = matching.Sum(x => x.TotalTax);
                     newItem.UnitOfMeasure = item.UnitOfMeasure;
                     newItem.IsConcesstional = item.IsConcesstional;
-                    newItem.Quantity = data.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.Quantity);
+                    newItem.Quantity = matching.Sum(x => x.Quantity);
                     newItem.Rate = item.Rate;
                     DataSource.Table18_HsnInSupplySummary.Add(newItem);
                
