@@ -274,10 +274,13 @@ namespace EvviTo.Controls.GSTR
 				// above, so they show the original amounts owed. The paid totals add up whatever
 				// is in the Paid fields, including values from earlier runs for heads skipped this
 				// time. GetValueOrDefault counts a null field as zero.
-				secondLiability.CgstTotalPayable = secondLiability?.CgstTaxPayable.GetValueOrDefault() + secondLiability?.CgstInterestPayable.GetValueOrDefault() + secondLiability?.CgstFeesPayable.GetValueOrDefault() + secondLiability?.CgstPenaltyPayable.GetValueOrDefault() + secondLiability?.CgstOtherPayable.GetValueOrDefault();
-				secondLiability.CgstTotalPaid = secondLiability?.CgstTaxPaid.GetValueOrDefault() + secondLiability?.CgstIntrestPaid.GetValueOrDefault() + secondLiability?.CgstFeesPaid.GetValueOrDefault() + secondLiability?.CgstPenaltyPaid.GetValueOrDefault() + secondLiability?.CgstOtherPaid.GetValueOrDefault();
-				secondLiability.SgstTotalPayable = secondLiability?.SgstTaxPayable.GetValueOrDefault() + secondLiability?.SgstInterestPayable.GetValueOrDefault() + secondLiability?.SgstFeesPayable.GetValueOrDefault() + secondLiability?.SgstPenaltyPayable.GetValueOrDefault() + secondLiability?.SgstOtherPayable.GetValueOrDefault();
-				secondLiability.SgstTotalPaid = secondLiability?.SgstTaxPaid.GetValueOrDefault() + secondLiability?.SgstInterestPaid.GetValueOrDefault() + secondLiability?.SgstFeesPaid.GetValueOrDefault() + secondLiability?.SgstPenaltyPaid.GetValueOrDefault() + secondLiability?.SgstOtherPaid.GetValueOrDefault();
+				if (secondLiability != null)
+				{
+					secondLiability.CgstTotalPayable = secondLiability?.CgstTaxPayable.GetValueOrDefault() + secondLiability?.CgstInterestPayable.GetValueOrDefault() + secondLiability?.CgstFeesPayable.GetValueOrDefault() + secondLiability?.CgstPenaltyPayable.GetValueOrDefault() + secondLiability?.CgstOtherPayable.GetValueOrDefault();
+					secondLiability.CgstTotalPaid = secondLiability?.CgstTaxPaid.GetValueOrDefault() + secondLiability?.CgstIntrestPaid.GetValueOrDefault() + secondLiability?.CgstFeesPaid.GetValueOrDefault() + secondLiability?.CgstPenaltyPaid.GetValueOrDefault() + secondLiability?.CgstOtherPaid.GetValueOrDefault();
+					secondLiability.SgstTotalPayable = secondLiability?.SgstTaxPayable.GetValueOrDefault() + secondLiability?.SgstInterestPayable.GetValueOrDefault() + secondLiability?.SgstFeesPayable.GetValueOrDefault() + secondLiability?.SgstPenaltyPayable.GetValueOrDefault() + secondLiability?.SgstOtherPayable.GetValueOrDefault();
+					secondLiability.SgstTotalPaid = secondLiability?.SgstTaxPaid.GetValueOrDefault() + secondLiability?.SgstInterestPaid.GetValueOrDefault() + secondLiability?.SgstFeesPaid.GetValueOrDefault() + secondLiability?.SgstPenaltyPaid.GetValueOrDefault() + secondLiability?.SgstOtherPaid.GetValueOrDefault();
+				}
 				// Cash here is what remains after the 30003 row was paid, still unrounded, so
 				// small rounding remainders can carry over into this row.
 				if (cashCgstTax > 0.0 && firstCgstTax > 0.0)
@@ -437,10 +440,13 @@ namespace EvviTo.Controls.GSTR
 				// These totals follow the same rules as those for the 30003 row: payable totals
 				// come from the Payable fields, and paid totals include any Paid value that was
 				// left in place.
-				firstLiability.CgstTotalPayable = firstLiability?.CgstTaxPayable.GetValueOrDefault() + firstLiability?.CgstInterestPayable.GetValueOrDefault() + firstLiability?.CgstFeesPayable.GetValueOrDefault() + firstLiability?.CgstPenaltyPayable.GetValueOrDefault() + firstLiability?.CgstOtherPayable.GetValueOrDefault();
-				firstLiability.CgstTotalPaid = firstLiability?.CgstTaxPaid.GetValueOrDefault() + firstLiability?.CgstIntrestPaid.GetValueOrDefault() + firstLiability?.CgstFeesPaid.GetValueOrDefault() + firstLiability?.CgstPenaltyPaid.GetValueOrDefault() + firstLiability?.CgstOtherPaid.GetValueOrDefault();
-				firstLiability.SgstTotalPayable = firstLiability?.SgstTaxPayable.GetValueOrDefault() + firstLiability?.SgstInterestPayable.GetValueOrDefault() + firstLiability?.SgstFeesPayable.GetValueOrDefault() + firstLiability?.SgstPenaltyPayable.GetValueOrDefault() + firstLiability?.SgstOtherPayable.GetValueOrDefault();
-				firstLiability.SgstTotalPaid = firstLiability?.SgstTaxPaid.GetValueOrDefault() + firstLiability?.SgstInterestPaid.GetValueOrDefault() + firstLiability?.SgstFeesPaid.GetValueOrDefault() + firstLiability?.SgstPenaltyPaid.GetValueOrDefault() + firstLiability?.SgstOtherPaid.GetValueOrDefault();
+				if (firstLiability != null)
+				{
+					firstLiability.CgstTotalPayable = firstLiability?.CgstTaxPayable.GetValueOrDefault() + firstLiability?.CgstInterestPayable.GetValueOrDefault() + firstLiability?.CgstFeesPayable.GetValueOrDefault() + firstLiability?.CgstPenaltyPayable.GetValueOrDefault() + firstLiability?.CgstOtherPayable.GetValueOrDefault();
+					firstLiability.CgstTotalPaid = firstLiability?.CgstTaxPaid.GetValueOrDefault() + firstLiability?.CgstIntrestPaid.GetValueOrDefault() + firstLiability?.CgstFeesPaid.GetValueOrDefault() + firstLiability?.CgstPenaltyPaid.GetValueOrDefault() + firstLiability?.CgstOtherPaid.GetValueOrDefault();
+					firstLiability.SgstTotalPayable = firstLiability?.SgstTaxPayable.GetValueOrDefault() + firstLiability?.SgstInterestPayable.GetValueOrDefault() + firstLiability?.SgstFeesPayable.GetValueOrDefault() + firstLiability?.SgstPenaltyPayable.GetValueOrDefault() + firstLiability?.SgstOtherPayable.GetValueOrDefault();
+					firstLiability.SgstTotalPaid = firstLiability?.SgstTaxPaid.GetValueOrDefault() + firstLiability?.SgstInterestPaid.GetValueOrDefault() + firstLiability?.SgstFeesPaid.GetValueOrDefault() + firstLiability?.SgstPenaltyPaid.GetValueOrDefault() + firstLiability?.SgstOtherPaid.GetValueOrDefault();
+				}
 			}
 			catch (Exception ex)
 			{
