@@ -61,13 +61,28 @@ namespace EvviTo.Controls.GSTR
                 // The saved section must run before the downloaded section. Each downloaded total
                 // is compared with the text already placed in the matching saved box, not with the
                 // saved entity.
+                // The saved boxes are blanked first so that no figures from an earlier client or
+                // period remain when a saved record or table is absent.
+                txtSumm4SavedTaxableValue.Text = txtSumm4SavedCgst.Text = txtSumm4SavedSgst.Text = txtSumm4SavedIgst.Text = txtSumm4SavedCess.Text =
+                    txtSumm5SavedTaxableValue.Text =
+                    txtSumm6SavedCgst.Text = txtSumm6SavedSgst.Text = txtSumm6SavedIgst.Text = txtSumm6SavedCess.Text =
+                    txtSumm7SavedCgst.Text = txtSumm7SavedSgst.Text = txtSumm7SavedIgst.Text = txtSumm7SavedCess.Text =
+                    txtSumm8SavedCgst.Text = txtSumm8SavedSgst.Text = txtSumm8SavedIgst.Text = txtSumm8SavedCess.Text =
+                    txtSumm9SavedTaxPayable.Text = txtSumm9SavedTaxPaidByCash.Text = txtSumm9SavedTaxPaidByITC.Text =
+                    txtSumm10SavedTaxableValue.Text = txtSumm10SavedCgst.Text = txtSumm10SavedSgst.Text = txtSumm10SavedIgst.Text = txtSumm10SavedCess.Text =
+                    txtSumm14SavedTaxableValue.Text = txtSumm14SavedTaxPaid.Text =
+                    txtSumm15SavedRfdClaimed.Text = txtSumm15SavedRfdSactioned.Text = txtSumm15SavedRfdRejected.Text = txtSumm15SavedRfdPending.Text =
+                    txtSumm15SavedDmdOfTax.Text = txtSumm15SavedDmdPaid.Text = txtSumm15SavedDmdPending.Text =
+                    txtSumm16SavedTaxableValue.Text = txtSumm16SavedCgst.Text = txtSumm16SavedSgst.Text = txtSumm16SavedIgst.Text = txtSumm16SavedCess.Text =
+                    txtSumm17SavedNoOfRecords.Text = txtSumm17SavedTaxableValue.Text = txtSumm17SavedCgst.Text = txtSumm17SavedSgst.Text = txtSumm17SavedIgst.Text = txtSumm17SavedCess.Text =
+                    txtSumm18SavedNoOfRecords.Text = txtSumm18SavedTaxableValue.Text = txtSumm18SavedCgst.Text = txtSumm18SavedSgst.Text = txtSumm18SavedIgst.Text = txtSumm18SavedCess.Text = string.Empty;
                 if (gstr9SavedData != null)
                 {
                     // Table 4
                     Gstr9.Table4DetailsOfAdvInOutDuringFyTaxPayable gstr9Table4SavedData = gstr9SavedData.Table4_DetailsOfAdvInOutDuringFyTaxPayable?.FirstOrDefault();
                     // Only the first row of each table collection is summarised. A null or empty
-                    // collection gives null here, and the saved boxes for that table are left
-                    // untouched.
+                    // collection gives null here, and the saved boxes for that table stay
+                    // blank.
                     if (gstr9Table4SavedData != null)
                     {
                         // Each figure is rounded to 2 places with halves away from zero, then
@@ -282,8 +297,8 @@ namespace EvviTo.Controls.GSTR
 
                         // Values are compared as formatted text. Both sides pass through the same
                         // rounding and "N2" format under the same culture, so equal amounts give
-                        // equal strings. A saved box never filled in this run still holds its
-                        // earlier text, and the comparison uses that text.
+                        // equal strings. A saved box never filled in this run is blank, so it
+                        // never matches a downloaded figure.
                         if (txtSumm4DownloadTaxableValue.Text != txtSumm4SavedTaxableValue.Text)
                         {
                             IsSummaryMatch = false;
