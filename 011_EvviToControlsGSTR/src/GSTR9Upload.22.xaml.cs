@@ -120,18 +120,15 @@ namespace EvviTo.Controls.GSTR
                 System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
                 fileDialog.Filter = "Excel Csv File(*.csv) | *.csv";
                 fileDialog.Title = "Select CSV File For Import";
+                fileDialog.RestoreDirectory = true;
                 if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                     return;
                 int lineCount = 0;
 
-                // Existing rows are deleted and committed before the file is read. If the file
-                // later fails to parse, the old rows are already gone.
-                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
-                {
-                    this.DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
-                    this.DatabaseContext.SaveChanges();
-                }
-                DataSource.Table17_HsnOutSupplySummary = new ObservableCollection<Gstr9.Table17HsnOutSupplySummary>();
+                // Rows are read into a new collection first. Existing rows are deleted and
+                // committed only after the whole file has been read.
+                var importedRows = new ObservableCollection<Gstr9.Table17HsnOutSupplySummary>();
+                bool endReached = false;
 
                 using (StreamReader reader = new StreamReader(fileDialog.FileName))
                 {
@@ -141,14 +138,14 @@ namespace EvviTo.Controls.GSTR
                         // lineCount 0 is the header line, so it is skipped.
                         if (lineCount > 0)
                         {
-                            String[] values = inputLine.Split(new char[] { ',' });
+                            String[] values = SplitCsvLine(inputLine);
 
                             // The first line with an empty first column ends the import and shows
                             // the success message. Any lines after it are ignored.
                             if (string.IsNullOrEmpty(values[0]))
                             {
-                                MessageBox.Show("File Imported Successfully");
-                                return;
+                                endReached = true;
+                                break;
                             }
 
                             Gstr9.Table17HsnOutSupplySummary objOutSupply = new Gstr9.Table17HsnOutSupplySummary();
@@ -165,9 +162,8 @@ namespace EvviTo.Controls.GSTR
                                 objOutSupply.Quantity = Convert.ToDouble(values[3]);
                             if (values.Length > 4 && !string.IsNullOrEmpty(values[4]))
                                 objOutSupply.TaxableValue = Convert.ToDouble(values[4].Replace(",", ""));
-                            // Only the first character is kept. An empty field throws, the error
-                            // is logged, and the rows parsed so far stay in the grid.
-                            if (values.Length > 5)
+                            // Only the first character is kept. An empty field is left unset.
+                            if (values.Length > 5 && !string.IsNullOrEmpty(values[5]))
                                 objOutSupply.IsConcesstional = values[5].Substring(0, 1);
                             // A trailing percent sign is removed, so "18%" becomes 18.
                             if (values.Length > 6 && !string.IsNullOrEmpty(values[6]))
@@ -188,10 +184,22 @@ namespace EvviTo.Controls.GSTR
                             // TotalTax adds IGST, CGST and SGST only; cess is not included. For
                             // example, 0 + 90 + 90 gives 180.
                             objOutSupply.TotalTax = Math.Round((objOutSupply.Igst ?? 0) + (objOutSupply.Cgst ?? 0) + (objOutSupply.Sgst ?? 0), 2);
-                            DataSource.Table17_HsnOutSupplySummary.Add(objOutSupply);
+                            importedRows.Add(objOutSupply);
                         }
                         lineCount += 1;
                     }
+                }
+
+                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
+                {
+                    this.DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
+                    this.DatabaseContext.SaveChanges();
+                }
+                DataSource.Table17_HsnOutSupplySummary = importedRows;
+                if (endReached)
+                {
+                    MessageBox.Show("File Imported Successfully");
+                    return;
                 }
             }
             catch (Exception ex)
@@ -219,20 +227,19 @@ namespace EvviTo.Controls.GSTR
                 if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
                 {
                     this.DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
-                    this.DatabaseContext.SaveChanges();
                 }
                 DataSource.Table17_HsnOutSupplySummary = new ObservableCollection<Gstr9.Table17HsnOutSupplySummary>();
 
                 // Distinct works on anonymous-type values, so rows with equal field values
                 // collapse into one entry.
-                foreach (var item in lstOutward.Select(x => new { x.ActionFlag, x.HsnSac, x.Rate, x.UnitOfMeasure, x.IsConcesstional, x.Description }).Distinct())
+                foreach (var item in lstOutward.Select(x => new { x.ActionFlag, x.HsnSac, x.Rate, x.UnitOfMeasure, x.IsConcesstional }).Distinct())
                 {
                     Gstr9.Table17HsnOutSupplySummary obj = new Gstr9.Table17HsnOutSupplySummary();
                     obj.Id = 0;
                     obj.Gstr9Id = DataSource.Gstr9Id;
                     obj.ActionFlag = item.ActionFlag;
                     obj.HsnSac = item.HsnSac;
-                    obj.Description = item.Description;
+                    obj.Description = lstOutward.First(x => x.ActionFlag == item.ActionFlag && x.HsnSac == item.HsnSac && x.Rate == item.Rate && x.UnitOfMeasure == item.UnitOfMeasure && x.IsConcesstional == item.IsConcesstional).Description;
 
                     // Sum over nullable doubles skips nulls. For example, taxable values 100, 200
                     // and null in one group add up to 300.
@@ -255,6 +262,39 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+        }
+
+        /// <summary>
+        /// Splits one CSV line on commas, keeping commas that sit inside double quotes.
+        /// </summary>
+        private static String[] SplitCsvLine(String line)
+        {
+            var fields = new List<String>();
+            var current = new System.Text.StringBuilder();
+            bool inQuotes = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (c == '"')
+                {
+                    if (inQuotes && i + 1 < line.Length && line[i + 1] == '"')
+                    {
+                        current.Append('"');
+                        i++;
+                    }
+                    else
+                        inQuotes = !inQuotes;
+                }
+                else if (c == ',' && !inQuotes)
+                {
+                    fields.Add(current.ToString());
+                    current.Clear();
+                }
+                else
+                    current.Append(c);
+            }
+            fields.Add(current.ToString());
+            return fields.ToArray();
         }
         #endregion
 
@@ -284,16 +324,13 @@ namespace EvviTo.Controls.GSTR
                 System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
                 fileDialog.Filter = "Excel Csv File(*.csv) | *.csv";
                 fileDialog.Title = "Select CSV File For Import";
+                fileDialog.RestoreDirectory = true;
                 if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                     return;
                 int lineCount = 0;
-                // Old rows are committed as deleted before the file is parsed.
-                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
-                {
-                    this.DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
-                    this.DatabaseContext.SaveChanges();
-                }
-                DataSource.Table18_HsnInSupplySummary = new ObservableCollection<Gstr9.Table18HsnInSupplySummary>();
+                // Old rows are committed as deleted only after the file has been parsed.
+                var importedRows = new ObservableCollection<Gstr9.Table18HsnInSupplySummary>();
+                bool endReached = false;
 
                 using (StreamReader reader = new StreamReader(fileDialog.FileName))
                 {
@@ -302,12 +339,12 @@ namespace EvviTo.Controls.GSTR
                         String inputLine = reader.ReadLine();
                         if (lineCount > 0)
                         {
-                            String[] values = inputLine.Split(new char[] { ',' });
+                            String[] values = SplitCsvLine(inputLine);
 
                             if (string.IsNullOrEmpty(values[0]))
                             {
-                                MessageBox.Show("File Imported Successfully");
-                                return;
+                                endReached = true;
+                                break;
                             }
                             Gstr9.Table18HsnInSupplySummary objInSupply = new Gstr9.Table18HsnInSupplySummary();
                             objInSupply.Gstr9Id = DataSource.Gstr9Id;
@@ -322,9 +359,8 @@ namespace EvviTo.Controls.GSTR
                                 objInSupply.Quantity = Convert.ToDouble(values[3]);
                             if (values.Length > 4 && !string.IsNullOrEmpty(values[4]))
                                 objInSupply.TaxableValue = Convert.ToDouble(values[4].Replace(",", ""));
-                            // An empty flag field throws here. The error is logged and the rows
-                            // read so far are kept.
-                            if (values.Length > 5)
+                            // An empty flag field is left unset.
+                            if (values.Length > 5 && !string.IsNullOrEmpty(values[5]))
                                 objInSupply.IsConcesstional = values[5].Substring(0, 1);
                             if (values.Length > 6 && !string.IsNullOrEmpty(values[6]))
                                 objInSupply.Rate = Convert.ToDouble(values[6].Replace("%", ""));
@@ -339,10 +375,22 @@ namespace EvviTo.Controls.GSTR
                             // For example, a taxable value of 500 at a rate of 5 gives 25.00.
                             objInSupply.ActualTax = Math.Round((objInSupply.TaxableValue ?? 0) * ((objInSupply.Rate ?? 0) / 100), 2);
                             objInSupply.TotalTax = Math.Round((objInSupply.Igst ?? 0) + (objInSupply.Cgst ?? 0) + (objInSupply.Sgst ?? 0), 2);
-                            DataSource.Table18_HsnInSupplySummary.Add(objInSupply);
+                            importedRows.Add(objInSupply);
                         }
                         lineCount += 1;
                     }
+                }
+
+                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
+                {
+                    this.DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
+                    this.DatabaseContext.SaveChanges();
+                }
+                DataSource.Table18_HsnInSupplySummary = importedRows;
+                if (endReached)
+                {
+                    MessageBox.Show("File Imported Successfully");
+                    return;
                 }
             }
             catch (Exception ex)
