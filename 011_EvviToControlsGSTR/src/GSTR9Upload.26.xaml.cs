@@ -1579,16 +1579,16 @@ namespace EvviTo.Controls.GSTR
                                     xlWorkSheet.Range["Y" + iRow.ToString()].Text = SharedLists.YesNoList?.FirstOrDefault(x => x.Code == exp.ItcEligible)?.Name ?? "";
                                     xlWorkSheet.Range["Y" + iRow.ToString()].HorizontalAlignment = ExcelHAlign.HAlignCenter;
 
-                                    xlWorkSheet.Range["Z" + iRow.ToString()].Value2 = Math.Round(exp?.DeclIgst ?? 0, 2);
+                                    xlWorkSheet.Range["Z" + iRow.ToString()].Value2 = Math.Round(exp?.ActualITCIgst ?? 0, 2);
                                     xlWorkSheet.Range["Z" + iRow.ToString()].HorizontalAlignment = ExcelHAlign.HAlignRight;
 
-                                    xlWorkSheet.Range["AA" + iRow.ToString()].Value2 = Math.Round(exp?.DeclCgst ?? 0, 2);
+                                    xlWorkSheet.Range["AA" + iRow.ToString()].Value2 = Math.Round(exp?.ActualITCCgst ?? 0, 2);
                                     xlWorkSheet.Range["AA" + iRow.ToString()].HorizontalAlignment = ExcelHAlign.HAlignRight;
 
-                                    xlWorkSheet.Range["AB" + iRow.ToString()].Value2 = Math.Round(exp?.DeclSgst ?? 0, 2);
+                                    xlWorkSheet.Range["AB" + iRow.ToString()].Value2 = Math.Round(exp?.ActualITCSgst ?? 0, 2);
                                     xlWorkSheet.Range["AB" + iRow.ToString()].HorizontalAlignment = ExcelHAlign.HAlignRight;
 
-                                    xlWorkSheet.Range["AC" + iRow.ToString()].Value2 = Math.Round(exp?.DeclCess ?? 0, 2);
+                                    xlWorkSheet.Range["AC" + iRow.ToString()].Value2 = Math.Round(exp?.ActualITCCess ?? 0, 2);
                                     xlWorkSheet.Range["AC" + iRow.ToString()].HorizontalAlignment = ExcelHAlign.HAlignRight;
 
                                     xlWorkSheet.Range["AD" + iRow.ToString()].Text = exp.ReasonForNonAccounting;
