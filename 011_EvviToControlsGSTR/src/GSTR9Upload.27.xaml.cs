@@ -37,10 +37,9 @@ namespace EvviTo.Controls.GSTR
                 // becomes empty.
                 if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
                 {
-                    // The delete is saved here, before the merged rows exist. If a later step
-                    // throws, the exception is only logged and this deletion stays saved.
+                    // The old rows are marked for deletion here and saved together with the
+                    // merged ones below.
                     DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
-                    DatabaseContext.SaveChanges();
                 }
 
                 DataSource.Table18_HsnInSupplySummary = new ObservableCollection<Gstr9.Table18HsnInSupplySummary>();
@@ -112,7 +111,7 @@ namespace EvviTo.Controls.GSTR
                     await Task.Delay(100);
                     // Existing Table 17 rows are deleted only after a successful response with a
                     // body. A failed call leaves them untouched.
-                    if (txnResp.IsSuccess && txnResp.RespObj != null)
+                    if (txnResp.IsSuccess && txnResp.RespObj != null && txnResp.RespObj.hsn_summ != null)
                     {
                         // Now store table 17 data
 
