@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR
                 // exit path below clears it again.
                 ProgressPanel.inProgress = true;
 
-                var dlgOpenDialog = new System.Windows.Forms.OpenFileDialog { Filter = "Excel File(*.xlsx) | *.xlsx", Title = "Select Excel File For Import HSN Summary" };
+                var dlgOpenDialog = new System.Windows.Forms.OpenFileDialog { Filter = "Excel File(*.xlsx) | *.xlsx", Title = "Select Excel File For Import HSN Summary", RestoreDirectory = true };
                 if (dlgOpenDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 {
                     ProgressPanel.inProgress = false;
@@ -54,7 +54,7 @@ namespace EvviTo.Controls.GSTR
                 var HsnSummData = worksheet.ExportDataTable(worksheet.UsedRange, ExcelExportDataTableOptions.ColumnNames);
 
                 // Columns are renamed by position so the lookups below work whatever the sheet's
-                // header text is. Columns past the twelfth keep their own names and are not read.
+                // header text is. Columns past the eleventh keep their own names and are not read.
                 for (int p = 0; p < HsnSummData.Columns.Count; p++)
                 {
                     switch (p)
@@ -70,20 +70,14 @@ namespace EvviTo.Controls.GSTR
                         case 8: HsnSummData.Columns[p].ColumnName = "Cgst"; break;
                         case 9: HsnSummData.Columns[p].ColumnName = "Sgst"; break;
                         case 10: HsnSummData.Columns[p].ColumnName = "Cess"; break;
-                        case 11: HsnSummData.Columns[p].ColumnName = "Cess"; break;
+                        case 11: continue;
                         default: continue;
                     }
                 }
 
-                // Existing rows are deleted and saved before any new row is parsed. If parsing
-                // then fails, the deletion stays and the collection keeps only the rows added
-                // before the failure.
-                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
-                {
-                    DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
-                    DatabaseContext.SaveChanges();
-                }
-                DataSource.Table17_HsnOutSupplySummary = new ObservableCollection<Table17HsnOutSupplySummary>();
+                // New rows are parsed into their own collection first. Existing rows are deleted
+                // and saved only after every row has been read, so a failed parse keeps them.
+                var importedRows = new ObservableCollection<Table17HsnOutSupplySummary>();
 
                 ProgressPanel.progressText = "Please Wait...Importing Data...";
                 await Task.Delay(100);
@@ -151,15 +145,21 @@ namespace EvviTo.Controls.GSTR
                         // Total tax adds only IGST, CGST and SGST. Cess is kept in its own field
                         // and is not included.
                         TempHsnInSupplySummary.TotalTax = Math.Round((TempHsnInSupplySummary.Igst ?? 0) + (TempHsnInSupplySummary.Cgst ?? 0) + (TempHsnInSupplySummary.Sgst ?? 0), 2);
-                        DataSource.Table17_HsnOutSupplySummary.Add(TempHsnInSupplySummary);
+                        importedRows.Add(TempHsnInSupplySummary);
                     }
                     i++;
                 }
+                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
+                {
+                    DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
+                    DatabaseContext.SaveChanges();
+                }
+                DataSource.Table17_HsnOutSupplySummary = importedRows;
                 System.Windows.MessageBox.Show("File Imported Successfully");
             }
             catch (Exception ex)
             {
-                // Failures are only logged; rows already added stay in the collection.
+                // Failures are only logged; the stored rows are left as they were.
                 Logger.DBError(ex, ProgressPanel);
             }
             ProgressPanel.inProgress = false;
@@ -175,7 +175,7 @@ namespace EvviTo.Controls.GSTR
             {
                 ProgressPanel.inProgress = true;
 
-                var dlgOpenDialog = new System.Windows.Forms.OpenFileDialog { Filter = "Excel File(*.xlsx) | *.xlsx", Title = "Select Excel File For Import HSN Summary" };
+                var dlgOpenDialog = new System.Windows.Forms.OpenFileDialog { Filter = "Excel File(*.xlsx) | *.xlsx", Title = "Select Excel File For Import HSN Summary", RestoreDirectory = true };
                 if (dlgOpenDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 {
                     ProgressPanel.inProgress = false;
@@ -207,20 +207,15 @@ namespace EvviTo.Controls.GSTR
                         case 8: HsnSummData.Columns[p].ColumnName = "Cgst"; break;
                         case 9: HsnSummData.Columns[p].ColumnName = "Sgst"; break;
                         case 10: HsnSummData.Columns[p].ColumnName = "Cess"; break;
-                        case 11: HsnSummData.Columns[p].ColumnName = "Cess"; break;
+                        case 11: continue;
                         default: continue;
                     }
                 }
 
 
-                // As in Table 17, stored rows are deleted before parsing, so a failed parse leaves
-                // the table partly filled.
-                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
-                {
-                    DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
-                    DatabaseContext.SaveChanges();
-                }
-                DataSource.Table18_HsnInSupplySummary = new ObservableCollection<Table18HsnInSupplySummary>();
+                // As in Table 17, stored rows are deleted only after parsing, so a failed parse
+                // keeps them.
+                var importedRows = new ObservableCollection<Table18HsnInSupplySummary>();
 
                 ProgressPanel.progressText = "Please Wait...Importing Data...";
                 await Task.Delay(100);
@@ -276,10 +271,16 @@ namespace EvviTo.Controls.GSTR
                         }
                         TempHsnInSupplySummary.ActualTax = Math.Round((TempHsnInSupplySummary.TaxableValue ?? 0) * ((TempHsnInSupplySummary.Rate ?? 0) / 100), 2);
                         TempHsnInSupplySummary.TotalTax = Math.Round((TempHsnInSupplySummary.Igst ?? 0) + (TempHsnInSupplySummary.Cgst ?? 0) + (TempHsnInSupplySummary.Sgst ?? 0), 2);
-                        DataSource.Table18_HsnInSupplySummary.Add(TempHsnInSupplySummary);
+                        importedRows.Add(TempHsnInSupplySummary);
                     }
                     i++;
                 }
+                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
+                {
+                    DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
+                    DatabaseContext.SaveChanges();
+                }
+                DataSource.Table18_HsnInSupplySummary = importedRows;
                 System.Windows.MessageBox.Show("File Imported Successfully");
             }
             catch (Exception ex)
@@ -377,16 +378,16 @@ namespace EvviTo.Controls.GSTR
                                     if (!string.IsNullOrEmpty(TempHsnInSupplySummary.HsnSac) && !TempHsnInSupplySummary.HsnSac.StartsWith("99"))
                                     {
                                         TempHsnInSupplySummary.UnitOfMeasure = item?.UnitOfMeasure ?? "";
-                                        // Totals match on HSN and rate only, not on unit; a null
+                                        // Totals match on HSN, unit and rate; a null
                                         // sum becomes 0.
-                                        TempHsnInSupplySummary.Quantity = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.Rate == item.Rate).Sum(x => x.Quantity) ?? 0;
+                                        TempHsnInSupplySummary.Quantity = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.Quantity) ?? 0;
                                     }
                                     TempHsnInSupplySummary.Rate = item?.Rate ?? 0;
-                                    TempHsnInSupplySummary.TaxableValue = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac  && x.Rate == item.Rate).Sum(x => x.TaxableValue) ?? 0;
-                                    TempHsnInSupplySummary.Igst = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac  && x.Rate == item.Rate).Sum(x => x.IGSTAmt) ?? 0;
-                                    TempHsnInSupplySummary.Cgst = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac  && x.Rate == item.Rate).Sum(x => x.CGSTAmt) ?? 0;
-                                    TempHsnInSupplySummary.Sgst = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac  && x.Rate == item.Rate).Sum(x => x.SGSTAmt) ?? 0;
-                                    TempHsnInSupplySummary.Cess = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac  && x.Rate == item.Rate).Sum(x => x.InvCessAmt) ?? 0;
+                                    TempHsnInSupplySummary.TaxableValue = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.TaxableValue) ?? 0;
+                                    TempHsnInSupplySummary.Igst = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.IGSTAmt) ?? 0;
+                                    TempHsnInSupplySummary.Cgst = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.CGSTAmt) ?? 0;
+                                    TempHsnInSupplySummary.Sgst = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.SGSTAmt) ?? 0;
+                                    TempHsnInSupplySummary.Cess = DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.InvCessAmt) ?? 0;
                                     // Concession is set to "N" by default, as the confirmation
                                     // prompt tells the user.
                                     TempHsnInSupplySummary.IsConcesstional = "N";
