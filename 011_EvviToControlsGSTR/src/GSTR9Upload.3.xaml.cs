@@ -39,7 +39,7 @@ namespace EvviTo.Controls.GSTR
             // Substring(5) is "2024", so FilingPeriod becomes "032024": the March period that
             // closes the year. This line runs before the null/empty check further down.
             string oldPeriod = uc.FilingPeriod;
-            uc.FilingPeriod = "03" + uc.FY.Substring(5);
+            uc.FilingPeriod = uc.FY != null && uc.FY.Length > 5 ? "03" + uc.FY.Substring(5) : string.Empty;
             // The current LicenseVersion is passed in and replaced by the result, so each FY
             // change rechecks the licence from the value the last check left.
             uc.LicenseVersion = Shared.CheckFYLicenseAvailable(uc.LicenseYear, uc.FY, uc.LicenseVersion);
