@@ -85,6 +85,7 @@ namespace EvviTo.Controls.GSTR
                         if (checkEntryPresent != null)
                         {
                             DatabaseContext.dbGstr9Get8ADetails.Remove(checkEntryPresent);
+                        }
 
                             if (DataSource.DetailsOfSection8A != null && DataSource.DetailsOfSection8A.Count > 0)
                             {
@@ -97,13 +98,12 @@ namespace EvviTo.Controls.GSTR
                                 Table8ADetails.Gstr9Id = DataSource.Gstr9Id;
                                 Table8ADetails.DocumentId = 1;
                                 DataSource.DetailsOfSection8A.Add(Table8ADetails);
+                            }
 
                                 // Multi-file responses are fetched file by file, numbered from 1
                                 // through TotalNoOfJsonFiles inclusive, and every file is merged
-                                // into the same Table8ADetails. This loop sits inside the branch
-                                // that runs only when a stored record was found and
-                                // DetailsOfSection8A was null or empty, so in any other state no
-                                // file is requested.
+                                // into the same Table8ADetails. This loop runs once the active
+                                // entry is resolved, whether or not a stored record was found.
                                 for (int jsonFileNo = 1; jsonFileNo <= _respJson.TotalNoOfJsonFiles; jsonFileNo++)
                                 {
                                     ProgressPanel.progressText = string.Format("Requesting  Data for Json file {0}...", jsonFileNo);
@@ -134,8 +134,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                 }
-                            };
-                        }
                     }                    
                     // The save happens on every successful response, including the multi-file
                     // path, so a stored record removed above is deleted from the database here.
