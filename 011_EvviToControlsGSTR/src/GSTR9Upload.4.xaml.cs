@@ -78,6 +78,8 @@ namespace EvviTo.Controls.GSTR
             // skipped and only the reloads run.
             if (us.IsFormDataChanged)
             {
+                if (us.pendingStatusFilingPeriod == null)
+                    us.pendingStatusFilingPeriod = e.OldValue as string;
                 us.SaveReturnStatusDataBegin?.Invoke(us, null);
                 await us.SaveReturnStatusData();
                 us.SaveReturnStatusDataCompleted?.Invoke(us, null);
@@ -85,6 +87,7 @@ namespace EvviTo.Controls.GSTR
                 await us.SaveGSTR9Data();
                 us.SaveDataCompleted?.Invoke(us, null);
             }
+            us.pendingStatusFilingPeriod = null;
             us.LoadReturnStatusDataBegin?.Invoke(us, new System.EventArgs());
             // Return status is loaded before the form data, and each load is wrapped in its own
             // Begin/Completed events for listeners.
@@ -489,6 +492,7 @@ namespace EvviTo.Controls.GSTR
         #endregion
 
         #region SaveReturnStatusData
+        private string pendingStatusFilingPeriod;
         /// <summary>
         /// Replaces the saved GSTR9 status rows for this client and period. The existing rows are
         /// deleted first, then every row in DataSourceReturnStatus is added again along with its
@@ -505,7 +509,8 @@ namespace EvviTo.Controls.GSTR
                 InProgress = true;
                 tx = DatabaseReturnStatusContext.Database.BeginTransaction();
 
-                var ddd = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9").ToList());
+                string period = pendingStatusFilingPeriod ?? FilingPeriod;
+                var ddd = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == period && s.FormName == "GSTR9").ToList());
 
                 if (ddd != null)
                 {
@@ -536,6 +541,7 @@ namespace EvviTo.Controls.GSTR
                 // Reached only when every step succeeds. An exception leaves IsFormDataChanged
                 // set, so the next period or mode change tries the save again.
                 IsFormDataChanged = false;
+                pendingStatusFilingPeriod = null;
                 ProgressPanel.dbLastAction = "GSTR9 Saved Return Status Data to Database.";
                 Logger.Debug("Exited SaveReturnStatusData");
             }
