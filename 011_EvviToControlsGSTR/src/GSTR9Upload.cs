@@ -85,9 +85,11 @@ namespace EvviTo.Controls.GSTR
                         returnStatus.FormName = "GSTR9";
                         returnStatus.RefID = txnResp.ReferenceID;
                         returnStatus.TransID = GstSession.TxnID;
-                        // The new submission is added to the list before it is saved, so the save
-                        // includes it.
-                        DataSourceReturnStatus.Add(returnStatus);
+                        // The new submission is added to the list, when there is one, before it is
+                        // saved, so the save includes it. With no loaded list the submission is not
+                        // recorded: the status save fails and leaves the stored rows unchanged,
+                        // and only the data save takes effect.
+                        DataSourceReturnStatus?.Add(returnStatus);
                         selectedTabIndex = 0;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
                         // The return status is saved before the return data, and each save sits
