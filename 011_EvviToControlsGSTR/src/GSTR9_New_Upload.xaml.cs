@@ -96,20 +96,13 @@ namespace EvviTo.Controls.GSTR
                             HsnSummData.Columns[i].ColumnName = "Cess";
                             break;
                         case 11:
-                            HsnSummData.Columns[i].ColumnName = "Cess";
+                            HsnSummData.Columns[i].ColumnName = "Column12";
                             break;
 
                     }
                 }
-                // Saved rows are deleted and committed before the sheet is read. If reading fails
-                // after this point, the table stays empty. New rows are only added to the
-                // collection here, not saved.
-                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
-                {
-                    DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
-                    DatabaseContext.SaveChanges();
-                }
-                DataSource.Table17_HsnOutSupplySummary = new ObservableCollection<Table17HsnOutSupplySummary>();
+                // New rows are collected here first, not saved.
+                ObservableCollection<Table17HsnOutSupplySummary> importedRows = new ObservableCollection<Table17HsnOutSupplySummary>();
                 ProgressPanel.progressText = "Please Wait...Importing Data...";
                 // The short delay lets the progress text render before the row loop starts.
                 await Task.Delay(100);
@@ -155,10 +148,18 @@ namespace EvviTo.Controls.GSTR
                         hsn.ActualTax= Math.Round(((hsn.TaxableValue ?? 0) * ((hsn.Rate??0) / 100)), 2);
                         // TotalTax adds IGST, CGST and SGST only. Cess is not included.
                         hsn.TotalTax = Math.Round(((hsn.Igst??0) + (hsn.Cgst??0) + (hsn.Sgst??0)), 2);
-                        DataSource.Table17_HsnOutSupplySummary.Add(hsn);
+                        importedRows.Add(hsn);
                     }
                     Records += 1;
                 }
+                // Saved rows are deleted and committed only after the whole sheet has been read.
+                // New rows are only added to the collection here, not saved.
+                if (DataSource.Table17_HsnOutSupplySummary.Count() > 0)
+                {
+                    DatabaseContext.dbGstr9Table17.RemoveRange(DataSource.Table17_HsnOutSupplySummary);
+                    DatabaseContext.SaveChanges();
+                }
+                DataSource.Table17_HsnOutSupplySummary = importedRows;
                 MessageBox.Show("File Imported Successfully");
 
             }
@@ -235,20 +236,13 @@ namespace EvviTo.Controls.GSTR
                             HsnSummData.Columns[i].ColumnName = "Cess";
                             break;
                         case 11:
-                            HsnSummData.Columns[i].ColumnName = "Cess";
+                            HsnSummData.Columns[i].ColumnName = "Column12";
                             break;
 
                     }
                 }
-                // Saved rows are deleted and committed before the sheet is read. If reading fails
-                // after this point, the table stays empty. New rows are only added to the
-                // collection here, not saved.
-                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
-                {
-                    DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
-                    DatabaseContext.SaveChanges();
-                }
-                DataSource.Table18_HsnInSupplySummary = new ObservableCollection<Table18HsnInSupplySummary>();
+                // New rows are collected here first, not saved.
+                ObservableCollection<Table18HsnInSupplySummary> importedRows = new ObservableCollection<Table18HsnInSupplySummary>();
                 ProgressPanel.progressText = "Please Wait...Importing Data...";
                 await Task.Delay(100);
                 long Records = 0;
@@ -293,10 +287,18 @@ namespace EvviTo.Controls.GSTR
                         hsn.ActualTax = Math.Round(((hsn.TaxableValue??0) * ((hsn.Rate??0) / 100)), 2);
                         // TotalTax adds IGST, CGST and SGST only. Cess is not included.
                         hsn.TotalTax = Math.Round(((hsn.Igst??0) + (hsn.Cgst??0) + (hsn.Sgst??0)), 2);
-                        DataSource.Table18_HsnInSupplySummary.Add(hsn);
+                        importedRows.Add(hsn);
                     }
                     Records += 1;
                 }
+                // Saved rows are deleted and committed only after the whole sheet has been read.
+                // New rows are only added to the collection here, not saved.
+                if (DataSource.Table18_HsnInSupplySummary.Count() > 0)
+                {
+                    DatabaseContext.dbGstr9Table18.RemoveRange(DataSource.Table18_HsnInSupplySummary);
+                    DatabaseContext.SaveChanges();
+                }
+                DataSource.Table18_HsnInSupplySummary = importedRows;
                 MessageBox.Show("File Imported Successfully");
 
             }
@@ -397,13 +399,11 @@ namespace EvviTo.Controls.GSTR
                                     if (!String.IsNullOrEmpty(hsnSum.HsnSac) && !hsnSum.HsnSac.StartsWith("99"))
                                     {
                                         hsnSum.UnitOfMeasure = item?.UnitOfMeasure ?? "";
-                                        // Quantity is summed over HsnSac and UnitOfMeasure only,
-                                        // not Rate. So a code with rows at 5 and 12 gets the
-                                        // combined quantity on both rows, while the amounts below
-                                        // are split by rate. For example, 10 units at 5 and 4
-                                        // units at 12 give Quantity 14 on each row.
+                                        // Quantity is summed over HsnSac, UnitOfMeasure and Rate,
+                                        // like the amounts below. For example, 10 units at 5 and 4
+                                        // units at 12 give Quantity 10 and 4 on the two rows.
                                         hsnSum.Quantity= DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac
-                                        && x.UnitOfMeasure == item.UnitOfMeasure).Sum(x => x.Quantity) ?? 0;
+                                        && x.UnitOfMeasure == item.UnitOfMeasure && x.Rate == item.Rate).Sum(x => x.Quantity) ?? 0;
                                     }
                                     hsnSum.Rate = item?.Rate ?? 0;
                                     hsnSum.TaxableValue= DataSourceGstr1HsnSummary.Where(x => x.HsnSac == item.HsnSac
