@@ -33,7 +33,7 @@ namespace EvviTo.Controls.GSTR
 				await Task.Delay(20);
 				// Auto-fill rows with flag 3 are left out of the lookup. Line 56 lists those same
 				// rows as not present in saved data.
-				List<CreditDebit> CDNAutoFillDataToCheck = (from rd in this.DataSourceAutoFillCDN
+				List<CreditDebit> CDNAutoFillDataToCheck = (this.DataSourceAutoFillCDN == null) ? null : (from rd in this.DataSourceAutoFillCDN
 				where rd.ReconcilationFlag != 3
 				select rd).ToList<CreditDebit>();
 				if (CDNAutoFillDataToCheck != null)
@@ -43,7 +43,7 @@ namespace EvviTo.Controls.GSTR
 					// 1 are never listed.
 					this.CDNNotInGSTAutoFillData = new ObservableCollection<CreditDebit>((from pr in this.DataSourceSavedDataCDN
 					where pr.ReconcilationFlag != 1 && !(from rd in CDNAutoFillDataToCheck
-					where rd.CTIN.ToString().Trim().ToUpper() == pr.CTIN.ToString().Trim().ToUpper() && rd.NoteNum.ToString().Trim().ToUpper() == pr.NoteNum.ToString().Trim().ToUpper() && rd.NoteType == pr.NoteType
+					where rd.CTIN?.ToString().Trim().ToUpper() == pr.CTIN?.ToString().Trim().ToUpper() && rd.NoteNum?.ToString().Trim().ToUpper() == pr.NoteNum?.ToString().Trim().ToUpper() && rd.NoteType == pr.NoteType
 					select rd).Any<CreditDebit>()
 					select pr).ToList<CreditDebit>());
 				}
@@ -91,9 +91,9 @@ namespace EvviTo.Controls.GSTR
 										// case-insensitive) plus an exact Rate and Reason. Unlike
 										// the key on line 42, NoteType is not part of it. If
 										// several saved rows fit, only the first is compared. A
-										// null CTIN or NoteNum on either side throws here, because
-										// ToString() is called on a null string.
-										CreditDebit CDNMismatchSavedData = this.DataSourceSavedDataCDN.FirstOrDefault((CreditDebit rd) => rd.CTIN.ToString().Trim().ToUpper() == invItem.CTIN.ToString().Trim().ToUpper() && rd.NoteNum.ToString().Trim().ToUpper() == invItem.NoteNum.ToString().Trim().ToUpper() && rd.Rate == invItem.Rate && rd.Reason == invItem.Reason);
+										// null CTIN or NoteNum on either side matches only
+										// another null.
+										CreditDebit CDNMismatchSavedData = this.DataSourceSavedDataCDN?.FirstOrDefault((CreditDebit rd) => rd.CTIN?.ToString().Trim().ToUpper() == invItem.CTIN?.ToString().Trim().ToUpper() && rd.NoteNum?.ToString().Trim().ToUpper() == invItem.NoteNum?.ToString().Trim().ToUpper() && rd.Rate == invItem.Rate && rd.Reason == invItem.Reason);
 										// All flags are cleared first so that flags from an
 										// earlier run do not survive into this one.
 										invItem.CGSTAmtMismatchFlag = 0;
@@ -232,7 +232,7 @@ namespace EvviTo.Controls.GSTR
 								// Rate order. Each CTIN/note group then appears as auto-fill rows
 								// followed by saved rows. These saved rows get no flags reset or
 								// set here.
-								List<CreditDebit> CDNMissMatchSavedData = (from x in this.DataSourceSavedDataCDN
+								List<CreditDebit> CDNMissMatchSavedData = (this.DataSourceSavedDataCDN == null) ? null : (from x in this.DataSourceSavedDataCDN
 								where x.ReconcilationFlag == 2 && x.CTIN == item.CTIN && x.NoteNum == item2.NoteNum
 								orderby x.Rate
 								select x).ToList<CreditDebit>();
