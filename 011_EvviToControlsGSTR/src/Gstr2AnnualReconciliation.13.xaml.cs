@@ -259,9 +259,9 @@ namespace EvviTo.Controls.GSTR
                     B2BSavedDataItem.TotalITCAvailableIGST = item.TotalITCAvailableIGST;
                     B2BSavedDataItem.TotalITCAvailableSGST = item.TotalITCAvailableSGST;
                     B2BSavedDataItem.UploadedBy = item.UploadedBy;
-                    // ViewMode is copied from the source item, not set to "Saved Data". The new
-                    // row carries whatever mode the source row had.
-                    B2BSavedDataItem.ViewMode = item.ViewMode;
+                    // ViewMode is set to "Saved Data" whatever mode the source row had, so the
+                    // new row belongs to the saved data.
+                    B2BSavedDataItem.ViewMode = "Saved Data";
                     DatabaseContextSavedData.dbGstr2B2BInv.Add(B2BSavedDataItem);
                     await DatabaseContextSavedData.SaveChangesAsync();
                     // This flags the row inside B2BNotInSavedData while it is being iterated. Only
@@ -336,6 +336,9 @@ namespace EvviTo.Controls.GSTR
                             CDNSavedDataItem.ReconcilationFlag = 1;
                             CDNSavedDataItem.SGSTAmt = CDNAutoFillItem.SGSTAmt;
                             CDNSavedDataItem.TaxableValue = CDNAutoFillItem.TaxableValue;
+                            CDNSavedDataItem.TotalAmount = CDNAutoFillItem.TotalAmount;
+                            CDNSavedDataItem.ReverseCharge = CDNAutoFillItem.ReverseCharge;
+                            CDNSavedDataItem.PlaceOfSupply = CDNAutoFillItem.PlaceOfSupply;
                             CDNSavedDataItem.TotalITCAvailableCess = CDNAutoFillItem.TotalITCAvailableCess;
                             CDNSavedDataItem.TotalITCAvailableCGST = CDNAutoFillItem.TotalITCAvailableCGST;
                             CDNSavedDataItem.TotalITCAvailableIGST = CDNAutoFillItem.TotalITCAvailableIGST;
@@ -384,6 +387,9 @@ namespace EvviTo.Controls.GSTR
                             CDNSavedDataItem.ReconcilationFlag = 1;
                             CDNSavedDataItem.SGSTAmt = CDNAutoFillItem.SGSTAmt;
                             CDNSavedDataItem.TaxableValue = CDNAutoFillItem.TaxableValue;
+                            CDNSavedDataItem.TotalAmount = CDNAutoFillItem.TotalAmount;
+                            CDNSavedDataItem.ReverseCharge = CDNAutoFillItem.ReverseCharge;
+                            CDNSavedDataItem.PlaceOfSupply = CDNAutoFillItem.PlaceOfSupply;
                             CDNSavedDataItem.TotalITCAvailableCess = CDNAutoFillItem.TotalITCAvailableCess;
                             CDNSavedDataItem.TotalITCAvailableCGST = CDNAutoFillItem.TotalITCAvailableCGST;
                             CDNSavedDataItem.TotalITCAvailableIGST = CDNAutoFillItem.TotalITCAvailableIGST;
