@@ -58,7 +58,7 @@ namespace EvviTo.Controls.GSTR
                     // is opened; the result is discarded.
                     _ = excelEngine.Excel;
                     //Loads or open an existing workbook through Open method of IWorkbooks
-                    IWorkbook xlWorkBook = excelEngine.Excel.Workbooks.Open(@"Templates\GSTR-2A Reconciliation Report.xlsx");
+                    IWorkbook xlWorkBook = excelEngine.Excel.Workbooks.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Templates\GSTR-2A Reconciliation Report.xlsx"));
 
                     // "Apr" and "Mar" are fallbacks only. Since they never equal "00", the lookup
                     // always runs and replaces them with the name for the selected code.
