@@ -91,13 +91,13 @@ namespace EvviTo.Controls.GSTR
                     Recdic.ViewMode = "Auto Filled Data";
                     // With the checkbox ticked, the Matched rows use this alternate path instead
                     // of the ViewMode-split filters used above.
-                    Recdic.RecCount = B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType })?.Distinct()?.Count() ?? 0;
-                    Recdic.InvoiceValue = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType })?.Distinct()?.Sum(x => x.InvoiceValue) ?? 0, 2);
-                    Recdic.TaxableValue = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.TaxableValue) ?? 0, 2);
-                    Recdic.Igst = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.IGSTAmt) ?? 0, 2);
-                    Recdic.Cgst = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.CGSTAmt) ?? 0, 2);
-                    Recdic.Sgst = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.SGSTAmt) ?? 0, 2);
-                    Recdic.Cess = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.InvCessAmt) ?? 0, 2);
+                    Recdic.RecCount = B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType })?.Distinct()?.Count() ?? 0;
+                    Recdic.InvoiceValue = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Select(x => new { x.CTIN, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.POS, x.InvoiceType })?.Distinct()?.Sum(x => x.InvoiceValue) ?? 0, 2);
+                    Recdic.TaxableValue = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.TaxableValue) ?? 0, 2);
+                    Recdic.Igst = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.IGSTAmt) ?? 0, 2);
+                    Recdic.Cgst = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.CGSTAmt) ?? 0, 2);
+                    Recdic.Sgst = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.SGSTAmt) ?? 0, 2);
+                    Recdic.Cess = Math.Round(B2BMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.InvoiceValue != null || x.InvoiceNum != null))?.Sum(x => x.InvCessAmt) ?? 0, 2);
                     Recdic.TotalTax = Math.Round(Recdic.Igst + Recdic.Cgst + Recdic.Sgst + Recdic.Cess, 2);
                     B2bReconciliationSummary.Add(Recdic);
 
