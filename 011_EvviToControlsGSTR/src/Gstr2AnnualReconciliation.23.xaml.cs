@@ -245,12 +245,12 @@ namespace EvviTo.Controls.GSTR
             /// <summary>
             /// This is the strictest rounded match. It requires equal note numbers, dates, tax
             /// number, reason, invoice and note type, and every amount must round alike or fall
-            /// within tolerance. Unlike tnz, it does not reject an empty note number, so two notes
-            /// with empty numbers can match.
+            /// within tolerance. Unlike tnz, it rejects only a null note number, not an empty one,
+            /// so two notes with empty numbers can match.
             /// </summary>
             internal bool tny(EvviTo.Core.Gstr2.CreditDebit pr)
             {
-                if (pr.NoteNum.ToString().Trim().ToUpper() != rd.NoteNum.ToString().Trim().ToUpper())
+                if (pr.NoteNum == null || pr.NoteNum.ToString().Trim().ToUpper() != rd.NoteNum.ToString().Trim().ToUpper())
                 {
                     return false;
                 }
@@ -335,7 +335,7 @@ namespace EvviTo.Controls.GSTR
 
 
             /// <summary>
-            /// Same as tny, except that a purchase-register note with an empty or null note number
+            /// Same as tny, except that a purchase-register note with an empty note number also
             /// never matches.
             /// </summary>
             internal bool tnz(EvviTo.Core.Gstr2.CreditDebit pr)
