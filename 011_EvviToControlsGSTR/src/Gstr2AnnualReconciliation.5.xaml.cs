@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR
 
         /// <summary>
         /// Handles a cell edit in the auto-fill grid. Each branch is keyed on the edited column's
-        /// MappingName, and any exception discards the remaining updates silently.
+        /// MappingName, and any exception stops the remaining updates and is shown to the user.
         /// </summary>
         private void CurrentCellEndEditB2bNotInGSTAutoFillInvEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -116,7 +116,7 @@ namespace EvviTo.Controls.GSTR
                 // Inter-state vs intra-state is decided by the first two characters of the user's
                 // GSTIN against the supplier's CTIN. If they differ, the whole tax goes to IGST.
                 // If they match, it is split equally into CGST and SGST. A CTIN shorter than two
-                // characters throws here, and the outer catch swallows it, so no amounts change.
+                // characters throws here, and the outer catch reports it, so no amounts change.
                 if (base.GSTIN.Substring(0, 2).ToString() != CTIN?.ToString()?.Substring(0, 2).ToString())
                 {
                    
@@ -143,7 +143,10 @@ namespace EvviTo.Controls.GSTR
                 }
             }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
     }
 }
