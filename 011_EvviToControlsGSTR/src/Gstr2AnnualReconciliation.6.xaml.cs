@@ -87,6 +87,7 @@ namespace EvviTo.Controls.GSTR
                     if (FromDate > ToDate)
                     {
                         MessageBox.Show("Auto Filled Data From period must be before To Period");
+                        ProgressPanel.inProgress = false;
                         return; //CMT-212239 - [IndustryDemo] [Account Setup] App crashed -  GSTR-2 Reconcilation panel -To and From Date selectuon
                     }
                     else if (FromMonthAutoFill == null && ToMonthAutoFill == null)
@@ -316,6 +317,7 @@ namespace EvviTo.Controls.GSTR
                     if (FromDate > ToDate)
                     {
                         MessageBox.Show("Saved Data From period must be before To Period");
+                        ProgressPanel.inProgress = false;
                         return; //CMT-212239 - [IndustryDemo] [Account Setup] App crashed -  GSTR-2 Reconcilation panel -To and From Date selectuon
                     }
                     else if (FromMonthSavedData == null && ToMonthSavedData == null)
