@@ -23,7 +23,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Sorts B2B invoices into four groups: saved-only, matched, auto-fill-only and mismatched.
         /// It then writes the distinct invoice count of each group into its tab header. Unlike the
-        /// saved-data guard, DataSourceAutoFillB2B is read here without a null check.
+        /// saved-data guard, DataSourceAutoFillB2B is read here with a null-conditional access.
         /// </summary>
         private async System.Threading.Tasks.Task ProcessB2BDataAndCount()
         {
@@ -33,13 +33,13 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Getting B2B Records Not in GST Auto Fill...";
                 // The short delay lets the progress text render before the next step runs.
                 await System.Threading.Tasks.Task.Delay(20);
-                List<EvviTo.Core.Gstr2.B2BInv> B2BAutoFillDataToCheck = DataSourceAutoFillB2B.Where(rd => rd.ReconcilationFlag != 3).ToList();
+                List<EvviTo.Core.Gstr2.B2BInv> B2BAutoFillDataToCheck = DataSourceAutoFillB2B?.Where(rd => rd.ReconcilationFlag != 3).ToList();
                 if (B2BAutoFillDataToCheck != null)
                 {
                     // An invoice counts as present in auto-fill when invoice number and CTIN are
                     // equal after trimming and upper-casing, and invoice type is equal. Saved rows
                     // flagged 1 are left out, as are auto-fill rows flagged 3.
-                    B2BNotInGSTAutoFillData = new ObservableCollection<EvviTo.Core.Gstr2.B2BInv>(DataSourceSavedDataB2B.Where(pr => pr.ReconcilationFlag != 1 && !B2BAutoFillDataToCheck.Any(rd => rd.InvoiceNum.ToString().Trim().ToUpper() == pr.InvoiceNum.ToString().Trim().ToUpper() && rd.CTIN.ToString().Trim().ToUpper() == pr.CTIN.ToString().Trim().ToUpper() && rd.InvoiceType == pr.InvoiceType)).ToList());
+                    B2BNotInGSTAutoFillData = new ObservableCollection<EvviTo.Core.Gstr2.B2BInv>(DataSourceSavedDataB2B.Where(pr => pr.ReconcilationFlag != 1 && !B2BAutoFillDataToCheck.Any(rd => rd.InvoiceNum?.ToString().Trim().ToUpper() == pr.InvoiceNum?.ToString().Trim().ToUpper() && rd.CTIN?.ToString().Trim().ToUpper() == pr.CTIN?.ToString().Trim().ToUpper() && rd.InvoiceType == pr.InvoiceType)).ToList());
                 }
             }
 
@@ -84,7 +84,7 @@ namespace EvviTo.Controls.GSTR
                                         // the same CTIN, invoice number and rate. If the saved
                                         // data holds two rows at one rate, only the first is
                                         // compared.
-                                        var matchdata = DataSourceSavedDataB2B.FirstOrDefault(x => x.CTIN == ctin.CTIN && x.InvoiceNum == inv.InvoiceNum && x.Rate == rt.Rate);
+                                        var matchdata = DataSourceSavedDataB2B?.FirstOrDefault(x => x.CTIN == ctin.CTIN && x.InvoiceNum == inv.InvoiceNum && x.Rate == rt.Rate);
                                         // All flags are reset first, so a row processed again
                                         // keeps no earlier result. In these flags, 0 means equal
                                         // and 2 means different.
@@ -146,7 +146,7 @@ namespace EvviTo.Controls.GSTR
                                             {
                                                 rt.InvoiceDateMismatchFlag = 2;
                                             }
-                                            if (rt.InvoiceNum.ToString().Trim().ToUpper() != matchdata.InvoiceNum.ToString().Trim().ToUpper())
+                                            if (rt.InvoiceNum?.ToString().Trim().ToUpper() != matchdata.InvoiceNum?.ToString().Trim().ToUpper())
                                             {
                                                 rt.InvoiceNumMismatchFlag = 2;
                                             }
@@ -189,7 +189,7 @@ namespace EvviTo.Controls.GSTR
                                 // Every saved row for the invoice is added, including rows whose
                                 // rate had no auto-fill counterpart. Those extra rows get no
                                 // mismatch flags set.
-                                var mydataitems = DataSourceSavedDataB2B.Where(x => x.CTIN == ctin.CTIN && x.InvoiceNum == inv.InvoiceNum).ToList().OrderBy(x => x.Rate).ToList();
+                                var mydataitems = DataSourceSavedDataB2B?.Where(x => x.CTIN == ctin.CTIN && x.InvoiceNum == inv.InvoiceNum).ToList().OrderBy(x => x.Rate).ToList();
                                 if (mydataitems != null)
                                 {
                                     foreach (var mt in mydataitems)
