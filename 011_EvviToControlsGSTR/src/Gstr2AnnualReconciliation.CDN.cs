@@ -33,11 +33,10 @@ namespace EvviTo.Controls.GSTR
                     // must be equal exactly.
                     if (DataSourceSavedDataCDN.Where(x => x.CTIN.ToString().Trim().ToUpper() == AutoFilledRecord.CTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == AutoFilledRecord.NoteNum.ToString().Trim().ToUpper() && x.NoteDate == AutoFilledRecord.NoteDate && (x.blank == null || x.blank == false)).Count() > 0)
                     {
-                        // This value test does not repeat the CTIN, note number and date condition
-                        // from the test above. Any saved, non-blank row whose item count and
-                        // amounts fall within the tolerance counts here, even if it belongs to a
-                        // different note.
-                        if (DataSourceSavedDataCDN.Where(x => (x.NoOfItems == AutoFilledRecord.NoOfItems)
+                        // This value test repeats the CTIN, note number and date condition from the
+                        // test above. Only saved, non-blank rows of this note whose item count and
+                        // amounts fall within the tolerance count here.
+                        if (DataSourceSavedDataCDN.Where(x => x.CTIN.ToString().Trim().ToUpper() == AutoFilledRecord.CTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == AutoFilledRecord.NoteNum.ToString().Trim().ToUpper() && x.NoteDate == AutoFilledRecord.NoteDate && (x.blank == null || x.blank == false) && (x.NoOfItems == AutoFilledRecord.NoOfItems)
                         && (x.Rate == AutoFilledRecord.Rate || (x.Rate == null && AutoFilledRecord.Rate == null) || (Math.Abs(Convert.ToDouble(x.Rate) - Convert.ToDouble(AutoFilledRecord.Rate)) <= AmountDifferenceAllowed))
                         && (x.TaxableValue == AutoFilledRecord.TaxableValue || (Math.Abs(Convert.ToDouble(x.TaxableValue) - Convert.ToDouble(AutoFilledRecord.TaxableValue)) <= AmountDifferenceAllowed))
                         && (x.IGSTAmt == AutoFilledRecord.IGSTAmt || (x.IGSTAmt == null && AutoFilledRecord.IGSTAmt == null) || (Math.Abs(Convert.ToDouble(x.IGSTAmt == null ? 0 : x.IGSTAmt) - Convert.ToDouble(AutoFilledRecord.IGSTAmt == null ? 0 : AutoFilledRecord.IGSTAmt)) <= AmountDifferenceAllowed))
@@ -51,7 +50,7 @@ namespace EvviTo.Controls.GSTR
                             // runs zero times.
                             AutoFilledRecord.ReconcilationFlag = 1; //Matched;
                                                                     //Transfer values from Saved Record to Autofill Record
-                            foreach (EvviTo.Core.Gstr2.CreditDebit SavedRecord in DataSourceSavedDataCDN.Where(x => (x.ReconcilationFlag == null || x.ReconcilationFlag != 1) && (x.blank == null || x.blank == false) && (x.NoOfItems == AutoFilledRecord.NoOfItems)
+                            foreach (EvviTo.Core.Gstr2.CreditDebit SavedRecord in DataSourceSavedDataCDN.Where(x => (x.ReconcilationFlag == null || x.ReconcilationFlag != 1) && (x.blank == null || x.blank == false) && x.CTIN.ToString().Trim().ToUpper() == AutoFilledRecord.CTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == AutoFilledRecord.NoteNum.ToString().Trim().ToUpper() && x.NoteDate == AutoFilledRecord.NoteDate && (x.NoOfItems == AutoFilledRecord.NoOfItems)
                             && (x.Rate == AutoFilledRecord.Rate || (x.Rate == null && AutoFilledRecord.Rate == null) || (Math.Abs(Convert.ToDouble(x.Rate) - Convert.ToDouble(AutoFilledRecord.Rate)) <= AmountDifferenceAllowed))
                             && (x.TaxableValue == AutoFilledRecord.TaxableValue || (Math.Abs(Convert.ToDouble(x.TaxableValue) - Convert.ToDouble(AutoFilledRecord.TaxableValue)) <= AmountDifferenceAllowed))
                             && (x.IGSTAmt == AutoFilledRecord.IGSTAmt || (x.IGSTAmt == null && AutoFilledRecord.IGSTAmt == null) || (Math.Abs(Convert.ToDouble(x.IGSTAmt == null ? 0 : x.IGSTAmt) - Convert.ToDouble(AutoFilledRecord.IGSTAmt == null ? 0 : AutoFilledRecord.IGSTAmt)) <= AmountDifferenceAllowed))
@@ -92,7 +91,7 @@ namespace EvviTo.Controls.GSTR
                             AutoFilledRecord.ReconcilationFlag = 2; //Mismatch;
                         }
                     }
-                    else if (DataSourceSavedDataCDN.Where(x => (x.ReconcilationFlag == null || x.ReconcilationFlag != 1) && (x.blank == null || x.blank == false)).Count() > 0)
+                    else if (DataSourceSavedDataCDN.Where(x => (x.ReconcilationFlag == null || x.ReconcilationFlag != 1) && (x.blank == null || x.blank == false) && x.CTIN.ToString().Trim().ToUpper() == AutoFilledRecord.CTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == AutoFilledRecord.NoteNum.ToString().Trim().ToUpper()).Count() > 0)
                     {
                         AutoFilledRecord.ReconcilationFlag = 2; //Mismatch;
                     }
@@ -155,6 +154,10 @@ namespace EvviTo.Controls.GSTR
                                 AutoFilledRecord.ReconcilationFlag = 3; //Not Found;
                             }
                         }
+                        else
+                        {
+                            AutoFilledRecord.ReconcilationFlag = 3; //Not Found;
+                        }
                     }
                     else
                     {
@@ -182,8 +185,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var dataGrid = sender as Syncfusion.UI.Xaml.Grid.SfDataGrid;
-                // Throws if no row is selected and when NoteDate is null. The empty catch at the
-                // end swallows both, so the edit simply has no side effects.
+                // Throws if no row is selected. The catch at the end reports it, so the edit
+                // simply has no side effects.
                 var SelectedSource = dataGrid.SelectedItems[0] as EvviTo.Core.Gstr2.CreditDebit;
                 if (SelectedSource == null)
                 {
@@ -199,7 +202,7 @@ namespace EvviTo.Controls.GSTR
                 double Rate = SelectedSource?.Rate ?? 0,
                     TaxableValue = SelectedSource?.TaxableValue ?? 0,
                     InvCessAmt = SelectedSource?.InvCessAmt ?? 0;
-                DateTime SelNoteDate = SelectedSource.NoteDate.Value;
+                DateTime? SelNoteDate = SelectedSource.NoteDate;
                 string SelActionFlag = SelectedSource?.ActionFlag ?? "";
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
@@ -261,7 +264,7 @@ namespace EvviTo.Controls.GSTR
                     // A GSTIN begins with a two-digit state code. A different code from the user's
                     // own means an inter-state supply, taxed wholly as IGST. The same code means
                     // CGST and SGST, half each. A CTIN shorter than two characters makes Substring
-                    // throw, and the empty catch leaves the old amounts on the row.
+                    // throw, and the catch reports it and leaves the old amounts on the row.
                     if (base.GSTIN.Substring(0, 2) != SelCTIN?.ToString()?.Substring(0, 2))
                     {
                         // Taxable 1000 at rate 18 gives IGST 180.00 and a total of 1180 plus cess.
@@ -284,8 +287,9 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.DBError(ex, ProgressPanel);
             }
         }
         #endregion
@@ -312,7 +316,7 @@ namespace EvviTo.Controls.GSTR
                 double Rate = SelectedSource?.Rate ?? 0,
                     TaxableValue = SelectedSource?.TaxableValue ?? 0,
                     InvCessAmt = SelectedSource?.InvCessAmt ?? 0;
-                DateTime SelNoteDate = SelectedSource.NoteDate.Value;
+                DateTime? SelNoteDate = SelectedSource.NoteDate;
                 string SelActionFlag = SelectedSource?.ActionFlag ?? "";
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
@@ -380,8 +384,9 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.DBError(ex, ProgressPanel);
             }
         }
         #endregion
