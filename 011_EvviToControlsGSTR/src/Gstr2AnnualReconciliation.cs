@@ -94,6 +94,7 @@ namespace EvviTo.Controls.GSTR
             // Only the invoice value is compared here; tax amounts, rate, place of supply and
             // reverse charge are not checked.
             return Normalize(pr.CTIN) == Normalize(rdB2b.CTIN)
+                && !string.IsNullOrEmpty(pr.InvoiceNum)
                 && Normalize(pr.InvoiceNum) == Normalize(rdB2b.InvoiceNum)
                 && IsWithinAllowedRoundedDifference(pr?.InvoiceValue, rdB2b?.InvoiceValue, amountDifferenceAllowed)
                 && pr.InvoiceDate == rdB2b.InvoiceDate
