@@ -834,10 +834,11 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception exp)
             {
-                // The exception is logged and not rethrown. The method then returns the result as
-                // it stood when the exception was raised, which may still show IsSuccess as true
-                // and leave RespObj unset.
+                // The exception is logged and not rethrown. The result is marked as failed with
+                // the exception message as its outcome, and RespObj may be left unset.
                 Logger.DBError(exp, ProgressPanel);
+                allTxnResp.IsSuccess = false;
+                allTxnResp.TxnOutcome = exp.Message;
             }
 
             return allTxnResp;
