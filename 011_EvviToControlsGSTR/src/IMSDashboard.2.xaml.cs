@@ -35,7 +35,7 @@ namespace EvviTo.Controls.GSTR
                 // B2B records whose action flag is set and differs from the prev action flag
                 if (lstSchedule.Contains("B2B"))
                 {
-                    inc = inc + (_DataSource?.B2BAInvs?.Where(x => (!String.IsNullOrEmpty(x.ActionFlag) && x.ActionFlag != x.PrevActionFlag)
+                    inc = inc + (_DataSource?.B2BInvs?.Where(x => (!String.IsNullOrEmpty(x.ActionFlag) && x.ActionFlag != x.PrevActionFlag)
                                                                    )?.Count() ?? 0);
                 }
 
@@ -114,7 +114,7 @@ namespace EvviTo.Controls.GSTR
                 // B2B records whose prev action flag is A, R or P
                 if (lstSchedule.Contains("B2B"))
                 {
-                    inc = inc + (_DataSource?.B2BAInvs?.Where(x => (!String.IsNullOrEmpty(x.PrevActionFlag) &&
+                    inc = inc + (_DataSource?.B2BInvs?.Where(x => (!String.IsNullOrEmpty(x.PrevActionFlag) &&
                                                                     ((x.PrevActionFlag == "A") || (x.PrevActionFlag == "R") ||
                                                                     (x.PrevActionFlag == "P")))
                                                                    )?.Count() ?? 0);
