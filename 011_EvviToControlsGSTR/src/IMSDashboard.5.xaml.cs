@@ -75,7 +75,7 @@ namespace EvviTo.Controls.GSTR
                         item.ErrorMessage = "";
                         // The search key is trimmed and upper-cased, so lookups do not depend on
                         // case or stray spaces. For example, " 27abc " is searched as "27ABC".
-                        TPSearch.SearchGSTIN = item.STIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.STIN?.Trim().ToUpper();
                         // Lookups are awaited one at a time, so rows are processed in collection
                         // order. The next search starts only after the previous row's database
                         // write has finished.
@@ -161,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (B2BAInv item in DataSource?.B2BAInvs.Where(x => (!string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.STIN))))
                     {
                         item.ErrorMessage = "";
-                        TPSearch.SearchGSTIN = item.STIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.STIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
@@ -222,7 +222,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (B2BCreditDebit item in DataSource?.B2BCDNR.Where(x => (!string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.STIN))))
                     {
                         item.ErrorMessage = "";
-                        TPSearch.SearchGSTIN = item.STIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.STIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
@@ -281,7 +281,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (B2BCreditDebitAmendment item in DataSource?.B2BCDNRA.Where(x => (!string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.STIN))))
                     {
                         item.ErrorMessage = "";
-                        TPSearch.SearchGSTIN = item.STIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.STIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
@@ -342,7 +342,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (EcomDetails item in DataSource?.EcomInvs.Where(x => (!string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.STIN))))
                     {
                         item.ErrorMessage = "";
-                        TPSearch.SearchGSTIN = item.STIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.STIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
@@ -405,7 +405,7 @@ namespace EvviTo.Controls.GSTR
                     foreach (EcomaDetails item in DataSource?.EcomaInvs.Where(x => (!string.IsNullOrEmpty(x.CheckSum) || !string.IsNullOrEmpty(x.STIN))))
                     {
                         item.ErrorMessage = "";
-                        TPSearch.SearchGSTIN = item.STIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.STIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
@@ -468,7 +468,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         item.ErrorMessage = "";
                         // RTIN is trimmed and upper-cased for the search, the same way STIN is.
-                        TPSearch.SearchGSTIN = item.RTIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.RTIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
@@ -533,7 +533,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         item.ErrorMessage = "";
                         // RTIN is trimmed and upper-cased for the search.
-                        TPSearch.SearchGSTIN = item.RTIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.RTIN?.Trim().ToUpper();
                         res = await TPSearch.SearchTaxPayer();
                         if (res.IsSuccess)
                         {
