@@ -267,10 +267,9 @@ namespace EvviTo.Controls.GSTR
                         Heading = B2bCNSummary.Heading,
                         ViewMode = "Current Position"
                     };
-                    // In this section the accepted count also takes records with a null or empty
-                    // ActionFlag, and the no-action line below takes them too. The same unflagged
-                    // credit note therefore adds one to both counts.
-                    currentPosition.AcceptedCount = DataSource?.B2BCDNR?.Where(x => x.NoteType == "C" && (x.ActionFlag == "A" || string.IsNullOrEmpty(x.ActionFlag))).Count() ?? 0;
+                    // In this section the accepted count matches "A" only. An unflagged credit
+                    // note is counted under no action alone.
+                    currentPosition.AcceptedCount = DataSource?.B2BCDNR?.Where(x => x.NoteType == "C" && x.ActionFlag == "A").Count() ?? 0;
                     currentPosition.NoActionCount = DataSource?.B2BCDNR?.Where(x => x.NoteType == "C" && (x.ActionFlag == "N" || string.IsNullOrEmpty(x.ActionFlag))).Count() ?? 0;
                     currentPosition.PendingCount = DataSource?.B2BCDNR?.Where(x => x.NoteType == "C" && x.ActionFlag == "P").Count() ?? 0;
                     currentPosition.RejectedCount = DataSource?.B2BCDNR?.Where(x => x.NoteType == "C" && x.ActionFlag == "R").Count() ?? 0;
