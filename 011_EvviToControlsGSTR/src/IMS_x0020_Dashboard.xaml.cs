@@ -356,9 +356,10 @@ namespace EvviTo.Controls.GSTR
                     }
                     sfB2BCDNR.ExpandGroup(grp);
                 }
-                else
+                else if (!(returnStatus?.error_report?.b2bdn?.Count > 0))
                 {
-                    // This runs after the B2BDN section has already set the same tab and grid.
+                    // Runs only when the B2BDN section reported no errors either, so nothing it
+                    // marked on the same tab and grid is reset here.
                     sfB2BCDNR.GroupColumnDescriptions.Clear();
                     TabB2BCDNR.Foreground = System.Windows.Media.Brushes.Black;
 
@@ -417,9 +418,10 @@ namespace EvviTo.Controls.GSTR
                     }
                     sfB2BCDNRA.ExpandGroup(grp);
                 }
-                else
+                else if (!(returnStatus?.error_report?.b2bdna?.Count > 0))
                 {
-                    // This runs after the B2BDNA section has already set the same tab and grid.
+                    // Runs only when the B2BDNA section reported no errors either, so nothing it
+                    // marked on the same tab and grid is reset here.
                     sfB2BCDNRA.GroupColumnDescriptions.Clear();
                     TabB2BCDNRA.Foreground = System.Windows.Media.Brushes.Black;
 
