@@ -28,15 +28,15 @@ namespace EvviTo.Controls.GSTR
     {
         /// <summary>
         /// Finds rows the user never filled in and marks them for deletion in the context. Nothing
-        /// is written here; the deletions take effect on the next SaveChanges. The method is async
-        /// void, so callers continue without waiting for it.
+        /// is written here; the deletions take effect on the next SaveChanges. Nothing in it yields,
+        /// so the rows are marked before the caller continues.
         /// </summary>
         private async void RemoveBlankRows()
         {
             try
             {
-                // Yielding here lets the caller run on before the rows are inspected.
-                await Task.Delay(50);
+                // The rows are inspected and marked before control returns to the caller.
+                await Task.CompletedTask;
                 if (DataSource.MandufacturetoJobWorker != null)
                 {
                     var itemstoDelete = new List<ManufacturingtoJobWorker>();
