@@ -24,8 +24,8 @@ namespace EvviTo.Controls.GSTR
             {
                 Syncfusion.Windows.Tools.Controls.CheckListBoxItem itm= (Syncfusion.Windows.Tools.Controls.CheckListBoxItem)sender;
                 Syncfusion.Windows.Tools.Controls.CheckListBox ctl = (Syncfusion.Windows.Tools.Controls.CheckListBox)itm.Parent ;
-                // Selecting the "Select All" item selects every other item in the same list. The
-                // event also fires for ordinary items, which then select all of them as well.
+                // Selecting the "Select All" item, the only item this handler is wired to, selects
+                // every other item in the same list.
                 if (itm.IsSelected)
                 {
                     foreach (Syncfusion.Windows.Tools.Controls.CheckListBoxItem checkListBoxItem in ctl.Items)
@@ -49,7 +49,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Syncfusion.Windows.Tools.Controls.CheckListBoxItem itm = (Syncfusion.Windows.Tools.Controls.CheckListBoxItem)sender;
                 Syncfusion.Windows.Tools.Controls.CheckListBox ctl = (Syncfusion.Windows.Tools.Controls.CheckListBox)itm.Parent ;
-                // Unselecting any item clears every item except "Select All".
+                // Unselecting the "Select All" item clears every other item.
                 if (!itm.IsSelected)
                 {
                     foreach (Syncfusion.Windows.Tools.Controls.CheckListBoxItem checkListBoxItem in ctl.Items)
@@ -133,7 +133,7 @@ namespace EvviTo.Controls.GSTR
                         ReturnStatusRecord.FormName = "ITC04";
                         ReturnStatusRecord.RefID = txnResp.ReferenceID;
                         ReturnStatusRecord.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(ReturnStatusRecord);
+                        DataSourceReturnStatus?.Add(ReturnStatusRecord);
                         selectedTabIndex = 1;
 
                         SaveReturnStatusDataBegin?.Invoke(this, null);
