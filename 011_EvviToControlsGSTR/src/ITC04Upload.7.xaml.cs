@@ -106,7 +106,7 @@ namespace EvviTo.Controls.GSTR
                                 strValidationMessage = "Job Worker GSTIN can not be same as Manufacturer GSTIN. ";
                             }
 
-                            if (GSTINValidator.validGstinWithCheckDigit(item.JobWorkerCTIN.ToString().Trim()))
+                            if (GSTINValidator.validGstinWithCheckDigit((item.JobWorkerCTIN ?? "").ToString().Trim()))
                             {
                                 item.JobWorkerCTINValidationFlag = 1;
                             }
