@@ -98,7 +98,7 @@ namespace EvviTo.Controls.GSTR
                             // Challan numbers may contain only letters, digits, '-' and '/', with
                             // no spaces, and may be at most 16 characters long. "AB-12/2024"
                             // passes, while "AB 12" and any 17-character value fail.
-                            if (!Shared.checkPattern(item.OriginalChallanNum, "^[a-zA-Z0-9-/]+$") || (item.OriginalChallanNum).Length > 16)
+                            if (!string.IsNullOrEmpty(item.OriginalChallanNum) && (!Shared.checkPattern(item.OriginalChallanNum, "^[a-zA-Z0-9-/]+$") || (item.OriginalChallanNum).Length > 16))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
@@ -328,7 +328,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // Original challan numbers follow the same rule: letters, digits, '-'
                             // and '/' only, with at most 16 characters.
-                            if (!Shared.checkPattern(item.OriginalChallanNum, "^[a-zA-Z0-9-/]+$") || (item.OriginalChallanNum).Length > 16)
+                            if (!string.IsNullOrEmpty(item.OriginalChallanNum) && (!Shared.checkPattern(item.OriginalChallanNum, "^[a-zA-Z0-9-/]+$") || (item.OriginalChallanNum).Length > 16))
                             {
                                 blnValid = false;
                                 item.ctlUploadFlag = "V";
