@@ -89,8 +89,7 @@ namespace EvviTo.Controls.GSTR
                                 DatabaseContext.Entry(ims).State = System.Data.Entity.EntityState.Deleted;
                             }
 
-                            if (row.Id > 0)
-                                src.Remove(row);
+                            src.Remove(row);
 
 
                             // Yielding briefly between rows lets the grid refresh while many rows
@@ -146,10 +145,7 @@ namespace EvviTo.Controls.GSTR
                             DatabaseContext.Entry(ims).State = System.Data.Entity.EntityState.Deleted;
                         }
 
-                        // In row selection, removal from the grid depends on ImsId, while the
-                        // database delete depends on Id.
-                        if (selectedItem.ImsId > 0)
-                            src.Remove(selectedItem);
+                        src.Remove(selectedItem);
 
                         await Task.Delay(10);
                     }
