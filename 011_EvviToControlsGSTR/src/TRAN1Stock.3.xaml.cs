@@ -194,18 +194,20 @@ namespace EvviTo.Controls.GSTR
                 InProgress = true;
                 // Blank entry rows are removed before SaveChangesAsync so the padding added on
                 // load is not written to the database.
-                RemoveBlankRows();
+                await RemoveBlankRows();
                 await DatabaseContext.SaveChangesAsync();
                 ProgressPanel.dbLastAction = $"Local: TRAN-1  Saved to Database.";
                 ProgressPanel.progressText = "";
                 Logger.Debug("Exited SaveTran1Data");
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
             finally
             {
-                // The busy state is cleared even when the save fails; save errors are swallowed
-                // without any message.
+                // The busy state is cleared even when the save fails; save errors are reported
+                // through Logger.DBError.
                 InProgress = false;
             }
         }
