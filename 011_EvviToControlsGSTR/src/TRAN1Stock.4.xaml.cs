@@ -29,13 +29,13 @@ namespace EvviTo.Controls.GSTR
         /// as blank only when every listed field is null, so a row with any one of them filled is
         /// kept.
         /// </summary>
-        private async void RemoveBlankRows() 
+        private async Task RemoveBlankRows() 
         {
             try
             {
                 // The short delay yields to the dispatcher first, so pending grid edits can settle
-                // before the collections are scanned. async void means callers cannot await this,
-                // and any failure is swallowed by the empty catch.
+                // before the collections are scanned. Callers await this before saving, and any
+                // failure is swallowed by the empty catch.
                 await Task.Delay(10);
                 List<TRAN1.CenvatCredit> delCenCristList = new List<TRAN1.CenvatCredit>();
                 // The matches are copied with ToList before RemoveRange, so the source is not
@@ -157,10 +157,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid sfDataGrid = sender as SfDataGrid;
-                // The row is taken from SelectedIndex, so the selection must point at the edited
-                // record. A grouped or filtered view, or no selection, can resolve another row or
-                // throw, and the exception is swallowed.
-                var record = sfDataGrid.View.Records[sfDataGrid.SelectedIndex].Data;
+                // The row is the grid's current item (the new item in the add-new row), so
+                // grouping, filtering and selection do not change which record is used.
+                var record = sfDataGrid.CurrentItem;
                 TRAN1.TaxCredit taxCredit = record as TRAN1.TaxCredit;
 
                 // Only these columns feed the total. Edits to other cells leave ITCTransition
@@ -189,7 +188,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid sfDataGrid = sender as SfDataGrid;
-                var record = sfDataGrid.View.Records[sfDataGrid.SelectedIndex].Data;
+                var record = sfDataGrid.CurrentItem;
                 TRAN1.CapitalGood capGood = record as TRAN1.CapitalGood;
 
                 if (sfDataGrid.CurrentColumn.MappingName == "TotEligibleCenvatCredit" || sfDataGrid.CurrentColumn.MappingName == "TotAvailedCenvatCredit")
@@ -213,7 +212,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid sfDataGrid = sender as SfDataGrid;
-                var record = sfDataGrid.View.Records[sfDataGrid.SelectedIndex].Data;
+                var record = sfDataGrid.CurrentItem;
                 TRAN1.UnavailedInputTaxCredit capGood = record as TRAN1.UnavailedInputTaxCredit;
 
                 if (sfDataGrid.CurrentColumn.MappingName == "TotEligibleVAT" || sfDataGrid.CurrentColumn.MappingName == "TotAvailedVAT")
