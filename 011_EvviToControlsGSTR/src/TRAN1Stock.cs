@@ -47,11 +47,10 @@ namespace EvviTo.Controls.GSTR
                 int dutyStockTabTableindex = 1;
                 foreach (var item in dutyAndTax)
                 {
-                    // DutyType is null-checked, but InputType is not. An entry with a matching
-                    // DutyType and a null InputType throws here and ends the whole method through
-                    // the catch below. The match on InputType is exact and case-sensitive, so
+                    // DutyType and InputType are both null-checked, so an entry missing either is
+                    // skipped here. The match on InputType is exact and case-sensitive, so
                     // "inputs" does not land in this table.
-                    if (item?.DutyType?.Contains("Duty paid invoices available") == true && item.InputType.Equals("Inputs"))
+                    if (item?.DutyType?.Contains("Duty paid invoices available") == true && item.InputType?.Equals("Inputs") == true)
                     {
                         // A new row is added before each matching item is written, so the table
                         // grows by exactly one row per match. With two matches, rows 7 and 8 are
@@ -123,7 +122,7 @@ namespace EvviTo.Controls.GSTR
                     // The filter is the same as the one above except for InputType, so each
                     // duty-paid entry goes to at most one of the two tables. An entry with any
                     // other InputType appears in neither.
-                    if (item?.DutyType?.Contains("Duty paid invoices available") == true && item.InputType.Equals("Inputs contained in semi-finished and finished goods"))
+                    if (item?.DutyType?.Contains("Duty paid invoices available") == true && item.InputType?.Equals("Inputs contained in semi-finished and finished goods") == true)
                     {
                         table.AddRow(true, true);
 
