@@ -51,6 +51,9 @@ namespace EvviTo.Controls.GSTR
                         obj.CGSTAmtValidationFlag = 0;
                         obj.SGSTAmtValidationFlag = 0;
                         obj.InvCessAmtValidationFlag = 0;
+                        obj.NoteDateValidationFlag = 0;
+                        obj.NoteTypeValidationFlag = 0;
+                        obj.RateValidationFlag = 0;
 
                         obj.ErrorMessage = "";
                         // An empty flag means the row passed; any failed check below sets it to
@@ -122,7 +125,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 c1 = false;
                                 obj.ctlUploadFlag = "V";
-                                obj.InvoiceDateValidationFlag = 2;
+                                obj.OriginalNoteDateValidationFlag = 2;
                                 errMsg = "Original Invoice Date should not greater than return period. ";
                                 obj.ErrorMessage = obj.ErrorMessage + errMsg;
                                 AddErrorToValidationErrorList("B2BA", "", obj.InvoiceNum, "", errMsg);
@@ -134,7 +137,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 c1 = false;
                                 obj.ctlUploadFlag = "V";
-                                obj.InvoiceDateValidationFlag = 2;
+                                obj.OriginalNoteDateValidationFlag = 2;
                                 errMsg = "Original Invoice Date should not be 18 months older. ";
                                 obj.ErrorMessage = obj.ErrorMessage + errMsg;
                                 AddErrorToValidationErrorList("B2BA", "", obj.InvoiceNum, "", errMsg);
