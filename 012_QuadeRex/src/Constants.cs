@@ -85,15 +85,14 @@ namespace QuadeRex
     "Karaikal,Mahe,Pondicherry,Yanam",
     "Nicobar,North and Middle Andaman,South Andaman",
     "Adilabad,Badradri,Hyderabad,Jagitial,Jangoan,Jayashankar,Jogulamba,Kamareddy,Karimnagar,Khammam,Komaram Bheem,Mahabubanad,Mahabubnagar,Mancherial,Medchal - Malkajgiri,Medak,Nagarkurnool,Nalgonda,Nirmal,Nizamabad,Peddapalli,Rajanna,Ranga Reddy,Sangareddy,Siddipet,Suryapet,Vikarabad,Wanaparthy,Warangal Rural,Warangal Urban,Yadadri",
-    "Anantapur,Chittoor,East Godavari,Guntur,YSR District, Kadapa (Cuddapah),Krishna,Kurnool,Sri Potti Sriramulu Nellore,Prakasam,Srikakulam,Visakhapatnam,Vizianagaram,West Godavari" };
+    "Anantapur,Chittoor,East Godavari,Guntur,YSR District Kadapa (Cuddapah),Krishna,Kurnool,Sri Potti Sriramulu Nellore,Prakasam,Srikakulam,Visakhapatnam,Vizianagaram,West Godavari" };
         public static List<string> GetDistrictList(int StateCode)
         {
             // The argument is used directly as an index, so it must be a numeric state code from 1
             // to 37; 0 and any larger value fail with an index exception, and no name lookup is
             // done here. Splitting on commas returns a list with one empty string for code 0 and
             // for 28, whose entries are empty, not an empty list. The Andhra Pradesh entry
-            // contains "YSR District, Kadapa (Cuddapah)", which this split breaks into two items,
-            // the second with a leading space.
+            // contains "YSR District Kadapa (Cuddapah)", which this split keeps as one item.
             return districtList[StateCode].Split(',').ToList();
         }
 
