@@ -69,7 +69,7 @@ namespace QuadeRex
                 for (int i = 0; i < sprOtherRegDetails_Sheet1.NonEmptyRowCount; i++)
                 {
                     DataRow row;
-                    int ID = Convert.ToInt16(sprOtherRegDetails_Sheet1.Cells[i, 0].Value);
+                    int ID = Convert.ToInt32(sprOtherRegDetails_Sheet1.Cells[i, 0].Value);
                     if (ID == 0)
                     {
                         row = ds.NewRow();
@@ -293,7 +293,7 @@ namespace QuadeRex
                 {
 
                     DataRow row;
-                    int ID = Convert.ToInt16(fpSpread_asig_Details_Sheet1.Cells[i, 0].Value);
+                    int ID = Convert.ToInt32(fpSpread_asig_Details_Sheet1.Cells[i, 0].Value);
                     if (ID == 0)
                     {
                         row = ds.NewRow();
@@ -501,7 +501,7 @@ namespace QuadeRex
                         {
                             int x = -1;
                             Constants.StateCodeDict.TryGetValue(stat.ToUpper(), out x);
-                            cmb_ppb_state.SelectedValue = x.ToString();
+                            cmb_ppb_state.SelectedValue = x.ToString("D2");
                         }
                         else
                         {
