@@ -297,9 +297,8 @@ namespace QuadeRex
                 // added by LoadAddPlaceDetails is not saved.
                 for (int rc = 0; rc < fpSpreadAddPlaceBus_Sheet1.NonEmptyRowCount; rc++)
                 {
-                    // Convert.ToInt16 turns a null or empty cell into 0, and throws on IDs above
-                    // 32767.
-                    id = Convert.ToInt16(fpSpreadAddPlaceBus_Sheet1.Cells[rc, 0].Value);
+                    // Convert.ToInt32 turns a null or empty cell into 0.
+                    id = Convert.ToInt32(fpSpreadAddPlaceBus_Sheet1.Cells[rc, 0].Value);
                     if (id == 0) 
                     {
                         drInsertRow = taxpayeraddtblplace_dt.NewRow();
