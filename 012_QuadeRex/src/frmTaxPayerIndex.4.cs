@@ -14,6 +14,9 @@ namespace QuadeRex {
 
     #region Bank Details
 
+    /// <summary>Paths picked through the bank grid's column 7 button and not yet saved.</summary>
+    private readonly System.Collections.Generic.HashSet<string> BankDocPicked = new System.Collections.Generic.HashSet<string>();
+
     /// <summary>
     /// Fills the bank grid for the current ClientId, one row per record, then adds one blank row at
     /// the end for a new entry. Column 7 is the upload button, so the file path goes into column 8.
@@ -139,9 +142,9 @@ namespace QuadeRex {
         // never saved.
         for(int RecordNo = 0; RecordNo < this.spr_BankDetailsList_Sheet1.NonEmptyRowCount; RecordNo++) {
           DataRow SelectedRow;
-          // Convert.ToInt16 turns an empty cell (null) into 0, so an untouched new row counts as
-          // an insert. IDs above 32767 throw and end up in the catch.
-          int RecordId = Convert.ToInt16(this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 0].Value);
+          // Convert.ToInt32 turns an empty cell (null) into 0, so an untouched new row counts as
+          // an insert. IDs beyond the int range throw and end up in the catch.
+          int RecordId = Convert.ToInt32(this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 0].Value);
           if(RecordId == 0) {
             SelectedRow = BankDt.NewRow();
           } else if(BankDt.Select("ID=" + RecordId).Length == 0) {
@@ -157,11 +160,10 @@ namespace QuadeRex {
           SelectedRow["BranchAddress"] = this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 5].Text;
           SelectedRow["SuppDocType"] = this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 6].Value;
           // The document is copied only when a file was chosen through the column 7 button. The
-          // flag is then cleared, so the next row needs a fresh selection before it copies.
-          if(this.BankFileUpload && File.Exists(this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 8].Text)) {
+          // picks are forgotten once every row is gone through, so each pick is copied only once.
+          if(this.BankFileUpload && this.BankDocPicked.Contains(this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 8].Text) && File.Exists(this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 8].Text)) {
             String FileName = this.CopyFile(this.spr_BankDetailsList_Sheet1.Cells[RecordNo, 8].Text);
             SelectedRow["SuppDocFile"] = FileName;
-            this.BankFileUpload = false;
           }
           SelectedRow["TPClientId"] = ClientId;
           // Only rows with ID 0 are added to the table. Rows taken from the table are already
@@ -170,6 +172,7 @@ namespace QuadeRex {
             BankDt.Rows.Add(SelectedRow);
           }
         }
+        this.BankDocPicked.Clear();
 
         // The command builder derives INSERT and UPDATE statements from the SELECT * above, so the
         // query has to keep returning the table's key. It must be created before Update runs.
@@ -215,7 +218,7 @@ namespace QuadeRex {
         DataRow SelectedRow = null;
         int RecordId=0;
         for(int RecordNo = 0; RecordNo < this.fpSpread_pd_Directors_Sheet1.NonEmptyRowCount; RecordNo++) {
-          RecordId = Convert.ToInt16(this.fpSpread_pd_Directors_Sheet1.Cells[RecordNo, 0].Value);
+          RecordId = Convert.ToInt32(this.fpSpread_pd_Directors_Sheet1.Cells[RecordNo, 0].Value);
           if(RecordId == 0) { // row is new
             SelectedRow = PramotorDt.NewRow();
           } else {
@@ -559,6 +562,7 @@ namespace QuadeRex {
       if(e.Column == 7) {
         if(this.openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
           this.spr_BankDetailsList_Sheet1.Cells[e.Row, e.Column + 1].Value = this.openFileDialog1.FileName;
+          this.BankDocPicked.Add(this.openFileDialog1.FileName);
           this.BankFileUpload = true;
         }
       }
