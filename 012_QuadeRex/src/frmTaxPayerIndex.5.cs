@@ -522,7 +522,7 @@ namespace QuadeRex
             // 
             this.chk_ppb_HaveAddPB.AutoSize = true;
             this.chk_ppb_HaveAddPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.chk_ppb_HaveAddPB.Location = new System.Drawing.Point(196, 721);
+            this.chk_ppb_HaveAddPB.Location = new System.Drawing.Point(196, 761);
             this.chk_ppb_HaveAddPB.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_HaveAddPB.Name = "chk_ppb_HaveAddPB";
             this.chk_ppb_HaveAddPB.Size = new System.Drawing.Size(289, 24);
@@ -544,7 +544,7 @@ namespace QuadeRex
             // 
             this.label16.AutoSize = true;
             this.label16.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold);
-            this.label16.Location = new System.Drawing.Point(29, 721);
+            this.label16.Location = new System.Drawing.Point(29, 761);
             this.label16.Name = "label16";
             this.label16.Size = new System.Drawing.Size(140, 18);
             this.label16.TabIndex = 18;
@@ -553,7 +553,7 @@ namespace QuadeRex
             // btn_ppb_SaveContinue
             // 
             this.btn_ppb_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.btn_ppb_SaveContinue.Location = new System.Drawing.Point(323, 750);
+            this.btn_ppb_SaveContinue.Location = new System.Drawing.Point(323, 790);
             this.btn_ppb_SaveContinue.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_ppb_SaveContinue.Name = "btn_ppb_SaveContinue";
             this.btn_ppb_SaveContinue.Size = new System.Drawing.Size(124, 31);
@@ -594,7 +594,7 @@ namespace QuadeRex
             this.Grp_PPBNatureBusinessActivity.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.Grp_PPBNatureBusinessActivity.Name = "Grp_PPBNatureBusinessActivity";
             this.Grp_PPBNatureBusinessActivity.Padding = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.Grp_PPBNatureBusinessActivity.Size = new System.Drawing.Size(904, 164);
+            this.Grp_PPBNatureBusinessActivity.Size = new System.Drawing.Size(904, 204);
             this.Grp_PPBNatureBusinessActivity.TabIndex = 166;
             this.Grp_PPBNatureBusinessActivity.TabStop = false;
             // 
