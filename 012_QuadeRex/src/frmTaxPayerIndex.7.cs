@@ -86,7 +86,7 @@ namespace QuadeRex
             this.txt_NewUserPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.txt_NewUserPass.Location = new System.Drawing.Point(615, 52);
             this.txt_NewUserPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.txt_NewUserPass.Multiline = true;
+            this.txt_NewUserPass.Multiline = false;
             this.txt_NewUserPass.Name = "txt_NewUserPass";
             this.txt_NewUserPass.PasswordChar = '*';
             this.txt_NewUserPass.Size = new System.Drawing.Size(215, 22);
@@ -168,7 +168,7 @@ namespace QuadeRex
             this.txt_NewUserReconfPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.txt_NewUserReconfPass.Location = new System.Drawing.Point(235, 245);
             this.txt_NewUserReconfPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.txt_NewUserReconfPass.Multiline = true;
+            this.txt_NewUserReconfPass.Multiline = false;
             this.txt_NewUserReconfPass.Name = "txt_NewUserReconfPass";
             this.txt_NewUserReconfPass.PasswordChar = '*';
             this.txt_NewUserReconfPass.Size = new System.Drawing.Size(189, 22);
@@ -201,7 +201,7 @@ namespace QuadeRex
             this.txt_NewUserNewPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.txt_NewUserNewPass.Location = new System.Drawing.Point(615, 194);
             this.txt_NewUserNewPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.txt_NewUserNewPass.Multiline = true;
+            this.txt_NewUserNewPass.Multiline = false;
             this.txt_NewUserNewPass.Name = "txt_NewUserNewPass";
             this.txt_NewUserNewPass.PasswordChar = '*';
             this.txt_NewUserNewPass.Size = new System.Drawing.Size(239, 22);
