@@ -585,7 +585,8 @@ namespace QuadeRex
                         int stateCode = -1;
                         Constants.StateCodeDict.TryGetValue(state.ToUpper(), out stateCode);
 
-                        cmb_bd_wcsNo.Items.Insert(0, "Select");
+                        if (cmb_bd_wcsNo.Items.IndexOf("Select") < 0)
+                            cmb_bd_wcsNo.Items.Insert(0, "Select");
                     }
                     else
                         cmb_bd_state.SelectedText = "";
