@@ -31,10 +31,19 @@ namespace WAProAPI.Controls
         public bool IsConnectedToWhatsApp { get; set; }
 
         /// <summary>
-        /// Copied into APIMethods.BaseURL only in the constructor, and only when it is not empty.
+        /// Copied into APIMethods.BaseURL whenever it is set, and only when it is not empty.
         /// </summary>
         public static readonly DependencyProperty WhatsAppBaseURLProperty =
-           DependencyProperty.Register("WhatsAppBaseURL", typeof(string), typeof(WAProLogin), new PropertyMetadata("", null));
+           DependencyProperty.Register("WhatsAppBaseURL", typeof(string), typeof(WAProLogin), new PropertyMetadata("", OnWhatsAppBaseURLChanged));
+
+        private static void OnWhatsAppBaseURLChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var url = e.NewValue as string;
+            if (!String.IsNullOrEmpty(url))
+            {
+                APIMethods.BaseURL = url;
+            }
+        }
         public string WhatsAppBaseURL
         {
             get
@@ -226,6 +235,10 @@ namespace WAProAPI.Controls
                 PrgMsg.MsgText = $"Error : {ex.Message}";
 
             }
+            finally
+            {
+                PrgMsg.InProgress = false;
+            }
 
 
         }
@@ -248,7 +261,7 @@ namespace WAProAPI.Controls
                 timerRefreshQRCode.Elapsed += RefreshQRCode;
                 timerRefreshQRCode.Start();
                 timerCheckConnection = new System.Timers.Timer(200);
-                timerCheckConnection.AutoReset = true;
+                timerCheckConnection.AutoReset = false;
                 timerCheckConnection.Elapsed += CheckConnectionState;
                 timerCheckConnection.Start();
             }
@@ -299,8 +312,8 @@ namespace WAProAPI.Controls
         /// </summary>
         void CheckConnectionState(object sender, ElapsedEventArgs e)
         {
-            // With a 200 ms AutoReset timer, ticks can still arrive after connecting. This check
-            // turns them into no-ops.
+            // With a 200 ms timer, a tick can still arrive after connecting. This check
+            // turns it into a no-op.
             if (IsConnectedToWhatsApp)
             {
                 return;
@@ -359,7 +372,7 @@ namespace WAProAPI.Controls
         }
         /// <summary>
         /// Stops its own timer first so a slow call cannot overlap the next tick. The timer is
-        /// restarted only after a new image is set.
+        /// restarted after each reply, except an unreachable-server or "Connected" reply.
         /// </summary>
         async void RefreshQRCode(object sender, ElapsedEventArgs e)
         {
@@ -405,6 +418,10 @@ namespace WAProAPI.Controls
                             (this.Parent as Window).Close();
                         });
                     }
+                    else
+                    {
+                        timerRefreshQRCode.Start();
+                    }
 
                 }
 
@@ -412,6 +429,10 @@ namespace WAProAPI.Controls
             catch (Exception ex)
             {
                 errMessage = ex.Message;
+                if (!IsConnectedToWhatsApp)
+                {
+                    timerRefreshQRCode.Start();
+                }
 
             }
         }
