@@ -27,9 +27,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid sfGrid = sender as SfDataGrid;
-                // The row is taken from the selection rather than the edited cell. If nothing is
-                // selected, the index throws and the empty catch ends the handler silently.
-                Gstr1.B2BInv record = sfGrid.SelectedItems[0] as Gstr1.B2BInv;
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                Gstr1.B2BInv record = sfGrid.CurrentCellInfo.RowData as Gstr1.B2BInv;
                 if (record == null)
                 {
                     return;
@@ -61,7 +60,7 @@ namespace EvviTo.Controls.GSTR
                         // edited one. Lines are matched on CTIN and invoice number, ignoring case
                         // and surrounding spaces. Lines whose ctlUploadFlag is non-empty are
                         // skipped and keep their own flag. A null CTIN or InvoiceNum on any row
-                        // throws here, and the catch swallows it.
+                        // throws here, and the catch reports it.
                         b2bRecords = B2BMismatchData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() &&
                         x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
                         for (int i = 0; i < b2bRecords.Count; i++)
@@ -86,7 +85,7 @@ namespace EvviTo.Controls.GSTR
                     // The first two characters of GSTIN and CTIN are compared to choose the tax
                     // split. When they differ, the full rate goes to IGST. When they match, the
                     // rate is split evenly between CGST and SGST. If CTIN is shorter than two
-                    // characters, Substring throws and the catch below ends the handler with
+                    // characters, Substring throws and the catch below reports it, with
                     // nothing recalculated.
                     if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
                     {
@@ -110,7 +109,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
 
         private async void CurrentCellEndEditB2bNotInSavedDataInvEvent(object sender, CurrentCellEndEditEventArgs e)
@@ -123,7 +125,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 SfDataGrid sfGrid = sender as SfDataGrid;
-                // Unlike the mismatch grid, the row comes from the edited cell, so it does not
+                // As in the mismatch grid, the row comes from the edited cell, so it does not
                 // depend on the selection.
                 Gstr1.B2BInv record = sfGrid.CurrentCellInfo.RowData as Gstr1.B2BInv;
                 if (record == null)
@@ -248,7 +250,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
         #endregion
 
