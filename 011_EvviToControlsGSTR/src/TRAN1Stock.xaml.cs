@@ -251,10 +251,9 @@ namespace EvviTo.Controls.GSTR
                 {
 
                     var dataGrid = (SfDataGrid)sender;
-                    // SelectedIndex is used as a record index, so an empty selection or an
-                    // unmatched index throws and is swallowed by the catch.
-                    var record = dataGrid.View.Records[dataGrid.SelectedIndex];
-                    object data = record.Data;
+                    // The row is the grid's current item, the row of the current cell, so
+                    // grouping, filtering and selection do not change which record is cleared.
+                    object data = dataGrid.CurrentItem;
                     // The value is written only when the cell is not already null, so Delete on an
                     // empty cell changes nothing.
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(data, dataGrid.CurrentColumn.MappingName) != null)
