@@ -58,6 +58,7 @@ namespace EvviTo.Controls.GSTR
                         item.SGSTAmtValidationFlag = 0;
                         item.TaxableValueValidationFlag = 0;
                         item.ErrorMessage = "";
+                        item.ctlUploadFlag = "";
                         // Only in a Save view mode is the action flag cleared, so it is rebuilt by
                         // later steps.
                         if (DataSource.ViewMode.Contains("Save"))
