@@ -326,11 +326,8 @@ namespace EvviTo.Controls.GSTR {
         //Account Balance Button and AutoSetOff
         private async void btnBalanceAndAutoSetOff_Click(object sender, RoutedEventArgs e)
         {
-            // GetBalance returns void and cannot be awaited. The 3000 ms wait is the only thing
-            // placing AutoSetOff after it. If the fetch and reload take longer, AutoSetOff reads
-            // the CashBalDetails already in memory.
-            GetBalance();
-            await Task.Delay(3000);
+            // AutoSetOff runs only after the fetch and reload in GetBalance have finished.
+            await GetBalance();
             AutoSetOff();
         }
 
@@ -339,7 +336,7 @@ namespace EvviTo.Controls.GSTR {
         /// balance row for this return with the response, then reloads the return. Reloading
         /// happens whether or not the fetch succeeded.
         /// </summary>
-        private async void GetBalance()
+        private async Task GetBalance()
         {
             try
             {
@@ -419,7 +416,7 @@ namespace EvviTo.Controls.GSTR {
         {
             double existsCash_CgstFee = 0;
             double existsCash_SgstFee = 0;
-            var accountbalance = DataSource.CashBalDetails.FirstOrDefault();
+            var accountbalance = DataSource.CashBalDetails?.FirstOrDefault();
             if (accountbalance != null)
             {
                 existsCash_CgstFee = accountbalance?.Cash_CgstFee ?? 0;
