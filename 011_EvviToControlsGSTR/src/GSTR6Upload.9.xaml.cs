@@ -61,7 +61,7 @@ namespace EvviTo.Controls.GSTR
                         DatabaseContext.dbGstr6.Add(ds);
                         // Blank placeholder rows are removed before the save so they are never
                         // written to the database. AddBlankRows puts them back after loading.
-                        RemoveBlankRows();
+                        await RemoveBlankRows();
                         await DatabaseContext.SaveChangesAsync();
 
                         Gstr6ID = ds.Gstr6Id;
@@ -100,7 +100,8 @@ namespace EvviTo.Controls.GSTR
                     sfcdnainv.GroupColumnDescriptions.Clear();
                     sfISDA.GroupColumnDescriptions.Clear();
                     // Errors from resetting the tab markup and loading the return row are
-                    // swallowed here. The grid data above stays loaded even when this part fails.
+                    // reported, not rethrown. The grid data above stays loaded even when this part
+                    // fails.
                     try
                     {
                         // Markup Errors
@@ -143,9 +144,10 @@ namespace EvviTo.Controls.GSTR
                         //Again load for Return Status
                         LoadReturnAckNo?.Invoke(null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         //Error Occured. MArkup Error is not showing
+                        Logger.DBError(ex, ProgressPanel);
                     }
 
                 }
