@@ -529,7 +529,8 @@ namespace EvviTo.Controls.GSTR
                     // marked Added. A single save then swaps them, leaving one record per key.
                     EvviTo.Core.GSTR6A exDataGstr6A = await DatabaseContext.dbGstr6A.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefaultAsync();
                     GSTR6A exData = exDataGstr6A;
-                    DatabaseContext.dbGstr6A.Remove(exData);
+                    if (exData != null)
+                        DatabaseContext.dbGstr6A.Remove(exData);
                     // This assignment runs DataSourceCallBack, which copies the record's ViewMode
                     // back. It is the same value, so no reload happens.
                     DataSource = dsGetGstr6A;
