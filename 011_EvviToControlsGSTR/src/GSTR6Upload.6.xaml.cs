@@ -83,10 +83,9 @@ namespace EvviTo.Controls.GSTR
                 // the total.
                 if (grd.CurrentColumn.MappingName == "Rate" || grd.CurrentColumn.MappingName == "TaxableValue" || grd.CurrentColumn.MappingName == "CTIN" || grd.CurrentColumn.MappingName == "POS")
                 {
-                    // An empty POS is treated like a same-state supply and split into CGST and
-                    // SGST. POS is read without a null check, so a null POS throws and is only
-                    // logged.
-                    if (string.IsNullOrEmpty(POS.ToString()))
+                    // An empty or null POS is treated like a same-state supply and split into
+                    // CGST and SGST.
+                    if (string.IsNullOrEmpty(POS?.ToString()))
                     {
                         grd.View.GetItemProperties().SetValue(gstr6, null, "IGSTAmt");
                         // The tax is halved before rounding to two places. For example, taxable
