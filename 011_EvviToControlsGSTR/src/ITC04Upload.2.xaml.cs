@@ -187,7 +187,7 @@ namespace EvviTo.Controls.GSTR
                         retstat.FormName = "ITC04";
                         retstat.RefID = uploadTxnResp.ReferenceID;
                         retstat.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(retstat);
+                        DataSourceReturnStatus?.Add(retstat);
                         // Switches the screen to the second tab once the upload succeeds.
                         selectedTabIndex = 1;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
@@ -202,9 +202,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
-            // This runs after the swallowed catch as well, so the progress state is cleared even
-            // when the upload throws.
+            catch (Exception ex)
+            { Logger.DBError(ex, ProgressPanel); }
+            // This runs after the catch as well, so the progress state is cleared even when the
+            // upload throws.
             InProgress = false;
         }
         private async Task SetUploadFlag(List<string> lstSchedule)
@@ -314,7 +315,8 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            { Logger.DBError(ex, ProgressPanel); }
             InProgress = false;
         }
         /// <summary>
