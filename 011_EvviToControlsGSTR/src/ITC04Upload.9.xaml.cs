@@ -306,7 +306,17 @@ namespace EvviTo.Controls.GSTR
             InProgress = true;
             // The signatory chosen in the name list supplies SignID, so a signatory must be chosen
             // before the code is requested.
-            TxnRespWithRefAck response = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "", SignID);
+            TxnRespWithRefAck response;
+            try
+            {
+                response = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (response.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Send Succesfully on Registered Mobile of Authorize Person";
@@ -338,8 +348,8 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.apiLastAction = "Failed";
             }
 
-            // InProgress is reset here only when the request returns; if the call throws, this
-            // async void handler stops before this line.
+            // InProgress is reset here when the request returns; if the call throws, it is reset
+            // where the exception is logged.
             InProgress = false;
         }
         private void OTPTimerTick(Object sender, EventArgs e)
@@ -373,7 +383,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            string EmailResponce = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string EmailResponce;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                EmailResponce = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                EmailResponce = null;
+            }
             // A six-character response counts as the OTP; anything else that is not empty is
             // treated as an error payload in JSON and parsed below.
             if ((!string.IsNullOrEmpty(EmailResponce) && EmailResponce.Length == 6) || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
@@ -461,10 +481,10 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
 
-                // With row selection the edited row is read from the first selected cell;
+                // With cell selection the edited row is read from the first selected cell;
                 // otherwise it is read from the first selected item. An empty selection throws
                 // here and is caught and logged below.
-                JobWorkertoManufacturingTable5A selectedRow = grid.SelectionUnit == GridSelectionUnit.Row ?
+                JobWorkertoManufacturingTable5A selectedRow = grid.SelectionUnit == GridSelectionUnit.Cell ?
                     grid.GetSelectedCells()[0].RowData as JobWorkertoManufacturingTable5A :
                     grid.SelectedItems[0] as JobWorkertoManufacturingTable5A;
 
@@ -541,7 +561,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
 
-                JobWorkertoManufacturingTable5B selectedRow = grid.SelectionUnit == GridSelectionUnit.Row ?
+                JobWorkertoManufacturingTable5B selectedRow = grid.SelectionUnit == GridSelectionUnit.Cell ?
                     grid.GetSelectedCells()[0].RowData as JobWorkertoManufacturingTable5B :
                     grid.SelectedItems[0] as JobWorkertoManufacturingTable5B;
 
@@ -573,7 +593,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
 
-                JobWorkertoManufacturingTable5C selectedRow = grid.SelectionUnit == GridSelectionUnit.Row ?
+                JobWorkertoManufacturingTable5C selectedRow = grid.SelectionUnit == GridSelectionUnit.Cell ?
                     grid.GetSelectedCells()[0].RowData as JobWorkertoManufacturingTable5C :
                     grid.SelectedItems[0] as JobWorkertoManufacturingTable5C;
 
