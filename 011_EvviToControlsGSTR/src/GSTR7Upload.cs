@@ -93,7 +93,7 @@ namespace EvviTo.Controls.GSTR
                         // This replaces the TransactionID assigned a few lines above. The
                         // session's transaction id is what gets stored.
                         dsReturnStatus.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(dsReturnStatus);
+                        DataSourceReturnStatus?.Add(dsReturnStatus);
                     }
                     else
                     {
@@ -113,8 +113,8 @@ namespace EvviTo.Controls.GSTR
                     ProgressPanel.apiLastAction = string.Format("Upload Response : {0}, Return Status Response: {1}", LastResponse, ProgressPanel.apiLastAction);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            { Logger.DBError(ex, ProgressPanel); }
             InProgress = false;
         }
         async private Task SetUploadFlag(List<string> lstSchedule, bool IsSuccess)
