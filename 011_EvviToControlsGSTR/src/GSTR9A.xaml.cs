@@ -358,6 +358,7 @@ namespace EvviTo.Controls.GSTR
                 OpenFileDialog openfileDialog = new OpenFileDialog();
                 openfileDialog.Filter = "Json File(*.json) | *.json";
                 openfileDialog.Title = "Select GSTR-9A Json File For Import";
+                openfileDialog.RestoreDirectory = true;
 
                 if (openfileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 {
@@ -403,7 +404,8 @@ namespace EvviTo.Controls.GSTR
                     Gstr9A GetOldData = await DatabaseContext.dbGstr9a.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefaultAsync();
                     // The old record is only marked for deletion here; the removal and the add of
                     // the new record are committed together by the save below.
-                    DatabaseContext.dbGstr9a.Remove(GetOldData);
+                    if (GetOldData != null)
+                        DatabaseContext.dbGstr9a.Remove(GetOldData);
 
 
                     LoadDatasourceDependentObject(dsGetGstr9A);
@@ -470,6 +472,7 @@ namespace EvviTo.Controls.GSTR
                 SaveFileDialog SaveDialog = new SaveFileDialog();
                 SaveDialog.Filter = "GSTR-9A JSon Files (*.json)|*.json";
                 SaveDialog.FilterIndex = 1;
+                SaveDialog.RestoreDirectory = true;
                 SaveDialog.FileName = _DataSource.GSTIN + "_" + _DataSource.FilingPeriod;
 
                 if (SaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
@@ -550,7 +553,17 @@ namespace EvviTo.Controls.GSTR
 
             ProgressPanel.apiLastAction = "";
             InProgress = true;
-            var txnResp = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R9A", SignID);
+            TxnRespWithRefAck txnResp;
+            try
+            {
+                txnResp = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R9A", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (txnResp.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Send Succesfully on Registered Mobile of Authorize Person";
@@ -617,8 +630,16 @@ namespace EvviTo.Controls.GSTR
             InProgress = true;
             FetchOTPAttempt++;
 
-            var respOTP = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
-            string emailOTP = respOTP;
+            string emailOTP = null;
+            try
+            {
+                emailOTP = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                // A call that throws is handled like an empty reply, so the next poll tries again.
+                Logger.Error(ex);
+            }
 
 
             // Success means a six-character reply, or an OTP already held. In the second case
