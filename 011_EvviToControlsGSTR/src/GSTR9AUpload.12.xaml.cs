@@ -407,6 +407,7 @@ namespace EvviTo.Controls.GSTR
                     // The filter allows only .docx, matching the Docx format passed to Save below.
                     dlg.Filter = "Export File Name (*.docx)|*.docx";
                     dlg.FilterIndex = 1;
+                    dlg.RestoreDirectory = true;
                     // The suggested name is GSTIN-FY-GSTR9A.docx. For example, with GSTIN "X" and
                     // FY "2019-20" it is X-2019-20-GSTR9A.docx. Any character in FY that file
                     // names do not allow would make the dialog or Save fail.
