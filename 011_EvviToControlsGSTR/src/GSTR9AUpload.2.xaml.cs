@@ -42,10 +42,14 @@ namespace EvviTo.Controls.GSTR
 
         public string FilingPeriod { get { return (string)GetValue(FilingPeriodProperty); } set{ SetValue(FilingPeriodProperty, value); } }
 
+        private string savingFilingPeriod;
+
         /// <summary>
         /// Runs when FilingPeriod changes. Unsaved edits are written first, then the status rows
-        /// and the return are reloaded for the period now set. It is async void, so callers cannot
-        /// await it, and exceptions from the save steps are handled inside those methods.
+        /// and the return are reloaded for the period now set. FilingPeriod already holds the new
+        /// value, so the status save is given the old period's key explicitly. It is async void,
+        /// so callers cannot await it, and exceptions from the save steps are handled inside those
+        /// methods.
         /// </summary>
         private static async void FilingPeriodCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -55,7 +59,9 @@ namespace EvviTo.Controls.GSTR
                 // Return status rows are saved before the return itself, and the same order is
                 // used in every save path in this control.
                 source.SaveReturnStatusDataBegin?.Invoke(source, null);
+                source.savingFilingPeriod = e.OldValue as string;
                 await source.SaveReturnStatusData();
+                source.savingFilingPeriod = null;
                 source.SaveReturnStatusDataCompleted?.Invoke(source, null);
 
                 source.SaveDataBegin?.Invoke(source, null);
@@ -288,7 +294,8 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
                 tx = DatabaseReturnStatusContext.Database.BeginTransaction();
-                var olditems = new System.Collections.ObjectModel.ObservableCollection<ReturnStatusModel>((from s in DatabaseReturnStatusContext.dbReturnStatusDetail where (s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9A") select s).ToList());
+                string period = savingFilingPeriod ?? FilingPeriod;
+                var olditems = new System.Collections.ObjectModel.ObservableCollection<ReturnStatusModel>((from s in DatabaseReturnStatusContext.dbReturnStatusDetail where (s.ClientId == TaxPayerID && s.FilingPeriod == period && s.FormName == "GSTR9A") select s).ToList());
                 if (olditems != null)
                 {
                     DatabaseReturnStatusContext.dbReturnStatusDetail.RemoveRange(olditems);
@@ -415,7 +422,7 @@ namespace EvviTo.Controls.GSTR
                         UploadDataCompleted?.Invoke(this, txnResp);
                         ReturnStatus = "Data Uploaded";
                         // Each successful upload adds one status row carrying the transaction and
-                        // reference ids, which is then saved with the rest of the status list.
+                        // reference ids to the status list, if there is one, then saves the list.
                         ReturnStatusModel item = new ReturnStatusModel();
                         item.ClientId = base.TaxPayerID;
                         item.GSTIN = GSTIN;
@@ -424,7 +431,7 @@ namespace EvviTo.Controls.GSTR
                         item.FormName = "GSTR9A";
                         item.RefID = txnResp.ReferenceID;
                         item.TransID = GstSession.TxnID;
-                        this.DataSourceReturnStatus.Add(item);
+                        this.DataSourceReturnStatus?.Add(item);
                         selectedTabIndex = 1;
                         this.SaveReturnStatusDataBegin?.Invoke(this, null);
                         await this.SaveReturnStatusData();
