@@ -62,10 +62,8 @@ namespace EvviTo.Controls.GSTR
                             {
                                 dynamic DelItem = RowItem;
                                 bool blnDeleteEntityFromDB = false;
-                                // The type name is read from the first selected item, and a row
-                                // with no selected item throws here. The exception is logged by
-                                // the catch below.
-                                var strName = ((Syncfusion.UI.Xaml.Grid.SfGridBase)item).SelectedItems[0].GetType().Name;
+                                // The type name is read from the row being deleted.
+                                var strName = RowItem.GetType().Name;
                                 // An Id above zero means the row was loaded from the database.
                                 // Rows added in the grid have no Id yet and are only dropped from
                                 // the grid.
