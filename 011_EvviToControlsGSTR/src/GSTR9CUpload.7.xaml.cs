@@ -67,7 +67,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            string sResp = await EvviTo.API.GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string sResp;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                sResp = await EvviTo.API.GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                sResp = null;
+            }
             // && binds tighter than ||, so this succeeds when the response is six characters long
             // or when EVCOTP already holds six characters. An OTP already held is replaced
             // only by a six-character sResp.
