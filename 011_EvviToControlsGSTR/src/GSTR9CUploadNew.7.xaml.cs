@@ -45,6 +45,7 @@ namespace EvviTo.Controls.GSTR
                 System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
                 openFileDialog.Filter = "Json File(*.json) | *.json";
                 openFileDialog.Title = "Select GSTR-9C Json File For Import";
+                openFileDialog.RestoreDirectory = true;
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 {
                     return;
@@ -181,6 +182,7 @@ namespace EvviTo.Controls.GSTR
                 System.Windows.Forms.SaveFileDialog SaveDialog = new System.Windows.Forms.SaveFileDialog();
                 SaveDialog.Filter = "GSTR-9C JSon Files (*.json)|*.json";
                 SaveDialog.FilterIndex = 1;
+                SaveDialog.RestoreDirectory = true;
                 SaveDialog.FileName = _DataSource.GSTIN + "_" + _DataSource.FilingPeriod;
                 if (SaveDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 {
@@ -323,7 +325,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            string otpResp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string otpResp;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                otpResp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                otpResp = null;
+            }
             // An OTP already held in EVCOTP also counts as success, and in that case it is
             // kept unless otpResp is itself an OTP. OTPFetchInProgress stays true on success, so the timer
             // starts no more fetches.
