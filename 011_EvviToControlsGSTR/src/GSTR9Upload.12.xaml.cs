@@ -265,6 +265,7 @@ namespace EvviTo.Controls.GSTR
         OpenFileDialog OpenFile = new OpenFileDialog();
         OpenFile.Filter = "Json File(*.json) | *.json";
         OpenFile.Title = "Select GSTR-9 Json File For Import";
+        OpenFile.RestoreDirectory = true;
         if (OpenFile.ShowDialog() == DialogResult.Cancel)
           return;
         else
@@ -302,10 +303,11 @@ namespace EvviTo.Controls.GSTR
             var getGstr9 = await DatabaseContext.dbGstr9.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.ViewMode == ViewMode).FirstOrDefaultAsync();
             Gstr9 existingGstr9 = getGstr9;
 
-            // The stored record is removed and the new one is marked Added, so SaveGSTR9Data
+            // The stored record, if any, is removed and the new one is marked Added, so SaveGSTR9Data
             // replaces the whole return in one save. The new record is built from scratch and
             // keeps none of the old values.
-            DatabaseContext.dbGstr9.Remove(existingGstr9);
+            if (existingGstr9 != null)
+              DatabaseContext.dbGstr9.Remove(existingGstr9);
             LoadDatasourceDependentObject(dsGetGstr9);
             DataSource = dsGetGstr9;
             Gstr9ID = DataSource.Gstr9Id;
@@ -373,6 +375,7 @@ namespace EvviTo.Controls.GSTR
         SaveFileDialog SaveDialog = new SaveFileDialog();
         SaveDialog.Filter = "GSTR-9 JSon Files (*.json)|*.json";
         SaveDialog.FilterIndex = 1;
+        SaveDialog.RestoreDirectory = true;
         SaveDialog.FileName = _DataSource.GSTIN + "_" + _DataSource.FilingPeriod;
         if (SaveDialog.ShowDialog() == DialogResult.Cancel)
         {
@@ -507,8 +510,16 @@ namespace EvviTo.Controls.GSTR
       ProgressPanel.inProgress = true;
       InProgress = true;
       FetchOTPAttempt++;
-      var Result = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
-      string OTPValue = Result;
+      string OTPValue = null;
+      try
+      {
+        OTPValue = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+      }
+      catch (Exception ex)
+      {
+        // A call that throws is handled like an empty reply, so the next poll tries again.
+        Logger.Error(ex);
+      }
       // A 6-character reply counts as the OTP. So does an EVCOTP already holding 6 characters, in
       // which case it is kept unless the reply is itself an OTP.
       if ((!string.IsNullOrEmpty(OTPValue) && OTPValue.Length == 6) || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
