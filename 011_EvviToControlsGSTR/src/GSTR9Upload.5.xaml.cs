@@ -168,7 +168,7 @@ namespace EvviTo.Controls.GSTR
                         // still allows a re-upload.
                         ReturnStatus = "Data Uploaded";
 
-                        // One status row is added per successful upload, holding the portal's
+                        // One status row is built per successful upload, holding the portal's
                         // reference and the session's transaction id for this client, GSTIN,
                         // period and form.
                         ReturnStatusModel model = new ReturnStatusModel();
@@ -179,7 +179,10 @@ namespace EvviTo.Controls.GSTR
                         model.FormName = "GSTR9";
                         model.RefID = txnResp.ReferenceID;
                         model.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(model);
+                        // With no loaded list the row is dropped: the status save below fails and
+                        // leaves the stored rows unchanged, so this upload is not recorded, and
+                        // only the data save takes effect.
+                        DataSourceReturnStatus?.Add(model);
                         // Index 1 is the tab that shows the return-status rows just added.
                         selectedTabIndex = 1;
 
