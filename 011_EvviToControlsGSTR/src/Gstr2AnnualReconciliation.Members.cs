@@ -59,13 +59,13 @@ namespace EvviTo.Controls.GSTR
                     Recdic.Flag = "1";
                     Recdic.RecType = "Matched Notes";
                     Recdic.ViewMode = "Auto Filled Data";
-                    Recdic.RecCount = CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Select(x => new { x.CTIN, x.NoteNum, x.NoteDate, x.NoteValue, x.NoteType })?.Distinct()?.Count() ?? 0;
-                    Recdic.InvoiceValue = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Select(x => new { x.CTIN, x.NoteNum, x.NoteDate, x.NoteValue, x.NoteType })?.Distinct()?.Sum(x => x.NoteValue) ?? 0, 2);
-                    Recdic.TaxableValue = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.TaxableValue) ?? 0, 2);
-                    Recdic.Igst = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.IGSTAmt) ?? 0, 2);
-                    Recdic.Cgst = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.CGSTAmt) ?? 0, 2);
-                    Recdic.Sgst = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.SGSTAmt) ?? 0, 2);
-                    Recdic.Cess = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" || (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.InvCessAmt) ?? 0, 2);
+                    Recdic.RecCount = CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Select(x => new { x.CTIN, x.NoteNum, x.NoteDate, x.NoteValue, x.NoteType })?.Distinct()?.Count() ?? 0;
+                    Recdic.InvoiceValue = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Select(x => new { x.CTIN, x.NoteNum, x.NoteDate, x.NoteValue, x.NoteType })?.Distinct()?.Sum(x => x.NoteValue) ?? 0, 2);
+                    Recdic.TaxableValue = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.TaxableValue) ?? 0, 2);
+                    Recdic.Igst = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.IGSTAmt) ?? 0, 2);
+                    Recdic.Cgst = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.CGSTAmt) ?? 0, 2);
+                    Recdic.Sgst = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.SGSTAmt) ?? 0, 2);
+                    Recdic.Cess = Math.Round(CDNMatchData?.Where(x => x.ViewMode == "Auto Filled Data" && (x.CTIN != null || x.NoteValue != null || x.NoteNum != null))?.Sum(x => x.InvCessAmt) ?? 0, 2);
                     Recdic.TotalTax = Math.Round(Recdic.Igst + Recdic.Cgst + Recdic.Sgst + Recdic.Cess, 2);
                     CdnReconciliationSummary.Add(Recdic);
 
