@@ -145,6 +145,12 @@ namespace EvviTo.Controls.GSTR
                             savedData.SGSTAmt = CDN.SGSTAmt;
                             savedData.TaxableValue = CDN.TaxableValue;
                             savedData.TotalAmount = CDN.TotalAmount;
+                            savedData.ReverseCharge = CDN.ReverseCharge;
+                            savedData.PlaceOfSupply = CDN.PlaceOfSupply;
+                            savedData.TotalITCAvailableCess = CDN.TotalITCAvailableCess;
+                            savedData.TotalITCAvailableCGST = CDN.TotalITCAvailableCGST;
+                            savedData.TotalITCAvailableIGST = CDN.TotalITCAvailableIGST;
+                            savedData.TotalITCAvailableSGST = CDN.TotalITCAvailableSGST;
 
 
                             // The copy goes into the saved-data context and is saved at once.
@@ -228,9 +234,9 @@ namespace EvviTo.Controls.GSTR
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                Logger.DBError(ex, ProgressPanel);
             }
         }
         /// <summary>
@@ -338,9 +344,9 @@ namespace EvviTo.Controls.GSTR
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                Logger.DBError(ex, ProgressPanel);
             }
         }
 
