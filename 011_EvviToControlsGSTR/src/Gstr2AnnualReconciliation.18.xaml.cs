@@ -100,7 +100,7 @@ namespace EvviTo.Controls.GSTR
                         gstr2B2bInv.TotalITCAvailableIGST = record.TotalITCAvailableIGST;
                         gstr2B2bInv.TotalITCAvailableSGST = record.TotalITCAvailableSGST;
                         gstr2B2bInv.UploadedBy = record.UploadedBy;
-                        gstr2B2bInv.ViewMode = record.ViewMode;
+                        gstr2B2bInv.ViewMode = "Saved Data";
 
                         DatabaseContextSavedData.dbGstr2B2BInv.Add(gstr2B2bInv);
                         // The saved-data copy is committed before the source row is flagged. If
@@ -172,6 +172,13 @@ namespace EvviTo.Controls.GSTR
                         credit.SGSTAmt = record.SGSTAmt;
                         credit.TaxableValue = record.TaxableValue;
                         credit.TotalAmount = record.TotalAmount;
+                        credit.ReverseCharge = record.ReverseCharge;
+                        credit.PlaceOfSupply = record.PlaceOfSupply;
+                        credit.TotalITCAvailableCess = record.TotalITCAvailableCess;
+                        credit.TotalITCAvailableCGST = record.TotalITCAvailableCGST;
+                        credit.TotalITCAvailableIGST = record.TotalITCAvailableIGST;
+                        credit.TotalITCAvailableSGST = record.TotalITCAvailableSGST;
+                        credit.ViewMode = "Saved Data";
                         DatabaseContextSavedData.dbGstr2CDN.Add(credit);
                         DatabaseContextSavedData.SaveChanges();
                         record.ReconcilationFlag = 1;
