@@ -97,6 +97,13 @@ namespace EvviTo.Controls.GSTR
                     newCreditDebit.SGSTAmt = item.SGSTAmt;
                     newCreditDebit.TaxableValue = item.TaxableValue;
                     newCreditDebit.TotalAmount = item.TotalAmount;
+                    newCreditDebit.ReverseCharge = item.ReverseCharge;
+                    newCreditDebit.PlaceOfSupply = item.PlaceOfSupply;
+                    newCreditDebit.TotalITCAvailableCess = item.TotalITCAvailableCess;
+                    newCreditDebit.TotalITCAvailableCGST = item.TotalITCAvailableCGST;
+                    newCreditDebit.TotalITCAvailableIGST = item.TotalITCAvailableIGST;
+                    newCreditDebit.TotalITCAvailableSGST = item.TotalITCAvailableSGST;
+                    newCreditDebit.ViewMode = "Saved Data";
                     DatabaseContextSavedData.dbGstr2CDN.Add(newCreditDebit);
                     // Each note is saved on its own, so a failure partway leaves earlier notes
                     // already added and flagged.
