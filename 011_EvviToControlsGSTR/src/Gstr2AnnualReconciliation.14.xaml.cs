@@ -248,6 +248,9 @@ namespace EvviTo.Controls.GSTR
                                         CdnItemOnSavedData.ReconcilationFlag = 0x01;
                                         CdnItemOnSavedData.SGSTAmt = CdnNoteItem.SGSTAmt;
                                         CdnItemOnSavedData.TaxableValue = CdnNoteItem.TaxableValue;
+                                        CdnItemOnSavedData.TotalAmount = CdnNoteItem.TotalAmount;
+                                        CdnItemOnSavedData.ReverseCharge = CdnNoteItem.ReverseCharge;
+                                        CdnItemOnSavedData.PlaceOfSupply = CdnNoteItem.PlaceOfSupply;
                                         CdnItemOnSavedData.TotalITCAvailableCess = CdnNoteItem.TotalITCAvailableCess;
                                         CdnItemOnSavedData.TotalITCAvailableCGST = CdnNoteItem.TotalITCAvailableCGST;
                                         CdnItemOnSavedData.TotalITCAvailableIGST = CdnNoteItem.TotalITCAvailableIGST;
@@ -299,6 +302,9 @@ namespace EvviTo.Controls.GSTR
                                         CdnItemOnSavedData1.ReconcilationFlag = 0x01;
                                         CdnItemOnSavedData1.SGSTAmt = CdnNoteItem.SGSTAmt;
                                         CdnItemOnSavedData1.TaxableValue = CdnNoteItem.TaxableValue;
+                                        CdnItemOnSavedData1.TotalAmount = CdnNoteItem.TotalAmount;
+                                        CdnItemOnSavedData1.ReverseCharge = CdnNoteItem.ReverseCharge;
+                                        CdnItemOnSavedData1.PlaceOfSupply = CdnNoteItem.PlaceOfSupply;
                                         CdnItemOnSavedData1.TotalITCAvailableCess = CdnNoteItem.TotalITCAvailableCess;
                                         CdnItemOnSavedData1.TotalITCAvailableCGST = CdnNoteItem.TotalITCAvailableCGST;
                                         CdnItemOnSavedData1.TotalITCAvailableIGST = CdnNoteItem.TotalITCAvailableIGST;
