@@ -212,8 +212,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Recalculates dependent columns after a cell edit in the B2B mismatch grid. The row comes
         /// from the first selected item, so it is assumed that the edited row is also selected. Any
-        /// exception is swallowed, so a failed recalculation leaves the row half updated without
-        /// any message.
+        /// exception is reported, and a failed recalculation leaves the row half updated.
         /// </summary>
         private void CurrentCellEndEditB2bMisMatchInvEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -302,7 +301,7 @@ namespace EvviTo.Controls.GSTR
                         // If the first two characters (the state code) of the company GSTIN and
                         // the supplier CTIN differ, the supply counts as inter-state and only IGST
                         // applies. Otherwise the tax is split equally between CGST and SGST. A
-                        // CTIN shorter than two characters throws, and the throw is swallowed.
+                        // CTIN shorter than two characters throws, and the throw is reported.
                         if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
                         {
                             // Inter-state example: taxable 1000 at rate 18 gives IGST 180.00 and a
@@ -326,7 +325,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
 
         #endregion
@@ -442,9 +444,9 @@ namespace EvviTo.Controls.GSTR
                                 b2b.TotalITCAvailableIGST = record.TotalITCAvailableIGST;
                                 b2b.TotalITCAvailableSGST = record.TotalITCAvailableSGST;
                                 b2b.UploadedBy = record.UploadedBy;
-                                // ViewMode is copied from the portal row as it is, so the copy
-                                // keeps the source row's mode and is not set to "Saved Data".
-                                b2b.ViewMode = record.ViewMode;
+                                // ViewMode is set to "Saved Data" whatever mode the portal row
+                                // had, so the copy belongs to the saved data.
+                                b2b.ViewMode = "Saved Data";
                                 DatabaseContextSavedData.dbGstr2B2BInv.Add(b2b);
                                 DatabaseContextSavedData.SaveChanges();
 
@@ -510,7 +512,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
         #endregion
 
