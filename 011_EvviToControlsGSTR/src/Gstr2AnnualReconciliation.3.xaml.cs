@@ -49,7 +49,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var sgrid = sender as SfDataGrid;
                 // Uses the first selected row, not necessarily the row whose cell was edited;
-                // throws on an empty selection, which the empty catch swallows.
+                // throws on an empty selection, which the catch reports.
                 var SfGrid = sgrid?.SelectedItems[0] as B2BInv;
 
                 if (SfGrid == null) return;
@@ -129,7 +129,7 @@ namespace EvviTo.Controls.GSTR
                     // The first two characters of a GSTIN are the state code; when the supplier's
                     // state differs from this GSTIN's, the whole tax goes to IGST, otherwise it is
                     // split equally into CGST and SGST. Throws if either GSTIN is shorter than two
-                    // characters, and the empty catch then leaves the row unchanged.
+                    // characters, and the catch then reports it and leaves the row unchanged.
                     if ((GSTIN.Substring(0, 2).ToString()) != (CTIN?.ToString()?.Substring(0, 2)))
                     {
                         sgrid.View.GetItemProperties().SetValue(SfGrid, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
@@ -154,8 +154,9 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.DBError(ex, ProgressPanel);
             }
         }
 
