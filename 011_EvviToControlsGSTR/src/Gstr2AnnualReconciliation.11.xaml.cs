@@ -203,6 +203,8 @@ namespace EvviTo.Controls.GSTR
                             else
                                 rdB2b.ReconcilationFlag = 3;
                         }
+                        else
+                            rdB2b.ReconcilationFlag = 3;
                     }
                     else
                     {
@@ -310,6 +312,8 @@ namespace EvviTo.Controls.GSTR
                             else
                                 rdB2b.ReconcilationFlag = 3;
                         }
+                        else
+                            rdB2b.ReconcilationFlag = 3;
                     }
                     else
                     {
@@ -375,7 +379,7 @@ namespace EvviTo.Controls.GSTR
                         if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0)).Count() > 0)
                         {
                             // This repeats the condition above, so the else that sets flag 3 never
-                            // runs. A record with no candidates here keeps flag 0.
+                            // runs. A record with no candidates here gets flag 3 from the outer else.
                             if ((DataSourceSavedDataCDN.Where(x => x.CTIN == rd.CTIN && x.NoteType == rd.NoteType && (x.NoteValue >= (rd.NoteValue - AmountDifferenceAllowed) && x.NoteValue <= (rd.NoteValue + AmountDifferenceAllowed) && x.TaxableValue >= (rd.TaxableValue - AmountDifferenceAllowed) && x.TaxableValue <= (rd.TaxableValue + AmountDifferenceAllowed) && x.NoteDate?.Date == rd.NoteDate?.Date) && x.ReconcilationFlag == 0)).Count() > 0)
                             {
                                 rd.ReconcilationFlag = 1;
@@ -394,6 +398,10 @@ namespace EvviTo.Controls.GSTR
                             {
                                 rd.ReconcilationFlag = 3;
                             }
+                        }
+                        else
+                        {
+                            rd.ReconcilationFlag = 3;
                         }
                     }
                     else
