@@ -66,16 +66,16 @@ namespace EvviTo.Controls.GSTR
 
                 if (txnRespFileDetails.IsSuccess && txnRespFileDetails.RespObj != null)
                 {
-                    // Scratch model that every part of this token is extracted into. Only rows
-                    // copied from it into DataSource are kept. Because it is shared across parts,
-                    // its lists hold the rows of every part fetched so far.
-                    EvviTo.Core.IMSSUPModel dsGetImsInv = new EvviTo.Core.IMSSUPModel();
-                    dsGetImsInv.FilingPeriod = this.FilingPeriod;
-                    dsGetImsInv.GSTIN = this.GSTIN;
-                    dsGetImsInv.ClientId = this.TaxPayerID;
-                    dsGetImsInv.FormName = this.ReturnForm;
                     foreach (FileDetailResponse.FileDetail fileDtl in txnRespFileDetails.RespObj.urls)
                     {
+                        // Scratch model that this part of the token is extracted into. Only rows
+                        // copied from it into DataSource are kept. A new one is made for each part,
+                        // so its lists hold only the rows of the current part.
+                        EvviTo.Core.IMSSUPModel dsGetImsInv = new EvviTo.Core.IMSSUPModel();
+                        dsGetImsInv.FilingPeriod = this.FilingPeriod;
+                        dsGetImsInv.GSTIN = this.GSTIN;
+                        dsGetImsInv.ClientId = this.TaxPayerID;
+                        dsGetImsInv.FormName = this.ReturnForm;
                         // A failed part is reported and skipped while the remaining parts are
                         // still tried, so the last failure message is the one left on the panel.
                         var sr = await AspAPI.DownloadGstrLargeFile(GstSession, fileDtl, LogUploadDownloadJson, "");
@@ -124,8 +124,8 @@ namespace EvviTo.Controls.GSTR
                             txnRespFileDetails.RespObj.ek), APITools.jsonSettings);
 
                             // Only GSTR1 and GSTR1A have extractors. Any other ReturnForm adds
-                            // nothing, and the Count checks below then see only what earlier parts
-                            // produced.
+                            // nothing, and the Count checks below then find no rows for that
+                            // part.
                             if (ReturnForm == "GSTR1")
                             {
                                 EvviTo.Core.IMSTool.ExtractSupGstr1B2BFromJson(IMSupJson, dsGetImsInv);
@@ -152,12 +152,8 @@ namespace EvviTo.Controls.GSTR
                             }
 
 
-                            // These branches form an else-if chain, so for each part only the
-                            // first non-empty category is copied: B2B, then CDNR, then ecommerce
-                            // B2B, then URP2B. If B2B has rows, the other categories are skipped
-                            // for that part. Because dsGetImsInv keeps growing across parts, the
-                            // same category can be copied again for each later part, adding repeat
-                            // rows.
+                            // These checks are independent, so for each part every non-empty
+                            // category is copied: B2B, CDNR, ecommerce B2B and URP2B.
                             if (dsGetImsInv.SupB2BInvs.Count > 0)
                             {
                                 // The collection is created on first use so rows can be added even
@@ -210,7 +206,7 @@ namespace EvviTo.Controls.GSTR
                                     DataSource.SupB2BInvs.Add(supInvDetail);
                                 }
                             }
-                            else if (dsGetImsInv.SupCDNR.Count > 0)
+                            if (dsGetImsInv.SupCDNR.Count > 0)
                             {
                                 if (this.DataSource.SupCDNR == null)
                                 {
@@ -262,7 +258,7 @@ namespace EvviTo.Controls.GSTR
                                 }
 
                             }
-                            else if (dsGetImsInv.SupEcomB2B.Count > 0)
+                            if (dsGetImsInv.SupEcomB2B.Count > 0)
                             {
                                 if (this.DataSource.SupEcomB2B == null)
                                 {
@@ -297,7 +293,7 @@ namespace EvviTo.Controls.GSTR
                                     DataSource.SupEcomB2B.Add(supEcom);
                                 }
                             }
-                            else if (dsGetImsInv.SupEcomURP2B.Count > 0)
+                            if (dsGetImsInv.SupEcomURP2B.Count > 0)
                             {
                                 if (this.DataSource.SupEcomURP2B == null)
                                 {
