@@ -105,8 +105,8 @@ namespace EvviTo.Controls.GSTR
 
 
             // Pending edits are saved under the period still held in FilingPeriod. If the line
-            // above already changed it, FilingPeriodCallBack has also run and may be saving the
-            // same edits.
+            // above already changed it, FilingPeriodCallBack has also run and saves the edits,
+            // so they are not saved again here.
             if (ImsDashboard.IsFormDataChanged == true && ImsDashboard.FilingPeriod == oldPeriod)
             {
 
@@ -407,6 +407,9 @@ namespace EvviTo.Controls.GSTR
                 // FirstOrDefaultAsync gives null when no row matches, and that null is passed to
                 // every IMSTool summary call below.
                 var ds = await DatabaseContext.dbImsMain.Where(x => x.ClientId == TaxPayerID && x.FormName == ReturnForm && x.FilingPeriod == FilingPeriod).FirstOrDefaultAsync();
+                // Cleared again after the await: rows added by another rebuild that finished while
+                // this one waited are removed, so only the last rebuild to finish is shown.
+                Summary.Clear();
                 ImsSupplierSummaryPanelModel Item1 = EvviTo.Core.IMSTool.GetB2bSummary(ds);
                 // Each row's Flag is set to "0" as it is added.
                 Item1.Flag = "0";
