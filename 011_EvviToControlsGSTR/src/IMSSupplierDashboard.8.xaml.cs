@@ -85,10 +85,9 @@ namespace EvviTo.Controls.GSTR
                     // and overwrites the existing CTINTradeName.
                     foreach (var item in DataSource?.SupB2BInvs?.Where(x => (!String.IsNullOrEmpty(x.CTIN) && String.IsNullOrEmpty(x.CTINTradeName)) || (!String.IsNullOrEmpty(x.ETIN) && String.IsNullOrEmpty(x.ETINTradeName))))
                     {
-                        // CTIN is used without a null check. The filter only promises that one of
-                        // the two numbers needs a name, so a row where only ETIN qualifies depends
-                        // on CTIN not being null here.
-                        TPSearch.SearchGSTIN = item.CTIN.Trim().ToUpper();
+                        // The filter only promises that one of the two numbers needs a name, so
+                        // CTIN may be null here; a null CTIN is passed on and the lookup fails.
+                        TPSearch.SearchGSTIN = item.CTIN?.Trim().ToUpper();
                         // Calls are awaited one at a time. A failed lookup just leaves the name
                         // blank and moves on to the next number, without stopping the batch.
                         TPResp = await TPSearch.SearchTaxPayer();
@@ -221,11 +220,11 @@ namespace EvviTo.Controls.GSTR
                 // CTIN-then-ETIN order and the same Customer category.
                 if (DataSource?.SupB2BAInvs?.Count > 0)
                 {
-                    // As in B2B, a row selected only for a blank ETIN name still runs CTIN through
-                    // Trim, so it depends on CTIN being set.
+                    // As in B2B, a row selected only for a blank ETIN name still looks up CTIN,
+                    // and a null CTIN makes that lookup fail.
                     foreach (var item in DataSource?.SupB2BAInvs?.Where(x => (!String.IsNullOrEmpty(x.CTIN) && String.IsNullOrEmpty(x.CTINTradeName)) || (!String.IsNullOrEmpty(x.ETIN) && String.IsNullOrEmpty(x.ETINTradeName))))
                     {
-                        TPSearch.SearchGSTIN = item.CTIN.Trim().ToUpper();
+                        TPSearch.SearchGSTIN = item.CTIN?.Trim().ToUpper();
                         TPResp = await TPSearch.SearchTaxPayer();
                         if (TPResp.IsSuccess)
                         {
