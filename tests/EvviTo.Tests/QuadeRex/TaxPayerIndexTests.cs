@@ -157,6 +157,24 @@ namespace EvviTo.Tests.QuadeRex
         }
 
         [Fact]
+        public void SavingBusinessDetailsAndPrincipalPlaceKeepsTheStoredState()
+        {
+            AddTaxpayer("Alpha Traders", "AAAPA1234A", "KARNATAKA", "Udupi");
+            int id = AddTaxpayer("Beta Stores", "BBBPB1234B", "DELHI", "Shahdara");
+            var ui = Ui.Run(u =>
+            {
+                var form = Ui.Open(new frmTaxPayerIndex());
+                form.listview_Taxpayer.Items[1].Selected = true;
+                foreach (string save in new[] { "btn_bd_SaveContinue_Click", "btn_ppb_SaveContinue_Click" })
+                {
+                    Ui.Call(form, save);
+                    Assert.Equal("DELHI", One("SELECT State FROM taxpayerinfo WHERE TPClientId=" + id)["State"]);
+                }
+            });
+            Assert.Equal(new[] { "Business Details Updated", "Principle Place of Business Details Updated" }, ui.Messages);
+        }
+
+        [Fact]
         public void SavesPromotersAndReloadsThemWithTheirIds()
         {
             int id = AddTaxpayer("Alpha Traders");
