@@ -175,6 +175,33 @@ namespace EvviTo.Tests.QuadeRex
         }
 
         [Fact]
+        public void SavesRowsWhoseIdsAreAbove32767()
+        {
+            int id = AddTaxpayer("Alpha Traders");
+            db.Insert("INSERT INTO otherregdetails (ID, TPClientId, RegType, RegNo, RegDate) VALUES (40000, @p0, 'cst', 'CST-1', '2020-03-05')", id);
+            db.Insert("INSERT INTO authorizedpersons (ID, TPClientId, PromoterPartnerFlag, FirstName, State) VALUES (40001, @p0, 1, 'Ravi', 'DELHI')", id);
+            db.Insert("INSERT INTO authorizedpersons (ID, TPClientId, AuthSignatoryFlag, SetAsDefault, FirstName, State) VALUES (40002, @p0, 1, 1, 'Meena', 'DELHI')", id);
+            db.Insert("INSERT INTO addlplaceofbuss (ID, TPClientId, BuildingNo, State) VALUES (40003, @p0, '7', 'KARNATAKA')", id);
+            db.Insert("INSERT INTO bankdetails (ID, TPClientId, AccountNumber) VALUES (40004, @p0, '111222')", id);
+            var ui = Ui.Run(u =>
+            {
+                var form = Ui.Open(new frmTaxPayerIndex());
+                Sheet(form, "sprOtherRegDetails_Sheet1").Cells[0, 2].Text = "CST-2";
+                Sheet(form, "spr_BankDetailsList_Sheet1").Cells[0, 1].Text = "333444";
+                Ui.Call(form, "btn_bd_SaveContinue_Click");
+                Ui.Call(form, "btn_pd_SaveContinue_Click");
+                Ui.Call(form, "btn_asig_SaveContinue_Click");
+                Ui.Call(form, "btn_apb_SaveContinue_Click");
+                Ui.Call(form, "SaveBankDetails");
+            });
+            Assert.Equal(new[] { "Business Details Updated", "Promoter / Partner Details Updated", "Authorized Signatory Details Updated", "Additional Place of Business Details Updated" }, ui.Messages);
+            Assert.Equal("CST-2", One("SELECT RegNo FROM otherregdetails")["RegNo"]);
+            Assert.Equal(2, db.Rows("SELECT * FROM authorizedpersons").Rows.Count);
+            Assert.Equal(40003, Convert.ToInt32(One("SELECT ID FROM addlplaceofbuss")["ID"]));
+            Assert.Equal("333444", One("SELECT AccountNumber FROM bankdetails")["AccountNumber"]);
+        }
+
+        [Fact]
         public void SavesPromotersAndReloadsThemWithTheirIds()
         {
             int id = AddTaxpayer("Alpha Traders");
