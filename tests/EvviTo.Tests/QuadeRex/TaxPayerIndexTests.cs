@@ -381,6 +381,28 @@ namespace EvviTo.Tests.QuadeRex
         }
 
         [Fact]
+        public void StoresTheDocumentPickedForEachBankAccount()
+        {
+            int id = AddTaxpayer("Alpha Traders");
+            db.Insert("INSERT INTO bankdetails (TPClientId, AccountNumber) VALUES (@p0, '1'), (@p0, '2')", id);
+            string[] docs = { System.IO.Path.GetTempFileName(), System.IO.Path.GetTempFileName() };
+            var ui = Ui.Run(u =>
+            {
+                var form = Ui.Open(new frmTaxPayerIndex());
+                for (int row = 0; row < 2; row++)
+                {
+                    u.FileToPick = docs[row];
+                    Ui.Call(form, "spr_BankDetailsList_ButtonClicked", null, new EditorNotifyEventArgs(row, 7));
+                }
+                Ui.Call(form, "SaveBankDetails");
+            });
+            Assert.Empty(ui.Messages);
+            string[] stored = db.Rows("SELECT SuppDocFile FROM bankdetails ORDER BY AccountNumber").Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
+            Assert.EndsWith(System.IO.Path.GetFileName(docs[0]), stored[0]);
+            Assert.EndsWith(System.IO.Path.GetFileName(docs[1]), stored[1]);
+        }
+
+        [Fact]
         public void SavingBankDetailsAsksForGoodsAndServicesWhenTheirGridsAreEmpty()
         {
             int id = AddTaxpayer("Alpha Traders");
