@@ -71,5 +71,22 @@ namespace EvviTo.Tests.EvviToCore
             CMP08Tool.ExtractDetailFromJson(JsonConvert.DeserializeObject<CMP08Json>(text, APITools.jsonSettings), back);
             Assert.Equal(2000, back.Table3_AmountLiableToPayDetails.Single().OutSupplySgst);
         }
+
+        [Fact]
+        public void Cmp08_DeemedSupplierServicesAlone_AreSent()
+        {
+            var cmp08 = new CMP08
+            {
+                Table3_AmountLiableToPayDetails = new ObservableCollection<CMP08.Table3AmountLiableToPay>
+                {
+                    new CMP08.Table3AmountLiableToPay { OutServiceTaxableValue = 50000, OutServiceSupplyCgst = 250, OutServiceSupplySgst = 250 }
+                },
+            };
+            var jCmp08 = new CMP08Json();
+
+            CMP08Tool.AssignDetailstoJson(cmp08, jCmp08);
+
+            Assert.Equal(50000.0, jCmp08.table3.out_ser.tax_val);
+        }
     }
 }
