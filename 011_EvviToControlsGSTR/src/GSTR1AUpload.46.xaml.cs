@@ -38,7 +38,17 @@ namespace EvviTo.Controls.GSTR
                 return;
             }
             InProgress = true;
-            TxnRespWithRefAck txnRespWithRefAck = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R1A", SignID);
+            TxnRespWithRefAck txnRespWithRefAck;
+            try
+            {
+                txnRespWithRefAck = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R1A", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
 
             if (txnRespWithRefAck.IsSuccess)
             {
@@ -100,7 +110,17 @@ namespace EvviTo.Controls.GSTR
             InProgress = true;
 
             FetchOTPAttempt++;
-            string fwdOTP = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string fwdOTP;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                fwdOTP = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                fwdOTP = null;
+            }
 
             // A six-character response is taken as the code. On success OTPFetchInProgress stays
             // true, so no later tick starts another fetch.
