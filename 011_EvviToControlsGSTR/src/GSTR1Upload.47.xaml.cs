@@ -40,7 +40,17 @@ namespace EvviTo.Controls.GSTR
                 return;
             }
             InProgress = true;
-            var sentRes = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R1", SignID);
+            TxnRespWithRefAck sentRes;
+            try
+            {
+                sentRes = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R1", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (sentRes.IsSuccess) { 
                 ProgressPanel.apiLastAction = "EVC OTP Send Succesfully on Registered Mobile of Authorize Person";
                 _Session = GstSession;
@@ -102,7 +112,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            var email = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string email;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                email = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                email = null;
+            }
             // Success means a six-character reply, or an OTP already entered by hand; either one
             // stops the timer.
             if ((!string.IsNullOrEmpty(email) && email.Length == 6) || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
