@@ -49,9 +49,9 @@ namespace EvviTo.Controls.GSTR
                         // Overwrites the TransID set a few lines above, so the stored value is
                         // always GstSession.TxnID, not txnResp.TransactionID.
                         returnStatusModel.TransID = GstSession.TxnID;
-                        // Added to the grid source before the save, so SaveReturnStatusData runs
-                        // with the new row already in it.
-                        DataSourceReturnStatus.Add(returnStatusModel);
+                        // Added to the grid source, when there is one, before the save, so
+                        // SaveReturnStatusData runs with the new row already in it.
+                        DataSourceReturnStatus?.Add(returnStatusModel);
                         selectedTabIndex = 1 ;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
                         // The status save is awaited before the return data save starts, and each
