@@ -67,7 +67,7 @@ namespace EvviTo.Controls.GSTR
 
                     tmpReturnStatus.TransID = GstSession.TxnID;
 
-                    DataSourceReturnStatus.Add(tmpReturnStatus);
+                    DataSourceReturnStatus?.Add(tmpReturnStatus);
                     selectedTabIndex = 1;
                 }
                 else
