@@ -332,11 +332,11 @@ namespace EvviTo.Controls.GSTR
 						// checked with code P and no status poll is started.
 						returnStatus.CheckedFlag = 1;
 						returnStatus.StatusCode = "P";
-						DataSourceReturnStatus.Add(returnStatus);
+						DataSourceReturnStatus?.Add(returnStatus);
 					}
 					else
 					{
-						DataSourceReturnStatus.Add(returnStatus);
+						DataSourceReturnStatus?.Add(returnStatus);
 						// An asynchronous reply needs a status poll; the row is added first so the
 						// poll can find it.
 						btnCheckReturnStatus_Click(sender, e);
