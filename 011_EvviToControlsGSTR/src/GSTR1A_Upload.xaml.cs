@@ -254,7 +254,7 @@ namespace EvviTo.Controls.GSTR
                                 // This overwrites the TransactionID set above with the session's
                                 // TxnID, so the session value is the one saved.
                                 dbReturnStatus.TransID = GstSession.TxnID;
-                                DataSourceReturnStatus.Add(dbReturnStatus);
+                                DataSourceReturnStatus?.Add(dbReturnStatus);
                             }
                             lstReferenceID.Add(txnResp.ReferenceID);
                             selectedTabIndex = 1;
