@@ -66,7 +66,7 @@ namespace EvviTo.Controls.GSTR
                     item.FormName = "GSTR1";
                     item.RefID = txnResp.ReferenceID;
                     item.TransID = GstSession.TxnID;
-                    DataSourceReturnStatus.Add(item);
+                    DataSourceReturnStatus?.Add(item);
                     selectedTabIndex = 1;
                 }
                 else
