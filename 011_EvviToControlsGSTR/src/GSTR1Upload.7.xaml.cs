@@ -259,7 +259,7 @@ namespace EvviTo.Controls.GSTR
                             RS.FormName = "GSTR1";
                             RS.RefID = txnResp.ReferenceID;
                             RS.TransID = GstSession.TxnID;
-                            DataSourceReturnStatus.Add(RS);
+                            DataSourceReturnStatus?.Add(RS);
                             lstReferenceID.Add(txnResp.ReferenceID);
                             selectedTabIndex = 1;
                         }
