@@ -267,8 +267,7 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// This handler recalculates amounts after a cell edit in the not-in-download grid. It acts
-        /// on the first selected row, not necessarily the edited cell's row. Any exception here is
-        /// ignored silently.
+        /// on the edited cell's row. Any exception here is reported in the progress panel.
         /// </summary>
         private void CurrentCellEndEditB2bNotInDownloadDataEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -276,7 +275,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid SfAnx1 = sender as SfDataGrid;
 
-                EvviTo.Core.Gstr1.B2BInv selectedInv = SfAnx1.SelectedItems[0] as EvviTo.Core.Gstr1.B2BInv;
+                EvviTo.Core.Gstr1.B2BInv selectedInv = SfAnx1.CurrentCellInfo.RowData as EvviTo.Core.Gstr1.B2BInv;
                 if (selectedInv == null)
                     return;
 
@@ -358,15 +357,15 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Logger.DBError(ex, ProgressPanel);
             }
         }
 
         /// <summary>
         /// This handler applies the same rules as the not-in-download handler, but to the matched
-        /// grid and its B2BMatchData list. Here exceptions are logged rather than ignored.
+        /// grid and its B2BMatchData list. Any exception here is reported in the progress panel.
         /// </summary>
         private void CurrentCellEndEditB2bMatchInvEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -374,7 +373,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid SfAnx1 = sender as SfDataGrid;
 
-                EvviTo.Core.Gstr1.B2BInv selectedInv = SfAnx1.SelectedItems[0] as EvviTo.Core.Gstr1.B2BInv;
+                EvviTo.Core.Gstr1.B2BInv selectedInv = SfAnx1.CurrentCellInfo.RowData as EvviTo.Core.Gstr1.B2BInv;
                 if (selectedInv == null)
                     return;
 
@@ -442,7 +441,7 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
             }
         }
 
