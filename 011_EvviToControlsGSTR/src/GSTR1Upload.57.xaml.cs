@@ -50,9 +50,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid sfdatagrid = sender as SfDataGrid;
-                // The edited row is taken as the first selected item rather than from the event
-                // args. An empty selection throws and is swallowed by the catch.
-                var arx = sfdatagrid.SelectedItems[0] as CreditDebitRegistredDealer;
+                // The edited row is taken from the current cell, so it does not depend on the
+                // selection.
+                var arx = sfdatagrid.CurrentCellInfo.RowData as CreditDebitRegistredDealer;
 
                 if (arx == null) { return; }
 
@@ -60,9 +60,8 @@ namespace EvviTo.Controls.GSTR
                 var CheckSum = arx?.CheckSum ?? "";
                 var Notenum = arx?.NoteNum ?? "";
                 double Rtenum = arx?.Rate ?? 0;
-                // Casting a null NoteDate throws. The empty catch below then swallows it, so rows
-                // with no note date skip all recalculation silently.
-                DateTime NoteDate = (DateTime)arx?.NoteDate;
+                // A null NoteDate stays null here, so the amounts below are still recalculated.
+                DateTime? NoteDate = arx?.NoteDate;
                 double TaxableVal = arx?.TaxableValue ?? 0;
                 double InvCessAmt = arx?.InvCessAmt ?? 0;
                 var CheckActionFlag = arx?.ActionFlag ?? "";
@@ -117,7 +116,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Intra- versus inter-state is decided by comparing the first two characters
                     // of this return's GSTIN with the counterparty CGSTIN. A CTIN shorter than two
-                    // characters throws here and the whole edit is dropped by the empty catch.
+                    // characters throws here and the catch reports it and drops the whole edit.
                     if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
                     {
                         // An inter-state note puts the whole rate into IGST and clears CGST and
@@ -146,7 +145,10 @@ namespace EvviTo.Controls.GSTR
 
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
 
         /// <summary>
@@ -312,7 +314,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid sfdatagrid = sender as SfDataGrid;
-                var arx = sfdatagrid.SelectedItems[0] as CreditDebitRegistredDealer;
+                var arx = sfdatagrid.CurrentCellInfo.RowData as CreditDebitRegistredDealer;
 
                 if (arx == null) { return; }
 
@@ -320,7 +322,7 @@ namespace EvviTo.Controls.GSTR
                 var CheckSum = arx?.CheckSum ?? "";
                 var Notenum = arx?.NoteNum ?? "";
                 double Rtenum = arx?.Rate ?? 0;
-                DateTime NoteDate = (DateTime)arx?.NoteDate;
+                DateTime? NoteDate = arx?.NoteDate;
                 double TaxableVal = arx?.TaxableValue ?? 0;
                 double InvCessAmt = arx?.InvCessAmt ?? 0;
                 var CheckActionFlag = arx?.ActionFlag ?? "";
@@ -390,7 +392,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
     }
 }
