@@ -43,8 +43,7 @@ namespace EvviTo.Controls.GSTR
                     return;
                 }
                 SfDataGrid sfGrid = (sender as SfDataGrid);
-                // This handler reads the row from the current cell. The other CDN handlers use the
-                // first selected item.
+                // This handler reads the row from the current cell, as the other CDN handlers do.
                 CreditDebitRegistredDealer rowData = sfGrid.CurrentCellInfo.RowData as CreditDebitRegistredDealer;
                 if (rowData == null)
                 {
@@ -53,9 +52,8 @@ namespace EvviTo.Controls.GSTR
                 string CTIN = rowData?.CGSTIN ?? "";
                 string CheckSum = rowData?.CheckSum ?? "";
                 string Notenum = rowData?.NoteNum ?? "";
-                // NoteDate.Value is read directly, so a row without a note date throws here and
-                // the outer catch leaves the edit unprocessed.
-                DateTime NoteDate = rowData?.NoteDate.Value ?? DateTime.Now;
+                // A null NoteDate stays null here, so the edit is still processed.
+                DateTime? NoteDate = rowData?.NoteDate;
                 string ActionFlag = rowData?.ActionFlag ?? "";
                 double Rate = rowData?.Rate ?? 0;
                 double TaxableValue = rowData?.TaxableValue ?? 0;
@@ -160,7 +158,7 @@ namespace EvviTo.Controls.GSTR
                     // split evenly between CGST and SGST and IGST is cleared. Example: taxable
                     // 1000 at rate 18 gives IGST 180 and total 1180 plus cess, or CGST 90 and SGST
                     // 90 with the same total. A counterparty GSTIN shorter than two characters
-                    // makes Substring throw, and the catch ends the handler without changes.
+                    // makes Substring throw, and the catch reports it with no changes made.
                     if (GSTIN.Substring(0, 2) != (CTIN?.ToString()?.Substring(0, 2)))
                     {
                         PropertyDescriptorExtensions.SetValue(sfGrid.View.GetItemProperties(), rowData, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
@@ -179,8 +177,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
 
         /// <summary>
@@ -193,8 +193,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sfGrid = sender as SfDataGrid;
-                // An empty selection throws here, and the catch discards the edit silently.
-                var rowData = sfGrid.SelectedItems[0] as CreditDebitRegistredDealer;
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                var rowData = sfGrid.CurrentCellInfo.RowData as CreditDebitRegistredDealer;
                 if (rowData == null)
                 {
                     return;
@@ -202,7 +202,7 @@ namespace EvviTo.Controls.GSTR
                 string CTIN = rowData?.CGSTIN ?? "";
                 string CheckSum = rowData?.CheckSum ?? "";
                 string Notenum = rowData?.NoteNum ?? "";
-                DateTime NoteDate = rowData?.NoteDate.Value ?? DateTime.Now;
+                DateTime? NoteDate = rowData?.NoteDate;
                 string ActionFlag = rowData?.ActionFlag ?? "";
                 if (sfGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
@@ -258,7 +258,9 @@ namespace EvviTo.Controls.GSTR
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
         /// <summary>
         /// Delete clears the current cell to null and then replays the matching end-edit handler.
@@ -272,9 +274,8 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid sfgrid = (SfDataGrid)sender;
-                    // The row comes from the first selected item, while the column comes from the
-                    // current cell, so both must refer to the same row.
-                    var dataRow = sfgrid.SelectedItems[0];
+                    // The row and the column both come from the current cell.
+                    var dataRow = sfgrid.CurrentItem;
                     // A cell that is already empty is not written again, but the recalculation
                     // below still runs.
                     if (sfgrid.View.GetPropertyAccessProvider().GetValue(dataRow, sfgrid.CurrentColumn.MappingName) != null)
@@ -312,7 +313,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sfGrid = sender as SfDataGrid;
-                var rowData = sfGrid.SelectedItems[0] as CreditDebitRegistredDealer;
+                var rowData = sfGrid.CurrentCellInfo.RowData as CreditDebitRegistredDealer;
                 if (rowData == null)
                 {
                     return;
@@ -320,7 +321,7 @@ namespace EvviTo.Controls.GSTR
                 string CTIN = rowData?.CGSTIN ?? "";
                 string CheckSum = rowData?.CheckSum ?? "";
                 string Notenum = rowData?.NoteNum ?? "";
-                DateTime NoteDate = rowData?.NoteDate.Value ?? DateTime.Now;
+                DateTime? NoteDate = rowData?.NoteDate;
                 string ActionFlag = rowData?.ActionFlag ?? "";
                 if (sfGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
@@ -356,7 +357,7 @@ namespace EvviTo.Controls.GSTR
                 if (sfGrid.CurrentColumn.MappingName == "Rate" || sfGrid.CurrentColumn.MappingName == "TaxableValue" || sfGrid.CurrentColumn.MappingName == "CGSTIN")
                 {
                     // Same state-code split. A blank counterparty GSTIN throws in Substring, and
-                    // the empty catch leaves the tax cells as they were.
+                    // the catch reports it and leaves the tax cells as they were.
                     if (this.GSTIN.Substring(0, 2) != (CTIN?.ToString()?.Substring(0, 2)))
                     {
                         PropertyDescriptorExtensions.SetValue(sfGrid.View.GetItemProperties(), rowData, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
@@ -373,8 +374,10 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Logger.DBError(ex, ProgressPanel);
+            }
         }
 
         /// <summary>
@@ -405,7 +408,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid sfgrid = (SfDataGrid)sender;
-                    var dataRow = sfgrid.SelectedItems[0];
+                    var dataRow = sfgrid.CurrentItem;
                     if (sfgrid.View.GetPropertyAccessProvider().GetValue(dataRow, sfgrid.CurrentColumn.MappingName) != null)
                     {
                         string columnName = sfgrid.CurrentColumn.MappingName;
@@ -439,7 +442,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid sfgrid = (SfDataGrid)sender;
-                    var dataRow = sfgrid.SelectedItems[0];
+                    var dataRow = sfgrid.CurrentItem;
                     if (sfgrid.View.GetPropertyAccessProvider().GetValue(dataRow, sfgrid.CurrentColumn.MappingName) != null)
                     {
                         string columnName = sfgrid.CurrentColumn.MappingName;
@@ -475,7 +478,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid sfgrid = (SfDataGrid)sender;
-                    var dataRow = sfgrid.SelectedItems[0];
+                    var dataRow = sfgrid.CurrentItem;
                     if (sfgrid.View.GetPropertyAccessProvider().GetValue(dataRow, sfgrid.CurrentColumn.MappingName) != null)
                     {
                         string columnName = sfgrid.CurrentColumn.MappingName;
