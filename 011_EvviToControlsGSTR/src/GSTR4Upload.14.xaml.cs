@@ -23,7 +23,7 @@ namespace EvviTo.Controls.GSTR
 		/// removals on DatabaseContext; nothing here saves them, so they take effect when the
 		/// caller next saves that context.
 		/// </summary>
-		private async void RemoveBlankRows()
+		private async Task RemoveBlankRows()
 		{
 			try
 			{
