@@ -265,7 +265,7 @@ namespace EvviTo.Controls.GSTR
                 InProgress = true;
                 // Blank rows are removed before saving so the spare rows added by paste and
                 // down-arrow are not written to the database.
-                RemoveBlankRows();
+                await RemoveBlankRows();
                 var changes = await DatabaseContext.SaveChangesAsync();
                 ProgressPanel.dbLastAction = "Local: GSTR4 Saved to Database.";
                 ProgressPanel.progressText = "";
