@@ -71,7 +71,7 @@ namespace EvviTo.Controls.GSTR
 
                     // Blank placeholder rows are removed before the new record is saved and added
                     // back after DataSource is set, so they are never persisted.
-                    RemoveBlankRows();
+                    await RemoveBlankRows();
 
                     await DatabaseContext.SaveChangesAsync();
 
@@ -130,8 +130,8 @@ namespace EvviTo.Controls.GSTR
                 sfATAadj.GroupColumnDescriptions.Clear();
                 sfTDS.GroupColumnDescriptions.Clear();
 
-                // Any failure in this block is swallowed, so a problem loading the return summary
-                // never blocks the invoice data already bound above.
+                // Any failure in this block is reported, not rethrown, so a problem loading the
+                // return summary never blocks the invoice data already bound above.
                 try
                 {
                     // All tab headers are reset to black here, clearing any colour left from an
@@ -218,9 +218,9 @@ namespace EvviTo.Controls.GSTR
                     }
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    Logger.DBError(ex, ProgressPanel);
                 }
             }
             catch (Exception ex)
