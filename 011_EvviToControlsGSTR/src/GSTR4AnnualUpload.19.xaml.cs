@@ -24,7 +24,17 @@ namespace EvviTo.Controls.GSTR
             }
             ProgressPanel.apiLastAction = "";
             InProgress = true;
-            TxnRespWithRefAck resp = await AuthAPI.GetEVCOTPAsync(GstSession, this.GSTIN, "R4X", SignID);
+            TxnRespWithRefAck resp;
+            try
+            {
+                resp = await AuthAPI.GetEVCOTPAsync(GstSession, this.GSTIN, "R4X", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (resp.IsSuccess) //Response is OK
             {
                 ProgressPanel.apiLastAction = "EVC OTP Receive Succesfully";
@@ -85,7 +95,16 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            var respOtp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string respOtp = null;
+            try
+            {
+                respOtp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                // A call that throws is handled like an empty reply, so the next poll tries again.
+                Logger.Error(ex);
+            }
             // A 6-character reply is taken as the OTP itself; anything else that is not empty is
             // parsed as a RespErrPl error body.
             if ((!string.IsNullOrEmpty(respOtp) && respOtp.Length == 6) || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
