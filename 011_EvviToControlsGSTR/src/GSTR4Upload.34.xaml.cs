@@ -29,7 +29,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.apiLastAction = "";
             InProgress = true;
             // "R4" selects this form when the OTP is requested for the signer.
-            var txnResp = await AuthAPI.GetEVCOTPAsync((APISession)GstSession, GSTIN, "R4", SignID);
+            TxnRespWithRefAck txnResp;
+            try
+            {
+                txnResp = await AuthAPI.GetEVCOTPAsync((APISession)GstSession, GSTIN, "R4", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (txnResp.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Receive Succesfully";
@@ -70,7 +80,7 @@ namespace EvviTo.Controls.GSTR
                         rssModel.FormName = "GSTR4";
                         rssModel.RefID = txnResp.ReferenceID;
                         rssModel.TransID = ((APISession)GstSession).TxnID;
-                        DataSourceReturnStatus.Add(rssModel);
+                        DataSourceReturnStatus?.Add(rssModel);
                         selectedTabIndex = 2;
 
                         // The return status is saved before the return data. Each save is wrapped
