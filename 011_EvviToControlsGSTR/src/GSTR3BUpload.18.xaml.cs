@@ -61,6 +61,8 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                // As after a failed reply, clearing the flag lets the next timer tick try again.
+                OTPFetchInProgress = false;
             }
             // Progress is cleared after success, failure and a logged exception alike.
             ProgressPanel.inProgress = false;
