@@ -191,7 +191,7 @@ namespace EvviTo.Controls.GSTR
 
                         // Records the reference and transaction ids from this upload so the status
                         // can be looked up later.
-                        DataSourceReturnStatus.Add(returnStatusModel);
+                        DataSourceReturnStatus?.Add(returnStatusModel);
                         selectedTabIndex = 1;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
                         SaveReturnStatusData();
