@@ -159,7 +159,7 @@ namespace EvviTo.Controls.GSTR
                         RefID = result.ReferenceID,
                         TransID = GstSession.TxnID,
                     };
-                    DataSourceReturnStatus.Add(newData);
+                    DataSourceReturnStatus?.Add(newData);
                     // Switches to the status tab so the newly added request is visible.
                     selectedTabIndex = 1;
 
