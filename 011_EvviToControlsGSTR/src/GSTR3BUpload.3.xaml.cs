@@ -203,7 +203,7 @@ namespace EvviTo.Controls.GSTR
                         // This overwrites the TransID set from txnResp a few lines above, so the
                         // stored entry carries the session's transaction id.
                         returnStatusModelObj.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(returnStatusModelObj);
+                        DataSourceReturnStatus?.Add(returnStatusModelObj);
                         // Switching to the status tab shows the new entry.
                         selectedTabIndex = 1;
 
