@@ -377,7 +377,7 @@ namespace EvviTo.Controls.GSTR
                         newRSCol.FormName = "GSTR4X";
                         newRSCol.RefID = txnResp.ReferenceID;
                         newRSCol.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(newRSCol);
+                        DataSourceReturnStatus?.Add(newRSCol);
                         selectedTabIndex = 0;
                         // Save Return Status
                         SaveReturnStatusDataBegin?.Invoke(this, null);
