@@ -524,7 +524,7 @@ namespace EvviTo.Controls.GSTR
                         // TransID is set twice; the session's transaction id overwrites the one
                         // from the response.
                         objReturnStatus.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(objReturnStatus);
+                        DataSourceReturnStatus?.Add(objReturnStatus);
                         selectedTabIndex = 1;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
                         await SaveReturnStatusData();
