@@ -154,8 +154,10 @@ namespace EvviTo.Controls.GSTR
                         // The previously stored summary is removed and the new one added as a
                         // fresh entity, so the database keeps one summary per screen rather than
                         // merging rows. This only happens when the response carried summaries; on
-                        // failure the old data is kept.
-                        DatabaseContext.dbGstr4Return.Remove(DataSourceReturn);
+                        // failure the old data is kept. There is no stored summary to remove
+                        // when none is loaded.
+                        if (DataSourceReturn != null)
+                            DatabaseContext.dbGstr4Return.Remove(DataSourceReturn);
                         DataSourceReturn = txnResp.RespObj;
                         DatabaseContext.Entry(DataSourceReturn).State = System.Data.Entity.EntityState.Added;
                         await DatabaseContext.SaveChangesAsync();
@@ -230,7 +232,7 @@ namespace EvviTo.Controls.GSTR
                         // Overwrites the TransID set above with the session's transaction id, so
                         // the session value is what gets stored.
                         temp.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(temp);
+                        DataSourceReturnStatus?.Add(temp);
                         // Moves the view to the return status tab.
                         selectedTabIndex = 2;
 
