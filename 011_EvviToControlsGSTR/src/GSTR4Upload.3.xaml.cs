@@ -621,7 +621,7 @@ namespace EvviTo.Controls.GSTR
                         modelTransactionLog.RefID = txnResp.ReferenceID;
                         modelTransactionLog.TransID = GstSession.TxnID;
 
-                        DataSourceReturnStatus.Add(modelTransactionLog);
+                        DataSourceReturnStatus?.Add(modelTransactionLog);
                         // The return status is checked right after the log entry is added so the
                         // new transaction is looked up at once.
                         btnCheckReturnStatus_Click(sender, e);
