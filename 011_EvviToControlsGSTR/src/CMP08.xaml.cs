@@ -145,7 +145,17 @@ namespace EvviTo.Controls.GSTR
             }
             ProgressPanel.apiLastAction = "";
             InProgress = true;
-            TxnRespWithRefAck _TxnResp = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R08", SignID);
+            TxnRespWithRefAck _TxnResp;
+            try
+            {
+                _TxnResp = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R08", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
 
             if (_TxnResp.IsSuccess)
             {
@@ -221,7 +231,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            String strOTPRetResp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            String strOTPRetResp;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                strOTPRetResp = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                strOTPRetResp = null;
+            }
             // Either a six-character reply or an OTP already held in EVCOTP ends polling and stops
             // the timer. Any other non-empty reply is read as a portal error payload and shown
             // with the attempt count.
@@ -408,7 +428,7 @@ namespace EvviTo.Controls.GSTR
                         rs.FormName = "CMP08";
                         rs.RefID = txnResp.ReferenceID;
                         rs.TransID = GstSession.TxnID;
-                        DataSourceReturnStatus.Add(rs);
+                        DataSourceReturnStatus?.Add(rs);
                         // Switches back to the first tab after a freeze.
                         selectedTabIndex = 0;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
