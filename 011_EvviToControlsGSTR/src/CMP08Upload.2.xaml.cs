@@ -76,9 +76,9 @@ namespace EvviTo.Controls.GSTR
                         retstatusdata.FormName = "CMP08";
                         retstatusdata.RefID = txnResp.ReferenceID;
                         retstatusdata.TransID = GstSession.TxnID;
-                        // The status row is added before it is saved, so SaveReturnStatusData
-                        // persists the new reference.
-                        DataSourceReturnStatus.Add(retstatusdata);
+                        // The status row is added to the list, when there is one, before it is
+                        // saved, so SaveReturnStatusData persists the new reference.
+                        DataSourceReturnStatus?.Add(retstatusdata);
                         selectedTabIndex = 1;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
                         await SaveReturnStatusData();
@@ -378,9 +378,9 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid grd = (SfDataGrid)sender;
-                    // If no row is selected, SelectedIndex is -1 and the lookup throws, which the
-                    // catch logs.
-                    var rec = grd.View.Records[grd.SelectedIndex].Data;
+                    // The row is the grid's current item, the row of the current cell, so
+                    // filtering and selection do not change which record is cleared.
+                    var rec = grd.CurrentItem;
                     // The Delete key clears only the current cell, and it does so only when that
                     // cell has a value.
                     if (grd.View.GetPropertyAccessProvider().GetValue(rec, grd.CurrentColumn.MappingName) != null)
