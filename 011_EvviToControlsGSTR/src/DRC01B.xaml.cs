@@ -703,7 +703,17 @@ namespace EvviTo.Controls.GSTR
                 return;
             }
             InProgress = true;
-            var resEVC = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R1", SignID);
+            TxnRespWithRefAck resEVC;
+            try
+            {
+                resEVC = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R1", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (resEVC.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Send Succesfully on Registered Mobile of Authorize Person";
@@ -750,7 +760,17 @@ namespace EvviTo.Controls.GSTR
             ProgressPanel.inProgress = true;
             InProgress = true;
             FetchOTPAttempt++;
-            string resStr = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string resStr;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                resStr = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                resStr = null;
+            }
             if ((!String.IsNullOrEmpty(resStr) && resStr.Length == 6) || (!String.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
             {
                 ProgressPanel.apiLastAction = "OTP Fetched Successfully";
