@@ -302,6 +302,8 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var obj = (GSTR9CUpload)d;
+            if (obj.FY == null || obj.FY.Length < 5)
+                return;
             // Substring(5) needs FY to be at least five characters long, or it throws. For a
             // nine-character FY, the result is "03" followed by FY's last four characters, giving
             // a six-character period.
