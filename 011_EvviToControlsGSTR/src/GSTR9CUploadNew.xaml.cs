@@ -191,9 +191,11 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR9CUploadNew GSTR9CUploadNew = (GSTR9CUploadNew)d;
+            if (GSTR9CUploadNew.FY == null || GSTR9CUploadNew.FY.Length < 5)
+                return;
             // Derives the filing period from the year text: "03" plus everything after the fifth
             // character. For FY "2023-24" this gives "0324". It assumes FY is at least five
-            // characters in that shape, and a shorter value throws here.
+            // characters in that shape; a null or shorter value returns above.
             string oldPeriod = GSTR9CUploadNew.FilingPeriod;
             GSTR9CUploadNew.FilingPeriod = "03" + GSTR9CUploadNew.FY.Substring(5);
             GSTR9CUploadNew.LicenseVersion = Shared.CheckFYLicenseAvailable(GSTR9CUploadNew.LicenseYear, GSTR9CUploadNew.FY, GSTR9CUploadNew.LicenseVersion);
