@@ -59,7 +59,7 @@ namespace EvviTo.Controls.GSTR
                                 // the loop.
                                 dynamic dItem = item;
                                 bool dFlag = false;
-                                var itemType = sfDataGrid.SelectedItems[0].GetType().Name; //This is for Delete Individual Table Values
+                                var itemType = item.GetType().Name; //This is for Delete Individual Table Values
                                 if (dItem.Id > 0)
                                     dFlag = true;
                                 else
