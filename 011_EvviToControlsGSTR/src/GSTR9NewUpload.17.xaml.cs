@@ -83,6 +83,7 @@ namespace EvviTo.Controls.GSTR
                         if (gstr9Rec != null)
                         {
                             DatabaseContext.dbGstr9Get8ADetails.Remove(gstr9Rec);
+                        }
 
                             if (DataSource.DetailsOfSection8A != null && DataSource.DetailsOfSection8A.Count > 0)
                                 Table8ADetails = DataSource.DetailsOfSection8A.FirstOrDefault();
@@ -93,11 +94,13 @@ namespace EvviTo.Controls.GSTR
                                 Table8ADetails.Gstr9Id = DataSource.Gstr9Id;
                                 Table8ADetails.DocumentId = 1;
                                 DataSource.DetailsOfSection8A.Add(Table8ADetails);
+                            }
                                 // Files are requested one by one, numbered 1 to
                                 // TotalNoOfJsonFiles, and each one is merged into the same
                                 // Table8ADetails. A file that fails or comes back empty is skipped
                                 // and does not stop the loop. One good file is enough to mark the
-                                // whole call successful.
+                                // whole call successful. This loop runs once the active entry is
+                                // resolved, whether or not a stored record was found.
                                 for (int i = 1; i <= txnResp.TotalNoOfJsonFiles; i++)
                                 {
                                     ProgressPanel.progressText = string.Format("Requesting  Data for Json file {0}...", i);
@@ -113,8 +116,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                     }
                                 }
-                            }
-                        }
                     }
 
                     // This commits the removal queued above together with any other tracked
