@@ -86,9 +86,9 @@ namespace EvviTo.Controls.GSTR
                         _ReturnStatusModel.FormName = "GSTR9A";
                         _ReturnStatusModel.RefID = txnResp.ReferenceID;
                         _ReturnStatusModel.TransID = this.GstSession.TxnID;
-                        // Added before SaveReturnStatusData so the saved status rows include this
-                        // submission.
-                        DataSourceReturnStatus.Add(_ReturnStatusModel);
+                        // Added, when there is a list, before SaveReturnStatusData so the saved
+                        // status rows include this submission.
+                        DataSourceReturnStatus?.Add(_ReturnStatusModel);
                         selectedTabIndex = 0;
                         // Each save is wrapped by its own Begin and Completed events. Status rows
                         // are saved before the form data.
