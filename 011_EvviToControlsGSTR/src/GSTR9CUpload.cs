@@ -359,10 +359,12 @@ namespace EvviTo.Controls.GSTR
                         model.FormName = "GSTR9C";
                         model.RefID = txnResp.ReferenceID;
                         model.TransID = GstSession.TxnID;
-                        // The new status row is only added to the in-memory collection.
-                        // SaveReturnStatusData below writes it to the database along with the rows
-                        // already in DataSourceReturnStatus.
-                        DataSourceReturnStatus.Add(model);
+                        // The new status row is only added to the in-memory collection, when there
+                        // is one. SaveReturnStatusData below writes it to the database along with
+                        // the rows already in DataSourceReturnStatus. With no collection the row
+                        // is dropped, the status save fails and leaves the stored rows unchanged,
+                        // and only the data save takes effect.
+                        DataSourceReturnStatus?.Add(model);
 
                         selectedTabIndex = 0;
 
