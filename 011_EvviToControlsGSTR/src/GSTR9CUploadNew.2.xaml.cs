@@ -655,12 +655,14 @@ namespace EvviTo.Controls.GSTR
                             TransID = GstSession.TxnID
                         };
 
-                        DataSourceReturnStatus.Add(returnStatus);
+                        DataSourceReturnStatus?.Add(returnStatus);
                         selectedTabIndex = 0;
 
                         // The new return status is saved before the data and before Check Return
                         // Status runs, so that check already finds the reference id in the
-                        // database.
+                        // database. This needs a loaded DataSourceReturnStatus: without one the
+                        // record is not added, the status save fails and leaves the stored rows
+                        // unchanged, and the check does not find the reference id.
                         SaveReturnStatusDataBegin?.Invoke(this, null);
                         await SaveReturnStatusData();
                         SaveReturnStatusDataCompleted?.Invoke(this, null);
