@@ -73,8 +73,8 @@ namespace EvviTo.Controls.GSTR
         }
 
         /// <summary>
-        /// Delete clears the value in the current cell and leaves the row in place. With no row
-        /// selected, SelectedIndex is -1, the Records lookup throws, and the error is only logged.
+        /// Delete clears the value in the current cell and leaves the row in place. The row is the
+        /// grid's current item, so grouping, filtering or selection cannot redirect the clear.
         /// </summary>
         private void GridKeyDownEvent(object sender, System.Windows.Input.KeyEventArgs e)
         {
@@ -83,7 +83,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid dgrid = sender as SfDataGrid;
-                    object record = dgrid.View.Records[dgrid.SelectedIndex].Data;
+                    object record = dgrid.CurrentItem;
                     // A cell that is already null is skipped, so no needless property-change is
                     // raised.
                     if (dgrid.View.GetPropertyAccessProvider().GetValue(record, dgrid.CurrentColumn.MappingName) != null)
