@@ -359,9 +359,9 @@ namespace EvviTo.Controls.GSTR
 				if (e.Key == Key.Delete)
 				{
 					var Sender = sender as SfDataGrid;
-					// The row is read through SelectedIndex, so a cleared selection (index -1)
-					// throws and is logged instead of clearing anything.
-					var rowData = Sender.View.Records[Sender.SelectedIndex].Data;
+					// The row is the grid's current item, the row of the current cell, so
+					// grouping, filtering and selection do not change which record is cleared.
+					var rowData = Sender.CurrentItem;
 					var value = Sender.View.GetPropertyAccessProvider().GetValue(rowData, Sender.CurrentColumn.MappingName);
 					// Only a cell that holds a value is set to null; an empty cell is left as it
 					// is.
