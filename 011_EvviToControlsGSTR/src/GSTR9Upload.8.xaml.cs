@@ -311,10 +311,9 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid dgd = (SfDataGrid)sender;
-                    // SelectedIndex is used as an index into View.Records, so it must point at a
-                    // data record. With nothing selected (-1), this throws and the error is only
-                    // logged.
-                    var rowData = dgd.View.Records[dgd.SelectedIndex].Data;
+                    // The row is the grid's current item, the row of the current cell, so
+                    // grouping, filtering and selection do not change which record is cleared.
+                    var rowData = dgd.CurrentItem;
                     // A cell that is already null is left untouched.
                     if (dgd.View.GetPropertyAccessProvider().GetValue(rowData, dgd.CurrentColumn.MappingName) != null)
                     {
