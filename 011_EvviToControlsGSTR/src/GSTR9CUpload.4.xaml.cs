@@ -31,9 +31,9 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dg = (SfDataGrid)sender;
-                    // Reads the selected record, not the current cell's row, so SelectedIndex must
-                    // point at a valid record or the catch below logs the failure.
-                    var d = dg.View.Records[dg.SelectedIndex].Data;
+                    // The row is the grid's current item, the row of the current cell, so
+                    // grouping, filtering and selection do not change which record is cleared.
+                    var d = dg.CurrentItem;
                     // Only a cell that holds a value is cleared; empty cells are left untouched.
                     if (dg.View.GetPropertyAccessProvider().GetValue(d, dg.CurrentColumn.MappingName) != null)
                     {
