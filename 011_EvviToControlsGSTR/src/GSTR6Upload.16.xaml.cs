@@ -81,7 +81,17 @@ namespace EvviTo.Controls.GSTR
                 return;
             }
             InProgress = true;
-            var txnResp = await EvviTo.API.AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R6", SignID);
+            TxnRespWithRefAck txnResp;
+            try
+            {
+                txnResp = await EvviTo.API.AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R6", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (txnResp.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Send Succesfully on Registered Mobile of Authorize Person";
@@ -146,7 +156,17 @@ namespace EvviTo.Controls.GSTR
             InProgress = true;
             FetchOTPAttempt++;
 
-            string OTPRespJson = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            string OTPRespJson;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                OTPRespJson = await GspAPI.GetEmailFwdOTPAsync(_Session, EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                OTPRespJson = null;
+            }
             // A six-character response is taken as the OTP itself; anything else is read as a JSON
             // error body. An EVCOTP already six characters long also counts as fetched.
             if ((!string.IsNullOrEmpty(OTPRespJson) && OTPRespJson.Length == 6) || (!string.IsNullOrEmpty(EVCOTP) && EVCOTP.Length == 6))
