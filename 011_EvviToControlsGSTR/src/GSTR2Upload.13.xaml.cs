@@ -14,15 +14,14 @@ namespace EvviTo.Controls.GSTR
         /// with RemoveRange; nothing is written here, so the removal only reaches the database when
         /// the context is later saved.
         /// </summary>
-        private async void RemoveBlankRows()
+        private async Task RemoveBlankRows()
         {
             // One catch covers every section, so an exception in one section skips all the
             // sections after it, while removals already marked stay pending on the context.
             try
             {
-                // Yields once so the method returns to its caller before scanning; as an async
-                // void method, any failure after this point cannot reach the caller and is only
-                // logged below.
+                // Yields once before scanning; callers await the whole scan before saving, and
+                // any failure after this point is only logged below.
                 await Task.Delay(10);
 
                 if (DataSource.B2BInvs != null)
