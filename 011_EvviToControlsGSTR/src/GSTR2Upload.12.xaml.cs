@@ -135,20 +135,9 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var grid = (SfDataGrid)sender;
-                    object record;
-                    // In cell selection the record comes from the first selected cell, otherwise
-                    // from the first selected row; with nothing selected ElementAt or the index
-                    // throws and the error is only logged.
-                    if (grid.SelectionUnit == GridSelectionUnit.Cell)
-                    {
-                        // get Selectedrecords
-                        record = grid.GetSelectedCells().ElementAt(0).RowData;
-                    }
-                    else
-                    {
-                        record = grid.SelectedItems[0];
-
-                    }
+                    // The record is the grid's current item, the row of the current cell, so the
+                    // selection does not change which record is cleared.
+                    object record = grid.CurrentItem;
 
                     // Only numeric (double) cells are cleared; text, dates and other types keep
                     // their value on Delete.
@@ -255,7 +244,7 @@ namespace EvviTo.Controls.GSTR
                 ProgressPanel.progressText = "Saving...";
                 InProgress = true;
                 // Blank rows are dropped before saving so they are not written as records.
-                RemoveBlankRows();
+                await RemoveBlankRows();
                 await DatabaseContext.SaveChangesAsync();
                 // The changed flag is cleared only after a successful save; on failure it stays
                 // set.
