@@ -145,7 +145,7 @@ namespace EvviTo.Controls.GSTR
             DatabaseContext.dbGstr2.Add(dh);
             // Blank editing rows are removed before saving so that placeholder rows are not
             // persisted.
-            RemoveBlankRows();
+            await RemoveBlankRows();
             await DatabaseContext.SaveChangesAsync();
             Gstr2ID = dh.Gstr2Id;
             ProgressPanel.dbLastAction = "GSTR2 Created for " + FilingPeriod;
@@ -281,7 +281,7 @@ namespace EvviTo.Controls.GSTR
           dh.ClientId = TaxPayerID;
           dh.FilingPeriod = FilingPeriod;
           DatabaseContext.dbGstr2Return.Add(dh);
-          RemoveBlankRows();
+          await RemoveBlankRows();
           await DatabaseContext.SaveChangesAsync();
           Gstr2RetId = dh.Gstr2RetId;
         }
