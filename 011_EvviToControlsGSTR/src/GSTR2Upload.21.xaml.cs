@@ -337,7 +337,17 @@ namespace EvviTo.Controls.GSTR
             
             // "R2" is passed as the return type for which the e-verification OTP is requested. The
             // outcome is shown only in the progress panel.
-            TxnRespWithRefAck response = await AuthAPI.GetEVCOTPAsync(GstSession, this.GSTIN, "R2", SignID);
+            TxnRespWithRefAck response;
+            try
+            {
+                response = await AuthAPI.GetEVCOTPAsync(GstSession, this.GSTIN, "R2", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                this.InProgress = false;
+                return;
+            }
             if (response.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Receive Succesfully";
