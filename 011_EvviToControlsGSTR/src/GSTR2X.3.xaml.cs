@@ -493,7 +493,17 @@ namespace EvviTo.Controls.GSTR
             InProgress = true;
             // The OTP is requested for this return type ("R2X"), for the current GSTIN and the
             // signatory's SignID.
-            TxnRespWithRefAck loginRespData = await AuthAPI.GetEVCOTPAsync((APISession)GstSession, GSTIN, "R2X", SignID);
+            TxnRespWithRefAck loginRespData;
+            try
+            {
+                loginRespData = await AuthAPI.GetEVCOTPAsync((APISession)GstSession, GSTIN, "R2X", SignID);
+            }
+            catch (Exception ex)
+            {
+                Logger.APIError(ex, ProgressPanel);
+                InProgress = false;
+                return;
+            }
             if (loginRespData.IsSuccess)
             {
                 ProgressPanel.apiLastAction = "EVC OTP Receive Succesfully";
@@ -566,7 +576,17 @@ namespace EvviTo.Controls.GSTR
             ++this.FetchOTPAttempt;
             // The session passed here is the one stored when the OTP was requested, not a fresh
             // read of GstSession.
-            string str = await GspAPI.GetEmailFwdOTPAsync((APISession)this._Session, this.EvcOTPTxnID);
+            string str;
+            // A failed call counts as an empty reply, so the busy flags below are still cleared.
+            try
+            {
+                str = await GspAPI.GetEmailFwdOTPAsync((APISession)this._Session, this.EvcOTPTxnID);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                str = null;
+            }
             string emailFwdOtpResp;
             // && binds tighter than ||, so this succeeds when the fetched response is exactly 6
             // characters or when a 6-character OTP is already in EVCOTP. Either case stops the
