@@ -336,9 +336,9 @@ namespace EvviTo.Controls.GSTR
                         stsModel.TransID = GstSession.TxnID;
 
 
-                        DataSourceReturnStatus.Add(stsModel);
-                        // The status check runs straight after the new status row is added, so the
-                        // new submission is included in the check.
+                        DataSourceReturnStatus?.Add(stsModel);
+                        // The status check runs straight after the new status row is added, when
+                        // there is a list, so the new submission is included in the check.
                         btnCheckReturnStatus_Click(sender, e);
                         selectedTabIndex = 0;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
