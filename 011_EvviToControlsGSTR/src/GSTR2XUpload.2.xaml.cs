@@ -88,12 +88,13 @@ namespace EvviTo.Controls.GSTR
                         rtnStatus.FormName = "GSTR2X";
                         rtnStatus.RefID = txnResp.ReferenceID;
                         rtnStatus.TransID = GstSession.TxnID;
-                        this.DataSourceReturnStatus.Add(rtnStatus);
+                        this.DataSourceReturnStatus?.Add(rtnStatus);
                         // Tab 0 is the summary tab, where the new return-status row is shown.
                         selectedTabIndex = 0;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
-                        // Return status is saved before the GSTR2X rows are saved again, so the
-                        // transaction and reference are stored even if the later save fails.
+                        // Return status is saved before the GSTR2X rows are saved again, so when the
+                        // status list is loaded the transaction and reference are stored even if the
+                        // later save fails.
                         await SaveReturnStatusData();
                         SaveReturnStatusDataCompleted?.Invoke(this, null);
 
@@ -374,11 +375,13 @@ namespace EvviTo.Controls.GSTR
 
         public async System.Threading.Tasks.Task SaveReturnStatusData()
         {
+            DbContextTransaction tx = null;
             try
             {
                 Logger.Debug("Entered SaveReturnStatusData");
                 ProgressPanel.progressText = "Saving to Local...";
                 InProgress = true;
+                tx = this.DatabaseReturnStatusContext.Database.BeginTransaction();
 
                 // All stored GSTR2X status rows for this taxpayer are deleted and then re-added
                 // from DataSourceReturnStatus. That collection must therefore hold the full
@@ -392,8 +395,8 @@ namespace EvviTo.Controls.GSTR
                 }
                 foreach (ReturnStatusModel rtnStatus in this.DataSourceReturnStatus)
                 {
-                    // Each status row and its error details are saved one at a time, so an
-                    // exception partway through leaves the rows before it stored.
+                    // Each status row and its error details are saved one at a time. A failure
+                    // part-way rolls back the transaction, so the deleted rows are kept.
                     this.DatabaseReturnStatusContext.dbReturnStatusDetail.Add(rtnStatus);
 
                     if (rtnStatus.ReturnStatusErrorDetails != null)
@@ -406,6 +409,7 @@ namespace EvviTo.Controls.GSTR
                     await this.DatabaseReturnStatusContext.SaveChangesAsync();
                 }
                 await this.DatabaseReturnStatusContext.SaveChangesAsync();
+                tx.Commit();
                 // Saving return status also clears the form's changed marker, even though the
                 // GSTR2X rows themselves are saved separately.
                 IsFormDataChanged = false;
@@ -416,6 +420,7 @@ namespace EvviTo.Controls.GSTR
             {
                 Logger.DBError(ex, ProgressPanel);
             }
+            tx?.Dispose();
 
             InProgress = false;
         }
@@ -581,21 +586,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sfgrd = sender as SfDataGrid;
-                if (sfgrd.SelectedItems.Count == 0)
-                {
-                    return;
-                }
                 EvviTo.Core.Gstr2x.TdsCreditReceived rowvalue;
-                if (sfgrd.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    // In cell selection mode SelectedItems can differ from the edited row, so the
-                    // row is taken from the first selected cell instead.
-                    rowvalue = sfgrd.GetSelectedCells()[0].RowData as EvviTo.Core.Gstr2x.TdsCreditReceived;
-                }
-                else
-                {
-                    rowvalue = sfgrd.SelectedItems[0] as EvviTo.Core.Gstr2x.TdsCreditReceived;
-                }
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                rowvalue = sfgrd.CurrentCellInfo.RowData as EvviTo.Core.Gstr2x.TdsCreditReceived;
 
                 if (rowvalue == null)
                 {
@@ -631,19 +624,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sfgrd = sender as SfDataGrid;
-                if (sfgrd.SelectedItems.Count == 0)
-                {
-                    return;
-                }
                 EvviTo.Core.Gstr2x.TdsaCreditReceived rowvalue;
-                if (sfgrd.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowvalue = sfgrd.GetSelectedCells()[0].RowData as EvviTo.Core.Gstr2x.TdsaCreditReceived;
-                }
-                else
-                {
-                    rowvalue = sfgrd.SelectedItems[0] as EvviTo.Core.Gstr2x.TdsaCreditReceived;
-                }
+                rowvalue = sfgrd.CurrentCellInfo.RowData as EvviTo.Core.Gstr2x.TdsaCreditReceived;
                 if (rowvalue == null)
                 {
                     return;
@@ -674,19 +656,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sfgrd = sender as SfDataGrid;
-                if (sfgrd.SelectedItems.Count == 0)
-                {
-                    return;
-                }
                 EvviTo.Core.Gstr2x.TcsCreditReceived rowvalue;
-                if (sfgrd.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowvalue = sfgrd.GetSelectedCells()[0].RowData as EvviTo.Core.Gstr2x.TcsCreditReceived;
-                }
-                else
-                {
-                    rowvalue = sfgrd.SelectedItems[0] as EvviTo.Core.Gstr2x.TcsCreditReceived;
-                }
+                rowvalue = sfgrd.CurrentCellInfo.RowData as EvviTo.Core.Gstr2x.TcsCreditReceived;
                 if (rowvalue == null)
                 {
                     return;
@@ -717,19 +688,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sfgrd = sender as SfDataGrid;
-                if (sfgrd.SelectedItems.Count == 0)
-                {
-                    return;
-                }
                 EvviTo.Core.Gstr2x.TcsaCreditReceived rowvalue;
-                if (sfgrd.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowvalue = sfgrd.GetSelectedCells()[0].RowData as EvviTo.Core.Gstr2x.TcsaCreditReceived;
-                }
-                else
-                {
-                    rowvalue = sfgrd.SelectedItems[0] as EvviTo.Core.Gstr2x.TcsaCreditReceived;
-                }
+                rowvalue = sfgrd.CurrentCellInfo.RowData as EvviTo.Core.Gstr2x.TcsaCreditReceived;
                 if (rowvalue == null)
                 {
                     return;
