@@ -86,7 +86,7 @@ namespace EvviTo.Controls.GSTR
                         // The reference comes from the portal response, but the transaction id is
                         // read from the session. The history row pairs the two for this filing
                         // period and form.
-                        DataSourceReturnStatus.Add(new ReturnStatusModel
+                        DataSourceReturnStatus?.Add(new ReturnStatusModel
                         {
                             ClientId = this.TaxPayerID,
                             GSTIN = this.GSTIN,
@@ -99,8 +99,8 @@ namespace EvviTo.Controls.GSTR
                         // return-status view, before its data is saved.
                         selectedTabIndex = 2;
                         SaveReturnStatusDataBegin?.Invoke(this, null);
-                        // The history is saved before the second data save, so the new row is
-                        // stored even if saving the updated flags fails.
+                        // The history is saved before the second data save, so when the status
+                        // list is loaded the new row is stored even if saving the updated flags fails.
                         await SaveReturnStatusData();
                         SaveReturnStatusDataCompleted?.Invoke(this, null);
 
