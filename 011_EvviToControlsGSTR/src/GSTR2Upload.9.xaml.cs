@@ -33,19 +33,10 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
                 Gstr2.Txi obj = null;
-                // In cell selection mode the row comes from the first selected cell; otherwise it
-                // comes from the first selected item. If nothing is selected, indexing throws and
-                // the empty catch ends the handler.
-                if (grid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    obj = grid.GetSelectedCells()[0].RowData as Gstr2.Txi;
-                }
-                else
-                {
-                    obj = grid.SelectedItems[0] as Gstr2.Txi;
-                }
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                obj = grid.CurrentCellInfo.RowData as Gstr2.Txi;
 
-                // The selected row may be of another type, in which case the cast gives null and
+                // The edited row may be of another type, in which case the cast gives null and
                 // nothing is changed.
                 if (obj == null)
                 {
@@ -109,14 +100,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
                 Gstr2.TaxPaid obj = null;
-                if (grid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    obj = grid.GetSelectedCells()[0].RowData as Gstr2.TaxPaid;
-                }
-                else
-                {
-                    obj = grid.SelectedItems[0] as Gstr2.TaxPaid;
-                }
+                obj = grid.CurrentCellInfo.RowData as Gstr2.TaxPaid;
 
                 if (obj == null)
                 {
@@ -170,14 +154,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
                 Gstr2.HsnSum obj = null;
-                if (grid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    obj = grid.GetSelectedCells()[0].RowData as Gstr2.HsnSum;
-                }
-                else
-                {
-                    obj = grid.SelectedItems[0] as Gstr2.HsnSum;
-                }
+                obj = grid.CurrentCellInfo.RowData as Gstr2.HsnSum;
 
                 if (obj == null)
                 {
@@ -232,14 +209,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
                 Gstr2.NilData obj = null;
-                if (grid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    obj = grid.GetSelectedCells()[0].RowData as Gstr2.NilData;
-                }
-                else
-                {
-                    obj = grid.SelectedItems[0] as Gstr2.NilData;
-                }
+                obj = grid.CurrentCellInfo.RowData as Gstr2.NilData;
 
                 if (obj == null)
                 {
@@ -282,14 +252,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
                 Gstr2.ITCReversal obj = null;
-                if (grid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    obj = grid.GetSelectedCells()[0].RowData as Gstr2.ITCReversal;
-                }
-                else
-                {
-                    obj = grid.SelectedItems[0] as Gstr2.ITCReversal;
-                }
+                obj = grid.CurrentCellInfo.RowData as Gstr2.ITCReversal;
 
                 if (obj == null)
                 {
