@@ -28,9 +28,7 @@ namespace EvviTo.Controls.GSTR
 
                 Gstr2.IsdDtls gISD;
 
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                    gISD = dataGrid.GetSelectedCells()[0].RowData as Gstr2.IsdDtls;
-                else gISD = (dataGrid.SelectedItems)[0] as Gstr2.IsdDtls;
+                gISD = dataGrid.CurrentCellInfo.RowData as Gstr2.IsdDtls;
 
                 if (gISD == null)
                     return;
@@ -96,12 +94,8 @@ namespace EvviTo.Controls.GSTR
 
                 Gstr2.B2BInv gInv;
 
-                // In cell selection mode the row comes from the first selected cell, otherwise
-                // from the first selected item; if nothing is selected the index throws and the
-                // empty catch ends the handler silently.
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                    gInv = dataGrid.GetSelectedCells()[0].RowData as Gstr2.B2BInv;
-                else gInv = (dataGrid.SelectedItems)[0] as Gstr2.B2BInv;
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                gInv = dataGrid.CurrentCellInfo.RowData as Gstr2.B2BInv;
 
                 if (gInv == null)
                     return;
@@ -249,9 +243,7 @@ namespace EvviTo.Controls.GSTR
 
                 Gstr2.B2BAInv gInv;
 
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                    gInv = dataGrid.GetSelectedCells()[0].RowData as Gstr2.B2BAInv;
-                else gInv = (dataGrid.SelectedItems)[0] as Gstr2.B2BAInv;
+                gInv = dataGrid.CurrentCellInfo.RowData as Gstr2.B2BAInv;
 
                 if (gInv == null)
                     return;
@@ -356,9 +348,7 @@ namespace EvviTo.Controls.GSTR
 
                 Gstr2.B2BUr gInv;
 
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                    gInv = dataGrid.GetSelectedCells()[0].RowData as Gstr2.B2BUr;
-                else gInv = (dataGrid.SelectedItems)[0] as Gstr2.B2BUr;
+                gInv = dataGrid.CurrentCellInfo.RowData as Gstr2.B2BUr;
 
                 if (gInv == null)
                     return;
@@ -451,9 +441,7 @@ namespace EvviTo.Controls.GSTR
 
                 Gstr2.ImportGoods gImpG;
 
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                    gImpG = dataGrid.GetSelectedCells()[0].RowData as Gstr2.ImportGoods;
-                else gImpG = (dataGrid.SelectedItems)[0] as Gstr2.ImportGoods;
+                gImpG = dataGrid.CurrentCellInfo.RowData as Gstr2.ImportGoods;
 
                 if (gImpG == null)
                     return;
