@@ -26,8 +26,7 @@ namespace EvviTo.Controls.GSTR
     {
         /// <summary>
         /// Recomputes amounts and copies the action flag after a cell edit in the
-        /// import-of-services grid. It uses the selected cell's row in cell selection mode and the
-        /// first selected item otherwise.
+        /// import-of-services grid. It uses the row of the edited cell.
         /// </summary>
         private void CurrentCellEndEditImpsEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -35,14 +34,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
                 Gstr2.ImportService rowCell = null;
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowCell = dataGrid.GetSelectedCells()[0].RowData as Gstr2.ImportService;
-                }
-                else
-                {
-                    rowCell = dataGrid.SelectedItems[0] as Gstr2.ImportService;
-                }
+                rowCell = dataGrid.CurrentCellInfo.RowData as Gstr2.ImportService;
                 if (rowCell == null)
                 {
                     return;
@@ -107,14 +99,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
                 Gstr2.CreditDebit rowCell = null;
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowCell = dataGrid.GetSelectedCells()[0].RowData as Gstr2.CreditDebit;
-                }
-                else
-                {
-                    rowCell = dataGrid.SelectedItems[0] as Gstr2.CreditDebit;
-                }
+                rowCell = dataGrid.CurrentCellInfo.RowData as Gstr2.CreditDebit;
                 if (rowCell == null)
                 {
                     return;
@@ -244,14 +229,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
                 Gstr2.CreditDebitAmendment rowCell = null;
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowCell = dataGrid.GetSelectedCells()[0].RowData as Gstr2.CreditDebitAmendment;
-                }
-                else
-                {
-                    rowCell = dataGrid.SelectedItems[0] as Gstr2.CreditDebitAmendment;
-                }
+                rowCell = dataGrid.CurrentCellInfo.RowData as Gstr2.CreditDebitAmendment;
                 if (rowCell == null)
                 {
                     return;
@@ -353,14 +331,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
                 Gstr2.CDNur rowCell = null;
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    rowCell = dataGrid.GetSelectedCells()[0].RowData as Gstr2.CDNur;
-                }
-                else
-                {
-                    rowCell = dataGrid.SelectedItems[0] as Gstr2.CDNur;
-                }
+                rowCell = dataGrid.CurrentCellInfo.RowData as Gstr2.CDNur;
                 if (rowCell == null)
                 {
                     return;
