@@ -405,20 +405,12 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 // A cell-edit handler for the e-commerce grid. It recalculates dependent columns
-                // from the row's current values. Any exception, including an empty selection, is
-                // swallowed by the catch at the end.
+                // from the row's current values. Any exception is swallowed by the catch at the
+                // end.
                 var dataGrid = (sender as SfDataGrid);
                 Gstr2.EcomDetails? obj = null;
-                // In cell-selection mode the edited row comes from the first selected cell. In row
-                // mode it comes from the first selected item.
-                if (dataGrid.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    obj = (dataGrid.GetSelectedCells()[0].RowData as Gstr2.EcomDetails);
-                }
-                else
-                {
-                    obj = (dataGrid.SelectedItems[0] as Gstr2.EcomDetails);
-                }
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                obj = dataGrid.CurrentCellInfo.RowData as Gstr2.EcomDetails;
 
                 if (obj is null)
                 {
