@@ -32,16 +32,8 @@ namespace EvviTo.Controls.GSTR
                 SfDataGrid DG = sender as SfDataGrid;
                 EcomaDetails ecom = null;
 
-                // The edited row is read from the selected cell or the selected item, depending on
-                // the grid's selection unit.
-                if (DG.SelectionUnit == GridSelectionUnit.Cell)
-                {
-                    ecom = DG.GetSelectedCells()[0].RowData as EcomaDetails;
-                }
-                else
-                {
-                    ecom = DG.SelectedItems[0] as EcomaDetails;
-                }
+                // The row is taken from the edited cell, so it does not depend on the selection.
+                ecom = DG.CurrentCellInfo.RowData as EcomaDetails;
                 if (ecom == null)
                 {
                     return;
