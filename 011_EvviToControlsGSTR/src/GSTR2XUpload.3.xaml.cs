@@ -22,8 +22,8 @@ namespace EvviTo.Controls.GSTR
     {
         /// <summary>
         /// Deletes the grid's selected rows after a Yes confirmation. Rows with Id &gt; 0 are
-        /// marked Deleted in DatabaseContext and removed from the grid. Rows with Id 0 or less are
-        /// left untouched in both.
+        /// marked Deleted in DatabaseContext. Every selected row, including an unsaved one with Id 0
+        /// or less, is removed from the grid.
         /// </summary>
         public async void OnDeleteClick(object sender, RoutedEventArgs e)
         {
@@ -64,8 +64,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 DatabaseContext.Entry(rData).State = EntityState.Deleted;
                             }
-                            if (rData.Id > 0)
-                                src.Remove(rData);
+                            src.Remove(rData);
                             // Yields to the dispatcher between removals so the grid can refresh
                             // while many rows are removed.
                             await Task.Delay(10);
@@ -98,7 +97,7 @@ namespace EvviTo.Controls.GSTR
                                 DatabaseContext.Entry(row).State = EntityState.Deleted;
                             }
 
-                            if (row.Id > 0) src.Remove(row);
+                            src.Remove(row);
                             await Task.Delay(10);
                         }
                         return;
