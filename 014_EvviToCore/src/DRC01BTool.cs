@@ -245,7 +245,7 @@ namespace EvviTo.Core
                     // This flag is reset for every item so that only rows created in this pass get
                     // added.
                     bool isNew = false;
-                    var objMdr = Drc01BRefDetail.MismatchDetails.FirstOrDefault(x => x.FilingPeriod == item.rtnprd && x.FormType == item.rtntyp);
+                    var objMdr = Drc01BRefDetail.MismatchDetails.FirstOrDefault(x => x.FilingPeriod == (item.rtnprd ?? jDrc01B.rtnprd ?? "") && x.FormType == item.rtntyp);
                     if (objMdr == null)
                     {
                         isNew = true;
@@ -257,7 +257,7 @@ namespace EvviTo.Core
                     // These assignments overwrite the placeholders set on new rows as well as the
                     // values on matched rows.
                     objMdr.FormType = item.rtntyp;
-                    objMdr.FilingPeriod = jDrc01B.rtnprd ?? "";
+                    objMdr.FilingPeriod = item.rtnprd ?? jDrc01B.rtnprd ?? "";
                     // Missing amounts default to 0, so a partial entry still produces a complete
                     // row.
                     objMdr.Igst = item?.igst ?? 0;
