@@ -31,7 +31,7 @@ namespace EvviTo.Core
                 // deldrc03arn, so each ARN lands in exactly one list. Entries with a null or empty
                 // ARN go into neither list.
                 jDrc01B.drc03arn = Drc01BRefDetail?.ARNDetails?.Where(x => x.TaxpayerAction != "D" && !string.IsNullOrEmpty(x.ARN))
-                    ?.Select(x => x.ARN)
+                    ?.Select(x => x.ARN)?.Distinct()
                     ?.ToList() ?? new System.Collections.Generic.List<string>();
 
                 // The reasons list is always rebuilt from scratch, so reasons that are no longer
@@ -90,7 +90,7 @@ namespace EvviTo.Core
                 // The filing sends only receipt numbers not marked "D". It has no list of deleted
                 // receipts.
                 jDrc01B.drc03arn = Drc01BRefDetail?.ARNDetails?.Where(x => x.TaxpayerAction != "D" && !string.IsNullOrEmpty(x.ARN))
-                    ?.Select(x => x.ARN)
+                    ?.Select(x => x.ARN)?.Distinct()
                     ?.ToList() ?? new System.Collections.Generic.List<string>();
 
                 // Unlike the reply, the filing always sends all five reason codes, whether or not
@@ -304,8 +304,8 @@ namespace EvviTo.Core
 
             // Each payment receipt number is split into one DbARNDetail row per tax head that is
             // present: Tax, Interest, Late Fee, Penalty or Other. A receipt with both tx and intr
-            // therefore adds two rows that share one ARN. Rows are only ever appended here, never
-            // matched against rows already in the list.
+            // therefore adds two rows that share one ARN. A row already held for the same ARN and
+            // head is updated in place rather than added again.
             if (jDrc01B.drc03arn != null)
             {
                 // The collection is created only when the summary actually carries receipt
@@ -319,54 +319,54 @@ namespace EvviTo.Core
                     // head at all adds nothing.
                     if (item.head?.tx != null)
                     {
-                        var obj = new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Tax" };
+                        var obj = Drc01BRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Tax") ?? new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Tax" };
                         obj.Igst = item?.head?.tx?.igst ?? 0;
                         obj.Cgst = item?.head?.tx?.cgst ?? 0;
                         obj.Sgst = item?.head?.tx?.sgst ?? 0;
                         obj.Cess = item?.head?.tx?.cess ?? 0;
                         obj.Total = item?.head?.tx?.ttl ?? 0;
-                        Drc01BRefDetail.ARNDetails.Add(obj);
+                        if (!Drc01BRefDetail.ARNDetails.Contains(obj)) Drc01BRefDetail.ARNDetails.Add(obj);
                     }
                     if (item.head?.intr != null)
                     {
-                        var obj = new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Interest" };
+                        var obj = Drc01BRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Interest") ?? new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Interest" };
                         obj.Igst = item?.head?.intr?.igst ?? 0;
                         obj.Cgst = item?.head?.intr?.cgst ?? 0;
                         obj.Sgst = item?.head?.intr?.sgst ?? 0;
                         obj.Cess = item?.head?.intr?.cess ?? 0;
                         obj.Total = item?.head?.intr?.ttl ?? 0;
-                        Drc01BRefDetail.ARNDetails.Add(obj);
+                        if (!Drc01BRefDetail.ARNDetails.Contains(obj)) Drc01BRefDetail.ARNDetails.Add(obj);
                     }
 
                     if (item.head?.fee != null)
                     {
-                        var obj = new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Late Fee" };
+                        var obj = Drc01BRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Late Fee") ?? new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Late Fee" };
                         obj.Igst = item?.head?.fee?.igst ?? 0;
                         obj.Cgst = item?.head?.fee?.cgst ?? 0;
                         obj.Sgst = item?.head?.fee?.sgst ?? 0;
                         obj.Cess = item?.head?.fee?.cess ?? 0;
                         obj.Total = item?.head?.fee?.ttl ?? 0;
-                        Drc01BRefDetail.ARNDetails.Add(obj);
+                        if (!Drc01BRefDetail.ARNDetails.Contains(obj)) Drc01BRefDetail.ARNDetails.Add(obj);
                     }
                     if (item.head?.pen != null)
                     {
-                        var obj = new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Penalty" };
+                        var obj = Drc01BRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Penalty") ?? new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Penalty" };
                         obj.Igst = item?.head?.pen?.igst ?? 0;
                         obj.Cgst = item?.head?.pen?.cgst ?? 0;
                         obj.Sgst = item?.head?.pen?.sgst ?? 0;
                         obj.Cess = item?.head?.pen?.cess ?? 0;
                         obj.Total = item?.head?.pen?.ttl ?? 0;
-                        Drc01BRefDetail.ARNDetails.Add(obj);
+                        if (!Drc01BRefDetail.ARNDetails.Contains(obj)) Drc01BRefDetail.ARNDetails.Add(obj);
                     }
                     if (item.head?.oth != null)
                     {
-                        var obj = new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Other" };
+                        var obj = Drc01BRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Other") ?? new DRC01BModel.DbReferenceIdDetail.DbARNDetail() { ARN = item.drc03arn, Drc01BRefId = Drc01BRefDetail.Drc01BRefId, FilingPeriod = item.rtnprd, TaxHead = "Other" };
                         obj.Igst = item?.head?.oth?.igst ?? 0;
                         obj.Cgst = item?.head?.oth?.cgst ?? 0;
                         obj.Sgst = item?.head?.oth?.sgst ?? 0;
                         obj.Cess = item?.head?.oth?.cess ?? 0;
                         obj.Total = item?.head?.oth?.ttl ?? 0;
-                        Drc01BRefDetail.ARNDetails.Add(obj);
+                        if (!Drc01BRefDetail.ARNDetails.Contains(obj)) Drc01BRefDetail.ARNDetails.Add(obj);
                     }
                 }
             }

@@ -35,7 +35,7 @@ namespace EvviTo.Core
                 // The trailing ?? already yields an empty list when ARNDetails is null. The check
                 // below therefore only matters if ToList could return null, which it cannot, so
                 // drc03arn is never null after this line.
-                jDrc01C.drc03arn = Drc01CRefDetail?.ARNDetails?.Where(x => x.TaxpayerAction != "D" && !String.IsNullOrEmpty(x.ARN))?.Select(x => x.ARN)?.ToList() ?? new List<string>();
+                jDrc01C.drc03arn = Drc01CRefDetail?.ARNDetails?.Where(x => x.TaxpayerAction != "D" && !String.IsNullOrEmpty(x.ARN))?.Select(x => x.ARN)?.Distinct()?.ToList() ?? new List<string>();
                 if (jDrc01C.drc03arn == null)
                 {
                     jDrc01C.drc03arn = new List<string>();
@@ -146,7 +146,7 @@ namespace EvviTo.Core
                 jDrc01C.docid = Drc01CRefDetail?.SuppDocumentID ?? "";
 
                 jDrc01C.gstin = GSTIN;
-                jDrc01C.drc03arn = Drc01CRefDetail?.ARNDetails?.Where(x => x.TaxpayerAction != "D" && !String.IsNullOrEmpty(x.ARN))?.Select(x => x.ARN)?.ToList() ?? new List<string>();
+                jDrc01C.drc03arn = Drc01CRefDetail?.ARNDetails?.Where(x => x.TaxpayerAction != "D" && !String.IsNullOrEmpty(x.ARN))?.Select(x => x.ARN)?.Distinct()?.ToList() ?? new List<string>();
                 if (jDrc01C.drc03arn == null)
                 {
                     jDrc01C.drc03arn = new List<string>();
@@ -252,7 +252,7 @@ namespace EvviTo.Core
         /// <summary>
         /// Copies one notice summary onto its local record. Both arguments must be non-null, or
         /// nothing changes. Scalar fields and all nine reasons are always overwritten. Mismatch
-        /// rows are upserted, but ARN rows are only appended.
+        /// rows and ARN rows are upserted.
         /// </summary>
         public static void ExtractReturnComplianceSummary(ReturnComplianceDRC01CSummaryJson jDrc01C, DbDRC01CReferenceIdDetail Drc01CRefDetail)
         {
@@ -456,14 +456,19 @@ namespace EvviTo.Core
 
                     // Each receipt is expanded into one row per tax head that is present (Tax,
                     // Interest, Late Fee, Penalty, Other). For example, a receipt with tax and
-                    // interest yields two rows that share one ARN. Rows are appended without
-                    // checking for existing ones, so summarising the same notice again duplicates
-                    // them. A receipt with no heads adds nothing.
+                    // interest yields two rows that share one ARN. A row already held for the same
+                    // ARN and head is updated in place rather than added again. A receipt with no
+                    // heads adds nothing.
                     foreach (var item in jDrc01C.drc03arn)
                     {
                         if(item.head != null && item.head.tx != null)
                         {
-                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = Drc01CRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Tax");
+                            bool New = inv == null;
+                            if (New)
+                            {
+                                inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            }
                             inv.ARN = item.drc03arn;
                             inv.Drc01CRefId = Drc01CRefDetail.Drc01CRefId;
                             inv.FilingPeriod = item.rtnprd;
@@ -476,12 +481,20 @@ namespace EvviTo.Core
                             inv.Cess = item?.head?.tx?.cess ?? 0;
                             inv.Total = item?.head?.tx?.ttl ?? 0;
 
-                            Drc01CRefDetail.ARNDetails.Add(inv);
+                            if (New)
+                            {
+                                Drc01CRefDetail.ARNDetails.Add(inv);
+                            }
                         }
 
                         if (item.head != null && item.head.intr != null)
                         {
-                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = Drc01CRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Interest");
+                            bool New = inv == null;
+                            if (New)
+                            {
+                                inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            }
                             inv.ARN = item.drc03arn;
                             inv.Drc01CRefId = Drc01CRefDetail.Drc01CRefId;
                             inv.FilingPeriod = item.rtnprd;
@@ -492,12 +505,20 @@ namespace EvviTo.Core
                             inv.Cess = item?.head?.intr?.cess ?? 0;
                             inv.Total = item?.head?.intr?.ttl ?? 0;
 
-                            Drc01CRefDetail.ARNDetails.Add(inv);
+                            if (New)
+                            {
+                                Drc01CRefDetail.ARNDetails.Add(inv);
+                            }
                         }
 
                         if (item.head != null && item.head.fee != null)
                         {
-                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = Drc01CRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Late Fee");
+                            bool New = inv == null;
+                            if (New)
+                            {
+                                inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            }
                             inv.ARN = item.drc03arn;
                             inv.Drc01CRefId = Drc01CRefDetail.Drc01CRefId;
                             inv.FilingPeriod = item.rtnprd;
@@ -508,12 +529,20 @@ namespace EvviTo.Core
                             inv.Cess = item?.head?.fee?.cess ?? 0;
                             inv.Total = item?.head?.fee?.ttl ?? 0;
 
-                            Drc01CRefDetail.ARNDetails.Add(inv);
+                            if (New)
+                            {
+                                Drc01CRefDetail.ARNDetails.Add(inv);
+                            }
                         }
 
                         if (item.head != null && item.head.pen != null)
                         {
-                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = Drc01CRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Penalty");
+                            bool New = inv == null;
+                            if (New)
+                            {
+                                inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            }
                             inv.ARN = item.drc03arn;
                             inv.Drc01CRefId = Drc01CRefDetail.Drc01CRefId;
                             inv.FilingPeriod = item.rtnprd;
@@ -524,12 +553,20 @@ namespace EvviTo.Core
                             inv.Cess = item?.head?.pen?.cess ?? 0;
                             inv.Total = item?.head?.pen?.ttl ?? 0;
 
-                            Drc01CRefDetail.ARNDetails.Add(inv);
+                            if (New)
+                            {
+                                Drc01CRefDetail.ARNDetails.Add(inv);
+                            }
                         }
 
                         if (item.head != null && item.head.oth != null)
                         {
-                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            DbDRC01CReferenceIdDetail.DbDRC01CARNDetail inv = Drc01CRefDetail.ARNDetails.FirstOrDefault(x => x.ARN == item.drc03arn && x.TaxHead == "Other");
+                            bool New = inv == null;
+                            if (New)
+                            {
+                                inv = new DbDRC01CReferenceIdDetail.DbDRC01CARNDetail();
+                            }
                             inv.ARN = item.drc03arn;
                             inv.Drc01CRefId = Drc01CRefDetail.Drc01CRefId;
                             inv.FilingPeriod = item.rtnprd;
@@ -540,7 +577,10 @@ namespace EvviTo.Core
                             inv.Cess = item?.head?.oth?.cess ?? 0;
                             inv.Total = item?.head?.oth?.ttl ?? 0;
 
-                            Drc01CRefDetail.ARNDetails.Add(inv);
+                            if (New)
+                            {
+                                Drc01CRefDetail.ARNDetails.Add(inv);
+                            }
                         }
                     }
                 }
