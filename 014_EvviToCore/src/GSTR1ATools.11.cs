@@ -471,13 +471,14 @@ namespace EvviTo.Core
                     gstr1.NonGstOutSuppAmount = ctin?.ngsup_amt ?? 0;
                     gstr1.SupplyType = ctin?.sply_ty ?? "";
                     lstInvs.Add(gstr1);
+                    cnt++;
                 }
             }
 
             // The list is replaced even when the section is null.
             gstr1A.Nil = lstInvs;
-            // The loop above never changes cnt, so this method always returns 0, whatever number
-            // of rows it stores.
+            // The loop above adds one to cnt per entry, so this method returns the number of
+            // rows it stores.
             return cnt;
         }
 
