@@ -28,11 +28,10 @@ namespace EvviTo.Core
                     JsonModels.Gstr1AJson.B2cl B2CLInvories = new JsonModels.Gstr1AJson.B2cl();
                     B2CLInvories.pos = b2CLpos;
                     B2CLInvories.inv = new List<JsonModels.Gstr1AJson.B2cl.Inv2>();
-                    // Invoices are rebuilt from item rows by taking the distinct header fields.
-                    // Rows whose headers differ only in ActionFlag, DifferentialPercent or
-                    // IsSupplyCoveredUnderSec7IgstAct become separate invoices with the same
-                    // number, and each of them collects all matching item lines.
-                    foreach (var b2ClInv in gstr1A.B2CLInvs.Where(x => x.ctlUploadFlag != "U" && x.POS == b2CLpos).Select(x => new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.EcomCTIN, x.ctlUploadFlag, x.DifferentialPercent, x.IsSupplyCoveredUnderSec7IgstAct }).Distinct().OrderBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceValue).ThenBy(x => x.EcomCTIN))
+                    // Invoices are rebuilt from item rows by grouping on number, date, value and
+                    // e-commerce id; the first row of each group supplies the other header
+                    // fields, such as ActionFlag and DifferentialPercent.
+                    foreach (var b2ClInv in gstr1A.B2CLInvs.Where(x => x.ctlUploadFlag != "U" && x.POS == b2CLpos).GroupBy(x => new { x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.EcomCTIN }).Select(g => g.First()).OrderBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceValue).ThenBy(x => x.EcomCTIN))
                     {
                         // Checked before counting, so the counter never passes MaxPayloadRecords;
                         // if it starts at or above the limit, no invoice is added.
@@ -110,7 +109,7 @@ namespace EvviTo.Core
                     B2CLAInvVals.pos = b2CLApos;
 
                     B2CLAInvVals.inv = new List<JsonModels.Gstr1AJson.B2cla.B2claInv>();
-                    foreach (var b2ClaInv in gstr1A.B2CLAInvs.Where(x => x.ctlUploadFlag != "U" && x.POS == b2CLApos).Select(x => new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.OriginalInvoiceNum, x.OriginalInvoiceDate, x.EcomCTIN, x.ctlUploadFlag, x.DifferentialPercent, x.IsSupplyCoveredUnderSec7IgstAct }).Distinct().OrderBy(x => x.OriginalInvoiceNum).ThenBy(x => x.OriginalInvoiceDate).ThenBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceValue).ThenBy(x => x.EcomCTIN))
+                    foreach (var b2ClaInv in gstr1A.B2CLAInvs.Where(x => x.ctlUploadFlag != "U" && x.POS == b2CLApos).GroupBy(x => new { x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.OriginalInvoiceNum, x.OriginalInvoiceDate, x.EcomCTIN }).Select(g => g.First()).OrderBy(x => x.OriginalInvoiceNum).ThenBy(x => x.OriginalInvoiceDate).ThenBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceValue).ThenBy(x => x.EcomCTIN))
                     {
                         // The budget is checked per invoice, not per item line, so one invoice
                         // with many lines still counts as a single record toward
