@@ -22,10 +22,10 @@ namespace EvviTo.Core
                 // case the section ends up empty and not null.
                 jGSTR1A.at = new List<Gstr1AJson.At>();
 
-                // Rows are grouped by upload flag, action flag, place of supply, supply type and
-                // differential percent. Each distinct group becomes one At record, and the rows in
+                // Rows are grouped by action flag, place of supply, supply type and differential
+                // percent. Each distinct group becomes one At record, and the rows in
                 // it become its items.
-                foreach (var AtInv in gstr1.TaxLiabilities.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
+                foreach (var AtInv in gstr1.TaxLiabilities.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ActionFlag, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
                 {
                     WrItemItmTotalCount = 0;
 
@@ -94,7 +94,7 @@ namespace EvviTo.Core
 
                 // OriginalMonth is part of the key, so amendments to different original months
                 // become separate Ata records.
-                foreach (var AtaInv in gstr1A.TaxLiabilitiesAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.OriginalMonth, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
+                foreach (var AtaInv in gstr1A.TaxLiabilitiesAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ActionFlag, x.OriginalMonth, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
                 {
                     WrItemItmTotalCount = 0;
 

@@ -240,7 +240,6 @@ namespace EvviTo.Core
                 jGSTR1.at = new List<Gstr1Json.At>();
                 foreach (var AtInv in gstr1.TaxLiabilities.Where(x => x.ctlUploadFlag != "U").Select(x => new
                 {
-                    ctlUploadFlag = x.ctlUploadFlag,
                     ActionFlag = x.ActionFlag,
                     POS = x.POS,
                     SupplyType = x.SupplyType,

@@ -18,7 +18,7 @@ namespace EvviTo.Core
             if (gstr1.TaxLiabilitiesAmedment?.Count > 0)
             {
                 jGSTR1.ata = new List<Gstr1Json.Ata>();
-                foreach (var AtaInv in gstr1.TaxLiabilitiesAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.OriginalMonth, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
+                foreach (var AtaInv in gstr1.TaxLiabilitiesAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ActionFlag, x.OriginalMonth, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
                 {
                     if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         return p;
