@@ -20,8 +20,8 @@ namespace EvviTo.Core
                 jGSTR1A.txpd = new List<JsonModels.Gstr1AJson.Txpd>();
                 // Distinct works on the whole anonymous key, so two rows with the same POS, supply
                 // type and percent but different action flags become two groups. Each of those
-                // groups then collects the same rows again.
-                var RegDealerlist = gstr1A.taxPaid.Where(x => x.ctlUploadFlag != "U").Select(x => new { ctlUploadFlag = x.ctlUploadFlag, ActionFlag = x.ActionFlag, POS = x.POS, SupplyType = x.SupplyType, DifferentialPercent = x.DifferentialPercent }).Distinct();
+                // groups collects only the rows that match its whole key.
+                var RegDealerlist = gstr1A.taxPaid.Where(x => x.ctlUploadFlag != "U").Select(x => new { ActionFlag = x.ActionFlag, POS = x.POS, SupplyType = x.SupplyType, DifferentialPercent = x.DifferentialPercent }).Distinct();
                 foreach (var s in RegDealerlist)
                 {
                      // Checked before the increment, so with MaxPayloadRecords 10 and
@@ -43,10 +43,11 @@ namespace EvviTo.Core
 
                     jct.itms = new List<JsonModels.Gstr1AJson.Txpd.Itm5>();
 
-                    // Items are matched only on POS, supply type and percent, not on
-                    // ctlUploadFlag. Rows already marked "U" that share a group key are sent and
-                    // flagged too.
+                    // Items are matched on the whole group key, including ActionFlag, and rows
+                    // already marked "U" are not sent again.
                     foreach (var a in gstr1A.taxPaid.Where(x => x.POS == s.POS
+                                                                      && x.ctlUploadFlag != "U"
+                                                                      && x.ActionFlag == s.ActionFlag
                                                                       && x.SupplyType == s.SupplyType
                                                                       && x.DifferentialPercent == s.DifferentialPercent).OrderBy(x => x.Rate))
                     {
@@ -74,8 +75,8 @@ namespace EvviTo.Core
 
         /// <summary>
         /// Same scheme as the tax paid section, with OriginalMonth added to the group key. Items
-        /// are still matched without the month, so one amendment group carries rows from every
-        /// original month with the same POS, supply type and percent.
+        /// are matched on the whole group key, so one amendment group carries only rows from
+        /// its own original month.
         /// </summary>
         public static int AssignTaxPaidAmedmenttoJson(Gstr1 gstr1A, JsonModels.Gstr1AJson jGSTR1A, ref int CurrentProcessRecords, int MaxPayloadRecords)
         {
@@ -83,7 +84,7 @@ namespace EvviTo.Core
             if (gstr1A.taxPaidAmedment?.Count > 0)
             {
                 jGSTR1A.txpda = new List<JsonModels.Gstr1AJson.Txpda>();
-                var RegDealerlist = gstr1A.taxPaidAmedment.Where(x=> x.ctlUploadFlag != "U").Select(x => new { ctlUploadFlag=x.ctlUploadFlag, ActionFlag = x.ActionFlag, OriginalMonth = x.OriginalMonth, POS = x.POS, SupplyType = x.SupplyType, DifferentialPercent = x.DifferentialPercent }).Distinct();
+                var RegDealerlist = gstr1A.taxPaidAmedment.Where(x=> x.ctlUploadFlag != "U").Select(x => new { ActionFlag = x.ActionFlag, OriginalMonth = x.OriginalMonth, POS = x.POS, SupplyType = x.SupplyType, DifferentialPercent = x.DifferentialPercent }).Distinct();
                 foreach (var s in RegDealerlist)
                 {
                      // Same budget check as above. Only groups use up budget.
@@ -103,6 +104,9 @@ namespace EvviTo.Core
                     jctam.itms = new List<JsonModels.Gstr1AJson.Txpda.TxpdaItm>();
 
                     foreach (var a in gstr1A.taxPaidAmedment.Where(x => x.POS == s.POS
+                                                                      && x.ctlUploadFlag != "U"
+                                                                      && x.ActionFlag == s.ActionFlag
+                                                                      && x.OriginalMonth == s.OriginalMonth
                                                                       && x.SupplyType == s.SupplyType
                                                                       && x.DifferentialPercent == s.DifferentialPercent).OrderBy(x => x.Rate))
                     {
@@ -156,7 +160,7 @@ namespace EvviTo.Core
                     jcdnr.nt = new List<JsonModels.Gstr1AJson.Cdnr.Nt>();
 
                     //Credit or Debit wise iteration
-                    foreach (var cdn in gstr1A.CreditDebitsRegDealer.Where(x => x.CGSTIN == r).Select(x => new { ctlUploadFlag = x.ctlUploadFlag, ActionFlag = x.ActionFlag, CheckSum = x.CheckSum, NoteType = x.NoteType, NoteNum = x.NoteNum, NoteDate = x.NoteDate, PreGSTRegime = x.PreGSTRegime, InvoiceNum = x.InvoiceNum, InvoiceDate = x.InvoiceDate, InvoiceValue = x.InvoiceValue, DifferentialPercent = x.DifferentialPercent, PlaceOfSupply = x.PlaceOfSupply, ReverseCharge = x.ReverseCharge, InvoiceType = x.InvoiceType }).Distinct().OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
+                    foreach (var cdn in gstr1A.CreditDebitsRegDealer.Where(x => x.CGSTIN == r && x.ctlUploadFlag != "U").GroupBy(x => new { x.NoteType, x.NoteDate, x.NoteNum }).Select(g => g.First()).Select(x => new { ctlUploadFlag = x.ctlUploadFlag, ActionFlag = x.ActionFlag, CheckSum = x.CheckSum, NoteType = x.NoteType, NoteNum = x.NoteNum, NoteDate = x.NoteDate, PreGSTRegime = x.PreGSTRegime, InvoiceNum = x.InvoiceNum, InvoiceDate = x.InvoiceDate, InvoiceValue = x.InvoiceValue, DifferentialPercent = x.DifferentialPercent, PlaceOfSupply = x.PlaceOfSupply, ReverseCharge = x.ReverseCharge, InvoiceType = x.InvoiceType }).Distinct().OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
                     {
                          // When the budget is used up, the partly filled buyer is still added so
                          // its processed notes are not lost, unless it holds none yet. Returning
@@ -186,12 +190,13 @@ namespace EvviTo.Core
                         jb2bi.itms = new List<JsonModels.Gstr1AJson.Cdnr.Nt.Itm3>();
 
                         int num = 1;
-                        // Items are matched on buyer, type, date and number. Rows with the same
+                        // Rows not yet uploaded are matched on buyer, type, date and number. Rows with the same
                         // number but a different date fall into another note.
                         foreach (var i in gstr1A.CreditDebitsRegDealer.Where(x => x.CGSTIN == r
                         && x.NoteType == cdn.NoteType
                         && x.NoteDate == cdn.NoteDate
-                        && x.NoteNum == cdn.NoteNum).OrderBy(x => x.LineNo))
+                        && x.NoteNum == cdn.NoteNum
+                        && x.ctlUploadFlag != "U").OrderBy(x => x.LineNo))
                         {
                             JsonModels.Gstr1AJson.Cdnr.Nt.Itm3 jitm = new JsonModels.Gstr1AJson.Cdnr.Nt.Itm3();
                             // A LineNo of 0 or null falls back to the running position, counting
@@ -208,6 +213,7 @@ namespace EvviTo.Core
                             i.PayLoadGeneratedFlag = 1;
                             jb2bi.itms.Add(jitm);
                             num++;
+                            NoOfRecords++;
                         }
                         jcdnr.nt.Add(jb2bi);
                     }

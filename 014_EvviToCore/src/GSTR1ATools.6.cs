@@ -42,14 +42,14 @@ namespace EvviTo.Core
                         }
                         cdnra.nt = new List<Gstr1AJson.Cdnra.CdnraNt>();
                         IEnumerable<Gstr1.CreditDebitRegistredDealerAmendment> source = gstr1A.CreditDebitsRegDealerAmedment;
-                        // Distinct over the anonymous type compares every listed field by value.
-                        // One note header is therefore one unique combination of all these fields,
-                        // including ActionFlag and CheckSum. The ordering by type, date and number
-                        // decides which notes fall past the record limit.
+                        // Rows are grouped on the fields the lines are matched on below, so one
+                        // note header is one combination of them, including ActionFlag; CheckSum
+                        // and the upload flag come from the first row. The ordering by type, date
+                        // and number decides which notes fall past the record limit.
                         var notes = (from x in source
                             where (x.ctlUploadFlag != "U") && (x.CGSTIN == ctin)
                             select new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.OriginalNoteNum, x.OriginalNoteDate, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.DifferentialPercent, x.PlaceOfSupply, x.ReverseCharge, x.InvoiceType })
-                            .Distinct()
+                            .GroupBy(x => new { x.ActionFlag, x.OriginalNoteNum, x.OriginalNoteDate, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.DifferentialPercent, x.PlaceOfSupply, x.ReverseCharge, x.InvoiceType }).Select(g => g.First())
                             .OrderBy(x => x.NoteType)
                             .ThenBy(x => x.NoteDate)
                             .ThenBy(x => x.NoteNum);
@@ -137,6 +137,7 @@ namespace EvviTo.Core
                                     line.PayLoadGeneratedFlag = 1;
                                     cdnraNt.itms.Add(item);
                                     itemNumber++;
+                                    count++;
                                 }
                                 cdnra.nt.Add(cdnraNt);
                             }
@@ -161,13 +162,14 @@ namespace EvviTo.Core
                 // The list is created only for a non-empty source. Otherwise cdnur is left as it
                 // was.
                 jGSTR1A.cdnur = new List<Gstr1AJson.Cdnur>();
-                // Headers are de-duplicated on every listed field. They are then ordered by Type,
+                // Headers are de-duplicated on every listed field but the upload flag and
+                // CheckSum, which come from the first row. They are then ordered by Type,
                 // NoteType, NoteDate and NoteNum, and this order decides which notes fit under the
                 // record limit.
                 var notes = (from x in gstr1A.CreditDebitsUnRegDealer
                     where x.ctlUploadFlag != "U"
                     select new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.Type, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.OrginalInvoiceNum, x.OrginalInvoiceDate, x.TotalNoteValue, x.DifferentialPercent, x.PlaceOfSupply })
-                    .Distinct()
+                    .GroupBy(x => new { x.ActionFlag, x.Type, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.OrginalInvoiceNum, x.OrginalInvoiceDate, x.TotalNoteValue, x.DifferentialPercent, x.PlaceOfSupply }).Select(g => g.First())
                     .OrderBy(x => x.Type)
                     .ThenBy(x => x.NoteType)
                     .ThenBy(x => x.NoteDate)

@@ -20,9 +20,10 @@ namespace EvviTo.Core
             {
                 jGSTR1A.cdnura = new List<Gstr1AJson.Cdnura>();
                 // Rows flagged "U" are left out. Projecting onto the note-level fields and
-                // applying Distinct turns many item rows into one entry per note, so each note
-                // counts once against the cap. The ordering fixes the note sequence, which decides
-                // which notes fit when the cap is hit.
+                // grouping on the note key the items are matched on turns many item rows into one
+                // entry per note, taken from its first row, so each note counts once against the
+                // cap. The ordering fixes the note sequence, which decides which notes fit when
+                // the cap is hit.
                 var Cdnura = gstr1A.CreditDebitsUnRegDealerAmedment.Where(x => x.ctlUploadFlag != "U")
                     .Select(x => new
                     {
@@ -41,7 +42,7 @@ namespace EvviTo.Core
                         x.TotalNoteValue,
                         x.DifferentialPercent,
                         x.PlaceOfSupply
-                    }).Distinct().OrderBy(x => x.Type).ThenBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
+                    }).GroupBy(x => new { x.OriginalNoteNum, x.OriginalNoteDate, x.NoteNum, x.NoteDate, x.NoteType }).Select(g => g.First()).OrderBy(x => x.Type).ThenBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
 
                 foreach (var cdnura1 in Cdnura)
                 {

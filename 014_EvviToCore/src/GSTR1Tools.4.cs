@@ -26,7 +26,7 @@ namespace EvviTo.Core
 			if (gstr1.taxPaidAmedment?.Count > 0)
 			{
 				jGSTR1.txpda = new List<Gstr1Json.Txpda>();
-				foreach (var tmp0 in gstr1.taxPaidAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.OriginalMonth, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
+				foreach (var tmp0 in gstr1.taxPaidAmedment.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ActionFlag, x.OriginalMonth, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
 				{
 					// The check is made before the group is built, so a group is either fully
 					// included or left out. For example, with 99 of 100 already used, one more

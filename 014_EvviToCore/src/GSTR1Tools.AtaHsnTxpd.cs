@@ -63,7 +63,7 @@ namespace EvviTo.Core
             if (gstr1.taxPaid?.Count > 0)
             {
                 jGSTR1.txpd = new List<Gstr1Json.Txpd>();
-                foreach (var tmp0 in gstr1.taxPaid.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
+                foreach (var tmp0 in gstr1.taxPaid.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.ActionFlag, x.POS, x.SupplyType, x.DifferentialPercent }).Distinct())
                 {
                     if ((CurrentProcessRecords + 1) > MaxPayloadRecords) return ReturnNumberOfRecords;
                     CurrentProcessRecords += 1;
