@@ -90,7 +90,7 @@ public static partial class GSTR1ATools
                 };
 
 
-                var ecomB2bInvs = gstr1A.EcomB2bDetail.Where(k => k.ctlUploadFlag != "U" && k.RTIN == ecomB2b[b2bTIdx].RTIN)
+                var ecomB2bInvs = gstr1A.EcomB2bDetail.Where(k => k.ctlUploadFlag != "U" && k.RTIN == ecomB2b[b2bTIdx].RTIN && k.STIN == ecomB2b[b2bTIdx].STIN)
                     .Select(y => new { y.InvoiceType, y.InvoiceDate, y.InvNo, y.SupplierInvoiceVal, y.ctlUploadFlag, y.ActionFlag, y.Checksum, y.SupplyType, y.POS })
                     .Distinct()
                     .OrderBy(x => x.InvoiceType)
@@ -144,7 +144,7 @@ public static partial class GSTR1ATools
 
                     int b2bInvSrIdx = 1;
 
-                    var cdnDetails = gstr1A.EcomB2bDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == ecomB2b[b2bTIdx].RTIN &&
+                    var cdnDetails = gstr1A.EcomB2bDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == ecomB2b[b2bTIdx].RTIN && x.STIN == ecomB2b[b2bTIdx].STIN &&
                         x.InvoiceType == ecomB2bInvs[b2bInvIdx].InvoiceType && x.InvoiceDate == ecomB2bInvs[b2bInvIdx].InvoiceDate && x.InvNo == ecomB2bInvs[b2bInvIdx].InvNo).OrderBy(i => i.SrNo);
                     foreach (var cdn in cdnDetails)
                     {
