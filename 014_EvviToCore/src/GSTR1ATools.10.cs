@@ -135,11 +135,11 @@ namespace EvviTo.Core
 
                     jURP2BA.inv = new List<Gstr1AJson.EcomaDetail.EcomURP2BA.URP2BAInvDetail>();
 
-                    // Checksum and ctlUploadFlag are part of the distinct key, so two rows of one
-                    // invoice that differ in these fields give two invoice entries.
+                    // Rows are grouped per invoice type, date and number, so each invoice becomes
+                    // one entry built from its first row.
                     var dist = gstr1A.EcomUrpToBaDetail
                         .Where(x => x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN && x.ctlUploadFlag != "U")
-                        .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS}).Distinct()
+                        .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS}).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo }).Select(g => g.First())
                         .OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo);
 
                     foreach (var jUrp2bInv in dist)

@@ -92,7 +92,7 @@ public static partial class GSTR1ATools
 
                 var ecomB2bInvs = gstr1A.EcomB2bDetail.Where(k => k.ctlUploadFlag != "U" && k.RTIN == ecomB2b[b2bTIdx].RTIN && k.STIN == ecomB2b[b2bTIdx].STIN)
                     .Select(y => new { y.InvoiceType, y.InvoiceDate, y.InvNo, y.SupplierInvoiceVal, y.ctlUploadFlag, y.ActionFlag, y.Checksum, y.SupplyType, y.POS })
-                    .Distinct()
+                    .GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo }).Select(g => g.First())
                     .OrderBy(x => x.InvoiceType)
                     .ThenBy(x => x.InvoiceDate)
                     .ThenBy(x => x.InvNo)

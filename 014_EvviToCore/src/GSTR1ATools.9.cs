@@ -35,15 +35,13 @@ namespace EvviTo.Core
 
                     jEcomURP2B.inv = new List<Gstr1AJson.EcomDetail.EcomURP2B.URP2BInvDetail>();
 
-                    // This invoice query does not filter on ctlUploadFlag, so uploaded rows under
-                    // the same RTIN are still sent. Anonymous-type Distinct compares every listed
-                    // field, so rows of one invoice that differ in value, flag, checksum, supply
-                    // type or POS each become a separate invoice entry.
-                    foreach (var Invoices in gstr1A.EcomUrpToBDetail.Where(x => x.RTIN == RTIN).Select(
+                    // Only rows not yet uploaded are read. Rows are grouped per invoice type, date
+                    // and number, so each invoice becomes one entry built from its first row.
+                    foreach (var Invoices in gstr1A.EcomUrpToBDetail.Where(x => x.RTIN == RTIN && x.ctlUploadFlag != "U").Select(
                     x => new
                     {
                         x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS
-                    }).Distinct().OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo))
+                    }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo }).Select(g => g.First()).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo))
                     {
                         // Check the cap before counting the invoice, so CurrentProcessRecords
                         // never passes MaxPayloadRecords. A partly filled recipient group is still
@@ -89,9 +87,8 @@ namespace EvviTo.Core
 
                         jSupplies.itms = new List<Gstr1AJson.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems>();
                         int ItemCounter = 1;
-                        // Items are matched on RTIN, invoice number, type and date only. If
-                        // Distinct above split one invoice into several entries, each entry gets
-                        // the same full item list.
+                        // Items are matched on RTIN, invoice number, type and date only, so the
+                        // invoice entry gets its full item list.
                         foreach (Gstr1.DBEcomUrpToBDetail Item1 in gstr1A.EcomUrpToBDetail.Where(x => x.RTIN == RTIN && x.InvNo == Invoices.InvNo && x.InvoiceType == Invoices.InvoiceType && x.InvoiceDate == Invoices.InvoiceDate)
                             .OrderBy(x => x.SrNo))
                         {
@@ -227,14 +224,14 @@ namespace EvviTo.Core
 
                     jEcomB2ba.inv = new List<Gstr1AJson.EcomaDetail.EcomB2ba.Inv>();
 
-                    // The original invoice number and date take part in Distinct, so amendments of
+                    // The original invoice number and date take part in the grouping, so amendments of
                     // different original invoices with the same new number stay separate entries.
-                    foreach (var Invoices in gstr1A.EcomB2baDetail.Where(x => x.RTIN == B2bTin.RTIN && x.STIN == B2bTin.STIN).Select(
+                    foreach (var Invoices in gstr1A.EcomB2baDetail.Where(x => x.RTIN == B2bTin.RTIN && x.STIN == B2bTin.STIN && x.ctlUploadFlag != "U").Select(
                     x => new
                     {
                         x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS,
                         x.OriginalInvNo,x.OriginalInvoiceDate
-                    }).Distinct().OrderBy(x=> x.InvoiceType).ThenBy(x=> x.InvoiceDate).ThenBy(x=> x.InvNo))
+                    }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.OriginalInvNo, x.OriginalInvoiceDate }).Select(g => g.First()).OrderBy(x=> x.InvoiceType).ThenBy(x=> x.InvoiceDate).ThenBy(x=> x.InvNo))
                     {
 
                         // The check runs before counting, as in the URP2B section. A cut-off group
