@@ -38,9 +38,8 @@ namespace EvviTo.Core
                         jb2b.ctin = b2bCTin.ToString().Trim();
                     jb2b.inv = new List<Gstr1AJson.B2b.Inv>();
                     // Lines are grouped into invoices by projecting the invoice-level fields and
-                    // applying Distinct. Two lines of one invoice that differ in any projected
-                    // field, for example CheckSum or POS, become two separate invoices, and each
-                    // such invoice collects the lines of both.
+                    // keeping one projection per type, date and number. Invoice-level fields such
+                    // as CheckSum or POS are taken from the first line of each invoice.
                     foreach (var b2bInv in gstr1A.B2BInvs.Where(x => x.ctlUploadFlag != "U" && x.CTIN == b2bCTin)
                         .Select(x => new
                         {
@@ -56,7 +55,8 @@ namespace EvviTo.Core
                             x.ReverseCharge,
                             x.DifferentialPercent
                         })
-                        .Distinct()
+                        .GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum })
+                        .Select(g => g.First())
                         .OrderBy(x => x.InvoiceType)
                         .ThenBy(x => x.InvoiceDate)
                         .ThenBy(x => x.InvoiceNum))
@@ -144,8 +144,8 @@ namespace EvviTo.Core
 
         /// <summary>
         /// This method mirrors AssignB2BtoJson for amended invoices and writes to jGSTR1A.b2ba. The
-        /// original invoice number and date are included in the distinct invoice key, so they also
-        /// split groups. Lines are still matched back by type, date and current number only.
+        /// original invoice number and date are taken from the first line of each invoice, which is
+        /// keyed by type, date and current number. Lines are matched back by the same key.
         /// </summary>
         public static int AssignB2BAtoJson(Gstr1 gstr1A, Gstr1AJson jGSTR1A, ref int CurrentProcessRecords, int MaxPayloadRecords)
         {
@@ -182,7 +182,8 @@ namespace EvviTo.Core
                             x.ReverseCharge,
                             x.DifferentialPercent
                         })
-                        .Distinct()
+                        .GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum })
+                        .Select(g => g.First())
                         .OrderBy(x => x.InvoiceType)
                         .ThenBy(x => x.InvoiceDate)
                         .ThenBy(x => x.InvoiceNum))
