@@ -18,14 +18,14 @@ namespace EvviTo.Core
             summaryCDNURAPanelModel.SectionTitle = "CDNURA [Net]";
             summaryCDNURAPanelModel.ViewMode = gstr1A?.ViewMode;
 
-            // Credit notes (NoteType "C") are always left out of the totals. Only when rejected
-            // and deleted records are excluded are they also left out of the count.
+            // Credit notes (NoteType "C") are always left out of the count and the totals. The
+            // flag only decides whether rejected and deleted records are left out too.
             if (IncludeRejectedDeletedRecord)
             {
                 summaryCDNURAPanelModel.NoOfSupplier = "NA";
                 // Rows with both NoteNum and TotalNoteValue null are skipped. Distinct compares
                 // the anonymous type by value, so item rows of one note count once.
-                summaryCDNURAPanelModel.NoOfRecords = gstr1A?.CreditDebitsUnRegDealerAmedment?.Where(x => x.NoteNum != null || x.TotalNoteValue != null).Select(x => new { x.NoteNum, x.NoteDate, x.PreGSTRegime, x.NoteType, x.TotalNoteValue, x.OrginalInvoiceNum, x.OrginalInvoiceDate }).Distinct().Count().ToString() ?? "0";
+                summaryCDNURAPanelModel.NoOfRecords = gstr1A?.CreditDebitsUnRegDealerAmedment?.Where(x => x.NoteType != "C" && (x.NoteNum != null || x.TotalNoteValue != null)).Select(x => new { x.NoteNum, x.NoteDate, x.PreGSTRegime, x.NoteType, x.TotalNoteValue, x.OrginalInvoiceNum, x.OrginalInvoiceDate }).Distinct().Count().ToString() ?? "0";
                 // Distinct before Sum adds each note's value once, however many item rows repeat
                 // it. Convert.ToInt64 rounds half to even, so 10.5 gives 10 and 11.5 gives 12.
                 summaryCDNURAPanelModel.TotalInvoiceNoteVoucherValue = Convert.ToInt64(gstr1A?.CreditDebitsUnRegDealerAmedment?.Where(x => x.NoteType != "C" && (x.NoteNum != null || x.TotalNoteValue != null)).Select(x => new { x.NoteNum, x.NoteDate, x.PreGSTRegime, x.OrginalInvoiceNum, x.OrginalInvoiceDate, x.NoteType, x.TotalNoteValue }).Distinct().Sum(t => t.TotalNoteValue)).ToString();

@@ -23,7 +23,7 @@ namespace EvviTo.Core
                     model.NoOfSupplier = "NA";
                     // Distinct on the note fields collapses a note spread over several item rows
                     // into one. For example, three rows of the same note count as 1.
-                    model.NoOfRecords = gstr1?.CreditDebitsUnRegDealerAmedment?.Where(x => (x.NoteNum != null || x.TotalNoteValue != null))?.Select(x => new { x.NoteNum, x.NoteDate, x.PreGSTRegime, x.NoteType, x.TotalNoteValue, x.OrginalInvoiceNum, x.OrginalInvoiceDate })?.Distinct()?.Count().ToString() ?? "0";
+                    model.NoOfRecords = gstr1?.CreditDebitsUnRegDealerAmedment?.Where(x => x.NoteType != "C" && (x.NoteNum != null || x.TotalNoteValue != null))?.Select(x => new { x.NoteNum, x.NoteDate, x.PreGSTRegime, x.NoteType, x.TotalNoteValue, x.OrginalInvoiceNum, x.OrginalInvoiceDate })?.Distinct()?.Count().ToString() ?? "0";
                     // Note value is summed after Distinct so a repeated note value is added once,
                     // while taxable value and taxes below are summed per row. Convert.ToInt64
                     // rounds to the nearest whole number, with halves going to even, so 10.5
