@@ -94,13 +94,13 @@ namespace EvviTo.Core
 					if (ctin == null) ItemResult1.ctin = ctin; else ItemResult1.ctin = ctin?.ToString().Trim();
 					
 					ItemResult1.nt = new List<Gstr1Json.Cdnr.Nt>();
-					// Distinct runs over the header fields only, so several lines of one note
-					// collapse into a single note entry. CheckSum and ActionFlag are in the key,
-					// so lines that differ in them give separate notes.
+					// Rows are grouped on the header fields the lines are matched on below, so
+					// several lines of one note collapse into a single note entry. ActionFlag is
+					// in the key; CheckSum and the upload flag come from the note's first line.
 					foreach (var tmp1 in gstr1.CreditDebitsRegDealer.Where(x => (x.ctlUploadFlag != "U")
 					                                                       && (x.CGSTIN == ctin))
 						.Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.DifferentialPercent, x.PlaceOfSupply, x.ReverseCharge, x.InvoiceType })
-						.Distinct()
+						.GroupBy(x => new { x.ActionFlag, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.DifferentialPercent, x.PlaceOfSupply, x.ReverseCharge, x.InvoiceType }).Select(g => g.First())
 						.OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
 					{
 						// The record budget is counted per note, not per line item, so a note's
@@ -126,9 +126,10 @@ namespace EvviTo.Core
 						itemResult.itms = new List<Gstr1Json.Cdnr.Nt.Itm3>();
 						// Numbering restarts at 1 for each note.
 						ItemResult3_num = 1;
-						// This filter leaves out CheckSum and ActionFlag, so lines whose headers
-						// differ only in those fields go under each of the matching notes.
+						// This filter matches the note's key field for field, so each line goes
+						// under exactly one note.
 						foreach (var tmp2 in gstr1.CreditDebitsRegDealer.Where(x => (x.ctlUploadFlag != "U")
+						                                                            && (x.ActionFlag == tmp1.ActionFlag)
 						                                                            && (x.CGSTIN == ctin)
 						                                                            && (x.NoteType == tmp1.NoteType)
 						                                                            && (x.NoteNum == tmp1.NoteNum)
@@ -158,6 +159,7 @@ namespace EvviTo.Core
 							tmp2.PayLoadGeneratedFlag = 1;
 							itemResult.itms.Add(Item3);
 							ItemResult3_num++;
+							ReturnNumberOfRecords++;
 						}
 
 						ItemResult1.nt.Add(itemResult);
@@ -190,7 +192,7 @@ namespace EvviTo.Core
 					foreach (var tmp1 in gstr1.CreditDebitsRegDealerAmedment.Where(x => (x.ctlUploadFlag != "U")
 						         && (x.CGSTIN == ctin))
 						.Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.OriginalNoteNum, x.OriginalNoteDate, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.DifferentialPercent, x.PlaceOfSupply, x.ReverseCharge, x.InvoiceType })
-						.Distinct()
+						.GroupBy(x => new { x.ActionFlag, x.OriginalNoteNum, x.OriginalNoteDate, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.DifferentialPercent, x.PlaceOfSupply, x.ReverseCharge, x.InvoiceType }).Select(g => g.First())
 						.OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
 					{
 						if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
@@ -216,6 +218,9 @@ namespace EvviTo.Core
 						itemResult.itms = new List<Gstr1Json.Cdnra.CdnraNt.CdnraItm>();
 						ItemResult3_num = 1;
 						foreach (var tmp2 in gstr1.CreditDebitsRegDealerAmedment.Where(x => (x.ctlUploadFlag != "U")
+						                                                            && (x.ActionFlag == tmp1.ActionFlag)
+						                                                            && (x.OriginalNoteNum == tmp1.OriginalNoteNum)
+						                                                            && (x.OriginalNoteDate == tmp1.OriginalNoteDate)
 						                                                            && (x.CGSTIN == ctin)
 						                                                            && (x.NoteType == tmp1.NoteType)
 						                                                            && (x.NoteNum == tmp1.NoteNum)
@@ -242,6 +247,7 @@ namespace EvviTo.Core
 							tmp2.PayLoadGeneratedFlag = 1;
 							itemResult.itms.Add(Item3);
 							ItemResult3_num++;
+							ReturnNumberOfRecords++;
 						}
 
 						ItemResult1.nt.Add(itemResult);
