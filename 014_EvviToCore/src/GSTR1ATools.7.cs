@@ -228,6 +228,7 @@ namespace EvviTo.Core
                     // The counter rises only after the entry is added, which keeps it equal to the
                     // rows written in this section.
                     CurrentProcessRecords++;
+                    i++;
                 }
             }
             return i;

@@ -324,6 +324,7 @@ namespace EvviTo.Core
                     jGSTR1.supeco.paytx.Add(invoiceDetail);
 
                     CurrentProcessRecords++;
+                    Count++;
                 }
 
             }

@@ -18,8 +18,8 @@ namespace EvviTo.Controls.GSTR.Tools
         /// <summary>
         /// Runs one schedule's builder while the payload holds fewer than maxPayloadRecords records
         /// (a full payload leaves the schedule to the next one) and tells whether it wrote records,
-        /// by the running count it advanced: the GSTR1Tools / GSTR1ATools builders return 0
-        /// whatever they write. GSTR1Upload's upload runs each schedule through it.
+        /// by the running count it advanced: not every GSTR1Tools / GSTR1ATools builder returns
+        /// what it wrote. GSTR1Upload's upload runs each schedule through it.
         /// </summary>
         public static bool BuildSchedule(ref int currentProcessRecords, int maxPayloadRecords, Action builder)
         {
