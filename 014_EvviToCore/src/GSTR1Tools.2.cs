@@ -26,7 +26,7 @@ namespace EvviTo.Core
                     // their item lines into a single entry. The ordering keeps the invoice
                     // sequence stable between runs.
                     foreach (var b2ClInv in gstr1.B2CLInvs.Where(x => x.ctlUploadFlag != "U" && x.POS == b2CLpos)
-                        .Select(x => new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.EcomCTIN, x.ctlUploadFlag, x.DifferentialPercent, x.IsSupplyCoveredUnderSec7IgstAct }).Distinct()
+                        .Select(x => new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.EcomCTIN, x.DifferentialPercent, x.IsSupplyCoveredUnderSec7IgstAct }).Distinct()
                         .OrderBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceValue)
                         .ThenBy(x => x.EcomCTIN).ToList())
                     {
@@ -110,7 +110,7 @@ namespace EvviTo.Core
                     // An amendment is keyed by its original invoice as well as the new one, so two
                     // amendments of different originals stay separate.
                     foreach (var b2ClaInv in gstr1.B2CLAInvs.Where(x => x.ctlUploadFlag != "U" && x.POS == b2CLApos)
-                        .Select(x => new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.OriginalInvoiceNum, x.OriginalInvoiceDate, x.EcomCTIN, x.ctlUploadFlag, x.DifferentialPercent, x.IsSupplyCoveredUnderSec7IgstAct }).Distinct()
+                        .Select(x => new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.InvoiceValue, x.OriginalInvoiceNum, x.OriginalInvoiceDate, x.EcomCTIN, x.DifferentialPercent, x.IsSupplyCoveredUnderSec7IgstAct }).Distinct()
                         .OrderBy(x => x.OriginalInvoiceNum).ThenBy(x => x.OriginalInvoiceDate).ThenBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate)
                         .ThenBy(x => x.InvoiceValue).ThenBy(x => x.EcomCTIN).ToList())
                     {

@@ -167,23 +167,12 @@ namespace EvviTo.Core
                         stin = b2bTin?.STIN ?? "",
                         inv = new List<Gstr1Json.EcomDetail.EcomB2b.Inv>(),
                     };
-                    // Every distinct header combination of a pair becomes its own invoice, so two
-                    // rows with the same number and date but a different type, value, flag,
-                    // checksum or POS emit that invoice twice, each time with all of its rows as
-                    // items.
+                    // Rows of a pair are grouped by invoice number and date, and the first row of
+                    // each group supplies the invoice header, so each invoice is emitted once with
+                    // all of its rows as items.
                     var filteredInvoicesPOSWise = (from x in gstr1.EcomB2bDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == b2bTin.RTIN && x.STIN == b2bTin.STIN)
-                                              select new
-                                              {
-                                                  x.InvoiceType,
-                                                  x.InvoiceDate,
-                                                  x.InvNo,
-                                                  x.SupplierInvoiceVal,
-                                                  x.ctlUploadFlag,
-                                                  x.ActionFlag,
-                                                  x.Checksum,
-                                                  x.SupplyType,
-                                                  x.POS,
-                                              }).Distinct().OrderBy(x => x.InvoiceType).ThenBy(x=>x.InvoiceDate).ThenBy(x=>x.InvNo).ToList();
+                                              group x by new { x.InvNo, x.InvoiceDate } into g
+                                              select g.First()).OrderBy(x => x.InvoiceType).ThenBy(x=>x.InvoiceDate).ThenBy(x=>x.InvNo).ToList();
 
                     foreach (var b2bInv in filteredInvoicesPOSWise)  //B2B Invoices Loop
                     {

@@ -26,13 +26,14 @@ namespace EvviTo.Core
                     if (b2bCTin == null) b2b.ctin = b2bCTin;
                     else b2b.ctin = b2bCTin?.ToString().Trim();
                     b2b.inv = new List<Gstr1Json.B2b.Inv>();
-                    // Rows are per line item, so projecting the invoice-level fields and taking
-                    // Distinct collapses them to one per invoice. Rows of one invoice that differ
-                    // in any projected field, such as CheckSum, give separate invoices.
+                    // Rows are per line item, so projecting the invoice-level fields and grouping
+                    // on the fields the items are matched on below collapses them to one per
+                    // invoice. Fields such as CheckSum or ActionFlag come from its first row.
                     foreach (var b2bInv in gstr1.B2BInvs
                         .Where(x => x.ctlUploadFlag != "U" && x.CTIN == b2bCTin)
                         .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.ctlUploadFlag, x.ActionFlag, x.EcomCTIN, x.CheckSum, x.POS, x.ReverseCharge, x.DifferentialPercent })
-                        .Distinct()
+                        .GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.POS, x.ReverseCharge })
+                        .Select(g => g.First())
                         .OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum))
                     {
                         // Stops before the invoice that would exceed the limit, e.g. with
@@ -61,9 +62,8 @@ namespace EvviTo.Core
                         inv.diff_percent = b2bInv?.DifferentialPercent ?? 0;
                         inv.itms = new List<Gstr1Json.B2b.Inv.Itm>();
                         itms_Counter = 1;
-                        // Items are matched on fewer fields than the invoice projection uses, so
-                        // invoices that differ only in ActionFlag, EcomCTIN, CheckSum or
-                        // DifferentialPercent each receive the same items.
+                        // Items are matched on the fields the invoices are grouped on, so each
+                        // row goes under one invoice only.
                         foreach (var b2bItm in gstr1.B2BInvs
                             .Where(x => x.InvoiceType == b2bInv.InvoiceType
                                   && x.InvoiceDate == b2bInv.InvoiceDate
@@ -139,7 +139,8 @@ namespace EvviTo.Core
                             x.ReverseCharge,
                             x.DifferentialPercent
                         })
-                        .Distinct()
+                        .GroupBy(x => new { x.InvoiceDate, x.InvoiceNum })
+                        .Select(g => g.First())
                         .OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum))
                     {
                         // When the limit is reached the current buyer is added only if it already
