@@ -29,9 +29,9 @@ namespace EvviTo.Core
                 {
                     jGSTR1.cdnur = new List<Gstr1Json.Cdnur>();
                     // Rows already uploaded ("U") are left out. Each stored row repeats its note
-                    // header, so Distinct over the header fields leaves one entry per note. The
-                    // sort by type, note type, date and number sets the order of notes in the
-                    // payload.
+                    // header, so grouping on the header fields leaves one entry per note; the
+                    // upload flag and CheckSum come from its first row. The sort by type, note
+                    // type, date and number sets the order of notes in the payload.
                     var CurrentInv = gstr1.CreditDebitsUnRegDealer.Where(x => x.ctlUploadFlag != "U").Select(x => new
                     {
                         x.ctlUploadFlag,
@@ -47,7 +47,7 @@ namespace EvviTo.Core
                         x.TotalNoteValue,
                         x.DifferentialPercent,
                         x.PlaceOfSupply
-                    }).Distinct().OrderBy(x => x.Type).ThenBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
+                    }).GroupBy(x => new { x.ActionFlag, x.Type, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.OrginalInvoiceNum, x.OrginalInvoiceDate, x.TotalNoteValue, x.DifferentialPercent, x.PlaceOfSupply }).Select(g => g.First()).OrderBy(x => x.Type).ThenBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
 
                     foreach (var cdnur in CurrentInv)
                     {
@@ -84,10 +84,10 @@ namespace EvviTo.Core
                         #region  Assign  Item List
                         cdnurdata.itms = new List<Gstr1Json.Cdnur.Itm7>();
                         ItemCount = 1;
-                        // Line items are gathered by matching the header fields again, so every
-                        // stored row of the same note lands under one header and is flagged as
-                        // generated.
-                        foreach (var item in gstr1.CreditDebitsUnRegDealer.Where(x => x.ctlUploadFlag == cdnur?.ctlUploadFlag && x.ActionFlag == cdnur.ActionFlag && x.CheckSum == cdnur.CheckSum && x.NoteNum == cdnur.NoteNum && x.Type == cdnur.Type && x.NoteType == cdnur.NoteType).OrderBy(x => x.LineNo))
+                        // Line items are gathered by matching the note number, type, note type
+                        // and action flag, leaving out uploaded rows, so every pending row of the
+                        // same note lands under one header and is flagged as generated.
+                        foreach (var item in gstr1.CreditDebitsUnRegDealer.Where(x => x.ctlUploadFlag != "U" && x.ActionFlag == cdnur.ActionFlag && x.NoteNum == cdnur.NoteNum && x.Type == cdnur.Type && x.NoteType == cdnur.NoteType).OrderBy(x => x.LineNo))
                         {
 
                             Gstr1Json.Cdnur.Itm7 cdnuritem = new Gstr1Json.Cdnur.Itm7();
@@ -151,7 +151,7 @@ namespace EvviTo.Core
                         x.TotalNoteValue,
                         x.DifferentialPercent,
                         x.PlaceOfSupply
-                    }).Distinct().OrderBy(x => x.Type).ThenBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
+                    }).GroupBy(x => new { x.ActionFlag, x.Type, x.OriginalNoteNum, x.OriginalNoteDate, x.NoteType, x.NoteNum, x.NoteDate, x.PreGSTRegime, x.OrginalInvoiceNum, x.OrginalInvoiceDate, x.TotalNoteValue, x.DifferentialPercent, x.PlaceOfSupply }).Select(g => g.First()).OrderBy(x => x.Type).ThenBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
 
                     foreach (var cdnura in CurrentInv)
                     {
@@ -178,9 +178,9 @@ namespace EvviTo.Core
                         cdnuradata.itms = new List<Gstr1Json.Cdnura.CdnuraItm>();
                         ItemCount = 1;
                         // Items are matched on the original note number and date as well as type,
-                        // note type, checksum and flags. The current note number is not part of
-                        // the match.
-                        foreach (var item in gstr1.CreditDebitsUnRegDealerAmedment.Where(x => x.ctlUploadFlag == cdnura?.ctlUploadFlag && x.ActionFlag == cdnura.ActionFlag && x.CheckSum == cdnura.CheckSum && x.OriginalNoteNum == cdnura.OriginalNoteNum && x.Type == cdnura.Type && x.NoteType == cdnura.NoteType && x.OriginalNoteDate == cdnura.OriginalNoteDate).OrderBy(x => x.LineNo))
+                        // note type and action flag, leaving out uploaded rows. The current note
+                        // number is not part of the match.
+                        foreach (var item in gstr1.CreditDebitsUnRegDealerAmedment.Where(x => x.ctlUploadFlag != "U" && x.ActionFlag == cdnura.ActionFlag && x.OriginalNoteNum == cdnura.OriginalNoteNum && x.Type == cdnura.Type && x.NoteType == cdnura.NoteType && x.OriginalNoteDate == cdnura.OriginalNoteDate).OrderBy(x => x.LineNo))
                         {
                             Gstr1Json.Cdnura.CdnuraItm cdnuraitem = new Gstr1Json.Cdnura.CdnuraItm();
                             if ((item?.LineNo ?? 0) == 0)

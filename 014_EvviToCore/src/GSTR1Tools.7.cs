@@ -39,7 +39,7 @@ namespace EvviTo.Core
 
                     b2bDetail.inv = new List<Gstr1Json.EcomDetail.EcomURP2B.URP2BInvDetail>();
                     //ADD DISTINCT INVOICE DETAIL AS Inv objects
-                    foreach (var b2bInv in gstr1.EcomUrpToBDetail.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS }).Distinct().OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo))
+                    foreach (var b2bInv in gstr1.EcomUrpToBDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == RTIN).Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ActionFlag, x.SupplyType, x.POS }).Select(g => g.First()).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo))
                     {
                         // The cap check comes before the counter increments, so the payload holds
                         // at most MaxPayloadRecords invoices. With 3 processed and a cap of 4, one
@@ -79,7 +79,7 @@ namespace EvviTo.Core
                         inv.itms = new List<Gstr1Json.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems>();
                         int itemNo = 1;
                         //ADD Individual Items of Each Invoice Item records
-                        foreach (Gstr1.DBEcomUrpToBDetail x in gstr1.EcomUrpToBDetail.Where(x => x.RTIN == RTIN && x.InvoiceType == b2bInv.InvoiceType && x.InvNo == b2bInv.InvNo && x.InvoiceDate == b2bInv.InvoiceDate && x.SupplierInvoiceVal == b2bInv.SupplierInvoiceVal && x.ctlUploadFlag == b2bInv.ctlUploadFlag && x.ActionFlag == b2bInv.ActionFlag && x.Checksum == b2bInv.Checksum && x.SupplyType == b2bInv.SupplyType && x.POS == b2bInv.POS).OrderBy(x => x.SrNo))
+                        foreach (Gstr1.DBEcomUrpToBDetail x in gstr1.EcomUrpToBDetail.Where(x => x.RTIN == RTIN && x.InvoiceType == b2bInv.InvoiceType && x.InvNo == b2bInv.InvNo && x.InvoiceDate == b2bInv.InvoiceDate && x.SupplierInvoiceVal == b2bInv.SupplierInvoiceVal && x.ctlUploadFlag != "U" && x.ActionFlag == b2bInv.ActionFlag && x.SupplyType == b2bInv.SupplyType && x.POS == b2bInv.POS).OrderBy(x => x.SrNo))
                         {
                             Gstr1Json.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems itms = new Gstr1Json.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems();
                             // A missing or zero SrNo falls back to the item's position in this
@@ -196,7 +196,7 @@ namespace EvviTo.Core
 
                     b2bDetail.inv = new List<Gstr1Json.EcomaDetail.EcomB2ba.Inv>();
                     //ADD DISTINCT INVOICE DETAIL AS Inv objects
-                    foreach (var b2bInv in gstr1.EcomB2baDetail.Where(x => x.ctlUploadFlag != "U").Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS, x.OriginalInvNo, x.OriginalInvoiceDate }).Distinct().OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo))
+                    foreach (var b2bInv in gstr1.EcomB2baDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == gstinData.RTIN && x.STIN == gstinData.STIN).Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS, x.OriginalInvNo, x.OriginalInvoiceDate }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ActionFlag, x.SupplyType, x.POS, x.OriginalInvNo, x.OriginalInvoiceDate }).Select(g => g.First()).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo))
                     {
                         // As in the URP2B loop, each invoice counts once against the cap. Whatever
                         // has been gathered for this RTIN/STIN pair is added before returning.
@@ -235,7 +235,7 @@ namespace EvviTo.Core
                         inv.itms = new List<Gstr1Json.EcomaDetail.EcomB2ba.Inv.Itm>();
                         int itemNo = 1;
                         //ADD Individual Items of Each Invoice Item records
-                        foreach (Gstr1.DBEcomB2baDetail x in gstr1.EcomB2baDetail.Where(x => x.RTIN == gstinData.RTIN && (x.InvoiceType == b2bInv.InvoiceType || (string.IsNullOrEmpty(x.InvoiceType) && string.IsNullOrEmpty(b2bInv.InvoiceType))) && (x.InvNo == b2bInv.InvNo || (string.IsNullOrEmpty(x.InvNo) && string.IsNullOrEmpty(b2bInv.InvNo))) && x.InvoiceDate == b2bInv.InvoiceDate && x.SupplierInvoiceVal == b2bInv.SupplierInvoiceVal && x.ctlUploadFlag == b2bInv.ctlUploadFlag && x.ActionFlag == b2bInv.ActionFlag && x.Checksum == b2bInv.Checksum && x.SupplyType == b2bInv.SupplyType && x.POS == b2bInv.POS && x.OriginalInvNo == b2bInv.OriginalInvNo && x.OriginalInvoiceDate == b2bInv.OriginalInvoiceDate).OrderBy(x => x.SrNo))
+                        foreach (Gstr1.DBEcomB2baDetail x in gstr1.EcomB2baDetail.Where(x => x.RTIN == gstinData.RTIN && x.STIN == gstinData.STIN && (x.InvoiceType == b2bInv.InvoiceType || (string.IsNullOrEmpty(x.InvoiceType) && string.IsNullOrEmpty(b2bInv.InvoiceType))) && (x.InvNo == b2bInv.InvNo || (string.IsNullOrEmpty(x.InvNo) && string.IsNullOrEmpty(b2bInv.InvNo))) && x.InvoiceDate == b2bInv.InvoiceDate && x.SupplierInvoiceVal == b2bInv.SupplierInvoiceVal && x.ctlUploadFlag != "U" && x.ActionFlag == b2bInv.ActionFlag && x.SupplyType == b2bInv.SupplyType && x.POS == b2bInv.POS && x.OriginalInvNo == b2bInv.OriginalInvNo && x.OriginalInvoiceDate == b2bInv.OriginalInvoiceDate).OrderBy(x => x.SrNo))
                         {
                             Gstr1Json.EcomaDetail.EcomB2ba.Inv.Itm itms = new Gstr1Json.EcomaDetail.EcomB2ba.Inv.Itm();
                             // A missing or zero SrNo takes the running position. Nonzero SrNo

@@ -104,10 +104,10 @@ namespace EvviTo.Core
                     jsonEcoURP2Ba.rtin = urp2baTin.RTIN ?? "";
                     jsonEcoURP2Ba.ortin = urp2baTin.OriginalRTIN ?? "";
                     jsonEcoURP2Ba.inv = new List<Gstr1Json.EcomaDetail.EcomURP2BA.URP2BAInvDetail>();
-                    // Distinct runs over all the invoice header fields, so records that differ
-                    // only in checksum, flag or value become separate invoices that share the same
-                    // number.
-                    var jurp2baInvList = gstr1.EcomUrpToBaDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo).Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS }).Distinct();
+                    // Rows are grouped on the invoice header fields the lines are matched on
+                    // below, so records that differ only in checksum or upload flag stay one
+                    // invoice.
+                    var jurp2baInvList = gstr1.EcomUrpToBaDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvNo).Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ctlUploadFlag, x.ActionFlag, x.Checksum, x.SupplyType, x.POS }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvNo, x.SupplierInvoiceVal, x.ActionFlag, x.SupplyType, x.POS }).Select(g => g.First());
                     foreach (var jUrp2bInv in jurp2baInvList)
                     {
 
@@ -139,10 +139,9 @@ namespace EvviTo.Core
 
 
                         num = 1;
-                        // This query does not exclude uploaded records as the group query does.
-                        // The match on ctlUploadFlag keeps uploaded lines out, because the header
-                        // only comes from records that are not uploaded.
-                        foreach (var jb2baInv in gstr1.EcomUrpToBaDetail.Where(x => x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN && x.InvoiceType == jUrp2bInv.InvoiceType && x.InvoiceDate == jUrp2bInv.InvoiceDate && x.InvNo == jUrp2bInv.InvNo && x.SupplierInvoiceVal == jUrp2bInv.SupplierInvoiceVal && x.ctlUploadFlag == jUrp2bInv.ctlUploadFlag && x.ActionFlag == jUrp2bInv.ActionFlag && x.Checksum == jUrp2bInv.Checksum && x.SupplyType == jUrp2bInv.SupplyType && x.POS == jUrp2bInv.POS).OrderBy(x => x.SrNo))
+                        // Uploaded records are left out here as in the group query, so every
+                        // pending line of the invoice goes under this one header.
+                        foreach (var jb2baInv in gstr1.EcomUrpToBaDetail.Where(x => x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN && x.InvoiceType == jUrp2bInv.InvoiceType && x.InvoiceDate == jUrp2bInv.InvoiceDate && x.InvNo == jUrp2bInv.InvNo && x.SupplierInvoiceVal == jUrp2bInv.SupplierInvoiceVal && x.ctlUploadFlag != "U" && x.ActionFlag == jUrp2bInv.ActionFlag && x.SupplyType == jUrp2bInv.SupplyType && x.POS == jUrp2bInv.POS).OrderBy(x => x.SrNo))
                         {
                             Gstr1Json.EcomaDetail.EcomURP2BA.URP2BAInvDetail.InvItems itm = new Gstr1Json.EcomaDetail.EcomURP2BA.URP2BAInvDetail.InvItems();
                             // A SrNo of zero or null falls back to the running position, so lines
