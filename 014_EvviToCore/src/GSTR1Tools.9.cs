@@ -66,6 +66,7 @@ namespace EvviTo.Core
                                 b2bInvs.Add(new Gstr1.B2BInv
                                 {
                                     CTIN = b2b?.ctin ?? "",
+                                    CTINTradeName = b2b?.trdname ?? "",
                                     CheckSum = inv?.chksum ?? "",
                                     InvoiceNum = inv?.inum ?? "",
                                     InvoiceDate = (inv.idt != null && !string.IsNullOrEmpty(inv.idt) && inv.idt != "null")? DateTime.ParseExact(inv.idt, "dd-MM-yyyy", cultureInfo): (DateTime?)null,
@@ -445,6 +446,7 @@ namespace EvviTo.Core
                         NonGstOutSuppAmount = nil?.ngsup_amt ?? 0,
                         SupplyType = nil?.sply_ty ?? "",
                     });
+                    rows++;
                 }
             }
             gstr1.Nil = nils;
