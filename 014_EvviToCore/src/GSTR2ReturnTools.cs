@@ -61,9 +61,10 @@ namespace EvviTo.Core
                     temp = 0;
                     foreach (Gstr2Return.Gstr2Summary.NilSecSummary nilSecSummary in gSTR2Return.NilSectionSummaries)
                     {
-                        // Only the nil-supply totals and counts are set here; sec_nm is not
-                        // copied, so these entries reach the JSON without a section name.
+                        // Only the nil-supply totals and counts are set here, with sec_nm set to
+                        // NIL so the reader can tell these entries apart.
                         var jNilSecSummary = new JsonModels.GSTR2ReturnJson.SectionSummary() {
+                            sec_nm = "NIL",
                             rc = (int)nilSecSummary.RecordCount,
                             chksum = nilSecSummary.CheckSum,
                             ttl_cppdr = nilSecSummary?.TotalCompoundingInwardSupply ?? 0,
