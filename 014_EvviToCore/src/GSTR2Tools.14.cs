@@ -71,11 +71,12 @@ namespace EvviTo.Core
                 foreach (var b2bCTin in gstr2.B2BInvs.Select(x => x.CTIN).Distinct())
                 {
                     var hMaster = new JsonModels.Gstr2Json.B2b { ctin = b2bCTin, inv = new List<JsonModels.Gstr2Json.B2b.Inv>() };
-                    // Header fields identify one invoice; rows differing in any of them, such as
-                    // checksum or flag, become separate invoice entries.
+                    // Header fields identify one invoice; rows of one invoice differing only in other
+                    // fields, such as checksum or flag, give one entry using the first variant.
                     var gstLines = gstr2.B2BInvs.Where(x => x.CTIN == b2bCTin)
                         .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.ctlUploadFlag,x.ActionFlag,x.CheckSum, x.POS, x.ReverseCharge, x.InvoiceSourceType, x.IrnGenDate, x.IRN })
-                        .Distinct().OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum).ToList();
+                        .Distinct().GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum }).Select(g => g.First())
+                        .OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum).ToList();
                     foreach (var b2bInv in gstLines)
                     {
                         var hBody = new JsonModels.Gstr2Json.B2b.Inv();
@@ -99,8 +100,8 @@ namespace EvviTo.Core
                         hBody.itms = new List<JsonModels.Gstr2Json.B2b.Inv.Itm>();
 
                         loopCount = 1;
-                        // Lines are matched by CTIN, type, date and number only, so two header
-                        // variants of the same invoice each receive all of its lines.
+                        // Lines are matched by CTIN, type, date and number only, so the single
+                        // entry of an invoice receives all of its lines.
                         foreach (var subLine in gstr2.B2BInvs.Where(x => x.CTIN == b2bCTin
                                     && x.InvoiceType == b2bInv.InvoiceType
                                     && x.InvoiceDate == b2bInv.InvoiceDate

@@ -22,12 +22,12 @@ namespace EvviTo.Core
                     Gstr2Json.B2ba json = new();
                     json.ctin = b2baCTin;
                     json.inv = new List<Gstr2Json.B2ba.Inv>();
-                    // The header projection is deduplicated, so rows of one invoice that differ in
-                    // any projected field, such as a checksum or flag, become separate inv entries
-                    // with the same number.
+                    // The header projection is grouped on type, date and number, so rows of one
+                    // invoice that differ in another field, such as a checksum or flag, give one inv
+                    // entry taken from the first row.
                     var lines = gstr2.B2BAInvs.Where(x => x.CTIN == b2baCTin)
                         .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.OriginalInvoiceNum, x.OriginalInvoiceDate,
-                            x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.POS, x.ReverseCharge }).Distinct().OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum);
+                            x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.POS, x.ReverseCharge }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum }).Select(g => g.First()).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum);
                     foreach (var b2baInv in lines)
                     {
                         Gstr2Json.B2ba.Inv json2 = new();
@@ -103,12 +103,12 @@ namespace EvviTo.Core
                     Gstr2Json.Cdn json = new();
                     json.ctin = ctin;
                     json.nt = new List<Gstr2Json.Cdn.Nt>();
-                    // Every row of a note repeats the header fields; Distinct on the projection
-                    // collapses them to one nt entry per header variant.
+                    // Every row of a note repeats the header fields; grouping on note type, date and
+                    // number collapses them to one nt entry, taken from the first row.
                     var lines = gstr2.CreditDebits.Where(x => x.CTIN == ctin)
                         .Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate,
                     x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteValue, x.InvoiceSourceType,
-                    x.IRN, x.IrnGenDate }).Distinct().OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
+                    x.IRN, x.IrnGenDate }).GroupBy(x => new { x.NoteType, x.NoteDate, x.NoteNum }).Select(g => g.First()).OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum);
                     foreach (var cdn in lines)
                     {
                         Gstr2Json.Cdn.Nt json2 = new();
@@ -135,9 +135,9 @@ namespace EvviTo.Core
                             json2.irngendate = cdn.IrnGenDate.Value;
                         json2.itms = new List<Gstr2Json.Cdn.Nt.Itm3>();
                         number = 1;
-                        // Line rows are matched on note type, date and number only, so two header
-                        // variants of one note both receive every line. Ordering by CTIN is a
-                        // no-op inside one CTIN; Id sets the order.
+                        // Line rows are matched on note type, date and number only, the key the
+                        // notes are grouped on, so each note receives every line once. Ordering
+                        // by CTIN is a no-op inside one CTIN; Id sets the order.
                         foreach (var line in gstr2.CreditDebits.Where(x => x.CTIN == ctin && x.NoteDate == cdn.NoteDate && x.NoteNum == cdn.NoteNum && x.NoteType == cdn.NoteType).OrderBy(x => x.CTIN).ThenBy(x => x.Id))
                         {
                             Gstr2Json.Cdn.Nt.Itm3 json3 = new();

@@ -145,10 +145,10 @@ namespace EvviTo.Core
                     ecom.ctin = ecomeCTin;
                     ecom.inv = new List<Gstr2Json.ECOM.Inv>();
 
-                    // Distinct works on the whole anonymous type, so rows of one invoice collapse
-                    // into one entry only when every listed field matches, including CheckSum,
-                    // ActionFlag and ctlUploadFlag. Rows that differ in any of them produce
-                    // separate invoice entries.
+                    // Rows are grouped on the fields the items below are matched on, so rows of
+                    // one invoice that differ only in value, ActionFlag or ctlUploadFlag give one
+                    // entry taken from the first row. Rows that differ in CheckSum still produce
+                    // separate invoice entries, each with its own rows.
                     var inner = gstr2.EcomInvs.
                                 Where(x => x.CTIN == ecomeCTin && x.ctlUploadFlag != "U").
                                 Select(x => new
@@ -162,7 +162,7 @@ namespace EvviTo.Core
                                     x.CheckSum,
                                     x.POS,
                                     x.ReverseCharge,
-                                }).Distinct().
+                                }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.POS, x.ReverseCharge, x.CheckSum }).Select(g => g.First()).
                                 OrderBy(x => x.InvoiceType).
                                 ThenBy(x => x.InvoiceDate).
                                 ThenBy(x => x.InvoiceNum);
@@ -262,7 +262,7 @@ namespace EvviTo.Core
                                     x.CheckSum,
                                     x.POS,
                                     x.ReverseCharge,
-                                }).Distinct().
+                                }).GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.POS, x.ReverseCharge, x.OriginalInvoiceDate, x.OriginalInvoiceNum, x.CheckSum }).Select(g => g.First()).
                                 OrderBy(x => x.InvoiceType).
                                 ThenBy(x => x.InvoiceDate).
                                 ThenBy(x => x.InvoiceNum);
@@ -288,9 +288,8 @@ namespace EvviTo.Core
                         // invoice.
                         ecomalNNumber = 1;
                         // Items are read from the same EcomaInvs table as the headers. The match
-                        // repeats every header field except value, action flag and upload flag, so
-                        // rows split off by Distinct may attach the same items to more than one
-                        // header.
+                        // repeats every field the headers are grouped on, so each header gets only
+                        // its own rows.
                         foreach (var b2baInv in gstr2.EcomaInvs.Where(x => x.CTIN == ecomaCTin
                                     && x.ctlUploadFlag != "U" &&
                                     x.InvoiceNum == ecomaInv.InvoiceNum &&
