@@ -50,10 +50,9 @@ namespace EvviTo.Core
                         // The counter restarts at 1 for each invoice, so fallback numbering is per
                         // document.
                         number = 1;
-                        // Items are looked up in B2BInvs, not B2BAInvs, keyed on the amended
-                        // invoice's own type, date and number; an amended invoice with no match
-                        // there goes out with an empty itms list.
-                        var items = gstr2.B2BInvs.Where(x => x.CTIN == b2baCTin &&
+                        // Items are looked up in B2BAInvs, keyed on the amended invoice's own
+                        // type, date and number.
+                        var items = gstr2.B2BAInvs.Where(x => x.CTIN == b2baCTin &&
                              x.InvoiceType == b2baInv?.InvoiceType &&
                              x.InvoiceDate == b2baInv?.InvoiceDate &&
                              x.InvoiceNum == b2baInv?.InvoiceNum).OrderBy(x => x.LineNo);
