@@ -39,9 +39,8 @@ namespace EvviTo.Core
                     var cdna = new Gstr2Json.Cdna();
                     cdna.ctin = cTin;
                     cdna.nt = new List<Gstr2Json.Cdna.Nt>();
-                    // Item rows are matched by supplier, invoice number and invoice date only, not
-                    // by note number, so two notes that cite the same invoice both get all of that
-                    // invoice's rows as items.
+                    // Item rows are matched by supplier, note number, invoice number and invoice
+                    // date, so two notes that cite the same invoice each get only their own rows.
                     var inner = gstr2.CreditDebitsAmendment.Where(x => x.CTIN == cTin).
                                 Select(x => new
                                 {
@@ -58,13 +57,13 @@ namespace EvviTo.Core
                                     x.InvoiceNum,
                                     x.InvoiceDate,
                                     x.NoteValue
-                                }).
+                                }).GroupBy(x => new { x.NoteType, x.NoteNum, x.NoteDate, x.InvoiceNum, x.InvoiceDate }).Select(g => g.First()).
                                 OrderBy(x => x.NoteType).
                                 ThenBy(x => x.NoteDate).
                                 ThenBy(x => x.NoteNum);
-                    // One note is emitted per row, since no Distinct is applied; a note spread
-                    // over several rows is written once per row, each time with the full item
-                    // list.
+                    // Rows are grouped on the note and the invoice it cites, so a note spread over
+                    // several rows, even with differing flags or checksum, is written once, taken
+                    // from its first row, with its full item list.
                     foreach (var cdn in inner)
                     {
                         var nt = new Gstr2Json.Cdna.Nt();
@@ -90,7 +89,7 @@ namespace EvviTo.Core
                         // The counter restarts for each note, so fallback numbering always begins
                         // at 1 within a note.
                         b2bLineNum = 1;
-                        foreach (var linInv in gstr2.CreditDebitsAmendment.Where(x => x.CTIN == cTin &&
+                        foreach (var linInv in gstr2.CreditDebitsAmendment.Where(x => x.CTIN == cTin && x.NoteNum == cdn.NoteNum &&
                            x.InvoiceNum == cdn.InvoiceNum && x.InvoiceDate == cdn.InvoiceDate).OrderBy(x => x.CTIN).ThenBy(x => x.Id))
                         {
                             var itm = new Gstr2Json.Cdna.Nt.Itm3();
@@ -184,11 +183,11 @@ namespace EvviTo.Core
                         // Restart per invoice so fallback item numbers begin at 1 for every
                         // invoice.
                         ecomlNNumber = 1;
-                        // Items for e-commerce invoices are read from B2BInvs, not EcomInvs, so an
-                        // invoice with no matching B2B rows is emitted with an empty item list.
+                        // Items for e-commerce invoices are read from the same EcomInvs table as the
+                        // headers.
                         // CheckSum is part of the match, so a row whose checksum differs from the
                         // header is not attached.
-                        foreach (var b2bInv in gstr2.B2BInvs.Where(x => x.CTIN == ecomeCTin
+                        foreach (var b2bInv in gstr2.EcomInvs.Where(x => x.CTIN == ecomeCTin
                                     && x.ctlUploadFlag != "U" &&
                                     x.InvoiceNum == ecomInv.InvoiceNum &&
                                     x.InvoiceDate == ecomInv.InvoiceDate &&
