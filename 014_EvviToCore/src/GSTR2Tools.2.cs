@@ -25,9 +25,9 @@ namespace EvviTo.Core
             {
                 jgstr2.imp_g = new List<Gstr2Json.ImpG>();
                 // Only rows not yet uploaded, or uploaded rows that now carry an action flag, are
-                // sent. Distinct runs over every selected field, so two rows of one bill that
-                // differ in value, flag or checksum produce two bill entries.
-                foreach (var impg in (from x in gstr2.importGoods   where string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)  select new { x.IsSez, x.EntryBillNum, x.EntryBillDate, x.EntryBillValue, x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.PortCode, x.Stin }).Distinct().OrderBy(x => x.Stin).ThenBy(x => x.EntryBillNum))
+                // sent. Rows are grouped on the bill key, so rows of one bill yield a single
+                // bill entry taken from its first row.
+                foreach (var impg in (from x in gstr2.importGoods   where string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)  select new { x.IsSez, x.EntryBillNum, x.EntryBillDate, x.EntryBillValue, x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.PortCode, x.Stin }).GroupBy(x => new { x.Stin, x.EntryBillNum, x.EntryBillDate, x.PortCode }).Select(g => g.First()).OrderBy(x => x.Stin).ThenBy(x => x.EntryBillNum))
                 {
                     var _jimpg = new Gstr2Json.ImpG();
                     _jimpg.flag = impg?.ActionFlag ?? "";
@@ -84,7 +84,7 @@ namespace EvviTo.Core
             if (gstr2.ImportServices?.Count > 0)
             {
                 jgstr2.imp_s = new List<Gstr2Json.ImpS>();
-                foreach (var imps in (from x in gstr2.ImportServices where string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)  select new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.POS, x.ctlUploadFlag, x.InvoiceValue, x.CheckSum }).Distinct().OrderBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate))
+                foreach (var imps in (from x in gstr2.ImportServices where string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)  select new { x.ActionFlag, x.InvoiceNum, x.InvoiceDate, x.POS, x.ctlUploadFlag, x.InvoiceValue, x.CheckSum }).GroupBy(x => new { x.POS, x.InvoiceNum, x.InvoiceDate }).Select(g => g.First()).OrderBy(x => x.InvoiceNum).ThenBy(x => x.InvoiceDate))
                 {
                     var _jimps = new Gstr2Json.ImpS();
                     // The flag is copied only when it is in ActionFlagAllowedList; any other value
@@ -128,8 +128,8 @@ namespace EvviTo.Core
 
 
         /// <summary>
-        /// Builds the credit/debit note section grouped by supplier CTIN, one note per distinct row
-        /// tuple. This method never increments tot, so it always returns 0.
+        /// Builds the credit/debit note section grouped by supplier CTIN, one note per distinct note
+        /// type, number and date. This method never increments tot, so it always returns 0.
         /// </summary>
         public static int AssignCDNtoJson(Gstr2 gstr2, Gstr2Json jgstr2)
         {
@@ -137,18 +137,17 @@ namespace EvviTo.Core
             if (gstr2.CreditDebits?.Count > 0)
             {
                 jgstr2.cdn = new List<Gstr2Json.Cdn>();
-                // The upload filter only decides which suppliers appear. Once a supplier is
-                // included, all of its notes are emitted, including ones already uploaded with no
-                // action flag.
+                // The upload filter decides which suppliers appear, and is applied again below to
+                // decide which of their notes are emitted.
                 foreach (var ctin in (from x in gstr2.CreditDebits where string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag) select x.CTIN).Distinct())
                 {
                     var _jcdn = new Gstr2Json.Cdn();
                     _jcdn.ctin = ctin;
                     _jcdn.nt = new List<Gstr2Json.Cdn.Nt>();
 
-                    // No Distinct is applied here, so every row of the supplier yields its own
-                    // note, even when several rows share a note number.
-                    foreach (var cdn in (from x in gstr2.CreditDebits where x.CTIN == ctin   select new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteValue, x.IRN, x.IrnGenDate, x.InvoiceSourceType }).OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
+                    // Rows are grouped on note type, number and date, so rows sharing a note
+                    // yield a single note.
+                    foreach (var cdn in (from x in gstr2.CreditDebits where x.CTIN == ctin && (string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag))   select new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteValue, x.IRN, x.IrnGenDate, x.InvoiceSourceType }).GroupBy(x => new { x.NoteType, x.NoteNum, x.NoteDate }).Select(g => g.First()).OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum))
                     {
                         var _nt = new Gstr2Json.Cdn.Nt();
                         _nt.chksum = cdn?.CheckSum ?? "";
@@ -167,10 +166,9 @@ namespace EvviTo.Core
                         if (cdn.IrnGenDate != null) _nt.irngendate = (DateTime)cdn.IrnGenDate;
                         _nt.itms = new List<Gstr2Json.Cdn.Nt.Itm3>();
                         int line = 1;
-                        // Items are selected by CTIN only and ordered by Id. As a result, every
-                        // note of a supplier receives that supplier's full item list. For a
-                        // supplier with 2 rows, each of the 2 notes gets 2 items.
-                        foreach (var cdnr in (from x in gstr2.CreditDebits where x.CTIN == ctin select x).OrderBy(x => x.CTIN).ThenBy(x => x.Id))
+                        // Items are selected by CTIN and the note's type, number and date, and
+                        // ordered by Id.
+                        foreach (var cdnr in (from x in gstr2.CreditDebits where x.CTIN == ctin && x.NoteType == cdn.NoteType && x.NoteNum == cdn.NoteNum && x.NoteDate == cdn.NoteDate select x).OrderBy(x => x.CTIN).ThenBy(x => x.Id))
                         {
                             Gstr2Json.Cdn.Nt.Itm3 itm = new Gstr2Json.Cdn.Nt.Itm3();
                             // A LineNo of 0 falls back to the position in Id order.
