@@ -21,13 +21,16 @@ namespace EvviTo.Core
                 jgstr2.cdna = new List<JsonModels.Gstr2Json.Cdna>();
                 
                 // A supplier is included when any of its rows has no upload flag or carries an
-                // action flag. Rows under that supplier are then read without this filter.
+                // action flag. The same filter picks which of its notes are emitted.
                 foreach (var ctin in gstr2.CreditDebitsAmendment.Where(x => string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)).Select(x => x.CTIN).Distinct())
                 {
                     var q = new JsonModels.Gstr2Json.Cdna(); q.ctin = ctin; q.nt = new List<JsonModels.Gstr2Json.Cdna.Nt>();
-                        // Notes are ordered by type, then date, then number, so the JSON order is
-                        // stable between runs.
-                        foreach (var cdn in gstr2.CreditDebitsAmendment.Where(x => x.CTIN == ctin).Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate, x.OriginalNoteNum, x.OriginalNoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteValue })
+                        // Rows are grouped on the fields the items below are matched on, so rows of
+                        // one note that differ only in their flags give one note, taken from the
+                        // first row. Notes are ordered by type, then date, then number, so the JSON
+                        // order is stable between runs.
+                        foreach (var cdn in gstr2.CreditDebitsAmendment.Where(x => x.CTIN == ctin && (string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag))).Select(x => new { x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate, x.OriginalNoteNum, x.OriginalNoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteValue })
+                                            .GroupBy(x => new { x.CheckSum, x.NoteType, x.NoteNum, x.NoteDate, x.OriginalNoteNum, x.OriginalNoteDate, x.Reason, x.PreGSTRegime, x.InvoiceNum, x.InvoiceDate, x.NoteValue }).Select(g => g.First())
                                             .OrderBy(x => x.NoteType).ThenBy(x => x.NoteDate).ThenBy(x => x.NoteNum).ToList())
                         {
                             var ntx = new Gstr2Json.Cdna.Nt();
