@@ -51,7 +51,7 @@ namespace EvviTo.Core
 							recordCount++;
 						}
 					}
-					jGSTR2.hsnsum.Add(hsninvoice);
+					if (recordCount > 0) jGSTR2.hsnsum.Add(hsninvoice);
 				}
 			}
 			return recordCount;
