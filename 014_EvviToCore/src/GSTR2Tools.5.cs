@@ -604,7 +604,7 @@ namespace EvviTo.Core
                         txpdDataRow.ActionFlag = document?.flag ?? "";
                         txpdDataRow.CheckSum = document?.chksum ?? "";
                         txpdDataRow.POS = document?.pos ?? "";
-                        txpdDataRow.SupplyType = document?.pos ?? "";
+                        txpdDataRow.SupplyType = document?.sply_ty ?? "";
                         taxPaids.Add(txpdDataRow);
                     }
                     else
@@ -615,7 +615,7 @@ namespace EvviTo.Core
                             txpdDataRow.ActionFlag = document?.flag ?? "";
                             txpdDataRow.CheckSum = document?.chksum ?? "";
                             txpdDataRow.POS = document?.pos ?? "";
-                            txpdDataRow.SupplyType = document?.pos ?? "";
+                            txpdDataRow.SupplyType = document?.sply_ty ?? "";
                             txpdDataRow.Rate = item?.rt ?? 0;
                             txpdDataRow.AdvanceReceivedAmt = item?.adamt ?? 0;
                             txpdDataRow.IGSTAmt = item?.iamt ?? 0;
