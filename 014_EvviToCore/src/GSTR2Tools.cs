@@ -37,19 +37,19 @@ namespace EvviTo.Core
                         inv = new List<Gstr2Json.B2b.Inv>()
                     };
 
-                    // Invoice headers come from de-duplicating the line rows on the header fields.
-                    // If two rows of one invoice differ in any of these fields, such as CheckSum
-                    // or InvoiceValue, that invoice appears twice. Each copy then gathers all of
-                    // the invoice's items, because the item query below matches only on CTIN,
+                    // Invoice headers come from grouping the qualifying line rows on type, date
+                    // and number and taking the first row of each group, so each invoice appears
+                    // once. It then gathers all of the invoice's items, because the item query
+                    // below matches on CTIN,
                     // type, date and number.
                     var b2bInvoices = gstr2.B2BInvs
-                           .Where(x => x.CTIN == b2bCTin)
-                           .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.POS, x.ReverseCharge, x.InvoiceSourceType, x.IrnGenDate, x.IRN }).Distinct()
+                           .Where(x => x.CTIN == b2bCTin && (string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)))
+                           .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.POS, x.ReverseCharge, x.InvoiceSourceType, x.IrnGenDate, x.IRN })
+                           .GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum }).Select(g => g.First())
                            .OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum);
 
-                    // The anonymous type also carries ctlUploadFlag and ActionFlag, so rows that
-                    // differ only in these flags make separate headers. This check drops headers
-                    // that fail the upload filter.
+                    // Headers are taken only from rows that pass the upload filter. This check
+                    // repeats that filter for each header.
                     foreach (var b2bInv in b2bInvoices)
                         if (string.IsNullOrEmpty(b2bInv.ctlUploadFlag) || !string.IsNullOrEmpty(b2bInv.ActionFlag))
                         {
@@ -161,12 +161,13 @@ namespace EvviTo.Core
                         inv = new List<Gstr2Json.B2ba.Inv>()
                     };
 
-                    // Headers hold both the amended and the original invoice keys. Rows of one
-                    // invoice that differ in any projected field produce more than one header.
+                    // Headers hold both the amended and the original invoice keys. Qualifying rows
+                    // are grouped on these keys and POS, so rows of one invoice that differ in
+                    // value, flag or checksum give one header taken from the first row.
                     var b2baInvoices = gstr2.B2BAInvs
-                        .Where(x => x.CTIN == b2baCTin)
+                        .Where(x => x.CTIN == b2baCTin && (string.IsNullOrEmpty(x.ctlUploadFlag) || !string.IsNullOrEmpty(x.ActionFlag)))
                         .Select(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.InvoiceValue, x.OriginalInvoiceNum, x.OriginalInvoiceDate, x.ctlUploadFlag, x.ActionFlag, x.CheckSum, x.POS, x.ReverseCharge })
-                        .Distinct().OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum);
+                        .GroupBy(x => new { x.InvoiceType, x.InvoiceDate, x.InvoiceNum, x.OriginalInvoiceNum, x.OriginalInvoiceDate, x.POS }).Select(g => g.First()).OrderBy(x => x.InvoiceType).ThenBy(x => x.InvoiceDate).ThenBy(x => x.InvoiceNum);
 
                     foreach (var b2baInv in b2baInvoices)
                         if (string.IsNullOrEmpty(b2baInv.ctlUploadFlag) || !string.IsNullOrEmpty(b2baInv.ActionFlag))
