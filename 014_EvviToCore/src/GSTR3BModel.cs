@@ -546,7 +546,7 @@ namespace EvviTo.Core
         {
             get => _ITCCashBalanceDetails;
             set { if (ReferenceEquals(_ITCCashBalanceDetails, value)) { return; } _ITCCashBalanceDetails = value;
-                OnPropertyChanged("ITCCashBalanceDetails"); }
+                OnPropertyChanged("_ITCCashBalanceDetail"); }
         }
         #endregion
         #region Panel - Estimate Tax and Calculation
