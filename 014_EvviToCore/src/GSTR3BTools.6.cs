@@ -51,11 +51,11 @@ namespace EvviTo.Core
 
             gstr3b.GSTIN = CashItcBalanceJson?.gstin;
 
-            // Unlike the SGST line, these three reads do not guard itc_bal, so a response without
-            // an ITC section throws here.
-            gstr3b.Itc_CessBalance = CashItcBalanceJson?.itc_bal.cess_bal;
-            gstr3b.Itc_CgstBalance = CashItcBalanceJson?.itc_bal.cgst_bal;
-            gstr3b.Itc_IgstBalance = CashItcBalanceJson?.itc_bal.igst_bal;
+            // Like the SGST line, these three reads guard itc_bal, so a response without
+            // an ITC section leaves these fields null.
+            gstr3b.Itc_CessBalance = CashItcBalanceJson?.itc_bal?.cess_bal;
+            gstr3b.Itc_CgstBalance = CashItcBalanceJson?.itc_bal?.cgst_bal;
+            gstr3b.Itc_IgstBalance = CashItcBalanceJson?.itc_bal?.igst_bal;
             gstr3b.Itc_SgstBalance = CashItcBalanceJson?.itc_bal?.sgst_bal;
         }
 
