@@ -91,13 +91,13 @@ namespace EvviTo.Core
                 jGSTR3b.itc_elg = new JsonModels.GSTR3BJson.ItcElg();
             }
 
-            // A lifted comparison with a null amount yields false, so a null field here behaves
+            // A null amount is taken as zero before the comparison, so a null field here behaves
             // the same as zero and does not open the section.
-            if (gstr3b.IMPGIGSTAmt != 0 || gstr3b.IMPGCGSTAmt != 0 || gstr3b.IMPGSGSTAmt != 0 || gstr3b.IMPGInvCessAmt != 0
-                || gstr3b.IMPSIGSTAmt != 0 || gstr3b.IMPSCGSTAmt != 0 || gstr3b.IMPSSGSTAmt != 0 || gstr3b.IMPSInvCessAmt != 0
-                || gstr3b.ISRCIGSTAmt != 0 || gstr3b.ISRCCGSTAmt != 0 || gstr3b.ISRCSGSTAmt != 0 || gstr3b.ISRCInvCessAmt != 0
-                || gstr3b.ISDIGSTAmt != 0 || gstr3b.ISDCGSTAmt != 0 || gstr3b.ISDSGSTAmt != 0 || gstr3b.ISDInvCessAmt != 0
-                || gstr3b.OtherIGSTAmt != 0 || gstr3b.OtherCGSTAmt != 0 || gstr3b.OtherSGSTAmt != 0 || gstr3b.OtherInvCessAmt != 0
+            if ((gstr3b.IMPGIGSTAmt ?? 0) != 0 || (gstr3b.IMPGCGSTAmt ?? 0) != 0 || (gstr3b.IMPGSGSTAmt ?? 0) != 0 || (gstr3b.IMPGInvCessAmt ?? 0) != 0
+                || (gstr3b.IMPSIGSTAmt ?? 0) != 0 || (gstr3b.IMPSCGSTAmt ?? 0) != 0 || (gstr3b.IMPSSGSTAmt ?? 0) != 0 || (gstr3b.IMPSInvCessAmt ?? 0) != 0
+                || (gstr3b.ISRCIGSTAmt ?? 0) != 0 || (gstr3b.ISRCCGSTAmt ?? 0) != 0 || (gstr3b.ISRCSGSTAmt ?? 0) != 0 || (gstr3b.ISRCInvCessAmt ?? 0) != 0
+                || (gstr3b.ISDIGSTAmt ?? 0) != 0 || (gstr3b.ISDCGSTAmt ?? 0) != 0 || (gstr3b.ISDSGSTAmt ?? 0) != 0 || (gstr3b.ISDInvCessAmt ?? 0) != 0
+                || (gstr3b.OtherIGSTAmt ?? 0) != 0 || (gstr3b.OtherCGSTAmt ?? 0) != 0 || (gstr3b.OtherSGSTAmt ?? 0) != 0 || (gstr3b.OtherInvCessAmt ?? 0) != 0
                 )
             {
                 if (jGSTR3b.itc_elg == null)
@@ -111,7 +111,7 @@ namespace EvviTo.Core
             // Each source category adds at most one entry, and entries are added in the fixed
             // order IMPG, IMPS, ISRC, ISD, OTH; a category whose four amounts are all zero or null
             // is left out of the list.
-            if (gstr3b.IMPGIGSTAmt != 0 || gstr3b.IMPGCGSTAmt != 0 || gstr3b.IMPGSGSTAmt != 0 || gstr3b.IMPGInvCessAmt != 0)
+            if ((gstr3b.IMPGIGSTAmt ?? 0) != 0 || (gstr3b.IMPGCGSTAmt ?? 0) != 0 || (gstr3b.IMPGSGSTAmt ?? 0) != 0 || (gstr3b.IMPGInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 addETC.ty = "IMPG";
@@ -131,7 +131,7 @@ namespace EvviTo.Core
 
             }
 
-            if (gstr3b.IMPSIGSTAmt != 0 || gstr3b.IMPSCGSTAmt != 0 || gstr3b.IMPSSGSTAmt != 0 || gstr3b.IMPSInvCessAmt != 0)
+            if ((gstr3b.IMPSIGSTAmt ?? 0) != 0 || (gstr3b.IMPSCGSTAmt ?? 0) != 0 || (gstr3b.IMPSSGSTAmt ?? 0) != 0 || (gstr3b.IMPSInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 addETC.ty = "IMPS";
@@ -150,7 +150,7 @@ namespace EvviTo.Core
             }
 
 
-            if (gstr3b.ISRCIGSTAmt != 0 || gstr3b.ISRCCGSTAmt != 0 || gstr3b.ISRCSGSTAmt != 0 || gstr3b.ISRCInvCessAmt != 0)
+            if ((gstr3b.ISRCIGSTAmt ?? 0) != 0 || (gstr3b.ISRCCGSTAmt ?? 0) != 0 || (gstr3b.ISRCSGSTAmt ?? 0) != 0 || (gstr3b.ISRCInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 addETC.ty = "ISRC";
@@ -169,7 +169,7 @@ namespace EvviTo.Core
             }
 
 
-            if (gstr3b.ISDIGSTAmt != 0 || gstr3b.ISDCGSTAmt != 0 || gstr3b.ISDSGSTAmt != 0 || gstr3b.ISDInvCessAmt != 0)
+            if ((gstr3b.ISDIGSTAmt ?? 0) != 0 || (gstr3b.ISDCGSTAmt ?? 0) != 0 || (gstr3b.ISDSGSTAmt ?? 0) != 0 || (gstr3b.ISDInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 addETC.ty = "ISD";
@@ -188,7 +188,7 @@ namespace EvviTo.Core
             }
 
 
-            if (gstr3b.OtherIGSTAmt != 0 || gstr3b.OtherCGSTAmt != 0 || gstr3b.OtherSGSTAmt != 0 || gstr3b.OtherInvCessAmt != 0)
+            if ((gstr3b.OtherIGSTAmt ?? 0) != 0 || (gstr3b.OtherCGSTAmt ?? 0) != 0 || (gstr3b.OtherSGSTAmt ?? 0) != 0 || (gstr3b.OtherInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 // The same "OTH" type string is used in the available, reversed and ineligible
@@ -211,8 +211,8 @@ namespace EvviTo.Core
 
             // Reversals go into itc_rev, kept separate from itc_avl; "RUL" is added before "OTH"
             // when both are present.
-            if (gstr3b.RuleIGSTAmt != 0 || gstr3b.RuleCGSTAmt != 0 || gstr3b.RuleSGSTAmt != 0 || gstr3b.RuleInvCessAmt != 0
-                || gstr3b.OtherRevIGSTAmt != 0 || gstr3b.OtherRevCGSTAmt != 0 || gstr3b.OtherRevSGSTAmt != 0 || gstr3b.OtherRevInvCessAmt != 0)
+            if ((gstr3b.RuleIGSTAmt ?? 0) != 0 || (gstr3b.RuleCGSTAmt ?? 0) != 0 || (gstr3b.RuleSGSTAmt ?? 0) != 0 || (gstr3b.RuleInvCessAmt ?? 0) != 0
+                || (gstr3b.OtherRevIGSTAmt ?? 0) != 0 || (gstr3b.OtherRevCGSTAmt ?? 0) != 0 || (gstr3b.OtherRevSGSTAmt ?? 0) != 0 || (gstr3b.OtherRevInvCessAmt ?? 0) != 0)
             {
                 if (jGSTR3b.itc_elg == null)
                     jGSTR3b.itc_elg = new JsonModels.GSTR3BJson.ItcElg();
@@ -222,7 +222,7 @@ namespace EvviTo.Core
             }
 
 
-            if (gstr3b.RuleIGSTAmt != 0 || gstr3b.RuleCGSTAmt != 0 || gstr3b.RuleSGSTAmt != 0 || gstr3b.RuleInvCessAmt != 0)
+            if ((gstr3b.RuleIGSTAmt ?? 0) != 0 || (gstr3b.RuleCGSTAmt ?? 0) != 0 || (gstr3b.RuleSGSTAmt ?? 0) != 0 || (gstr3b.RuleInvCessAmt ?? 0) != 0)
             {
                 var itcDetails = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 itcDetails.ty = "RUL";
@@ -239,7 +239,7 @@ namespace EvviTo.Core
             }
 
 
-            if (gstr3b.OtherRevIGSTAmt != 0 || gstr3b.OtherRevCGSTAmt != 0 || gstr3b.OtherRevSGSTAmt != 0 || gstr3b.OtherRevInvCessAmt != 0)
+            if ((gstr3b.OtherRevIGSTAmt ?? 0) != 0 || (gstr3b.OtherRevCGSTAmt ?? 0) != 0 || (gstr3b.OtherRevSGSTAmt ?? 0) != 0 || (gstr3b.OtherRevInvCessAmt ?? 0) != 0)
             {
                 var itcDetails = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 itcDetails.ty = "OTH";
@@ -271,10 +271,10 @@ namespace EvviTo.Core
                 jGSTR3b.itc_elg.itc_net.csamt = (double)(gstr3b.NetInvCessAmt ?? 0);
 
             /**......................... INELIGIBLE ...............................................*/
-            if (gstr3b.InelgibileIGSTAmt != 0
-                || gstr3b.InelgibileCGSTAmt != 0 || gstr3b.InelgibileSGSTAmt != 0 || gstr3b.InelgibileInvCessAmt != 0
-                || gstr3b.InelgOthIGSTAmt != 0 || gstr3b.InelgOthCGSTAmt != 0 || gstr3b.InelgOthSGSTAmt != 0
-                || gstr3b.InelgOthInvCessAmt != 0)
+            if ((gstr3b.InelgibileIGSTAmt ?? 0) != 0
+                || (gstr3b.InelgibileCGSTAmt ?? 0) != 0 || (gstr3b.InelgibileSGSTAmt ?? 0) != 0 || (gstr3b.InelgibileInvCessAmt ?? 0) != 0
+                || (gstr3b.InelgOthIGSTAmt ?? 0) != 0 || (gstr3b.InelgOthCGSTAmt ?? 0) != 0 || (gstr3b.InelgOthSGSTAmt ?? 0) != 0
+                || (gstr3b.InelgOthInvCessAmt ?? 0) != 0)
             {
                 if (jGSTR3b.itc_elg == null)
                     jGSTR3b.itc_elg = new JsonModels.GSTR3BJson.ItcElg();
@@ -285,8 +285,8 @@ namespace EvviTo.Core
             }
 
 
-            if (gstr3b.InelgibileIGSTAmt != 0 || gstr3b.InelgibileCGSTAmt != 0
-                || gstr3b.InelgibileSGSTAmt != 0 || gstr3b.InelgibileInvCessAmt != 0)
+            if ((gstr3b.InelgibileIGSTAmt ?? 0) != 0 || (gstr3b.InelgibileCGSTAmt ?? 0) != 0
+                || (gstr3b.InelgibileSGSTAmt ?? 0) != 0 || (gstr3b.InelgibileInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 addETC.ty = "RUL";
@@ -304,8 +304,8 @@ namespace EvviTo.Core
 
             }
 
-            if (gstr3b.InelgOthIGSTAmt != 0 || gstr3b.InelgOthCGSTAmt != 0
-                || gstr3b.InelgOthSGSTAmt != 0 || gstr3b.InelgOthInvCessAmt != 0)
+            if ((gstr3b.InelgOthIGSTAmt ?? 0) != 0 || (gstr3b.InelgOthCGSTAmt ?? 0) != 0
+                || (gstr3b.InelgOthSGSTAmt ?? 0) != 0 || (gstr3b.InelgOthInvCessAmt ?? 0) != 0)
             {
                 var addETC = new JsonModels.GSTR3BJson.ItcElg.ItcDetails();
                 addETC.ty = "OTH";
@@ -326,8 +326,8 @@ namespace EvviTo.Core
 
             // inward_sup and its list are created together only here; the two blocks below rely on
             // both being set, and their own conditions are subsets of this one.
-            if (gstr3b.GSTInter != 0 || gstr3b.GSTIntra != 0
-                || gstr3b.NonGSTInter != 0 || gstr3b.NonGSTIntra != 0)
+            if ((gstr3b.GSTInter ?? 0) != 0 || (gstr3b.GSTIntra ?? 0) != 0
+                || (gstr3b.NonGSTInter ?? 0) != 0 || (gstr3b.NonGSTIntra ?? 0) != 0)
             {
                 jGSTR3b.inward_sup = new JsonModels.GSTR3BJson.InwardSup();
                 jGSTR3b.inward_sup.isup_details = new List<JsonModels.GSTR3BJson.InwardSup.IsupDetail>();
@@ -336,7 +336,7 @@ namespace EvviTo.Core
 
             // Adds a "GST" entry when either its inter or intra amount is non-zero; the other
             // amount is written as 0 if it is null.
-            if (gstr3b.GSTInter != 0 || gstr3b.GSTIntra != 0)
+            if ((gstr3b.GSTInter ?? 0) != 0 || (gstr3b.GSTIntra ?? 0) != 0)
             {
                 var addIns = new JsonModels.GSTR3BJson.InwardSup.IsupDetail();
                 addIns.ty = "GST";
@@ -350,7 +350,7 @@ namespace EvviTo.Core
 
             // A "NONGST" entry comes after "GST" when both are present, so the list holds at most
             // two entries.
-            if (gstr3b.NonGSTInter != 0 || gstr3b.NonGSTIntra != 0)
+            if ((gstr3b.NonGSTInter ?? 0) != 0 || (gstr3b.NonGSTIntra ?? 0) != 0)
             {
                 var addIns = new JsonModels.GSTR3BJson.InwardSup.IsupDetail();
                 addIns.ty = "NONGST";
