@@ -304,8 +304,10 @@ namespace EvviTo.Core
                     _tds.AmountDeducted = invTds?.amt_ded ?? 0;
                     _tds.CgstAmount = invTds?.camt ?? 0;
                     _tds.SgstAmount = invTds?.samt ?? 0;
+                    _o.Add(_tds);
                 }
             }
+            dsGstr4A.TDS = _o;
         }
 
         /// <summary>
