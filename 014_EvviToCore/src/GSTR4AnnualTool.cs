@@ -153,7 +153,7 @@ namespace EvviTo.Core
                     b2burJson.itms = new List<GSTR4AnnualJson.B2burJson.B2burItem>();
                     // Items are matched on all five key fields, so they must compare equal to the
                     // values used in the grouping above.
-                    foreach (var item in dsGstr4Annual.B2BUR.Where(x => x.ReverseCharge == b2burInv.ReverseCharge && x.PlaceOfSupply == b2burInv.PlaceOfSupply && x.SupplyType == b2burInv.SupplyType && x.TradeName == b2burInv.TradeName && x.CounterpartyPAN == b2burInv.CounterpartyPAN).OrderBy(x => x.Rate))
+                    foreach (var item in dsGstr4Annual.B2BUR.Where(x => x.ReverseCharge == b2burInv.ReverseCharge && x.PlaceOfSupply == b2burInv.PlaceOfSupply && x.SupplyType == b2burInv.SupplyType && x.TradeName == b2burInv.TradeName && x.CounterpartyPAN == b2burInv.CounterpartyPAN && x.ctlUploadFlag != "U").OrderBy(x => x.Rate))
                     {
                         // The group flag is overwritten per row; the highest-rate row's flag is
                         // the one kept.
@@ -194,9 +194,9 @@ namespace EvviTo.Core
                     GSTR4AnnualJson.ImpsJson impsJson = new GSTR4AnnualJson.ImpsJson();
                     impsJson.pos = imps?.PlaceOfSupply ?? "";
                     impsJson.itms = new List<GSTR4AnnualJson.ImpsJson.ImpsItem>();
-                    // Items are picked by place of supply alone and written in ascending rate
-                    // order.
-                    foreach (var item in dsGstr4Annual.Imps.Where(x => x.PlaceOfSupply == imps.PlaceOfSupply).OrderBy(x => x.Rate))
+                    // Items are picked by place of supply, skipping rows marked "U", and written
+                    // in ascending rate order.
+                    foreach (var item in dsGstr4Annual.Imps.Where(x => x.PlaceOfSupply == imps.PlaceOfSupply && x.ctlUploadFlag != "U").OrderBy(x => x.Rate))
                     {
                         impsJson.flag = item?.ActionFlag ?? "";
 

@@ -73,10 +73,9 @@ namespace EvviTo.Core
 
                     tmpno = 1;
                     // Lines are matched on original invoice number, invoice date, POS and value,
-                    // not on InvoiceNum, and without the "U" filter. Already-uploaded rows sharing
-                    // these keys are therefore listed as lines too.
+                    // not on InvoiceNum, skipping rows marked "U".
                     foreach (var b2burItem in gstr4.B2burAs.Where(x => x.OriginalInvoiceNum == b2burainv.OriginalInvoiceNum && x.InvoiceDate == b2burainv.InvoiceDate
-                    && x.POS == b2burainv.POS && x.InvoiceValue == b2burainv.InvoiceValue)
+                    && x.POS == b2burainv.POS && x.InvoiceValue == b2burainv.InvoiceValue && x.ctlUploadFlag != "U")
                     .OrderBy(x => x.LineNo))
                     {
                         var item = new Gstr4Json.B2BURA.B2BURAItm();
@@ -149,9 +148,9 @@ namespace EvviTo.Core
                     // tmpNo is counted but no line number is set on these items, so items appear
                     // in LineNo order with no num.
                     tmpNo = 1;
-                    // Lines are matched on invoice number, date and POS only, without the "U"
-                    // filter. Every stored row for that invoice, uploaded or not, becomes a line.
-                    foreach (var impsItem in gstr4.ImportServices.Where(x => x.InvoiceNum == impsinv.InvoiceNum && x.InvoiceDate == impsinv.InvoiceDate && x.POS == impsinv.POS)
+                    // Lines are matched on invoice number, date and POS, skipping rows marked
+                    // "U".
+                    foreach (var impsItem in gstr4.ImportServices.Where(x => x.InvoiceNum == impsinv.InvoiceNum && x.InvoiceDate == impsinv.InvoiceDate && x.POS == impsinv.POS && x.ctlUploadFlag != "U")
                     .OrderBy(x => x.LineNo))
                     {
                         var impsItm = new JsonModels.Gstr4Json.IMPS.Itm5();
@@ -216,9 +215,9 @@ namespace EvviTo.Core
                     // tmpNo is counted but never assigned to an item.
                     tmpNo = 1;
                     // Lines must match both the original and the amended invoice keys plus POS.
-                    // Rows already marked "U" are not excluded here.
+                    // Rows already marked "U" are excluded.
                     foreach (var impsaItem in gstr4.ImportServiceAmedments.Where(x => x.OriginalInvoiceNum == impsinv.OriginalInvoiceNum && x.OriginalInvoiceDate == impsinv.OriginalInvoiceDate
-                     && x.InvoiceNum == impsinv.InvoiceNum && x.InvoiceDate == impsinv.InvoiceDate && x.POS == impsinv.POS)
+                     && x.InvoiceNum == impsinv.InvoiceNum && x.InvoiceDate == impsinv.InvoiceDate && x.POS == impsinv.POS && x.ctlUploadFlag != "U")
                     .OrderBy(x => x.LineNo))
                     {
                         var impsaItm = new JsonModels.Gstr4Json.IMPSA.IMPSAItm();
@@ -305,10 +304,10 @@ namespace EvviTo.Core
                         // within every note.
                         tmpno = 1;
 
-                        // Lines are matched on CTIN, note number and note date only. Ordering by
-                        // CTIN has no effect because CTIN is fixed within the group, so Id sets
-                        // the order.
-                        foreach (var cdnItem in gstr4.CreditDebits.Where(x => x.CTIN == ctin && x.NoteNum == cdn.NoteNum && x.NoteDate == cdn.NoteDate)
+                        // Lines are matched on CTIN, note number and note date only, skipping
+                        // rows marked "U". Ordering by CTIN has no effect because CTIN is fixed
+                        // within the group, so Id sets the order.
+                        foreach (var cdnItem in gstr4.CreditDebits.Where(x => x.CTIN == ctin && x.NoteNum == cdn.NoteNum && x.NoteDate == cdn.NoteDate && x.ctlUploadFlag != "U")
                             .OrderBy(x => x.CTIN)
                             .ThenBy(x => x.Id)
                             .ToList())
