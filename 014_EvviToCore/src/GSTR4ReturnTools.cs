@@ -31,9 +31,9 @@ namespace EvviTo.Core
                 CopyObjGSTR4SummaryFromJson(jGSTR4ReturnRec, jGSTR4ReturnSummary);
                 jGSTR4ReturnSummary.SectionSummaries = new ObservableCollection<Gstr4Return.Gstr4Summary.SectionSummary>();
 
-                // sec_sum is iterated without a null check, so a source with no section list
-                // throws here, after the header fields were already copied into a summary that is
-                // then discarded.
+                // A source with no section list leaves SectionSummaries empty; the header fields
+                // and the payable and paid data are still kept.
+                if (jGSTR4ReturnRec.sec_sum != null)
                 foreach (GSTR4ReturnJson.SecSum jGSTR4ReturnSummaryRec in jGSTR4ReturnRec.sec_sum)
                 {
                     Gstr4Return.Gstr4Summary.SectionSummary jGSTR4ReturnSectionSummary = new Gstr4Return.Gstr4Summary.SectionSummary();
