@@ -217,9 +217,11 @@ namespace EvviTo.Core
                     {
                         foreach (Gstr4Json.CDNUR.Itm8 y in t.itms)
                         {
-                            // Unlike the item-less row above, item rows leave ActionFlag and
-                            // CheckSum unset.
+                            // Like the item-less row above, item rows set ActionFlag and
+                            // CheckSum.
                             Gstr4.CDNur cnlNUR = new Gstr4.CDNur();
+                            cnlNUR.ActionFlag = t?.flag ?? "";
+                            cnlNUR.CheckSum = t?.chksum ?? "";
                             cnlNUR.NoteType = t?.ntty ?? "";
                             cnlNUR.NoteNum = t?.nt_num ?? "";
                             cnlNUR.InvoiceType = t?.typ ?? "";
@@ -286,9 +288,11 @@ namespace EvviTo.Core
                     {
                         foreach (Gstr4Json.CDNURA.CDNURAItm y in j.itms)
                         {
-                            // Item rows again leave ActionFlag and CheckSum unset, while the
-                            // item-less row sets them.
+                            // Item rows set ActionFlag and CheckSum, as the item-less row
+                            // does.
                             Gstr4.CDNurA cnlNURA = new Gstr4.CDNurA();
+                            cnlNURA.ActionFlag = j?.flag ?? "";
+                            cnlNURA.CheckSum = j?.chksum ?? "";
                             cnlNURA.NoteType = j?.ntty ?? "";
                             cnlNURA.NoteNum = j?.nt_num ?? "";
                             cnlNURA.InvoiceType = j?.typ ?? "";
