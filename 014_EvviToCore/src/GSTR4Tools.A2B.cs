@@ -257,8 +257,8 @@ namespace EvviTo.Core
                     jc.ctin = ctin;
                     jc.nt = new List<Gstr4Json.CDNR.Nt>();
 
-                    // There is no Distinct here, so every line row produces its own note. A note
-                    // with three lines yields three notes, each listing all three lines.
+                    // Distinct collapses the line rows of one note into a single note, which
+                    // then lists all of its lines.
                     foreach (var cdn in gstr4.CreditDebits.Where(x => x.CTIN == ctin && x.ctlUploadFlag != "U")
                         .Select(x => new
                         {
@@ -276,6 +276,7 @@ namespace EvviTo.Core
                             x.CheckSum,
                             x.ActionFlag
                         })
+                        .Distinct()
                         .OrderBy(x => x.NoteType)
                         .ThenBy(x => x.NoteDate)
                         .ThenBy(x => x.NoteNum)
