@@ -160,9 +160,8 @@ namespace EvviTo.Core
                     }).OrderBy(x => x.LineNo))
                     {
                         var jitm8 = new Gstr4Json.CDNUR.Itm8();
-                        // LineNo is taken as it stands, so a zero LineNo is sent as 0 here, unlike
-                        // the CDNRA path which falls back to the running counter.
-                        jitm8.num = inv?.LineNo ?? srno;
+                        // A zero LineNo is replaced by the running counter, as in the CDNRA path.
+                        jitm8.num = (inv == null || inv.LineNo == 0) ? srno : (inv?.LineNo ?? srno);
                         jitm8.itm_det = new Gstr4Json.CDNUR.ItmDet4();
                         jitm8.itm_det.txval = inv?.TaxableValue ?? 0;
                         jitm8.itm_det.camt = inv?.CGSTAmt ?? 0;
