@@ -222,7 +222,7 @@ namespace EvviTo.Core
                             invoice.PreGSTRegime =  null == cdnInvoice?.p_gst ? "" : cdnInvoice?.p_gst;
                             invoice.NoteType =  null == cdnInvoice?.ntty ? "" : cdnInvoice?.ntty;
                             invoice.SourceType =  null == cdnInvoice?.srctyp ? "" : cdnInvoice?.srctyp;
-                            invoice.IRN =  null == cdnInvoice?.inum ? "" : cdnInvoice?.inum;
+                            invoice.IRN =  null == cdnInvoice?.irn ? "" : cdnInvoice?.irn;
                             invoice.IRNDate = cdnInvoice.irngendate;
                             invoice.InvoiceTaxableValue = null == cdnInvoice?.txval ? 0 : cdnInvoice?.txval;
                             invoice.InvoiceIgstAmount = null == cdnInvoice?.iamt ? 0 : cdnInvoice?.iamt;
@@ -253,7 +253,7 @@ namespace EvviTo.Core
                                 invoice.PreGSTRegime =  null == cdnInvoice?.p_gst ? "" : cdnInvoice?.p_gst;
                                 invoice.NoteType =  null == cdnInvoice?.ntty ? "" : cdnInvoice?.ntty;
                                 invoice.SourceType =  null == cdnInvoice?.srctyp ? "" : cdnInvoice?.srctyp;
-                                invoice.IRN =  null == cdnInvoice?.inum ? "" : cdnInvoice?.inum;
+                                invoice.IRN =  null == cdnInvoice?.irn ? "" : cdnInvoice?.irn;
                                 invoice.IRNDate = cdnInvoice.irngendate;
                                 invoice.InvoiceTaxableValue = null == cdnInvoice?.txval ? 0 : cdnInvoice?.txval;
                                 invoice.InvoiceIgstAmount = null == cdnInvoice?.iamt ? 0 : cdnInvoice?.iamt;
