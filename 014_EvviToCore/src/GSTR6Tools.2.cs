@@ -60,10 +60,10 @@ namespace EvviTo.Core
                         nt2.ostin = cdnant.OrgSupplierGSTIN;
 
                         nt2.itms = new List<Gstr6Json.Cdna.Nt2.Itm4>();
-                        // This filter leaves out InvoiceNum, InvoiceDate, Reason, PreGSTRegime and
+                        // This filter also matches InvoiceNum, InvoiceDate, Reason, PreGSTRegime and
                         // InvoiceValue. So when two notes differ only in those fields, each one
-                        // receives the line items of both.
-                        foreach (var item in gstr6.CreditDebitAmedment?.Where(x => x.ctlUploadFlag != "U" && x.CTIN == cdnas && x.Checksum == cdnant.Checksum && x.ActionFlag == cdnant.ActionFlag && x.NoteType == cdnant.NoteType && x.NoteNum == cdnant.NoteNum && x.NoteDate == cdnant.NoteDate && x.OriginalNoteNum == cdnant.OriginalNoteNum && x.OriginalNoteDate == cdnant.OriginalNoteDate && x.OrgSupplierGSTIN == cdnant.OrgSupplierGSTIN && x.PlaceOfSupply == cdnant.PlaceOfSupply).OrderBy(x => x.LineNo))
+                        // receives only its own line items.
+                        foreach (var item in gstr6.CreditDebitAmedment?.Where(x => x.ctlUploadFlag != "U" && x.CTIN == cdnas && x.Checksum == cdnant.Checksum && x.ActionFlag == cdnant.ActionFlag && x.NoteType == cdnant.NoteType && x.NoteNum == cdnant.NoteNum && x.NoteDate == cdnant.NoteDate && x.OriginalNoteNum == cdnant.OriginalNoteNum && x.OriginalNoteDate == cdnant.OriginalNoteDate && x.OrgSupplierGSTIN == cdnant.OrgSupplierGSTIN && x.PlaceOfSupply == cdnant.PlaceOfSupply && x.InvoiceNum == cdnant.InvoiceNum && x.InvoiceDate == cdnant.InvoiceDate && x.Reason == cdnant.Reason && x.PreGSTRegime == cdnant.PreGSTRegime && x.InvoiceValue == cdnant.InvoiceValue).OrderBy(x => x.LineNo))
                         {
                             Gstr6Json.Cdna.Nt2.Itm4 cdn = new Gstr6Json.Cdna.Nt2.Itm4();
                             // A null LineNo is written as 0. Items are ordered by LineNo, so those
