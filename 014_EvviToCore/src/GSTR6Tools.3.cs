@@ -460,7 +460,8 @@ namespace EvviTo.Core
 
         /// <summary>
         /// Fills the late-fee offset payload only when some late fee and some cash payment are both
-        /// positive. Otherwise jGSTR6 is left untouched. A null nullable compares as not greater
+        /// positive and the liability and transaction ids are present. Otherwise jGSTR6 is left
+        /// untouched. A null nullable compares as not greater
         /// than zero.
         /// </summary>
         public static void AssignOffsettoJson(Gstr6 gstr6, Gstr6OffsetJson jGSTR6)
@@ -468,7 +469,8 @@ namespace EvviTo.Core
             if (gstr6 != null)
             {
                 if ((gstr6.latefeesCGST > 0 || gstr6.latefeesSGST > 0) &&
-                    (gstr6.PaidCashCGST > 0 || gstr6.PaidCashSGST > 0))
+                    (gstr6.PaidCashCGST > 0 || gstr6.PaidCashSGST > 0) &&
+                    gstr6.LiabilityId.HasValue && gstr6.TransactionId.HasValue)
 
                 {
                     // ret_type "R6" marks the payload as belonging to this return.
@@ -476,14 +478,13 @@ namespace EvviTo.Core
                     jGSTR6.ret_period = gstr6.FilingPeriod;
                     jGSTR6.ret_type = "R6";
 
-                    // When the condition holds, LiabilityId, TransactionId and both late-fee
-                    // values must all have values. Value throws InvalidOperationException on null.
-                    // For example, a CGST fee of 100 with a null SGST fee passes the check but
-                    // fails here.
+                    // When the condition holds, LiabilityId and TransactionId have values. A null
+                    // late-fee value is sent as 0. For example, a CGST fee of 100 with a null SGST
+                    // fee sends an SGST fee of 0.
                     jGSTR6.liab_id = gstr6.LiabilityId.Value;
                     jGSTR6.tran_cd = gstr6.TransactionId.Value;
-                    jGSTR6.cgstfee = gstr6.latefeesCGST.Value;
-                    jGSTR6.sgstfee = gstr6.latefeesSGST.Value;
+                    jGSTR6.cgstfee = gstr6.latefeesCGST ?? 0;
+                    jGSTR6.sgstfee = gstr6.latefeesSGST ?? 0;
 
 
                 }
