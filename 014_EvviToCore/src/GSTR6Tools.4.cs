@@ -134,6 +134,7 @@ namespace EvviTo.Core
                             obj.ActionFlag = nt.flag;
                             obj.Checksum = nt.chksum;
                             obj.NoteType = nt.ntty;
+                            obj.PlaceOfSupply = nt.pos ?? "";
                             obj.OriginalNoteDate = nt.ont_dt;
                             obj.OriginalNoteNum = nt.ont_num ?? "";
                             obj.NoteDate = nt.nt_dt;
@@ -142,6 +143,7 @@ namespace EvviTo.Core
                             obj.InvoiceNum = nt.inum ?? "";
                             obj.OrgSupplierGSTIN = nt?.ostin ?? "";
                             obj.Reason = nt.rsn;
+                            obj.DelinkFlag = nt.d_flag;
                             obj.UploadedBy = nt.updby;
                             obj.LineNo = itm.num;
 
