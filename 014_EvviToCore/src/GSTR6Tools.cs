@@ -143,10 +143,12 @@ namespace EvviTo.Core
                         inv.ostin = b2baInv.OrgSupplierGSTIN;
                         inv.itms = new List<Gstr6Json.B2ba.Inv2.Itm3>();
 
-                        // This match leaves out the original-invoice fields and OrgSupplierGSTIN
-                        // from the key above. So headers that differ only in those fields each
-                        // receive every matching line.
+                        // This match lists the same header fields as the Select projection
+                        // above, ctlUploadFlag aside.
                         foreach (var b2baDet in gstr6.B2BAInvs.Where(x => x.ctlUploadFlag != "U" && x.CTIN == b2baCTin &&
+                                                                  x.OriginalInvoiceNum == b2baInv.OriginalInvoiceNum &&
+                                                                  x.OriginalInvoiceDate == b2baInv.OriginalInvoiceDate &&
+                                                                  x.OrgSupplierGSTIN == b2baInv.OrgSupplierGSTIN &&
                                                                   x.InvoiceNum == b2baInv.InvoiceNum &&
                                                                   x.InvoiceDate == b2baInv.InvoiceDate &&
                                                                   x.POS == b2baInv.POS &&
@@ -221,10 +223,13 @@ namespace EvviTo.Core
 
                         nt.itms = new List<Gstr6Json.Cdn.Nt.Itm2>();
 
-                        // This match omits NoteType, InvoiceNum, InvoiceDate, Reason and
-                        // PreGSTRegime from the key above. Notes that differ only in those fields
-                        // each receive all matching lines.
+                        // This match lists the same fields as the key above, ctlUploadFlag aside.
                         foreach (var cdnDet in gstr6.CreditDebit.Where(x => x.ctlUploadFlag != "U" && x.CTIN == cdnCtin &&
+                                                                            x.NoteType == cdnnt.NoteType &&
+                                                                            x.InvoiceNum == cdnnt.InvoiceNum &&
+                                                                            x.InvoiceDate == cdnnt.InvoiceDate &&
+                                                                            x.Reason == cdnnt.Reason &&
+                                                                            x.PreGSTRegime == cdnnt.PreGSTRegime &&
                                                                             x.NoteNum == cdnnt.NoteNum &&
                                                                             x.NoteDate == cdnnt.NoteDate &&
                                                                             x.PlaceOfSupply == cdnnt.PlaceOfSupply &&
