@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Security.AccessControl;
 using EvviTo.JsonModels;
 using EvviTo.API;
@@ -75,11 +76,11 @@ namespace EvviTo.Core
                         taxp.TransactionCode = taxpay.trancd;
                         // An empty or missing date leaves TransactionDate at its default. A
                         // non-empty date must match dd/MM/yyyy exactly or ParseExact throws
-                        // FormatException and the whole extraction stops. With a null provider the
-                        // current culture is used, so '/' matches that culture's date separator.
+                        // FormatException and the whole extraction stops. The invariant culture is
+                        // used, so '/' always matches a literal slash.
                         if (!string.IsNullOrEmpty(taxpay.trandate))
                         {
-                            taxp.TransactionDate = DateTime.ParseExact(taxpay.trandate, "dd/MM/yyyy", null);
+                            taxp.TransactionDate = DateTime.ParseExact(taxpay.trandate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                         }
                         // Each tax head (IGST, CGST, SGST, cess) has six amounts. A missing head
                         // or amount is stored as 0.0, so a zero here does not show whether the
@@ -132,7 +133,7 @@ namespace EvviTo.Core
                             taxp.DebitID = taxpaid?.debit_id ?? "";
                             if (!string.IsNullOrEmpty(taxpaid.trandate))
                             {
-                                taxp.TransactionDate = DateTime.ParseExact(taxpaid.trandate, "dd/MM/yyyy", null);
+                                taxp.TransactionDate = DateTime.ParseExact(taxpaid.trandate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                             }
                             taxp.IGSTFees = taxpaid?.igst?.fee ?? 0.0;
                             taxp.IGSTIntrest = taxpaid?.igst?.intr ?? 0.0;
@@ -190,11 +191,11 @@ namespace EvviTo.Core
             {
                 GSTR7ReturnJson jgstr7 = jGSTR7Return;
 
-                // The offsetliability collection is created here, inside the tax_pay branch. The
+                // The offsetliability collection is created here, before the tax_pay branch. The
                 // paid rows below add to this same instance, so this step must run before them.
+                gstr7return.offsetliability = new ObservableCollection<GSTR7Return.OffsetLiability>();
                 if (jgstr7.tax_pay != null)
                 {
-                    gstr7return.offsetliability = new ObservableCollection<GSTR7Return.OffsetLiability>();
 
                     var taxpays = jgstr7.tax_pay;
                     foreach (var taxpay in taxpays)
@@ -204,10 +205,10 @@ namespace EvviTo.Core
                         offsetLiability.TransactionCode = taxpay.trancd;
                         if (!string.IsNullOrEmpty(taxpay.trandate))
                         {
-                            // Same date rule as in the summary: exact dd/MM/yyyy in the current
-                            // culture's separator, or a FormatException. An empty date keeps the
+                            // Same date rule as in the summary: exact dd/MM/yyyy with a literal
+                            // slash, or a FormatException. An empty date keeps the
                             // default.
-                            offsetLiability.TransactionDate = DateTime.ParseExact(taxpay.trandate, "dd/MM/yyyy", null);
+                            offsetLiability.TransactionDate = DateTime.ParseExact(taxpay.trandate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                         }
                         // Amounts map one to one from the payable JSON. Missing heads or values
                         // become 0.0.
@@ -257,7 +258,7 @@ namespace EvviTo.Core
                             taxp.DebitID = taxpaid?.debit_id ?? "";
                             if (!string.IsNullOrEmpty(taxpaid.trandate))
                             {
-                                taxp.TransactionDate = DateTime.ParseExact(taxpaid.trandate, "dd/MM/yyyy", null);
+                                taxp.TransactionDate = DateTime.ParseExact(taxpaid.trandate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                             }
                             // The paid amounts go into the *Paid fields, so a view can show what
                             // was due and what was paid side by side on the same type.
