@@ -93,8 +93,8 @@ namespace EvviTo.Core
                             if (ded.inv == null)
                                 ded.inv = new System.Collections.Generic.List<GSTR7Json.TDSA.InvoiceDdetailsJson>();
                             var inv = new GSTR7Json.TDSA.InvoiceDdetailsJson();
-                            // These original-deductee fields sit on the group, not the invoice.
-                            // They are rewritten for every row in the group, so the values from
+                            // These original-deductee fields are set on the group (oamt_ded and
+                            // omonth on each invoice too, below). They are rewritten for every row in the group, so the values from
                             // the last row in the group are the ones kept.
                             ded.ogstin_ded = item?.OriginalGSTIN ?? "";
                             ded.oamt_ded = (double)item?.OriginalAmountDeducted;
@@ -105,6 +105,10 @@ namespace EvviTo.Core
                             inv.oinum = item?.OrgInvoiceNum ?? "";
                             inv.ival = item?.InvoiceValue ?? 0;
                             inv.oival = item?.OrgInvoiceValue ?? 0;
+                            // The group's oamt_ded and omonth are not serialised once it has an
+                            // invoice list, so each invoice carries them too.
+                            inv.oamt_ded = item?.OriginalAmountDeducted ?? 0;
+                            inv.omonth = item?.Originalmonth ?? "";
                             if (item.InvoiceDate != null)
                                 inv.idt = (System.DateTime)item.InvoiceDate;
                             if (item.OrgInvoiceDate != null)
@@ -261,7 +265,8 @@ namespace EvviTo.Core
                             tdss.CheckSum = inv?.chksum ?? "";
                             tdss.AmountDeducted = inv?.amt_ded ?? 0;
                             // In the grouped shape the original amount and month are read from the
-                            // invoice, not from the parent entry.
+                            // invoice, where AssignTDSAtoJson writes them; the parent's
+                            // oamt_ded and omonth are not sent when it has an invoice list.
                             tdss.OriginalAmountDeducted = inv?.oamt_ded ?? 0;
                             tdss.Originalmonth = inv?.omonth ?? "";
                             tdss.InvoiceNum = inv?.inum ?? "";
