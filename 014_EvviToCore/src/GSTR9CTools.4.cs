@@ -47,16 +47,16 @@ namespace EvviTo.Core
                         t.sgst.tot = Math.Round(x?.SgstTaxPaid ?? 0, 2) + Math.Round(x?.SgstInterestPaid ?? 0, 2) + Math.Round(x?.SgstFeesPaid ?? 0, 2);
                         jGSTR9C.gstr9cdata.audited_data.offset.Add(t);
 
-                        // Table 17 is replaced on every kept row, so it ends up holding the totals
-                        // of the last payable row only, not a sum over all rows.
-                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax = new GSTR9CJson.GSTR9CData.GSTR9CAuditedData.Table17.LateFeeDetail();
-                        // Payable and paid are both set to the paid total.
-                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpyble = t.cgst.tot;
-                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpaid = t.cgst.tot;
+                        // Table 17 is created on the first kept row and then holds the sum of the
+                        // totals over all payable rows.
+                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax = jGSTR9C.gstr9cdata.audited_data.table17.central_tax ?? new GSTR9CJson.GSTR9CData.GSTR9CAuditedData.Table17.LateFeeDetail();
+                        // Payable and paid both add up the paid totals.
+                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpyble += t.cgst.tot;
+                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpaid += t.cgst.tot;
 
-                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax = new GSTR9CJson.GSTR9CData.GSTR9CAuditedData.Table17.LateFeeDetail();
-                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpyble = t.sgst.tot;
-                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpaid = t.sgst.tot;
+                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax = jGSTR9C.gstr9cdata.audited_data.table17.state_tax ?? new GSTR9CJson.GSTR9CData.GSTR9CAuditedData.Table17.LateFeeDetail();
+                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpyble += t.sgst.tot;
+                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpaid += t.sgst.tot;
                     }
                 }
             }
