@@ -18,10 +18,10 @@ namespace EvviTo.Core
             {
                 if (jGSTR9To9C.gstr9_to_gstr9c.table5 != null)
                 {
-                    // A table that has never been created gets one new row tied to this
-                    // statement's id. After that, every write goes to the first row only, and any
-                    // further rows keep their values.
-                    if (gstr9C.Table5_ReconciliationOfGrossTurnover == null)
+                    // A table that has never been created, or has no rows, gets one new row tied
+                    // to this statement's id. After that, every write goes to the first row only,
+                    // and any further rows keep their values.
+                    if (gstr9C.Table5_ReconciliationOfGrossTurnover == null || gstr9C.Table5_ReconciliationOfGrossTurnover.Count == 0)
                     {
                         gstr9C.Table5_ReconciliationOfGrossTurnover = new System.Collections.ObjectModel.ObservableCollection<Gstr9C.Table5ReconciliationOfGrossTurnover>
                         {
@@ -40,7 +40,7 @@ namespace EvviTo.Core
 
                 if (jGSTR9To9C.gstr9_to_gstr9c.table7 != null)
                 {
-                    if (gstr9C.Table7_ReconciliationOfTaxableTurnover == null)
+                    if (gstr9C.Table7_ReconciliationOfTaxableTurnover == null || gstr9C.Table7_ReconciliationOfTaxableTurnover.Count == 0)
                     {
                         gstr9C.Table7_ReconciliationOfTaxableTurnover = new System.Collections.ObjectModel.ObservableCollection<Gstr9C.Table7ReconciliationOfTaxableTurnover>
                         {
@@ -57,7 +57,7 @@ namespace EvviTo.Core
 
                 if (jGSTR9To9C.gstr9_to_gstr9c.table9 != null)
                 {
-                    if (gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable == null)
+                    if (gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable == null || gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.Count == 0)
                     {
                         gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable = new System.Collections.ObjectModel.ObservableCollection<Gstr9C.Table9ReconciliationOfRateWiseLiabilityAndAmtPayable>
                         {
@@ -82,7 +82,7 @@ namespace EvviTo.Core
 
                 if (jGSTR9To9C.gstr9_to_gstr9c.table12 != null)
                 {
-                    if (gstr9C.Table12_ReconciliationOfNetItc == null)
+                    if (gstr9C.Table12_ReconciliationOfNetItc == null || gstr9C.Table12_ReconciliationOfNetItc.Count == 0)
                     {
                         gstr9C.Table12_ReconciliationOfNetItc = new System.Collections.ObjectModel.ObservableCollection<Gstr9C.Table12ReconciliationOfNetItc>
                         {
@@ -108,7 +108,7 @@ namespace EvviTo.Core
 
                 if (jGSTR9To9C.gstr9_to_gstr9c.table14 != null)
                 {
-                    if (gstr9C.Table14_ReconciliationOfItcDeclInGstr9WithItcAvail == null)
+                    if (gstr9C.Table14_ReconciliationOfItcDeclInGstr9WithItcAvail == null || gstr9C.Table14_ReconciliationOfItcDeclInGstr9WithItcAvail.Count == 0)
                     {
                         gstr9C.Table14_ReconciliationOfItcDeclInGstr9WithItcAvail = new System.Collections.ObjectModel.ObservableCollection<Gstr9C.Table14ReconciliationOfItcDeclInGstr9WithItcAvail>
                         {
