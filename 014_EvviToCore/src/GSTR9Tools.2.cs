@@ -271,13 +271,13 @@ namespace EvviTo.Core
                         t6.Itc3BIgst = jGSTR9.table6.itc_3b?.iamt ?? 0.00;
                         t6.Itc3BCess = jGSTR9.table6.itc_3b?.csamt ?? 0.00;
                     }
-                    // This year check has no null or empty guard, unlike the ones for table 4 and
-                    // table 8. FilingPeriod must therefore hold at least six characters here, or
+                    // As in tables 4 and 8, a missing period skips these rows instead of throwing. A
+                    // non-empty FilingPeriod must hold at least six characters here, or
                     // Substring throws. Non-digits at positions 2 to 5 make Convert.ToInt32 throw
                     // a FormatException. From 2025 on, the other-ITC and net-ITC rows are always
                     // written, and they become zeros when itc_otr or itc_net is absent, because
                     // these two have no null check of their own.
-                    if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                    if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                     {
                         t6.ItcPFYOtherCgst = jGSTR9.table6.itc_otr?.camt ?? 0.00;
                         t6.ItcPFYOtherSgst = jGSTR9.table6.itc_otr?.samt ?? 0.00;
@@ -482,8 +482,8 @@ namespace EvviTo.Core
                     // From 2025, the rule 37A and rule 38 reversal rows are read. For earlier
                     // years they are skipped even when present in the JSON, so their fields keep
                     // whatever default the model gives them. The same year parse as above applies,
-                    // with no empty-period guard.
-                    if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                    // and a missing period skips these rows.
+                    if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                     {
                         if (jGSTR9?.table7.rule37A != null)
                         {
@@ -660,7 +660,7 @@ namespace EvviTo.Core
                     }
                     // From 2025, the next-year import-of-goods ITC row is read. Earlier returns
                     // ignore iog_nxt_yr.
-                    if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                    if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                     {
                         if (jGSTR9.table8.iog_nxt_yr != null)
                         {
@@ -711,7 +711,7 @@ namespace EvviTo.Core
                         // The total-paid and difference columns exist only from 2025. For earlier
                         // returns they are left at the model default even if the JSON carries
                         // them. The same gate repeats below for each head.
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.IgstTotalTaxPaid = jGSTR9.table9.iamt?.total_tax_paid ?? 0.00;
                             t9.IgstDifference = jGSTR9.table9.iamt?.diff_tax_paid ?? 0.00;
@@ -726,7 +726,7 @@ namespace EvviTo.Core
                         t9.CgstTaxPaidByCash = jGSTR9.table9.camt?.txpaid_cash ?? 0.00;
                         t9.CgstTaxPaidByItcCgst = jGSTR9.table9.camt?.tax_paid_itc_camt ?? 0.00;
                         t9.CgstTaxPaidByItcIgst = jGSTR9.table9.camt?.tax_paid_itc_iamt ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.CgstTotalTaxPaid = jGSTR9.table9.camt?.total_tax_paid ?? 0.00;
                             t9.CgstDifference = jGSTR9.table9.camt?.diff_tax_paid ?? 0.00;
@@ -738,7 +738,7 @@ namespace EvviTo.Core
                         t9.SgstTaxPaidByCash = jGSTR9.table9.samt?.txpaid_cash ?? 0.00;
                         t9.SgstTaxPaidByItcSgst = jGSTR9.table9.samt?.tax_paid_itc_samt ?? 0.00;
                         t9.SgstTaxPaidByItcIgst = jGSTR9.table9.samt?.tax_paid_itc_iamt ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.SgstTotalTaxPaid = jGSTR9.table9.samt?.total_tax_paid ?? 0.00;
                             t9.SgstDifference = jGSTR9.table9.samt?.diff_tax_paid ?? 0.00;
@@ -750,7 +750,7 @@ namespace EvviTo.Core
                         t9.CessTaxPayable = jGSTR9.table9.csamt?.txpyble ?? 0.00;
                         t9.CessTaxPaidByCash = jGSTR9.table9.csamt?.txpaid_cash ?? 0.00;
                         t9.CessTaxPaidByItcCess = jGSTR9.table9.csamt?.tax_paid_itc_csamt ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.CessTotalTaxPaid = jGSTR9.table9.csamt?.total_tax_paid ?? 0.00;
                             t9.CessDifference = jGSTR9.table9.csamt?.diff_tax_paid ?? 0.00;
@@ -762,7 +762,7 @@ namespace EvviTo.Core
                     {
                         t9.InterestPayable = jGSTR9.table9.intr?.txpyble ?? 0.00;
                         t9.InterestPaidByCash = jGSTR9.table9.intr?.txpaid_cash ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.InterestTotalTaxPaid = jGSTR9.table9.intr?.total_tax_paid ?? 0.00;
                             t9.InterestDifference = jGSTR9.table9.intr?.diff_tax_paid ?? 0.00;
@@ -772,7 +772,7 @@ namespace EvviTo.Core
                     {
                         t9.LateFeesPayable = jGSTR9.table9.fee?.txpyble ?? 0.00;
                         t9.LateFeesPaidByCash = jGSTR9.table9.fee?.txpaid_cash ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.LateFeesTotalTaxPaid = jGSTR9.table9.fee?.total_tax_paid ?? 0.00;
                             t9.LateFeesDifference = jGSTR9.table9.fee?.diff_tax_paid ?? 0.00;
@@ -782,7 +782,7 @@ namespace EvviTo.Core
                     {
                         t9.PenaltyPayable = jGSTR9.table9.pen?.txpyble ?? 0.00;
                         t9.PenaltyPaidByCash = jGSTR9.table9.pen?.txpaid_cash ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.PenaltyTotalTaxPaid = jGSTR9.table9.pen?.total_tax_paid ?? 0.00;
                             t9.PenaltyDifference = jGSTR9.table9.pen?.diff_tax_paid ?? 0.00;
@@ -792,7 +792,7 @@ namespace EvviTo.Core
                     {
                         t9.OtherPayable = jGSTR9.table9.other?.txpyble ?? 0.00;
                         t9.OtherPaidByCash = jGSTR9.table9.other?.txpaid_cash ?? 0.00;
-                        if (Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
+                        if (!string.IsNullOrEmpty(gstr9.FilingPeriod) && Convert.ToInt32(gstr9.FilingPeriod.Substring(2, (4))) >= 2025)
                         {
                             t9.OtherTotalTaxPaid = jGSTR9.table9.other?.total_tax_paid ?? 0.00;
                             t9.OtherDifference = jGSTR9.table9.other?.diff_tax_paid ?? 0.00;
