@@ -42,6 +42,6 @@ namespace EvviTo.Core
         /// With no argument, "Master" is passed to DbContext. Entity Framework treats it as a
         /// connection string name if one is configured, otherwise as a database name.
         /// </summary>
-        public IMSContext(string CnStr = "Master") : base(CnStr) { Database.SetInitializer<MasterContext>(null); }
+        public IMSContext(string CnStr = "Master") : base(CnStr) { Database.SetInitializer<IMSContext>(null); }
     }
 }

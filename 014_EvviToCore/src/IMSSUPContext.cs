@@ -35,6 +35,6 @@ namespace EvviTo.Core
         /// <summary>
         /// Takes a connection string and gives no default, so the caller must always supply one.
         /// </summary>
-        public IMSSUPContext(string CnStr) : base(CnStr) { Database.SetInitializer<GSTR1Context>(null); }
+        public IMSSUPContext(string CnStr) : base(CnStr) { Database.SetInitializer<IMSSUPContext>(null); }
     }
 }
