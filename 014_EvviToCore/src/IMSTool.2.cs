@@ -110,12 +110,12 @@ namespace EvviTo.Core
                             else
                             {
                                 // Reached when the next record would exceed MaxPayloadRecords. The
-                                // value is one less than the records added by this call, while
-                                // CurrentProcessRecords keeps the full count. Example: cap 100,
+                                // value is the number of records added by this call, matching the
+                                // rise in CurrentProcessRecords. Example: cap 100,
                                 // counter at 98 on entry, two notes added, third refused: the
-                                // counter ends at 100 and the return is 1. Every record counted
+                                // counter ends at 100 and the return is 2. Every record counted
                                 // has PayLoadGeneratedFlag set to 1.
-                                return PayLoadCount - 1;
+                                return PayLoadCount;
                             }
                         }
                     }
@@ -216,11 +216,11 @@ namespace EvviTo.Core
                             }
                             else
                             {
-                                // Reached on hitting the cap. The return is one below the records
-                                // added in this call, while CurrentProcessRecords reflects every
+                                // Reached on hitting the cap. The return is the number of records
+                                // added in this call, and CurrentProcessRecords reflects every
                                 // one of them. With a cap of 50 and the counter at 50 on entry,
-                                // nothing is added and the return is -1.
-                                return PayLoadCount-1;
+                                // nothing is added and the return is 0.
+                                return PayLoadCount;
                             }
                         }
                     }
@@ -310,10 +310,10 @@ namespace EvviTo.Core
                             }
                             else
                             {
-                                // Cap reached. The return is PayLoadCount minus one, so it is one
-                                // less than the ecom records just appended and flagged. It is -1
+                                // Cap reached. The return is PayLoadCount, so it equals the
+                                // ecom records just appended and flagged. It is 0
                                 // when the first record is already over the cap.
-                                return PayLoadCount - 1;
+                                return PayLoadCount;
                             }
                         }
                     }
@@ -413,9 +413,9 @@ namespace EvviTo.Core
                             }
                             else
                             {
-                                // Cap reached. The return drops by one against the records
-                                // appended here, while the shared counter does not.
-                                return PayLoadCount - 1;
+                                // Cap reached. The return equals the records
+                                // appended here, as does the rise in the shared counter.
+                                return PayLoadCount;
                             }
                         }
                     }
@@ -509,9 +509,9 @@ namespace EvviTo.Core
                             }
                             else
                             {
-                                // Cap reached. The return is one below the records appended to
-                                // impg, and -1 if none fit.
-                                return PayLoadCount - 1;
+                                // Cap reached. The return is the number of records appended to
+                                // impg, and 0 if none fit.
+                                return PayLoadCount;
                             }
                         }
                     }
