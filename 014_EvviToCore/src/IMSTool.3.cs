@@ -49,13 +49,13 @@ namespace EvviTo.Core
                         foreach (IMSModel.IMPGADetail r in ImpgAsList)
                         {
                             // Stops once one more record would exceed the cap. The returned value
-                            // is Pos - 1, one less than the number of records actually added, so a
-                            // caller gets -1 when the cap is hit before the first record (for
-                            // example CurrentProcessRecords 50, MaxPayloadRecords 50), and 2 when
-                            // three records fit before it.
+                            // is Pos, the number of records actually added, so a caller gets 0
+                            // when the cap is hit before the first record (for example
+                            // CurrentProcessRecords 50, MaxPayloadRecords 50), and 3 when three
+                            // records fit before it.
                             if ((CurrentProcessRecords + 1 > MaxPayloadRecords))
                             {
-                                oldPos = Pos - 1;
+                                oldPos = Pos;
                                 return oldPos;
                             }
 
@@ -112,14 +112,14 @@ namespace EvviTo.Core
                 }
             }
             // Reached only when every selected record fit; here the return is the exact count
-            // added, which differs by one from the early return above.
+            // added, the same as the early return above.
             return Pos;
         }
 
         /// <summary>
         /// Same as the impga method but for the impgsez section, with legal name and the SEZ
         /// reference id added and no amendment or reversal fields. Its return follows the same
-        /// rule: exact count when all fit, count minus one when the cap stops it.
+        /// rule: the exact count added, whether all fit or the cap stops it.
         /// </summary>
         public static int AssignImpgSeztoJson(IMSModel Ims, JsonModels.IMSJson jIMS, ref int CurrentProcessRecords, int MaxPayloadRecords)
         {
@@ -149,11 +149,11 @@ namespace EvviTo.Core
                     {
                         foreach (IMSModel.IMPGSezDetail r in ImpgSezsList)
                         {
-                            // Cap check on the shared running total; returns one less than the
-                            // records added in this call when hit.
+                            // Cap check on the shared running total; returns the records added
+                            // in this call when hit.
                             if ((CurrentProcessRecords + 1 > MaxPayloadRecords))
                             {
-                                oldPos = Pos - 1;
+                                oldPos = Pos;
                                 return oldPos;
                             }
 
@@ -233,10 +233,10 @@ namespace EvviTo.Core
                         foreach (IMSModel.IMPGSezaDetail r in ImpgSezaList)
                         {
                             // Stops when one more record would pass MaxPayloadRecords, returning
-                            // the added count minus one.
+                            // the added count.
                             if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                             {
-                                oldPos = Pos - 1;
+                                oldPos = Pos;
                                 return oldPos;
                             }
 
