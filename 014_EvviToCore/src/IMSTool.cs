@@ -55,7 +55,7 @@ namespace EvviTo.Core
                         // earlier sections, only two of these are added before the loop stops.
                         if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
                         {
-                            unprocesserecords = Records - 1;
+                            unprocesserecords = Records;
                             return unprocesserecords;
                         }
                         IMSJson.InvoiceData.B2BInvDetail objxdata = new IMSJson.InvoiceData.B2BInvDetail();
@@ -145,7 +145,7 @@ namespace EvviTo.Core
                         // may stop partway once the shared count reaches MaxPayloadRecords.
                         if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
                         {
-                            unprocesserecords = Records - 1;
+                            unprocesserecords = Records;
                             return unprocesserecords;
                         }
                         IMSJson.InvoiceData.B2BAInvDetail objxdata = new IMSJson.InvoiceData.B2BAInvDetail();
@@ -232,7 +232,7 @@ namespace EvviTo.Core
                     {
                         if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
                         {
-                            unprocesserecords = Records - 1;
+                            unprocesserecords = Records;
                             return unprocesserecords;
                         }
                         IMSJson.InvoiceData.B2BCdnrDetail objxdata = new IMSJson.InvoiceData.B2BCdnrDetail();
@@ -308,7 +308,7 @@ namespace EvviTo.Core
                     {
                         if ((CurrentProcessRecords + 1) > MaxPayloadRecords)
                         {
-                            unprocesserecords = Records - 1;
+                            unprocesserecords = Records;
                             return unprocesserecords;
                         }
                         IMSJson.InvoiceData.B2BCdnraDetail objxdata = new IMSJson.InvoiceData.B2BCdnraDetail();
