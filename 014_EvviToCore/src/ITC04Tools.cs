@@ -72,10 +72,10 @@ namespace EvviTo.Core
 
         /// <summary>
         /// Builds one jw2m entry for each distinct group. The grouping also uses
-        /// JobWorkerChallanNum and JobWorkerChallanDate, but the item filter below matches only the
-        /// header keys. So when one original challan has several job-worker challans, each of those
-        /// entries carries every row of the original challan, and the entries duplicate one
-        /// another.
+        /// JobWorkerChallanNum and JobWorkerChallanDate, and the item filter below matches the same
+        /// keys. So when one original challan has several job-worker challans, each of those
+        /// entries carries only the rows of its own job-worker challan, and the entries do not
+        /// duplicate one another.
         /// </summary>
         public static int AssignJobworkertoManufactureJson(Itc04 itc04, Itc04Json jITC04)
         {
@@ -96,7 +96,8 @@ namespace EvviTo.Core
                     jti2m.o_chnum = j2m?.OriginalChallanNum?.ToString()?.Trim() ?? "";
                     jti2m.itms = new List<Itc04Json.J2M.Itm>();
                     foreach (var j2m1 in itc04.JobWorkertoManufacture.Where(x => x.ctlUploadFlag != "U" && x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
-                        && x.StateCode == j2m.StateCode && x.OriginalChallanNum == j2m.OriginalChallanNum && x.OriginalChallanDate == j2m.OriginalChallanDate))
+                        && x.StateCode == j2m.StateCode && x.OriginalChallanNum == j2m.OriginalChallanNum && x.OriginalChallanDate == j2m.OriginalChallanDate
+                        && x.JobWorkerChallanNum == j2m.JobWorkerChallanNum && x.JobWorkerChallanDate == j2m.JobWorkerChallanDate))
                     {
                         Itc04Json.J2M.Itm jti2mItem = new Itc04Json.J2M.Itm();
                         // Item fields are taken from each matched row, not from the group key,
@@ -127,8 +128,8 @@ namespace EvviTo.Core
         }
 
         /// <summary>
-        /// Builds table 5A entries. The header holds only CTIN, state and flag. Unlike the
-        /// grouping, the item filter below does not exclude rows flagged "U".
+        /// Builds table 5A entries. The header holds only CTIN, state and flag. Like the
+        /// grouping it mirrors, the item filter below also excludes rows flagged "U".
         /// </summary>
         public static int AssignJobworkertoManufactureTable5AJson(Itc04 itc04, Itc04Json jITC04)
         {
@@ -147,7 +148,7 @@ namespace EvviTo.Core
                         jti2m.jw_stcd = jti2m.ctin.Substring(0, 2);
                     jti2m.flag = j2m?.ActionFlag ?? "";
                     jti2m.items = new List<Itc04Json.Table5A5B.Itm>();
-                    foreach (var m2j in itc04.JobWorkertoManufacture_Table5A.Where(x => x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
+                    foreach (var m2j in itc04.JobWorkertoManufacture_Table5A.Where(x => x.ctlUploadFlag != "U" && x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
                         && x.StateCode == j2m.StateCode && x.OriginalChallanNum == j2m.OriginalChallanNum && x.OriginalChallanDate == j2m.OriginalChallanDate
                         && x.JobWorkerChallanNum == j2m.JobWorkerChallanNum && x.JobWorkerChallanDate == j2m.JobWorkerChallanDate))
                     {
@@ -198,7 +199,7 @@ namespace EvviTo.Core
                         jti2m.jw_stcd = jti2m.ctin.Substring(0, 2);
                     jti2m.flag = j2m?.ActionFlag ?? "";
                     jti2m.items = new List<Itc04Json.Table5A5B.Itm>();
-                    foreach (var m2j in itc04.JobWorkertoManufacture_Table5B.Where(x => x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
+                    foreach (var m2j in itc04.JobWorkertoManufacture_Table5B.Where(x => x.ctlUploadFlag != "U" && x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
                         && x.StateCode == j2m.StateCode && x.OriginalChallanNum == j2m.OriginalChallanNum && x.OriginalChallanDate == j2m.OriginalChallanDate
                         && x.JobWorkerChallanNum == j2m.JobWorkerChallanNum && x.JobWorkerChallanDate == j2m.JobWorkerChallanDate))
                     {
@@ -227,7 +228,7 @@ namespace EvviTo.Core
 
         /// <summary>
         /// The table 5C header is keyed only by CTIN, flag and state. Every matching row becomes an
-        /// item whatever its challan or invoice. The item filter does not exclude rows flagged "U".
+        /// item whatever its challan or invoice. The item filter excludes rows flagged "U".
         /// </summary>
         public static int AssignJobworkertoManufactureTable5CJson(Itc04 itc04, Itc04Json jITC04)
         {
@@ -246,7 +247,7 @@ namespace EvviTo.Core
                         jti2m.jw_stcd = jti2m.ctin.Substring(0, 2);
                     jti2m.flag = j2m?.ActionFlag ?? "";
                     jti2m.itms = new List<Itc04Json.Table5C.Itm>();
-                    foreach (var m2j in itc04.JobWorkertoManufacture_Table5C.Where(x => x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
+                    foreach (var m2j in itc04.JobWorkertoManufacture_Table5C.Where(x => x.ctlUploadFlag != "U" && x.CTIN == j2m.CTIN && x.ActionFlag == j2m.ActionFlag
                         && x.StateCode == j2m.StateCode))
                     {
                         Itc04Json.Table5C.Itm m2jItem = new Itc04Json.Table5C.Itm();
@@ -351,7 +352,7 @@ namespace EvviTo.Core
                         j2mitem1.StateCode = m2?.jw_stcd ?? "";
                         j2mitem1.OriginalChallanNum = m2?.o_chnum ?? "";
                         if (!string.IsNullOrEmpty(m2.o_chdt))
-                            j2mitem1.OriginalChallanDate = DateTime.ParseExact(m2.o_chdt, "dd/MM/yyyy", null);
+                            j2mitem1.OriginalChallanDate = DateTime.ParseExact(m2.o_chdt, "dd-MM-yyyy", null);
                         j2m.Add(j2mitem1);
                     }
                     foreach (var m2j in m2.itms ?? Enumerable.Empty<Itc04Json.J2M.Itm>())
@@ -362,18 +363,18 @@ namespace EvviTo.Core
                         j2mitem.StateCode = m2?.jw_stcd ?? "";
                         j2mitem.OriginalChallanNum = m2?.o_chnum ?? "";
                         if (!string.IsNullOrEmpty(m2.o_chdt))
-                            j2mitem.OriginalChallanDate = DateTime.ParseExact(m2.o_chdt, "dd/MM/yyyy", null);
+                            j2mitem.OriginalChallanDate = DateTime.ParseExact(m2.o_chdt, "dd-MM-yyyy", null);
                         j2mitem.NatureofTransaction = m2j?.action ?? "";
                         j2mitem.JobWorkerChallanNum = m2j?.jw2_chnum ?? "";
                         // m2j is dereferenced without a null check, so a null item in itms throws
                         // here.
                         if (!string.IsNullOrEmpty(m2j.jw2_chdt))
-                            j2mitem.JobWorkerChallanDate = DateTime.ParseExact(m2j.jw2_chdt, "dd/MM/yyyy", null);
+                            j2mitem.JobWorkerChallanDate = DateTime.ParseExact(m2j.jw2_chdt, "dd-MM-yyyy", null);
                         j2mitem.JobWorkerCTIN = m2j?.jw2_ctin ?? "";
                         j2mitem.JobWorkerStateCode = m2j?.jw2_stcd ?? "";
                         j2mitem.InvoiceNum = m2j?.inum ?? "";
                         if (!string.IsNullOrEmpty(m2j.idt))
-                            j2mitem.InvoiceDate = DateTime.ParseExact(m2j.idt, "dd/MM/yyyy", null);
+                            j2mitem.InvoiceDate = DateTime.ParseExact(m2j.idt, "dd-MM-yyyy", null);
                         j2mitem.GoodsDescription = m2j?.desc ?? "";
                         j2mitem.UnitofMeasure = m2j?.uqc ?? "";
                         j2mitem.Quantity = m2j?.qty ?? 0;
