@@ -240,10 +240,10 @@ namespace EvviTo.Core
         {
             public TotalPay tot_pay; 
             /// <summary>
-            /// This collection is private and has no accessor, so nothing outside the class reads
-            /// it. The initializer means it is never null.
+            /// This collection is public, like the payment lists, so it can be filled and read
+            /// from outside. The initializer means it is never null.
             /// </summary>
-            private ObservableCollection<LiabTrans> tr = new ObservableCollection<LiabTrans>();
+            public ObservableCollection<LiabTrans> tr = new ObservableCollection<LiabTrans>();
 
             public class TotalPay
             {
@@ -257,10 +257,10 @@ namespace EvviTo.Core
                 public string TransactionType { get; set; }
                 public string LiabilityPeriod { get; set; }
                 /// <summary>
-                /// Private in the same way as tr above: it starts empty and is not reachable from
+                /// Public in the same way as tr above: it starts empty and is reachable from
                 /// outside.
                 /// </summary>
-                private ObservableCollection<TransDetail> tr_dtl
+                public ObservableCollection<TransDetail> tr_dtl
                     = new ObservableCollection<TransDetail>();
 
                 public class TransDetail
