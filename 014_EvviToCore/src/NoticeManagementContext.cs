@@ -24,6 +24,6 @@ namespace EvviTo.Core
         /// Defaults to "Master". Callers that pass nothing connect to the same database as
         /// MasterContext.
         /// </summary>
-        public NoticeManagementContext(string CnStr = "Master") : base(CnStr) { Database.SetInitializer<MasterContext>(null); }
+        public NoticeManagementContext(string CnStr = "Master") : base(CnStr) { Database.SetInitializer<NoticeManagementContext>(null); }
     }
 }
