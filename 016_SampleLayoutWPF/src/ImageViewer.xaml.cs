@@ -40,7 +40,7 @@ namespace SampleLayout.WPF
         private static void OnVisibleChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             ImageViewer viewer = sender as ImageViewer;
-            // Created on the first visibility change and reused after that, so the Tick handler is
+            // Created on the first call and reused after that, so the Tick handler is
             // attached only once.
             if (viewer.timer == null)
             {
@@ -69,6 +69,7 @@ namespace SampleLayout.WPF
             view=new TabNavigationView();
                 this.maingrid.Children.Clear();
             this.maingrid.Children.Add(this.view);
+            OnVisibleChanged(this, new DependencyPropertyChangedEventArgs(UIElement.VisibilityProperty, this.Visibility, this.Visibility));
         }
         
         void timer_Tick(object sender, EventArgs e)
