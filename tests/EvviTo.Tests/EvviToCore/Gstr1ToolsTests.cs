@@ -132,6 +132,39 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void CdnrAndCdnra_NoteLineAddedAfterDownload_EachLineSentOnceAndCounted()
+        {
+            const string ctin = "29AABCR1718E1ZL";
+            var gstr1 = new Gstr1
+            {
+                CreditDebitsRegDealer = new ObservableCollection<Gstr1.CreditDebitRegistredDealer>
+                {
+                    new Gstr1.CreditDebitRegistredDealer { CGSTIN = ctin, NoteNum = "CN-1", NoteDate = new DateTime(2024, 4, 20), NoteType = "C", InvoiceValue = 1770, PlaceOfSupply = "29", ReverseCharge = "N", InvoiceType = "R", LineNo = 1, Rate = 18, TaxableValue = 1000, IGSTAmt = 180, CheckSum = "A1", ctlUploadFlag = "" },
+                    new Gstr1.CreditDebitRegistredDealer { CGSTIN = ctin, NoteNum = "CN-1", NoteDate = new DateTime(2024, 4, 20), NoteType = "C", InvoiceValue = 1770, PlaceOfSupply = "29", ReverseCharge = "N", InvoiceType = "R", LineNo = 2, Rate = 18, TaxableValue = 500, IGSTAmt = 90, CheckSum = "", ctlUploadFlag = "" },
+                },
+                CreditDebitsRegDealerAmedment = new ObservableCollection<Gstr1.CreditDebitRegistredDealerAmendment>
+                {
+                    new Gstr1.CreditDebitRegistredDealerAmendment { CGSTIN = ctin, OriginalNoteNum = "CN-0", OriginalNoteDate = new DateTime(2024, 3, 5), NoteNum = "CN-2", NoteDate = new DateTime(2024, 4, 22), NoteType = "C", InvoiceValue = 1770, PlaceOfSupply = "29", ReverseCharge = "N", InvoiceType = "R", LineNo = 1, Rate = 18, TaxableValue = 1000, IGSTAmt = 180, CheckSum = "B1", ctlUploadFlag = "" },
+                    new Gstr1.CreditDebitRegistredDealerAmendment { CGSTIN = ctin, OriginalNoteNum = "CN-0", OriginalNoteDate = new DateTime(2024, 3, 5), NoteNum = "CN-2", NoteDate = new DateTime(2024, 4, 22), NoteType = "C", InvoiceValue = 1770, PlaceOfSupply = "29", ReverseCharge = "N", InvoiceType = "R", LineNo = 2, Rate = 18, TaxableValue = 500, IGSTAmt = 90, CheckSum = "", ctlUploadFlag = "" },
+                },
+            };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            Assert.Equal(2, GSTR1Tools.AssignCdnrtoJson(gstr1, jGstr1, ref processed, 500));     // lines written
+            Assert.Equal(2, GSTR1Tools.AssignCdnratoJson(gstr1, jGstr1, ref processed, 500));
+
+            Assert.Single(jGstr1.cdnr.Single().nt);                                              // one note CN-1, not one per checksum
+            var cdnrItems = jGstr1.cdnr.Single().nt.SelectMany(n => n.itms).ToList();
+            Assert.Equal(2, cdnrItems.Count);                                                    // no line under two notes
+            Assert.Equal(1500.0, cdnrItems.Sum(i => i.itm_det.txval));
+            Assert.Single(jGstr1.cdnra.Single().nt);
+            var cdnraItems = jGstr1.cdnra.Single().nt.SelectMany(n => n.itms).ToList();
+            Assert.Equal(2, cdnraItems.Count);
+            Assert.Equal(270.0, cdnraItems.Sum(i => i.itm_det.iamt));
+        }
+
+        [Fact]
         public void DocIssued_TwoGroups_BothSent()
         {
             var gstr1 = new Gstr1 { DocIssued = new ObservableCollection<Gstr1.DocumentIssued>
