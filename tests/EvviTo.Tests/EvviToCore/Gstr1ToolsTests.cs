@@ -165,6 +165,43 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void EcomB2bUrp2bB2ba_EachInvoiceOnceUnderItsOwnRecipientAndSupplier()
+        {
+            var gstr1 = new Gstr1
+            {
+                EcomB2bDetail = new ObservableCollection<Gstr1.DBEcomB2bDetail>
+                {
+                    new Gstr1.DBEcomB2bDetail { RTIN = "29AABCR1718E1ZL", STIN = "27AAAAA0000A1Z5", InvNo = "E-1", InvoiceDate = new DateTime(2024, 4, 5), InvoiceType = "R", SupplyType = "INTER", POS = "29", SupplierInvoiceVal = 1770, SrNo = 1, Rate = 18, TaxableValue = 1000, IGSTAmt = 180, Checksum = "A1", ActionFlag = "", ctlUploadFlag = "" },
+                    new Gstr1.DBEcomB2bDetail { RTIN = "29AABCR1718E1ZL", STIN = "27AAAAA0000A1Z5", InvNo = "E-1", InvoiceDate = new DateTime(2024, 4, 5), InvoiceType = "R", SupplyType = "INTER", POS = "29", SupplierInvoiceVal = 1770, SrNo = 2, Rate = 18, TaxableValue = 500, IGSTAmt = 90, Checksum = "", ActionFlag = "", ctlUploadFlag = "" },
+                },
+                EcomUrpToBDetail = new ObservableCollection<Gstr1.DBEcomUrpToBDetail>
+                {
+                    new Gstr1.DBEcomUrpToBDetail { RTIN = "29AABCR1718E1ZL", InvNo = "U-1", InvoiceDate = new DateTime(2024, 4, 6), InvoiceType = "R", SupplyType = "INTER", POS = "29", SupplierInvoiceVal = 1180, SrNo = 1, Rate = 18, TaxableValue = 1000, IGSTAmt = 180, ActionFlag = "", ctlUploadFlag = "" },
+                    new Gstr1.DBEcomUrpToBDetail { RTIN = "33AABCT3518Q1ZW", InvNo = "U-2", InvoiceDate = new DateTime(2024, 4, 7), InvoiceType = "R", SupplyType = "INTER", POS = "33", SupplierInvoiceVal = 590, SrNo = 1, Rate = 18, TaxableValue = 500, IGSTAmt = 90, ActionFlag = "", ctlUploadFlag = "" },
+                },
+                EcomB2baDetail = new ObservableCollection<Gstr1.DBEcomB2baDetail>
+                {
+                    new Gstr1.DBEcomB2baDetail { RTIN = "29AABCR1718E1ZL", STIN = "27AAAAA0000A1Z5", InvNo = "A-1", OriginalInvNo = "O-1", InvoiceDate = new DateTime(2024, 4, 8), OriginalInvoiceDate = new DateTime(2024, 3, 8), InvoiceType = "R", SupplyType = "INTER", POS = "29", SupplierInvoiceVal = 1180, SrNo = 1, Rate = 18, TaxableValue = 1000, IGSTAmt = 180, ActionFlag = "", ctlUploadFlag = "" },
+                    new Gstr1.DBEcomB2baDetail { RTIN = "29AABCR1718E1ZL", STIN = "24AAACB1234F1Z5", InvNo = "A-1", OriginalInvNo = "O-1", InvoiceDate = new DateTime(2024, 4, 8), OriginalInvoiceDate = new DateTime(2024, 3, 8), InvoiceType = "R", SupplyType = "INTER", POS = "29", SupplierInvoiceVal = 1180, SrNo = 1, Rate = 18, TaxableValue = 500, IGSTAmt = 90, ActionFlag = "", ctlUploadFlag = "" },
+                    new Gstr1.DBEcomB2baDetail { RTIN = "29AABCR1718E1ZL", STIN = "24AAACB1234F1Z5", InvNo = "A-2", OriginalInvNo = "O-2", InvoiceDate = new DateTime(2024, 4, 8), OriginalInvoiceDate = new DateTime(2024, 3, 8), InvoiceType = "R", SupplyType = "INTER", POS = "29", SupplierInvoiceVal = 295, SrNo = 1, Rate = 18, TaxableValue = 250, IGSTAmt = 45, ActionFlag = "", ctlUploadFlag = "" },
+                },
+            };
+            var jGstr1 = new Gstr1Json();
+            int processed = 0;
+
+            GSTR1Tools.AssignEcomB2BtoJson(gstr1, jGstr1, ref processed, 500);
+            GSTR1Tools.AssignEcomURP2BtoJson(gstr1, jGstr1, ref processed, 500);
+            GSTR1Tools.AssignEcomaB2BatoJson(gstr1, jGstr1, ref processed, 500);
+
+            var b2bInv = jGstr1.ecom.b2b.Single().inv.Single();                                 // one invoice E-1, not one per checksum
+            Assert.Equal(2, b2bInv.itms.Count);
+            Assert.Equal(new[] { "U-1", "U-2" }, jGstr1.ecom.urp2b.Select(r => r.inv.Single().inum));
+            // one recipient, two suppliers, both with an invoice numbered A-1: each keeps only its own invoices and lines
+            Assert.Equal(new[] { "A-1:180", "A-1:90 A-2:45" }, jGstr1.ecoma.b2ba.Select(r => string.Join(" ", r.inv.Select(i => i.inum + ":" + string.Join("/", i.itms.Select(t => t.itm_det.iamt))))));
+            Assert.Equal(6, processed);                                                          // each invoice counted once
+        }
+
+        [Fact]
         public void DocIssued_TwoGroups_BothSent()
         {
             var gstr1 = new Gstr1 { DocIssued = new ObservableCollection<Gstr1.DocumentIssued>
