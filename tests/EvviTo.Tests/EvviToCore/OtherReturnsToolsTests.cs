@@ -39,6 +39,44 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void Gstr1A_InvoiceLinesDifferingInChecksumOrUploadFlag_AreSentAsOneInvoiceWithItsLines()
+        {
+            var date = new DateTime(2024, 7, 5);
+            var gstr1A = new Gstr1
+            {
+                B2BInvs = new ObservableCollection<Gstr1.B2BInv>
+                {
+                    new Gstr1.B2BInv { CTIN = "27AAAAA0000A1Z5", InvoiceNum = "A-1", InvoiceDate = date, InvoiceValue = 236, InvoiceType = "R", POS = "27", LineNo = 1, Rate = 18, TaxableValue = 100, CheckSum = "X", ctlUploadFlag = "" },
+                    new Gstr1.B2BInv { CTIN = "27AAAAA0000A1Z5", InvoiceNum = "A-1", InvoiceDate = date, InvoiceValue = 236, InvoiceType = "R", POS = "27", LineNo = 2, Rate = 18, TaxableValue = 100, CheckSum = "Y", ctlUploadFlag = "" },
+                },
+                B2CLInvs = new ObservableCollection<Gstr1.B2CLInv>
+                {
+                    new Gstr1.B2CLInv { POS = "29", InvoiceNum = "L-1", InvoiceDate = date, InvoiceValue = 300000, LineNo = 1, Rate = 18, TaxableValue = 150000, ctlUploadFlag = "" },
+                    new Gstr1.B2CLInv { POS = "29", InvoiceNum = "L-1", InvoiceDate = date, InvoiceValue = 300000, LineNo = 2, Rate = 12, TaxableValue = 100000, ctlUploadFlag = "V" },
+                },
+                EcomUrpToBDetail = new ObservableCollection<Gstr1.DBEcomUrpToBDetail>
+                {
+                    new Gstr1.DBEcomUrpToBDetail { RTIN = "29BBBBB0000B1Z5", InvNo = "U-1", InvoiceDate = date, InvoiceType = "R", SrNo = 1, Rate = 18, TaxableValue = 100, Checksum = "X", ctlUploadFlag = "" },
+                    new Gstr1.DBEcomUrpToBDetail { RTIN = "29BBBBB0000B1Z5", InvNo = "U-1", InvoiceDate = date, InvoiceType = "R", SrNo = 2, Rate = 5, TaxableValue = 100, Checksum = "Y", ctlUploadFlag = "" },
+                    new Gstr1.DBEcomUrpToBDetail { RTIN = "29BBBBB0000B1Z5", InvNo = "U-0", InvoiceDate = date, InvoiceType = "R", SrNo = 1, Rate = 18, TaxableValue = 50, ctlUploadFlag = "U" },
+                },
+            };
+            var jGstr1A = new Gstr1AJson();
+            int processed = 0;
+
+            GSTR1ATools.AssignB2BtoJson(gstr1A, jGstr1A, ref processed, 500);
+            GSTR1ATools.AssignB2CLtoJson(gstr1A, jGstr1A, ref processed, 500);
+            GSTR1ATools.AssignEcomURP2BtoJson(gstr1A, jGstr1A, ref processed, 500);
+
+            Assert.Equal(2, jGstr1A.b2b.Single().inv.Single().itms.Count);
+            Assert.Equal(2, jGstr1A.b2cl.Single().inv.Single().itms.Count);
+            var urp2b = jGstr1A.ecom.urp2b.Single().inv.Single();   // the uploaded invoice U-0 stays out
+            Assert.Equal("U-1", urp2b.inum);
+            Assert.Equal(2, urp2b.itms.Count);
+            Assert.Equal(3, processed);
+        }
+
+        [Fact]
         public void Gstr2_EcommerceInvoices_SkipUploadedRowsByTheirLetterFlag()
         {
             var date = new DateTime(2024, 7, 1);
