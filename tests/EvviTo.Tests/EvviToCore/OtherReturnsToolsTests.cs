@@ -77,6 +77,45 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void Gstr1A_AdvancesAndNotes_OneEntryPerGroup_UploadedRowsLeftOut()
+        {
+            var date = new DateTime(2024, 7, 9);
+            var gstr1A = new Gstr1
+            {
+                TaxLiabilities = new ObservableCollection<Gstr1.TaxLiability>
+                {
+                    new Gstr1.TaxLiability { POS = "29", SupplyType = "INTER", Rate = 5, AdvanceReceivedAmt = 100, IGSTAmt = 5, ctlUploadFlag = "" },
+                    new Gstr1.TaxLiability { POS = "29", SupplyType = "INTER", Rate = 18, AdvanceReceivedAmt = 100, IGSTAmt = 18, ctlUploadFlag = "V" },
+                },
+                taxPaid = new ObservableCollection<Gstr1.TaxPaid>
+                {
+                    new Gstr1.TaxPaid { POS = "27", SupplyType = "INTRA", Rate = 5, AdvanceAdjustedAmount = 200, CGSTAmt = 5, SGSTAmt = 5, ctlUploadFlag = "" },
+                    new Gstr1.TaxPaid { POS = "27", SupplyType = "INTRA", Rate = 12, AdvanceAdjustedAmount = 300, CGSTAmt = 18, SGSTAmt = 18, ctlUploadFlag = "U" },
+                },
+                CreditDebitsRegDealer = new ObservableCollection<Gstr1.CreditDebitRegistredDealer>
+                {
+                    new Gstr1.CreditDebitRegistredDealer { CGSTIN = "27AAAAA0000A1Z5", NoteType = "C", NoteNum = "N-1", NoteDate = date, LineNo = 1, Rate = 18, TaxableValue = 100, CheckSum = "X", ctlUploadFlag = "" },
+                    new Gstr1.CreditDebitRegistredDealer { CGSTIN = "27AAAAA0000A1Z5", NoteType = "C", NoteNum = "N-1", NoteDate = date, LineNo = 2, Rate = 5, TaxableValue = 100, CheckSum = "Y", ctlUploadFlag = "" },
+                    new Gstr1.CreditDebitRegistredDealer { CGSTIN = "27AAAAA0000A1Z5", NoteType = "C", NoteNum = "N-0", NoteDate = date, LineNo = 1, Rate = 18, TaxableValue = 50, ctlUploadFlag = "U" },
+                },
+            };
+            var jGstr1A = new Gstr1AJson();
+            int processed = 0;
+
+            GSTR1ATools.AssignATtoJson(gstr1A, jGstr1A, ref processed, 500);
+            GSTR1ATools.AssignTaxPaidtoJson(gstr1A, jGstr1A, ref processed, 500);
+            int cdnrLines = GSTR1ATools.AssignCdnrtoJson(gstr1A, jGstr1A, ref processed, 500);
+
+            Assert.Equal(new[] { 5.0, 18.0 }, jGstr1A.at.Single().itms.Select(i => i.rt));   // one entry for POS 29 whatever the upload flags
+            Assert.Equal(200.0, jGstr1A.txpd.Single().itms.Single().ad_amt);
+            var note = jGstr1A.cdnr.Single().nt.Single();
+            Assert.Equal("N-1", note.nt_num);
+            Assert.Equal(2, note.itms.Count);
+            Assert.Equal(2, cdnrLines);
+            Assert.Equal(3, processed);
+        }
+
+        [Fact]
         public void Gstr2_EcommerceInvoices_SkipUploadedRowsByTheirLetterFlag()
         {
             var date = new DateTime(2024, 7, 1);
