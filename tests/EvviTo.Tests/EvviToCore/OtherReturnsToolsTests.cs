@@ -141,6 +141,43 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void Gstr2_UploadJson_SendsEachInvoiceAndNoteOnceWithItsOwnItems()
+        {
+            var date = new DateTime(2024, 7, 1);
+            var gstr2 = new Gstr2
+            {
+                B2BInvs = new ObservableCollection<Gstr2.B2BInv>
+                {
+                    new Gstr2.B2BInv { CTIN = "07CCCCC0000C1Z5", InvoiceNum = "B-1", InvoiceDate = date, InvoiceValue = 236, InvoiceType = "R", POS = "07", ReverseCharge = "N", ctlUploadFlag = "", LineNo = 1, Rate = 18, TaxableValue = 100, IGSTAmt = 18 },
+                    new Gstr2.B2BInv { CTIN = "07CCCCC0000C1Z5", InvoiceNum = "B-1", InvoiceDate = date, InvoiceValue = 236, InvoiceType = "R", POS = "07", ReverseCharge = "N", ctlUploadFlag = "U", ActionFlag = "M", LineNo = 2, Rate = 18, TaxableValue = 100, IGSTAmt = 18 },
+                },
+                B2BAInvs = new ObservableCollection<Gstr2.B2BAInv>
+                {
+                    new Gstr2.B2BAInv { CTIN = "07CCCCC0000C1Z5", InvoiceNum = "BA-1", InvoiceDate = date, OriginalInvoiceNum = "B-0", OriginalInvoiceDate = date, InvoiceValue = 118, InvoiceType = "R", POS = "07", LineNo = 1, Rate = 18, TaxableValue = 100, IGSTAmt = 18 },
+                },
+                CreditDebits = new ObservableCollection<Gstr2.CreditDebit>
+                {
+                    new Gstr2.CreditDebit { CTIN = "07CCCCC0000C1Z5", NoteType = "C", NoteNum = "CN-1", NoteDate = date, InvoiceNum = "B-1", InvoiceDate = date, NoteValue = 59, LineNo = 1, Rate = 18, TaxableValue = 50, IGSTAmt = 9 },
+                    new Gstr2.CreditDebit { CTIN = "07CCCCC0000C1Z5", NoteType = "C", NoteNum = "CN-2", NoteDate = date, InvoiceNum = "B-1", InvoiceDate = date, NoteValue = 118, LineNo = 1, Rate = 18, TaxableValue = 100, IGSTAmt = 18 },
+                },
+            };
+
+            var uploaded = new Gstr2Json();
+            GSTR2Tools.AssignB2BtoJson(gstr2, uploaded);
+            GSTR2Tools.AssignCDNtoJson(gstr2, uploaded);
+            var generated = new Gstr2Json();
+            GSTR2Tools.GenerateB2BtoJson(gstr2, generated);
+            GSTR2Tools.GenerateB2BAtoJson(gstr2, generated);
+
+            Assert.Equal(2, uploaded.b2b.Single().inv.Single().itms.Count);
+            Assert.Equal(2, generated.b2b.Single().inv.Single().itms.Count);
+            Assert.Equal(100, generated.b2ba.Single().inv.Single().itms.Single().itm_det.txval);
+            var notes = uploaded.cdn.Single().nt;
+            Assert.Equal(new[] { "CN-1", "CN-2" }, notes.Select(n => n.nt_num));
+            Assert.Equal(new[] { 50.0, 100.0 }, notes.Select(n => n.itms.Single().itm_det.txval));
+        }
+
+        [Fact]
         public void Gstr6_CreditDebitNoteLookup_FallsBackToTheCounterpartysOpenNotes()
         {
             var gstr6 = new Gstr6
