@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using EvviTo.Core;
 using EvviTo.JsonModels;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace EvviTo.Tests.EvviToCore
@@ -175,6 +176,41 @@ namespace EvviTo.Tests.EvviToCore
             var notes = uploaded.cdn.Single().nt;
             Assert.Equal(new[] { "CN-1", "CN-2" }, notes.Select(n => n.nt_num));
             Assert.Equal(new[] { 50.0, 100.0 }, notes.Select(n => n.itms.Single().itm_det.txval));
+        }
+
+        [Fact]
+        public void Gstr2_ReturnSummary_NilTotalsSurviveTheJsonAndReadBack()
+        {
+            var gstr2Return = new Gstr2Return
+            {
+                Gstr2Summaries = new ObservableCollection<Gstr2Return.Gstr2Summary>
+                {
+                    new Gstr2Return.Gstr2Summary
+                    {
+                        GSTIN = "07AAAAA0000A1Z5", ReturnPeriod = "072024",
+                        SectionSummaries = new ObservableCollection<Gstr2Return.Gstr2Summary.SectionSummary>
+                        {
+                            new Gstr2Return.Gstr2Summary.SectionSummary { SectionName = "B2B", RecordCount = 1, TotalTaxableValue = 100,
+                                CounterPartySummaries = new ObservableCollection<Gstr2Return.Gstr2Summary.SectionSummary.CounterPartySummary>() },
+                        },
+                        NilSectionSummaries = new ObservableCollection<Gstr2Return.Gstr2Summary.NilSecSummary>
+                        {
+                            new Gstr2Return.Gstr2Summary.NilSecSummary { RecordCount = 1, TotalNilInwardSupply = 500, TotalExemptedInwardSupply = 200 },
+                        },
+                    },
+                },
+            };
+            var json = new GSTR2ReturnJson();
+
+            GSTR2ReturnTools.AssignSummarytoJson(gstr2Return, json);
+            var readBack = new Gstr2Return();
+            GSTR2ReturnTools.ExtractSummaryFromJSon(JsonConvert.DeserializeObject<GSTR2ReturnJson>(JsonConvert.SerializeObject(json)), readBack);
+
+            var summary = readBack.Gstr2Summaries.Single();
+            Assert.Equal("B2B", summary.SectionSummaries.Single().SectionName);
+            var nil = summary.NilSectionSummaries.Single();
+            Assert.Equal(500, nil.TotalNilInwardSupply);
+            Assert.Equal(200, nil.TotalExemptedInwardSupply);
         }
 
         [Fact]
