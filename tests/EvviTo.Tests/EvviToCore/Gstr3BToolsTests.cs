@@ -61,5 +61,19 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Empty(auto.DetailsEligibleItcInSupplyISD);
             Assert.Equal(("3_Part A", 6.0), auto.DetailsEligibleItcReversedOther.Select(x => (x.PointNo, x.Igst.Value)).Single());
         }
+
+        [Fact]
+        public void ReturnWithUnfilledAmounts_ModelToPortalJson_NullAmountsOpenNoItcOrInwardEntries()
+        {
+            var gstr3b = new GSTR3B { IMPGIGSTAmt = 500, GSTInter = 100 };     // every other amount left null, as in an unfilled record
+            var jGstr3b = new GSTR3BJson();
+
+            GSTR3BTools.AssignDetailstoJson(gstr3b, jGstr3b);
+
+            Assert.Equal(new[] { ("IMPG", 500.0) }, jGstr3b.itc_elg.itc_avl.Select(x => (x.ty, x.iamt)));
+            Assert.Null(jGstr3b.itc_elg.itc_rev);
+            Assert.Null(jGstr3b.itc_elg.itc_inelg);
+            Assert.Equal(new[] { ("GST", 100.0) }, jGstr3b.inward_sup.isup_details.Select(x => (x.ty, x.inter)));
+        }
     }
 }
