@@ -77,5 +77,33 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal(new[] { 1000.0, 100.0 }, jGstr4.at[0].itms.Select(i => i.ad_amt));
             Assert.Empty(jGstr4.txpd);                                 // the only adjustment is already uploaded
         }
+
+        [Fact]
+        public void CreditDebitNotesStoredAsLineRows_ModelToPortalJson_OneNotePerNoteWithNumberedLines()
+        {
+            Func<int, double, Gstr4.CreditDebit> regLine = (line, txval) => new Gstr4.CreditDebit
+            {
+                CTIN = "27BBBBB0000B1Z5", NoteNum = "CN-4", NoteDate = new DateTime(2024, 6, 10), NoteType = "C", NoteValue = 1680,
+                LineNo = line, Rate = 12, TaxableValue = txval, ctlUploadFlag = ""
+            };
+            Func<double, Gstr4.CDNur> unregLine = txval => new Gstr4.CDNur
+            {
+                NoteNum = "CU-1", NoteDate = new DateTime(2024, 6, 11), NoteType = "D", InvoiceType = "B2CL", NoteValue = 560,
+                Rate = 12, TaxableValue = txval, ctlUploadFlag = ""                // LineNo left 0
+            };
+            var gstr4 = new Gstr4
+            {
+                CreditDebits = new ObservableCollection<Gstr4.CreditDebit> { regLine(1, 1000), regLine(2, 500) },
+                CreditDebitsUnregister = new ObservableCollection<Gstr4.CDNur> { unregLine(300), unregLine(200) },
+            };
+            var jGstr4 = new Gstr4Json();
+
+            GSTR4Tools.AssignCDNtoJson(gstr4, jGstr4);
+            GSTR4Tools.AssignCdnUrtoJson(gstr4, jGstr4);
+
+            var note = jGstr4.cdnr.Single().nt.Single();                      // two line rows are one note
+            Assert.Equal(new[] { 1, 2 }, note.itms.Select(i => i.num));
+            Assert.Equal(new[] { 1, 2 }, jGstr4.cdnur.Single().itms.Select(i => i.num));   // a zero LineNo takes the running number
+        }
     }
 }
