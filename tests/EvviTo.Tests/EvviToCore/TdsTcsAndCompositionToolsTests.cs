@@ -35,6 +35,30 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void Gstr7_TdsAmendments_GroupedPerDeductee_KeepTheOriginalAmountAndMonth()
+        {
+            var gstr7 = new GSTR7
+            {
+                Tdsa = new ObservableCollection<GSTR7.TDSA>
+                {
+                    new GSTR7.TDSA { GSTIN = "29EEEEE0000E1Z5", OriginalGSTIN = "29EEEEE0000E1Z5", Originalmonth = "072024", OriginalAmountDeducted = 200000, InvoiceNum = "T-1", InvoiceValue = 300000, AmountDeducted = 250000, CGSTAmt = 2500, SGSTAmt = 2500, ctlUploadFlag = "" },
+                },
+            };
+            var jGstr7 = new GSTR7Json();
+
+            GSTR7Tools.AssignTDSAtoJson(gstr7, jGstr7);
+            string text = JsonConvert.SerializeObject(jGstr7, APITools.jsonSettings);
+            var inv = JObject.Parse(text)["tdsa"].Single()["inv"].Single();
+            Assert.Equal(200000.0, (double)inv["oamt_ded"]);
+            Assert.Equal("072024", (string)inv["omonth"]);
+
+            var back = new GSTR7();
+            GSTR7Tools.ExtractTDSADetailsFromJSon(JsonConvert.DeserializeObject<GSTR7Json>(text, APITools.jsonSettings), back);
+            Assert.Equal(200000, back.Tdsa.Single().OriginalAmountDeducted);
+            Assert.Equal("072024", back.Tdsa.Single().Originalmonth);
+        }
+
+        [Fact]
         public void Gstr2X_TdsCreditsDownloaded_BecomeOneRowEach()
         {
             var json = JsonConvert.DeserializeObject<GSTR2XJson>(
