@@ -214,6 +214,39 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void Gstr6_AmendedInvoicesAndNotes_SharingANumber_EachCarryOnlyTheirOwnLines()
+        {
+            var date = new DateTime(2024, 7, 1);
+            var gstr6 = new Gstr6
+            {
+                B2BAInvs = new ObservableCollection<Gstr6.B2BAInv>
+                {
+                    new Gstr6.B2BAInv { CTIN = "33DDDDD0000D1Z5", InvoiceNum = "A-1", InvoiceDate = date, InvoiceValue = 118, OriginalInvoiceNum = "O-1", LineNo = 1, TaxableValue = 100, IGSTAmt = 18, ctlUploadFlag = "" },
+                    new Gstr6.B2BAInv { CTIN = "33DDDDD0000D1Z5", InvoiceNum = "A-1", InvoiceDate = date, InvoiceValue = 118, OriginalInvoiceNum = "O-2", LineNo = 1, TaxableValue = 100, IGSTAmt = 18, ctlUploadFlag = "" },
+                },
+                CreditDebit = new ObservableCollection<Gstr6.CDN>
+                {
+                    new Gstr6.CDN { CTIN = "33DDDDD0000D1Z5", NoteNum = "N-1", NoteDate = date, NoteType = "C", InvoiceNum = "I-1", InvoiceValue = 59, LineNo = 1, TaxableValue = 50, IGSTAmt = 9, ctlUploadFlag = "" },
+                    new Gstr6.CDN { CTIN = "33DDDDD0000D1Z5", NoteNum = "N-1", NoteDate = date, NoteType = "C", InvoiceNum = "I-2", InvoiceValue = 59, LineNo = 1, TaxableValue = 50, IGSTAmt = 9, ctlUploadFlag = "" },
+                },
+                CreditDebitAmedment = new ObservableCollection<Gstr6.CDNA>
+                {
+                    new Gstr6.CDNA { CTIN = "33DDDDD0000D1Z5", NoteNum = "N-2", NoteDate = date, NoteType = "C", Reason = "R1", InvoiceValue = 59, LineNo = 1, TaxableValue = 50, IGSTAmt = 9, ctlUploadFlag = "" },
+                    new Gstr6.CDNA { CTIN = "33DDDDD0000D1Z5", NoteNum = "N-2", NoteDate = date, NoteType = "C", Reason = "R2", InvoiceValue = 59, LineNo = 1, TaxableValue = 50, IGSTAmt = 9, ctlUploadFlag = "" },
+                },
+            };
+            var jGstr6 = new Gstr6Json();
+
+            GSTR6Tools.AssignB2BAtoJson(gstr6, jGstr6);
+            GSTR6Tools.AssignCDNtoJson(gstr6, jGstr6);
+            GSTR6Tools.AssignCDNAtoJson(gstr6, jGstr6);
+
+            Assert.Equal(new[] { 1, 1 }, jGstr6.b2ba.Single().inv.Select(inv => inv.itms.Count));   // no line is sent twice
+            Assert.Equal(new[] { 1, 1 }, jGstr6.cdn.Single().nt.Select(nt => nt.itms.Count));
+            Assert.Equal(new[] { 1, 1 }, jGstr6.cdna.Single().nt.Select(nt => nt.itms.Count));
+        }
+
+        [Fact]
         public void Gstr6_CreditDebitNoteLookup_FallsBackToTheCounterpartysOpenNotes()
         {
             var gstr6 = new Gstr6
