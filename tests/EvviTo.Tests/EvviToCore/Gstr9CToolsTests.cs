@@ -58,5 +58,26 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal("Y", back.CertificateTextDetailsPartB1.Single().IsHave);
             Assert.Equal(new[] { ("Balance Sheet", "D1"), ("Otherdocument Details 1", "D2") }, back.DocumentUploadDetails.Select(d => (d.DocumentType, d.DocumentID)));
         }
+
+        [Fact]
+        public void OffsetLiability_Table17_SumsEveryPayableRow()
+        {
+            var gstr9C = new Gstr9C
+            {
+                TaxPayableAndOffsetLiabilityDetails = new ObservableCollection<Gstr9C.TaxPayableAndOffsetLiability>
+                {
+                    new Gstr9C.TaxPayableAndOffsetLiability { CgstTaxPayable = 100, CgstTaxPaid = 100, SgstTaxPayable = 100, SgstTaxPaid = 100 },
+                    new Gstr9C.TaxPayableAndOffsetLiability { CgstFeesPayable = 50, CgstFeesPaid = 50, SgstFeesPayable = 50, SgstFeesPaid = 50 },
+                },
+            };
+            var jGstr9C = new GSTR9CJson { gstr9cdata = new GSTR9CJson.GSTR9CData { audited_data = new GSTR9CJson.GSTR9CData.GSTR9CAuditedData() } };
+
+            GSTR9CTools.AssignOffsetLiability(gstr9C, jGstr9C);
+
+            var data = jGstr9C.gstr9cdata.audited_data;
+            Assert.Equal(2, data.offset.Count);
+            Assert.Equal((150.0, 150.0), (data.table17.central_tax.txpyble, data.table17.central_tax.txpaid));
+            Assert.Equal((150.0, 150.0), (data.table17.state_tax.txpyble, data.table17.state_tax.txpaid));
+        }
     }
 }
