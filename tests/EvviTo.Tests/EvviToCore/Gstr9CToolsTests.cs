@@ -79,5 +79,40 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal((150.0, 150.0), (data.table17.central_tax.txpyble, data.table17.central_tax.txpaid));
             Assert.Equal((150.0, 150.0), (data.table17.state_tax.txpyble, data.table17.state_tax.txpaid));
         }
+
+        [Fact]
+        public void Gstr9Records_FillStatementTablesThatHaveNoRows()
+        {
+            // A statement loaded with its tables present but empty.
+            var gstr9C = new Gstr9C
+            {
+                Gstr9CId = 7,
+                Table5_ReconciliationOfGrossTurnover = new ObservableCollection<Gstr9C.Table5ReconciliationOfGrossTurnover>(),
+                Table7_ReconciliationOfTaxableTurnover = new ObservableCollection<Gstr9C.Table7ReconciliationOfTaxableTurnover>(),
+                Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable = new ObservableCollection<Gstr9C.Table9ReconciliationOfRateWiseLiabilityAndAmtPayable>(),
+                Table12_ReconciliationOfNetItc = new ObservableCollection<Gstr9C.Table12ReconciliationOfNetItc>(),
+                Table14_ReconciliationOfItcDeclInGstr9WithItcAvail = new ObservableCollection<Gstr9C.Table14ReconciliationOfItcDeclInGstr9WithItcAvail>(),
+            };
+            var itc = new GSTR9CJson.TaxWithCgstSgstIgstAndCess { cgst = 100, sgst = 100, igst = 50 };
+            var reply = new GSTR9ToGSTR9CJson
+            {
+                gstr9_to_gstr9c = new GSTR9ToGSTR9CJson.GSTR9ToGSTR9
+                {
+                    table5 = new GSTR9ToGSTR9CJson.GSTR9ToGSTR9.Table5 { annul_turn_decl = 100000 },
+                    table7 = new GSTR9ToGSTR9CJson.GSTR9ToGSTR9.Table7 { tax_turn_annul = 90000 },
+                    table9 = new GSTR9ToGSTR9CJson.GSTR9ToGSTR9.Table9 { tot_amt_paid = new GSTR9CJson.TaxWithCgstSgstIgstAndCess { cgst = 9000, sgst = 9000 } },
+                    table12 = new GSTR9ToGSTR9CJson.GSTR9ToGSTR9.Table12 { itc_claimedfrom9 = itc },
+                    table14 = new GSTR9ToGSTR9CJson.GSTR9ToGSTR9.Table14 { itc_claimedfrom9 = itc },
+                },
+            };
+
+            GSTR9CTools.ExtractGstr9ToGstr9CJsonData(reply, gstr9C);
+
+            Assert.Equal((100000.0, 7), (gstr9C.Table5_ReconciliationOfGrossTurnover.Single().AnnualTurnoverDeclaredInGstr9.Value, gstr9C.Table5_ReconciliationOfGrossTurnover.Single().Gstr9CId));
+            Assert.Equal(90000.0, gstr9C.Table7_ReconciliationOfTaxableTurnover.Single().TaxableTurnoverDeclaredInGstr9);
+            Assert.Equal(9000.0, gstr9C.Table9_ReconciliationOfRateWiseLiabilityAndAmtPayable.Single().TotalAmtPaidCgst);
+            Assert.Equal(250.0, gstr9C.Table12_ReconciliationOfNetItc.Single().ItcClaimInGstr9);
+            Assert.Equal(250.0, gstr9C.Table14_ReconciliationOfItcDeclInGstr9WithItcAvail.Single().ItcClaimedInGstr9);
+        }
     }
 }
