@@ -1,4 +1,4 @@
-// The GSTR-1 error grid's double-click of another version of this screen, split from GSTR1Upload.27.xaml.cs: it opens
+// The GSTR-1 error grid's double-click of another version of this screen, split from GSTR1Upload.FileReturn.cs: it opens
 // an error detail window (Pages.GSTR1DetailData) from GSTRInvDetailView and DataSourceReturn, which exist nowhere in the
 // project; kept out of the build (see README). The screen's handler is GSTR1Upload.71's sfError_CellDoubleTapped.
 using EvviTo.Controls.Reconciliation;
