@@ -1,4 +1,4 @@
-// The GSTR-4 context menu's handlers of another version of this screen, split from GSTR4Upload.35.xaml.cs: OnDeleteClick
+// The GSTR-4 context menu's handlers of another version of this screen, split from GSTR4Upload.ControlsAndLayout.cs: OnDeleteClick
 // and OnPreviewSheetClick read BALGSTN, ReturnEntity, RecordStatus, DBFunction, LoadMasters and ucm, which exist nowhere in
 // the project (nor do the namespaces used below but System.Windows), and all six clash with the screen's own; kept out of
 // the build (see README). The screen's handlers are GSTR4Upload.12's OnDeleteClick, OnPreviewSheetClick and
