@@ -1,5 +1,5 @@
 // The GSTR-9 auto-fill of the GSTR-9C upload written against another program's data layer (PrintReportWithData,
-// Utilities, a saved-return document with HSN and refund tables): moved here from GSTR9CUploadNew.11.xaml.cs, kept out
+// Utilities, a saved-return document with HSN and refund tables): moved here from GSTR9CUploadNew.BlankRowsAndCashBalance.cs, kept out
 // of the build (see README). The screen's GSTR-9 auto-fill from the database is Autofill_button_Click (UCMain_GSTR9C_New).
 using Syncfusion.UI.Xaml.Grid;
 using System;
