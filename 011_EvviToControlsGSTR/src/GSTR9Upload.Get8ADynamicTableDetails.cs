@@ -13,7 +13,7 @@ namespace EvviTo.Controls.GSTR
 {
     // Table 8A download written against another program's API layer (Gstr9Api,
     // DataConvertionFromJSONModel and IsWaitCursor exist nowhere in this project); nothing calls it.
-    // Moved here from GSTR9Upload.30.xaml.cs so that file builds; kept out of the build.
+    // Moved here from GSTR9Upload.DependencyProperties.cs so that file builds; kept out of the build.
     public partial class GSTR9Upload
     {
         /// <summary>
