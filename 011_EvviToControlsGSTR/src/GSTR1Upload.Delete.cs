@@ -1,5 +1,5 @@
 // GSTR1Upload's OnDeleteClick (the grids' "Delete" menu item, hooked by the layout), which no piece
-// holds; written as GSTR1AUpload's (.14) is: the schedules' row types and keys are the same.
+// holds; written as GSTR1AUpload's (GSTR1AUpload.DeleteRows.cs) is: the schedules' row types and keys are the same.
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

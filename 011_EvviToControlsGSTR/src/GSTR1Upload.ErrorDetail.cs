@@ -1,6 +1,6 @@
 // The GSTR-1 error grid's double-click of another version of this screen, split from GSTR1Upload.FileReturn.cs: it opens
 // an error detail window (Pages.GSTR1DetailData) from GSTRInvDetailView and DataSourceReturn, which exist nowhere in the
-// project; kept out of the build (see README). The screen's handler is GSTR1Upload.71's sfError_CellDoubleTapped.
+// project; kept out of the build (see README). The screen's handler is GSTR1Upload.ErrorGridDoubleTap.cs's sfError_CellDoubleTapped.
 using EvviTo.Controls.Reconciliation;
 using Syncfusion.UI.Xaml.Grid;
 using Syncfusion.Linq;

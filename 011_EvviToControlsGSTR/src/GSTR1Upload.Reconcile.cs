@@ -1,5 +1,5 @@
-// ProcessB2BDataAndCount, which the reconciliation (frmGSTR1Upload, .59) awaits and no piece
-// holds, written as its CDN twin ProcessCDNDataAndCount (.74) is, for the B2B invoices; and the
+// ProcessB2BDataAndCount, which the reconciliation (frmGSTR1Upload, GSTR1Upload.ReconcileLoadB2BMatch.cs) awaits and no piece
+// holds, written as its CDN twin ProcessCDNDataAndCount (GSTR1Upload.ProcessCDNData.cs) is, for the B2B invoices; and the
 // reconciliation's "Export Reconciliation Result To Excel" button, written as the GSTR-2B
 // reconciliation's export is.
 using System;

@@ -1,5 +1,5 @@
-// GSTR1Upload's UplaodDataAsync, which the upload handler (.7) calls once per payload and which no
-// piece holds; written as GSTR1AUpload's (.9) is, with the GSTR-1 builders of GSTR1Tools.
+// GSTR1Upload's UplaodDataAsync, which the upload handler (GSTR1Upload.UploadDropDown.cs) calls once per payload and which no
+// piece holds; written as GSTR1AUpload's (GSTR1AUpload.TokenDownloadAndUpload.cs) is, with the GSTR-1 builders of GSTR1Tools.
 using System;
 using System.IO;
 using System.Threading.Tasks;

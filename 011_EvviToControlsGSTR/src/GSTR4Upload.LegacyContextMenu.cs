@@ -1,8 +1,8 @@
 // The GSTR-4 context menu's handlers of another version of this screen, split from GSTR4Upload.ControlsAndLayout.cs: OnDeleteClick
 // and OnPreviewSheetClick read BALGSTN, ReturnEntity, RecordStatus, DBFunction, LoadMasters and ucm, which exist nowhere in
 // the project (nor do the namespaces used below but System.Windows), and all six clash with the screen's own; kept out of
-// the build (see README). The screen's handlers are GSTR4Upload.12's OnDeleteClick, OnPreviewSheetClick and
-// OnExportToExcelClick, .13's OnExportToPDFClick, .16's OnMarkRecordUploadedClick and .17's OnUnmarkRecordUploadedClick.
+// the build (see README). The screen's handlers are GSTR4Upload.DeleteAndExport.cs's OnDeleteClick, OnPreviewSheetClick and
+// OnExportToExcelClick, GSTR4Upload.GridEditAndSave.cs's OnExportToPDFClick, GSTR4Upload.MarkRecordUploaded.cs's OnMarkRecordUploadedClick and GSTR4Upload.UnmarkAndErrorImport.cs's OnUnmarkRecordUploadedClick.
 namespace EvviTo.Controls.GSTR
 {
     using System.Windows;
