@@ -1,4 +1,4 @@
-// ProcessB2BDataAndCount, which the reconciliation (frmGSTR1Upload, GSTR1Upload.ReconcileLoadB2BMatch.cs) awaits and no piece
+// ProcessB2BDataAndCount, which the reconciliation (GSTR1Upload.ReconcileDataAndB2BMismatch.cs, GSTR1Upload.ReconcileLoadB2BMatch.cs) awaits and no piece
 // holds, written as its CDN twin ProcessCDNDataAndCount (GSTR1Upload.ProcessCDNData.cs) is, for the B2B invoices; and the
 // reconciliation's "Export Reconciliation Result To Excel" button, written as the GSTR-2B
 // reconciliation's export is.
