@@ -14,7 +14,7 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR3BUpload : ApiUCBase
     {
-        private sealed partial class bex
+        private sealed partial class SummaryPointFilters
         {
             /// <summary>
             /// Each predicate below tests one auto-populated row's PointNo against a fixed

@@ -104,7 +104,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void InsertSystemGenerated3BSummary(WordDocument document, BookmarksNavigator bookmarkNavigator, Gstr3BAutoPopulationDtls details)
         {
-            var f = new bex();
+            var f = new SummaryPointFilters();
             InsertBookmarkText(bookmarkNavigator, "Year", FilingPeriod.Substring(2));
             InsertBookmarkText(bookmarkNavigator, "Month", SharedLists.MonthListWithAll.Where(x => x.Code == Month).FirstOrDefault()?.Name);
             InsertBookmarkText(bookmarkNavigator, "GSTIN", GSTIN);
@@ -182,7 +182,7 @@ namespace EvviTo.Controls.GSTR
         private void InsertSystemGenerated3BSummaryJan2023(BookmarksNavigator bookmarkNavigator, Gstr3BAutoPopulationDtls details)
         {
             var f = new AutoPopulationFilters();
-            var q = new bex();
+            var summaryFilters = new SummaryPointFilters();
             var supplies = details.OutwardAndInwardSupplyLiableToRevercharge ?? new System.Collections.ObjectModel.ObservableCollection<Gstr3BAutoPopulationDtls.Gstr3BAutoOutSupplyAndInSupplyLiableToRevCharge>();
             InsertBookmarkAmount(bookmarkNavigator, "EcomSuppliesTaxableValue", supplies.FirstOrDefault(f.IsEcoPaysTaxSupply1)?.TaxableValue);
             InsertBookmarkAmount(bookmarkNavigator, "EcomSuppliesIgstAmt", supplies.FirstOrDefault(f.IsEcoPaysTaxSupply2)?.Igst);
@@ -192,10 +192,10 @@ namespace EvviTo.Controls.GSTR
             InsertBookmarkAmount(bookmarkNavigator, "EcomSuppliesMadeByRegPersonTaxableValue", supplies.FirstOrDefault(f.IsRegisteredThroughEcoSupply1)?.TaxableValue);
 
             var itc = details.EligibleItcDetails ?? new System.Collections.ObjectModel.ObservableCollection<Gstr3BAutoPopulationDtls.Gstr3BAutoEligibleITC>();
-            InsertBookmarkAmount(bookmarkNavigator, "InelgOthIGSTAmt", itc.FirstOrDefault(q.Is4D2ItcRow1)?.Igst);
-            InsertBookmarkAmount(bookmarkNavigator, "InelgOthCGSTAmt", itc.FirstOrDefault(q.Is4D2ItcRow2)?.Cgst);
-            InsertBookmarkAmount(bookmarkNavigator, "InelgOthSGSTAmt", itc.FirstOrDefault(q.Is4D2ItcRow3)?.Sgst);
-            InsertBookmarkAmount(bookmarkNavigator, "InelgOthInvCessAmt", itc.FirstOrDefault(q.Is4D2ItcRow4)?.Cess);
+            InsertBookmarkAmount(bookmarkNavigator, "InelgOthIGSTAmt", itc.FirstOrDefault(summaryFilters.Is4D2ItcRow1)?.Igst);
+            InsertBookmarkAmount(bookmarkNavigator, "InelgOthCGSTAmt", itc.FirstOrDefault(summaryFilters.Is4D2ItcRow2)?.Cgst);
+            InsertBookmarkAmount(bookmarkNavigator, "InelgOthSGSTAmt", itc.FirstOrDefault(summaryFilters.Is4D2ItcRow3)?.Sgst);
+            InsertBookmarkAmount(bookmarkNavigator, "InelgOthInvCessAmt", itc.FirstOrDefault(summaryFilters.Is4D2ItcRow4)?.Cess);
         }
 
         /// <summary>Monthly breakup of 3.1 and 4 by the table the figures come from.</summary>
@@ -239,7 +239,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>Quarterly breakup: every form's rows of a table ("4A-IFF", "4A-GSTR1" ...) added up.</summary>
         private void InsertSystemGenerated3BQuarterlyBreakup(BookmarksNavigator bookmarkNavigator, Gstr3BAutoPopulationDtls details)
         {
-            var f = new bex();
+            var f = new SummaryPointFilters();
             var outSupply = details.DetailsOfOutSupplyOtherThanZeroNilExempt;
             InsertBreakupAmounts(bookmarkNavigator, "Out4A", outSupply, f.OutSupplyIn4A, x => x.TaxableValue, x => x.Igst, x => x.Cgst, x => x.Sgst, x => x.Cess);
             InsertBreakupAmounts(bookmarkNavigator, "Out4B", outSupply, f.OutSupplyIn4B, x => x.TaxableValue, x => x.Igst, x => x.Cgst, x => x.Sgst, x => x.Cess);
