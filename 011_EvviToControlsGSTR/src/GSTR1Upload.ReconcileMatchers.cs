@@ -14,10 +14,10 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1Upload : ApiUCBase
     {
-        private sealed partial class afg
+        private sealed partial class B2BDuplicateMatcher
         {
             public B2BInv rdB2b;
-            public GSTR1Upload.afh rjs;
+            public GSTR1Upload.AmountTolerance amountSettings;
 
             /// <summary>
             /// This returns true when sr looks like a duplicate of rdB2b. It requires matching
@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR
                 // the absolute difference is within AmountDifferenceAllowed. For example, 100.4
                 // and 100.6 round to 100 and 101 but floor to 100 and 100, so they match. A null
                 // amount is treated as 0, so a null matches 0.4 through Floor.
-                if (sr.CTIN.ToString().Trim().ToUpper() == this.rdB2b.CTIN.ToString().Trim().ToUpper() && !string.IsNullOrEmpty(sr.InvoiceNum) && ((sr.InvoiceDate == this.rdB2b.InvoiceDate)) && ((Math.Round(((sr.InvoiceValue == null) ? 0.0 : sr.InvoiceValue).Value, 0) == Math.Round(((this.rdB2b.InvoiceValue == null) ? 0.0 : this.rdB2b.InvoiceValue).Value, 0)) || (Math.Floor(((sr.InvoiceValue == null) ? 0.0 : sr.InvoiceValue).Value) == Math.Floor(((this.rdB2b.InvoiceValue == null) ? 0.0 : this.rdB2b.InvoiceValue).Value)) || (this.rjs.AmountDifferenceAllowed > 0 && Math.Abs(((sr.InvoiceValue == null) ? 0.0 : sr.InvoiceValue).Value - ((this.rdB2b.InvoiceValue == null) ? 0.0 : this.rdB2b.InvoiceValue).Value) <= this.rjs.AmountDifferenceAllowed)) && sr.InvoiceType == this.rdB2b.InvoiceType && sr.ReverseCharge == this.rdB2b.ReverseCharge && sr.POS == this.rdB2b.POS && sr.ReconcilationFlag != 1 && ((Math.Round(((sr.Rate == null) ? 0.0 : sr.Rate).Value, 0) == Math.Round(((this.rdB2b.Rate == null) ? 0.0 : this.rdB2b.Rate).Value, 0)) || (Math.Floor(((sr.Rate == null) ? 0.0 : sr.Rate).Value) == Math.Floor(((this.rdB2b.Rate == null) ? 0.0 : this.rdB2b.Rate).Value))) && ((Math.Round(((sr.TaxableValue == null) ? 0.0 : sr.TaxableValue).Value, 0) == Math.Round(((this.rdB2b.TaxableValue == null) ? 0.0 : this.rdB2b.TaxableValue).Value, 0)) || (Math.Floor(((sr.TaxableValue == null) ? 0.0 : sr.TaxableValue).Value) == Math.Floor(((this.rdB2b.TaxableValue == null) ? 0.0 : this.rdB2b.TaxableValue).Value)) || (this.rjs.AmountDifferenceAllowed > 0 && Math.Abs(((sr.TaxableValue == null) ? 0.0 : sr.TaxableValue).Value - ((this.rdB2b.TaxableValue == null) ? 0.0 : this.rdB2b.TaxableValue).Value) <= this.rjs.AmountDifferenceAllowed)) && ((Math.Round(((sr.IGSTAmt == null) ? 0.0 : sr.IGSTAmt).Value, 0) == Math.Round(((this.rdB2b.IGSTAmt == null) ? 0.0 : this.rdB2b.IGSTAmt).Value, 0)) || (Math.Floor(((sr.IGSTAmt == null) ? 0.0 : sr.IGSTAmt).Value) == Math.Floor(((this.rdB2b.IGSTAmt == null) ? 0.0 : this.rdB2b.IGSTAmt).Value)) || (this.rjs.AmountDifferenceAllowed > 0 && Math.Abs(((sr.IGSTAmt == null) ? 0.0 : sr.IGSTAmt).Value - ((this.rdB2b.IGSTAmt == null) ? 0.0 : this.rdB2b.IGSTAmt).Value) <= this.rjs.AmountDifferenceAllowed)) && ((Math.Round(((sr.CGSTAmt == null) ? 0.0 : sr.CGSTAmt).Value, 0) == Math.Round(((this.rdB2b.CGSTAmt == null) ? 0.0 : this.rdB2b.CGSTAmt).Value, 0)) || (Math.Floor(((sr.CGSTAmt == null) ? 0.0 : sr.CGSTAmt).Value) == Math.Floor(((this.rdB2b.CGSTAmt == null) ? 0.0 : this.rdB2b.CGSTAmt).Value)) || (this.rjs.AmountDifferenceAllowed > 0 && Math.Abs(((sr.CGSTAmt == null) ? 0.0 : sr.CGSTAmt).Value - ((this.rdB2b.CGSTAmt == null) ? 0.0 : this.rdB2b.CGSTAmt).Value) <= this.rjs.AmountDifferenceAllowed)) && ((Math.Round(((sr.SGSTAmt == null) ? 0.0 : sr.SGSTAmt).Value, 0) == Math.Round(((this.rdB2b.SGSTAmt == null) ? 0.0 : this.rdB2b.SGSTAmt).Value, 0)) || (Math.Floor(((sr.SGSTAmt == null) ? 0.0 : sr.SGSTAmt).Value) == Math.Floor(((this.rdB2b.SGSTAmt == null) ? 0.0 : this.rdB2b.SGSTAmt).Value)) || (this.rjs.AmountDifferenceAllowed > 0 && Math.Abs(((sr.SGSTAmt == null) ? 0.0 : sr.SGSTAmt).Value - ((this.rdB2b.SGSTAmt == null) ? 0.0 : this.rdB2b.SGSTAmt).Value) <= this.rjs.AmountDifferenceAllowed)) && ((Math.Round(((sr.InvCessAmt == null) ? 0.0 : sr.InvCessAmt).Value, 0) == Math.Round(((this.rdB2b.InvCessAmt == null) ? 0.0 : this.rdB2b.InvCessAmt).Value, 0)) || (Math.Floor(((sr.InvCessAmt == null) ? 0.0 : sr.InvCessAmt).Value) == Math.Floor(((this.rdB2b.InvCessAmt == null) ? 0.0 : this.rdB2b.InvCessAmt).Value)) || (this.rjs.AmountDifferenceAllowed > 0 && Math.Abs(((sr.InvCessAmt == null) ? 0.0 : sr.InvCessAmt).Value - ((this.rdB2b.InvCessAmt == null) ? 0.0 : this.rdB2b.InvCessAmt).Value) <= this.rjs.AmountDifferenceAllowed)))
+                if (sr.CTIN.ToString().Trim().ToUpper() == this.rdB2b.CTIN.ToString().Trim().ToUpper() && !string.IsNullOrEmpty(sr.InvoiceNum) && ((sr.InvoiceDate == this.rdB2b.InvoiceDate)) && ((Math.Round(((sr.InvoiceValue == null) ? 0.0 : sr.InvoiceValue).Value, 0) == Math.Round(((this.rdB2b.InvoiceValue == null) ? 0.0 : this.rdB2b.InvoiceValue).Value, 0)) || (Math.Floor(((sr.InvoiceValue == null) ? 0.0 : sr.InvoiceValue).Value) == Math.Floor(((this.rdB2b.InvoiceValue == null) ? 0.0 : this.rdB2b.InvoiceValue).Value)) || (this.amountSettings.AmountDifferenceAllowed > 0 && Math.Abs(((sr.InvoiceValue == null) ? 0.0 : sr.InvoiceValue).Value - ((this.rdB2b.InvoiceValue == null) ? 0.0 : this.rdB2b.InvoiceValue).Value) <= this.amountSettings.AmountDifferenceAllowed)) && sr.InvoiceType == this.rdB2b.InvoiceType && sr.ReverseCharge == this.rdB2b.ReverseCharge && sr.POS == this.rdB2b.POS && sr.ReconcilationFlag != 1 && ((Math.Round(((sr.Rate == null) ? 0.0 : sr.Rate).Value, 0) == Math.Round(((this.rdB2b.Rate == null) ? 0.0 : this.rdB2b.Rate).Value, 0)) || (Math.Floor(((sr.Rate == null) ? 0.0 : sr.Rate).Value) == Math.Floor(((this.rdB2b.Rate == null) ? 0.0 : this.rdB2b.Rate).Value))) && ((Math.Round(((sr.TaxableValue == null) ? 0.0 : sr.TaxableValue).Value, 0) == Math.Round(((this.rdB2b.TaxableValue == null) ? 0.0 : this.rdB2b.TaxableValue).Value, 0)) || (Math.Floor(((sr.TaxableValue == null) ? 0.0 : sr.TaxableValue).Value) == Math.Floor(((this.rdB2b.TaxableValue == null) ? 0.0 : this.rdB2b.TaxableValue).Value)) || (this.amountSettings.AmountDifferenceAllowed > 0 && Math.Abs(((sr.TaxableValue == null) ? 0.0 : sr.TaxableValue).Value - ((this.rdB2b.TaxableValue == null) ? 0.0 : this.rdB2b.TaxableValue).Value) <= this.amountSettings.AmountDifferenceAllowed)) && ((Math.Round(((sr.IGSTAmt == null) ? 0.0 : sr.IGSTAmt).Value, 0) == Math.Round(((this.rdB2b.IGSTAmt == null) ? 0.0 : this.rdB2b.IGSTAmt).Value, 0)) || (Math.Floor(((sr.IGSTAmt == null) ? 0.0 : sr.IGSTAmt).Value) == Math.Floor(((this.rdB2b.IGSTAmt == null) ? 0.0 : this.rdB2b.IGSTAmt).Value)) || (this.amountSettings.AmountDifferenceAllowed > 0 && Math.Abs(((sr.IGSTAmt == null) ? 0.0 : sr.IGSTAmt).Value - ((this.rdB2b.IGSTAmt == null) ? 0.0 : this.rdB2b.IGSTAmt).Value) <= this.amountSettings.AmountDifferenceAllowed)) && ((Math.Round(((sr.CGSTAmt == null) ? 0.0 : sr.CGSTAmt).Value, 0) == Math.Round(((this.rdB2b.CGSTAmt == null) ? 0.0 : this.rdB2b.CGSTAmt).Value, 0)) || (Math.Floor(((sr.CGSTAmt == null) ? 0.0 : sr.CGSTAmt).Value) == Math.Floor(((this.rdB2b.CGSTAmt == null) ? 0.0 : this.rdB2b.CGSTAmt).Value)) || (this.amountSettings.AmountDifferenceAllowed > 0 && Math.Abs(((sr.CGSTAmt == null) ? 0.0 : sr.CGSTAmt).Value - ((this.rdB2b.CGSTAmt == null) ? 0.0 : this.rdB2b.CGSTAmt).Value) <= this.amountSettings.AmountDifferenceAllowed)) && ((Math.Round(((sr.SGSTAmt == null) ? 0.0 : sr.SGSTAmt).Value, 0) == Math.Round(((this.rdB2b.SGSTAmt == null) ? 0.0 : this.rdB2b.SGSTAmt).Value, 0)) || (Math.Floor(((sr.SGSTAmt == null) ? 0.0 : sr.SGSTAmt).Value) == Math.Floor(((this.rdB2b.SGSTAmt == null) ? 0.0 : this.rdB2b.SGSTAmt).Value)) || (this.amountSettings.AmountDifferenceAllowed > 0 && Math.Abs(((sr.SGSTAmt == null) ? 0.0 : sr.SGSTAmt).Value - ((this.rdB2b.SGSTAmt == null) ? 0.0 : this.rdB2b.SGSTAmt).Value) <= this.amountSettings.AmountDifferenceAllowed)) && ((Math.Round(((sr.InvCessAmt == null) ? 0.0 : sr.InvCessAmt).Value, 0) == Math.Round(((this.rdB2b.InvCessAmt == null) ? 0.0 : this.rdB2b.InvCessAmt).Value, 0)) || (Math.Floor(((sr.InvCessAmt == null) ? 0.0 : sr.InvCessAmt).Value) == Math.Floor(((this.rdB2b.InvCessAmt == null) ? 0.0 : this.rdB2b.InvCessAmt).Value)) || (this.amountSettings.AmountDifferenceAllowed > 0 && Math.Abs(((sr.InvCessAmt == null) ? 0.0 : sr.InvCessAmt).Value - ((this.rdB2b.InvCessAmt == null) ? 0.0 : this.rdB2b.InvCessAmt).Value) <= this.amountSettings.AmountDifferenceAllowed)))
                 {
                     return true;
                 }
@@ -40,7 +40,7 @@ namespace EvviTo.Controls.GSTR
             }
         }
 
-        private sealed class afh
+        private sealed class AmountTolerance
         {
             /// <summary>
             /// The tolerance is a whole number, compared against a double difference. A value of 0
@@ -50,14 +50,14 @@ namespace EvviTo.Controls.GSTR
             public int AmountDifferenceAllowed;
         }
 
-        private sealed partial class afi
+        private sealed partial class CdnrNoteMatcher
         {
             /// <summary>
             /// rd is the note being checked. Each Matches method compares it against one candidate
             /// sr under a different rule set.
             /// </summary>
             public CreditDebitRegistredDealer rd;
-            public GSTR1Upload.afh amountSettings;
+            public GSTR1Upload.AmountTolerance amountSettings;
 
             /// <summary>
             /// This matches notes on counterparty GSTIN, note type, note number, note date,
