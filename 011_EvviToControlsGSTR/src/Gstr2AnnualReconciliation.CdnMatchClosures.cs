@@ -8,16 +8,16 @@ namespace EvviTo.Controls.GSTR
 {
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
-        private sealed partial class ajj
+        private sealed partial class ExactNoteMatcher
         {
             public EvviTo.Core.Gstr2.CreditDebit rd;
-            public Gstr2AnnualReconciliation.ajm tno;
+            public Gstr2AnnualReconciliation.AmountTolerance amountSettings;
             /// <summary>
             /// Returns true only when every identifying field matches exactly and every amount is
             /// equal or within AmountDifferenceAllowed. Note numbers are never compared here, so
             /// two notes with different numbers can still match.
             /// </summary>
-            internal bool tnu(EvviTo.Core.Gstr2.CreditDebit pr)
+            internal bool MatchesNote(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 System.Nullable<System.DateTime> prDate = pr.NoteDate;
                 System.Nullable<System.DateTime> rdDate = rd.NoteDate;
@@ -54,7 +54,7 @@ namespace EvviTo.Controls.GSTR
                 // The tolerance is inclusive and applies only when it is positive. For example,
                 // with 2 allowed, 500 against 502 matches and 500 against 502.5 fails. With 0 or a
                 // negative value, amounts must be exactly equal.
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -65,25 +65,25 @@ namespace EvviTo.Controls.GSTR
                 }
                 prAmount = pr.TaxableValue.GetValueOrDefault();
                 rdAmount = rd.TaxableValue.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.IGSTAmt.GetValueOrDefault();
                 rdAmount = rd.IGSTAmt.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.CGSTAmt.GetValueOrDefault();
                 rdAmount = rd.CGSTAmt.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.SGSTAmt.GetValueOrDefault();
                 rdAmount = rd.SGSTAmt.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -93,9 +93,9 @@ namespace EvviTo.Controls.GSTR
                 // method's result.
                 if (prAmount != rdAmount)
                 {
-                    if (tno.AmountDifferenceAllowed > 0)
+                    if (amountSettings.AmountDifferenceAllowed > 0)
                     {
-                        return Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed;
+                        return Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed;
                     }
                     return false;
                 }
@@ -103,10 +103,10 @@ namespace EvviTo.Controls.GSTR
             }
 
             /// <summary>
-            /// Same rule set as tnu, except that a purchase-register note with no note number is
+            /// Same rule set as MatchesNote, except that a purchase-register note with no note number is
             /// rejected first. Note numbers are still not compared to each other.
             /// </summary>
-            internal bool tnv(EvviTo.Core.Gstr2.CreditDebit pr)
+            internal bool MatchesNumberedNote(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 if (string.IsNullOrEmpty(pr.NoteNum))
                 {
@@ -138,7 +138,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 double prAmount = pr.NoteValue.GetValueOrDefault();
                 double rdAmount = rd.NoteValue.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -148,25 +148,25 @@ namespace EvviTo.Controls.GSTR
                 }
                 prAmount = pr.TaxableValue.GetValueOrDefault();
                 rdAmount = rd.TaxableValue.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.IGSTAmt.GetValueOrDefault();
                 rdAmount = rd.IGSTAmt.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.CGSTAmt.GetValueOrDefault();
                 rdAmount = rd.CGSTAmt.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.SGSTAmt.GetValueOrDefault();
                 rdAmount = rd.SGSTAmt.GetValueOrDefault();
-                if (prAmount != rdAmount && (tno.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed)))
+                if (prAmount != rdAmount && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -174,16 +174,16 @@ namespace EvviTo.Controls.GSTR
                 rdAmount = rd.InvCessAmt.GetValueOrDefault();
                 if (prAmount != rdAmount)
                 {
-                    if (tno.AmountDifferenceAllowed > 0)
+                    if (amountSettings.AmountDifferenceAllowed > 0)
                     {
-                        return Math.Abs(prAmount - rdAmount) <= tno.AmountDifferenceAllowed;
+                        return Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed;
                     }
                     return false;
                 }
                 return true;
             }
         }
-        private sealed class ajk
+        private sealed class UnusedAmountTolerance
         {
             /// <summary>
             /// Applied inclusively as an absolute difference. A value of 0 or less turns off the
@@ -192,11 +192,11 @@ namespace EvviTo.Controls.GSTR
             /// </summary>
             public int AmountDifferenceAllowed;
         }
-        private sealed partial class ajl
+        private sealed partial class RoundedNoteMatcher
         {
             public EvviTo.Core.Gstr2.CreditDebit rd;
-            public Gstr2AnnualReconciliation.ajm tnw;
-            internal bool tnx(EvviTo.Core.Gstr2.CreditDebit pr)
+            public Gstr2AnnualReconciliation.AmountTolerance amountSettings;
+            internal bool MatchesNoteHeader(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 // This is a match on the identity of the note: tax number, note type and a
                 // non-empty note number equal after trimming and upper-casing. Reason is not
@@ -231,12 +231,12 @@ namespace EvviTo.Controls.GSTR
                 // through to the tolerance check.
                 if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount))
                 {
-                    if (tnw.AmountDifferenceAllowed > 0)
+                    if (amountSettings.AmountDifferenceAllowed > 0)
                     {
                         // The tolerance is measured on the raw values, not the rounded ones, so
                         // 99.4 against 100.6 needs at least 1.2 allowed. Because the setting is an
                         // int, that means 2.
-                        return Math.Abs(pr.NoteValue.GetValueOrDefault() - rd.NoteValue.GetValueOrDefault()) <= tnw.AmountDifferenceAllowed;
+                        return Math.Abs(pr.NoteValue.GetValueOrDefault() - rd.NoteValue.GetValueOrDefault()) <= amountSettings.AmountDifferenceAllowed;
                     }
                     return false;
                 }
@@ -245,10 +245,10 @@ namespace EvviTo.Controls.GSTR
             /// <summary>
             /// This is the strictest rounded match. It requires equal note numbers, dates, tax
             /// number, reason, invoice and note type, and every amount must round alike or fall
-            /// within tolerance. Unlike tnz, it rejects only a null note number, not an empty one,
+            /// within tolerance. Unlike MatchesFullNumberedNote, it rejects only a null note number, not an empty one,
             /// so two notes with empty numbers can match.
             /// </summary>
-            internal bool tny(EvviTo.Core.Gstr2.CreditDebit pr)
+            internal bool MatchesFullNote(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 if (pr.NoteNum == null || pr.NoteNum.ToString().Trim().ToUpper() != rd.NoteNum.ToString().Trim().ToUpper())
                 {
@@ -282,7 +282,7 @@ namespace EvviTo.Controls.GSTR
                 double rdAmount = rd.NoteValue.GetValueOrDefault();
                 // Each amount must pass three checks in order: rounding, then floor, then the
                 // positive tolerance. It fails only when all three fail.
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -296,25 +296,25 @@ namespace EvviTo.Controls.GSTR
                 }
                 prAmount = pr.TaxableValue.GetValueOrDefault();
                 rdAmount = rd.TaxableValue.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.IGSTAmt.GetValueOrDefault();
                 rdAmount = rd.IGSTAmt.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.CGSTAmt.GetValueOrDefault();
                 rdAmount = rd.CGSTAmt.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.SGSTAmt.GetValueOrDefault();
                 rdAmount = rd.SGSTAmt.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -324,9 +324,9 @@ namespace EvviTo.Controls.GSTR
                 // when the rounded values differ.
                 if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount))
                 {
-                    if (tnw.AmountDifferenceAllowed > 0)
+                    if (amountSettings.AmountDifferenceAllowed > 0)
                     {
-                        return Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed;
+                        return Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed;
                     }
                     return false;
                 }
@@ -335,10 +335,10 @@ namespace EvviTo.Controls.GSTR
 
 
             /// <summary>
-            /// Same as tny, except that a purchase-register note with an empty note number also
+            /// Same as MatchesFullNote, except that a purchase-register note with an empty note number also
             /// never matches.
             /// </summary>
-            internal bool tnz(EvviTo.Core.Gstr2.CreditDebit pr)
+            internal bool MatchesFullNumberedNote(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 if (string.IsNullOrEmpty(pr.NoteNum) || pr.NoteNum.ToString().Trim().ToUpper() != rd.NoteNum.ToString().Trim().ToUpper())
                 {
@@ -370,7 +370,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 double prAmount = pr.NoteValue.GetValueOrDefault();
                 double rdAmount = rd.NoteValue.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -382,25 +382,25 @@ namespace EvviTo.Controls.GSTR
                 }
                 prAmount = pr.TaxableValue.GetValueOrDefault();
                 rdAmount = rd.TaxableValue.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.IGSTAmt.GetValueOrDefault();
                 rdAmount = rd.IGSTAmt.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.CGSTAmt.GetValueOrDefault();
                 rdAmount = rd.CGSTAmt.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
                 prAmount = pr.SGSTAmt.GetValueOrDefault();
                 rdAmount = rd.SGSTAmt.GetValueOrDefault();
-                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (tnw.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed)))
+                if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount) && (amountSettings.AmountDifferenceAllowed <= 0 || !(Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed)))
                 {
                     return false;
                 }
@@ -408,9 +408,9 @@ namespace EvviTo.Controls.GSTR
                 rdAmount = rd.InvCessAmt.GetValueOrDefault();
                 if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount))
                 {
-                    if (tnw.AmountDifferenceAllowed > 0)
+                    if (amountSettings.AmountDifferenceAllowed > 0)
                     {
-                        return Math.Abs(prAmount - rdAmount) <= tnw.AmountDifferenceAllowed;
+                        return Math.Abs(prAmount - rdAmount) <= amountSettings.AmountDifferenceAllowed;
                     }
                     return false;
                 }
@@ -422,16 +422,16 @@ namespace EvviTo.Controls.GSTR
             /// Dates, reason and amounts are not considered, so it can pair notes whose amounts
             /// differ.
             /// </summary>
-            internal bool toa(EvviTo.Core.Gstr2.CreditDebit pr)
+            internal bool MatchesNoteNumber(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 return pr.CTIN.ToString().Trim().ToUpper() == rd.CTIN.ToString().Trim().ToUpper() && pr.NoteType == rd.NoteType && !string.IsNullOrEmpty(pr.NoteNum) && pr.NoteNum.ToString().Trim().ToUpper() == rd.NoteNum.ToString().Trim().ToUpper();
             }
             /// <summary>
-            /// Same as tnx, but without comparing note numbers beyond requiring that the
+            /// Same as MatchesNoteHeader, but without comparing note numbers beyond requiring that the
             /// purchase-register one is non-empty. Notes with different numbers can match when
             /// supplier, type, dates, invoice and note value agree.
             /// </summary>
-            internal bool tob(EvviTo.Core.Gstr2.CreditDebit pr)
+            internal bool MatchesNoteHeaderExceptNumber(EvviTo.Core.Gstr2.CreditDebit pr)
             {
                 if (pr.CTIN.ToString().Trim().ToUpper() != rd.CTIN.ToString().Trim().ToUpper() || pr.NoteType != rd.NoteType || string.IsNullOrEmpty(pr.NoteNum))
                 {
@@ -459,9 +459,9 @@ namespace EvviTo.Controls.GSTR
                 // the raw difference must be within a positive tolerance.
                 if (Math.Round(prAmount, 0) != Math.Round(rdAmount, 0) && Math.Floor(prAmount) != Math.Floor(rdAmount))
                 {
-                    if (tnw.AmountDifferenceAllowed > 0)
+                    if (amountSettings.AmountDifferenceAllowed > 0)
                     {
-                        return Math.Abs(pr.NoteValue.GetValueOrDefault() - rd.NoteValue.GetValueOrDefault()) <= tnw.AmountDifferenceAllowed;
+                        return Math.Abs(pr.NoteValue.GetValueOrDefault() - rd.NoteValue.GetValueOrDefault()) <= amountSettings.AmountDifferenceAllowed;
                     }
                     return false;
                 }

@@ -20,7 +20,7 @@ namespace EvviTo.Controls.GSTR
 
         #region Credit/Debit Note Matching
 
-        private sealed partial class ajl
+        private sealed partial class RoundedNoteMatcher
         {
             internal bool MatchesNote(CreditDebit pr)
             {
@@ -32,13 +32,13 @@ namespace EvviTo.Controls.GSTR
                     && pr.InvoiceNum.ToString().Trim().ToUpper() == rd.InvoiceNum.ToString().Trim().ToUpper()
                     && pr.InvoiceDate == rd.InvoiceDate
                     && pr.NoteType == rd.NoteType
-                    && AmountsMatch(pr.NoteValue, rd.NoteValue, tnw.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.NoteValue, rd.NoteValue, amountSettings.AmountDifferenceAllowed)
                     && AmountsMatch(pr.Rate, rd.Rate, 0)
-                    && AmountsMatch(pr.TaxableValue, rd.TaxableValue, tnw.AmountDifferenceAllowed)
-                    && AmountsMatch(pr.IGSTAmt, rd.IGSTAmt, tnw.AmountDifferenceAllowed)
-                    && AmountsMatch(pr.CGSTAmt, rd.CGSTAmt, tnw.AmountDifferenceAllowed)
-                    && AmountsMatch(pr.SGSTAmt, rd.SGSTAmt, tnw.AmountDifferenceAllowed)
-                    && AmountsMatch(pr.InvCessAmt, rd.InvCessAmt, tnw.AmountDifferenceAllowed);
+                    && AmountsMatch(pr.TaxableValue, rd.TaxableValue, amountSettings.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.IGSTAmt, rd.IGSTAmt, amountSettings.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.CGSTAmt, rd.CGSTAmt, amountSettings.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.SGSTAmt, rd.SGSTAmt, amountSettings.AmountDifferenceAllowed)
+                    && AmountsMatch(pr.InvCessAmt, rd.InvCessAmt, amountSettings.AmountDifferenceAllowed);
             }
 
             internal bool MatchesNumberedNote(CreditDebit pr)
@@ -68,7 +68,7 @@ namespace EvviTo.Controls.GSTR
             }
         }
 
-        private sealed class ajm
+        private sealed class AmountTolerance
         {
             public int AmountDifferenceAllowed;
         }
