@@ -36,7 +36,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="pr">The PR.</param>
         /// <returns>true or false</returns>
-        private bool test(B2BInv pr)
+        private bool IsRoundedMatchExceptNumber(B2BInv pr)
         {
             // Matches on supplier, date, type, reverse charge, place of supply and amounts. The
             // invoice number is only required to be non-empty on pr and is never compared with
@@ -77,9 +77,9 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="pr">The PR.</param>
         /// <returns>true or false</returns>
-        private bool test1(B2BInv pr)
+        private bool IsRoundedMatchExceptNumberOther(B2BInv pr)
         {
-            // The body is the same as test(B2BInv), so both give the same result for the same pr
+            // The body is the same as IsRoundedMatchExceptNumber(B2BInv), so both give the same result for the same pr
             // and rdB2b.
             return (pr.CTIN.ToString().Trim().ToUpper() == rdB2b.CTIN.ToString().Trim().ToUpper() && !string.IsNullOrEmpty(pr.InvoiceNum)) &&
             pr.InvoiceDate == rdB2b.InvoiceDate &&
@@ -112,7 +112,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="pr">The PR.</param>
         /// <returns>true or false</returns>
-        private bool test(CreditDebit pr)
+        private bool IsNoteHeaderMatch(CreditDebit pr)
         {
             // NoteValue is compared as a nullable first, so null against null matches. Null
             // against 0 matches only through the tolerance test, where null counts as 0, and that
@@ -131,7 +131,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="pr">The PR.</param>
         /// <returns>true or false</returns>
-        private bool test1(CreditDebit pr)
+        private bool IsFullNoteMatch(CreditDebit pr)
         {
             // Credit/debit amounts get no rounding or floor step. They must be exactly equal, or
             // within AmountDifferenceAllowed when it is above 0. Rate must be exactly equal, with
@@ -155,9 +155,9 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="pr">The PR.</param>
         /// <returns>true or false</returns>
-        private bool test4(CreditDebit pr)
+        private bool IsFullNumberedNoteMatch(CreditDebit pr)
         {
-            // Same as test1(CreditDebit), except that pr.NoteNum must be non-empty. This keeps
+            // Same as IsFullNoteMatch(CreditDebit), except that pr.NoteNum must be non-empty. This keeps
             // notes without a number from pairing with each other.
             return (!string.IsNullOrEmpty(pr.NoteNum) && pr.NoteNum.ToString().Trim().ToUpper() == rd.NoteNum.ToString().Trim().ToUpper() && pr.NoteDate == rd.NoteDate &&
                 pr.CTIN.ToString().Trim().ToUpper() == rd.CTIN.ToString().Trim().ToUpper() && pr.Reason == rd.Reason &&
@@ -175,7 +175,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Checks whether pr shares the identifying key of the current rd.
         /// </summary>
-        private bool test3(CreditDebit pr)
+        private bool IsSameNoteNumber(CreditDebit pr)
         {
             // A key-only match on supplier, note type and note number, with pr.NoteNum required to
             // be non-empty. Dates and amounts are ignored, so this finds the counterpart even when
@@ -189,9 +189,9 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         /// <param name="pr">The PR.</param>
         /// <returns>true or false</returns>
-        private bool test2(CreditDebit pr)
+        private bool IsNoteHeaderMatchExceptNumber(CreditDebit pr)
         {
-            // Like test(CreditDebit) but without comparing note numbers. pr.NoteNum must still be
+            // Like IsNoteHeaderMatch(CreditDebit) but without comparing note numbers. pr.NoteNum must still be
             // non-empty. This lets a note match on supplier, type, dates, invoice number and value
             // even when the two sides carry different note numbers.
             return (((pr.CTIN.ToString().Trim().ToUpper() == rd.CTIN.ToString().Trim().ToUpper()) &&
