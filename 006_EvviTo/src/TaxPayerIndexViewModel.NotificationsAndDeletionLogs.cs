@@ -26,7 +26,7 @@ namespace EvviTo
         /// Starts the browser-driver updater in the background if its executable sits in the
         /// application folder; the process is not awaited and any failure to start it is swallowed.
         /// </summary>
-        async void OldMethod()
+        async void StartChromeDriverUpdater()
         {
             if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + @"AutoUpdateChromeDriver.exe"))
             {

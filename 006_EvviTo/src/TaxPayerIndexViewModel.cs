@@ -804,9 +804,9 @@ namespace EvviTo
                 try
                 {
                     // The try/catch only guards starting the task. An exception thrown inside
-                    // OldMethod ends up in the returned Task and is never observed
+                    // StartChromeDriverUpdater ends up in the returned Task and is never observed
                     // here.
-                    Task.Run(() => { OldMethod(); });
+                    Task.Run(() => { StartChromeDriverUpdater(); });
                 }
                 catch
                 {
