@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
     /// </summary>
     public partial class GSTR1Upload
     {
-        private sealed partial class sp
+        private sealed partial class SummarySectionPredicates
         {
             /// <summary>
             /// Every filter in this class is a static test on one string field, either SectionName
