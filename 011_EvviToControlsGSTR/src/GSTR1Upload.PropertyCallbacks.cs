@@ -69,7 +69,7 @@ namespace EvviTo.Controls.GSTR
             if (obj.GstSession != null)
             {
                 obj.GstSession.ReturnFilingFY = obj.FY;
-                //QC3723 - To fix HSN file upload issue for 2024-2025 onwards
+                //To fix HSN file upload issue for 2024-2025 onwards
                 if (Convert.ToInt16(obj.FY.Substring(0, 4)) > 2024 && obj.FilingPeriod != "042025" && obj.IsHSNBifurcationInR1andR1AImplementedInProduction == true)
                 {
                     obj.HSNDetailsNew.Visibility = Visibility.Collapsed;
@@ -77,7 +77,7 @@ namespace EvviTo.Controls.GSTR
                     obj.HSNDetailsFromFeb2025.Visibility = Visibility.Visible;
                     obj.imgValidateHSNSummary.Visibility = Visibility.Visible;
                 }
-                //QC3723 - To fix HSN file upload issue for 2024-2025
+                //To fix HSN file upload issue for 2024-2025
                 else if (((obj.FY == "2021-2022" && obj.Month != "04") || (Convert.ToInt16(obj.FY.Substring(0, 4)) > 2021)))
                 {
                     // The sandbox check is tested first. Only a sandbox ASP with a period from
@@ -253,13 +253,13 @@ namespace EvviTo.Controls.GSTR
 
                 if (obj.IsCorporateVersion)
                 {
-                    //5.1.4.3 (QC2511) - To reload upload status after month change
+                    //To reload upload status after month change
                     //LoadTokenDetailsData gets the latest data for upload status on load
                     await obj.LoadTokenDetailsData();
                 }
             }
 
-            //QC3723 - To fix HSN file upload issue for 2024-2025 onwards
+            //To fix HSN file upload issue for 2024-2025 onwards
             if (Convert.ToInt16(obj.FY.Substring(0, 4)) > 2024 && obj.FilingPeriod != "042025" && obj.IsHSNBifurcationInR1andR1AImplementedInProduction == true)
             {
                 obj.HSNDetailsNew.Visibility = Visibility.Collapsed;
@@ -267,7 +267,7 @@ namespace EvviTo.Controls.GSTR
                 obj.HSNDetailsFromFeb2025.Visibility = Visibility.Visible;
                 obj.imgValidateHSNSummary.Visibility = Visibility.Visible;
             }
-            //QC3723 - To fix HSN file upload issue for 2024-2025
+            //To fix HSN file upload issue for 2024-2025
             else if (((obj.FY == "2021-2022" && obj.Month != "04") || (Convert.ToInt16(obj.FY.Substring(0, 4)) > 2021)))
             {
                 // This repeats the FY callback's HSN rules so the layout follows a month change as

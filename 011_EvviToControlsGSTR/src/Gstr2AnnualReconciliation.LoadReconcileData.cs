@@ -13,13 +13,9 @@ using static EvviTo.Core.SharedModel;
 
 namespace EvviTo.Controls.GSTR
 {
-    /// <summary>
-    /// CMT-88805 - [Automation] UI Changes required in GSTR-2A Reconciliation Module
-    /// </summary>
     public partial class Gstr2AnnualReconciliation : ApiUCBase
     {
         #region "Method"
-        //CMT-238728 -  Auto - GSTR-2 Reconciliation - > issue
         private async Task LoadReconcileData(bool IsExistingData, bool ResetReconciliationFlag = false)
         {
             try
@@ -34,7 +30,6 @@ namespace EvviTo.Controls.GSTR
                 sfCdnMismatchRecord.ItemsSource = null;
                 sfCdnNotInSavedDataRecord.ItemsSource = null;
                 sfCdnNotInGstAutoFillDataRecord.ItemsSource = null;
-                //CMT-255664 [GSTR2-Reconciliation] WPF - Progrssbar not shown for Downlaod Outward supplies tab
                 ProgressPanel.inProgress = true;
                 ProgressPanel.progressText = "";
                 ProgressPanel.apiLastAction = "";
@@ -54,7 +49,6 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 // Get Gstr2 list from DB as per selection criteria.
 
-                //CMT-288870   [GSTR2A Usability]  -  Performance Improvement -Collect Data
                 var Gstr2ListAutoFill = new ObservableCollection<Gstr2>();
                 // "00" in either month picker means the whole financial year. One "00" on either
                 // side is enough to ignore the other month.
@@ -88,7 +82,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         MessageBox.Show("Auto Filled Data From period must be before To Period");
                         ProgressPanel.inProgress = false;
-                        return; //CMT-212239 - [IndustryDemo] [Account Setup] App crashed -  GSTR-2 Reconcilation panel -To and From Date selectuon
+                        return;
                     }
                     else if (FromMonthAutoFill == null && ToMonthAutoFill == null)
                     {
@@ -144,7 +138,6 @@ namespace EvviTo.Controls.GSTR
 
                 foreach (var gstr2AutoFill in Gstr2ListAutoFill) // Take Gstr2 List one by one from Database code.
                 {
-                    //CMT-288870   [GSTR2A Usability]  -  Performance Improvement -Collect Data
                     var B2bListAutoFill = gstr2AutoFill.B2BInvs.Where(x => !string.IsNullOrEmpty(x.CheckSum)).ToList();
                     if (B2bListAutoFill != null)
                     {
@@ -193,7 +186,6 @@ namespace EvviTo.Controls.GSTR
                             // "3", which tells the two sides apart after processing.
                             b2bAutoFill.Flag = "4"; //for auto filled data flag is 4
 
-                            //CMT-204371    [GSTR2 Reco] [Reco] [Admin] [Denial] Not able to reset reconciliation flag from Reco Flag = 1 (Denied)
                             if (ResetReconciliationFlag)
                             {
                                 // Reset rule: when the box is ticked, every record goes back to 0.
@@ -214,8 +206,6 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
 
-                    //CMT-255816 - [GSTR2-Reconciliation] WPF - Grid is not displaying the data in Grid for Transaction type (GSTR2A Auto Drafted Data)
-                    //CMT-288870   [GSTR2A Usability]  -  Performance Improvement -Collect Data
                     var CdnListAutoFill = gstr2AutoFill.CreditDebits.Where(x => !string.IsNullOrEmpty(x.CheckSum)).ToList();
                     if (CdnListAutoFill != null)
                     {
@@ -262,8 +252,6 @@ namespace EvviTo.Controls.GSTR
                             // rows.
                             cdnAutoFill.Flag = "4"; //for auto filled data flag is 4
 
-                            //CMT-204371    [GSTR2 Reco] [Reco] [Admin] [Denial] Not able to reset reconciliation flag from Reco Flag = 1 (Denied)
-                            //CMT-233270 - GSTR2A Annual  WPF - " Reset Reconciliation Status by" function not reset all invoices
                             if (ResetReconciliationFlag)
                             {
                                 // The same reset rule as for invoices applies to notes, so both
@@ -288,7 +276,6 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
                 // Get Gstr2 list from DB as per selection criteria.
 
-                //CMT-288870   [GSTR2A Usability]  -  Performance Improvement -Collect Data
                 var Gstr2ListSavedData = new ObservableCollection<Gstr2>();
                 // The saved register uses its own financial year and months, so its range can
                 // differ from the auto-filled range chosen above.
@@ -318,7 +305,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         MessageBox.Show("Saved Data From period must be before To Period");
                         ProgressPanel.inProgress = false;
-                        return; //CMT-212239 - [IndustryDemo] [Account Setup] App crashed -  GSTR-2 Reconcilation panel -To and From Date selectuon
+                        return;
                     }
                     else if (FromMonthSavedData == null && ToMonthSavedData == null)
                     {
@@ -365,7 +352,6 @@ namespace EvviTo.Controls.GSTR
                 foreach (var gstr2SavedData in Gstr2ListSavedData) // Take Gstr2 List one by one from Database code.
                 {
                     //B2B
-                    //CMT-288870   [GSTR2A Usability]  -  Performance Improvement -Collect Data
                     var B2bListSavedData = gstr2SavedData.B2BInvs.Where(x => !string.IsNullOrEmpty(x.InvoiceNum) && !string.IsNullOrEmpty(x.CTIN)).ToList();
                     if (B2bListSavedData != null)
                     {
@@ -403,7 +389,6 @@ namespace EvviTo.Controls.GSTR
                             b2bSavedData.ReverseCharge = b2bSavedData.ReverseCharge ?? "";
                             b2bSavedData.AmendmentType = b2bSavedData.AmendmentType ?? "";
 
-                            //CMT-204371    [GSTR2 Reco] [Reco] [Admin] [Denial] Not able to reset reconciliation flag from Reco Flag = 1 (Denied)
                             if (ResetReconciliationFlag)
                             {
                                 _ = b2bSavedData.InvoiceNum;
@@ -425,7 +410,6 @@ namespace EvviTo.Controls.GSTR
                     }
 
                     //CDN
-                    //CMT-288870   [GSTR2A Usability]  -  Performance Improvement -Collect Data
                     var CdnListSavedData = gstr2SavedData.CreditDebits.Where(x => !string.IsNullOrEmpty(x.NoteNum) && !string.IsNullOrEmpty(x.CTIN)).ToList();
                     if (CdnListSavedData != null)
                     {
@@ -468,8 +452,6 @@ namespace EvviTo.Controls.GSTR
                             // Flag "3" marks a saved register note.
                             cdnSavedData.Flag = "3"; //for saved data flag is 3
 
-                            //CMT-204371    [GSTR2 Reco] [Reco] [Admin] [Denial] Not able to reset reconciliation flag from Reco Flag = 1 (Denied)
-                            //CMT-233270 - GSTR2A Annual  WPF - " Reset Reconciliation Status by" function not reset all invoices
                             if (ResetReconciliationFlag)
                             {
                                 // The same reset rule applies to saved notes.
@@ -488,7 +470,6 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
                 }
-                //CMT-237640 - GSTR2 Reco - Auto - > application hanged / hand.
                 if (IsExistingData)
                 {
                     // B2B and CDN processing run before the grids are bound and the summaries are
