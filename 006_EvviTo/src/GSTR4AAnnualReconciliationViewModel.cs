@@ -153,7 +153,7 @@ namespace EvviTo
         #endregion
 
         #region LicenseVersion
-        private bool eol;
+        private bool _licenseVersion;
 
         /// <summary>
         /// True when features are allowed; raises a change notice only when the value actually
@@ -161,12 +161,12 @@ namespace EvviTo
         /// </summary>
         public bool LicenseVersion
         {
-            get { return eol; }
+            get { return _licenseVersion; }
             set
             {
-                if (this.eol != value)
+                if (this._licenseVersion != value)
                 {
-                    eol = value;
+                    _licenseVersion = value;
                     RaisePropertyChanged("LicenseVersion");
                 }
 

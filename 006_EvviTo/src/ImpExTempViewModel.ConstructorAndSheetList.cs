@@ -31,13 +31,13 @@ namespace EvviTo
         /// </summary>
         public string ImportFilePath
         {
-            get { return ctc; }
+            get { return _importFilePath; }
             set
             {
-                if (System.String.Equals(ctc, value, System.StringComparison.Ordinal))
+                if (System.String.Equals(_importFilePath, value, System.StringComparison.Ordinal))
                 { return; }
 
-                ctc = value;
+                _importFilePath = value;
                 RaisePropertyChanged("ImportFilePath");
             }
         }
@@ -95,13 +95,13 @@ namespace EvviTo
         /// </summary>
         public string filingPeriod
         {
-            get { return ctf; }
+            get { return _filingPeriod; }
             set
             {
-                if (System.String.Equals(ctf, value, System.StringComparison.Ordinal))
+                if (System.String.Equals(_filingPeriod, value, System.StringComparison.Ordinal))
                 { return; }
 
-                ctf = value;
+                _filingPeriod = value;
                 RaisePropertyChanged("filingPeriod");
             }
         }
@@ -111,11 +111,11 @@ namespace EvviTo
         /// </summary>
         public bool AppendON
         {
-            get { return cti; }
+            get { return _appendON; }
             set
             {
-                if (cti != value)
-                { cti = value; RaisePropertyChanged("AppendON"); }
+                if (_appendON != value)
+                { _appendON = value; RaisePropertyChanged("AppendON"); }
             }
         }
 
@@ -137,11 +137,11 @@ namespace EvviTo
         /// </summary>
         public bool OtherVersionOfExcel
         {
-            get { return ctk; }
+            get { return _otherVersionOfExcel; }
             set
             {
-                if (ctk != value)
-                { ctk = value; RaisePropertyChanged("OtherVersionOfExcel"); }
+                if (_otherVersionOfExcel != value)
+                { _otherVersionOfExcel = value; RaisePropertyChanged("OtherVersionOfExcel"); }
             }
         }
 
@@ -162,12 +162,12 @@ namespace EvviTo
 
         public ProgressControlModel prgBar
         {
-            get { return ctg; }
+            get { return _prgBar; }
             set
             {
-                if (Object.Equals(ctg, value)) { return; }
+                if (Object.Equals(_prgBar, value)) { return; }
 
-                ctg = value;
+                _prgBar = value;
                 RaisePropertyChanged("prgBar");
             }
         }

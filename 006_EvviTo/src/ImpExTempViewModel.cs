@@ -33,21 +33,21 @@ namespace EvviTo
         public bool TaxProTemplateChecked;
         public bool DeptTemplateChecked;
 
-        private string ctc;
+        private string _importFilePath;
 
         private string ctd;
 
         private string cte;
 
-        private string ctf;
+        private string _filingPeriod;
 
-        private ProgressControlModel ctg;
+        private ProgressControlModel _prgBar;
 
-        private bool cti;
+        private bool _appendON;
 
         private bool ctj;
 
-        private bool ctk;
+        private bool _otherVersionOfExcel;
 
         private ObservableCollection<SheetNameItem> ctl;
 

@@ -25,72 +25,72 @@ namespace EvviTo
 {
     public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged
     {
-        private string dbh;
-        private string dbi;
-        private string dbj;
-        private string dbk;
-        private ProgressControlModel dbl;
-        private bool dbn;
+        private string _importFilePath;
+        private string _selectedForm;
+        private string _selectedFormFY;
+        private string _filingPeriod;
+        private ProgressControlModel _prgBar;
+        private bool _appendON;
         private bool dbo;
-        private bool dbp;
-        private ObservableCollection<SheetNameItem> dbq;
+        private bool _otherVersionOfExcel;
+        private ObservableCollection<SheetNameItem> _lstImportSheetItems;
         private bool blnB2BMonthError;
 
         #region Properties
         public string ImportFilePath
         {
-            get { return dbh; }
+            get { return _importFilePath; }
             set
             {
-                if (string.Equals(dbh, value, StringComparison.Ordinal))
+                if (string.Equals(_importFilePath, value, StringComparison.Ordinal))
                     return;
-                dbh = value;
+                _importFilePath = value;
                 RaisePropertyChanged("ImportFilePath");
             }
         }
         public string SelectedForm
         {
-            get { return dbi; }
+            get { return _selectedForm; }
             set
             {
-                if (string.Equals(dbi, value, StringComparison.Ordinal))
+                if (string.Equals(_selectedForm, value, StringComparison.Ordinal))
                     return;
-                dbi = value;
+                _selectedForm = value;
                 RaisePropertyChanged("SelectedForm");
             }
         }
 
         public string SelectedFormFY
         {
-            get { return dbj; }
+            get { return _selectedFormFY; }
             set
             {
-                if (string.Equals(dbj, value, StringComparison.Ordinal))
+                if (string.Equals(_selectedFormFY, value, StringComparison.Ordinal))
                     return;
-                dbj = value;
+                _selectedFormFY = value;
                 RaisePropertyChanged("SelectedFormFY");
             }
         }
 
         public string filingPeriod
         {
-            get { return dbk; }
+            get { return _filingPeriod; }
             set
             {
-                if (string.Equals(dbk, value, StringComparison.Ordinal))
+                if (string.Equals(_filingPeriod, value, StringComparison.Ordinal))
                     return;
-                dbk = value;
+                _filingPeriod = value;
                 RaisePropertyChanged("filingPeriod");
             }
         }
         public ProgressControlModel prgBar
         {
-            get { return dbl; }
+            get { return _prgBar; }
             set
             {
-                if (Object.Equals(dbl, value))
+                if (Object.Equals(_prgBar, value))
                     return;
-                dbl = value;
+                _prgBar = value;
                 RaisePropertyChanged("prgBar");
             }
         }
@@ -109,12 +109,12 @@ namespace EvviTo
 
         public bool AppendON
         {
-            get { return dbn; }
+            get { return _appendON; }
             set
             {
-                if (dbn == value)
+                if (_appendON == value)
                     return;
-                dbn = value;
+                _appendON = value;
                 RaisePropertyChanged("AppendON");
             }
         }
@@ -133,24 +133,24 @@ namespace EvviTo
 
         public bool OtherVersionOfExcel
         {
-            get { return dbp; }
+            get { return _otherVersionOfExcel; }
             set
             {
-                if (dbp == value)
+                if (_otherVersionOfExcel == value)
                     return;
-                dbp = value;
+                _otherVersionOfExcel = value;
                 RaisePropertyChanged("OtherVersionOfExcel");
             }
         }
 
         public ObservableCollection<SheetNameItem> lstImportSheetItems
         {
-            get { return dbq; }
+            get { return _lstImportSheetItems; }
             set
             {
-                if (Object.Equals(dbq, value))
+                if (Object.Equals(_lstImportSheetItems, value))
                     return;
-                dbq = value;
+                _lstImportSheetItems = value;
                 RaisePropertyChanged("lstImportSheetItems");
             }
         }

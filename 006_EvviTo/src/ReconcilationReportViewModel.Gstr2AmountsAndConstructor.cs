@@ -13,7 +13,7 @@ namespace EvviTo
     {
         #region GSTR2 20-21 region
 
-        private double ftr, fts, ftt, ftu, ftv, ftw, ftx, fty, ftz, fua, fub, fuc, fud, fue, fuf, fug, fuh, fui, fuj, fuk, ful, fum, fun, fuo, fup, fuq, fur, fus, fut, fuu, fuv, fuw, fux, fuy, fuz, fva, fvb, fvc, fvd, fve, fvf, fvg, fvh, fvi, fvj;
+        private double ftr, fts, ftt, ftu, ftv, ftw, ftx, fty, ftz, fua, fub, fuc, fud, fue, fuf, fug, fuh, fui, fuj, fuk, ful, fum, fun, fuo, fup, fuq, fur, fus, fut, fuu, fuv, fuw, fux, fuy, fuz, fva, fvb, fvc, fvd, fve, fvf, fvg, fvh, fvi, _gSTR2BItcReversedCessAmt;
 
         /// <summary>
         /// Every amount property below follows the same rule: setting an equal value raises no
@@ -719,13 +719,13 @@ namespace EvviTo
         {
             get
             {
-                return fvj;
+                return _gSTR2BItcReversedCessAmt;
             }
             set
             {
-                if (fvj == value)
+                if (_gSTR2BItcReversedCessAmt == value)
                     return;
-                fvj = value;
+                _gSTR2BItcReversedCessAmt = value;
                 RaisePropertyChanged(nameof(GSTR2BItcReversedCessAmt));
             }
         }

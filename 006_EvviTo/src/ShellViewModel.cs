@@ -12,7 +12,7 @@ namespace EvviTo
     public class ShellViewModel : PropertyChangedBase, INotifyPropertyChanged
     {
         private string m_shellvisualstyle = "Office2010Blue";
-        private DockingAdapterViewModel prz;
+        private DockingAdapterViewModel _docking;
         [ImportingConstructor]
         public ShellViewModel(DockingAdapterViewModel docking)
         {
@@ -30,13 +30,13 @@ namespace EvviTo
         }
         public DockingAdapterViewModel Docking
         {
-            get { return prz; }
+            get { return _docking; }
             private set
             {
                 // Assigning the same instance raises no change notification.
-                if (object.Equals(prz, value))
+                if (object.Equals(_docking, value))
                     return;
-                prz = value;
+                _docking = value;
                 this.NotifyOfPropertyChange("Docking");
             }
         }
