@@ -14,36 +14,36 @@ namespace EvviTo.Core
 
         public partial class AuditorRecommendationOnAdditionalLiability : System.ComponentModel.INotifyPropertyChanged
         {
-            private double? zut;
-            private double? zuu;
-            private double? zuv;
-            private double? zuw;
-            private double? zux;
-            private double? zuy;
-            private double? zuz;
-            private double? zva;
-            private double? zvb;
-            private double? zvc;
-            private double? ztk;
-            private double? ztl;
-            private double? ztm;
-            private double? ztn;
-            private double? zto;
-            private double? ztp;
-            private double? ztq;
-            private double? ztr;
-            private double? zts;
-            private double? ztt;
-            private double? ztu;
-            private double? ztv;
-            private double? ztw;
-            private double? ztx;
-            private double? zty;
-            private double? ztz;
-            private double? zua;
-            private double? zub;
-            private double? zuc;
-            private double? zud;
+            private double? _valueAnyOherAmtPaid;
+            private double? _cgstPaidByCashAnyOherAmtPaid;
+            private double? _sgstPaidByCashAnyOherAmtPaid;
+            private double? _igstPaidByCashAnyOherAmtPaid;
+            private double? _cessPaidByCashAnyOherAmtPaid;
+            private double? _valueErrRefund;
+            private double? _cgstPaidByCashErrRefund;
+            private double? _sgstPaidByCashErrRefund;
+            private double? _igstPaidByCashErrRefund;
+            private double? _cessPaidByCashErrRefund;
+            private double? _valuePt25Percent;
+            private double? _cgstPaidByCashPt25Percent;
+            private double? _sgstPaidByCashPt25Percent;
+            private double? _igstPaidByCashPt25Percent;
+            private double? _cessPaidByCashPt25Percent;
+            private double? _valuePt10Percent;
+            private double? _cgstPaidByCashPt10Percent;
+            private double? _sgstPaidByCashPt10Percent;
+            private double? _igstPaidByCashPt10Percent;
+            private double? _cessPaidByCashPt10Percent;
+            private double? _valueOtherPercent;
+            private double? _cgstPaidByCashOtherPercent;
+            private double? _sgstPaidByCashOtherPercent;
+            private double? _igstPaidByCashOtherPercent;
+            private double? _cessPaidByCashOtherPercent;
+            private double? _valueItc;
+            private double? _cgstPaidByCashItc;
+            private double? _sgstPaidByCashItc;
+            private double? _igstPaidByCashItc;
+            private double? _cessPaidByCashItc;
 
             /// <summary>
             /// Every amount in this class follows the same pattern: a nullable double backing
@@ -476,15 +476,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztk;
+                    return _valuePt25Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztk, value))
+                    if (object.Equals(_valuePt25Percent, value))
                         return;
-                    ztk = value;
+                    _valuePt25Percent = value;
                     OnPropertyChanged("ValuePt25Percent");
                 }
             }
@@ -493,15 +493,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztl;
+                    return _cgstPaidByCashPt25Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztl, value))
+                    if (object.Equals(_cgstPaidByCashPt25Percent, value))
                         return;
-                    ztl = value;
+                    _cgstPaidByCashPt25Percent = value;
                     OnPropertyChanged("CgstPaidByCashPt25Percent");
                 }
             }
@@ -510,15 +510,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztm;
+                    return _sgstPaidByCashPt25Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztm, value))
+                    if (object.Equals(_sgstPaidByCashPt25Percent, value))
                         return;
-                    ztm = value;
+                    _sgstPaidByCashPt25Percent = value;
                     OnPropertyChanged("SgstPaidByCashPt25Percent");
                 }
             }
@@ -527,15 +527,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztn;
+                    return _igstPaidByCashPt25Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztn, value))
+                    if (object.Equals(_igstPaidByCashPt25Percent, value))
                         return;
-                    ztn = value;
+                    _igstPaidByCashPt25Percent = value;
                     OnPropertyChanged("IgstPaidByCashPt25Percent");
                 }
             }
@@ -544,15 +544,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zto;
+                    return _cessPaidByCashPt25Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zto, value))
+                    if (object.Equals(_cessPaidByCashPt25Percent, value))
                         return;
-                    zto = value;
+                    _cessPaidByCashPt25Percent = value;
                     OnPropertyChanged("CessPaidByCashPt25Percent");
                 }
             }
@@ -565,15 +565,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztp;
+                    return _valuePt10Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztp, value))
+                    if (object.Equals(_valuePt10Percent, value))
                         return;
-                    ztp = value;
+                    _valuePt10Percent = value;
                     OnPropertyChanged("ValuePt10Percent");
                 }
             }
@@ -582,15 +582,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztq;
+                    return _cgstPaidByCashPt10Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztq, value))
+                    if (object.Equals(_cgstPaidByCashPt10Percent, value))
                         return;
-                    ztq = value;
+                    _cgstPaidByCashPt10Percent = value;
                     OnPropertyChanged("CgstPaidByCashPt10Percent");
                 }
             }
@@ -599,15 +599,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztr;
+                    return _sgstPaidByCashPt10Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztr, value))
+                    if (object.Equals(_sgstPaidByCashPt10Percent, value))
                         return;
-                    ztr = value;
+                    _sgstPaidByCashPt10Percent = value;
                     OnPropertyChanged("SgstPaidByCashPt10Percent");
                 }
             }
@@ -616,15 +616,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zts;
+                    return _igstPaidByCashPt10Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zts, value))
+                    if (object.Equals(_igstPaidByCashPt10Percent, value))
                         return;
-                    zts = value;
+                    _igstPaidByCashPt10Percent = value;
                     OnPropertyChanged("IgstPaidByCashPt10Percent");
                 }
             }
@@ -633,15 +633,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztt;
+                    return _cessPaidByCashPt10Percent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztt, value))
+                    if (object.Equals(_cessPaidByCashPt10Percent, value))
                         return;
-                    ztt = value;
+                    _cessPaidByCashPt10Percent = value;
                     OnPropertyChanged("CessPaidByCashPt10Percent");
                 }
             }
@@ -654,15 +654,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztu;
+                    return _valueOtherPercent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztu, value))
+                    if (object.Equals(_valueOtherPercent, value))
                         return;
-                    ztu = value;
+                    _valueOtherPercent = value;
                     OnPropertyChanged("ValueOtherPercent");
                 }
             }
@@ -676,15 +676,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztv;
+                    return _cgstPaidByCashOtherPercent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztv, value))
+                    if (object.Equals(_cgstPaidByCashOtherPercent, value))
                         return;
-                    ztv = value;
+                    _cgstPaidByCashOtherPercent = value;
                     OnPropertyChanged("CgstPaidByCashOtherPercent");
                 }
             }
@@ -694,15 +694,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztw;
+                    return _sgstPaidByCashOtherPercent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztw, value))
+                    if (object.Equals(_sgstPaidByCashOtherPercent, value))
                         return;
-                    ztw = value;
+                    _sgstPaidByCashOtherPercent = value;
                     OnPropertyChanged("SgstPaidByCashOtherPercent");
                 }
             }
@@ -712,15 +712,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztx;
+                    return _igstPaidByCashOtherPercent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztx, value))
+                    if (object.Equals(_igstPaidByCashOtherPercent, value))
                         return;
-                    ztx = value;
+                    _igstPaidByCashOtherPercent = value;
                     OnPropertyChanged("IgstPaidByCashOtherPercent");
                 }
             }
@@ -730,15 +730,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zty;
+                    return _cessPaidByCashOtherPercent;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zty, value))
+                    if (object.Equals(_cessPaidByCashOtherPercent, value))
                         return;
-                    zty = value;
+                    _cessPaidByCashOtherPercent = value;
                     OnPropertyChanged("CessPaidByCashOtherPercent");
                 }
             }
@@ -752,15 +752,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ztz;
+                    return _valueItc;
                 }
 
                 set
                 {
 
-                    if (object.Equals(ztz, value))
+                    if (object.Equals(_valueItc, value))
                         return;
-                    ztz = value;
+                    _valueItc = value;
                     OnPropertyChanged("ValueItc");
                 }
             }
@@ -770,15 +770,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zua;
+                    return _cgstPaidByCashItc;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zua, value))
+                    if (object.Equals(_cgstPaidByCashItc, value))
                         return;
-                    zua = value;
+                    _cgstPaidByCashItc = value;
                     OnPropertyChanged("CgstPaidByCashItc");
                 }
             }
@@ -787,15 +787,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zub;
+                    return _sgstPaidByCashItc;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zub, value))
+                    if (object.Equals(_sgstPaidByCashItc, value))
                         return;
-                    zub = value;
+                    _sgstPaidByCashItc = value;
                     OnPropertyChanged("SgstPaidByCashItc");
                 }
             }
@@ -804,15 +804,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuc;
+                    return _igstPaidByCashItc;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuc, value))
+                    if (object.Equals(_igstPaidByCashItc, value))
                         return;
-                    zuc = value;
+                    _igstPaidByCashItc = value;
                     OnPropertyChanged("IgstPaidByCashItc");
                 }
             }
@@ -821,15 +821,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zud;
+                    return _cessPaidByCashItc;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zud, value))
+                    if (object.Equals(_cessPaidByCashItc, value))
                         return;
-                    zud = value;
+                    _cessPaidByCashItc = value;
                     OnPropertyChanged("CessPaidByCashItc");
                 }
             }
@@ -1118,15 +1118,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zut;
+                    return _valueAnyOherAmtPaid;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zut, value))
+                    if (object.Equals(_valueAnyOherAmtPaid, value))
                         return;
-                    zut = value;
+                    _valueAnyOherAmtPaid = value;
                     OnPropertyChanged("ValueAnyOherAmtPaid");
                 }
             }
@@ -1140,15 +1140,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuu;
+                    return _cgstPaidByCashAnyOherAmtPaid;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuu, value))
+                    if (object.Equals(_cgstPaidByCashAnyOherAmtPaid, value))
                         return;
-                    zuu = value;
+                    _cgstPaidByCashAnyOherAmtPaid = value;
                     OnPropertyChanged("CgstPaidByCashAnyOherAmtPaid");
                 }
             }
@@ -1157,15 +1157,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuv;
+                    return _sgstPaidByCashAnyOherAmtPaid;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuv, value))
+                    if (object.Equals(_sgstPaidByCashAnyOherAmtPaid, value))
                         return;
-                    zuv = value;
+                    _sgstPaidByCashAnyOherAmtPaid = value;
                     OnPropertyChanged("SgstPaidByCashAnyOherAmtPaid");
                 }
             }
@@ -1174,15 +1174,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuw;
+                    return _igstPaidByCashAnyOherAmtPaid;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuw, value))
+                    if (object.Equals(_igstPaidByCashAnyOherAmtPaid, value))
                         return;
-                    zuw = value;
+                    _igstPaidByCashAnyOherAmtPaid = value;
                     OnPropertyChanged("IgstPaidByCashAnyOherAmtPaid");
                 }
             }
@@ -1191,15 +1191,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zux;
+                    return _cessPaidByCashAnyOherAmtPaid;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zux, value))
+                    if (object.Equals(_cessPaidByCashAnyOherAmtPaid, value))
                         return;
-                    zux = value;
+                    _cessPaidByCashAnyOherAmtPaid = value;
                     OnPropertyChanged("CessPaidByCashAnyOherAmtPaid");
                 }
             }
@@ -1213,15 +1213,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuy;
+                    return _valueErrRefund;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuy, value))
+                    if (object.Equals(_valueErrRefund, value))
                         return;
-                    zuy = value;
+                    _valueErrRefund = value;
                     OnPropertyChanged("ValueErrRefund");
                 }
             }
@@ -1235,15 +1235,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zuz;
+                    return _cgstPaidByCashErrRefund;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zuz, value))
+                    if (object.Equals(_cgstPaidByCashErrRefund, value))
                         return;
-                    zuz = value;
+                    _cgstPaidByCashErrRefund = value;
                     OnPropertyChanged("CgstPaidByCashErrRefund");
                 }
             }
@@ -1252,15 +1252,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zva;
+                    return _sgstPaidByCashErrRefund;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zva, value))
+                    if (object.Equals(_sgstPaidByCashErrRefund, value))
                         return;
-                    zva = value;
+                    _sgstPaidByCashErrRefund = value;
                     OnPropertyChanged("SgstPaidByCashErrRefund");
                 }
             }
@@ -1269,15 +1269,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvb;
+                    return _igstPaidByCashErrRefund;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zvb, value))
+                    if (object.Equals(_igstPaidByCashErrRefund, value))
                         return;
-                    zvb = value;
+                    _igstPaidByCashErrRefund = value;
                     OnPropertyChanged("IgstPaidByCashErrRefund");
                 }
             }
@@ -1291,15 +1291,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvc;
+                    return _cessPaidByCashErrRefund;
                 }
 
                 set
                 {
 
-                    if (object.Equals(zvc, value))
+                    if (object.Equals(_cessPaidByCashErrRefund, value))
                         return;
-                    zvc = value;
+                    _cessPaidByCashErrRefund = value;
                     OnPropertyChanged("CessPaidByCashErrRefund");
                 }
             }

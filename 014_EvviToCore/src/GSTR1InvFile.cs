@@ -20,18 +20,18 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pop;
+                    return _ecomCTIN;
                 }
 
                 set
                 {
                     // object.Equals counts two nulls as equal, so clearing an already empty value
                     // raises nothing.
-                    if (object.Equals(pop, value))
+                    if (object.Equals(_ecomCTIN, value))
                     {
                         return;
                     }
-                    pop = value;
+                    _ecomCTIN = value;
                     OnPropertyChanged("EcomCTIN");
                 }
             }
@@ -45,16 +45,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return poq;
+                    return _ecomCTINValidationFlag;
                 }
 
                 set
                 {
-                    if (poq == value)
+                    if (_ecomCTINValidationFlag == value)
                     {
                         return;
                     }
-                    poq = value;
+                    _ecomCTINValidationFlag = value;
                     OnPropertyChanged("EcomCTINValidationFlag");
                 }
             }
@@ -67,16 +67,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return por;
+                    return _ecomCTINTradeName;
                 }
 
                 set
                 {
-                    if (object.Equals(por, value))
+                    if (object.Equals(_ecomCTINTradeName, value))
                     {
                         return;
                     }
-                    por = value;
+                    _ecomCTINTradeName = value;
                     OnPropertyChanged("EcomCTINTradeName");
                 }
             }
@@ -111,16 +111,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pou;
+                    return _differentialPercentValidationFlag;
                 }
 
                 set
                 {
-                    if (pou == value)
+                    if (_differentialPercentValidationFlag == value)
                     {
                         return;
                     }
-                    pou = value;
+                    _differentialPercentValidationFlag = value;
                     OnPropertyChanged("DifferentialPercentValidationFlag");
                 }
             }
@@ -133,16 +133,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pov;
+                    return _lineNo;
                 }
 
                 set
                 {
-                    if (pov == value)
+                    if (_lineNo == value)
                     {
                         return;
                     }
-                    pov = value;
+                    _lineNo = value;
                     OnPropertyChanged("LineNo");
                 }
             }
@@ -152,16 +152,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pow;
+                    return _lineNoValidationFlag;
                 }
 
                 set
                 {
-                    if (pow == value)
+                    if (_lineNoValidationFlag == value)
                     {
                         return;
                     }
-                    pow = value;
+                    _lineNoValidationFlag = value;
                     OnPropertyChanged("LineNoValidationFlag");
                 }
             }
@@ -171,16 +171,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pox;
+                    return _taxableValue;
                 }
 
                 set
                 {
-                    if (pox.Equals(value))
+                    if (_taxableValue.Equals(value))
                     {
                         return;
                     }
-                    pox = value;
+                    _taxableValue = value;
                     OnPropertyChanged("TaxableValue");
                 }
             }
@@ -190,16 +190,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return poy;
+                    return _taxableValueValidationFlag;
                 }
 
                 set
                 {
-                    if (poy == value)
+                    if (_taxableValueValidationFlag == value)
                     {
                         return;
                     }
-                    poy = value;
+                    _taxableValueValidationFlag = value;
                     OnPropertyChanged("TaxableValueValidationFlag");
                 }
             }
@@ -209,16 +209,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return poz;
+                    return _rate;
                 }
 
                 set
                 {
-                    if (poz.Equals(value))
+                    if (_rate.Equals(value))
                     {
                         return;
                     }
-                    poz = value;
+                    _rate = value;
                     OnPropertyChanged("Rate");
                 }
             }
@@ -228,16 +228,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppa;
+                    return _rateValidationFlag;
                 }
 
                 set
                 {
-                    if (ppa == value)
+                    if (_rateValidationFlag == value)
                     {
                         return;
                     }
-                    ppa = value;
+                    _rateValidationFlag = value;
                     OnPropertyChanged("RateValidationFlag");
                 }
             }
@@ -247,16 +247,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppb;
+                    return _iGSTAmt;
                 }
 
                 set
                 {
-                    if (ppb.Equals(value))
+                    if (_iGSTAmt.Equals(value))
                     {
                         return;
                     }
-                    ppb = value;
+                    _iGSTAmt = value;
                     OnPropertyChanged("IGSTAmt");
                 }
             }
@@ -266,16 +266,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppc;
+                    return _iGSTAmtValidationFlag;
                 }
 
                 set
                 {
-                    if (ppc == value)
+                    if (_iGSTAmtValidationFlag == value)
                     {
                         return;
                     }
-                    ppc = value;
+                    _iGSTAmtValidationFlag = value;
                     OnPropertyChanged("IGSTAmtValidationFlag");
                 }
             }
@@ -285,16 +285,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppd;
+                    return _invCessAmt;
                 }
 
                 set
                 {
-                    if (ppd.Equals(value))
+                    if (_invCessAmt.Equals(value))
                     {
                         return;
                     }
-                    ppd = value;
+                    _invCessAmt = value;
                     OnPropertyChanged("InvCessAmt");
                 }
             }
@@ -304,16 +304,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppe;
+                    return _invCessAmtValidationFlag;
                 }
 
                 set
                 {
-                    if (ppe == value)
+                    if (_invCessAmtValidationFlag == value)
                     {
                         return;
                     }
-                    ppe = value;
+                    _invCessAmtValidationFlag = value;
                     OnPropertyChanged("InvCessAmtValidationFlag");
                 }
             }
@@ -323,16 +323,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppf;
+                    return _totalAmount;
                 }
 
                 set
                 {
-                    if (ppf.Equals(value))
+                    if (_totalAmount.Equals(value))
                     {
                         return;
                     }
-                    ppf = value;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
@@ -345,16 +345,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppg;
+                    return _errorMessage;
                 }
 
                 set
                 {
-                    if (object.Equals(ppg, value))
+                    if (object.Equals(_errorMessage, value))
                     {
                         return;
                     }
-                    ppg = value;
+                    _errorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -363,16 +363,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pph;
+                    return _errorCode;
                 }
 
                 set
                 {
-                    if (object.Equals(pph, value))
+                    if (object.Equals(_errorCode, value))
                     {
                         return;
                     }
-                    pph = value;
+                    _errorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }
@@ -386,16 +386,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppi;
+                    return _payLoadGeneratedFlag;
                 }
 
                 set
                 {
-                    if (ppi == value)
+                    if (_payLoadGeneratedFlag == value)
                     {
                         return;
                     }
-                    ppi = value;
+                    _payLoadGeneratedFlag = value;
                     OnPropertyChanged("PayLoadGeneratedFlag");
                 }
             }
@@ -408,16 +408,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return ppj;
+                    return _isSupplyCoveredUnderSec7IgstAct;
                 }
 
                 set
                 {
-                    if (object.Equals(ppj, value))
+                    if (object.Equals(_isSupplyCoveredUnderSec7IgstAct, value))
                     {
                         return;
                     }
-                    ppj = value;
+                    _isSupplyCoveredUnderSec7IgstAct = value;
                     OnPropertyChanged("IsSupplyCoveredUnderSec7IgstAct");
                 }
             }
@@ -430,7 +430,7 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    PropertyChangedEventHandler handler = ppk;
+                    PropertyChangedEventHandler handler = _propertyChanged;
                     PropertyChangedEventHandler newHandler;
                     do
                     {
@@ -439,18 +439,18 @@ namespace EvviTo.Core
                         // Publishes the combined list only if the field still holds the snapshot.
                         // A mismatch means a concurrent change, so the loop repeats with the value
                         // returned.
-                        handler = System.Threading.Interlocked.CompareExchange(ref ppk, curHandler, newHandler);
+                        handler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, curHandler, newHandler);
                     } while (handler != newHandler);
                 }
                 remove
                 {
-                    PropertyChangedEventHandler handler = ppk;
+                    PropertyChangedEventHandler handler = _propertyChanged;
                     PropertyChangedEventHandler newHandler;
                     do
                     {
                         newHandler = handler;
                         PropertyChangedEventHandler curHandler = (PropertyChangedEventHandler)Delegate.Remove(newHandler, value);
-                        handler = System.Threading.Interlocked.CompareExchange(ref ppk, curHandler, newHandler);
+                        handler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, curHandler, newHandler);
                     } while (handler != newHandler);
                 }
             }
@@ -460,7 +460,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                PropertyChangedEventHandler handler = ppk;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

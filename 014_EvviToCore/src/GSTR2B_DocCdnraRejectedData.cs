@@ -20,27 +20,27 @@ namespace EvviTo.Core
             /// </summary>
             public String ImsStatus
             {
-                get { return tdn; }
+                get { return _imsStatus; }
                 set
                 {
                     // Ordinal comparison is case-sensitive, so "Y" to "y" raises a change. Null
                     // and an empty string count as different values, so switching between them
                     // also notifies.
-                    if (String.Equals(tdn, value, StringComparison.Ordinal))
+                    if (String.Equals(_imsStatus, value, StringComparison.Ordinal))
                         return;
-                    tdn = value;
+                    _imsStatus = value;
                     OnPropertyChanged("ImsStatus");
                 }
             }
 
             public String ItcRedReq
             {
-                get { return tdo; }
+                get { return _itcRedReq; }
                 set
                 {
-                    if (String.Equals(tdo, value, StringComparison.Ordinal))
+                    if (String.Equals(_itcRedReq, value, StringComparison.Ordinal))
                         return;
-                    tdo = value;
+                    _itcRedReq = value;
                     OnPropertyChanged("ItcRedReq");
                 }
             }
@@ -52,16 +52,16 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public Nullable<double> DeclIgst
             {
-                get { return tdp; }
+                get { return _declIgst; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null versus 0 as different.
                     // Clearing a zero amount to null therefore still raises DeclIgst.
                     // Double.Equals treats NaN as equal to NaN, so assigning NaN twice notifies
                     // only once.
-                    if (Nullable.Equals(tdp, value))
+                    if (Nullable.Equals(_declIgst, value))
                         return;
-                    tdp = value;
+                    _declIgst = value;
                     OnPropertyChanged("DeclIgst");
                 }
             }
@@ -69,12 +69,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public Nullable<double> DeclSgst
             {
-                get { return tdq; }
+                get { return _declSgst; }
                 set
                 {
-                    if (Nullable.Equals(tdq, value))
+                    if (Nullable.Equals(_declSgst, value))
                         return;
-                    tdq = value;
+                    _declSgst = value;
                     OnPropertyChanged("DeclSgst");
                 }
             }
@@ -82,12 +82,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public Nullable<double> DeclCgst
             {
-                get { return tdr; }
+                get { return _declCgst; }
                 set
                 {
-                    if (Nullable.Equals(tdr, value))
+                    if (Nullable.Equals(_declCgst, value))
                         return;
-                    tdr = value;
+                    _declCgst = value;
                     OnPropertyChanged("DeclCgst");
                 }
             }
@@ -97,24 +97,24 @@ namespace EvviTo.Core
             /// </summary>
             public Nullable<double> DeclCess
             {
-                get { return tdt; }
+                get { return _declCess; }
                 set
                 {
-                    if (Nullable.Equals(tdt, value))
+                    if (Nullable.Equals(_declCess, value))
                         return;
-                    tdt = value;
+                    _declCess = value;
                     OnPropertyChanged("DeclCess");
                 }
             }
 
             public String Remarks
             {
-                get { return tdu; }
+                get { return _remarks; }
                 set
                 {
-                    if (String.Equals(tdu, value, StringComparison.Ordinal))
+                    if (String.Equals(_remarks, value, StringComparison.Ordinal))
                         return;
-                    tdu = value;
+                    _remarks = value;
                     OnPropertyChanged("Remarks");
                 }
             }

@@ -13,7 +13,7 @@ namespace EvviTo.Core
         {
             public partial class Gstr3BAutoDetailsOfInwardSupplyLiableToRevCharge : INotifyPropertyChanged
             {
-                [NonSerialized] private PropertyChangedEventHandler vly;
+                [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
                 /// <summary>
                 /// The key is usually assigned by the store on insert. Raising the change here lets
                 /// bound views pick up the new Id after a save.
@@ -169,14 +169,14 @@ namespace EvviTo.Core
                 /// </summary>
                 public event PropertyChangedEventHandler PropertyChanged
                 {
-                    add { vly += value; }
-                    remove { vly -= value; }
+                    add { _propertyChanged += value; }
+                    remove { _propertyChanged -= value; }
                 }
                 public virtual void OnPropertyChanged(string propertyName)
                 {
                     // The handler is copied to a local first so an unsubscribe between the null
                     // check and the call cannot leave a null delegate to invoke.
-                    PropertyChangedEventHandler handler = vly;
+                    PropertyChangedEventHandler handler = _propertyChanged;
                     if(handler != null)
                     {
                         handler(this, new PropertyChangedEventArgs(propertyName));

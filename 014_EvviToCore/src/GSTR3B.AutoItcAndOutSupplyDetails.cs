@@ -12,22 +12,22 @@ namespace EvviTo.Core
             public partial class Gstr3BAutoInterStateSupplyComposition : INotifyPropertyChanged
             {
                 /// <summary>
-                /// Subscriptions are stored in vjy instead of a field-like event, so
-                /// OnPropertyChanged below must raise through vjy and not through PropertyChanged.
+                /// Subscriptions are stored in _propertyChanged instead of a field-like event, so
+                /// OnPropertyChanged below must raise through _propertyChanged and not through PropertyChanged.
                 /// </summary>
                 public event PropertyChangedEventHandler PropertyChanged
                 {
-                    add { vjy += value; }
-                    remove { vjy -= value; }
+                    add { _propertyChanged += value; }
+                    remove { _propertyChanged -= value; }
                 }
 
                 public virtual void OnPropertyChanged(string propertyName)
                 {
                     // The event is raised only when at least one handler is attached. With no
                     // subscribers no PropertyChangedEventArgs is allocated.
-                    if (vjy != null)
+                    if (_propertyChanged != null)
                     {
-                        vjy(this, new PropertyChangedEventArgs(propertyName));
+                        _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
                     }
                 }
             }

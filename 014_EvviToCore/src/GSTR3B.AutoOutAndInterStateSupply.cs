@@ -12,9 +12,9 @@ namespace EvviTo.Core
         #region 3.1 and 3.2 GSTR TABLE
         public partial class Gstr3BAutoPopulationDtls : INotifyPropertyChanged
         {
-            private Nullable<DateTime> vig;
-            private Nullable<DateTime> vih;
-            private Nullable<DateTime> vii;
+            private Nullable<DateTime> _gstr1FilingDate;
+            private Nullable<DateTime> _gstr2BGenerationDate;
+            private Nullable<DateTime> _gstr3BGenerationDate;
             #region Raw auto populated tang from Gstr1
             //////////////////// outward supply liable to reverse charge (3.1a,3.1b, 3.1c and 3.1d)
             [Table("FormGstr3bAutoOutSupplyAndInSupplyLiableToRevCharge")]
@@ -415,7 +415,7 @@ namespace EvviTo.Core
                 private Nullable<double> taxableValue;
                 private Nullable<double> igst;
                 [field: NonSerialized]
-                private PropertyChangedEventHandler vjy;
+                private PropertyChangedEventHandler _propertyChanged;
                 #endregion
 
                 #region Properties
@@ -575,12 +575,12 @@ namespace EvviTo.Core
             [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
             public Nullable<DateTime> Gstr1FilingDate
             {
-                get { return vig; }
+                get { return _gstr1FilingDate; }
                 set
                 {
-                    if (!Nullable.Equals(vig, value))
+                    if (!Nullable.Equals(_gstr1FilingDate, value))
                     {
-                        vig = value;
+                        _gstr1FilingDate = value;
                         OnPropertyChanged("Gstr1FilingDate");
                     }
                 }
@@ -592,12 +592,12 @@ namespace EvviTo.Core
             [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
             public Nullable<DateTime> Gstr2BGenerationDate
             {
-                get { return vih; }
+                get { return _gstr2BGenerationDate; }
                 set
                 {
-                    if (!Nullable.Equals(vih, value))
+                    if (!Nullable.Equals(_gstr2BGenerationDate, value))
                     {
-                        vih = value;
+                        _gstr2BGenerationDate = value;
                         OnPropertyChanged("Gstr2BGenerationDate");
                     }
                 }
@@ -609,12 +609,12 @@ namespace EvviTo.Core
             [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
             public Nullable<DateTime> Gstr3BGenerationDate
             {
-                get { return vii; }
+                get { return _gstr3BGenerationDate; }
                 set
                 {
-                    if (!Nullable.Equals(vii, value))
+                    if (!Nullable.Equals(_gstr3BGenerationDate, value))
                     {
-                        vii = value;
+                        _gstr3BGenerationDate = value;
                         OnPropertyChanged("Gstr3BGenerationDate");
                     }
                 }

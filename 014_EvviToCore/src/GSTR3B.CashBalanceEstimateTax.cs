@@ -20,7 +20,7 @@ namespace EvviTo.Core
             private double? vec;
             private double? ved;
             private double? vee;
-            [NonSerialized] private PropertyChangedEventHandler vey;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             private double? vef;
             private double? veg;
             private double? veh;
@@ -51,8 +51,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { vey += value; }
-                remove { vey -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -64,8 +64,8 @@ namespace EvviTo.Core
                 // The delegate is null while no view is subscribed. Invoking a null delegate
                 // throws NullReferenceException, so the event is raised only when at least one
                 // handler is attached.
-                if (vey != null)
-                    vey(this, new PropertyChangedEventArgs(propertyName));
+                if (_propertyChanged != null)
+                    _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
 
             /// <summary>

@@ -16,7 +16,7 @@ namespace EvviTo.Core
 
         public partial class B2BARejInv : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler uyf;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             #region Properties
 
             /// <summary>
@@ -335,15 +335,15 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    // Adding and removing go straight to the private delegate uyf, so
+                    // Adding and removing go straight to the private delegate _propertyChanged, so
                     // OnPropertyChanged below must read that same field for subscribers to be
                     // reached.
-                    this.uyf += value;
+                    this._propertyChanged += value;
                 }
 
                 remove
                 {
-                    this.uyf -= value;
+                    this._propertyChanged -= value;
                 }
             }
 
@@ -355,7 +355,7 @@ namespace EvviTo.Core
             {
                 // The delegate is copied to a local first so that a handler removed on another
                 // thread between the null check and the call cannot cause a null dereference.
-                PropertyChangedEventHandler handler = this.uyf;
+                PropertyChangedEventHandler handler = this._propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

@@ -10,59 +10,59 @@ namespace EvviTo.Core
     {
         public partial class EstimateTaxCalculation : INotifyPropertyChanged
         {
-            private double? vgc;
-            private double? vgd;
-            private double? vge;
-            private double? vgf;
+            private double? _cGSTPaidCash;
+            private double? _cGSTInterestPaidCash;
+            private double? _cGSTFeesPaidCash;
+            private double? _cGSTBalancePayable;
             private double? vgh;
             private double? vgi;
-            private double? vgj;
-            private double? vgk;
-            private double? vgl;
-            private double? vfv;
-            private double? vgm;
-            private double? vgn;
-            private double? vgo;
-            private double? vgp;
-            private double? vgq;
-            private double? vgr;
-            private double? vgs;
-            private double? vgt;
-            private double? vgu;
-            private double? vgv;
-            private double? vgw;
-            private double? vgx;
-            private double? vgy;
-            private double? vgz;
-            private double? vha;
-            private double? vfw;
-            private double? vhb;
-            private double? vhc;
-            private double? vhd;
-            private double? vhe;
-            private double? vhf;
-            private double? vhg;
-            private double? vhh;
-            private double? vhi;
-            private double? vhj;
-            private double? vfx;
-            private double? vhk;
-            private double? vhl;
-            private double? vhm;
-            private double? vhn;
-            private double? vho;
-            private double vhp;
-            private double vhq;
-            private double vhr;
-            private double vhs;
-            private double? vfy;
-            private double vht;
-            private double vhu;
-            private double vhv;
-            private double vhw;
-            private double vhx;
-            private double vhy;
-            private double vhz;
+            private double? _sGSTPaidCash;
+            private double? _sGSTInterestPaidCash;
+            private double? _sGSTFeesPaidCash;
+            private double? _iGSTPaidThroughItcSGST;
+            private double? _sGSTBalancePayable;
+            private double? _cessPayable;
+            private double? _cessPaidThroughItcCess;
+            private double? _cessPaidCash;
+            private double? _cessInterestPaidCash;
+            private double? _cessBalancePayable;
+            private double? _iTCIGSTRemBalance;
+            private double? _iTCCGSTRemBalance;
+            private double? _iTCSGSTRemBalance;
+            private double? _iTCCessRemBalance;
+            private double? _cashRemBalance;
+            private double? _revIGSTPayable;
+            private double? _revIGSTPaidInCash;
+            private double? _revCGSTPayable;
+            private double? _revCGSTPaidInCash;
+            private double? _iGSTPaidCash;
+            private double? _revSGSTPayable;
+            private double? _revSGSTPaidInCash;
+            private double? _revCessPayable;
+            private double? _revCessPaidInCash;
+            private double? _revIGSTBalTaxPayable;
+            private double? _revCGSTBalTaxPayable;
+            private double? _revSGSTBalTaxPayable;
+            private double? _revCessBalTaxPayable;
+            private double? _totalIGST;
+            private double? _iGSTInterestPaidCash;
+            private double? _totalCGST;
+            private double? _totalSGST;
+            private double? _totalCess;
+            private double? _grossTotal;
+            private double? _totalLiability;
+            private double _totalItcIgstSetOff;
+            private double _totalItcCgstSetOff;
+            private double _totalItcSgstSetOff;
+            private double _totalItcCessSetOff;
+            private double? _iGSTBalancePayable;
+            private double _totalItcIgstBalanceAfterSetOff;
+            private double _totalItcCgstBalanceAfterSetOff;
+            private double _totalItcSgstBalanceAfterSetOff;
+            private double _totalItcCessBalanceAfterSetOff;
+            private double _totalItcIgstUtilizedInReturn;
+            private double _totalItcCgstUtilizedInReturn;
+            private double _totalItcSgstUtilizedInReturn;
             private double via;
             [NonSerialized] private PropertyChangedEventHandler vib;
             private double? vfz;
@@ -75,15 +75,15 @@ namespace EvviTo.Core
             /// </summary>
             public double? IGSTPaidThroughItcSGST
             {
-                get { return vfv; }
+                get { return _iGSTPaidThroughItcSGST; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null versus 0 as different.
                     // Clearing a field or setting it to 0 therefore still raises a change event,
                     // while writing the same value again does not. Doubles are compared exactly,
                     // so 0.1 + 0.2 does not match 0.3 and would raise an event.
-                    if (Nullable.Equals(vfv, value)) return;
-                    vfv = value;
+                    if (Nullable.Equals(_iGSTPaidThroughItcSGST, value)) return;
+                    _iGSTPaidThroughItcSGST = value;
                     // Every setter raises the event only after the field is stored. Handlers that
                     // read the property back will see the new value.
                     OnPropertyChanged("IGSTPaidThroughItcSGST");
@@ -91,31 +91,31 @@ namespace EvviTo.Core
             }
             public double? IGSTPaidCash
             {
-                get { return vfw; }
+                get { return _iGSTPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vfw, value)) return;
-                    vfw = value;
+                    if (Nullable.Equals(_iGSTPaidCash, value)) return;
+                    _iGSTPaidCash = value;
                     OnPropertyChanged("IGSTPaidCash");
                 }
             }
             public double? IGSTInterestPaidCash
             {
-                get { return vfx; }
+                get { return _iGSTInterestPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vfx, value)) return;
-                    vfx = value;
+                    if (Nullable.Equals(_iGSTInterestPaidCash, value)) return;
+                    _iGSTInterestPaidCash = value;
                     OnPropertyChanged("IGSTInterestPaidCash");
                 }
             }
             public double? IGSTBalancePayable
             {
-                get { return vfy; }
+                get { return _iGSTBalancePayable; }
                 set
                 {
-                    if (Nullable.Equals(vfy, value)) return;
-                    vfy = value;
+                    if (Nullable.Equals(_iGSTBalancePayable, value)) return;
+                    _iGSTBalancePayable = value;
                     OnPropertyChanged("IGSTBalancePayable");
                 }
             }
@@ -156,41 +156,41 @@ namespace EvviTo.Core
             }
             public double? CGSTPaidCash
             {
-                get { return vgc; }
+                get { return _cGSTPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgc, value)) return;
-                    vgc = value;
+                    if (Nullable.Equals(_cGSTPaidCash, value)) return;
+                    _cGSTPaidCash = value;
                     OnPropertyChanged("CGSTPaidCash");
                 }
             }
             public double? CGSTInterestPaidCash
             {
-                get { return vgd; }
+                get { return _cGSTInterestPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgd, value)) return;
-                    vgd = value;
+                    if (Nullable.Equals(_cGSTInterestPaidCash, value)) return;
+                    _cGSTInterestPaidCash = value;
                     OnPropertyChanged("CGSTInterestPaidCash");
                 }
             }
             public double? CGSTFeesPaidCash
             {
-                get { return vge; }
+                get { return _cGSTFeesPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vge, value)) return;
-                    vge = value;
+                    if (Nullable.Equals(_cGSTFeesPaidCash, value)) return;
+                    _cGSTFeesPaidCash = value;
                     OnPropertyChanged("CGSTFeesPaidCash");
                 }
             }
             public double? CGSTBalancePayable
             {
-                get { return vgf; }
+                get { return _cGSTBalancePayable; }
                 set
                 {
-                    if (Nullable.Equals(vgf, value)) return;
-                    vgf = value;
+                    if (Nullable.Equals(_cGSTBalancePayable, value)) return;
+                    _cGSTBalancePayable = value;
                     OnPropertyChanged("CGSTBalancePayable");
                 }
             }
@@ -230,41 +230,41 @@ namespace EvviTo.Core
             }
             public double? SGSTPaidCash
             {
-                get { return vgj; }
+                get { return _sGSTPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgj, value)) return;
-                    vgj = value;
+                    if (Nullable.Equals(_sGSTPaidCash, value)) return;
+                    _sGSTPaidCash = value;
                     OnPropertyChanged("SGSTPaidCash");
                 }
             }
             public double? SGSTInterestPaidCash
             {
-                get { return vgk; }
+                get { return _sGSTInterestPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgk, value)) return;
-                    vgk = value;
+                    if (Nullable.Equals(_sGSTInterestPaidCash, value)) return;
+                    _sGSTInterestPaidCash = value;
                     OnPropertyChanged("SGSTInterestPaidCash");
                 }
             }
             public double? SGSTFeesPaidCash
             {
-                get { return vgl; }
+                get { return _sGSTFeesPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgl, value)) return;
-                    vgl = value;
+                    if (Nullable.Equals(_sGSTFeesPaidCash, value)) return;
+                    _sGSTFeesPaidCash = value;
                     OnPropertyChanged("SGSTFeesPaidCash");
                 }
             }
             public double? SGSTBalancePayable
             {
-                get { return vgm; }
+                get { return _sGSTBalancePayable; }
                 set
                 {
-                    if (Nullable.Equals(vgm, value)) return;
-                    vgm = value;
+                    if (Nullable.Equals(_sGSTBalancePayable, value)) return;
+                    _sGSTBalancePayable = value;
                     OnPropertyChanged("SGSTBalancePayable");
                 }
             }
@@ -274,51 +274,51 @@ namespace EvviTo.Core
             /// </summary>
             public double? CessPayable
             {
-                get { return vgn; }
+                get { return _cessPayable; }
                 set
                 {
-                    if (Nullable.Equals(vgn, value)) return;
-                    vgn = value;
+                    if (Nullable.Equals(_cessPayable, value)) return;
+                    _cessPayable = value;
                     OnPropertyChanged("CessPayable");
                 }
             }
             public double? CessPaidThroughItcCess
             {
-                get { return vgo; }
+                get { return _cessPaidThroughItcCess; }
                 set
                 {
-                    if (Nullable.Equals(vgo, value)) return;
-                    vgo = value;
+                    if (Nullable.Equals(_cessPaidThroughItcCess, value)) return;
+                    _cessPaidThroughItcCess = value;
                     OnPropertyChanged("CessPaidThroughItcCess");
                 }
             }
             public double? CessPaidCash
             {
-                get { return vgp; }
+                get { return _cessPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgp, value)) return;
-                    vgp = value;
+                    if (Nullable.Equals(_cessPaidCash, value)) return;
+                    _cessPaidCash = value;
                     OnPropertyChanged("CessPaidCash");
                 }
             }
             public double? CessInterestPaidCash
             {
-                get { return vgq; }
+                get { return _cessInterestPaidCash; }
                 set
                 {
-                    if (Nullable.Equals(vgq, value)) return;
-                    vgq = value;
+                    if (Nullable.Equals(_cessInterestPaidCash, value)) return;
+                    _cessInterestPaidCash = value;
                     OnPropertyChanged("CessInterestPaidCash");
                 }
             }
             public double? CessBalancePayable
             {
-                get { return vgr; }
+                get { return _cessBalancePayable; }
                 set
                 {
-                    if (Nullable.Equals(vgr, value)) return;
-                    vgr = value;
+                    if (Nullable.Equals(_cessBalancePayable, value)) return;
+                    _cessBalancePayable = value;
                     OnPropertyChanged("CessBalancePayable");
                 }
             }
@@ -328,51 +328,51 @@ namespace EvviTo.Core
             /// </summary>
             public double? ITCIGSTRemBalance
             {
-                get { return vgs; }
+                get { return _iTCIGSTRemBalance; }
                 set
                 {
-                    if (Nullable.Equals(vgs, value)) return;
-                    vgs = value;
+                    if (Nullable.Equals(_iTCIGSTRemBalance, value)) return;
+                    _iTCIGSTRemBalance = value;
                     OnPropertyChanged("ITCIGSTRemBalance");
                 }
             }
             public double? ITCCGSTRemBalance
             {
-                get { return vgt; }
+                get { return _iTCCGSTRemBalance; }
                 set
                 {
-                    if (Nullable.Equals(vgt, value)) return;
-                    vgt = value;
+                    if (Nullable.Equals(_iTCCGSTRemBalance, value)) return;
+                    _iTCCGSTRemBalance = value;
                     OnPropertyChanged("ITCCGSTRemBalance");
                 }
             }
             public double? ITCSGSTRemBalance
             {
-                get { return vgu; }
+                get { return _iTCSGSTRemBalance; }
                 set
                 {
-                    if (Nullable.Equals(vgu, value)) return;
-                    vgu = value;
+                    if (Nullable.Equals(_iTCSGSTRemBalance, value)) return;
+                    _iTCSGSTRemBalance = value;
                     OnPropertyChanged("ITCSGSTRemBalance");
                 }
             }
             public double? ITCCessRemBalance
             {
-                get { return vgv; }
+                get { return _iTCCessRemBalance; }
                 set
                 {
-                    if (Nullable.Equals(vgv, value)) return;
-                    vgv = value;
+                    if (Nullable.Equals(_iTCCessRemBalance, value)) return;
+                    _iTCCessRemBalance = value;
                     OnPropertyChanged("ITCCessRemBalance");
                 }
             }
             public double? CashRemBalance
             {
-                get { return vgw; }
+                get { return _cashRemBalance; }
                 set
                 {
-                    if (Nullable.Equals(vgw, value)) return;
-                    vgw = value;
+                    if (Nullable.Equals(_cashRemBalance, value)) return;
+                    _cashRemBalance = value;
                     OnPropertyChanged("CashRemBalance");
                 }
             }
@@ -382,121 +382,121 @@ namespace EvviTo.Core
             /// </summary>
             public double? RevIGSTPayable
             {
-                get { return vgx; }
+                get { return _revIGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vgx, value)) return;
-                    vgx = value;
+                    if (Nullable.Equals(_revIGSTPayable, value)) return;
+                    _revIGSTPayable = value;
                     OnPropertyChanged("RevIGSTPayable");
                 }
             }
             public double? RevIGSTPaidInCash
             {
-                get { return vgy; }
+                get { return _revIGSTPaidInCash; }
                 set
                 {
-                    if (Nullable.Equals(vgy, value)) return;
-                    vgy = value;
+                    if (Nullable.Equals(_revIGSTPaidInCash, value)) return;
+                    _revIGSTPaidInCash = value;
                     OnPropertyChanged("RevIGSTPaidInCash");
                 }
             }
             public double? RevCGSTPayable
             {
-                get { return vgz; }
+                get { return _revCGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vgz, value)) return;
-                    vgz = value;
+                    if (Nullable.Equals(_revCGSTPayable, value)) return;
+                    _revCGSTPayable = value;
                     OnPropertyChanged("RevCGSTPayable");
                 }
             }
             public double? RevCGSTPaidInCash
             {
-                get { return vha; }
+                get { return _revCGSTPaidInCash; }
                 set
                 {
-                    if (Nullable.Equals(vha, value)) return;
-                    vha = value;
+                    if (Nullable.Equals(_revCGSTPaidInCash, value)) return;
+                    _revCGSTPaidInCash = value;
                     OnPropertyChanged("RevCGSTPaidInCash");
                 }
             }
             public double? RevSGSTPayable
             {
-                get { return vhb; }
+                get { return _revSGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vhb, value)) return;
-                    vhb = value;
+                    if (Nullable.Equals(_revSGSTPayable, value)) return;
+                    _revSGSTPayable = value;
                     OnPropertyChanged("RevSGSTPayable");
                 }
             }
             public double? RevSGSTPaidInCash
             {
-                get { return vhc; }
+                get { return _revSGSTPaidInCash; }
                 set
                 {
-                    if (Nullable.Equals(vhc, value)) return;
-                    vhc = value;
+                    if (Nullable.Equals(_revSGSTPaidInCash, value)) return;
+                    _revSGSTPaidInCash = value;
                     OnPropertyChanged("RevSGSTPaidInCash");
                 }
             }
             public double? RevCessPayable
             {
-                get { return vhd; }
+                get { return _revCessPayable; }
                 set
                 {
-                    if (Nullable.Equals(vhd, value)) return;
-                    vhd = value;
+                    if (Nullable.Equals(_revCessPayable, value)) return;
+                    _revCessPayable = value;
                     OnPropertyChanged("RevCessPayable");
                 }
             }
             public double? RevCessPaidInCash
             {
-                get { return vhe; }
+                get { return _revCessPaidInCash; }
                 set
                 {
-                    if (Nullable.Equals(vhe, value)) return;
-                    vhe = value;
+                    if (Nullable.Equals(_revCessPaidInCash, value)) return;
+                    _revCessPaidInCash = value;
                     OnPropertyChanged("RevCessPaidInCash");
                 }
             }
             public double? RevIGSTBalTaxPayable
             {
-                get { return vhf; }
+                get { return _revIGSTBalTaxPayable; }
                 set
                 {
-                    if (Nullable.Equals(vhf, value)) return;
-                    vhf = value;
+                    if (Nullable.Equals(_revIGSTBalTaxPayable, value)) return;
+                    _revIGSTBalTaxPayable = value;
                     OnPropertyChanged("RevIGSTBalTaxPayable");
                 }
             }
             public double? RevCGSTBalTaxPayable
             {
-                get { return vhg; }
+                get { return _revCGSTBalTaxPayable; }
                 set
                 {
-                    if (Nullable.Equals(vhg, value)) return;
-                    vhg = value;
+                    if (Nullable.Equals(_revCGSTBalTaxPayable, value)) return;
+                    _revCGSTBalTaxPayable = value;
                     OnPropertyChanged("RevCGSTBalTaxPayable");
                 }
             }
             public double? RevSGSTBalTaxPayable
             {
-                get { return vhh; }
+                get { return _revSGSTBalTaxPayable; }
                 set
                 {
-                    if (Nullable.Equals(vhh, value)) return;
-                    vhh = value;
+                    if (Nullable.Equals(_revSGSTBalTaxPayable, value)) return;
+                    _revSGSTBalTaxPayable = value;
                     OnPropertyChanged("RevSGSTBalTaxPayable");
                 }
             }
             public double? RevCessBalTaxPayable
             {
-                get { return vhi; }
+                get { return _revCessBalTaxPayable; }
                 set
                 {
-                    if (Nullable.Equals(vhi, value)) return;
-                    vhi = value;
+                    if (Nullable.Equals(_revCessBalTaxPayable, value)) return;
+                    _revCessBalTaxPayable = value;
                     OnPropertyChanged("RevCessBalTaxPayable");
                 }
             }
@@ -506,51 +506,51 @@ namespace EvviTo.Core
             /// </summary>
             public double? TotalIGST
             {
-                get { return vhj; }
+                get { return _totalIGST; }
                 set
                 {
-                    if (Nullable.Equals(vhj, value)) return;
-                    vhj = value;
+                    if (Nullable.Equals(_totalIGST, value)) return;
+                    _totalIGST = value;
                     OnPropertyChanged("TotalIGST");
                 }
             }
             public double? TotalCGST
             {
-                get { return vhk; }
+                get { return _totalCGST; }
                 set
                 {
-                    if (Nullable.Equals(vhk, value)) return;
-                    vhk = value;
+                    if (Nullable.Equals(_totalCGST, value)) return;
+                    _totalCGST = value;
                     OnPropertyChanged("TotalCGST");
                 }
             }
             public double? TotalSGST
             {
-                get { return vhl; }
+                get { return _totalSGST; }
                 set
                 {
-                    if (Nullable.Equals(vhl, value)) return;
-                    vhl = value;
+                    if (Nullable.Equals(_totalSGST, value)) return;
+                    _totalSGST = value;
                     OnPropertyChanged("TotalSGST");
                 }
             }
             public double? TotalCess
             {
-                get { return vhm; }
+                get { return _totalCess; }
                 set
                 {
-                    if (Nullable.Equals(vhm, value)) return;
-                    vhm = value;
+                    if (Nullable.Equals(_totalCess, value)) return;
+                    _totalCess = value;
                     OnPropertyChanged("TotalCess");
                 }
             }
             public double? GrossTotal
             {
-                get { return vhn; }
+                get { return _grossTotal; }
                 set
                 {
-                    if (Nullable.Equals(vhn, value)) return;
-                    vhn = value;
+                    if (Nullable.Equals(_grossTotal, value)) return;
+                    _grossTotal = value;
                     OnPropertyChanged("GrossTotal");
                 }
             }
@@ -560,11 +560,11 @@ namespace EvviTo.Core
             /// </summary>
             public double? TotalLiability
             {
-                get { return vho; }
+                get { return _totalLiability; }
                 set
                 {
-                    if (Nullable.Equals(vho, value)) return;
-                    vho = value;
+                    if (Nullable.Equals(_totalLiability, value)) return;
+                    _totalLiability = value;
                     OnPropertyChanged("TotalLiability");
                 }
             }
@@ -577,47 +577,47 @@ namespace EvviTo.Core
             [NotMapped]
             public double TotalItcIgstSetOff
             {
-                get { return vhp; }
+                get { return _totalItcIgstSetOff; }
                 set
                 {
                     // This is a plain double comparison, unlike the Nullable.Equals used for
                     // mapped columns. NaN never equals itself, so setting NaN raises the event on
                     // every write.
-                    if (vhp == value) return;
-                    vhp = value;
+                    if (_totalItcIgstSetOff == value) return;
+                    _totalItcIgstSetOff = value;
                     OnPropertyChanged("TotalItcIgstSetOff");
                 }
             }
             [NotMapped]
             public double TotalItcCgstSetOff
             {
-                get { return vhq; }
+                get { return _totalItcCgstSetOff; }
                 set
                 {
-                    if (vhq == value) return;
-                    vhq = value;
+                    if (_totalItcCgstSetOff == value) return;
+                    _totalItcCgstSetOff = value;
                     OnPropertyChanged("TotalItcCgstSetOff");
                 }
             }
             [NotMapped]
             public double TotalItcSgstSetOff
             {
-                get { return vhr; }
+                get { return _totalItcSgstSetOff; }
                 set
                 {
-                    if (vhr == value) return;
-                    vhr = value;
+                    if (_totalItcSgstSetOff == value) return;
+                    _totalItcSgstSetOff = value;
                     OnPropertyChanged("TotalItcSgstSetOff");
                 }
             }
             [NotMapped]
             public double TotalItcCessSetOff
             {
-                get { return vhs; }
+                get { return _totalItcCessSetOff; }
                 set
                 {
-                    if (vhs == value) return;
-                    vhs = value;
+                    if (_totalItcCessSetOff == value) return;
+                    _totalItcCessSetOff = value;
                     OnPropertyChanged("TotalItcCessSetOff");
                 }
             }
@@ -628,44 +628,44 @@ namespace EvviTo.Core
             [NotMapped]
             public double TotalItcIgstBalanceAfterSetOff
             {
-                get { return vht; }
+                get { return _totalItcIgstBalanceAfterSetOff; }
                 set
                 {
-                    if (vht == value) return;
-                    vht = value;
+                    if (_totalItcIgstBalanceAfterSetOff == value) return;
+                    _totalItcIgstBalanceAfterSetOff = value;
                     OnPropertyChanged("TotalItcIgstBalanceAfterSetOff");
                 }
             }
             [NotMapped]
             public double TotalItcCgstBalanceAfterSetOff
             {
-                get { return vhu; }
+                get { return _totalItcCgstBalanceAfterSetOff; }
                 set
                 {
-                    if (vhu == value) return;
-                    vhu = value;
+                    if (_totalItcCgstBalanceAfterSetOff == value) return;
+                    _totalItcCgstBalanceAfterSetOff = value;
                     OnPropertyChanged("TotalItcCgstBalanceAfterSetOff");
                 }
             }
             [NotMapped]
             public double TotalItcSgstBalanceAfterSetOff
             {
-                get { return vhv; }
+                get { return _totalItcSgstBalanceAfterSetOff; }
                 set
                 {
-                    if (vhv == value) return;
-                    vhv = value;
+                    if (_totalItcSgstBalanceAfterSetOff == value) return;
+                    _totalItcSgstBalanceAfterSetOff = value;
                     OnPropertyChanged("TotalItcSgstBalanceAfterSetOff");
                 }
             }
             [NotMapped]
             public double TotalItcCessBalanceAfterSetOff
             {
-                get { return vhw; }
+                get { return _totalItcCessBalanceAfterSetOff; }
                 set
                 {
-                    if (vhw == value) return;
-                    vhw = value;
+                    if (_totalItcCessBalanceAfterSetOff == value) return;
+                    _totalItcCessBalanceAfterSetOff = value;
                     OnPropertyChanged("TotalItcCessBalanceAfterSetOff");
                 }
             }
@@ -676,33 +676,33 @@ namespace EvviTo.Core
             [NotMapped]
             public double TotalItcIgstUtilizedInReturn
             {
-                get { return vhx; }
+                get { return _totalItcIgstUtilizedInReturn; }
                 set
                 {
-                    if (vhx == value) return;
-                    vhx = value;
+                    if (_totalItcIgstUtilizedInReturn == value) return;
+                    _totalItcIgstUtilizedInReturn = value;
                     OnPropertyChanged("TotalItcIgstUtilizedInReturn");
                 }
             }
             [NotMapped]
             public double TotalItcCgstUtilizedInReturn
             {
-                get { return vhy; }
+                get { return _totalItcCgstUtilizedInReturn; }
                 set
                 {
-                    if (vhy == value) return;
-                    vhy = value;
+                    if (_totalItcCgstUtilizedInReturn == value) return;
+                    _totalItcCgstUtilizedInReturn = value;
                     OnPropertyChanged("TotalItcCgstUtilizedInReturn");
                 }
             }
             [NotMapped]
             public double TotalItcSgstUtilizedInReturn
             {
-                get { return vhz; }
+                get { return _totalItcSgstUtilizedInReturn; }
                 set
                 {
-                    if (vhz == value) return;
-                    vhz = value;
+                    if (_totalItcSgstUtilizedInReturn == value) return;
+                    _totalItcSgstUtilizedInReturn = value;
                     OnPropertyChanged("TotalItcSgstUtilizedInReturn");
                 }
             }

@@ -44,28 +44,28 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstNetPayable
             {
-                get { return vbq; }
+                get { return _cgstNetPayable; }
                 set
                 {
-                    if (Nullable.Equals(vbq, value))
+                    if (Nullable.Equals(_cgstNetPayable, value))
                     {
                         return;
                     }
-                    vbq = value;
+                    _cgstNetPayable = value;
                     OnPropertyChanged("CgstNetPayable");
                 }
             }
             [DefaultValue(0)]
             public double? CgstUtilizeCashCgst
             {
-                get { return vbr; }
+                get { return _cgstUtilizeCashCgst; }
                 set
                 {
-                    if (Nullable.Equals(vbr, value))
+                    if (Nullable.Equals(_cgstUtilizeCashCgst, value))
                     {
                         return;
                     }
-                    vbr = value;
+                    _cgstUtilizeCashCgst = value;
                     OnPropertyChanged("CgstUtilizeCashCgst");
                 }
             }
@@ -77,14 +77,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstUtilizeItcIgst
             {
-                get { return vbs; }
+                get { return _cgstUtilizeItcIgst; }
                 set
                 {
-                    if (Nullable.Equals(vbs, value))
+                    if (Nullable.Equals(_cgstUtilizeItcIgst, value))
                     {
                         return;
                     }
-                    vbs = value;
+                    _cgstUtilizeItcIgst = value;
                     OnPropertyChanged("CgstUtilizeItcIgst");
                 }
             }
@@ -93,14 +93,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstUtilizeItcCgst
             {
-                get { return vbt; }
+                get { return _cgstUtilizeItcCgst; }
                 set
                 {
-                    if (Nullable.Equals(vbt, value))
+                    if (Nullable.Equals(_cgstUtilizeItcCgst, value))
                     {
                         return;
                     }
-                    vbt = value;
+                    _cgstUtilizeItcCgst = value;
                     OnPropertyChanged("CgstUtilizeItcCgst");
                 }
             }
@@ -109,14 +109,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstPayable
             {
-                get { return vbu; }
+                get { return _sgstPayable; }
                 set
                 {
-                    if (Nullable.Equals(vbu, value))
+                    if (Nullable.Equals(_sgstPayable, value))
                     {
                         return;
                     }
-                    vbu = value;
+                    _sgstPayable = value;
                     OnPropertyChanged("SgstPayable");
                 }
             }
@@ -138,14 +138,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstNetPayable
             {
-                get { return vbw; }
+                get { return _sgstNetPayable; }
                 set
                 {
-                    if (Nullable.Equals(vbw, value))
+                    if (Nullable.Equals(_sgstNetPayable, value))
                     {
                         return;
                     }
-                    vbw = value;
+                    _sgstNetPayable = value;
                     OnPropertyChanged("SgstNetPayable");
                 }
             }
@@ -153,14 +153,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstUtilizeCashSgst
             {
-                get { return vbx; }
+                get { return _sgstUtilizeCashSgst; }
                 set
                 {
-                    if (Nullable.Equals(vbx, value))
+                    if (Nullable.Equals(_sgstUtilizeCashSgst, value))
                     {
                         return;
                     }
-                    vbx = value;
+                    _sgstUtilizeCashSgst = value;
                     OnPropertyChanged("SgstUtilizeCashSgst");
                 }
             }
@@ -171,14 +171,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstUtilizeItcIgst
             {
-                get { return vby; }
+                get { return _sgstUtilizeItcIgst; }
                 set
                 {
-                    if (Nullable.Equals(vby, value))
+                    if (Nullable.Equals(_sgstUtilizeItcIgst, value))
                     {
                         return;
                     }
-                    vby = value;
+                    _sgstUtilizeItcIgst = value;
                     OnPropertyChanged("SgstUtilizeItcIgst");
                 }
             }
@@ -186,14 +186,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstUtilizeItcSgst
             {
-                get { return vbz; }
+                get { return _sgstUtilizeItcSgst; }
                 set
                 {
-                    if (Nullable.Equals(vbz, value))
+                    if (Nullable.Equals(_sgstUtilizeItcSgst, value))
                     {
                         return;
                     }
-                    vbz = value;
+                    _sgstUtilizeItcSgst = value;
                     OnPropertyChanged("SgstUtilizeItcSgst");
                 }
             }
@@ -201,14 +201,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CessPayable
             {
-                get { return vca; }
+                get { return _cessPayable; }
                 set
                 {
-                    if (Nullable.Equals(vca, value))
+                    if (Nullable.Equals(_cessPayable, value))
                     {
                         return;
                     }
-                    vca = value;
+                    _cessPayable = value;
                     OnPropertyChanged("CessPayable");
                 }
             }
@@ -216,42 +216,42 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CessAdjNegativeLiabilityOfPrevPeriod
             {
-                get { return vcb; }
+                get { return _cessAdjNegativeLiabilityOfPrevPeriod; }
                 set
                 {
-                    if (Nullable.Equals(vcb, value))
+                    if (Nullable.Equals(_cessAdjNegativeLiabilityOfPrevPeriod, value))
                     {
                         return;
                     }
-                    vcb = value;
+                    _cessAdjNegativeLiabilityOfPrevPeriod = value;
                     OnPropertyChanged("CessAdjNegativeLiabilityOfPrevPeriod");
                 }
             }
             [DefaultValue(0)]
             public double? CessNetPayable
             {
-                get { return vcc; }
+                get { return _cessNetPayable; }
                 set
                 {
-                    if (Nullable.Equals(vcc, value))
+                    if (Nullable.Equals(_cessNetPayable, value))
                     {
                         return;
                     }
-                    vcc = value;
+                    _cessNetPayable = value;
                     OnPropertyChanged("CessNetPayable");
                 }
             }
             [DefaultValue(0)]
             public double? CessUtilizeCashCess
             {
-                get { return vcd; }
+                get { return _cessUtilizeCashCess; }
                 set
                 {
-                    if (Nullable.Equals(vcd, value))
+                    if (Nullable.Equals(_cessUtilizeCashCess, value))
                     {
                         return;
                     }
-                    vcd = value;
+                    _cessUtilizeCashCess = value;
                     OnPropertyChanged("CessUtilizeCashCess");
                 }
             }
@@ -263,14 +263,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CessUtilizeItcCess
             {
-                get { return vce; }
+                get { return _cessUtilizeItcCess; }
                 set
                 {
-                    if (Nullable.Equals(vce, value))
+                    if (Nullable.Equals(_cessUtilizeItcCess, value))
                     {
                         return;
                     }
-                    vce = value;
+                    _cessUtilizeItcCess = value;
                     OnPropertyChanged("CessUtilizeItcCess");
                 }
             }
@@ -282,14 +282,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IgstPayableInterest
             {
-                get { return vcf; }
+                get { return _igstPayableInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcf, value))
+                    if (Nullable.Equals(_igstPayableInterest, value))
                     {
                         return;
                     }
-                    vcf = value;
+                    _igstPayableInterest = value;
                     OnPropertyChanged("IgstPayableInterest");
                 }
             }
@@ -297,14 +297,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IgstUtilizeCashInterest
             {
-                get { return vcg; }
+                get { return _igstUtilizeCashInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcg, value))
+                    if (Nullable.Equals(_igstUtilizeCashInterest, value))
                     {
                         return;
                     }
-                    vcg = value;
+                    _igstUtilizeCashInterest = value;
                     OnPropertyChanged("IgstUtilizeCashInterest");
                 }
             }
@@ -312,28 +312,28 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IgstPayableFee
             {
-                get { return vch; }
+                get { return _igstPayableFee; }
                 set
                 {
-                    if (Nullable.Equals(vch, value))
+                    if (Nullable.Equals(_igstPayableFee, value))
                     {
                         return;
                     }
-                    vch = value;
+                    _igstPayableFee = value;
                     OnPropertyChanged("IgstPayableFee");
                 }
             }
             [DefaultValue(0)]
             public double? IgstUtilizeCashFee
             {
-                get { return vci; }
+                get { return _igstUtilizeCashFee; }
                 set
                 {
-                    if (Nullable.Equals(vci, value))
+                    if (Nullable.Equals(_igstUtilizeCashFee, value))
                     {
                         return;
                     }
-                    vci = value;
+                    _igstUtilizeCashFee = value;
                     OnPropertyChanged("IgstUtilizeCashFee");
                 }
             }
@@ -342,14 +342,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstPayableInterest
             {
-                get { return vcj; }
+                get { return _cgstPayableInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcj, value))
+                    if (Nullable.Equals(_cgstPayableInterest, value))
                     {
                         return;
                     }
-                    vcj = value;
+                    _cgstPayableInterest = value;
                     OnPropertyChanged("CgstPayableInterest");
                 }
             }
@@ -357,14 +357,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstUtilizeCashInterest
             {
-                get { return vck; }
+                get { return _cgstUtilizeCashInterest; }
                 set
                 {
-                    if (Nullable.Equals(vck, value))
+                    if (Nullable.Equals(_cgstUtilizeCashInterest, value))
                     {
                         return;
                     }
-                    vck = value;
+                    _cgstUtilizeCashInterest = value;
                     OnPropertyChanged("CgstUtilizeCashInterest");
                 }
             }
@@ -372,28 +372,28 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstPayableFee
             {
-                get { return vcl; }
+                get { return _cgstPayableFee; }
                 set
                 {
-                    if (Nullable.Equals(vcl, value))
+                    if (Nullable.Equals(_cgstPayableFee, value))
                     {
                         return;
                     }
-                    vcl = value;
+                    _cgstPayableFee = value;
                     OnPropertyChanged("CgstPayableFee");
                 }
             }
             [DefaultValue(0)]
             public double? CgstUtilizeCashFee
             {
-                get { return vcm; }
+                get { return _cgstUtilizeCashFee; }
                 set
                 {
-                    if (Nullable.Equals(vcm, value))
+                    if (Nullable.Equals(_cgstUtilizeCashFee, value))
                     {
                         return;
                     }
-                    vcm = value;
+                    _cgstUtilizeCashFee = value;
                     OnPropertyChanged("CgstUtilizeCashFee");
                 }
             }
@@ -402,56 +402,56 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstPayableInterest
             {
-                get { return vcn; }
+                get { return _sgstPayableInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcn, value))
+                    if (Nullable.Equals(_sgstPayableInterest, value))
                     {
                         return;
                     }
-                    vcn = value;
+                    _sgstPayableInterest = value;
                     OnPropertyChanged("SgstPayableInterest");
                 }
             }
             [DefaultValue(0)]
             public double? SgstUtilizeCashInterest
             {
-                get { return vco; }
+                get { return _sgstUtilizeCashInterest; }
                 set
                 {
-                    if (Nullable.Equals(vco, value))
+                    if (Nullable.Equals(_sgstUtilizeCashInterest, value))
                     {
                         return;
                     }
-                    vco = value;
+                    _sgstUtilizeCashInterest = value;
                     OnPropertyChanged("SgstUtilizeCashInterest");
                 }
             }
             [DefaultValue(0)]
             public double? SgstPayableFee
             {
-                get { return vcp; }
+                get { return _sgstPayableFee; }
                 set
                 {
-                    if (Nullable.Equals(vcp, value))
+                    if (Nullable.Equals(_sgstPayableFee, value))
                     {
                         return;
                     }
-                    vcp = value;
+                    _sgstPayableFee = value;
                     OnPropertyChanged("SgstPayableFee");
                 }
             }
             [DefaultValue(0)]
             public double? SgstUtilizeCashFee
             {
-                get { return vcq; }
+                get { return _sgstUtilizeCashFee; }
                 set
                 {
-                    if (Nullable.Equals(vcq, value))
+                    if (Nullable.Equals(_sgstUtilizeCashFee, value))
                     {
                         return;
                     }
-                    vcq = value;
+                    _sgstUtilizeCashFee = value;
                     OnPropertyChanged("SgstUtilizeCashFee");
                 }
             }
@@ -460,56 +460,56 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CessPayableInterest
             {
-                get { return vcr; }
+                get { return _cessPayableInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcr, value))
+                    if (Nullable.Equals(_cessPayableInterest, value))
                     {
                         return;
                     }
-                    vcr = value;
+                    _cessPayableInterest = value;
                     OnPropertyChanged("CessPayableInterest");
                 }
             }
             [DefaultValue(0)]
             public double? CessUtilizeCashInterest
             {
-                get { return vcs; }
+                get { return _cessUtilizeCashInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcs, value))
+                    if (Nullable.Equals(_cessUtilizeCashInterest, value))
                     {
                         return;
                     }
-                    vcs = value;
+                    _cessUtilizeCashInterest = value;
                     OnPropertyChanged("CessUtilizeCashInterest");
                 }
             }
             [DefaultValue(0)]
             public double? CessPayableFee
             {
-                get { return vct; }
+                get { return _cessPayableFee; }
                 set
                 {
-                    if (Nullable.Equals(vct, value))
+                    if (Nullable.Equals(_cessPayableFee, value))
                     {
                         return;
                     }
-                    vct = value;
+                    _cessPayableFee = value;
                     OnPropertyChanged("CessPayableFee");
                 }
             }
             [DefaultValue(0)]
             public double? CessUtilizeCashFee
             {
-                get { return vcu; }
+                get { return _cessUtilizeCashFee; }
                 set
                 {
-                    if (Nullable.Equals(vcu, value))
+                    if (Nullable.Equals(_cessUtilizeCashFee, value))
                     {
                         return;
                     }
-                    vcu = value;
+                    _cessUtilizeCashFee = value;
                     OnPropertyChanged("CessUtilizeCashFee");
                 }
             }
@@ -524,14 +524,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalIGST
             {
-                get { return vcv; }
+                get { return _totalIGST; }
                 set
                 {
-                    if (Nullable.Equals(vcv, value))
+                    if (Nullable.Equals(_totalIGST, value))
                     {
                         return;
                     }
-                    vcv = value;
+                    _totalIGST = value;
                     OnPropertyChanged("TotalIGST");
                 }
             }
@@ -539,14 +539,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalCGST
             {
-                get { return vcw; }
+                get { return _totalCGST; }
                 set
                 {
-                    if (Nullable.Equals(vcw, value))
+                    if (Nullable.Equals(_totalCGST, value))
                     {
                         return;
                     }
-                    vcw = value;
+                    _totalCGST = value;
                     OnPropertyChanged("TotalCGST");
                 }
             }
@@ -554,28 +554,28 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalSGST
             {
-                get { return vcx; }
+                get { return _totalSGST; }
                 set
                 {
-                    if (Nullable.Equals(vcx, value))
+                    if (Nullable.Equals(_totalSGST, value))
                     {
                         return;
                     }
-                    vcx = value;
+                    _totalSGST = value;
                     OnPropertyChanged("TotalSGST");
                 }
             }
             [DefaultValue(0), NotMapped]
             public double? TotalCess
             {
-                get { return vcy; }
+                get { return _totalCess; }
                 set
                 {
-                    if (Nullable.Equals(vcy, value))
+                    if (Nullable.Equals(_totalCess, value))
                     {
                         return;
                     }
-                    vcy = value;
+                    _totalCess = value;
                     OnPropertyChanged("TotalCess");
                 }
             }
@@ -583,14 +583,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalInterest
             {
-                get { return vcz; }
+                get { return _totalInterest; }
                 set
                 {
-                    if (Nullable.Equals(vcz, value))
+                    if (Nullable.Equals(_totalInterest, value))
                     {
                         return;
                     }
-                    vcz = value;
+                    _totalInterest = value;
                     OnPropertyChanged("TotalInterest");
                 }
             }
@@ -598,14 +598,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalLateFees
             {
-                get { return vda; }
+                get { return _totalLateFees; }
                 set
                 {
-                    if (Nullable.Equals(vda, value))
+                    if (Nullable.Equals(_totalLateFees, value))
                     {
                         return;
                     }
-                    vda = value;
+                    _totalLateFees = value;
                     OnPropertyChanged("TotalLateFees");
                 }
             }
@@ -618,14 +618,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalRevIGST
             {
-                get { return vdb; }
+                get { return _totalRevIGST; }
                 set
                 {
-                    if (Nullable.Equals(vdb, value))
+                    if (Nullable.Equals(_totalRevIGST, value))
                     {
                         return;
                     }
-                    vdb = value;
+                    _totalRevIGST = value;
                     OnPropertyChanged("TotalRevIGST");
                 }
             }
@@ -633,14 +633,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalRevCGST
             {
-                get { return vdc; }
+                get { return _totalRevCGST; }
                 set
                 {
-                    if (Nullable.Equals(vdc, value))
+                    if (Nullable.Equals(_totalRevCGST, value))
                     {
                         return;
                     }
-                    vdc = value;
+                    _totalRevCGST = value;
                     OnPropertyChanged("TotalRevCGST");
                 }
             }
@@ -648,28 +648,28 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalRevSGST
             {
-                get { return vdd; }
+                get { return _totalRevSGST; }
                 set
                 {
-                    if (Nullable.Equals(vdd, value))
+                    if (Nullable.Equals(_totalRevSGST, value))
                     {
                         return;
                     }
-                    vdd = value;
+                    _totalRevSGST = value;
                     OnPropertyChanged("TotalRevSGST");
                 }
             }
             [DefaultValue(0), NotMapped]
             public double? TotalRevCess
             {
-                get { return vde; }
+                get { return _totalRevCess; }
                 set
                 {
-                    if (Nullable.Equals(vde, value))
+                    if (Nullable.Equals(_totalRevCess, value))
                     {
                         return;
                     }
-                    vde = value;
+                    _totalRevCess = value;
                     OnPropertyChanged("TotalRevCess");
                 }
             }
@@ -677,14 +677,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalRevInterest
             {
-                get { return vdf; }
+                get { return _totalRevInterest; }
                 set
                 {
-                    if (Nullable.Equals(vdf, value))
+                    if (Nullable.Equals(_totalRevInterest, value))
                     {
                         return;
                     }
-                    vdf = value;
+                    _totalRevInterest = value;
                     OnPropertyChanged("TotalRevInterest");
                 }
             }
@@ -692,14 +692,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalRevLateFees
             {
-                get { return vdg; }
+                get { return _totalRevLateFees; }
                 set
                 {
-                    if (Nullable.Equals(vdg, value))
+                    if (Nullable.Equals(_totalRevLateFees, value))
                     {
                         return;
                     }
-                    vdg = value;
+                    _totalRevLateFees = value;
                     OnPropertyChanged("TotalRevLateFees");
                 }
             }
@@ -712,14 +712,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalBalIGSTPayable
             {
-                get { return vdh; }
+                get { return _totalBalIGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vdh, value))
+                    if (Nullable.Equals(_totalBalIGSTPayable, value))
                     {
                         return;
                     }
-                    vdh = value;
+                    _totalBalIGSTPayable = value;
                     OnPropertyChanged("TotalBalIGSTPayable");
                 }
             }
@@ -727,14 +727,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalBalCGSTPayable
             {
-                get { return vdi; }
+                get { return _totalBalCGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vdi, value))
+                    if (Nullable.Equals(_totalBalCGSTPayable, value))
                     {
                         return;
                     }
-                    vdi = value;
+                    _totalBalCGSTPayable = value;
                     OnPropertyChanged("TotalBalCGSTPayable");
                 }
             }
@@ -742,28 +742,28 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalBalSGSTPayable
             {
-                get { return vdj; }
+                get { return _totalBalSGSTPayable; }
                 set
                 {
-                    if (Nullable.Equals(vdj, value))
+                    if (Nullable.Equals(_totalBalSGSTPayable, value))
                     {
                         return;
                     }
-                    vdj = value;
+                    _totalBalSGSTPayable = value;
                     OnPropertyChanged("TotalBalSGSTPayable");
                 }
             }
             [DefaultValue(0), NotMapped]
             public double? TotalBalCessPayable
             {
-                get { return vdk; }
+                get { return _totalBalCessPayable; }
                 set
                 {
-                    if (Nullable.Equals(vdk, value))
+                    if (Nullable.Equals(_totalBalCessPayable, value))
                     {
                         return;
                     }
-                    vdk = value;
+                    _totalBalCessPayable = value;
                     OnPropertyChanged("TotalBalCessPayable");
                 }
             }
@@ -771,14 +771,14 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalBalInterestPayable
             {
-                get { return vdl; }
+                get { return _totalBalInterestPayable; }
                 set
                 {
-                    if (Nullable.Equals(vdl, value))
+                    if (Nullable.Equals(_totalBalInterestPayable, value))
                     {
                         return;
                     }
-                    vdl = value;
+                    _totalBalInterestPayable = value;
                     OnPropertyChanged("TotalBalInterestPayable");
                 }
             }
@@ -786,28 +786,28 @@ namespace EvviTo.Core
             [DefaultValue(0), NotMapped]
             public double? TotalBalLateFeesPayable
             {
-                get { return vdm; }
+                get { return _totalBalLateFeesPayable; }
                 set
                 {
-                    if (Nullable.Equals(vdm, value))
+                    if (Nullable.Equals(_totalBalLateFeesPayable, value))
                     {
                         return;
                     }
-                    vdm = value;
+                    _totalBalLateFeesPayable = value;
                     OnPropertyChanged("TotalBalLateFeesPayable");
                 }
             }
             #endregion
 
             /// <summary>
-            /// The event is declared with explicit accessors over the vdn delegate field, and
+            /// The event is declared with explicit accessors over the _propertyChanged delegate field, and
             /// OnPropertyChanged reads that same field. Subscriptions added here are therefore the
             /// ones invoked when a property changes.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { vdn += value; }
-                remove { vdn -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -818,7 +818,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                PropertyChangedEventHandler handler = vdn;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

@@ -10,38 +10,38 @@ namespace EvviTo.Core
     {
             public partial class EcomaRejInv : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler vak;
-            private int uzs;
-            private int uzt;
-            private double? uzu;
-            private double? uzv;
-            private double? uzw;
-            private double? uzx;
-            private double? uzy;
-            private string uzz;
-            private string vaa;
-            private string vab;
-            private string vac;
-            private string vad;
-            private string vae;
-            private string vaf;
-            private string vag;
-            private DateTime? vah;
-            private string vai;
-            private DateTime? vaj;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private int _id;
+            private int _gstr3BId;
+            private double? _taxableValue;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private string _remarks;
+            private string _supplyPeriod;
+            private string _formType;
+            private string _rtin;
+            private string _rtinName;
+            private string _stin;
+            private string _stinName;
+            private string _invoiceNo;
+            private DateTime? _invoiceDate;
+            private string _orgInvoiceNo;
+            private DateTime? _orgInvoiceDate;
             #region Properties
             /// <summary>
             /// Each property raises PropertyChanged with its own name taken from nameof, so
             /// renaming a property keeps the notification in step with the binding path.
             /// </summary>
             [Key]
-            public int Id { get => uzs; set { if (uzs == value) return; uzs = value; OnPropertyChanged(nameof(Id)); } }
+            public int Id { get => _id; set { if (_id == value) return; _id = value; OnPropertyChanged(nameof(Id)); } }
             /// <summary>
             /// Links this row to its parent summary return. Being a non-nullable int, it always has
             /// a value, so Required never fails on it; an unset link reads as 0.
             /// </summary>
             [Required]
-            public int Gstr3BId { get => uzt; set { if (uzt == value) return; uzt = value; OnPropertyChanged(nameof(Gstr3BId)); } }
+            public int Gstr3BId { get => _gstr3BId; set { if (_gstr3BId == value) return; _gstr3BId = value; OnPropertyChanged(nameof(Gstr3BId)); } }
             /// <summary>
             /// The nullable amounts are compared with Nullable.Equals, so null to null is not a
             /// change, while null to 0 is a change and raises the event. The DefaultValue attribute
@@ -49,37 +49,37 @@ namespace EvviTo.Core
             /// here, not 0.
             /// </summary>
             [DefaultValue(0)]
-            public double? TaxableValue { get => uzu; set { if (Nullable.Equals(uzu, value)) return; uzu = value; OnPropertyChanged(nameof(TaxableValue)); } }
+            public double? TaxableValue { get => _taxableValue; set { if (Nullable.Equals(_taxableValue, value)) return; _taxableValue = value; OnPropertyChanged(nameof(TaxableValue)); } }
             [DefaultValue(0)]
-            public double? Igst { get => uzv; set { if (Nullable.Equals(uzv, value)) return; uzv = value; OnPropertyChanged(nameof(Igst)); } }
+            public double? Igst { get => _igst; set { if (Nullable.Equals(_igst, value)) return; _igst = value; OnPropertyChanged(nameof(Igst)); } }
             [DefaultValue(0)]
-            public double? Cgst { get => uzw; set { if (Nullable.Equals(uzw, value)) return; uzw = value; OnPropertyChanged(nameof(Cgst)); } }
+            public double? Cgst { get => _cgst; set { if (Nullable.Equals(_cgst, value)) return; _cgst = value; OnPropertyChanged(nameof(Cgst)); } }
             [DefaultValue(0)]
-            public double? Sgst { get => uzx; set { if (Nullable.Equals(uzx, value)) return; uzx = value; OnPropertyChanged(nameof(Sgst)); } }
+            public double? Sgst { get => _sgst; set { if (Nullable.Equals(_sgst, value)) return; _sgst = value; OnPropertyChanged(nameof(Sgst)); } }
             [DefaultValue(0)]
-            public double? Cess { get => uzy; set { if (Nullable.Equals(uzy, value)) return; uzy = value; OnPropertyChanged(nameof(Cess)); } }
+            public double? Cess { get => _cess; set { if (Nullable.Equals(_cess, value)) return; _cess = value; OnPropertyChanged(nameof(Cess)); } }
             /// <summary>
             /// String setters compare by value with ==, so assigning an equal but distinct string
             /// does not raise a notification.
             /// </summary>
-            public string Remarks { get => uzz; set { if (uzz == value) return; uzz = value; OnPropertyChanged(nameof(Remarks)); } }
-            public string SupplyPeriod { get => vaa; set { if (vaa == value) return; vaa = value; OnPropertyChanged(nameof(SupplyPeriod)); } }
-            public string FormType { get => vab; set { if (vab == value) return; vab = value; OnPropertyChanged(nameof(FormType)); } }
-            public string Rtin { get => vac; set { if (vac == value) return; vac = value; OnPropertyChanged(nameof(Rtin)); } }
-            public string RtinName { get => vad; set { if (vad == value) return; vad = value; OnPropertyChanged(nameof(RtinName)); } }
-            public string Stin { get => vae; set { if (vae == value) return; vae = value; OnPropertyChanged(nameof(Stin)); } }
-            public string StinName { get => vaf; set { if (vaf == value) return; vaf = value; OnPropertyChanged(nameof(StinName)); } }
-            public string InvoiceNo { get => vag; set { if (vag == value) return; vag = value; OnPropertyChanged(nameof(InvoiceNo)); } }
+            public string Remarks { get => _remarks; set { if (_remarks == value) return; _remarks = value; OnPropertyChanged(nameof(Remarks)); } }
+            public string SupplyPeriod { get => _supplyPeriod; set { if (_supplyPeriod == value) return; _supplyPeriod = value; OnPropertyChanged(nameof(SupplyPeriod)); } }
+            public string FormType { get => _formType; set { if (_formType == value) return; _formType = value; OnPropertyChanged(nameof(FormType)); } }
+            public string Rtin { get => _rtin; set { if (_rtin == value) return; _rtin = value; OnPropertyChanged(nameof(Rtin)); } }
+            public string RtinName { get => _rtinName; set { if (_rtinName == value) return; _rtinName = value; OnPropertyChanged(nameof(RtinName)); } }
+            public string Stin { get => _stin; set { if (_stin == value) return; _stin = value; OnPropertyChanged(nameof(Stin)); } }
+            public string StinName { get => _stinName; set { if (_stinName == value) return; _stinName = value; OnPropertyChanged(nameof(StinName)); } }
+            public string InvoiceNo { get => _invoiceNo; set { if (_invoiceNo == value) return; _invoiceNo = value; OnPropertyChanged(nameof(InvoiceNo)); } }
             /// <summary>
             /// The display format affects only how bound views render the date. The stored value
             /// keeps its time component, and comparing two nullable dates treats null as equal only
             /// to null.
             /// </summary>
             [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
-            public DateTime? InvoiceDate { get => vah; set { if (vah == value) return; vah = value; OnPropertyChanged(nameof(InvoiceDate)); } }
-            public string OrgInvoiceNo { get => vai; set { if (vai == value) return; vai = value; OnPropertyChanged(nameof(OrgInvoiceNo)); } }
+            public DateTime? InvoiceDate { get => _invoiceDate; set { if (_invoiceDate == value) return; _invoiceDate = value; OnPropertyChanged(nameof(InvoiceDate)); } }
+            public string OrgInvoiceNo { get => _orgInvoiceNo; set { if (_orgInvoiceNo == value) return; _orgInvoiceNo = value; OnPropertyChanged(nameof(OrgInvoiceNo)); } }
             [DisplayFormat(DataFormatString = "dd-MM-yyyy")]
-            public DateTime? OrgInvoiceDate { get => vaj; set { if (vaj == value) return; vaj = value; OnPropertyChanged(nameof(OrgInvoiceDate)); } }
+            public DateTime? OrgInvoiceDate { get => _orgInvoiceDate; set { if (_orgInvoiceDate == value) return; _orgInvoiceDate = value; OnPropertyChanged(nameof(OrgInvoiceDate)); } }
             #endregion
             /// <summary>
             /// Subscriptions use a compare-and-swap loop, so concurrent add and remove calls never
@@ -91,7 +91,7 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    PropertyChangedEventHandler p = vak;
+                    PropertyChangedEventHandler p = _propertyChanged;
                     PropertyChangedEventHandler s;
                     do
                     {
@@ -100,7 +100,7 @@ namespace EvviTo.Core
                         // CompareExchange returns the field's value before the call. If it differs
                         // from the snapshot, another subscriber won the race and the combine is
                         // redone against the newer list.
-                        p = Interlocked.CompareExchange(ref vak, t, s);
+                        p = Interlocked.CompareExchange(ref _propertyChanged, t, s);
                     }
                     while (p != s);
                 }
@@ -108,13 +108,13 @@ namespace EvviTo.Core
                 // the last one stores null, so raising the event must check for null first.
                 remove
                 {
-                    PropertyChangedEventHandler p = vak;
+                    PropertyChangedEventHandler p = _propertyChanged;
                     PropertyChangedEventHandler s;
                     do
                     {
                         s = p;
                         PropertyChangedEventHandler t = (PropertyChangedEventHandler)Delegate.Remove(s, value);
-                        p = Interlocked.CompareExchange(ref vak, t, s);
+                        p = Interlocked.CompareExchange(ref _propertyChanged, t, s);
                     }
                     while (p != s);
                 }
@@ -128,7 +128,7 @@ namespace EvviTo.Core
             {
                 // The handler list is copied to a local before the null test so that a concurrent
                 // unsubscribe between the test and the call cannot produce a null invocation.
-                PropertyChangedEventHandler p = vak;
+                PropertyChangedEventHandler p = _propertyChanged;
                 if (!(p == null))
                 {
                     p(this, new PropertyChangedEventArgs(propertyName));
@@ -310,61 +310,61 @@ namespace EvviTo.Core
             private double? igstUtilizeItcSgst;
             private double? cgstPayable;
             private double? vbp;
-            private double? vbq;
-            private double? vbr;
-            private double? vbs;
-            private double? vbt;
-            private double? vbu;
+            private double? _cgstNetPayable;
+            private double? _cgstUtilizeCashCgst;
+            private double? _cgstUtilizeItcIgst;
+            private double? _cgstUtilizeItcCgst;
+            private double? _sgstPayable;
             private double? vbv;
-            private double? vbw;
-            private double? vbx;
-            private double? vby;
-            private double? vbz;
-            private double? vca;
-            private double? vcb;
-            private double? vcc;
-            private double? vcd;
-            private double? vce;
-            private double? vcf;
-            private double? vcg;
-            private double? vch;
-            private double? vci;
-            private double? vcj;
-            private double? vck;
-            private double? vcl;
-            private double? vcm;
-            private double? vcn;
-            private double? vco;
-            private double? vcp;
-            private double? vcq;
-            private double? vcr;
-            private double? vcs;
-            private double? vct;
-            private double? vcu;
-            private double? vcv;
-            private double? vcw;
-            private double? vcx;
-            private double? vcy;
-            private double? vcz;
-            private double? vda;
-            private double? vdb;
-            private double? vdc;
-            private double? vdd;
-            private double? vde;
-            private double? vdf;
-            private double? vdg;
-            private double? vdh;
-            private double? vdi;
-            private double? vdj;
-            private double? vdk;
-            private double? vdl;
-            private double? vdm;
+            private double? _sgstNetPayable;
+            private double? _sgstUtilizeCashSgst;
+            private double? _sgstUtilizeItcIgst;
+            private double? _sgstUtilizeItcSgst;
+            private double? _cessPayable;
+            private double? _cessAdjNegativeLiabilityOfPrevPeriod;
+            private double? _cessNetPayable;
+            private double? _cessUtilizeCashCess;
+            private double? _cessUtilizeItcCess;
+            private double? _igstPayableInterest;
+            private double? _igstUtilizeCashInterest;
+            private double? _igstPayableFee;
+            private double? _igstUtilizeCashFee;
+            private double? _cgstPayableInterest;
+            private double? _cgstUtilizeCashInterest;
+            private double? _cgstPayableFee;
+            private double? _cgstUtilizeCashFee;
+            private double? _sgstPayableInterest;
+            private double? _sgstUtilizeCashInterest;
+            private double? _sgstPayableFee;
+            private double? _sgstUtilizeCashFee;
+            private double? _cessPayableInterest;
+            private double? _cessUtilizeCashInterest;
+            private double? _cessPayableFee;
+            private double? _cessUtilizeCashFee;
+            private double? _totalIGST;
+            private double? _totalCGST;
+            private double? _totalSGST;
+            private double? _totalCess;
+            private double? _totalInterest;
+            private double? _totalLateFees;
+            private double? _totalRevIGST;
+            private double? _totalRevCGST;
+            private double? _totalRevSGST;
+            private double? _totalRevCess;
+            private double? _totalRevInterest;
+            private double? _totalRevLateFees;
+            private double? _totalBalIGSTPayable;
+            private double? _totalBalCGSTPayable;
+            private double? _totalBalSGSTPayable;
+            private double? _totalBalCessPayable;
+            private double? _totalBalInterestPayable;
+            private double? _totalBalLateFeesPayable;
             /// <summary>
             /// Holds the change handlers for this row. It is not serialized, and the members that
             /// read it are declared in another part of this partial class.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler vdn;
+            private PropertyChangedEventHandler _propertyChanged;
             #region Properties
             [Key]
             public int Id { get => id; set { if (id == value) return; id = value; OnPropertyChanged(nameof(Id)); } }

@@ -8,74 +8,74 @@ namespace EvviTo.Core
 
     public partial class GSTR3B : INotifyPropertyChanged
     {
-        [NonSerialized] private PropertyChangedEventHandler uxm;
-        private double? uvp;
-        private double? uvq;
-        private double? uvr;
-        private double? uvs;
-        private double? uvk;
-        private double? uvt;
-        private double? uvu;
-        private double? uvv;
-        private double? uvw;
-        private double? uvx;
-        private double? uvy;
-        private double? uvz;
-        private double? uwa;
-        private double? uwb;
-        private double? uwc;
-        private double? uvl;
-        private double? uwd;
-        private double? uwe;
-        private double? uwf;
-        private double? uwg;
-        private double? uwh;
-        private double? uwi;
-        private double? uwj;
-        private double? uwk;
-        private double? uwl;
-        private double? uvm;
-        private double? uwm;
-        private double? uwn;
-        private double? uwo;
-        private double? uwp;
-        private double? uwq;
-        private double? uwr;
-        private double? uws;
-        private double? uwt;
-        private double? uwu;
-        private double? uwv;
-        private double? uvn;
-        private double? uww;
-        private double? uwx;
-        private double? uwy;
-        private double? uwz;
-        private double? uxa;
+        [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+        private double? _inelgibileCGSTAmt;
+        private double? _inelgibileSGSTAmt;
+        private double? _inelgibileInvCessAmt;
+        private double? _inelgOthIGSTAmt;
+        private double? _netIGSTAmt;
+        private double? _inelgOthCGSTAmt;
+        private double? _inelgOthSGSTAmt;
+        private double? _inelgOthInvCessAmt;
+        private double? _gSTInter;
+        private double? _gSTIntra;
+        private double? _nonGSTInter;
+        private double? _nonGSTIntra;
+        private double? _interestIGSTAmt;
+        private double? _interestCGSTAmt;
+        private double? _interestSGSTAmt;
+        private double? _netCGSTAmt;
+        private double? _interestInvCessAmt;
+        private double? _lateCGSTAmt;
+        private double? _latetSGSTAmt;
+        private double? _itcReversalOpeningBalIgst;
+        private double? _itcReversalOpeningBalCgst;
+        private double? _itcReversalOpeningBalSgst;
+        private double? _itcReversalOpeningBalCess;
+        private double? _itcReversalClosingBalIgst;
+        private double? _itcReversalClosingBalCgst;
+        private double? _netSGSTAmt;
+        private double? _itcReversalClosingBalSgst;
+        private double? _itcReversalClosingBalCess;
+        private double? _rCMOpeningBalIgst;
+        private double? _rCMOpeningBalCgst;
+        private double? _rCMOpeningBalSgst;
+        private double? _rCMOpeningBalCess;
+        private double? _rCMITCAvailableForClaimIgst;
+        private double? _rCMITCAvailableForClaimCgst;
+        private double? _rCMITCAvailableForClaimSgst;
+        private double? _rCMITCAvailableForClaimCess;
+        private double? _netInvCessAmt;
+        private double? _ecomSuppliesTaxableValue;
+        private double? _ecomSuppliesIgstAmt;
+        private double? _ecomSuppliesCgstAmt;
+        private double? _ecomSuppliesSgstAmt;
+        private double? _ecomSuppliesCessAmt;
         private double? uxb;
-        private ObservableCollection<InterUnregisteredDetail> uxc;
-        private ObservableCollection<Form3BOffsetLiabilityPanelModel> uxd;
-        private ObservableCollection<ITCCashBalanceDetails> uxe;
-        private double? uvo;
-        private ObservableCollection<B2BARejInv> uxh;
-        private ObservableCollection<CDNRRejDetail> uxi;
-        private ObservableCollection<CDNRARejDetail> uxj;
-        private ObservableCollection<EcomaRejInv> uxk;
-        private ObservableCollection<Gstr3BPastLiabilityBreakup> uxl;
+        private ObservableCollection<InterUnregisteredDetail> _interUnregisteredDetails;
+        private ObservableCollection<Form3BOffsetLiabilityPanelModel> _offsetLiability;
+        private ObservableCollection<ITCCashBalanceDetails> _itcCashBalDetails;
+        private double? _inelgibileIGSTAmt;
+        private ObservableCollection<B2BARejInv> _supB2BARejectedInvs;
+        private ObservableCollection<CDNRRejDetail> _supCDNRRejected;
+        private ObservableCollection<CDNRARejDetail> _supCDNRARejected;
+        private ObservableCollection<EcomaRejInv> _supEcomaRejectedInvs;
+        private ObservableCollection<Gstr3BPastLiabilityBreakup> _gstr3BPastLiabilityBreakupDetails;
 
         [DefaultValue(0)]
         public double? NetIGSTAmt
         {
             get
             {
-                return uvk;
+                return _netIGSTAmt;
             }
             set
             {
-                if (Equals(uvk, value))
+                if (Equals(_netIGSTAmt, value))
                 {
                     return;
                 }
-                uvk = value;
+                _netIGSTAmt = value;
                 OnPropertyChanged("NetIGSTAmt");
             }
         }
@@ -85,15 +85,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvl;
+                return _netCGSTAmt;
             }
             set
             {
-                if (Equals(uvl, value))
+                if (Equals(_netCGSTAmt, value))
                 {
                     return;
                 }
-                uvl = value;
+                _netCGSTAmt = value;
                 OnPropertyChanged("NetCGSTAmt");
             }
         }
@@ -103,15 +103,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvm;
+                return _netSGSTAmt;
             }
             set
             {
-                if (Equals(uvm, value))
+                if (Equals(_netSGSTAmt, value))
                 {
                     return;
                 }
-                uvm = value;
+                _netSGSTAmt = value;
                 OnPropertyChanged("NetSGSTAmt");
             }
         }
@@ -121,15 +121,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvn;
+                return _netInvCessAmt;
             }
             set
             {
-                if (Equals(uvn, value))
+                if (Equals(_netInvCessAmt, value))
                 {
                     return;
                 }
-                uvn = value;
+                _netInvCessAmt = value;
                 OnPropertyChanged("NetInvCessAmt");
             }
         }
@@ -139,15 +139,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvo;
+                return _inelgibileIGSTAmt;
             }
             set
             {
-                if (Equals(uvo, value))
+                if (Equals(_inelgibileIGSTAmt, value))
                 {
                     return;
                 }
-                uvo = value;
+                _inelgibileIGSTAmt = value;
                 OnPropertyChanged("InelgibileIGSTAmt");
             }
         }
@@ -157,15 +157,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvp;
+                return _inelgibileCGSTAmt;
             }
             set
             {
-                if (Equals(uvp, value))
+                if (Equals(_inelgibileCGSTAmt, value))
                 {
                     return;
                 }
-                uvp = value;
+                _inelgibileCGSTAmt = value;
                 OnPropertyChanged("InelgibileCGSTAmt");
             }
         }
@@ -175,15 +175,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvq;
+                return _inelgibileSGSTAmt;
             }
             set
             {
-                if (Equals(uvq, value))
+                if (Equals(_inelgibileSGSTAmt, value))
                 {
                     return;
                 }
-                uvq = value;
+                _inelgibileSGSTAmt = value;
                 OnPropertyChanged("InelgibileSGSTAmt");
             }
         }
@@ -193,15 +193,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvr;
+                return _inelgibileInvCessAmt;
             }
             set
             {
-                if (Equals(uvr, value))
+                if (Equals(_inelgibileInvCessAmt, value))
                 {
                     return;
                 }
-                uvr = value;
+                _inelgibileInvCessAmt = value;
                 OnPropertyChanged("InelgibileInvCessAmt");
             }
         }
@@ -211,15 +211,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvs;
+                return _inelgOthIGSTAmt;
             }
             set
             {
-                if (Equals(uvs, value))
+                if (Equals(_inelgOthIGSTAmt, value))
                 {
                     return;
                 }
-                uvs = value;
+                _inelgOthIGSTAmt = value;
                 OnPropertyChanged("InelgOthIGSTAmt");
             }
         }
@@ -229,15 +229,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvt;
+                return _inelgOthCGSTAmt;
             }
             set
             {
-                if (Equals(uvt, value))
+                if (Equals(_inelgOthCGSTAmt, value))
                 {
                     return;
                 }
-                uvt = value;
+                _inelgOthCGSTAmt = value;
                 OnPropertyChanged("InelgOthCGSTAmt");
             }
         }
@@ -247,15 +247,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvu;
+                return _inelgOthSGSTAmt;
             }
             set
             {
-                if (Equals(uvu, value))
+                if (Equals(_inelgOthSGSTAmt, value))
                 {
                     return;
                 }
-                uvu = value;
+                _inelgOthSGSTAmt = value;
                 OnPropertyChanged("InelgOthSGSTAmt");
             }
         }
@@ -265,15 +265,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvv;
+                return _inelgOthInvCessAmt;
             }
             set
             {
-                if (Equals(uvv, value))
+                if (Equals(_inelgOthInvCessAmt, value))
                 {
                     return;
                 }
-                uvv = value;
+                _inelgOthInvCessAmt = value;
                 OnPropertyChanged("InelgOthInvCessAmt");
             }
         }
@@ -287,15 +287,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvw;
+                return _gSTInter;
             }
             set
             {
-                if (Equals(uvw, value))
+                if (Equals(_gSTInter, value))
                 {
                     return;
                 }
-                uvw = value;
+                _gSTInter = value;
                 OnPropertyChanged("GSTInter");
             }
         }
@@ -305,15 +305,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvx;
+                return _gSTIntra;
             }
             set
             {
-                if (Equals(uvx, value))
+                if (Equals(_gSTIntra, value))
                 {
                     return;
                 }
-                uvx = value;
+                _gSTIntra = value;
                 OnPropertyChanged("GSTIntra");
             }
         }
@@ -323,15 +323,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvy;
+                return _nonGSTInter;
             }
             set
             {
-                if (Equals(uvy, value))
+                if (Equals(_nonGSTInter, value))
                 {
                     return;
                 }
-                uvy = value;
+                _nonGSTInter = value;
                 OnPropertyChanged("NonGSTInter");
             }
         }
@@ -341,15 +341,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uvz;
+                return _nonGSTIntra;
             }
             set
             {
-                if (Equals(uvz, value))
+                if (Equals(_nonGSTIntra, value))
                 {
                     return;
                 }
-                uvz = value;
+                _nonGSTIntra = value;
                 OnPropertyChanged("NonGSTIntra");
             }
         }
@@ -363,15 +363,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwa;
+                return _interestIGSTAmt;
             }
             set
             {
-                if (Equals(uwa, value))
+                if (Equals(_interestIGSTAmt, value))
                 {
                     return;
                 }
-                uwa = value;
+                _interestIGSTAmt = value;
                 OnPropertyChanged("InterestIGSTAmt");
             }
         }
@@ -381,15 +381,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwb;
+                return _interestCGSTAmt;
             }
             set
             {
-                if (Equals(uwb, value))
+                if (Equals(_interestCGSTAmt, value))
                 {
                     return;
                 }
-                uwb = value;
+                _interestCGSTAmt = value;
                 OnPropertyChanged("InterestCGSTAmt");
             }
         }
@@ -399,15 +399,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwc;
+                return _interestSGSTAmt;
             }
             set
             {
-                if (Equals(uwc, value))
+                if (Equals(_interestSGSTAmt, value))
                 {
                     return;
                 }
-                uwc = value;
+                _interestSGSTAmt = value;
                 OnPropertyChanged("InterestSGSTAmt");
             }
         }
@@ -417,15 +417,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwd;
+                return _interestInvCessAmt;
             }
             set
             {
-                if (Equals(uwd, value))
+                if (Equals(_interestInvCessAmt, value))
                 {
                     return;
                 }
-                uwd = value;
+                _interestInvCessAmt = value;
                 OnPropertyChanged("InterestInvCessAmt");
             }
         }
@@ -438,15 +438,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwe;
+                return _lateCGSTAmt;
             }
             set
             {
-                if (Equals(uwe, value))
+                if (Equals(_lateCGSTAmt, value))
                 {
                     return;
                 }
-                uwe = value;
+                _lateCGSTAmt = value;
                 OnPropertyChanged("LateCGSTAmt");
             }
         }
@@ -456,15 +456,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwf;
+                return _latetSGSTAmt;
             }
             set
             {
-                if (Equals(uwf, value))
+                if (Equals(_latetSGSTAmt, value))
                 {
                     return;
                 }
-                uwf = value;
+                _latetSGSTAmt = value;
                 OnPropertyChanged("LatetSGSTAmt");
             }
         }
@@ -479,15 +479,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwg;
+                return _itcReversalOpeningBalIgst;
             }
             set
             {
-                if (Equals(uwg, value))
+                if (Equals(_itcReversalOpeningBalIgst, value))
                 {
                     return;
                 }
-                uwg = value;
+                _itcReversalOpeningBalIgst = value;
                 OnPropertyChanged("ItcReversalOpeningBalIgst");
             }
         }
@@ -497,15 +497,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwh;
+                return _itcReversalOpeningBalCgst;
             }
             set
             {
-                if (Equals(uwh, value))
+                if (Equals(_itcReversalOpeningBalCgst, value))
                 {
                     return;
                 }
-                uwh = value;
+                _itcReversalOpeningBalCgst = value;
                 OnPropertyChanged("ItcReversalOpeningBalCgst");
             }
         }
@@ -515,15 +515,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwi;
+                return _itcReversalOpeningBalSgst;
             }
             set
             {
-                if (Equals(uwi, value))
+                if (Equals(_itcReversalOpeningBalSgst, value))
                 {
                     return;
                 }
-                uwi = value;
+                _itcReversalOpeningBalSgst = value;
                 OnPropertyChanged("ItcReversalOpeningBalSgst");
             }
         }
@@ -533,15 +533,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwj;
+                return _itcReversalOpeningBalCess;
             }
             set
             {
-                if (Equals(uwj, value))
+                if (Equals(_itcReversalOpeningBalCess, value))
                 {
                     return;
                 }
-                uwj = value;
+                _itcReversalOpeningBalCess = value;
                 OnPropertyChanged("ItcReversalOpeningBalCess");
             }
         }
@@ -551,15 +551,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwk;
+                return _itcReversalClosingBalIgst;
             }
             set
             {
-                if (Equals(uwk, value))
+                if (Equals(_itcReversalClosingBalIgst, value))
                 {
                     return;
                 }
-                uwk = value;
+                _itcReversalClosingBalIgst = value;
                 OnPropertyChanged("ItcReversalClosingBalIgst");
             }
         }
@@ -569,15 +569,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwl;
+                return _itcReversalClosingBalCgst;
             }
             set
             {
-                if (Equals(uwl, value))
+                if (Equals(_itcReversalClosingBalCgst, value))
                 {
                     return;
                 }
-                uwl = value;
+                _itcReversalClosingBalCgst = value;
                 OnPropertyChanged("ItcReversalClosingBalCgst");
             }
         }
@@ -587,15 +587,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwm;
+                return _itcReversalClosingBalSgst;
             }
             set
             {
-                if (Equals(uwm, value))
+                if (Equals(_itcReversalClosingBalSgst, value))
                 {
                     return;
                 }
-                uwm = value;
+                _itcReversalClosingBalSgst = value;
                 OnPropertyChanged("ItcReversalClosingBalSgst");
             }
         }
@@ -605,15 +605,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwn;
+                return _itcReversalClosingBalCess;
             }
             set
             {
-                if (Equals(uwn, value))
+                if (Equals(_itcReversalClosingBalCess, value))
                 {
                     return;
                 }
-                uwn = value;
+                _itcReversalClosingBalCess = value;
                 OnPropertyChanged("ItcReversalClosingBalCess");
             }
         }
@@ -626,15 +626,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwo;
+                return _rCMOpeningBalIgst;
             }
             set
             {
-                if (Equals(uwo, value))
+                if (Equals(_rCMOpeningBalIgst, value))
                 {
                     return;
                 }
-                uwo = value;
+                _rCMOpeningBalIgst = value;
                 OnPropertyChanged("RCMOpeningBalIgst");
             }
         }
@@ -644,15 +644,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwp;
+                return _rCMOpeningBalCgst;
             }
             set
             {
-                if (Equals(uwp, value))
+                if (Equals(_rCMOpeningBalCgst, value))
                 {
                     return;
                 }
-                uwp = value;
+                _rCMOpeningBalCgst = value;
                 OnPropertyChanged("RCMOpeningBalCgst");
             }
         }
@@ -662,15 +662,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwq;
+                return _rCMOpeningBalSgst;
             }
             set
             {
-                if (Equals(uwq, value))
+                if (Equals(_rCMOpeningBalSgst, value))
                 {
                     return;
                 }
-                uwq = value;
+                _rCMOpeningBalSgst = value;
                 OnPropertyChanged("RCMOpeningBalSgst");
             }
         }
@@ -680,15 +680,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwr;
+                return _rCMOpeningBalCess;
             }
             set
             {
-                if (Equals(uwr, value))
+                if (Equals(_rCMOpeningBalCess, value))
                 {
                     return;
                 }
-                uwr = value;
+                _rCMOpeningBalCess = value;
                 OnPropertyChanged("RCMOpeningBalCess");
             }
         }
@@ -702,15 +702,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uws;
+                return _rCMITCAvailableForClaimIgst;
             }
             set
             {
-                if (Equals(uws, value))
+                if (Equals(_rCMITCAvailableForClaimIgst, value))
                 {
                     return;
                 }
-                uws = value;
+                _rCMITCAvailableForClaimIgst = value;
                 OnPropertyChanged("RCMITCAvailableForClaimIgst");
             }
         }
@@ -720,15 +720,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwt;
+                return _rCMITCAvailableForClaimCgst;
             }
             set
             {
-                if (Equals(uwt, value))
+                if (Equals(_rCMITCAvailableForClaimCgst, value))
                 {
                     return;
                 }
-                uwt = value;
+                _rCMITCAvailableForClaimCgst = value;
                 OnPropertyChanged("RCMITCAvailableForClaimCgst");
             }
         }
@@ -738,15 +738,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwu;
+                return _rCMITCAvailableForClaimSgst;
             }
             set
             {
-                if (Equals(uwu, value))
+                if (Equals(_rCMITCAvailableForClaimSgst, value))
                 {
                     return;
                 }
-                uwu = value;
+                _rCMITCAvailableForClaimSgst = value;
                 OnPropertyChanged("RCMITCAvailableForClaimSgst");
             }
         }
@@ -756,15 +756,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwv;
+                return _rCMITCAvailableForClaimCess;
             }
             set
             {
-                if (Equals(uwv, value))
+                if (Equals(_rCMITCAvailableForClaimCess, value))
                 {
                     return;
                 }
-                uwv = value;
+                _rCMITCAvailableForClaimCess = value;
                 OnPropertyChanged("RCMITCAvailableForClaimCess");
             }
         }
@@ -778,15 +778,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uww;
+                return _ecomSuppliesTaxableValue;
             }
             set
             {
-                if (Equals(uww, value))
+                if (Equals(_ecomSuppliesTaxableValue, value))
                 {
                     return;
                 }
-                uww = value;
+                _ecomSuppliesTaxableValue = value;
                 OnPropertyChanged("EcomSuppliesTaxableValue");
             }
         }
@@ -796,15 +796,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwx;
+                return _ecomSuppliesIgstAmt;
             }
             set
             {
-                if (Equals(uwx, value))
+                if (Equals(_ecomSuppliesIgstAmt, value))
                 {
                     return;
                 }
-                uwx = value;
+                _ecomSuppliesIgstAmt = value;
                 OnPropertyChanged("EcomSuppliesIgstAmt");
             }
         }
@@ -814,15 +814,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwy;
+                return _ecomSuppliesCgstAmt;
             }
             set
             {
-                if (Equals(uwy, value))
+                if (Equals(_ecomSuppliesCgstAmt, value))
                 {
                     return;
                 }
-                uwy = value;
+                _ecomSuppliesCgstAmt = value;
                 OnPropertyChanged("EcomSuppliesCgstAmt");
             }
         }
@@ -832,15 +832,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uwz;
+                return _ecomSuppliesSgstAmt;
             }
             set
             {
-                if (Equals(uwz, value))
+                if (Equals(_ecomSuppliesSgstAmt, value))
                 {
                     return;
                 }
-                uwz = value;
+                _ecomSuppliesSgstAmt = value;
                 OnPropertyChanged("EcomSuppliesSgstAmt");
             }
         }
@@ -850,15 +850,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxa;
+                return _ecomSuppliesCessAmt;
             }
             set
             {
-                if (Equals(uxa, value))
+                if (Equals(_ecomSuppliesCessAmt, value))
                 {
                     return;
                 }
-                uxa = value;
+                _ecomSuppliesCessAmt = value;
                 OnPropertyChanged("EcomSuppliesCessAmt");
             }
         }
@@ -891,7 +891,7 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxc;
+                return _interUnregisteredDetails;
             }
             set
             {
@@ -899,11 +899,11 @@ namespace EvviTo.Core
                 // or removing items does not run this setter and raises no notification for this
                 // property. Only assigning a different collection instance does. Listeners that
                 // need item changes must watch the collection itself.
-                if (Equals(uxc, value))
+                if (Equals(_interUnregisteredDetails, value))
                 {
                     return;
                 }
-                uxc = value;
+                _interUnregisteredDetails = value;
                 OnPropertyChanged("InterUnregisteredDetails");
             }
         }
@@ -913,15 +913,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxd;
+                return _offsetLiability;
             }
             set
             {
-                if (Equals(uxd, value))
+                if (Equals(_offsetLiability, value))
                 {
                     return;
                 }
-                uxd = value;
+                _offsetLiability = value;
                 OnPropertyChanged("OffsetLiability");
             }
         }
@@ -931,15 +931,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxe;
+                return _itcCashBalDetails;
             }
             set
             {
-                if (Equals(uxe, value))
+                if (Equals(_itcCashBalDetails, value))
                 {
                     return;
                 }
-                uxe = value;
+                _itcCashBalDetails = value;
                 OnPropertyChanged("ItcCashBalDetails");
             }
         }
@@ -953,15 +953,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxh;
+                return _supB2BARejectedInvs;
             }
             set
             {
-                if (Equals(uxh, value))
+                if (Equals(_supB2BARejectedInvs, value))
                 {
                     return;
                 }
-                uxh = value;
+                _supB2BARejectedInvs = value;
                 OnPropertyChanged("SupB2BARejectedInvs");
             }
         }
@@ -970,15 +970,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxi;
+                return _supCDNRRejected;
             }
             set
             {
-                if (Equals(uxi, value))
+                if (Equals(_supCDNRRejected, value))
                 {
                     return;
                 }
-                uxi = value;
+                _supCDNRRejected = value;
                 OnPropertyChanged("SupCDNRRejected");
             }
         }
@@ -987,15 +987,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxj;
+                return _supCDNRARejected;
             }
             set
             {
-                if (Equals(uxj, value))
+                if (Equals(_supCDNRARejected, value))
                 {
                     return;
                 }
-                uxj = value;
+                _supCDNRARejected = value;
                 OnPropertyChanged("SupCDNRARejected");
             }
         }
@@ -1004,15 +1004,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxk;
+                return _supEcomaRejectedInvs;
             }
             set
             {
-                if (Equals(uxk, value))
+                if (Equals(_supEcomaRejectedInvs, value))
                 {
                     return;
                 }
-                uxk = value;
+                _supEcomaRejectedInvs = value;
                 OnPropertyChanged("SupEcomaRejectedInvs");
             }
         }
@@ -1026,21 +1026,21 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxl;
+                return _gstr3BPastLiabilityBreakupDetails;
             }
             set
             {
-                if (Equals(uxl, value))
+                if (Equals(_gstr3BPastLiabilityBreakupDetails, value))
                 {
                     return;
                 }
-                uxl = value;
+                _gstr3BPastLiabilityBreakupDetails = value;
                 OnPropertyChanged("Gstr3BPastLiabilityBreakupDetails");
             }
         }
 
         /// <summary>
-        /// Subscriptions are kept in the uxm delegate field, which OnPropertyChanged reads. Adding
+        /// Subscriptions are kept in the _propertyChanged delegate field, which OnPropertyChanged reads. Adding
         /// the same handler twice makes it run twice for each change, and removing it once leaves
         /// one copy attached.
         /// </summary>
@@ -1048,11 +1048,11 @@ namespace EvviTo.Core
         {
             add
             {
-                uxm += value;
+                _propertyChanged += value;
             }
             remove
             {
-                uxm -= value;
+                _propertyChanged -= value;
             }
         }
 
@@ -1067,7 +1067,7 @@ namespace EvviTo.Core
             // The handler is copied into a local before the null check. If the last subscriber
             // unsubscribes on another thread between the check and the call, the local copy still
             // holds the old delegate, so the invocation cannot hit a null reference.
-            PropertyChangedEventHandler handler = uxm;
+            PropertyChangedEventHandler handler = _propertyChanged;
 
             if (handler != null)
             {

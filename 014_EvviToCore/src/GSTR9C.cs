@@ -16,30 +16,30 @@ namespace EvviTo.Core
             private int gstr9CId;
             private double? turnover;
             private double? unbilledRevAtBegFY;
-            private double? zdg;
-            private double? zdh;
-            private double? zdi;
-            private double? zdj;
-            private double? zdk;
-            private double? zdl;
-            private double? zdm;
-            private double? zdn;
-            private double? zdo;
-            private double? zdp;
-            private double? zdq;
-            private double? zdr;
-            private double? zds;
-            private double? zdt;
-            private double? zdu;
-            private double? zdv;
-            private string zdw;
-            private string zdx;
+            private double? _unadjustedAdvancesAtEndFY;
+            private double? _deemedSupply;
+            private double? _creditNotesIssuedAfterEndOfFY;
+            private double? _tradeDiscountsAccounted;
+            private double? _turnoverAprToJun2017;
+            private double? _unbilledRevAtEndFY;
+            private double? _unadjustedAdvancesAtBegFY;
+            private double? _creditNotesAccounted;
+            private double? _adjustmentOnSupplySezToDtaUnit;
+            private double? _turnoverForCompositionSchemePeriod;
+            private double? _adjustmentInTurnoverSec15;
+            private double? _adjustmentInTurnoverDueToForeignExchangeFluctuation;
+            private double? _adjustmentInTurnoverDueToOtherReason;
+            private double? _annualTurnoverAfterAdjustment;
+            private double? _annualTurnoverDeclaredInGstr9;
+            private double? _unReconciledTurnover;
+            private string _errorMessage;
+            private string _errorCode;
             /// <summary>
             /// Serialization skips this handler field for the same reason as the outer class:
             /// subscribers are not copied.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler zdy;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             /// Key of the row itself. It is separate from Gstr9CId, which links the row to its

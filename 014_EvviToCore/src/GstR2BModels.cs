@@ -17,43 +17,43 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Sgst
             {
-                get { return sfx; }
+                get { return _sgst; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null versus 0 as different.
                     // Reassigning the same value, null included, therefore raises no notification,
                     // which keeps bound views from looping on their own updates.
-                    if (Nullable.Equals(sfx, value))
+                    if (Nullable.Equals(_sgst, value))
                         return;
 
-                    sfx = value;
+                    _sgst = value;
                     OnPropertyChanged("Sgst");
                 }
             }
             [DefaultValue(0)]
             public double? Cess
             {
-                get { return sfy; }
+                get { return _cess; }
                 set
                 {
-                    if (Nullable.Equals(sfy, value))
+                    if (Nullable.Equals(_cess, value))
                         return;
 
-                    sfy = value;
+                    _cess = value;
                     OnPropertyChanged("Cess");
                 }
             }
             public string EligibleForITC
             {
-                get { return sfz; }
+                get { return _eligibleForITC; }
                 set
                 {
                     // The ordinal comparison is case-sensitive, and null and "" count as different
                     // values. Setting "Y" over "y", or "" over null, raises a notification.
-                    if (string.Equals(sfz, value, StringComparison.Ordinal))
+                    if (string.Equals(_eligibleForITC, value, StringComparison.Ordinal))
                         return;
 
-                    sfz = value;
+                    _eligibleForITC = value;
                     OnPropertyChanged("EligibleForITC");
                 }
             }
@@ -62,13 +62,13 @@ namespace EvviTo.Core
             /// </summary>
             public byte ReconcilationFlag
             {
-                get { return sga; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (sga == value)
+                    if (_reconcilationFlag == value)
                         return;
 
-                    sga = value;
+                    _reconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -79,13 +79,13 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get { return sgb; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (Nullable.Equals(sgb, value))
+                    if (Nullable.Equals(_totalAmount, value))
                         return;
 
-                    sgb = value;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
@@ -95,13 +95,13 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return sgc; }
+                get { return _flag; }
                 set
                 {
-                    if (string.Equals(sgc, value, StringComparison.Ordinal))
+                    if (string.Equals(_flag, value, StringComparison.Ordinal))
                         return;
 
-                    sgc = value;
+                    _flag = value;
                     OnPropertyChanged("Flag");
                 }
             }
@@ -113,8 +113,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { sgd += value; }
-                remove { sgd -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -126,7 +126,7 @@ namespace EvviTo.Core
                 // The delegate is copied to a local first. If the last subscriber detaches between
                 // the null check and the call, the copy is still invoked instead of a null
                 // delegate.
-                PropertyChangedEventHandler handler = sgd;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }

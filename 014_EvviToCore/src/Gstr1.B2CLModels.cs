@@ -13,15 +13,15 @@ namespace EvviTo.Core
 
         public partial class B2BAInv : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler pmo;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Subscriptions are kept in the delegate that OnPropertyChanged reads, so handlers
             /// added here are the ones raised on change.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { pmo += value; }
-                remove { pmo -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -31,15 +31,15 @@ namespace EvviTo.Core
             [NotMapped]
             public int PayLoadGeneratedFlag
             {
-                get { return pmn; }
+                get { return _payLoadGeneratedFlag; }
                 set
                 {
                     // The equality guard keeps a repeated assignment of the same value from
                     // raising a change, which stops two-way bindings from echoing values back and
                     // forth.
-                    if (pmn == value)
+                    if (_payLoadGeneratedFlag == value)
                         return;
-                    pmn = value;
+                    _payLoadGeneratedFlag = value;
                     OnPropertyChanged("PayLoadGeneratedFlag");
                 }
             }
@@ -54,7 +54,7 @@ namespace EvviTo.Core
             {
                 // Reading the delegate once into a local keeps the null test and the call on the
                 // same instance, even if a handler is removed in between.
-                var ph = pmo;
+                var ph = _propertyChanged;
                 if (ph != null)
                     ph(this, new PropertyChangedEventArgs(propertyName));
             }
@@ -688,32 +688,32 @@ namespace EvviTo.Core
             private string _POS;
             private int _Gstr1Id;
 
-            private string pop;
-            private int poq;
-            private string por;
+            private string _ecomCTIN;
+            private int _ecomCTINValidationFlag;
+            private string _ecomCTINTradeName;
             private double? pot;
-            private int pou;
-            private int? pov;
-            private int pow;
-            private double? pox;
-            private int poy;
-            private double? poz;
-            private int ppa;
-            private double? ppb;
-            private int ppc;
-            private double? ppd;
-            private int ppe;
-            private double? ppf;
-            private string ppg;
-            private string pph;
-            private int ppi;
-            private string ppj;
+            private int _differentialPercentValidationFlag;
+            private int? _lineNo;
+            private int _lineNoValidationFlag;
+            private double? _taxableValue;
+            private int _taxableValueValidationFlag;
+            private double? _rate;
+            private int _rateValidationFlag;
+            private double? _iGSTAmt;
+            private int _iGSTAmtValidationFlag;
+            private double? _invCessAmt;
+            private int _invCessAmtValidationFlag;
+            private double? _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
+            private int _payLoadGeneratedFlag;
+            private string _isSupplyCoveredUnderSec7IgstAct;
 
             /// <summary>
             /// Marked non-serialized so that subscribed handlers stay out of the serialized record.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler ppk;
+            private PropertyChangedEventHandler _propertyChanged;
 
             #region InvId
 

@@ -25,7 +25,7 @@ namespace EvviTo.Core
 		    private byte pvf;
 		    private string pvg;
 		    private string pvh;
-		    [NonSerialized] private PropertyChangedEventHandler pvi;
+		    [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
 		    private DateTime? psw;
 		    private byte psx;
 		    private int psy;
@@ -1303,7 +1303,7 @@ namespace EvviTo.Core
 					// it only if no other thread changed the field in between; otherwise retry
 					// with the newer list. This keeps concurrent subscriptions from overwriting
 					// each other without taking a lock.
-					PropertyChangedEventHandler propertyChangedEventHandler = this.pvi;
+					PropertyChangedEventHandler propertyChangedEventHandler = this._propertyChanged;
 					PropertyChangedEventHandler propertyChangedEventHandler2;
 					do
 					{
@@ -1312,7 +1312,7 @@ namespace EvviTo.Core
 						// CompareExchange returns the value that was in the field; if it differs
 						// from the snapshot another thread won the race and the loop repeats with
 						// that value.
-						propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.pvi, value2, propertyChangedEventHandler2);
+						propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, value2, propertyChangedEventHandler2);
 					}
 					while (propertyChangedEventHandler != propertyChangedEventHandler2);
 				}
@@ -1321,13 +1321,13 @@ namespace EvviTo.Core
 					// Same compare-and-swap retry as subscribe, using Delegate.Remove. Removing a
 					// handler that was never added leaves the list unchanged, and removing the
 					// last one sets the field to null.
-					PropertyChangedEventHandler propertyChangedEventHandler = this.pvi;
+					PropertyChangedEventHandler propertyChangedEventHandler = this._propertyChanged;
 					PropertyChangedEventHandler propertyChangedEventHandler2;
 					do
 					{
 						propertyChangedEventHandler2 = propertyChangedEventHandler;
 						PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler2, value);
-						propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.pvi, value2, propertyChangedEventHandler2);
+						propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, value2, propertyChangedEventHandler2);
 					}
 					while (propertyChangedEventHandler != propertyChangedEventHandler2);
 				}
@@ -1341,7 +1341,7 @@ namespace EvviTo.Core
 			{
 				// Copy the handler list to a local first so a concurrent unsubscribe cannot turn
 				// it null between the check and the call.
-				PropertyChangedEventHandler propertyChangedEventHandler = this.pvi;
+				PropertyChangedEventHandler propertyChangedEventHandler = this._propertyChanged;
 				if (propertyChangedEventHandler != null)
 				{
 					propertyChangedEventHandler(this, new PropertyChangedEventArgs(propertyName));

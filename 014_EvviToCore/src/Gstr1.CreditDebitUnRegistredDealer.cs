@@ -9,16 +9,16 @@ namespace EvviTo.Core
     {
         public partial class CreditDebitRegistredDealerAmendment : System.ComponentModel.INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler pxs;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
-            /// The event has custom add and remove accessors that store handlers in pxs.
+            /// The event has custom add and remove accessors that store handlers in _propertyChanged.
             /// OnPropertyChanged reads that same field, so subscribing and raising must keep using
             /// it or handlers would stop firing.
             /// </summary>
             public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
             {
-                add { pxs += value; }
-                remove { pxs -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             public virtual void OnPropertyChanged(string propertyName)
@@ -26,7 +26,7 @@ namespace EvviTo.Core
                 // The handler is copied to a local first, so a subscriber removed on another
                 // thread between the null check and the call cannot cause a
                 // NullReferenceException.
-                var handler = pxs;
+                var handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }

@@ -300,11 +300,11 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    this.qnl += value;
+                    this._propertyChanged += value;
                 }
                 remove
                 {
-                    this.qnl -= value;
+                    this._propertyChanged -= value;
                 }
             }
 
@@ -317,7 +317,7 @@ namespace EvviTo.Core
             public virtual void OnPropertyChanged(string propertyName)
             {
                 // Take one snapshot of the delegate list, and use only that snapshot from here on.
-                PropertyChangedEventHandler handler = this.qnl;
+                PropertyChangedEventHandler handler = this._propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

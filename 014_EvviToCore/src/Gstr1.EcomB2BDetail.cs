@@ -10,8 +10,8 @@ namespace EvviTo.Core
     {
         public partial class DBSupEcoASec52Detail : INotifyPropertyChanged
         {
-            private string qto;
-            private int qtp;
+            private string _orginalMonth;
+            private int _orginalMonthValidationFlag;
             [NonSerialized] private PropertyChangedEventHandler qtq;
             #region 
             /// <summary>
@@ -20,15 +20,15 @@ namespace EvviTo.Core
             /// </summary>
             public string OrginalMonth
             {
-                get { return qto; }
+                get { return _orginalMonth; }
                 set
                 {
                     // Assigning the same string again returns early, so bound views are not
                     // notified and do not redraw. String equality here compares contents, not
                     // references.
-                    if (qto == value)
+                    if (_orginalMonth == value)
                         return;
-                    qto = value;
+                    _orginalMonth = value;
                     // The name passed here must match the property name exactly. Listeners match
                     // on this text, so a renamed property needs this literal renamed too.
                     OnPropertyChanged("OrginalMonth");
@@ -42,12 +42,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int OrginalMonthValidationFlag
             {
-                get { return qtp; }
+                get { return _orginalMonthValidationFlag; }
                 set
                 {
-                    if (qtp == value)
+                    if (_orginalMonthValidationFlag == value)
                         return;
-                    qtp = value;
+                    _orginalMonthValidationFlag = value;
                     OnPropertyChanged("OrginalMonthValidationFlag");
                 }
             }
@@ -998,7 +998,7 @@ namespace EvviTo.Core
                 }
             }
 
-            private string qvw;
+            private string _viewMode;
 
             /// <summary>
             /// NonSerialized stops the subscriber list from being written when the object is

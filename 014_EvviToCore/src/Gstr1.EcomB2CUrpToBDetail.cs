@@ -18,7 +18,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qvw;
+                    return _viewMode;
                 }
                 set
                 {
@@ -26,8 +26,8 @@ namespace EvviTo.Core
                     // This stops a two-way bound control that writes back the same value from
                     // triggering another round of notifications. string.Equals is ordinal and
                     // case-sensitive, so changing "abc" to "ABC" does raise the event.
-                    if (string.Equals(qvw, value)) return;
-                    qvw = value;
+                    if (string.Equals(_viewMode, value)) return;
+                    _viewMode = value;
                     OnPropertyChanged("ViewMode");
                 }
             }

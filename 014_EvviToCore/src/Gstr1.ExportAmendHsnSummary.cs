@@ -18,34 +18,34 @@ namespace EvviTo.Core
 
         public partial class ExportInvAmedment : INotifyPropertyChanged
         {
-            private double? qee;
-            private int qef;
-            private string qeg;
-            private int qeh;
-            private string qei;
-            private int qej;
-            private DateTime? qek;
-            private int qel;
-            private double? qem;
-            private int qen;
-            private double? qeo;
-            private int qep;
-            private double? qeq;
-            private int qer;
-            private double? qes;
-            private int qet;
-            private int qdz;
-            private double? qeu;
-            private int qev;
-            private double? qew;
-            private string qex;
-            private string qey;
-            private int qez;
-            [NonSerialized] private PropertyChangedEventHandler qfa;
-            private string qea;
-            private int qeb;
-            private DateTime? qec;
-            private int qed;
+            private double? _invoiceValue;
+            private int _invoiceValueValidationFlag;
+            private string _shippingBillPortCode;
+            private int _shippingBillPortCodeValidationFlag;
+            private string _shippingBillNo;
+            private int _shippingBillNoValidationFlag;
+            private DateTime? _shippingBillDate;
+            private int _shippingBillDateValidationFlag;
+            private double? _differentialPercent;
+            private int _differentialPercentValidationFlag;
+            private double? _rate;
+            private int _rateValidationFlag;
+            private double? _taxableValue;
+            private int _taxableValueValidationFlag;
+            private double? _iGSTAmt;
+            private int _iGSTAmtValidationFlag;
+            private int _originalInvoiceDateValidationFlag;
+            private double? _invCessAmt;
+            private int _invCessAmtValidationFlag;
+            private double? _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
+            private int _payLoadGeneratedFlag;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private string _invoiceNo;
+            private int _invoiceNoValidationFlag;
+            private DateTime? _invoiceDate;
+            private int _invoiceDateValidationFlag;
             /// <summary>
             /// Validation flags are NotMapped, so they are never written to the database. A row
             /// loaded from the store starts with every flag at 0 and must be validated again.
@@ -53,27 +53,27 @@ namespace EvviTo.Core
             [NotMapped]
             public int OriginalInvoiceDateValidationFlag
             {
-                get { return qdz; }
+                get { return _originalInvoiceDateValidationFlag; }
                 set
                 {
                     // Every setter in this row returns early when the value is unchanged, so
                     // assigning the same value twice raises no notification and listeners fire
                     // only on real changes.
-                    if (qdz == value) return;
-                    qdz = value;
+                    if (_originalInvoiceDateValidationFlag == value) return;
+                    _originalInvoiceDateValidationFlag = value;
                     OnPropertyChanged(nameof(OriginalInvoiceDateValidationFlag));
                 }
             }
 
             public string InvoiceNo
             {
-                get { return qea; }
+                get { return _invoiceNo; }
                 set
                 {
                     // string.Equals is ordinal and case-sensitive here, so changing "ab" to "AB"
                     // counts as a change and raises the event, while null to null does not.
-                    if (string.Equals(qea, value)) return;
-                    qea = value;
+                    if (string.Equals(_invoiceNo, value)) return;
+                    _invoiceNo = value;
                     OnPropertyChanged(nameof(InvoiceNo));
                 }
             }
@@ -81,24 +81,24 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvoiceNoValidationFlag
             {
-                get { return qeb; }
+                get { return _invoiceNoValidationFlag; }
                 set
                 {
-                    if (qeb == value) return;
-                    qeb = value;
+                    if (_invoiceNoValidationFlag == value) return;
+                    _invoiceNoValidationFlag = value;
                     OnPropertyChanged(nameof(InvoiceNoValidationFlag));
                 }
             }
 
             public DateTime? InvoiceDate
             {
-                get { return qec; }
+                get { return _invoiceDate; }
                 set
                 {
                     // Nullable comparison treats null and a value as different, so going from null
                     // to a date raises the event, and two nulls compare equal.
-                    if (qec == value) return;
-                    qec = value;
+                    if (_invoiceDate == value) return;
+                    _invoiceDate = value;
                     OnPropertyChanged(nameof(InvoiceDate));
                 }
             }
@@ -106,11 +106,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvoiceDateValidationFlag
             {
-                get { return qed; }
+                get { return _invoiceDateValidationFlag; }
                 set
                 {
-                    if (qed == value) return;
-                    qed = value;
+                    if (_invoiceDateValidationFlag == value) return;
+                    _invoiceDateValidationFlag = value;
                     OnPropertyChanged(nameof(InvoiceDateValidationFlag));
                 }
             }
@@ -122,13 +122,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvoiceValue
             {
-                get { return qee; }
+                get { return _invoiceValue; }
                 set
                 {
                     // For double? the check uses ==, so null to 0 counts as a change, and NaN
                     // never equals itself, so assigning NaN raises the event on every call.
-                    if (qee == value) return;
-                    qee = value;
+                    if (_invoiceValue == value) return;
+                    _invoiceValue = value;
                     OnPropertyChanged(nameof(InvoiceValue));
                 }
             }
@@ -136,22 +136,22 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvoiceValueValidationFlag
             {
-                get { return qef; }
+                get { return _invoiceValueValidationFlag; }
                 set
                 {
-                    if (qef == value) return;
-                    qef = value;
+                    if (_invoiceValueValidationFlag == value) return;
+                    _invoiceValueValidationFlag = value;
                     OnPropertyChanged(nameof(InvoiceValueValidationFlag));
                 }
             }
 
             public string ShippingBillPortCode
             {
-                get { return qeg; }
+                get { return _shippingBillPortCode; }
                 set
                 {
-                    if (string.Equals(qeg, value)) return;
-                    qeg = value;
+                    if (string.Equals(_shippingBillPortCode, value)) return;
+                    _shippingBillPortCode = value;
                     OnPropertyChanged(nameof(ShippingBillPortCode));
                 }
             }
@@ -159,22 +159,22 @@ namespace EvviTo.Core
             [NotMapped]
             public int ShippingBillPortCodeValidationFlag
             {
-                get { return qeh; }
+                get { return _shippingBillPortCodeValidationFlag; }
                 set
                 {
-                    if (qeh == value) return;
-                    qeh = value;
+                    if (_shippingBillPortCodeValidationFlag == value) return;
+                    _shippingBillPortCodeValidationFlag = value;
                     OnPropertyChanged(nameof(ShippingBillPortCodeValidationFlag));
                 }
             }
 
             public string ShippingBillNo
             {
-                get { return qei; }
+                get { return _shippingBillNo; }
                 set
                 {
-                    if (string.Equals(qei, value)) return;
-                    qei = value;
+                    if (string.Equals(_shippingBillNo, value)) return;
+                    _shippingBillNo = value;
                     OnPropertyChanged(nameof(ShippingBillNo));
                 }
             }
@@ -182,22 +182,22 @@ namespace EvviTo.Core
             [NotMapped]
             public int ShippingBillNoValidationFlag
             {
-                get { return qej; }
+                get { return _shippingBillNoValidationFlag; }
                 set
                 {
-                    if (qej == value) return;
-                    qej = value;
+                    if (_shippingBillNoValidationFlag == value) return;
+                    _shippingBillNoValidationFlag = value;
                     OnPropertyChanged(nameof(ShippingBillNoValidationFlag));
                 }
             }
 
             public DateTime? ShippingBillDate
             {
-                get { return qek; }
+                get { return _shippingBillDate; }
                 set
                 {
-                    if (qek == value) return;
-                    qek = value;
+                    if (_shippingBillDate == value) return;
+                    _shippingBillDate = value;
                     OnPropertyChanged(nameof(ShippingBillDate));
                 }
             }
@@ -205,11 +205,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int ShippingBillDateValidationFlag
             {
-                get { return qel; }
+                get { return _shippingBillDateValidationFlag; }
                 set
                 {
-                    if (qel == value) return;
-                    qel = value;
+                    if (_shippingBillDateValidationFlag == value) return;
+                    _shippingBillDateValidationFlag = value;
                     OnPropertyChanged(nameof(ShippingBillDateValidationFlag));
                 }
             }
@@ -217,11 +217,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferentialPercent
             {
-                get { return qem; }
+                get { return _differentialPercent; }
                 set
                 {
-                    if (qem == value) return;
-                    qem = value;
+                    if (_differentialPercent == value) return;
+                    _differentialPercent = value;
                     OnPropertyChanged(nameof(DifferentialPercent));
                 }
             }
@@ -229,11 +229,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int DifferentialPercentValidationFlag
             {
-                get { return qen; }
+                get { return _differentialPercentValidationFlag; }
                 set
                 {
-                    if (qen == value) return;
-                    qen = value;
+                    if (_differentialPercentValidationFlag == value) return;
+                    _differentialPercentValidationFlag = value;
                     OnPropertyChanged(nameof(DifferentialPercentValidationFlag));
                 }
             }
@@ -241,11 +241,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Rate
             {
-                get { return qeo; }
+                get { return _rate; }
                 set
                 {
-                    if (qeo == value) return;
-                    qeo = value;
+                    if (_rate == value) return;
+                    _rate = value;
                     OnPropertyChanged(nameof(Rate));
                 }
             }
@@ -253,11 +253,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int RateValidationFlag
             {
-                get { return qep; }
+                get { return _rateValidationFlag; }
                 set
                 {
-                    if (qep == value) return;
-                    qep = value;
+                    if (_rateValidationFlag == value) return;
+                    _rateValidationFlag = value;
                     OnPropertyChanged(nameof(RateValidationFlag));
                 }
             }
@@ -265,11 +265,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TaxableValue
             {
-                get { return qeq; }
+                get { return _taxableValue; }
                 set
                 {
-                    if (qeq == value) return;
-                    qeq = value;
+                    if (_taxableValue == value) return;
+                    _taxableValue = value;
                     OnPropertyChanged(nameof(TaxableValue));
                 }
             }
@@ -277,11 +277,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int TaxableValueValidationFlag
             {
-                get { return qer; }
+                get { return _taxableValueValidationFlag; }
                 set
                 {
-                    if (qer == value) return;
-                    qer = value;
+                    if (_taxableValueValidationFlag == value) return;
+                    _taxableValueValidationFlag = value;
                     OnPropertyChanged(nameof(TaxableValueValidationFlag));
                 }
             }
@@ -289,11 +289,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IGSTAmt
             {
-                get { return qes; }
+                get { return _iGSTAmt; }
                 set
                 {
-                    if (qes == value) return;
-                    qes = value;
+                    if (_iGSTAmt == value) return;
+                    _iGSTAmt = value;
                     OnPropertyChanged(nameof(IGSTAmt));
                 }
             }
@@ -301,11 +301,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int IGSTAmtValidationFlag
             {
-                get { return qet; }
+                get { return _iGSTAmtValidationFlag; }
                 set
                 {
-                    if (qet == value) return;
-                    qet = value;
+                    if (_iGSTAmtValidationFlag == value) return;
+                    _iGSTAmtValidationFlag = value;
                     OnPropertyChanged(nameof(IGSTAmtValidationFlag));
                 }
             }
@@ -313,11 +313,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return qeu; }
+                get { return _invCessAmt; }
                 set
                 {
-                    if (qeu == value) return;
-                    qeu = value;
+                    if (_invCessAmt == value) return;
+                    _invCessAmt = value;
                     OnPropertyChanged(nameof(InvCessAmt));
                 }
             }
@@ -325,11 +325,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvCessAmtValidationFlag
             {
-                get { return qev; }
+                get { return _invCessAmtValidationFlag; }
                 set
                 {
-                    if (qev == value) return;
-                    qev = value;
+                    if (_invCessAmtValidationFlag == value) return;
+                    _invCessAmtValidationFlag = value;
                     OnPropertyChanged(nameof(InvCessAmtValidationFlag));
                 }
             }
@@ -341,11 +341,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalAmount
             {
-                get { return qew; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (qew == value) return;
-                    qew = value;
+                    if (_totalAmount == value) return;
+                    _totalAmount = value;
                     OnPropertyChanged(nameof(TotalAmount));
                 }
             }
@@ -356,22 +356,22 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return qex; }
+                get { return _errorMessage; }
                 set
                 {
-                    if (string.Equals(qex, value)) return;
-                    qex = value;
+                    if (string.Equals(_errorMessage, value)) return;
+                    _errorMessage = value;
                     OnPropertyChanged(nameof(ErrorMessage));
                 }
             }
 
             public string ErrorCode
             {
-                get { return qey; }
+                get { return _errorCode; }
                 set
                 {
-                    if (string.Equals(qey, value)) return;
-                    qey = value;
+                    if (string.Equals(_errorCode, value)) return;
+                    _errorCode = value;
                     OnPropertyChanged(nameof(ErrorCode));
                 }
             }
@@ -383,11 +383,11 @@ namespace EvviTo.Core
             [NotMapped]
             public int PayLoadGeneratedFlag
             {
-                get { return qez; }
+                get { return _payLoadGeneratedFlag; }
                 set
                 {
-                    if (qez == value) return;
-                    qez = value;
+                    if (_payLoadGeneratedFlag == value) return;
+                    _payLoadGeneratedFlag = value;
                     OnPropertyChanged(nameof(PayLoadGeneratedFlag));
                 }
             }
@@ -398,8 +398,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { qfa += value; }
-                remove { qfa -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
             
             /// <summary>
@@ -410,7 +410,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                var handler = this.qfa;
+                var handler = this._propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

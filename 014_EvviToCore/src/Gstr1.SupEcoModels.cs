@@ -9,13 +9,13 @@ namespace EvviTo.Core
     {
         public partial class DBSupEcoSec9Of5Detail: INotifyPropertyChanged
         {
-            private byte qpj;
-            private string qpk;
-            private string qpl;
-            private double? qpb;
-            [NonSerialized] private PropertyChangedEventHandler qpm;
-            private byte qpc;
-            private int qpd;
+            private byte _reconcilationFlag;
+            private string _flag;
+            private string _viewMode;
+            private double? _invCessAmt;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private byte _invCessAmtMismatchFlag;
+            private int _invCessAmtValidationFlag;
             /// <summary>
             /// DefaultValue only informs designers and serializers. It does not assign anything, so
             /// this amount starts as null until set.
@@ -28,15 +28,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpb;
+                    return _invCessAmt;
                 }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null as different from 0. So
                     // clearing a value that was 0 raises a change, but setting null again does
                     // not.
-                    if (Nullable.Equals(qpb, value)) return;
-                    qpb = value;
+                    if (Nullable.Equals(_invCessAmt, value)) return;
+                    _invCessAmt = value;
                     // The string must match the property name exactly, or bound views watching
                     // "InvCessAmt" never refresh.
                     OnPropertyChanged("InvCessAmt");
@@ -56,14 +56,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpc;
+                    return _invCessAmtMismatchFlag;
                 }
                 set
                 {
                     // Setting the same value returns early with no event, which stops two-way
                     // bindings from echoing changes back and forth without end.
-                    if (qpc == value) return;
-                    qpc = value;
+                    if (_invCessAmtMismatchFlag == value) return;
+                    _invCessAmtMismatchFlag = value;
                     OnPropertyChanged("InvCessAmtMismatchFlag");
                 }
             }
@@ -80,12 +80,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpd;
+                    return _invCessAmtValidationFlag;
                 }
                 set
                 {
-                    if (qpd == value) return;
-                    qpd = value;
+                    if (_invCessAmtValidationFlag == value) return;
+                    _invCessAmtValidationFlag = value;
                     OnPropertyChanged("InvCessAmtValidationFlag");
                 }
             }
@@ -192,12 +192,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpj;
+                    return _reconcilationFlag;
                 }
                 set
                 {
-                    if (qpj == value) return;
-                    qpj = value;
+                    if (_reconcilationFlag == value) return;
+                    _reconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -211,12 +211,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpk;
+                    return _flag;
                 }
                 set
                 {
-                    if (qpk == value) return;
-                    qpk = value;
+                    if (_flag == value) return;
+                    _flag = value;
                     OnPropertyChanged("Flag");
                 }
             }
@@ -230,12 +230,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qpl;
+                    return _viewMode;
                 }
                 set
                 {
-                    if (qpl == value) return;
-                    qpl = value;
+                    if (_viewMode == value) return;
+                    _viewMode = value;
                     OnPropertyChanged("ViewMode");
                 }
             }
@@ -249,18 +249,18 @@ namespace EvviTo.Core
             }
             #endregion
             /// <summary>
-            /// Explicit accessors route subscriptions into the private delegate qpm. Adding to a
+            /// Explicit accessors route subscriptions into the private delegate _propertyChanged. Adding to a
             /// null delegate is valid in C#, so the first subscriber needs no setup.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
                 add
                 {
-                    qpm += value;
+                    _propertyChanged += value;
                 }
                 remove
                 {
-                    qpm -= value;
+                    _propertyChanged -= value;
                 }
             }
             /// <summary>
@@ -272,7 +272,7 @@ namespace EvviTo.Core
                 // The handler list is copied into a local first. If the last subscriber detaches
                 // between the null check and the call, the local copy still holds the old list, so
                 // the call never hits null.
-                PropertyChangedEventHandler handler = qpm;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

@@ -17,7 +17,7 @@ namespace EvviTo.Core
 
         public partial class HsnB2CSummaryDetail : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler qir;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
 
             #region TotalAmount
 
@@ -29,7 +29,7 @@ namespace EvviTo.Core
             public Nullable<double> TotalAmount
             {
                 // TotalAmount, ErrorMessage, ErrorCode and PayLoadGeneratedFlag keep their values
-                // in _totalAmount, _errorMessage, _errorCode and _payLoadGeneratedFlag, and the event keeps its handlers in qir. None of these
+                // in _totalAmount, _errorMessage, _errorCode and _payLoadGeneratedFlag, and the event keeps its handlers in _propertyChanged. None of these
                 // fields is declared in this part of the class, so they must exist in another part
                 // of the partial class HsnB2CSummaryDetail.
                 get
@@ -143,39 +143,39 @@ namespace EvviTo.Core
 
             /// <summary>
             /// The add and remove accessors are written by hand so that HsnB2CSummaryDetail can
-            /// hold its handlers in qir. The same field is then read by OnPropertyChanged, so the
+            /// hold its handlers in _propertyChanged. The same field is then read by OnPropertyChanged, so the
             /// accessors and the raise method have to keep using one field.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
                 add
                 {
-                    PropertyChangedEventHandler current = qir;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     // This is a lock-free update. The loop builds a new combined delegate from the
-                    // snapshot in previous and stores it only if qir still equals that snapshot.
-                    // If another thread changed qir in the meantime, CompareExchange returns the
+                    // snapshot in previous and stores it only if _propertyChanged still equals that snapshot.
+                    // If another thread changed _propertyChanged in the meantime, CompareExchange returns the
                     // newer value and the loop tries again, so two handlers added at once cannot
                     // overwrite each other.
                     do
                     {
                         previous = current;
                         var combined = (PropertyChangedEventHandler)Delegate.Combine(previous, value);
-                        current = Interlocked.CompareExchange(ref qir, combined, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, combined, previous);
                     } while (current != previous);
                 }
                 remove
                 {
-                    PropertyChangedEventHandler current = qir;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     // This mirrors the add loop. If value is not in the list, Delegate.Remove
                     // returns the list unchanged, so the exchange succeeds with no change.
-                    // Removing the last handler leaves qir null.
+                    // Removing the last handler leaves _propertyChanged null.
                     do
                     {
                         previous = current;
                         var reduced = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
-                        current = Interlocked.CompareExchange(ref qir, reduced, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, reduced, previous);
                     } while (current != previous);
                 }
             }
@@ -190,7 +190,7 @@ namespace EvviTo.Core
                 // The handler list is copied to a local before the null check. If another thread
                 // removes the last handler between the check and the call, the local copy still
                 // holds the old list, so the call cannot fail with a null reference.
-                var propertyChanged = qir;
+                var propertyChanged = _propertyChanged;
                 if (propertyChanged != null)
                 {
                     propertyChanged(this, new PropertyChangedEventArgs(propertyName));

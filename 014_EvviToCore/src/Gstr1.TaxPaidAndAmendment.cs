@@ -638,7 +638,7 @@ namespace EvviTo.Core
             /// data but none of its subscribers.
             /// </summary>
             [NonSerialized()]
-            private PropertyChangedEventHandler qnl;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             /// TaxPaidAmedment repeats the key, parent id and flag properties of TaxPaid, so a

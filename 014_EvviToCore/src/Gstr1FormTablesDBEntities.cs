@@ -12,21 +12,21 @@ namespace EvviTo.Core
         #region 4.E-Commerce UR to B Tab
         public partial class DBEcomUrpToBDetail : INotifyPropertyChanged
         {
-            private int qxx;
-            private byte qxy;
-            private string qxz;
-            private byte qya;
-            private int qyb;
-            private DateTime? qyi;
-            private byte qyj;
-            private int qyk;
-            private string qyl;
-            private byte qym;
-            private int qyn;
-            private byte qyu;
-            private string qxu;
-            private string qzp;
-            private double? qxw;
+            private int _supplierInvoiceValValidationFlag;
+            private byte _supplierInvoiceValMismatchFlag;
+            private string _invoiceType;
+            private byte _invoiceTypeMismatchFlag;
+            private int _invoiceTypeValidationFlag;
+            private DateTime? _invoiceDate;
+            private byte _invoiceDateMismatchFlag;
+            private int _invoiceDateValidationFlag;
+            private string _invNo;
+            private byte _invNoMismatchFlag;
+            private int _invNoValidationFlag;
+            private byte _taxableValueFlag;
+            private string _rTINTradeName;
+            private string _viewMode;
+            private double? _supplierInvoiceVal;
             [NonSerialized] private PropertyChangedEventHandler qzq;
            
             /// <summary>
@@ -63,13 +63,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxu;
+                    return _rTINTradeName;
                 }
                 set
                 {
-                    if (qxu != value)
+                    if (_rTINTradeName != value)
                     {
-                        qxu = value;
+                        _rTINTradeName = value;
                         OnPropertyChanged("RTINTradeName");
                     }
                 }
@@ -99,13 +99,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxw;
+                    return _supplierInvoiceVal;
                 }
                 set
                 {
-                    if (qxw != value)
+                    if (_supplierInvoiceVal != value)
                     {
-                        qxw = value;
+                        _supplierInvoiceVal = value;
                         OnPropertyChanged("SupplierInvoiceVal");
                     }
                 }
@@ -115,13 +115,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxx;
+                    return _supplierInvoiceValValidationFlag;
                 }
                 set
                 {
-                    if (qxx != value)
+                    if (_supplierInvoiceValValidationFlag != value)
                     {
-                        qxx = value;
+                        _supplierInvoiceValValidationFlag = value;
                         OnPropertyChanged("SupplierInvoiceValValidationFlag");
                     }
                 }
@@ -136,13 +136,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxy;
+                    return _supplierInvoiceValMismatchFlag;
                 }
                 set
                 {
-                    if (qxy != value)
+                    if (_supplierInvoiceValMismatchFlag != value)
                     {
-                        qxy = value;
+                        _supplierInvoiceValMismatchFlag = value;
                         OnPropertyChanged("SupplierInvoiceValMismatchFlag");
                     }
                 }
@@ -157,13 +157,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qxz;
+                    return _invoiceType;
                 }
                 set
                 {
-                    if (qxz != value)
+                    if (_invoiceType != value)
                     {
-                        qxz = value;
+                        _invoiceType = value;
                         OnPropertyChanged("InvoiceType");
                     }
                 }
@@ -173,13 +173,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qya;
+                    return _invoiceTypeMismatchFlag;
                 }
                 set
                 {
-                    if (qya != value)
+                    if (_invoiceTypeMismatchFlag != value)
                     {
-                        qya = value;
+                        _invoiceTypeMismatchFlag = value;
                         OnPropertyChanged("InvoiceTypeMismatchFlag");
                     }
                 }
@@ -189,13 +189,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyb;
+                    return _invoiceTypeValidationFlag;
                 }
                 set
                 {
-                    if (qyb != value)
+                    if (_invoiceTypeValidationFlag != value)
                     {
-                        qyb = value;
+                        _invoiceTypeValidationFlag = value;
                         OnPropertyChanged("InvoiceTypeValidationFlag");
                     }
                 }
@@ -306,16 +306,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyi;
+                    return _invoiceDate;
                 }
                 set
                 {
                     // Nullable DateTime comparison looks at ticks only and ignores the DateTime
                     // Kind, so a local time and a UTC time with the same ticks are treated as
                     // equal and raise no event.
-                    if (qyi != value)
+                    if (_invoiceDate != value)
                     {
-                        qyi = value;
+                        _invoiceDate = value;
                         OnPropertyChanged("InvoiceDate");
                     }
                 }
@@ -325,13 +325,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyj;
+                    return _invoiceDateMismatchFlag;
                 }
                 set
                 {
-                    if (qyj != value)
+                    if (_invoiceDateMismatchFlag != value)
                     {
-                        qyj = value;
+                        _invoiceDateMismatchFlag = value;
                         OnPropertyChanged("InvoiceDateMismatchFlag");
                     }
                 }
@@ -341,13 +341,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyk;
+                    return _invoiceDateValidationFlag;
                 }
                 set
                 {
-                    if (qyk != value)
+                    if (_invoiceDateValidationFlag != value)
                     {
-                        qyk = value;
+                        _invoiceDateValidationFlag = value;
                         OnPropertyChanged("InvoiceDateValidationFlag");
                     }
                 }
@@ -356,13 +356,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyl;
+                    return _invNo;
                 }
                 set
                 {
-                    if (qyl != value)
+                    if (_invNo != value)
                     {
-                        qyl = value;
+                        _invNo = value;
                         OnPropertyChanged("InvNo");
                     }
                 }
@@ -372,13 +372,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qym;
+                    return _invNoMismatchFlag;
                 }
                 set
                 {
-                    if (qym != value)
+                    if (_invNoMismatchFlag != value)
                     {
-                        qym = value;
+                        _invNoMismatchFlag = value;
                         OnPropertyChanged("InvNoMismatchFlag");
                     }
                 }
@@ -388,13 +388,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyn;
+                    return _invNoValidationFlag;
                 }
                 set
                 {
-                    if (qyn != value)
+                    if (_invNoValidationFlag != value)
                     {
-                        qyn = value;
+                        _invNoValidationFlag = value;
                         OnPropertyChanged("InvNoValidationFlag");
                     }
                 }
@@ -509,13 +509,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qyu;
+                    return _taxableValueFlag;
                 }
                 set
                 {
-                    if (qyu != value)
+                    if (_taxableValueFlag != value)
                     {
-                        qyu = value;
+                        _taxableValueFlag = value;
                         OnPropertyChanged("TaxableValueFlag");
                     }
                 }
@@ -863,13 +863,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return qzp;
+                    return _viewMode;
                 }
                 set
                 {
-                    if (qzp != value)
+                    if (_viewMode != value)
                     {
-                        qzp = value;
+                        _viewMode = value;
                         OnPropertyChanged("ViewMode");
                     }
                 }

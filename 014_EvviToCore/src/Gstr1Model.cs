@@ -11,24 +11,24 @@ namespace EvviTo.Core
 
         public partial class B2BInv : INotifyPropertyChanged
         {
-            private string pkd;
-            private int pke;
-            private string pkf;
-            private string pkg;
-            private DateTime? pkh;
-            private string pki;
-            private string pkj;
-            private string pkk;
-            private byte pkl;
-            private string pkm;
-            private string pkn;
+            private string _errorCode;
+            private int _payLoadGeneratedFlag;
+            private string _invoiceSourceType;
+            private string _iRN;
+            private DateTime? _irnGenDate;
+            private string _eInvoiceStatus;
+            private string _autoDraftStatus;
+            private string _autoDraftedDate;
+            private byte _reconcilationFlag;
+            private string _flag;
+            private string _viewMode;
             public string ErrorCode
             {
-                get { return pkd; }
+                get { return _errorCode; }
                 // Every setter returns early when the value is unchanged. A binding that writes
                 // back the value it just read then raises no event, which avoids redundant
                 // refreshes and update loops.
-                set { if (pkd == value) return; pkd = value; OnPropertyChanged("ErrorCode"); }
+                set { if (_errorCode == value) return; _errorCode = value; OnPropertyChanged("ErrorCode"); }
             }
             /// <summary>
             /// NotMapped keeps this flag out of the database. It lives only in memory and is lost
@@ -37,38 +37,38 @@ namespace EvviTo.Core
             [NotMapped]
             public int PayLoadGeneratedFlag
             {
-                get { return pke; }
-                set { if (pke == value) return; pke = value; OnPropertyChanged("PayLoadGeneratedFlag"); }
+                get { return _payLoadGeneratedFlag; }
+                set { if (_payLoadGeneratedFlag == value) return; _payLoadGeneratedFlag = value; OnPropertyChanged("PayLoadGeneratedFlag"); }
             }
             public string InvoiceSourceType
             {
-                get { return pkf; }
-                set { if (pkf == value) return; pkf = value; OnPropertyChanged("InvoiceSourceType"); }
+                get { return _invoiceSourceType; }
+                set { if (_invoiceSourceType == value) return; _invoiceSourceType = value; OnPropertyChanged("InvoiceSourceType"); }
             }
             public string IRN
             {
-                get { return pkg; }
-                set { if (pkg == value) return; pkg = value; OnPropertyChanged("IRN"); }
+                get { return _iRN; }
+                set { if (_iRN == value) return; _iRN = value; OnPropertyChanged("IRN"); }
             }
             public DateTime? IrnGenDate
             {
-                get { return pkh; }
-                set { if (pkh == value) return; pkh = value; OnPropertyChanged("IrnGenDate"); }
+                get { return _irnGenDate; }
+                set { if (_irnGenDate == value) return; _irnGenDate = value; OnPropertyChanged("IrnGenDate"); }
             }
             public string EInvoiceStatus
             {
-                get { return pki; }
-                set { if (pki == value) return; pki = value; OnPropertyChanged("EInvoiceStatus"); }
+                get { return _eInvoiceStatus; }
+                set { if (_eInvoiceStatus == value) return; _eInvoiceStatus = value; OnPropertyChanged("EInvoiceStatus"); }
             }
             public string AutoDraftStatus
             {
-                get { return pkj; }
-                set { if (pkj == value) return; pkj = value; OnPropertyChanged("AutoDraftStatus"); }
+                get { return _autoDraftStatus; }
+                set { if (_autoDraftStatus == value) return; _autoDraftStatus = value; OnPropertyChanged("AutoDraftStatus"); }
             }
             public string AutoDraftedDate
             {
-                get { return pkk; }
-                set { if (pkk == value) return; pkk = value; OnPropertyChanged("AutoDraftedDate"); }
+                get { return _autoDraftedDate; }
+                set { if (_autoDraftedDate == value) return; _autoDraftedDate = value; OnPropertyChanged("AutoDraftedDate"); }
             }
             /// <summary>
             /// Held only in memory and not stored in the table. It starts at zero on each load.
@@ -76,8 +76,8 @@ namespace EvviTo.Core
             [NotMapped]
             public byte ReconcilationFlag
             {
-                get { return pkl; }
-                set { if (pkl == value) return; pkl = value; OnPropertyChanged("ReconcilationFlag"); }
+                get { return _reconcilationFlag; }
+                set { if (_reconcilationFlag == value) return; _reconcilationFlag = value; OnPropertyChanged("ReconcilationFlag"); }
             }
             /// <summary>
             /// In-memory only. It is never read from or written to the table.
@@ -85,8 +85,8 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return pkm; }
-                set { if (pkm == value) return; pkm = value; OnPropertyChanged("Flag"); }
+                get { return _flag; }
+                set { if (_flag == value) return; _flag = value; OnPropertyChanged("Flag"); }
             }
             /// <summary>
             /// A UI state value with no column. NotMapped keeps it from being persisted.
@@ -94,8 +94,8 @@ namespace EvviTo.Core
             [NotMapped]
             public string ViewMode
             {
-                get { return pkn; }
-                set { if (pkn == value) return; pkn = value; OnPropertyChanged("ViewMode"); }
+                get { return _viewMode; }
+                set { if (_viewMode == value) return; _viewMode = value; OnPropertyChanged("ViewMode"); }
             }
 
             /// <summary>
@@ -529,7 +529,7 @@ namespace EvviTo.Core
                 get { return _errorcode; }
                 set { if (_errorcode == value) return; _errorcode = value; OnPropertyChanged("ErrorCode"); }
             }
-            private int pmn;
+            private int _payLoadGeneratedFlag;
         }
         #endregion
     }

@@ -9,8 +9,8 @@ namespace EvviTo.Core
     {
         public partial class B2BInv : INotifyPropertyChanged
         {
-            private string tqm;
-            private DateTime? tqo;
+            private string _invoiceSourceType;
+            private DateTime? _irnGenDate;
             [NonSerialized] private PropertyChangedEventHandler tqp;
             /// <summary>
             /// The [DefaultValue(0)] attribute is only metadata for designers and serializers. It
@@ -35,15 +35,15 @@ namespace EvviTo.Core
 
             public string InvoiceSourceType
             {
-                get { return tqm; }
+                get { return _invoiceSourceType; }
                 set
                 {
                     // The comparison is ordinal, so a change in letter case alone counts as a new
                     // value and raises a notification. Null and an empty string are not equal
                     // here, so switching between them also notifies.
-                    if (!string.Equals(tqm, value, StringComparison.Ordinal))
+                    if (!string.Equals(_invoiceSourceType, value, StringComparison.Ordinal))
                     {
-                        tqm = value;
+                        _invoiceSourceType = value;
                         OnPropertyChanged("InvoiceSourceType");
                     }
                 }
@@ -64,12 +64,12 @@ namespace EvviTo.Core
 
             public DateTime? IrnGenDate
             {
-                get { return tqo; }
+                get { return _irnGenDate; }
                 set
                 {
-                    if (!Nullable.Equals(tqo, value))
+                    if (!Nullable.Equals(_irnGenDate, value))
                     {
-                        tqo = value;
+                        _irnGenDate = value;
                         OnPropertyChanged("IrnGenDate");
                     }
                 }

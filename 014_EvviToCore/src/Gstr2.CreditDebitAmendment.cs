@@ -13,13 +13,13 @@ namespace EvviTo.Core
      {
         public partial class CreditDebit : INotifyPropertyChanged
         {
-            private string tzd;
-            private string tze;
-            private string tzf;
-            private DateTime? tzg;
+            private string _amendmentType;
+            private string _invoiceSourceType;
+            private string _iRN;
+            private DateTime? _irnGenDate;
             [NonSerialized] private PropertyChangedEventHandler tzh;
-            private string tzb;
-            private string tzc;
+            private string _filingPeriodOfGstr1Or5OfSupplier;
+            private string _returnPeriodInWhichOriginalInvoiceIsVisible;
 
             /// <summary>
             /// Subscriptions are stored in the tzh delegate field, so OnPropertyChanged raises
@@ -61,16 +61,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tzb;
+                    return _filingPeriodOfGstr1Or5OfSupplier;
                 }
                 set
                 {
                     // The comparison is ordinal, so a change in letter case counts as a change and
                     // raises the event. Two nulls are treated as equal, so assigning null over
                     // null raises nothing.
-                    if (string.Equals(tzb, value, StringComparison.Ordinal))
+                    if (string.Equals(_filingPeriodOfGstr1Or5OfSupplier, value, StringComparison.Ordinal))
                         return;
-                    tzb = value;
+                    _filingPeriodOfGstr1Or5OfSupplier = value;
                     // The property name is passed as a literal. If the property is renamed, this
                     // string must be renamed with it, or the view will not refresh.
                     OnPropertyChanged("FilingPeriodOfGstr1Or5OfSupplier");
@@ -87,13 +87,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tzc;
+                    return _returnPeriodInWhichOriginalInvoiceIsVisible;
                 }
                 set
                 {
-                    if (string.Equals(tzc, value, StringComparison.Ordinal))
+                    if (string.Equals(_returnPeriodInWhichOriginalInvoiceIsVisible, value, StringComparison.Ordinal))
                         return;
-                    tzc = value;
+                    _returnPeriodInWhichOriginalInvoiceIsVisible = value;
                     OnPropertyChanged("ReturnPeriodInWhichOriginalInvoiceIsVisible");
                 }
             }
@@ -108,13 +108,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tzd;
+                    return _amendmentType;
                 }
                 set
                 {
-                    if (string.Equals(tzd, value, StringComparison.Ordinal))
+                    if (string.Equals(_amendmentType, value, StringComparison.Ordinal))
                         return;
-                    tzd = value;
+                    _amendmentType = value;
                     OnPropertyChanged("AmendmentType");
                 }
             }
@@ -130,13 +130,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tze;
+                    return _invoiceSourceType;
                 }
                 set
                 {
-                    if (string.Equals(tze, value, StringComparison.Ordinal))
+                    if (string.Equals(_invoiceSourceType, value, StringComparison.Ordinal))
                         return;
-                    tze = value;
+                    _invoiceSourceType = value;
                     OnPropertyChanged("InvoiceSourceType");
                 }
             }
@@ -150,13 +150,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tzf;
+                    return _iRN;
                 }
                 set
                 {
-                    if (string.Equals(tzf, value, StringComparison.Ordinal))
+                    if (string.Equals(_iRN, value, StringComparison.Ordinal))
                         return;
-                    tzf = value;
+                    _iRN = value;
                     OnPropertyChanged("IRN");
                 }
             }
@@ -170,16 +170,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return tzg;
+                    return _irnGenDate;
                 }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and otherwise compares the
                     // DateTime values. A null replacing a date, or a date replacing null, counts
                     // as a change.
-                    if (Nullable.Equals(tzg,value))
+                    if (Nullable.Equals(_irnGenDate,value))
                         return;
-                    tzg = value;
+                    _irnGenDate = value;
                     OnPropertyChanged("IrnGenDate");
                 }
             }
@@ -248,18 +248,18 @@ namespace EvviTo.Core
             private string errCode;
             private string mvmde;
             private string filingPeriod;
-            private string ubi;
-            private double? ubj;
-            private string ubk;
-            private string ubl;
-            private string ubm;
-            private string ubn;
-            private string ubo;
-            private string ubp;
-            private string ubq;
-            private string ubr;
-            private string ubs;
-            private string ubt;
+            private string _flag;
+            private double? _differentialPercentage;
+            private string _placeOfSupply;
+            private string _reverseCharge;
+            private string _delinkFlag;
+            private string _invoiceType;
+            private string _gstr3BFilingStatus;
+            private string _dateOfCancellationOfSupplier;
+            private string _dateOfFilingGstr1Or5OfSupplier;
+            private string _filingPeriodOfGstr1Or5OfSupplier;
+            private string _returnPeriodInWhichOriginalInvoiceIsVisible;
+            private string _amendmentType;
             /// <summary>
             /// The event delegate is excluded from serialization, so a serialized copy of the
             /// record carries none of the view subscribers.

@@ -24,7 +24,7 @@ namespace EvviTo.Core
             private Nullable<System.DateTime> tux;
             private string tuy;
             private string tuz;
-            [NonSerialized] private PropertyChangedEventHandler tvf;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Every setter in this file follows one pattern: compare with the stored value, and
             /// only if it differs, store it and raise PropertyChanged. Assigning the same value
@@ -187,7 +187,7 @@ namespace EvviTo.Core
             }
             #region Entity Persistance
             /// <summary>
-            /// Subscribers are kept in tvf rather than in a field-like event. OnPropertyChanged
+            /// Subscribers are kept in _propertyChanged rather than in a field-like event. OnPropertyChanged
             /// reads the same field, so both places must keep using it, or handlers would be added
             /// but never called.
             /// </summary>
@@ -195,11 +195,11 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    tvf = (PropertyChangedEventHandler)Delegate.Combine(tvf, value);
+                    _propertyChanged = (PropertyChangedEventHandler)Delegate.Combine(_propertyChanged, value);
                 }
                 remove
                 {
-                    tvf = (PropertyChangedEventHandler)Delegate.Remove(tvf, value);
+                    _propertyChanged = (PropertyChangedEventHandler)Delegate.Remove(_propertyChanged, value);
                 }
             }
             /// <summary>
@@ -211,7 +211,7 @@ namespace EvviTo.Core
                 // Copying the delegate to a local before the null check means a handler removed on
                 // another thread between the check and the call cannot cause a null invocation.
                 // The handlers that were subscribed at the copy still run.
-                PropertyChangedEventHandler handler = this.tvf;
+                PropertyChangedEventHandler handler = this._propertyChanged;
 
                 if (handler != null)
                 {

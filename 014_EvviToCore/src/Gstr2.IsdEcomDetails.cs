@@ -19,7 +19,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return uhx;
+                    return _returnPeriod;
                 }
                 set
                 {
@@ -27,9 +27,9 @@ namespace EvviTo.Core
                     // bindings from looping and stops redundant change events. The ordinal
                     // comparison is case-sensitive, so "a" changed to "A" still notifies. Null
                     // compared with null counts as equal.
-                    if (String.Equals(uhx, value, StringComparison.Ordinal))
+                    if (String.Equals(_returnPeriod, value, StringComparison.Ordinal))
                         return;
-                    uhx = value;
+                    _returnPeriod = value;
                     OnPropertyChanged(nameof(ReturnPeriod));
                 }
             }
@@ -38,13 +38,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return uhy;
+                    return _amendmentType;
                 }
                 set
                 {
-                    if (String.Equals(uhy, value, StringComparison.Ordinal))
+                    if (String.Equals(_amendmentType, value, StringComparison.Ordinal))
                         return;
-                    uhy = value;
+                    _amendmentType = value;
                     OnPropertyChanged(nameof(AmendmentType));
                 }
             }
@@ -59,15 +59,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return uhz;
+                    return _cGSTAmt;
                 }
                 set
                 {
                     // Nullable.Equals treats null equal to null, and two NaN values as equal. Null
                     // changed to 0 is a real change and notifies.
-                    if (Nullable.Equals(uhz, value))
+                    if (Nullable.Equals(_cGSTAmt, value))
                         return;
-                    uhz = value;
+                    _cGSTAmt = value;
                     OnPropertyChanged(nameof(CGSTAmt));
                 }
             }
@@ -78,13 +78,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return uia;
+                    return _sGSTAmt;
                 }
                 set
                 {
-                    if (Nullable.Equals(uia, value))
+                    if (Nullable.Equals(_sGSTAmt, value))
                         return;
-                    uia = value;
+                    _sGSTAmt = value;
                     OnPropertyChanged(nameof(SGSTAmt));
                 }
             }
@@ -95,13 +95,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return uib;
+                    return _iGSTAmt;
                 }
                 set
                 {
-                    if (Nullable.Equals(uib, value))
+                    if (Nullable.Equals(_iGSTAmt, value))
                         return;
-                    uib = value;
+                    _iGSTAmt = value;
                     OnPropertyChanged(nameof(IGSTAmt));
                 }
             }
@@ -112,13 +112,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return uic;
+                    return _cessAmt;
                 }
                 set
                 {
-                    if (Nullable.Equals(uic, value))
+                    if (Nullable.Equals(_cessAmt, value))
                         return;
-                    uic = value;
+                    _cessAmt = value;
                     OnPropertyChanged(nameof(CessAmt));
                 }
             }

@@ -16,15 +16,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? RevItcIGSTAmt
             {
-                get { return ufq; }
+                get { return _revItcIGSTAmt; }
                 set
                 {
                     // Lifted equality on double? treats two nulls as equal and null against a
                     // number as unequal. Clearing an amount that is already null raises no event,
                     // and setting 0 over null does raise one. The same rule holds for every
                     // double? and DateTime? setter in this file.
-                    if (ufq == value) return;
-                    ufq = value;
+                    if (_revItcIGSTAmt == value) return;
+                    _revItcIGSTAmt = value;
                     // The name passed here must match the property name exactly. Bindings ignore
                     // an event whose name does not match, so renaming a property without renaming
                     // this string would leave screens showing stale values. The same holds for
@@ -35,101 +35,101 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? RevItcCGSTAmt
             {
-                get { return ufr; }
+                get { return _revItcCGSTAmt; }
                 set
                 {
-                    if (ufr == value) return;
-                    ufr = value;
+                    if (_revItcCGSTAmt == value) return;
+                    _revItcCGSTAmt = value;
                     OnPropertyChanged("RevItcCGSTAmt");
                 }
             }
             [DefaultValue(0)]
             public double? RevItcSGSTAmt
             {
-                get { return ufs; }
+                get { return _revItcSGSTAmt; }
                 set
                 {
-                    if (ufs == value) return;
-                    ufs = value;
+                    if (_revItcSGSTAmt == value) return;
+                    _revItcSGSTAmt = value;
                     OnPropertyChanged("RevItcSGSTAmt");
                 }
             }
             [DefaultValue(0)]
             public double? RevItcInvCessAmt
             {
-                get { return uft; }
+                get { return _revItcInvCessAmt; }
                 set
                 {
-                    if (uft == value) return;
-                    uft = value;
+                    if (_revItcInvCessAmt == value) return;
+                    _revItcInvCessAmt = value;
                     OnPropertyChanged("RevItcInvCessAmt");
                 }
             }
             [DefaultValue(0)]
             public double? OtherIGSTAmt
             {
-                get { return ufu; }
+                get { return _otherIGSTAmt; }
                 set
                 {
-                    if (ufu == value) return;
-                    ufu = value;
+                    if (_otherIGSTAmt == value) return;
+                    _otherIGSTAmt = value;
                     OnPropertyChanged("OtherIGSTAmt");
                 }
             }
             [DefaultValue(0)]
             public double? OtherCGSTAmt
             {
-                get { return ufv; }
+                get { return _otherCGSTAmt; }
                 set
                 {
-                    if (ufv == value) return;
-                    ufv = value;
+                    if (_otherCGSTAmt == value) return;
+                    _otherCGSTAmt = value;
                     OnPropertyChanged("OtherCGSTAmt");
                 }
             }
             [DefaultValue(0)]
             public double? OtherSGSTAmt
             {
-                get { return ufw; }
+                get { return _otherSGSTAmt; }
                 set
                 {
-                    if (ufw == value) return;
-                    ufw = value;
+                    if (_otherSGSTAmt == value) return;
+                    _otherSGSTAmt = value;
                     OnPropertyChanged("OtherSGSTAmt");
                 }
             }
             [DefaultValue(0)]
             public double? OtherInvCessAmt
             {
-                get { return ufx; }
+                get { return _otherInvCessAmt; }
                 set
                 {
-                    if (ufx == value) return;
-                    ufx = value;
+                    if (_otherInvCessAmt == value) return;
+                    _otherInvCessAmt = value;
                     OnPropertyChanged("OtherInvCessAmt");
                 }
             }
 
             public string ErrorMessage
             {
-                get { return ufy; }
+                get { return _errorMessage; }
                 set
                 {
                     // Ordinal comparison counts a change of letter case as a change, so it raises
                     // an event. Null and null compare equal, but null and an empty string do not.
-                    if (String.Equals(ufy, value, StringComparison.Ordinal)) return;
-                    ufy = value;
+                    if (String.Equals(_errorMessage, value, StringComparison.Ordinal)) return;
+                    _errorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
 
             public string ErrorCode
             {
-                get { return ufz; }
+                get { return _errorCode; }
                 set
                 {
-                    if (String.Equals(ufz, value, StringComparison.Ordinal)) return;
-                    ufz = value;
+                    if (String.Equals(_errorCode, value, StringComparison.Ordinal)) return;
+                    _errorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }
@@ -748,12 +748,12 @@ namespace EvviTo.Core
                 }
             }
 
-            private string uhx;
-            private string uhy;
-            private double? uhz;
-            private double? uia;
-            private double? uib;
-            private double? uic;
+            private string _returnPeriod;
+            private string _amendmentType;
+            private double? _cGSTAmt;
+            private double? _sGSTAmt;
+            private double? _iGSTAmt;
+            private double? _cessAmt;
             /// <summary>
             /// The attribute keeps this handler field out of serialization. A deserialized record
             /// therefore starts with no listeners, and the field is null until something

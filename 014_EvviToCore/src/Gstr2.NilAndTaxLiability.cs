@@ -19,15 +19,15 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return ubi; }
+                get { return _flag; }
                 set
                 {
                     // Ordinal comparison, so a change in letter case alone counts as a new value
                     // and raises the event. Null and an empty string are also treated as
                     // different.
-                    if (string.Equals(ubi, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_flag, value, StringComparison.Ordinal)) return;
 
-                    ubi = value;
+                    _flag = value;
                     OnPropertyChanged("Flag");
                 }
             }
@@ -39,17 +39,17 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferentialPercentage
             {
-                get { return ubj; }
+                get { return _differentialPercentage; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal, and null as different from 0.
                     // Clearing the value raises the event, but setting null again does not. Two
                     // NaN values also compare equal here, so repeating NaN stays silent.
-                    if (global::System.Nullable.Equals(ubj, value)) return;
+                    if (global::System.Nullable.Equals(_differentialPercentage, value)) return;
 
                     // The field is assigned before the event is raised. Handlers that read the
                     // property back then see the new value.
-                    ubj = value;
+                    _differentialPercentage = value;
                     // The name passed must match the property name exactly, or bound views will
                     // not refresh. Keep it in step if the property is renamed.
                     OnPropertyChanged("DifferentialPercentage");
@@ -58,120 +58,120 @@ namespace EvviTo.Core
 
             public string PlaceOfSupply
             {
-                get { return ubk; }
+                get { return _placeOfSupply; }
                 set
                 {
-                    if (string.Equals(ubk, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_placeOfSupply, value, StringComparison.Ordinal)) return;
 
-                    ubk = value;
+                    _placeOfSupply = value;
                     OnPropertyChanged("PlaceOfSupply");
                 }
             }
 
             public string ReverseCharge
             {
-                get { return ubl; }
+                get { return _reverseCharge; }
                 set
                 {
-                    if (string.Equals(ubl, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_reverseCharge, value, StringComparison.Ordinal)) return;
 
-                    ubl = value;
+                    _reverseCharge = value;
                     OnPropertyChanged("ReverseCharge");
                 }
             }
 
             public string DelinkFlag
             {
-                get { return ubm; }
+                get { return _delinkFlag; }
                 set
                 {
-                    if (string.Equals(ubm, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_delinkFlag, value, StringComparison.Ordinal)) return;
 
-                    ubm = value;
+                    _delinkFlag = value;
                     OnPropertyChanged("DelinkFlag");
                 }
             }
 
             public string InvoiceType
             {
-                get { return ubn; }
+                get { return _invoiceType; }
                 set
                 {
-                    if (string.Equals(ubn, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_invoiceType, value, StringComparison.Ordinal)) return;
 
-                    ubn = value;
+                    _invoiceType = value;
                     OnPropertyChanged("InvoiceType");
                 }
             }
 
             public string Gstr3BFilingStatus
             {
-                get { return ubo; }
+                get { return _gstr3BFilingStatus; }
                 set
                 {
-                    if (string.Equals(ubo, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_gstr3BFilingStatus, value, StringComparison.Ordinal)) return;
 
-                    ubo = value;
+                    _gstr3BFilingStatus = value;
                     OnPropertyChanged("Gstr3BFilingStatus");
                 }
             }
 
             public string DateOfCancellationOfSupplier
             {
-                get { return ubp; }
+                get { return _dateOfCancellationOfSupplier; }
                 set
                 {
-                    if (string.Equals(ubp, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_dateOfCancellationOfSupplier, value, StringComparison.Ordinal)) return;
 
-                    ubp = value;
+                    _dateOfCancellationOfSupplier = value;
                     OnPropertyChanged("DateOfCancellationOfSupplier");
                 }
             }
 
             public string DateOfFilingGstr1Or5OfSupplier
             {
-                get { return ubq; }
+                get { return _dateOfFilingGstr1Or5OfSupplier; }
                 set
                 {
-                    if (string.Equals(ubq, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_dateOfFilingGstr1Or5OfSupplier, value, StringComparison.Ordinal)) return;
 
-                    ubq = value;
+                    _dateOfFilingGstr1Or5OfSupplier = value;
                     OnPropertyChanged("DateOfFilingGstr1Or5OfSupplier");
                 }
             }
 
             public string FilingPeriodOfGstr1Or5OfSupplier
             {
-                get { return ubr; }
+                get { return _filingPeriodOfGstr1Or5OfSupplier; }
                 set
                 {
-                    if (string.Equals(ubr, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_filingPeriodOfGstr1Or5OfSupplier, value, StringComparison.Ordinal)) return;
 
-                    ubr = value;
+                    _filingPeriodOfGstr1Or5OfSupplier = value;
                     OnPropertyChanged("FilingPeriodOfGstr1Or5OfSupplier");
                 }
             }
 
             public string ReturnPeriodInWhichOriginalInvoiceIsVisible
             {
-                get { return ubs; }
+                get { return _returnPeriodInWhichOriginalInvoiceIsVisible; }
                 set
                 {
-                    if (string.Equals(ubs, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_returnPeriodInWhichOriginalInvoiceIsVisible, value, StringComparison.Ordinal)) return;
 
-                    ubs = value;
+                    _returnPeriodInWhichOriginalInvoiceIsVisible = value;
                     OnPropertyChanged("ReturnPeriodInWhichOriginalInvoiceIsVisible");
                 }
             }
 
             public string AmendmentType
             {
-                get { return ubt; }
+                get { return _amendmentType; }
                 set
                 {
-                    if (string.Equals(ubt, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_amendmentType, value, StringComparison.Ordinal)) return;
 
-                    ubt = value;
+                    _amendmentType = value;
                     OnPropertyChanged("AmendmentType");
                 }
             }

@@ -987,25 +987,25 @@ namespace EvviTo.Core
                 }
             }
 
-            private double? ufq;
+            private double? _revItcIGSTAmt;
 
-            private double? ufr;
+            private double? _revItcCGSTAmt;
 
-            private double? ufs;
+            private double? _revItcSGSTAmt;
 
-            private double? uft;
+            private double? _revItcInvCessAmt;
 
-            private double? ufu;
+            private double? _otherIGSTAmt;
 
-            private double? ufv;
+            private double? _otherCGSTAmt;
 
-            private double? ufw;
+            private double? _otherSGSTAmt;
 
-            private double? ufx;
+            private double? _otherInvCessAmt;
 
-            private string ufy;
+            private string _errorMessage;
 
-            private string ufz;
+            private string _errorCode;
 
             /// <summary>
             /// This handler field is kept out of serialization, like the event fields of the other

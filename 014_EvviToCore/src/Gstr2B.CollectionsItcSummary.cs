@@ -8,7 +8,7 @@ namespace EvviTo.Core
 {
     public partial class Gstr2B : INotifyPropertyChanged
     {
-        [NonSerialized] private PropertyChangedEventHandler rtt;
+        [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
         /// <summary>
         /// The collection properties are virtual so Entity Framework can build proxies that
         /// override them for lazy loading. The guard uses object.Equals, and ObservableCollection
@@ -271,8 +271,8 @@ namespace EvviTo.Core
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged
         {
-            add { this.rtt += value; }
-            remove { this.rtt -= value; }
+            add { this._propertyChanged += value; }
+            remove { this._propertyChanged -= value; }
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace EvviTo.Core
             // The delegate is copied to a local before the null check. If the last handler
             // unsubscribes after the check, the call still goes to the copied list instead of
             // throwing on a null field.
-            PropertyChangedEventHandler propertyChanged = this.rtt;
+            PropertyChangedEventHandler propertyChanged = this._propertyChanged;
             if (propertyChanged == null)
                 return;
             propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));

@@ -17,7 +17,7 @@ namespace EvviTo.Core
     {
         public partial class CpItcReversalB2baSummy : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler smh;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             #region NotifyPropertyChange
 
             /// <summary>
@@ -34,10 +34,10 @@ namespace EvviTo.Core
                     PropertyChangedEventHandler value2;
                     do
                     {
-                        original = this.smh;
+                        original = this._propertyChanged;
                         value2 = (PropertyChangedEventHandler)Delegate.Combine(original, value);
                     }
-                    while (Interlocked.CompareExchange(ref this.smh, value2, original) != original);
+                    while (Interlocked.CompareExchange(ref this._propertyChanged, value2, original) != original);
                 }
                 // Delegate.Remove drops the last matching occurrence of the handler. Removing a
                 // handler that was never added leaves the list unchanged. Removing the only
@@ -48,10 +48,10 @@ namespace EvviTo.Core
                     PropertyChangedEventHandler value2;
                     do
                     {
-                        original = this.smh;
+                        original = this._propertyChanged;
                         value2 = (PropertyChangedEventHandler)Delegate.Remove(original, value);
                     }
-                    while (Interlocked.CompareExchange(ref this.smh, value2, original) != original);
+                    while (Interlocked.CompareExchange(ref this._propertyChanged, value2, original) != original);
                 }
             }
             /// <summary>
@@ -61,7 +61,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                PropertyChangedEventHandler handler = this.smh;
+                PropertyChangedEventHandler handler = this._propertyChanged;
                 if (handler != null)
                 {
                     handler.Invoke(this, new PropertyChangedEventArgs(propertyName));

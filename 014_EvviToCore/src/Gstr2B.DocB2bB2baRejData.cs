@@ -19,19 +19,19 @@ namespace EvviTo.Core
 
         public partial class DocB2bRejData : INotifyPropertyChanged
         {
-            private double? szc;
-            private double? szd;
-            private double? sze;
-            private double? szf;
-            private double? szg;
-            private string szk;
-            private string szl;
-            private string szn;
-            private string szo;
-            [NonSerialized] private PropertyChangedEventHandler szp;
-            private string syw;
-            private string syx;
-            private string syy;
+            private double? _taxableValue;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private string _invoiceSourceType;
+            private string _iRN;
+            private string _imsStatus;
+            private string _remarks;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private string _reverseCharge;
+            private string _iTCAvailability;
+            private string _reasonItcUnavailability;
             /// <summary>
             /// Each setter returns early when the value is unchanged, so PropertyChanged fires only
             /// on a real change and bound screens do not refresh for nothing. The string compare is
@@ -55,39 +55,39 @@ namespace EvviTo.Core
             }
             public string ReverseCharge
             {
-                get { return syw; }
+                get { return _reverseCharge; }
 
                 set
                 {
-                    if (string.Equals(syw, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_reverseCharge, value, StringComparison.Ordinal)) return;
 
-                    syw = value;
+                    _reverseCharge = value;
 
                     OnPropertyChanged("ReverseCharge");
                 }
             }
             public string ITCAvailability
             {
-                get { return syx; }
+                get { return _iTCAvailability; }
 
                 set
                 {
-                    if (string.Equals(syx, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_iTCAvailability, value, StringComparison.Ordinal)) return;
 
-                    syx = value;
+                    _iTCAvailability = value;
 
                     OnPropertyChanged("ITCAvailability");
                 }
             }
             public string ReasonItcUnavailability
             {
-                get { return syy; }
+                get { return _reasonItcUnavailability; }
 
                 set
                 {
-                    if (string.Equals(syy, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_reasonItcUnavailability, value, StringComparison.Ordinal)) return;
 
-                    syy = value;
+                    _reasonItcUnavailability = value;
 
                     OnPropertyChanged("ReasonItcUnavailability");
                 }
@@ -147,13 +147,13 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? TaxableValue
             {
-                get { return szc; }
+                get { return _taxableValue; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szc, value)) return;
+                    if (System.Nullable.Equals(_taxableValue, value)) return;
 
-                    szc = value;
+                    _taxableValue = value;
 
                     OnPropertyChanged("TaxableValue");
                 }
@@ -161,13 +161,13 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? Igst
             {
-                get { return szd; }
+                get { return _igst; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szd, value)) return;
+                    if (System.Nullable.Equals(_igst, value)) return;
 
-                    szd = value;
+                    _igst = value;
 
                     OnPropertyChanged("Igst");
                 }
@@ -175,13 +175,13 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? Cgst
             {
-                get { return sze; }
+                get { return _cgst; }
 
                 set
                 {
-                    if (System.Nullable.Equals(sze, value)) return;
+                    if (System.Nullable.Equals(_cgst, value)) return;
 
-                    sze = value;
+                    _cgst = value;
 
                     OnPropertyChanged("Cgst");
                 }
@@ -189,13 +189,13 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? Sgst
             {
-                get { return szf; }
+                get { return _sgst; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szf, value)) return;
+                    if (System.Nullable.Equals(_sgst, value)) return;
 
-                    szf = value;
+                    _sgst = value;
 
                     OnPropertyChanged("Sgst");
                 }
@@ -203,13 +203,13 @@ namespace EvviTo.Core
             [DefaultValue(0D)]
             public double? Cess
             {
-                get { return szg; }
+                get { return _cess; }
 
                 set
                 {
-                    if (System.Nullable.Equals(szg, value)) return;
+                    if (System.Nullable.Equals(_cess, value)) return;
 
-                    szg = value;
+                    _cess = value;
 
                     OnPropertyChanged("Cess");
                 }
@@ -268,26 +268,26 @@ namespace EvviTo.Core
             }
             public string InvoiceSourceType
             {
-                get { return szk; }
+                get { return _invoiceSourceType; }
 
                 set
                 {
-                    if (string.Equals(szk, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_invoiceSourceType, value, StringComparison.Ordinal)) return;
 
-                    szk = value;
+                    _invoiceSourceType = value;
 
                     OnPropertyChanged("InvoiceSourceType");
                 }
             }
             public string IRN
             {
-                get { return szl; }
+                get { return _iRN; }
 
                 set
                 {
-                    if (string.Equals(szl, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_iRN, value, StringComparison.Ordinal)) return;
 
-                    szl = value;
+                    _iRN = value;
 
                     OnPropertyChanged("IRN");
                 }
@@ -307,26 +307,26 @@ namespace EvviTo.Core
             }
             public string ImsStatus
             {
-                get { return szn; }
+                get { return _imsStatus; }
 
                 set
                 {
-                    if (string.Equals(szn, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_imsStatus, value, StringComparison.Ordinal)) return;
 
-                    szn = value;
+                    _imsStatus = value;
 
                     OnPropertyChanged("ImsStatus");
                 }
             }
             public string Remarks
             {
-                get { return szo; }
+                get { return _remarks; }
 
                 set
                 {
-                    if (string.Equals(szo, value, StringComparison.Ordinal)) return;
+                    if (string.Equals(_remarks, value, StringComparison.Ordinal)) return;
 
-                    szo = value;
+                    _remarks = value;
 
                     OnPropertyChanged("Remarks");
                 }
@@ -340,8 +340,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { szp = (PropertyChangedEventHandler)Delegate.Combine(szp, value); }
-                remove { szp = (PropertyChangedEventHandler)Delegate.Remove(szp, value); }
+                add { _propertyChanged = (PropertyChangedEventHandler)Delegate.Combine(_propertyChanged, value); }
+                remove { _propertyChanged = (PropertyChangedEventHandler)Delegate.Remove(_propertyChanged, value); }
             }
 
             /// <summary>
@@ -351,7 +351,7 @@ namespace EvviTo.Core
             {
                 // The delegate is copied to a local before the null check, so a handler removed
                 // between the check and the call cannot leave a null to invoke.
-                var handler = szp;
+                var handler = _propertyChanged;
 
                 if (handler != null)
                 {

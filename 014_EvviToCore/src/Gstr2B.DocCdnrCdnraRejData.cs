@@ -610,7 +610,7 @@ namespace EvviTo.Core
             /// same supplier, note and tax columns as DocCdnrRejData, plus the original note's
             /// type, number and date. It maps to the table named in the Table attribute.
             /// </summary>
-            private int tck;
+            private int _id;
             /// <summary>
             /// The key and notification behaviour match DocCdnrRejData. Keep the two classes in
             /// step when adding columns.
@@ -618,89 +618,89 @@ namespace EvviTo.Core
             [Key]
             public int Id
             {
-                get { return tck; }
+                get { return _id; }
                 set
                 {
-                    if (tck == value)
+                    if (_id == value)
                     {
                         return;
                     }
-                    tck = value;
+                    _id = value;
                     OnPropertyChanged(nameof(Id));
                 }
             }
 
-            private int tcl;
+            private int _gstr2BId;
             [Required]
             public int Gstr2BId
             {
-                get { return tcl; }
+                get { return _gstr2BId; }
                 set
                 {
-                    if (tcl == value)
+                    if (_gstr2BId == value)
                     {
                         return;
                     }
-                    tcl = value;
+                    _gstr2BId = value;
                     OnPropertyChanged(nameof(Gstr2BId));
                 }
             }
-            private string tcm;
+            private string _ctin;
             public string Ctin
             {
-                get { return tcm; }
+                get { return _ctin; }
                 set
                 {
-                    if (string.Equals(tcm, value))
+                    if (string.Equals(_ctin, value))
                     {
                         return;
                     }
 
-                    tcm = value;
+                    _ctin = value;
                     OnPropertyChanged(nameof(Ctin));
 
                 }
             }
-            private string tcn;
+            private string _tradeName;
             public string TradeName
             {
-                get { return tcn; }
+                get { return _tradeName; }
                 set
                 {
-                    if (string.Equals(tcn, value))
+                    if (string.Equals(_tradeName, value))
                     {
                         return;
                     }
-                    tcn = value;
+                    _tradeName = value;
                     OnPropertyChanged(nameof(TradeName));
 
                 }
             }
-            private DateTime? tco;
+            private DateTime? _supplierFilingDate;
             public DateTime? SupplierFilingDate
             {
-                get { return tco; }
+                get { return _supplierFilingDate; }
                 set
                 {
-                    if (tco == value)
+                    if (_supplierFilingDate == value)
                     {
                         return;
                     }
-                    tco = value;
+                    _supplierFilingDate = value;
                     OnPropertyChanged(nameof(SupplierFilingDate));
                 }
             }
-            private string tcp;
+            private string _supplierFilingPeriod;
             public string SupplierFilingPeriod
             {
-                get { return tcp; }
+                get { return _supplierFilingPeriod; }
                 set
                 {
-                    if (string.Equals(tcp, value))
+                    if (string.Equals(_supplierFilingPeriod, value))
                     {
                         return;
                     }
-                    tcp = value;
+                    _supplierFilingPeriod = value;
                     OnPropertyChanged(nameof(SupplierFilingPeriod));
 
                 }
@@ -709,31 +709,31 @@ namespace EvviTo.Core
             /// The Original fields identify the note being amended, while NoteNumber, NoteType and
             /// NoteDate hold the amended note.
             /// </summary>
-            private string tcq;
+            private string _originalNoteType;
             public string OriginalNoteType
             {
-                get { return tcq; }
+                get { return _originalNoteType; }
                 set
                 {
-                    if (string.Equals(tcq, value))
+                    if (string.Equals(_originalNoteType, value))
                     {
                         return;
                     }
-                    tcq = value;
+                    _originalNoteType = value;
                     OnPropertyChanged(nameof(OriginalNoteType));
                 }
             }
-            private string tcr;
+            private string _originalNoteNumber;
             public string OriginalNoteNumber
             {
-                get { return tcr; }
+                get { return _originalNoteNumber; }
                 set
                 {
-                    if (string.Equals(tcr, value))
+                    if (string.Equals(_originalNoteNumber, value))
                     {
                         return;
                     }
-                    tcr = value;
+                    _originalNoteNumber = value;
                     OnPropertyChanged(nameof(OriginalNoteNumber));
 
                 }
@@ -754,63 +754,63 @@ namespace EvviTo.Core
 
                 }
             }
-            private string tct;
+            private string _noteNumber;
             public string NoteNumber
             {
-                get { return tct; }
+                get { return _noteNumber; }
                 set
                 {
-                    if (string.Equals(tct, value))
+                    if (string.Equals(_noteNumber, value))
                     {
                         return;
                     }
-                    tct = value;
+                    _noteNumber = value;
                     OnPropertyChanged(nameof(NoteNumber));
 
                 }
             }
-            private string tcu;
+            private string _noteType;
             public string NoteType
             {
-                get { return tcu; }
+                get { return _noteType; }
                 set
                 {
-                    if (string.Equals(tcu, value))
+                    if (string.Equals(_noteType, value))
                     {
                         return;
                     }
-                    tcu = value;
+                    _noteType = value;
                     OnPropertyChanged(nameof(NoteType));
 
                 }
             }
 
-            private string tcv;
+            private string _noteSupplyType;
             public string NoteSupplyType
             {
-                get { return tcv; }
+                get { return _noteSupplyType; }
                 set
                 {
-                    if (string.Equals(tcv, value))
+                    if (string.Equals(_noteSupplyType, value))
                     {
                         return;
                     }
-                    tcv = value;
+                    _noteSupplyType = value;
                     OnPropertyChanged(nameof(NoteSupplyType));
 
                 }
             }
-            private DateTime? tcw;
+            private DateTime? _noteDate;
             public DateTime? NoteDate
             {
-                get { return tcw; }
+                get { return _noteDate; }
                 set
                 {
-                    if (tcw == value)
+                    if (_noteDate == value)
                     {
                         return;
                     }
-                    tcw = value;
+                    _noteDate = value;
                     OnPropertyChanged(nameof(NoteDate));
 
                 }
@@ -832,209 +832,209 @@ namespace EvviTo.Core
 
                 }
             }
-            private string tcy;
+            private string _placeOfSupply;
             public string PlaceOfSupply
             {
-                get { return tcy; }
+                get { return _placeOfSupply; }
                 set
                 {
-                    if (string.Equals(tcy, value))
+                    if (string.Equals(_placeOfSupply, value))
                     {
                         return;
                     }
-                    tcy = value;
+                    _placeOfSupply = value;
                     OnPropertyChanged(nameof(PlaceOfSupply));  //PlaceOfSupply
                 }
             }
 
-            private string tcz;
+            private string _reverseCharge;
             public string ReverseCharge
             {
-                get { return tcz; }
+                get { return _reverseCharge; }
                 set
                 {
-                    if (string.Equals(tcz, value))
+                    if (string.Equals(_reverseCharge, value))
                     {
                         return;
                     }
-                    tcz = value;
+                    _reverseCharge = value;
                     OnPropertyChanged(nameof(ReverseCharge));
                 }
             }
-            private string tda;
+            private string _iTCAvailability;
             public string ITCAvailability
             {
-                get { return tda; }
+                get { return _iTCAvailability; }
                 set
                 {
-                    if (string.Equals(tda, value))
+                    if (string.Equals(_iTCAvailability, value))
                     {
                         return;
                     }
-                    tda = value;
+                    _iTCAvailability = value;
                     OnPropertyChanged(nameof(ITCAvailability));
                 }
             }
-            private string tdb;
+            private string _reasonItcUnavailability;
             public string ReasonItcUnavailability
             {
-                get { return tdb; }
+                get { return _reasonItcUnavailability; }
                 set
                 {
-                    if (string.Equals(tdb, value))
+                    if (string.Equals(_reasonItcUnavailability, value))
                     {
                         return;
                     }
-                    tdb = value;
+                    _reasonItcUnavailability = value;
                     OnPropertyChanged(nameof(ReasonItcUnavailability));
                 }
             }
 
-            private double? tdc;
+            private double? _differentialPercentage;
             [DefaultValue(0)]
             public double? DifferentialPercentage
             {
-                get { return tdc; }
+                get { return _differentialPercentage; }
                 set
                 {
-                    if (tdc == value)
+                    if (_differentialPercentage == value)
                     {
                         return;
                     }
-                    tdc = value;
+                    _differentialPercentage = value;
                     OnPropertyChanged(nameof(DifferentialPercentage));
                 }
             }
-            private int tdd;
+            private int _itemNumber;
             public int ItemNumber
             {
-                get { return tdd; }
+                get { return _itemNumber; }
                 set
                 {
-                    if (tdd == value)
+                    if (_itemNumber == value)
                     {
                         return;
                     }
-                    tdd = value;
+                    _itemNumber = value;
                     OnPropertyChanged(nameof(ItemNumber));
                 }
             }
-            private double? tde;
+            private double? _rate;
             [DefaultValue(0)]
             public double? Rate
             {
-                get { return tde; }
+                get { return _rate; }
                 set
                 {
-                    if (tde == value)
+                    if (_rate == value)
                     {
                         return;
                     }
-                    tde = value;
+                    _rate = value;
                     OnPropertyChanged(nameof(Rate));
                 }
             }
-            private double? tdf;
+            private double? _taxableValue;
             [DefaultValue(0)]
             public double? TaxableValue
             {
-                get { return tdf; }
+                get { return _taxableValue; }
                 set
                 {
-                    if (tdf == value)
+                    if (_taxableValue == value)
                     {
                         return;
                     }
-                    tdf = value;
+                    _taxableValue = value;
                     OnPropertyChanged(nameof(TaxableValue));
                 }
             }
-            private double? tdg;
+            private double? _igst;
             [DefaultValue(0)]
             public double? Igst
             {
-                get { return tdg; }
+                get { return _igst; }
                 set
                 {
-                    if (tdg == value)
+                    if (_igst == value)
                     {
                         return;
                     }
-                    tdg = value;
+                    _igst = value;
                     OnPropertyChanged(nameof(Igst));
                 }
             }
-            private double? tdh;
+            private double? _cgst;
             [DefaultValue(0)]
             public double? Cgst
             {
-                get { return tdh; }
+                get { return _cgst; }
                 set
                 {
-                    if (tdh == value)
+                    if (_cgst == value)
                     {
                         return;
                     }
-                    tdh = value;
+                    _cgst = value;
                     OnPropertyChanged(nameof(Cgst));
                 }
             }
-            private double? tdi;
+            private double? _sgst;
             [DefaultValue(0)]
             public double? Sgst
             {
-                get { return tdi; }
+                get { return _sgst; }
                 set
                 {
-                    if (tdi == value)
+                    if (_sgst == value)
                     {
                         return;
                     }
-                    tdi = value;
+                    _sgst = value;
                     OnPropertyChanged(nameof(Sgst));
                 }
             }
-            private double? tdj;
+            private double? _cess;
             [DefaultValue(0)]
             public double? Cess
             {
-                get { return tdj; }
+                get { return _cess; }
                 set
                 {
-                    if (tdj == value)
+                    if (_cess == value)
                     {
                         return;
                     }
-                    tdj = value;
+                    _cess = value;
                     OnPropertyChanged(nameof(Cess));
                 }
             }
-            private byte tdk;
+            private byte _reconcilationFlag;
             public byte ReconcilationFlag
             {
-                get { return tdk; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (tdk == value)
+                    if (_reconcilationFlag == value)
                     {
                         return;
                     }
-                    tdk = value;
+                    _reconcilationFlag = value;
                     OnPropertyChanged(nameof(ReconcilationFlag));
                 }
             }
-            private double? tdl;
+            private double? _totalAmount;
             [NotMapped]
             public double? TotalAmount
             {
-                get { return tdl; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (tdl == value)
+                    if (_totalAmount == value)
                     {
                         return;
                     }
-                    tdl = value;
+                    _totalAmount = value;
                     OnPropertyChanged(nameof(TotalAmount));
                 }
             }
@@ -1059,13 +1059,13 @@ namespace EvviTo.Core
             /// These fields back no property shown in this class. A property added over them should
             /// follow the same compare-then-notify pattern as the others.
             /// </summary>
-            private string tdn;
-            private string tdo;
-            private double? tdp;
-            private double? tdq;
-            private double? tdr;
-            private double? tdt;
-            private string tdu;
+            private string _imsStatus;
+            private string _itcRedReq;
+            private double? _declIgst;
+            private double? _declSgst;
+            private double? _declCgst;
+            private double? _declCess;
+            private string _remarks;
             /// <summary>
             /// NonSerialized keeps subscribers out of any serialized copy, so a copy never drags
             /// its screen bindings along with it.

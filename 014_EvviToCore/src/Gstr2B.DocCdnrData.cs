@@ -7,11 +7,11 @@ namespace EvviTo.Core
     {
         public partial class DocB2baData : System.ComponentModel.INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler sbp;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             private double? sbk;
-            private double? sbl;
-            private double? sbm;
-            private double? sbn;
+            private double? _declSgst;
+            private double? _declCgst;
+            private double? _declCess;
             /// <summary>
             /// DefaultValue only records 0 as metadata for designers and serializers. It does not
             /// set the backing value, so a new instance still reads null here until something
@@ -42,11 +42,11 @@ namespace EvviTo.Core
             [System.ComponentModel.DefaultValue(0)]
             public double? DeclSgst {
                 get {
-                    return sbl;
+                    return _declSgst;
                 }
                 set {
-                    if ((sbl.Equals(value) != true)) {
-                        sbl= value;
+                    if ((_declSgst.Equals(value) != true)) {
+                        _declSgst= value;
                         // A name mismatch here would leave bindings to DeclSgst stale without any
                         // error.
                         OnPropertyChanged("DeclSgst");
@@ -56,11 +56,11 @@ namespace EvviTo.Core
             [System.ComponentModel.DefaultValue(0)]
             public double? DeclCgst {
                 get {
-                    return sbm;
+                    return _declCgst;
                 }
                 set {
-                    if ((sbm.Equals(value) != true)) {
-                        sbm= value;
+                    if ((_declCgst.Equals(value) != true)) {
+                        _declCgst= value;
                         OnPropertyChanged("DeclCgst");
                     }
                 }
@@ -71,11 +71,11 @@ namespace EvviTo.Core
             /// </summary>
             public double? DeclCess {
                 get {
-                    return sbn;
+                    return _declCess;
                 }
                 set {
-                    if ((sbn.Equals(value) != true)) {
-                        sbn= value;
+                    if ((_declCess.Equals(value) != true)) {
+                        _declCess= value;
                         OnPropertyChanged("DeclCess");
                     }
                 }
@@ -100,10 +100,10 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged {
                 add {
-                    sbp = (PropertyChangedEventHandler)System.Delegate.Combine(sbp, value);
+                    _propertyChanged = (PropertyChangedEventHandler)System.Delegate.Combine(_propertyChanged, value);
                 }
                 remove {
-                    sbp = (PropertyChangedEventHandler)System.Delegate.Remove(sbp, value);
+                    _propertyChanged = (PropertyChangedEventHandler)System.Delegate.Remove(_propertyChanged, value);
                 }
             }
             
@@ -115,8 +115,8 @@ namespace EvviTo.Core
             {
                 // With no subscribers the delegate is null. The check lets setters run outside any
                 // binding, for example while Entity Framework fills rows.
-                if ((sbp != null)) {
-                    sbp(this, new PropertyChangedEventArgs(propertyName));
+                if ((_propertyChanged != null)) {
+                    _propertyChanged(this, new PropertyChangedEventArgs(propertyName));
                 }
             }
         }

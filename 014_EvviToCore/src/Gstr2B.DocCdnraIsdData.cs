@@ -10,7 +10,7 @@ namespace EvviTo.Core
         public partial class DocCdnraData : INotifyPropertyChanged
         {
             private double? sec;
-            [NonSerialized] private PropertyChangedEventHandler sel;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             public DateTime? NoteDate
             {
                 get
@@ -438,7 +438,7 @@ namespace EvviTo.Core
             }
 
             /// <summary>
-            /// Handlers are stored in the sel delegate, so adding or removing a handler changes
+            /// Handlers are stored in the _propertyChanged delegate, so adding or removing a handler changes
             /// which listeners OnPropertyChanged reaches. Removing a handler that was never added
             /// has no effect.
             /// </summary>
@@ -446,12 +446,12 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    sel += value;
+                    _propertyChanged += value;
                 }
 
                 remove
                 {
-                    sel -= value;
+                    _propertyChanged -= value;
                 }
             }
 
@@ -464,7 +464,7 @@ namespace EvviTo.Core
             {
                 // The handler is copied to a local before the null check, so a listener removed
                 // between the check and the call cannot cause a null invocation.
-                PropertyChangedEventHandler handler = sel;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }
@@ -843,35 +843,35 @@ namespace EvviTo.Core
         [Table("FormGSTR2BDocIsdaData")]
         public partial class DocIsdaData : INotifyPropertyChanged
         {
-            private int sfh;
-            private int sfi;
-            private string sfj;
-            private string sfk;
+            private int _id;
+            private int _gstr2BId;
+            private string _ctin;
+            private string _tradeName;
             private DateTime? sfl;
-            private string sfm;
+            private string _supplierFilingPeriod;
             private string sfn;
-            private string sfo;
-            private DateTime? sfp;
-            private string sfq;
-            private string sfr;
-            private DateTime? sfs;
-            private string sft;
-            private DateTime? sfu;
-            private double? sfv;
-            private double? sfw;
-            private double? sfx;
-            private double? sfy;
-            private string sfz;
-            private byte sga;
-            private double? sgb;
-            private string sgc;
+            private string _originalDocumentNumber;
+            private DateTime? _originalDocumentDate;
+            private string _documentType;
+            private string _documentNumber;
+            private DateTime? _documentDate;
+            private string _originalInvoiceNumber;
+            private DateTime? _originalInvoiceDate;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private string _eligibleForITC;
+            private byte _reconcilationFlag;
+            private double? _totalAmount;
+            private string _flag;
             /// <summary>
             /// NonSerialized keeps subscribed handlers, such as bound screens, out of binary
             /// serialization of the record. Only the data fields are written, and a deserialized
             /// copy starts with no listeners.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler sgd;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             /// Id is the primary key of the ISDA table and follows the same setter pattern as the
@@ -882,14 +882,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfh;
+                    return _id;
                 }
 
                 set
                 {
-                    if (sfh == value) return;
+                    if (_id == value) return;
 
-                    sfh = value;
+                    _id = value;
                     OnPropertyChanged("Id");
                 }
             }
@@ -902,14 +902,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfi;
+                    return _gstr2BId;
                 }
 
                 set
                 {
-                    if (sfi == value) return;
+                    if (_gstr2BId == value) return;
 
-                    sfi = value;
+                    _gstr2BId = value;
                     OnPropertyChanged("Gstr2BId");
                 }
             }
@@ -918,14 +918,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfj;
+                    return _ctin;
                 }
 
                 set
                 {
-                    if (sfj == value) return;
+                    if (_ctin == value) return;
 
-                    sfj = value;
+                    _ctin = value;
                     OnPropertyChanged("Ctin");
                 }
             }
@@ -934,14 +934,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfk;
+                    return _tradeName;
                 }
 
                 set
                 {
-                    if (sfk == value) return;
+                    if (_tradeName == value) return;
 
-                    sfk = value;
+                    _tradeName = value;
                     OnPropertyChanged("TradeName");
                 }
             }
@@ -966,14 +966,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfm;
+                    return _supplierFilingPeriod;
                 }
 
                 set
                 {
-                    if (sfm == value) return;
+                    if (_supplierFilingPeriod == value) return;
 
-                    sfm = value;
+                    _supplierFilingPeriod = value;
                     OnPropertyChanged("SupplierFilingPeriod");
                 }
             }
@@ -1003,14 +1003,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfo;
+                    return _originalDocumentNumber;
                 }
 
                 set
                 {
-                    if (sfo == value) return;
+                    if (_originalDocumentNumber == value) return;
 
-                    sfo = value;
+                    _originalDocumentNumber = value;
                     OnPropertyChanged("OriginalDocumentNumber");
                 }
             }
@@ -1019,14 +1019,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfp;
+                    return _originalDocumentDate;
                 }
 
                 set
                 {
-                    if (sfp.Equals(value)) return;
+                    if (_originalDocumentDate.Equals(value)) return;
 
-                    sfp = value;
+                    _originalDocumentDate = value;
                     OnPropertyChanged("OriginalDocumentDate");
                 }
             }
@@ -1035,14 +1035,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfq;
+                    return _documentType;
                 }
 
                 set
                 {
-                    if (sfq == value) return;
+                    if (_documentType == value) return;
 
-                    sfq = value;
+                    _documentType = value;
                     OnPropertyChanged("DocumentType");
                 }
             }
@@ -1051,14 +1051,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfr;
+                    return _documentNumber;
                 }
 
                 set
                 {
-                    if (sfr == value) return;
+                    if (_documentNumber == value) return;
 
-                    sfr = value;
+                    _documentNumber = value;
                     OnPropertyChanged("DocumentNumber");
                 }
             }
@@ -1067,14 +1067,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfs;
+                    return _documentDate;
                 }
 
                 set
                 {
-                    if (sfs.Equals(value)) return;
+                    if (_documentDate.Equals(value)) return;
 
-                    sfs = value;
+                    _documentDate = value;
                     OnPropertyChanged("DocumentDate");
                 }
             }
@@ -1083,14 +1083,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sft;
+                    return _originalInvoiceNumber;
                 }
 
                 set
                 {
-                    if (sft == value) return;
+                    if (_originalInvoiceNumber == value) return;
 
-                    sft = value;
+                    _originalInvoiceNumber = value;
                     OnPropertyChanged("OriginalInvoiceNumber");
                 }
             }
@@ -1103,14 +1103,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfu;
+                    return _originalInvoiceDate;
                 }
 
                 set
                 {
-                    if (sfu.Equals(value)) return;
+                    if (_originalInvoiceDate.Equals(value)) return;
 
-                    sfu = value;
+                    _originalInvoiceDate = value;
                     OnPropertyChanged("OriginalInvoiceDate");
                 }
             }
@@ -1120,16 +1120,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfv;
+                    return _igst;
                 }
 
                 set
                 {
                     // Nullable Equals compares by value, so storing the same amount again, or null
                     // again, raises no Igst notification.
-                    if (sfv.Equals(value)) return;
+                    if (_igst.Equals(value)) return;
 
-                    sfv = value;
+                    _igst = value;
                     OnPropertyChanged("Igst");
                 }
             }
@@ -1139,16 +1139,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sfw;
+                    return _cgst;
                 }
 
                 set
                 {
                     // Same rule for Cgst: only a real change in value, including to or from null,
                     // raises the event.
-                    if (sfw.Equals(value)) return;
+                    if (_cgst.Equals(value)) return;
 
-                    sfw = value;
+                    _cgst = value;
                     OnPropertyChanged("Cgst");
                 }
             }

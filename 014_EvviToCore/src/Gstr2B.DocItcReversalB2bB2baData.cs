@@ -9,21 +9,21 @@ namespace EvviTo.Core
         #region b2b table definitions
         public partial class DocItcReversalB2bData : INotifyPropertyChanged
         {
-            private int sun;
-            private double? suo;
+            private int _itemNumber;
+            private double? _rate;
             private double? sup;
-            private double? suq;
-            private double? sur;
-            private double? sus;
-            private double? sut;
-            private byte suu;
-            private double? suv;
-            private string suw;
-            private string sux;
-            private string suy;
-            private DateTime? suz;
-            [NonSerialized] private PropertyChangedEventHandler sva;
-            private string suk;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private byte _reconcilationFlag;
+            private double? _totalAmount;
+            private string _flag;
+            private string _invoiceSourceType;
+            private string _iRN;
+            private DateTime? _irnGenDate;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private string _iTCAvailability;
             private string sul;
             private double? sum;
             public string PlaceOfSupply
@@ -61,12 +61,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suk;
+                    return _iTCAvailability;
                 }
                 set
                 {
-                    if (string.Equals(suk, value, StringComparison.Ordinal)) return;
-                    suk = value;
+                    if (string.Equals(_iTCAvailability, value, StringComparison.Ordinal)) return;
+                    _iTCAvailability = value;
                     OnPropertyChanged("ITCAvailability");
                 }
             }
@@ -112,14 +112,14 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sun;
+                    return _itemNumber;
                 }
                 set
                 {
                     // This is a non-nullable int, so a new record holds 0 here until it is
                     // assigned. Setting 0 on a new record raises no notification.
-                    if (this.sun == value) return;
-                    sun = value;
+                    if (this._itemNumber == value) return;
+                    _itemNumber = value;
                     OnPropertyChanged("ItemNumber");
                 }
             }
@@ -129,12 +129,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suo;
+                    return _rate;
                 }
                 set
                 {
-                    if (Nullable.Equals(suo, value)) return;
-                    suo = value;
+                    if (Nullable.Equals(_rate, value)) return;
+                    _rate = value;
                     OnPropertyChanged("Rate");
                 }
             }
@@ -159,12 +159,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suq;
+                    return _igst;
                 }
                 set
                 {
-                    if (Nullable.Equals(suq, value)) return;
-                    suq = value;
+                    if (Nullable.Equals(_igst, value)) return;
+                    _igst = value;
                     OnPropertyChanged("Igst");
                 }
             }
@@ -174,12 +174,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sur;
+                    return _cgst;
                 }
                 set
                 {
-                    if (Nullable.Equals(sur, value)) return;
-                    sur = value;
+                    if (Nullable.Equals(_cgst, value)) return;
+                    _cgst = value;
                     OnPropertyChanged("Cgst");
                 }
             }
@@ -189,12 +189,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sus;
+                    return _sgst;
                 }
                 set
                 {
-                    if (Nullable.Equals(sus, value)) return;
-                    sus = value;
+                    if (Nullable.Equals(_sgst, value)) return;
+                    _sgst = value;
                     OnPropertyChanged("Sgst");
                 }
             }
@@ -205,12 +205,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sut;
+                    return _cess;
                 }
                 set
                 {
-                    if (Nullable.Equals(sut, value)) return;
-                    sut = value;
+                    if (Nullable.Equals(_cess, value)) return;
+                    _cess = value;
                     OnPropertyChanged("Cess");
                 }
             }
@@ -223,15 +223,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suu;
+                    return _reconcilationFlag;
                 }
                 set
                 {
                     // The equality guard matters for bound views. Without it, each repeated
                     // assignment would fire PropertyChanged and could cause needless refreshes or
                     // loops through two-way bindings.
-                    if (suu == value) return;
-                    suu = value;
+                    if (_reconcilationFlag == value) return;
+                    _reconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -245,12 +245,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suv;
+                    return _totalAmount;
                 }
                 set
                 {
-                    if (Nullable.Equals(suv, value)) return;
-                    suv = value;
+                    if (Nullable.Equals(_totalAmount, value)) return;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
@@ -264,12 +264,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suw;
+                    return _flag;
                 }
                 set
                 {
-                    if (string.Equals(suw, value, StringComparison.Ordinal)) return;
-                    suw = value;
+                    if (string.Equals(_flag, value, StringComparison.Ordinal)) return;
+                    _flag = value;
                     OnPropertyChanged("Flag");
                 }
             }
@@ -277,12 +277,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return sux;
+                    return _invoiceSourceType;
                 }
                 set
                 {
-                    if (string.Equals(sux, value, StringComparison.Ordinal)) return;
-                    sux = value;
+                    if (string.Equals(_invoiceSourceType, value, StringComparison.Ordinal)) return;
+                    _invoiceSourceType = value;
                     OnPropertyChanged("InvoiceSourceType");
                 }
             }
@@ -290,12 +290,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suy;
+                    return _iRN;
                 }
                 set
                 {
-                    if (string.Equals(suy, value, StringComparison.Ordinal)) return;
-                    suy = value;
+                    if (string.Equals(_iRN, value, StringComparison.Ordinal)) return;
+                    _iRN = value;
                     OnPropertyChanged("IRN");
                 }
             }
@@ -307,12 +307,12 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return suz;
+                    return _irnGenDate;
                 }
                 set
                 {
-                    if (Nullable.Equals(suz, value)) return;
-                    suz = value;
+                    if (Nullable.Equals(_irnGenDate, value)) return;
+                    _irnGenDate = value;
                     OnPropertyChanged("IrnGenDate");
                 }
             }
@@ -327,11 +327,11 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    sva += value;
+                    _propertyChanged += value;
                 }
                 remove
                 {
-                    sva -= value;
+                    _propertyChanged -= value;
                 }
             }
 
@@ -344,7 +344,7 @@ namespace EvviTo.Core
                 // The handler is copied to a local first, so a subscriber removed on another
                 // thread between the null check and the call cannot leave a null delegate to
                 // invoke.
-                PropertyChangedEventHandler handler = this.sva;
+                PropertyChangedEventHandler handler = this._propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }
@@ -1037,35 +1037,35 @@ namespace EvviTo.Core
             /// These fields back the remaining properties of the partial class declared elsewhere.
             /// Changing their types changes what those properties can hold.
             /// </summary>
-            private string swp;
-            private string swq;
-            private string swr;
-            private double? sws;
+            private string _reverseCharge;
+            private string _iTCAvailability;
+            private string _reasonItcUnavailability;
+            private double? _differentialPercentage;
             /// <summary>
             /// This int field starts at 0, while the nullable fields beside it start as null.
             /// </summary>
-            private int swt;
-            private double? swu;
-            private double? swv;
-            private double? sww;
-            private double? swx;
-            private double? swy;
-            private double? swz;
+            private int _itemNumber;
+            private double? _rate;
+            private double? _taxableValue;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
             /// <summary>
             /// A byte field limits its value to 0 to 255.
             /// </summary>
-            private byte sxa;
-            private double? sxb;
-            private string sxc;
-            private string sxd;
-            private string sxe;
-            private DateTime? sxf;
+            private byte _reconcilationFlag;
+            private double? _totalAmount;
+            private string _flag;
+            private string _invoiceSourceType;
+            private string _iRN;
+            private DateTime? _irnGenDate;
             /// <summary>
             /// NonSerialized keeps subscribed handlers out of serialized copies. A deserialized
             /// record starts with no listeners, and views must subscribe again.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler sxg;
+            private PropertyChangedEventHandler _propertyChanged;
         }
         #endregion
     }

@@ -10,12 +10,12 @@ namespace EvviTo.Core
         #region Property
         public partial class DocItcReversalB2bRejData : INotifyPropertyChanged
         {
-            private string tku;
-            private string tkv;
-            private DateTime? tkw;
-            [NonSerialized] private PropertyChangedEventHandler tkx;
-            private string tkh;
-            private string tki;
+            private string _invoiceSourceType;
+            private string _iRN;
+            private DateTime? _irnGenDate;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private string _iTCAvailability;
+            private string _reasonItcUnavailability;
             #region Attributes
             /// <summary>
             /// Every setter in these rows follows one rule. It returns early when the new value
@@ -85,24 +85,24 @@ namespace EvviTo.Core
 
             public string ITCAvailability
             {
-                get => tkh;
+                get => _iTCAvailability;
                 set
                 {
-                    if (tkh == value)
+                    if (_iTCAvailability == value)
                         return;
-                    tkh = value;
+                    _iTCAvailability = value;
                     OnPropertyChanged(nameof(ITCAvailability));
                 }
             }
 
             public string ReasonItcUnavailability
             {
-                get => tki;
+                get => _reasonItcUnavailability;
                 set
                 {
-                    if (tki == value)
+                    if (_reasonItcUnavailability == value)
                         return;
-                    tki = value;
+                    _reasonItcUnavailability = value;
                     OnPropertyChanged(nameof(ReasonItcUnavailability));
                 }
             }
@@ -264,36 +264,36 @@ namespace EvviTo.Core
 
             public string InvoiceSourceType
             {
-                get => tku;
+                get => _invoiceSourceType;
                 set
                 {
-                    if (tku == value)
+                    if (_invoiceSourceType == value)
                         return;
-                    tku = value;
+                    _invoiceSourceType = value;
                     OnPropertyChanged(nameof(InvoiceSourceType));
                 }
             }
 
             public string IRN
             {
-                get => tkv;
+                get => _iRN;
                 set
                 {
-                    if (tkv == value)
+                    if (_iRN == value)
                         return;
-                    tkv = value;
+                    _iRN = value;
                     OnPropertyChanged(nameof(IRN));
                 }
             }
 
             public DateTime? IrnGenDate
             {
-                get => tkw;
+                get => _irnGenDate;
                 set
                 {
-                    if (tkw == value)
+                    if (_irnGenDate == value)
                         return;
-                    tkw = value;
+                    _irnGenDate = value;
                     OnPropertyChanged(nameof(IrnGenDate));
                 }
             }
@@ -307,8 +307,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { tkx += value; }
-                remove { tkx -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -318,7 +318,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                var handler = tkx;
+                var handler = _propertyChanged;
                 // Callers pass nameof(...). A property rename then keeps the event name in step
                 // with the bound property name. A literal string would silently stop updating the
                 // screen after such a rename.

@@ -12,7 +12,7 @@ namespace EvviTo.Core
         {
             private double? tmp;
             private byte tmx;
-            [NonSerialized] private PropertyChangedEventHandler tnd;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             public DateTime? NoteDate
             {
                 get
@@ -398,18 +398,18 @@ namespace EvviTo.Core
             #endregion
 
             /// <summary>
-            /// Handlers are stored in tnd through explicit add and remove accessors.
-            /// OnPropertyChanged must read tnd, not the event, for subscribers to be called.
+            /// Handlers are stored in _propertyChanged through explicit add and remove accessors.
+            /// OnPropertyChanged must read _propertyChanged, not the event, for subscribers to be called.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
                 add
                 {
-                    this.tnd += value;
+                    this._propertyChanged += value;
                 }
                 remove
                 {
-                    this.tnd -= value;
+                    this._propertyChanged -= value;
                 }
             }
 
@@ -422,7 +422,7 @@ namespace EvviTo.Core
             {
                 // Copying the delegate to a local first means a handler removed on another thread
                 // between the null check and the call cannot cause a null invocation.
-                PropertyChangedEventHandler handler = this.tnd;
+                PropertyChangedEventHandler handler = this._propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

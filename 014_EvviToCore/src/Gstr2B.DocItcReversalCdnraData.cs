@@ -13,16 +13,16 @@ namespace EvviTo.Core
         {
             public string ReverseCharge
             {
-                get { return swp; }
+                get { return _reverseCharge; }
                 set
                 {
                     // The comparison is ordinal, so a change only in letter case still counts as a
                     // change and raises a notification. A null value and an empty string also
                     // count as different.
-                    if (String.Equals(swp, value, StringComparison.Ordinal))
+                    if (String.Equals(_reverseCharge, value, StringComparison.Ordinal))
                         return;
 
-                    swp = value;
+                    _reverseCharge = value;
                     // The string passed must match the property name exactly. Binding matches by
                     // name, so renaming the property without this string leaves views that never
                     // refresh.
@@ -32,47 +32,47 @@ namespace EvviTo.Core
 
             public string ITCAvailability
             {
-                get { return swq; }
+                get { return _iTCAvailability; }
                 set
                 {
-                    if (String.Equals(swq, value, StringComparison.Ordinal))
+                    if (String.Equals(_iTCAvailability, value, StringComparison.Ordinal))
                         return;
 
-                    swq = value;
+                    _iTCAvailability = value;
                     OnPropertyChanged("ITCAvailability");
                 }
             }
 
             public string ReasonItcUnavailability
             {
-                get { return swr; }
+                get { return _reasonItcUnavailability; }
                 set
                 {
-                    if (String.Equals(swr, value, StringComparison.Ordinal))
+                    if (String.Equals(_reasonItcUnavailability, value, StringComparison.Ordinal))
                         return;
 
-                    swr = value;
+                    _reasonItcUnavailability = value;
                     OnPropertyChanged("ReasonItcUnavailability");
                 }
             }
 
             /// <summary>
-            /// DefaultValue(0) is metadata only and does not set sws. A new instance holds null
+            /// DefaultValue(0) is metadata only and does not set _differentialPercentage. A new instance holds null
             /// here, and Nullable.Equals treats null and 0 as different values, so changing null to
             /// 0 raises a notification.
             /// </summary>
             [DefaultValue(0)]
             public double? DifferentialPercentage
             {
-                get { return sws; }
+                get { return _differentialPercentage; }
                 set
                 {
                     // Nullable.Equals calls double.Equals, which counts NaN as equal to NaN.
                     // Setting NaN again therefore raises nothing, even though NaN == NaN is false.
-                    if (Nullable.Equals(sws, value))
+                    if (Nullable.Equals(_differentialPercentage, value))
                         return;
 
-                    sws = value;
+                    _differentialPercentage = value;
                     OnPropertyChanged("DifferentialPercentage");
                 }
             }
@@ -83,13 +83,13 @@ namespace EvviTo.Core
             /// </summary>
             public int ItemNumber
             {
-                get { return swt; }
+                get { return _itemNumber; }
                 set
                 {
-                    if (swt == value)
+                    if (_itemNumber == value)
                         return;
 
-                    swt = value;
+                    _itemNumber = value;
                     OnPropertyChanged("ItemNumber");
                 }
             }
@@ -101,13 +101,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Rate
             {
-                get { return swu; }
+                get { return _rate; }
                 set
                 {
-                    if (Nullable.Equals(swu, value))
+                    if (Nullable.Equals(_rate, value))
                         return;
 
-                    swu = value;
+                    _rate = value;
                     OnPropertyChanged("Rate");
                 }
             }
@@ -115,13 +115,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TaxableValue
             {
-                get { return swv; }
+                get { return _taxableValue; }
                 set
                 {
-                    if (Nullable.Equals(swv, value))
+                    if (Nullable.Equals(_taxableValue, value))
                         return;
 
-                    swv = value;
+                    _taxableValue = value;
                     OnPropertyChanged("TaxableValue");
                 }
             }
@@ -129,13 +129,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Igst
             {
-                get { return sww; }
+                get { return _igst; }
                 set
                 {
-                    if (Nullable.Equals(sww, value))
+                    if (Nullable.Equals(_igst, value))
                         return;
 
-                    sww = value;
+                    _igst = value;
                     OnPropertyChanged("Igst");
                 }
             }
@@ -143,13 +143,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Cgst
             {
-                get { return swx; }
+                get { return _cgst; }
                 set
                 {
-                    if (Nullable.Equals(swx, value))
+                    if (Nullable.Equals(_cgst, value))
                         return;
 
-                    swx = value;
+                    _cgst = value;
                     OnPropertyChanged("Cgst");
                 }
             }
@@ -157,13 +157,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Sgst
             {
-                get { return swy; }
+                get { return _sgst; }
                 set
                 {
-                    if (Nullable.Equals(swy, value))
+                    if (Nullable.Equals(_sgst, value))
                         return;
 
-                    swy = value;
+                    _sgst = value;
                     OnPropertyChanged("Sgst");
                 }
             }
@@ -171,13 +171,13 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Cess
             {
-                get { return swz; }
+                get { return _cess; }
                 set
                 {
-                    if (Nullable.Equals(swz, value))
+                    if (Nullable.Equals(_cess, value))
                         return;
 
-                    swz = value;
+                    _cess = value;
                     OnPropertyChanged("Cess");
                 }
             }
@@ -188,13 +188,13 @@ namespace EvviTo.Core
             /// </summary>
             public byte ReconcilationFlag
             {
-                get { return sxa; }
+                get { return _reconcilationFlag; }
                 set
                 {
-                    if (sxa == value)
+                    if (_reconcilationFlag == value)
                         return;
 
-                    sxa = value;
+                    _reconcilationFlag = value;
                     OnPropertyChanged("ReconcilationFlag");
                 }
             }
@@ -206,13 +206,13 @@ namespace EvviTo.Core
             [NotMapped]
             public double? TotalAmount
             {
-                get { return sxb; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (Nullable.Equals(sxb, value))
+                    if (Nullable.Equals(_totalAmount, value))
                         return;
 
-                    sxb = value;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
@@ -224,54 +224,54 @@ namespace EvviTo.Core
             [NotMapped]
             public string Flag
             {
-                get { return sxc; }
+                get { return _flag; }
                 set
                 {
-                    if (String.Equals(sxc, value, StringComparison.Ordinal))
+                    if (String.Equals(_flag, value, StringComparison.Ordinal))
                         return;
 
-                    sxc = value;
+                    _flag = value;
                     OnPropertyChanged("Flag");
                 }
             }
 
             public string InvoiceSourceType
             {
-                get { return sxd; }
+                get { return _invoiceSourceType; }
                 set
                 {
-                    if (String.Equals(sxd, value, StringComparison.Ordinal))
+                    if (String.Equals(_invoiceSourceType, value, StringComparison.Ordinal))
                         return;
 
-                    sxd = value;
+                    _invoiceSourceType = value;
                     OnPropertyChanged("InvoiceSourceType");
                 }
             }
 
             public string IRN
             {
-                get { return sxe; }
+                get { return _iRN; }
                 set
                 {
-                    if (String.Equals(sxe, value, StringComparison.Ordinal))
+                    if (String.Equals(_iRN, value, StringComparison.Ordinal))
                         return;
 
-                    sxe = value;
+                    _iRN = value;
                     OnPropertyChanged("IRN");
                 }
             }
 
             public DateTime? IrnGenDate
             {
-                get { return sxf; }
+                get { return _irnGenDate; }
                 set
                 {
                     // Nullable.Equals on DateTime? compares ticks only and ignores Kind. The same
                     // instant marked Utc and Local counts as equal and raises nothing.
-                    if (Nullable.Equals(sxf, value))
+                    if (Nullable.Equals(_irnGenDate, value))
                         return;
 
-                    sxf = value;
+                    _irnGenDate = value;
                     OnPropertyChanged("IrnGenDate");
                 }
             }
@@ -281,22 +281,22 @@ namespace EvviTo.Core
             }
 
             /// <summary>
-            /// add and remove go straight to sxg, so PropertyChanged and OnPropertyChanged share
+            /// add and remove go straight to _propertyChanged, so PropertyChanged and OnPropertyChanged share
             /// that one delegate. Renaming or splitting that field would break the link between
             /// subscribing and raising.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { sxg += value; }
-                remove { sxg -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             public virtual void OnPropertyChanged(string propertyName)
             {
-                // sxg is the delegate behind the custom PropertyChanged accessors. It is copied to
+                // _propertyChanged is the delegate behind the custom PropertyChanged accessors. It is copied to
                 // a local for the same reason as in the other records: a handler removed after the
                 // null test cannot cause a null call.
-                var handler = sxg;
+                var handler = _propertyChanged;
 
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));

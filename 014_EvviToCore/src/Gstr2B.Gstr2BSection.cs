@@ -19,19 +19,19 @@ namespace EvviTo.Core
         /// <summary>Rejected IMPG data</summary>
         public partial class DocImpgRejData : INotifyPropertyChanged
         {
-            private double? tfw;
-            private double? tfx;
-            private double? tfy;
+            private double? _totalTaxableValue;
+            private double? _totalIgst;
+            private double? _totalCess;
             private string tgb;
-            private double tgc;
-            private double tgd;
-            private string tge;
-            private string tgf;
-            private string tgg;
-            private string tgh;
-            private DateTime? tfq;
+            private double _declCess;
+            private double _declIgst;
+            private string _isReversal;
+            private string _amendType;
+            private string _itcRedReq;
+            private string _imsStatus;
+            private DateTime? _receivedDateInGstSystem;
             [NonSerialized] private PropertyChangedEventHandler tgi;
-            private string tfr;
+            private string _supplierFilingPeriod;
             private string tfs;
             private string tft;
             private DateTime? tfu;
@@ -39,14 +39,14 @@ namespace EvviTo.Core
             /// <summary>Date of receipt in the GST system</summary>
             public DateTime? ReceivedDateInGstSystem
             {
-                get { return tfq; }
+                get { return _receivedDateInGstSystem; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and compares dates by value.
                     // Assigning the same date, or null over null, raises no event. Bound views and
                     // listeners are only told about real changes.
-                    if (Nullable.Equals(tfq, value)) return;
-                    tfq = value;
+                    if (Nullable.Equals(_receivedDateInGstSystem, value)) return;
+                    _receivedDateInGstSystem = value;
                     OnPropertyChanged("ReceivedDateInGstSystem");
                 }
             }
@@ -54,14 +54,14 @@ namespace EvviTo.Core
             /// <summary>Supplier filing period</summary>
             public string SupplierFilingPeriod
             {
-                get { return tfr; }
+                get { return _supplierFilingPeriod; }
                 set
                 {
                     // Ordinal comparison is case-sensitive and culture-free. "abc" over "ABC"
                     // counts as a change and raises the event. Null and "" are also different, so
                     // going from null to "" raises it too.
-                    if (string.Equals(tfr, value, StringComparison.Ordinal)) return;
-                    tfr = value;
+                    if (string.Equals(_supplierFilingPeriod, value, StringComparison.Ordinal)) return;
+                    _supplierFilingPeriod = value;
                     OnPropertyChanged("SupplierFilingPeriod");
                 }
             }
@@ -118,14 +118,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalTaxableValue
             {
-                get { return tfw; }
+                get { return _totalTaxableValue; }
                 set
                 {
                     // Nullable.Equals on double? uses Double.Equals, under which NaN equals NaN.
                     // Assigning NaN over NaN raises nothing. Any other difference, even
                     // 0.30000000000000004 over 0.3, counts as a change.
-                    if (Nullable.Equals(tfw, value)) return;
-                    tfw = value;
+                    if (Nullable.Equals(_totalTaxableValue, value)) return;
+                    _totalTaxableValue = value;
                     OnPropertyChanged("TotalTaxableValue");
                 }
             }
@@ -134,11 +134,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalIgst
             {
-                get { return tfx; }
+                get { return _totalIgst; }
                 set
                 {
-                    if (Nullable.Equals(tfx, value)) return;
-                    tfx = value;
+                    if (Nullable.Equals(_totalIgst, value)) return;
+                    _totalIgst = value;
                     OnPropertyChanged("TotalIgst");
                 }
             }
@@ -147,11 +147,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalCess
             {
-                get { return tfy; }
+                get { return _totalCess; }
                 set
                 {
-                    if (Nullable.Equals(tfy, value)) return;
-                    tfy = value;
+                    if (Nullable.Equals(_totalCess, value)) return;
+                    _totalCess = value;
                     OnPropertyChanged("TotalCess");
                 }
             }
@@ -197,14 +197,14 @@ namespace EvviTo.Core
             /// <summary>Amount of cess as declared by recipient for reporting in the GSTR-3B.</summary>
             public double DeclCess
             {
-                get { return tgc; }
+                get { return _declCess; }
                 set
                 {
                     // This check uses == on a plain double. NaN never equals itself this way, so
                     // assigning NaN when the field already holds NaN still raises the event every
                     // time. 0.0 and -0.0 compare equal and raise nothing.
-                    if (tgc == value) return;
-                    tgc = value;
+                    if (_declCess == value) return;
+                    _declCess = value;
                     OnPropertyChanged("DeclCess");
                 }
             }
@@ -212,11 +212,11 @@ namespace EvviTo.Core
             /// <summary>Amount of Integrated tax as declared by recipient for reporting in the GSTR-3B.</summary>
             public double DeclIgst
             {
-                get { return tgd; }
+                get { return _declIgst; }
                 set
                 {
-                    if (tgd == value) return;
-                    tgd = value;
+                    if (_declIgst == value) return;
+                    _declIgst = value;
                     OnPropertyChanged("DeclIgst");
                 }
             }
@@ -224,11 +224,11 @@ namespace EvviTo.Core
             /// <summary>Is ITC being reversed - Y/N/E.</summary>
             public string IsReversal
             {
-                get { return tge; }
+                get { return _isReversal; }
                 set
                 {
-                    if (string.Equals(tge, value, StringComparison.Ordinal)) return;
-                    tge = value;
+                    if (string.Equals(_isReversal, value, StringComparison.Ordinal)) return;
+                    _isReversal = value;
                     OnPropertyChanged("IsReversal");
                 }
             }
@@ -236,11 +236,11 @@ namespace EvviTo.Core
             /// <summary>If row is for amendment, should state type like R-Regular,D-Debit Credit Note.</summary>
             public string AmendType
             {
-                get { return tgf; }
+                get { return _amendType; }
                 set
                 {
-                    if (string.Equals(tgf, value, StringComparison.Ordinal)) return;
-                    tgf = value;
+                    if (string.Equals(_amendType, value, StringComparison.Ordinal)) return;
+                    _amendType = value;
                     OnPropertyChanged("AmendType");
                 }
             }
@@ -248,11 +248,11 @@ namespace EvviTo.Core
             /// <summary>Whether supplier wants to proceed with actual values attempting modifications...</summary>
             public string ItcRedReq
             {
-                get { return tgg; }
+                get { return _itcRedReq; }
                 set
                 {
-                    if (string.Equals(tgg, value, StringComparison.Ordinal)) return;
-                    tgg = value;
+                    if (string.Equals(_itcRedReq, value, StringComparison.Ordinal)) return;
+                    _itcRedReq = value;
                     OnPropertyChanged("ItcRedReq");
                 }
             }
@@ -260,11 +260,11 @@ namespace EvviTo.Core
             /// <summary>IMS related flags</summary>
             public string ImsStatus
             {
-                get { return tgh; }
+                get { return _imsStatus; }
                 set
                 {
-                    if (string.Equals(tgh, value, StringComparison.Ordinal)) return;
-                    tgh = value;
+                    if (string.Equals(_imsStatus, value, StringComparison.Ordinal)) return;
+                    _imsStatus = value;
                     OnPropertyChanged("ImsStatus");
                 }
             }

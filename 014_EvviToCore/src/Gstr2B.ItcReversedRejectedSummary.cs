@@ -11,12 +11,12 @@ namespace EvviTo.Core
 
         public partial class DocEcomaData : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler skl;
-            private double? skg;
-            private double? skh;
-            private double? ski;
-            private double? skj;
-            private string skk;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private double? _declIgst;
+            private double? _declSgst;
+            private double? _declCgst;
+            private double? _declCess;
+            private string _remarks;
             #region Properties
             /// <summary>
             /// DefaultValue is metadata for designers and serializers only. It never assigns the
@@ -25,15 +25,15 @@ namespace EvviTo.Core
             [DefaultValue(0.00)]
             public double? DeclIgst
             {
-                get => skg;
+                get => _declIgst;
                 set
                 {
                     // Comparing two double? values is true when both are null or both hold equal
                     // numbers. So null to 0 counts as a change and raises the event, and NaN never
                     // equals itself, so assigning NaN always raises.
-                    if (skg == value)
+                    if (_declIgst == value)
                         return;
-                    skg = value;
+                    _declIgst = value;
                     // The event fires only after the field is stored, so handlers that read
                     // DeclIgst back see the new value.
                     OnPropertyChanged(nameof(DeclIgst));
@@ -42,24 +42,24 @@ namespace EvviTo.Core
             [DefaultValue(0.00)]
             public double? DeclSgst
             {
-                get => skh;
+                get => _declSgst;
                 set
                 {
-                    if (skh == value)
+                    if (_declSgst == value)
                         return;
-                    skh = value;
+                    _declSgst = value;
                     OnPropertyChanged(nameof(DeclSgst));
                 }
             }
             [DefaultValue(0.00)]
             public double? DeclCgst
             {
-                get => ski;
+                get => _declCgst;
                 set
                 {
-                    if (ski == value)
+                    if (_declCgst == value)
                         return;
-                    ski = value;
+                    _declCgst = value;
                     OnPropertyChanged(nameof(DeclCgst));
                 }
             }
@@ -70,12 +70,12 @@ namespace EvviTo.Core
             /// </summary>
             public double? DeclCess
             {
-                get => skj;
+                get => _declCess;
                 set
                 {
-                    if (skj == value)
+                    if (_declCess == value)
                         return;
-                    skj = value;
+                    _declCess = value;
                     OnPropertyChanged(nameof(DeclCess));
                 }
             }
@@ -85,12 +85,12 @@ namespace EvviTo.Core
             /// </summary>
             public string Remarks
             {
-                get => skk;
+                get => _remarks;
                 set
                 {
-                    if (skk == value)
+                    if (_remarks == value)
                         return;
-                    skk = value;
+                    _remarks = value;
                     OnPropertyChanged(nameof(Remarks));
                 }
             }
@@ -98,14 +98,14 @@ namespace EvviTo.Core
 
             #region Events
             /// <summary>
-            /// Subscriptions are routed to the delegate field skl rather than a compiler-generated
+            /// Subscriptions are routed to the delegate field _propertyChanged rather than a compiler-generated
             /// field. OnPropertyChanged must read that same field, or handlers added here would
             /// never be called.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { skl += value; }
-                remove { skl -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
             #endregion Events
 
@@ -119,7 +119,7 @@ namespace EvviTo.Core
                 // The delegate is copied to a local before the null test. If the last handler is
                 // removed on another thread after the test, the call still uses the captured
                 // non-null delegate.
-                var handler = skl;
+                var handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

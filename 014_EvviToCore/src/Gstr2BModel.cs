@@ -8,7 +8,7 @@ namespace EvviTo.Core
     {
         public partial class CpB2baRejSummy : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler soj;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// DefaultValue only describes the value to designers and serializers; it does not set
             /// the stored total, so an unset TotalCess reads as whatever totalCess holds.
@@ -36,20 +36,20 @@ namespace EvviTo.Core
             }
 
             /// <summary>
-            /// Subscribers are kept in soj instead of a compiler-made field. OnPropertyChanged
+            /// Subscribers are kept in _propertyChanged instead of a compiler-made field. OnPropertyChanged
             /// below must read that same delegate, or handlers would never run.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { soj += value; }
-                remove { soj -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             public virtual void OnPropertyChanged(string propertyName)
             {
                 // The delegate is copied to a local first. An unsubscribe on another thread
                 // between the null check and the call then cannot leave a null to invoke.
-                PropertyChangedEventHandler handler = soj;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

@@ -20,15 +20,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CGSTAmt
             {
-                get { return xce; }
+                get { return _cGSTAmt; }
                 set
                 {
                     // Nullable Equals treats two nulls as equal and a null against a number as
                     // different, so clearing an already empty amount raises nothing, while the
                     // first value or a change back to null raises CGSTAmt.
-                    if ((xce.Equals(value) != true))
+                    if ((_cGSTAmt.Equals(value) != true))
                     {
-                        xce = value;
+                        _cGSTAmt = value;
                         this.OnPropertyChanged("CGSTAmt");
                     }
                 }
@@ -80,12 +80,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int SGSTAmtValidationFlag
             {
-                get { return xch; }
+                get { return _sGSTAmtValidationFlag; }
                 set
                 {
-                    if ((xch.Equals(value) != true))
+                    if ((_sGSTAmtValidationFlag.Equals(value) != true))
                     {
-                        xch = value;
+                        _sGSTAmtValidationFlag = value;
                         this.OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -97,12 +97,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return xci; }
+                get { return _invCessAmt; }
                 set
                 {
-                    if ((xci.Equals(value) != true))
+                    if ((_invCessAmt.Equals(value) != true))
                     {
-                        xci = value;
+                        _invCessAmt = value;
                         this.OnPropertyChanged("InvCessAmt");
                     }
                 }
@@ -114,12 +114,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvCessAmtValidationFlag
             {
-                get { return xcj; }
+                get { return _invCessAmtValidationFlag; }
                 set
                 {
-                    if ((xcj.Equals(value) != true))
+                    if ((_invCessAmtValidationFlag.Equals(value) != true))
                     {
-                        xcj = value;
+                        _invCessAmtValidationFlag = value;
                         this.OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -149,15 +149,15 @@ namespace EvviTo.Core
             ///</summary>
             public string ErrorMessage
             {
-                get { return xcl; }
+                get { return _errorMessage; }
                 set
                 {
                     // Ordinal comparison treats null and "" as different, so clearing a message
                     // from null to "" still raises ErrorMessage; text differing only in case also
                     // counts as a change.
-                    if (!string.Equals(xcl, value, StringComparison.Ordinal))
+                    if (!string.Equals(_errorMessage, value, StringComparison.Ordinal))
                     {
-                        xcl = value;
+                        _errorMessage = value;
                         this.OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -192,8 +192,8 @@ namespace EvviTo.Core
             {
                 // Custom accessors keep the subscriber list in a private delegate field, so
                 // OnPropertyChanged must read that field rather than the event.
-                add { xcn += value; }
-                remove { xcn -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -208,7 +208,7 @@ namespace EvviTo.Core
             {
                 // Copying the delegate to a local first means a handler removed on another thread
                 // between the null check and the call cannot cause a null reference.
-                PropertyChangedEventHandler handler = xcn;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             } // method
@@ -787,19 +787,19 @@ namespace EvviTo.Core
             private int _IGSTAmtValidationFlag;
             private double? _CGSTAmt;
             private int _CGSTAmtValidationFlag;
-            private double? xek;
-            private int xel;
-            private double? xem;
-            private int xen;
-            private double? xeo;
-            private string xep;
-            private string xeq;
+            private double? _sGSTAmt;
+            private int _sGSTAmtValidationFlag;
+            private double? _invCessAmt;
+            private int _invCessAmtValidationFlag;
+            private double? _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
             /// <summary>
             /// Marked NonSerialized, so any subscribers held in this field are dropped when the
             /// object is serialized.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler xer;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             ///Property Id

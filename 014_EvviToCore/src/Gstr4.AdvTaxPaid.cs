@@ -11,7 +11,7 @@ namespace EvviTo.Core
     {
 		public partial class TXOSA : INotifyPropertyChanged
 		{
-		    [NonSerialized] private PropertyChangedEventHandler xaj;
+		    [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
 			/// <summary>
 			/// NotMapped keeps this flag out of the table; it lives only in memory, so a row
 			/// reloaded from the database always starts with 0 here.
@@ -196,12 +196,12 @@ namespace EvviTo.Core
 			        // publish it only if no other thread replaced the field meanwhile; otherwise
 			        // retry with the value that won. Without the loop, two threads subscribing at
 			        // once could each overwrite the other's handler.
-			        PropertyChangedEventHandler d, s = xaj;
+			        PropertyChangedEventHandler d, s = _propertyChanged;
 			        do
 			        {
 			            d = s;
 			            var p = (PropertyChangedEventHandler)Delegate.Combine(d, value);
-			            s = System.Threading.Interlocked.CompareExchange(ref xaj, p, d);
+			            s = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, p, d);
 			        } while ((object)s != d);
 			    }
 			    remove
@@ -209,12 +209,12 @@ namespace EvviTo.Core
 			        // Same compare-and-swap retry as add, so a concurrent subscribe or unsubscribe
 			        // is never lost. Removing a handler that was never added leaves the list
 			        // unchanged, and removing the last one leaves the field null.
-			        PropertyChangedEventHandler d, s = xaj;
+			        PropertyChangedEventHandler d, s = _propertyChanged;
 			        do
 			        {
 			            d = s;
 			            var p = (PropertyChangedEventHandler)Delegate.Remove(d, value);
-			            s = System.Threading.Interlocked.CompareExchange(ref xaj, p, d);
+			            s = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, p, d);
 			        } while ((object)s != d);
 			    }
 			}
@@ -229,7 +229,7 @@ namespace EvviTo.Core
 			    // Copy the delegate to a local first so a handler removed on another thread
 			    // between the null check and the call cannot cause a null reference; the copy is
 			    // immutable, so the invocation list seen here is fixed.
-			    var event1 = xaj;
+			    var event1 = _propertyChanged;
 			    event1?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 
 			}
@@ -753,14 +753,14 @@ namespace EvviTo.Core
 		    private int _advanceReceivedAmtValidationFlag;
 		    private double? _igstAmt;
 		    private int _igstAmtValidationFlag;
-		    private double? xce;
+		    private double? _cGSTAmt;
 		    private int xcf;
 		    private double? xcg;
-		    private int xch;
-		    private double? xci;
-		    private int xcj;
+		    private int _sGSTAmtValidationFlag;
+		    private double? _invCessAmt;
+		    private int _invCessAmtValidationFlag;
 		    private double? xck;
-			private string xcl;
+			private string _errorMessage;
 			private string xcm;
 
 			/// <summary>
@@ -768,7 +768,7 @@ namespace EvviTo.Core
 			/// subscribers stay out of any binary copy of the row.
 			/// </summary>
 			[field: NonSerialized]
-			private PropertyChangedEventHandler xcn;
+			private PropertyChangedEventHandler _propertyChanged;
 
 			
 

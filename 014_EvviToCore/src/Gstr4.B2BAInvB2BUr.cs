@@ -21,17 +21,17 @@ namespace EvviTo.Core
         /// </summary>
         public partial class B2BInv : INotifyPropertyChanged
         {
-            private double? wko;
-            private int wkp;
-            private double? wkq;
-            private int wkr;
-            private double? wks;
-            private int wkt;
-            private double? wku;
-            private int wkv;
-            private double? wkw;
-            private string wkx;
-            private string wky;
+            private double? _iGSTAmt;
+            private int _iGSTAmtValidationFlag;
+            private double? _cGSTAmt;
+            private int _cGSTAmtValidationFlag;
+            private double? _sGSTAmt;
+            private int _sGSTAmtValidationFlag;
+            private double? _invCessAmt;
+            private int _invCessAmtValidationFlag;
+            private double? _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
             [System.NonSerialized] private PropertyChangedEventHandler wkz;
             #region Properties
             /// <summary>
@@ -40,39 +40,39 @@ namespace EvviTo.Core
             /// treats two nulls as equal, so setting null over null raises no event.
             /// </summary>
             [System.ComponentModel.DefaultValue(0)]
-            public double? IGSTAmt { get => wko; set { if (System.Nullable.Equals(wko, value)) return; wko = value; OnPropertyChanged("IGSTAmt"); } }
+            public double? IGSTAmt { get => _iGSTAmt; set { if (System.Nullable.Equals(_iGSTAmt, value)) return; _iGSTAmt = value; OnPropertyChanged("IGSTAmt"); } }
             /// <summary>
             /// The validation flag is [NotMapped], so it is never written to the database. An
             /// entity loaded by Entity Framework starts with the flag at 0, and validation must run
             /// again to set it.
             /// </summary>
             [NotMapped]
-            public int IGSTAmtValidationFlag { get => wkp; set { if (wkp == value) return; wkp = value; OnPropertyChanged("IGSTAmtValidationFlag"); } }
+            public int IGSTAmtValidationFlag { get => _iGSTAmtValidationFlag; set { if (_iGSTAmtValidationFlag == value) return; _iGSTAmtValidationFlag = value; OnPropertyChanged("IGSTAmtValidationFlag"); } }
             [System.ComponentModel.DefaultValue(0)]
-            public double? CGSTAmt { get => wkq; set { if (System.Nullable.Equals(wkq, value)) return; wkq = value; OnPropertyChanged("CGSTAmt"); } }
+            public double? CGSTAmt { get => _cGSTAmt; set { if (System.Nullable.Equals(_cGSTAmt, value)) return; _cGSTAmt = value; OnPropertyChanged("CGSTAmt"); } }
             [NotMapped]
-            public int CGSTAmtValidationFlag { get => wkr; set { if (wkr == value) return; wkr = value; OnPropertyChanged("CGSTAmtValidationFlag"); } }
+            public int CGSTAmtValidationFlag { get => _cGSTAmtValidationFlag; set { if (_cGSTAmtValidationFlag == value) return; _cGSTAmtValidationFlag = value; OnPropertyChanged("CGSTAmtValidationFlag"); } }
             [System.ComponentModel.DefaultValue(0)]
-            public double? SGSTAmt { get => wks; set { if (System.Nullable.Equals(wks, value)) return; wks = value; OnPropertyChanged("SGSTAmt"); } }
+            public double? SGSTAmt { get => _sGSTAmt; set { if (System.Nullable.Equals(_sGSTAmt, value)) return; _sGSTAmt = value; OnPropertyChanged("SGSTAmt"); } }
             [NotMapped]
-            public int SGSTAmtValidationFlag { get => wkt; set { if (wkt == value) return; wkt = value; OnPropertyChanged("SGSTAmtValidationFlag"); } }
+            public int SGSTAmtValidationFlag { get => _sGSTAmtValidationFlag; set { if (_sGSTAmtValidationFlag == value) return; _sGSTAmtValidationFlag = value; OnPropertyChanged("SGSTAmtValidationFlag"); } }
             [System.ComponentModel.DefaultValue(0)]
-            public double? InvCessAmt { get => wku; set { if (System.Nullable.Equals(wku, value)) return; wku = value; OnPropertyChanged("InvCessAmt"); } }
+            public double? InvCessAmt { get => _invCessAmt; set { if (System.Nullable.Equals(_invCessAmt, value)) return; _invCessAmt = value; OnPropertyChanged("InvCessAmt"); } }
             [NotMapped]
-            public int InvCessAmtValidationFlag { get => wkv; set { if (wkv == value) return; wkv = value; OnPropertyChanged("InvCessAmtValidationFlag"); } }
+            public int InvCessAmtValidationFlag { get => _invCessAmtValidationFlag; set { if (_invCessAmtValidationFlag == value) return; _invCessAmtValidationFlag = value; OnPropertyChanged("InvCessAmtValidationFlag"); } }
             [System.ComponentModel.DefaultValue(0)]
-            public double? TotalAmount { get => wkw; set { if (System.Nullable.Equals(wkw, value)) return; wkw = value; OnPropertyChanged("TotalAmount"); } }
+            public double? TotalAmount { get => _totalAmount; set { if (System.Nullable.Equals(_totalAmount, value)) return; _totalAmount = value; OnPropertyChanged("TotalAmount"); } }
             /// <summary>
             /// Strings are compared ordinally, so a change only in letter case still counts as a
             /// change and raises the event. Null and an empty string are different values, so
             /// switching between them raises it too.
             /// </summary>
-            public string ErrorMessage { get => wkx; set { if (string.Equals(wkx, value, System.StringComparison.Ordinal)) return; wkx = value; OnPropertyChanged("ErrorMessage"); } }
+            public string ErrorMessage { get => _errorMessage; set { if (string.Equals(_errorMessage, value, System.StringComparison.Ordinal)) return; _errorMessage = value; OnPropertyChanged("ErrorMessage"); } }
             /// <summary>
             /// ErrorCode and ErrorMessage have no [NotMapped]. Unlike the validation flags, they
             /// are saved with the row.
             /// </summary>
-            public string ErrorCode { get => wky; set { if (string.Equals(wky, value, System.StringComparison.Ordinal)) return; wky = value; OnPropertyChanged("ErrorCode"); } }
+            public string ErrorCode { get => _errorCode; set { if (string.Equals(_errorCode, value, System.StringComparison.Ordinal)) return; _errorCode = value; OnPropertyChanged("ErrorCode"); } }
             #endregion
             #region Default Methods
             /// <summary>
@@ -265,38 +265,38 @@ namespace EvviTo.Core
         public partial class B2BUr : INotifyPropertyChanged
         {
             #region Properties
-            private int wmp;
-            private int wmq;
-            private string wmr;
-            private string wms;
+            private int _id;
+            private int _gstr4Id;
+            private string _ctlUploadFlag;
+            private string _actionFlag;
             private int wmt;
-            private string wmu;
-            private string wmv;
-            private int wmw;
-            private System.DateTime? wmx;
-            private int wmy;
-            private double? wmz;
-            private int wna;
-            private string wnb;
-            private int wnc;
-            private string wnd;
-            private int wne;
-            private int? wnf;
-            private double? wng;
-            private int wnh;
-            private double? wni;
-            private int wnj;
-            private double? wnk;
-            private int wnl;
-            private double? wnm;
-            private int wnn;
-            private double? wno;
-            private int wnp;
-            private double? wnq;
-            private int wnr;
+            private string _checkSum;
+            private string _invoiceNum;
+            private int _invoiceNumValidationFlag;
+            private System.DateTime? _invoiceDate;
+            private int _invoiceDateValidationFlag;
+            private double? _invoiceValue;
+            private int _invoiceValueValidationFlag;
+            private string _pOS;
+            private int _pOSValidationFlag;
+            private string _supplyType;
+            private int _supplyTypeValidationFlag;
+            private int? _lineNo;
+            private double? _taxableValue;
+            private int _taxableValueValidationFlag;
+            private double? _rate;
+            private int _rateValidationFlag;
+            private double? _iGSTAmt;
+            private int _iGSTAmtValidationFlag;
+            private double? _cGSTAmt;
+            private int _cGSTAmtValidationFlag;
+            private double? _sGSTAmt;
+            private int _sGSTAmtValidationFlag;
+            private double? _invCessAmt;
+            private int _invCessAmtValidationFlag;
             private double? wns;
-            private string wnt;
-            private string wnu;
+            private string _errorMessage;
+            private string _errorCode;
             /// <summary>
             /// The handler field is excluded from binary serialization, so listeners are not
             /// carried into a copy made that way.
@@ -308,7 +308,7 @@ namespace EvviTo.Core
             /// value actually changes.
             /// </summary>
             [Key]
-            public int Id { get => wmp; set { if (wmp == value) return; wmp = value; OnPropertyChanged("Id"); } }
+            public int Id { get => _id; set { if (_id == value) return; _id = value; OnPropertyChanged("Id"); } }
             #endregion
         }
 #endregion

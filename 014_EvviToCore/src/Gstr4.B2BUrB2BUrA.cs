@@ -26,18 +26,18 @@ namespace EvviTo.Core
             /// </summary>
             public int Gstr4Id
             {
-                get { return wmq; }
+                get { return _gstr4Id; }
                 set
                 {
                     // Every setter compares first and only raises PropertyChanged on a real
                     // change. Assigning the same value again, for example 5 to 5, raises nothing,
                     // which keeps bound views from refreshing repeatedly and stops listeners that
                     // write back from looping.
-                    if (wmq != value)
+                    if (_gstr4Id != value)
                     {
                         // Store the value before raising the event so handlers that read the
                         // property back already see the new value.
-                        wmq = value;
+                        _gstr4Id = value;
                         OnPropertyChanged("Gstr4Id");
                     }
                 }
@@ -47,15 +47,15 @@ namespace EvviTo.Core
             /// </summary>
             public string ctlUploadFlag
             {
-                get { return wmr; }
+                get { return _ctlUploadFlag; }
                 set
                 {
                     // The comparison is ordinal, so a change of case such as "a" to "A" counts as
                     // a change and raises the event. Null and the empty string are different
                     // values here, so null to "" also raises it.
-                    if (!string.Equals(wmr, value, StringComparison.Ordinal))
+                    if (!string.Equals(_ctlUploadFlag, value, StringComparison.Ordinal))
                     {
-                        wmr = value;
+                        _ctlUploadFlag = value;
                         OnPropertyChanged("ctlUploadFlag");
                     }
                 }
@@ -65,12 +65,12 @@ namespace EvviTo.Core
             /// </summary>
             public string ActionFlag
             {
-                get { return wms; }
+                get { return _actionFlag; }
                 set
                 {
-                    if (!string.Equals(wms, value, StringComparison.Ordinal))
+                    if (!string.Equals(_actionFlag, value, StringComparison.Ordinal))
                     {
-                        wms = value;
+                        _actionFlag = value;
                         OnPropertyChanged("ActionFlag");
                     }
                 }
@@ -98,12 +98,12 @@ namespace EvviTo.Core
             /// </summary>
             public string CheckSum
             {
-                get { return wmu; }
+                get { return _checkSum; }
                 set
                 {
-                    if (!string.Equals(wmu, value, StringComparison.Ordinal))
+                    if (!string.Equals(_checkSum, value, StringComparison.Ordinal))
                     {
-                        wmu = value;
+                        _checkSum = value;
                         OnPropertyChanged("CheckSum");
                     }
                 }
@@ -113,12 +113,12 @@ namespace EvviTo.Core
             /// </summary>
             public string InvoiceNum
             {
-                get { return wmv; }
+                get { return _invoiceNum; }
                 set
                 {
-                    if (!string.Equals(wmv, value, StringComparison.Ordinal))
+                    if (!string.Equals(_invoiceNum, value, StringComparison.Ordinal))
                     {
-                        wmv = value;
+                        _invoiceNum = value;
                         OnPropertyChanged("InvoiceNum");
                     }
                 }
@@ -129,12 +129,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvoiceNumValidationFlag
             {
-                get { return wmw; }
+                get { return _invoiceNumValidationFlag; }
                 set
                 {
-                    if (wmw != value)
+                    if (_invoiceNumValidationFlag != value)
                     {
-                        wmw = value;
+                        _invoiceNumValidationFlag = value;
                         OnPropertyChanged("InvoiceNumValidationFlag");
                     }
                 }
@@ -144,15 +144,15 @@ namespace EvviTo.Core
             /// </summary>
             public DateTime? InvoiceDate
             {
-                get { return wmx; }
+                get { return _invoiceDate; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null against any value as
                     // unequal. Going from null to a date raises the event, while null to null does
                     // not.
-                    if (!Nullable.Equals(wmx, value))
+                    if (!Nullable.Equals(_invoiceDate, value))
                     {
-                        wmx = value;
+                        _invoiceDate = value;
                         OnPropertyChanged("InvoiceDate");
                     }
                 }
@@ -163,12 +163,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvoiceDateValidationFlag
             {
-                get { return wmy; }
+                get { return _invoiceDateValidationFlag; }
                 set
                 {
-                    if (wmy != value)
+                    if (_invoiceDateValidationFlag != value)
                     {
-                        wmy = value;
+                        _invoiceDateValidationFlag = value;
                         OnPropertyChanged("InvoiceDateValidationFlag");
                     }
                 }
@@ -178,15 +178,15 @@ namespace EvviTo.Core
             /// </summary>
             public double? InvoiceValue
             {
-                get { return wmz; }
+                get { return _invoiceValue; }
                 set
                 {
                     // For a double, null and 0 are different values, so setting 0 on a null amount
                     // raises the event. Nullable.Equals uses double.Equals, which treats NaN as
                     // equal to NaN, so assigning NaN twice raises the event only once.
-                    if (!Nullable.Equals(wmz, value))
+                    if (!Nullable.Equals(_invoiceValue, value))
                     {
-                        wmz = value;
+                        _invoiceValue = value;
                         OnPropertyChanged("InvoiceValue");
                     }
                 }
@@ -197,12 +197,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvoiceValueValidationFlag
             {
-                get { return wna; }
+                get { return _invoiceValueValidationFlag; }
                 set
                 {
-                    if (wna != value)
+                    if (_invoiceValueValidationFlag != value)
                     {
-                        wna = value;
+                        _invoiceValueValidationFlag = value;
                         OnPropertyChanged("InvoiceValueValidationFlag");
                     }
                 }
@@ -212,12 +212,12 @@ namespace EvviTo.Core
             /// </summary>
             public string POS
             {
-                get { return wnb; }
+                get { return _pOS; }
                 set
                 {
-                    if (!string.Equals(wnb, value, StringComparison.Ordinal))
+                    if (!string.Equals(_pOS, value, StringComparison.Ordinal))
                     {
-                        wnb = value;
+                        _pOS = value;
                         OnPropertyChanged("POS");
                     }
                 }
@@ -228,12 +228,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int POSValidationFlag
             {
-                get { return wnc; }
+                get { return _pOSValidationFlag; }
                 set
                 {
-                    if (wnc != value)
+                    if (_pOSValidationFlag != value)
                     {
-                        wnc = value;
+                        _pOSValidationFlag = value;
                         OnPropertyChanged("POSValidationFlag");
                     }
                 }
@@ -243,12 +243,12 @@ namespace EvviTo.Core
             /// </summary>
             public string SupplyType
             {
-                get { return wnd; }
+                get { return _supplyType; }
                 set
                 {
-                    if (!string.Equals(wnd, value, StringComparison.Ordinal))
+                    if (!string.Equals(_supplyType, value, StringComparison.Ordinal))
                     {
-                        wnd = value;
+                        _supplyType = value;
                         OnPropertyChanged("SupplyType");
                     }
                 }
@@ -259,12 +259,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int SupplyTypeValidationFlag
             {
-                get { return wne; }
+                get { return _supplyTypeValidationFlag; }
                 set
                 {
-                    if (wne != value)
+                    if (_supplyTypeValidationFlag != value)
                     {
-                        wne = value;
+                        _supplyTypeValidationFlag = value;
                         OnPropertyChanged("SupplyTypeValidationFlag");
                     }
                 }
@@ -275,14 +275,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public int? LineNo
             {
-                get { return wnf; }
+                get { return _lineNo; }
                 set
                 {
                     // Null and 0 are distinct here: null to 0 raises the event, and a null line
                     // number is stored as-is.
-                    if (!Nullable.Equals(wnf, value))
+                    if (!Nullable.Equals(_lineNo, value))
                     {
-                        wnf = value;
+                        _lineNo = value;
                         OnPropertyChanged("LineNo");
                     }
                 }
@@ -293,12 +293,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TaxableValue
             {
-                get { return wng; }
+                get { return _taxableValue; }
                 set
                 {
-                    if (!Nullable.Equals(wng, value))
+                    if (!Nullable.Equals(_taxableValue, value))
                     {
-                        wng = value;
+                        _taxableValue = value;
                         OnPropertyChanged("TaxableValue");
                     }
                 }
@@ -309,12 +309,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int TaxableValueValidationFlag
             {
-                get { return wnh; }
+                get { return _taxableValueValidationFlag; }
                 set
                 {
-                    if (wnh != value)
+                    if (_taxableValueValidationFlag != value)
                     {
-                        wnh = value;
+                        _taxableValueValidationFlag = value;
                         OnPropertyChanged("TaxableValueValidationFlag");
                     }
                 }
@@ -325,12 +325,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Rate
             {
-                get { return wni; }
+                get { return _rate; }
                 set
                 {
-                    if (!Nullable.Equals(wni, value))
+                    if (!Nullable.Equals(_rate, value))
                     {
-                        wni = value;
+                        _rate = value;
                         OnPropertyChanged("Rate");
                     }
                 }
@@ -341,12 +341,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int RateValidationFlag
             {
-                get { return wnj; }
+                get { return _rateValidationFlag; }
                 set
                 {
-                    if (wnj != value)
+                    if (_rateValidationFlag != value)
                     {
-                        wnj = value;
+                        _rateValidationFlag = value;
                         OnPropertyChanged("RateValidationFlag");
                     }
                 }
@@ -357,12 +357,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IGSTAmt
             {
-                get { return wnk; }
+                get { return _iGSTAmt; }
                 set
                 {
-                    if (!Nullable.Equals(wnk, value))
+                    if (!Nullable.Equals(_iGSTAmt, value))
                     {
-                        wnk = value;
+                        _iGSTAmt = value;
                         OnPropertyChanged("IGSTAmt");
                     }
                 }
@@ -373,12 +373,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int IGSTAmtValidationFlag
             {
-                get { return wnl; }
+                get { return _iGSTAmtValidationFlag; }
                 set
                 {
-                    if (wnl != value)
+                    if (_iGSTAmtValidationFlag != value)
                     {
-                        wnl = value;
+                        _iGSTAmtValidationFlag = value;
                         OnPropertyChanged("IGSTAmtValidationFlag");
                     }
                 }
@@ -389,12 +389,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CGSTAmt
             {
-                get { return wnm; }
+                get { return _cGSTAmt; }
                 set
                 {
-                    if (!Nullable.Equals(wnm, value))
+                    if (!Nullable.Equals(_cGSTAmt, value))
                     {
-                        wnm = value;
+                        _cGSTAmt = value;
                         OnPropertyChanged("CGSTAmt");
                     }
                 }
@@ -405,12 +405,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int CGSTAmtValidationFlag
             {
-                get { return wnn; }
+                get { return _cGSTAmtValidationFlag; }
                 set
                 {
-                    if (wnn != value)
+                    if (_cGSTAmtValidationFlag != value)
                     {
-                        wnn = value;
+                        _cGSTAmtValidationFlag = value;
                         OnPropertyChanged("CGSTAmtValidationFlag");
                     }
                 }
@@ -421,12 +421,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SGSTAmt
             {
-                get { return wno; }
+                get { return _sGSTAmt; }
                 set
                 {
-                    if (!Nullable.Equals(wno, value))
+                    if (!Nullable.Equals(_sGSTAmt, value))
                     {
-                        wno = value;
+                        _sGSTAmt = value;
                         OnPropertyChanged("SGSTAmt");
                     }
                 }
@@ -437,12 +437,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int SGSTAmtValidationFlag
             {
-                get { return wnp; }
+                get { return _sGSTAmtValidationFlag; }
                 set
                 {
-                    if (wnp != value)
+                    if (_sGSTAmtValidationFlag != value)
                     {
-                        wnp = value;
+                        _sGSTAmtValidationFlag = value;
                         OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -453,12 +453,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return wnq; }
+                get { return _invCessAmt; }
                 set
                 {
-                    if (!Nullable.Equals(wnq, value))
+                    if (!Nullable.Equals(_invCessAmt, value))
                     {
-                        wnq = value;
+                        _invCessAmt = value;
                         OnPropertyChanged("InvCessAmt");
                     }
                 }
@@ -469,12 +469,12 @@ namespace EvviTo.Core
             [NotMapped]
             public int InvCessAmtValidationFlag
             {
-                get { return wnr; }
+                get { return _invCessAmtValidationFlag; }
                 set
                 {
-                    if (wnr != value)
+                    if (_invCessAmtValidationFlag != value)
                     {
-                        wnr = value;
+                        _invCessAmtValidationFlag = value;
                         OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -502,15 +502,15 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return wnt; }
+                get { return _errorMessage; }
                 set
                 {
                     // Error text and codes use the same ordinal change check as the other strings,
                     // so clearing an error by setting null raises the event only if a value was
                     // present.
-                    if (!string.Equals(wnt, value, StringComparison.Ordinal))
+                    if (!string.Equals(_errorMessage, value, StringComparison.Ordinal))
                     {
-                        wnt = value;
+                        _errorMessage = value;
                         OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -520,12 +520,12 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorCode
             {
-                get { return wnu; }
+                get { return _errorCode; }
                 set
                 {
-                    if (!string.Equals(wnu, value, StringComparison.Ordinal))
+                    if (!string.Equals(_errorCode, value, StringComparison.Ordinal))
                     {
-                        wnu = value;
+                        _errorCode = value;
                         OnPropertyChanged("ErrorCode");
                     }
                 }

@@ -11,21 +11,21 @@ namespace EvviTo.Core
     {
         public partial class CDNurA : System.ComponentModel.INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler wyx;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
-            /// The handlers are kept in wyx rather than in a field-like event, so OnPropertyChanged
-            /// must read wyx. Subscribing and unsubscribing have to go through the same field or
+            /// The handlers are kept in _propertyChanged rather than in a field-like event, so OnPropertyChanged
+            /// must read _propertyChanged. Subscribing and unsubscribing have to go through the same field or
             /// notifications are lost.
             /// </summary>
             public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
             {
                 add
                 {
-                    this.wyx += value;
+                    this._propertyChanged += value;
                 }
                 remove
                 {
-                    this.wyx -= value;
+                    this._propertyChanged -= value;
                 }
             }
 
@@ -692,7 +692,7 @@ namespace EvviTo.Core
                 // Copying the delegate to a local before the null test means a handler removed on
                 // another thread between the test and the call cannot leave the call with a null
                 // delegate.
-                System.ComponentModel.PropertyChangedEventHandler handler = this.wyx;
+                System.ComponentModel.PropertyChangedEventHandler handler = this._propertyChanged;
                 if ((handler != null))
                 {
                     handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));

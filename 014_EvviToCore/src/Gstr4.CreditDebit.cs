@@ -17,42 +17,42 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalAmount
             {
-                get { return wrj; }
+                get { return _totalAmount; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and compares doubles with
                     // double.Equals, so NaN matches NaN. Assigning the same amount again,
                     // including null or NaN, raises no notification.
-                    if (Nullable.Equals(wrj, value))
+                    if (Nullable.Equals(_totalAmount, value))
                         return;
                     // The field is stored before the event is raised, so handlers that read
                     // TotalAmount back see the new value. The string passed must match the
                     // property name exactly, or bound views will not refresh.
-                    wrj = value; OnPropertyChanged("TotalAmount");
+                    _totalAmount = value; OnPropertyChanged("TotalAmount");
                 }
             }
 
             public string ErrorMessage
             {
-                get { return wrk; }
+                get { return _errorMessage; }
                 set
                 {
                     // The ordinal comparison is case-sensitive, and null is not equal to an empty
                     // string. Either difference counts as a change and raises a notification.
-                    if (string.Equals(wrk, value, StringComparison.Ordinal))
+                    if (string.Equals(_errorMessage, value, StringComparison.Ordinal))
                         return;
-                    wrk = value; OnPropertyChanged("ErrorMessage");
+                    _errorMessage = value; OnPropertyChanged("ErrorMessage");
                 }
             }
 
             public string ErrorCode
             {
-                get { return wrl; }
+                get { return _errorCode; }
                 set
                 {
-                    if (string.Equals(wrl, value, StringComparison.Ordinal))
+                    if (string.Equals(_errorCode, value, StringComparison.Ordinal))
                         return;
-                    wrl = value; OnPropertyChanged("ErrorCode");
+                    _errorCode = value; OnPropertyChanged("ErrorCode");
                 }
             }
 
@@ -63,8 +63,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { wrm += value; }
-                remove { wrm -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -75,7 +75,7 @@ namespace EvviTo.Core
             {
                 // The handler is copied into a local first, so a subscriber that unsubscribes
                 // between the null check and the call cannot leave a null delegate to invoke.
-                PropertyChangedEventHandler handler = wrm;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                     handler((object)this, new PropertyChangedEventArgs(propertyName));
             }

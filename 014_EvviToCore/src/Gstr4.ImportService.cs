@@ -8,7 +8,7 @@ namespace EvviTo.Core
 	{
 		public partial class B2BUrA : INotifyPropertyChanged
 		{
-		    [System.NonSerialized] private PropertyChangedEventHandler wpg;
+		    [System.NonSerialized] private PropertyChangedEventHandler _propertyChanged;
 			/// <summary>
 			/// Same nullable-amount rule as the other records: DefaultValue does not assign 0, so a
 			/// new instance holds null here.
@@ -84,13 +84,13 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    System.ComponentModel.PropertyChangedEventHandler propertyChangedEventHandler = this.wpg;
+                    System.ComponentModel.PropertyChangedEventHandler propertyChangedEventHandler = this._propertyChanged;
                     System.ComponentModel.PropertyChangedEventHandler value2;
                     do
                     {
                         value2 = propertyChangedEventHandler;
                         System.ComponentModel.PropertyChangedEventHandler value3 = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Combine(value2, value);
-                        propertyChangedEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.wpg, value3, value2);
+                        propertyChangedEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this._propertyChanged, value3, value2);
                     }
                     while (propertyChangedEventHandler != value2);
                 }
@@ -98,13 +98,13 @@ namespace EvviTo.Core
                 // the last one sets it to null, which is why OnPropertyChanged checks for null.
                 remove
                 {
-                    System.ComponentModel.PropertyChangedEventHandler propertyChangedEventHandler = this.wpg;
+                    System.ComponentModel.PropertyChangedEventHandler propertyChangedEventHandler = this._propertyChanged;
                     System.ComponentModel.PropertyChangedEventHandler value2;
                     do
                     {
                         value2 = propertyChangedEventHandler;
                         System.ComponentModel.PropertyChangedEventHandler value3 = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(value2, value);
-                        propertyChangedEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this.wpg, value3, value2);
+                        propertyChangedEventHandler = System.Threading.Interlocked.CompareExchange<System.ComponentModel.PropertyChangedEventHandler>(ref this._propertyChanged, value3, value2);
                     }
                     while (propertyChangedEventHandler != value2);
                 }
@@ -119,7 +119,7 @@ namespace EvviTo.Core
 				// The handler is copied to a local first. If another thread unsubscribes the last
 				// listener between the null check and the call, the local copy is still invoked,
 				// and no null reference is thrown.
-				System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.wpg;
+				System.ComponentModel.PropertyChangedEventHandler propertyChanged = this._propertyChanged;
 				if (propertyChanged != null)
 				{
 					propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
@@ -1275,7 +1275,7 @@ namespace EvviTo.Core
             /// starts with no subscribers.
             /// </summary>
             [System.NonSerialized]
-            private System.ComponentModel.PropertyChangedEventHandler wrm;
+            private System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Backing fields for the persisted and validation properties above. Each setter writes
             /// its own field and raises the matching property name.
@@ -1307,9 +1307,9 @@ namespace EvviTo.Core
             private int igstAmtValidationFlag;
             private System.Nullable<double> invCessAmt;
             private int invCessAmtValidationFlag;
-            private System.Nullable<double> wrj;
-            private string wrk;
-            private string wrl;
+            private System.Nullable<double> _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
 		}
 	}
 }

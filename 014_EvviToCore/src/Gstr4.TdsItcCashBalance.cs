@@ -32,7 +32,7 @@ namespace EvviTo.Core
                     // Subscriptions are added without a lock: the handler list is read, combined
                     // with the new handler, and written back only if no other thread has replaced
                     // it since the read.
-                    PropertyChangedEventHandler current = xer;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     // The loop repeats until no other thread has changed the handler list between
                     // the read and the write, so two concurrent subscriptions cannot overwrite
@@ -47,14 +47,14 @@ namespace EvviTo.Core
                         // CompareExchange writes the combined list only if the field still holds
                         // the list read earlier. It returns what the field held, which becomes the
                         // starting point for a retry.
-                        current = Interlocked.CompareExchange(ref xer, combined, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, combined, previous);
                     } while (current != previous);
                 }
                 remove
                 {
                     // Removal uses the same compare-and-retry pattern as add, so a concurrent add
                     // and remove never lose each other's change.
-                    PropertyChangedEventHandler current = xer;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     do
                     {
@@ -63,7 +63,7 @@ namespace EvviTo.Core
                         // unchanged and the exchange succeeds on the first pass. Removing the last
                         // handler leaves null.
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
-                        current = Interlocked.CompareExchange(ref xer, reduced, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, reduced, previous);
                     } while (current != previous);
                 }
             }
@@ -77,7 +77,7 @@ namespace EvviTo.Core
                 // The handler list is copied to a local before the null check. An unsubscribe on
                 // another thread between the check and the call then cannot turn it into a call on
                 // null.
-                PropertyChangedEventHandler changed = xer;
+                PropertyChangedEventHandler changed = _propertyChanged;
                 if (changed != null)
                 {
                     // Handlers run on the thread that called the setter. Views bound to this
@@ -93,18 +93,18 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SGSTAmt
             {
-                get { return xek; }
+                get { return _sGSTAmt; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal, and a null and a number as
                     // different. Clearing to null therefore raises the event once, and clearing
                     // again raises nothing.
-                    if (Nullable.Equals(xek, value))
+                    if (Nullable.Equals(_sGSTAmt, value))
                     {
                         return;
                     }
 
-                    xek = value;
+                    _sGSTAmt = value;
                     OnPropertyChanged("SGSTAmt");
                 }
             }
@@ -116,17 +116,17 @@ namespace EvviTo.Core
             [NotMapped()]
             public int SGSTAmtValidationFlag
             {
-                get { return xel; }
+                get { return _sGSTAmtValidationFlag; }
                 set
                 {
                     // Setting the same flag value again raises no event, so bound views are not
                     // refreshed for a value that did not change.
-                    if (xel == value)
+                    if (_sGSTAmtValidationFlag == value)
                     {
                         return;
                     }
 
-                    xel = value;
+                    _sGSTAmtValidationFlag = value;
                     OnPropertyChanged("SGSTAmtValidationFlag");
                 }
             }
@@ -134,15 +134,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? InvCessAmt
             {
-                get { return xem; }
+                get { return _invCessAmt; }
                 set
                 {
-                    if (Nullable.Equals(xem, value))
+                    if (Nullable.Equals(_invCessAmt, value))
                     {
                         return;
                     }
 
-                    xem = value;
+                    _invCessAmt = value;
                     OnPropertyChanged("InvCessAmt");
                 }
             }
@@ -150,15 +150,15 @@ namespace EvviTo.Core
             [NotMapped()]
             public int InvCessAmtValidationFlag
             {
-                get { return xen; }
+                get { return _invCessAmtValidationFlag; }
                 set
                 {
-                    if (xen == value)
+                    if (_invCessAmtValidationFlag == value)
                     {
                         return;
                     }
 
-                    xen = value;
+                    _invCessAmtValidationFlag = value;
                     OnPropertyChanged("InvCessAmtValidationFlag");
                 }
             }
@@ -166,15 +166,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalAmount
             {
-                get { return xeo; }
+                get { return _totalAmount; }
                 set
                 {
-                    if (Nullable.Equals(xeo, value))
+                    if (Nullable.Equals(_totalAmount, value))
                     {
                         return;
                     }
 
-                    xeo = value;
+                    _totalAmount = value;
                     OnPropertyChanged("TotalAmount");
                 }
             }
@@ -185,33 +185,33 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return xep; }
+                get { return _errorMessage; }
                 set
                 {
                     // The comparison is ordinal and case-sensitive, so a message that differs only
                     // in letter case counts as a change and raises the event. A null and an empty
                     // message also count as different.
-                    if (string.Equals(xep, value, StringComparison.Ordinal))
+                    if (string.Equals(_errorMessage, value, StringComparison.Ordinal))
                     {
                         return;
                     }
 
-                    xep = value;
+                    _errorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
 
             public string ErrorCode
             {
-                get { return xeq; }
+                get { return _errorCode; }
                 set
                 {
-                    if (string.Equals(xeq, value, StringComparison.Ordinal))
+                    if (string.Equals(_errorCode, value, StringComparison.Ordinal))
                     {
                         return;
                     }
 
-                    xeq = value;
+                    _errorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }

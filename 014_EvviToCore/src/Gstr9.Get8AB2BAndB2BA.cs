@@ -12,20 +12,20 @@ namespace EvviTo.Core
         {
             public partial class B2BInvoices : INotifyPropertyChanged
             {
-                private double? abax;
-                private string abba;
-                private string abbb;
-                private string abbc;
-                private string abbd;
-                private string abbe;
-                private string abbf;
-                private double? abbg;
-                private double? abbh;
-                private double? abbi;
-                private double? abbj;
-                [NonSerialized] private PropertyChangedEventHandler abbk;
-                private double? abav;
-                private double? abaw;
+                private double? _sgstAmount;
+                private string _itcEligible;
+                private string _reasonForNonAccounting;
+                private string _dateOfFilingGstr1Or5OfSupplier;
+                private string _errorMessage;
+                private string _gstr2bPrd;
+                private string _fYAsPer2BPeriod;
+                private double? _actualITCIgst;
+                private double? _actualITCCgst;
+                private double? _actualITCSgst;
+                private double? _actualITCCess;
+                [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+                private double? _igstAmount;
+                private double? _cgstAmount;
                 /// <summary>
                 /// Setters in this class follow one rule. Skip equal values, store the new value,
                 /// then raise PropertyChanged under the property's exact name, which binding code
@@ -53,7 +53,7 @@ namespace EvviTo.Core
                 }
                 
                 /// <summary>
-                /// DefaultValue(0) does not initialise abav. The property reads null until it is
+                /// DefaultValue(0) does not initialise _igstAmount. The property reads null until it is
                 /// set.
                 /// </summary>
                 [DefaultValue(0)]
@@ -61,18 +61,18 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abav;
+                        return  _igstAmount;
                     }
                     set
                     {
                         // Nullable Equals handles a null field without throwing. null-to-null and
                         // NaN-to-NaN count as no change.
-                        if ( abav.Equals(value))
+                        if ( _igstAmount.Equals(value))
                         {
                             return;
                         }
                     
-						abav = value;
+						_igstAmount = value;
                     
 						OnPropertyChanged("IgstAmount");
                     }
@@ -83,16 +83,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abaw;
+                        return  _cgstAmount;
                     }
                     set
                     {
-                        if ( abaw.Equals(value))
+                        if ( _cgstAmount.Equals(value))
                         {
                             return;
                         }
                     
-						abaw = value;
+						_cgstAmount = value;
                     
 						OnPropertyChanged("CgstAmount");
                     }
@@ -103,16 +103,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abax;
+                        return  _sgstAmount;
                     }
                     set
                     {
-                        if ( abax.Equals(value))
+                        if ( _sgstAmount.Equals(value))
                         {
                             return;
                         }
                     
-						abax = value;
+						_sgstAmount = value;
                     
 						OnPropertyChanged("SgstAmount");
                     }
@@ -166,16 +166,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abba;
+                        return  _itcEligible;
                     }
                     set
                     {
-                        if ( String.Equals(abba, value))
+                        if ( String.Equals(_itcEligible, value))
                         {
                             return;
                         }
                     
-						abba = value;
+						_itcEligible = value;
                     
 						OnPropertyChanged("ItcEligible");
                     }
@@ -185,16 +185,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbb;
+                        return  _reasonForNonAccounting;
                     }
                     set
                     {
-                        if ( String.Equals(abbb, value))
+                        if ( String.Equals(_reasonForNonAccounting, value))
                         {
                             return;
                         }
                     
-						abbb = value;
+						_reasonForNonAccounting = value;
                     
 						OnPropertyChanged("ReasonForNonAccounting");
                     }
@@ -204,16 +204,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbc;
+                        return  _dateOfFilingGstr1Or5OfSupplier;
                     }
                     set
                     {
-                        if ( String.Equals(abbc, value))
+                        if ( String.Equals(_dateOfFilingGstr1Or5OfSupplier, value))
                         {
                             return;
                         }
                     
-						abbc = value;
+						_dateOfFilingGstr1Or5OfSupplier = value;
                     
 						OnPropertyChanged("DateOfFilingGstr1Or5OfSupplier");
                     }
@@ -227,16 +227,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbd;
+                        return  _errorMessage;
                     }
                     set
                     {
-                        if ( String.Equals(abbd, value))
+                        if ( String.Equals(_errorMessage, value))
                         {
                             return;
                         }
                     
-						abbd = value;
+						_errorMessage = value;
                     
 						OnPropertyChanged("ErrorMessage");
                     }
@@ -246,16 +246,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbe;
+                        return  _gstr2bPrd;
                     }
                     set
                     {
-                        if ( String.Equals(abbe, value))
+                        if ( String.Equals(_gstr2bPrd, value))
                         {
                             return;
                         }
                     
-						abbe = value;
+						_gstr2bPrd = value;
                     
 						OnPropertyChanged("Gstr2bPrd");
                     }
@@ -269,16 +269,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbf;
+                        return  _fYAsPer2BPeriod;
                     }
                     set
                     {
-                        if ( String.Equals(abbf, value))
+                        if ( String.Equals(_fYAsPer2BPeriod, value))
                         {
                             return;
                         }
                     
-						abbf = value;
+						_fYAsPer2BPeriod = value;
                     
 						OnPropertyChanged("FYAsPer2BPeriod");
                     }
@@ -289,16 +289,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbg;
+                        return  _actualITCIgst;
                     }
                     set
                     {
-                        if ( abbg.Equals(value))
+                        if ( _actualITCIgst.Equals(value))
                         {
                             return;
                         }
                     
-						abbg = value;
+						_actualITCIgst = value;
                     
 						OnPropertyChanged("ActualITCIgst");
                     }
@@ -309,16 +309,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbh;
+                        return  _actualITCCgst;
                     }
                     set
                     {
-                        if ( abbh.Equals(value))
+                        if ( _actualITCCgst.Equals(value))
                         {
                             return;
                         }
                     
-						abbh = value;
+						_actualITCCgst = value;
                     
 						OnPropertyChanged("ActualITCCgst");
                     }
@@ -329,16 +329,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbi;
+                        return  _actualITCSgst;
                     }
                     set
                     {
-                        if ( abbi.Equals(value))
+                        if ( _actualITCSgst.Equals(value))
                         {
                             return;
                         }
                     
-						abbi = value;
+						_actualITCSgst = value;
                     
 						OnPropertyChanged("ActualITCSgst");
                     }
@@ -349,16 +349,16 @@ namespace EvviTo.Core
                 {
                     get
                     { 
-                        return  abbj;
+                        return  _actualITCCess;
                     }
                     set
                     {
-                        if ( abbj.Equals(value))
+                        if ( _actualITCCess.Equals(value))
                         {
                             return;
                         }
                     
-						abbj = value;
+						_actualITCCess = value;
                     
 						OnPropertyChanged("ActualITCCess");
                     }
@@ -368,18 +368,18 @@ namespace EvviTo.Core
                 #region INotifyPropertyChanged Implementation
 
                 /// <summary>
-                /// Subscriptions are routed to abbk, which is the delegate OnPropertyChanged reads.
+                /// Subscriptions are routed to _propertyChanged, which is the delegate OnPropertyChanged reads.
                 /// Adding or removing null leaves the list unchanged.
                 /// </summary>
                 public event PropertyChangedEventHandler PropertyChanged
                 {
                     add
                     {
-                        abbk += value;
+                        _propertyChanged += value;
                     }
                     remove
                     {
-                        abbk -= value;
+                        _propertyChanged -= value;
                     }
                 }
 
@@ -391,7 +391,7 @@ namespace EvviTo.Core
                 {
                     // Take a local copy so a subscriber that unsubscribes during the check cannot
                     // cause a null call.
-                    PropertyChangedEventHandler handler = abbk;
+                    PropertyChangedEventHandler handler = _propertyChanged;
                     if (handler != null)
                     {
                         handler(this, new PropertyChangedEventArgs(propertyName));

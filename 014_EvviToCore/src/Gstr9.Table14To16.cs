@@ -16,83 +16,83 @@ namespace EvviTo.Core
             /// </summary>
             public double? IgstDifference
             {
-                get { return aasr; }
+                get { return _igstDifference; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null versus a value as
                     // unequal, so clearing an already empty amount raises no event. Every setter
                     // in these classes returns before assigning when the value is unchanged, so
                     // listeners only ever hear of real changes.
-                    if (Nullable.Equals(aasr, value)) return;
-                    aasr = value;
+                    if (Nullable.Equals(_igstDifference, value)) return;
+                    _igstDifference = value;
                     OnPropertyChanged();
                 }
             }
 
             public double? CgstDifference
             {
-                get { return aass; }
+                get { return _cgstDifference; }
                 set
                 {
-                    if (Nullable.Equals(aass, value)) return;
-                    aass = value;
+                    if (Nullable.Equals(_cgstDifference, value)) return;
+                    _cgstDifference = value;
                     OnPropertyChanged();
                 }
             }
 
             public double? SgstDifference
             {
-              get { return aast; }
+              get { return _sgstDifference; }
                 set
                 {
-                    if (Nullable.Equals(aast, value)) return;
-                    aast = value;
+                    if (Nullable.Equals(_sgstDifference, value)) return;
+                    _sgstDifference = value;
                     OnPropertyChanged();
                 }
             }
 
             public double? CessDifference
             {
-                get { return aasu; }
+                get { return _cessDifference; }
                 set
                 {
-                    if (Nullable.Equals(aasu, value)) return;
-                    aasu = value;
+                    if (Nullable.Equals(_cessDifference, value)) return;
+                    _cessDifference = value;
                     OnPropertyChanged();
                 }
             }
 
             public double? InterestDifference
             {
-                get { return aasv; }
+                get { return _interestDifference; }
                 set
                 {
-                    if (Nullable.Equals(aasv, value)) return;
-                    aasv = value;
+                    if (Nullable.Equals(_interestDifference, value)) return;
+                    _interestDifference = value;
                     OnPropertyChanged();
                 }
             }
 
             public string ErrorMessage
             {
-                get { return aasw; }
+                get { return _errorMessage; }
                 set
                 {
                     // The ordinal comparison is case-sensitive, so changing "e01" to "E01" counts
                     // as a change and raises the event, while null to null does not.
-                    if (string.Equals(aasw, value, StringComparison.Ordinal)) return;
-                    aasw = value;
+                    if (string.Equals(_errorMessage, value, StringComparison.Ordinal)) return;
+                    _errorMessage = value;
                     OnPropertyChanged();
                 }
             }
 
             public string ErrorCode
             {
-                get { return aasx; }
+                get { return _errorCode; }
                 set
                 {
-                    if (string.Equals(aasx, value, StringComparison.Ordinal)) return;
-                    aasx = value;
+                    if (string.Equals(_errorCode, value, StringComparison.Ordinal)) return;
+                    _errorCode = value;
                     OnPropertyChanged();
                 }
             }
@@ -103,8 +103,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { aasy += value; }
-                remove { aasy -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -113,7 +113,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             {
-                var handler = aasy;
+                var handler = _propertyChanged;
                 if (handler != null)
                 {
                     // The property name comes from CallerMemberName, so a setter calling this with

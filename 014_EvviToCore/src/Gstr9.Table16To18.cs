@@ -11,18 +11,18 @@ namespace EvviTo.Core
     {
         public partial class Table16SuppRecFromCompositionTaxPayerDeemedSupplyEtc : INotifyPropertyChanged
         {
-            private double? aauv;
-            private double? aauw;
-            private double? aaux;
-            private double? aauy;
-            private double? aauz;
-            private double? aava;
+            private double? _compositionSupplyTaxableValue;
+            private double? _deemedSupplyTaxableValue;
+            private double? _deemedSupplyCgst;
+            private double? _deemedSupplySgst;
+            private double? _deemedSupplyIgst;
+            private double? _deemedSupplyCess;
             private Int32 aaur;
-            private double? aavb;
-            private double? aavc;
-            private double? aavd;
-            private double? aave;
-            private double? aavf;
+            private double? _goodsSentNotReturnedTaxableValue;
+            private double? _goodsSentNotReturnedCgst;
+            private double? _goodsSentNotReturnedSgst;
+            private double? _goodsSentNotReturnedIgst;
+            private double? _goodsSentNotReturnedCess;
             [NonSerialized] private PropertyChangedEventHandler aavi;
             private Int32 aaus;
             /// <summary>
@@ -129,7 +129,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aauv;
+                    return _compositionSupplyTaxableValue;
                 }
 
                 set
@@ -137,12 +137,12 @@ namespace EvviTo.Core
                     // Nullable.Equals treats two nulls as equal and null as different from 0.
                     // Setting 0 over null therefore raises the event. double.Equals also treats
                     // NaN as equal to NaN, so writing NaN again raises nothing.
-                    if (Nullable.Equals(aauv, value))
+                    if (Nullable.Equals(_compositionSupplyTaxableValue, value))
                     {
                         return;
                     }
 
-                    aauv = value;
+                    _compositionSupplyTaxableValue = value;
                     OnPropertyChanged("CompositionSupplyTaxableValue");
                 }
             }
@@ -152,17 +152,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aauw;
+                    return _deemedSupplyTaxableValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aauw, value))
+                    if (Nullable.Equals(_deemedSupplyTaxableValue, value))
                     {
                         return;
                     }
 
-                    aauw = value;
+                    _deemedSupplyTaxableValue = value;
                     OnPropertyChanged("DeemedSupplyTaxableValue");
                 }
             }
@@ -172,17 +172,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aaux;
+                    return _deemedSupplyCgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aaux, value))
+                    if (Nullable.Equals(_deemedSupplyCgst, value))
                     {
                         return;
                     }
 
-                    aaux = value;
+                    _deemedSupplyCgst = value;
                     OnPropertyChanged("DeemedSupplyCgst");
                 }
             }
@@ -192,17 +192,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aauy;
+                    return _deemedSupplySgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aauy, value))
+                    if (Nullable.Equals(_deemedSupplySgst, value))
                     {
                         return;
                     }
 
-                    aauy = value;
+                    _deemedSupplySgst = value;
                     OnPropertyChanged("DeemedSupplySgst");
                 }
             }
@@ -212,17 +212,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aauz;
+                    return _deemedSupplyIgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aauz, value))
+                    if (Nullable.Equals(_deemedSupplyIgst, value))
                     {
                         return;
                     }
 
-                    aauz = value;
+                    _deemedSupplyIgst = value;
                     OnPropertyChanged("DeemedSupplyIgst");
                 }
             }
@@ -232,17 +232,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aava;
+                    return _deemedSupplyCess;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aava, value))
+                    if (Nullable.Equals(_deemedSupplyCess, value))
                     {
                         return;
                     }
 
-                    aava = value;
+                    _deemedSupplyCess = value;
                     OnPropertyChanged("DeemedSupplyCess");
                 }
             }
@@ -252,17 +252,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aavb;
+                    return _goodsSentNotReturnedTaxableValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aavb, value))
+                    if (Nullable.Equals(_goodsSentNotReturnedTaxableValue, value))
                     {
                         return;
                     }
 
-                    aavb = value;
+                    _goodsSentNotReturnedTaxableValue = value;
                     OnPropertyChanged("GoodsSentNotReturnedTaxableValue");
                 }
             }
@@ -272,17 +272,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aavc;
+                    return _goodsSentNotReturnedCgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aavc, value))
+                    if (Nullable.Equals(_goodsSentNotReturnedCgst, value))
                     {
                         return;
                     }
 
-                    aavc = value;
+                    _goodsSentNotReturnedCgst = value;
                     OnPropertyChanged("GoodsSentNotReturnedCgst");
                 }
             }
@@ -292,17 +292,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aavd;
+                    return _goodsSentNotReturnedSgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aavd, value))
+                    if (Nullable.Equals(_goodsSentNotReturnedSgst, value))
                     {
                         return;
                     }
 
-                    aavd = value;
+                    _goodsSentNotReturnedSgst = value;
                     OnPropertyChanged("GoodsSentNotReturnedSgst");
                 }
             }
@@ -312,17 +312,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aave;
+                    return _goodsSentNotReturnedIgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aave, value))
+                    if (Nullable.Equals(_goodsSentNotReturnedIgst, value))
                     {
                         return;
                     }
 
-                    aave = value;
+                    _goodsSentNotReturnedIgst = value;
                     OnPropertyChanged("GoodsSentNotReturnedIgst");
                 }
             }
@@ -332,17 +332,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return aavf;
+                    return _goodsSentNotReturnedCess;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(aavf, value))
+                    if (Nullable.Equals(_goodsSentNotReturnedCess, value))
                     {
                         return;
                     }
 
-                    aavf = value;
+                    _goodsSentNotReturnedCess = value;
                     OnPropertyChanged("GoodsSentNotReturnedCess");
                 }
             }

@@ -14,64 +14,64 @@ namespace EvviTo.Core
 
         public partial class Table4DetailsOfAdvInOutDuringFyTaxPayable : INotifyPropertyChanged
         {
-            private double? aaed;
-            private double? aaeg;
-            private double? aaeh;
-            private double? aaei;
-            private double? aaej;
-            private double? aaek;
+            private double? _deemedExportSgst;
+            private double? _advTaxTaxableValue;
+            private double? _advTaxCgst;
+            private double? _advTaxSgst;
+            private double? _advTaxIgst;
+            private double? _advTaxCess;
             private double? aael;
-            private double? aaem;
-            private double? aaen;
-            private double? aaeo;
-            private double? aaep;
-            private double? aady;
-            private double? aaeq;
-            private double? aaer;
-            private double? aaes;
-            private double? aaet;
-            private double? aaeu;
+            private double? _reverseChargCgst;
+            private double? _reverseChargSgst;
+            private double? _reverseChargIgst;
+            private double? _reverseChargCess;
+            private double? _sezTaxableValue;
+            private double? _ecomTaxableValue;
+            private double? _ecomCgst;
+            private double? _ecomSgst;
+            private double? _ecomIgst;
+            private double? _ecomCess;
             private double? aaev;
-            private double? aaew;
-            private double? aaex;
-            private double? aaey;
-            private double? aaez;
-            private double? aafa;
-            private double? aafb;
-            private double? aafc;
-            private double? aafd;
-            private double? aafe;
-            private double? aaff;
-            private double? aadz;
-            private double? aafg;
-            private double? aafh;
-            private double? aafi;
-            private double? aafj;
-            private double? aafk;
-            private double? aafl;
-            private double? aafm;
-            private double? aafn;
-            private double? aafo;
-            private double? aafp;
-            private double? aafq;
-            private double? aafr;
-            private double? aaea;
-            private double? aafs;
-            private double? aaft;
-            private double? aafu;
-            private double? aafv;
-            private double? aafw;
-            private double? aafx;
-            private double? aafy;
-            private double? aafz;
-            private double? aaga;
-            private double? aagb;
-            private double? aagc;
-            private double? aagd;
-            private string aage;
-            private string aagf;
-            [NonSerialized] private PropertyChangedEventHandler aagg;
-            private double? aaec;
+            private double? _subTotalAtoGCgst;
+            private double? _subTotalAtoGSgst;
+            private double? _subTotalAtoGIgst;
+            private double? _subTotalAtoGCess;
+            private double? _creditNoteTaxableValue;
+            private double? _creditNoteCgst;
+            private double? _creditNoteSgst;
+            private double? _creditNoteIgst;
+            private double? _creditNoteCess;
+            private double? _debitNoteTaxableValue;
+            private double? _sezIgst;
+            private double? _debitNoteCgst;
+            private double? _debitNoteSgst;
+            private double? _debitNoteIgst;
+            private double? _debitNoteCess;
+            private double? _positiveAmendmentTaxableValue;
+            private double? _positiveAmendmentCgst;
+            private double? _positiveAmendmentSgst;
+            private double? _positiveAmendmentIgst;
+            private double? _positiveAmendmentCess;
+            private double? _negativeAmendmentTaxableValue;
+            private double? _negativeAmendmentCgst;
+            private double? _negativeAmendmentSgst;
+            private double? _sezCess;
+            private double? _negativeAmendmentIgst;
+            private double? _negativeAmendmentCess;
+            private double? _subTotalItoLTaxableValue;
+            private double? _subTotalItoLCgst;
+            private double? _subTotalItoLSgst;
+            private double? _subTotalItoLIgst;
+            private double? _subTotalItoLCess;
+            private double? _totalSuppliesAndAdvanceTaxableValue;
+            private double? _totalSuppliesAndAdvanceCgst;
+            private double? _totalSuppliesAndAdvanceSgst;
+            private double? _totalSuppliesAndAdvanceIgst;
+            private double? _totalSuppliesAndAdvanceCess;
+            private string _errorMessage;
+            private string _errorCode;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private double? _deemedExportCgst;
 
             /// <summary>
             /// DefaultValue is only metadata read by designers and serializers. It does not
@@ -82,7 +82,7 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SezTaxableValue
             {
-                get { return aady; }
+                get { return _sezTaxableValue; }
                 set
                 {
                     // Object.Equals boxes both nullable values. Two nulls count as equal, and null
@@ -90,11 +90,11 @@ namespace EvviTo.Core
                     // as equal to -0.0, so neither case raises an event. Any other difference
                     // raises one, even one as small as 5 against 5.0000001. Setting the same value
                     // again raises nothing, which stops feedback loops with two-way bindings.
-                    if (System.Object.Equals(aady, value))
+                    if (System.Object.Equals(_sezTaxableValue, value))
                         return;
                     // The field is assigned before the event is raised, so a handler reading the
                     // property already sees the new value.
-                    aady = value;
+                    _sezTaxableValue = value;
                     // The name string has to stay in step with the property name if the property
                     // is renamed. Listeners match on this text.
                     OnPropertyChanged("SezTaxableValue");
@@ -104,14 +104,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SezIgst
             {
-                get { return aadz; }
+                get { return _sezIgst; }
                 set
                 {
                     // Same equality rule as SezTaxableValue: no event for equal values, nulls or
                     // NaN.
-                    if (System.Object.Equals(aadz, value))
+                    if (System.Object.Equals(_sezIgst, value))
                         return;
-                    aadz = value;
+                    _sezIgst = value;
                     OnPropertyChanged("SezIgst");
                 }
             }
@@ -119,14 +119,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SezCess
             {
-                get { return aaea; }
+                get { return _sezCess; }
                 set
                 {
                     // Same rule; a zero replacing null still notifies, since null and 0 are not
                     // equal.
-                    if (System.Object.Equals(aaea, value))
+                    if (System.Object.Equals(_sezCess, value))
                         return;
-                    aaea = value;
+                    _sezCess = value;
                     OnPropertyChanged("SezCess");
                 }
             }
@@ -147,12 +147,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeemedExportCgst
             {
-                get { return aaec; }
+                get { return _deemedExportCgst; }
                 set
                 {
-                    if (System.Object.Equals(aaec, value))
+                    if (System.Object.Equals(_deemedExportCgst, value))
                         return;
-                    aaec = value;
+                    _deemedExportCgst = value;
                     OnPropertyChanged("DeemedExportCgst");
                 }
             }
@@ -160,12 +160,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DeemedExportSgst
             {
-                get { return aaed; }
+                get { return _deemedExportSgst; }
                 set
                 {
-                    if (System.Object.Equals(aaed, value))
+                    if (System.Object.Equals(_deemedExportSgst, value))
                         return;
-                    aaed = value;
+                    _deemedExportSgst = value;
                     OnPropertyChanged("DeemedExportSgst");
                 }
             }
@@ -199,12 +199,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? AdvTaxTaxableValue
             {
-                get { return aaeg; }
+                get { return _advTaxTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aaeg, value))
+                    if (System.Object.Equals(_advTaxTaxableValue, value))
                         return;
-                    aaeg = value;
+                    _advTaxTaxableValue = value;
                     OnPropertyChanged("AdvTaxTaxableValue");
                 }
             }
@@ -212,12 +212,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? AdvTaxCgst
             {
-                get { return aaeh; }
+                get { return _advTaxCgst; }
                 set
                 {
-                    if (System.Object.Equals(aaeh, value))
+                    if (System.Object.Equals(_advTaxCgst, value))
                         return;
-                    aaeh = value;
+                    _advTaxCgst = value;
                     OnPropertyChanged("AdvTaxCgst");
                 }
             }
@@ -225,12 +225,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? AdvTaxSgst
             {
-                get { return aaei; }
+                get { return _advTaxSgst; }
                 set
                 {
-                    if (System.Object.Equals(aaei, value))
+                    if (System.Object.Equals(_advTaxSgst, value))
                         return;
-                    aaei = value;
+                    _advTaxSgst = value;
                     OnPropertyChanged("AdvTaxSgst");
                 }
             }
@@ -238,12 +238,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? AdvTaxIgst
             {
-                get { return aaej; }
+                get { return _advTaxIgst; }
                 set
                 {
-                    if (System.Object.Equals(aaej, value))
+                    if (System.Object.Equals(_advTaxIgst, value))
                         return;
-                    aaej = value;
+                    _advTaxIgst = value;
                     OnPropertyChanged("AdvTaxIgst");
                 }
             }
@@ -251,12 +251,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? AdvTaxCess
             {
-                get { return aaek; }
+                get { return _advTaxCess; }
                 set
                 {
-                    if (System.Object.Equals(aaek, value))
+                    if (System.Object.Equals(_advTaxCess, value))
                         return;
-                    aaek = value;
+                    _advTaxCess = value;
                     OnPropertyChanged("AdvTaxCess");
                 }
             }
@@ -277,12 +277,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ReverseChargCgst
             {
-                get { return aaem; }
+                get { return _reverseChargCgst; }
                 set
                 {
-                    if (System.Object.Equals(aaem, value))
+                    if (System.Object.Equals(_reverseChargCgst, value))
                         return;
-                    aaem = value;
+                    _reverseChargCgst = value;
                     OnPropertyChanged("ReverseChargCgst");
                 }
             }
@@ -290,12 +290,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ReverseChargSgst
             {
-                get { return aaen; }
+                get { return _reverseChargSgst; }
                 set
                 {
-                    if (System.Object.Equals(aaen, value))
+                    if (System.Object.Equals(_reverseChargSgst, value))
                         return;
-                    aaen = value;
+                    _reverseChargSgst = value;
                     OnPropertyChanged("ReverseChargSgst");
                 }
             }
@@ -303,12 +303,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ReverseChargIgst
             {
-                get { return aaeo; }
+                get { return _reverseChargIgst; }
                 set
                 {
-                    if (System.Object.Equals(aaeo, value))
+                    if (System.Object.Equals(_reverseChargIgst, value))
                         return;
-                    aaeo = value;
+                    _reverseChargIgst = value;
                     OnPropertyChanged("ReverseChargIgst");
                 }
             }
@@ -316,12 +316,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ReverseChargCess
             {
-                get { return aaep; }
+                get { return _reverseChargCess; }
                 set
                 {
-                    if (System.Object.Equals(aaep, value))
+                    if (System.Object.Equals(_reverseChargCess, value))
                         return;
-                    aaep = value;
+                    _reverseChargCess = value;
                     OnPropertyChanged("ReverseChargCess");
                 }
             }
@@ -329,12 +329,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? EcomTaxableValue
             {
-                get { return aaeq; }
+                get { return _ecomTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aaeq, value))
+                    if (System.Object.Equals(_ecomTaxableValue, value))
                         return;
-                    aaeq = value;
+                    _ecomTaxableValue = value;
                     OnPropertyChanged("EcomTaxableValue");
                 }
             }
@@ -342,12 +342,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? EcomCgst
             {
-                get { return aaer; }
+                get { return _ecomCgst; }
                 set
                 {
-                    if (System.Object.Equals(aaer, value))
+                    if (System.Object.Equals(_ecomCgst, value))
                         return;
-                    aaer = value;
+                    _ecomCgst = value;
                     OnPropertyChanged("EcomCgst");
                 }
             }
@@ -355,12 +355,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? EcomSgst
             {
-                get { return aaes; }
+                get { return _ecomSgst; }
                 set
                 {
-                    if (System.Object.Equals(aaes, value))
+                    if (System.Object.Equals(_ecomSgst, value))
                         return;
-                    aaes = value;
+                    _ecomSgst = value;
                     OnPropertyChanged("EcomSgst");
                 }
             }
@@ -368,12 +368,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? EcomIgst
             {
-                get { return aaet; }
+                get { return _ecomIgst; }
                 set
                 {
-                    if (System.Object.Equals(aaet, value))
+                    if (System.Object.Equals(_ecomIgst, value))
                         return;
-                    aaet = value;
+                    _ecomIgst = value;
                     OnPropertyChanged("EcomIgst");
                 }
             }
@@ -381,12 +381,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? EcomCess
             {
-                get { return aaeu; }
+                get { return _ecomCess; }
                 set
                 {
-                    if (System.Object.Equals(aaeu, value))
+                    if (System.Object.Equals(_ecomCess, value))
                         return;
-                    aaeu = value;
+                    _ecomCess = value;
                     OnPropertyChanged("EcomCess");
                 }
             }
@@ -412,12 +412,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalAtoGCgst
             {
-                get { return aaew; }
+                get { return _subTotalAtoGCgst; }
                 set
                 {
-                    if (System.Object.Equals(aaew, value))
+                    if (System.Object.Equals(_subTotalAtoGCgst, value))
                         return;
-                    aaew = value;
+                    _subTotalAtoGCgst = value;
                     OnPropertyChanged("SubTotalAtoGCgst");
                 }
             }
@@ -425,12 +425,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalAtoGSgst
             {
-                get { return aaex; }
+                get { return _subTotalAtoGSgst; }
                 set
                 {
-                    if (System.Object.Equals(aaex, value))
+                    if (System.Object.Equals(_subTotalAtoGSgst, value))
                         return;
-                    aaex = value;
+                    _subTotalAtoGSgst = value;
                     OnPropertyChanged("SubTotalAtoGSgst");
                 }
             }
@@ -438,12 +438,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalAtoGIgst
             {
-                get { return aaey; }
+                get { return _subTotalAtoGIgst; }
                 set
                 {
-                    if (System.Object.Equals(aaey, value))
+                    if (System.Object.Equals(_subTotalAtoGIgst, value))
                         return;
-                    aaey = value;
+                    _subTotalAtoGIgst = value;
                     OnPropertyChanged("SubTotalAtoGIgst");
                 }
             }
@@ -451,12 +451,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalAtoGCess
             {
-                get { return aaez; }
+                get { return _subTotalAtoGCess; }
                 set
                 {
-                    if (System.Object.Equals(aaez, value))
+                    if (System.Object.Equals(_subTotalAtoGCess, value))
                         return;
-                    aaez = value;
+                    _subTotalAtoGCess = value;
                     OnPropertyChanged("SubTotalAtoGCess");
                 }
             }
@@ -468,14 +468,14 @@ namespace EvviTo.Core
             /// </summary>
             public double? CreditNoteTaxableValue
             {
-                get { return aafa; }
+                get { return _creditNoteTaxableValue; }
                 set
                 {
                     // Same rule; a value of null is allowed and notifies when it replaces a
                     // number.
-                    if (System.Object.Equals(aafa, value))
+                    if (System.Object.Equals(_creditNoteTaxableValue, value))
                         return;
-                    aafa = value;
+                    _creditNoteTaxableValue = value;
                     OnPropertyChanged("CreditNoteTaxableValue");
                 }
             }
@@ -483,12 +483,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CreditNoteCgst
             {
-                get { return aafb; }
+                get { return _creditNoteCgst; }
                 set
                 {
-                    if (System.Object.Equals(aafb, value))
+                    if (System.Object.Equals(_creditNoteCgst, value))
                         return;
-                    aafb = value;
+                    _creditNoteCgst = value;
                     OnPropertyChanged("CreditNoteCgst");
                 }
             }
@@ -496,12 +496,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CreditNoteSgst
             {
-                get { return aafc; }
+                get { return _creditNoteSgst; }
                 set
                 {
-                    if (System.Object.Equals(aafc, value))
+                    if (System.Object.Equals(_creditNoteSgst, value))
                         return;
-                    aafc = value;
+                    _creditNoteSgst = value;
                     OnPropertyChanged("CreditNoteSgst");
                 }
             }
@@ -509,12 +509,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CreditNoteIgst
             {
-                get { return aafd; }
+                get { return _creditNoteIgst; }
                 set
                 {
-                    if (System.Object.Equals(aafd, value))
+                    if (System.Object.Equals(_creditNoteIgst, value))
                         return;
-                    aafd = value;
+                    _creditNoteIgst = value;
                     OnPropertyChanged("CreditNoteIgst");
                 }
             }
@@ -522,12 +522,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CreditNoteCess
             {
-                get { return aafe; }
+                get { return _creditNoteCess; }
                 set
                 {
-                    if (System.Object.Equals(aafe, value))
+                    if (System.Object.Equals(_creditNoteCess, value))
                         return;
-                    aafe = value;
+                    _creditNoteCess = value;
                     OnPropertyChanged("CreditNoteCess");
                 }
             }
@@ -535,12 +535,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DebitNoteTaxableValue
             {
-                get { return aaff; }
+                get { return _debitNoteTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aaff, value))
+                    if (System.Object.Equals(_debitNoteTaxableValue, value))
                         return;
-                    aaff = value;
+                    _debitNoteTaxableValue = value;
                     OnPropertyChanged("DebitNoteTaxableValue");
                 }
             }
@@ -548,12 +548,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DebitNoteCgst
             {
-                get { return aafg; }
+                get { return _debitNoteCgst; }
                 set
                 {
-                    if (System.Object.Equals(aafg, value))
+                    if (System.Object.Equals(_debitNoteCgst, value))
                         return;
-                    aafg = value;
+                    _debitNoteCgst = value;
                     OnPropertyChanged("DebitNoteCgst");
                 }
             }
@@ -561,12 +561,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DebitNoteSgst
             {
-                get { return aafh; }
+                get { return _debitNoteSgst; }
                 set
                 {
-                    if (System.Object.Equals(aafh, value))
+                    if (System.Object.Equals(_debitNoteSgst, value))
                         return;
-                    aafh = value;
+                    _debitNoteSgst = value;
                     OnPropertyChanged("DebitNoteSgst");
                 }
             }
@@ -574,12 +574,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DebitNoteIgst
             {
-                get { return aafi; }
+                get { return _debitNoteIgst; }
                 set
                 {
-                    if (System.Object.Equals(aafi, value))
+                    if (System.Object.Equals(_debitNoteIgst, value))
                         return;
-                    aafi = value;
+                    _debitNoteIgst = value;
                     OnPropertyChanged("DebitNoteIgst");
                 }
             }
@@ -587,12 +587,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DebitNoteCess
             {
-                get { return aafj; }
+                get { return _debitNoteCess; }
                 set
                 {
-                    if (System.Object.Equals(aafj, value))
+                    if (System.Object.Equals(_debitNoteCess, value))
                         return;
-                    aafj = value;
+                    _debitNoteCess = value;
                     OnPropertyChanged("DebitNoteCess");
                 }
             }
@@ -600,12 +600,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PositiveAmendmentTaxableValue
             {
-                get { return aafk; }
+                get { return _positiveAmendmentTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aafk, value))
+                    if (System.Object.Equals(_positiveAmendmentTaxableValue, value))
                         return;
-                    aafk = value;
+                    _positiveAmendmentTaxableValue = value;
                     OnPropertyChanged("PositiveAmendmentTaxableValue");
                 }
             }
@@ -613,12 +613,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PositiveAmendmentCgst
             {
-                get { return aafl; }
+                get { return _positiveAmendmentCgst; }
                 set
                 {
-                    if (System.Object.Equals(aafl, value))
+                    if (System.Object.Equals(_positiveAmendmentCgst, value))
                         return;
-                    aafl = value;
+                    _positiveAmendmentCgst = value;
                     OnPropertyChanged("PositiveAmendmentCgst");
                 }
             }
@@ -626,12 +626,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PositiveAmendmentSgst
             {
-                get { return aafm; }
+                get { return _positiveAmendmentSgst; }
                 set
                 {
-                    if (System.Object.Equals(aafm, value))
+                    if (System.Object.Equals(_positiveAmendmentSgst, value))
                         return;
-                    aafm = value;
+                    _positiveAmendmentSgst = value;
                     OnPropertyChanged("PositiveAmendmentSgst");
                 }
             }
@@ -639,12 +639,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PositiveAmendmentIgst
             {
-                get { return aafn; }
+                get { return _positiveAmendmentIgst; }
                 set
                 {
-                    if (System.Object.Equals(aafn, value))
+                    if (System.Object.Equals(_positiveAmendmentIgst, value))
                         return;
-                    aafn = value;
+                    _positiveAmendmentIgst = value;
                     OnPropertyChanged("PositiveAmendmentIgst");
                 }
             }
@@ -652,12 +652,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PositiveAmendmentCess
             {
-                get { return aafo; }
+                get { return _positiveAmendmentCess; }
                 set
                 {
-                    if (System.Object.Equals(aafo, value))
+                    if (System.Object.Equals(_positiveAmendmentCess, value))
                         return;
-                    aafo = value;
+                    _positiveAmendmentCess = value;
                     OnPropertyChanged("PositiveAmendmentCess");
                 }
             }
@@ -665,12 +665,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? NegativeAmendmentTaxableValue
             {
-                get { return aafp; }
+                get { return _negativeAmendmentTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aafp, value))
+                    if (System.Object.Equals(_negativeAmendmentTaxableValue, value))
                         return;
-                    aafp = value;
+                    _negativeAmendmentTaxableValue = value;
                     OnPropertyChanged("NegativeAmendmentTaxableValue");
                 }
             }
@@ -678,12 +678,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? NegativeAmendmentCgst
             {
-                get { return aafq; }
+                get { return _negativeAmendmentCgst; }
                 set
                 {
-                    if (System.Object.Equals(aafq, value))
+                    if (System.Object.Equals(_negativeAmendmentCgst, value))
                         return;
-                    aafq = value;
+                    _negativeAmendmentCgst = value;
                     OnPropertyChanged("NegativeAmendmentCgst");
                 }
             }
@@ -691,12 +691,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? NegativeAmendmentSgst
             {
-                get { return aafr; }
+                get { return _negativeAmendmentSgst; }
                 set
                 {
-                    if (System.Object.Equals(aafr, value))
+                    if (System.Object.Equals(_negativeAmendmentSgst, value))
                         return;
-                    aafr = value;
+                    _negativeAmendmentSgst = value;
                     OnPropertyChanged("NegativeAmendmentSgst");
                 }
             }
@@ -704,12 +704,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? NegativeAmendmentIgst
             {
-                get { return aafs; }
+                get { return _negativeAmendmentIgst; }
                 set
                 {
-                    if (System.Object.Equals(aafs, value))
+                    if (System.Object.Equals(_negativeAmendmentIgst, value))
                         return;
-                    aafs = value;
+                    _negativeAmendmentIgst = value;
                     OnPropertyChanged("NegativeAmendmentIgst");
                 }
             }
@@ -717,12 +717,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? NegativeAmendmentCess
             {
-                get { return aaft; }
+                get { return _negativeAmendmentCess; }
                 set
                 {
-                    if (System.Object.Equals(aaft, value))
+                    if (System.Object.Equals(_negativeAmendmentCess, value))
                         return;
-                    aaft = value;
+                    _negativeAmendmentCess = value;
                     OnPropertyChanged("NegativeAmendmentCess");
                 }
             }
@@ -734,12 +734,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalItoLTaxableValue
             {
-                get { return aafu; }
+                get { return _subTotalItoLTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aafu, value))
+                    if (System.Object.Equals(_subTotalItoLTaxableValue, value))
                         return;
-                    aafu = value;
+                    _subTotalItoLTaxableValue = value;
                     OnPropertyChanged("SubTotalItoLTaxableValue");
                 }
             }
@@ -747,12 +747,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalItoLCgst
             {
-                get { return aafv; }
+                get { return _subTotalItoLCgst; }
                 set
                 {
-                    if (System.Object.Equals(aafv, value))
+                    if (System.Object.Equals(_subTotalItoLCgst, value))
                         return;
-                    aafv = value;
+                    _subTotalItoLCgst = value;
                     OnPropertyChanged("SubTotalItoLCgst");
                 }
             }
@@ -760,12 +760,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalItoLSgst
             {
-                get { return aafw; }
+                get { return _subTotalItoLSgst; }
                 set
                 {
-                    if (System.Object.Equals(aafw, value))
+                    if (System.Object.Equals(_subTotalItoLSgst, value))
                         return;
-                    aafw = value;
+                    _subTotalItoLSgst = value;
                     OnPropertyChanged("SubTotalItoLSgst");
                 }
             }
@@ -773,12 +773,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalItoLIgst
             {
-                get { return aafx; }
+                get { return _subTotalItoLIgst; }
                 set
                 {
-                    if (System.Object.Equals(aafx, value))
+                    if (System.Object.Equals(_subTotalItoLIgst, value))
                         return;
-                    aafx = value;
+                    _subTotalItoLIgst = value;
                     OnPropertyChanged("SubTotalItoLIgst");
                 }
             }
@@ -786,12 +786,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalItoLCess
             {
-                get { return aafy; }
+                get { return _subTotalItoLCess; }
                 set
                 {
-                    if (System.Object.Equals(aafy, value))
+                    if (System.Object.Equals(_subTotalItoLCess, value))
                         return;
-                    aafy = value;
+                    _subTotalItoLCess = value;
                     OnPropertyChanged("SubTotalItoLCess");
                 }
             }
@@ -803,12 +803,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalSuppliesAndAdvanceTaxableValue
             {
-                get { return aafz; }
+                get { return _totalSuppliesAndAdvanceTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aafz, value))
+                    if (System.Object.Equals(_totalSuppliesAndAdvanceTaxableValue, value))
                         return;
-                    aafz = value;
+                    _totalSuppliesAndAdvanceTaxableValue = value;
                     OnPropertyChanged("TotalSuppliesAndAdvanceTaxableValue");
                 }
             }
@@ -816,12 +816,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalSuppliesAndAdvanceCgst
             {
-                get { return aaga; }
+                get { return _totalSuppliesAndAdvanceCgst; }
                 set
                 {
-                    if (System.Object.Equals(aaga, value))
+                    if (System.Object.Equals(_totalSuppliesAndAdvanceCgst, value))
                         return;
-                    aaga = value;
+                    _totalSuppliesAndAdvanceCgst = value;
                     OnPropertyChanged("TotalSuppliesAndAdvanceCgst");
                 }
             }
@@ -829,12 +829,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalSuppliesAndAdvanceSgst
             {
-                get { return aagb; }
+                get { return _totalSuppliesAndAdvanceSgst; }
                 set
                 {
-                    if (System.Object.Equals(aagb, value))
+                    if (System.Object.Equals(_totalSuppliesAndAdvanceSgst, value))
                         return;
-                    aagb = value;
+                    _totalSuppliesAndAdvanceSgst = value;
                     OnPropertyChanged("TotalSuppliesAndAdvanceSgst");
                 }
             }
@@ -842,12 +842,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalSuppliesAndAdvanceIgst
             {
-                get { return aagc; }
+                get { return _totalSuppliesAndAdvanceIgst; }
                 set
                 {
-                    if (System.Object.Equals(aagc, value))
+                    if (System.Object.Equals(_totalSuppliesAndAdvanceIgst, value))
                         return;
-                    aagc = value;
+                    _totalSuppliesAndAdvanceIgst = value;
                     OnPropertyChanged("TotalSuppliesAndAdvanceIgst");
                 }
             }
@@ -855,12 +855,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? TotalSuppliesAndAdvanceCess
             {
-                get { return aagd; }
+                get { return _totalSuppliesAndAdvanceCess; }
                 set
                 {
-                    if (System.Object.Equals(aagd, value))
+                    if (System.Object.Equals(_totalSuppliesAndAdvanceCess, value))
                         return;
-                    aagd = value;
+                    _totalSuppliesAndAdvanceCess = value;
                     OnPropertyChanged("TotalSuppliesAndAdvanceCess");
                 }
             }
@@ -871,15 +871,15 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return aage; }
+                get { return _errorMessage; }
                 set
                 {
                     // Comparison is ordinal, so a change in letter case alone raises an event.
                     // Null and an empty string count as different values, so switching between
                     // them notifies.
-                    if (System.String.Equals(aage, value, System.StringComparison.Ordinal))
+                    if (System.String.Equals(_errorMessage, value, System.StringComparison.Ordinal))
                         return;
-                    aage = value;
+                    _errorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -889,30 +889,30 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorCode
             {
-                get { return aagf; }
+                get { return _errorCode; }
                 set
                 {
-                    if (System.String.Equals(aagf, value, System.StringComparison.Ordinal))
+                    if (System.String.Equals(_errorCode, value, System.StringComparison.Ordinal))
                         return;
-                    aagf = value;
+                    _errorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }
 
             /// <summary>
             /// Subscription is lock-free. Each add or remove builds a new delegate from the
-            /// snapshot and publishes it only if aagg still holds that snapshot. If another thread
-            /// changed aagg in between, CompareExchange returns the newer value and the loop
+            /// snapshot and publishes it only if _propertyChanged still holds that snapshot. If another thread
+            /// changed _propertyChanged in between, CompareExchange returns the newer value and the loop
             /// retries with it. This way no concurrent subscription is lost, and neither thread
             /// needs a lock.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                // Handlers are kept in the single multicast delegate aagg, and every property
+                // Handlers are kept in the single multicast delegate _propertyChanged, and every property
                 // setter raises through it.
                 add
                 {
-                    PropertyChangedEventHandler current = aagg;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler expected;
                     do
                     {
@@ -921,17 +921,17 @@ namespace EvviTo.Core
                         // one. That is why the snapshot stays valid for the comparison below. With
                         // an empty list (null), it simply returns value.
                         PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(expected, value);
-                        // CompareExchange returns what aagg held before the call. The write
+                        // CompareExchange returns what _propertyChanged held before the call. The write
                         // happened only when that equals expected, so the loop ends exactly when
                         // this thread's combined delegate was stored.
-                        current = Interlocked.CompareExchange(ref aagg, combined, expected);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, combined, expected);
                     } while (current != expected);
                 }
                 // Mirrors add. Unsubscribing during a raise does not stop that raise, because it
                 // uses the copy it already took.
                 remove
                 {
-                    PropertyChangedEventHandler current = aagg;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler expected;
                     do
                     {
@@ -940,9 +940,9 @@ namespace EvviTo.Core
                         // added twice needs two removes. Removing a handler that was never added
                         // leaves the list as it was, and removing the last one gives null.
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(expected, value);
-                        // Same retry rule as in add. A lost race means aagg was changed by another
+                        // Same retry rule as in add. A lost race means _propertyChanged was changed by another
                         // thread, so the removal is redone on the newer list.
-                        current = Interlocked.CompareExchange(ref aagg, reduced, expected);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, reduced, expected);
                     } while (current != expected);
                 }
             }
@@ -957,7 +957,7 @@ namespace EvviTo.Core
                 // The handler list is copied to a local before the null check. If another thread
                 // removes the last subscriber between the check and the call, the local still
                 // holds the old delegate, so the call cannot hit null.
-                PropertyChangedEventHandler handler = aagg;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 // Handlers run synchronously on the thread that set the property. An exception in
                 // a handler propagates out of the setter, after the backing field has already been
                 // changed.

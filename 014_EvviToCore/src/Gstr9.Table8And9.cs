@@ -10,13 +10,13 @@ namespace EvviTo.Core
     {
         public partial class Table8OtherItcRelatedInfo : INotifyPropertyChanged
         {
-            private double? aaot;
-            private double? aaou;
-            private double? aaov;
-            private double? aaow;
-            private string aapb;
-            private string aapc;
-            [NonSerialized] private PropertyChangedEventHandler aapd;
+            private double? _importOfGoodsItcNotAvailedCgst;
+            private double? _importOfGoodsItcNotAvailedSgst;
+            private double? _importOfGoodsItcNotAvailedIgst;
+            private double? _importOfGoodsItcNotAvailedCess;
+            private string _errorMessage;
+            private string _errorCode;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Every amount is a nullable double, so null means the figure was never entered and is
             /// kept apart from an entered zero; DefaultValue(0) is only metadata for designers and
@@ -128,12 +128,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcNotAvailedCgst
             {
-                get { return aaot; }
+                get { return _importOfGoodsItcNotAvailedCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaot, value))
+                    if (Nullable.Equals(_importOfGoodsItcNotAvailedCgst, value))
                         return;
-                    aaot = value;
+                    _importOfGoodsItcNotAvailedCgst = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcNotAvailedCgst));
                 }
             }
@@ -141,12 +141,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcNotAvailedSgst
             {
-                get { return aaou; }
+                get { return _importOfGoodsItcNotAvailedSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaou, value))
+                    if (Nullable.Equals(_importOfGoodsItcNotAvailedSgst, value))
                         return;
-                    aaou = value;
+                    _importOfGoodsItcNotAvailedSgst = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcNotAvailedSgst));
                 }
             }
@@ -154,12 +154,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcNotAvailedIgst
             {
-                get { return aaov; }
+                get { return _importOfGoodsItcNotAvailedIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaov, value))
+                    if (Nullable.Equals(_importOfGoodsItcNotAvailedIgst, value))
                         return;
-                    aaov = value;
+                    _importOfGoodsItcNotAvailedIgst = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcNotAvailedIgst));
                 }
             }
@@ -167,12 +167,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsItcNotAvailedCess
             {
-                get { return aaow; }
+                get { return _importOfGoodsItcNotAvailedCess; }
                 set
                 {
-                    if (Nullable.Equals(aaow, value))
+                    if (Nullable.Equals(_importOfGoodsItcNotAvailedCess, value))
                         return;
-                    aaow = value;
+                    _importOfGoodsItcNotAvailedCess = value;
                     OnPropertyChanged(nameof(ImportOfGoodsItcNotAvailedCess));
                 }
             }
@@ -240,12 +240,12 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return aapb; }
+                get { return _errorMessage; }
                 set
                 {
-                    if (aapb == value)
+                    if (_errorMessage == value)
                         return;
-                    aapb = value;
+                    _errorMessage = value;
                     OnPropertyChanged(nameof(ErrorMessage));
                 }
             }
@@ -256,12 +256,12 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorCode
             {
-                get { return aapc; }
+                get { return _errorCode; }
                 set
                 {
-                    if (aapc == value)
+                    if (_errorCode == value)
                         return;
-                    aapc = value;
+                    _errorCode = value;
                     OnPropertyChanged(nameof(ErrorCode));
                 }
             }
@@ -275,7 +275,7 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    PropertyChangedEventHandler current = aapd;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     do
                     {
@@ -284,14 +284,14 @@ namespace EvviTo.Core
                         // CompareExchange returns the value it found; when that equals the value
                         // the combined delegate was built from, the write took effect and the loop
                         // ends.
-                        current = Interlocked.CompareExchange(ref aapd, combined, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, combined, previous);
                     } while (current != previous);
                 }
                 // Unsubscribing uses the same retry loop as add, so removal and addition can run
                 // on different threads without either one dropping the other's change.
                 remove
                 {
-                    PropertyChangedEventHandler current = aapd;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     do
                     {
@@ -300,7 +300,7 @@ namespace EvviTo.Core
                         // unchanged, and removing the last handler yields null, so the field can
                         // hold null after this.
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
-                        current = Interlocked.CompareExchange(ref aapd, reduced, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, reduced, previous);
                     } while (current != previous);
                 }
             }
@@ -314,7 +314,7 @@ namespace EvviTo.Core
             {
                 // The handler is copied to a local first so a concurrent unsubscribe that sets the
                 // field to null between the check and the call cannot cause a null dereference.
-                PropertyChangedEventHandler handler = aapd;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 // With no subscribers nothing is raised, which is the normal case for an object
                 // built by the data layer before any screen binds to it.
                 if (handler != null)
@@ -367,21 +367,21 @@ namespace EvviTo.Core
             private double? lateFeesTotalTaxPaid;
             private double? lateFeesDifference;
             private double? penaltyPayable;
-            private double? aaqp;
-            private double? aaqq;
-            private double? aaqr;
-            private double? aaqs;
-            private double? aaqt;
-            private double? aaqu;
-            private double? aaqv;
-            private string aaqw;
-            private string aaqx;
+            private double? _penaltyPaidByCash;
+            private double? _penaltyTotalTaxPaid;
+            private double? _penaltyDifference;
+            private double? _otherPayable;
+            private double? _otherPaidByCash;
+            private double? _otherTotalTaxPaid;
+            private double? _otherDifference;
+            private string _errorMessage;
+            private string _errorCode;
             /// <summary>
             /// The handler list is excluded from serialization so subscribers such as screens are
             /// not carried along when the record is serialized.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler aaqy;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             /// Primary key of the Table 9 row; assigning the same key again raises no notification.

@@ -18,16 +18,16 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PenaltyPaidByCash
             {
-                get { return aaqp; }
+                get { return _penaltyPaidByCash; }
                 set
                 {
                     // Nullable.Equals treats null and 0 as different values. Assigning 0 over null
                     // raises PropertyChanged, and assigning null over 0 does too. Assigning the
                     // current value again raises nothing. Double.Equals counts NaN as equal to
                     // NaN, so storing NaN twice notifies only once.
-                    if (!Nullable.Equals(aaqp, value))
+                    if (!Nullable.Equals(_penaltyPaidByCash, value))
                     {
-                        aaqp = value;
+                        _penaltyPaidByCash = value;
                         OnPropertyChanged("PenaltyPaidByCash");
                     }
                 }
@@ -36,12 +36,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PenaltyTotalTaxPaid
             {
-                get { return aaqq; }
+                get { return _penaltyTotalTaxPaid; }
                 set
                 {
-                    if (!Nullable.Equals(aaqq, value))
+                    if (!Nullable.Equals(_penaltyTotalTaxPaid, value))
                     {
-                        aaqq = value;
+                        _penaltyTotalTaxPaid = value;
                         OnPropertyChanged("PenaltyTotalTaxPaid");
                     }
                 }
@@ -50,12 +50,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? PenaltyDifference
             {
-                get { return aaqr; }
+                get { return _penaltyDifference; }
                 set
                 {
-                    if (!Nullable.Equals(aaqr, value))
+                    if (!Nullable.Equals(_penaltyDifference, value))
                     {
-                        aaqr = value;
+                        _penaltyDifference = value;
                         OnPropertyChanged("PenaltyDifference");
                     }
                 }
@@ -64,12 +64,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? OtherPayable
             {
-                get { return aaqs; }
+                get { return _otherPayable; }
                 set
                 {
-                    if (!Nullable.Equals(aaqs, value))
+                    if (!Nullable.Equals(_otherPayable, value))
                     {
-                        aaqs = value;
+                        _otherPayable = value;
                         OnPropertyChanged("OtherPayable");
                     }
                 }
@@ -78,12 +78,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? OtherPaidByCash
             {
-                get { return aaqt; }
+                get { return _otherPaidByCash; }
                 set
                 {
-                    if (!Nullable.Equals(aaqt, value))
+                    if (!Nullable.Equals(_otherPaidByCash, value))
                     {
-                        aaqt = value;
+                        _otherPaidByCash = value;
                         OnPropertyChanged("OtherPaidByCash");
                     }
                 }
@@ -92,12 +92,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? OtherTotalTaxPaid
             {
-                get { return aaqu; }
+                get { return _otherTotalTaxPaid; }
                 set
                 {
-                    if (!Nullable.Equals(aaqu, value))
+                    if (!Nullable.Equals(_otherTotalTaxPaid, value))
                     {
-                        aaqu = value;
+                        _otherTotalTaxPaid = value;
                         OnPropertyChanged("OtherTotalTaxPaid");
                     }
                 }
@@ -106,12 +106,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? OtherDifference
             {
-                get { return aaqv; }
+                get { return _otherDifference; }
                 set
                 {
-                    if (!Nullable.Equals(aaqv, value))
+                    if (!Nullable.Equals(_otherDifference, value))
                     {
-                        aaqv = value;
+                        _otherDifference = value;
                         OnPropertyChanged("OtherDifference");
                     }
                 }
@@ -124,14 +124,14 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return aaqw; }
+                get { return _errorMessage; }
                 set
                 {
                     // The comparison is ordinal, so a value that differs only in letter case
                     // counts as a change and notifies listeners.
-                    if (!string.Equals(aaqw, value, StringComparison.Ordinal))
+                    if (!string.Equals(_errorMessage, value, StringComparison.Ordinal))
                     {
-                        aaqw = value;
+                        _errorMessage = value;
                         OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -139,12 +139,12 @@ namespace EvviTo.Core
 
             public string ErrorCode
             {
-                get { return aaqx; }
+                get { return _errorCode; }
                 set
                 {
-                    if (!string.Equals(aaqx, value, StringComparison.Ordinal))
+                    if (!string.Equals(_errorCode, value, StringComparison.Ordinal))
                     {
-                        aaqx = value;
+                        _errorCode = value;
                         OnPropertyChanged("ErrorCode");
                     }
                 }
@@ -152,13 +152,13 @@ namespace EvviTo.Core
 
             /// <summary>
             /// The event is written with explicit accessors so that subscriptions are stored in the
-            /// aaqy field. OnPropertyChanged reads that same field, so any other way of raising the
-            /// event has to go through aaqy as well.
+            /// _propertyChanged field. OnPropertyChanged reads that same field, so any other way of raising the
+            /// event has to go through _propertyChanged as well.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { aaqy += value; }
-                remove { aaqy -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -170,7 +170,7 @@ namespace EvviTo.Core
                 // The delegate is copied before the null test. If the last listener unsubscribes
                 // on another thread between the test and the call, the local copy still holds the
                 // handlers that were present, so the call does not meet a null.
-                PropertyChangedEventHandler handler = aaqy;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                 {
                     // A new PropertyChangedEventArgs is built for each call. The name passed in
@@ -922,20 +922,20 @@ namespace EvviTo.Core
             /// These fields are declared in this part of the partial class and can be used by
             /// members in other parts of the same class.
             /// </summary>
-            private double? aasr;
-            private double? aass;
-            private double? aast;
-            private double? aasu;
-            private double? aasv;
-            private string aasw;
-            private string aasx;
+            private double? _igstDifference;
+            private double? _cgstDifference;
+            private double? _sgstDifference;
+            private double? _cessDifference;
+            private double? _interestDifference;
+            private string _errorMessage;
+            private string _errorCode;
 
             /// <summary>
-            /// NonSerialized keeps the delegate in aasy, and so every subscriber it holds, out of
+            /// NonSerialized keeps the delegate in _propertyChanged, and so every subscriber it holds, out of
             /// the serialized form. A deserialized copy starts with no listeners.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler aasy;
+            private PropertyChangedEventHandler _propertyChanged;
             
             #endregion
         }

@@ -10,37 +10,37 @@ namespace EvviTo.Core
     {
         public partial class AuditorRecommendationOnAdditionalLiability:INotifyPropertyChanged
         {
-            private double? zvh;
-            private double? zvi;
-            private double? zvj;
-            private double? zvk;
-            private double? zvl;
-            private double? zvm;
-            private double? zvn;
-            private double? zvd;
-            private double? zvo;
-            private double? zvp;
-            private double? zvq;
-            private double? zvr;
-            private string zvs;
-            private string zvt;
-            private string zvu;
-            private string zvv;
-            private string zvw;
-            private string zvx;
-            private string zvy;
-            private string zvz;
-            private string zwa;
-            private string zwb;
-            private double? zve;
-            private string zwc;
-            private string zwd;
-            private string zwe;
-            private string zwf;
-            private string zwg;
-            private string zwh;
-            private double? zvf;
-            private double? zvg;
+            private double? _cessPaidByCashDemand;
+            private double? _valueOther;
+            private double? _cgstPaidByCashOther;
+            private double? _sgstPaidByCashOther;
+            private double? _igstPaidByCashOther;
+            private double? _cessPaidByCashOther;
+            private double? _valueOtherEcom;
+            private double? _valueDemand;
+            private double? _cgstPaidByCashOtherEcom;
+            private double? _sgstPaidByCashOtherEcom;
+            private double? _igstPaidByCashOtherEcom;
+            private double? _cessPaidByCashOtherEcom;
+            private string _place;
+            private string _signatory;
+            private string _membershipNo;
+            private string _signDate;
+            private string _auditorBuildingNo;
+            private string _auditorFlatNo;
+            private string _auditorBuildingName;
+            private string _auditorRoadStreet;
+            private string _auditorCity;
+            private string _auditorDistrict;
+            private double? _cgstPaidByCashDemand;
+            private string _auditorState;
+            private string _auditorPincode;
+            private string _auditorPAN;
+            private string _uDIN;
+            private string _errorMessage;
+            private string _errorCode;
+            private double? _sgstPaidByCashDemand;
+            private double? _igstPaidByCashDemand;
             /// <summary>
             /// DefaultValue is only metadata for designers and serializers; it does not set the
             /// field. A new instance starts with null here, not 0, until something assigns a value.
@@ -50,16 +50,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvd;
+                    return _valueDemand;
                 }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and compares the values otherwise.
                     // Reassigning the same amount, or null over null, raises no event. Going from
                     // null to 0 counts as a change and notifies.
-                    if (Nullable.Equals(zvd, value))
+                    if (Nullable.Equals(_valueDemand, value))
                         return;
-                    zvd = value;
+                    _valueDemand = value;
                     OnPropertyChanged("ValueDemand");
                 }
             }
@@ -74,13 +74,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zve;
+                    return _cgstPaidByCashDemand;
                 }
                 set
                 {
-                    if (Nullable.Equals(zve, value))
+                    if (Nullable.Equals(_cgstPaidByCashDemand, value))
                         return;
-                    zve = value;
+                    _cgstPaidByCashDemand = value;
                     OnPropertyChanged("CgstPaidByCashDemand");
                 }
             }
@@ -95,13 +95,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvf;
+                    return _sgstPaidByCashDemand;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvf, value))
+                    if (Nullable.Equals(_sgstPaidByCashDemand, value))
                         return;
-                    zvf = value;
+                    _sgstPaidByCashDemand = value;
                     OnPropertyChanged("SgstPaidByCashDemand");
                 }
             }
@@ -115,13 +115,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvg;
+                    return _igstPaidByCashDemand;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvg, value))
+                    if (Nullable.Equals(_igstPaidByCashDemand, value))
                         return;
-                    zvg = value;
+                    _igstPaidByCashDemand = value;
                     OnPropertyChanged("IgstPaidByCashDemand");
                 }
             }
@@ -135,13 +135,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvh;
+                    return _cessPaidByCashDemand;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvh, value))
+                    if (Nullable.Equals(_cessPaidByCashDemand, value))
                         return;
-                    zvh = value;
+                    _cessPaidByCashDemand = value;
                     OnPropertyChanged("CessPaidByCashDemand");
                 }
             }
@@ -156,13 +156,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvi;
+                    return _valueOther;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvi, value))
+                    if (Nullable.Equals(_valueOther, value))
                         return;
-                    zvi = value;
+                    _valueOther = value;
                     OnPropertyChanged("ValueOther");
                 }
             }
@@ -173,13 +173,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvj;
+                    return _cgstPaidByCashOther;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvj, value))
+                    if (Nullable.Equals(_cgstPaidByCashOther, value))
                         return;
-                    zvj = value;
+                    _cgstPaidByCashOther = value;
                     OnPropertyChanged("CgstPaidByCashOther");
                 }
             }
@@ -190,13 +190,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvk;
+                    return _sgstPaidByCashOther;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvk, value))
+                    if (Nullable.Equals(_sgstPaidByCashOther, value))
                         return;
-                    zvk = value;
+                    _sgstPaidByCashOther = value;
                     OnPropertyChanged("SgstPaidByCashOther");
                 }
             }
@@ -207,13 +207,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvl;
+                    return _igstPaidByCashOther;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvl, value))
+                    if (Nullable.Equals(_igstPaidByCashOther, value))
                         return;
-                    zvl = value;
+                    _igstPaidByCashOther = value;
                     OnPropertyChanged("IgstPaidByCashOther");
                 }
             }
@@ -224,13 +224,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvm;
+                    return _cessPaidByCashOther;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvm, value))
+                    if (Nullable.Equals(_cessPaidByCashOther, value))
                         return;
-                    zvm = value;
+                    _cessPaidByCashOther = value;
                     OnPropertyChanged("CessPaidByCashOther");
                 }
             }
@@ -245,13 +245,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvn;
+                    return _valueOtherEcom;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvn, value))
+                    if (Nullable.Equals(_valueOtherEcom, value))
                         return;
-                    zvn = value;
+                    _valueOtherEcom = value;
                     OnPropertyChanged("ValueOtherEcom");
                 }
             }
@@ -262,13 +262,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvo;
+                    return _cgstPaidByCashOtherEcom;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvo, value))
+                    if (Nullable.Equals(_cgstPaidByCashOtherEcom, value))
                         return;
-                    zvo = value;
+                    _cgstPaidByCashOtherEcom = value;
                     OnPropertyChanged("CgstPaidByCashOtherEcom");
                 }
             }
@@ -279,13 +279,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvp;
+                    return _sgstPaidByCashOtherEcom;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvp, value))
+                    if (Nullable.Equals(_sgstPaidByCashOtherEcom, value))
                         return;
-                    zvp = value;
+                    _sgstPaidByCashOtherEcom = value;
                     OnPropertyChanged("SgstPaidByCashOtherEcom");
                 }
             }
@@ -296,13 +296,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvq;
+                    return _igstPaidByCashOtherEcom;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvq, value))
+                    if (Nullable.Equals(_igstPaidByCashOtherEcom, value))
                         return;
-                    zvq = value;
+                    _igstPaidByCashOtherEcom = value;
                     OnPropertyChanged("IgstPaidByCashOtherEcom");
                 }
             }
@@ -313,13 +313,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvr;
+                    return _cessPaidByCashOtherEcom;
                 }
                 set
                 {
-                    if (Nullable.Equals(zvr, value))
+                    if (Nullable.Equals(_cessPaidByCashOtherEcom, value))
                         return;
-                    zvr = value;
+                    _cessPaidByCashOtherEcom = value;
                     OnPropertyChanged("CessPaidByCashOtherEcom");
                 }
             }
@@ -334,13 +334,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvs;
+                    return _place;
                 }
                 set
                 {
-                    if (String.Equals(zvs, value, StringComparison.Ordinal))
+                    if (String.Equals(_place, value, StringComparison.Ordinal))
                         return;
-                    zvs = value;
+                    _place = value;
                     OnPropertyChanged("Place");
                 }
             }
@@ -350,13 +350,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvt;
+                    return _signatory;
                 }
                 set
                 {
-                    if (String.Equals(zvt, value, StringComparison.Ordinal))
+                    if (String.Equals(_signatory, value, StringComparison.Ordinal))
                         return;
-                    zvt = value;
+                    _signatory = value;
                     OnPropertyChanged("Signatory");
                 }
             }
@@ -366,13 +366,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvu;
+                    return _membershipNo;
                 }
                 set
                 {
-                    if (String.Equals(zvu, value, StringComparison.Ordinal))
+                    if (String.Equals(_membershipNo, value, StringComparison.Ordinal))
                         return;
-                    zvu = value;
+                    _membershipNo = value;
                     OnPropertyChanged("MembershipNo");
                 }
             }
@@ -386,13 +386,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvv;
+                    return _signDate;
                 }
                 set
                 {
-                    if (String.Equals(zvv, value, StringComparison.Ordinal))
+                    if (String.Equals(_signDate, value, StringComparison.Ordinal))
                         return;
-                    zvv = value;
+                    _signDate = value;
                     OnPropertyChanged("SignDate");
                 }
             }
@@ -406,13 +406,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvw;
+                    return _auditorBuildingNo;
                 }
                 set
                 {
-                    if (String.Equals(zvw, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorBuildingNo, value, StringComparison.Ordinal))
                         return;
-                    zvw = value;
+                    _auditorBuildingNo = value;
                     OnPropertyChanged("AuditorBuildingNo");
                 }
             }
@@ -422,13 +422,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvx;
+                    return _auditorFlatNo;
                 }
                 set
                 {
-                    if (String.Equals(zvx, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorFlatNo, value, StringComparison.Ordinal))
                         return;
-                    zvx = value;
+                    _auditorFlatNo = value;
                     OnPropertyChanged("AuditorFlatNo");
                 }
             }
@@ -438,13 +438,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvy;
+                    return _auditorBuildingName;
                 }
                 set
                 {
-                    if (String.Equals(zvy, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorBuildingName, value, StringComparison.Ordinal))
                         return;
-                    zvy = value;
+                    _auditorBuildingName = value;
                     OnPropertyChanged("AuditorBuildingName");
                 }
             }
@@ -454,13 +454,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zvz;
+                    return _auditorRoadStreet;
                 }
                 set
                 {
-                    if (String.Equals(zvz, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorRoadStreet, value, StringComparison.Ordinal))
                         return;
-                    zvz = value;
+                    _auditorRoadStreet = value;
                     OnPropertyChanged("AuditorRoadStreet");
                 }
             }
@@ -470,13 +470,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwa;
+                    return _auditorCity;
                 }
                 set
                 {
-                    if (String.Equals(zwa, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorCity, value, StringComparison.Ordinal))
                         return;
-                    zwa = value;
+                    _auditorCity = value;
                     OnPropertyChanged("AuditorCity");
                 }
             }
@@ -486,13 +486,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwb;
+                    return _auditorDistrict;
                 }
                 set
                 {
-                    if (String.Equals(zwb, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorDistrict, value, StringComparison.Ordinal))
                         return;
-                    zwb = value;
+                    _auditorDistrict = value;
                     OnPropertyChanged("AuditorDistrict");
                 }
             }
@@ -502,13 +502,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwc;
+                    return _auditorState;
                 }
                 set
                 {
-                    if (String.Equals(zwc, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorState, value, StringComparison.Ordinal))
                         return;
-                    zwc = value;
+                    _auditorState = value;
                     OnPropertyChanged("AuditorState");
                 }
             }
@@ -518,13 +518,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwd;
+                    return _auditorPincode;
                 }
                 set
                 {
-                    if (String.Equals(zwd, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorPincode, value, StringComparison.Ordinal))
                         return;
-                    zwd = value;
+                    _auditorPincode = value;
                     OnPropertyChanged("AuditorPincode");
                 }
             }
@@ -537,13 +537,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwe;
+                    return _auditorPAN;
                 }
                 set
                 {
-                    if (String.Equals(zwe, value, StringComparison.Ordinal))
+                    if (String.Equals(_auditorPAN, value, StringComparison.Ordinal))
                         return;
-                    zwe = value;
+                    _auditorPAN = value;
                     OnPropertyChanged("AuditorPAN");
                 }
             }
@@ -553,13 +553,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwf;
+                    return _uDIN;
                 }
                 set
                 {
-                    if (String.Equals(zwf, value, StringComparison.Ordinal))
+                    if (String.Equals(_uDIN, value, StringComparison.Ordinal))
                         return;
-                    zwf = value;
+                    _uDIN = value;
                     OnPropertyChanged("UDIN");
                 }
             }
@@ -573,13 +573,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwg;
+                    return _errorMessage;
                 }
                 set
                 {
-                    if (String.Equals(zwg, value, StringComparison.Ordinal))
+                    if (String.Equals(_errorMessage, value, StringComparison.Ordinal))
                         return;
-                    zwg = value;
+                    _errorMessage = value;
                     OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -589,13 +589,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zwh;
+                    return _errorCode;
                 }
                 set
                 {
-                    if (String.Equals(zwh, value, StringComparison.Ordinal))
+                    if (String.Equals(_errorCode, value, StringComparison.Ordinal))
                         return;
-                    zwh = value;
+                    _errorCode = value;
                     OnPropertyChanged("ErrorCode");
                 }
             }

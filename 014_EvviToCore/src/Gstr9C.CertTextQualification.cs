@@ -4,7 +4,7 @@ namespace EvviTo.Core
 	{
 		public partial class CertData : System.ComponentModel.INotifyPropertyChanged
 		{
-			[System.NonSerialized] private System.ComponentModel.PropertyChangedEventHandler zxr;
+			[System.NonSerialized] private System.ComponentModel.PropertyChangedEventHandler _propertyChanged;
 			public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
 			{
 				add
@@ -12,7 +12,7 @@ namespace EvviTo.Core
 					// Adds the handler without a lock. The loop re-reads and retries whenever
 					// another thread swapped the list between the read and the exchange, so two
 					// concurrent subscriptions cannot overwrite each other and lose one.
-					System.ComponentModel.PropertyChangedEventHandler current = this.zxr;
+					System.ComponentModel.PropertyChangedEventHandler current = this._propertyChanged;
 					System.ComponentModel.PropertyChangedEventHandler original;
 					do
 					{
@@ -21,7 +21,7 @@ namespace EvviTo.Core
 						// CompareExchange returns what it found in the field. The swap took effect
 						// only if that equals the snapshot in original; otherwise the loop runs
 						// again with the newer list.
-						current = System.Threading.Interlocked.CompareExchange(ref this.zxr, combined, original);
+						current = System.Threading.Interlocked.CompareExchange(ref this._propertyChanged, combined, original);
 					}
 					while (current != original);
 				}
@@ -30,13 +30,13 @@ namespace EvviTo.Core
 					// Mirrors add with the same retry loop. Removing a handler that was never
 					// added leaves the list unchanged, and removing the last one leaves the field
 					// null.
-					System.ComponentModel.PropertyChangedEventHandler current = this.zxr;
+					System.ComponentModel.PropertyChangedEventHandler current = this._propertyChanged;
 					System.ComponentModel.PropertyChangedEventHandler original;
 					do
 					{
 						original = current;
 						System.ComponentModel.PropertyChangedEventHandler reduced = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(original, value);
-						current = System.Threading.Interlocked.CompareExchange(ref this.zxr, reduced, original);
+						current = System.Threading.Interlocked.CompareExchange(ref this._propertyChanged, reduced, original);
 					}
 					while (current != original);
 				}
@@ -50,7 +50,7 @@ namespace EvviTo.Core
 			{
 				// Copies the list to a local first, so an unsubscribe on another thread between
 				// the null check and the call cannot turn the invocation into a call on null.
-				System.ComponentModel.PropertyChangedEventHandler handler = this.zxr;
+				System.ComponentModel.PropertyChangedEventHandler handler = this._propertyChanged;
 				if (handler != null)
 				{
 					handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));

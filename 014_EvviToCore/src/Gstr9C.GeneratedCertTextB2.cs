@@ -11,8 +11,8 @@ namespace EvviTo.Core
     {
         public partial class GeneratedCertTextPartB2 : INotifyPropertyChanged
         {
-            private string aabx;
-            [NonSerialized] private PropertyChangedEventHandler aacb;
+            private string _nameOfSignatory;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Each string property below follows the same rule: the field is assigned and a
             /// notification raised only when the new value differs by ordinal comparison.
@@ -34,12 +34,12 @@ namespace EvviTo.Core
 
             public string NameOfSignatory
             {
-                get { return aabx; }
+                get { return _nameOfSignatory; }
                 set
                 {
-                    if (string.Equals(aabx, value, StringComparison.Ordinal))
+                    if (string.Equals(_nameOfSignatory, value, StringComparison.Ordinal))
                         return;
-                    aabx = value;
+                    _nameOfSignatory = value;
                     OnPropertyChanged("NameOfSignatory");
                 }
             }
@@ -82,10 +82,10 @@ namespace EvviTo.Core
 
             public event PropertyChangedEventHandler PropertyChanged
             {
-                // The event is backed by the delegate field aacb, so OnPropertyChanged reads that
+                // The event is backed by the delegate field _propertyChanged, so OnPropertyChanged reads that
                 // field rather than the event itself.
-                add { aacb += value; }
-                remove { aacb -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -97,7 +97,7 @@ namespace EvviTo.Core
                 // Copying the handler to a local first means a subscriber removed on another
                 // thread between the null check and the call cannot leave a null delegate to
                 // invoke.
-                PropertyChangedEventHandler propertyChanged = aacb;
+                PropertyChangedEventHandler propertyChanged = _propertyChanged;
                 if (propertyChanged != null)
                     propertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }

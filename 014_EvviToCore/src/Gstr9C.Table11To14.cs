@@ -276,16 +276,16 @@ namespace EvviTo.Core
             /// <summary>This event is raised when the value of properties is changed.</summary>
             public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged
             {
-                // Handlers are kept in the delegate field zlq. Adding combines them into a
+                // Handlers are kept in the delegate field _propertyChanged. Adding combines them into a
                 // multicast delegate, and OnPropertyChanged invokes every handler in the order
                 // they were added.
                 add {
-                    this.zlq += value;
+                    this._propertyChanged += value;
                 }
                 remove {
-                    // Removing a handler that was never added leaves zlq unchanged and does not
+                    // Removing a handler that was never added leaves _propertyChanged unchanged and does not
                     // throw.
-                    this.zlq -= value;
+                    this._propertyChanged -= value;
                 }
             }
 
@@ -297,7 +297,7 @@ namespace EvviTo.Core
                 // The delegate is copied to a local before the null check. If the last handler is
                 // removed between the check and the call, the local copy still holds the old list,
                 // so the call cannot hit null.
-                handler = this.zlq;
+                handler = this._propertyChanged;
                 if ((handler != null)) {
                     // A handler that throws stops later handlers from running, and the exception
                     // passes up through the property setter. By then the field already holds the

@@ -12,50 +12,50 @@ namespace EvviTo.Core
 
         public partial class Table14ReconciliationOfItcDeclInGstr9WithItcAvail : INotifyPropertyChanged
         {
-            private Nullable<double> zmz;
-            private Nullable<double> zna;
-            private Nullable<double> znb;
-            private Nullable<double> znc;
-            private Nullable<double> znd;
-            private Nullable<double> zne;
-            private Nullable<double> znf;
-            private Nullable<double> zng;
-            private Nullable<double> zmw;
-            private Nullable<double> znh;
-            private Nullable<double> zni;
-            private Nullable<double> znj;
-            private Nullable<double> znk;
-            private Nullable<double> znl;
-            private Nullable<double> znm;
-            private Nullable<double> znn;
-            private Nullable<double> zno;
-            private Nullable<double> znp;
-            private Nullable<double> znq;
-            private Nullable<double> znr;
-            private Nullable<double> zns;
-            private Nullable<double> znt;
-            private Nullable<double> zmx;
-            private Nullable<double> znu;
-            private Nullable<double> znv;
-            private Nullable<double> znw;
-            private Nullable<double> znx;
-            private Nullable<double> zny;
-            private Nullable<double> znz;
-            private Nullable<double> zoa;
-            private Nullable<double> zob;
-            private Nullable<double> zoc;
-            private Nullable<double> zod;
-            private Nullable<double> zmy;
-            private Nullable<double> zoe;
-            private Nullable<double> zof;
-            private Nullable<double> zog;
-            private Nullable<double> zoh;
-            private Nullable<double> zoi;
-            private Nullable<double> zoj;
-            private Nullable<double> zok;
-            private string zol;
-            private string zom;
-            [NonSerialized] private PropertyChangedEventHandler zon;
+            private Nullable<double> _goodsLostTotalItc;
+            private Nullable<double> _goodsLostElgItcAvailed;
+            private Nullable<double> _royaltiesValue;
+            private Nullable<double> _royaltiesTotalItc;
+            private Nullable<double> _royaltiesElgItcAvailed;
+            private Nullable<double> _employeesCostValue;
+            private Nullable<double> _employeesCostTotalItc;
+            private Nullable<double> _employeesCostElgItcAvailed;
+            private Nullable<double> _rentTotalItc;
+            private Nullable<double> _conveyanceValue;
+            private Nullable<double> _conveyanceTotalItc;
+            private Nullable<double> _conveyanceElgItcAvailed;
+            private Nullable<double> _bankChargesValue;
+            private Nullable<double> _bankChargesTotalItc;
+            private Nullable<double> _bankChargesElgItcAvailed;
+            private Nullable<double> _entChargesValue;
+            private Nullable<double> _entChargesTotalItc;
+            private Nullable<double> _entChargesElgItcAvailed;
+            private Nullable<double> _stationeryExpValue;
+            private Nullable<double> _stationeryExpTotalItc;
+            private Nullable<double> _stationeryExpElgItcAvailed;
+            private Nullable<double> _repairMaintainanceValue;
+            private Nullable<double> _rentElgItcAvailed;
+            private Nullable<double> _repairMaintainanceTotalItc;
+            private Nullable<double> _repairMaintainanceElgItcAvailed;
+            private Nullable<double> _othMiscExpValue;
+            private Nullable<double> _othMiscExpTotalItc;
+            private Nullable<double> _othMiscExpElgItcAvailed;
+            private Nullable<double> _capitalGoodsValue;
+            private Nullable<double> _capitalGoodsTotalItc;
+            private Nullable<double> _capitalGoodsElgItcAvailed;
+            private Nullable<double> _anyOthExp1Value;
+            private Nullable<double> _anyOthExp1TotalItc;
+            private Nullable<double> _goodsLostValue;
+            private Nullable<double> _anyOthExp1ElgItcAvailed;
+            private Nullable<double> _anyOthExp2Value;
+            private Nullable<double> _anyOthExp2TotalItc;
+            private Nullable<double> _anyOthExp2ElgItcAvailed;
+            private Nullable<double> _totalAmtElgItcAvailed;
+            private Nullable<double> _itcClaimedInGstr9;
+            private Nullable<double> _unReconciledItc;
+            private string _errorMessage;
+            private string _errorCode;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// DefaultValue(0) is only metadata for designers and serializers; the backing field
             /// still starts as null, so a new record reads null here until something assigns a
@@ -66,7 +66,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zmw;
+                    return _rentTotalItc;
                 }
 
                 set
@@ -74,14 +74,14 @@ namespace EvviTo.Core
                     // Nullable.Equals treats two nulls as equal and a null against a value as
                     // different, so clearing an already empty field raises no event while clearing
                     // a filled one does.
-                    if (Nullable.Equals(zmw, value))
+                    if (Nullable.Equals(_rentTotalItc, value))
                     {
                         return;
                     }
 
                     // The field must be stored before OnPropertyChanged runs, because handlers
                     // usually read the property back and would otherwise see the old value.
-                    zmw = value;
+                    _rentTotalItc = value;
                     OnPropertyChanged(nameof(RentTotalItc));
                 }
             }
@@ -91,17 +91,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zmx;
+                    return _rentElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zmx, value))
+                    if (Nullable.Equals(_rentElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zmx = value;
+                    _rentElgItcAvailed = value;
                     OnPropertyChanged(nameof(RentElgItcAvailed));
                 }
             }
@@ -111,17 +111,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zmy;
+                    return _goodsLostValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zmy, value))
+                    if (Nullable.Equals(_goodsLostValue, value))
                     {
                         return;
                     }
 
-                    zmy = value;
+                    _goodsLostValue = value;
                     OnPropertyChanged(nameof(GoodsLostValue));
                 }
             }
@@ -131,17 +131,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zmz;
+                    return _goodsLostTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zmz, value))
+                    if (Nullable.Equals(_goodsLostTotalItc, value))
                     {
                         return;
                     }
 
-                    zmz = value;
+                    _goodsLostTotalItc = value;
                     OnPropertyChanged(nameof(GoodsLostTotalItc));
                 }
             }
@@ -151,17 +151,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zna;
+                    return _goodsLostElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zna, value))
+                    if (Nullable.Equals(_goodsLostElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zna = value;
+                    _goodsLostElgItcAvailed = value;
                     OnPropertyChanged(nameof(GoodsLostElgItcAvailed));
                 }
             }
@@ -171,17 +171,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znb;
+                    return _royaltiesValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znb, value))
+                    if (Nullable.Equals(_royaltiesValue, value))
                     {
                         return;
                     }
 
-                    znb = value;
+                    _royaltiesValue = value;
                     OnPropertyChanged(nameof(RoyaltiesValue));
                 }
             }
@@ -191,17 +191,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znc;
+                    return _royaltiesTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znc, value))
+                    if (Nullable.Equals(_royaltiesTotalItc, value))
                     {
                         return;
                     }
 
-                    znc = value;
+                    _royaltiesTotalItc = value;
                     OnPropertyChanged(nameof(RoyaltiesTotalItc));
                 }
             }
@@ -211,17 +211,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znd;
+                    return _royaltiesElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znd, value))
+                    if (Nullable.Equals(_royaltiesElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    znd = value;
+                    _royaltiesElgItcAvailed = value;
                     OnPropertyChanged(nameof(RoyaltiesElgItcAvailed));
                 }
             }
@@ -231,17 +231,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zne;
+                    return _employeesCostValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zne, value))
+                    if (Nullable.Equals(_employeesCostValue, value))
                     {
                         return;
                     }
 
-                    zne = value;
+                    _employeesCostValue = value;
                     OnPropertyChanged(nameof(EmployeesCostValue));
                 }
             }
@@ -251,17 +251,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znf;
+                    return _employeesCostTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znf, value))
+                    if (Nullable.Equals(_employeesCostTotalItc, value))
                     {
                         return;
                     }
 
-                    znf = value;
+                    _employeesCostTotalItc = value;
                     OnPropertyChanged(nameof(EmployeesCostTotalItc));
                 }
             }
@@ -271,17 +271,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zng;
+                    return _employeesCostElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zng, value))
+                    if (Nullable.Equals(_employeesCostElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zng = value;
+                    _employeesCostElgItcAvailed = value;
                     OnPropertyChanged(nameof(EmployeesCostElgItcAvailed));
                 }
             }
@@ -291,17 +291,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znh;
+                    return _conveyanceValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znh, value))
+                    if (Nullable.Equals(_conveyanceValue, value))
                     {
                         return;
                     }
 
-                    znh = value;
+                    _conveyanceValue = value;
                     OnPropertyChanged(nameof(ConveyanceValue));
                 }
             }
@@ -311,17 +311,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zni;
+                    return _conveyanceTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zni, value))
+                    if (Nullable.Equals(_conveyanceTotalItc, value))
                     {
                         return;
                     }
 
-                    zni = value;
+                    _conveyanceTotalItc = value;
                     OnPropertyChanged(nameof(ConveyanceTotalItc));
                 }
             }
@@ -331,17 +331,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znj;
+                    return _conveyanceElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znj, value))
+                    if (Nullable.Equals(_conveyanceElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    znj = value;
+                    _conveyanceElgItcAvailed = value;
                     OnPropertyChanged(nameof(ConveyanceElgItcAvailed));
                 }
             }
@@ -352,17 +352,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znk;
+                    return _bankChargesValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znk, value))
+                    if (Nullable.Equals(_bankChargesValue, value))
                     {
                         return;
                     }
 
-                    znk = value;
+                    _bankChargesValue = value;
                     OnPropertyChanged(nameof(BankChargesValue));
                 }
             }
@@ -372,17 +372,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znl;
+                    return _bankChargesTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znl, value))
+                    if (Nullable.Equals(_bankChargesTotalItc, value))
                     {
                         return;
                     }
 
-                    znl = value;
+                    _bankChargesTotalItc = value;
                     OnPropertyChanged(nameof(BankChargesTotalItc));
                 }
             }
@@ -392,17 +392,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znm;
+                    return _bankChargesElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znm, value))
+                    if (Nullable.Equals(_bankChargesElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    znm = value;
+                    _bankChargesElgItcAvailed = value;
                     OnPropertyChanged(nameof(BankChargesElgItcAvailed));
                 }
             }
@@ -413,17 +413,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znn;
+                    return _entChargesValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znn, value))
+                    if (Nullable.Equals(_entChargesValue, value))
                     {
                         return;
                     }
 
-                    znn = value;
+                    _entChargesValue = value;
                     OnPropertyChanged(nameof(EntChargesValue));
                 }
             }
@@ -433,17 +433,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zno;
+                    return _entChargesTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zno, value))
+                    if (Nullable.Equals(_entChargesTotalItc, value))
                     {
                         return;
                     }
 
-                    zno = value;
+                    _entChargesTotalItc = value;
                     OnPropertyChanged(nameof(EntChargesTotalItc));
                 }
             }
@@ -453,17 +453,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znp;
+                    return _entChargesElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znp, value))
+                    if (Nullable.Equals(_entChargesElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    znp = value;
+                    _entChargesElgItcAvailed = value;
                     OnPropertyChanged(nameof(EntChargesElgItcAvailed));
                 }
             }
@@ -474,17 +474,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znq;
+                    return _stationeryExpValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znq, value))
+                    if (Nullable.Equals(_stationeryExpValue, value))
                     {
                         return;
                     }
 
-                    znq = value;
+                    _stationeryExpValue = value;
                     OnPropertyChanged(nameof(StationeryExpValue));
                 }
             }
@@ -494,17 +494,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znr;
+                    return _stationeryExpTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znr, value))
+                    if (Nullable.Equals(_stationeryExpTotalItc, value))
                     {
                         return;
                     }
 
-                    znr = value;
+                    _stationeryExpTotalItc = value;
                     OnPropertyChanged(nameof(StationeryExpTotalItc));
                 }
             }
@@ -514,17 +514,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zns;
+                    return _stationeryExpElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zns, value))
+                    if (Nullable.Equals(_stationeryExpElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zns = value;
+                    _stationeryExpElgItcAvailed = value;
                     OnPropertyChanged(nameof(StationeryExpElgItcAvailed));
                 }
             }
@@ -535,17 +535,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znt;
+                    return _repairMaintainanceValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znt, value))
+                    if (Nullable.Equals(_repairMaintainanceValue, value))
                     {
                         return;
                     }
 
-                    znt = value;
+                    _repairMaintainanceValue = value;
                     OnPropertyChanged(nameof(RepairMaintainanceValue));
                 }
             }
@@ -555,17 +555,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znu;
+                    return _repairMaintainanceTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znu, value))
+                    if (Nullable.Equals(_repairMaintainanceTotalItc, value))
                     {
                         return;
                     }
 
-                    znu = value;
+                    _repairMaintainanceTotalItc = value;
                     OnPropertyChanged(nameof(RepairMaintainanceTotalItc));
                 }
             }
@@ -575,17 +575,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znv;
+                    return _repairMaintainanceElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znv, value))
+                    if (Nullable.Equals(_repairMaintainanceElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    znv = value;
+                    _repairMaintainanceElgItcAvailed = value;
                     OnPropertyChanged(nameof(RepairMaintainanceElgItcAvailed));
                 }
             }
@@ -597,17 +597,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znw;
+                    return _othMiscExpValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znw, value))
+                    if (Nullable.Equals(_othMiscExpValue, value))
                     {
                         return;
                     }
 
-                    znw = value;
+                    _othMiscExpValue = value;
                     OnPropertyChanged(nameof(OthMiscExpValue));
                 }
             }
@@ -617,17 +617,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znx;
+                    return _othMiscExpTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znx, value))
+                    if (Nullable.Equals(_othMiscExpTotalItc, value))
                     {
                         return;
                     }
 
-                    znx = value;
+                    _othMiscExpTotalItc = value;
                     OnPropertyChanged(nameof(OthMiscExpTotalItc));
                 }
             }
@@ -637,17 +637,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zny;
+                    return _othMiscExpElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zny, value))
+                    if (Nullable.Equals(_othMiscExpElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zny = value;
+                    _othMiscExpElgItcAvailed = value;
                     OnPropertyChanged(nameof(OthMiscExpElgItcAvailed));
                 }
             }
@@ -657,17 +657,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return znz;
+                    return _capitalGoodsValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(znz, value))
+                    if (Nullable.Equals(_capitalGoodsValue, value))
                     {
                         return;
                     }
 
-                    znz = value;
+                    _capitalGoodsValue = value;
                     OnPropertyChanged(nameof(CapitalGoodsValue));
                 }
             }
@@ -677,17 +677,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zoa;
+                    return _capitalGoodsTotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zoa, value))
+                    if (Nullable.Equals(_capitalGoodsTotalItc, value))
                     {
                         return;
                     }
 
-                    zoa = value;
+                    _capitalGoodsTotalItc = value;
                     OnPropertyChanged(nameof(CapitalGoodsTotalItc));
                 }
             }
@@ -697,17 +697,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zob;
+                    return _capitalGoodsElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zob, value))
+                    if (Nullable.Equals(_capitalGoodsElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zob = value;
+                    _capitalGoodsElgItcAvailed = value;
                     OnPropertyChanged(nameof(CapitalGoodsElgItcAvailed));
                 }
             }
@@ -719,17 +719,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zoc;
+                    return _anyOthExp1Value;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zoc, value))
+                    if (Nullable.Equals(_anyOthExp1Value, value))
                     {
                         return;
                     }
 
-                    zoc = value;
+                    _anyOthExp1Value = value;
                     OnPropertyChanged(nameof(AnyOthExp1Value));
                 }
             }
@@ -739,17 +739,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zod;
+                    return _anyOthExp1TotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zod, value))
+                    if (Nullable.Equals(_anyOthExp1TotalItc, value))
                     {
                         return;
                     }
 
-                    zod = value;
+                    _anyOthExp1TotalItc = value;
                     OnPropertyChanged(nameof(AnyOthExp1TotalItc));
                 }
             }
@@ -759,17 +759,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zoe;
+                    return _anyOthExp1ElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zoe, value))
+                    if (Nullable.Equals(_anyOthExp1ElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zoe = value;
+                    _anyOthExp1ElgItcAvailed = value;
                     OnPropertyChanged(nameof(AnyOthExp1ElgItcAvailed));
                 }
             }
@@ -779,17 +779,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zof;
+                    return _anyOthExp2Value;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zof, value))
+                    if (Nullable.Equals(_anyOthExp2Value, value))
                     {
                         return;
                     }
 
-                    zof = value;
+                    _anyOthExp2Value = value;
                     OnPropertyChanged(nameof(AnyOthExp2Value));
                 }
             }
@@ -799,17 +799,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zog;
+                    return _anyOthExp2TotalItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zog, value))
+                    if (Nullable.Equals(_anyOthExp2TotalItc, value))
                     {
                         return;
                     }
 
-                    zog = value;
+                    _anyOthExp2TotalItc = value;
                     OnPropertyChanged(nameof(AnyOthExp2TotalItc));
                 }
             }
@@ -819,17 +819,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zoh;
+                    return _anyOthExp2ElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zoh, value))
+                    if (Nullable.Equals(_anyOthExp2ElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zoh = value;
+                    _anyOthExp2ElgItcAvailed = value;
                     OnPropertyChanged(nameof(AnyOthExp2ElgItcAvailed));
                 }
             }
@@ -843,17 +843,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zoi;
+                    return _totalAmtElgItcAvailed;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zoi, value))
+                    if (Nullable.Equals(_totalAmtElgItcAvailed, value))
                     {
                         return;
                     }
 
-                    zoi = value;
+                    _totalAmtElgItcAvailed = value;
                     OnPropertyChanged(nameof(TotalAmtElgItcAvailed));
                 }
             }
@@ -867,17 +867,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zoj;
+                    return _itcClaimedInGstr9;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zoj, value))
+                    if (Nullable.Equals(_itcClaimedInGstr9, value))
                     {
                         return;
                     }
 
-                    zoj = value;
+                    _itcClaimedInGstr9 = value;
                     OnPropertyChanged(nameof(ItcClaimedInGstr9));
                 }
             }
@@ -891,17 +891,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return zok;
+                    return _unReconciledItc;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(zok, value))
+                    if (Nullable.Equals(_unReconciledItc, value))
                     {
                         return;
                     }
 
-                    zok = value;
+                    _unReconciledItc = value;
                     OnPropertyChanged(nameof(UnReconciledItc));
                 }
             }
@@ -912,15 +912,15 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get { return zol; }
+                get { return _errorMessage; }
                 set
                 {
-                    if (string.Equals(zol, value))
+                    if (string.Equals(_errorMessage, value))
                     {
                         return;
                     }
 
-                    zol = value;
+                    _errorMessage = value;
                     OnPropertyChanged(nameof(ErrorMessage));
                 }
             }
@@ -930,27 +930,27 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorCode
             {
-                get { return zom; }
+                get { return _errorCode; }
                 set
                 {
-                    if (string.Equals(zom, value))
+                    if (string.Equals(_errorCode, value))
                     {
                         return;
                     }
 
-                    zom = value;
+                    _errorCode = value;
                     OnPropertyChanged(nameof(ErrorCode));
                 }
             }
 
             /// <summary>
-            /// The event is stored in the backing field zon rather than a field-like event, so
-            /// every handler added here is read back through zon when OnPropertyChanged raises it.
+            /// The event is stored in the backing field _propertyChanged rather than a field-like event, so
+            /// every handler added here is read back through _propertyChanged when OnPropertyChanged raises it.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { zon += value; }
-                remove { zon -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             /// <summary>
@@ -963,7 +963,7 @@ namespace EvviTo.Core
                 // Copying the delegate to a local first means a handler removed on another thread
                 // between the null check and the call cannot turn the call into a null
                 // dereference.
-                PropertyChangedEventHandler handler = zon;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

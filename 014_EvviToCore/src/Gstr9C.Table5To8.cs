@@ -17,15 +17,15 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? UnadjustedAdvancesAtEndFY
 			{
-				get { return zdg; }
+				get { return _unadjustedAdvancesAtEndFY; }
 				set
 				{
 					// Nullable.Equals counts two nulls as equal and null as different from 0.
 					// Assigning 0 over null therefore raises a notification, and assigning null
 					// over null does not. Two NaN values also compare equal here, so storing NaN
 					// again raises nothing.
-					if (Nullable.Equals(zdg, value)) return;
-					zdg = value;
+					if (Nullable.Equals(_unadjustedAdvancesAtEndFY, value)) return;
+					_unadjustedAdvancesAtEndFY = value;
 					OnPropertyChanged(nameof(UnadjustedAdvancesAtEndFY));
 				}
 			}
@@ -33,11 +33,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? DeemedSupply
 			{
-				get { return zdh; }
+				get { return _deemedSupply; }
 				set
 				{
-					if (Nullable.Equals(zdh, value)) return;
-					zdh = value;
+					if (Nullable.Equals(_deemedSupply, value)) return;
+					_deemedSupply = value;
 					OnPropertyChanged(nameof(DeemedSupply));
 				}
 			}
@@ -45,11 +45,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? CreditNotesIssuedAfterEndOfFY
 			{
-				get { return zdi; }
+				get { return _creditNotesIssuedAfterEndOfFY; }
 				set
 				{
-					if (Nullable.Equals(zdi, value)) return;
-					zdi = value;
+					if (Nullable.Equals(_creditNotesIssuedAfterEndOfFY, value)) return;
+					_creditNotesIssuedAfterEndOfFY = value;
 					OnPropertyChanged(nameof(CreditNotesIssuedAfterEndOfFY));
 				}
 			}
@@ -57,11 +57,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? TradeDiscountsAccounted
 			{
-				get { return zdj; }
+				get { return _tradeDiscountsAccounted; }
 				set
 				{
-					if (Nullable.Equals(zdj, value)) return;
-					zdj = value;
+					if (Nullable.Equals(_tradeDiscountsAccounted, value)) return;
+					_tradeDiscountsAccounted = value;
 					OnPropertyChanged(nameof(TradeDiscountsAccounted));
 				}
 			}
@@ -69,11 +69,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? TurnoverAprToJun2017
 			{
-				get { return zdk; }
+				get { return _turnoverAprToJun2017; }
 				set
 				{
-					if (Nullable.Equals(zdk, value)) return;
-					zdk = value;
+					if (Nullable.Equals(_turnoverAprToJun2017, value)) return;
+					_turnoverAprToJun2017 = value;
 					OnPropertyChanged(nameof(TurnoverAprToJun2017));
 				}
 			}
@@ -81,11 +81,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? UnbilledRevAtEndFY
 			{
-				get { return zdl; }
+				get { return _unbilledRevAtEndFY; }
 				set
 				{
-					if (Nullable.Equals(zdl, value)) return;
-					zdl = value;
+					if (Nullable.Equals(_unbilledRevAtEndFY, value)) return;
+					_unbilledRevAtEndFY = value;
 					OnPropertyChanged(nameof(UnbilledRevAtEndFY));
 				}
 			}
@@ -93,11 +93,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? UnadjustedAdvancesAtBegFY
 			{
-				get { return zdm; }
+				get { return _unadjustedAdvancesAtBegFY; }
 				set
 				{
-					if (Nullable.Equals(zdm, value)) return;
-					zdm = value;
+					if (Nullable.Equals(_unadjustedAdvancesAtBegFY, value)) return;
+					_unadjustedAdvancesAtBegFY = value;
 					OnPropertyChanged(nameof(UnadjustedAdvancesAtBegFY));
 				}
 			}
@@ -105,11 +105,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? CreditNotesAccounted
 			{
-				get { return zdn; }
+				get { return _creditNotesAccounted; }
 				set
 				{
-					if (Nullable.Equals(zdn, value)) return;
-					zdn = value;
+					if (Nullable.Equals(_creditNotesAccounted, value)) return;
+					_creditNotesAccounted = value;
 					OnPropertyChanged(nameof(CreditNotesAccounted));
 				}
 			}
@@ -117,11 +117,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? AdjustmentOnSupplySezToDtaUnit
 			{
-				get { return zdo; }
+				get { return _adjustmentOnSupplySezToDtaUnit; }
 				set
 				{
-					if (Nullable.Equals(zdo, value)) return;
-					zdo = value;
+					if (Nullable.Equals(_adjustmentOnSupplySezToDtaUnit, value)) return;
+					_adjustmentOnSupplySezToDtaUnit = value;
 					OnPropertyChanged(nameof(AdjustmentOnSupplySezToDtaUnit));
 				}
 			}
@@ -129,11 +129,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? TurnoverForCompositionSchemePeriod
 			{
-				get { return zdp; }
+				get { return _turnoverForCompositionSchemePeriod; }
 				set
 				{
-					if (Nullable.Equals(zdp, value)) return;
-					zdp = value;
+					if (Nullable.Equals(_turnoverForCompositionSchemePeriod, value)) return;
+					_turnoverForCompositionSchemePeriod = value;
 					OnPropertyChanged(nameof(TurnoverForCompositionSchemePeriod));
 				}
 			}
@@ -141,11 +141,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? AdjustmentInTurnoverSec15
 			{
-				get { return zdq; }
+				get { return _adjustmentInTurnoverSec15; }
 				set
 				{
-					if (Nullable.Equals(zdq, value)) return;
-					zdq = value;
+					if (Nullable.Equals(_adjustmentInTurnoverSec15, value)) return;
+					_adjustmentInTurnoverSec15 = value;
 					OnPropertyChanged(nameof(AdjustmentInTurnoverSec15));
 				}
 			}
@@ -153,11 +153,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? AdjustmentInTurnoverDueToForeignExchangeFluctuation
 			{
-				get { return zdr; }
+				get { return _adjustmentInTurnoverDueToForeignExchangeFluctuation; }
 				set
 				{
-					if (Nullable.Equals(zdr, value)) return;
-					zdr = value;
+					if (Nullable.Equals(_adjustmentInTurnoverDueToForeignExchangeFluctuation, value)) return;
+					_adjustmentInTurnoverDueToForeignExchangeFluctuation = value;
 					OnPropertyChanged(nameof(AdjustmentInTurnoverDueToForeignExchangeFluctuation));
 				}
 			}
@@ -165,11 +165,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? AdjustmentInTurnoverDueToOtherReason
 			{
-				get { return zds; }
+				get { return _adjustmentInTurnoverDueToOtherReason; }
 				set
 				{
-					if (Nullable.Equals(zds, value)) return;
-					zds = value;
+					if (Nullable.Equals(_adjustmentInTurnoverDueToOtherReason, value)) return;
+					_adjustmentInTurnoverDueToOtherReason = value;
 					OnPropertyChanged(nameof(AdjustmentInTurnoverDueToOtherReason));
 				}
 			}
@@ -181,11 +181,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? AnnualTurnoverAfterAdjustment
 			{
-				get { return zdt; }
+				get { return _annualTurnoverAfterAdjustment; }
 				set
 				{
-					if (Nullable.Equals(zdt, value)) return;
-					zdt = value;
+					if (Nullable.Equals(_annualTurnoverAfterAdjustment, value)) return;
+					_annualTurnoverAfterAdjustment = value;
 					OnPropertyChanged(nameof(AnnualTurnoverAfterAdjustment));
 				}
 			}
@@ -193,11 +193,11 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? AnnualTurnoverDeclaredInGstr9
 			{
-				get { return zdu; }
+				get { return _annualTurnoverDeclaredInGstr9; }
 				set
 				{
-					if (Nullable.Equals(zdu, value)) return;
-					zdu = value;
+					if (Nullable.Equals(_annualTurnoverDeclaredInGstr9, value)) return;
+					_annualTurnoverDeclaredInGstr9 = value;
 					OnPropertyChanged(nameof(AnnualTurnoverDeclaredInGstr9));
 				}
 			}
@@ -209,35 +209,35 @@ namespace EvviTo.Core
 			[DefaultValue(0)]
 			public double? UnReconciledTurnover
 			{
-				get { return zdv; }
+				get { return _unReconciledTurnover; }
 				set
 				{
-					if (Nullable.Equals(zdv, value)) return;
-					zdv = value;
+					if (Nullable.Equals(_unReconciledTurnover, value)) return;
+					_unReconciledTurnover = value;
 					OnPropertyChanged(nameof(UnReconciledTurnover));
 				}
 			}
 
 			public string ErrorMessage
 			{
-				get { return zdw; }
+				get { return _errorMessage; }
 				set
 				{
 					// The comparison is ordinal, so a change of case only, such as "E1" to "e1",
 					// counts as a change and raises a notification.
-					if (string.Equals(zdw, value, StringComparison.Ordinal)) return;
-					zdw = value;
+					if (string.Equals(_errorMessage, value, StringComparison.Ordinal)) return;
+					_errorMessage = value;
 					OnPropertyChanged(nameof(ErrorMessage));
 				}
 			}
 
 			public string ErrorCode
 			{
-				get { return zdx; }
+				get { return _errorCode; }
 				set
 				{
-					if (string.Equals(zdx, value, StringComparison.Ordinal)) return;
-					zdx = value;
+					if (string.Equals(_errorCode, value, StringComparison.Ordinal)) return;
+					_errorCode = value;
 					OnPropertyChanged(nameof(ErrorCode));
 				}
 			}
@@ -254,7 +254,7 @@ namespace EvviTo.Core
 				add
 				{
 					PropertyChangedEventHandler obj;
-					PropertyChangedEventHandler tmp = zdy;
+					PropertyChangedEventHandler tmp = _propertyChanged;
 					do
 					{
 						obj = tmp;
@@ -262,13 +262,13 @@ namespace EvviTo.Core
 						// unchanged. That is why comparing references is enough to detect a
 						// concurrent change.
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Combine(obj, value);
-						tmp = System.Threading.Interlocked.CompareExchange(ref zdy, tmp2, obj);
+						tmp = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, tmp2, obj);
 					} while ((object)tmp != (object)obj);
 				}
 				remove
 				{
 					PropertyChangedEventHandler obj;
-					PropertyChangedEventHandler tmp = zdy;
+					PropertyChangedEventHandler tmp = _propertyChanged;
 					do
 					{
 						obj = tmp;
@@ -276,7 +276,7 @@ namespace EvviTo.Core
 						// Removing the last handler gives null, which OnPropertyChanged treats as
 						// having no subscribers.
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Remove(obj, value);
-						tmp = System.Threading.Interlocked.CompareExchange(ref zdy, tmp2, obj);
+						tmp = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, tmp2, obj);
 					} while ((object)tmp != (object)obj);
 				}
 			}
@@ -288,7 +288,7 @@ namespace EvviTo.Core
 			/// </summary>
 			public virtual void OnPropertyChanged(string propertyName)
 			{
-				PropertyChangedEventHandler obj = zdy;
+				PropertyChangedEventHandler obj = _propertyChanged;
 				obj?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}

@@ -14,7 +14,7 @@ namespace EvviTo.Core
         [System.ComponentModel.DataAnnotations.Schema.Table("FormGstr9CTable9ReconciliationOfRateWiseLiabilityAndAmtPayable")]
         public partial class Table9ReconciliationOfRateWiseLiabilityAndAmtPayable : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler zit;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             private double? zgv;
             private double? zgw;
             private double? zgx;
@@ -1033,7 +1033,7 @@ namespace EvviTo.Core
                 {
                     // The current list is read once before the loop. Each retry reuses the value
                     // CompareExchange returned instead of reading the field again.
-                    PropertyChangedEventHandler current = this.zit;
+                    PropertyChangedEventHandler current = this._propertyChanged;
                     PropertyChangedEventHandler expected;
                     do
                     {
@@ -1045,13 +1045,13 @@ namespace EvviTo.Core
                         // CompareExchange returns the value it found. The loop ends only when that
                         // equals the snapshot the new list was built from, which means the swap
                         // took effect.
-                        current = Interlocked.CompareExchange(ref this.zit, combined, expected);
+                        current = Interlocked.CompareExchange(ref this._propertyChanged, combined, expected);
                     }
                     while (current != expected);
                 }
                 remove
                 {
-                    PropertyChangedEventHandler current = this.zit;
+                    PropertyChangedEventHandler current = this._propertyChanged;
                     PropertyChangedEventHandler expected;
                     do
                     {
@@ -1060,7 +1060,7 @@ namespace EvviTo.Core
                         // the swap still succeeds. Removing the last handler leaves null. If the
                         // same handler was added twice, only its last occurrence is removed.
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(expected, value);
-                        current = Interlocked.CompareExchange(ref this.zit, reduced, expected);
+                        current = Interlocked.CompareExchange(ref this._propertyChanged, reduced, expected);
                     }
                     while (current != expected);
                 }
@@ -1078,7 +1078,7 @@ namespace EvviTo.Core
                 // The handler list is read once into a local. A concurrent removal that sets the
                 // field to null between the check and the call therefore cannot make this call
                 // fail. Handlers removed after this read may still get this one notification.
-                PropertyChangedEventHandler handler = this.zit;
+                PropertyChangedEventHandler handler = this._propertyChanged;
                 if ((handler != null))
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));

@@ -10,26 +10,26 @@ namespace EvviTo.Core
     {
         public partial class TaxPayableAndOffsetLiability : INotifyPropertyChanged
         {
-            private double? zrj;
-            [NonSerialized] private PropertyChangedEventHandler zrk;
-            private double? zrd;
-            private double? zre;
-            private double? zrf;
-            private double? zrg;
-            private double? zrh;
-            private double? zri;
+            private double? _sgstTotalPaid;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
+            private double? _sgstPenaltyPaid;
+            private double? _sgstFeesPayable;
+            private double? _sgstFeesPaid;
+            private double? _sgstOtherPayable;
+            private double? _sgstOtherPaid;
+            private double? _sgstTotalPayable;
             [DefaultValue(0)]
             public double? SgstPenaltyPaid
             {
-                get => zrd;
+                get => _sgstPenaltyPaid;
                 set
                 {
                     // Equals(object, object) boxes both values. Two nulls count as equal, a null
                     // and 0 do not, and NaN matches NaN, so assigning NaN again raises no notice.
                     // The early return keeps two-way bindings from echoing a value back into a
                     // notification loop.
-                    if (Equals(zrd, value)) return;
-                    zrd = value;
+                    if (Equals(_sgstPenaltyPaid, value)) return;
+                    _sgstPenaltyPaid = value;
                     OnPropertyChanged(nameof(SgstPenaltyPaid));
                 }
             }
@@ -41,11 +41,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstFeesPayable
             {
-                get => zre;
+                get => _sgstFeesPayable;
                 set
                 {
-                    if (Equals(zre, value)) return;
-                    zre = value;
+                    if (Equals(_sgstFeesPayable, value)) return;
+                    _sgstFeesPayable = value;
                     OnPropertyChanged(nameof(SgstFeesPayable));
                 }
             }
@@ -53,11 +53,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstFeesPaid
             {
-                get => zrf;
+                get => _sgstFeesPaid;
                 set
                 {
-                    if (Equals(zrf, value)) return;
-                    zrf = value;
+                    if (Equals(_sgstFeesPaid, value)) return;
+                    _sgstFeesPaid = value;
                     OnPropertyChanged(nameof(SgstFeesPaid));
                 }
             }
@@ -65,11 +65,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstOtherPayable
             {
-                get => zrg;
+                get => _sgstOtherPayable;
                 set
                 {
-                    if (Equals(zrg, value)) return;
-                    zrg = value;
+                    if (Equals(_sgstOtherPayable, value)) return;
+                    _sgstOtherPayable = value;
                     OnPropertyChanged(nameof(SgstOtherPayable));
                 }
             }
@@ -77,11 +77,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstOtherPaid
             {
-                get => zrh;
+                get => _sgstOtherPaid;
                 set
                 {
-                    if (Equals(zrh, value)) return;
-                    zrh = value;
+                    if (Equals(_sgstOtherPaid, value)) return;
+                    _sgstOtherPaid = value;
                     OnPropertyChanged(nameof(SgstOtherPaid));
                 }
             }
@@ -93,11 +93,11 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstTotalPayable
             {
-                get => zri;
+                get => _sgstTotalPayable;
                 set
                 {
-                    if (Equals(zri, value)) return;
-                    zri = value;
+                    if (Equals(_sgstTotalPayable, value)) return;
+                    _sgstTotalPayable = value;
                     OnPropertyChanged(nameof(SgstTotalPayable));
                 }
             }
@@ -109,23 +109,23 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstTotalPaid
             {
-                get => zrj;
+                get => _sgstTotalPaid;
                 set
                 {
-                    if (Equals(zrj, value)) return;
-                    zrj = value;
+                    if (Equals(_sgstTotalPaid, value)) return;
+                    _sgstTotalPaid = value;
                     OnPropertyChanged(nameof(SgstTotalPaid));
                 }
             }
 
             /// <summary>
-            /// These accessors route subscriptions to zrk. OnPropertyChanged reads that same
+            /// These accessors route subscriptions to _propertyChanged. OnPropertyChanged reads that same
             /// delegate, so a handler added here is the one invoked.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add => zrk += value;
-                remove => zrk -= value;
+                add => _propertyChanged += value;
+                remove => _propertyChanged -= value;
             }
 
             /// <summary>
@@ -137,7 +137,7 @@ namespace EvviTo.Core
             {
                 // Copying the delegate to a local first means a handler removed on another thread
                 // between the null check and the call cannot cause a null invocation.
-                var handler = zrk;
+                var handler = _propertyChanged;
                 handler?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             }
         }

@@ -92,7 +92,7 @@ namespace EvviTo.Core
             /// copied record carries no handlers from the original's views.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler zlq;
+            private PropertyChangedEventHandler _propertyChanged;
 
             #endregion Private Variables
 

@@ -14,70 +14,70 @@ namespace EvviTo.Core
 
         public partial class Table6DetailsOfItcAvailedDuringFY : INotifyPropertyChanged
         {
-            private double? aaia;
-            private double? aaib;
-            private double? aaic;
-            private double? aaid;
-            private double? aaie;
-            private double? aaif;
-            private double? aaig;
-            private double? aaih;
-            private double? aaii;
-            private double? aaij;
-            private double? aaik;
-            private double? aail;
-            private double? aaim;
-            private double? aain;
-            private double? aaio;
-            private double? aaip;
-            private double? aaiq;
-            private double? aair;
-            private double? aais;
-            private double? aait;
-            private double? aaiu;
-            private double? aaiv;
-            private double? aaiw;
-            private double? aaix;
-            private double? aaiy;
-            private double? aaiz;
-            private double? aaja;
-            private double? aajb;
-            private double? aajc;
-            private double? aajd;
-            private double? aaje;
-            private double? aahx;
-            private double? aajf;
-            private double? aajg;
-            private double? aajh;
-            private double? aaji;
-            private double? aajj;
-            private double? aajk;
-            private double? aajl;
-            private double? aajm;
-            private double? aajn;
-            private double? aajo;
-            private double? aajp;
-            private double? aajq;
-            private double? aajr;
-            private double? aahy;
-            private double? aajs;
-            private double? aajt;
-            private double? aaju;
-            private double? aajv;
-            private double? aajw;
-            private double? aajx;
-            private double? aajy;
-            private double? aajz;
-            private double? aaka;
-            private double? aahz;
-            private double? aakb;
-            private double? aakc;
-            private double? aakd;
-            private double? aake;
-            private double? aakf;
-            private double? aakg;
-            private double? aakh;
-            private double? aaki;
+            private double? _suppNonRchrgInputsCess;
+            private double? _suppNonRchrgCapitalGoodsCgst;
+            private double? _suppNonRchrgCapitalGoodsSgst;
+            private double? _suppNonRchrgCapitalGoodsIgst;
+            private double? _suppNonRchrgCapitalGoodsCess;
+            private double? _suppNonRchrgInputServicesCgst;
+            private double? _suppNonRchrgInputServicesSgst;
+            private double? _suppNonRchrgInputServicesIgst;
+            private double? _suppNonRchrgInputServicesCess;
+            private double? _suppRchrgUnregInputsCgst;
+            private double? _suppRchrgUnregInputsSgst;
+            private double? _suppRchrgUnregInputsIgst;
+            private double? _suppRchrgUnregInputsCess;
+            private double? _suppRchrgUnregCapitalGoodsCgst;
+            private double? _suppRchrgUnregCapitalGoodsSgst;
+            private double? _suppRchrgUnregCapitalGoodsIgst;
+            private double? _suppRchrgUnregCapitalGoodsCess;
+            private double? _suppRchrgUnregInputServicesCgst;
+            private double? _suppRchrgUnregInputServicesSgst;
+            private double? _suppRchrgUnregInputServicesIgst;
+            private double? _suppRchrgUnregInputServicesCess;
+            private double? _suppRchrgRegInputsCgst;
+            private double? _suppRchrgRegInputsSgst;
+            private double? _suppRchrgRegInputsIgst;
+            private double? _suppRchrgRegInputsCess;
+            private double? _suppRchrgRegCapitalGoodsCgst;
+            private double? _suppRchrgRegCapitalGoodsSgst;
+            private double? _suppRchrgRegCapitalGoodsIgst;
+            private double? _suppRchrgRegCapitalGoodsCess;
+            private double? _suppRchrgRegInputServicesCgst;
+            private double? _suppRchrgRegInputServicesSgst;
+            private double? _suppNonRchrgInputsCgst;
+            private double? _suppRchrgRegInputServicesIgst;
+            private double? _suppRchrgRegInputServicesCess;
+            private double? _importOfGoodsInputsIgst;
+            private double? _importOfGoodsInputsCess;
+            private double? _importOfGoodsCapitalGoodsIgst;
+            private double? _importOfGoodsCapitalGoodsCess;
+            private double? _importOfServicesIgst;
+            private double? _importOfServicesCess;
+            private double? _isdCgst;
+            private double? _isdSgst;
+            private double? _isdIgst;
+            private double? _isdCess;
+            private double? _itcClaimedCgst;
+            private double? _suppNonRchrgInputsSgst;
+            private double? _itcClaimedSgst;
+            private double? _itcClaimedIgst;
+            private double? _itcClaimedCess;
+            private double? _subTotalBtoHCgst;
+            private double? _subTotalBtoHSgst;
+            private double? _subTotalBtoHIgst;
+            private double? _subTotalBtoHCess;
+            private double? _differenceCgst;
+            private double? _differenceSgst;
+            private double? _suppNonRchrgInputsIgst;
+            private double? _differenceIgst;
+            private double? _differenceCess;
+            private double? _tran1Cgst;
+            private double? _tran1Sgst;
+            private double? _tran2Cgst;
+            private double? _tran2Sgst;
+            private double? _otherItcCgst;
+            private double? _otherItcSgst;
             /// <summary>
             /// DefaultValue(0) is only metadata for designers and serializers. It does not set the
             /// backing field, so a new instance reads null here until something assigns a value.
@@ -114,15 +114,15 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputsCgst
             {
-                get { return aahx; }
+                get { return _suppNonRchrgInputsCgst; }
                 set
                 {
                     // With the early return, writing back an unchanged value, for example on a
                     // reload that copies every column, raises nothing. This also keeps bindings
                     // from looping when a handler writes the same value back.
-                    if (Nullable.Equals(aahx, value))
+                    if (Nullable.Equals(_suppNonRchrgInputsCgst, value))
                         return;
-                    aahx = value;
+                    _suppNonRchrgInputsCgst = value;
                     // Each property raises only its own name. No sum or subtotal property is
                     // notified when a component changes.
                     OnPropertyChanged("SuppNonRchrgInputsCgst");
@@ -132,12 +132,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputsSgst
             {
-                get { return aahy; }
+                get { return _suppNonRchrgInputsSgst; }
                 set
                 {
-                    if (Nullable.Equals(aahy, value))
+                    if (Nullable.Equals(_suppNonRchrgInputsSgst, value))
                         return;
-                    aahy = value;
+                    _suppNonRchrgInputsSgst = value;
                     OnPropertyChanged("SuppNonRchrgInputsSgst");
                 }
             }
@@ -145,12 +145,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputsIgst
             {
-                get { return aahz; }
+                get { return _suppNonRchrgInputsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aahz, value))
+                    if (Nullable.Equals(_suppNonRchrgInputsIgst, value))
                         return;
-                    aahz = value;
+                    _suppNonRchrgInputsIgst = value;
                     OnPropertyChanged("SuppNonRchrgInputsIgst");
                 }
             }
@@ -158,12 +158,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputsCess
             {
-                get { return aaia; }
+                get { return _suppNonRchrgInputsCess; }
                 set
                 {
-                    if (Nullable.Equals(aaia, value))
+                    if (Nullable.Equals(_suppNonRchrgInputsCess, value))
                         return;
-                    aaia = value;
+                    _suppNonRchrgInputsCess = value;
                     OnPropertyChanged("SuppNonRchrgInputsCess");
                 }
             }
@@ -175,12 +175,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgCapitalGoodsCgst
             {
-                get { return aaib; }
+                get { return _suppNonRchrgCapitalGoodsCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaib, value))
+                    if (Nullable.Equals(_suppNonRchrgCapitalGoodsCgst, value))
                         return;
-                    aaib = value;
+                    _suppNonRchrgCapitalGoodsCgst = value;
                     OnPropertyChanged("SuppNonRchrgCapitalGoodsCgst");
                 }
             }
@@ -188,12 +188,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgCapitalGoodsSgst
             {
-                get { return aaic; }
+                get { return _suppNonRchrgCapitalGoodsSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaic, value))
+                    if (Nullable.Equals(_suppNonRchrgCapitalGoodsSgst, value))
                         return;
-                    aaic = value;
+                    _suppNonRchrgCapitalGoodsSgst = value;
                     OnPropertyChanged("SuppNonRchrgCapitalGoodsSgst");
                 }
             }
@@ -201,12 +201,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgCapitalGoodsIgst
             {
-                get { return aaid; }
+                get { return _suppNonRchrgCapitalGoodsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaid, value))
+                    if (Nullable.Equals(_suppNonRchrgCapitalGoodsIgst, value))
                         return;
-                    aaid = value;
+                    _suppNonRchrgCapitalGoodsIgst = value;
                     OnPropertyChanged("SuppNonRchrgCapitalGoodsIgst");
                 }
             }
@@ -214,12 +214,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgCapitalGoodsCess
             {
-                get { return aaie; }
+                get { return _suppNonRchrgCapitalGoodsCess; }
                 set
                 {
-                    if (Nullable.Equals(aaie, value))
+                    if (Nullable.Equals(_suppNonRchrgCapitalGoodsCess, value))
                         return;
-                    aaie = value;
+                    _suppNonRchrgCapitalGoodsCess = value;
                     OnPropertyChanged("SuppNonRchrgCapitalGoodsCess");
                 }
             }
@@ -232,12 +232,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputServicesCgst
             {
-                get { return aaif; }
+                get { return _suppNonRchrgInputServicesCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaif, value))
+                    if (Nullable.Equals(_suppNonRchrgInputServicesCgst, value))
                         return;
-                    aaif = value;
+                    _suppNonRchrgInputServicesCgst = value;
                     OnPropertyChanged("SuppNonRchrgInputServicesCgst");
                 }
             }
@@ -245,12 +245,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputServicesSgst
             {
-                get { return aaig; }
+                get { return _suppNonRchrgInputServicesSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaig, value))
+                    if (Nullable.Equals(_suppNonRchrgInputServicesSgst, value))
                         return;
-                    aaig = value;
+                    _suppNonRchrgInputServicesSgst = value;
                     OnPropertyChanged("SuppNonRchrgInputServicesSgst");
                 }
             }
@@ -258,12 +258,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputServicesIgst
             {
-                get { return aaih; }
+                get { return _suppNonRchrgInputServicesIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaih, value))
+                    if (Nullable.Equals(_suppNonRchrgInputServicesIgst, value))
                         return;
-                    aaih = value;
+                    _suppNonRchrgInputServicesIgst = value;
                     OnPropertyChanged("SuppNonRchrgInputServicesIgst");
                 }
             }
@@ -271,12 +271,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppNonRchrgInputServicesCess
             {
-                get { return aaii; }
+                get { return _suppNonRchrgInputServicesCess; }
                 set
                 {
-                    if (Nullable.Equals(aaii, value))
+                    if (Nullable.Equals(_suppNonRchrgInputServicesCess, value))
                         return;
-                    aaii = value;
+                    _suppNonRchrgInputServicesCess = value;
                     OnPropertyChanged("SuppNonRchrgInputServicesCess");
                 }
             }
@@ -289,12 +289,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputsCgst
             {
-                get { return aaij; }
+                get { return _suppRchrgUnregInputsCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaij, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputsCgst, value))
                         return;
-                    aaij = value;
+                    _suppRchrgUnregInputsCgst = value;
                     OnPropertyChanged("SuppRchrgUnregInputsCgst");
                 }
             }
@@ -302,12 +302,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputsSgst
             {
-                get { return aaik; }
+                get { return _suppRchrgUnregInputsSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaik, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputsSgst, value))
                         return;
-                    aaik = value;
+                    _suppRchrgUnregInputsSgst = value;
                     OnPropertyChanged("SuppRchrgUnregInputsSgst");
                 }
             }
@@ -315,12 +315,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputsIgst
             {
-                get { return aail; }
+                get { return _suppRchrgUnregInputsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aail, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputsIgst, value))
                         return;
-                    aail = value;
+                    _suppRchrgUnregInputsIgst = value;
                     OnPropertyChanged("SuppRchrgUnregInputsIgst");
                 }
             }
@@ -328,12 +328,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputsCess
             {
-                get { return aaim; }
+                get { return _suppRchrgUnregInputsCess; }
                 set
                 {
-                    if (Nullable.Equals(aaim, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputsCess, value))
                         return;
-                    aaim = value;
+                    _suppRchrgUnregInputsCess = value;
                     OnPropertyChanged("SuppRchrgUnregInputsCess");
                 }
             }
@@ -341,12 +341,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregCapitalGoodsCgst
             {
-                get { return aain; }
+                get { return _suppRchrgUnregCapitalGoodsCgst; }
                 set
                 {
-                    if (Nullable.Equals(aain, value))
+                    if (Nullable.Equals(_suppRchrgUnregCapitalGoodsCgst, value))
                         return;
-                    aain = value;
+                    _suppRchrgUnregCapitalGoodsCgst = value;
                     OnPropertyChanged("SuppRchrgUnregCapitalGoodsCgst");
                 }
             }
@@ -354,12 +354,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregCapitalGoodsSgst
             {
-                get { return aaio; }
+                get { return _suppRchrgUnregCapitalGoodsSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaio, value))
+                    if (Nullable.Equals(_suppRchrgUnregCapitalGoodsSgst, value))
                         return;
-                    aaio = value;
+                    _suppRchrgUnregCapitalGoodsSgst = value;
                     OnPropertyChanged("SuppRchrgUnregCapitalGoodsSgst");
                 }
             }
@@ -367,12 +367,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregCapitalGoodsIgst
             {
-                get { return aaip; }
+                get { return _suppRchrgUnregCapitalGoodsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaip, value))
+                    if (Nullable.Equals(_suppRchrgUnregCapitalGoodsIgst, value))
                         return;
-                    aaip = value;
+                    _suppRchrgUnregCapitalGoodsIgst = value;
                     OnPropertyChanged("SuppRchrgUnregCapitalGoodsIgst");
                 }
             }
@@ -380,12 +380,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregCapitalGoodsCess
             {
-                get { return aaiq; }
+                get { return _suppRchrgUnregCapitalGoodsCess; }
                 set
                 {
-                    if (Nullable.Equals(aaiq, value))
+                    if (Nullable.Equals(_suppRchrgUnregCapitalGoodsCess, value))
                         return;
-                    aaiq = value;
+                    _suppRchrgUnregCapitalGoodsCess = value;
                     OnPropertyChanged("SuppRchrgUnregCapitalGoodsCess");
                 }
             }
@@ -397,12 +397,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputServicesCgst
             {
-                get { return aair; }
+                get { return _suppRchrgUnregInputServicesCgst; }
                 set
                 {
-                    if (Nullable.Equals(aair, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputServicesCgst, value))
                         return;
-                    aair = value;
+                    _suppRchrgUnregInputServicesCgst = value;
                     OnPropertyChanged("SuppRchrgUnregInputServicesCgst");
                 }
             }
@@ -410,12 +410,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputServicesSgst
             {
-                get { return aais; }
+                get { return _suppRchrgUnregInputServicesSgst; }
                 set
                 {
-                    if (Nullable.Equals(aais, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputServicesSgst, value))
                         return;
-                    aais = value;
+                    _suppRchrgUnregInputServicesSgst = value;
                     OnPropertyChanged("SuppRchrgUnregInputServicesSgst");
                 }
             }
@@ -423,12 +423,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputServicesIgst
             {
-                get { return aait; }
+                get { return _suppRchrgUnregInputServicesIgst; }
                 set
                 {
-                    if (Nullable.Equals(aait, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputServicesIgst, value))
                         return;
-                    aait = value;
+                    _suppRchrgUnregInputServicesIgst = value;
                     OnPropertyChanged("SuppRchrgUnregInputServicesIgst");
                 }
             }
@@ -436,12 +436,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgUnregInputServicesCess
             {
-                get { return aaiu; }
+                get { return _suppRchrgUnregInputServicesCess; }
                 set
                 {
-                    if (Nullable.Equals(aaiu, value))
+                    if (Nullable.Equals(_suppRchrgUnregInputServicesCess, value))
                         return;
-                    aaiu = value;
+                    _suppRchrgUnregInputServicesCess = value;
                     OnPropertyChanged("SuppRchrgUnregInputServicesCess");
                 }
             }
@@ -453,12 +453,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputsCgst
             {
-                get { return aaiv; }
+                get { return _suppRchrgRegInputsCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaiv, value))
+                    if (Nullable.Equals(_suppRchrgRegInputsCgst, value))
                         return;
-                    aaiv = value;
+                    _suppRchrgRegInputsCgst = value;
                     OnPropertyChanged("SuppRchrgRegInputsCgst");
                 }
             }
@@ -466,12 +466,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputsSgst
             {
-                get { return aaiw; }
+                get { return _suppRchrgRegInputsSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaiw, value))
+                    if (Nullable.Equals(_suppRchrgRegInputsSgst, value))
                         return;
-                    aaiw = value;
+                    _suppRchrgRegInputsSgst = value;
                     OnPropertyChanged("SuppRchrgRegInputsSgst");
                 }
             }
@@ -479,12 +479,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputsIgst
             {
-                get { return aaix; }
+                get { return _suppRchrgRegInputsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aaix, value))
+                    if (Nullable.Equals(_suppRchrgRegInputsIgst, value))
                         return;
-                    aaix = value;
+                    _suppRchrgRegInputsIgst = value;
                     OnPropertyChanged("SuppRchrgRegInputsIgst");
                 }
             }
@@ -492,12 +492,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputsCess
             {
-                get { return aaiy; }
+                get { return _suppRchrgRegInputsCess; }
                 set
                 {
-                    if (Nullable.Equals(aaiy, value))
+                    if (Nullable.Equals(_suppRchrgRegInputsCess, value))
                         return;
-                    aaiy = value;
+                    _suppRchrgRegInputsCess = value;
                     OnPropertyChanged("SuppRchrgRegInputsCess");
                 }
             }
@@ -509,12 +509,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegCapitalGoodsCgst
             {
-                get { return aaiz; }
+                get { return _suppRchrgRegCapitalGoodsCgst; }
                 set
                 {
-                    if (Nullable.Equals(aaiz, value))
+                    if (Nullable.Equals(_suppRchrgRegCapitalGoodsCgst, value))
                         return;
-                    aaiz = value;
+                    _suppRchrgRegCapitalGoodsCgst = value;
                     OnPropertyChanged("SuppRchrgRegCapitalGoodsCgst");
                 }
             }
@@ -522,12 +522,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegCapitalGoodsSgst
             {
-                get { return aaja; }
+                get { return _suppRchrgRegCapitalGoodsSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaja, value))
+                    if (Nullable.Equals(_suppRchrgRegCapitalGoodsSgst, value))
                         return;
-                    aaja = value;
+                    _suppRchrgRegCapitalGoodsSgst = value;
                     OnPropertyChanged("SuppRchrgRegCapitalGoodsSgst");
                 }
             }
@@ -535,12 +535,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegCapitalGoodsIgst
             {
-                get { return aajb; }
+                get { return _suppRchrgRegCapitalGoodsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajb, value))
+                    if (Nullable.Equals(_suppRchrgRegCapitalGoodsIgst, value))
                         return;
-                    aajb = value;
+                    _suppRchrgRegCapitalGoodsIgst = value;
                     OnPropertyChanged("SuppRchrgRegCapitalGoodsIgst");
                 }
             }
@@ -548,12 +548,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegCapitalGoodsCess
             {
-                get { return aajc; }
+                get { return _suppRchrgRegCapitalGoodsCess; }
                 set
                 {
-                    if (Nullable.Equals(aajc, value))
+                    if (Nullable.Equals(_suppRchrgRegCapitalGoodsCess, value))
                         return;
-                    aajc = value;
+                    _suppRchrgRegCapitalGoodsCess = value;
                     OnPropertyChanged("SuppRchrgRegCapitalGoodsCess");
                 }
             }
@@ -565,12 +565,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputServicesCgst
             {
-                get { return aajd; }
+                get { return _suppRchrgRegInputServicesCgst; }
                 set
                 {
-                    if (Nullable.Equals(aajd, value))
+                    if (Nullable.Equals(_suppRchrgRegInputServicesCgst, value))
                         return;
-                    aajd = value;
+                    _suppRchrgRegInputServicesCgst = value;
                     OnPropertyChanged("SuppRchrgRegInputServicesCgst");
                 }
             }
@@ -578,12 +578,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputServicesSgst
             {
-                get { return aaje; }
+                get { return _suppRchrgRegInputServicesSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaje, value))
+                    if (Nullable.Equals(_suppRchrgRegInputServicesSgst, value))
                         return;
-                    aaje = value;
+                    _suppRchrgRegInputServicesSgst = value;
                     OnPropertyChanged("SuppRchrgRegInputServicesSgst");
                 }
             }
@@ -591,12 +591,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputServicesIgst
             {
-                get { return aajf; }
+                get { return _suppRchrgRegInputServicesIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajf, value))
+                    if (Nullable.Equals(_suppRchrgRegInputServicesIgst, value))
                         return;
-                    aajf = value;
+                    _suppRchrgRegInputServicesIgst = value;
                     OnPropertyChanged("SuppRchrgRegInputServicesIgst");
                 }
             }
@@ -604,12 +604,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SuppRchrgRegInputServicesCess
             {
-                get { return aajg; }
+                get { return _suppRchrgRegInputServicesCess; }
                 set
                 {
-                    if (Nullable.Equals(aajg, value))
+                    if (Nullable.Equals(_suppRchrgRegInputServicesCess, value))
                         return;
-                    aajg = value;
+                    _suppRchrgRegInputServicesCess = value;
                     OnPropertyChanged("SuppRchrgRegInputServicesCess");
                 }
             }
@@ -621,12 +621,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsInputsIgst
             {
-                get { return aajh; }
+                get { return _importOfGoodsInputsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajh, value))
+                    if (Nullable.Equals(_importOfGoodsInputsIgst, value))
                         return;
-                    aajh = value;
+                    _importOfGoodsInputsIgst = value;
                     OnPropertyChanged("ImportOfGoodsInputsIgst");
                 }
             }
@@ -634,12 +634,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsInputsCess
             {
-                get { return aaji; }
+                get { return _importOfGoodsInputsCess; }
                 set
                 {
-                    if (Nullable.Equals(aaji, value))
+                    if (Nullable.Equals(_importOfGoodsInputsCess, value))
                         return;
-                    aaji = value;
+                    _importOfGoodsInputsCess = value;
                     OnPropertyChanged("ImportOfGoodsInputsCess");
                 }
             }
@@ -650,12 +650,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsCapitalGoodsIgst
             {
-                get { return aajj; }
+                get { return _importOfGoodsCapitalGoodsIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajj, value))
+                    if (Nullable.Equals(_importOfGoodsCapitalGoodsIgst, value))
                         return;
-                    aajj = value;
+                    _importOfGoodsCapitalGoodsIgst = value;
                     OnPropertyChanged("ImportOfGoodsCapitalGoodsIgst");
                 }
             }
@@ -663,12 +663,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfGoodsCapitalGoodsCess
             {
-                get { return aajk; }
+                get { return _importOfGoodsCapitalGoodsCess; }
                 set
                 {
-                    if (Nullable.Equals(aajk, value))
+                    if (Nullable.Equals(_importOfGoodsCapitalGoodsCess, value))
                         return;
-                    aajk = value;
+                    _importOfGoodsCapitalGoodsCess = value;
                     OnPropertyChanged("ImportOfGoodsCapitalGoodsCess");
                 }
             }
@@ -679,12 +679,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfServicesIgst
             {
-                get { return aajl; }
+                get { return _importOfServicesIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajl, value))
+                    if (Nullable.Equals(_importOfServicesIgst, value))
                         return;
-                    aajl = value;
+                    _importOfServicesIgst = value;
                     OnPropertyChanged("ImportOfServicesIgst");
                 }
             }
@@ -692,12 +692,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ImportOfServicesCess
             {
-                get { return aajm; }
+                get { return _importOfServicesCess; }
                 set
                 {
-                    if (Nullable.Equals(aajm, value))
+                    if (Nullable.Equals(_importOfServicesCess, value))
                         return;
-                    aajm = value;
+                    _importOfServicesCess = value;
                     OnPropertyChanged("ImportOfServicesCess");
                 }
             }
@@ -708,12 +708,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IsdCgst
             {
-                get { return aajn; }
+                get { return _isdCgst; }
                 set
                 {
-                    if (Nullable.Equals(aajn, value))
+                    if (Nullable.Equals(_isdCgst, value))
                         return;
-                    aajn = value;
+                    _isdCgst = value;
                     OnPropertyChanged("IsdCgst");
                 }
             }
@@ -721,12 +721,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IsdSgst
             {
-                get { return aajo; }
+                get { return _isdSgst; }
                 set
                 {
-                    if (Nullable.Equals(aajo, value))
+                    if (Nullable.Equals(_isdSgst, value))
                         return;
-                    aajo = value;
+                    _isdSgst = value;
                     OnPropertyChanged("IsdSgst");
                 }
             }
@@ -734,12 +734,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IsdIgst
             {
-                get { return aajp; }
+                get { return _isdIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajp, value))
+                    if (Nullable.Equals(_isdIgst, value))
                         return;
-                    aajp = value;
+                    _isdIgst = value;
                     OnPropertyChanged("IsdIgst");
                 }
             }
@@ -747,12 +747,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? IsdCess
             {
-                get { return aajq; }
+                get { return _isdCess; }
                 set
                 {
-                    if (Nullable.Equals(aajq, value))
+                    if (Nullable.Equals(_isdCess, value))
                         return;
-                    aajq = value;
+                    _isdCess = value;
                     OnPropertyChanged("IsdCess");
                 }
             }
@@ -764,12 +764,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ItcClaimedCgst
             {
-                get { return aajr; }
+                get { return _itcClaimedCgst; }
                 set
                 {
-                    if (Nullable.Equals(aajr, value))
+                    if (Nullable.Equals(_itcClaimedCgst, value))
                         return;
-                    aajr = value;
+                    _itcClaimedCgst = value;
                     OnPropertyChanged("ItcClaimedCgst");
                 }
             }
@@ -777,12 +777,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ItcClaimedSgst
             {
-                get { return aajs; }
+                get { return _itcClaimedSgst; }
                 set
                 {
-                    if (Nullable.Equals(aajs, value))
+                    if (Nullable.Equals(_itcClaimedSgst, value))
                         return;
-                    aajs = value;
+                    _itcClaimedSgst = value;
                     OnPropertyChanged("ItcClaimedSgst");
                 }
             }
@@ -790,12 +790,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ItcClaimedIgst
             {
-                get { return aajt; }
+                get { return _itcClaimedIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajt, value))
+                    if (Nullable.Equals(_itcClaimedIgst, value))
                         return;
-                    aajt = value;
+                    _itcClaimedIgst = value;
                     OnPropertyChanged("ItcClaimedIgst");
                 }
             }
@@ -803,12 +803,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ItcClaimedCess
             {
-                get { return aaju; }
+                get { return _itcClaimedCess; }
                 set
                 {
-                    if (Nullable.Equals(aaju, value))
+                    if (Nullable.Equals(_itcClaimedCess, value))
                         return;
-                    aaju = value;
+                    _itcClaimedCess = value;
                     OnPropertyChanged("ItcClaimedCess");
                 }
             }
@@ -823,12 +823,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalBtoHCgst
             {
-                get { return aajv; }
+                get { return _subTotalBtoHCgst; }
                 set
                 {
-                    if (Nullable.Equals(aajv, value))
+                    if (Nullable.Equals(_subTotalBtoHCgst, value))
                         return;
-                    aajv = value;
+                    _subTotalBtoHCgst = value;
                     OnPropertyChanged("SubTotalBtoHCgst");
                 }
             }
@@ -836,12 +836,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalBtoHSgst
             {
-                get { return aajw; }
+                get { return _subTotalBtoHSgst; }
                 set
                 {
-                    if (Nullable.Equals(aajw, value))
+                    if (Nullable.Equals(_subTotalBtoHSgst, value))
                         return;
-                    aajw = value;
+                    _subTotalBtoHSgst = value;
                     OnPropertyChanged("SubTotalBtoHSgst");
                 }
             }
@@ -849,12 +849,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalBtoHIgst
             {
-                get { return aajx; }
+                get { return _subTotalBtoHIgst; }
                 set
                 {
-                    if (Nullable.Equals(aajx, value))
+                    if (Nullable.Equals(_subTotalBtoHIgst, value))
                         return;
-                    aajx = value;
+                    _subTotalBtoHIgst = value;
                     OnPropertyChanged("SubTotalBtoHIgst");
                 }
             }
@@ -862,12 +862,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalBtoHCess
             {
-                get { return aajy; }
+                get { return _subTotalBtoHCess; }
                 set
                 {
-                    if (Nullable.Equals(aajy, value))
+                    if (Nullable.Equals(_subTotalBtoHCess, value))
                         return;
-                    aajy = value;
+                    _subTotalBtoHCess = value;
                     OnPropertyChanged("SubTotalBtoHCess");
                 }
             }
@@ -880,12 +880,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceCgst
             {
-                get { return aajz; }
+                get { return _differenceCgst; }
                 set
                 {
-                    if (Nullable.Equals(aajz, value))
+                    if (Nullable.Equals(_differenceCgst, value))
                         return;
-                    aajz = value;
+                    _differenceCgst = value;
                     OnPropertyChanged("DifferenceCgst");
                 }
             }
@@ -896,12 +896,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceSgst
             {
-                get { return aaka; }
+                get { return _differenceSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaka, value))
+                    if (Nullable.Equals(_differenceSgst, value))
                         return;
-                    aaka = value;
+                    _differenceSgst = value;
                     OnPropertyChanged("DifferenceSgst");
                 }
             }
@@ -909,12 +909,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceIgst
             {
-                get { return aakb; }
+                get { return _differenceIgst; }
                 set
                 {
-                    if (Nullable.Equals(aakb, value))
+                    if (Nullable.Equals(_differenceIgst, value))
                         return;
-                    aakb = value;
+                    _differenceIgst = value;
                     OnPropertyChanged("DifferenceIgst");
                 }
             }
@@ -922,12 +922,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? DifferenceCess
             {
-                get { return aakc; }
+                get { return _differenceCess; }
                 set
                 {
-                    if (Nullable.Equals(aakc, value))
+                    if (Nullable.Equals(_differenceCess, value))
                         return;
-                    aakc = value;
+                    _differenceCess = value;
                     OnPropertyChanged("DifferenceCess");
                 }
             }
@@ -939,12 +939,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Tran1Cgst
             {
-                get { return aakd; }
+                get { return _tran1Cgst; }
                 set
                 {
-                    if (Nullable.Equals(aakd, value))
+                    if (Nullable.Equals(_tran1Cgst, value))
                         return;
-                    aakd = value;
+                    _tran1Cgst = value;
                     OnPropertyChanged("Tran1Cgst");
                 }
             }
@@ -952,12 +952,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Tran1Sgst
             {
-                get { return aake; }
+                get { return _tran1Sgst; }
                 set
                 {
-                    if (Nullable.Equals(aake, value))
+                    if (Nullable.Equals(_tran1Sgst, value))
                         return;
-                    aake = value;
+                    _tran1Sgst = value;
                     OnPropertyChanged("Tran1Sgst");
                 }
             }
@@ -968,12 +968,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Tran2Cgst
             {
-                get { return aakf; }
+                get { return _tran2Cgst; }
                 set
                 {
-                    if (Nullable.Equals(aakf, value))
+                    if (Nullable.Equals(_tran2Cgst, value))
                         return;
-                    aakf = value;
+                    _tran2Cgst = value;
                     OnPropertyChanged("Tran2Cgst");
                 }
             }
@@ -981,12 +981,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? Tran2Sgst
             {
-                get { return aakg; }
+                get { return _tran2Sgst; }
                 set
                 {
-                    if (Nullable.Equals(aakg, value))
+                    if (Nullable.Equals(_tran2Sgst, value))
                         return;
-                    aakg = value;
+                    _tran2Sgst = value;
                     OnPropertyChanged("Tran2Sgst");
                 }
             }
@@ -997,12 +997,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? OtherItcCgst
             {
-                get { return aakh; }
+                get { return _otherItcCgst; }
                 set
                 {
-                    if (Nullable.Equals(aakh, value))
+                    if (Nullable.Equals(_otherItcCgst, value))
                         return;
-                    aakh = value;
+                    _otherItcCgst = value;
                     OnPropertyChanged("OtherItcCgst");
                 }
             }
@@ -1014,12 +1014,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? OtherItcSgst
             {
-                get { return aaki; }
+                get { return _otherItcSgst; }
                 set
                 {
-                    if (Nullable.Equals(aaki, value))
+                    if (Nullable.Equals(_otherItcSgst, value))
                         return;
-                    aaki = value;
+                    _otherItcSgst = value;
                     OnPropertyChanged("OtherItcSgst");
                 }
             }

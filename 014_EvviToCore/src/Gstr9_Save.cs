@@ -18,10 +18,10 @@ namespace EvviTo.Core
 
         public partial class Table7DetailsOfItcReversedAndIneligibleItc : INotifyPropertyChanged
         {
-            private string aamo;
-            private string aamp;
-            private ObservableCollection<Table7OtherReversal> aamq;
-            [NonSerialized] private PropertyChangedEventHandler aamr;
+            private string _errorMessage;
+            private string _errorCode;
+            private ObservableCollection<Table7OtherReversal> _otherReversal;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Each setter returns early when the value is unchanged, so assigning the same text
             /// twice raises no change notification. string.Equals compares ordinally and is
@@ -29,22 +29,22 @@ namespace EvviTo.Core
             /// </summary>
             public string ErrorMessage
             {
-                get => aamo;
+                get => _errorMessage;
                 set
                 {
-                    if (string.Equals(aamo, value)) return;
-                    aamo = value;
+                    if (string.Equals(_errorMessage, value)) return;
+                    _errorMessage = value;
                     OnPropertyChanged();
                 }
             }
 
             public string ErrorCode
             {
-                get => aamp;
+                get => _errorCode;
                 set
                 {
-                    if (string.Equals(aamp, value)) return;
-                    aamp = value;
+                    if (string.Equals(_errorCode, value)) return;
+                    _errorCode = value;
                     OnPropertyChanged();
                 }
             }
@@ -56,27 +56,27 @@ namespace EvviTo.Core
             [ForeignKey("Table7Id")]
             public virtual ObservableCollection<Table7OtherReversal> OtherReversal
             {
-                get => aamq;
+                get => _otherReversal;
                 set
                 {
                     // Equals is called on the collection objects, so assigning the same instance
                     // again raises nothing. Adding or removing items changes the collection's
                     // contents without calling this setter, so no OtherReversal notification is
                     // raised for that.
-                    if (Equals(aamq, value)) return;
-                    aamq = value;
+                    if (Equals(_otherReversal, value)) return;
+                    _otherReversal = value;
                     OnPropertyChanged();
                 }
             }
 
             /// <summary>
-            /// Subscribers are stored in aamr through these explicit accessors, and
+            /// Subscribers are stored in _propertyChanged through these explicit accessors, and
             /// OnPropertyChanged raises the event from that same delegate.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add => aamr += value;
-                remove => aamr -= value;
+                add => _propertyChanged += value;
+                remove => _propertyChanged -= value;
             }
 
             /// <summary>
@@ -85,10 +85,10 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             {
-                // The null-conditional operator reads aamr once, so the call never happens with no
+                // The null-conditional operator reads _propertyChanged once, so the call never happens with no
                 // subscribers. A handler removed on another thread at that moment cannot turn this
                 // into a null call.
-                aamr?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+                _propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
