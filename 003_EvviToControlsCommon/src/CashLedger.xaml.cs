@@ -87,7 +87,7 @@ namespace EvviTo.Controls.Common
             // the previous range.
             List<LedgerDisplayModel> lstItcCashledger = null;
             ProgressPanel.inProgress = true;
-            var resp = await GetCashLedger((APISession)GstSession, this.FromDate, this.ToDate);
+            var resp = await GetCashLedger(GstSession, this.FromDate, this.ToDate);
             if (resp.IsSuccess)
             {
                 lstItcCashledger = new List<LedgerDisplayModel>();
@@ -184,7 +184,7 @@ namespace EvviTo.Controls.Common
                 // FilterIndex is 1-based, so 2 preselects .xlsx. The choice made in the dialog
                 // sets the workbook version just before saving.
                 Microsoft.Win32.SaveFileDialog SFD = new Microsoft.Win32.SaveFileDialog { FilterIndex = 2, Filter = "Excel 97 to 2003 Files(*.xls)|*.xls|Excel 2007 to 2010 Files(*.xlsx)|*.xlsx" };
-                SFD.FileName = "CashLedger_" + ((APISession)GstSession).ApiLoginDetails.GSTIN + "_" + DateTime.Now.ToString("ddMMyyyy");
+                SFD.FileName = "CashLedger_" + GstSession.ApiLoginDetails.GSTIN + "_" + DateTime.Now.ToString("ddMMyyyy");
                 if (SFD.ShowDialog() == true)
                 {
                     using (Stream stream = SFD.OpenFile())

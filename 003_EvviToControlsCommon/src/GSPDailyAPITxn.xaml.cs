@@ -72,7 +72,7 @@ namespace EvviTo.Controls.Common
                 // it.
                 InProgress = true;
                 ProgressPanel.progressText = "Connecting...";
-                var apiOut = await GspAPI.DownLoadDailyAPITxnLogAsync((APISession)this.GstSession, dpDate.SelectedDate.Value);
+                var apiOut = await GspAPI.DownLoadDailyAPITxnLogAsync(GstSession, dpDate.SelectedDate.Value);
                 ProgressPanel.apiLastAction = apiOut.TxnOutcome;
                 // On failure, the grid keeps the previous day's entries.
                 if (apiOut.IsSuccess) DataSource = apiOut.RespObj;

@@ -79,7 +79,7 @@ namespace EvviTo.Controls.Common
                 InProgress = true;
                 ProgressPanel.progressText = "Connecting...";
                 // The "Daily" argument is the only difference from the monthly screen's call.
-                var apiOut = await GspAPI.DownLoadDailySummaryAPITxnLogAsync((APISession)this.GstSession, dpFromDate.SelectedDate.Value, dpToDate.SelectedDate.Value, "Daily");
+                var apiOut = await GspAPI.DownLoadDailySummaryAPITxnLogAsync(GstSession, dpFromDate.SelectedDate.Value, dpToDate.SelectedDate.Value, "Daily");
                 ProgressPanel.apiLastAction = apiOut.TxnOutcome;
                 // On failure, the grid keeps the previous result.
                 if (apiOut.IsSuccess) DataSource = apiOut.RespObj;

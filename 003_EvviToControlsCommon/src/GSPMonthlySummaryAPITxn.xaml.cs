@@ -81,7 +81,7 @@ namespace EvviTo.Controls.Common
                 ProgressPanel.progressText = "Connecting...";
                 // This is the same API call as the daily summary screen. Only the last argument
                 // differs: "Monthly" here.
-                var apiOut = await GspAPI.DownLoadDailySummaryAPITxnLogAsync((APISession)this.GstSession, dpFromDate.SelectedDate.Value, dpToDate.SelectedDate.Value, "Monthly");
+                var apiOut = await GspAPI.DownLoadDailySummaryAPITxnLogAsync(GstSession, dpFromDate.SelectedDate.Value, dpToDate.SelectedDate.Value, "Monthly");
                 ProgressPanel.apiLastAction = apiOut.TxnOutcome;
                 // On failure, the grid keeps the previous result; only the outcome text changes.
                 if (apiOut.IsSuccess) DataSource = apiOut.RespObj;
