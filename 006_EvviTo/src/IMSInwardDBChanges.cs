@@ -378,7 +378,7 @@ namespace EvviTo
                         ") ENGINE=InnoDB DEFAULT CHARSET=utf8;";
                     await SqlTool.ExecuteNonQuery(Query);
                 }
-                ((System.Data.Common.DbConnection)SqlTool.cnConnection).Close();
+                SqlTool.cnConnection.Close();
             }
             catch (Exception ex)
             {

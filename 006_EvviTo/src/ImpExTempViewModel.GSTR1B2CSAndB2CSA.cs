@@ -63,7 +63,7 @@ namespace EvviTo
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=" + TPClientID + " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
 
-                objvalue = (object)cmd.ExecuteScalar();
+                objvalue = cmd.ExecuteScalar();
                 if (objvalue == null)
                 {
 
@@ -78,7 +78,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@HashCode", "");
                     cmd.Parameters.AddWithValue("@AppMode", "");
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
-                    objvalue = (object)cmd.ExecuteScalar();
+                    objvalue = cmd.ExecuteScalar();
                 }
 
                 // Unless appending, earlier imported rows are cleared first. Rows flagged 'U' are
@@ -177,8 +177,8 @@ namespace EvviTo
 
                             //Insert Data into formgstr1b2csinv
                             cmd = new MySqlCommand("Insert Into formgstr1b2csinv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,DifferentialPercent) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@DifferentialPercent) ", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", (object)objvalue);
-                            cmd.Parameters.AddWithValue("@EcomCTIN", (object)drb2cs[6].ToString().Trim());
+                            cmd.Parameters.AddWithValue("@Gstr1Id", objvalue);
+                            cmd.Parameters.AddWithValue("@EcomCTIN", drb2cs[6].ToString().Trim());
                             if (drb2cs[6].ToString().Trim() != "" && drb2cs[6].ToString().Trim() != null)
                                 cmd.Parameters.AddWithValue("@EcomType", "E");
                             else
@@ -316,7 +316,7 @@ namespace EvviTo
                 cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=" + TPClientID + " and FilingPeriod=@FilingPeriod and ViewMode='Saved Data' and FormName != 'GSTR1A' order by Gstr1Id", cnGST);
                 cmd.Parameters.AddWithValue("@FilingPeriod", filingPeriod);
 
-                objvalue = (object)cmd.ExecuteScalar();
+                objvalue = cmd.ExecuteScalar();
                 if (objvalue == null)
                 {
                     cmd = new MySqlCommand("Insert Into FormGstr1 (ClientId,GSTIN,FilingPeriod,GrossTurnOver,ViewMode,CurrentGrossTurnOver,AppVersion,HashCode,AppMode,FormName) Values (@ClientId,@GSTIN,@FilingPeriod,@GrossTurnOver,@ViewMode,@CurrentGrossTurnOver,@AppVersion,@HashCode,@AppMode,@FormName);Select LAST_INSERT_ID()", cnGST);
@@ -330,7 +330,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@HashCode", "");
                     cmd.Parameters.AddWithValue("@AppMode", "");
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
-                    objvalue = (object)cmd.ExecuteScalar();
+                    objvalue = cmd.ExecuteScalar();
                 }
 
                 if (AppendON == false)
@@ -446,9 +446,9 @@ namespace EvviTo
 
                             //Insert Data into formgstr1b2csainv
                             cmd = new MySqlCommand("Insert Into formgstr1b2csainv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,OriginalMonth) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@OriginalMonth) ", cnGST);
-                            cmd.Parameters.AddWithValue("@Gstr1Id", (object)objvalue);
+                            cmd.Parameters.AddWithValue("@Gstr1Id", objvalue);
                             cmd.Parameters.AddWithValue("@OriginalMonth", monthnumber);
-                            cmd.Parameters.AddWithValue("@EcomCTIN", (object)drb2cs[7].ToString().Trim());
+                            cmd.Parameters.AddWithValue("@EcomCTIN", drb2cs[7].ToString().Trim());
                             if (drb2cs[7].ToString().Trim() != "" && drb2cs[7].ToString().Trim() != null)
                                 cmd.Parameters.AddWithValue("@EcomType", "E");
                             else

@@ -252,7 +252,7 @@ namespace EvviTo
                                     }
                                 }
                                 // An empty invoice value is stored as 0.
-                                cmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble((string.IsNullOrEmpty(drT[11].ToString()) ? (object)0 : drT[11])));
+                                cmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble((string.IsNullOrEmpty(drT[11].ToString()) ? 0 : drT[11])));
                                 cmd.Parameters.AddWithValue("@LineNo", iLine);
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
@@ -463,7 +463,7 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     }
                                 }
-                                cmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble((string.IsNullOrEmpty(drT[10].ToString()) ? (object)0 : drT[10])));
+                                cmd.Parameters.AddWithValue("@InvoiceValue", Convert.ToDouble((string.IsNullOrEmpty(drT[10].ToString()) ? 0 : drT[10])));
                                 cmd.Parameters.AddWithValue("@LineNo", iLine);
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
@@ -473,7 +473,7 @@ namespace EvviTo
                                 if (drT[11].ToString() == "" || drT[11].ToString() == " " || drT[11].ToString()=="0")
                                     cmd.Parameters.AddWithValue("@DifferentialPercent", null);
                                 else
-                                    cmd.Parameters.AddWithValue("@DifferentialPercent", Convert.ToDouble((string.IsNullOrEmpty(drT[11].ToString()) ? (object)0 : drT[11])));
+                                    cmd.Parameters.AddWithValue("@DifferentialPercent", Convert.ToDouble((string.IsNullOrEmpty(drT[11].ToString()) ? 0 : drT[11])));
                                 cmd.ExecuteNonQuery();
                             }
                         }

@@ -435,7 +435,7 @@ namespace EvviTo
                                     }
                                     if (dr[7].ToString() == "SEZ supplies with payment")
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * (double)(dblTaxableVal)) / 100));
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
                                     }
                                     else
                                     {
@@ -455,15 +455,15 @@ namespace EvviTo
                                     if (gstin.ToString().Substring(0, 2).Trim() == dr[8].ToString().Trim().PadLeft(2, '0').Substring(0, 2).Trim())
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
-                                        cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                     }
                                     else
                                     {
                                         // Inter-state supply, so the full tax goes to IGST. For
                                         // example, rate 18 on 1000 gives 180.
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * (double)(dblTaxableVal)) / 100));
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -479,13 +479,13 @@ namespace EvviTo
                                     if (dr[0].ToString().Substring(0, 2).Trim() == gstin.ToString().Substring(0, 2).Trim())
                                     {
                                         cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                        cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
-                                        cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
+                                        cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                        cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                     }
                                     else
                                     {
-                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * (double)(dblTaxableVal)) / 100));
+                                        cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
                                         cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                         cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -741,13 +741,13 @@ namespace EvviTo
                                 if (gstin.ToString().Substring(0, 2).Trim() == (dr[2].ToString() == "28" ? "37" : dr[2].ToString().PadLeft(2, '0').Substring(0, 2).Trim()))
                                 {
                                     cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                    cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
-                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                    cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
                                 }
                                 else
                                 {
-                                    cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * (double)(dblTaxableVal)) / 100));
+                                    cmd.Parameters.AddWithValue("@IGSTAmt", ((Convert.ToDouble(dblRate) * dblTaxableVal) / 100));
                                     cmd.Parameters.AddWithValue("@CGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", 0);
                                     cmd.Parameters.AddWithValue("@SupplyType", "INTER");
@@ -756,8 +756,8 @@ namespace EvviTo
                             else
                             {
                                 cmd.Parameters.AddWithValue("@IGSTAmt", 0);
-                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
-                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * (double)dblTaxableVal / 2);
+                                cmd.Parameters.AddWithValue("@CGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
+                                cmd.Parameters.AddWithValue("@SGSTAmt", (Convert.ToDouble(dblRate) / 100) * dblTaxableVal / 2);
                                 cmd.Parameters.AddWithValue("@SupplyType", "INTRA");
 
                             }

@@ -23,7 +23,7 @@ namespace EvviTo
         {
             try
             {
-                IWorksheet iWs = (IWorksheet)wb.Worksheets["hsn(b2b)"];
+                IWorksheet iWs = wb.Worksheets["hsn(b2b)"];
 
                 // The sheet's header text becomes column names only for the moment. Renaming them
                 // to F1, F2 and so on lets the filters below refer to columns by position,
@@ -171,7 +171,7 @@ namespace EvviTo
         {
             try
             {
-                IWorksheet iWs = (IWorksheet)wb.Worksheets["hsn(b2c)"];
+                IWorksheet iWs = wb.Worksheets["hsn(b2c)"];
 
                 DataTable dtDocData = iWs.ExportDataTable(iWs.UsedRange, ExcelExportDataTableOptions.None);
                 for (int i = 0; i < dtDocData.Columns.Count; i++)
@@ -293,7 +293,7 @@ namespace EvviTo
         {
             try
             {
-                IWorksheet iWs = (IWorksheet)wb.Worksheets["docs"];
+                IWorksheet iWs = wb.Worksheets["docs"];
                 DataTable dtDocData = iWs.ExportDataTable(iWs.UsedRange, ExcelExportDataTableOptions.None);
                 for (int i = 0; i < dtDocData.Columns.Count; i++)
                 {
@@ -435,7 +435,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Aeco()
         {
-            IWorksheet iWs = (IWorksheet)wb.Worksheets["eco"];
+            IWorksheet iWs = wb.Worksheets["eco"];
             DataTable dtEco= iWs.ExportDataTable(iWs.UsedRange, ExcelExportDataTableOptions.ComputedFormulaValues);
             for (int i = 0; i < dtEco.Columns.Count; i++)
             {

@@ -184,7 +184,7 @@ namespace EvviTo
                                     }
                                     else
                                     {
-                                        dblTaxableVal = (double)0; ///To get where Cess Only is selected
+                                        dblTaxableVal = 0; ///To get where Cess Only is selected
                                     }
 
                                 }

@@ -252,7 +252,7 @@ namespace EvviTo
                             }
                             else
                             {
-                                int intDays = (int)(vrsion.LogDateTime - DateTime.Now).Value.Days;
+                                int intDays = (vrsion.LogDateTime - DateTime.Now).Value.Days;
                             }
                         }
                         else

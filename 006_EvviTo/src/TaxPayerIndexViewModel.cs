@@ -791,7 +791,7 @@ namespace EvviTo
                     // Queued on the dispatcher instead of called directly, so the reminder shows
                     // after the constructor returns and the view is up. The empty catch keeps a
                     // failure here from stopping the rest of the constructor.
-                    Application.Current.Dispatcher.BeginInvoke((Action)(() => { ShowDueDateReminder(); }));
+                    Application.Current.Dispatcher.BeginInvoke(() => { ShowDueDateReminder(); });
                 }
                 catch
                 { }

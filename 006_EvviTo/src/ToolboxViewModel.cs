@@ -202,7 +202,7 @@ namespace EvviTo
                 }
                 Workspace objWorkspace = null;
                
-                ((Control)e).FontWeight = FontWeights.Bold;
+                e.FontWeight = FontWeights.Bold;
                 switch (e.Text)
                 {
                     case "Deletion Logs":
