@@ -42,7 +42,7 @@ namespace EvviTo.Controls
         {
             get
             {
-                return _progressText as string;
+                return _progressText;
             }
             set
             {
@@ -59,7 +59,7 @@ namespace EvviTo.Controls
         {
             get
             {
-                return _apiLastAction as string;
+                return _apiLastAction;
             }
             set
             {
@@ -74,7 +74,7 @@ namespace EvviTo.Controls
         {
             get
             {
-                return _dbLastAction as string;
+                return _dbLastAction;
             }
             set
             {

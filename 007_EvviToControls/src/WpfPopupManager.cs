@@ -65,10 +65,10 @@ namespace EvviTo.Controls
             // request never blocks that caller.
             if (_dispatcher.CheckAccess() == false)
             {
-                _dispatcher.BeginInvoke((System.Action)(() =>
+                _dispatcher.BeginInvoke(() =>
                 {
                     Show(content, PopUpHeight, PopUpWidth, IsModal, WFOwnerForm, onClick, onClose);
-                }));
+                });
                 return;
             }
 
@@ -106,10 +106,10 @@ namespace EvviTo.Controls
         {
             if (_dispatcher.CheckAccess() == false)
             {
-                _dispatcher.BeginInvoke((System.Action)(() =>
+                _dispatcher.BeginInvoke(() =>
                 {
                     Show(content, PopUpHeight, PopUpWidth, IsModal, OwnerWindow, onClick, onClose);
-                }));
+                });
                 return;
             }
 
