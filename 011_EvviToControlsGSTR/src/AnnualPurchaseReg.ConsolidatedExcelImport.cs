@@ -106,13 +106,13 @@ namespace EvviTo.Controls.GSTR
               }
               if (ExistingRec != null && ExistingRec.Count == 1)
               {
-                this.DatabaseContext.dbAnnualPurchaseRegisterDetails.Remove(Enumerable.FirstOrDefault<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>((IEnumerable<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>) ExistingRec));
-                await ((DbContext) this.DatabaseContext).SaveChangesAsync();
+                this.DatabaseContext.dbAnnualPurchaseRegisterDetails.Remove(Enumerable.FirstOrDefault<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>(ExistingRec));
+                await DatabaseContext.SaveChangesAsync();
               }
               else if (ExistingRec.Count > 1)
               {
-                this.DatabaseContext.dbAnnualPurchaseRegisterDetails.RemoveRange((IEnumerable<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>) ExistingRec);
-                await ((DbContext) this.DatabaseContext).SaveChangesAsync();
+                this.DatabaseContext.dbAnnualPurchaseRegisterDetails.RemoveRange(ExistingRec);
+                await DatabaseContext.SaveChangesAsync();
               }
             }
             this.ProgressPanel.inProgress = true;
@@ -128,12 +128,12 @@ namespace EvviTo.Controls.GSTR
             {
               if (dataRow["GSTIN"] != DBNull.Value && !string.IsNullOrEmpty(dataRow["GSTIN"].ToString()) && dataRow["TaxPeriod"] != DBNull.Value && !string.IsNullOrEmpty(dataRow["TaxPeriod"].ToString()) && dataRow["TypeOfInwardSupply"] != DBNull.Value && !string.IsNullOrEmpty(dataRow["TypeOfInwardSupply"].ToString()) && dataRow["DocumentNumber"] != DBNull.Value && !string.IsNullOrEmpty(dataRow["DocumentNumber"].ToString()))
               {
-                dataRow["TaxableValue"] = string.IsNullOrEmpty(dataRow["TaxableValue"].ToString()) ? (object) "0" : (object) dataRow["TaxableValue"].ToString().Replace(",", "");
-                dataRow["TotalTax"] = string.IsNullOrEmpty(dataRow["TotalTax"].ToString()) ? (object) "0" : (object) dataRow["TotalTax"].ToString().Replace(",", "");
-                dataRow["Igst"] = string.IsNullOrEmpty(dataRow["Igst"].ToString()) ? (object) "0" : (object) dataRow["Igst"].ToString().Replace(",", "");
-                dataRow["Cgst"] = string.IsNullOrEmpty(dataRow["Cgst"].ToString()) ? (object) "0" : (object) dataRow["Cgst"].ToString().Replace(",", "");
-                dataRow["Sgst"] = string.IsNullOrEmpty(dataRow["Sgst"].ToString()) ? (object) "0" : (object) dataRow["Sgst"].ToString().Replace(",", "");
-                dataRow["Cess"] = string.IsNullOrEmpty(dataRow["Cess"].ToString()) ? (object) "0" : (object) dataRow["Cess"].ToString().Replace(",", "");
+                dataRow["TaxableValue"] = string.IsNullOrEmpty(dataRow["TaxableValue"].ToString()) ? "0" : dataRow["TaxableValue"].ToString().Replace(",", "");
+                dataRow["TotalTax"] = string.IsNullOrEmpty(dataRow["TotalTax"].ToString()) ? "0" : dataRow["TotalTax"].ToString().Replace(",", "");
+                dataRow["Igst"] = string.IsNullOrEmpty(dataRow["Igst"].ToString()) ? "0" : dataRow["Igst"].ToString().Replace(",", "");
+                dataRow["Cgst"] = string.IsNullOrEmpty(dataRow["Cgst"].ToString()) ? "0" : dataRow["Cgst"].ToString().Replace(",", "");
+                dataRow["Sgst"] = string.IsNullOrEmpty(dataRow["Sgst"].ToString()) ? "0" : dataRow["Sgst"].ToString().Replace(",", "");
+                dataRow["Cess"] = string.IsNullOrEmpty(dataRow["Cess"].ToString()) ? "0" : dataRow["Cess"].ToString().Replace(",", "");
               }
             }
             foreach (DataRow dataRow in table.Rows)
@@ -176,48 +176,48 @@ namespace EvviTo.Controls.GSTR
                   switch (row["TaxPeriod"].ToString())
                   {
                     case "April":
-                      filingPeriod = string.Format("04{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("04{0}", this.FY.Substring(0, 4));
                       break;
                     case "May":
-                      filingPeriod = string.Format("05{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("05{0}", this.FY.Substring(0, 4));
                       break;
                     case "June":
                     case "April-June":
                     case "Apr-Jun":
-                      filingPeriod = string.Format("06{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("06{0}", this.FY.Substring(0, 4));
                       break;
                     case "July":
-                      filingPeriod = string.Format("07{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("07{0}", this.FY.Substring(0, 4));
                       break;
                     case "August":
-                      filingPeriod = string.Format("08{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("08{0}", this.FY.Substring(0, 4));
                       break;
                     case "September":
                     case "July-September":
                     case "Jul-Sep":
-                      filingPeriod = string.Format("09{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("09{0}", this.FY.Substring(0, 4));
                       break;
                     case "October":
-                      filingPeriod = string.Format("10{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("10{0}", this.FY.Substring(0, 4));
                       break;
                     case "November":
-                      filingPeriod = string.Format("11{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("11{0}", this.FY.Substring(0, 4));
                       break;
                     case "December":
                     case "October-December":
                     case "Oct-Dec":
-                      filingPeriod = string.Format("12{0}", (object) this.FY.Substring(0, 4));
+                      filingPeriod = string.Format("12{0}", this.FY.Substring(0, 4));
                       break;
                     case "January":
-                      filingPeriod = string.Format("01{0}", (object) this.FY.Substring(5));
+                      filingPeriod = string.Format("01{0}", this.FY.Substring(5));
                       break;
                     case "February":
-                      filingPeriod = string.Format("02{0}", (object) this.FY.Substring(5));
+                      filingPeriod = string.Format("02{0}", this.FY.Substring(5));
                       break;
                     case "March":
                     case "January-March":
                     case "Jan-Mar":
-                      filingPeriod = string.Format("03{0}", (object) this.FY.Substring(5));
+                      filingPeriod = string.Format("03{0}", this.FY.Substring(5));
                       break;
                   }
                   AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo rec = new AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo();
@@ -245,7 +245,7 @@ namespace EvviTo.Controls.GSTR
                   }
                   // Single quotes are doubled because the values are put inside a DataTable filter
                   // expression. An unescaped quote in a document number would break the filter.
-                  List<DataRow> list = Enumerable.ToList<DataRow>((IEnumerable<DataRow>) AnnualPurchaseMainData.Select(string.Format("GSTIN='{0}' And TaxPeriod='{1}' And TypeOfInwardSupply='{2}' And DocumentType='{3}'  And DocumentNumber='{4}'  And DocumentDate='{5}'", (object) row["GSTIN"].ToString().Replace("'", "''"), (object) row["TaxPeriod"].ToString().Replace("'", "''"), (object) row["TypeOfInwardSupply"].ToString().Replace("'", "''"), (object) row["DocumentType"].ToString().Replace("'", "''"), (object) row["DocumentNumber"].ToString().Replace("'", "''"), (object) row["DocumentDate"].ToString().Replace("'", "''"))));
+                  List<DataRow> list = Enumerable.ToList<DataRow>(AnnualPurchaseMainData.Select(string.Format("GSTIN='{0}' And TaxPeriod='{1}' And TypeOfInwardSupply='{2}' And DocumentType='{3}'  And DocumentNumber='{4}'  And DocumentDate='{5}'", row["GSTIN"].ToString().Replace("'", "''"), row["TaxPeriod"].ToString().Replace("'", "''"), row["TypeOfInwardSupply"].ToString().Replace("'", "''"), row["DocumentType"].ToString().Replace("'", "''"), row["DocumentNumber"].ToString().Replace("'", "''"), row["DocumentDate"].ToString().Replace("'", "''"))));
                   rec.TaxableValue = new double?(0.0);
                   rec.TotalTax = new double?(0.0);
                   rec.Igst = new double?(0.0);
@@ -269,12 +269,12 @@ namespace EvviTo.Controls.GSTR
                   // Earlier entries are matched by document number, date, inward supply type and
                   // document type only. Supplier GSTIN and filing period are not compared. The
                   // list is filled only when replacing, so in append mode nothing is carried over.
-                  AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo existing = Enumerable.FirstOrDefault<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>((IEnumerable<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>) OrgAnnualPurchaseDataBeforeImport, (Func<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo, bool>) (x =>
+                  AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo existing = Enumerable.FirstOrDefault<AnnualPurchaseRegisterModel.AnnualPurchaseRegisterInfo>(OrgAnnualPurchaseDataBeforeImport, x =>
                     x.PurchaseRegisterId == this.AnnualPurchaseRegId
                     && x.DocumentNumber == rec?.DocumentNumber?.Trim()
                     && x.DocumentDate == rec?.DocumentDate
                     && x.TypeOfInwardSupply == rec?.TypeOfInwardSupply?.Trim()
-                    && x.DocumentType == rec?.DocumentType?.Trim()));
+                    && x.DocumentType == rec?.DocumentType?.Trim());
                   if (existing != null)
                   {
                     // Reconciliation results and remarks from the replaced entry are kept, so
@@ -287,7 +287,7 @@ namespace EvviTo.Controls.GSTR
                   this.DatabaseContext.dbAnnualPurchaseRegisterDetails.Add(rec);
                   // Each entry is saved on its own. A failure part way leaves the earlier entries
                   // in the database, and in replace mode the old entries are already deleted.
-                  await ((DbContext) this.DatabaseContext).SaveChangesAsync();
+                  await DatabaseContext.SaveChangesAsync();
                 }
                 ++rowIndex;
               }

@@ -214,7 +214,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 ContextMenu contextMenu = (ContextMenu)((MenuItem)sender).Parent;
-                var item = (SfDataGrid)((ContextMenu)contextMenu).PlacementTarget;
+                var item = (SfDataGrid)contextMenu.PlacementTarget;
                 var itemssources = item.ItemsSource;
                 List<object> list = new List<object>();
                 bool marked = false;

@@ -267,11 +267,11 @@ namespace EvviTo.Controls.GSTR
                     // rows are non-CR. A "CR" row with ISD supply falls in none of them.
                     TotalSummary.Add(new ReconciliationSmryModel
                     {
-                        TotalInvoices = (int?)(PurchaseReg?.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0),
-                        TotalCDNInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0),
-                        TotalISDInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")?.Count() ?? 0),
+                        TotalInvoices = PurchaseReg?.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0,
+                        TotalCDNInvoices = PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0,
+                        TotalISDInvoices = PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")?.Count() ?? 0,
 
-                        ReverseCharge = (decimal?)ReverseCharges,
+                        ReverseCharge = ReverseCharges,
                         TotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TotalTax),
                         TotalIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Igst),
                         TotalCGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp != "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Cgst),
@@ -296,9 +296,9 @@ namespace EvviTo.Controls.GSTR
                     {
                         TotalSummary.Add(new ReconciliationSmryModel
                         {
-                            TotalInvoices = (int?)(PurchaseReg?.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0),
-                            TotalCDNInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0),
-                            TotalISDInvoices = (int?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")?.Count() ?? 0),
+                            TotalInvoices = PurchaseReg?.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0,
+                            TotalCDNInvoices = PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType == "CR" && x.TypeOfInwardSupply != "ISD")?.Count() ?? 0,
+                            TotalISDInvoices = PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.TypeOfInwardSupply == "ISD" && x.DocumentType != "CR")?.Count() ?? 0,
 
                             TotalInv = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.TotalTax),
                             TotalIGST = (decimal?)(PurchaseReg.AnnualPurchaseRegisterDetails.Where(x => x.DeemedExp == "D" && x.DocumentType != "CR" && x.TypeOfInwardSupply != "ISD")).Sum(s => s.Igst),

@@ -254,7 +254,7 @@ namespace EvviTo.Controls.GSTR
         public void CurrentCellBeginEditEvent(object sender, CurrentCellBeginEditEventArgs args)
         {
             //Set Read Only
-            var dataGrid = (args as GridCancelEventArgs).OriginalSender as SfDataGrid;
+            var dataGrid = args.OriginalSender as SfDataGrid;
             if (GridIndexResolver.IsAddNewIndex(dataGrid, args.RowColumnIndex.RowIndex))
             {
                 // In the add-new row, only columns that allow editing can start an edit.

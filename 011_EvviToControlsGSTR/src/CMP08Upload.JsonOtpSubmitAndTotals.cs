@@ -40,7 +40,7 @@ namespace EvviTo.Controls.GSTR
                     InProgress = true;
                     // The cast gives null if DataSource is not a CMP08. GenerateCMP08Json then
                     // throws on first use, and that error is logged by its own catch.
-                    _DataSource = DataSource as CMP08;
+                    _DataSource = DataSource;
                     await this.GenerateCMP08Json();
                 }
             }

@@ -321,7 +321,7 @@ namespace EvviTo.Controls.GSTR
         {
             if (GstSession != null)
             {
-                ((APISession)GstSession).ReturnPeriod = (DataSourceReferenceDetail?.FilingPeriod ?? "");
+                GstSession.ReturnPeriod = (DataSourceReferenceDetail?.FilingPeriod ?? "");
                 GstSession.ReturnFilingFY = (DataSourceReferenceDetail?.FY ?? "");
             }
         }
@@ -545,7 +545,7 @@ namespace EvviTo.Controls.GSTR
 
                 if (GstSession != null)
                 {
-                    ((APISession)GstSession).ReturnPeriod = DateTime.Now.ToString("MMyyyy");
+                    GstSession.ReturnPeriod = DateTime.Now.ToString("MMyyyy");
                     GstSession.ReturnFilingFY = Shared.GetCurrFY();
                 }
 
@@ -589,7 +589,7 @@ namespace EvviTo.Controls.GSTR
 
                 if (GstSession != null)
                 {
-                    ((APISession)GstSession).ReturnPeriod = DataSourceReferenceDetail.FilingPeriod;
+                    GstSession.ReturnPeriod = DataSourceReferenceDetail.FilingPeriod;
                     GstSession.ReturnFilingFY = DataSourceReferenceDetail.FY;
                 }
 
@@ -680,7 +680,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     if (GstSession != null)
                     {
-                        ((APISession)GstSession).ReturnPeriod = DataSourceReferenceDetail.FilingPeriod;
+                        GstSession.ReturnPeriod = DataSourceReferenceDetail.FilingPeriod;
                         GstSession.ReturnFilingFY = DataSourceReferenceDetail.FY;
                     }
 
@@ -721,7 +721,7 @@ namespace EvviTo.Controls.GSTR
                 _Session.TryFetchOTPEverySeconds = 15;
                 if (_Session.EnableAutoOTPAuth && _Session.IsOTPEmailForwarded)
                 {
-                    EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
+                    EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     timOTP.Stop();
                     timOTP.Elapsed -= new System.Timers.ElapsedEventHandler(OTPTimerTick);
                     SecondsElapsed = 300;
@@ -751,7 +751,7 @@ namespace EvviTo.Controls.GSTR
                 SecondsElapsed % _Session.TryFetchOTPEverySeconds == 0)
             {
                 OTPFetchInProgress = true;
-                Dispatcher.BeginInvoke((Action)delegate () { CheckForOTPonCloud(); });
+                Dispatcher.BeginInvoke(delegate () { CheckForOTPonCloud(); });
             }
         }
         private async void CheckForOTPonCloud()
@@ -954,43 +954,43 @@ namespace EvviTo.Controls.GSTR
                         foreach (var item in DataSourceReferenceDetail.ARNDetails)
                         {
                             table.AddRow(false, true);
-                            var ARN = ((WTextBody)table[tablerow, 0]).AddParagraph().AppendText(item?.ARN ?? "");
+                            var ARN = table[tablerow, 0].AddParagraph().AppendText(item?.ARN ?? "");
                             ARN.CharacterFormat.FontName = "Times New Roman";
                             ARN.CharacterFormat.FontSize = 10f;
                             ARN.CharacterFormat.Bold = false;
                             ARN.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Left;
                             ARN.OwnerParagraph.ParagraphFormat.BeforeSpacing = 1;
-                            var TaxHead = ((WTextBody)table[tablerow, 1]).AddParagraph().AppendText(item?.TaxHead ?? "");
+                            var TaxHead = table[tablerow, 1].AddParagraph().AppendText(item?.TaxHead ?? "");
                             TaxHead.CharacterFormat.FontName = "Times New Roman";
                             TaxHead.CharacterFormat.FontSize = 10f;
                             TaxHead.CharacterFormat.Bold = false;
                             TaxHead.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Left;
                             TaxHead.OwnerParagraph.ParagraphFormat.BeforeSpacing = 1;
-                            var FilingPeriod = ((WTextBody)table[tablerow, 2]).AddParagraph().AppendText(item?.FilingPeriod ?? "");
+                            var FilingPeriod = table[tablerow, 2].AddParagraph().AppendText(item?.FilingPeriod ?? "");
                             FilingPeriod.CharacterFormat.FontName = "Times New Roman";
                             FilingPeriod.CharacterFormat.FontSize = 10f;
                             FilingPeriod.CharacterFormat.Bold = false;
                             FilingPeriod.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Left;
                             FilingPeriod.OwnerParagraph.ParagraphFormat.BeforeSpacing = 1;
-                            var Igst = ((WTextBody)table[tablerow, 3]).AddParagraph().AppendText((item.Igst ?? 0).ToString("N2", new CultureInfo("en-IN")));
+                            var Igst = table[tablerow, 3].AddParagraph().AppendText((item.Igst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                             Igst.CharacterFormat.FontName = "Times New Roman";
                             Igst.CharacterFormat.FontSize = 10f;
                             Igst.CharacterFormat.Bold = false;
                             Igst.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                             Igst.OwnerParagraph.ParagraphFormat.BeforeSpacing = 1;
-                            var Cgst = ((WTextBody)table[tablerow, 4]).AddParagraph().AppendText((item.Cgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
+                            var Cgst = table[tablerow, 4].AddParagraph().AppendText((item.Cgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                             Cgst.CharacterFormat.FontName = "Times New Roman";
                             Cgst.CharacterFormat.FontSize = 10f;
                             Cgst.CharacterFormat.Bold = false;
                             Cgst.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                             Cgst.OwnerParagraph.ParagraphFormat.BeforeSpacing = 1;
-                            var Sgst = ((WTextBody)table[tablerow, 5]).AddParagraph().AppendText((item.Sgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
+                            var Sgst = table[tablerow, 5].AddParagraph().AppendText((item.Sgst ?? 0).ToString("N2", new CultureInfo("en-IN")));
                             Sgst.CharacterFormat.FontName = "Times New Roman";
                             Sgst.CharacterFormat.FontSize = 10f;
                             Sgst.CharacterFormat.Bold = false;
                             Sgst.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                             Sgst.OwnerParagraph.ParagraphFormat.BeforeSpacing = 1;
-                            var Cess = ((WTextBody)table[tablerow, 6]).AddParagraph().AppendText((item.Cess ?? 0).ToString("N2", new CultureInfo("en-IN")));
+                            var Cess = table[tablerow, 6].AddParagraph().AppendText((item.Cess ?? 0).ToString("N2", new CultureInfo("en-IN")));
                             Cess.CharacterFormat.FontName = "Times New Roman";
                             Cess.CharacterFormat.FontSize = 10f;
                             Cess.CharacterFormat.Bold = false;
@@ -1084,7 +1084,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     if (GstSession != null)
                     {
-                        ((APISession)GstSession).ReturnPeriod = DataSourceReferenceDetail.FilingPeriod;
+                        GstSession.ReturnPeriod = DataSourceReferenceDetail.FilingPeriod;
                         GstSession.ReturnFilingFY = DataSourceReferenceDetail.FY;
                     }
                     string payload2 = JsonConvert.SerializeObject(jDrc01B, APITools.jsonSettings);

@@ -184,7 +184,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void CurrentCellBeginEditEvent(object sender, CurrentCellBeginEditEventArgs e)
         {
-            var DataGrid = (e as Syncfusion.UI.Xaml.Grid.GridCancelEventArgs).OriginalSender as SfDataGrid;
+            var DataGrid = e.OriginalSender as SfDataGrid;
             if (GridIndexResolver.IsAddNewIndex(DataGrid, e.RowColumnIndex.RowIndex))
             {
                 e.Cancel = !e.Column.AllowEditing;

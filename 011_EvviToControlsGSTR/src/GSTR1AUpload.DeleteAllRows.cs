@@ -499,12 +499,12 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
 
-                    else if (((SfDataGrid)grid).SelectedItems.Count() > 0)
+                    else if (grid.SelectedItems.Count() > 0)
                     {
                         // In row mode only the first selected item's type decides the schedule,
                         // and the whole schedule is marked, not just the selected items. With no
                         // selected items this block is skipped and no success message appears.
-                        var type = ((SfDataGrid)grid).SelectedItems[0].GetType().Name;
+                        var type = grid.SelectedItems[0].GetType().Name;
                         marked = true;
 
                         switch (type)

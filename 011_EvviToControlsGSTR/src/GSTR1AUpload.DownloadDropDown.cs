@@ -47,9 +47,9 @@ namespace EvviTo.Controls.GSTR
                     // An empty selection leaves the list empty. Each section check below then
                     // comes out false, so every section that has stored rows is carried over from
                     // the local copy.
-                    foreach (CheckListBoxItem item in ((CheckListBox)(((DropDownButtonAdv)sender).Content as CheckListBox)).SelectedItems)
+                    foreach (CheckListBoxItem item in (((DropDownButtonAdv)sender).Content as CheckListBox).SelectedItems)
                     {
-                        lstDownloadSchedules.Add(((System.Windows.Controls.ContentControl)item).Content.ToString());
+                        lstDownloadSchedules.Add(item.Content.ToString());
                     }
 
                     ProgressPanel.apiLastAction = "";

@@ -1611,7 +1611,7 @@ namespace EvviTo.Controls.GSTR
                     // be skipped or visited twice. The cast requires SelectedItems to be an
                     // ObservableCollection<object>; any other type throws and is logged by the
                     // catch below.
-                    for (int i = 0; i < ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems).Count(); i++)
+                    for (int i = 0; i < sfGrid.SelectedItems.Count(); i++)
                     {
                         // For Demo Only 1 row
                         if (i == 1 && blnDemoVersion)
@@ -1619,14 +1619,14 @@ namespace EvviTo.Controls.GSTR
 
                         // Dispatch by simple type name, as in cell mode. Each row is searched
                         // once, in selection order.
-                        switch (((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i].GetType().Name)
+                        switch (sfGrid.SelectedItems[i].GetType().Name)
                         {
                             // Row-mode B2BInv: CTIN then EcomCTIN, with the same rules as the
                             // cell-mode branch.
                             case "B2BInv":
                                 // The row is read from SelectedItems by index, so the selection
                                 // must not have shifted during earlier awaits.
-                                var recordB2b = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.B2BInv;
+                                var recordB2b = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.B2BInv;
                                 // Only null or empty skips the search; a value of spaces is
                                 // searched as "".
                                 if (!String.IsNullOrEmpty(recordB2b.CTIN))
@@ -1743,7 +1743,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode B2BAInv: CTIN then EcomCTIN.
                             case "B2BAInv":
-                                var recordB2ba = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.B2BAInv;
+                                var recordB2ba = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.B2BAInv;
                                 // Null or empty CTIN skips to the EcomCTIN check.
                                 if (!String.IsNullOrEmpty(recordB2ba.CTIN))
                                 {
@@ -1844,7 +1844,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode B2CL: only EcomCTIN.
                             case "B2CLInv":
-                                var recordB2cl = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.B2CLInv;
+                                var recordB2cl = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.B2CLInv;
                                 // Without an EcomCTIN this row uses no search but still counts
                                 // toward the demo limit.
                                 if (!String.IsNullOrEmpty(recordB2cl.EcomCTIN))
@@ -1896,7 +1896,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode B2CLA: only EcomCTIN.
                             case "B2CLAInv":
-                                var recordB2cla = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.B2CLAInv;
+                                var recordB2cla = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.B2CLAInv;
                                 // A null or empty EcomCTIN leaves the row untouched.
                                 if (!String.IsNullOrEmpty(recordB2cla.EcomCTIN))
                                 {
@@ -1947,7 +1947,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode B2CS: only EcomCTIN.
                             case "B2CSInv":
-                                var recordB2cs = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.B2CSInv;
+                                var recordB2cs = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.B2CSInv;
                                 // A null or empty EcomCTIN skips the search.
                                 if (!String.IsNullOrEmpty(recordB2cs.EcomCTIN))
                                 {
@@ -1998,7 +1998,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode B2CSA: only EcomCTIN.
                             case "B2CSAInv":
-                                var recordB2csa = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.B2CSAInv;
+                                var recordB2csa = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.B2CSAInv;
                                 // A null or empty EcomCTIN skips the search.
                                 if (!String.IsNullOrEmpty(recordB2csa.EcomCTIN))
                                 {
@@ -2050,7 +2050,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode credit/debit note rows: only CGSTIN.
                             case "CreditDebitRegistredDealer":
-                                var recordCdn = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.CreditDebitRegistredDealer;
+                                var recordCdn = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.CreditDebitRegistredDealer;
                                 // Null or empty CGSTIN means no search.
                                 if (!String.IsNullOrEmpty(recordCdn.CGSTIN))
                                 {
@@ -2104,7 +2104,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode amendment of credit/debit notes: only CGSTIN.
                             case "CreditDebitRegistredDealerAmendment":
-                                var recordCdna = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.CreditDebitRegistredDealerAmendment;
+                                var recordCdna = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.CreditDebitRegistredDealerAmendment;
                                 // Null or empty CGSTIN skips the row.
                                 if (!String.IsNullOrEmpty(recordCdna.CGSTIN))
                                 {
@@ -2156,7 +2156,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBSupEcoSec9Of5Detail: only ETIN.
                             case "DBSupEcoSec9Of5Detail":
-                                var recordSupEcoSec9Of5Detail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBSupEcoSec9Of5Detail;
+                                var recordSupEcoSec9Of5Detail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBSupEcoSec9Of5Detail;
 
                                 // Null or empty ETIN skips the row.
                                 if (!String.IsNullOrEmpty(recordSupEcoSec9Of5Detail.ETIN))
@@ -2209,7 +2209,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBSupEcoSec52Detail: only ETIN.
                             case "DBSupEcoSec52Detail":
-                                var recordSupEcoSec52Detail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBSupEcoSec52Detail;
+                                var recordSupEcoSec52Detail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBSupEcoSec52Detail;
 
                                 // Null or empty ETIN skips the row.
                                 if (!String.IsNullOrEmpty(recordSupEcoSec52Detail.ETIN))
@@ -2262,7 +2262,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode amendment: ETIN, then OrginalEtin, each with its own flag.
                             case "DBSupEcoASec9Of5Detail":
-                                var recordSupEcoASec9Of5Detail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBSupEcoASec9Of5Detail;
+                                var recordSupEcoASec9Of5Detail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBSupEcoASec9Of5Detail;
 
                                 if (!String.IsNullOrEmpty(recordSupEcoASec9Of5Detail.ETIN))
                                 {
@@ -2362,7 +2362,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBSupEcoASec52Detail: ETIN, then OrginalEtin.
                             case "DBSupEcoASec52Detail":
-                                var recordSupEcoASec52Detail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBSupEcoASec52Detail;
+                                var recordSupEcoASec52Detail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBSupEcoASec52Detail;
                                 if (!String.IsNullOrEmpty(recordSupEcoASec52Detail.ETIN))
                                 {
                                     getnamefromGSTINResp = new TxnRespWithObj<SearchTaxPayer>();
@@ -2460,7 +2460,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBEcomB2bDetail: RTIN, then STIN.
                             case "DBEcomB2bDetail":
-                                var recordEcomB2bDetail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBEcomB2bDetail;
+                                var recordEcomB2bDetail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBEcomB2bDetail;
                                 if (!String.IsNullOrEmpty(recordEcomB2bDetail.RTIN))
                                 {
                                     getnamefromGSTINResp = new TxnRespWithObj<SearchTaxPayer>();
@@ -2557,7 +2557,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBEcomB2cDetail: only STIN.
                             case "DBEcomB2cDetail":
-                                var recordEcomB2cDetail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBEcomB2cDetail;
+                                var recordEcomB2cDetail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBEcomB2cDetail;
                                 // Null or empty STIN means no search.
                                 if (!String.IsNullOrEmpty(recordEcomB2cDetail.STIN))
                                 {
@@ -2609,7 +2609,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBEcomUrpToBDetail: only RTIN.
                             case "DBEcomUrpToBDetail":
-                                var recordEcomUrpToBDetail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBEcomUrpToBDetail;
+                                var recordEcomUrpToBDetail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBEcomUrpToBDetail;
                                 // Null or empty RTIN skips the row.
                                 if (!String.IsNullOrEmpty(recordEcomUrpToBDetail.RTIN))
                                 {
@@ -2661,7 +2661,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBEcomB2baDetail: RTIN, then STIN.
                             case "DBEcomB2baDetail":
-                                var recordDBEcomB2baDetail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBEcomB2baDetail;
+                                var recordDBEcomB2baDetail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBEcomB2baDetail;
                                 if (!String.IsNullOrEmpty(recordDBEcomB2baDetail.RTIN))
                                 {
                                     getnamefromGSTINResp = new TxnRespWithObj<SearchTaxPayer>();
@@ -2759,7 +2759,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBEcomB2caDetail: STIN, then OriginalSTIN.
                             case "DBEcomB2caDetail":
-                                var recordEcomB2caDetail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBEcomB2caDetail;
+                                var recordEcomB2caDetail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBEcomB2caDetail;
                                 if (!String.IsNullOrEmpty(recordEcomB2caDetail.STIN))
                                 {
                                     getnamefromGSTINResp = new TxnRespWithObj<SearchTaxPayer>();
@@ -2859,7 +2859,7 @@ namespace EvviTo.Controls.GSTR
 
                             // Row-mode DBEcomUrpToBaDetail: RTIN, then OriginalRTIN.
                             case "DBEcomUrpToBaDetail":
-                                var recordEcomUrpToBaDetail = ((System.Collections.ObjectModel.ObservableCollection<object>)sfGrid.SelectedItems)[i] as EvviTo.Core.Gstr1.DBEcomUrpToBaDetail;
+                                var recordEcomUrpToBaDetail = sfGrid.SelectedItems[i] as EvviTo.Core.Gstr1.DBEcomUrpToBaDetail;
                                 if (!String.IsNullOrEmpty(recordEcomUrpToBaDetail.RTIN))
                                 {
                                     getnamefromGSTINResp = new TxnRespWithObj<SearchTaxPayer>();

@@ -29,7 +29,7 @@ namespace EvviTo.Controls.GSTR
                 // Starts true and becomes false on the first error found in any row, so one faulty
                 // row is enough to turn the tab red.
                 bool TabB2CLFlag = true;
-                ((Control)TabB2CL).Foreground = Brushes.Black;
+                TabB2CL.Foreground = Brushes.Black;
                 if (DataSource?.B2CLInvs?.Count > 0)
                 {
                     // Rows checked here get ctlUploadFlag set to "" or "V" below, so a row that
@@ -227,8 +227,8 @@ namespace EvviTo.Controls.GSTR
 
                     if (!TabB2CLFlag)
                     {
-                        ((Control)TabB2CL).Foreground = Brushes.Red;
-                        ((Control)TabB2CLOrB2CLA).Foreground = Brushes.Red;
+                        TabB2CL.Foreground = Brushes.Red;
+                        TabB2CLOrB2CLA.Foreground = Brushes.Red;
 
                         #region "To show error record only"
                         // Rows are grouped by ctlUploadFlag, and only the last group is expanded.
@@ -245,7 +245,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        ((Control)TabB2CL).Foreground = Brushes.Black;
+                        TabB2CL.Foreground = Brushes.Black;
                         // With no errors, the grouping is removed so every row shows flat again.
                         sfb2clinv.GroupColumnDescriptions.Clear();
                     }

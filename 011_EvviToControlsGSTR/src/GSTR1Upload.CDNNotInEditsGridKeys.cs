@@ -93,7 +93,7 @@ namespace EvviTo.Controls.GSTR
                             Gstr1 gst1 = DatabaseContext.dbGstr1.FirstOrDefault(s => s.ClientId == TaxPayerID && s.FormName != "GSTR1A" && s.FilingPeriod == FilingPeriod && s.ViewMode == "Saved Data");
                             if (gst1 != null)
                             {
-                                gstr1Id = (int)gst1.Gstr1Id;
+                                gstr1Id = gst1.Gstr1Id;
                             }
                             // A new entity is built rather than re-adding rowData, so the portal
                             // row stays in its own list while a separate copy goes into the saved

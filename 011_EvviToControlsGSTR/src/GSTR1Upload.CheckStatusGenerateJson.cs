@@ -466,7 +466,7 @@ namespace EvviTo.Controls.GSTR
                     // Any other layout throws and lands in the catch.
                     foreach (CheckListBoxItem scheduleItem in (ObservableCollection<object>)((sender as DropDownButtonAdv).Content as CheckListBox).SelectedItems)
                     {
-                        lstGenerateSchedules.Add((scheduleItem as CheckListBoxItem).Content.ToString());
+                        lstGenerateSchedules.Add(scheduleItem.Content.ToString());
                     }
 
                     ProgressPanel.apiLastAction = "";

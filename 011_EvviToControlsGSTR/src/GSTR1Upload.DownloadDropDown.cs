@@ -145,7 +145,7 @@ namespace EvviTo.Controls.GSTR
                                 txnResp.RespObj.ViewMode = "Download Data";
                                 // Listeners get the raw portal result before any local schedules
                                 // are merged into it.
-                                DownloadDataCompleted?.Invoke(this, (EventArgs)txnResp);
+                                DownloadDataCompleted?.Invoke(this, txnResp);
                                 ProgressPanel.apiLastAction = txnResp.TxnOutcome;
                                 // Only the first matching row is taken here, with no ordering.
                                 // Rows from other form names (GSTR1A) and other view modes are
@@ -625,7 +625,7 @@ namespace EvviTo.Controls.GSTR
                             txnResp.RespObj.ViewMode = "Download Data";
                             // The event fires before merging, so subscribers see only what the
                             // portal returned.
-                            DownloadDataCompleted?.Invoke(this, (EventArgs)txnResp);
+                            DownloadDataCompleted?.Invoke(this, txnResp);
                             ProgressPanel.apiLastAction = txnResp.TxnOutcome;
                             // Unlike the yearly branch, this branch loads every matching row,
                             // newest Gstr1Id first. The first row is the merge source and the

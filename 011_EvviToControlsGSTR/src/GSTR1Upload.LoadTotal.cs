@@ -53,7 +53,7 @@ namespace EvviTo.Controls.GSTR
                 MasterContext db = null;
                 if (gstr1upload.SearchTaxPayerDBContext != null)
                 {
-                    db = (MasterContext)gstr1upload.SearchTaxPayerDBContext;
+                    db = gstr1upload.SearchTaxPayerDBContext;
                 }
                 if (gstr1upload.DataSource.B2BInvs != null)
                 {

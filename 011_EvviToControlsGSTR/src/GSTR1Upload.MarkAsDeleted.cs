@@ -499,14 +499,14 @@ namespace EvviTo.Controls.GSTR
                             marked = true;
                         }
                     }
-                    else if (((ObservableCollection<object>)_item.SelectedItems).Count() > 0)
+                    else if (_item.SelectedItems.Count() > 0)
                     {
                         // Row or any-row selection mode. SelectedItems is cast to
                         // ObservableCollection<object>, and the cast throws if the grid supplies
                         // another collection type. As in cell mode, the type name of the first
                         // selected item picks the schedule, and the whole collection for that
                         // schedule is processed.
-                        switch (((ObservableCollection<object>)_item.SelectedItems)[0].GetType().Name)
+                        switch (_item.SelectedItems[0].GetType().Name)
                         {
 
                             case "B2BInv":

@@ -512,7 +512,7 @@ namespace EvviTo.Controls.GSTR
             // it held before.
             if (this.GstSession != null)
             {
-                ((APISession)this.GstSession).ReturnPeriod = this.FilingPeriod;
+                GstSession.ReturnPeriod = this.FilingPeriod;
                 this.GstSession.ReturnFilingFY = this.FY;
             }
         }

@@ -485,15 +485,15 @@ namespace EvviTo.Controls.GSTR
                 // The Not in Purchase Register list comes only from the GSTR-2B source, so no
                 // ViewMode filter is needed.
                 int PurchaseReg = CdnraNotInPurchaseRegister?.Where(x => (x.SupplierGstin != null || x.TaxableValue != null || x.DocumentNumber != null)).Count() ?? 0;
-                (TabCdnraExactMatchRecord as HeaderedContentControl).Header = $"Exact Match({exactMatchCount})";
-                (TabCdnraPartialMatchRecord as HeaderedContentControl).Header = $"Partial Match({partialMatchCount})";
-                (TabCdnraProbableMatchRecord as HeaderedContentControl).Header = $"Probable Match({probableMatchCount})";
-                (TabCdnraMismatchRecord as HeaderedContentControl).Header = $"Mismatch({mismatchCount})";
-                (TabCdnraNotInPRData as HeaderedContentControl).Header = $"Not in Purchase Register({PurchaseReg})";
+                TabCdnraExactMatchRecord.Header = $"Exact Match({exactMatchCount})";
+                TabCdnraPartialMatchRecord.Header = $"Partial Match({partialMatchCount})";
+                TabCdnraProbableMatchRecord.Header = $"Probable Match({probableMatchCount})";
+                TabCdnraMismatchRecord.Header = $"Mismatch({mismatchCount})";
+                TabCdnraNotInPRData.Header = $"Not in Purchase Register({PurchaseReg})";
                 // Register rows with no GSTR-2B counterpart are counted with the same blank-row
                 // rule as the other groups.
                 int CDNRNotInGstr2BCount = CdnrNotInGstr2B?.Where(x => (x.SupplierGstin != null || x.TaxableValue != null || x.DocumentNumber != null)).Count() ?? 0;
-                (TabCdnrNotInGSTR2B as HeaderedContentControl).Header = $"Not in GSTR-2B({CDNRNotInGstr2BCount})";
+                TabCdnrNotInGSTR2B.Header = $"Not in GSTR-2B({CDNRNotInGstr2BCount})";
             }
             catch (Exception ex)
             {

@@ -24,7 +24,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void CurrentCellBeginEditEvent(object sender, Syncfusion.UI.Xaml.Grid.CurrentCellBeginEditEventArgs e)
         {
-            var grid = ((GridCancelEventArgs)e).OriginalSender as SfDataGrid;
+            var grid = e.OriginalSender as SfDataGrid;
 
             // On the add-new row, editing follows the column's AllowEditing flag; later checks can
             // still cancel it.

@@ -38,11 +38,11 @@ namespace EvviTo.Controls.GSTR
                 // Only the five amount columns feed the totals. Edits to any other column end here
                 // without touching TotalAmount or TotalTax. A new tax column must be added both to
                 // this list and to the two sums below, or its edits will not show in the totals.
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     // This handler runs when the cell edit ends, so the item already holds the
                     // committed value. A missing amount counts as zero, which lets an invoice with
@@ -72,11 +72,11 @@ namespace EvviTo.Controls.GSTR
                 AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                     (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                     (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                     (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                     grid.CurrentColumn.MappingName == "Cgst" ||
+                     grid.CurrentColumn.MappingName == "Sgst" ||
+                     grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -114,11 +114,11 @@ namespace EvviTo.Controls.GSTR
                 AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -157,9 +157,9 @@ namespace EvviTo.Controls.GSTR
                     return;
                 // The column list matches the import sums below: CGST and SGST edits are not
                 // checked here, so they never change the totals.
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CessAmount = item?.Cess ?? 0.00;
@@ -185,9 +185,9 @@ namespace EvviTo.Controls.GSTR
                     return;
                 // This uses the same three columns as the import partial-match handler. The rule
                 // and the sums must be kept identical across the three import handlers.
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                     (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                     grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CessAmount = item?.Cess ?? 0.00;
@@ -212,9 +212,9 @@ namespace EvviTo.Controls.GSTR
                 if (item == null)
                     return;
                 // This is the same three-column rule as the other import handlers.
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CessAmount = item?.Cess ?? 0.00;
@@ -250,11 +250,11 @@ namespace EvviTo.Controls.GSTR
                 if (item == null)
                     return;
                 // Amended B2B rows use the full five-head sum, the same as the B2B grids.
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -278,11 +278,11 @@ namespace EvviTo.Controls.GSTR
                 AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -315,11 +315,11 @@ namespace EvviTo.Controls.GSTR
                 AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -355,11 +355,11 @@ namespace EvviTo.Controls.GSTR
                 // Credit and debit note rows are summed the same way as invoices. The amounts are
                 // added as stored, so if a note row holds negative values, the totals come out
                 // negative too.
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -383,11 +383,11 @@ namespace EvviTo.Controls.GSTR
                 AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;
@@ -420,11 +420,11 @@ namespace EvviTo.Controls.GSTR
                 AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
-                if ((grid.CurrentColumn as GridColumn).MappingName == "TaxableValue" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Igst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Sgst" ||
-                    (grid.CurrentColumn as GridColumn).MappingName == "Cess")
+                if (grid.CurrentColumn.MappingName == "TaxableValue" ||
+                    grid.CurrentColumn.MappingName == "Igst" ||
+                    grid.CurrentColumn.MappingName == "Cgst" ||
+                    grid.CurrentColumn.MappingName == "Sgst" ||
+                    grid.CurrentColumn.MappingName == "Cess")
                 {
                     var IgstAmount = item?.Igst ?? 0.00;
                     var CgstAmount = item?.Cgst ?? 0.00;

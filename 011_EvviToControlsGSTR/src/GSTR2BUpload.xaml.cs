@@ -157,7 +157,7 @@ namespace EvviTo.Controls.GSTR
             {
                 if (GstSession != null)
                 {
-                    ((EvviTo.API.APISession)GstSession).ReturnPeriod = this.FilingPeriod;
+                    GstSession.ReturnPeriod = this.FilingPeriod;
                     GstSession.ReturnFilingFY = this.FY;
                 }
             }

@@ -74,7 +74,7 @@ namespace EvviTo.Controls.GSTR
                     // Propagation matches supplier GSTIN and document number across the ISD rows
                     // with a null or empty ctlUploadFlag, so every row of the same document
                     // receives the same action.
-                    FilteredData = DataSource.IsdDetail.Where((Func<Gstr2.IsdDtls, bool>)(x => x.Gstin == CTIN && x.DocNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
+                    FilteredData = DataSource.IsdDetail.Where(x => x.Gstin == CTIN && x.DocNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -147,7 +147,7 @@ namespace EvviTo.Controls.GSTR
                     // The chosen action is copied to every row of the same supplier and invoice
                     // number whose ctlUploadFlag is null or empty, so all line items of one
                     // invoice carry one action. Rows flagged "U" are left out.
-                    FilteredData = DataSource.B2BInvs.Where((Func<Gstr2.B2BInv, bool>)(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
+                    FilteredData = DataSource.B2BInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -288,7 +288,7 @@ namespace EvviTo.Controls.GSTR
                     }
 
                     List<Gstr2.B2BAInv> FilteredData = new List<Gstr2.B2BAInv>();
-                    FilteredData = DataSource.B2BAInvs.Where((Func<Gstr2.B2BAInv, bool>)(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
+                    FilteredData = DataSource.B2BAInvs.Where(x => x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -377,7 +377,7 @@ namespace EvviTo.Controls.GSTR
                     // invoice number, compared trimmed and case-insensitively, plus the exact
                     // invoice date. Only rows whose ctlUploadFlag is null or empty take the
                     // action.
-                    FilteredData = DataSource.B2burs.Where((Func<Gstr2.B2BUr, bool>)(x => x.InvoiceNum.ToUpper().Trim() == InvNo.ToUpper().Trim() && (x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag)))).ToList();
+                    FilteredData = DataSource.B2burs.Where(x => x.InvoiceNum.ToUpper().Trim() == InvNo.ToUpper().Trim() && (x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -468,7 +468,7 @@ namespace EvviTo.Controls.GSTR
                     // Import rows are grouped by bill of entry number, trimmed and
                     // case-insensitive, plus the exact date. As with unregistered purchases, the
                     // match requires a null or empty ctlUploadFlag.
-                    FilteredData = DataSource.importGoods.Where((Func<Gstr2.ImportGoods, bool>)(x => x.EntryBillNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() && (x.EntryBillDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag)))).ToList();
+                    FilteredData = DataSource.importGoods.Where(x => x.EntryBillNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() && (x.EntryBillDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {

@@ -19,7 +19,7 @@ namespace EvviTo.Controls.GSTR
 		/// </summary>
 		public void CurrentCellBeginEditEvent(object sender, CurrentCellBeginEditEventArgs args)
 		{
-			var dataGrid = (args as GridCancelEventArgs).OriginalSender as SfDataGrid;
+			var dataGrid = args.OriginalSender as SfDataGrid;
 			// On the add-new row, editing follows the column's AllowEditing flag; the tax checks
 			// below can still cancel it.
 			if (dataGrid.IsAddNewIndex(args.RowColumnIndex.RowIndex))

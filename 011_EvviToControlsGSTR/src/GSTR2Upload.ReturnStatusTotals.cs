@@ -232,7 +232,7 @@ namespace EvviTo.Controls.GSTR
                 // API call made from the screen. If there is no session, nothing is set.
                 if (GstSession != null)
                 {
-                    ((APISession)GstSession).ReturnPeriod = FilingPeriod;
+                    GstSession.ReturnPeriod = FilingPeriod;
                     GstSession.ReturnFilingFY = FY;
                 }
             }

@@ -126,7 +126,7 @@ namespace EvviTo.Controls.GSTR
                 await Task.Delay(20);
 
                 // Get the file Details from Token and loop it
-                var txnRespFileDetails = await SharedAPI.GetAllFileDetailsFromToken((APISession)GstSession, GSTIN, FilingPeriod, tokenNo, LogUploadDownloadJson);
+                var txnRespFileDetails = await SharedAPI.GetAllFileDetailsFromToken(GstSession, GSTIN, FilingPeriod, tokenNo, LogUploadDownloadJson);
 
                 if (txnRespFileDetails.IsSuccess)
                 {
@@ -149,7 +149,7 @@ namespace EvviTo.Controls.GSTR
                     // Every URL uses the same decryption key ek from the file-details response.
                     foreach (FileDetailResponse.FileDetail fileDtl in txnRespFileDetails.RespObj.urls)
                     {
-                        var txnRespFile = await AspAPI.DownloadGstrLargeFile((APISession)GstSession, fileDtl, this.LogUploadDownloadJson, "");
+                        var txnRespFile = await AspAPI.DownloadGstrLargeFile(GstSession, fileDtl, this.LogUploadDownloadJson, "");
                         if (txnRespFile.IsSuccess)
                         {
                             string DownloadedURL = fileDtl.ul;

@@ -112,7 +112,7 @@ namespace EvviTo.Controls.GSTR
                 return new TxnRespWithTransAndRefID { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - Generated file not as per schema. Check Schema validation Error." };
             }
 
-            var apiresp = await GSTR2API.SaveGstr2Async((APISession)GstSession, FilingPeriod, g2json, LogUploadDownloadJson);
+            var apiresp = await GSTR2API.SaveGstr2Async(GstSession, FilingPeriod, g2json, LogUploadDownloadJson);
 
             return apiresp;
         }

@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR
                 lstUnmarkAsUploadedSchedules = new List<string>();
                 foreach (CheckListBoxItem item in (((DropDownButtonAdv)(sender)).Content as CheckListBox).SelectedItems)
                 {
-                    lstUnmarkAsUploadedSchedules.Add(((ContentControl)(item)).Content.ToString());
+                    lstUnmarkAsUploadedSchedules.Add(item.Content.ToString());
                 }
                 if (MessageBox.Show("Do you want Clear all record Uploaded Flag (i.e. Software Upload Flag)?", "Unmark Record as Uploaded",
                     MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)

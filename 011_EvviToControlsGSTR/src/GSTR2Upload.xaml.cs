@@ -84,25 +84,25 @@ namespace EvviTo.Controls.GSTR
         private System.Windows.Style GroupAreaBackground
         {
             get => (System.Windows.Style)GetValue(GroupAreaBackgroundProperty);
-            set => SetValue(GroupAreaBackgroundProperty, (System.Windows.Style)value);
+            set => SetValue(GroupAreaBackgroundProperty, value);
         }
 
         private string DueDateText
         {
             get => (string)GetValue(DueDateTextProperty);
-            set => SetValue(DueDateTextProperty, (string)value);
+            set => SetValue(DueDateTextProperty, value);
         }
 
         private string signIDDesc
         {
             get => (string)GetValue(signIDDescProperty);
-            set => SetValue(signIDDescProperty, (string)value);
+            set => SetValue(signIDDescProperty, value);
         }
 
         public string FY
         {
             get => (string)GetValue(FYProperty);
-            set => SetValue(FYProperty, (string)value);
+            set => SetValue(FYProperty, value);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace EvviTo.Controls.GSTR
         public string Month
         {
             get => (string)GetValue(MonthProperty);
-            set => SetValue(MonthProperty, (string)value);
+            set => SetValue(MonthProperty, value);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace EvviTo.Controls.GSTR
         public string FilingPeriod
         {
             get => (string)GetValue(FilingPeriodProperty);
-            set => SetValue(FilingPeriodProperty, (string)value);
+            set => SetValue(FilingPeriodProperty, value);
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace EvviTo.Controls.GSTR
         public string ViewMode
         {
             get => (string)GetValue(ViewModeProperty);
-            set => SetValue(ViewModeProperty, (string)value);
+            set => SetValue(ViewModeProperty, value);
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace EvviTo.Controls.GSTR
         public EvviTo.Core.GSTR2Context DatabaseContext
         {
             get => (EvviTo.Core.GSTR2Context)GetValue(DatabaseContextProperty);
-            set => SetValue(DatabaseContextProperty, (EvviTo.Core.GSTR2Context)value);
+            set => SetValue(DatabaseContextProperty, value);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace EvviTo.Controls.GSTR
         public ReturnStatusContext DatabaseReturnStatusContext
         {
             get => (ReturnStatusContext)GetValue(DatabaseReturnStatusContextProperty);
-            set => SetValue(DatabaseReturnStatusContextProperty, (ReturnStatusContext)value);
+            set => SetValue(DatabaseReturnStatusContextProperty, value);
         }
 
         private static async void DatabaseReturnStatusContextCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -323,7 +323,7 @@ namespace EvviTo.Controls.GSTR
         public EvviTo.Core.Gstr2 DataSource
         {
             get => (EvviTo.Core.Gstr2)GetValue(DataSourceProperty);
-            set => SetValue(DataSourceProperty, (EvviTo.Core.Gstr2)value);
+            set => SetValue(DataSourceProperty, value);
         }
 
         /// <summary>
@@ -350,50 +350,50 @@ namespace EvviTo.Controls.GSTR
         public ObservableCollection<ReturnStatusModel> DataSourceReturnStatus
         {
             get => (ObservableCollection<ReturnStatusModel>)GetValue(DataSourceReturnStatusProperty);
-            set => SetValue(DataSourceReturnStatusProperty, (ObservableCollection<ReturnStatusModel>)value);
+            set => SetValue(DataSourceReturnStatusProperty, value);
         }
 
         public ObservableCollection<DownloadTokenDetailModel> DataSourceTokenDetails
         {
             get => (ObservableCollection<DownloadTokenDetailModel>)GetValue(DataSourceTokenDetailsProperty);
-            set => SetValue(DataSourceTokenDetailsProperty, (ObservableCollection<DownloadTokenDetailModel>)value);
+            set => SetValue(DataSourceTokenDetailsProperty, value);
         }
 
         public EvviTo.Core.Gstr2 DataSourcePurchaseRegister
         {
             get => (EvviTo.Core.Gstr2)GetValue(DataSourcePurchaseRegisterProperty);
-            set => SetValue(DataSourcePurchaseRegisterProperty, (EvviTo.Core.Gstr2)value);
+            set => SetValue(DataSourcePurchaseRegisterProperty, value);
         }
 
         #region Reconcilation
         public EvviTo.Core.MasterContext SearchTaxPayerDBContext
         {
             get => (EvviTo.Core.MasterContext)GetValue(SearchTaxPayerDBContextProperty);
-            set => SetValue(SearchTaxPayerDBContextProperty, (EvviTo.Core.MasterContext)value);
+            set => SetValue(SearchTaxPayerDBContextProperty, value);
         }
 
         private GSTR2B2BReconciliation RecB2BInvPR
         {
             get => (GSTR2B2BReconciliation)GetValue(RecB2BInvPRProperty);
-            set => SetValue(RecB2BInvPRProperty, (GSTR2B2BReconciliation)value);
+            set => SetValue(RecB2BInvPRProperty, value);
         }
 
         private GSTR2B2BReconciliation RecB2BInvAP
         {
             get => (GSTR2B2BReconciliation)GetValue(RecB2BInvAPProperty);
-            set => SetValue(RecB2BInvAPProperty, (GSTR2B2BReconciliation)value);
+            set => SetValue(RecB2BInvAPProperty, value);
         }
 
         private GSTR2CDNReconciliation RecCdnInvAP
         {
             get => (GSTR2CDNReconciliation)GetValue(RecCdnInvAPProperty);
-            set => SetValue(RecCdnInvAPProperty, (GSTR2CDNReconciliation)value);
+            set => SetValue(RecCdnInvAPProperty, value);
         }
 
         private GSTR2CDNReconciliation RecCdnInvPR
         {
             get => (GSTR2CDNReconciliation)GetValue(RecCdnInvPRProperty);
-            set => SetValue(RecCdnInvPRProperty, (GSTR2CDNReconciliation)value);
+            set => SetValue(RecCdnInvPRProperty, value);
         }
 
         private System.Collections.ObjectModel.ObservableCollection<ReconcilationListItem> lstMismatchedB2bInvs;
@@ -403,7 +403,7 @@ namespace EvviTo.Controls.GSTR
         public string SignType
         {
             get => (string)GetValue(SignTypeProperty);
-            set => SetValue(SignTypeProperty, (string)value);
+            set => SetValue(SignTypeProperty, value);
         }
 
         /// <summary>
@@ -434,19 +434,19 @@ namespace EvviTo.Controls.GSTR
         private string SignID
         {
             get => (string)GetValue(SignIDProperty);
-            set => SetValue(SignIDProperty, (string)value);
+            set => SetValue(SignIDProperty, value);
         }
 
         private string EVCOTP
         {
             get => (string)GetValue(EVCOTPProperty);
-            set => SetValue(EVCOTPProperty, (string)value);
+            set => SetValue(EVCOTPProperty, value);
         }
 
         public string AuthPersonPAN
         {
             get => (string)GetValue(AuthPersonPANProperty);
-            set => SetValue(AuthPersonPANProperty, (string)value);
+            set => SetValue(AuthPersonPANProperty, value);
         }
 
         /// <summary>
@@ -464,7 +464,7 @@ namespace EvviTo.Controls.GSTR
         public string AuthPersonAadhaar
         {
             get => (string)GetValue(AuthPersonAadhaarProperty);
-            set => SetValue(AuthPersonAadhaarProperty, (string)value);
+            set => SetValue(AuthPersonAadhaarProperty, value);
         }
 
         /// <summary>
@@ -479,15 +479,15 @@ namespace EvviTo.Controls.GSTR
         public string SummaryAsOnDate
         {
             get => (string)GetValue(SummaryAsOnDateProperty);
-            set => SetValue(SummaryAsOnDateProperty, (string)value);
+            set => SetValue(SummaryAsOnDateProperty, value);
         }
 
         public string strGstr2ADownloadDate
         {
             get => (string)GetValue(strGstr2ADownloadDateProperty);
-            set => SetValue(strGstr2ADownloadDateProperty, (string)value);
+            set => SetValue(strGstr2ADownloadDateProperty, value);
         }
 
-        public string ReturnAckNo { get => (string)GetValue(ReturnAckNoProperty); set => SetValue(ReturnAckNoProperty, (string)value); }
+        public string ReturnAckNo { get => (string)GetValue(ReturnAckNoProperty); set => SetValue(ReturnAckNoProperty, value); }
     }
 }

@@ -84,9 +84,9 @@ namespace EvviTo.Controls.GSTR
                         // The selected rows are copied into a separate list first, because
                         // removing a row from the source can change SelectedItems while it is
                         // being iterated.
-                        for (int index = 0; index < ((ObservableCollection<object>) grid.SelectedItems).Count(); index++)
+                        for (int index = 0; index < grid.SelectedItems.Count(); index++)
                         {
-                            object row = ((ObservableCollection<object>) grid.SelectedItems)[index];
+                            object row = grid.SelectedItems[index];
                             selectRows.Add(row);
                         }
 

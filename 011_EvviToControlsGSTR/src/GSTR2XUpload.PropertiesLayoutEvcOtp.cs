@@ -496,7 +496,7 @@ namespace EvviTo.Controls.GSTR
             TxnRespWithRefAck loginRespData;
             try
             {
-                loginRespData = await AuthAPI.GetEVCOTPAsync((APISession)GstSession, GSTIN, "R2X", SignID);
+                loginRespData = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R2X", SignID);
             }
             catch (Exception ex)
             {
@@ -517,7 +517,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The transaction id used for the email lookup drops the first 10 characters
                     // of TxnID. Substring throws if TxnID is shorter than 10.
-                    EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
+                    EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     // The handler is removed before it is added and the countdown restarts, so a
                     // repeated OTP request leaves one subscription and a full five-minute window.
                     // The fetch flag and the OTP of an earlier request are cleared, so the polls
@@ -550,7 +550,7 @@ namespace EvviTo.Controls.GSTR
                 this.timOTP.Stop();
             }
             // The remaining time is kept as a TimeSpan for display.
-            tSpan = TimeSpan.FromSeconds((double)this.SecondsElapsed);
+            tSpan = TimeSpan.FromSeconds(SecondsElapsed);
             // A fetch starts only when the remaining seconds divide evenly by the interval. With
             // 15 it fires at 45, 30, 15 and 0 remaining. The > 0 check keeps the modulo from
             // dividing by zero, and the in-progress flag keeps fetches from overlapping.
@@ -559,10 +559,10 @@ namespace EvviTo.Controls.GSTR
                 this.OTPFetchInProgress = true;
                 // The fetch is queued to the Dispatcher so the call and the EVCOTP update run on
                 // the UI thread that owns the dependency properties.
-                this.Dispatcher.BeginInvoke((Action)(() =>
+                this.Dispatcher.BeginInvoke(() =>
                 {
                     this.CheckForOTPonCloud();
-                }), Array.Empty<object>());
+                }, Array.Empty<object>());
             }
         }
         /// <summary>
@@ -580,7 +580,7 @@ namespace EvviTo.Controls.GSTR
             // A failed call counts as an empty reply, so the busy flags below are still cleared.
             try
             {
-                str = await GspAPI.GetEmailFwdOTPAsync((APISession)this._Session, this.EvcOTPTxnID);
+                str = await GspAPI.GetEmailFwdOTPAsync(_Session, this.EvcOTPTxnID);
             }
             catch (Exception ex)
             {

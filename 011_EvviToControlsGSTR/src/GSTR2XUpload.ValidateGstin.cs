@@ -56,7 +56,7 @@ namespace EvviTo.Controls.GSTR
                 // changed between calls.
                 SearchTaxpayer TPSearch = new SearchTaxpayer();
                 TPSearch.DatabaseContext = SearchTaxPayerDBContext;
-                ((ApiUCBase)TPSearch).GstSession = GstSession;
+                TPSearch.GstSession = GstSession;
 
                 API.TxnRespWithObj<SearchTaxPayer> tp = new API.TxnRespWithObj<SearchTaxPayer>();
                 // Declared once and shared by all four lists. It is only assigned when a lookup

@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR {
         ResStatusModel.RefID = RetStatus.RefID;
         // TransID comes from the current session's transaction, not from RetStatus, so the row
         // records the request that fetched this status.
-        ResStatusModel.TransID = ((APISession)GstSession).TxnID;
+        ResStatusModel.TransID = GstSession.TxnID;
         TxnRespWithObj<Gstr2XReturnStatusJson> statusResp = await SharedAPI.GetReturnStatusAsync<Gstr2XReturnStatusJson>(ApiSession, "GSTR2X", GSTIN, FillingPeriod, RetStatus.RefID, LogUploadDownloadJson);
         // A failed call or a missing body gives an empty code here, which then finds no name in
         // the list.

@@ -881,7 +881,7 @@ namespace EvviTo.Controls.GSTR
                     if (this.SecondsElapsed % this._Session.TryFetchOTPEverySeconds == 0)
                     {
                         this.OTPFetchInProgress = true;
-                        base.Dispatcher.BeginInvoke((Delegate)(Action)(() => CheckForOTPonCloud()));
+                        base.Dispatcher.BeginInvoke(() => CheckForOTPonCloud());
                     }
                 }
             }

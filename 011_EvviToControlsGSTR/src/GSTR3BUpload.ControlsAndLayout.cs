@@ -221,7 +221,7 @@ namespace EvviTo.Controls.GSTR
             BuildFilingPanels();
 
             MainTab = new TabControlExt();
-            ((Selector)MainTab).SelectionChanged += MainTab_SelectionChanged;
+            MainTab.SelectionChanged += MainTab_SelectionChanged;
             Grid.SetRow(MainTab, 5);
             GSTR3BLayoutRoot.Children.Add(MainTab);
             var prgBar = new ProgressControl();
@@ -764,7 +764,7 @@ namespace EvviTo.Controls.GSTR
         private static ButtonAdv NewButtonAdv(string label, RoutedEventHandler click)
         {
             var button = new ButtonAdv { Label = label, Margin = new Thickness(2) };
-            ((ButtonBase)button).Click += click;
+            button.Click += click;
             return button;
         }
 
@@ -820,7 +820,7 @@ namespace EvviTo.Controls.GSTR
         private static CurrencyTextBox NewAmountBox(TextChangedEventHandler textChanged, string path = null)
         {
             var box = NewAmountBox(path);
-            ((TextBoxBase)box).TextChanged += textChanged;
+            box.TextChanged += textChanged;
             return box;
         }
         #endregion

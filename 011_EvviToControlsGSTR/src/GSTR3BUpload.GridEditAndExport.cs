@@ -100,9 +100,9 @@ namespace EvviTo.Controls.GSTR
               deleted = true;
             }
           }
-          else if (((ObservableCollection<object>) sfDataGrid.SelectedItems).Count<object>() > 0)
+          else if (sfDataGrid.SelectedItems.Count<object>() > 0)
           {
-            string name = ((ObservableCollection<object>) sfDataGrid.SelectedItems)[0].GetType().Name;
+            string name = sfDataGrid.SelectedItems[0].GetType().Name;
             switch (name)
             {
               case "InterUnregisteredDetail":
@@ -295,7 +295,7 @@ namespace EvviTo.Controls.GSTR
         dynamic itemsSource = sfDataGrid.ItemsSource;
         // New rows take the type of the current item, so pasting needs a current row; without one
         // the call throws and is logged.
-        Type type = ((object)sfDataGrid.CurrentItem).GetType();
+        Type type = sfDataGrid.CurrentItem.GetType();
         for (int index = 0; index < num1; ++index)
         {
           dynamic instance = Activator.CreateInstance(type);
@@ -323,9 +323,9 @@ namespace EvviTo.Controls.GSTR
                 var data = ((sfDataGrid.View.Records[sfDataGrid.SelectedIndex]).Data);
                 // The value is set to null only when it is not already null, so Delete on an empty
                 // cell changes nothing.
-                if ((sfDataGrid.View.GetPropertyAccessProvider().GetValue(data, ((GridColumnBase)sfDataGrid.CurrentColumn).MappingName)) != null)
+                if ((sfDataGrid.View.GetPropertyAccessProvider().GetValue(data, sfDataGrid.CurrentColumn.MappingName)) != null)
                 {
-                    string mappingName = ((GridColumnBase)sfDataGrid.CurrentColumn).MappingName;
+                    string mappingName = sfDataGrid.CurrentColumn.MappingName;
                     sfDataGrid.View.GetItemProperties().SetValue(data, null, mappingName);
                 }
             }

@@ -75,8 +75,8 @@ namespace EvviTo.Controls.GSTR
 
                             // Both sides receive the same flag, so that neither side is picked up
                             // again by the later passes, which filter on these flags.
-                            rdB2bForExactMatch.ReconcilationFlag = (byte)1;
-                            rdA5SaveDataExact.ReconcilationFlag = (byte)1;
+                            rdB2bForExactMatch.ReconcilationFlag = 1;
+                            rdA5SaveDataExact.ReconcilationFlag = 1;
 
                             // The supplier's filing details and ITC availability are copied onto
                             // the register row, so the register shows what the supplier reported.
@@ -101,7 +101,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var data in b2bDataRecon)
                                 {
-                                    data.ReconcilationFlag = (byte)1;
+                                    data.ReconcilationFlag = 1;
                                     // SaveChanges runs once for each updated stored row, not once
                                     // per batch.
                                     DatabaseContextAutoFill.SaveChanges();
@@ -150,8 +150,8 @@ namespace EvviTo.Controls.GSTR
 
                             // Flag 3 marks a probable match. It is excluded from the partial and
                             // mismatch passes that follow.
-                            rdB2bForProbableMatch.ReconcilationFlag = (byte)3;
-                            rdA5SaveDataReverseCalculation.ReconcilationFlag = (byte)3;
+                            rdB2bForProbableMatch.ReconcilationFlag = 3;
+                            rdA5SaveDataReverseCalculation.ReconcilationFlag = 3;
 
                             rdA5SaveDataReverseCalculation.FilingPeriodInAnx2 = rdB2bForProbableMatch.FilingPeriod;
                             rdA5SaveDataReverseCalculation.SupplierFilingDate = rdB2bForProbableMatch.SupplierFilingDate;
@@ -168,7 +168,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var data in b2bDataRecon)
                                 {
-                                    data.ReconcilationFlag = (byte)3;
+                                    data.ReconcilationFlag = 3;
                                     DatabaseContextAutoFill.SaveChanges();
 
                                 }
@@ -263,8 +263,8 @@ namespace EvviTo.Controls.GSTR
                             var rdA5SaveDataPartial = r6SDataExact2[p];
 
                             // Flag 2 marks a partial match.
-                            rdB2bForPartialMatch.ReconcilationFlag = (byte)2;
-                            rdA5SaveDataPartial.ReconcilationFlag = (byte)2;
+                            rdB2bForPartialMatch.ReconcilationFlag = 2;
+                            rdA5SaveDataPartial.ReconcilationFlag = 2;
 
                             rdA5SaveDataPartial.FilingPeriodInAnx2 = rdB2bForPartialMatch.FilingPeriod;
                             rdA5SaveDataPartial.SupplierFilingDate = rdB2bForPartialMatch.SupplierFilingDate;
@@ -281,7 +281,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var data in b2bDataRecon)
                                 {
-                                    data.ReconcilationFlag = (byte)2;
+                                    data.ReconcilationFlag = 2;
                                     DatabaseContextAutoFill.SaveChanges();
 
                                 }
@@ -316,8 +316,8 @@ namespace EvviTo.Controls.GSTR
 
                             // Flag 4 marks a pair whose invoice identity matches but whose values
                             // differ.
-                            rdB2bForMismatch.ReconcilationFlag = (byte)4;
-                            rdA5SaveDataMismatch.ReconcilationFlag = (byte)4;
+                            rdB2bForMismatch.ReconcilationFlag = 4;
+                            rdA5SaveDataMismatch.ReconcilationFlag = 4;
 
                             rdA5SaveDataMismatch.FilingPeriodInAnx2 = rdB2bForMismatch.FilingPeriod;
                             rdA5SaveDataMismatch.SupplierFilingDate = rdB2bForMismatch.SupplierFilingDate;
@@ -333,7 +333,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (var data in b2bDataRecon)
                                 {
-                                    data.ReconcilationFlag = (byte)4;
+                                    data.ReconcilationFlag = 4;
                                     DatabaseContextAutoFill.SaveChanges();
 
                                 }
@@ -357,7 +357,7 @@ namespace EvviTo.Controls.GSTR
                         var ItemB2bNotInPR = tNotReconciledPRData[k];
                         // Flag 5 is set on the supplier row in memory. Only the stored B2B rows
                         // updated below are saved, through the autofill context.
-                        ItemB2bNotInPR.ReconcilationFlag = (byte)5;
+                        ItemB2bNotInPR.ReconcilationFlag = 5;
 
                         // If the number or date differs in case or spacing from the stored row,
                         // the lookup finds nothing and the stored flag is left unchanged.
@@ -367,7 +367,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             foreach (var data in b2bDataRecon)
                             {
-                                data.ReconcilationFlag = (byte)5;
+                                data.ReconcilationFlag = 5;
                                 DatabaseContextAutoFill.SaveChanges();
 
                             }
@@ -386,7 +386,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     for (k = 0; k < lSaveDataB2BAdvance.Count(); k++)
                     {
-                        lSaveDataB2BAdvance[k].ReconcilationFlag = (byte)7;
+                        lSaveDataB2BAdvance[k].ReconcilationFlag = 7;
                         // This saves after each row. A failure partway through leaves the earlier
                         // rows already flagged.
                         DatabaseContextSavedData.SaveChanges();

@@ -80,8 +80,8 @@ namespace EvviTo.Controls.GSTR
                             // The literal 1 is used here where later passes use ReconcilationFlag. The
                             // pass filters later compare against (byte)ReconcilationFlag.ExactMatch, so
                             // the two values must stay equal.
-                            rdCdnraForExactMatch.ReconcilationFlag = (byte)1;
-                            rdCdnraItemSelected.ReconcilationFlag = (byte)1;
+                            rdCdnraForExactMatch.ReconcilationFlag = 1;
+                            rdCdnraItemSelected.ReconcilationFlag = 1;
                             // The note's FilingPeriod is written into the row's
                             // FilingPeriodInAnx2. The supplier filing fields copy straight across.
                             rdCdnraItemSelected.FilingPeriodInAnx2 = rdCdnraForExactMatch.FilingPeriod;
@@ -103,7 +103,7 @@ namespace EvviTo.Controls.GSTR
                             {
                                 foreach (Cdnra rec in docsInAnx2)
                                 {
-                                    rec.ReconcilationFlag = (byte)1;
+                                    rec.ReconcilationFlag = 1;
                                     // SaveChanges runs inside the loop, so each stored note is
                                     // written on its own.
                                     DatabaseContextAutoFill.SaveChanges();

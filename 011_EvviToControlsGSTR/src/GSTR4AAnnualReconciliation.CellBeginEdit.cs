@@ -17,7 +17,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void CurrentCellBeginEditEvent(object sender, CurrentCellBeginEditEventArgs e)
         {
-            SfDataGrid dataGrid = (e as Syncfusion.UI.Xaml.Grid.GridCancelEventArgs).OriginalSender as SfDataGrid;
+            SfDataGrid dataGrid = e.OriginalSender as SfDataGrid;
                 // In the add-new row, only columns that allow editing may open. The checks below
                 // still run and can cancel further.
                 if (GridIndexResolver.IsAddNewIndex(dataGrid, e.RowColumnIndex.RowIndex))

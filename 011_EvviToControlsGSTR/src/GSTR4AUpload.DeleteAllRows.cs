@@ -137,13 +137,13 @@ namespace EvviTo.Controls.GSTR
                             }
                         }
                     }
-                    else if (((ObservableCollection<object>)sfDataGrid.SelectedItems).Count() > 0)
+                    else if (sfDataGrid.SelectedItems.Count() > 0)
                     {
                         // In row selection mode SelectedItems is cast to
                         // ObservableCollection<object>. If that cast fails, the exception is
                         // logged. As in the cell branch, the first item's type chooses the
                         // schedule and all saved rows of that schedule are marked.
-                        var typeName = ((ObservableCollection<object>)sfDataGrid.SelectedItems)[0].GetType().Name;
+                        var typeName = sfDataGrid.SelectedItems[0].GetType().Name;
                         switch (typeName)
                         {
                             case nameof(GSTR4A.B2b):

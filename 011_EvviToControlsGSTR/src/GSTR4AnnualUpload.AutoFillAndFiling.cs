@@ -42,9 +42,9 @@ namespace EvviTo.Controls.GSTR
                     lstDownloadSchedules = new List<string>();
                     // The schedules to download are the items ticked in the CheckListBox inside
                     // the dropdown button that raised this event.
-                    foreach (Syncfusion.Windows.Tools.Controls.CheckListBoxItem item in (((ContentControl)(sender as Syncfusion.Windows.Tools.Controls.DropDownButtonAdv)).Content as Syncfusion.Windows.Tools.Controls.CheckListBox).SelectedItems)
+                    foreach (Syncfusion.Windows.Tools.Controls.CheckListBoxItem item in ((sender as Syncfusion.Windows.Tools.Controls.DropDownButtonAdv).Content as Syncfusion.Windows.Tools.Controls.CheckListBox).SelectedItems)
                     {
-                        lstDownloadSchedules.Add(((ContentControl)item).Content.ToString());
+                        lstDownloadSchedules.Add(item.Content.ToString());
                     }
                     ProgressPanel.apiLastAction = "";
                     InProgress = true;

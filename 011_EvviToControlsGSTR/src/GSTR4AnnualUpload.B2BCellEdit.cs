@@ -117,13 +117,13 @@ namespace EvviTo.Controls.GSTR
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, Math.Round((TaxableValue * (Rate / 100)), 2), "IgstAmount");
                         // Central and state amounts are nulled so the row never carries both kinds
                         // of tax, which is the rule the begin-edit handler enforces.
-                        dataGrid.View.GetItemProperties().SetValue(selectCombo, (object)null, "CgstAmount");
-                        dataGrid.View.GetItemProperties().SetValue(selectCombo, (object)null, "SgstAmount");
+                        dataGrid.View.GetItemProperties().SetValue(selectCombo, null, "CgstAmount");
+                        dataGrid.View.GetItemProperties().SetValue(selectCombo, null, "SgstAmount");
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, TaxableValue + Math.Round((TaxableValue * (Rate / 100)), 2) + CessAmount, "TotalAmount");
                     }
                     else
                     {
-                        dataGrid.View.GetItemProperties().SetValue(selectCombo, (object)null, "IgstAmount");
+                        dataGrid.View.GetItemProperties().SetValue(selectCombo, null, "IgstAmount");
                         // Each half is rounded separately. For example, 1000.10 at 5% gives
                         // 25.0025 per half, stored as 25.00, so the total tax is 50.00 rather than
                         // the rounded full 50.01.
@@ -184,13 +184,13 @@ namespace EvviTo.Controls.GSTR
                     if (GSTIN.Substring(0, 2) != Ctin?.ToString()?.Substring(0, 2))
                     {
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, Math.Round((TaxableValue * (Rate / 100)), 2), "IgstAmount");
-                        dataGrid.View.GetItemProperties().SetValue(selectCombo, (object)null, "CgstAmount");
-                        dataGrid.View.GetItemProperties().SetValue(selectCombo, (object)null, "SgstAmount");
+                        dataGrid.View.GetItemProperties().SetValue(selectCombo, null, "CgstAmount");
+                        dataGrid.View.GetItemProperties().SetValue(selectCombo, null, "SgstAmount");
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, TaxableValue + Math.Round((TaxableValue * (Rate / 100)), 2) + CessAmount, "TotalAmount");
                     }
                     else
                     {
-                        dataGrid.View.GetItemProperties().SetValue(selectCombo, (object)null, "IgstAmount");
+                        dataGrid.View.GetItemProperties().SetValue(selectCombo, null, "IgstAmount");
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, Math.Round((TaxableValue * (Rate / 100) * 0.5), 2), "CgstAmount");
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, Math.Round((TaxableValue * (Rate / 100) * 0.5), 2), "SgstAmount");
                         dataGrid.View.GetItemProperties().SetValue(selectCombo, TaxableValue + Math.Round((TaxableValue * (Rate / 100) * 0.5), 2) + Math.Round((TaxableValue * (Rate / 100) * 0.5), 2) + CessAmount, "TotalAmount");

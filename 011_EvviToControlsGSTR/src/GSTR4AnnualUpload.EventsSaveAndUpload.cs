@@ -476,7 +476,7 @@ namespace EvviTo.Controls.GSTR
                 }
                 // The handler expects the sender to be a DropDownButtonAdv whose content is a
                 // CheckListBox; any other sender throws and is logged by the catch.
-                var dropDownButton = (DropDownButtonAdv)(sender as DropDownButtonAdv);
+                var dropDownButton = sender as DropDownButtonAdv;
                 CheckListBox checkDataToFetch = dropDownButton.Content as CheckListBox;
                 if (checkDataToFetch.SelectedItems.Count == 0)
                 {
@@ -489,7 +489,7 @@ namespace EvviTo.Controls.GSTR
                     // Schedule names come from each item's displayed content, so the item texts
                     // must match the names the upload and flag code test for, such as "B2BOR" or
                     // "IMPS".
-                    lstUploadSchedules.Add(((ContentControl)list).Content.ToString());
+                    lstUploadSchedules.Add(list.Content.ToString());
                 }
                 _DataSource = DataSource;
                 if (MessageBox.Show("Do you want to upload the data?. Note: Records with Software Upload Flag  blank will be uploaded. Records already marked as uploaded will not be consider for upload. ", "Upload Data", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)

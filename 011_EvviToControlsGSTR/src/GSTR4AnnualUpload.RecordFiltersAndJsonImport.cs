@@ -380,7 +380,7 @@ namespace EvviTo.Controls.GSTR
                 dsGetGSTR4AnnualModel.IsNil = jsonData?.isnil ?? "";
                 dsGetGSTR4AnnualModel.IsReset = jsonData?.isreset ?? "";
                 // A missing turnover is stored as 0, not null.
-                dsGetGSTR4AnnualModel.AggregateTurnover = (Double?)(jsonData?.agg_turnover ?? 0);
+                dsGetGSTR4AnnualModel.AggregateTurnover = jsonData?.agg_turnover ?? 0;
 
                 try
                 {

@@ -83,10 +83,10 @@ namespace EvviTo.Controls.GSTR
                 else
                 {
                     // The selection count is read once before the loop.
-                    int counter = (sfDataGrid.SelectedItems as System.Collections.ObjectModel.ObservableCollection<object>).Count();
+                    int counter = sfDataGrid.SelectedItems.Count();
                     for (int i = 0; i < counter; i++)
                     {
-                        object sourceItem = (sfDataGrid.SelectedItems as System.Collections.ObjectModel.ObservableCollection<object>)[i];
+                        object sourceItem = sfDataGrid.SelectedItems[i];
                         var row = sourceItem as dynamic;
                         bool blnIsValidRecord = false;
                         if (row.Id > 0)

@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR
                     // what is fetched and what is kept from the earlier download.
                     lstDownloadSchedules = new List<string>();
                     DropDownButtonAdv dropDown = sender as DropDownButtonAdv;
-                    CheckListBox checkListBox = ((ContentControl)dropDown).Content as CheckListBox;
+                    CheckListBox checkListBox = dropDown.Content as CheckListBox;
                     foreach (CheckListBoxItem i in checkListBox.SelectedItems)
                     {
                         // The item text is compared verbatim further on ("Inward Outward Supply",

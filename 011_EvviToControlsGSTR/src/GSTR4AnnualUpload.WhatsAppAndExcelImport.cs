@@ -171,7 +171,7 @@ namespace EvviTo.Controls.GSTR
                             Gstr4AnnualId = DataSource.Gstr4AnnualId,
                             IgstAmount = (Double)tempTable.Compute("Sum(Column6)", "Column5=" + dr[3].ToString()),
                             PlaceOfSupply = (!string.IsNullOrEmpty(dr[1].ToString()) && dr[1].ToString().Length > 2) ? (dr[1]?.ToString()?.Trim())?.Substring(0, 2) : "",
-                            Rate = !string.IsNullOrEmpty(dr[3].ToString()) ? Convert.ToDouble(dr[3]) : (Double?)null,
+                            Rate = !string.IsNullOrEmpty(dr[3].ToString()) ? Convert.ToDouble(dr[3]) : null,
                             SgstAmount = (Double)tempTable.Compute("Sum(Column8)", "Column5=" + dr[3].ToString()),
                             TaxableValue = (Double)tempTable.Compute("Sum(Column4)", "Column5=" + dr[3].ToString()),
                         };
@@ -239,7 +239,7 @@ namespace EvviTo.Controls.GSTR
                             Gstr4AnnualId = DataSource.Gstr4AnnualId,
                             IgstAmount = (Double)tempTable.Compute("Sum(Column6)", "Column5=" + dr[3].ToString()),
                             PlaceOfSupply = (!string.IsNullOrEmpty(dr[1].ToString()) && dr[1].ToString().Length > 2) ? (dr[1]?.ToString()?.Trim())?.Substring(0, 2) : "",
-                            Rate = !string.IsNullOrEmpty(dr[3].ToString()) ? Convert.ToDouble(dr[3]) : (Double?)null,
+                            Rate = !string.IsNullOrEmpty(dr[3].ToString()) ? Convert.ToDouble(dr[3]) : null,
                             SgstAmount = (Double)tempTable.Compute("Sum(Column8)", "Column5=" + dr[3].ToString()),
                             TaxableValue = (Double)tempTable.Compute("Sum(Column4)", "Column5=" + dr[3].ToString()),
                         };
@@ -308,7 +308,7 @@ namespace EvviTo.Controls.GSTR
                             PlaceOfSupply = (!string.IsNullOrEmpty(dr[2].ToString()) && dr[2].ToString().Length > 2) ? (dr[2]?.ToString()?.Trim())?.Substring(0, 2) : "",
                             Gstr4AnnualId = DataSource.Gstr4AnnualId,
                             IgstAmount = (Double)tempTable.Compute("Sum(Column7)", "Column6=" + dr[4].ToString()),
-                            Rate = !string.IsNullOrEmpty(dr[4].ToString()) ? Convert.ToDouble(dr[4]) : (Double?)null,
+                            Rate = !string.IsNullOrEmpty(dr[4].ToString()) ? Convert.ToDouble(dr[4]) : null,
                             SgstAmount = (Double)tempTable.Compute("Sum(Column9)", "Column6=" + dr[4].ToString()),
                             TaxableValue = (Double)tempTable.Compute("Sum(Column5)", "Column6=" + dr[4].ToString()),
                         };
@@ -377,7 +377,7 @@ namespace EvviTo.Controls.GSTR
                             CheckSum = "",
                             PlaceOfSupply = (!string.IsNullOrEmpty(dr[0].ToString()) && dr[0].ToString().Length > 2) ? dr[0].ToString().Trim().Substring(0, 2) : "",
                             Gstr4AnnualId = DataSource.Gstr4AnnualId,
-                            Rate = !string.IsNullOrEmpty(dr[1].ToString()) ? Convert.ToDouble(dr[1]) : (Double?)null,
+                            Rate = !string.IsNullOrEmpty(dr[1].ToString()) ? Convert.ToDouble(dr[1]) : null,
                             TaxableValue = (Double)tempTable.Compute("Sum(Column3)", "Column4=" + dr[1].ToString()),
                         };
                         row.TotalAmount = (row?.TaxableValue ?? 0) + (row?.IgstAmount ?? 0) + (row?.CessAmount ?? 0);

@@ -60,7 +60,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Copies the new action flag to every row with the same place of supply and supply
                 // type whose marker is null or "". Rows whose marker is "U" are not matched.
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "ActionFlag")
+                if (getgrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr4.AdvTaxAdj> respItems = new List<Gstr4.AdvTaxAdj>();
                     respItems = new List<Gstr4.AdvTaxAdj>(DataSource.AdvanceAdjusted.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
@@ -72,8 +72,8 @@ namespace EvviTo.Controls.GSTR
 
                 // A tax or cess column was typed by hand, so only the total is rebuilt from the
                 // current cells. Nulls count as zero, for example 1000 + 90 + 90 + 0 + 10 = 1190.
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "IGSTAmt" || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "CGSTAmt"
-                    || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "SGSTAmt" || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "InvCessAmt")
+                if (getgrid.CurrentColumn.MappingName == "IGSTAmt" || getgrid.CurrentColumn.MappingName == "CGSTAmt"
+                    || getgrid.CurrentColumn.MappingName == "SGSTAmt" || getgrid.CurrentColumn.MappingName == "InvCessAmt")
                 {
                     var igst = curRecord?.IGSTAmt ?? 0;
                     var cgst = curRecord?.CGSTAmt ?? 0;
@@ -84,7 +84,7 @@ namespace EvviTo.Controls.GSTR
                 // An empty place of supply, or one equal to the first two characters of the
                 // taxpayer GSTIN, is treated as intra-state; any other code makes the supply
                 // inter-state.
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "POS")
+                if (getgrid.CurrentColumn.MappingName == "POS")
                 {
                     if (string.IsNullOrEmpty(POS))
                     {
@@ -121,8 +121,8 @@ namespace EvviTo.Controls.GSTR
                 }
                 // A change to the rate, the amount or the supply type reruns the same split using
                 // the supply type already on the row, without checking the place of supply again.
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "Rate"
-                    || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "AdvanceAdjustedAmt" || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "SupplyType")
+                if (getgrid.CurrentColumn.MappingName == "Rate"
+                    || getgrid.CurrentColumn.MappingName == "AdvanceAdjustedAmt" || getgrid.CurrentColumn.MappingName == "SupplyType")
                 {
                     if (curRecord.SupplyType == "INTER")
                     {
@@ -182,7 +182,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Propagates the flag only to amendment rows with the same place of supply and
                 // supply type whose marker is null or "".
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "ActionFlag")
+                if (getgrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr4.AdvTaxAdjAmedment> respItems = new List<Gstr4.AdvTaxAdjAmedment>();
                     respItems = new List<Gstr4.AdvTaxAdjAmedment>(DataSource.AdvanceAdjustedAmedment.Where(x => x.POS == POS && x.SupplyType == SupplyType && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
@@ -192,8 +192,8 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
 
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "IGSTAmt" || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "CGSTAmt"
-                    || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "SGSTAmt" || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "InvCessAmt")
+                if (getgrid.CurrentColumn.MappingName == "IGSTAmt" || getgrid.CurrentColumn.MappingName == "CGSTAmt"
+                    || getgrid.CurrentColumn.MappingName == "SGSTAmt" || getgrid.CurrentColumn.MappingName == "InvCessAmt")
                 {
                     var igst = curRecord?.IGSTAmt ?? 0;
                     var cgst = curRecord?.CGSTAmt ?? 0;
@@ -203,7 +203,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Place of supply matching the GSTIN state prefix, or left empty, means
                 // intra-state.
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "POS")
+                if (getgrid.CurrentColumn.MappingName == "POS")
                 {
                     if (string.IsNullOrEmpty(POS))
                     {
@@ -236,8 +236,8 @@ namespace EvviTo.Controls.GSTR
                     }
 
                 }
-                if (((GridColumnBase)getgrid.CurrentColumn).MappingName == "Rate"
-                    || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "AdvanceAdjustedAmt" || ((GridColumnBase)getgrid.CurrentColumn).MappingName == "SupplyType")
+                if (getgrid.CurrentColumn.MappingName == "Rate"
+                    || getgrid.CurrentColumn.MappingName == "AdvanceAdjustedAmt" || getgrid.CurrentColumn.MappingName == "SupplyType")
                 {
                     if (curRecord.SupplyType == "INTER")
                     {

@@ -35,9 +35,9 @@ namespace EvviTo.Controls.GSTR
                 // it.
                 Object selecteditem = null;
                 if (sfgrdName.SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
-                    selecteditem = (object)sfgrdName.GetSelectedCells()[0].RowData;
+                    selecteditem = sfgrdName.GetSelectedCells()[0].RowData;
                 else
-                    selecteditem = (object)sfgrdName.SelectedItems[0];
+                    selecteditem = sfgrdName.SelectedItems[0];
 
                 AdvTaxPaid record = selecteditem as AdvTaxPaid;
                 if (record == null)
@@ -162,9 +162,9 @@ namespace EvviTo.Controls.GSTR
                 SfDataGrid sfgrdName = sender as SfDataGrid;
                 Object selecteditem = null;
                 if (sfgrdName.SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
-                    selecteditem = (object)sfgrdName.GetSelectedCells()[0].RowData;
+                    selecteditem = sfgrdName.GetSelectedCells()[0].RowData;
                 else
-                    selecteditem = (object)sfgrdName.SelectedItems[0];
+                    selecteditem = sfgrdName.SelectedItems[0];
 
                 AdvTaxPaidAmedment record = selecteditem as AdvTaxPaidAmedment;
                 if (record == null)

@@ -162,7 +162,7 @@ namespace EvviTo.Controls.GSTR
             this.GSTR4LayoutRoot.Children.Add(this.prgBar);
 
             this.MainTab = new TabControlExt();
-            ((Selector)this.MainTab).SelectionChanged += this.MainTab_SelectionChanged;
+            MainTab.SelectionChanged += this.MainTab_SelectionChanged;
             Grid.SetRow(this.MainTab, 3);
             this.GSTR4LayoutRoot.Children.Add(this.MainTab);
 
@@ -361,7 +361,7 @@ namespace EvviTo.Controls.GSTR
         private ButtonAdv CreateButtonAdv(string label, RoutedEventHandler click)
         {
             var button = new ButtonAdv { Label = label };
-            ((ButtonBase)button).Click += click;
+            button.Click += click;
             return button;
         }
 
@@ -392,8 +392,8 @@ namespace EvviTo.Controls.GSTR
             if (withSelectAll)
             {
                 var item = new CheckListBoxItem { Content = "Select All" };
-                ((ListBoxItem)item).Selected += this.CheckListBoxItem_Selected;
-                ((ListBoxItem)item).Unselected += this.CheckListBoxItem_Unselected;
+                item.Selected += this.CheckListBoxItem_Selected;
+                item.Unselected += this.CheckListBoxItem_Unselected;
                 list.Items.Add(item);
             }
 

@@ -24,7 +24,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private async void sfError_CellDoubleTapped(object sender, GridCellDoubleTappedEventArgs e)
         {
-            ErrorModel err = (e as CellDoubleTappedEventArgs).Record as ErrorModel;
+            ErrorModel err = e.Record as ErrorModel;
 
             try
             {

@@ -32,7 +32,7 @@ namespace EvviTo.Controls.GSTR
             TxnRespWithRefAck txnResp;
             try
             {
-                txnResp = await AuthAPI.GetEVCOTPAsync((APISession)GstSession, GSTIN, "R4", SignID);
+                txnResp = await AuthAPI.GetEVCOTPAsync(GstSession, GSTIN, "R4", SignID);
             }
             catch (Exception ex)
             {
@@ -79,7 +79,7 @@ namespace EvviTo.Controls.GSTR
                         rssModel.FilingPeriod = FilingPeriod;
                         rssModel.FormName = "GSTR4";
                         rssModel.RefID = txnResp.ReferenceID;
-                        rssModel.TransID = ((APISession)GstSession).TxnID;
+                        rssModel.TransID = GstSession.TxnID;
                         DataSourceReturnStatus?.Add(rssModel);
                         selectedTabIndex = 2;
 

@@ -148,7 +148,7 @@ namespace EvviTo.Controls.GSTR
                             }
                             // The date is built as day/month/year text and parsed with that exact
                             // format, independent of the current culture.
-                            var ReturnPeriodLast = DateTime.DaysInMonth((int)Convert.ToInt16(Finyr), (int)Convert.ToInt16(FinMoth)) + "/" + FinMoth + "/" + Finyr;
+                            var ReturnPeriodLast = DateTime.DaysInMonth(Convert.ToInt16(Finyr), Convert.ToInt16(FinMoth)) + "/" + FinMoth + "/" + Finyr;
                             // The last day is parsed at midnight. A note date later on that same
                             // day would therefore also count as after the period.
                             if (item.NoteDate > DateTime.ParseExact(ReturnPeriodLast, "d/M/yyyy", CultureInfo.InvariantCulture))

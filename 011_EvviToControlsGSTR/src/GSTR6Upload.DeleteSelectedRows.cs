@@ -104,7 +104,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        var selectedRows = ((ObservableCollection<object>)Grids.SelectedItems).ToList();
+                        var selectedRows = Grids.SelectedItems.ToList();
                         for (var index = 0; index < selectedRows.Count; index++)
                         {
                             dynamic _tempvar = selectedRows[index];

@@ -146,7 +146,7 @@ namespace EvviTo.Controls.GSTR
 
                 // Timers.Timer raises Elapsed on a pool thread, so the fetch and its UI updates
                 // are moved to the dispatcher.
-                Dispatcher.BeginInvoke((Action)(() => CheckForOTPonCloud()));
+                Dispatcher.BeginInvoke(() => CheckForOTPonCloud());
             }
         }
         private async void CheckForOTPonCloud()

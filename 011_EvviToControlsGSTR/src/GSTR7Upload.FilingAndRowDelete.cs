@@ -235,7 +235,7 @@ namespace EvviTo.Controls.GSTR
 				if (currentItem == null)
 					return;
 				// Only TDS and TDSA rows are recognized, and neither changes the typed input.
-				switch (((object)gridCtrl.CurrentItem).GetType().Name)
+				switch (gridCtrl.CurrentItem.GetType().Name)
 				{
 					case "TDS":
 					case "TDSA":
@@ -528,10 +528,10 @@ namespace EvviTo.Controls.GSTR
 				OTPFetchInProgress = true;
 				// System.Timers raises Elapsed off the UI thread, so the cloud OTP check is posted
 				// to the Dispatcher.
-				Dispatcher.BeginInvoke((Action)(() =>
+				Dispatcher.BeginInvoke(() =>
 				{
 					CheckForOTPonCloud();
-				}));
+				});
 			}
 		} 
 	}

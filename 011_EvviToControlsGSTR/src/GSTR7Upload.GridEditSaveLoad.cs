@@ -43,7 +43,7 @@ namespace EvviTo.Controls.GSTR
                 // The grid is found through the context menu's placement target, so this handler
                 // must only be attached to a menu opened on an SfDataGrid.
                 SfDataGrid grid = ((sender as MenuItem).Parent as ContextMenu).PlacementTarget as SfDataGrid;
-                (grid as SfDataGrid).ExpandAllDetailsView();
+                grid.ExpandAllDetailsView();
                 grid.AllowResizingColumns = true;
                 PdfExportingOptions PDFExportingOptions = new PdfExportingOptions
                 {

@@ -94,7 +94,7 @@ namespace EvviTo.Controls.GSTR
                         // The row type is always read from the first selected item, not from the
                         // row being processed; an item whose type differs from the first row's is
                         // classified by the first row's type.
-                        dynamic Values =((System.Collections.ObjectModel.ObservableCollection<object>)DataGrid.SelectedItems)[0];
+                        dynamic Values = DataGrid.SelectedItems[0];
                         if (Values.GetType().Name == "TDS" || Values.GetType().Name == "TDSA")
                         {
                             if (data.InvId > 0)

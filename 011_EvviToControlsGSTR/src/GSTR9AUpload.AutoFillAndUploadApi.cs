@@ -190,7 +190,7 @@ namespace EvviTo.Controls.GSTR
             // visible until a later attempt validates.
             ValidationTab = Visibility.Hidden;
             ProgressPanel.progressText = $"Communicating with server...";
-            TxnRespWithTransAndRefID txnResp = await GSTR9AAPI.SaveGstr9AAsync((APISession)GstSession, FilingPeriod, gstr9AJson, LogUploadDownloadJson);
+            TxnRespWithTransAndRefID txnResp = await GSTR9AAPI.SaveGstr9AAsync(GstSession, FilingPeriod, gstr9AJson, LogUploadDownloadJson);
             return txnResp;
         }
 

@@ -51,10 +51,10 @@ namespace EvviTo.Controls.GSTR
                 // second fetch. Only the failure branch of CheckForOTPonCloud clears it, so after
                 // a success no further fetch is started.
                 OTPFetchInProgress = true;
-                Dispatcher.BeginInvoke((Action)(() =>
+                Dispatcher.BeginInvoke(() =>
                 {
                     CheckForOTPonCloud();
-                }));
+                });
             }
         }
 

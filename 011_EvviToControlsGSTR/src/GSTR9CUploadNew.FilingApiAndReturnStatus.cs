@@ -96,7 +96,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Only records not yet marked as checked are queried, so a record already
                     // resolved is never sent to the portal again.
-                    foreach (var RetStatus in DataSourceReturnStatus?.Where(x => x.CheckedFlag != (byte)1))
+                    foreach (var RetStatus in DataSourceReturnStatus?.Where(x => x.CheckedFlag != 1))
                     {
                         TxnRespWithObj<ReturnStatusModel> txnResp = await GetReturnStatusDataAsync(GstSession, GSTIN, FilingPeriod, RetStatus);
                         ProgressPanel.apiLastAction = txnResp.TxnOutcome;

@@ -276,7 +276,7 @@ namespace EvviTo.Controls.GSTR
                     // Only the part of TxnID after its first 10 characters is used as the id for
                     // the OTP lookup; a TxnID shorter than 10 characters throws here, and this
                     // handler has no catch around it.
-                    EvcOTPTxnID = ((APISession)GstSession).TxnID.Substring(10);
+                    EvcOTPTxnID = GstSession.TxnID.Substring(10);
                     // The handler is detached before it is attached and the countdown restarts, so a
                     // repeated request leaves one subscription and a full five-minute window. The
                     // fetch flag and the OTP of an earlier request are cleared, so the polls fetch

@@ -25,7 +25,7 @@ namespace EvviTo.Controls.GSTR
             cboYear.SelectionChanged += FYSelectionChanged;
             btnPrint.Click += btnPrint_Click;
             btnExportToWord9C.Click += btnExportToWord9C_Click;
-            ((Selector)cboViewMode).SelectionChanged += ViewModeSelectionChanged;
+            cboViewMode.SelectionChanged += ViewModeSelectionChanged;
             cboSignName.SelectionChanged += PANFromName_SelectionChanged;
             btnGetEVCOTP.Click += btnGetEVCOTP_Click;
             btnSendWhatsApp.Click += btnSendWhatsApp_Click;

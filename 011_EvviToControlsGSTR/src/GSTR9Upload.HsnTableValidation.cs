@@ -82,7 +82,7 @@ namespace EvviTo.Controls.GSTR
                                 // concession flag is collected, including the current row itself,
                                 // so a count above 1 means a duplicate. Each member of a duplicate
                                 // group is marked on its own pass, not only the later ones.
-                                List<Gstr9.Table17HsnOutSupplySummary> list = this.DataSource.Table17_HsnOutSupplySummary.Where<Gstr9.Table17HsnOutSupplySummary>((Func<Gstr9.Table17HsnOutSupplySummary, bool>)(x =>
+                                List<Gstr9.Table17HsnOutSupplySummary> list = this.DataSource.Table17_HsnOutSupplySummary.Where<Gstr9.Table17HsnOutSupplySummary>(x =>
                                {
                                    // Rate is compared as a nullable value, so two rows both
                                    // without a rate match each other; the concession flag is
@@ -93,7 +93,7 @@ namespace EvviTo.Controls.GSTR
                                        return x.IsConcesstional == current.IsConcesstional;
                                    }
                                    return false;
-                               })).ToList<Gstr9.Table17HsnOutSupplySummary>();
+                               }).ToList<Gstr9.Table17HsnOutSupplySummary>();
                                 if (list != null && list.Count<Gstr9.Table17HsnOutSupplySummary>() > 1)
                                 {
                                     flag = false;
@@ -251,14 +251,14 @@ namespace EvviTo.Controls.GSTR
                             {
                                 // Duplicates count the current row too, so a count above 1 means
                                 // another row shares HSN, rate, unit and concession flag.
-                                List<Gstr9.Table18HsnInSupplySummary> list = this.DataSource.Table18_HsnInSupplySummary.Where<Gstr9.Table18HsnInSupplySummary>((Func<Gstr9.Table18HsnInSupplySummary, bool>)(x =>
+                                List<Gstr9.Table18HsnInSupplySummary> list = this.DataSource.Table18_HsnInSupplySummary.Where<Gstr9.Table18HsnInSupplySummary>(x =>
                                {
                                    if (!string.IsNullOrEmpty(x.HsnSac) && x.HsnSac.Trim() == current.HsnSac.Trim() && (x.Rate == current.Rate && x.UnitOfMeasure != null && x.UnitOfMeasure.Trim() == current.UnitOfMeasure.Trim()))
                                    {
                                        return x.IsConcesstional == current.IsConcesstional;
                                    }
                                    return false;
-                               })).ToList<Gstr9.Table18HsnInSupplySummary>();
+                               }).ToList<Gstr9.Table18HsnInSupplySummary>();
                                 if (list != null && list.Count<Gstr9.Table18HsnInSupplySummary>() > 1)
                                 {
                                     flag = false;

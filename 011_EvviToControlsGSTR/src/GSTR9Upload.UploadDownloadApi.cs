@@ -88,7 +88,7 @@ namespace EvviTo.Controls.GSTR
             // Reached only when the schema check passed; the error tab is hidden before the save
             // call.
             ValidationTab = Visibility.Hidden;
-            var respObject = await GSTR9API.SaveGstr9Async((APISession)GstSession, FilingPeriod,
+            var respObject = await GSTR9API.SaveGstr9Async(GstSession, FilingPeriod,
                                                 saveJsonData, LogUploadDownloadJson);
 
             return respObject;

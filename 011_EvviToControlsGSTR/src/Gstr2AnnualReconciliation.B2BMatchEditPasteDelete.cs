@@ -203,9 +203,9 @@ namespace EvviTo.Controls.GSTR
                 if(dlgRes==MessageBoxResult.Yes)
                 {
                     // Rows shown as auto-filled are never deleted from here.
-                    for (int i = 0; i < ((ObservableCollection<Object>)sfGrid.SelectedItems).Count(); i++)
+                    for (int i = 0; i < sfGrid.SelectedItems.Count(); i++)
                     {
-                        dynamic row = ((ObservableCollection<Object>)sfGrid.SelectedItems)[i];
+                        dynamic row = sfGrid.SelectedItems[i];
                         if(row.ViewMode != "Auto Filled Data")
                         {
                             fieldID.Add(row);

@@ -434,7 +434,7 @@ namespace EvviTo.Controls.GSTR
                                 b2b.Rate = record.Rate;
                                 // A ReconcilationFlag of 1 marks the copy as added during
                                 // reconciliation.
-                                b2b.ReconcilationFlag = (byte)1;
+                                b2b.ReconcilationFlag = 1;
                                 b2b.ReverseCharge = record.ReverseCharge;
                                 b2b.SGSTAmt = record.SGSTAmt;
                                 b2b.TaxableValue = record.TaxableValue;

@@ -53,11 +53,11 @@ namespace EvviTo.Controls.GSTR
                 var dataRow = grid.ItemsSource;
                 // Casts SelectedItems to ObservableCollection<object>, which is the type
                 // SfDataGrid exposes here. Nothing happens when nothing is selected.
-                if ((((ObservableCollection<object>)grid.SelectedItems).Count()) > 0)
+                if ((grid.SelectedItems.Count()) > 0)
 
                 {
                     // Only the first selected row is acted on, even when several are selected.
-                    object AutoFillItem = ((ObservableCollection<object>)grid.SelectedItems)[0];
+                    object AutoFillItem = grid.SelectedItems[0];
                     // Rows are told apart by runtime type name. A renamed entity class falls
                     // through both branches silently.
                     if ((AutoFillItem?.GetType().Name) == "B2BInv")

@@ -18,7 +18,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void CurrentCellBeginEditEvent(object sender, CurrentCellBeginEditEventArgs args)
         {
-            var grid = (args as GridCancelEventArgs).OriginalSender as SfDataGrid;
+            var grid = args.OriginalSender as SfDataGrid;
             if (GridIndexResolver.IsAddNewIndex(grid, args.RowColumnIndex.RowIndex))
             {              
                 // On the add-new row, only the column's own AllowEditing setting applies. The type
@@ -41,7 +41,7 @@ namespace EvviTo.Controls.GSTR
                     // With ITC reduction required, IGST and CGST/SGST lock each other out: a row
                     // with CGST 0 and SGST 120 cannot get a declared IGST or cess, and a row with
                     // IGST above 0 cannot get declared CGST or SGST.
-                    if (((dynamic)item).ItcRedRequired == "Y")
+                    if (item.ItcRedRequired == "Y")
                     {
                         if (grid.CurrentColumn.MappingName == "DeclaredIgstAmt" || grid.CurrentColumn.MappingName == "DeclaredCessAmt")
                         {
@@ -72,7 +72,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     // Checked after the declared-amount rules; only the ReasonOrRemark column
                     // shows a message, the other locks cancel silently.
-                    if ((grid.CurrentColumn.MappingName == "ReasonOrRemark") && ((dynamic)item).IsRemarksBlocked == "Y")
+                    if ((grid.CurrentColumn.MappingName == "ReasonOrRemark") && item.IsRemarksBlocked == "Y")
                     {
                         MessageBox.Show("Reason or Remark has been Blocked for this Record");
                         args.Cancel = true;
@@ -83,7 +83,7 @@ namespace EvviTo.Controls.GSTR
                 case "B2BAInv":
                 case "EcomaDetails":
 
-                    if (((dynamic)item).ItcRedRequired == "Y")
+                    if (item.ItcRedRequired == "Y")
                     {
                         if (grid.CurrentColumn.MappingName == "DeclaredIgstAmt" || grid.CurrentColumn.MappingName == "DeclaredCessAmt")
                         {
@@ -107,7 +107,7 @@ namespace EvviTo.Controls.GSTR
                             }
                         }
                     }
-                    if ((grid.CurrentColumn.MappingName == "ReasonOrRemark") && ((dynamic)item).IsRemarksBlocked == "Y")
+                    if ((grid.CurrentColumn.MappingName == "ReasonOrRemark") && item.IsRemarksBlocked == "Y")
                     {
                         MessageBox.Show("Reason or Remark has been Blocked for this Record");
                         args.Cancel = true;
@@ -121,7 +121,7 @@ namespace EvviTo.Controls.GSTR
                     // other flag values stay editable.
                     if (grid.CurrentColumn.MappingName == "ActionFlag")
                     {
-                        if (item.ActionFlag == "P" && ((dynamic)item).IsPendingActionBlocked == "Y")
+                        if (item.ActionFlag == "P" && item.IsPendingActionBlocked == "Y")
                         {
                             args.Cancel = true;
                         }
@@ -133,7 +133,7 @@ namespace EvviTo.Controls.GSTR
                   
                     if (grid.CurrentColumn.MappingName == "ActionFlag")
                     {
-                        if (item.ActionFlag == "P" && ((dynamic)item).IsPendingActionBlocked == "Y")
+                        if (item.ActionFlag == "P" && item.IsPendingActionBlocked == "Y")
                         {
                             args.Cancel = true;
                         }
@@ -142,7 +142,7 @@ namespace EvviTo.Controls.GSTR
                     // For amendment import rows the flag is IsItcRedReq and the columns are
                     // DeclIgst and DeclCess, unlike the B2B models. Only "N", null or empty locks
                     // them.
-                    if (((dynamic)item).IsItcRedReq == "N" || string.IsNullOrEmpty(item.IsItcRedReq))
+                    if (item.IsItcRedReq == "N" || string.IsNullOrEmpty(item.IsItcRedReq))
                     {
                         if (grid.CurrentColumn.MappingName == "DeclIgst" || grid.CurrentColumn.MappingName == "DeclCess")
                         {
@@ -154,7 +154,7 @@ namespace EvviTo.Controls.GSTR
                 case "EcomDetails":
                     // Original B2B and e-commerce invoices have only the remark lock; their
                     // declared amounts are not restricted here.
-                    if ((grid.CurrentColumn.MappingName == "ReasonOrRemark") && ((dynamic)item).IsRemarksBlocked == "Y")
+                    if ((grid.CurrentColumn.MappingName == "ReasonOrRemark") && item.IsRemarksBlocked == "Y")
                     {
                         MessageBox.Show("Reason or Remark has been Blocked for this Record");
                         args.Cancel = true;

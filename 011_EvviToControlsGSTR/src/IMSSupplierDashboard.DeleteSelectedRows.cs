@@ -111,7 +111,7 @@ namespace EvviTo.Controls.GSTR
                     // index loop over it.
                     for (int i = 0; i < itemsGrid.SelectedItems.Count(); i++)
                     {
-                        dynamic si = ((ObservableCollection<object>)itemsGrid.SelectedItems)[i];
+                        dynamic si = itemsGrid.SelectedItems[i];
                         selectedItemsList.Add(si);
                     }
 
@@ -120,7 +120,7 @@ namespace EvviTo.Controls.GSTR
                         bool isDeleteInvoice = false;
                         // The type is taken from the first selected item, so every row in this
                         // pass is treated as that type.
-                        switch (((ObservableCollection<object>)itemsGrid.SelectedItems)[0].GetType().Name)
+                        switch (itemsGrid.SelectedItems[0].GetType().Name)
                         {
                             case "SupB2BInv":
                             case "SupB2BAInv":

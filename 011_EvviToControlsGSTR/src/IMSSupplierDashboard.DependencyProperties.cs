@@ -53,13 +53,13 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public static readonly DependencyProperty DatabaseContextProperty = DependencyProperty.Register("DatabaseContext", typeof(IMSSUPContext), typeof(IMSSupplierDashboard), new PropertyMetadata(null, DatabaseContextCallBack));
 
-        public static readonly DependencyProperty SearchTaxPayerDBContextProperty = DependencyProperty.Register("SearchTaxPayerDBContext", typeof(EvviTo.Core.MasterContext), typeof(IMSSupplierDashboard), new PropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty SearchTaxPayerDBContextProperty = DependencyProperty.Register("SearchTaxPayerDBContext", typeof(EvviTo.Core.MasterContext), typeof(IMSSupplierDashboard), new PropertyMetadata(null));
 
         public static readonly DependencyProperty DatabaseReturnStatusContextProperty = DependencyProperty.Register("DatabaseReturnStatusContext", typeof(ReturnStatusContext), typeof(IMSSupplierDashboard), new PropertyMetadata(null, DatabaseReturnStatusContextCallBack));
 
         public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register("DataSource", typeof(IMSSUPModel), typeof(IMSSupplierDashboard), new PropertyMetadata(null, DataSourceCallBack));
 
-        public static readonly DependencyProperty DataSourceTokenDetailsProperty = DependencyProperty.Register("DataSourceTokenDetails", typeof(ObservableCollection<DownloadTokenDetailModel>), typeof(IMSSupplierDashboard), new PropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty DataSourceTokenDetailsProperty = DependencyProperty.Register("DataSourceTokenDetails", typeof(ObservableCollection<DownloadTokenDetailModel>), typeof(IMSSupplierDashboard), new PropertyMetadata(null));
 
         public static readonly DependencyProperty IsFormDataChangedProperty = DependencyProperty.Register("IsFormDataChanged", typeof(bool), typeof(IMSSupplierDashboard), new PropertyMetadata(false));
 

@@ -66,7 +66,7 @@ namespace EvviTo.Controls.GSTR
                 // SearchTaxPayerDBContext, so whatever the search stores there shares the context
                 // these SaveChanges calls flush.
                 TPSearch.DatabaseContext = SearchTaxPayerDBContext;
-                ((ApiUCBase)TPSearch).GstSession = GstSession;
+                TPSearch.GstSession = GstSession;
 
                 // TPResp is overwritten on every call. Each IsSuccess check reads the response of
                 // the lookup that comes right before it.

@@ -20,7 +20,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         public void CurrentCellBeginEditEvent(object sender, Syncfusion.UI.Xaml.Grid.CurrentCellBeginEditEventArgs args)
         {
-            var sfDataGrid = ((Syncfusion.UI.Xaml.Grid.GridCancelEventArgs)(args)).OriginalSender as Syncfusion.UI.Xaml.Grid.SfDataGrid;
+            var sfDataGrid = args.OriginalSender as Syncfusion.UI.Xaml.Grid.SfDataGrid;
             if (Syncfusion.UI.Xaml.Grid.GridIndexResolver.IsAddNewIndex(sfDataGrid, args.RowColumnIndex.RowIndex))
             {
                 // On the add-new row, read-only columns would otherwise open an editor, so the
@@ -80,16 +80,16 @@ namespace EvviTo.Controls.GSTR
                     objJwToMfgCr.ctlUploadFlag = "";
                     tabjwtomfg.Foreground = System.Windows.Media.Brushes.Black;
                 }
-                string CTIN = (objJwToMfgCr as EvviTo.Core.Itc04.JobWorkertoManufacturing)?.CTIN;
-                string ActionFlag = (objJwToMfgCr as EvviTo.Core.Itc04.JobWorkertoManufacturing)?.ActionFlag ?? "";
-                string oriChallNo = (objJwToMfgCr as EvviTo.Core.Itc04.JobWorkertoManufacturing)?.OriginalChallanNum;
-                string stateCode = (objJwToMfgCr as EvviTo.Core.Itc04.JobWorkertoManufacturing)?.StateCode;
-                string natTransaction = (objJwToMfgCr as EvviTo.Core.Itc04.JobWorkertoManufacturing)?.NatureofTransaction;
+                string CTIN = objJwToMfgCr?.CTIN;
+                string ActionFlag = objJwToMfgCr?.ActionFlag ?? "";
+                string oriChallNo = objJwToMfgCr?.OriginalChallanNum;
+                string stateCode = objJwToMfgCr?.StateCode;
+                string natTransaction = objJwToMfgCr?.NatureofTransaction;
                 if (!String.IsNullOrEmpty(ActionFlag))
                 {
                     // An action flag other than "U" or "N" also clears the marker, even on a row
                     // flagged "U".
-                    if (ActionFlag != "U" && ActionFlag != "N") { (objJwToMfgCr as EvviTo.Core.Itc04.JobWorkertoManufacturing).ctlUploadFlag = ""; }
+                    if (ActionFlag != "U" && ActionFlag != "N") { objJwToMfgCr.ctlUploadFlag = ""; }
                 }
 
             }

@@ -46,35 +46,35 @@ namespace EvviTo.Controls.GSTR
                         table5.AddRow(true, true);
                     // Each cell gets a new paragraph appended after whatever the template cell
                     // already holds.
-                    IWTextRange txtRange = ((WTextBody)table5[rowID, 0]).AddParagraph().AppendText(string.IsNullOrEmpty(i.ToString()) ? "" : i.ToString());
+                    IWTextRange txtRange = table5[rowID, 0].AddParagraph().AppendText(string.IsNullOrEmpty(i.ToString()) ? "" : i.ToString());
                     txtRange.CharacterFormat.FontName = "Times New Roman";
                     txtRange.CharacterFormat.FontSize = 9f;
                     txtRange.CharacterFormat.Bold = true;
-                    IWTextRange txtRange1 = ((WTextBody)table5[rowID, 1]).AddParagraph().AppendText(string.IsNullOrEmpty(data.VATRegistrationNo) ? "" : data.VATRegistrationNo);
+                    IWTextRange txtRange1 = table5[rowID, 1].AddParagraph().AppendText(string.IsNullOrEmpty(data.VATRegistrationNo) ? "" : data.VATRegistrationNo);
                     txtRange1.CharacterFormat.FontName = "Times New Roman";
                     txtRange1.CharacterFormat.FontSize = 9f;
                     txtRange1.CharacterFormat.Bold = true;
-                    IWTextRange txtRange2 = ((WTextBody)table5[rowID, 2]).AddParagraph().AppendText(string.IsNullOrEmpty(data.STRegistrationNo) ? "" : data.STRegistrationNo);
+                    IWTextRange txtRange2 = table5[rowID, 2].AddParagraph().AppendText(string.IsNullOrEmpty(data.STRegistrationNo) ? "" : data.STRegistrationNo);
                     txtRange2.CharacterFormat.FontName = "Times New Roman";
                     txtRange2.CharacterFormat.FontSize = 9f;
                     txtRange2.CharacterFormat.Bold = true;
-                    IWTextRange txtRange3 = ((WTextBody)table5[rowID, 3]).AddParagraph().AppendText(string.IsNullOrEmpty(data.InvoiceNo) ? "" : data.InvoiceNo);
+                    IWTextRange txtRange3 = table5[rowID, 3].AddParagraph().AppendText(string.IsNullOrEmpty(data.InvoiceNo) ? "" : data.InvoiceNo);
                     txtRange3.CharacterFormat.FontName = "Times New Roman";
                     txtRange3.CharacterFormat.FontSize = 9f;
                     txtRange3.CharacterFormat.Bold = true;
                     // A null invoice date gives a null string, which is written as an empty cell.
-                    IWTextRange txtRange4 = ((WTextBody)table5[rowID, 4]).AddParagraph().AppendText(string.IsNullOrEmpty(data.InvoiceDate?.ToString("dd/MM/yyyy")) ? "" : data.InvoiceDate?.ToString("dd/MM/yyyy"));
+                    IWTextRange txtRange4 = table5[rowID, 4].AddParagraph().AppendText(string.IsNullOrEmpty(data.InvoiceDate?.ToString("dd/MM/yyyy")) ? "" : data.InvoiceDate?.ToString("dd/MM/yyyy"));
                     txtRange4.CharacterFormat.FontName = "Times New Roman";
                     txtRange4.CharacterFormat.FontSize = 9f;
                     txtRange4.CharacterFormat.Bold = true;
-                    IWTextRange txtRange5 = ((WTextBody)table5[rowID, 5]).AddParagraph().AppendText(string.IsNullOrEmpty(data.TaxPaid.ToString()) ? "" : data.TaxPaid.ToString());
+                    IWTextRange txtRange5 = table5[rowID, 5].AddParagraph().AppendText(string.IsNullOrEmpty(data.TaxPaid.ToString()) ? "" : data.TaxPaid.ToString());
                     txtRange5.CharacterFormat.FontName = "Times New Roman";
                     txtRange5.CharacterFormat.FontSize = 9f;
                     // The amount columns are right-aligned; the text columns keep the template
                     // alignment.
                     txtRange5.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                     txtRange5.CharacterFormat.Bold = true;
-                    IWTextRange txtRange6 = ((WTextBody)table5[rowID, 6]).AddParagraph().AppendText(string.IsNullOrEmpty(data.VATPaid.ToString()) ? "" : data.VATPaid.ToString());
+                    IWTextRange txtRange6 = table5[rowID, 6].AddParagraph().AppendText(string.IsNullOrEmpty(data.VATPaid.ToString()) ? "" : data.VATPaid.ToString());
                     txtRange6.CharacterFormat.FontName = "Times New Roman";
                     txtRange6.CharacterFormat.FontSize = 9f;
                     txtRange6.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
@@ -125,47 +125,47 @@ namespace EvviTo.Controls.GSTR
                     // are items.
                     if (i < tempSrc.Count)
                         table5.AddRow(true, true);
-                    IWTextRange txtRange = ((WTextBody)table5[rowID, 0]).AddParagraph().AppendText(string.IsNullOrEmpty(i.ToString()) ? "" : i.ToString());
+                    IWTextRange txtRange = table5[rowID, 0].AddParagraph().AppendText(string.IsNullOrEmpty(i.ToString()) ? "" : i.ToString());
                     txtRange.CharacterFormat.FontName = "Times New Roman";
                     txtRange.CharacterFormat.FontSize = 9f;
                     txtRange.CharacterFormat.Bold = true;
-                    IWTextRange txtRange1 = ((WTextBody)table5[rowID, 1]).AddParagraph().AppendText(string.IsNullOrEmpty(data.DocumentNo) ? "" : data.DocumentNo);
+                    IWTextRange txtRange1 = table5[rowID, 1].AddParagraph().AppendText(string.IsNullOrEmpty(data.DocumentNo) ? "" : data.DocumentNo);
                     txtRange1.CharacterFormat.FontName = "Times New Roman";
                     txtRange1.CharacterFormat.FontSize = 9f;
                     txtRange1.CharacterFormat.Bold = true;
-                    IWTextRange txtRange2 = ((WTextBody)table5[rowID, 2]).AddParagraph().AppendText(string.IsNullOrEmpty(data.DocumentDate?.ToString("dd/MM/yyyy")) ? "" : data.DocumentDate?.ToString("dd/MM/yyyy"));
+                    IWTextRange txtRange2 = table5[rowID, 2].AddParagraph().AppendText(string.IsNullOrEmpty(data.DocumentDate?.ToString("dd/MM/yyyy")) ? "" : data.DocumentDate?.ToString("dd/MM/yyyy"));
                     txtRange2.CharacterFormat.FontName = "Times New Roman";
                     txtRange2.CharacterFormat.FontSize = 9f;
                     txtRange2.CharacterFormat.Bold = true;
 
-                    IWTextRange txtRange3 = ((WTextBody)table5[rowID, 3]).AddParagraph().AppendText(string.IsNullOrEmpty(data.ReceipientGSTIN) ? "" : data.ReceipientGSTIN);
+                    IWTextRange txtRange3 = table5[rowID, 3].AddParagraph().AppendText(string.IsNullOrEmpty(data.ReceipientGSTIN) ? "" : data.ReceipientGSTIN);
                     txtRange3.CharacterFormat.FontName = "Times New Roman";
                     txtRange3.CharacterFormat.FontSize = 9f;
                     txtRange3.CharacterFormat.Bold = true;
-                    IWTextRange txtRange4 = ((WTextBody)table5[rowID, 4]).AddParagraph().AppendText(string.IsNullOrEmpty(data.RecipientName) ? "" : data.RecipientName);
+                    IWTextRange txtRange4 = table5[rowID, 4].AddParagraph().AppendText(string.IsNullOrEmpty(data.RecipientName) ? "" : data.RecipientName);
                     txtRange4.CharacterFormat.FontName = "Times New Roman";
                     txtRange4.CharacterFormat.FontSize = 9f;
                     txtRange4.CharacterFormat.Bold = true;
-                    IWTextRange txtRange5 = ((WTextBody)table5[rowID, 5]).AddParagraph().AppendText(string.IsNullOrEmpty(data.HSN) ? "" : data.HSN);
+                    IWTextRange txtRange5 = table5[rowID, 5].AddParagraph().AppendText(string.IsNullOrEmpty(data.HSN) ? "" : data.HSN);
                     txtRange5.CharacterFormat.FontName = "Times New Roman";
                     txtRange5.CharacterFormat.FontSize = 9f;
                     txtRange5.CharacterFormat.Bold = true;
-                    IWTextRange txtRange6 = ((WTextBody)table5[rowID, 6]).AddParagraph().AppendText(string.IsNullOrEmpty(data.Description) ? "" : data.Description);
+                    IWTextRange txtRange6 = table5[rowID, 6].AddParagraph().AppendText(string.IsNullOrEmpty(data.Description) ? "" : data.Description);
                     txtRange6.CharacterFormat.FontName = "Times New Roman";
                     txtRange6.CharacterFormat.FontSize = 9f;
                     txtRange6.CharacterFormat.Bold = true;
-                    IWTextRange txtRange7 = ((WTextBody)table5[rowID, 7]).AddParagraph().AppendText(string.IsNullOrEmpty(data.Unit) ? "" : data.Unit);
+                    IWTextRange txtRange7 = table5[rowID, 7].AddParagraph().AppendText(string.IsNullOrEmpty(data.Unit) ? "" : data.Unit);
                     txtRange7.CharacterFormat.FontName = "Times New Roman";
                     txtRange7.CharacterFormat.FontSize = 9f;
                     txtRange7.CharacterFormat.Bold = true;
 
                     // Quantity and value are right-aligned like the amounts in the credit table.
-                    IWTextRange txtRange8 = ((WTextBody)table5[rowID, 8]).AddParagraph().AppendText(string.IsNullOrEmpty(data.Quantity.ToString()) ? "" : data.Quantity.ToString());
+                    IWTextRange txtRange8 = table5[rowID, 8].AddParagraph().AppendText(string.IsNullOrEmpty(data.Quantity.ToString()) ? "" : data.Quantity.ToString());
                     txtRange8.CharacterFormat.FontName = "Times New Roman";
                     txtRange8.CharacterFormat.FontSize = 9f;
                     txtRange8.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
                     txtRange8.CharacterFormat.Bold = true;
-                    IWTextRange txtRange9 = ((WTextBody)table5[rowID, 9]).AddParagraph().AppendText(string.IsNullOrEmpty(data.Value.ToString()) ? "" : data.Value.ToString());
+                    IWTextRange txtRange9 = table5[rowID, 9].AddParagraph().AppendText(string.IsNullOrEmpty(data.Value.ToString()) ? "" : data.Value.ToString());
 
                     txtRange9.CharacterFormat.FontName = "Times New Roman";
                     txtRange9.CharacterFormat.FontSize = 9f;

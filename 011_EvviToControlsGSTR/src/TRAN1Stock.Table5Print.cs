@@ -71,37 +71,37 @@ namespace EvviTo.Controls.GSTR
                     }
                     // The serial number and the row index move forward together, so serial n
                     // always lands on row 3 + n.
-                    IWTextRange rangeSerial = ((WTextBody)tableCenvatCredit[rowCenvatCredit, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(countsCenvatCredit.ToString()) ? "" : countsCenvatCredit.ToString());
+                    IWTextRange rangeSerial = tableCenvatCredit[rowCenvatCredit, 0].AddParagraph().AppendText(String.IsNullOrEmpty(countsCenvatCredit.ToString()) ? "" : countsCenvatCredit.ToString());
                     rangeSerial.CharacterFormat.FontName = "Times New Roman";
                     rangeSerial.CharacterFormat.FontSize = 9;
                     rangeSerial.CharacterFormat.Bold = true;
 
-                    IWTextRange rangeRegistrationNumber = ((WTextBody)tableCenvatCredit[rowCenvatCredit, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.RegistrationNo) ? "" : item.RegistrationNo);
+                    IWTextRange rangeRegistrationNumber = tableCenvatCredit[rowCenvatCredit, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.RegistrationNo) ? "" : item.RegistrationNo);
                     rangeRegistrationNumber.CharacterFormat.FontName = "Times New Roman";
                     rangeRegistrationNumber.CharacterFormat.FontSize = 9;
                     rangeRegistrationNumber.CharacterFormat.Bold = true;
 
-                    IWTextRange rangePeriod = ((WTextBody)tableCenvatCredit[rowCenvatCredit, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.TaxPeriod) ? "" : item.TaxPeriod);
+                    IWTextRange rangePeriod = tableCenvatCredit[rowCenvatCredit, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.TaxPeriod) ? "" : item.TaxPeriod);
                     rangePeriod.CharacterFormat.FontName = "Times New Roman";
                     rangePeriod.CharacterFormat.FontSize = 9;
                     rangePeriod.CharacterFormat.Bold = true;
 
                     // A null FilingDate gives an empty cell. Otherwise the date is written as
                     // day/month/year, whatever the current culture is.
-                    IWTextRange rangeFillingdate = ((WTextBody)tableCenvatCredit[rowCenvatCredit, 3]).AddParagraph().AppendText(String.IsNullOrEmpty(item.FilingDate?.ToString("dd/MM/yyyy")) ? "" : item.FilingDate?.ToString("dd/MM/yyyy"));
+                    IWTextRange rangeFillingdate = tableCenvatCredit[rowCenvatCredit, 3].AddParagraph().AppendText(String.IsNullOrEmpty(item.FilingDate?.ToString("dd/MM/yyyy")) ? "" : item.FilingDate?.ToString("dd/MM/yyyy"));
                     rangeFillingdate.CharacterFormat.FontName = "Times New Roman";
                     rangeFillingdate.CharacterFormat.FontSize = 9;
                     rangeFillingdate.CharacterFormat.Bold = true;
 
                     // Numbers use the current culture's default ToString. Amount cells are
                     // right-aligned so the digits line up in the column.
-                    IWTextRange rangeballance = ((WTextBody)tableCenvatCredit[rowCenvatCredit, 4]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Balance.ToString()) ? "" : item.Balance.ToString());
+                    IWTextRange rangeballance = tableCenvatCredit[rowCenvatCredit, 4].AddParagraph().AppendText(String.IsNullOrEmpty(item.Balance.ToString()) ? "" : item.Balance.ToString());
                     rangeballance.CharacterFormat.FontName = "Times New Roman";
                     rangeballance.CharacterFormat.FontSize = 9;
                     rangeballance.CharacterFormat.Bold = true;
                     rangeballance.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeCreditAtBeg = ((WTextBody)tableCenvatCredit[rowCenvatCredit, 5]).AddParagraph().AppendText(String.IsNullOrEmpty(item.ITCCenvatCredit.ToString()) ? "" : item.ITCCenvatCredit.ToString());
+                    IWTextRange rangeCreditAtBeg = tableCenvatCredit[rowCenvatCredit, 5].AddParagraph().AppendText(String.IsNullOrEmpty(item.ITCCenvatCredit.ToString()) ? "" : item.ITCCenvatCredit.ToString());
                     rangeCreditAtBeg.CharacterFormat.FontName = "Times New Roman";
                     rangeCreditAtBeg.CharacterFormat.FontSize = 9;
                     rangeCreditAtBeg.CharacterFormat.Bold = true;
@@ -139,33 +139,33 @@ namespace EvviTo.Controls.GSTR
                         // the item count, unlike the excise and VAT tables. The cell at the
                         // current row index must already exist when it is written.
                         tableSDCForm.AddRow(true, true);
-                        IWTextRange rangeSerial = ((WTextBody)tableSDCForm[rowSDCForm, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(countsSDCForm.ToString()) ? "" : countsSDCForm.ToString());
+                        IWTextRange rangeSerial = tableSDCForm[rowSDCForm, 0].AddParagraph().AppendText(String.IsNullOrEmpty(countsSDCForm.ToString()) ? "" : countsSDCForm.ToString());
                         rangeSerial.CharacterFormat.FontName = "Times New Roman";
                         rangeSerial.CharacterFormat.FontSize = 9;
                         rangeSerial.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeRegistrationNumber = ((WTextBody)tableSDCForm[rowSDCForm, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.TIN) ? "" : item.TIN);
+                        IWTextRange rangeRegistrationNumber = tableSDCForm[rowSDCForm, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.TIN) ? "" : item.TIN);
                         rangeRegistrationNumber.CharacterFormat.FontName = "Times New Roman";
                         rangeRegistrationNumber.CharacterFormat.FontSize = 9;
                         rangeRegistrationNumber.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeIssuersName = ((WTextBody)tableSDCForm[rowSDCForm, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.IssuerName) ? "" : item.IssuerName);
+                        IWTextRange rangeIssuersName = tableSDCForm[rowSDCForm, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.IssuerName) ? "" : item.IssuerName);
                         rangeIssuersName.CharacterFormat.FontName = "Times New Roman";
                         rangeIssuersName.CharacterFormat.FontSize = 9;
                         rangeIssuersName.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeFormSerialNo = ((WTextBody)tableSDCForm[rowSDCForm, 3]).AddParagraph().AppendText(String.IsNullOrEmpty(item.FormSerialNo) ? "" : item.FormSerialNo);
+                        IWTextRange rangeFormSerialNo = tableSDCForm[rowSDCForm, 3].AddParagraph().AppendText(String.IsNullOrEmpty(item.FormSerialNo) ? "" : item.FormSerialNo);
                         rangeFormSerialNo.CharacterFormat.FontName = "Times New Roman";
                         rangeFormSerialNo.CharacterFormat.FontSize = 9;
                         rangeFormSerialNo.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeAmount = ((WTextBody)tableSDCForm[rowSDCForm, 4]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Amount.ToString()) ? "" : item.Amount.ToString());
+                        IWTextRange rangeAmount = tableSDCForm[rowSDCForm, 4].AddParagraph().AppendText(String.IsNullOrEmpty(item.Amount.ToString()) ? "" : item.Amount.ToString());
                         rangeAmount.CharacterFormat.FontName = "Times New Roman";
                         rangeAmount.CharacterFormat.FontSize = 9;
                         rangeAmount.CharacterFormat.Bold = true;
                         rangeAmount.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWTextRange rangeVATRate = ((WTextBody)tableSDCForm[rowSDCForm, 5]).AddParagraph().AppendText(String.IsNullOrEmpty(item.VATRate.ToString()) ? "" : item.VATRate.ToString());
+                        IWTextRange rangeVATRate = tableSDCForm[rowSDCForm, 5].AddParagraph().AppendText(String.IsNullOrEmpty(item.VATRate.ToString()) ? "" : item.VATRate.ToString());
                         rangeVATRate.CharacterFormat.FontName = "Times New Roman";
                         rangeVATRate.CharacterFormat.FontSize = 9;
                         rangeVATRate.CharacterFormat.Bold = true;
@@ -202,33 +202,33 @@ namespace EvviTo.Controls.GSTR
                     if (item?.CSTFormType?.Contains("F-Form") ?? false)
                     {
                         tableSDFForm.AddRow(true, true);
-                        IWTextRange rangeSerial = ((WTextBody)tableSDFForm[rowStaSDFForm, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(countsSDFForm.ToString()) ? "" : countsSDFForm.ToString());
+                        IWTextRange rangeSerial = tableSDFForm[rowStaSDFForm, 0].AddParagraph().AppendText(String.IsNullOrEmpty(countsSDFForm.ToString()) ? "" : countsSDFForm.ToString());
                         rangeSerial.CharacterFormat.FontName = "Times New Roman";
                         rangeSerial.CharacterFormat.FontSize = 9;
                         rangeSerial.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeRegistrationNumber = ((WTextBody)tableSDFForm[rowStaSDFForm, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.TIN) ? "" : item.TIN);
+                        IWTextRange rangeRegistrationNumber = tableSDFForm[rowStaSDFForm, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.TIN) ? "" : item.TIN);
                         rangeRegistrationNumber.CharacterFormat.FontName = "Times New Roman";
                         rangeRegistrationNumber.CharacterFormat.FontSize = 9;
                         rangeRegistrationNumber.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeIssuersName = ((WTextBody)tableSDFForm[rowStaSDFForm, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.IssuerName) ? "" : item.IssuerName);
+                        IWTextRange rangeIssuersName = tableSDFForm[rowStaSDFForm, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.IssuerName) ? "" : item.IssuerName);
                         rangeIssuersName.CharacterFormat.FontName = "Times New Roman";
                         rangeIssuersName.CharacterFormat.FontSize = 9;
                         rangeIssuersName.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeFormSerialNo = ((WTextBody)tableSDFForm[rowStaSDFForm, 3]).AddParagraph().AppendText(String.IsNullOrEmpty(item.FormSerialNo) ? "" : item.FormSerialNo);
+                        IWTextRange rangeFormSerialNo = tableSDFForm[rowStaSDFForm, 3].AddParagraph().AppendText(String.IsNullOrEmpty(item.FormSerialNo) ? "" : item.FormSerialNo);
                         rangeFormSerialNo.CharacterFormat.FontName = "Times New Roman";
                         rangeFormSerialNo.CharacterFormat.FontSize = 9;
                         rangeFormSerialNo.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeAmount = ((WTextBody)tableSDFForm[rowStaSDFForm, 4]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Amount.ToString()) ? "" : item.Amount.ToString());
+                        IWTextRange rangeAmount = tableSDFForm[rowStaSDFForm, 4].AddParagraph().AppendText(String.IsNullOrEmpty(item.Amount.ToString()) ? "" : item.Amount.ToString());
                         rangeAmount.CharacterFormat.FontName = "Times New Roman";
                         rangeAmount.CharacterFormat.FontSize = 9;
                         rangeAmount.CharacterFormat.Bold = true;
                         rangeAmount.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWTextRange rangeVATRate = ((WTextBody)tableSDFForm[rowStaSDFForm, 5]).AddParagraph().AppendText(String.IsNullOrEmpty(item.VATRate.ToString()) ? "" : item.VATRate.ToString());
+                        IWTextRange rangeVATRate = tableSDFForm[rowStaSDFForm, 5].AddParagraph().AppendText(String.IsNullOrEmpty(item.VATRate.ToString()) ? "" : item.VATRate.ToString());
                         rangeVATRate.CharacterFormat.FontName = "Times New Roman";
                         rangeVATRate.CharacterFormat.FontSize = 9;
                         rangeVATRate.CharacterFormat.Bold = true;
@@ -263,33 +263,33 @@ namespace EvviTo.Controls.GSTR
                     if (item?.CSTFormType?.Contains("H/I-Form") ?? false)
                     {
                         tableSDHIForm.AddRow(true, true);
-                        IWTextRange rangeSerial = ((WTextBody)tableSDHIForm[rowStaSDHIForm, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(countsSDHIForm.ToString()) ? "" : countsSDHIForm.ToString());
+                        IWTextRange rangeSerial = tableSDHIForm[rowStaSDHIForm, 0].AddParagraph().AppendText(String.IsNullOrEmpty(countsSDHIForm.ToString()) ? "" : countsSDHIForm.ToString());
                         rangeSerial.CharacterFormat.FontName = "Times New Roman";
                         rangeSerial.CharacterFormat.FontSize = 9;
                         rangeSerial.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeRegistrationNumber = ((WTextBody)tableSDHIForm[rowStaSDHIForm, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.TIN) ? "" : item.TIN);
+                        IWTextRange rangeRegistrationNumber = tableSDHIForm[rowStaSDHIForm, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.TIN) ? "" : item.TIN);
                         rangeRegistrationNumber.CharacterFormat.FontName = "Times New Roman";
                         rangeRegistrationNumber.CharacterFormat.FontSize = 9;
                         rangeRegistrationNumber.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeIssuersName = ((WTextBody)tableSDHIForm[rowStaSDHIForm, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.IssuerName) ? "" : item.IssuerName);
+                        IWTextRange rangeIssuersName = tableSDHIForm[rowStaSDHIForm, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.IssuerName) ? "" : item.IssuerName);
                         rangeIssuersName.CharacterFormat.FontName = "Times New Roman";
                         rangeIssuersName.CharacterFormat.FontSize = 9;
                         rangeIssuersName.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeFormSerialNo = ((WTextBody)tableSDHIForm[rowStaSDHIForm, 3]).AddParagraph().AppendText(String.IsNullOrEmpty(item.FormSerialNo) ? "" : item.FormSerialNo);
+                        IWTextRange rangeFormSerialNo = tableSDHIForm[rowStaSDHIForm, 3].AddParagraph().AppendText(String.IsNullOrEmpty(item.FormSerialNo) ? "" : item.FormSerialNo);
                         rangeFormSerialNo.CharacterFormat.FontName = "Times New Roman";
                         rangeFormSerialNo.CharacterFormat.FontSize = 9;
                         rangeFormSerialNo.CharacterFormat.Bold = true;
 
-                        IWTextRange rangeAmount = ((WTextBody)tableSDHIForm[rowStaSDHIForm, 4]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Amount.ToString()) ? "" : item.Amount.ToString());
+                        IWTextRange rangeAmount = tableSDHIForm[rowStaSDHIForm, 4].AddParagraph().AppendText(String.IsNullOrEmpty(item.Amount.ToString()) ? "" : item.Amount.ToString());
                         rangeAmount.CharacterFormat.FontName = "Times New Roman";
                         rangeAmount.CharacterFormat.FontSize = 9;
                         rangeAmount.CharacterFormat.Bold = true;
                         rangeAmount.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWTextRange rangeVATRate = ((WTextBody)tableSDHIForm[rowStaSDHIForm, 5]).AddParagraph().AppendText(String.IsNullOrEmpty(item.VATRate.ToString()) ? "" : item.VATRate.ToString());
+                        IWTextRange rangeVATRate = tableSDHIForm[rowStaSDHIForm, 5].AddParagraph().AppendText(String.IsNullOrEmpty(item.VATRate.ToString()) ? "" : item.VATRate.ToString());
                         rangeVATRate.CharacterFormat.FontName = "Times New Roman";
                         rangeVATRate.CharacterFormat.FontSize = 9;
                         rangeVATRate.CharacterFormat.Bold = true;
@@ -325,67 +325,67 @@ namespace EvviTo.Controls.GSTR
                     {
                         tableTaxCredit.AddRow(true, true);
                     }
-                    IWTextRange rangeSerial = ((WTextBody)tableTaxCredit[rowTaxCredit, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(countsTaxCredit.ToString()) ? "" : countsTaxCredit.ToString());
+                    IWTextRange rangeSerial = tableTaxCredit[rowTaxCredit, 0].AddParagraph().AppendText(String.IsNullOrEmpty(countsTaxCredit.ToString()) ? "" : countsTaxCredit.ToString());
                     rangeSerial.CharacterFormat.FontName = "Times New Roman";
                     rangeSerial.CharacterFormat.FontSize = 9;
                     rangeSerial.CharacterFormat.Bold = true;
 
-                    IWTextRange rangeRegistrationNumber = ((WTextBody)tableTaxCredit[rowTaxCredit, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.RegistrationNo) ? "" : item.RegistrationNo);
+                    IWTextRange rangeRegistrationNumber = tableTaxCredit[rowTaxCredit, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.RegistrationNo) ? "" : item.RegistrationNo);
                     rangeRegistrationNumber.CharacterFormat.FontName = "Times New Roman";
                     rangeRegistrationNumber.CharacterFormat.FontSize = 9;
                     rangeRegistrationNumber.CharacterFormat.Bold = true;
 
                     // Columns 2 to 10 are all numeric and right-aligned. Their order must match
                     // the template's column headers.
-                    IWTextRange rangeVATBal = ((WTextBody)tableTaxCredit[rowTaxCredit, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.VATBalance.ToString()) ? "" : item.VATBalance.ToString());
+                    IWTextRange rangeVATBal = tableTaxCredit[rowTaxCredit, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.VATBalance.ToString()) ? "" : item.VATBalance.ToString());
                     rangeVATBal.CharacterFormat.FontName = "Times New Roman";
                     rangeVATBal.CharacterFormat.FontSize = 9;
                     rangeVATBal.CharacterFormat.Bold = true;
                     rangeVATBal.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeCFormPendingOver = ((WTextBody)tableTaxCredit[rowTaxCredit, 3]).AddParagraph().AppendText(String.IsNullOrEmpty(item.CFormPendingTurnOver.ToString()) ? "" : item.CFormPendingTurnOver.ToString());
+                    IWTextRange rangeCFormPendingOver = tableTaxCredit[rowTaxCredit, 3].AddParagraph().AppendText(String.IsNullOrEmpty(item.CFormPendingTurnOver.ToString()) ? "" : item.CFormPendingTurnOver.ToString());
                     rangeCFormPendingOver.CharacterFormat.FontName = "Times New Roman";
                     rangeCFormPendingOver.CharacterFormat.FontSize = 9;
                     rangeCFormPendingOver.CharacterFormat.Bold = true;
                     rangeCFormPendingOver.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeCFormDifference = ((WTextBody)tableTaxCredit[rowTaxCredit, 4]).AddParagraph().AppendText(String.IsNullOrEmpty(item.CFormDifference.ToString()) ? "" : item.CFormDifference.ToString());
+                    IWTextRange rangeCFormDifference = tableTaxCredit[rowTaxCredit, 4].AddParagraph().AppendText(String.IsNullOrEmpty(item.CFormDifference.ToString()) ? "" : item.CFormDifference.ToString());
                     rangeCFormDifference.CharacterFormat.FontName = "Times New Roman";
                     rangeCFormDifference.CharacterFormat.FontSize = 9;
                     rangeCFormDifference.CharacterFormat.Bold = true;
                     rangeCFormDifference.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeFFormPendingOver = ((WTextBody)tableTaxCredit[rowTaxCredit, 5]).AddParagraph().AppendText(String.IsNullOrEmpty(item.FFormPendingTurnOver.ToString()) ? "" : item.FFormPendingTurnOver.ToString());
+                    IWTextRange rangeFFormPendingOver = tableTaxCredit[rowTaxCredit, 5].AddParagraph().AppendText(String.IsNullOrEmpty(item.FFormPendingTurnOver.ToString()) ? "" : item.FFormPendingTurnOver.ToString());
                     rangeFFormPendingOver.CharacterFormat.FontName = "Times New Roman";
                     rangeFFormPendingOver.CharacterFormat.FontSize = 9;
                     rangeFFormPendingOver.CharacterFormat.Bold = true;
                     rangeFFormPendingOver.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeFFormTaxPayable = ((WTextBody)tableTaxCredit[rowTaxCredit, 6]).AddParagraph().AppendText(String.IsNullOrEmpty(item.FFormTaxPayable.ToString()) ? "" : item.FFormTaxPayable.ToString());
+                    IWTextRange rangeFFormTaxPayable = tableTaxCredit[rowTaxCredit, 6].AddParagraph().AppendText(String.IsNullOrEmpty(item.FFormTaxPayable.ToString()) ? "" : item.FFormTaxPayable.ToString());
                     rangeFFormTaxPayable.CharacterFormat.FontName = "Times New Roman";
                     rangeFFormTaxPayable.CharacterFormat.FontSize = 9;
                     rangeFFormTaxPayable.CharacterFormat.Bold = true;
                     rangeFFormTaxPayable.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeITCReversal = ((WTextBody)tableTaxCredit[rowTaxCredit, 7]).AddParagraph().AppendText(String.IsNullOrEmpty(item.ITCReversal.ToString()) ? "" : item.ITCReversal.ToString());
+                    IWTextRange rangeITCReversal = tableTaxCredit[rowTaxCredit, 7].AddParagraph().AppendText(String.IsNullOrEmpty(item.ITCReversal.ToString()) ? "" : item.ITCReversal.ToString());
                     rangeITCReversal.CharacterFormat.FontName = "Times New Roman";
                     rangeITCReversal.CharacterFormat.FontSize = 9;
                     rangeITCReversal.CharacterFormat.Bold = true;
                     rangeITCReversal.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeHFormPendingOver = ((WTextBody)tableTaxCredit[rowTaxCredit, 8]).AddParagraph().AppendText(String.IsNullOrEmpty(item.HFormPendingTurnOver.ToString()) ? "" : item.HFormPendingTurnOver.ToString());
+                    IWTextRange rangeHFormPendingOver = tableTaxCredit[rowTaxCredit, 8].AddParagraph().AppendText(String.IsNullOrEmpty(item.HFormPendingTurnOver.ToString()) ? "" : item.HFormPendingTurnOver.ToString());
                     rangeHFormPendingOver.CharacterFormat.FontName = "Times New Roman";
                     rangeHFormPendingOver.CharacterFormat.FontSize = 9;
                     rangeHFormPendingOver.CharacterFormat.Bold = true;
                     rangeHFormPendingOver.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeHFormTaxPayable = ((WTextBody)tableTaxCredit[rowTaxCredit, 9]).AddParagraph().AppendText(String.IsNullOrEmpty(item.HFormTaxPayable.ToString()) ? "" : item.HFormTaxPayable.ToString());
+                    IWTextRange rangeHFormTaxPayable = tableTaxCredit[rowTaxCredit, 9].AddParagraph().AppendText(String.IsNullOrEmpty(item.HFormTaxPayable.ToString()) ? "" : item.HFormTaxPayable.ToString());
                     rangeHFormTaxPayable.CharacterFormat.FontName = "Times New Roman";
                     rangeHFormTaxPayable.CharacterFormat.FontSize = 9;
                     rangeHFormTaxPayable.CharacterFormat.Bold = true;
                     rangeHFormTaxPayable.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange rangeITCTransition = ((WTextBody)tableTaxCredit[rowTaxCredit, 10]).AddParagraph().AppendText(String.IsNullOrEmpty(item.ITCTransition.ToString()) ? "" : item.ITCTransition.ToString());
+                    IWTextRange rangeITCTransition = tableTaxCredit[rowTaxCredit, 10].AddParagraph().AppendText(String.IsNullOrEmpty(item.ITCTransition.ToString()) ? "" : item.ITCTransition.ToString());
                     rangeITCTransition.CharacterFormat.FontName = "Times New Roman";
                     rangeITCTransition.CharacterFormat.FontSize = 9;
                     rangeITCTransition.CharacterFormat.Bold = true;

@@ -53,58 +53,58 @@ namespace EvviTo.Controls.GSTR
                         tbl7.AddRow(true, true);
                     // i.ToString() is never empty, so this always writes the serial number. Every
                     // cell gets a new paragraph after whatever the template cell already holds.
-                    IWTextRange textRange77create = (((WTextBody)tbl7[x, 0]).AddParagraph().AppendText(string.IsNullOrEmpty(i.ToString()) ? "" : i.ToString()));
+                    IWTextRange textRange77create = (tbl7[x, 0].AddParagraph().AppendText(string.IsNullOrEmpty(i.ToString()) ? "" : i.ToString()));
                     textRange77create.CharacterFormat.FontName = "Times New Roman";
                     textRange77create.CharacterFormat.FontSize = 9f;
                     textRange77create.CharacterFormat.Bold = true;
-                    IWTextRange textRange7create = (((WTextBody)tbl7[x, 1]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.InvoiceNo) ? "" : itm.InvoiceNo));
+                    IWTextRange textRange7create = (tbl7[x, 1].AddParagraph().AppendText(string.IsNullOrEmpty(itm.InvoiceNo) ? "" : itm.InvoiceNo));
                     textRange7create.CharacterFormat.FontName = "Times New Roman";
                     textRange7create.CharacterFormat.FontSize = 9f;
                     textRange7create.CharacterFormat.Bold = true;
                     // The date is written as day/month/year, for example 5 March 2017 becomes
                     // 05/03/2017. A null date gives an empty string from ToString(), so it takes
                     // the empty branch and the cell stays blank.
-                    IWTextRange textRange777create = (((WTextBody)tbl7[x, 2]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.InvoiceDate.ToString()) ? "" : (itm.InvoiceDate == null ? null : Convert.ToDateTime(itm.InvoiceDate).ToString("dd/MM/yyyy"))));
+                    IWTextRange textRange777create = (tbl7[x, 2].AddParagraph().AppendText(string.IsNullOrEmpty(itm.InvoiceDate.ToString()) ? "" : (itm.InvoiceDate == null ? null : Convert.ToDateTime(itm.InvoiceDate).ToString("dd/MM/yyyy"))));
                     textRange777create.CharacterFormat.FontName = "Times New Roman";
                     textRange777create.CharacterFormat.FontSize = 9f;
                     textRange777create.CharacterFormat.Bold = true;
-                    IWTextRange textRange7777create = (((WTextBody)tbl7[x, 3]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.SupplierRegNo) ? "" : itm.SupplierRegNo));
+                    IWTextRange textRange7777create = (tbl7[x, 3].AddParagraph().AppendText(string.IsNullOrEmpty(itm.SupplierRegNo) ? "" : itm.SupplierRegNo));
                     textRange7777create.CharacterFormat.FontName = "Times New Roman";
                     textRange7777create.CharacterFormat.FontSize = 9f;
                     textRange7777create.CharacterFormat.Bold = true;
-                    IWTextRange textRange77777create = (((WTextBody)tbl7[x, 4]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.RecipientRegNo) ? "" : itm.RecipientRegNo));
+                    IWTextRange textRange77777create = (tbl7[x, 4].AddParagraph().AppendText(string.IsNullOrEmpty(itm.RecipientRegNo) ? "" : itm.RecipientRegNo));
                     textRange77777create.CharacterFormat.FontName = "Times New Roman";
                     textRange77777create.CharacterFormat.FontSize = 9f;
                     textRange77777create.CharacterFormat.Bold = true;
                     // From this column on, the amounts are right-aligned so the digits line up.
                     // Each value is written with ToString() and no format string, so decimals
                     // follow the current culture and are not padded.
-                    IWTextRange textRange777777create = (((WTextBody)tbl7[x, 5]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.Value.ToString()) ? "" : itm.Value.ToString()));
+                    IWTextRange textRange777777create = (tbl7[x, 5].AddParagraph().AppendText(string.IsNullOrEmpty(itm.Value.ToString()) ? "" : itm.Value.ToString()));
                     textRange777777create.CharacterFormat.FontName = "Times New Roman";
                     textRange777777create.CharacterFormat.FontSize = 9f;
                     textRange777777create.CharacterFormat.Bold = true;
                     textRange777777create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange7777777create = (((WTextBody)tbl7[x, 6]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.ExciseDuties.ToString()) ? "" : itm.ExciseDuties.ToString()));
+                    IWTextRange textRange7777777create = (tbl7[x, 6].AddParagraph().AppendText(string.IsNullOrEmpty(itm.ExciseDuties.ToString()) ? "" : itm.ExciseDuties.ToString()));
                     textRange7777777create.CharacterFormat.FontName = "Times New Roman";
                     textRange7777777create.CharacterFormat.FontSize = 9f;
                     textRange7777777create.CharacterFormat.Bold = true;
                     textRange7777777create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange77777777create = (((WTextBody)tbl7[x, 7]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.SpecialAdditionalDuties.ToString()) ? "" : itm.SpecialAdditionalDuties.ToString()));
+                    IWTextRange textRange77777777create = (tbl7[x, 7].AddParagraph().AppendText(string.IsNullOrEmpty(itm.SpecialAdditionalDuties.ToString()) ? "" : itm.SpecialAdditionalDuties.ToString()));
                     textRange77777777create.CharacterFormat.FontName = "Times New Roman";
                     textRange77777777create.CharacterFormat.FontSize = 9f;
                     textRange77777777create.CharacterFormat.Bold = true;
                     textRange77777777create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange777777777create = (((WTextBody)tbl7[x, 8]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.TotEligibleCenvatCredit.ToString()) ? "" : itm.TotEligibleCenvatCredit.ToString()));
+                    IWTextRange textRange777777777create = (tbl7[x, 8].AddParagraph().AppendText(string.IsNullOrEmpty(itm.TotEligibleCenvatCredit.ToString()) ? "" : itm.TotEligibleCenvatCredit.ToString()));
                     textRange777777777create.CharacterFormat.FontName = "Times New Roman";
                     textRange777777777create.CharacterFormat.FontSize = 9f;
                     textRange777777777create.CharacterFormat.Bold = true;
                     textRange777777777create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange7777777777create = (((WTextBody)tbl7[x, 9]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.TotAvailedCenvatCredit.ToString()) ? "" : itm.TotAvailedCenvatCredit.ToString()));
+                    IWTextRange textRange7777777777create = (tbl7[x, 9].AddParagraph().AppendText(string.IsNullOrEmpty(itm.TotAvailedCenvatCredit.ToString()) ? "" : itm.TotAvailedCenvatCredit.ToString()));
                     textRange7777777777create.CharacterFormat.FontName = "Times New Roman";
                     textRange7777777777create.CharacterFormat.FontSize = 9f;
                     textRange7777777777create.CharacterFormat.Bold = true;
                     textRange7777777777create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange77777777777create = (((WTextBody)tbl7[x, 10]).AddParagraph().AppendText(string.IsNullOrEmpty(itm.TotUnavailedCenvatCredit.ToString()) ? "" : itm.TotUnavailedCenvatCredit.ToString()));
+                    IWTextRange textRange77777777777create = (tbl7[x, 10].AddParagraph().AppendText(string.IsNullOrEmpty(itm.TotUnavailedCenvatCredit.ToString()) ? "" : itm.TotUnavailedCenvatCredit.ToString()));
                     textRange77777777777create.CharacterFormat.FontName = "Times New Roman";
                     textRange77777777777create.CharacterFormat.FontSize = 9f;
                     textRange77777777777create.CharacterFormat.Bold = true;
@@ -153,49 +153,49 @@ namespace EvviTo.Controls.GSTR
                     if (j < tempobj1.Count)
                         tbl8.AddRow(true, true);
 
-                    IWTextRange textRange88create = (((WTextBody)tbl8[y, 0]).AddParagraph().AppendText(string.IsNullOrEmpty(j.ToString()) ? "" : j.ToString()));
+                    IWTextRange textRange88create = (tbl8[y, 0].AddParagraph().AppendText(string.IsNullOrEmpty(j.ToString()) ? "" : j.ToString()));
                     textRange88create.CharacterFormat.FontName = "Times New Roman";
                     textRange88create.CharacterFormat.FontSize = 9f;
                     textRange88create.CharacterFormat.Bold = true;
-                    IWTextRange textRange8create = (((WTextBody)tbl8[y, 1]).AddParagraph().AppendText(string.IsNullOrEmpty(m.InvoiceNo) ? "" : m.InvoiceNo));
+                    IWTextRange textRange8create = (tbl8[y, 1].AddParagraph().AppendText(string.IsNullOrEmpty(m.InvoiceNo) ? "" : m.InvoiceNo));
                     textRange8create.CharacterFormat.FontName = "Times New Roman";
                     textRange8create.CharacterFormat.FontSize = 9f;
                     textRange8create.CharacterFormat.Bold = true;
                     // The date follows the same rule as the first table, dd/MM/yyyy, with a blank
                     // cell when the date is null.
-                    IWTextRange textRange888create = (((WTextBody)tbl8[y, 2]).AddParagraph().AppendText(string.IsNullOrEmpty(m.InvoiceDate.ToString()) ? "" : (m.InvoiceDate == null ? null : Convert.ToDateTime(m.InvoiceDate).ToString("dd/MM/yyyy"))));
+                    IWTextRange textRange888create = (tbl8[y, 2].AddParagraph().AppendText(string.IsNullOrEmpty(m.InvoiceDate.ToString()) ? "" : (m.InvoiceDate == null ? null : Convert.ToDateTime(m.InvoiceDate).ToString("dd/MM/yyyy"))));
                     textRange888create.CharacterFormat.FontName = "Times New Roman";
                     textRange888create.CharacterFormat.FontSize = 9f;
                     textRange888create.CharacterFormat.Bold = true;
-                    IWTextRange textRange8888create = (((WTextBody)tbl8[y, 3]).AddParagraph().AppendText(string.IsNullOrEmpty(m.SupplierRegNo) ? "" : m.SupplierRegNo));
+                    IWTextRange textRange8888create = (tbl8[y, 3].AddParagraph().AppendText(string.IsNullOrEmpty(m.SupplierRegNo) ? "" : m.SupplierRegNo));
                     textRange8888create.CharacterFormat.FontName = "Times New Roman";
                     textRange8888create.CharacterFormat.FontSize = 9f;
                     textRange8888create.CharacterFormat.Bold = true;
-                    IWTextRange textRange88888create = (((WTextBody)tbl8[y, 4]).AddParagraph().AppendText(string.IsNullOrEmpty(m.RecipientRegNo) ? "" : m.RecipientRegNo));
+                    IWTextRange textRange88888create = (tbl8[y, 4].AddParagraph().AppendText(string.IsNullOrEmpty(m.RecipientRegNo) ? "" : m.RecipientRegNo));
                     textRange88888create.CharacterFormat.FontName = "Times New Roman";
                     textRange88888create.CharacterFormat.FontSize = 9f;
                     textRange88888create.CharacterFormat.Bold = true;
-                    IWTextRange textRange888888create = (((WTextBody)tbl8[y, 5]).AddParagraph().AppendText(string.IsNullOrEmpty(m.Value.ToString()) ? "" : m.Value.ToString()));
+                    IWTextRange textRange888888create = (tbl8[y, 5].AddParagraph().AppendText(string.IsNullOrEmpty(m.Value.ToString()) ? "" : m.Value.ToString()));
                     textRange888888create.CharacterFormat.FontName = "Times New Roman";
                     textRange888888create.CharacterFormat.FontSize = 9f;
                     textRange888888create.CharacterFormat.Bold = true;
                     textRange888888create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange8888888create = (((WTextBody)tbl8[y, 6]).AddParagraph().AppendText(string.IsNullOrEmpty(m.VATPaid.ToString()) ? "" : m.VATPaid.ToString()));
+                    IWTextRange textRange8888888create = (tbl8[y, 6].AddParagraph().AppendText(string.IsNullOrEmpty(m.VATPaid.ToString()) ? "" : m.VATPaid.ToString()));
                     textRange8888888create.CharacterFormat.FontName = "Times New Roman";
                     textRange8888888create.CharacterFormat.FontSize = 9f;
                     textRange8888888create.CharacterFormat.Bold = true;
                     textRange8888888create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange88888888create = (((WTextBody)tbl8[y, 7]).AddParagraph().AppendText(string.IsNullOrEmpty(m.TotEligibleVAT.ToString()) ? "" : m.TotEligibleVAT.ToString()));
+                    IWTextRange textRange88888888create = (tbl8[y, 7].AddParagraph().AppendText(string.IsNullOrEmpty(m.TotEligibleVAT.ToString()) ? "" : m.TotEligibleVAT.ToString()));
                     textRange88888888create.CharacterFormat.FontName = "Times New Roman";
                     textRange88888888create.CharacterFormat.FontSize = 9f;
                     textRange88888888create.CharacterFormat.Bold = true;
                     textRange88888888create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange888888888create = (((WTextBody)tbl8[y, 8]).AddParagraph().AppendText(string.IsNullOrEmpty(m.TotAvailedVAT.ToString()) ? "" : m.TotAvailedVAT.ToString()));
+                    IWTextRange textRange888888888create = (tbl8[y, 8].AddParagraph().AppendText(string.IsNullOrEmpty(m.TotAvailedVAT.ToString()) ? "" : m.TotAvailedVAT.ToString()));
                     textRange888888888create.CharacterFormat.FontName = "Times New Roman";
                     textRange888888888create.CharacterFormat.FontSize = 9f;
                     textRange888888888create.CharacterFormat.Bold = true;
                     textRange888888888create.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
-                    IWTextRange textRange8888888888create = (((WTextBody)tbl8[y, 9]).AddParagraph().AppendText(string.IsNullOrEmpty(m.TotUnavailedVAT.ToString()) ? "" : m.TotUnavailedVAT.ToString()));
+                    IWTextRange textRange8888888888create = (tbl8[y, 9].AddParagraph().AppendText(string.IsNullOrEmpty(m.TotUnavailedVAT.ToString()) ? "" : m.TotUnavailedVAT.ToString()));
                     textRange8888888888create.CharacterFormat.FontName = "Times New Roman";
                     textRange8888888888create.CharacterFormat.FontSize = 9f;
                     textRange8888888888create.CharacterFormat.Bold = true;

@@ -73,7 +73,7 @@ namespace EvviTo.Controls.GSTR
                     range5.CharacterFormat.FontName = "Times New Roman";
                     range5.CharacterFormat.FontSize = 9;
                     range5.CharacterFormat.Bold = true;
-                    (range5.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range5.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWTextRange range6 = CenvatTransfer[rowIndex, 5].AddParagraph().AppendText(string.IsNullOrEmpty(cct.ReceiverGSTIN) ? "" : cct.ReceiverGSTIN);
                     range6.CharacterFormat.FontName = "Times New Roman";
@@ -94,7 +94,7 @@ namespace EvviTo.Controls.GSTR
                     range9.CharacterFormat.FontName = "Times New Roman";
                     range9.CharacterFormat.FontSize = 9;
                     range9.CharacterFormat.Bold = true;
-                    (range9.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range9.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     cnt = cnt + 1;
                     rowIndex = rowIndex + 1;
@@ -193,13 +193,13 @@ namespace EvviTo.Controls.GSTR
                         range9.CharacterFormat.FontName = "Times New Roman";
                         range9.CharacterFormat.FontSize = 9;
                         range9.CharacterFormat.Bold = true;
-                        (range9.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        range9.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWTextRange range10 = JobWorker[rowIndex, 9].AddParagraph().AppendText(string.IsNullOrEmpty(JW.Value.ToString()) ? "" : JW.Value.ToString());
                         range10.CharacterFormat.FontName = "Times New Roman";
                         range10.CharacterFormat.FontSize = 9;
                         range10.CharacterFormat.Bold = true;
-                        (range10.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        range10.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         cnt = cnt + 1;
                         rowIndex = rowIndex + 1;
@@ -277,13 +277,13 @@ namespace EvviTo.Controls.GSTR
                         range9.CharacterFormat.FontName = "Times New Roman";
                         range9.CharacterFormat.FontSize = 9;
                         range9.CharacterFormat.Bold = true;
-                        (range9.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        range9.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         IWTextRange range10 = Manufacturer[rowIndexM, 9].AddParagraph().AppendText(string.IsNullOrEmpty(JW.Value.ToString()) ? "" : JW.Value.ToString());
                         range10.CharacterFormat.FontName = "Times New Roman";
                         range10.CharacterFormat.FontSize = 9;
                         range10.CharacterFormat.Bold = true;
-                        (range10.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                        range10.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                         cntM = cntM + 1;
                         rowIndexM = rowIndexM + 1;
@@ -354,19 +354,19 @@ namespace EvviTo.Controls.GSTR
                     range5.CharacterFormat.FontName = "Times New Roman";
                     range5.CharacterFormat.FontSize = 9;
                     range5.CharacterFormat.Bold = true;
-                    (range5.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range5.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWTextRange range6 = HeldAsAgent[rowIndex, 5].AddParagraph().AppendText(string.IsNullOrEmpty(gha.Value.ToString()) ? "" : gha.Value.ToString());
                     range6.CharacterFormat.FontName = "Times New Roman";
                     range6.CharacterFormat.FontSize = 9;
                     range6.CharacterFormat.Bold = true;
-                    (range6.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range6.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWTextRange range7 = HeldAsAgent[rowIndex, 6].AddParagraph().AppendText(string.IsNullOrEmpty(gha.InputTax.ToString()) ? "" : gha.InputTax.ToString());
                     range7.CharacterFormat.FontName = "Times New Roman";
                     range7.CharacterFormat.FontSize = 9;
                     range7.CharacterFormat.Bold = true;
-                    (range7.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range7.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     cnt = cnt + 1;
                     rowIndex = rowIndex + 1;
@@ -413,19 +413,19 @@ namespace EvviTo.Controls.GSTR
                     range5.CharacterFormat.FontName = "Times New Roman";
                     range5.CharacterFormat.FontSize = 9;
                     range5.CharacterFormat.Bold = true;
-                    (range5.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range5.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWTextRange range6 = HeldByAgent[rowIndexA, 5].AddParagraph().AppendText(string.IsNullOrEmpty(gha.Value.ToString()) ? "" : gha.Value.ToString());
                     range6.CharacterFormat.FontName = "Times New Roman";
                     range6.CharacterFormat.FontSize = 9;
                     range6.CharacterFormat.Bold = true;
-                    (range6.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range6.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     IWTextRange range7 = HeldByAgent[rowIndexA, 6].AddParagraph().AppendText(string.IsNullOrEmpty(gha.InputTax.ToString()) ? "" : gha.InputTax.ToString());
                     range7.CharacterFormat.FontName = "Times New Roman";
                     range7.CharacterFormat.FontSize = 9;
                     range7.CharacterFormat.Bold = true;
-                    (range7.OwnerParagraph as WParagraph).ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
+                    range7.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
                     cntA = cntA + 1;
                     rowIndexA = rowIndexA + 1;

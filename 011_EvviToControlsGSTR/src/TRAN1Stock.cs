@@ -60,19 +60,19 @@ namespace EvviTo.Controls.GSTR
 
                         // Every cell gets a new paragraph appended to its body, so any text
                         // already in a template cell stays above the value.
-                        IWTextRange txtRange7Col = ((WTextBody)input[dutyStockTabRowStartIndex, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(dutyStockTabTableindex.ToString()) ? "" : dutyStockTabTableindex.ToString());
+                        IWTextRange txtRange7Col = input[dutyStockTabRowStartIndex, 0].AddParagraph().AppendText(String.IsNullOrEmpty(dutyStockTabTableindex.ToString()) ? "" : dutyStockTabTableindex.ToString());
                         // Every cell in these tables uses the same 9 pt bold Times New Roman. A
                         // change to the look must be repeated in every column of every section to
                         // stay consistent.
                         txtRange7Col.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Col.CharacterFormat.FontSize = 9.0f;
                         txtRange7Col.CharacterFormat.Bold = true;
-                        IWTextRange txtRange7supplierName = ((WTextBody)input[dutyStockTabRowStartIndex, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.HSN) ? "" : item.HSN);
+                        IWTextRange txtRange7supplierName = input[dutyStockTabRowStartIndex, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.HSN) ? "" : item.HSN);
                         txtRange7supplierName.CharacterFormat.FontName = "Times New Roman";
                         txtRange7supplierName.CharacterFormat.FontSize = 9.0f;
                         txtRange7supplierName.CharacterFormat.Bold = true;
 
-                        IWTextRange txtRange7invoice = ((WTextBody)input[dutyStockTabRowStartIndex, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
+                        IWTextRange txtRange7invoice = input[dutyStockTabRowStartIndex, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
                         txtRange7invoice.CharacterFormat.FontName = "Times New Roman";
                         txtRange7invoice.CharacterFormat.FontSize = 9.0f;
                         txtRange7invoice.CharacterFormat.Bold = true;
@@ -80,7 +80,7 @@ namespace EvviTo.Controls.GSTR
                         // Numeric cells get their own paragraph handle so the alignment can be set
                         // on it. All quantity and amount columns are right-aligned, while the text
                         // columns keep the template alignment.
-                        IWParagraph txtRange7Qty = ((WTextBody)input[dutyStockTabRowStartIndex, 3]).AddParagraph();
+                        IWParagraph txtRange7Qty = input[dutyStockTabRowStartIndex, 3].AddParagraph();
                         // Quantity, Value and the duty amounts are written with the default
                         // ToString of their type. Their formatting therefore follows the current
                         // culture and is not rounded here.
@@ -90,14 +90,14 @@ namespace EvviTo.Controls.GSTR
                         txtRange7Quantity.CharacterFormat.Bold = true;
                         txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7value = ((WTextBody)input[dutyStockTabRowStartIndex, 4]).AddParagraph();
+                        IWParagraph txtRange7value = input[dutyStockTabRowStartIndex, 4].AddParagraph();
                         IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                         txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvalue.CharacterFormat.Bold = true;
                         txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7vou = ((WTextBody)input[dutyStockTabRowStartIndex, 5]).AddParagraph();
+                        IWParagraph txtRange7vou = input[dutyStockTabRowStartIndex, 5].AddParagraph();
                         IWTextRange txtRange7dvou = txtRange7vou.AppendText(!String.IsNullOrEmpty(item.DutyPaid.ToString()) ? item.DutyPaid.ToString() : "");
                         txtRange7dvou.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvou.CharacterFormat.FontSize = 9.0f;
@@ -126,28 +126,28 @@ namespace EvviTo.Controls.GSTR
                     {
                         table.AddRow(true, true);
 
-                        IWTextRange txtRange7Col = ((WTextBody)table[rowstart, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(inputtableIndex.ToString()) ? "" : inputtableIndex.ToString());
+                        IWTextRange txtRange7Col = table[rowstart, 0].AddParagraph().AppendText(String.IsNullOrEmpty(inputtableIndex.ToString()) ? "" : inputtableIndex.ToString());
                         txtRange7Col.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Col.CharacterFormat.FontSize = 9.0f;
                         txtRange7Col.CharacterFormat.Bold = true;
-                        IWTextRange txtRange7supplierName = ((WTextBody)table[rowstart, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.HSN) ? "" : item.HSN);
+                        IWTextRange txtRange7supplierName = table[rowstart, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.HSN) ? "" : item.HSN);
                         txtRange7supplierName.CharacterFormat.FontName = "Times New Roman";
                         txtRange7supplierName.CharacterFormat.FontSize = 9.0f;
                         txtRange7supplierName.CharacterFormat.Bold = true;
 
-                        IWTextRange txtRange7invoice = ((WTextBody)table[rowstart, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
+                        IWTextRange txtRange7invoice = table[rowstart, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
                         txtRange7invoice.CharacterFormat.FontName = "Times New Roman";
                         txtRange7invoice.CharacterFormat.FontSize = 9.0f;
                         txtRange7invoice.CharacterFormat.Bold = true;
 
-                        IWParagraph txtRange7Qty = ((WTextBody)table[rowstart, 3]).AddParagraph();
+                        IWParagraph txtRange7Qty = table[rowstart, 3].AddParagraph();
                         IWTextRange txtRange7Quantity = txtRange7Qty.AppendText(!String.IsNullOrEmpty(item.Quantity.ToString()) ? item.Quantity.ToString() : "");
                         txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                         txtRange7Quantity.CharacterFormat.Bold = true;
                         txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7value = ((WTextBody)table[rowstart, 4]).AddParagraph();
+                        IWParagraph txtRange7value = table[rowstart, 4].AddParagraph();
                         IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                         txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
@@ -155,7 +155,7 @@ namespace EvviTo.Controls.GSTR
                         txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
-                        IWParagraph txtRange7vou = ((WTextBody)table[rowstart, 5]).AddParagraph();
+                        IWParagraph txtRange7vou = table[rowstart, 5].AddParagraph();
                         IWTextRange txtRange7dvou = txtRange7vou.AppendText(!String.IsNullOrEmpty(item.DutyPaid.ToString()) ? item.DutyPaid.ToString() : "");
                         txtRange7dvou.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvou.CharacterFormat.FontSize = 9.0f;
@@ -182,35 +182,35 @@ namespace EvviTo.Controls.GSTR
                     {
                         itable.AddRow(true, true);
 
-                        IWTextRange txtRange7Col = ((WTextBody)itable[tstart, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(itableindex.ToString()) ? "" : itableindex.ToString());
+                        IWTextRange txtRange7Col = itable[tstart, 0].AddParagraph().AppendText(String.IsNullOrEmpty(itableindex.ToString()) ? "" : itableindex.ToString());
                         txtRange7Col.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Col.CharacterFormat.FontSize = 9.0f;
                         txtRange7Col.CharacterFormat.Bold = true;
-                        IWTextRange txtRange7supplierName = ((WTextBody)itable[tstart, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.HSN) ? "" : item.HSN);
+                        IWTextRange txtRange7supplierName = itable[tstart, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.HSN) ? "" : item.HSN);
                         txtRange7supplierName.CharacterFormat.FontName = "Times New Roman";
                         txtRange7supplierName.CharacterFormat.FontSize = 9.0f;
                         txtRange7supplierName.CharacterFormat.Bold = true;
 
-                        IWTextRange txtRange7invoice = ((WTextBody)itable[tstart, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
+                        IWTextRange txtRange7invoice = itable[tstart, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
                         txtRange7invoice.CharacterFormat.FontName = "Times New Roman";
                         txtRange7invoice.CharacterFormat.FontSize = 9.0f;
                         txtRange7invoice.CharacterFormat.Bold = true;
 
-                        IWParagraph txtRange7Qty = ((WTextBody)itable[tstart, 3]).AddParagraph();
+                        IWParagraph txtRange7Qty = itable[tstart, 3].AddParagraph();
                         IWTextRange txtRange7Quantity = txtRange7Qty.AppendText(!String.IsNullOrEmpty(item.Quantity.ToString()) ? item.Quantity.ToString() : "");
                         txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                         txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                         txtRange7Quantity.CharacterFormat.Bold = true;
                         txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7value = ((WTextBody)itable[tstart, 4]).AddParagraph();
+                        IWParagraph txtRange7value = itable[tstart, 4].AddParagraph();
                         IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                         txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
                         txtRange7dvalue.CharacterFormat.Bold = true;
                         txtRange7dvalue.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7vou = ((WTextBody)itable[tstart, 5]).AddParagraph();
+                        IWParagraph txtRange7vou = itable[tstart, 5].AddParagraph();
                         IWTextRange txtRange7dvou = txtRange7vou.AppendText(!String.IsNullOrEmpty(item.DutyPaid.ToString()) ? item.DutyPaid.ToString() : "");
                         txtRange7dvou.CharacterFormat.FontName = "Times New Roman";
                         txtRange7dvou.CharacterFormat.FontSize = 9.0f;
@@ -241,18 +241,18 @@ namespace EvviTo.Controls.GSTR
                         input1.AddRow(true, true);
                     }
 
-                    IWTextRange txtRange7Col = ((WTextBody)input1[tabRowStartIndex, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(tableindex.ToString()) ? "" : tableindex.ToString());
+                    IWTextRange txtRange7Col = input1[tabRowStartIndex, 0].AddParagraph().AppendText(String.IsNullOrEmpty(tableindex.ToString()) ? "" : tableindex.ToString());
                     txtRange7Col.CharacterFormat.FontName = "Times New Roman";
                     txtRange7Col.CharacterFormat.FontSize = 9.0f;
                     txtRange7Col.CharacterFormat.Bold = true;
                     // Eligible-duty rows carry invoice details, so their column layout differs
                     // from the duty-paid tables: eleven columns, with dates in columns 3 and 10.
-                    IWTextRange txtRange7supplierName = ((WTextBody)input1[tabRowStartIndex, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.SupplierName) ? "" : item.SupplierName);
+                    IWTextRange txtRange7supplierName = input1[tabRowStartIndex, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.SupplierName) ? "" : item.SupplierName);
                     txtRange7supplierName.CharacterFormat.FontName = "Times New Roman";
                     txtRange7supplierName.CharacterFormat.FontSize = 9.0f;
                     txtRange7supplierName.CharacterFormat.Bold = true;
 
-                    IWTextRange txtRange7invoice = ((WTextBody)input1[tabRowStartIndex, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.InvoiceNo) ? "" : item.InvoiceNo);
+                    IWTextRange txtRange7invoice = input1[tabRowStartIndex, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.InvoiceNo) ? "" : item.InvoiceNo);
                     txtRange7invoice.CharacterFormat.FontName = "Times New Roman";
                     txtRange7invoice.CharacterFormat.FontSize = 9.0f;
                     txtRange7invoice.CharacterFormat.Bold = true;
@@ -261,27 +261,27 @@ namespace EvviTo.Controls.GSTR
                     // date separator, so the output follows the machine's culture. For example, 5
                     // March 2017 gives "05/03/2017" where the separator is "/". A null date
                     // formats as an empty string.
-                    IWTextRange txtRange7invoicedate = ((WTextBody)input1[tabRowStartIndex, 3]).AddParagraph().AppendText(String.Format("{0:dd/MM/yyyy}", item.InvoiceDate));
+                    IWTextRange txtRange7invoicedate = input1[tabRowStartIndex, 3].AddParagraph().AppendText(String.Format("{0:dd/MM/yyyy}", item.InvoiceDate));
                     txtRange7invoicedate.CharacterFormat.FontName = "Times New Roman";
                     txtRange7invoicedate.CharacterFormat.FontSize = 9.0f;
                     txtRange7invoicedate.CharacterFormat.Bold = true;
-                    IWTextRange txtRange7desc = ((WTextBody)input1[tabRowStartIndex, 4]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Desc) ? "" : item.Desc);
+                    IWTextRange txtRange7desc = input1[tabRowStartIndex, 4].AddParagraph().AppendText(String.IsNullOrEmpty(item.Desc) ? "" : item.Desc);
                     txtRange7desc.CharacterFormat.FontName = "Times New Roman";
                     txtRange7desc.CharacterFormat.FontSize = 9.0f;
                     txtRange7desc.CharacterFormat.Bold = true;
-                    IWParagraph txtRange7Qty = ((WTextBody)input1[tabRowStartIndex, 5]).AddParagraph();
+                    IWParagraph txtRange7Qty = input1[tabRowStartIndex, 5].AddParagraph();
                     IWTextRange txtRange7Quantity = txtRange7Qty.AppendText(!String.IsNullOrEmpty(item.Quantity.ToString()) ? item.Quantity.ToString() : "");
                     txtRange7Quantity.CharacterFormat.FontName = "Times New Roman";
                     txtRange7Quantity.CharacterFormat.FontSize = 9.0f;
                     txtRange7Quantity.CharacterFormat.Bold = true;
                     txtRange7Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWTextRange txtRange7uqc = ((WTextBody)input1[tabRowStartIndex, 6]).AddParagraph().AppendText(String.IsNullOrEmpty(item.UQC) ? "" : item.UQC);
+                    IWTextRange txtRange7uqc = input1[tabRowStartIndex, 6].AddParagraph().AppendText(String.IsNullOrEmpty(item.UQC) ? "" : item.UQC);
                     txtRange7uqc.CharacterFormat.FontName = "Times New Roman";
                     txtRange7uqc.CharacterFormat.FontSize = 9.0f;
                     txtRange7uqc.CharacterFormat.Bold = true;
 
-                    IWParagraph txtRange7value = ((WTextBody)input1[tabRowStartIndex, 7]).AddParagraph();
+                    IWParagraph txtRange7value = input1[tabRowStartIndex, 7].AddParagraph();
                     IWTextRange txtRange7dvalue = txtRange7value.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                     txtRange7dvalue.CharacterFormat.FontName = "Times New Roman";
                     txtRange7dvalue.CharacterFormat.FontSize = 9.0f;
@@ -290,7 +290,7 @@ namespace EvviTo.Controls.GSTR
 
                     // Column 8 holds the duties amount and column 9 holds VAT. Both are
                     // right-aligned like the other amounts.
-                    IWParagraph txtRange7Duties = ((WTextBody)input1[tabRowStartIndex, 8]).AddParagraph();
+                    IWParagraph txtRange7Duties = input1[tabRowStartIndex, 8].AddParagraph();
                     IWTextRange txtRange7dDuties = txtRange7Duties.AppendText(!String.IsNullOrEmpty(item.DutiesValue.ToString()) ? item.DutiesValue.ToString() : "");
                     txtRange7dDuties.CharacterFormat.FontName = "Times New Roman";
                     txtRange7dDuties.CharacterFormat.FontSize = 9.0f;
@@ -298,7 +298,7 @@ namespace EvviTo.Controls.GSTR
                     txtRange7dDuties.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
-                    IWParagraph txtRange7vat = ((WTextBody)input1[tabRowStartIndex, 9]).AddParagraph();
+                    IWParagraph txtRange7vat = input1[tabRowStartIndex, 9].AddParagraph();
                     IWTextRange txtRange7dvat = txtRange7vat.AppendText(!String.IsNullOrEmpty(item.VAT.ToString()) ? item.VAT.ToString() : "");
                     txtRange7dvat.CharacterFormat.FontName = "Times New Roman";
                     txtRange7dvat.CharacterFormat.FontSize = 9.0f;
@@ -307,7 +307,7 @@ namespace EvviTo.Controls.GSTR
 
                     // Same culture-dependent date formatting as the invoice date. A null account
                     // date leaves the cell empty.
-                    IWTextRange txtRange7accountDate = ((WTextBody)input1[tabRowStartIndex, 10]).AddParagraph().AppendText(string.Format("{0:dd/MM/yyyy}", item.AccountDate));
+                    IWTextRange txtRange7accountDate = input1[tabRowStartIndex, 10].AddParagraph().AppendText(string.Format("{0:dd/MM/yyyy}", item.AccountDate));
                     txtRange7accountDate.CharacterFormat.FontName = "Times New Roman";
                     txtRange7accountDate.CharacterFormat.FontSize = 9.0f;
                     txtRange7accountDate.CharacterFormat.Bold = true;
@@ -334,7 +334,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         C7Stock.AddRow(true, true);
 
-                        IWTextRange txtRange7duty1 = ((WTextBody)C7Stock[TabRowStartIndex, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(tab7ind.ToString()) ? "" : tab7ind.ToString());
+                        IWTextRange txtRange7duty1 = C7Stock[TabRowStartIndex, 0].AddParagraph().AppendText(String.IsNullOrEmpty(tab7ind.ToString()) ? "" : tab7ind.ToString());
                         txtRange7duty1.CharacterFormat.FontName = "Times New Roman";
                         txtRange7duty1.CharacterFormat.FontSize = 9.0f;
                         txtRange7duty1.CharacterFormat.Bold = true;
@@ -342,17 +342,17 @@ namespace EvviTo.Controls.GSTR
                         // The VAT-paid tables put Description where the duty-paid tables put HSN,
                         // then Unit and Quantity. Columns 4 to 8 hold the tax value, VAT and the
                         // three ITC totals, in that order.
-                        IWTextRange txtRange27duty = ((WTextBody)C7Stock[TabRowStartIndex, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Description) ? "" : item.Description);
+                        IWTextRange txtRange27duty = C7Stock[TabRowStartIndex, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.Description) ? "" : item.Description);
                         txtRange27duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange27duty.CharacterFormat.FontSize = 9.0f;
                         txtRange27duty.CharacterFormat.Bold = true;
 
-                        IWTextRange txtRange37duty = ((WTextBody)C7Stock[TabRowStartIndex, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
+                        IWTextRange txtRange37duty = C7Stock[TabRowStartIndex, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
                         txtRange37duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange37duty.CharacterFormat.FontSize = 9.0f;
                         txtRange37duty.CharacterFormat.Bold = true;
 
-                        IWParagraph txtRange47duty = ((WTextBody)C7Stock[TabRowStartIndex, 3]).AddParagraph();
+                        IWParagraph txtRange47duty = C7Stock[TabRowStartIndex, 3].AddParagraph();
                         IWTextRange txtRange57duty = txtRange47duty.AppendText(!String.IsNullOrEmpty(item.Quantity.ToString()) ? item.Quantity.ToString() : "");
                         txtRange57duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange57duty.CharacterFormat.FontSize = 9.0f;
@@ -360,21 +360,21 @@ namespace EvviTo.Controls.GSTR
                         txtRange57duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
-                        IWParagraph txtRange5duty = ((WTextBody)C7Stock[TabRowStartIndex, 4]).AddParagraph();
+                        IWParagraph txtRange5duty = C7Stock[TabRowStartIndex, 4].AddParagraph();
                         IWTextRange txtRange6duty = txtRange5duty.AppendText(!String.IsNullOrEmpty(item.TaxValue.ToString()) ? item.TaxValue.ToString() : "");
                         txtRange6duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange6duty.CharacterFormat.FontSize = 9.0f;
                         txtRange6duty.CharacterFormat.Bold = true;
                         txtRange6duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7duty = ((WTextBody)C7Stock[TabRowStartIndex, 5]).AddParagraph();
+                        IWParagraph txtRange7duty = C7Stock[TabRowStartIndex, 5].AddParagraph();
                         IWTextRange txtRange8duty = txtRange7duty.AppendText(!String.IsNullOrEmpty(item.VAT.ToString()) ? item.VAT.ToString() : "");
                         txtRange8duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange8duty.CharacterFormat.FontSize = 9.0f;
                         txtRange8duty.CharacterFormat.Bold = true;
                         txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange8dutyPara = ((WTextBody)C7Stock[TabRowStartIndex, 6]).AddParagraph();
+                        IWParagraph txtRange8dutyPara = C7Stock[TabRowStartIndex, 6].AddParagraph();
                         // Claimed, exempted and admissible ITC totals go to columns 6, 7 and 8.
                         // The values are written as given, with no check that they add up.
                         IWTextRange txtRange9duty = txtRange8dutyPara.AppendText(!String.IsNullOrEmpty(item.TotClaimedITC.ToString()) ? item.TotClaimedITC.ToString() : "");
@@ -383,14 +383,14 @@ namespace EvviTo.Controls.GSTR
                         txtRange9duty.CharacterFormat.Bold = true;
                         txtRange9duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange9duty1 = ((WTextBody)C7Stock[TabRowStartIndex, 7]).AddParagraph();
+                        IWParagraph txtRange9duty1 = C7Stock[TabRowStartIndex, 7].AddParagraph();
                         IWTextRange txtRange10duty = txtRange9duty1.AppendText(!String.IsNullOrEmpty(item.TotExemptedITC.ToString()) ? item.TotExemptedITC.ToString() : "");
                         txtRange10duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange10duty.CharacterFormat.FontSize = 9.0f;
                         txtRange10duty.CharacterFormat.Bold = true;
                         txtRange10duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange11duty = ((WTextBody)C7Stock[TabRowStartIndex, 8]).AddParagraph();
+                        IWParagraph txtRange11duty = C7Stock[TabRowStartIndex, 8].AddParagraph();
                         IWTextRange txtRange12duty = txtRange11duty.AppendText(!String.IsNullOrEmpty(item.TotadmissibleITC.ToString()) ? item.TotadmissibleITC.ToString() : "");
                         txtRange12duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange12duty.CharacterFormat.FontSize = 9.0f;
@@ -417,22 +417,22 @@ namespace EvviTo.Controls.GSTR
                     {
                         C7Stock3.AddRow(true, true);
 
-                        IWTextRange txtRange7duty1 = ((WTextBody)C7Stock3[semiRowStartIndex, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(semiTabInd.ToString()) ? "" : semiTabInd.ToString());
+                        IWTextRange txtRange7duty1 = C7Stock3[semiRowStartIndex, 0].AddParagraph().AppendText(String.IsNullOrEmpty(semiTabInd.ToString()) ? "" : semiTabInd.ToString());
                         txtRange7duty1.CharacterFormat.FontName = "Times New Roman";
                         txtRange7duty1.CharacterFormat.FontSize = 9.0f;
                         txtRange7duty1.CharacterFormat.Bold = true;
 
-                        IWTextRange txtRange27duty = ((WTextBody)C7Stock3[semiRowStartIndex, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Description) ? "" : item.Description);
+                        IWTextRange txtRange27duty = C7Stock3[semiRowStartIndex, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.Description) ? "" : item.Description);
                         txtRange27duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange27duty.CharacterFormat.FontSize = 9.0f;
                         txtRange27duty.CharacterFormat.Bold = true;
 
-                        IWTextRange txtRange37duty = ((WTextBody)C7Stock3[semiRowStartIndex, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
+                        IWTextRange txtRange37duty = C7Stock3[semiRowStartIndex, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
                         txtRange37duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange37duty.CharacterFormat.FontSize = 9.0f;
                         txtRange37duty.CharacterFormat.Bold = true;
 
-                        IWParagraph txtRange47duty = ((WTextBody)C7Stock3[semiRowStartIndex, 3]).AddParagraph();
+                        IWParagraph txtRange47duty = C7Stock3[semiRowStartIndex, 3].AddParagraph();
                         IWTextRange txtRange57duty = txtRange47duty.AppendText(!String.IsNullOrEmpty(item.Quantity.ToString()) ? item.Quantity.ToString() : "");
                         txtRange57duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange57duty.CharacterFormat.FontSize = 9.0f;
@@ -440,35 +440,35 @@ namespace EvviTo.Controls.GSTR
                         txtRange57duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
 
-                        IWParagraph txtRange5duty = ((WTextBody)C7Stock3[semiRowStartIndex, 4]).AddParagraph();
+                        IWParagraph txtRange5duty = C7Stock3[semiRowStartIndex, 4].AddParagraph();
                         IWTextRange txtRange6duty = txtRange5duty.AppendText(!String.IsNullOrEmpty(item.TaxValue.ToString()) ? item.TaxValue.ToString() : "");
                         txtRange6duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange6duty.CharacterFormat.FontSize = 9.0f;
                         txtRange6duty.CharacterFormat.Bold = true;
                         txtRange6duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange7duty = ((WTextBody)C7Stock3[semiRowStartIndex, 5]).AddParagraph();
+                        IWParagraph txtRange7duty = C7Stock3[semiRowStartIndex, 5].AddParagraph();
                         IWTextRange txtRange8duty = txtRange7duty.AppendText(!String.IsNullOrEmpty(item.VAT.ToString()) ? item.VAT.ToString() : "");
                         txtRange8duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange8duty.CharacterFormat.FontSize = 9.0f;
                         txtRange8duty.CharacterFormat.Bold = true;
                         txtRange8duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange8dutyPara = ((WTextBody)C7Stock3[semiRowStartIndex, 6]).AddParagraph();
+                        IWParagraph txtRange8dutyPara = C7Stock3[semiRowStartIndex, 6].AddParagraph();
                         IWTextRange txtRange9duty = txtRange8dutyPara.AppendText(!String.IsNullOrEmpty(item.TotClaimedITC.ToString()) ? item.TotClaimedITC.ToString() : "");
                         txtRange9duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange9duty.CharacterFormat.FontSize = 9.0f;
                         txtRange9duty.CharacterFormat.Bold = true;
                         txtRange9duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange9duty1 = ((WTextBody)C7Stock3[semiRowStartIndex, 7]).AddParagraph();
+                        IWParagraph txtRange9duty1 = C7Stock3[semiRowStartIndex, 7].AddParagraph();
                         IWTextRange txtRange10duty = txtRange9duty1.AppendText(!String.IsNullOrEmpty(item.TotExemptedITC.ToString()) ? item.TotExemptedITC.ToString() : "");
                         txtRange10duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange10duty.CharacterFormat.FontSize = 9.0f;
                         txtRange10duty.CharacterFormat.Bold = true;
                         txtRange10duty.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                        IWParagraph txtRange11duty = ((WTextBody)C7Stock3[semiRowStartIndex, 8]).AddParagraph();
+                        IWParagraph txtRange11duty = C7Stock3[semiRowStartIndex, 8].AddParagraph();
                         IWTextRange txtRange12duty = txtRange11duty.AppendText(!String.IsNullOrEmpty(item.TotadmissibleITC.ToString()) ? item.TotadmissibleITC.ToString() : "");
                         txtRange12duty.CharacterFormat.FontName = "Times New Roman";
                         txtRange12duty.CharacterFormat.FontSize = 9.0f;
@@ -501,37 +501,37 @@ namespace EvviTo.Controls.GSTR
                         GoodStock.AddRow(true, true);
                     }
 
-                    IWTextRange txtRange4 = ((WTextBody)GoodStock[SNo1, 0]).AddParagraph().AppendText(String.IsNullOrEmpty(tab.ToString()) ? "" : tab.ToString());
+                    IWTextRange txtRange4 = GoodStock[SNo1, 0].AddParagraph().AppendText(String.IsNullOrEmpty(tab.ToString()) ? "" : tab.ToString());
                     txtRange4.CharacterFormat.FontName = "Times New Roman";
                     txtRange4.CharacterFormat.FontSize = 9.0f;
                     txtRange4.CharacterFormat.Bold = true;
 
                     // Unsupported stock rows have six columns, ending with Value in column 4 and
                     // TaxPaid in column 5.
-                    IWTextRange txtRange2 = ((WTextBody)GoodStock[SNo1, 1]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Description) ? "" : item.Description);
+                    IWTextRange txtRange2 = GoodStock[SNo1, 1].AddParagraph().AppendText(String.IsNullOrEmpty(item.Description) ? "" : item.Description);
                     txtRange2.CharacterFormat.FontName = "Times New Roman";
                     txtRange2.CharacterFormat.FontSize = 9.0f;
                     txtRange2.CharacterFormat.Bold = true;
-                    IWTextRange txtRange3 = ((WTextBody)GoodStock[SNo1, 2]).AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
+                    IWTextRange txtRange3 = GoodStock[SNo1, 2].AddParagraph().AppendText(String.IsNullOrEmpty(item.Unit) ? "" : item.Unit);
                     txtRange3.CharacterFormat.FontName = "Times New Roman";
                     txtRange3.CharacterFormat.FontSize = 9.0f;
                     txtRange3.CharacterFormat.Bold = true;
 
-                    IWParagraph txtRange33Qty = ((WTextBody)GoodStock[SNo1, 3]).AddParagraph();
+                    IWParagraph txtRange33Qty = GoodStock[SNo1, 3].AddParagraph();
                     IWTextRange txtRange4Quantity = txtRange33Qty.AppendText(!String.IsNullOrEmpty(item.Quantity.ToString()) ? item.Quantity.ToString() : "");
                     txtRange4Quantity.CharacterFormat.FontName = "Times New Roman";
                     txtRange4Quantity.CharacterFormat.FontSize = 9.0f;
                     txtRange4Quantity.CharacterFormat.Bold = true;
                     txtRange4Quantity.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWParagraph txtRange5duty = ((WTextBody)GoodStock[SNo1, 4]).AddParagraph();
+                    IWParagraph txtRange5duty = GoodStock[SNo1, 4].AddParagraph();
                     IWTextRange txtRange6duty1 = txtRange5duty.AppendText(!String.IsNullOrEmpty(item.Value.ToString()) ? item.Value.ToString() : "");
                     txtRange6duty1.CharacterFormat.FontName = "Times New Roman";
                     txtRange6duty1.CharacterFormat.FontSize = 9.0f;
                     txtRange6duty1.CharacterFormat.Bold = true;
                     txtRange6duty1.OwnerParagraph.ParagraphFormat.HorizontalAlignment = Syncfusion.DocIO.DLS.HorizontalAlignment.Right;
 
-                    IWParagraph txtRange7duty = ((WTextBody)GoodStock[SNo1, 5]).AddParagraph();
+                    IWParagraph txtRange7duty = GoodStock[SNo1, 5].AddParagraph();
                     IWTextRange txtRange8duty = txtRange7duty.AppendText(!String.IsNullOrEmpty(item.TaxPaid.ToString()) ? item.TaxPaid.ToString() : "");
                     txtRange8duty.CharacterFormat.FontName = "Times New Roman";
                     txtRange8duty.CharacterFormat.FontSize = 9.0f;

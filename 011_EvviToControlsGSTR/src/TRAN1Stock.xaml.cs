@@ -164,7 +164,7 @@ namespace EvviTo.Controls.GSTR
         {
             // Passes the current filing period to the session when the control loads.
             if (GstSession != null)
-                ((APISession)GstSession).ReturnPeriod = FilingPeriod;
+                GstSession.ReturnPeriod = FilingPeriod;
         }
         #endregion Event Handling
 
@@ -208,11 +208,11 @@ namespace EvviTo.Controls.GSTR
                     // Grows the list once the selection is within the last two rows, so pressing
                     // Down never runs off the end; e.g. with 10 items, selecting index 8 or 9 adds
                     // one new item of the selected row's type.
-                    if (((SfGridBase)dataGrid).SelectedIndex >= x.Count - 2)
+                    if (dataGrid.SelectedIndex >= x.Count - 2)
                     {
                         // Uses the selected item's runtime type, so the new row matches whatever
                         // row type the grid holds; this requires a selected item.
-                        dynamic y = Activator.CreateInstance(((SfGridBase)dataGrid).SelectedItem.GetType());
+                        dynamic y = Activator.CreateInstance(dataGrid.SelectedItem.GetType());
                         x.Add(y);
                     }
                 }
