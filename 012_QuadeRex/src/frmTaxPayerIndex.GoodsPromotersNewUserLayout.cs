@@ -128,7 +128,7 @@ namespace QuadeRex
             // dateTimePicker1
             // 
             this.dateTimePicker1.CustomFormat = "dd/MM/yyyy";
-            this.dateTimePicker1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.dateTimePicker1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.dateTimePicker1.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dateTimePicker1.Location = new System.Drawing.Point(632, 940);
             this.dateTimePicker1.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -138,7 +138,7 @@ namespace QuadeRex
             // 
             // txt_SearchGS
             // 
-            this.txt_SearchGS.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_SearchGS.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_SearchGS.Location = new System.Drawing.Point(321, 63);
             this.txt_SearchGS.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_SearchGS.Name = "txt_SearchGS";
@@ -148,7 +148,7 @@ namespace QuadeRex
             // 
             // btnSaveBankDetails
             // 
-            this.btnSaveBankDetails.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnSaveBankDetails.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btnSaveBankDetails.Location = new System.Drawing.Point(205, 1022);
             this.btnSaveBankDetails.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btnSaveBankDetails.Name = "btnSaveBankDetails";
@@ -160,7 +160,7 @@ namespace QuadeRex
             // 
             // btn_Search
             // 
-            this.btn_Search.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btn_Search.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btn_Search.Location = new System.Drawing.Point(675, 60);
             this.btn_Search.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_Search.Name = "btn_Search";
@@ -173,7 +173,7 @@ namespace QuadeRex
             // chkSearchMaximise
             // 
             this.chkSearchMaximise.AutoSize = true;
-            this.chkSearchMaximise.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkSearchMaximise.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chkSearchMaximise.Location = new System.Drawing.Point(781, 62);
             this.chkSearchMaximise.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chkSearchMaximise.Name = "chkSearchMaximise";
@@ -186,7 +186,7 @@ namespace QuadeRex
             // 
             // txt_ver_desi
             // 
-            this.txt_ver_desi.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ver_desi.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ver_desi.Location = new System.Drawing.Point(239, 944);
             this.txt_ver_desi.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ver_desi.Name = "txt_ver_desi";
@@ -197,13 +197,13 @@ namespace QuadeRex
             // spr_Goods
             // 
             this.spr_Goods.AccessibleDescription = "spr_Goods, Sheet1, Row 0, Column 0, ";
-            this.spr_Goods.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right));
+            this.spr_Goods.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right;
             this.spr_Goods.BackColor = System.Drawing.Color.Transparent;
             this.spr_Goods.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.spr_Goods.ClipboardOptions = FarPoint.Win.Spread.ClipboardOptions.NoHeaders;
             this.spr_Goods.ContextMenuStrip = this.mnuDelete;
-            this.spr_Goods.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.spr_Goods.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.spr_Goods.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
             this.spr_Goods.Location = new System.Drawing.Point(20, 260);
             this.spr_Goods.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -260,7 +260,7 @@ namespace QuadeRex
             // label43
             // 
             this.label43.AutoSize = true;
-            this.label43.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label43.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label43.Location = new System.Drawing.Point(17, 425);
             this.label43.Name = "label43";
             this.label43.Size = new System.Drawing.Size(330, 18);
@@ -270,7 +270,7 @@ namespace QuadeRex
             // label31
             // 
             this.label31.AutoSize = true;
-            this.label31.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label31.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label31.Location = new System.Drawing.Point(33, 949);
             this.label31.Name = "label31";
             this.label31.Size = new System.Drawing.Size(98, 20);
@@ -280,13 +280,13 @@ namespace QuadeRex
             // spr_Services
             // 
             this.spr_Services.AccessibleDescription = "spr_Services, Sheet1, Row 0, Column 0, ";
-            this.spr_Services.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right));
+            this.spr_Services.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right;
             this.spr_Services.BackColor = System.Drawing.Color.Transparent;
             this.spr_Services.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.spr_Services.ClipboardOptions = FarPoint.Win.Spread.ClipboardOptions.NoHeaders;
             this.spr_Services.ContextMenuStrip = this.mnuDelete;
-            this.spr_Services.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.spr_Services.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.spr_Services.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
             this.spr_Services.Location = new System.Drawing.Point(19, 462);
             this.spr_Services.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -342,7 +342,7 @@ namespace QuadeRex
             // 
             // txt_ver_Place
             // 
-            this.txt_ver_Place.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ver_Place.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ver_Place.Location = new System.Drawing.Point(632, 910);
             this.txt_ver_Place.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ver_Place.Name = "txt_ver_Place";
@@ -352,7 +352,7 @@ namespace QuadeRex
             // chkVer
             // 
             this.chkVer.CheckAlign = System.Drawing.ContentAlignment.TopLeft;
-            this.chkVer.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkVer.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chkVer.Location = new System.Drawing.Point(51, 859);
             this.chkVer.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chkVer.Name = "chkVer";
@@ -367,7 +367,7 @@ namespace QuadeRex
             // label33
             // 
             this.label33.AutoSize = true;
-            this.label33.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label33.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label33.Location = new System.Drawing.Point(33, 908);
             this.label33.Name = "label33";
             this.label33.Size = new System.Drawing.Size(164, 20);
@@ -378,7 +378,7 @@ namespace QuadeRex
             // 
             this.cmb_ver_asig.DisplayMember = "Text";
             this.cmb_ver_asig.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmb_ver_asig.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmb_ver_asig.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.cmb_ver_asig.FormattingEnabled = true;
             this.cmb_ver_asig.Location = new System.Drawing.Point(239, 908);
             this.cmb_ver_asig.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -401,7 +401,7 @@ namespace QuadeRex
             this.TabRegistration.Controls.Add(this.tpGoodsServices);
             this.TabRegistration.Controls.Add(this.tabPage1);
             this.TabRegistration.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.TabRegistration.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.TabRegistration.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.TabRegistration.ItemSize = new System.Drawing.Size(20, 50);
             this.TabRegistration.Location = new System.Drawing.Point(0, 0);
             this.TabRegistration.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -428,7 +428,7 @@ namespace QuadeRex
             // label19
             // 
             this.label19.AutoSize = true;
-            this.label19.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label19.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label19.Location = new System.Drawing.Point(11, 10);
             this.label19.Name = "label19";
             this.label19.Size = new System.Drawing.Size(201, 18);
@@ -437,9 +437,9 @@ namespace QuadeRex
             // 
             // groupBox12
             // 
-            this.groupBox12.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            this.groupBox12.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
             | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            | System.Windows.Forms.AnchorStyles.Right);
             this.groupBox12.BackColor = System.Drawing.Color.AliceBlue;
             this.groupBox12.Controls.Add(this.fpSpread_pd_Directors);
             this.groupBox12.Controls.Add(this.btn_pd_SaveContinue);
@@ -454,14 +454,14 @@ namespace QuadeRex
             // fpSpread_pd_Directors
             // 
             this.fpSpread_pd_Directors.AccessibleDescription = "fpSpread_pd_Directors, Sheet1, Row 0, Column 0, ";
-            this.fpSpread_pd_Directors.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right));
+            this.fpSpread_pd_Directors.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right;
             this.fpSpread_pd_Directors.BackColor = System.Drawing.Color.Transparent;
             this.fpSpread_pd_Directors.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.fpSpread_pd_Directors.ClipboardOptions = FarPoint.Win.Spread.ClipboardOptions.NoHeaders;
             this.fpSpread_pd_Directors.ContextMenuStrip = this.mnuDelete;
             this.fpSpread_pd_Directors.EditModeReplace = true;
-            this.fpSpread_pd_Directors.Font = new System.Drawing.Font("Arial", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_pd_Directors.Font = new System.Drawing.Font("Arial", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_pd_Directors.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
             this.fpSpread_pd_Directors.Location = new System.Drawing.Point(15, 21);
             this.fpSpread_pd_Directors.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -486,14 +486,14 @@ namespace QuadeRex
             this.fpSpread_pd_Directors_Sheet1.ReferenceStyle = FarPoint.Win.Spread.Model.ReferenceStyle.R1C1;
             this.fpSpread_pd_Directors_Sheet1.ColumnCount = 30;
             this.fpSpread_pd_Directors_Sheet1.RowCount = 1;
-            this.fpSpread_pd_Directors_Sheet1.Cells.Get(0, 0).Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_pd_Directors_Sheet1.Cells.Get(0, 0).Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_pd_Directors_Sheet1.Cells.Get(0, 0).VisualStyles = FarPoint.Win.VisualStyles.On;
             this.fpSpread_pd_Directors_Sheet1.Cells.Get(0, 1).VisualStyles = FarPoint.Win.VisualStyles.On;
             this.fpSpread_pd_Directors_Sheet1.Cells.Get(0, 2).VisualStyles = FarPoint.Win.VisualStyles.On;
             this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 0).Value = "ID";
-            this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 1).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 1).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 1).Value = "First Name";
-            this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 2).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 2).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 2).Value = "Middle Name";
             this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 3).Value = "Last Name";
             this.fpSpread_pd_Directors_Sheet1.ColumnHeader.Cells.Get(0, 4).Value = "Father First Name";
@@ -804,7 +804,7 @@ namespace QuadeRex
             // 
             // btn_pd_SaveContinue
             // 
-            this.btn_pd_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btn_pd_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btn_pd_SaveContinue.Location = new System.Drawing.Point(381, 286);
             this.btn_pd_SaveContinue.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_pd_SaveContinue.Name = "btn_pd_SaveContinue";
@@ -880,7 +880,7 @@ namespace QuadeRex
             // 
             // msk_DOB
             // 
-            this.msk_DOB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.msk_DOB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.msk_DOB.Location = new System.Drawing.Point(601, 345);
             this.msk_DOB.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.msk_DOB.Mask = "##-##-####";
@@ -891,7 +891,7 @@ namespace QuadeRex
             // linkLabel1
             // 
             this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.linkLabel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.linkLabel1.Location = new System.Drawing.Point(935, 52);
             this.linkLabel1.Name = "linkLabel1";
             this.linkLabel1.Size = new System.Drawing.Size(44, 20);
@@ -902,7 +902,7 @@ namespace QuadeRex
             // 
             // btn_UploadNewUser
             // 
-            this.btn_UploadNewUser.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btn_UploadNewUser.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btn_UploadNewUser.Location = new System.Drawing.Point(776, 556);
             this.btn_UploadNewUser.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_UploadNewUser.Name = "btn_UploadNewUser";
@@ -914,7 +914,7 @@ namespace QuadeRex
             // 
             // txt_NewUserPMobile
             // 
-            this.txt_NewUserPMobile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserPMobile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserPMobile.Location = new System.Drawing.Point(601, 514);
             this.txt_NewUserPMobile.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserPMobile.Multiline = true;
@@ -924,7 +924,7 @@ namespace QuadeRex
             // 
             // label18
             // 
-            this.label18.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label18.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label18.Location = new System.Drawing.Point(36, 50);
             this.label18.Name = "label18";
             this.label18.Size = new System.Drawing.Size(179, 25);
@@ -935,7 +935,7 @@ namespace QuadeRex
             // label41
             // 
             this.label41.AutoSize = true;
-            this.label41.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label41.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label41.Location = new System.Drawing.Point(36, 519);
             this.label41.Name = "label41";
             this.label41.Size = new System.Drawing.Size(457, 20);
@@ -945,7 +945,7 @@ namespace QuadeRex
             // ChkNewUShowNewPass
             // 
             this.ChkNewUShowNewPass.AutoSize = true;
-            this.ChkNewUShowNewPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.ChkNewUShowNewPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.ChkNewUShowNewPass.Location = new System.Drawing.Point(877, 194);
             this.ChkNewUShowNewPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.ChkNewUShowNewPass.Name = "ChkNewUShowNewPass";

@@ -24,7 +24,7 @@ namespace QuadeRex
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmTaxPayerIndex));
             this.ChkNewUShowNewPass.CheckedChanged += new System.EventHandler(this.ChkNewUShowNewPass_CheckedChanged);
-            this.txt_NewUserEmp.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserEmp.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserEmp.Location = new System.Drawing.Point(601, 473);
             this.txt_NewUserEmp.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserEmp.Multiline = true;
@@ -32,7 +32,7 @@ namespace QuadeRex
             this.txt_NewUserEmp.Size = new System.Drawing.Size(317, 22);
             this.txt_NewUserEmp.TabIndex = 78;
 
-            this.txt_NewUserProId.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserProId.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserProId.Location = new System.Drawing.Point(235, 52);
             this.txt_NewUserProId.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserProId.Multiline = true;
@@ -41,7 +41,7 @@ namespace QuadeRex
             this.txt_NewUserProId.TabIndex = 1;
 
             this.label40.AutoSize = true;
-            this.label40.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label40.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label40.Location = new System.Drawing.Point(36, 478);
             this.label40.Name = "label40";
             this.label40.Size = new System.Drawing.Size(221, 20);
@@ -49,7 +49,7 @@ namespace QuadeRex
             this.label40.Text = "Name of the first employee *";
 
             this.ChkNewUShowPass.AutoSize = true;
-            this.ChkNewUShowPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.ChkNewUShowPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.ChkNewUShowPass.Location = new System.Drawing.Point(861, 52);
             this.ChkNewUShowPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.ChkNewUShowPass.Name = "ChkNewUShowPass";
@@ -59,7 +59,7 @@ namespace QuadeRex
             this.ChkNewUShowPass.UseVisualStyleBackColor = true;
             this.ChkNewUShowPass.CheckedChanged += new System.EventHandler(this.ChkNewUShowPass_CheckedChanged);
 
-            this.txt_NewUserCommser.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserCommser.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserCommser.Location = new System.Drawing.Point(601, 430);
             this.txt_NewUserCommser.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserCommser.Multiline = true;
@@ -67,7 +67,7 @@ namespace QuadeRex
             this.txt_NewUserCommser.Size = new System.Drawing.Size(317, 22);
             this.txt_NewUserCommser.TabIndex = 76;
 
-            this.label22.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label22.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label22.Location = new System.Drawing.Point(445, 50);
             this.label22.Name = "label22";
             this.label22.Size = new System.Drawing.Size(156, 25);
@@ -76,14 +76,14 @@ namespace QuadeRex
             this.toolTip1.SetToolTip(this.label22, "as provided by Tax Authority");
 
             this.label36.AutoSize = true;
-            this.label36.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label36.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label36.Location = new System.Drawing.Point(36, 434);
             this.label36.Name = "label36";
             this.label36.Size = new System.Drawing.Size(306, 20);
             this.label36.TabIndex = 75;
             this.label36.Text = "Name of your main commodity/service *";
 
-            this.txt_NewUserPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserPass.Location = new System.Drawing.Point(615, 52);
             this.txt_NewUserPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserPass.Multiline = false;
@@ -93,7 +93,7 @@ namespace QuadeRex
             this.txt_NewUserPass.TabIndex = 3;
             this.txt_NewUserPass.Text = "YOUR_PASSWORD";
 
-            this.txt_NewUserMother.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserMother.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserMother.Location = new System.Drawing.Point(601, 386);
             this.txt_NewUserMother.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserMother.Multiline = true;
@@ -102,7 +102,7 @@ namespace QuadeRex
             this.txt_NewUserMother.TabIndex = 3;
 
             this.label26.AutoSize = true;
-            this.label26.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label26.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label26.Location = new System.Drawing.Point(445, 130);
             this.label26.Name = "label26";
             this.label26.Size = new System.Drawing.Size(129, 20);
@@ -117,7 +117,7 @@ namespace QuadeRex
             this.label37.TabIndex = 74;
             this.label37.Text = "Security Questions";
 
-            this.txt_NewUserEmail.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserEmail.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserEmail.Location = new System.Drawing.Point(615, 128);
             this.txt_NewUserEmail.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserEmail.Multiline = true;
@@ -125,7 +125,7 @@ namespace QuadeRex
             this.txt_NewUserEmail.Size = new System.Drawing.Size(301, 22);
             this.txt_NewUserEmail.TabIndex = 1;
 
-            this.label38.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label38.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label38.Location = new System.Drawing.Point(36, 379);
             this.label38.Name = "label38";
             this.label38.Size = new System.Drawing.Size(495, 44);
@@ -134,14 +134,14 @@ namespace QuadeRex
     "rized Signatory? *";
 
             this.label34.AutoSize = true;
-            this.label34.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label34.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label34.Location = new System.Drawing.Point(36, 201);
             this.label34.Name = "label34";
             this.label34.Size = new System.Drawing.Size(143, 20);
             this.label34.TabIndex = 0;
             this.label34.Text = "New User Name *";
 
-            this.label39.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label39.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label39.Location = new System.Drawing.Point(36, 337);
             this.label39.Name = "label39";
             this.label39.Size = new System.Drawing.Size(477, 39);
@@ -149,7 +149,7 @@ namespace QuadeRex
             this.label39.Text = "What is date of birth of proprietor(In case proprietorship)/Year of commencement " +
     "of business(others)? *";
 
-            this.txt_NewUserName.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserName.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserName.Location = new System.Drawing.Point(235, 198);
             this.txt_NewUserName.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserName.Multiline = true;
@@ -165,7 +165,7 @@ namespace QuadeRex
             this.label23.TabIndex = 74;
             this.label23.Text = "Otp Details";
 
-            this.txt_NewUserReconfPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserReconfPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserReconfPass.Location = new System.Drawing.Point(235, 245);
             this.txt_NewUserReconfPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserReconfPass.Multiline = false;
@@ -175,7 +175,7 @@ namespace QuadeRex
             this.txt_NewUserReconfPass.TabIndex = 76;
 
             this.label28.AutoSize = true;
-            this.label28.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label28.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label28.Location = new System.Drawing.Point(445, 198);
             this.label28.Name = "label28";
             this.label28.Size = new System.Drawing.Size(132, 20);
@@ -190,7 +190,7 @@ namespace QuadeRex
             this.label27.TabIndex = 74;
             this.label27.Text = "New Credential";
 
-            this.txt_NewUserMobile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserMobile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserMobile.Location = new System.Drawing.Point(235, 127);
             this.txt_NewUserMobile.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserMobile.Multiline = true;
@@ -198,7 +198,7 @@ namespace QuadeRex
             this.txt_NewUserMobile.Size = new System.Drawing.Size(189, 22);
             this.txt_NewUserMobile.TabIndex = 3;
 
-            this.txt_NewUserNewPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_NewUserNewPass.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_NewUserNewPass.Location = new System.Drawing.Point(615, 194);
             this.txt_NewUserNewPass.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_NewUserNewPass.Multiline = false;
@@ -208,7 +208,7 @@ namespace QuadeRex
             this.txt_NewUserNewPass.TabIndex = 3;
 
             this.label25.AutoSize = true;
-            this.label25.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label25.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label25.Location = new System.Drawing.Point(36, 129);
             this.label25.Name = "label25";
             this.label25.Size = new System.Drawing.Size(133, 20);
@@ -216,7 +216,7 @@ namespace QuadeRex
             this.label25.Text = "Mobile Number *";
 
             this.label35.AutoSize = true;
-            this.label35.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label35.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label35.Location = new System.Drawing.Point(36, 245);
             this.label35.Name = "label35";
             this.label35.Size = new System.Drawing.Size(188, 20);
@@ -229,7 +229,7 @@ namespace QuadeRex
             this.BranchName});
             this.listview_Taxpayer.ContextMenuStrip = this.contextMenuStripForTaxPayerIndex;
             this.listview_Taxpayer.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.listview_Taxpayer.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.listview_Taxpayer.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.listview_Taxpayer.FullRowSelect = true;
             this.listview_Taxpayer.HideSelection = false;
             this.listview_Taxpayer.Location = new System.Drawing.Point(0, 0);

@@ -62,7 +62,7 @@ namespace QuadeRex
             // 
             // btn_asig_SaveContinue
             // 
-            this.btn_asig_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btn_asig_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btn_asig_SaveContinue.Location = new System.Drawing.Point(389, 282);
             this.btn_asig_SaveContinue.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_asig_SaveContinue.Name = "btn_asig_SaveContinue";
@@ -75,14 +75,14 @@ namespace QuadeRex
             // fpSpread_asig_Details
             // 
             this.fpSpread_asig_Details.AccessibleDescription = "fpSpread_asig_Details, Sheet1, Row 0, Column 0, ";
-            this.fpSpread_asig_Details.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.fpSpread_asig_Details.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.fpSpread_asig_Details.BackColor = System.Drawing.Color.Transparent;
             this.fpSpread_asig_Details.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.fpSpread_asig_Details.ClipboardOptions = FarPoint.Win.Spread.ClipboardOptions.AllHeaders;
             this.fpSpread_asig_Details.ContextMenuStrip = this.mnuDelete;
             this.fpSpread_asig_Details.EditModeReplace = true;
-            this.fpSpread_asig_Details.Font = new System.Drawing.Font("Arial", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_asig_Details.Font = new System.Drawing.Font("Arial", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_asig_Details.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.AsNeeded;
             this.fpSpread_asig_Details.Location = new System.Drawing.Point(19, 21);
             this.fpSpread_asig_Details.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -109,9 +109,9 @@ namespace QuadeRex
             this.fpSpread_asig_Details_Sheet1.RowCount = 1;
             this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 0).Value = "ID";
             this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 1).Value = "Primary Auth.Sign.";
-            this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 2).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 2).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 2).Value = "First Name";
-            this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 3).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 3).Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 3).Value = "Middle Name";
             this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 4).Value = "Last Name";
             this.fpSpread_asig_Details_Sheet1.ColumnHeader.Cells.Get(0, 5).Value = "Father First Name";
@@ -521,7 +521,7 @@ namespace QuadeRex
             // chk_ppb_HaveAddPB
             // 
             this.chk_ppb_HaveAddPB.AutoSize = true;
-            this.chk_ppb_HaveAddPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_HaveAddPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_HaveAddPB.Location = new System.Drawing.Point(196, 761);
             this.chk_ppb_HaveAddPB.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_HaveAddPB.Name = "chk_ppb_HaveAddPB";
@@ -552,7 +552,7 @@ namespace QuadeRex
             // 
             // btn_ppb_SaveContinue
             // 
-            this.btn_ppb_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btn_ppb_SaveContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btn_ppb_SaveContinue.Location = new System.Drawing.Point(323, 790);
             this.btn_ppb_SaveContinue.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_ppb_SaveContinue.Name = "btn_ppb_SaveContinue";
@@ -565,7 +565,7 @@ namespace QuadeRex
             // label100
             // 
             this.label100.AutoSize = true;
-            this.label100.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label100.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label100.Location = new System.Drawing.Point(21, 60);
             this.label100.Name = "label100";
             this.label100.Size = new System.Drawing.Size(183, 20);
@@ -601,7 +601,7 @@ namespace QuadeRex
             // chk_ppb_bwh
             // 
             this.chk_ppb_bwh.AutoSize = true;
-            this.chk_ppb_bwh.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_bwh.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_bwh.Location = new System.Drawing.Point(9, 28);
             this.chk_ppb_bwh.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_bwh.Name = "chk_ppb_bwh";
@@ -613,7 +613,7 @@ namespace QuadeRex
             // chk_ppb_ese
             // 
             this.chk_ppb_ese.AutoSize = true;
-            this.chk_ppb_ese.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_ese.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_ese.Location = new System.Drawing.Point(304, 28);
             this.chk_ppb_ese.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_ese.Name = "chk_ppb_ese";
@@ -635,7 +635,7 @@ namespace QuadeRex
             // chk_ppb_fmf
             // 
             this.chk_ppb_fmf.AutoSize = true;
-            this.chk_ppb_fmf.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_fmf.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_fmf.Location = new System.Drawing.Point(661, 28);
             this.chk_ppb_fmf.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_fmf.Name = "chk_ppb_fmf";
@@ -647,7 +647,7 @@ namespace QuadeRex
             // chk_ppb_isd
             // 
             this.chk_ppb_isd.AutoSize = true;
-            this.chk_ppb_isd.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_isd.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_isd.Location = new System.Drawing.Point(8, 65);
             this.chk_ppb_isd.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_isd.Name = "chk_ppb_isd";
@@ -659,7 +659,7 @@ namespace QuadeRex
             // chk_ppb_lbu
             // 
             this.chk_ppb_lbu.AutoSize = true;
-            this.chk_ppb_lbu.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_lbu.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_lbu.Location = new System.Drawing.Point(303, 65);
             this.chk_ppb_lbu.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_lbu.Name = "chk_ppb_lbu";
@@ -671,7 +671,7 @@ namespace QuadeRex
             // chk_ppb_oso
             // 
             this.chk_ppb_oso.AutoSize = true;
-            this.chk_ppb_oso.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_oso.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_oso.Location = new System.Drawing.Point(661, 65);
             this.chk_ppb_oso.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_oso.Name = "chk_ppb_oso";
@@ -683,7 +683,7 @@ namespace QuadeRex
             // chk_ppb_rbu
             // 
             this.chk_ppb_rbu.AutoSize = true;
-            this.chk_ppb_rbu.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_rbu.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_rbu.Location = new System.Drawing.Point(8, 98);
             this.chk_ppb_rbu.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_rbu.Name = "chk_ppb_rbu";
@@ -706,7 +706,7 @@ namespace QuadeRex
             // chk_ppb_sez
             // 
             this.chk_ppb_sez.AutoSize = true;
-            this.chk_ppb_sez.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_sez.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_sez.Location = new System.Drawing.Point(303, 98);
             this.chk_ppb_sez.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_sez.Name = "chk_ppb_sez";
@@ -718,7 +718,7 @@ namespace QuadeRex
             // chk_ppb_spr
             // 
             this.chk_ppb_spr.AutoSize = true;
-            this.chk_ppb_spr.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_spr.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_spr.Location = new System.Drawing.Point(661, 98);
             this.chk_ppb_spr.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_spr.Name = "chk_ppb_spr";
@@ -730,7 +730,7 @@ namespace QuadeRex
             // chk_ppb_sre
             // 
             this.chk_ppb_sre.AutoSize = true;
-            this.chk_ppb_sre.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_sre.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_sre.Location = new System.Drawing.Point(7, 135);
             this.chk_ppb_sre.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_sre.Name = "chk_ppb_sre";
@@ -753,7 +753,7 @@ namespace QuadeRex
             // chk_ppb_wbu
             // 
             this.chk_ppb_wbu.AutoSize = true;
-            this.chk_ppb_wbu.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_wbu.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_wbu.Location = new System.Drawing.Point(301, 135);
             this.chk_ppb_wbu.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_wbu.Name = "chk_ppb_wbu";
@@ -765,7 +765,7 @@ namespace QuadeRex
             // chk_ppb_wco
             // 
             this.chk_ppb_wco.AutoSize = true;
-            this.chk_ppb_wco.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_ppb_wco.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chk_ppb_wco.Location = new System.Drawing.Point(660, 135);
             this.chk_ppb_wco.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.chk_ppb_wco.Name = "chk_ppb_wco";
@@ -778,7 +778,7 @@ namespace QuadeRex
             // 
             this.cmb_ppb_ProofPPB.DisplayMember = "Text";
             this.cmb_ppb_ProofPPB.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmb_ppb_ProofPPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmb_ppb_ProofPPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.cmb_ppb_ProofPPB.FormattingEnabled = true;
             this.cmb_ppb_ProofPPB.Location = new System.Drawing.Point(348, 439);
             this.cmb_ppb_ProofPPB.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -800,7 +800,7 @@ namespace QuadeRex
             // 
             this.cmb_ppb_NatPosPremises.DisplayMember = "Text";
             this.cmb_ppb_NatPosPremises.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmb_ppb_NatPosPremises.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmb_ppb_NatPosPremises.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.cmb_ppb_NatPosPremises.FormattingEnabled = true;
             this.cmb_ppb_NatPosPremises.Location = new System.Drawing.Point(347, 385);
             this.cmb_ppb_NatPosPremises.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -811,7 +811,7 @@ namespace QuadeRex
             // 
             // txt_ppb_Longitude
             // 
-            this.txt_ppb_Longitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_Longitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_Longitude.Location = new System.Drawing.Point(27, 251);
             this.txt_ppb_Longitude.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_Longitude.Name = "txt_ppb_Longitude";
@@ -821,7 +821,7 @@ namespace QuadeRex
             // label111
             // 
             this.label111.AutoSize = true;
-            this.label111.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label111.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label111.Location = new System.Drawing.Point(21, 446);
             this.label111.Name = "label111";
             this.label111.Size = new System.Drawing.Size(290, 20);
@@ -830,7 +830,7 @@ namespace QuadeRex
             // 
             // txt_ppb_Latitude
             // 
-            this.txt_ppb_Latitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_Latitude.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_Latitude.Location = new System.Drawing.Point(319, 251);
             this.txt_ppb_Latitude.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_Latitude.Name = "txt_ppb_Latitude";
@@ -839,7 +839,7 @@ namespace QuadeRex
             // 
             // label114
             // 
-            this.label114.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label114.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label114.Location = new System.Drawing.Point(20, 475);
             this.label114.Name = "label114";
             this.label114.Size = new System.Drawing.Size(285, 41);
@@ -891,7 +891,7 @@ namespace QuadeRex
             // 
             this.cmb_ppb_district.DisplayMember = "Text";
             this.cmb_ppb_district.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmb_ppb_district.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmb_ppb_district.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.cmb_ppb_district.FormattingEnabled = true;
             this.cmb_ppb_district.Location = new System.Drawing.Point(319, 198);
             this.cmb_ppb_district.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -902,7 +902,7 @@ namespace QuadeRex
             // 
             // btn_ppb_proofPPB
             // 
-            this.btn_ppb_proofPPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btn_ppb_proofPPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.btn_ppb_proofPPB.Location = new System.Drawing.Point(733, 466);
             this.btn_ppb_proofPPB.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.btn_ppb_proofPPB.Name = "btn_ppb_proofPPB";
@@ -916,7 +916,7 @@ namespace QuadeRex
             // 
             this.cmb_ppb_state.DisplayMember = "Text";
             this.cmb_ppb_state.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmb_ppb_state.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmb_ppb_state.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.cmb_ppb_state.FormattingEnabled = true;
             this.cmb_ppb_state.Location = new System.Drawing.Point(25, 198);
             this.cmb_ppb_state.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -948,7 +948,7 @@ namespace QuadeRex
             // 
             // txt_ppb_proofPPB
             // 
-            this.txt_ppb_proofPPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_proofPPB.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_proofPPB.Location = new System.Drawing.Point(347, 475);
             this.txt_ppb_proofPPB.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_proofPPB.Name = "txt_ppb_proofPPB";
@@ -959,7 +959,7 @@ namespace QuadeRex
             // 
             // txt_ppb_PINCode
             // 
-            this.txt_ppb_PINCode.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_PINCode.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_PINCode.Location = new System.Drawing.Point(692, 198);
             this.txt_ppb_PINCode.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_PINCode.MaxLength = 6;
@@ -989,7 +989,7 @@ namespace QuadeRex
             // 
             // txt_ppb_Mobile
             // 
-            this.txt_ppb_Mobile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_Mobile.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_Mobile.Location = new System.Drawing.Point(316, 343);
             this.txt_ppb_Mobile.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_Mobile.MaxLength = 10;
@@ -1009,7 +1009,7 @@ namespace QuadeRex
             // 
             // txt_ppb_Telephone
             // 
-            this.txt_ppb_Telephone.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_Telephone.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_Telephone.Location = new System.Drawing.Point(491, 343);
             this.txt_ppb_Telephone.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_Telephone.Name = "txt_ppb_Telephone";
@@ -1018,7 +1018,7 @@ namespace QuadeRex
             // 
             // txt_ppb_Street
             // 
-            this.txt_ppb_Street.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_Street.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_Street.Location = new System.Drawing.Point(24, 139);
             this.txt_ppb_Street.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.txt_ppb_Street.Name = "txt_ppb_Street";
@@ -1037,7 +1037,7 @@ namespace QuadeRex
             // 
             // txt_ppb_LocalityVillage
             // 
-            this.txt_ppb_LocalityVillage.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txt_ppb_LocalityVillage.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.txt_ppb_LocalityVillage.Location = new System.Drawing.Point(316, 139);
             this.txt_ppb_LocalityVillage.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
         }
