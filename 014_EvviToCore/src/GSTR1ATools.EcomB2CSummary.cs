@@ -111,7 +111,7 @@ namespace EvviTo.Core
 						select x;
 						// A missing IGST amount counts as 0, so rows without tax still take part
 						// in the total.
-						totalIGST = arg2.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.IGSTAmt ?? 0.0);
+						totalIGST = arg2.Sum((Gstr1.DBEcomB2cDetail t) => (t?.IGSTAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel4.TotalIGST = Convert.ToInt64(totalIGST).ToString();
@@ -134,7 +134,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg3 = from x in ecomB2cDetail
 						where x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue
 						select x;
-						totalCGST = arg3.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.CGSTAmt ?? 0.0);
+						totalCGST = arg3.Sum((Gstr1.DBEcomB2cDetail t) => (t?.CGSTAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel5.TotalCGST = Convert.ToInt64(totalCGST).ToString();
@@ -159,7 +159,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg4 = from x in ecomB2cDetail
 						where x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue
 						select x;
-						totalSGST = arg4.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.SGSTAmt ?? 0.0);
+						totalSGST = arg4.Sum((Gstr1.DBEcomB2cDetail t) => (t?.SGSTAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel6.TotalSGST = Convert.ToInt64(totalSGST).ToString();
@@ -184,7 +184,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg5 = from x in ecomB2cDetail
 						where x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue
 						select x;
-						totalCess = arg5.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.InvCessAmt ?? 0.0);
+						totalCess = arg5.Sum((Gstr1.DBEcomB2cDetail t) => (t?.InvCessAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel7.TotalCess = Convert.ToInt64(totalCess).ToString();
@@ -310,7 +310,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg8 = from x in ecomB2cDetail
 						where x.ActionFlag != "R" && x.ActionFlag != "D" && (x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue)
 						select x;
-						totalIGST2 = arg8.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.IGSTAmt ?? 0.0);
+						totalIGST2 = arg8.Sum((Gstr1.DBEcomB2cDetail t) => (t?.IGSTAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel11.TotalIGST = Convert.ToInt64(totalIGST2).ToString();
@@ -333,7 +333,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg9 = from x in ecomB2cDetail
 						where x.ActionFlag != "R" && x.ActionFlag != "D" && (x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue)
 						select x;
-						totalCGST2 = arg9.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.CGSTAmt ?? 0.0);
+						totalCGST2 = arg9.Sum((Gstr1.DBEcomB2cDetail t) => (t?.CGSTAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel12.TotalCGST = Convert.ToInt64(totalCGST2).ToString();
@@ -358,7 +358,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg10 = from x in ecomB2cDetail
 						where x.ActionFlag != "R" && x.ActionFlag != "D" && (x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue)
 						select x;
-						totalSGST2 = arg10.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.SGSTAmt ?? 0.0);
+						totalSGST2 = arg10.Sum((Gstr1.DBEcomB2cDetail t) => (t?.SGSTAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel13.TotalSGST = Convert.ToInt64(totalSGST2).ToString();
@@ -383,7 +383,7 @@ namespace EvviTo.Core
 						IEnumerable<Gstr1.DBEcomB2cDetail> arg11 = from x in ecomB2cDetail
 						where x.ActionFlag != "R" && x.ActionFlag != "D" && (x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue.HasValue)
 						select x;
-						totalCess2 = arg11.Sum((Gstr1.DBEcomB2cDetail t) => (double?)t?.InvCessAmt ?? 0.0);
+						totalCess2 = arg11.Sum((Gstr1.DBEcomB2cDetail t) => (t?.InvCessAmt) ?? 0.0);
 					}
 				}
 				gSTRSummaryPanelModel14.TotalCess = Convert.ToInt64(totalCess2).ToString();

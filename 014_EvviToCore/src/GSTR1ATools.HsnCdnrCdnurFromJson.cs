@@ -252,7 +252,7 @@ namespace EvviTo.Core
                             {
                                 Gstr1.CreditDebitRegistredDealer gstr1Det = new Gstr1.CreditDebitRegistredDealer
                                 {
-                                    LineNo = (int?)invItem?.num ?? 0,
+                                    LineNo = (invItem?.num) ?? 0,
                                     CGSTIN = item?.ctin ?? "",
                                     CounterPartyFilingStatus = item?.cfs ?? "",
                                     ActionFlag = inv?.flag ?? "",
@@ -363,7 +363,7 @@ namespace EvviTo.Core
                             {
                                 Gstr1.CreditDebitRegistredDealerAmendment gstr1Det = new Gstr1.CreditDebitRegistredDealerAmendment
                                 {
-                                    LineNo = (int?)invItem?.num ?? 0,
+                                    LineNo = (invItem?.num) ?? 0,
                                     CGSTIN = item?.ctin ?? "",
                                     CounterPartyFilingStatus = item?.cfs ?? "",
                                     ActionFlag = inv?.flag ?? "",
@@ -458,7 +458,7 @@ namespace EvviTo.Core
                         {
                             Gstr1.CreditDebitUnRegistredDealer gstr1Det = new Gstr1.CreditDebitUnRegistredDealer
                             {
-                                LineNo = (int?)invItem?.num ?? 0,
+                                LineNo = (invItem?.num) ?? 0,
                                 ActionFlag = item?.flag ?? "",
                                 CheckSum = item?.chksum ?? "",
                                 Type = item?.typ ?? "",
@@ -547,7 +547,7 @@ namespace EvviTo.Core
                         {
                             Gstr1.CreditDebitUnRegistredDealerAmedment gstr1Det = new Gstr1.CreditDebitUnRegistredDealerAmedment
                             {
-                                LineNo = (int?)invItem?.num ?? 0,
+                                LineNo = (invItem?.num) ?? 0,
                                 ActionFlag = item?.flag ?? "",
                                 CheckSum = item?.chksum ?? "",
                                 Type = item?.typ ?? "",

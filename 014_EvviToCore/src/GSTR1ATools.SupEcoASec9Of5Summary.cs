@@ -116,7 +116,7 @@ namespace EvviTo.Core
 						// rounds half to even: 2.5 gives 2, 3.5 gives 4. A sum beyond the long
 						// range throws OverflowException.
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalInvoiceNoteVoucherValue = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalInvoiceNoteVoucherValue = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				gstrsummaryPanelModel3.TotalInvoiceNoteVoucherValue = totalInvoiceNoteVoucherValue;
@@ -126,7 +126,7 @@ namespace EvviTo.Core
 				// Convert.ToInt64 on a null object returns 0, so a null gstr1A or collection shows
 				// "0" here without the explicit branches used for the other totals. The boxed
 				// double is rounded half to even, like the other totals.
-				summaryPanelModel.TotalIGST = Convert.ToInt64((object)(gstr1A?.SupEcoASec9Of5Detail?.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Sum(t => t.IGSTAmt))).ToString();
+				summaryPanelModel.TotalIGST = Convert.ToInt64(gstr1A?.SupEcoASec9Of5Detail?.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Sum(t => t.IGSTAmt)).ToString();
 				GSTRSummaryPanelModel cgstSummaryPanelModel = summaryPanelModel;
 				string totalCGST;
 				if (gstr1A == null)
@@ -146,7 +146,7 @@ namespace EvviTo.Core
 					{
 						double? num = supEcoASec9Of5Detail4.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null).Sum(t => t.CGSTAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalCGST = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalCGST = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				cgstSummaryPanelModel.TotalCGST = totalCGST;
@@ -169,7 +169,7 @@ namespace EvviTo.Core
 					{
 						double? num = supEcoASec9Of5Detail5.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null).Sum(t => t.SGSTAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalSGST = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalSGST = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				sgstSummaryPanelModel.TotalSGST = totalSGST;
@@ -194,7 +194,7 @@ namespace EvviTo.Core
 						// count, because the filter does not test InvCessAmt.
 						double? num = supEcoASec9Of5Detail6.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null).Sum(t => t.InvCessAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalCess = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalCess = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				gstrsummaryPanelModel4.TotalCess = totalCess;
@@ -221,7 +221,7 @@ namespace EvviTo.Core
 						// TotalTax shows 1.
 						double? num = supEcoASec9Of5Detail7.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null).Sum(t => (double?)(((t != null) ? t.IGSTAmt : null).GetValueOrDefault() + ((t != null) ? t.CGSTAmt : null).GetValueOrDefault() + ((t != null) ? t.SGSTAmt : null).GetValueOrDefault() + ((t != null) ? t.InvCessAmt : null).GetValueOrDefault()));
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalTax = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalTax = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				taxSummaryPanelModel.TotalTax = totalTax;
@@ -313,7 +313,7 @@ namespace EvviTo.Core
 						// effect on the SupplierVal total.
 						double? num = supEcoASec9Of5Detail10.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.ETIN != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)).Sum(t => t.SupplierVal);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalInvoiceNoteVoucherValue2 = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalInvoiceNoteVoucherValue2 = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				gstrsummaryPanelModel7.TotalInvoiceNoteVoucherValue = totalInvoiceNoteVoucherValue2;
@@ -337,7 +337,7 @@ namespace EvviTo.Core
 					{
 						double? num = supEcoASec9Of5Detail11.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)).Sum(t => t.IGSTAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalIGST = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalIGST = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				igstSummaryPanelModel.TotalIGST = totalIGST;
@@ -360,7 +360,7 @@ namespace EvviTo.Core
 					{
 						double? num = supEcoASec9Of5Detail12.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)).Sum(t => t.CGSTAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalCGST2 = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalCGST2 = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				totalCGSTsummaryPanelModel.TotalCGST = totalCGST2;
@@ -383,7 +383,7 @@ namespace EvviTo.Core
 					{
 						double? num = supEcoASec9Of5Detail13.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)).Sum(t => t.SGSTAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalSGST2 = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalSGST2 = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				totalSGSTsummaryPanelModel.TotalSGST = totalSGST2;
@@ -406,7 +406,7 @@ namespace EvviTo.Core
 					{
 						double? num = supEcoASec9Of5Detail14.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)).Sum(t => t.InvCessAmt);
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalCess2 = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalCess2 = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				gstrsummaryPanelModel8.TotalCess = totalCess2;
@@ -431,7 +431,7 @@ namespace EvviTo.Core
 						// records. Only non-"R"/"D" records contribute.
 						double? num = supEcoASec9Of5Detail15.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)).Sum(t => (double?)(((t != null) ? t.IGSTAmt : null).GetValueOrDefault() + ((t != null) ? t.CGSTAmt : null).GetValueOrDefault() + ((t != null) ? t.SGSTAmt : null).GetValueOrDefault() + ((t != null) ? t.InvCessAmt : null).GetValueOrDefault()));
 						size = ((num != null) ? new long?(Convert.ToInt64(num.GetValueOrDefault())) : null);
-						totalTax2 = ((size == null) ? ((long?)null) : new long?(size.Value)).ToString();
+						totalTax2 = ((size == null) ? null : new long?(size.Value)).ToString();
 					}
 				}
 				taxSummaryPanelModel.TotalTax = totalTax2;

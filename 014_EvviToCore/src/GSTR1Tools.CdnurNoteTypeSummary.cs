@@ -40,7 +40,7 @@ namespace EvviTo.Core
       }
       cdnurSummary.SectionTitle = str2;
       // ViewMode is copied as given and is null when no return is passed.
-      cdnurSummary.ViewMode = gstr1 == null ? (string) null : gstr1.ViewMode;
+      cdnurSummary.ViewMode = gstr1 == null ? null : gstr1.ViewMode;
       if (IncludeRejectedDeletedRecord)
       {
         // The supplier count is never computed for this section and is always "NA".
@@ -49,18 +49,18 @@ namespace EvviTo.Core
         string str3;
         if (gstr1 == null)
         {
-          str3 = (string) null;
+          str3 = null;
         }
         else
         {
           System.Collections.ObjectModel.ObservableCollection<Gstr1.CreditDebitUnRegistredDealer> collection = gstr1.CreditDebitsUnRegDealer;
           if (collection == null)
           {
-            str3 = (string) null;
+            str3 = null;
           }
           else
           {
-            var objectList = System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            var objectList = System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               // The note type must match exactly and is case-sensitive. With the default "", only
               // rows whose NoteType is the empty string match. Rows with a null NoteType never
@@ -70,7 +70,7 @@ namespace EvviTo.Core
               // A row is kept only if it has a note number or a note value. Rows with neither
               // count toward nothing, even when tax amounts are filled in.
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })).Select(x => new
+            }).Select(x => new
             {
               NoteNumber = x.NoteNum,
               NoteDate = x.NoteDate,
@@ -110,14 +110,14 @@ namespace EvviTo.Core
             // This total is taken over the distinct projected rows, so an exact duplicate adds its
             // note value only once. A row with no TotalNoteValue is skipped by Sum and adds
             // nothing.
-            var unknownType = System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            var unknownType = System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               // This filter must stay the same as the one used for the record count, or the note
               // value total and the count would describe different rows.
               if (!(x.NoteType == NoteType))
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), x => new
+            }), x => new
             {
               NoteNumber = x.NoteNum,
               NoteDate = x.NoteDate,
@@ -136,7 +136,7 @@ namespace EvviTo.Core
         // A null total is boxed as null, and Convert.ToInt64 turns that into 0. Any other value is
         // rounded to the nearest whole number, with halves going to the even neighbour: 2.5
         // becomes 2 and 3.5 becomes 4. A total outside the Int64 range throws OverflowException.
-        string str4 = System.Convert.ToInt64((object) nullable2).ToString();
+        string str4 = System.Convert.ToInt64(nullable2).ToString();
         summaryPanelModel2.TotalInvoiceNoteVoucherValue = str4;
         GSTRSummaryPanelModel summaryPanelModel3 = cdnurSummary;
         double? nullable3;
@@ -156,21 +156,21 @@ namespace EvviTo.Core
             // Unlike the note value total, this sum runs over every matching row without Distinct,
             // so an exact duplicate row adds its taxable value twice. A missing TaxableValue
             // counts as 0.
-            nullable2 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable2 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType))
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               double? taxableValue = t == null ? new double?() : t.TaxableValue;
               return !taxableValue.HasValue ? 0.0 : taxableValue.GetValueOrDefault();
-            })));
+            }));
             nullable3 = nullable2;
           }
         }
         double? nullable4 = nullable3;
-        string str5 = System.Convert.ToInt64((object) nullable4).ToString();
+        string str5 = System.Convert.ToInt64(nullable4).ToString();
         summaryPanelModel3.TotalTaxableValue = str5;
         GSTRSummaryPanelModel summaryPanelModel4 = cdnurSummary;
         double? nullable5;
@@ -187,23 +187,23 @@ namespace EvviTo.Core
           }
           else
           {
-            nullable4 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable4 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType))
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               // Integrated tax is summed over every matching row without Distinct. A missing
               // amount counts as 0.
               double? igstAmt = t == null ? new double?() : t.IGSTAmt;
               return !igstAmt.HasValue ? 0.0 : igstAmt.GetValueOrDefault();
-            })));
+            }));
             nullable5 = nullable4;
           }
         }
         double? nullable6 = nullable5;
-        string str6 = System.Convert.ToInt64((object) nullable6).ToString();
+        string str6 = System.Convert.ToInt64(nullable6).ToString();
         summaryPanelModel4.TotalIGST = str6;
         // Notes to unregistered buyers carry only integrated tax, so the central and state tax
         // fields are always shown as "NA".
@@ -224,23 +224,23 @@ namespace EvviTo.Core
           }
           else
           {
-            nullable6 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable6 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType))
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               // Cess is summed over every matching row without Distinct. A missing amount counts
               // as 0.
               double? invCessAmt = t == null ? new double?() : t.InvCessAmt;
               return !invCessAmt.HasValue ? 0.0 : invCessAmt.GetValueOrDefault();
-            })));
+            }));
             nullable7 = nullable6;
           }
         }
         double? nullable8 = nullable7;
-        string str7 = System.Convert.ToInt64((object) nullable8).ToString();
+        string str7 = System.Convert.ToInt64(nullable8).ToString();
         summaryPanelModel5.TotalCess = str7;
         GSTRSummaryPanelModel summaryPanelModel6 = cdnurSummary;
         double? nullable9;
@@ -257,12 +257,12 @@ namespace EvviTo.Core
           }
           else
           {
-            nullable8 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable8 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType))
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               // TotalTax is IGST plus cess for each row, each treated as 0 when missing. For
               // example, IGST 180.4 and cess 10.2 on one row give 190.6, which is shown as "191".
@@ -271,12 +271,12 @@ namespace EvviTo.Core
               nullable10 = t == null ? new double?() : t.InvCessAmt;
               double valueOrDefault = nullable10.GetValueOrDefault();
               return num + valueOrDefault;
-            })));
+            }));
             nullable9 = nullable8;
           }
         }
         double? nullable11 = nullable9;
-        string str8 = System.Convert.ToInt64((object) nullable11).ToString();
+        string str8 = System.Convert.ToInt64(nullable11).ToString();
         summaryPanelModel6.TotalTax = str8;
       }
       else
@@ -286,18 +286,18 @@ namespace EvviTo.Core
         string str3;
         if (gstr1 == null)
         {
-          str3 = (string) null;
+          str3 = null;
         }
         else
         {
           System.Collections.ObjectModel.ObservableCollection<Gstr1.CreditDebitUnRegistredDealer> collection = gstr1.CreditDebitsUnRegDealer;
           if (collection == null)
           {
-            str3 = (string) null;
+            str3 = null;
           }
           else
           {
-            var objectList = System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            var objectList = System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               // Rejected ("R") and deleted ("D") rows are dropped before the type and content
               // checks. The comparison is exact, so a null or lower-case flag keeps the row. The
@@ -306,7 +306,7 @@ namespace EvviTo.Core
               if (!(x.NoteType == NoteType) || x.ActionFlag == "R" || x.ActionFlag == "D")
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })).Select(x => new
+            }).Select(x => new
             {
               NoteNumber = x.NoteNum,
               NoteDate = x.NoteDate,
@@ -339,12 +339,12 @@ namespace EvviTo.Core
           {
             // In this branch the note value total also runs over distinct rows, after rejected and
             // deleted rows are removed.
-            var unknownType = System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            var unknownType = System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType) || x.ActionFlag == "R" || x.ActionFlag == "D")
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), x => new
+            }), x => new
             {
               NoteNumber = x.NoteNum,
               NoteDate = x.NoteDate,
@@ -358,7 +358,7 @@ namespace EvviTo.Core
           }
         }
         double? nullable2 = nullable1;
-        string str4 = System.Convert.ToInt64((object) nullable2).ToString();
+        string str4 = System.Convert.ToInt64(nullable2).ToString();
         summaryPanelModel2.TotalInvoiceNoteVoucherValue = str4;
         GSTRSummaryPanelModel summaryPanelModel3 = cdnurSummary;
         double? nullable3;
@@ -377,21 +377,21 @@ namespace EvviTo.Core
           {
             // In this branch the taxable value is also summed without Distinct, so duplicate rows
             // each add their value.
-            nullable2 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable2 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType) || x.ActionFlag == "R" || x.ActionFlag == "D")
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               double? taxableValue = t == null ? new double?() : t.TaxableValue;
               return !taxableValue.HasValue ? 0.0 : taxableValue.GetValueOrDefault();
-            })));
+            }));
             nullable3 = nullable2;
           }
         }
         double? nullable4 = nullable3;
-        string str5 = System.Convert.ToInt64((object) nullable4).ToString();
+        string str5 = System.Convert.ToInt64(nullable4).ToString();
         summaryPanelModel3.TotalTaxableValue = str5;
         GSTRSummaryPanelModel summaryPanelModel4 = cdnurSummary;
         double? nullable5;
@@ -408,21 +408,21 @@ namespace EvviTo.Core
           }
           else
           {
-            nullable4 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable4 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType) || x.ActionFlag == "R" || x.ActionFlag == "D")
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               double? igstAmt = t == null ? new double?() : t.IGSTAmt;
               return !igstAmt.HasValue ? 0.0 : igstAmt.GetValueOrDefault();
-            })));
+            }));
             nullable5 = nullable4;
           }
         }
         double? nullable6 = nullable5;
-        string str6 = System.Convert.ToInt64((object) nullable6).ToString();
+        string str6 = System.Convert.ToInt64(nullable6).ToString();
         summaryPanelModel4.TotalIGST = str6;
         cdnurSummary.TotalCGST = "NA";
         cdnurSummary.TotalSGST = "NA";
@@ -441,21 +441,21 @@ namespace EvviTo.Core
           }
           else
           {
-            nullable6 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable6 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType) || x.ActionFlag == "R" || x.ActionFlag == "D")
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               double? invCessAmt = t == null ? new double?() : t.InvCessAmt;
               return !invCessAmt.HasValue ? 0.0 : invCessAmt.GetValueOrDefault();
-            })));
+            }));
             nullable7 = nullable6;
           }
         }
         double? nullable8 = nullable7;
-        string str7 = System.Convert.ToInt64((object) nullable8).ToString();
+        string str7 = System.Convert.ToInt64(nullable8).ToString();
         summaryPanelModel5.TotalCess = str7;
         GSTRSummaryPanelModel summaryPanelModel6 = cdnurSummary;
         double? nullable9;
@@ -472,24 +472,24 @@ namespace EvviTo.Core
           }
           else
           {
-            nullable8 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>((IEnumerable<Gstr1.CreditDebitUnRegistredDealer>) collection, (Func<Gstr1.CreditDebitUnRegistredDealer, bool>) (x =>
+            nullable8 = new double?(System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where<Gstr1.CreditDebitUnRegistredDealer>(collection, x =>
             {
               if (!(x.NoteType == NoteType) || x.ActionFlag == "R" || x.ActionFlag == "D")
                 return false;
               return x.NoteNum != null || x.TotalNoteValue.HasValue;
-            })), (Func<Gstr1.CreditDebitUnRegistredDealer, double>) (t =>
+            }), t =>
             {
               double? nullable10 = t == null ? new double?() : t.IGSTAmt;
               double num = !nullable10.HasValue ? 0.0 : nullable10.GetValueOrDefault();
               nullable10 = t == null ? new double?() : t.InvCessAmt;
               double valueOrDefault = nullable10.GetValueOrDefault();
               return num + valueOrDefault;
-            })));
+            }));
             nullable9 = nullable8;
           }
         }
         double? nullable11 = nullable9;
-        string str8 = System.Convert.ToInt64((object) nullable11).ToString();
+        string str8 = System.Convert.ToInt64(nullable11).ToString();
         summaryPanelModel6.TotalTax = str8;
       }
       // The result is a new model on every call. A null gstr1 gives a complete panel of zeros and

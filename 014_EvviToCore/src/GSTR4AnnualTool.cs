@@ -693,35 +693,35 @@ namespace EvviTo.Core
             dsGstr4AnnualItcCashBalance.GSTIN = CashItcBalanceJson.gstin;
             
             // Any null link in cash_bal, cess or fee gives null.
-            dsGstr4AnnualItcCashBalance.Cash_CessFee = CashItcBalanceJson?.cash_bal?.cess?.fee == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cess?.fee;
-            dsGstr4AnnualItcCashBalance.Cash_CessInterest = CashItcBalanceJson?.cash_bal?.cess?.intr == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cess?.intr;
-            dsGstr4AnnualItcCashBalance.Cash_CessOther = CashItcBalanceJson?.cash_bal?.cess?.oth == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cess?.oth;
-            dsGstr4AnnualItcCashBalance.Cash_CessPenality = CashItcBalanceJson?.cash_bal?.cess?.pen == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cess?.pen;
-            dsGstr4AnnualItcCashBalance.Cash_CessTax = CashItcBalanceJson?.cash_bal?.cess?.tx == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cess?.tx;
+            dsGstr4AnnualItcCashBalance.Cash_CessFee = CashItcBalanceJson?.cash_bal?.cess?.fee == null ? null : (CashItcBalanceJson?.cash_bal?.cess?.fee);
+            dsGstr4AnnualItcCashBalance.Cash_CessInterest = CashItcBalanceJson?.cash_bal?.cess?.intr == null ? null : (CashItcBalanceJson?.cash_bal?.cess?.intr);
+            dsGstr4AnnualItcCashBalance.Cash_CessOther = CashItcBalanceJson?.cash_bal?.cess?.oth == null ? null : (CashItcBalanceJson?.cash_bal?.cess?.oth);
+            dsGstr4AnnualItcCashBalance.Cash_CessPenality = CashItcBalanceJson?.cash_bal?.cess?.pen == null ? null : (CashItcBalanceJson?.cash_bal?.cess?.pen);
+            dsGstr4AnnualItcCashBalance.Cash_CessTax = CashItcBalanceJson?.cash_bal?.cess?.tx == null ? null : (CashItcBalanceJson?.cash_bal?.cess?.tx);
             // Total balances are read from cash_bal directly, not summed from the tax, interest,
             // penalty, fee and other parts.
-            dsGstr4AnnualItcCashBalance.Cash_CessTotalBalance = CashItcBalanceJson?.cash_bal?.cess_tot_bal == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cess_tot_bal;
+            dsGstr4AnnualItcCashBalance.Cash_CessTotalBalance = CashItcBalanceJson?.cash_bal?.cess_tot_bal == null ? null : (CashItcBalanceJson?.cash_bal?.cess_tot_bal);
 
-            dsGstr4AnnualItcCashBalance.Cash_CgstFee = CashItcBalanceJson?.cash_bal?.cgst?.fee == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cgst?.fee;
-            dsGstr4AnnualItcCashBalance.Cash_CgstInterest = CashItcBalanceJson?.cash_bal?.cgst?.intr == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cgst?.intr;
-            dsGstr4AnnualItcCashBalance.Cash_CgstOther = CashItcBalanceJson?.cash_bal?.cgst?.oth == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cgst?.oth;
-            dsGstr4AnnualItcCashBalance.Cash_CgstPenality = CashItcBalanceJson?.cash_bal?.cgst?.pen == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cgst?.pen;
-            dsGstr4AnnualItcCashBalance.Cash_CgstTax = CashItcBalanceJson?.cash_bal?.cgst?.tx == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cgst?.tx;
-            dsGstr4AnnualItcCashBalance.Cash_CgstTotalBalance = CashItcBalanceJson?.cash_bal?.cgst_tot_bal == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.cgst_tot_bal;
+            dsGstr4AnnualItcCashBalance.Cash_CgstFee = CashItcBalanceJson?.cash_bal?.cgst?.fee == null ? null : (CashItcBalanceJson?.cash_bal?.cgst?.fee);
+            dsGstr4AnnualItcCashBalance.Cash_CgstInterest = CashItcBalanceJson?.cash_bal?.cgst?.intr == null ? null : (CashItcBalanceJson?.cash_bal?.cgst?.intr);
+            dsGstr4AnnualItcCashBalance.Cash_CgstOther = CashItcBalanceJson?.cash_bal?.cgst?.oth == null ? null : (CashItcBalanceJson?.cash_bal?.cgst?.oth);
+            dsGstr4AnnualItcCashBalance.Cash_CgstPenality = CashItcBalanceJson?.cash_bal?.cgst?.pen == null ? null : (CashItcBalanceJson?.cash_bal?.cgst?.pen);
+            dsGstr4AnnualItcCashBalance.Cash_CgstTax = CashItcBalanceJson?.cash_bal?.cgst?.tx == null ? null : (CashItcBalanceJson?.cash_bal?.cgst?.tx);
+            dsGstr4AnnualItcCashBalance.Cash_CgstTotalBalance = CashItcBalanceJson?.cash_bal?.cgst_tot_bal == null ? null : (CashItcBalanceJson?.cash_bal?.cgst_tot_bal);
 
-            dsGstr4AnnualItcCashBalance.Cash_IgstFee = CashItcBalanceJson?.cash_bal?.igst?.fee == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.igst?.fee;
-            dsGstr4AnnualItcCashBalance.Cash_IgstInterest = CashItcBalanceJson?.cash_bal?.igst?.intr == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.igst?.intr;
-            dsGstr4AnnualItcCashBalance.Cash_IgstOther = CashItcBalanceJson?.cash_bal?.igst?.oth == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.igst?.oth;
-            dsGstr4AnnualItcCashBalance.Cash_IgstPenality = CashItcBalanceJson?.cash_bal?.igst?.pen == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.igst?.pen;
-            dsGstr4AnnualItcCashBalance.Cash_IgstTax = CashItcBalanceJson?.cash_bal?.igst?.tx == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.igst?.tx;
-            dsGstr4AnnualItcCashBalance.Cash_IgstTotalBalance = CashItcBalanceJson?.cash_bal?.igst_tot_bal == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.igst_tot_bal;
+            dsGstr4AnnualItcCashBalance.Cash_IgstFee = CashItcBalanceJson?.cash_bal?.igst?.fee == null ? null : (CashItcBalanceJson?.cash_bal?.igst?.fee);
+            dsGstr4AnnualItcCashBalance.Cash_IgstInterest = CashItcBalanceJson?.cash_bal?.igst?.intr == null ? null : (CashItcBalanceJson?.cash_bal?.igst?.intr);
+            dsGstr4AnnualItcCashBalance.Cash_IgstOther = CashItcBalanceJson?.cash_bal?.igst?.oth == null ? null : (CashItcBalanceJson?.cash_bal?.igst?.oth);
+            dsGstr4AnnualItcCashBalance.Cash_IgstPenality = CashItcBalanceJson?.cash_bal?.igst?.pen == null ? null : (CashItcBalanceJson?.cash_bal?.igst?.pen);
+            dsGstr4AnnualItcCashBalance.Cash_IgstTax = CashItcBalanceJson?.cash_bal?.igst?.tx == null ? null : (CashItcBalanceJson?.cash_bal?.igst?.tx);
+            dsGstr4AnnualItcCashBalance.Cash_IgstTotalBalance = CashItcBalanceJson?.cash_bal?.igst_tot_bal == null ? null : (CashItcBalanceJson?.cash_bal?.igst_tot_bal);
 
-            dsGstr4AnnualItcCashBalance.Cash_SgstFee = CashItcBalanceJson?.cash_bal?.sgst?.fee == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.sgst?.fee;
-            dsGstr4AnnualItcCashBalance.Cash_SgstInterest = CashItcBalanceJson?.cash_bal?.sgst?.intr == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.sgst?.intr;
-            dsGstr4AnnualItcCashBalance.Cash_SgstOther = CashItcBalanceJson?.cash_bal?.sgst?.oth == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.sgst?.oth;
-            dsGstr4AnnualItcCashBalance.Cash_SgstPenality = CashItcBalanceJson?.cash_bal?.sgst?.pen == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.sgst?.pen;
-            dsGstr4AnnualItcCashBalance.Cash_SgstTax = CashItcBalanceJson?.cash_bal?.sgst?.tx == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.sgst?.tx;
-            dsGstr4AnnualItcCashBalance.Cash_SgstTotalBalance = CashItcBalanceJson?.cash_bal?.sgst_tot_bal == null ? (double?)null : (double?)CashItcBalanceJson?.cash_bal?.sgst_tot_bal;
+            dsGstr4AnnualItcCashBalance.Cash_SgstFee = CashItcBalanceJson?.cash_bal?.sgst?.fee == null ? null : (CashItcBalanceJson?.cash_bal?.sgst?.fee);
+            dsGstr4AnnualItcCashBalance.Cash_SgstInterest = CashItcBalanceJson?.cash_bal?.sgst?.intr == null ? null : (CashItcBalanceJson?.cash_bal?.sgst?.intr);
+            dsGstr4AnnualItcCashBalance.Cash_SgstOther = CashItcBalanceJson?.cash_bal?.sgst?.oth == null ? null : (CashItcBalanceJson?.cash_bal?.sgst?.oth);
+            dsGstr4AnnualItcCashBalance.Cash_SgstPenality = CashItcBalanceJson?.cash_bal?.sgst?.pen == null ? null : (CashItcBalanceJson?.cash_bal?.sgst?.pen);
+            dsGstr4AnnualItcCashBalance.Cash_SgstTax = CashItcBalanceJson?.cash_bal?.sgst?.tx == null ? null : (CashItcBalanceJson?.cash_bal?.sgst?.tx);
+            dsGstr4AnnualItcCashBalance.Cash_SgstTotalBalance = CashItcBalanceJson?.cash_bal?.sgst_tot_bal == null ? null : (CashItcBalanceJson?.cash_bal?.sgst_tot_bal);
             dsGstr4AnnualItcCashBalance.GSTIN = CashItcBalanceJson?.gstin;
         }
         #endregion ( GSTR-4 Annual ITC Cash Balance Detail )

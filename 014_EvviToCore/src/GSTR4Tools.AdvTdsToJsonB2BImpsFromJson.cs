@@ -256,7 +256,7 @@ namespace EvviTo.Core
                                 b2bInv.InvoiceType = inv?.inv_typ ?? "";
                                 b2bInv.CounterPartyFlag = inv?.cflag ?? "";
                                 b2bInv.OriginalPeriod = inv?.opd ?? "";
-                                b2bInv.LineNo = (itm?.num != null) ? (int)itm.num : 0;
+                                b2bInv.LineNo = (itm?.num != null) ? itm.num : 0;
 
                                 // When itm_det is missing, the row keeps only its header and line
                                 // number; the rates and amounts stay at the model defaults.
@@ -334,7 +334,7 @@ namespace EvviTo.Core
                                 b2baInv.POS = inv?.pos ?? "";
                                 b2baInv.ReverseCharge = inv?.rchrg ?? "";
                                 b2baInv.InvoiceType = inv?.inv_typ ?? "";
-                                b2baInv.LineNo = (itm?.num != null) ? (int)itm.num : 0;
+                                b2baInv.LineNo = (itm?.num != null) ? itm.num : 0;
 
                                 if (itm.itm_det != null)
                                 {

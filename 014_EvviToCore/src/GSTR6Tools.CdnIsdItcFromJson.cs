@@ -483,8 +483,8 @@ namespace EvviTo.Core
             gstr6.GSTIN = CashItcBalanceJson?.gstin;
             // A missing cash_bal or fee block gives 0. The cast turns the fee into a double for
             // storage.
-            gstr6.Cash_CgstFee = (double)(CashItcBalanceJson?.cash_bal?.cgst?.fee ?? 0);
-            gstr6.Cash_SgstFee = (double)(CashItcBalanceJson?.cash_bal?.sgst?.fee ?? 0);
+            gstr6.Cash_CgstFee = CashItcBalanceJson?.cash_bal?.cgst?.fee ?? 0;
+            gstr6.Cash_SgstFee = CashItcBalanceJson?.cash_bal?.sgst?.fee ?? 0;
         }    
     }
 }

@@ -23,32 +23,32 @@ namespace EvviTo.Core
             // This dereferences the input directly and throws if it is null, before any of the
             // null-tolerant lines below run.
             gstr4.GSTIN = CashItcBalanceJson.gstin;
-            gstr4.Cash_CessFee = CashItcBalanceJson?.cash_bal?.cess?.fee!=null?Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.fee):(double?)null;
-            gstr4.Cash_CessInterest = CashItcBalanceJson?.cash_bal?.cess?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.intr) : (double?)null;
-            gstr4.Cash_CessOther = CashItcBalanceJson?.cash_bal?.cess?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.oth) : (double?)null;
-            gstr4.Cash_CessPenality = CashItcBalanceJson?.cash_bal?.cess?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.pen) : (double?)null;
-            gstr4.Cash_CessTax = CashItcBalanceJson?.cash_bal?.cess?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.tx) : (double?)null;
-            gstr4.Cash_CessTotalBalance = CashItcBalanceJson?.cash_bal?.cess_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess_tot_bal) : (double?)null;
-            gstr4.Cash_CgstFee = CashItcBalanceJson?.cash_bal?.cgst?.fee != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.fee) : (double?)null;
-            gstr4.Cash_CgstInterest = CashItcBalanceJson?.cash_bal?.cgst?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.intr) : (double?)null;
-            gstr4.Cash_CgstOther = CashItcBalanceJson?.cash_bal?.cgst?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.oth) : (double?)null;
-            gstr4.Cash_CgstPenality = CashItcBalanceJson?.cash_bal?.cgst?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.pen) : (double?)null;
-            gstr4.Cash_CgstTax = CashItcBalanceJson?.cash_bal?.cgst?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.tx): (double?)null;
-            gstr4.Cash_CgstTotalBalance = CashItcBalanceJson?.cash_bal?.cgst_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst_tot_bal) : (double?)null;
+            gstr4.Cash_CessFee = CashItcBalanceJson?.cash_bal?.cess?.fee!=null?Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.fee): null;
+            gstr4.Cash_CessInterest = CashItcBalanceJson?.cash_bal?.cess?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.intr) : null;
+            gstr4.Cash_CessOther = CashItcBalanceJson?.cash_bal?.cess?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.oth) : null;
+            gstr4.Cash_CessPenality = CashItcBalanceJson?.cash_bal?.cess?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.pen) : null;
+            gstr4.Cash_CessTax = CashItcBalanceJson?.cash_bal?.cess?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess?.tx) : null;
+            gstr4.Cash_CessTotalBalance = CashItcBalanceJson?.cash_bal?.cess_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cess_tot_bal) : null;
+            gstr4.Cash_CgstFee = CashItcBalanceJson?.cash_bal?.cgst?.fee != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.fee) : null;
+            gstr4.Cash_CgstInterest = CashItcBalanceJson?.cash_bal?.cgst?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.intr) : null;
+            gstr4.Cash_CgstOther = CashItcBalanceJson?.cash_bal?.cgst?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.oth) : null;
+            gstr4.Cash_CgstPenality = CashItcBalanceJson?.cash_bal?.cgst?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.pen) : null;
+            gstr4.Cash_CgstTax = CashItcBalanceJson?.cash_bal?.cgst?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst?.tx): null;
+            gstr4.Cash_CgstTotalBalance = CashItcBalanceJson?.cash_bal?.cgst_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.cgst_tot_bal) : null;
 
-            gstr4.Cash_IgstFee = CashItcBalanceJson?.cash_bal?.igst?.fee != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.fee) : (double?)null;
-            gstr4.Cash_IgstInterest = CashItcBalanceJson?.cash_bal?.igst?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.intr) : (double?)null;
-            gstr4.Cash_IgstOther = CashItcBalanceJson?.cash_bal?.igst?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.oth) : (double?)null;
-            gstr4.Cash_IgstPenality = CashItcBalanceJson?.cash_bal?.igst?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.pen) : (double?)null;
-            gstr4.Cash_IgstTax = CashItcBalanceJson?.cash_bal?.igst?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.tx) : (double?)null;
-            gstr4.Cash_IgstTotalBalance = CashItcBalanceJson?.cash_bal?.igst_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst_tot_bal) : (double?)null;
+            gstr4.Cash_IgstFee = CashItcBalanceJson?.cash_bal?.igst?.fee != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.fee) : null;
+            gstr4.Cash_IgstInterest = CashItcBalanceJson?.cash_bal?.igst?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.intr) : null;
+            gstr4.Cash_IgstOther = CashItcBalanceJson?.cash_bal?.igst?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.oth) : null;
+            gstr4.Cash_IgstPenality = CashItcBalanceJson?.cash_bal?.igst?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.pen) : null;
+            gstr4.Cash_IgstTax = CashItcBalanceJson?.cash_bal?.igst?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst?.tx) : null;
+            gstr4.Cash_IgstTotalBalance = CashItcBalanceJson?.cash_bal?.igst_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.igst_tot_bal) : null;
 
-            gstr4.Cash_SgstFee = CashItcBalanceJson?.cash_bal?.sgst?.fee != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.fee) : (double?)null;
-            gstr4.Cash_SgstInterest = CashItcBalanceJson?.cash_bal?.sgst?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.intr) : (double?)null;
-            gstr4.Cash_SgstOther = CashItcBalanceJson?.cash_bal?.sgst?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.oth) : (double?)null;
-            gstr4.Cash_SgstPenality = CashItcBalanceJson?.cash_bal?.sgst?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.pen) : (double?)null;
-            gstr4.Cash_SgstTax = CashItcBalanceJson?.cash_bal?.sgst?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.tx) : (double?)null;
-            gstr4.Cash_SgstTotalBalance = CashItcBalanceJson?.cash_bal?.sgst_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst_tot_bal) : (double?)null;
+            gstr4.Cash_SgstFee = CashItcBalanceJson?.cash_bal?.sgst?.fee != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.fee) : null;
+            gstr4.Cash_SgstInterest = CashItcBalanceJson?.cash_bal?.sgst?.intr != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.intr) : null;
+            gstr4.Cash_SgstOther = CashItcBalanceJson?.cash_bal?.sgst?.oth != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.oth) : null;
+            gstr4.Cash_SgstPenality = CashItcBalanceJson?.cash_bal?.sgst?.pen != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.pen) : null;
+            gstr4.Cash_SgstTax = CashItcBalanceJson?.cash_bal?.sgst?.tx != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst?.tx) : null;
+            gstr4.Cash_SgstTotalBalance = CashItcBalanceJson?.cash_bal?.sgst_tot_bal != null ? Convert.ToDouble(CashItcBalanceJson?.cash_bal?.sgst_tot_bal) : null;
             gstr4.GSTIN = CashItcBalanceJson?.gstin;
         }
 

@@ -138,7 +138,7 @@ namespace EvviTo.Core
                         oldHandler = currentHandler;
                         PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Combine(oldHandler, value);
                         currentHandler = System.Threading.Interlocked.CompareExchange(ref uid, newHandler, oldHandler);
-                    } while ((object)currentHandler != (object)oldHandler);
+                    } while (currentHandler != (object)oldHandler);
                 }
                 remove
                 {
@@ -151,7 +151,7 @@ namespace EvviTo.Core
                         // unchanged and the exchange just stores it again.
                         PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Remove(oldHandler, value);
                         currentHandler = System.Threading.Interlocked.CompareExchange(ref uid, newHandler, oldHandler);
-                    } while ((object)currentHandler != (object)oldHandler);
+                    } while (currentHandler != (object)oldHandler);
                 }
             }
 
@@ -1099,7 +1099,7 @@ namespace EvviTo.Core
                         // The exchange succeeds only when the field still equals oldHandler.
                         // Otherwise the returned value becomes the base for the next try.
                         currentHandler = System.Threading.Interlocked.CompareExchange(ref _PropertyChanged, newHandler, oldHandler);
-                    } while ((object)currentHandler != (object)oldHandler);
+                    } while (currentHandler != (object)oldHandler);
                 }
                 remove
                 {
@@ -1115,7 +1115,7 @@ namespace EvviTo.Core
                         // unknown handler therefore leaves the list as it was and raises no error.
                         PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Remove(oldHandler, value);
                         currentHandler = System.Threading.Interlocked.CompareExchange(ref _PropertyChanged, newHandler, oldHandler);
-                    } while ((object)currentHandler != (object)oldHandler);
+                    } while (currentHandler != (object)oldHandler);
                 }
             }
 

@@ -176,7 +176,7 @@ namespace EvviTo.Core
                         // original. Either way it returns what the field actually held, which
                         // drives the retry check below.
                         current = System.Threading.Interlocked.CompareExchange(ref udv, combined, original);
-                    } while (!((Object)current == (Object)original));
+                    } while (!(current == (Object)original));
                 }
                 // This mirrors add. Removing a handler that was never added leaves the chain
                 // unchanged, and the swap still succeeds.
@@ -191,7 +191,7 @@ namespace EvviTo.Core
                         // twice stays subscribed once.
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(original, value);
                         current = System.Threading.Interlocked.CompareExchange(ref udv, reduced, original);
-                    } while (!((Object)current == (Object)original));
+                    } while (!(current == (Object)original));
                 }
             }
 
@@ -550,7 +550,7 @@ namespace EvviTo.Core
                         // compares invocation lists by value, and that could wrongly treat a chain
                         // replaced by another thread as unchanged.
                         current = System.Threading.Interlocked.CompareExchange(ref propertyChanged, combined, original);
-                    } while (!((Object)current == (Object)original));
+                    } while (!(current == (Object)original));
                 }
                 remove
                 {
@@ -561,7 +561,7 @@ namespace EvviTo.Core
                         original = current;
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(original, value);
                         current = System.Threading.Interlocked.CompareExchange(ref propertyChanged, reduced, original);
-                    } while (!((Object)current == (Object)original));
+                    } while (!(current == (Object)original));
                 }
             }
 

@@ -20,7 +20,7 @@ namespace EvviTo.Core
             get { return this._cpItcReversalCdnrRejectedSummary; }
             set
             {
-                if (object.Equals((object)this._cpItcReversalCdnrRejectedSummary, (object)value))
+                if (object.Equals(_cpItcReversalCdnrRejectedSummary, value))
                     return;
                 this._cpItcReversalCdnrRejectedSummary = value;
                 this.OnPropertyChanged(nameof(CpItcReversalCdnrRejectedSummary));
@@ -32,7 +32,7 @@ namespace EvviTo.Core
             get { return this._cpItcReversalCdnraRejectedSummary; }
             set
             {
-                if (object.Equals((object)this._cpItcReversalCdnraRejectedSummary, (object)value))
+                if (object.Equals(_cpItcReversalCdnraRejectedSummary, value))
                     return;
                 this._cpItcReversalCdnraRejectedSummary = value;
                 this.OnPropertyChanged(nameof(CpItcReversalCdnraRejectedSummary));
@@ -49,7 +49,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalB2b; }
             set
             {
-                if (object.Equals((object)this._docItcReversalB2b, (object)value))
+                if (object.Equals(_docItcReversalB2b, value))
                     return;
                 this._docItcReversalB2b = value;
                 this.OnPropertyChanged("DocItcReversalB2b");
@@ -61,7 +61,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalB2ba; }
             set
             {
-                if (object.Equals((object)this._docItcReversalB2ba, (object)value))
+                if (object.Equals(_docItcReversalB2ba, value))
                     return;
                 this._docItcReversalB2ba = value;
                 this.OnPropertyChanged("DocItcReversalB2ba");
@@ -73,7 +73,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalCdnr; }
             set
             {
-                if (object.Equals((object)this._docItcReversalCdnr, (object)value))
+                if (object.Equals(_docItcReversalCdnr, value))
                     return;
                 this._docItcReversalCdnr = value;
                 this.OnPropertyChanged("DocItcReversalCdnr");
@@ -85,7 +85,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalCdnra; }
             set
             {
-                if (object.Equals((object)this._docItcReversalCdnra, (object)value))
+                if (object.Equals(_docItcReversalCdnra, value))
                     return;
                 this._docItcReversalCdnra = value;
                 this.OnPropertyChanged("DocItcReversalCdnra");
@@ -97,7 +97,7 @@ namespace EvviTo.Core
             get { return this._docB2bRejected; }
             set
             {
-                if (object.Equals((object)this._docB2bRejected, (object)value))
+                if (object.Equals(_docB2bRejected, value))
                     return;
                 this._docB2bRejected = value;
                 this.OnPropertyChanged("DocB2bRejected");
@@ -109,7 +109,7 @@ namespace EvviTo.Core
             get { return this._docB2baRejected; }
             set
             {
-                if (object.Equals((object)this._docB2baRejected, (object)value))
+                if (object.Equals(_docB2baRejected, value))
                     return;
                 this._docB2baRejected = value;
                 this.OnPropertyChanged("DocB2baRejected");
@@ -121,7 +121,7 @@ namespace EvviTo.Core
             get { return this._docCdnrRejected; }
             set
             {
-                if (object.Equals((object)this._docCdnrRejected, (object)value))
+                if (object.Equals(_docCdnrRejected, value))
                     return;
                 this._docCdnrRejected = value;
                 this.OnPropertyChanged("DocCdnrRejected");
@@ -133,7 +133,7 @@ namespace EvviTo.Core
             get { return this._docCdnraRejected; }
             set
             {
-                if (object.Equals((object)this._docCdnraRejected, (object)value))
+                if (object.Equals(_docCdnraRejected, value))
                     return;
                 this._docCdnraRejected = value;
                 this.OnPropertyChanged("DocCdnraRejected");
@@ -145,7 +145,7 @@ namespace EvviTo.Core
             get { return this._docIsdRejected; }
             set
             {
-                if (object.Equals((object)this._docIsdRejected, (object)value))
+                if (object.Equals(_docIsdRejected, value))
                     return;
                 this._docIsdRejected = value;
                 this.OnPropertyChanged("DocIsdRejected");
@@ -157,7 +157,7 @@ namespace EvviTo.Core
             get { return this._docIsdaRejected; }
             set
             {
-                if (object.Equals((object)this._docIsdaRejected, (object)value))
+                if (object.Equals(_docIsdaRejected, value))
                     return;
                 this._docIsdaRejected = value;
                 this.OnPropertyChanged("DocIsdaRejected");
@@ -169,7 +169,7 @@ namespace EvviTo.Core
             get { return this._docImpgRejected; }
             set
             {
-                if (object.Equals((object)this._docImpgRejected, (object)value))
+                if (object.Equals(_docImpgRejected, value))
                     return;
                 this._docImpgRejected = value;
                 this.OnPropertyChanged("DocImpgRejected");
@@ -181,7 +181,7 @@ namespace EvviTo.Core
             get { return this._docImpgSezRejected; }
             set
             {
-                if (object.Equals((object)this._docImpgSezRejected, (object)value))
+                if (object.Equals(_docImpgSezRejected, value))
                     return;
                 this._docImpgSezRejected = value;
                 this.OnPropertyChanged("DocImpgSezRejected");
@@ -193,7 +193,7 @@ namespace EvviTo.Core
             get { return this._docEcomRejected; }
             set
             {
-                if (object.Equals((object)this._docEcomRejected, (object)value))
+                if (object.Equals(_docEcomRejected, value))
                     return;
                 this._docEcomRejected = value;
                 this.OnPropertyChanged("DocEcomRejected");
@@ -205,7 +205,7 @@ namespace EvviTo.Core
             get { return this._docEcomaRejected; }
             set
             {
-                if (object.Equals((object)this._docEcomaRejected, (object)value))
+                if (object.Equals(_docEcomaRejected, value))
                     return;
                 this._docEcomaRejected = value;
                 this.OnPropertyChanged("DocEcomaRejected");
@@ -217,7 +217,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalB2bRejected; }
             set
             {
-                if (object.Equals((object)this._docItcReversalB2bRejected, (object)value))
+                if (object.Equals(_docItcReversalB2bRejected, value))
                     return;
                 this._docItcReversalB2bRejected = value;
                 this.OnPropertyChanged("DocItcReversalB2bRejected");
@@ -229,7 +229,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalB2baRejected; }
             set
             {
-                if (object.Equals((object)this._docItcReversalB2baRejected, (object)value))
+                if (object.Equals(_docItcReversalB2baRejected, value))
                     return;
                 this._docItcReversalB2baRejected = value;
                 this.OnPropertyChanged("DocItcReversalB2baRejected");
@@ -241,7 +241,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalCdnrRejected; }
             set
             {
-                if (object.Equals((object)this._docItcReversalCdnrRejected, (object)value))
+                if (object.Equals(_docItcReversalCdnrRejected, value))
                     return;
                 this._docItcReversalCdnrRejected = value;
                 this.OnPropertyChanged("DocItcReversalCdnrRejected");
@@ -253,7 +253,7 @@ namespace EvviTo.Core
             get { return this._docItcReversalCdnraRejected; }
             set
             {
-                if (object.Equals((object)this._docItcReversalCdnraRejected, (object)value))
+                if (object.Equals(_docItcReversalCdnraRejected, value))
                     return;
                 this._docItcReversalCdnraRejected = value;
                 this.OnPropertyChanged("DocItcReversalCdnraRejected");
@@ -288,7 +288,7 @@ namespace EvviTo.Core
             PropertyChangedEventHandler propertyChanged = this._propertyChanged;
             if (propertyChanged == null)
                 return;
-            propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>
@@ -471,7 +471,7 @@ namespace EvviTo.Core
                 PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
                 if (propertyChanged == null)
                     return;
-                propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+                propertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -634,7 +634,7 @@ namespace EvviTo.Core
                 PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
                 if (propertyChanged == null)
                     return;
-                propertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+                propertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 

@@ -77,7 +77,7 @@ namespace EvviTo.Core
                 // between the null check and the call cannot leave a null delegate to invoke.
                 PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
-                    handler((object)this, new PropertyChangedEventArgs(propertyName));
+                    handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
@@ -786,7 +786,7 @@ namespace EvviTo.Core
                 // Handlers run synchronously on the thread that called the setter, after the field
                 // has been updated.
                 if (this.PropertyChanged != null)
-                    this.PropertyChanged((object)this, new PropertyChangedEventArgs(propertyName));
+                    this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
     }

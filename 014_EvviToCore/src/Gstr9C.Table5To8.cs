@@ -263,7 +263,7 @@ namespace EvviTo.Core
 						// concurrent change.
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Combine(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 				remove
 				{
@@ -277,7 +277,7 @@ namespace EvviTo.Core
 						// having no subscribers.
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Remove(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 			}
 
@@ -381,7 +381,7 @@ namespace EvviTo.Core
 						obj = tmp;
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Combine(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 				remove
 				{
@@ -392,7 +392,7 @@ namespace EvviTo.Core
 						obj = tmp;
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Remove(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 			}
 
@@ -613,7 +613,7 @@ namespace EvviTo.Core
 						obj = tmp;
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Combine(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 				remove
 				{
@@ -624,7 +624,7 @@ namespace EvviTo.Core
 						obj = tmp;
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Remove(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 			}
 
@@ -717,7 +717,7 @@ namespace EvviTo.Core
 						obj = tmp;
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Combine(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 				remove
 				{
@@ -728,7 +728,7 @@ namespace EvviTo.Core
 						obj = tmp;
 						var tmp2 = (PropertyChangedEventHandler)Delegate.Remove(obj, value);
 						tmp = System.Threading.Interlocked.CompareExchange(ref PropertyChangedEvent, tmp2, obj);
-					} while ((object)tmp != (object)obj);
+					} while (tmp != (object)obj);
 				}
 			}
 

@@ -36,12 +36,12 @@ namespace EvviTo.Core
                         // A missing amount becomes 0 rather than null, so a zero in the record
                         // cannot be told apart from an amount the source left out. The same
                         // applies to every amount field below.
-                        ic.CGSTAmt = (double?)(InvJson?.camt ?? 0);
+                        ic.CGSTAmt = InvJson?.camt ?? 0;
                         ic.CheckSum = InvJson?.hash ?? "";
                         ic.ErrorCode = InvJson?.error_cd ?? "";
                         ic.ErrorMessage = InvJson?.error_msg ?? "";                        
-                        ic.IGSTAmt = (double?)(InvJson?.iamt ?? 0);
-                        ic.InvCessAmt = (double?)(InvJson?.cess ?? 0);
+                        ic.IGSTAmt = InvJson?.iamt ?? 0;
+                        ic.InvCessAmt = InvJson?.cess ?? 0;
                         // The date is copied as given, with no default. A missing date stays null,
                         // unlike the string fields, which fall back to "".
                         var dnote = InvJson.nt_dt;
@@ -49,7 +49,7 @@ namespace EvviTo.Core
                         ic.NoteNum = InvJson?.nt_num ?? "";
                         ic.InvoiceSourceType = InvJson?.srcform ?? "";
                         ic.InvoiceType = InvJson?.inv_typ ?? "";
-                        ic.InvoiceValue = (double?)(InvJson?.val ?? 0);
+                        ic.InvoiceValue = InvJson?.val ?? 0;
                         ic.InvReturnPeriod = InvJson?.rtnprd ?? "";
                         ic.IsPendingActionBlocked = InvJson?.ispendactblocked ?? "";
                         ic.POS = InvJson?.pos ?? "";
@@ -63,16 +63,16 @@ namespace EvviTo.Core
                         }
                         // This is overwritten by the remarks below; missing remarks end up as "".
                         ic.ReasonOrRemark = "";
-                        ic.SGSTAmt = (double?)(InvJson?.samt ?? 0);
+                        ic.SGSTAmt = InvJson?.samt ?? 0;
                         ic.STIN = InvJson?.stin ?? "";
                         ic.SupplierFilingStatus = InvJson?.srcfilstatus ?? "";
-                        ic.TaxableValue = (double?)(InvJson?.txval ?? 0);
+                        ic.TaxableValue = InvJson?.txval ?? 0;
                         ic.ReasonOrRemark = InvJson?.remarks ?? "";
                         ic.ItcRedRequired = InvJson?.itcRedReq ?? "";
-                        ic.DeclaredIgstAmt = (double?)(InvJson?.declIgst ?? 0);
-                        ic.DeclaredCgstAmt = (double?)(InvJson?.declCgst ?? 0);
-                        ic.DeclaredSgstAmt = (double?)(InvJson?.declSgst ?? 0);
-                        ic.DeclaredCessAmt = (double?)(InvJson?.declCess ?? 0);
+                        ic.DeclaredIgstAmt = InvJson?.declIgst ?? 0;
+                        ic.DeclaredCgstAmt = InvJson?.declCgst ?? 0;
+                        ic.DeclaredSgstAmt = InvJson?.declSgst ?? 0;
+                        ic.DeclaredCessAmt = InvJson?.declCess ?? 0;
                         ic.IsItcRedReqBlocked = InvJson?.isItcRedReqBlocked ?? "";
                         ic.IsRemarksBlocked = InvJson?.isRemarksBlocked ?? "";
                         Ims.B2BCDNR.Add(ic);
@@ -108,12 +108,12 @@ namespace EvviTo.Core
                         // JSON content.
                         ic.NoteType = "C";
                         ic.ActionFlag = InvJson?.action ?? "";
-                        ic.CGSTAmt = (double?)(InvJson?.camt ?? 0);
+                        ic.CGSTAmt = InvJson?.camt ?? 0;
                         ic.CheckSum = InvJson?.hash ?? "";
                         ic.ErrorCode = InvJson?.error_cd ?? "";
                         ic.ErrorMessage = InvJson?.error_msg ?? "";
-                        ic.IGSTAmt = (double?)(InvJson?.iamt ?? 0);
-                        ic.InvCessAmt = (double?)(InvJson?.cess ?? 0);
+                        ic.IGSTAmt = InvJson?.iamt ?? 0;
+                        ic.InvCessAmt = InvJson?.cess ?? 0;
                         var dnote = InvJson.nt_dt;
                         ic.NoteDate = (DateTime?)(dnote);
                         // The original note date is kept next to the amended date, so both dates
@@ -124,7 +124,7 @@ namespace EvviTo.Core
                         ic.NoteNum = InvJson?.nt_num ?? "";
                         ic.InvoiceSourceType = InvJson?.srcform ?? "";
                         ic.InvoiceType = InvJson?.inv_typ ?? "";
-                        ic.InvoiceValue = (double?)(InvJson?.val ?? 0);
+                        ic.InvoiceValue = InvJson?.val ?? 0;
                         ic.InvReturnPeriod = InvJson?.rtnprd ?? "";
                         ic.IsPendingActionBlocked = InvJson?.ispendactblocked ?? "";
                         ic.POS = InvJson?.pos ?? "";
@@ -134,16 +134,16 @@ namespace EvviTo.Core
                             ic.PrevActionFlag = InvJson?.action ?? "";
                         }
                         ic.ReasonOrRemark = "";
-                        ic.SGSTAmt = (double?)(InvJson?.samt ?? 0);
+                        ic.SGSTAmt = InvJson?.samt ?? 0;
                         ic.STIN = InvJson?.stin ?? "";
                         ic.SupplierFilingStatus = InvJson?.srcfilstatus ?? "";
-                        ic.TaxableValue = (double?)(InvJson?.txval ?? 0);
+                        ic.TaxableValue = InvJson?.txval ?? 0;
                         ic.ReasonOrRemark = InvJson?.remarks ?? "";
                         ic.ItcRedRequired = InvJson?.itcRedReq ?? "";
-                        ic.DeclaredIgstAmt = (double?)(InvJson?.declIgst ?? 0);
-                        ic.DeclaredCgstAmt = (double?)(InvJson?.declCgst ?? 0);
-                        ic.DeclaredSgstAmt = (double?)(InvJson?.declSgst ?? 0);
-                        ic.DeclaredCessAmt = (double?)(InvJson?.declCess ?? 0);
+                        ic.DeclaredIgstAmt = InvJson?.declIgst ?? 0;
+                        ic.DeclaredCgstAmt = InvJson?.declCgst ?? 0;
+                        ic.DeclaredSgstAmt = InvJson?.declSgst ?? 0;
+                        ic.DeclaredCessAmt = InvJson?.declCess ?? 0;
                         ic.IsItcRedReqBlocked = InvJson?.isItcRedReqBlocked ?? "";
                         ic.IsRemarksBlocked = InvJson?.isRemarksBlocked ?? "";
                         Ims.B2BCDNRA.Add(ic);
@@ -176,17 +176,17 @@ namespace EvviTo.Core
                     {
                         IMSModel.EcomDetails ic = new IMSModel.EcomDetails();
                         ic.ActionFlag = InvJson?.action ?? "";
-                        ic.CGSTAmt = (double?)(InvJson?.camt ?? 0);
+                        ic.CGSTAmt = InvJson?.camt ?? 0;
                         ic.CheckSum = InvJson?.hash ?? "";
                         ic.ErrorCode = InvJson?.error_cd ?? "";
                         ic.ErrorMessage = InvJson?.error_msg ?? "";
-                        ic.IGSTAmt = (double?)(InvJson?.iamt ?? 0);
-                        ic.InvCessAmt = (double?)(InvJson?.cess ?? 0);
+                        ic.IGSTAmt = InvJson?.iamt ?? 0;
+                        ic.InvCessAmt = InvJson?.cess ?? 0;
                         var didate = InvJson.idt;
                         ic.InvoiceDate = (DateTime?)(didate);
                         ic.InvoiceNum = InvJson?.inum ?? "";
                         ic.InvoiceSourceType = InvJson?.srcform ?? "";
-                        ic.InvoiceValue = (double?)(InvJson?.val ?? 0);
+                        ic.InvoiceValue = InvJson?.val ?? 0;
                         ic.InvReturnPeriod = InvJson?.rtnprd ?? "";
                         ic.IsPendingActionBlocked = InvJson?.ispendactblocked ?? "";
                         ic.POS = InvJson?.pos ?? "";
@@ -196,10 +196,10 @@ namespace EvviTo.Core
                             ic.PrevActionFlag = InvJson?.action ?? "";
                         }
                         ic.ReasonOrRemark = "";
-                        ic.SGSTAmt = (double?)(InvJson?.samt ?? 0);
+                        ic.SGSTAmt = InvJson?.samt ?? 0;
                         ic.STIN = InvJson?.stin ?? "";
                         ic.SupplierFilingStatus = InvJson?.srcfilstatus ?? "";
-                        ic.TaxableValue = (double?)(InvJson?.txval ?? 0);
+                        ic.TaxableValue = InvJson?.txval ?? 0;
                         ic.ReasonOrRemark = InvJson?.remarks ?? "";
                         ic.IsRemarksBlocked = InvJson?.isRemarksBlocked ?? "";
                         invs.Add(ic);
@@ -234,12 +234,12 @@ namespace EvviTo.Core
                     {
                         IMSModel.EcomaDetails ic = new IMSModel.EcomaDetails();
                         ic.ActionFlag = InvJson?.action ?? "";
-                        ic.CGSTAmt = (double?)(InvJson?.camt ?? 0);
+                        ic.CGSTAmt = InvJson?.camt ?? 0;
                         ic.CheckSum = InvJson?.hash ?? "";
                         ic.ErrorCode = InvJson?.error_cd ?? "";
                         ic.ErrorMessage = InvJson?.error_msg ?? "";
-                        ic.IGSTAmt = (double?)(InvJson?.iamt ?? 0);
-                        ic.InvCessAmt = (double?)(InvJson?.cess ?? 0);
+                        ic.IGSTAmt = InvJson?.iamt ?? 0;
+                        ic.InvCessAmt = InvJson?.cess ?? 0;
                         var didate = InvJson.idt;
                         ic.InvoiceDate = (DateTime?)(didate);
                         // The original invoice number and date are kept alongside the amended
@@ -250,7 +250,7 @@ namespace EvviTo.Core
                         ic.InvoiceNum = InvJson?.inum ?? "";
                         ic.OrgInvoiceNum = InvJson?.oinum ?? "";
                         ic.InvoiceSourceType = InvJson?.srcform ?? "";
-                        ic.InvoiceValue = (double?)(InvJson?.val ?? 0);
+                        ic.InvoiceValue = InvJson?.val ?? 0;
                         ic.InvReturnPeriod = InvJson?.rtnprd ?? "";
                         ic.IsPendingActionBlocked = InvJson?.ispendactblocked ?? "";
                         ic.POS = InvJson?.pos ?? "";
@@ -260,16 +260,16 @@ namespace EvviTo.Core
                             ic.PrevActionFlag = InvJson?.action ?? "";
                         }
                         ic.ReasonOrRemark = "";
-                        ic.SGSTAmt = (double?)(InvJson?.samt ?? 0);
+                        ic.SGSTAmt = InvJson?.samt ?? 0;
                         ic.STIN = InvJson?.stin ?? "";
                         ic.SupplierFilingStatus = InvJson?.srcfilstatus ?? "";
-                        ic.TaxableValue = (double?)(InvJson?.txval ?? 0);
+                        ic.TaxableValue = InvJson?.txval ?? 0;
                         ic.ReasonOrRemark = InvJson?.remarks ?? "";
                         ic.ItcRedRequired = InvJson?.itcRedReq ?? "";
-                        ic.DeclaredIgstAmt = (double?)(InvJson?.declIgst ?? 0);
-                        ic.DeclaredCgstAmt = (double?)(InvJson?.declCgst ?? 0);
-                        ic.DeclaredSgstAmt = (double?)(InvJson?.declSgst ?? 0);
-                        ic.DeclaredCessAmt = (double?)(InvJson?.declCess ?? 0);
+                        ic.DeclaredIgstAmt = InvJson?.declIgst ?? 0;
+                        ic.DeclaredCgstAmt = InvJson?.declCgst ?? 0;
+                        ic.DeclaredSgstAmt = InvJson?.declSgst ?? 0;
+                        ic.DeclaredCessAmt = InvJson?.declCess ?? 0;
                         ic.IsItcRedReqBlocked = InvJson?.isItcRedReqBlocked ?? "";
                         ic.IsRemarksBlocked = InvJson?.isRemarksBlocked ?? "";
                         invs.Add(ic);

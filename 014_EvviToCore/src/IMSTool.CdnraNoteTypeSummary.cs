@@ -124,7 +124,7 @@ namespace EvviTo.Core
             // not deduplicate. Null NoteValues are skipped by Sum. Convert.ToInt64 turns a null
             // result into 0 and rounds a fraction to the nearest even whole number: 10.5 becomes
             // 10 and 11.5 becomes 12.
-            imsSupplierSummaryPanelModel.TotalInvoiceNoteVoucherValue = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalInvoiceNoteVoucherValue = Convert.ToInt64(Ims?.SupCDNRA?
                                                                                          .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                                          .Select(x => new
                                                                                          {
@@ -139,28 +139,28 @@ namespace EvviTo.Core
                                                                                          }).Distinct().Sum(t => t.NoteValue)).ToString();
             // Rounding to a whole number happens once, on the grand total, not on each row. For
             // example, 0.4 + 0.4 + 0.4 = 1.2 becomes 1, not 0.
-            imsSupplierSummaryPanelModel.TotalTaxableValue = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalTaxableValue = Convert.ToInt64(Ims?.SupCDNRA?
                                                                               .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                               .Sum((SupCDNRADetail t) => t.TaxableValue)).ToString();
             // A missing IGST amount counts as 0, so one null amount does not blank the total.
             // CGST, SGST and cess are handled the same way.
-            imsSupplierSummaryPanelModel.TotalIGST = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalIGST = Convert.ToInt64(Ims?.SupCDNRA?
                                                                       .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                       .Sum((SupCDNRADetail t) => t?.IGSTAmt ?? 0.0)).ToString();
-            imsSupplierSummaryPanelModel.TotalCGST = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalCGST = Convert.ToInt64(Ims?.SupCDNRA?
                                                                       .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                       .Sum((SupCDNRADetail t) => t?.CGSTAmt ?? 0.0)).ToString();
-            imsSupplierSummaryPanelModel.TotalSGST = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalSGST = Convert.ToInt64(Ims?.SupCDNRA?
                                                                       .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                       .Sum((SupCDNRADetail t) => t?.SGSTAmt ?? 0.0)).ToString();
-            imsSupplierSummaryPanelModel.TotalCess = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalCess = Convert.ToInt64(Ims?.SupCDNRA?
                                                                       .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                       .Sum((SupCDNRADetail t) => t?.InvCessAmt ?? 0.0)).ToString();
             // TotalTax is built per row from the same four amounts as the separate totals, with
             // each null taken as 0. For example, IGST 18, CGST null, SGST null and cess 1.5 give
             // 19.5 for that row. The total is rounded only after all rows are added, so it may
             // differ by one from the sum of the four rounded totals above.
-            imsSupplierSummaryPanelModel.TotalTax = Convert.ToInt64((object)Ims?.SupCDNRA?
+            imsSupplierSummaryPanelModel.TotalTax = Convert.ToInt64(Ims?.SupCDNRA?
                                                                      .Where(x => x.NoteType == NoteType && (x.CTIN != null || x.NoteNum != null || x.NoteValue.HasValue))
                                                                      .Sum(delegate (SupCDNRADetail t)
                                                                      {

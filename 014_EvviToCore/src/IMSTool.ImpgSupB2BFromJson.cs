@@ -387,7 +387,7 @@ namespace EvviTo.Core
                                     Flag = c?.flag ?? "",
                                     ImsAction = inv?.imsactn ?? "",
                                     InvoiceDate = (inv.idt != null && !string.IsNullOrEmpty(inv.idt) && inv.idt != "null") ?
-                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : null,
 
                                     InvoiceNum = inv?.inum ?? "",
                                     InvoiceSourceType = inv?.srctyp ?? "",
@@ -400,7 +400,7 @@ namespace EvviTo.Core
                                     Checksum = inv?.chksum ?? "",
                                     IRN = inv?.irn ?? "",
                                     IRNDate = (inv.irngendate != null && !string.IsNullOrEmpty(inv.irngendate) && inv.irngendate != "null") ?
-                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : null,
                                     OriginalPeriod = inv?.opd ?? "",
                                     CounterPartyFlag = inv?.cflag ?? "",
                                     ETIN = inv?.etin ?? "",
@@ -425,7 +425,7 @@ namespace EvviTo.Core
                                     Flag = c?.flag ?? "",
                                     ImsAction = inv?.imsactn ?? "",
                                     InvoiceDate = (inv.idt != null && !string.IsNullOrEmpty(inv.idt) && inv.idt != "null") ?
-                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : null,
                                     InvoiceNum = inv?.inum ?? "",
                                     InvoiceSourceType = inv?.srctyp ?? "",
                                     InvoiceType = inv?.inv_typ ?? "",
@@ -437,7 +437,7 @@ namespace EvviTo.Core
                                     Checksum = inv?.chksum ?? "",
                                     IRN = inv?.irn ?? "",
                                     IRNDate = (inv.irngendate != null && !string.IsNullOrEmpty(inv.irngendate) && inv.irngendate != "null") ?
-                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : null,
                                     OriginalPeriod = inv?.opd ?? "",
                                     CounterPartyFlag = inv?.cflag ?? "",
                                     ETIN = inv?.etin ?? "",
@@ -502,7 +502,7 @@ namespace EvviTo.Core
                                     Flag = c?.flag ?? "",
                                     ImsAction = inv?.imsactn ?? "",
                                     InvoiceDate = (inv.idt != null && !string.IsNullOrEmpty(inv.idt) && inv.idt != "null") ?
-                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : null,
 
                                     InvoiceNum = inv?.inum ?? "",
                                     InvoiceSourceType = inv?.srctyp ?? "",
@@ -515,7 +515,7 @@ namespace EvviTo.Core
                                     Checksum = inv?.chksum ?? "",
                                     IRN = inv?.irn ?? "",
                                     IRNDate = (inv.irngendate != null && !string.IsNullOrEmpty(inv.irngendate) && inv.irngendate != "null") ?
-                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : null,
                                     OriginalPeriod = inv?.opd ?? "",
                                     CounterPartyFlag = inv?.cflag ?? "",
                                     ETIN = inv?.etin ?? "",
@@ -538,7 +538,7 @@ namespace EvviTo.Core
                                     Flag = c?.flag ?? "",
                                     ImsAction = inv?.imsactn ?? "",
                                     InvoiceDate = (inv.idt != null && !string.IsNullOrEmpty(inv.idt) && inv.idt != "null") ?
-                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.idt, "dd-MM-yyyy", ci) : null,
                                     InvoiceNum = inv?.inum ?? "",
                                     InvoiceSourceType = inv?.srctyp ?? "",
                                     InvoiceType = inv?.inv_typ ?? "",
@@ -550,7 +550,7 @@ namespace EvviTo.Core
                                     Checksum = inv?.chksum ?? "",
                                     IRN = inv?.irn ?? "",
                                     IRNDate = (inv.irngendate != null && !string.IsNullOrEmpty(inv.irngendate) && inv.irngendate != "null") ?
-                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : (System.DateTime?)null,
+                                System.DateTime.ParseExact(inv.irngendate, "dd-MM-yyyy", ci) : null,
                                     OriginalPeriod = inv?.opd ?? "",
                                     CounterPartyFlag = inv?.cflag ?? "",
                                     ETIN = inv?.etin ?? "",
