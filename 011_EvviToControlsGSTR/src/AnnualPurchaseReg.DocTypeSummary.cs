@@ -47,13 +47,13 @@ namespace EvviTo.Controls.GSTR
 
         #region Api/Json/Excel Functions
 
-        #region GetAnxPrcsData_Click
+        #region BuildDocTypeSummary
         /// <summary>
         /// Builds the register summary as one row per document type, "I", "C" or "D"; each row
         /// holds a record count, the taxable value and each tax head summed over that type and
         /// rounded to two places.
         /// </summary>
-        public async Task AvgGetAnxPrcsData()
+        public async Task BuildDocTypeSummary()
         {
             try
             {
