@@ -48,7 +48,7 @@ namespace EvviTo.Controls.GSTR
         /// <summary>
         /// Raised only by the first, seventh and thirteenth text boxes in the panel.
         /// </summary>
-        public event EventHandler GetObneVioPayable;
+        public event EventHandler GetNetPayable;
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
         }
@@ -66,7 +66,7 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         private void CalculateObneVioPayable(object sender, TextChangedEventArgs e)
         {
-            GetObneVioPayable?.Invoke(null, null);
+            GetNetPayable?.Invoke(null, null);
         }
     }
 

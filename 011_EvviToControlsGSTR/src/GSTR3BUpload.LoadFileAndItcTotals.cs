@@ -153,7 +153,7 @@ namespace EvviTo.Controls.GSTR
                 if (this.Month != "00")
                 {
                     btnAutoSetOffWithAPI_Click(null, null);
-                    GetObneVioPayable(null, null);
+                    CalculateNetPayable(null, null);
                     GetBalancePayable();
                     await LoadBreakupSummary();
                 }

@@ -224,7 +224,7 @@ namespace EvviTo.Controls.GSTR
             GetBalancePayable();
         }
 
-        private void GetObneVioPayable(object sender, EventArgs e)
+        private void CalculateNetPayable(object sender, EventArgs e)
         {
             if (Month == "00")
             {
