@@ -25,17 +25,17 @@ namespace EvviTo.Controls.GSTR
         {
             try
             {
-                SfDataGrid AdvanceAdjustments = (SfDataGrid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
-                dynamic ASList = AdvanceAdjustments.ItemsSource;
+                SfDataGrid sfGrid = (SfDataGrid)((ContextMenu)((MenuItem)sender).Parent).PlacementTarget;
+                dynamic ASList = sfGrid.ItemsSource;
                 List<dynamic> deletedItems = new List<dynamic>();
                 if (System.Windows.MessageBox.Show("Do you want to Delete Selected Rows?", "GalreRen GST - Delete Row", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    if (AdvanceAdjustments.SelectionUnit == GridSelectionUnit.Cell)
+                    if (sfGrid.SelectionUnit == GridSelectionUnit.Cell)
                     {
                         // In cell mode several selected cells can share one row, so rows are
                         // collected per cell and then reduced with Distinct so each record is
                         // handled once.
-                        List<GridCellInfo> deletedRows = AdvanceAdjustments.GetSelectedCells().ToList();
+                        List<GridCellInfo> deletedRows = sfGrid.GetSelectedCells().ToList();
                         List<dynamic> selRows = new List<dynamic>();
                         foreach (var row in deletedRows)
                         {
@@ -68,9 +68,9 @@ namespace EvviTo.Controls.GSTR
 
                         // Selected items are copied first so that removing rows from the source
                         // does not alter the collection being walked.
-                        for (int i = 0; i < AdvanceAdjustments.SelectedItems.Count; i++)
+                        for (int i = 0; i < sfGrid.SelectedItems.Count; i++)
                         {
-                            var items = AdvanceAdjustments.SelectedItems[i];
+                            var items = sfGrid.SelectedItems[i];
                             deletedItems.Add(items);
                         }
                         foreach (var item in deletedItems)
