@@ -36,14 +36,14 @@ namespace EvviTo.Controls.GSTR
                     if (Datagrid.SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell)
                     {
                         var gridCell = Datagrid.GetSelectedCells();
-                        List<dynamic> test = new List<dynamic>();
+                        List<dynamic> selectedRows = new List<dynamic>();
                         foreach (var item in gridCell)
                         {
-                            test.Add(item.RowData);
+                            selectedRows.Add(item.RowData);
                         }
                         // Several selected cells in one row share the same RowData, so duplicates
                         // are dropped to mark and remove each row only once.
-                        foreach (var item in test.Distinct().ToList())
+                        foreach (var item in selectedRows.Distinct().ToList())
                         {
                             var obj = item;
                             // The runtime type name decides which row kinds are tracked entities
