@@ -10,7 +10,7 @@ namespace EvviTo.Core
         /// Returns CDN notes of the given counterparty that are not yet uploaded ("U"), preferring
         /// an exact match on every supplied field.
         /// </summary>
-        public static List<Gstr6.CDN> AddCDNnoteItem(Gstr6 tbl, string cdnCtin, string ctlUploadFlag, string ActionFlag, string Checksum, string NoteType, string NoteNum, DateTime? NoteDate, string Reason, DateTime? InvoiceDate, double? InvoiceValue, string PreGSTRegime, string InvoiceNum)
+        public static List<Gstr6.CDN> FindCDNnoteItem(Gstr6 tbl, string cdnCtin, string ctlUploadFlag, string ActionFlag, string Checksum, string NoteType, string NoteNum, DateTime? NoteDate, string Reason, DateTime? InvoiceDate, double? InvoiceValue, string PreGSTRegime, string InvoiceNum)
         {
             // The match is against the in-memory collection, so a null argument matches only a
             // null field and the "U" exclusion still applies when ctlUploadFlag is itself "U".
@@ -28,10 +28,10 @@ namespace EvviTo.Core
         }
 
         /// <summary>
-        /// Same exact-then-fallback lookup as AddCDNnoteItem, for amended notes; the CDNA field
+        /// Same exact-then-fallback lookup as FindCDNnoteItem, for amended notes; the CDNA field
         /// ctinOriginal is accepted but not compared.
         /// </summary>
-        public static List<Gstr6.CDNA> AddCDNAnoteItem(Gstr6 tbl, string cdnaCtin, string ctlUploadFlag, string ActionFlag, string Checksum, string NoteType, string ctinOriginal, string OriginalNoteNum, DateTime? OriginalNoteDate, string NoteNum, DateTime? NoteDate, string Reason, DateTime? InvoiceDate, double? InvoiceValue, string PreGSTRegime, string InvoiceNum)
+        public static List<Gstr6.CDNA> FindCDNAnoteItem(Gstr6 tbl, string cdnaCtin, string ctlUploadFlag, string ActionFlag, string Checksum, string NoteType, string ctinOriginal, string OriginalNoteNum, DateTime? OriginalNoteDate, string NoteNum, DateTime? NoteDate, string Reason, DateTime? InvoiceDate, double? InvoiceValue, string PreGSTRegime, string InvoiceNum)
         {
             var existCDNAx = tbl.CreditDebitAmedment.Where(delegate(Gstr6.CDNA x)
             {
@@ -50,7 +50,7 @@ namespace EvviTo.Core
         /// Lists distribution documents of one list type, leaving out uploaded entries; a null item
         /// throws on ToString.
         /// </summary>
-        public static List<Gstr6.ISD> AddISDAllTypegrid(Gstr6 tbl, string item)
+        public static List<Gstr6.ISD> FindISDAllTypegrid(Gstr6 tbl, string item)
         {
             List<Gstr6.ISD> existISDx = default(List<Gstr6.ISD>);
             existISDx = tbl.Isd.Where(x => x.ctlUploadFlag != "U" && x.DocumentListType == item.ToString()).ToList();
@@ -58,10 +58,10 @@ namespace EvviTo.Core
         }
 
         /// <summary>
-        /// Unlike AddISDAllTypegrid, this filter and the ones below do not skip entries flagged
+        /// Unlike FindISDAllTypegrid, this filter and the ones below do not skip entries flagged
         /// "U".
         /// </summary>
-        public static List<Gstr6.ISD> AddISDelg(Gstr6 tbl, string item, string TypeofUser, string GSTIN)
+        public static List<Gstr6.ISD> FindISDelg(Gstr6 tbl, string item, string TypeofUser, string GSTIN)
         {
             List<Gstr6.ISD> existISDx = default(List<Gstr6.ISD>);
             existISDx = tbl.Isd.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.GSTIN == GSTIN).ToList();
@@ -75,7 +75,7 @@ namespace EvviTo.Core
             return existISDx;
         }
 
-        public static List<Gstr6.ISDA> AddISDAAllTypegrid(Gstr6 tbl, string item)
+        public static List<Gstr6.ISDA> FindISDAAllTypegrid(Gstr6 tbl, string item)
         {
             var existISDAx = tbl.Isda.Where(x => x.ctlUploadFlag != "U" && x.DocumentListType == item.ToString()).ToList();
             return existISDAx;

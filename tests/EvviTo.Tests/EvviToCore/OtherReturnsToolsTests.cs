@@ -258,7 +258,7 @@ namespace EvviTo.Tests.EvviToCore
                 },
             };
 
-            var notes = GSTR6Tools.AddCDNnoteItem(gstr6, "33DDDDD0000D1Z5", "", null, null, "C", "N-9", null, null, null, null, null, null);
+            var notes = GSTR6Tools.FindCDNnoteItem(gstr6, "33DDDDD0000D1Z5", "", null, null, "C", "N-9", null, null, null, null, null, null);
 
             Assert.Equal("N-1", notes.Single().NoteNum);
         }
