@@ -91,7 +91,7 @@ namespace EvviTo.Core
             return existISDAx;
         }
 
-        public static List<Gstr6.ISDA> ISDAFreeMentations(Gstr6 tbl, string item, string TypeofUser, string StateCode, string ReceiverStateCode)
+        public static List<Gstr6.ISDA> FindISDAByStateCodes(Gstr6 tbl, string item, string TypeofUser, string StateCode, string ReceiverStateCode)
         {
             var existISDAx = tbl.Isda.Where(x => x.DocumentListType == item.ToString() && x.TypeofUser == TypeofUser && x.StateCode == StateCode && x.ReceiverStateCode == ReceiverStateCode).ToList();
             return existISDAx;
