@@ -28,7 +28,7 @@ namespace EvviTo
         /// reports problems through strError. The progress bar is busy for the whole run and is
         /// released after the catch, so it is cleared on failure as well.
         /// </summary>
-        public async Task ImportFromJson()
+        public async Task ImportSheetsByReflection_GSTR1A()
         {
             try
             {
@@ -190,7 +190,7 @@ namespace EvviTo
         /// This is the GSTR-2 version of the import loop. Unlike the others, it clears inProgress
         /// inside the try, so an exception leaves the progress bar marked as busy.
         /// </summary>
-        public async Task ImportFromJson_GSTR2()
+        public async Task ImportSheetsByReflection_GSTR2()
         {
             try
             {
@@ -293,7 +293,7 @@ namespace EvviTo
         /// ITC04 imports skip the taxpayer and month checks. Importer names are "ImpITC04" plus the
         /// sheet name with spaces removed.
         /// </summary>
-        public async Task ImportFromJson_ITC04()
+        public async Task ImportSheetsByReflection_ITC04()
         {
             try
             {
@@ -368,7 +368,7 @@ namespace EvviTo
         /// GSTR-7 imports skip the taxpayer and month checks. Importer names are "ImpGSTR7" plus
         /// the sheet name with spaces removed.
         /// </summary>
-        public async Task ImportFromJson_GSTR7()
+        public async Task ImportSheetsByReflection_GSTR7()
         {
             try
             {
