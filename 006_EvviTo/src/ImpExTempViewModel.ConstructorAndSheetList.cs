@@ -47,13 +47,13 @@ namespace EvviTo
         /// </summary>
         public string SelectedForm
         {
-            get { return ctd; }
+            get { return _selectedForm; }
             set
             {
-                if (System.String.Equals(ctd, value, System.StringComparison.Ordinal))
+                if (System.String.Equals(_selectedForm, value, System.StringComparison.Ordinal))
                 { return; }
 
-                ctd = value;
+                _selectedForm = value;
                 RaisePropertyChanged("SelectedForm");
             }
         }
@@ -63,13 +63,13 @@ namespace EvviTo
         /// </summary>
         public string SelectedFormFY
         {
-            get { return cte; }
+            get { return _selectedFormFY; }
             set
             {
-                if (System.String.Equals(cte, value, System.StringComparison.Ordinal))
+                if (System.String.Equals(_selectedFormFY, value, System.StringComparison.Ordinal))
                 { return; }
 
-                cte = value;
+                _selectedFormFY = value;
                 RaisePropertyChanged("SelectedFormFY");
             }
         }

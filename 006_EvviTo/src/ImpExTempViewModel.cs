@@ -35,9 +35,9 @@ namespace EvviTo
 
         private string _importFilePath;
 
-        private string ctd;
+        private string _selectedForm;
 
-        private string cte;
+        private string _selectedFormFY;
 
         private string _filingPeriod;
 
