@@ -31,7 +31,7 @@ namespace EvviTo
         private string _filingPeriod;
         private ProgressControlModel _prgBar;
         private bool _appendON;
-        private bool dbo;
+        private bool _checkGSTINWithFileName;
         private bool _otherVersionOfExcel;
         private ObservableCollection<SheetNameItem> _lstImportSheetItems;
         private bool blnB2BMonthError;
@@ -121,12 +121,12 @@ namespace EvviTo
 
         public bool CheckGSTINWithFileName
         {
-            get { return dbo; }
+            get { return _checkGSTINWithFileName; }
             set
             {
-                if (dbo == value)
+                if (_checkGSTINWithFileName == value)
                     return;
-                dbo = value;
+                _checkGSTINWithFileName = value;
                 RaisePropertyChanged("CheckGSTINWithFileName");
             }
         }
