@@ -11,39 +11,39 @@ namespace EvviTo.Core
     {
         public partial class ITCCashBalanceDetails : INotifyPropertyChanged
         {
-            private double? vdw;
-            private double? vdx;
-            private double? vdy;
-            private double? vdz;
-            private double? vea;
-            private double? veb;
-            private double? vec;
-            private double? ved;
-            private double? vee;
+            private double? _cash_IgstTax;
+            private double? _cash_IgstInterest;
+            private double? _cash_IgstPenality;
+            private double? _cash_IgstFee;
+            private double? _cash_IgstOther;
+            private double? _cash_CgstTax;
+            private double? _cash_CgstInterest;
+            private double? _cash_CgstPenality;
+            private double? _cash_CgstFee;
             [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
-            private double? vef;
-            private double? veg;
-            private double? veh;
-            private double? vei;
-            private double? vej;
-            private double? vek;
-            private double? vel;
-            private double? vem;
-            private double? ven;
-            private double? veo;
-            private double? vep;
-            private double? veq;
+            private double? _cash_CgstOther;
+            private double? _cash_SgstTax;
+            private double? _cash_SgstInterest;
+            private double? _cash_SgstPenality;
+            private double? _cash_SgstFee;
+            private double? _cash_SgstOther;
+            private double? _cash_CessTax;
+            private double? _cash_CessInterest;
+            private double? _cash_CessPenality;
+            private double? _cash_CessFee;
+            private double? _cash_CessOther;
+            private double? _itc_IgstBalance;
             private double? ver;
-            private double? ves;
-            private double? vet;
-            private double? veu;
-            private double? vev;
-            private double? vew;
-            private double? vex;
-            private double? vds;
-            private double? vdt;
-            private double? vdu;
-            private double? vdv;
+            private double? _itc_SgstBalance;
+            private double? _itc_CessBalance;
+            private double? _itc_ProvisionalIgstBalance;
+            private double? _itc_ProvisionalCgstBalance;
+            private double? _itc_ProvisionalSgstBalance;
+            private double? _itc_ProvisionalCessBalance;
+            private double? _cash_IgstTotalBalance;
+            private double? _cash_CgstTotalBalance;
+            private double? _cash_SgstTotalBalance;
+            private double? _cash_CessTotalBalance;
             /// <summary>
             /// The subscribe and unsubscribe accessors route every handler through the single
             /// delegate field that OnPropertyChanged invokes. Anything that raises change
@@ -74,15 +74,15 @@ namespace EvviTo.Core
             /// </summary>
             public double? Cash_IgstTotalBalance
             {
-                get { return this.vds; }
+                get { return this._cash_IgstTotalBalance; }
                 set
                 {
                     // The comparison uses lifted equality on double?. Two nulls are equal, and
                     // null against any number is unequal. NaN never equals itself, so assigning
                     // NaN raises the event on every set. Reassigning 5.0 over 5.0 raises nothing.
-                    if (vds == value)
+                    if (_cash_IgstTotalBalance == value)
                         return;
-                    this.vds = value;
+                    this._cash_IgstTotalBalance = value;
                     // The string must match the property name exactly. Bindings look properties up
                     // by this name, so renaming the property without changing the literal silently
                     // stops the view from refreshing.
@@ -94,36 +94,36 @@ namespace EvviTo.Core
             {
                 // Like every setter in this class, this one returns early on an unchanged value.
                 // Repeated loads of the same figures therefore cause no extra view refresh.
-                get { return this.vdt; }
+                get { return this._cash_CgstTotalBalance; }
                 set
                 {
-                    if (vdt == value)
+                    if (_cash_CgstTotalBalance == value)
                         return;
-                    this.vdt = value;
+                    this._cash_CgstTotalBalance = value;
                     OnPropertyChanged("Cash_CgstTotalBalance");
                 }
             }
 
             public double? Cash_SgstTotalBalance
             {
-                get { return this.vdu; }
+                get { return this._cash_SgstTotalBalance; }
                 set
                 {
-                    if (vdu == value)
+                    if (_cash_SgstTotalBalance == value)
                         return;
-                    this.vdu = value;
+                    this._cash_SgstTotalBalance = value;
                     OnPropertyChanged("Cash_SgstTotalBalance");
                 }
             }
 
             public double? Cash_CessTotalBalance
             {
-                get { return this.vdv; }
+                get { return this._cash_CessTotalBalance; }
                 set
                 {
-                    if (vdv == value)
+                    if (_cash_CessTotalBalance == value)
                         return;
-                    this.vdv = value;
+                    this._cash_CessTotalBalance = value;
                     OnPropertyChanged("Cash_CessTotalBalance");
                 }
             }
@@ -134,24 +134,24 @@ namespace EvviTo.Core
             /// </summary>
             public double? Cash_IgstTax
             {
-                get { return this.vdw; }
+                get { return this._cash_IgstTax; }
                 set
                 {
-                    if (vdw == value)
+                    if (_cash_IgstTax == value)
                         return;
-                    this.vdw = value;
+                    this._cash_IgstTax = value;
                     OnPropertyChanged("Cash_IgstTax");
                 }
             }
 
             public double? Cash_IgstInterest
             {
-                get { return this.vdx; }
+                get { return this._cash_IgstInterest; }
                 set
                 {
-                    if (vdx == value)
+                    if (_cash_IgstInterest == value)
                         return;
-                    this.vdx = value;
+                    this._cash_IgstInterest = value;
                     OnPropertyChanged("Cash_IgstInterest");
                 }
             }
@@ -162,216 +162,216 @@ namespace EvviTo.Core
             /// </summary>
             public double? Cash_IgstPenality
             {
-                get { return this.vdy; }
+                get { return this._cash_IgstPenality; }
                 set
                 {
-                    if (vdy == value)
+                    if (_cash_IgstPenality == value)
                         return;
-                    this.vdy = value;
+                    this._cash_IgstPenality = value;
                     OnPropertyChanged("Cash_IgstPenality");
                 }
             }
 
             public double? Cash_IgstFee
             {
-                get { return this.vdz; }
+                get { return this._cash_IgstFee; }
                 set
                 {
-                    if (vdz == value)
+                    if (_cash_IgstFee == value)
                         return;
-                    this.vdz = value;
+                    this._cash_IgstFee = value;
                     OnPropertyChanged("Cash_IgstFee");
                 }
             }
 
             public double? Cash_IgstOther
             {
-                get { return this.vea; }
+                get { return this._cash_IgstOther; }
                 set
                 {
-                    if (vea == value)
+                    if (_cash_IgstOther == value)
                         return;
-                    this.vea = value;
+                    this._cash_IgstOther = value;
                     OnPropertyChanged("Cash_IgstOther");
                 }
             }
 
             public double? Cash_CgstTax
             {
-                get { return this.veb; }
+                get { return this._cash_CgstTax; }
                 set
                 {
-                    if (veb == value)
+                    if (_cash_CgstTax == value)
                         return;
-                    this.veb = value;
+                    this._cash_CgstTax = value;
                     OnPropertyChanged("Cash_CgstTax");
                 }
             }
 
             public double? Cash_CgstInterest
             {
-                get { return this.vec; }
+                get { return this._cash_CgstInterest; }
                 set
                 {
-                    if (vec == value)
+                    if (_cash_CgstInterest == value)
                         return;
-                    this.vec = value;
+                    this._cash_CgstInterest = value;
                     OnPropertyChanged("Cash_CgstInterest");
                 }
             }
 
             public double? Cash_CgstPenality
             {
-                get { return this.ved; }
+                get { return this._cash_CgstPenality; }
                 set
                 {
-                    if (ved == value)
+                    if (_cash_CgstPenality == value)
                         return;
-                    this.ved = value;
+                    this._cash_CgstPenality = value;
                     OnPropertyChanged("Cash_CgstPenality");
                 }
             }
 
             public double? Cash_CgstFee
             {
-                get { return this.vee; }
+                get { return this._cash_CgstFee; }
                 set
                 {
-                    if (vee == value)
+                    if (_cash_CgstFee == value)
                         return;
-                    this.vee = value;
+                    this._cash_CgstFee = value;
                     OnPropertyChanged("Cash_CgstFee");
                 }
             }
 
             public double? Cash_CgstOther
             {
-                get { return this.vef; }
+                get { return this._cash_CgstOther; }
                 set
                 {
-                    if (vef == value)
+                    if (_cash_CgstOther == value)
                         return;
-                    this.vef = value;
+                    this._cash_CgstOther = value;
                     OnPropertyChanged("Cash_CgstOther");
                 }
             }
 
             public double? Cash_SgstTax
             {
-                get { return this.veg; }
+                get { return this._cash_SgstTax; }
                 set
                 {
-                    if (veg == value)
+                    if (_cash_SgstTax == value)
                         return;
-                    this.veg = value;
+                    this._cash_SgstTax = value;
                     OnPropertyChanged("Cash_SgstTax");
                 }
             }
 
             public double? Cash_SgstInterest
             {
-                get { return this.veh; }
+                get { return this._cash_SgstInterest; }
                 set
                 {
-                    if (veh == value)
+                    if (_cash_SgstInterest == value)
                         return;
-                    this.veh = value;
+                    this._cash_SgstInterest = value;
                     OnPropertyChanged("Cash_SgstInterest");
                 }
             }
 
             public double? Cash_SgstPenality
             {
-                get { return this.vei; }
+                get { return this._cash_SgstPenality; }
                 set
                 {
-                    if (vei == value)
+                    if (_cash_SgstPenality == value)
                         return;
-                    this.vei = value;
+                    this._cash_SgstPenality = value;
                     OnPropertyChanged("Cash_SgstPenality");
                 }
             }
 
             public double? Cash_SgstFee
             {
-                get { return this.vej; }
+                get { return this._cash_SgstFee; }
                 set
                 {
-                    if (vej == value)
+                    if (_cash_SgstFee == value)
                         return;
-                    this.vej = value;
+                    this._cash_SgstFee = value;
                     OnPropertyChanged("Cash_SgstFee");
                 }
             }
 
             public double? Cash_SgstOther
             {
-                get { return this.vek; }
+                get { return this._cash_SgstOther; }
                 set
                 {
-                    if (vek == value)
+                    if (_cash_SgstOther == value)
                         return;
-                    this.vek = value;
+                    this._cash_SgstOther = value;
                     OnPropertyChanged("Cash_SgstOther");
                 }
             }
 
             public double? Cash_CessTax
             {
-                get { return this.vel; }
+                get { return this._cash_CessTax; }
                 set
                 {
-                    if (vel == value)
+                    if (_cash_CessTax == value)
                         return;
-                    this.vel = value;
+                    this._cash_CessTax = value;
                     OnPropertyChanged("Cash_CessTax");
                 }
             }
 
             public double? Cash_CessInterest
             {
-                get { return this.vem; }
+                get { return this._cash_CessInterest; }
                 set
                 {
-                    if (vem == value)
+                    if (_cash_CessInterest == value)
                         return;
-                    this.vem = value;
+                    this._cash_CessInterest = value;
                     OnPropertyChanged("Cash_CessInterest");
                 }
             }
 
             public double? Cash_CessPenality
             {
-                get { return this.ven; }
+                get { return this._cash_CessPenality; }
                 set
                 {
-                    if (ven == value)
+                    if (_cash_CessPenality == value)
                         return;
-                    this.ven = value;
+                    this._cash_CessPenality = value;
                     OnPropertyChanged("Cash_CessPenality");
                 }
             }
 
             public double? Cash_CessFee
             {
-                get { return this.veo; }
+                get { return this._cash_CessFee; }
                 set
                 {
-                    if (veo == value)
+                    if (_cash_CessFee == value)
                         return;
-                    this.veo = value;
+                    this._cash_CessFee = value;
                     OnPropertyChanged("Cash_CessFee");
                 }
             }
 
             public double? Cash_CessOther
             {
-                get { return this.vep; }
+                get { return this._cash_CessOther; }
                 set
                 {
-                    if (vep == value)
+                    if (_cash_CessOther == value)
                         return;
-                    this.vep = value;
+                    this._cash_CessOther = value;
                     OnPropertyChanged("Cash_CessOther");
                 }
             }
@@ -382,12 +382,12 @@ namespace EvviTo.Core
             /// </summary>
             public double? Itc_IgstBalance
             {
-                get { return this.veq; }
+                get { return this._itc_IgstBalance; }
                 set
                 {
-                    if (veq == value)
+                    if (_itc_IgstBalance == value)
                         return;
-                    this.veq = value;
+                    this._itc_IgstBalance = value;
                     OnPropertyChanged("Itc_IgstBalance");
                 }
             }
@@ -406,24 +406,24 @@ namespace EvviTo.Core
 
             public double? Itc_SgstBalance
             {
-                get { return this.ves; }
+                get { return this._itc_SgstBalance; }
                 set
                 {
-                    if (ves == value)
+                    if (_itc_SgstBalance == value)
                         return;
-                    this.ves = value;
+                    this._itc_SgstBalance = value;
                     OnPropertyChanged("Itc_SgstBalance");
                 }
             }
 
             public double? Itc_CessBalance
             {
-                get { return this.vet; }
+                get { return this._itc_CessBalance; }
                 set
                 {
-                    if (vet == value)
+                    if (_itc_CessBalance == value)
                         return;
-                    this.vet = value;
+                    this._itc_CessBalance = value;
                     OnPropertyChanged("Itc_CessBalance");
                 }
             }
@@ -434,12 +434,12 @@ namespace EvviTo.Core
             /// </summary>
             public double? Itc_ProvisionalIgstBalance
             {
-                get { return this.veu; }
+                get { return this._itc_ProvisionalIgstBalance; }
                 set
                 {
-                    if (veu == value)
+                    if (_itc_ProvisionalIgstBalance == value)
                         return;
-                    this.veu = value;
+                    this._itc_ProvisionalIgstBalance = value;
                     OnPropertyChanged("Itc_ProvisionalIgstBalance");
                 }
             }
@@ -447,12 +447,12 @@ namespace EvviTo.Core
 
             public double? Itc_ProvisionalCgstBalance
             {
-                get { return this.vev; }
+                get { return this._itc_ProvisionalCgstBalance; }
                 set
                 {
-                    if (vev == value)
+                    if (_itc_ProvisionalCgstBalance == value)
                         return;
-                    this.vev = value;
+                    this._itc_ProvisionalCgstBalance = value;
                     OnPropertyChanged("Itc_ProvisionalCgstBalance");
                 }
             }
@@ -460,12 +460,12 @@ namespace EvviTo.Core
 
             public double? Itc_ProvisionalSgstBalance
             {
-                get { return this.vew; }
+                get { return this._itc_ProvisionalSgstBalance; }
                 set
                 {
-                    if (vew == value)
+                    if (_itc_ProvisionalSgstBalance == value)
                         return;
-                    this.vew = value;
+                    this._itc_ProvisionalSgstBalance = value;
                     OnPropertyChanged("Itc_ProvisionalSgstBalance");
                 }
             }
@@ -473,12 +473,12 @@ namespace EvviTo.Core
 
             public double? Itc_ProvisionalCessBalance
             {
-                get { return this.vex; }
+                get { return this._itc_ProvisionalCessBalance; }
                 set
                 {
-                    if (vex == value)
+                    if (_itc_ProvisionalCessBalance == value)
                         return;
-                    this.vex = value;
+                    this._itc_ProvisionalCessBalance = value;
                     OnPropertyChanged("Itc_ProvisionalCessBalance");
                 }
             }
