@@ -18,18 +18,18 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? CgstAdjNegativeLiabilityOfPrevPeriod
             {
-                get { return vbp; }
+                get { return _cgstAdjNegativeLiabilityOfPrevPeriod; }
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and a null and a number as
                     // different, so clearing an already empty value raises no event. Assigning 0
                     // to a null field does raise one. Double equality applies, so 0.0 and -0.0
                     // count as the same, and NaN counts as equal to NaN here.
-                    if (Nullable.Equals(vbp, value))
+                    if (Nullable.Equals(_cgstAdjNegativeLiabilityOfPrevPeriod, value))
                     {
                         return;
                     }
-                    vbp = value;
+                    _cgstAdjNegativeLiabilityOfPrevPeriod = value;
                     // The name passed here must match the property name exactly. Bindings and
                     // listeners that filter on PropertyChangedEventArgs.PropertyName will miss a
                     // misspelt string without any error. The same rule holds for every setter
@@ -124,14 +124,14 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SgstAdjNegativeLiabilityOfPrevPeriod
             {
-                get { return vbv; }
+                get { return _sgstAdjNegativeLiabilityOfPrevPeriod; }
                 set
                 {
-                    if (Nullable.Equals(vbv, value))
+                    if (Nullable.Equals(_sgstAdjNegativeLiabilityOfPrevPeriod, value))
                     {
                         return;
                     }
-                    vbv = value;
+                    _sgstAdjNegativeLiabilityOfPrevPeriod = value;
                     OnPropertyChanged("SgstAdjNegativeLiabilityOfPrevPeriod");
                 }
             }

@@ -309,13 +309,13 @@ namespace EvviTo.Core
             private double? igstUtilizeItcCgst;
             private double? igstUtilizeItcSgst;
             private double? cgstPayable;
-            private double? vbp;
+            private double? _cgstAdjNegativeLiabilityOfPrevPeriod;
             private double? _cgstNetPayable;
             private double? _cgstUtilizeCashCgst;
             private double? _cgstUtilizeItcIgst;
             private double? _cgstUtilizeItcCgst;
             private double? _sgstPayable;
-            private double? vbv;
+            private double? _sgstAdjNegativeLiabilityOfPrevPeriod;
             private double? _sgstNetPayable;
             private double? _sgstUtilizeCashSgst;
             private double? _sgstUtilizeItcIgst;
