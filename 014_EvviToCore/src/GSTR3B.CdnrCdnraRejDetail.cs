@@ -28,7 +28,7 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxq;
+                    return this._tradeName;
                 }
 
                 set
@@ -36,10 +36,10 @@ namespace EvviTo.Core
                     // The ordinal comparison is case-sensitive, so changing only the letter case
                     // still counts as a change and raises PropertyChanged; null and empty are also
                     // treated as different.
-                    if (String.Equals(this.uxq, value, StringComparison.Ordinal))
+                    if (String.Equals(this._tradeName, value, StringComparison.Ordinal))
                         return;
 
-                    this.uxq = value;
+                    this._tradeName = value;
 
                     this.OnPropertyChanged("TradeName");
                 }
@@ -49,15 +49,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxr;
+                    return this._invoiceType;
                 }
 
                 set
                 {
-                    if (String.Equals(this.uxr, value, StringComparison.Ordinal))
+                    if (String.Equals(this._invoiceType, value, StringComparison.Ordinal))
                         return;
 
-                    this.uxr = value;
+                    this._invoiceType = value;
 
                     this.OnPropertyChanged("InvoiceType");
                 }
@@ -72,17 +72,17 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxs;
+                    return this._invoiceValue;
                 }
 
                 set
                 {
                     // Nullable.Equals treats two nulls as equal and null as different from 0, so
                     // clearing a value to null from 0 does raise a notification.
-                    if (Nullable.Equals(this.uxs, value))
+                    if (Nullable.Equals(this._invoiceValue, value))
                         return;
 
-                    this.uxs = value;
+                    this._invoiceValue = value;
 
                     this.OnPropertyChanged("InvoiceValue");
                 }
@@ -93,15 +93,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxt;
+                    return this._taxableValue;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uxt, value))
+                    if (Nullable.Equals(this._taxableValue, value))
                         return;
 
-                    this.uxt = value;
+                    this._taxableValue = value;
 
                     this.OnPropertyChanged("TaxableValue");
                 }
@@ -112,15 +112,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxu;
+                    return this._igst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uxu, value))
+                    if (Nullable.Equals(this._igst, value))
                         return;
 
-                    this.uxu = value;
+                    this._igst = value;
 
                     this.OnPropertyChanged("Igst");
                 }
@@ -131,15 +131,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxv;
+                    return this._cgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uxv, value))
+                    if (Nullable.Equals(this._cgst, value))
                         return;
 
-                    this.uxv = value;
+                    this._cgst = value;
 
                     this.OnPropertyChanged("Cgst");
                 }
@@ -150,15 +150,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxw;
+                    return this._sgst;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uxw, value))
+                    if (Nullable.Equals(this._sgst, value))
                         return;
 
-                    this.uxw = value;
+                    this._sgst = value;
 
                     this.OnPropertyChanged("Sgst");
                 }
@@ -169,15 +169,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxx;
+                    return this._cess;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uxx, value))
+                    if (Nullable.Equals(this._cess, value))
                         return;
 
-                    this.uxx = value;
+                    this._cess = value;
 
                     this.OnPropertyChanged("Cess");
                 }
@@ -187,15 +187,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxy;
+                    return this._remarks;
                 }
 
                 set
                 {
-                    if (String.Equals(this.uxy, value, StringComparison.Ordinal))
+                    if (String.Equals(this._remarks, value, StringComparison.Ordinal))
                         return;
 
-                    this.uxy = value;
+                    this._remarks = value;
 
                     this.OnPropertyChanged("Remarks");
                 }
@@ -205,15 +205,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uxz;
+                    return this._supplyPeriod;
                 }
 
                 set
                 {
-                    if (String.Equals(this.uxz, value, StringComparison.Ordinal))
+                    if (String.Equals(this._supplyPeriod, value, StringComparison.Ordinal))
                         return;
 
-                    this.uxz = value;
+                    this._supplyPeriod = value;
 
                     this.OnPropertyChanged("SupplyPeriod");
                 }
@@ -223,15 +223,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uya;
+                    return this._formType;
                 }
 
                 set
                 {
-                    if (String.Equals(this.uya, value, StringComparison.Ordinal))
+                    if (String.Equals(this._formType, value, StringComparison.Ordinal))
                         return;
 
-                    this.uya = value;
+                    this._formType = value;
 
                     this.OnPropertyChanged("FormType");
                 }
@@ -244,15 +244,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uyb;
+                    return this._invoiceNo;
                 }
 
                 set
                 {
-                    if (String.Equals(this.uyb, value, StringComparison.Ordinal))
+                    if (String.Equals(this._invoiceNo, value, StringComparison.Ordinal))
                         return;
 
-                    this.uyb = value;
+                    this._invoiceNo = value;
 
                     this.OnPropertyChanged("InvoiceNo");
                 }
@@ -268,15 +268,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uyc;
+                    return this._invoiceDate;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uyc, value))
+                    if (Nullable.Equals(this._invoiceDate, value))
                         return;
 
-                    this.uyc = value;
+                    this._invoiceDate = value;
 
                     this.OnPropertyChanged("InvoiceDate");
                 }
@@ -292,15 +292,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uyd;
+                    return this._orgInvoiceNo;
                 }
 
                 set
                 {
-                    if (String.Equals(this.uyd, value, StringComparison.Ordinal))
+                    if (String.Equals(this._orgInvoiceNo, value, StringComparison.Ordinal))
                         return;
 
-                    this.uyd = value;
+                    this._orgInvoiceNo = value;
 
                     this.OnPropertyChanged("OrgInvoiceNo");
                 }
@@ -311,15 +311,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.uye;
+                    return this._orgInvoiceDate;
                 }
 
                 set
                 {
-                    if (Nullable.Equals(this.uye, value))
+                    if (Nullable.Equals(this._orgInvoiceDate, value))
                         return;
 
-                    this.uye = value;
+                    this._orgInvoiceDate = value;
 
                     this.OnPropertyChanged("OrgInvoiceDate");
                 }

@@ -51,7 +51,7 @@ namespace EvviTo.Core
         private double? _ecomSuppliesCgstAmt;
         private double? _ecomSuppliesSgstAmt;
         private double? _ecomSuppliesCessAmt;
-        private double? uxb;
+        private double? _ecomSuppliesMadeByRegPersonTaxableValue;
         private ObservableCollection<InterUnregisteredDetail> _interUnregisteredDetails;
         private ObservableCollection<Form3BOffsetLiabilityPanelModel> _offsetLiability;
         private ObservableCollection<ITCCashBalanceDetails> _itcCashBalDetails;
@@ -868,15 +868,15 @@ namespace EvviTo.Core
         {
             get
             {
-                return uxb;
+                return _ecomSuppliesMadeByRegPersonTaxableValue;
             }
             set
             {
-                if (Equals(uxb, value))
+                if (Equals(_ecomSuppliesMadeByRegPersonTaxableValue, value))
                 {
                     return;
                 }
-                uxb = value;
+                _ecomSuppliesMadeByRegPersonTaxableValue = value;
                 OnPropertyChanged("EcomSuppliesMadeByRegPersonTaxableValue");
             }
         }
@@ -1087,21 +1087,21 @@ namespace EvviTo.Core
             private int id;
             private int gstr3BId;
             private string ctin;
-            private string uxq;
-            private string uxr;
-            private double? uxs;
-            private double? uxt;
-            private double? uxu;
-            private double? uxv;
-            private double? uxw;
-            private double? uxx;
-            private string uxy;
-            private string uxz;
-            private string uya;
-            private string uyb;
-            private DateTime? uyc;
-            private string uyd;
-            private DateTime? uye;
+            private string _tradeName;
+            private string _invoiceType;
+            private double? _invoiceValue;
+            private double? _taxableValue;
+            private double? _igst;
+            private double? _cgst;
+            private double? _sgst;
+            private double? _cess;
+            private string _remarks;
+            private string _supplyPeriod;
+            private string _formType;
+            private string _invoiceNo;
+            private DateTime? _invoiceDate;
+            private string _orgInvoiceNo;
+            private DateTime? _orgInvoiceDate;
             /// <summary>
             /// NonSerialized keeps subscribers out of serialized output when the type is serialized
             /// by a formatter that honours it. A deserialized copy starts with no listeners.
