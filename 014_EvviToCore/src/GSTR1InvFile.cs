@@ -90,18 +90,18 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return pot;
+                    return _differentialPercent;
                 }
 
                 set
                 {
                     // Nullable comparison: null equals null, and NaN equals NaN through
                     // Double.Equals, so neither case triggers a notification.
-                    if (pot.Equals(value))
+                    if (_differentialPercent.Equals(value))
                     {
                         return;
                     }
-                    pot = value;
+                    _differentialPercent = value;
                     OnPropertyChanged("DifferentialPercent");
                 }
             }

@@ -691,7 +691,7 @@ namespace EvviTo.Core
             private string _ecomCTIN;
             private int _ecomCTINValidationFlag;
             private string _ecomCTINTradeName;
-            private double? pot;
+            private double? _differentialPercent;
             private int _differentialPercentValidationFlag;
             private int? _lineNo;
             private int _lineNoValidationFlag;
