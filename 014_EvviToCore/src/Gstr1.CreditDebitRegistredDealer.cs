@@ -10,93 +10,93 @@ namespace EvviTo.Core
 	{
 		public partial class CreditDebitRegistredDealer : INotifyPropertyChanged
 		{
-		    private byte puv;
-		    private byte psu;
+		    private byte _totalAmountMismatchFlag;
+		    private byte _noteNumMismatchFlag;
 		    private string puw;
 		    private string pux;
 		    private int puy;
-		    private string puz;
-		    private string pva;
-		    private DateTime? pvb;
-		    private int psv;
-		    private string pvc;
-		    private string pvd;
-		    private string pve;
-		    private byte pvf;
-		    private string pvg;
-		    private string pvh;
+		    private string _invoiceSourceType;
+		    private string _iRN;
+		    private DateTime? _irnGenDate;
+		    private int _noteNumValidationFlag;
+		    private string _eInvoiceStatus;
+		    private string _autoDraftStatus;
+		    private string _autoDraftedDate;
+		    private byte _reconcilationFlag;
+		    private string _flag;
+		    private string _viewMode;
 		    [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
-		    private DateTime? psw;
-		    private byte psx;
-		    private int psy;
-		    private string psq;
-		    private string psz;
-		    private int pta;
-		    private string ptb;
-		    private int ptc;
-		    private string ptd;
-		    private byte pte;
-		    private int ptf;
-		    private DateTime? ptg;
-		    private byte pth;
-		    private int pti;
-		    private string ptj;
-		    private byte ptk;
-		    private int ptl;
-		    private string ptm;
-		    private int ptn;
-		    private byte psr;
-		    private int pto;
-		    private string ptp;
-		    private byte ptq;
-		    private int ptr;
-		    private string pts;
-		    private double? ptt;
-		    private byte ptu;
-		    private int ptv;
-		    private double? ptw;
-		    private byte ptx;
-		    private int pss;
+		    private DateTime? _noteDate;
+		    private byte _noteDateMismatchFlag;
+		    private int _noteDateValidationFlag;
+		    private string _noteType;
+		    private string _reason;
+		    private int _reasonValidationFlag;
+		    private string _preGSTRegime;
+		    private int _preGSTRegimeValidationFlag;
+		    private string _invoiceNum;
+		    private byte _invoiceNumMismatchFlag;
+		    private int _invoiceNumValidationFlag;
+		    private DateTime? _invoiceDate;
+		    private byte _invoiceDateMismatchFlag;
+		    private int _invoiceDateValidationFlag;
+		    private string _placeOfSupply;
+		    private byte _placeOfSupplyMismatchFlag;
+		    private int _placeOfSupplyValidationFlag;
+		    private string _reverseCharge;
+		    private int _reverseChargeMismatchFlag;
+		    private byte _noteTypeMismatchFlag;
+		    private int _reverseChargeValidationFlag;
+		    private string _invoiceType;
+		    private byte _invoiceTypeMismatchFlag;
+		    private int _invoiceTypeValidationFlag;
+		    private string _delinkFlag;
+		    private double? _invoiceValue;
+		    private byte _invoiceValueMismatchFlag;
+		    private int _invoiceValueValidationFlag;
+		    private double? _differentialPercent;
+		    private byte _differentialPercentMismatchFlag;
+		    private int _noteTypeValidationFlag;
 		    private int pty;
-		    private int? ptz;
+		    private int? _lineNo;
 		    private double? pua;
-		    private byte pub;
+		    private byte _rateMismatchFlag;
 		    private int puc;
 		    private double? pud;
-		    private byte pue;
+		    private byte _taxableValueMismatchFlag;
 		    private int puf;
-		    private double? pug;
-		    private byte puh;
-		    private string pst;
-		    private int pui;
-		    private double? puj;
-		    private byte puk;
-		    private int pul;
-		    private double? pum;
-		    private byte pun;
-		    private int puo;
+		    private double? _iGSTAmt;
+		    private byte _iGSTAmtMismatchFlag;
+		    private string _noteNum;
+		    private int _iGSTAmtValidationFlag;
+		    private double? _cGSTAmt;
+		    private byte _cGSTAmtMismatchFlag;
+		    private int _cGSTAmtValidationFlag;
+		    private double? _sGSTAmt;
+		    private byte _sGSTAmtMismatchFlag;
+		    private int _sGSTAmtValidationFlag;
 		    private double? pup;
-		    private byte puq;
+		    private byte _invCessAmtMismatchFlag;
 		    private int pur;
-		    private string pus;
+		    private string _originalPeriod;
 		    private string put;
 		    private double? puu;
 			public string NoteType
 			{
 				get
 				{
-					return this.psq;
+					return this._noteType;
 				}
 				set
 				{
 					// Every string setter here compares ordinally, so a change in case only ("cr"
 					// to "CR") still counts as a change and raises the event, while null to null
 					// does not.
-					if (string.Equals(this.psq, value, StringComparison.Ordinal))
+					if (string.Equals(this._noteType, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.psq = value;
+					this._noteType = value;
 					this.OnPropertyChanged("NoteType");
 				}
 			}
@@ -110,17 +110,17 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psr;
+					return this._noteTypeMismatchFlag;
 				}
 				set
 				{
 					// Each setter returns early on an equal value, so a write of the same value
 					// raises no event and bound screens are not refreshed needlessly.
-					if (this.psr == value)
+					if (this._noteTypeMismatchFlag == value)
 					{
 						return;
 					}
-					this.psr = value;
+					this._noteTypeMismatchFlag = value;
 					this.OnPropertyChanged("NoteTypeMismatchFlag");
 				}
 			}
@@ -129,15 +129,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pss;
+					return this._noteTypeValidationFlag;
 				}
 				set
 				{
-					if (this.pss == value)
+					if (this._noteTypeValidationFlag == value)
 					{
 						return;
 					}
-					this.pss = value;
+					this._noteTypeValidationFlag = value;
 					this.OnPropertyChanged("NoteTypeValidationFlag");
 				}
 			}
@@ -145,15 +145,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pst;
+					return this._noteNum;
 				}
 				set
 				{
-					if (string.Equals(this.pst, value, StringComparison.Ordinal))
+					if (string.Equals(this._noteNum, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pst = value;
+					this._noteNum = value;
 					this.OnPropertyChanged("NoteNum");
 				}
 			}
@@ -162,15 +162,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psu;
+					return this._noteNumMismatchFlag;
 				}
 				set
 				{
-					if (this.psu == value)
+					if (this._noteNumMismatchFlag == value)
 					{
 						return;
 					}
-					this.psu = value;
+					this._noteNumMismatchFlag = value;
 					this.OnPropertyChanged("NoteNumMismatchFlag");
 				}
 			}
@@ -179,15 +179,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psv;
+					return this._noteNumValidationFlag;
 				}
 				set
 				{
-					if (this.psv == value)
+					if (this._noteNumValidationFlag == value)
 					{
 						return;
 					}
-					this.psv = value;
+					this._noteNumValidationFlag = value;
 					this.OnPropertyChanged("NoteNumValidationFlag");
 				}
 			}
@@ -195,18 +195,18 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psw;
+					return this._noteDate;
 				}
 				set
 				{
 					// object.Equals on the nullable boxes both sides; two nulls are equal and
 					// raise nothing, and dates compare by ticks, so only a different moment counts
 					// as a change.
-					if (object.Equals(this.psw, value))
+					if (object.Equals(this._noteDate, value))
 					{
 						return;
 					}
-					this.psw = value;
+					this._noteDate = value;
 					this.OnPropertyChanged("NoteDate");
 				}
 			}
@@ -215,15 +215,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psx;
+					return this._noteDateMismatchFlag;
 				}
 				set
 				{
-					if (this.psx == value)
+					if (this._noteDateMismatchFlag == value)
 					{
 						return;
 					}
-					this.psx = value;
+					this._noteDateMismatchFlag = value;
 					this.OnPropertyChanged("NoteDateMismatchFlag");
 				}
 			}
@@ -232,15 +232,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psy;
+					return this._noteDateValidationFlag;
 				}
 				set
 				{
-					if (this.psy == value)
+					if (this._noteDateValidationFlag == value)
 					{
 						return;
 					}
-					this.psy = value;
+					this._noteDateValidationFlag = value;
 					this.OnPropertyChanged("NoteDateValidationFlag");
 				}
 			}
@@ -248,15 +248,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.psz;
+					return this._reason;
 				}
 				set
 				{
-					if (string.Equals(this.psz, value, StringComparison.Ordinal))
+					if (string.Equals(this._reason, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.psz = value;
+					this._reason = value;
 					this.OnPropertyChanged("Reason");
 				}
 			}
@@ -265,15 +265,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pta;
+					return this._reasonValidationFlag;
 				}
 				set
 				{
-					if (this.pta == value)
+					if (this._reasonValidationFlag == value)
 					{
 						return;
 					}
-					this.pta = value;
+					this._reasonValidationFlag = value;
 					this.OnPropertyChanged("ReasonValidationFlag");
 				}
 			}
@@ -281,15 +281,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptb;
+					return this._preGSTRegime;
 				}
 				set
 				{
-					if (string.Equals(this.ptb, value, StringComparison.Ordinal))
+					if (string.Equals(this._preGSTRegime, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.ptb = value;
+					this._preGSTRegime = value;
 					this.OnPropertyChanged("PreGSTRegime");
 				}
 			}
@@ -298,15 +298,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptc;
+					return this._preGSTRegimeValidationFlag;
 				}
 				set
 				{
-					if (this.ptc == value)
+					if (this._preGSTRegimeValidationFlag == value)
 					{
 						return;
 					}
-					this.ptc = value;
+					this._preGSTRegimeValidationFlag = value;
 					this.OnPropertyChanged("PreGSTRegimeValidationFlag");
 				}
 			}
@@ -314,15 +314,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptd;
+					return this._invoiceNum;
 				}
 				set
 				{
-					if (string.Equals(this.ptd, value, StringComparison.Ordinal))
+					if (string.Equals(this._invoiceNum, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.ptd = value;
+					this._invoiceNum = value;
 					this.OnPropertyChanged("InvoiceNum");
 				}
 			}
@@ -331,15 +331,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pte;
+					return this._invoiceNumMismatchFlag;
 				}
 				set
 				{
-					if (this.pte == value)
+					if (this._invoiceNumMismatchFlag == value)
 					{
 						return;
 					}
-					this.pte = value;
+					this._invoiceNumMismatchFlag = value;
 					this.OnPropertyChanged("InvoiceNumMismatchFlag");
 				}
 			}
@@ -348,15 +348,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptf;
+					return this._invoiceNumValidationFlag;
 				}
 				set
 				{
-					if (this.ptf == value)
+					if (this._invoiceNumValidationFlag == value)
 					{
 						return;
 					}
-					this.ptf = value;
+					this._invoiceNumValidationFlag = value;
 					this.OnPropertyChanged("InvoiceNumValidationFlag");
 				}
 			}
@@ -364,15 +364,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptg;
+					return this._invoiceDate;
 				}
 				set
 				{
-					if (object.Equals(this.ptg, value))
+					if (object.Equals(this._invoiceDate, value))
 					{
 						return;
 					}
-					this.ptg = value;
+					this._invoiceDate = value;
 					this.OnPropertyChanged("InvoiceDate");
 				}
 			}
@@ -381,15 +381,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pth;
+					return this._invoiceDateMismatchFlag;
 				}
 				set
 				{
-					if (this.pth == value)
+					if (this._invoiceDateMismatchFlag == value)
 					{
 						return;
 					}
-					this.pth = value;
+					this._invoiceDateMismatchFlag = value;
 					this.OnPropertyChanged("InvoiceDateMismatchFlag");
 				}
 			}
@@ -398,15 +398,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pti;
+					return this._invoiceDateValidationFlag;
 				}
 				set
 				{
-					if (this.pti == value)
+					if (this._invoiceDateValidationFlag == value)
 					{
 						return;
 					}
-					this.pti = value;
+					this._invoiceDateValidationFlag = value;
 					this.OnPropertyChanged("InvoiceDateValidationFlag");
 				}
 			}
@@ -414,15 +414,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptj;
+					return this._placeOfSupply;
 				}
 				set
 				{
-					if (string.Equals(this.ptj, value, StringComparison.Ordinal))
+					if (string.Equals(this._placeOfSupply, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.ptj = value;
+					this._placeOfSupply = value;
 					this.OnPropertyChanged("PlaceOfSupply");
 				}
 			}
@@ -431,15 +431,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptk;
+					return this._placeOfSupplyMismatchFlag;
 				}
 				set
 				{
-					if (this.ptk == value)
+					if (this._placeOfSupplyMismatchFlag == value)
 					{
 						return;
 					}
-					this.ptk = value;
+					this._placeOfSupplyMismatchFlag = value;
 					this.OnPropertyChanged("PlaceOfSupplyMismatchFlag");
 				}
 			}
@@ -448,15 +448,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptl;
+					return this._placeOfSupplyValidationFlag;
 				}
 				set
 				{
-					if (this.ptl == value)
+					if (this._placeOfSupplyValidationFlag == value)
 					{
 						return;
 					}
-					this.ptl = value;
+					this._placeOfSupplyValidationFlag = value;
 					this.OnPropertyChanged("PlaceOfSupplyValidationFlag");
 				}
 			}
@@ -464,15 +464,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptm;
+					return this._reverseCharge;
 				}
 				set
 				{
-					if (string.Equals(this.ptm, value, StringComparison.Ordinal))
+					if (string.Equals(this._reverseCharge, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.ptm = value;
+					this._reverseCharge = value;
 					this.OnPropertyChanged("ReverseCharge");
 				}
 			}
@@ -485,15 +485,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptn;
+					return this._reverseChargeMismatchFlag;
 				}
 				set
 				{
-					if (this.ptn == value)
+					if (this._reverseChargeMismatchFlag == value)
 					{
 						return;
 					}
-					this.ptn = value;
+					this._reverseChargeMismatchFlag = value;
 					this.OnPropertyChanged("ReverseChargeMismatchFlag");
 				}
 			}
@@ -502,15 +502,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pto;
+					return this._reverseChargeValidationFlag;
 				}
 				set
 				{
-					if (this.pto == value)
+					if (this._reverseChargeValidationFlag == value)
 					{
 						return;
 					}
-					this.pto = value;
+					this._reverseChargeValidationFlag = value;
 					this.OnPropertyChanged("ReverseChargeValidationFlag");
 				}
 			}
@@ -518,15 +518,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptp;
+					return this._invoiceType;
 				}
 				set
 				{
-					if (string.Equals(this.ptp, value, StringComparison.Ordinal))
+					if (string.Equals(this._invoiceType, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.ptp = value;
+					this._invoiceType = value;
 					this.OnPropertyChanged("InvoiceType");
 				}
 			}
@@ -535,15 +535,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptq;
+					return this._invoiceTypeMismatchFlag;
 				}
 				set
 				{
-					if (this.ptq == value)
+					if (this._invoiceTypeMismatchFlag == value)
 					{
 						return;
 					}
-					this.ptq = value;
+					this._invoiceTypeMismatchFlag = value;
 					this.OnPropertyChanged("InvoiceTypeMismatchFlag");
 				}
 			}
@@ -552,15 +552,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptr;
+					return this._invoiceTypeValidationFlag;
 				}
 				set
 				{
-					if (this.ptr == value)
+					if (this._invoiceTypeValidationFlag == value)
 					{
 						return;
 					}
-					this.ptr = value;
+					this._invoiceTypeValidationFlag = value;
 					this.OnPropertyChanged("InvoiceTypeValidationFlag");
 				}
 			}
@@ -568,15 +568,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pts;
+					return this._delinkFlag;
 				}
 				set
 				{
-					if (string.Equals(this.pts, value, StringComparison.Ordinal))
+					if (string.Equals(this._delinkFlag, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pts = value;
+					this._delinkFlag = value;
 					this.OnPropertyChanged("DelinkFlag");
 				}
 			}
@@ -590,17 +590,17 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptt;
+					return this._invoiceValue;
 				}
 				set
 				{
 					// A change from null to 0 counts as a change and raises the event, since a
 					// boxed 0 is not equal to null.
-					if (object.Equals(this.ptt, value))
+					if (object.Equals(this._invoiceValue, value))
 					{
 						return;
 					}
-					this.ptt = value;
+					this._invoiceValue = value;
 					this.OnPropertyChanged("InvoiceValue");
 				}
 			}
@@ -609,15 +609,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptu;
+					return this._invoiceValueMismatchFlag;
 				}
 				set
 				{
-					if (this.ptu == value)
+					if (this._invoiceValueMismatchFlag == value)
 					{
 						return;
 					}
-					this.ptu = value;
+					this._invoiceValueMismatchFlag = value;
 					this.OnPropertyChanged("InvoiceValueMismatchFlag");
 				}
 			}
@@ -626,15 +626,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptv;
+					return this._invoiceValueValidationFlag;
 				}
 				set
 				{
-					if (this.ptv == value)
+					if (this._invoiceValueValidationFlag == value)
 					{
 						return;
 					}
-					this.ptv = value;
+					this._invoiceValueValidationFlag = value;
 					this.OnPropertyChanged("InvoiceValueValidationFlag");
 				}
 			}
@@ -643,17 +643,17 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptw;
+					return this._differentialPercent;
 				}
 				set
 				{
 					// Doubles are compared exactly, so a recomputed amount that differs only in
 					// its last bit still raises the event.
-					if (object.Equals(this.ptw, value))
+					if (object.Equals(this._differentialPercent, value))
 					{
 						return;
 					}
-					this.ptw = value;
+					this._differentialPercent = value;
 					this.OnPropertyChanged("DifferentialPercent");
 				}
 			}
@@ -662,15 +662,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptx;
+					return this._differentialPercentMismatchFlag;
 				}
 				set
 				{
-					if (this.ptx == value)
+					if (this._differentialPercentMismatchFlag == value)
 					{
 						return;
 					}
-					this.ptx = value;
+					this._differentialPercentMismatchFlag = value;
 					this.OnPropertyChanged("DifferentialPercentMismatchFlag");
 				}
 			}
@@ -696,15 +696,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.ptz;
+					return this._lineNo;
 				}
 				set
 				{
-					if (object.Equals(this.ptz, value))
+					if (object.Equals(this._lineNo, value))
 					{
 						return;
 					}
-					this.ptz = value;
+					this._lineNo = value;
 					this.OnPropertyChanged("LineNo");
 				}
 			}
@@ -730,15 +730,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pub;
+					return this._rateMismatchFlag;
 				}
 				set
 				{
-					if (this.pub == value)
+					if (this._rateMismatchFlag == value)
 					{
 						return;
 					}
-					this.pub = value;
+					this._rateMismatchFlag = value;
 					this.OnPropertyChanged("RateMismatchFlag");
 				}
 			}
@@ -781,15 +781,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pue;
+					return this._taxableValueMismatchFlag;
 				}
 				set
 				{
-					if (this.pue == value)
+					if (this._taxableValueMismatchFlag == value)
 					{
 						return;
 					}
-					this.pue = value;
+					this._taxableValueMismatchFlag = value;
 					this.OnPropertyChanged("TaxableValueMismatchFlag");
 				}
 			}
@@ -815,15 +815,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pug;
+					return this._iGSTAmt;
 				}
 				set
 				{
-					if (object.Equals(this.pug, value))
+					if (object.Equals(this._iGSTAmt, value))
 					{
 						return;
 					}
-					this.pug = value;
+					this._iGSTAmt = value;
 					this.OnPropertyChanged("IGSTAmt");
 				}
 			}
@@ -832,15 +832,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puh;
+					return this._iGSTAmtMismatchFlag;
 				}
 				set
 				{
-					if (this.puh == value)
+					if (this._iGSTAmtMismatchFlag == value)
 					{
 						return;
 					}
-					this.puh = value;
+					this._iGSTAmtMismatchFlag = value;
 					this.OnPropertyChanged("IGSTAmtMismatchFlag");
 				}
 			}
@@ -849,15 +849,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pui;
+					return this._iGSTAmtValidationFlag;
 				}
 				set
 				{
-					if (this.pui == value)
+					if (this._iGSTAmtValidationFlag == value)
 					{
 						return;
 					}
-					this.pui = value;
+					this._iGSTAmtValidationFlag = value;
 					this.OnPropertyChanged("IGSTAmtValidationFlag");
 				}
 			}
@@ -866,15 +866,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puj;
+					return this._cGSTAmt;
 				}
 				set
 				{
-					if (object.Equals(this.puj, value))
+					if (object.Equals(this._cGSTAmt, value))
 					{
 						return;
 					}
-					this.puj = value;
+					this._cGSTAmt = value;
 					this.OnPropertyChanged("CGSTAmt");
 				}
 			}
@@ -883,15 +883,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puk;
+					return this._cGSTAmtMismatchFlag;
 				}
 				set
 				{
-					if (this.puk == value)
+					if (this._cGSTAmtMismatchFlag == value)
 					{
 						return;
 					}
-					this.puk = value;
+					this._cGSTAmtMismatchFlag = value;
 					this.OnPropertyChanged("CGSTAmtMismatchFlag");
 				}
 			}
@@ -900,15 +900,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pul;
+					return this._cGSTAmtValidationFlag;
 				}
 				set
 				{
-					if (this.pul == value)
+					if (this._cGSTAmtValidationFlag == value)
 					{
 						return;
 					}
-					this.pul = value;
+					this._cGSTAmtValidationFlag = value;
 					this.OnPropertyChanged("CGSTAmtValidationFlag");
 				}
 			}
@@ -917,15 +917,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pum;
+					return this._sGSTAmt;
 				}
 				set
 				{
-					if (object.Equals(this.pum, value))
+					if (object.Equals(this._sGSTAmt, value))
 					{
 						return;
 					}
-					this.pum = value;
+					this._sGSTAmt = value;
 					this.OnPropertyChanged("SGSTAmt");
 				}
 			}
@@ -934,15 +934,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pun;
+					return this._sGSTAmtMismatchFlag;
 				}
 				set
 				{
-					if (this.pun == value)
+					if (this._sGSTAmtMismatchFlag == value)
 					{
 						return;
 					}
-					this.pun = value;
+					this._sGSTAmtMismatchFlag = value;
 					this.OnPropertyChanged("SGSTAmtMismatchFlag");
 				}
 			}
@@ -951,15 +951,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puo;
+					return this._sGSTAmtValidationFlag;
 				}
 				set
 				{
-					if (this.puo == value)
+					if (this._sGSTAmtValidationFlag == value)
 					{
 						return;
 					}
-					this.puo = value;
+					this._sGSTAmtValidationFlag = value;
 					this.OnPropertyChanged("SGSTAmtValidationFlag");
 				}
 			}
@@ -985,15 +985,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puq;
+					return this._invCessAmtMismatchFlag;
 				}
 				set
 				{
-					if (this.puq == value)
+					if (this._invCessAmtMismatchFlag == value)
 					{
 						return;
 					}
-					this.puq = value;
+					this._invCessAmtMismatchFlag = value;
 					this.OnPropertyChanged("InvCessAmtMismatchFlag");
 				}
 			}
@@ -1018,15 +1018,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pus;
+					return this._originalPeriod;
 				}
 				set
 				{
-					if (string.Equals(this.pus, value, StringComparison.Ordinal))
+					if (string.Equals(this._originalPeriod, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pus = value;
+					this._originalPeriod = value;
 					this.OnPropertyChanged("OriginalPeriod");
 				}
 			}
@@ -1072,15 +1072,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puv;
+					return this._totalAmountMismatchFlag;
 				}
 				set
 				{
-					if (this.puv == value)
+					if (this._totalAmountMismatchFlag == value)
 					{
 						return;
 					}
-					this.puv = value;
+					this._totalAmountMismatchFlag = value;
 					this.OnPropertyChanged("TotalAmountMismatchFlag");
 				}
 			}
@@ -1141,15 +1141,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.puz;
+					return this._invoiceSourceType;
 				}
 				set
 				{
-					if (string.Equals(this.puz, value, StringComparison.Ordinal))
+					if (string.Equals(this._invoiceSourceType, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.puz = value;
+					this._invoiceSourceType = value;
 					this.OnPropertyChanged("InvoiceSourceType");
 				}
 			}
@@ -1157,15 +1157,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pva;
+					return this._iRN;
 				}
 				set
 				{
-					if (string.Equals(this.pva, value, StringComparison.Ordinal))
+					if (string.Equals(this._iRN, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pva = value;
+					this._iRN = value;
 					this.OnPropertyChanged("IRN");
 				}
 			}
@@ -1173,15 +1173,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pvb;
+					return this._irnGenDate;
 				}
 				set
 				{
-					if (object.Equals(this.pvb, value))
+					if (object.Equals(this._irnGenDate, value))
 					{
 						return;
 					}
-					this.pvb = value;
+					this._irnGenDate = value;
 					this.OnPropertyChanged("IrnGenDate");
 				}
 			}
@@ -1189,15 +1189,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pvc;
+					return this._eInvoiceStatus;
 				}
 				set
 				{
-					if (string.Equals(this.pvc, value, StringComparison.Ordinal))
+					if (string.Equals(this._eInvoiceStatus, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pvc = value;
+					this._eInvoiceStatus = value;
 					this.OnPropertyChanged("EInvoiceStatus");
 				}
 			}
@@ -1205,15 +1205,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pvd;
+					return this._autoDraftStatus;
 				}
 				set
 				{
-					if (string.Equals(this.pvd, value, StringComparison.Ordinal))
+					if (string.Equals(this._autoDraftStatus, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pvd = value;
+					this._autoDraftStatus = value;
 					this.OnPropertyChanged("AutoDraftStatus");
 				}
 			}
@@ -1225,15 +1225,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pve;
+					return this._autoDraftedDate;
 				}
 				set
 				{
-					if (string.Equals(this.pve, value, StringComparison.Ordinal))
+					if (string.Equals(this._autoDraftedDate, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pve = value;
+					this._autoDraftedDate = value;
 					this.OnPropertyChanged("AutoDraftedDate");
 				}
 			}
@@ -1246,15 +1246,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pvf;
+					return this._reconcilationFlag;
 				}
 				set
 				{
-					if (this.pvf == value)
+					if (this._reconcilationFlag == value)
 					{
 						return;
 					}
-					this.pvf = value;
+					this._reconcilationFlag = value;
 					this.OnPropertyChanged("ReconcilationFlag");
 				}
 			}
@@ -1266,15 +1266,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pvg;
+					return this._flag;
 				}
 				set
 				{
-					if (string.Equals(this.pvg, value, StringComparison.Ordinal))
+					if (string.Equals(this._flag, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pvg = value;
+					this._flag = value;
 					this.OnPropertyChanged("Flag");
 				}
 			}
@@ -1283,15 +1283,15 @@ namespace EvviTo.Core
 			{
 				get
 				{
-					return this.pvh;
+					return this._viewMode;
 				}
 				set
 				{
-					if (string.Equals(this.pvh, value, StringComparison.Ordinal))
+					if (string.Equals(this._viewMode, value, StringComparison.Ordinal))
 					{
 						return;
 					}
-					this.pvh = value;
+					this._viewMode = value;
 					this.OnPropertyChanged("ViewMode");
 				}
 			}
