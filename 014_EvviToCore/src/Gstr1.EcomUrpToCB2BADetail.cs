@@ -12,7 +12,7 @@ namespace EvviTo.Core
         public partial class DBEcomUrpToCDetail : INotifyPropertyChanged
         {
             private string raz;
-            private int rba;
+            private int _supplyTypeValidationFlag;
             [NonSerialized] private PropertyChangedEventHandler rbb;
             /// <summary>
             /// DefaultValue is metadata only and does not set the field, so this stays null until
@@ -349,13 +349,13 @@ namespace EvviTo.Core
             [NotMapped]
             public int SupplyTypeValidationFlag
             {
-                get { return this.rba; }
+                get { return this._supplyTypeValidationFlag; }
 
                 set
                 {
-                    if (this.rba == value) return;
+                    if (this._supplyTypeValidationFlag == value) return;
 
-                    this.rba = value;
+                    this._supplyTypeValidationFlag = value;
                     this.OnPropertyChanged("SupplyTypeValidationFlag");
                 }
             }
