@@ -29,14 +29,14 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public string ETINTradeName
         {
-            get { return this.qrd; }
+            get { return this._eTINTradeName; }
             set
             {
                 // Ordinal comparison is case-sensitive, so changing only the letter case still
                 // counts as a change and raises the notification.
-                if (string.Equals(this.qrd, value, System.StringComparison.Ordinal))
+                if (string.Equals(this._eTINTradeName, value, System.StringComparison.Ordinal))
                     return;
-                this.qrd = value;
+                this._eTINTradeName = value;
                 OnPropertyChanged("ETINTradeName");
             }
         }
@@ -105,12 +105,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [System.ComponentModel.DefaultValue(0)]
         public double? IGSTAmt
         {
-            get { return this.qri; }
+            get { return this._iGSTAmt; }
             set
             {
-                if (System.Nullable.Equals(this.qri, value))
+                if (System.Nullable.Equals(this._iGSTAmt, value))
                     return;
-                this.qri = value;
+                this._iGSTAmt = value;
                 OnPropertyChanged("IGSTAmt");
             }
         }
@@ -118,12 +118,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public byte IGSTAmtMismatchFlag
         {
-            get { return this.qrj; }
+            get { return this._iGSTAmtMismatchFlag; }
             set
             {
-                if (this.qrj == value)
+                if (this._iGSTAmtMismatchFlag == value)
                     return;
-                this.qrj = value;
+                this._iGSTAmtMismatchFlag = value;
                 OnPropertyChanged("IGSTAmtMismatchFlag");
             }
         }
@@ -131,12 +131,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public int IGSTAmtValidationFlag
         {
-            get { return this.qrk; }
+            get { return this._iGSTAmtValidationFlag; }
             set
             {
-                if (this.qrk == value)
+                if (this._iGSTAmtValidationFlag == value)
                     return;
-                this.qrk = value;
+                this._iGSTAmtValidationFlag = value;
                 OnPropertyChanged("IGSTAmtValidationFlag");
             }
         }
@@ -144,12 +144,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [System.ComponentModel.DefaultValue(0)]
         public double? CGSTAmt
         {
-            get { return this.qrl; }
+            get { return this._cGSTAmt; }
             set
             {
-                if (System.Nullable.Equals(this.qrl, value))
+                if (System.Nullable.Equals(this._cGSTAmt, value))
                     return;
-                this.qrl = value;
+                this._cGSTAmt = value;
                 OnPropertyChanged("CGSTAmt");
             }
         }
@@ -157,12 +157,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public byte CGSTAmtMismatchFlag
         {
-            get { return this.qrm; }
+            get { return this._cGSTAmtMismatchFlag; }
             set
             {
-                if (this.qrm == value)
+                if (this._cGSTAmtMismatchFlag == value)
                     return;
-                this.qrm = value;
+                this._cGSTAmtMismatchFlag = value;
                 OnPropertyChanged("CGSTAmtMismatchFlag");
             }
         }
@@ -170,12 +170,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public int CGSTAmtValidationFlag
         {
-            get { return this.qrn; }
+            get { return this._cGSTAmtValidationFlag; }
             set
             {
-                if (this.qrn == value)
+                if (this._cGSTAmtValidationFlag == value)
                     return;
-                this.qrn = value;
+                this._cGSTAmtValidationFlag = value;
                 OnPropertyChanged("CGSTAmtValidationFlag");
             }
         }
@@ -183,12 +183,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [System.ComponentModel.DefaultValue(0)]
         public double? SGSTAmt
         {
-            get { return this.qro; }
+            get { return this._sGSTAmt; }
             set
             {
-                if (System.Nullable.Equals(this.qro, value))
+                if (System.Nullable.Equals(this._sGSTAmt, value))
                     return;
-                this.qro = value;
+                this._sGSTAmt = value;
                 OnPropertyChanged("SGSTAmt");
             }
         }
@@ -196,12 +196,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public byte SGSTAmtMismatchFlag
         {
-            get { return this.qrp; }
+            get { return this._sGSTAmtMismatchFlag; }
             set
             {
-                if (this.qrp == value)
+                if (this._sGSTAmtMismatchFlag == value)
                     return;
-                this.qrp = value;
+                this._sGSTAmtMismatchFlag = value;
                 OnPropertyChanged("SGSTAmtMismatchFlag");
             }
         }
@@ -209,12 +209,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public int SGSTAmtValidationFlag
         {
-            get { return this.qrq; }
+            get { return this._sGSTAmtValidationFlag; }
             set
             {
-                if (this.qrq == value)
+                if (this._sGSTAmtValidationFlag == value)
                     return;
-                this.qrq = value;
+                this._sGSTAmtValidationFlag = value;
                 OnPropertyChanged("SGSTAmtValidationFlag");
             }
         }
@@ -374,12 +374,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         /// </summary>
         public string OrginalMonth
         {
-            get { return this.qsc; }
+            get { return this._orginalMonth; }
             set
             {
-                if (string.Equals(this.qsc, value, System.StringComparison.Ordinal))
+                if (string.Equals(this._orginalMonth, value, System.StringComparison.Ordinal))
                     return;
-                this.qsc = value;
+                this._orginalMonth = value;
                 OnPropertyChanged("OrginalMonth");
             }
         }
@@ -387,12 +387,12 @@ public partial class Gstr1 : INotifyPropertyChanged
         [NotMapped]
         public int OrginalMonthValidationFlag
         {
-            get { return this.qsd; }
+            get { return this._orginalMonthValidationFlag; }
             set
             {
-                if (this.qsd == value)
+                if (this._orginalMonthValidationFlag == value)
                     return;
-                this.qsd = value;
+                this._orginalMonthValidationFlag = value;
                 OnPropertyChanged("OrginalMonthValidationFlag");
             }
         }

@@ -904,20 +904,20 @@ namespace EvviTo.Core
         [Table("FormGSTR1SupEcoASec9Of5Detail")]
         public partial class DBSupEcoASec9Of5Detail: INotifyPropertyChanged
         {
-            private string qrd;
+            private string _eTINTradeName;
             private string qre;
             private double? qrf;
             private byte qrg;
             private int qrh;
-            private double? qri;
-            private byte qrj;
-            private int qrk;
-            private double? qrl;
-            private byte qrm;
-            private int qrn;
-            private double? qro;
-            private byte qrp;
-            private int qrq;
+            private double? _iGSTAmt;
+            private byte _iGSTAmtMismatchFlag;
+            private int _iGSTAmtValidationFlag;
+            private double? _cGSTAmt;
+            private byte _cGSTAmtMismatchFlag;
+            private int _cGSTAmtValidationFlag;
+            private double? _sGSTAmt;
+            private byte _sGSTAmtMismatchFlag;
+            private int _sGSTAmtValidationFlag;
             private double? qrr;
             private byte qrs;
             private int qrt;
@@ -929,8 +929,8 @@ namespace EvviTo.Core
             private byte qrz;
             private string qsa;
             private string qsb;
-            private string qsc;
-            private int qsd;
+            private string _orginalMonth;
+            private int _orginalMonthValidationFlag;
             /// <summary>
             /// NonSerialized keeps subscribed handlers out of binary serialization, so copying or
             /// persisting a record this way never drags bound views along with it.
