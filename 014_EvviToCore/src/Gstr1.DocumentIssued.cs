@@ -21,15 +21,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qmv;
+                    return this._rateValidationFlag;
                 }
                 set
                 {
                     // The equality guard prevents redundant notifications. It also stops a two-way
                     // bound control from looping when it writes back the value it just received.
-                    if (this.qmv != value)
+                    if (this._rateValidationFlag != value)
                     {
-                        this.qmv = value;
+                        this._rateValidationFlag = value;
                         this.OnPropertyChanged("RateValidationFlag");
                     }
                 }
@@ -44,15 +44,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qmw;
+                    return this._advanceAdjustedAmount;
                 }
                 set
                 {
                     // Nullable.Equals treats null and 0 as different. Changing from null to 0, or
                     // from 0 to null, therefore raises a notification, while 0 to 0 does not.
-                    if (!System.Nullable.Equals(this.qmw, value))
+                    if (!System.Nullable.Equals(this._advanceAdjustedAmount, value))
                     {
-                        this.qmw = value;
+                        this._advanceAdjustedAmount = value;
                         this.OnPropertyChanged("AdvanceAdjustedAmount");
                     }
                 }
@@ -62,13 +62,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qmx;
+                    return this._advanceAdjustedAmountValidationFlag;
                 }
                 set
                 {
-                    if (this.qmx != value)
+                    if (this._advanceAdjustedAmountValidationFlag != value)
                     {
-                        this.qmx = value;
+                        this._advanceAdjustedAmountValidationFlag = value;
                         this.OnPropertyChanged("AdvanceAdjustedAmountValidationFlag");
                     }
                 }
@@ -79,13 +79,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qmy;
+                    return this._iGSTAmt;
                 }
                 set
                 {
-                    if (!System.Nullable.Equals(this.qmy, value))
+                    if (!System.Nullable.Equals(this._iGSTAmt, value))
                     {
-                        this.qmy = value;
+                        this._iGSTAmt = value;
                         this.OnPropertyChanged("IGSTAmt");
                     }
                 }
@@ -95,13 +95,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qmz;
+                    return this._iGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (this.qmz != value)
+                    if (this._iGSTAmtValidationFlag != value)
                     {
-                        this.qmz = value;
+                        this._iGSTAmtValidationFlag = value;
                         this.OnPropertyChanged("IGSTAmtValidationFlag");
                     }
                 }
@@ -112,13 +112,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qna;
+                    return this._cGSTAmt;
                 }
                 set
                 {
-                    if (!System.Nullable.Equals(this.qna, value))
+                    if (!System.Nullable.Equals(this._cGSTAmt, value))
                     {
-                        this.qna = value;
+                        this._cGSTAmt = value;
                         this.OnPropertyChanged("CGSTAmt");
                     }
                 }
@@ -129,13 +129,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qnb;
+                    return this._cGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (this.qnb != value)
+                    if (this._cGSTAmtValidationFlag != value)
                     {
-                        this.qnb = value;
+                        this._cGSTAmtValidationFlag = value;
                         this.OnPropertyChanged("CGSTAmtValidationFlag");
                     }
                 }
@@ -146,13 +146,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qnc;
+                    return this._sGSTAmt;
                 }
                 set
                 {
-                    if (!System.Nullable.Equals(this.qnc, value))
+                    if (!System.Nullable.Equals(this._sGSTAmt, value))
                     {
-                        this.qnc = value;
+                        this._sGSTAmt = value;
                         this.OnPropertyChanged("SGSTAmt");
                     }
                 }
@@ -162,13 +162,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qnd;
+                    return this._sGSTAmtValidationFlag;
                 }
                 set
                 {
-                    if (this.qnd != value)
+                    if (this._sGSTAmtValidationFlag != value)
                     {
-                        this.qnd = value;
+                        this._sGSTAmtValidationFlag = value;
                         this.OnPropertyChanged("SGSTAmtValidationFlag");
                     }
                 }
@@ -179,13 +179,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qne;
+                    return this._invCessAmt;
                 }
                 set
                 {
-                    if (!System.Nullable.Equals(this.qne, value))
+                    if (!System.Nullable.Equals(this._invCessAmt, value))
                     {
-                        this.qne = value;
+                        this._invCessAmt = value;
                         this.OnPropertyChanged("InvCessAmt");
                     }
                 }
@@ -196,13 +196,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qnf;
+                    return this._invCessAmtValidationFlag;
                 }
                 set
                 {
-                    if (this.qnf != value)
+                    if (this._invCessAmtValidationFlag != value)
                     {
-                        this.qnf = value;
+                        this._invCessAmtValidationFlag = value;
                         this.OnPropertyChanged("InvCessAmtValidationFlag");
                     }
                 }
@@ -213,13 +213,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qng;
+                    return this._totalAmount;
                 }
                 set
                 {
-                    if (!System.Nullable.Equals(this.qng, value))
+                    if (!System.Nullable.Equals(this._totalAmount, value))
                     {
-                        this.qng = value;
+                        this._totalAmount = value;
                         this.OnPropertyChanged("TotalAmount");
                     }
                 }
@@ -232,19 +232,19 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qnh;
+                    return this._errorMessage;
                 }
                 set
                 {
                     // Ordinal comparison means a change of case alone counts as a change and
                     // raises a notification. A null and an empty string are also treated as
                     // different values.
-                    if (String.Equals(this.qnh, value, System.StringComparison.Ordinal))
+                    if (String.Equals(this._errorMessage, value, System.StringComparison.Ordinal))
                     {
                         return;
                     }
 
-                    this.qnh = value;
+                    this._errorMessage = value;
                     this.OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -252,16 +252,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qni;
+                    return this._errorCode;
                 }
                 set
                 {
-                    if (String.Equals(this.qni, value, System.StringComparison.Ordinal))
+                    if (String.Equals(this._errorCode, value, System.StringComparison.Ordinal))
                     {
                         return;
                     }
 
-                    this.qni = value;
+                    this._errorCode = value;
                     this.OnPropertyChanged("ErrorCode");
                 }
             }
@@ -275,16 +275,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.qnj;
+                    return this._advAdjustApplicableTo;
                 }
                 set
                 {
-                    if (String.Equals(this.qnj, value, System.StringComparison.Ordinal))
+                    if (String.Equals(this._advAdjustApplicableTo, value, System.StringComparison.Ordinal))
                     {
                         return;
                     }
 
-                    this.qnj = value;
+                    this._advAdjustApplicableTo = value;
                     this.OnPropertyChanged("AdvAdjustApplicableTo");
                 }
             }

@@ -617,21 +617,21 @@ namespace EvviTo.Core
             /// These single-letter fields are declared without any accessor in the code shown. Only
             /// the underscore-prefixed fields further down back the properties that follow.
             /// </summary>
-            private int qmv;
-            private Nullable<double> qmw;
-            private int qmx;
-            private Nullable<double> qmy;
-            private int qmz;
-            private Nullable<double> qna;
-            private int qnb;
-            private Nullable<double> qnc;
-            private int qnd;
-            private Nullable<double> qne;
-            private int qnf;
-            private Nullable<double> qng;
-            private string qnh;
-            private string qni;
-            private string qnj;
+            private int _rateValidationFlag;
+            private Nullable<double> _advanceAdjustedAmount;
+            private int _advanceAdjustedAmountValidationFlag;
+            private Nullable<double> _iGSTAmt;
+            private int _iGSTAmtValidationFlag;
+            private Nullable<double> _cGSTAmt;
+            private int _cGSTAmtValidationFlag;
+            private Nullable<double> _sGSTAmt;
+            private int _sGSTAmtValidationFlag;
+            private Nullable<double> _invCessAmt;
+            private int _invCessAmtValidationFlag;
+            private Nullable<double> _totalAmount;
+            private string _errorMessage;
+            private string _errorCode;
+            private string _advAdjustApplicableTo;
             private int qnk;
             /// <summary>
             /// The handler field is kept out of serialization so a serialized record carries its
