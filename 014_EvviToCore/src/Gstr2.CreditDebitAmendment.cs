@@ -225,9 +225,9 @@ namespace EvviTo.Core
             private double? noVl;
             private byte noVlchk;
             private int lnnum;
-            private double? irt;
+            private double? _rate;
             private byte rtchk;
-            private double? txbv;
+            private double? _taxableValue;
             private byte txbvchk;
             private double? igstamt;
             private byte igstamtchk;
@@ -766,13 +766,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return irt;
+                    return _rate;
                 }
                 set
                 {
-                    if (Nullable.Equals(irt, value))
+                    if (Nullable.Equals(_rate, value))
                         return;
-                    irt = value;
+                    _rate = value;
                     OnPropertyChanged("Rate");
                 }
             }
@@ -802,13 +802,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return txbv;
+                    return _taxableValue;
                 }
                 set
                 {
-                    if (Nullable.Equals(txbv, value))
+                    if (Nullable.Equals(_taxableValue, value))
                         return;
-                    txbv = value;
+                    _taxableValue = value;
                     OnPropertyChanged("TaxableValue");
                 }
             }
