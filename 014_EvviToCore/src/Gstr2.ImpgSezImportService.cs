@@ -15,15 +15,15 @@ namespace EvviTo.Core
 
         public partial class ImpgDetail: INotifyPropertyChanged
         {
-            private Nullable<System.DateTime> tva;
-            private Nullable<double> tvb;
-            private Nullable<double> tvc;
-            private Nullable<double> tvd;
-            private string tve;
-            private string tuw;
-            private Nullable<System.DateTime> tux;
-            private string tuy;
-            private string tuz;
+            private Nullable<System.DateTime> _billOfEntryDate;
+            private Nullable<double> _taxableValue;
+            private Nullable<double> _iGSTAmt;
+            private Nullable<double> _cessAmt;
+            private string _isBillOfEntryAmended;
+            private string _ctlUploadFlag;
+            private Nullable<System.DateTime> _referenceDate;
+            private string _portCode;
+            private string _billOfEntryNumber;
             [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Every setter in this file follows one pattern: compare with the stored value, and
@@ -35,16 +35,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tuw;
+                    return this._ctlUploadFlag;
                 }
                 set
                 {
                     // The comparison is ordinal, so "a" and "A" count as different and raise the
                     // event. Null and an empty string also count as different, so switching
                     // between them raises it too.
-                    if ((string.Equals(this.tuw, value, StringComparison.Ordinal) != true))
+                    if ((string.Equals(this._ctlUploadFlag, value, StringComparison.Ordinal) != true))
                     {
-                        this.tuw = value;
+                        this._ctlUploadFlag = value;
                         // The name passed here must match the property name exactly. Bindings look
                         // it up by string, so renaming the property without renaming this literal
                         // silently stops the view from updating.
@@ -56,15 +56,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tux;
+                    return this._referenceDate;
                 }
                 set
                 {
                     // Nullable equality treats null and a value as unequal, and two nulls as
                     // equal. Clearing an already empty date raises nothing.
-                    if ((System.Nullable<DateTime>.Equals(this.tux, value) != true))
+                    if ((System.Nullable<DateTime>.Equals(this._referenceDate, value) != true))
                     {
-                        this.tux = value;
+                        this._referenceDate = value;
                         this.OnPropertyChanged("ReferenceDate");
                     }
                 }
@@ -73,13 +73,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tuy;
+                    return this._portCode;
                 }
                 set
                 {
-                    if ((string.Equals(this.tuy, value, StringComparison.Ordinal) != true))
+                    if ((string.Equals(this._portCode, value, StringComparison.Ordinal) != true))
                     {
-                        this.tuy = value;
+                        this._portCode = value;
                         this.OnPropertyChanged("PortCode");
                     }
                 }
@@ -88,13 +88,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tuz;
+                    return this._billOfEntryNumber;
                 }
                 set
                 {
-                    if ((string.Equals(this.tuz, value, StringComparison.Ordinal) != true))
+                    if ((string.Equals(this._billOfEntryNumber, value, StringComparison.Ordinal) != true))
                     {
-                        this.tuz = value;
+                        this._billOfEntryNumber = value;
                         this.OnPropertyChanged("BillOfEntryNumber");
                     }
                 }
@@ -103,13 +103,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tva;
+                    return this._billOfEntryDate;
                 }
                 set
                 {
-                    if ((System.Nullable<DateTime>.Equals(this.tva, value) != true))
+                    if ((System.Nullable<DateTime>.Equals(this._billOfEntryDate, value) != true))
                     {
-                        this.tva = value;
+                        this._billOfEntryDate = value;
                         this.OnPropertyChanged("BillOfEntryDate");
                     }
                 }
@@ -124,16 +124,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tvb;
+                    return this._taxableValue;
                 }
                 set
                 {
                     // Nullable<double>.Equals uses double.Equals, so null and 0 are different
                     // values and the change from one to the other raises the event. NaN compares
                     // equal to NaN here, so assigning NaN twice raises only once.
-                    if ((System.Nullable<double>.Equals(this.tvb, value) != true))
+                    if ((System.Nullable<double>.Equals(this._taxableValue, value) != true))
                     {
-                        this.tvb = value;
+                        this._taxableValue = value;
                         this.OnPropertyChanged("TaxableValue");
                     }
                 }
@@ -143,13 +143,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tvc;
+                    return this._iGSTAmt;
                 }
                 set
                 {
-                    if ((System.Nullable<double>.Equals(this.tvc, value) != true))
+                    if ((System.Nullable<double>.Equals(this._iGSTAmt, value) != true))
                     {
-                        this.tvc = value;
+                        this._iGSTAmt = value;
                         this.OnPropertyChanged("IGSTAmt");
                     }
                 }
@@ -159,13 +159,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tvd;
+                    return this._cessAmt;
                 }
                 set
                 {
-                    if ((System.Nullable<double>.Equals(this.tvd, value) != true))
+                    if ((System.Nullable<double>.Equals(this._cessAmt, value) != true))
                     {
-                        this.tvd = value;
+                        this._cessAmt = value;
                         this.OnPropertyChanged("CessAmt");
                     }
                 }
@@ -174,13 +174,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tve;
+                    return this._isBillOfEntryAmended;
                 }
                 set
                 {
-                    if ((string.Equals(this.tve, value, StringComparison.Ordinal) != true))
+                    if ((string.Equals(this._isBillOfEntryAmended, value, StringComparison.Ordinal) != true))
                     {
-                        this.tve = value;
+                        this._isBillOfEntryAmended = value;
                         this.OnPropertyChanged("IsBillOfEntryAmended");
                     }
                 }
