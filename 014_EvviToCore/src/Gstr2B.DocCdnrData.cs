@@ -8,7 +8,7 @@ namespace EvviTo.Core
         public partial class DocB2baData : System.ComponentModel.INotifyPropertyChanged
         {
             [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
-            private double? sbk;
+            private double? _declIgst;
             private double? _declSgst;
             private double? _declCgst;
             private double? _declCess;
@@ -22,14 +22,14 @@ namespace EvviTo.Core
                 // The getter returns the stored value unchanged. A null amount stays null and is
                 // not turned into 0.
                 get {
-                    return sbk;
+                    return _declIgst;
                 }
                 set {
                     // Nullable<double>.Equals treats null against null as equal, and NaN against
                     // NaN as equal, so neither raises a change notice. A null against 0 counts as
                     // a change.
-                    if ((sbk.Equals(value) != true)) {
-                        sbk= value;
+                    if ((_declIgst.Equals(value) != true)) {
+                        _declIgst= value;
                         // The literal must match the property name exactly, or bound controls
                         // listening for "DeclIgst" never refresh.
                         OnPropertyChanged("DeclIgst");
