@@ -11,7 +11,7 @@ namespace EvviTo.Core
         public partial class DocItcReversalCdnrRejData : INotifyPropertyChanged
         {
             private double? tmp;
-            private byte tmx;
+            private byte _reconcilationFlag;
             [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             public DateTime? NoteDate
             {
@@ -286,15 +286,15 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.tmx;
+                    return this._reconcilationFlag;
                 }
                 set
                 {
-                    if ((this.tmx == value))
+                    if ((this._reconcilationFlag == value))
                     {
                         return;
                     }
-                    this.tmx = value;
+                    this._reconcilationFlag = value;
                     this.OnPropertyChanged("ReconcilationFlag");
                 }
             }
