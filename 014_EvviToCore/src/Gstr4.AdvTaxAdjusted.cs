@@ -42,12 +42,12 @@ namespace EvviTo.Core
             {
                 // This flag is NotMapped, so it is never stored in the database and reads back as
                 // 0 after a reload until validation sets it again.
-                get { return xcf; }
+                get { return _cGSTAmtValidationFlag; }
                 set
                 {
-                    if ((xcf.Equals(value) != true))
+                    if ((_cGSTAmtValidationFlag.Equals(value) != true))
                     {
-                        xcf = value;
+                        _cGSTAmtValidationFlag = value;
                         this.OnPropertyChanged("CGSTAmtValidationFlag");
                     }
                 }

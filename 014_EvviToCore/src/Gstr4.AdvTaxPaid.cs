@@ -754,7 +754,7 @@ namespace EvviTo.Core
 		    private double? _igstAmt;
 		    private int _igstAmtValidationFlag;
 		    private double? _cGSTAmt;
-		    private int xcf;
+		    private int _cGSTAmtValidationFlag;
 		    private double? xcg;
 		    private int _sGSTAmtValidationFlag;
 		    private double? _invCessAmt;
