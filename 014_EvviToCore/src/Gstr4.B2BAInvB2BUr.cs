@@ -269,7 +269,7 @@ namespace EvviTo.Core
             private int _gstr4Id;
             private string _ctlUploadFlag;
             private string _actionFlag;
-            private int wmt;
+            private int _actionFlagValidationFlag;
             private string _checkSum;
             private string _invoiceNum;
             private int _invoiceNumValidationFlag;

@@ -83,12 +83,12 @@ namespace EvviTo.Core
             {
                 // Validation flags are plain ints compared with !=. Any value is accepted, and the
                 // setter applies no range check.
-                get { return wmt; }
+                get { return _actionFlagValidationFlag; }
                 set
                 {
-                    if (wmt != value)
+                    if (_actionFlagValidationFlag != value)
                     {
-                        wmt = value;
+                        _actionFlagValidationFlag = value;
                         OnPropertyChanged("ActionFlagValidationFlag");
                     }
                 }
