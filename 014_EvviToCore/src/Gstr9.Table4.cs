@@ -20,7 +20,7 @@ namespace EvviTo.Core
             private double? _advTaxSgst;
             private double? _advTaxIgst;
             private double? _advTaxCess;
-            private double? aael;
+            private double? _reverseChargTaxableValue;
             private double? _reverseChargCgst;
             private double? _reverseChargSgst;
             private double? _reverseChargIgst;
@@ -31,7 +31,7 @@ namespace EvviTo.Core
             private double? _ecomSgst;
             private double? _ecomIgst;
             private double? _ecomCess;
-            private double? aaev;
+            private double? _subTotalAtoGTaxableValue;
             private double? _subTotalAtoGCgst;
             private double? _subTotalAtoGSgst;
             private double? _subTotalAtoGIgst;
@@ -264,12 +264,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? ReverseChargTaxableValue
             {
-                get { return aael; }
+                get { return _reverseChargTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aael, value))
+                    if (System.Object.Equals(_reverseChargTaxableValue, value))
                         return;
-                    aael = value;
+                    _reverseChargTaxableValue = value;
                     OnPropertyChanged("ReverseChargTaxableValue");
                 }
             }
@@ -399,12 +399,12 @@ namespace EvviTo.Core
             [DefaultValue(0)]
             public double? SubTotalAtoGTaxableValue
             {
-                get { return aaev; }
+                get { return _subTotalAtoGTaxableValue; }
                 set
                 {
-                    if (System.Object.Equals(aaev, value))
+                    if (System.Object.Equals(_subTotalAtoGTaxableValue, value))
                         return;
-                    aaev = value;
+                    _subTotalAtoGTaxableValue = value;
                     OnPropertyChanged("SubTotalAtoGTaxableValue");
                 }
             }
