@@ -15,60 +15,60 @@ namespace EvviTo.Core
         public partial class Table9ReconciliationOfRateWiseLiabilityAndAmtPayable : INotifyPropertyChanged
         {
             [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
-            private double? zgv;
-            private double? zgw;
-            private double? zgx;
-            private double? zgy;
-            private double? zgz;
-            private double? zha;
-            private double? zhb;
-            private double? zhc;
-            private double? zhd;
-            private double? zgr;
-            private double? zhe;
-            private double? zhf;
-            private double? zhg;
-            private double? zhh;
-            private double? zhi;
-            private double? zhj;
-            private double? zhk;
-            private double? zhl;
-            private double? zhm;
-            private double? zhn;
-            private double? zho;
-            private double? zhp;
-            private double? zhq;
-            private double? zhr;
-            private double? zhs;
-            private double? zht;
-            private double? zhu;
-            private double? zgs;
-            private double? zhv;
-            private double? zhw;
-            private double? zhx;
-            private double? zhy;
-            private double? zhz;
-            private double? zia;
-            private double? zib;
-            private double? zic;
-            private double? zid;
-            private double? zie;
-            private double? zgt;
-            private double? zif;
-            private double? zig;
-            private double? zih;
-            private double? zii;
-            private double? zij;
-            private double? zik;
-            private double? zil;
-            private double? zim;
-            private double? zin;
-            private double? zgu;
-            private double? zio;
+            private double? _cess3Percent;
+            private double? _taxableValuePt25Percent;
+            private double? _cgstPt25Percent;
+            private double? _sgstPt25Percent;
+            private double? _igstPt25Percent;
+            private double? _cessPt25Percent;
+            private double? _taxableValuePt10Percent;
+            private double? _cgstPt10Percent;
+            private double? _sgstPt10Percent;
+            private double? _taxableValue3Percent;
+            private double? _igstPt10Percent;
+            private double? _cessPt10Percent;
+            private double? _taxableValueOtherPercent;
+            private double? _cgstOtherPercent;
+            private double? _sgstOtherPercent;
+            private double? _igstOtherPercent;
+            private double? _cessOtherPercent;
+            private double? _interestCgst;
+            private double? _interestSgst;
+            private double? _interestIgst;
+            private double? _interestCess;
+            private double? _lateFeeCgst;
+            private double? _lateFeeSgst;
+            private double? _lateFeeIgst;
+            private double? _lateFeeCess;
+            private double? _penaltyCgst;
+            private double? _penaltySgst;
+            private double? _cgst3Percent;
+            private double? _penaltyIgst;
+            private double? _penaltyCess;
+            private double? _othersCgst;
+            private double? _othersSgst;
+            private double? _othersIgst;
+            private double? _othersCess;
+            private double? _totalAmtTobePaidCgst;
+            private double? _totalAmtTobePaidSgst;
+            private double? _totalAmtTobePaidIgst;
+            private double? _totalAmtTobePaidCess;
+            private double? _sgst3Percent;
+            private double? _totalAmtPaidCgst;
+            private double? _totalAmtPaidSgst;
+            private double? _totalAmtPaidIgst;
+            private double? _totalAmtPaidCess;
+            private double? _unReconciledPaymentCgst;
+            private double? _unReconciledPaymentSgst;
+            private double? _unReconciledPaymentIgst;
+            private double? _unReconciledPaymentCess;
+            private double? _oth_EcomCgst;
+            private double? _igst3Percent;
+            private double? _oth_EcomSgst;
             private double? zip;
-            private double? ziq;
-            private string zir;
-            private string zis;
+            private double? _oth_EcomCess;
+            private string _errorMessage;
+            private string _errorCode;
             // 3% Rate
             [DefaultValue(0)]
             public double? TaxableValue3Percent
@@ -78,7 +78,7 @@ namespace EvviTo.Core
                 // screens redundant refreshes.
                 get
                 {
-                    return this.zgr;
+                    return this._taxableValue3Percent;
                 }
                 set
                 {
@@ -86,11 +86,11 @@ namespace EvviTo.Core
                     // different, so clearing a set value or setting a cleared one still raises a
                     // change. The match is exact, so 0.1 + 0.2 stored over 0.3 counts as a change.
                     // Double.NaN equals itself here, so setting NaN twice raises only once.
-                    if ((this.zgr.Equals(value) != true))
+                    if ((this._taxableValue3Percent.Equals(value) != true))
                     {
                         // The field is stored before the event is raised, so a handler that reads
                         // TaxableValue3Percent back sees the new value and not the old one.
-                        this.zgr = value;
+                        this._taxableValue3Percent = value;
                         this.OnPropertyChanged("TaxableValue3Percent");
                     }
                 }
@@ -106,13 +106,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgs;
+                    return this._cgst3Percent;
                 }
                 set
                 {
-                    if ((this.zgs.Equals(value) != true))
+                    if ((this._cgst3Percent.Equals(value) != true))
                     {
-                        this.zgs = value;
+                        this._cgst3Percent = value;
                         this.OnPropertyChanged("Cgst3Percent");
                     }
                 }
@@ -123,13 +123,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgt;
+                    return this._sgst3Percent;
                 }
                 set
                 {
-                    if ((this.zgt.Equals(value) != true))
+                    if ((this._sgst3Percent.Equals(value) != true))
                     {
-                        this.zgt = value;
+                        this._sgst3Percent = value;
                         this.OnPropertyChanged("Sgst3Percent");
                     }
                 }
@@ -140,13 +140,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgu;
+                    return this._igst3Percent;
                 }
                 set
                 {
-                    if ((this.zgu.Equals(value) != true))
+                    if ((this._igst3Percent.Equals(value) != true))
                     {
-                        this.zgu = value;
+                        this._igst3Percent = value;
                         this.OnPropertyChanged("Igst3Percent");
                     }
                 }
@@ -157,13 +157,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgv;
+                    return this._cess3Percent;
                 }
                 set
                 {
-                    if ((this.zgv.Equals(value) != true))
+                    if ((this._cess3Percent.Equals(value) != true))
                     {
-                        this.zgv = value;
+                        this._cess3Percent = value;
                         this.OnPropertyChanged("Cess3Percent");
                     }
                 }
@@ -175,13 +175,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgw;
+                    return this._taxableValuePt25Percent;
                 }
                 set
                 {
-                    if ((this.zgw.Equals(value) != true))
+                    if ((this._taxableValuePt25Percent.Equals(value) != true))
                     {
-                        this.zgw = value;
+                        this._taxableValuePt25Percent = value;
                         this.OnPropertyChanged("TaxableValuePt25Percent");
                     }
                 }
@@ -192,13 +192,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgx;
+                    return this._cgstPt25Percent;
                 }
                 set
                 {
-                    if ((this.zgx.Equals(value) != true))
+                    if ((this._cgstPt25Percent.Equals(value) != true))
                     {
-                        this.zgx = value;
+                        this._cgstPt25Percent = value;
                         this.OnPropertyChanged("CgstPt25Percent");
                     }
                 }
@@ -209,13 +209,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgy;
+                    return this._sgstPt25Percent;
                 }
                 set
                 {
-                    if ((this.zgy.Equals(value) != true))
+                    if ((this._sgstPt25Percent.Equals(value) != true))
                     {
-                        this.zgy = value;
+                        this._sgstPt25Percent = value;
                         this.OnPropertyChanged("SgstPt25Percent");
                     }
                 }
@@ -226,13 +226,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zgz;
+                    return this._igstPt25Percent;
                 }
                 set
                 {
-                    if ((this.zgz.Equals(value) != true))
+                    if ((this._igstPt25Percent.Equals(value) != true))
                     {
-                        this.zgz = value;
+                        this._igstPt25Percent = value;
                         this.OnPropertyChanged("IgstPt25Percent");
                     }
                 }
@@ -243,13 +243,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zha;
+                    return this._cessPt25Percent;
                 }
                 set
                 {
-                    if ((this.zha.Equals(value) != true))
+                    if ((this._cessPt25Percent.Equals(value) != true))
                     {
-                        this.zha = value;
+                        this._cessPt25Percent = value;
                         this.OnPropertyChanged("CessPt25Percent");
                     }
                 }
@@ -261,13 +261,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhb;
+                    return this._taxableValuePt10Percent;
                 }
                 set
                 {
-                    if ((this.zhb.Equals(value) != true))
+                    if ((this._taxableValuePt10Percent.Equals(value) != true))
                     {
-                        this.zhb = value;
+                        this._taxableValuePt10Percent = value;
                         this.OnPropertyChanged("TaxableValuePt10Percent");
                     }
                 }
@@ -278,13 +278,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhc;
+                    return this._cgstPt10Percent;
                 }
                 set
                 {
-                    if ((this.zhc.Equals(value) != true))
+                    if ((this._cgstPt10Percent.Equals(value) != true))
                     {
-                        this.zhc = value;
+                        this._cgstPt10Percent = value;
                         this.OnPropertyChanged("CgstPt10Percent");
                     }
                 }
@@ -295,13 +295,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhd;
+                    return this._sgstPt10Percent;
                 }
                 set
                 {
-                    if ((this.zhd.Equals(value) != true))
+                    if ((this._sgstPt10Percent.Equals(value) != true))
                     {
-                        this.zhd = value;
+                        this._sgstPt10Percent = value;
                         this.OnPropertyChanged("SgstPt10Percent");
                     }
                 }
@@ -312,13 +312,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhe;
+                    return this._igstPt10Percent;
                 }
                 set
                 {
-                    if ((this.zhe.Equals(value) != true))
+                    if ((this._igstPt10Percent.Equals(value) != true))
                     {
-                        this.zhe = value;
+                        this._igstPt10Percent = value;
                         this.OnPropertyChanged("IgstPt10Percent");
                     }
                 }
@@ -329,13 +329,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhf;
+                    return this._cessPt10Percent;
                 }
                 set
                 {
-                    if ((this.zhf.Equals(value) != true))
+                    if ((this._cessPt10Percent.Equals(value) != true))
                     {
-                        this.zhf = value;
+                        this._cessPt10Percent = value;
                         this.OnPropertyChanged("CessPt10Percent");
                     }
                 }
@@ -347,13 +347,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhg;
+                    return this._taxableValueOtherPercent;
                 }
                 set
                 {
-                    if ((this.zhg.Equals(value) != true))
+                    if ((this._taxableValueOtherPercent.Equals(value) != true))
                     {
-                        this.zhg = value;
+                        this._taxableValueOtherPercent = value;
                         this.OnPropertyChanged("TaxableValueOtherPercent");
                     }
                 }
@@ -364,13 +364,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhh;
+                    return this._cgstOtherPercent;
                 }
                 set
                 {
-                    if ((this.zhh.Equals(value) != true))
+                    if ((this._cgstOtherPercent.Equals(value) != true))
                     {
-                        this.zhh = value;
+                        this._cgstOtherPercent = value;
                         this.OnPropertyChanged("CgstOtherPercent");
                     }
                 }
@@ -381,13 +381,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhi;
+                    return this._sgstOtherPercent;
                 }
                 set
                 {
-                    if ((this.zhi.Equals(value) != true))
+                    if ((this._sgstOtherPercent.Equals(value) != true))
                     {
-                        this.zhi = value;
+                        this._sgstOtherPercent = value;
                         this.OnPropertyChanged("SgstOtherPercent");
                     }
                 }
@@ -398,13 +398,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhj;
+                    return this._igstOtherPercent;
                 }
                 set
                 {
-                    if ((this.zhj.Equals(value) != true))
+                    if ((this._igstOtherPercent.Equals(value) != true))
                     {
-                        this.zhj = value;
+                        this._igstOtherPercent = value;
                         this.OnPropertyChanged("IgstOtherPercent");
                     }
                 }
@@ -415,13 +415,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhk;
+                    return this._cessOtherPercent;
                 }
                 set
                 {
-                    if ((this.zhk.Equals(value) != true))
+                    if ((this._cessOtherPercent.Equals(value) != true))
                     {
-                        this.zhk = value;
+                        this._cessOtherPercent = value;
                         this.OnPropertyChanged("CessOtherPercent");
                     }
                 }
@@ -434,13 +434,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhl;
+                    return this._interestCgst;
                 }
                 set
                 {
-                    if ((this.zhl.Equals(value) != true))
+                    if ((this._interestCgst.Equals(value) != true))
                     {
-                        this.zhl = value;
+                        this._interestCgst = value;
                         this.OnPropertyChanged("InterestCgst");
                     }
                 }
@@ -451,13 +451,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhm;
+                    return this._interestSgst;
                 }
                 set
                 {
-                    if ((this.zhm.Equals(value) != true))
+                    if ((this._interestSgst.Equals(value) != true))
                     {
-                        this.zhm = value;
+                        this._interestSgst = value;
                         this.OnPropertyChanged("InterestSgst");
                     }
                 }
@@ -468,13 +468,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhn;
+                    return this._interestIgst;
                 }
                 set
                 {
-                    if ((this.zhn.Equals(value) != true))
+                    if ((this._interestIgst.Equals(value) != true))
                     {
-                        this.zhn = value;
+                        this._interestIgst = value;
                         this.OnPropertyChanged("InterestIgst");
                     }
                 }
@@ -485,13 +485,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zho;
+                    return this._interestCess;
                 }
                 set
                 {
-                    if ((this.zho.Equals(value) != true))
+                    if ((this._interestCess.Equals(value) != true))
                     {
-                        this.zho = value;
+                        this._interestCess = value;
                         this.OnPropertyChanged("InterestCess");
                     }
                 }
@@ -503,13 +503,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhp;
+                    return this._lateFeeCgst;
                 }
                 set
                 {
-                    if ((this.zhp.Equals(value) != true))
+                    if ((this._lateFeeCgst.Equals(value) != true))
                     {
-                        this.zhp = value;
+                        this._lateFeeCgst = value;
                         this.OnPropertyChanged("LateFeeCgst");
                     }
                 }
@@ -520,13 +520,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhq;
+                    return this._lateFeeSgst;
                 }
                 set
                 {
-                    if ((this.zhq.Equals(value) != true))
+                    if ((this._lateFeeSgst.Equals(value) != true))
                     {
-                        this.zhq = value;
+                        this._lateFeeSgst = value;
                         this.OnPropertyChanged("LateFeeSgst");
                     }
                 }
@@ -537,13 +537,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhr;
+                    return this._lateFeeIgst;
                 }
                 set
                 {
-                    if ((this.zhr.Equals(value) != true))
+                    if ((this._lateFeeIgst.Equals(value) != true))
                     {
-                        this.zhr = value;
+                        this._lateFeeIgst = value;
                         this.OnPropertyChanged("LateFeeIgst");
                     }
                 }
@@ -554,13 +554,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhs;
+                    return this._lateFeeCess;
                 }
                 set
                 {
-                    if ((this.zhs.Equals(value) != true))
+                    if ((this._lateFeeCess.Equals(value) != true))
                     {
-                        this.zhs = value;
+                        this._lateFeeCess = value;
                         this.OnPropertyChanged("LateFeeCess");
                     }
                 }
@@ -572,13 +572,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zht;
+                    return this._penaltyCgst;
                 }
                 set
                 {
-                    if ((this.zht.Equals(value) != true))
+                    if ((this._penaltyCgst.Equals(value) != true))
                     {
-                        this.zht = value;
+                        this._penaltyCgst = value;
                         this.OnPropertyChanged("PenaltyCgst");
                     }
                 }
@@ -589,13 +589,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhu;
+                    return this._penaltySgst;
                 }
                 set
                 {
-                    if ((this.zhu.Equals(value) != true))
+                    if ((this._penaltySgst.Equals(value) != true))
                     {
-                        this.zhu = value;
+                        this._penaltySgst = value;
                         this.OnPropertyChanged("PenaltySgst");
                     }
                 }
@@ -606,13 +606,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhv;
+                    return this._penaltyIgst;
                 }
                 set
                 {
-                    if ((this.zhv.Equals(value) != true))
+                    if ((this._penaltyIgst.Equals(value) != true))
                     {
-                        this.zhv = value;
+                        this._penaltyIgst = value;
                         this.OnPropertyChanged("PenaltyIgst");
                     }
                 }
@@ -623,13 +623,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhw;
+                    return this._penaltyCess;
                 }
                 set
                 {
-                    if ((this.zhw.Equals(value) != true))
+                    if ((this._penaltyCess.Equals(value) != true))
                     {
-                        this.zhw = value;
+                        this._penaltyCess = value;
                         this.OnPropertyChanged("PenaltyCess");
                     }
                 }
@@ -641,13 +641,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhx;
+                    return this._othersCgst;
                 }
                 set
                 {
-                    if ((this.zhx.Equals(value) != true))
+                    if ((this._othersCgst.Equals(value) != true))
                     {
-                        this.zhx = value;
+                        this._othersCgst = value;
                         this.OnPropertyChanged("OthersCgst");
                     }
                 }
@@ -658,13 +658,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhy;
+                    return this._othersSgst;
                 }
                 set
                 {
-                    if ((this.zhy.Equals(value) != true))
+                    if ((this._othersSgst.Equals(value) != true))
                     {
-                        this.zhy = value;
+                        this._othersSgst = value;
                         this.OnPropertyChanged("OthersSgst");
                     }
                 }
@@ -675,13 +675,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zhz;
+                    return this._othersIgst;
                 }
                 set
                 {
-                    if ((this.zhz.Equals(value) != true))
+                    if ((this._othersIgst.Equals(value) != true))
                     {
-                        this.zhz = value;
+                        this._othersIgst = value;
                         this.OnPropertyChanged("OthersIgst");
                     }
                 }
@@ -692,13 +692,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zia;
+                    return this._othersCess;
                 }
                 set
                 {
-                    if ((this.zia.Equals(value) != true))
+                    if ((this._othersCess.Equals(value) != true))
                     {
-                        this.zia = value;
+                        this._othersCess = value;
                         this.OnPropertyChanged("OthersCess");
                     }
                 }
@@ -710,13 +710,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zib;
+                    return this._totalAmtTobePaidCgst;
                 }
                 set
                 {
-                    if ((this.zib.Equals(value) != true))
+                    if ((this._totalAmtTobePaidCgst.Equals(value) != true))
                     {
-                        this.zib = value;
+                        this._totalAmtTobePaidCgst = value;
                         this.OnPropertyChanged("TotalAmtTobePaidCgst");
                     }
                 }
@@ -727,13 +727,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zic;
+                    return this._totalAmtTobePaidSgst;
                 }
                 set
                 {
-                    if ((this.zic.Equals(value) != true))
+                    if ((this._totalAmtTobePaidSgst.Equals(value) != true))
                     {
-                        this.zic = value;
+                        this._totalAmtTobePaidSgst = value;
                         this.OnPropertyChanged("TotalAmtTobePaidSgst");
                     }
                 }
@@ -744,13 +744,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zid;
+                    return this._totalAmtTobePaidIgst;
                 }
                 set
                 {
-                    if ((this.zid.Equals(value) != true))
+                    if ((this._totalAmtTobePaidIgst.Equals(value) != true))
                     {
-                        this.zid = value;
+                        this._totalAmtTobePaidIgst = value;
                         this.OnPropertyChanged("TotalAmtTobePaidIgst");
                     }
                 }
@@ -761,13 +761,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zie;
+                    return this._totalAmtTobePaidCess;
                 }
                 set
                 {
-                    if ((this.zie.Equals(value) != true))
+                    if ((this._totalAmtTobePaidCess.Equals(value) != true))
                     {
-                        this.zie = value;
+                        this._totalAmtTobePaidCess = value;
                         this.OnPropertyChanged("TotalAmtTobePaidCess");
                     }
                 }
@@ -779,13 +779,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zif;
+                    return this._totalAmtPaidCgst;
                 }
                 set
                 {
-                    if ((this.zif.Equals(value) != true))
+                    if ((this._totalAmtPaidCgst.Equals(value) != true))
                     {
-                        this.zif = value;
+                        this._totalAmtPaidCgst = value;
                         this.OnPropertyChanged("TotalAmtPaidCgst");
                     }
                 }
@@ -796,13 +796,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zig;
+                    return this._totalAmtPaidSgst;
                 }
                 set
                 {
-                    if ((this.zig.Equals(value) != true))
+                    if ((this._totalAmtPaidSgst.Equals(value) != true))
                     {
-                        this.zig = value;
+                        this._totalAmtPaidSgst = value;
                         this.OnPropertyChanged("TotalAmtPaidSgst");
                     }
                 }
@@ -813,13 +813,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zih;
+                    return this._totalAmtPaidIgst;
                 }
                 set
                 {
-                    if ((this.zih.Equals(value) != true))
+                    if ((this._totalAmtPaidIgst.Equals(value) != true))
                     {
-                        this.zih = value;
+                        this._totalAmtPaidIgst = value;
                         this.OnPropertyChanged("TotalAmtPaidIgst");
                     }
                 }
@@ -830,13 +830,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zii;
+                    return this._totalAmtPaidCess;
                 }
                 set
                 {
-                    if ((this.zii.Equals(value) != true))
+                    if ((this._totalAmtPaidCess.Equals(value) != true))
                     {
-                        this.zii = value;
+                        this._totalAmtPaidCess = value;
                         this.OnPropertyChanged("TotalAmtPaidCess");
                     }
                 }
@@ -849,13 +849,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zij;
+                    return this._unReconciledPaymentCgst;
                 }
                 set
                 {
-                    if ((this.zij.Equals(value) != true))
+                    if ((this._unReconciledPaymentCgst.Equals(value) != true))
                     {
-                        this.zij = value;
+                        this._unReconciledPaymentCgst = value;
                         this.OnPropertyChanged("UnReconciledPaymentCgst");
                     }
                 }
@@ -866,13 +866,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zik;
+                    return this._unReconciledPaymentSgst;
                 }
                 set
                 {
-                    if ((this.zik.Equals(value) != true))
+                    if ((this._unReconciledPaymentSgst.Equals(value) != true))
                     {
-                        this.zik = value;
+                        this._unReconciledPaymentSgst = value;
                         this.OnPropertyChanged("UnReconciledPaymentSgst");
                     }
                 }
@@ -883,13 +883,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zil;
+                    return this._unReconciledPaymentIgst;
                 }
                 set
                 {
-                    if ((this.zil.Equals(value) != true))
+                    if ((this._unReconciledPaymentIgst.Equals(value) != true))
                     {
-                        this.zil = value;
+                        this._unReconciledPaymentIgst = value;
                         this.OnPropertyChanged("UnReconciledPaymentIgst");
                     }
                 }
@@ -900,13 +900,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zim;
+                    return this._unReconciledPaymentCess;
                 }
                 set
                 {
-                    if ((this.zim.Equals(value) != true))
+                    if ((this._unReconciledPaymentCess.Equals(value) != true))
                     {
-                        this.zim = value;
+                        this._unReconciledPaymentCess = value;
                         this.OnPropertyChanged("UnReconciledPaymentCess");
                     }
                 }
@@ -918,13 +918,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zin;
+                    return this._oth_EcomCgst;
                 }
                 set
                 {
-                    if ((this.zin.Equals(value) != true))
+                    if ((this._oth_EcomCgst.Equals(value) != true))
                     {
-                        this.zin = value;
+                        this._oth_EcomCgst = value;
                         this.OnPropertyChanged("Oth_EcomCgst");
                     }
                 }
@@ -935,13 +935,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zio;
+                    return this._oth_EcomSgst;
                 }
                 set
                 {
-                    if ((this.zio.Equals(value) != true))
+                    if ((this._oth_EcomSgst.Equals(value) != true))
                     {
-                        this.zio = value;
+                        this._oth_EcomSgst = value;
                         this.OnPropertyChanged("Oth_EcomSgst");
                     }
                 }
@@ -969,13 +969,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.ziq;
+                    return this._oth_EcomCess;
                 }
                 set
                 {
-                    if ((this.ziq.Equals(value) != true))
+                    if ((this._oth_EcomCess.Equals(value) != true))
                     {
-                        this.ziq = value;
+                        this._oth_EcomCess = value;
                         this.OnPropertyChanged("Oth_EcomCess");
                     }
                 }
@@ -990,16 +990,16 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zir;
+                    return this._errorMessage;
                 }
                 set
                 {
                     // The comparison is ordinal, so a change only in letter case counts as a
                     // change and raises the event. Null and an empty string are different, so
                     // swapping one for the other also raises.
-                    if ((string.Equals(this.zir, value, StringComparison.Ordinal) != true))
+                    if ((string.Equals(this._errorMessage, value, StringComparison.Ordinal) != true))
                     {
-                        this.zir = value;
+                        this._errorMessage = value;
                         this.OnPropertyChanged("ErrorMessage");
                     }
                 }
@@ -1009,13 +1009,13 @@ namespace EvviTo.Core
             {
                 get
                 {
-                    return this.zis;
+                    return this._errorCode;
                 }
                 set
                 {
-                    if ((string.Equals(this.zis, value, StringComparison.Ordinal) != true))
+                    if ((string.Equals(this._errorCode, value, StringComparison.Ordinal) != true))
                     {
-                        this.zis = value;
+                        this._errorCode = value;
                         this.OnPropertyChanged("ErrorCode");
                     }
                 }
