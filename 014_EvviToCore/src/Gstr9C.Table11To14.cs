@@ -20,19 +20,19 @@ namespace EvviTo.Core
             public double? PenaltyCgst
             {
                 get {
-                    return this.zlc;
+                    return this._penaltyCgst;
                 }
                 set {
                     // double.Equals with two arguments boxes both nullable values and compares
                     // them as objects. So null equals null, and NaN equals NaN, and neither raises
                     // an event. A change between null and 0 counts as a change, so clearing a zero
                     // raises PropertyChanged.
-                    if ((double.Equals(this.zlc, value) == true)) {
+                    if ((double.Equals(this._penaltyCgst, value) == true)) {
                         return;
                     }
                     // The field is assigned before the event is raised, so handlers that read the
                     // property back see the new value.
-                    this.zlc = value;
+                    this._penaltyCgst = value;
                     // The name passed here must match the property name exactly. Bound screens
                     // look the property up by this string, so renaming the property without
                     // changing the string stops the screen refreshing.
@@ -47,15 +47,15 @@ namespace EvviTo.Core
             public double? PenaltySgst
             {
                 get {
-                    return this.zld;
+                    return this._penaltySgst;
                 }
                 set {
                     // Boxed comparison, as in PenaltyCgst. Setting the same number twice raises
                     // one event, not two.
-                    if ((double.Equals(this.zld, value) == true)) {
+                    if ((double.Equals(this._penaltySgst, value) == true)) {
                         return;
                     }
-                    this.zld = value;
+                    this._penaltySgst = value;
                     this.OnPropertyChanged("PenaltySgst");
                 }
             }
@@ -67,13 +67,13 @@ namespace EvviTo.Core
             public double? PenaltyIgst
             {
                 get {
-                    return this.zle;
+                    return this._penaltyIgst;
                 }
                 set {
-                    if ((double.Equals(this.zle, value) == true)) {
+                    if ((double.Equals(this._penaltyIgst, value) == true)) {
                         return;
                     }
-                    this.zle = value;
+                    this._penaltyIgst = value;
                     this.OnPropertyChanged("PenaltyIgst");
                 }
             }
@@ -85,13 +85,13 @@ namespace EvviTo.Core
             public double? PenaltyCess
             {
                 get {
-                    return this.zlf;
+                    return this._penaltyCess;
                 }
                 set {
-                    if ((double.Equals(this.zlf, value) == true)) {
+                    if ((double.Equals(this._penaltyCess, value) == true)) {
                         return;
                     }
-                    this.zlf = value;
+                    this._penaltyCess = value;
                     this.OnPropertyChanged("PenaltyCess");
                 }
             }
@@ -103,13 +103,13 @@ namespace EvviTo.Core
             public double? OthersCgst
             {
                 get {
-                    return this.zlg;
+                    return this._othersCgst;
                 }
                 set {
-                    if ((double.Equals(this.zlg, value) == true)) {
+                    if ((double.Equals(this._othersCgst, value) == true)) {
                         return;
                     }
-                    this.zlg = value;
+                    this._othersCgst = value;
                     this.OnPropertyChanged("OthersCgst");
                 }
             }
@@ -121,13 +121,13 @@ namespace EvviTo.Core
             public double? OthersSgst
             {
                 get {
-                    return this.zlh;
+                    return this._othersSgst;
                 }
                 set {
-                    if ((double.Equals(this.zlh, value) == true)) {
+                    if ((double.Equals(this._othersSgst, value) == true)) {
                         return;
                     }
-                    this.zlh = value;
+                    this._othersSgst = value;
                     this.OnPropertyChanged("OthersSgst");
                 }
             }
@@ -139,13 +139,13 @@ namespace EvviTo.Core
             public double? OthersIgst
             {
                 get {
-                    return this.zli;
+                    return this._othersIgst;
                 }
                 set {
-                    if ((double.Equals(this.zli, value) == true)) {
+                    if ((double.Equals(this._othersIgst, value) == true)) {
                         return;
                     }
-                    this.zli = value;
+                    this._othersIgst = value;
                     this.OnPropertyChanged("OthersIgst");
                 }
             }
@@ -157,13 +157,13 @@ namespace EvviTo.Core
             public double? OthersCess
             {
                 get {
-                    return this.zlj;
+                    return this._othersCess;
                 }
                 set {
-                    if ((double.Equals(this.zlj, value) == true)) {
+                    if ((double.Equals(this._othersCess, value) == true)) {
                         return;
                     }
-                    this.zlj = value;
+                    this._othersCess = value;
                     this.OnPropertyChanged("OthersCess");
                 }
             }
@@ -175,13 +175,13 @@ namespace EvviTo.Core
             public double? Oth_EcomCgst
             {
                 get {
-                    return this.zlk;
+                    return this._oth_EcomCgst;
                 }
                 set {
-                    if ((double.Equals(this.zlk, value) == true)) {
+                    if ((double.Equals(this._oth_EcomCgst, value) == true)) {
                         return;
                     }
-                    this.zlk = value;
+                    this._oth_EcomCgst = value;
                     this.OnPropertyChanged("Oth_EcomCgst");
                 }
             }
@@ -193,13 +193,13 @@ namespace EvviTo.Core
             public double? Oth_EcomSgst
             {
                 get {
-                    return this.zll;
+                    return this._oth_EcomSgst;
                 }
                 set {
-                    if ((double.Equals(this.zll, value) == true)) {
+                    if ((double.Equals(this._oth_EcomSgst, value) == true)) {
                         return;
                     }
-                    this.zll = value;
+                    this._oth_EcomSgst = value;
                     this.OnPropertyChanged("Oth_EcomSgst");
                 }
             }
@@ -211,13 +211,13 @@ namespace EvviTo.Core
             public double? Oth_EcomIgst
             {
                 get {
-                    return this.zlm;
+                    return this._oth_EcomIgst;
                 }
                 set {
-                    if ((double.Equals(this.zlm, value) == true)) {
+                    if ((double.Equals(this._oth_EcomIgst, value) == true)) {
                         return;
                     }
-                    this.zlm = value;
+                    this._oth_EcomIgst = value;
                     this.OnPropertyChanged("Oth_EcomIgst");
                 }
             }
@@ -229,13 +229,13 @@ namespace EvviTo.Core
             public double? Oth_EcomCess
             {
                 get {
-                    return this.zln;
+                    return this._oth_EcomCess;
                 }
                 set {
-                    if ((double.Equals(this.zln, value) == true)) {
+                    if ((double.Equals(this._oth_EcomCess, value) == true)) {
                         return;
                     }
-                    this.zln = value;
+                    this._oth_EcomCess = value;
                     this.OnPropertyChanged("Oth_EcomCess");
                 }
             }
@@ -243,16 +243,16 @@ namespace EvviTo.Core
             public string ErrorMessage
             {
                 get {
-                    return this.zlo;
+                    return this._errorMessage;
                 }
                 set {
                     // The comparison is ordinal and case-sensitive. Changing "abc" to "ABC" raises
                     // an event. Null and the empty string are different values here, so switching
                     // between them also raises one.
-                    if ((string.Equals(this.zlo, value, StringComparison.Ordinal) == true)) {
+                    if ((string.Equals(this._errorMessage, value, StringComparison.Ordinal) == true)) {
                         return;
                     }
-                    this.zlo = value;
+                    this._errorMessage = value;
                     this.OnPropertyChanged("ErrorMessage");
                 }
             }
@@ -260,15 +260,15 @@ namespace EvviTo.Core
             public string ErrorCode
             {
                 get {
-                    return this.zlp;
+                    return this._errorCode;
                 }
                 set {
                     // Ordinal comparison, as for ErrorMessage. Only an exact character match
                     // suppresses the event.
-                    if ((string.Equals(this.zlp, value, StringComparison.Ordinal) == true)) {
+                    if ((string.Equals(this._errorCode, value, StringComparison.Ordinal) == true)) {
                         return;
                     }
-                    this.zlp = value;
+                    this._errorCode = value;
                     this.OnPropertyChanged("ErrorCode");
                 }
             }

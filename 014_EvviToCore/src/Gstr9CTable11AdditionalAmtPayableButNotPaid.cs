@@ -72,20 +72,20 @@ namespace EvviTo.Core
             private double? lateFeeSgst;
             private double? lateFeeIgst;
             private double? lateFeeCess;
-            private double? zlc;
-            private double? zld;
-            private double? zle;
-            private double? zlf;
-            private double? zlg;
-            private double? zlh;
-            private double? zli;
-            private double? zlj;
-            private double? zlk;
-            private double? zll;
-            private double? zlm;
-            private double? zln;
-            private string zlo;
-            private string zlp;
+            private double? _penaltyCgst;
+            private double? _penaltySgst;
+            private double? _penaltyIgst;
+            private double? _penaltyCess;
+            private double? _othersCgst;
+            private double? _othersSgst;
+            private double? _othersIgst;
+            private double? _othersCess;
+            private double? _oth_EcomCgst;
+            private double? _oth_EcomSgst;
+            private double? _oth_EcomIgst;
+            private double? _oth_EcomCess;
+            private string _errorMessage;
+            private string _errorCode;
 
             /// <summary>
             /// NonSerialized keeps the event subscribers out of binary serialized state, so a
