@@ -23,7 +23,7 @@ namespace EvviTo.Core
             private string rdn;
             [NonSerialized] private PropertyChangedEventHandler rdo;
             private string rcm;
-            private int? rcn;
+            private int? _srNo;
             private double? rco;
             private double? rcr;
             /// <summary>
@@ -61,7 +61,7 @@ namespace EvviTo.Core
             /// Nullable.Equals treats two nulls as equal and a null and a number as different.
             /// Changing null to 0 notifies, and setting null again does not.
             /// </summary>
-            public int? SrNo { get { return this.rcn; } set { if (!System.Nullable.Equals(this.rcn, value)) { this.rcn = value; OnPropertyChanged("SrNo"); } } }
+            public int? SrNo { get { return this._srNo; } set { if (!System.Nullable.Equals(this._srNo, value)) { this._srNo = value; OnPropertyChanged("SrNo"); } } }
             /// <summary>
             /// DefaultValue is only metadata for designers and serializers. It does not initialise
             /// the field, so Rate stays null until it is set.
