@@ -124,11 +124,11 @@ namespace EvviTo
         /// </summary>
         public bool CheckGSTINWithFileName
         {
-            get { return ctj; }
+            get { return _checkGSTINWithFileName; }
             set
             {
-                if (ctj != value)
-                { ctj = value; RaisePropertyChanged("CheckGSTINWithFileName"); }
+                if (_checkGSTINWithFileName != value)
+                { _checkGSTINWithFileName = value; RaisePropertyChanged("CheckGSTINWithFileName"); }
             }
         }
 
@@ -177,12 +177,12 @@ namespace EvviTo
         /// </summary>
         public ObservableCollection<SheetNameItem> lstImportSheetItems
         {
-            get { return ctl; }
+            get { return _lstImportSheetItems; }
             set
             {
-                if (Object.Equals(ctl, value)) { return; }
+                if (Object.Equals(_lstImportSheetItems, value)) { return; }
 
-                ctl = value;
+                _lstImportSheetItems = value;
                 RaisePropertyChanged("lstImportSheetItems");
             }
         }

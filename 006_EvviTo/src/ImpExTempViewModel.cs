@@ -45,11 +45,11 @@ namespace EvviTo
 
         private bool _appendON;
 
-        private bool ctj;
+        private bool _checkGSTINWithFileName;
 
         private bool _otherVersionOfExcel;
 
-        private ObservableCollection<SheetNameItem> ctl;
+        private ObservableCollection<SheetNameItem> _lstImportSheetItems;
 
         private int _SelectIndex;
         private bool _inProgress;
