@@ -64,7 +64,7 @@ namespace EvviTo.Core
             private double _totalItcCgstUtilizedInReturn;
             private double _totalItcSgstUtilizedInReturn;
             private double via;
-            [NonSerialized] private PropertyChangedEventHandler vib;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             private double? vfz;
             private double? vga;
             private double? vgb;
@@ -724,8 +724,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { vib += value; }
-                remove { vib -= value; }
+                add { _propertyChangedHandlers += value; }
+                remove { _propertyChangedHandlers -= value; }
             }
 
             /// <summary>
@@ -736,7 +736,7 @@ namespace EvviTo.Core
                 // The delegate is copied to a local first. If the last handler unsubscribes on
                 // another thread between the null check and the call, the local copy still holds
                 // the list, so no NullReferenceException is thrown.
-                PropertyChangedEventHandler handler = vib;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }
