@@ -12,7 +12,7 @@ namespace EvviTo.Core
         {
             private string _orginalMonth;
             private int _orginalMonthValidationFlag;
-            [NonSerialized] private PropertyChangedEventHandler qtq;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             #region 
             /// <summary>
             /// Only the month value is stored here. The validation flag below is excluded from the
@@ -61,8 +61,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { qtq += value; }
-                remove { qtq -= value; }
+                add { _propertyChangedHandlers += value; }
+                remove { _propertyChangedHandlers -= value; }
             }
 
             /// <summary>
@@ -72,7 +72,7 @@ namespace EvviTo.Core
             {
                 // Copying the delegate to a local first means a subscriber removed on another
                 // thread between the null check and the call cannot cause a null invocation.
-                PropertyChangedEventHandler handler = qtq;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));
