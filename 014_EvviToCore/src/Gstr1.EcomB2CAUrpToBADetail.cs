@@ -9,7 +9,7 @@ namespace EvviTo.Core
     {
         public partial class DBEcomB2caDetail : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler rfk;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
             /// DefaultValue(0) only annotates the property for designers and serializers; it does
             /// not set the field, so a new record still reads null here until something assigns it.
@@ -233,23 +233,23 @@ namespace EvviTo.Core
             }
 
             /// <summary>
-            /// Explicit add and remove accessors keep the handlers in rfk, so OnPropertyChanged
-            /// must read rfk rather than the event itself.
+            /// Explicit add and remove accessors keep the handlers in _propertyChangedHandlers, so OnPropertyChanged
+            /// must read _propertyChangedHandlers rather than the event itself.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { rfk += value; }
-                remove { rfk -= value; }
+                add { _propertyChangedHandlers += value; }
+                remove { _propertyChangedHandlers -= value; }
             }
 
             /// <summary>
             /// Copies the delegate into a local before the null test so that a handler removed on
             /// another thread between the test and the call cannot leave a null to invoke; raising
-            /// straight from rfk would risk a NullReferenceException.
+            /// straight from _propertyChangedHandlers would risk a NullReferenceException.
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                PropertyChangedEventHandler handler = rfk;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }
