@@ -13,7 +13,7 @@ namespace EvviTo.Core
         {
             private string raz;
             private int _supplyTypeValidationFlag;
-            [NonSerialized] private PropertyChangedEventHandler rbb;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
             /// DefaultValue is metadata only and does not set the field, so this stays null until
             /// assigned; null and 0 are different values here.
@@ -366,9 +366,9 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { this.rbb += value; }
+                add { this._propertyChangedHandlers += value; }
 
-                remove { this.rbb -= value; }
+                remove { this._propertyChangedHandlers -= value; }
             }
 
             /// <summary>
@@ -379,7 +379,7 @@ namespace EvviTo.Core
             {
                 // The handler is copied to a local first, so a listener that unsubscribes between
                 // the null check and the call cannot cause a null reference.
-                var ev = this.rbb;
+                var ev = this._propertyChangedHandlers;
 
                 if (ev != null)
                 {
