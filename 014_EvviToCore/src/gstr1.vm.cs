@@ -21,7 +21,7 @@ namespace EvviTo.Core
             private string rdj;
             private string rdm;
             private string rdn;
-            [NonSerialized] private PropertyChangedEventHandler rdo;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             private string rcm;
             private int? _srNo;
             private double? rco;
@@ -307,15 +307,15 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { this.rdo += value; }
-                remove { this.rdo -= value; }
+                add { this._propertyChangedHandlers += value; }
+                remove { this._propertyChangedHandlers -= value; }
             }
             /// <summary>
             /// The handler is first copied to a local. If the last subscriber is removed after the
             /// null check, the local copy can still be invoked without a null reference. The method
             /// is virtual, so a derived class can intercept every notification.
             /// </summary>
-            public virtual void OnPropertyChanged(string propertyName) { var handler = this.rdo; if (handler != null) { handler(this, new PropertyChangedEventArgs(propertyName)); } }
+            public virtual void OnPropertyChanged(string propertyName) { var handler = this._propertyChangedHandlers; if (handler != null) { handler(this, new PropertyChangedEventArgs(propertyName)); } }
         }
         [Table("FormGSTR1EcomB2caDetail")]
         public partial class DBEcomB2caDetail : INotifyPropertyChanged
