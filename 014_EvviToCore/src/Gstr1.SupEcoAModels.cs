@@ -412,7 +412,7 @@ public partial class Gstr1 : INotifyPropertyChanged
             add
             {
                 System.ComponentModel.PropertyChangedEventHandler prevHandler;
-                System.ComponentModel.PropertyChangedEventHandler newHandler = this.qse;
+                System.ComponentModel.PropertyChangedEventHandler newHandler = this._propertyChanged;
                 do
                 {
                     prevHandler = newHandler;
@@ -422,7 +422,7 @@ public partial class Gstr1 : INotifyPropertyChanged
                     // The swap succeeds only when the delegate still equals the one that was
                     // combined against. Otherwise the returned value becomes the next starting
                     // point.
-                    newHandler = System.Threading.Interlocked.CompareExchange(ref this.qse, combinedHandler, prevHandler);
+                    newHandler = System.Threading.Interlocked.CompareExchange(ref this._propertyChanged, combinedHandler, prevHandler);
                 } while (newHandler != prevHandler);
             }
             // Removal uses the same retry loop as add. Removing a handler that was never added
@@ -430,14 +430,14 @@ public partial class Gstr1 : INotifyPropertyChanged
             remove
             {
                 System.ComponentModel.PropertyChangedEventHandler prevHandler;
-                System.ComponentModel.PropertyChangedEventHandler newHandler = this.qse;
+                System.ComponentModel.PropertyChangedEventHandler newHandler = this._propertyChanged;
                 do
                 {
                     prevHandler = newHandler;
                     // Delegate.Remove drops the last matching entry only. A handler added twice
                     // must be removed twice before it stops receiving notifications.
                     System.ComponentModel.PropertyChangedEventHandler removedHandler = (System.ComponentModel.PropertyChangedEventHandler)System.Delegate.Remove(prevHandler, value);
-                    newHandler = System.Threading.Interlocked.CompareExchange(ref this.qse, removedHandler, prevHandler);
+                    newHandler = System.Threading.Interlocked.CompareExchange(ref this._propertyChanged, removedHandler, prevHandler);
                 } while (newHandler != prevHandler);
             }
         }
@@ -447,7 +447,7 @@ public partial class Gstr1 : INotifyPropertyChanged
         {
             // The delegate is read once into a local. An unsubscribe on another thread between the
             // null check and the call then cannot turn the call into a null invocation.
-            var handler = this.qse;
+            var handler = this._propertyChanged;
             // A new event-args object is built for each raise. Nothing is sent when there are no
             // subscribers.
             if (handler != null) handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));

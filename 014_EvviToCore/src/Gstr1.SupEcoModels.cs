@@ -936,7 +936,7 @@ namespace EvviTo.Core
             /// persisting a record this way never drags bound views along with it.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler qse;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             /// Primary key for the amended-entry table. The same rule holds: it is 0 until the
