@@ -27,7 +27,7 @@ namespace EvviTo.Core
             private string _rTINTradeName;
             private string _viewMode;
             private double? _supplierInvoiceVal;
-            [NonSerialized] private PropertyChangedEventHandler qzq;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChanged;
            
             /// <summary>
             /// Members marked NotMapped are left out of the Entity Framework model. They are never
@@ -878,7 +878,7 @@ namespace EvviTo.Core
             #region Notify Property Changes
 
             /// <summary>
-            /// The event is declared with explicit add and remove accessors over the qzq delegate,
+            /// The event is declared with explicit add and remove accessors over the _propertyChanged delegate,
             /// so OnPropertyChanged must read that same field; subscribing here and raising from
             /// any other delegate would reach no listener. Combining delegates with += and -= is
             /// not atomic, so subscribers added on several threads at once can be lost.
@@ -887,11 +887,11 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    qzq += value;
+                    _propertyChanged += value;
                 }
                 remove
                 {
-                    qzq -= value;
+                    _propertyChanged -= value;
                 }
             }
             
@@ -903,7 +903,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                PropertyChangedEventHandler handler = qzq;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                 {
                     handler(this, new PropertyChangedEventArgs(propertyName));
