@@ -11,7 +11,7 @@ namespace EvviTo.Core
         {
             private string _invoiceSourceType;
             private DateTime? _irnGenDate;
-            [NonSerialized] private PropertyChangedEventHandler tqp;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
             /// The [DefaultValue(0)] attribute is only metadata for designers and serializers. It
             /// never assigns a value, so this property reads null until something sets it, and the
@@ -76,14 +76,14 @@ namespace EvviTo.Core
             }
 
             /// <summary>
-            /// The event is declared with explicit add and remove accessors over the tqp field.
+            /// The event is declared with explicit add and remove accessors over the _propertyChangedHandlers field.
             /// OnPropertyChanged reads that same field, so any handler added here is one that the
             /// setters will call.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { tqp += value; }
-                remove { tqp -= value; }
+                add { _propertyChangedHandlers += value; }
+                remove { _propertyChangedHandlers -= value; }
             }
 
             /// <summary>
@@ -95,7 +95,7 @@ namespace EvviTo.Core
                 // The handler is copied to a local before the null check. If another thread
                 // removes the last subscriber between the check and the call, the call still uses
                 // a non-null delegate.
-                var handler = tqp;
+                var handler = _propertyChangedHandlers;
                 if (handler != null)
                 {
                     // The property name is passed as a literal, so renaming a property without
