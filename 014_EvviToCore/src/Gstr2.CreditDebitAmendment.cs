@@ -17,12 +17,12 @@ namespace EvviTo.Core
             private string _invoiceSourceType;
             private string _iRN;
             private DateTime? _irnGenDate;
-            [NonSerialized] private PropertyChangedEventHandler tzh;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             private string _filingPeriodOfGstr1Or5OfSupplier;
             private string _returnPeriodInWhichOriginalInvoiceIsVisible;
 
             /// <summary>
-            /// Subscriptions are stored in the tzh delegate field, so OnPropertyChanged raises
+            /// Subscriptions are stored in the _propertyChangedHandlers delegate field, so OnPropertyChanged raises
             /// exactly the handlers added through this event. Adding the same handler twice makes
             /// it run twice per change. Removing a handler that was never added does nothing.
             /// </summary>
@@ -30,11 +30,11 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    tzh += value;
+                    _propertyChangedHandlers += value;
                 }
                 remove
                 {
-                    tzh -= value;
+                    _propertyChangedHandlers -= value;
                 }
             }
 
@@ -47,7 +47,7 @@ namespace EvviTo.Core
                 // The handler is copied to a local first. If the last subscriber is removed on
                 // another thread between the null test and the call, the local copy still holds a
                 // delegate, so the call cannot hit null.
-                PropertyChangedEventHandler handler = tzh;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 if (handler != null)
                 {
                     // The sender is this record and the argument is the property name. A bound
@@ -265,7 +265,7 @@ namespace EvviTo.Core
             /// record carries none of the view subscribers.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler ubu;
+            private PropertyChangedEventHandler _propertyChanged;
 
             /// <summary>
             /// Id is the primary key of the FormGstr2CDNA table.

@@ -194,7 +194,7 @@ namespace EvviTo.Core
                 {
                     // Take a snapshot of the current handler list. Delegates are immutable, so the
                     // list read here cannot change underneath us.
-                    PropertyChangedEventHandler handler = ubu;
+                    PropertyChangedEventHandler handler = _propertyChanged;
                     PropertyChangedEventHandler assumed;
 
                     do
@@ -206,13 +206,13 @@ namespace EvviTo.Core
                         // The new list is stored only if the field still holds the snapshot. If
                         // another thread changed it in the meantime, CompareExchange returns that
                         // newer list instead.
-                        handler = System.Threading.Interlocked.CompareExchange(ref ubu, ph, assumed);
+                        handler = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, ph, assumed);
                     }
                     while (handler != assumed);
                 }
                 remove
                 {
-                    PropertyChangedEventHandler prop = ubu;
+                    PropertyChangedEventHandler prop = _propertyChanged;
                     PropertyChangedEventHandler assumed;
 
                     do
@@ -224,7 +224,7 @@ namespace EvviTo.Core
                         PropertyChangedEventHandler ph = (PropertyChangedEventHandler)Delegate.Remove(assumed, value);
                         // The same compare-and-swap retry as in add, so two threads removing at
                         // once cannot restore each other's removed handler.
-                        prop = System.Threading.Interlocked.CompareExchange(ref ubu, ph, assumed);
+                        prop = System.Threading.Interlocked.CompareExchange(ref _propertyChanged, ph, assumed);
                     }
                     while (prop != assumed);
                 }
@@ -238,7 +238,7 @@ namespace EvviTo.Core
                 // Copy the field to a local first. An unsubscribe on another thread could set the
                 // field to null between the check and the call, and this prevents a null
                 // reference.
-                PropertyChangedEventHandler ph = ubu;
+                PropertyChangedEventHandler ph = _propertyChanged;
 
                 if (ph != null)
                 {
