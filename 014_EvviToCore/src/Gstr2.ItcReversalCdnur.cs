@@ -139,15 +139,15 @@ namespace EvviTo.Core
                 // Subscriptions go straight to the private delegate field. OnPropertyChanged reads
                 // that same field, so the add and remove accessors and the raise must keep using
                 // one backing field.
-                add { uga += value; }
-                remove { uga -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
             public virtual void OnPropertyChanged(string propertyName)
             {
                 // Copying the delegate to a local first means a handler removed on another thread
                 // between the null test and the call cannot leave a null delegate to invoke. With
                 // no subscribers nothing is raised.
-                PropertyChangedEventHandler handler = uga;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

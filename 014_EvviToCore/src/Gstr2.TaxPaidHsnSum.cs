@@ -11,7 +11,7 @@ namespace EvviTo.Core
 
         public partial class TaxPaid : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler udv;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
             /// DefaultValue is metadata for designers and serializers only. It does not set the
             /// backing value, so Rate reads as null until something assigns it.
@@ -164,7 +164,7 @@ namespace EvviTo.Core
                     // This takes a snapshot of the current handler chain. Delegates are immutable,
                     // so each change builds a new chain and publishes it only if no other thread
                     // has replaced the field in the meantime.
-                    PropertyChangedEventHandler current = udv;
+                    PropertyChangedEventHandler current = _propertyChangedHandlers;
                     PropertyChangedEventHandler original;
                     do
                     {
@@ -175,14 +175,14 @@ namespace EvviTo.Core
                         // CompareExchange stores the combined chain only if the field still holds
                         // original. Either way it returns what the field actually held, which
                         // drives the retry check below.
-                        current = System.Threading.Interlocked.CompareExchange(ref udv, combined, original);
+                        current = System.Threading.Interlocked.CompareExchange(ref _propertyChangedHandlers, combined, original);
                     } while (!(current == (Object)original));
                 }
                 // This mirrors add. Removing a handler that was never added leaves the chain
                 // unchanged, and the swap still succeeds.
                 remove
                 {
-                    PropertyChangedEventHandler current = udv;
+                    PropertyChangedEventHandler current = _propertyChangedHandlers;
                     PropertyChangedEventHandler original;
                     do
                     {
@@ -190,7 +190,7 @@ namespace EvviTo.Core
                         // Remove takes off only the last occurrence of value. A handler added
                         // twice stays subscribed once.
                         PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(original, value);
-                        current = System.Threading.Interlocked.CompareExchange(ref udv, reduced, original);
+                        current = System.Threading.Interlocked.CompareExchange(ref _propertyChangedHandlers, reduced, original);
                     } while (!(current == (Object)original));
                 }
             }
@@ -204,7 +204,7 @@ namespace EvviTo.Core
                 // The handler is copied to a local first. If another thread removes the last
                 // subscriber between the null check and the call, the snapshot is still invoked
                 // instead of throwing on null.
-                PropertyChangedEventHandler handler = udv;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 // The cast to Object makes this a plain reference check, avoiding the delegate
                 // equality operator.
                 if (!((Object)handler == null))
@@ -1012,7 +1012,7 @@ namespace EvviTo.Core
             /// records.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler uga;
+            private PropertyChangedEventHandler _propertyChanged;
 
         }
     }
