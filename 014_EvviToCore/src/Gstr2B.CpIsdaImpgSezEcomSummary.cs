@@ -12,9 +12,9 @@ namespace EvviTo.Core
     {
         public partial class CpIsdSummy : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler rxe;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
-            /// Notification wiring for this part of CpIsdSummy. The backing field rxe is declared
+            /// Notification wiring for this part of CpIsdSummy. The backing field _propertyChangedHandlers is declared
             /// where the rest of this partial class is, and it must keep being the field that
             /// OnPropertyChanged reads.
             /// </summary>
@@ -22,33 +22,33 @@ namespace EvviTo.Core
             {
                 add
                 {
-                    PropertyChangedEventHandler handler, current = rxe;
+                    PropertyChangedEventHandler handler, current = _propertyChangedHandlers;
                     do
                     {
                         handler = current;
                         PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)
                                                 Delegate.Combine(handler, value);
-                        // Lock-free subscribe: the combined delegate is stored only if rxe still
-                        // holds the snapshot taken in this pass. If another thread changed rxe in
+                        // Lock-free subscribe: the combined delegate is stored only if _propertyChangedHandlers still
+                        // holds the snapshot taken in this pass. If another thread changed _propertyChangedHandlers in
                         // between, CompareExchange returns that newer value and the loop retries
                         // against it, so concurrent subscriptions are never lost.
                         current = System.Threading.Interlocked.CompareExchange(
-                                  ref rxe, newHandler, handler);
+                                  ref _propertyChangedHandlers, newHandler, handler);
                     } while (current != handler);
                 }
                 remove
                 {
-                    PropertyChangedEventHandler handler, current = rxe;
+                    PropertyChangedEventHandler handler, current = _propertyChangedHandlers;
                     do
                     {
                         handler = current;
                         PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)
                                                 Delegate.Remove(handler, value);
                         // Same compare-and-swap retry as in add. Delegate.Remove returns null once
-                        // the last handler is gone, which leaves rxe null and makes
+                        // the last handler is gone, which leaves _propertyChangedHandlers null and makes
                         // OnPropertyChanged skip raising.
                         current = System.Threading.Interlocked.CompareExchange(
-                                  ref rxe, newHandler, handler);
+                                  ref _propertyChangedHandlers, newHandler, handler);
                     } while (current != handler);
                 }
             }
@@ -56,7 +56,7 @@ namespace EvviTo.Core
             {
                 // Copy the field to a local before the null check, so a handler removed on another
                 // thread between the check and the call cannot cause a null invocation.
-                PropertyChangedEventHandler handler = rxe;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }
