@@ -125,8 +125,8 @@ namespace EvviTo.Core
 
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { tdv += value; }
-                remove { tdv -= value; }
+                add { _propertyChanged += value; }
+                remove { _propertyChanged -= value; }
             }
 
             #endregion Events
@@ -139,7 +139,7 @@ namespace EvviTo.Core
             /// </summary>
             public virtual void OnPropertyChanged(string propertyName)
             {
-                PropertyChangedEventHandler handler = tdv;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 if (handler != null)
                     handler(this, new PropertyChangedEventArgs(propertyName));
             }

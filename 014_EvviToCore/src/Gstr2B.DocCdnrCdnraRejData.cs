@@ -13,7 +13,7 @@ namespace EvviTo.Core
         public partial class DocCdnrRejData : INotifyPropertyChanged
         {
             private string tbl;
-            [NonSerialized] private PropertyChangedEventHandler tcj;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
             /// Id is the key Entity Framework uses to track the row. Changing it on an attached
             /// entity changes which row the context believes it holds.
@@ -586,8 +586,8 @@ namespace EvviTo.Core
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
-                add { tcj += value; }
-                remove { tcj -= value; }
+                add { _propertyChangedHandlers += value; }
+                remove { _propertyChangedHandlers -= value; }
             }
 
             /// <summary>
@@ -599,7 +599,7 @@ namespace EvviTo.Core
                 // The null-conditional call makes setting a property with no subscribers a no-op.
                 // It reads the delegate once, so a handler removed concurrently cannot cause a
                 // null call.
-                tcj?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+                _propertyChangedHandlers?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             }
         }
         [Table("FormGSTR2BDocCdnraRejectedData")]
@@ -1071,7 +1071,7 @@ namespace EvviTo.Core
             /// its screen bindings along with it.
             /// </summary>
             [NonSerialized]
-            private PropertyChangedEventHandler tdv;
+            private PropertyChangedEventHandler _propertyChanged;
         }
     }
 }
