@@ -30,7 +30,7 @@ namespace EvviTo.Core
             private string _itcRedReq;
             private string _imsStatus;
             private DateTime? _receivedDateInGstSystem;
-            [NonSerialized] private PropertyChangedEventHandler tgi;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             private string _supplierFilingPeriod;
             private string tfs;
             private string tft;
@@ -272,7 +272,7 @@ namespace EvviTo.Core
             /// <summary>
             /// Custom add and remove accessors change the handler list without a lock. Delegates
             /// are immutable, so Combine and Remove build a new delegate each time. CompareExchange
-            /// stores it only if tgi still holds the delegate read at the start of the attempt.
+            /// stores it only if _propertyChangedHandlers still holds the delegate read at the start of the attempt.
             /// </summary>
             public event PropertyChangedEventHandler PropertyChanged
             {
@@ -280,29 +280,29 @@ namespace EvviTo.Core
                 {
                     // Snapshot of the current handler list. It is the expected value for the first
                     // CompareExchange attempt.
-                    PropertyChangedEventHandler current = tgi, previous;
+                    PropertyChangedEventHandler current = _propertyChangedHandlers, previous;
                     do
                     {
                         previous = current;
-                        // CompareExchange returns the value tgi held before the call. If another
+                        // CompareExchange returns the value _propertyChangedHandlers held before the call. If another
                         // thread subscribed or unsubscribed in between, that value differs from
                         // previous, and the loop retries with it. A retry never drops the other
                         // thread's handler.
-                        current = Interlocked.CompareExchange(ref tgi, (PropertyChangedEventHandler)Delegate.Combine(previous, value), previous);
+                        current = Interlocked.CompareExchange(ref _propertyChangedHandlers, (PropertyChangedEventHandler)Delegate.Combine(previous, value), previous);
                     } while (current != previous);
                 }
                 remove
                 {
                     // Removing a handler that is not subscribed leaves the list unchanged.
-                    // Removing the last handler leaves tgi null, which OnPropertyChanged checks
+                    // Removing the last handler leaves _propertyChangedHandlers null, which OnPropertyChanged checks
                     // for.
-                    PropertyChangedEventHandler current = tgi, previous;
+                    PropertyChangedEventHandler current = _propertyChangedHandlers, previous;
                     do
                     {
                         previous = current;
                         // Same retry rule as add. Delegate.Remove drops only the last matching
                         // entry, so a handler added twice must be removed twice to stop it firing.
-                        current = Interlocked.CompareExchange(ref tgi, (PropertyChangedEventHandler)Delegate.Remove(previous, value), previous);
+                        current = Interlocked.CompareExchange(ref _propertyChangedHandlers, (PropertyChangedEventHandler)Delegate.Remove(previous, value), previous);
                     } while (current != previous);
                 }
             }
@@ -314,10 +314,10 @@ namespace EvviTo.Core
             public virtual void OnPropertyChanged(string propertyName)
             {
                 // The handler list is copied to a local before the null check. A concurrent remove
-                // that sets tgi to null between the check and the call then cannot cause a
+                // that sets _propertyChangedHandlers to null between the check and the call then cannot cause a
                 // NullReferenceException. Handlers removed after the copy may still receive this
                 // one notification.
-                PropertyChangedEventHandler handler = tgi;
+                PropertyChangedEventHandler handler = _propertyChangedHandlers;
                 if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
             }
 
