@@ -32,7 +32,7 @@ namespace EvviTo.Core
             private double? _totalAmount;
             private string _errorMessage;
             private string _errorCode;
-            [System.NonSerialized] private PropertyChangedEventHandler wkz;
+            [System.NonSerialized] private PropertyChangedEventHandler _propertyChanged;
             #region Properties
             /// <summary>
             /// DefaultValue is metadata only and does not initialise the property. An object that
@@ -82,13 +82,13 @@ namespace EvviTo.Core
             /// <example>
             /// This method has no examples.
             /// </example>
-            public virtual void OnPropertyChanged(string propertyName) { wkz?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
+            public virtual void OnPropertyChanged(string propertyName) { _propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
             /// <summary>
             /// The accessors add to and remove from the same field that OnPropertyChanged reads.
             /// While no handler is attached that field is null, and the null-conditional call
             /// simply raises nothing.
             /// </summary>
-            public event PropertyChangedEventHandler PropertyChanged { add { wkz += value; } remove { wkz -= value; } }
+            public event PropertyChangedEventHandler PropertyChanged { add { _propertyChanged += value; } remove { _propertyChanged -= value; } }
             #endregion
         }
         #endregion
@@ -302,7 +302,7 @@ namespace EvviTo.Core
             /// carried into a copy made that way.
             /// </summary>
             [System.NonSerialized]
-            private PropertyChangedEventHandler wnv;
+            private PropertyChangedEventHandler _propertyChanged;
             /// <summary>
             /// Id is the [Key] for the FormGstr4B2BUR table. The setter notifies only when the
             /// value actually changes.

@@ -545,7 +545,7 @@ namespace EvviTo.Core
                     // Take a snapshot of the current handler list. It is the expected value for
                     // the swap below, and it may be null when nobody is subscribed yet;
                     // Delegate.Combine accepts null and then returns the new handler alone.
-                    PropertyChangedEventHandler current = wnv;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     do
                     {
@@ -558,14 +558,14 @@ namespace EvviTo.Core
                         // returns the value it found, so a concurrent add or remove shows up as a
                         // mismatch and the loop retries with the newer list instead of overwriting
                         // it and losing that handler.
-                        current = Interlocked.CompareExchange(ref wnv, combined, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, combined, previous);
                     } while (current != previous);
                 }
                 // This mirrors the add accessor. Removing a handler that was never added leaves
                 // the list unchanged, and the swap then succeeds at once without an error.
                 remove
                 {
-                    PropertyChangedEventHandler current = wnv;
+                    PropertyChangedEventHandler current = _propertyChanged;
                     PropertyChangedEventHandler previous;
                     do
                     {
@@ -577,7 +577,7 @@ namespace EvviTo.Core
                         // Retry when another thread changed the list between the snapshot and this
                         // swap. Otherwise, a concurrent subscription made in that window would be
                         // dropped.
-                        current = Interlocked.CompareExchange(ref wnv, reduced, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChanged, reduced, previous);
                     } while (current != previous);
                 }
             }
@@ -591,7 +591,7 @@ namespace EvviTo.Core
                 // set the field to null between the check and the call, and reading it twice would
                 // then throw NullReferenceException. Because of this copy, a handler removed at
                 // that moment may still get this one notification.
-                PropertyChangedEventHandler handler = wnv;
+                PropertyChangedEventHandler handler = _propertyChanged;
                 // With no subscribers the method does nothing, so setters can always call it.
                 if (handler != null)
                 {
