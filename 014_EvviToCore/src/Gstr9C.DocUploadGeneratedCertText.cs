@@ -10,7 +10,7 @@ namespace EvviTo.Core
     {
         public partial class QualificationPartB2 : INotifyPropertyChanged
         {
-            [NonSerialized] private PropertyChangedEventHandler zzv;
+            [NonSerialized] private PropertyChangedEventHandler _propertyChangedHandlers;
             /// <summary>
             /// Setters here and throughout raise a notification only when the value really changes.
             /// Writing the same value twice stays silent, which keeps bound screens from refreshing
@@ -51,7 +51,7 @@ namespace EvviTo.Core
                     // delegate, and publish it only if no other thread replaced the field in the
                     // meantime. Delegates are immutable, so a failed swap leaves nothing
                     // half-changed and the loop simply retries against the newer list.
-                    PropertyChangedEventHandler current = zzv;
+                    PropertyChangedEventHandler current = _propertyChangedHandlers;
                     PropertyChangedEventHandler previous;
                     do
                     {
@@ -61,7 +61,7 @@ namespace EvviTo.Core
                         // If it differs from the list this pass combined against, another thread
                         // subscribed or unsubscribed first, and writing here would drop that
                         // change, so the loop goes round again.
-                        current = Interlocked.CompareExchange(ref zzv, combined, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChangedHandlers, combined, previous);
                     } while (!ReferenceEquals(current, previous));
                 }
                 remove
@@ -70,13 +70,13 @@ namespace EvviTo.Core
                     // gives back the same list, so the swap succeeds at once and nothing changes.
                     // A null value is also harmless, because Delegate.Remove then returns the list
                     // untouched.
-                    PropertyChangedEventHandler current = zzv;
+                    PropertyChangedEventHandler current = _propertyChangedHandlers;
                     PropertyChangedEventHandler previous;
                     do
                     {
                         previous = current;
                         var reduced = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
-                        current = Interlocked.CompareExchange(ref zzv, reduced, previous);
+                        current = Interlocked.CompareExchange(ref _propertyChangedHandlers, reduced, previous);
                     } while (!ReferenceEquals(current, previous));
                 }
             }
@@ -91,7 +91,7 @@ namespace EvviTo.Core
                 // Copy the handler list into a local first. If another thread removes the last
                 // subscriber between the null check and the call, the local copy still holds the
                 // old list, so the invoke never hits null.
-                var handler = zzv;
+                var handler = _propertyChangedHandlers;
                 handler?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             }
         }
