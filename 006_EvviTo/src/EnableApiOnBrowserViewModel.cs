@@ -24,15 +24,15 @@ namespace EvviTo
         private static readonly NLogLogger Logger = new NLogLogger(typeof(EnableApiOnBrowserViewModel));
         private MainContext db
         {
-            get { return drr; }
+            get { return _db; }
             set
             {
-                if (Equals(drr, value)) return;
-                drr = value;
+                if (Equals(_db, value)) return;
+                _db = value;
                 RaisePropertyChanged("db");
             }
         }
-        private MainContext drr;
+        private MainContext _db;
         public EnableApiOnBrowserViewModel(TPFormInfo tpfInfo, string portalActions,GSTR3B ds3B=null)
         {
             try
