@@ -242,6 +242,7 @@ namespace EvviTo
                                 IsSheetImpSuccess = (bool)impMethod?.Invoke(this, null);
                                 break;
                         }
+                        if (IsSheetImpSuccess) { itemInLst.ImportOutcome = "Success"; } else { itemInLst.ImportOutcome = "Failure"; }
                         if (IsSheetImpSuccess)
                         {
                             if (lstHsnInv.Count > 0)
@@ -343,6 +344,7 @@ namespace EvviTo
                             {
                                 continue; // Move on to Importing next sheet if user selected Sales Registers without B2B data, and B2B invoice tab is present in the Excel Sheet.
                             }
+                            continue;
                         }
                         switch (itemInLst.SheetName)
                         {
@@ -1154,7 +1156,7 @@ namespace EvviTo
                         DataTable dbSchema = odConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                         for (int x = 0; x < dbSchema.Rows.Count; x++)
                         {
-                            string sheetname = dbSchema.Rows[x]["TABLE_NAME"].ToString().Replace("'", "").Replace('$', ' ');
+                            string sheetname = dbSchema.Rows[x]["TABLE_NAME"].ToString().Replace("'", "").Replace("$", "");
 
                             if (sheetname.Contains("Help") || sheetname.Contains("ReadMe") || sheetname.Contains("Instruction") || sheetname.Contains("Meta"))
                             {
