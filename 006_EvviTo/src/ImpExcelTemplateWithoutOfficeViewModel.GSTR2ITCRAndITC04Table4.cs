@@ -221,7 +221,7 @@ namespace EvviTo
                 // This message is kept for the caller. The log entry carries the actual exception.
                 strError = "Error in Importing the excel file.";
 
-                return true;
+                return false;
 
             }
 
