@@ -24,8 +24,8 @@ namespace EvviTo.Controls.GSTR
         #region "CurrentCellEndedit for B2BUR,IMPS,OWNWARDSUPPLY"
         /// <summary>
         /// Recalculates one purchase-from-unregistered-supplier row after a cell edit. Any
-        /// exception, including the ones thrown by indexing and Substring below, is only logged, so
-        /// a row can be left partly recalculated.
+        /// exception, including the ones thrown by indexing and Substring below, is logged and shown
+        /// in the progress panel, and a row can be left partly recalculated.
         /// </summary>
         private void CurrentCellEndEditB2BUREvent(object sender, Syncfusion.UI.Xaml.Grid.CurrentCellEndEditEventArgs e)
         {
@@ -94,7 +94,7 @@ namespace EvviTo.Controls.GSTR
                         {
 
                             // A PAN shorter than two characters, including the empty default,
-                            // makes Substring throw, and the row is only logged.
+                            // makes Substring throw, and the error is logged and shown.
                             if (GSTIN.Substring(0, 2) != PAN?.ToString()?.Substring(0, 2))
                             {
                                 dataGrid.View.GetItemProperties().SetValue(SelectedItem, Math.Round((double)Rate * (taxablevalue / 100), 2), "IgstAmount");
@@ -149,7 +149,7 @@ namespace EvviTo.Controls.GSTR
             catch (Exception ex)
             {
 
-                Logger.Error(ex);
+                Logger.DBError(ex, ProgressPanel);
 
             }
         }
