@@ -640,7 +640,7 @@ namespace EvviTo
 
         /// <summary>
         /// Invoked When the Finalcial Year Combo box value is changed. 
-        /// Re-creates the GSTR9C and GSTR9 Database objects for the selected year.
+        /// Re-creates the GSTR9C, GSTR9 and return status Database objects for the selected year.
         /// </summary>
         /// <param name="sender">Object Refernece of sender</param>
         /// <param name="e">Instance of SelectionChangedEventArgs</param>
@@ -654,10 +654,12 @@ namespace EvviTo
                 // caught by this catch.
                 DatabaseContext = new GSTR9CContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 GSTR9CDBChanges.UpdateGstr9CDBChanges(Shared.GetCnStrFor(FormInfo.SelYear), Shared.GetDBName(FormInfo.SelYear));
-                // The return status context is not rebuilt here, so it stays on the year it was
-                // built with.
                 DatabaseContextGstr9 = new GSTR9Context(Shared.GetCnStrFor(FormInfo.SelYear));
                 GSTR9DBChanges.UpdateGstr9DBChanges(Shared.GetCnStrFor(FormInfo.SelYear), Shared.GetDBName(FormInfo.SelYear));
+                // The return status context lives in the year's database too, so it is rebuilt
+                // for the selected year. The ack number and status need no call here: the new
+                // DatabaseContext makes the control reload its data and raise LoadReturnAckNo.
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
             }
             catch (Exception ex)
