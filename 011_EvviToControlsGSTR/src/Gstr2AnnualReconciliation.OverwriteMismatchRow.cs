@@ -26,7 +26,7 @@ namespace EvviTo.Controls.GSTR
 		 /// Handles the "overwrite saved data" command for one mismatched row. The government
 		 /// auto-filled figures replace the locally saved entries. Missing saved entries are added.
 		 /// Both sides are flagged reconciled, then the matched and mismatched tabs are rebuilt.
-		 /// Any exception is only logged, so the user may see no message when a step fails partway.
+		 /// Any exception is logged and shown in the progress panel. Steps already committed stay written.
 		 /// </summary>
 		 private async void OnOverwriteSavedDataForMismatchForSelectedRowClick(object sender, RoutedEventArgs e)
         {
@@ -349,9 +349,9 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception err)
             {
-                // Errors are logged without informing the user. Changes already committed are not
-                // rolled back.
-                Logger.Error(err);
+                // Errors are logged and shown in the progress panel. Changes already committed are
+                // not rolled back.
+                Logger.DBError(err, ProgressPanel);
             }
         }
 
