@@ -63,7 +63,7 @@ namespace EvviTo.Controls.GSTR
 
             try
             {
-                count += _DataSource?.SupEcomB2B?.Where(x => x.RTIN != null || x.InvoiceValue != null || x.InvoiceNum != null || x.InvoiceType != null)?.Count() ?? 0;
+                count += _DataSource?.SupEcomURP2B?.Where(x => x.RTIN != null || x.InvoiceValue != null || x.InvoiceNum != null || x.InvoiceType != null)?.Count() ?? 0;
             }
             catch
             {
