@@ -83,10 +83,10 @@ namespace EvviTo.Core
                 // Rows count once per distinct triple of the three amounts, so two rows with equal
                 // amounts count as one.
                 GSTRSummarypanel.NoOfRecords = gstr1A?.Nil?.Where(x => x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Distinct().Count().ToString();
-                // The sum runs over the de-duplicated triples, so repeated identical rows add
-                // once. The result is a raw double string with no rounding, unlike the B2CSA
+                // The sum covers every matching row, unlike the count, so identical rows each
+                // add. The result is a raw double string with no rounding, unlike the B2CSA
                 // totals, and it is null when the return or section is null.
-                GSTRSummarypanel.TotalInvoiceNoteVoucherValue = gstr1A?.Nil?.Where(x => x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Distinct().Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
+                GSTRSummarypanel.TotalInvoiceNoteVoucherValue = gstr1A?.Nil?.Where(x => x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
 
                 GSTRSummarypanel.TotalTaxableValue = "NA";
                 GSTRSummarypanel.TotalIGST = "NA";
@@ -98,9 +98,10 @@ namespace EvviTo.Core
             else
             {
                 GSTRSummarypanel.NoOfSupplier = "NA";
-                // The same de-duplication applies after rows flagged "R" or "D" are dropped.
+                // After rows flagged "R" or "D" are dropped, the count keeps the same
+                // de-duplication and the sum again adds every row.
                 GSTRSummarypanel.NoOfRecords = gstr1A?.Nil?.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null)).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Distinct().Count().ToString();
-                GSTRSummarypanel.TotalInvoiceNoteVoucherValue = gstr1A?.Nil?.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null)).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Distinct().Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
+                GSTRSummarypanel.TotalInvoiceNoteVoucherValue = gstr1A?.Nil?.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null)).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
 
                 GSTRSummarypanel.TotalTaxableValue = "NA";
                 GSTRSummarypanel.TotalIGST = "NA";
