@@ -233,11 +233,12 @@ namespace EvviTo.Core
             if (gstr1.B2CSA?.Count > 0)
             {
                 jGSTR1.b2csa = new List<Gstr1Json.B2csa>();
-                // Each amended row not yet marked "U" builds one entry and uses one slot of the
-                // limit.
+                var listedB2CSA = new HashSet<Gstr1.B2CSAInv>();
+                // Each amended row not yet marked "U" and not already listed under an earlier
+                // entry builds one entry and uses one slot of the limit.
                 foreach (var b2csa in gstr1.B2CSA)
                 {
-                    if (b2csa.ctlUploadFlag != "U")
+                    if (b2csa.ctlUploadFlag != "U" && !listedB2CSA.Contains(b2csa))
                     {
                         if (CurrentProcessRecords + 1 > MaxPayloadRecords)
                         {
@@ -265,7 +266,8 @@ namespace EvviTo.Core
                                         x.OriginalMonth == b2csa.OriginalMonth && x.SupplyType == b2csa.SupplyType && x.EcomType == b2csa.EcomType))
                         {
                             Gstr1Json.B2csa.B2csaItm jb2csaitm = new Gstr1Json.B2csa.B2csaItm();
-                            b2csa.PayLoadGeneratedFlag = 1;
+                            listedB2CSA.Add(b2csaitm);
+                            b2csaitm.PayLoadGeneratedFlag = 1;
                             jb2csaitm.csamt = b2csaitm?.InvCessAmt ?? 0;
                             jb2csaitm.iamt = b2csaitm?.IGSTAmt ?? 0;
                             jb2csaitm.camt = b2csaitm?.CGSTAmt ?? 0;
