@@ -70,9 +70,9 @@ namespace EvviTo.Core
                 summaryPanel.NoOfSupplier = "NA";
                 // A row counts only if at least one of the three supply amounts is present.
                 summaryPanel.NoOfRecords = gstr1?.Nil?.Where(x => x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null).Select(x => new { x.NilRatedOutSuppAmount,x.NonGstOutSuppAmount,x.ExemptedOutSuppAmount}).Distinct().Count().ToString();
-                // The sum runs over distinct amount triples, so two entries with the same three
-                // amounts add their value once. A missing amount counts as 0.
-                summaryPanel.TotalInvoiceNoteVoucherValue = gstr1?.Nil?.Where(x => x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null).Select(x => new { x.NilRatedOutSuppAmount,x.NonGstOutSuppAmount,x.ExemptedOutSuppAmount}).Distinct().Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
+                // The sum covers every matching row, unlike the count, so two supply types with the
+                // same three amounts each add. A missing amount counts as 0.
+                summaryPanel.TotalInvoiceNoteVoucherValue = gstr1?.Nil?.Where(x => x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null).Select(x => new { x.NilRatedOutSuppAmount,x.NonGstOutSuppAmount,x.ExemptedOutSuppAmount}).Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
                summaryPanel.TotalTaxableValue = "NA";
                 summaryPanel.TotalIGST = "NA";
                 summaryPanel.TotalCGST = "NA";
@@ -85,7 +85,7 @@ namespace EvviTo.Core
                 summaryPanel.NoOfSupplier = "NA";
                 // Same as the unfiltered count, except rows flagged "R" or "D" are left out.
                 summaryPanel.NoOfRecords = gstr1?.Nil?.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null)).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Distinct().Count().ToString();
-                summaryPanel.TotalInvoiceNoteVoucherValue = gstr1?.Nil?.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null)).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Distinct().Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
+                summaryPanel.TotalInvoiceNoteVoucherValue = gstr1?.Nil?.Where(x => x.ActionFlag != "R" && x.ActionFlag != "D" && (x.NilRatedOutSuppAmount != null || x.NonGstOutSuppAmount != null || x.ExemptedOutSuppAmount != null)).Select(x => new { x.NilRatedOutSuppAmount, x.NonGstOutSuppAmount, x.ExemptedOutSuppAmount }).Sum(t => (t?.NilRatedOutSuppAmount ?? 0) + (t?.NonGstOutSuppAmount ?? 0) + (t?.ExemptedOutSuppAmount ?? 0)).ToString();
                 summaryPanel.TotalTaxableValue = "NA";
                 summaryPanel.TotalIGST = "NA";
                 summaryPanel.TotalCGST = "NA";
