@@ -8,8 +8,9 @@ namespace EvviTo.Core
     {
 
         /// <summary>
-        /// Adds the amended small consumer sales rows not yet uploaded to the payload, charging one
-        /// record each against MaxPayloadRecords. Returns how many entries were added.
+        /// Adds the amended small consumer sales rows not yet uploaded to the payload, one entry per
+        /// set of rows sharing the key fields, charging one record per entry against
+        /// MaxPayloadRecords. Returns how many entries were added.
         /// </summary>
         public static int AssignB2CSAtoJson(Gstr1 gstr1A, JsonModels.Gstr1AJson jGSTR1A, ref int CurrentProcessRecords, int MaxPayloadRecords)
         {
@@ -23,9 +24,11 @@ namespace EvviTo.Core
                     // null collection leaves b2csa as it was, so the section is left out of the
                     // payload.
                     jGSTR1A.b2csa = new List<JsonModels.Gstr1AJson.B2csa>();
+                    var listedB2csa = new HashSet<Gstr1.B2CSAInv>();
                     foreach (var iB2csa in gstr1A.B2CSA)
                     {
-                        if (iB2csa.ctlUploadFlag != "U")
+                        // A row already listed as an item of an earlier entry starts no entry of its own.
+                        if (iB2csa.ctlUploadFlag != "U" && !listedB2csa.Contains(iB2csa))
                         {
                             // The record budget is shared across sections through the ref counter.
                             // Once it is used up, the remaining B2CSA rows are left for the next
@@ -67,10 +70,10 @@ namespace EvviTo.Core
                             {
                                 var oB2csaItm = new JsonModels.Gstr1AJson.B2csa.B2csaItm();
 
-                                // Only the outer row is marked here, once per matching item, so
-                                // rows gathered as items stay unmarked unless they are themselves
-                                // visited as outer rows.
-                                iB2csa.PayLoadGeneratedFlag = 1;
+                                // Every row sent as an item is marked and listed, so it is not
+                                // sent again under an entry of its own.
+                                listedB2csa.Add(iB2csaItm);
+                                iB2csaItm.PayLoadGeneratedFlag = 1;
 
                                 oB2csaItm.csamt = (double)(iB2csaItm?.InvCessAmt ?? 0);
                                 oB2csaItm.iamt = (double)(iB2csaItm?.IGSTAmt ?? 0);
