@@ -479,6 +479,7 @@ namespace EvviTo
                 // Rebuilds the context for the current SelYear; the previous context is replaced
                 // without being disposed here.
                 DatabaseContext = new GSTR2XContext(Shared.GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 // This call is not awaited, so the handler returns before the update completes and
                 // its failures are not caught by this try block.
                 GSTR2XDBChanges.UpdateGSTR2X(Shared.GetCnStrFor(FormInfo.SelYear), Shared.GetDBName(FormInfo.SelYear));
