@@ -608,6 +608,7 @@ namespace EvviTo
                 this.dsGSTR2AutoFilled = this.dbGStr2Context.dbGstr2.Where(s => s.ClientId == FormInfo.TaxPayerID && s.FilingPeriod == this.FilingPeriod && s.ViewMode == "Auto Filled Data").FirstOrDefault();
                 this.dsGSTR2 = this.dbGStr2Context.dbGstr2.Where(s => s.ClientId == FormInfo.TaxPayerID && s.FilingPeriod == this.FilingPeriod && s.ViewMode == this.ViewMode).FirstOrDefault();
                 dbChallanContext = new GSTContext(Shared.GetCnStrFor(this.FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(this.FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
             }
             catch (Exception ex)
