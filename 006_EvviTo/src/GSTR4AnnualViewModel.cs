@@ -811,6 +811,7 @@ namespace EvviTo
                 DatabaseContext = new GSTR4AnnualContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 DatabaseContextGstr4A = new GSTR4AContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 DatabaseContextCmp08 = new CMP08Context(Shared.GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 CMP08DBChanges.UpdateCmp08DBChanges(Shared.GetCnStrFor(FormInfo.SelYear),
                                                     Shared.GetDBName(FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
