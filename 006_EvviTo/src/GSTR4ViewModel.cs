@@ -299,6 +299,7 @@ namespace EvviTo
             {
                 Logger.Debug("Entered FYChanged");
                 DatabaseContext = new GSTR4Context(Shared.GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
             }
             catch (Exception ex)
