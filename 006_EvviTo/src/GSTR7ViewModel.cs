@@ -282,6 +282,7 @@ namespace EvviTo
                 // Points the return context at the newly selected year. The schema update runs
                 // without being awaited, so this handler returns before the update completes.
                 DatabaseContext = new GSTR7Context(Shared.GetCnStrFor(this.FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(this.FormInfo.SelYear));
                 GSTR7DBChanges.UpdateGSTR7(Shared.GetCnStrFor(this.FormInfo.SelYear), Shared.GetDBName(this.FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
             }
