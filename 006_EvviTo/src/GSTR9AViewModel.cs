@@ -361,7 +361,7 @@ namespace EvviTo
         }
 
         /// <summary>
-        /// This rebuilds the context whenever the financial year changes, so the data follows the
+        /// This rebuilds the return and return status contexts whenever the financial year changes, so the data follows the
         /// new SelYear connection string.
         /// </summary>
         public void FYChanged(object sender, SelectionChangedEventArgs e)
@@ -370,6 +370,7 @@ namespace EvviTo
             {
                 Logger.Debug("Entered FYChanged");
                 DatabaseContext = new GSTR9AContext(Shared.GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
 
                 Logger.Debug("Exited FYChanged");
             }
