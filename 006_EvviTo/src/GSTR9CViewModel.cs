@@ -512,7 +512,7 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// Reopens both return contexts for the new FormInfo.SelYear and reapplies schema updates;
+        /// Reopens both return contexts and the return status context for the new FormInfo.SelYear and reapplies schema updates;
         /// the master context is not touched since it does not depend on the year.
         /// </summary>
         public void FYChanged(object sender, SelectionChangedEventArgs e)
@@ -525,6 +525,7 @@ namespace EvviTo
                 GSTR9CDBChanges.UpdateGstr9CDBChanges(Shared.GetCnStrFor(FormInfo.SelYear), Shared.GetDBName(FormInfo.SelYear));
                 DatabaseContextGstr9 = new GSTR9Context(Shared.GetCnStrFor(FormInfo.SelYear));
                 GSTR9DBChanges.UpdateGstr9DBChanges(Shared.GetCnStrFor(FormInfo.SelYear), Shared.GetDBName(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
 
                 Logger.Debug("Exited FYChanged");
             }
