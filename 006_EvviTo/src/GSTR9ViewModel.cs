@@ -493,7 +493,7 @@ namespace EvviTo
 
         #region Events
         /// <summary>
-        /// Rebuilds the master, GSTR9 and GSTR1 contexts for the year now held in FormInfo.SelYear.
+        /// Rebuilds the master, GSTR9, GSTR1 and return status contexts for the year now held in FormInfo.SelYear.
         /// Errors are logged only, and earlier contexts stay in place.
         /// </summary>
         public async void FYChanged(object sender, SelectionChangedEventArgs e)
@@ -512,6 +512,7 @@ namespace EvviTo
 
                 await GSTR1DBChanges.UpdateGstr1DBChanges(Shared.GetCnStrFor(FormInfo.SelYear), Shared.GetDBName(FormInfo.SelYear));
                 Gstr1DBContext = new GSTR1Context(Shared.GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
 
 
                 Logger.Debug("Exited FYChanged");
