@@ -401,10 +401,10 @@ namespace EvviTo
             try
             {
                 Logger.Debug("Entered FYChanged");
-                // This rebuilds only the ITC04 context. DatabaseReturnStatusContext stays on the
-                // connection it opened with, and the acknowledgement number and status are not
-                // reloaded.
+                // This rebuilds the ITC04 and return status contexts. The acknowledgement number
+                // and status are not reloaded here.
                 DatabaseContext = new ITC04Context(GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(GetCnStrFor(FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
             }
             catch (Exception ex)
