@@ -468,6 +468,7 @@ namespace EvviTo
             {
                 Logger.Debug("Entered FYChanged");
                 DatabaseContext = new GSTR6Context(Shared.GetCnStrFor(FormInfo.SelYear));
+                DatabaseReturnStatusContext = new ReturnStatusContext(Shared.GetCnStrFor(FormInfo.SelYear));
                 Logger.Debug("Exited FYChanged");
             }
             catch (Exception ex) { Logger.Error(ex); }
