@@ -216,5 +216,43 @@ namespace EvviTo.Tests.EvviToCore
 
             Assert.Equal(new[] { 1, 5 }, jGstr1.doc_issue.doc_det.Select(d => d.doc_num));
         }
+
+        [Fact]
+        public void B2csa_TwoRatesOfOneAmendedEntry_SentOnceWithBothItems()
+        {
+            Func<double, double, Gstr1.B2CSAInv> row = (rt, txval) => new Gstr1.B2CSAInv
+            {
+                OriginalMonth = "042024", POS = "29", SupplyType = "INTER", EcomType = "OE", EcomCTIN = "", DifferentialPercent = 0,
+                CheckSum = "C1", ActionFlag = "", Rate = rt, TaxableValue = txval, IGSTAmt = txval * rt / 100, ctlUploadFlag = ""
+            };
+            var gstr1 = new Gstr1 { B2CSA = new ObservableCollection<Gstr1.B2CSAInv> { row(5, 1000), row(18, 500) } };
+            var gstr1A = new Gstr1 { B2CSA = new ObservableCollection<Gstr1.B2CSAInv> { row(5, 1000), row(18, 500) } };
+            var jGstr1 = new Gstr1Json();
+            var jGstr1A = new Gstr1AJson();
+            int processed = 0, processedA = 0;
+
+            Assert.Equal(1, GSTR1Tools.AssignB2CSAtoJson(gstr1, jGstr1, ref processed, 500));
+            Assert.Equal(1, GSTR1ATools.AssignB2CSAtoJson(gstr1A, jGstr1A, ref processedA, 500));
+
+            Assert.Equal(new[] { 5.0, 18.0 }, jGstr1.b2csa.Single().itms.Select(i => i.rt));    // one entry holding both rates
+            Assert.Equal(new[] { 5.0, 18.0 }, jGstr1A.b2csa.Single().itms.Select(i => i.rt));
+            Assert.All(gstr1.B2CSA.Concat(gstr1A.B2CSA), r => Assert.Equal(1, r.PayLoadGeneratedFlag));
+        }
+
+        [Fact]
+        public void NilSummary_TwoSupplyTypesWithTheSameAmounts_BothAddToTheTotal()
+        {
+            var ret = new Gstr1 { Nil = new ObservableCollection<Gstr1.NilSupply>
+            {
+                new Gstr1.NilSupply { SupplyType = "INTRB2B", NilRatedOutSuppAmount = 1000, ExemptedOutSuppAmount = 0, NonGstOutSuppAmount = 0, ActionFlag = "" },
+                new Gstr1.NilSupply { SupplyType = "INTRB2C", NilRatedOutSuppAmount = 1000, ExemptedOutSuppAmount = 0, NonGstOutSuppAmount = 0, ActionFlag = "" },
+            } };
+
+            foreach (var includeRejectedDeleted in new[] { false, true })
+            {
+                Assert.Equal("2000", GSTR1Tools.GetNilSummary(ret, includeRejectedDeleted).TotalInvoiceNoteVoucherValue);
+                Assert.Equal("2000", GSTR1ATools.GetNilSummary(ret, includeRejectedDeleted).TotalInvoiceNoteVoucherValue);
+            }
+        }
     }
 }
