@@ -771,7 +771,7 @@ namespace EvviTo.Controls.GSTR
                     if (txnResp.IsSuccess) //gov api success
                     {
                         blnSuccess = true;
-                        GSTR2Tools.ExtractITCReversalFromJSon(txnResp.RespObj, dsGetGstr2);
+                        GSTR2Tools.ExtractHSNFromJSon(txnResp.RespObj, dsGetGstr2);
                     }
                     else
                     {
