@@ -93,22 +93,19 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 //Advance Paid on Reverse Charge
-                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
                 {
                     // Advances paid are added on the debit side and advances adjusted on the
-                    // credit side. The guard tests the other collection's count, so each block
-                    // runs only when its counterpart list is non-empty; the ?. and ?? 0 keep a
-                    // null list from throwing.
+                    // credit side. Each block runs only when the list it sums is non-empty.
                     DebitIgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     DebitCgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.CGSTAmt ?? 0) ?? 0;
                     DebitSgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.SGSTAmt ?? 0) ?? 0;
                     DebitCess += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.InvCessAmt ?? 0) ?? 0;
                 }
                 //Advance Adjusted for Reverse Charge
-                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
                 {
-                    // Advances adjusted reduce the total; guarded by the count of
-                    // AdvTaxPaidForReverseCharge rather than the list being summed.
+                    // Advances adjusted reduce the total.
                     CreditIgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     CreditCgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.CGSTAmt ?? 0) ?? 0;
                     CreditSgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR" || x.AdvAdApplicableTo == "IMPS" || x.AdvAdApplicableTo == "IMPG").Sum(t => t?.SGSTAmt ?? 0) ?? 0;
@@ -168,12 +165,12 @@ namespace EvviTo.Controls.GSTR
                     CreditCess += dsGSTR2AutoFilled.CreditDebits.Where(x => (x.CTIN != null || x.NoteNum != null || x.NoteValue != null) && x.NoteType == "C" && x.CDNApplicableTo == "IMPG" && !string.IsNullOrEmpty(x.CheckSum)).Sum(t => t?.InvCessAmt ?? 0);
                 }
 
-                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
                 {
                     DebitIgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPG").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     DebitCess += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPG").Sum(t => t?.InvCessAmt ?? 0) ?? 0;
                 }
-                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
                 {
                     CreditIgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPG").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     CreditCess += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPG").Sum(t => t?.InvCessAmt ?? 0) ?? 0;
@@ -225,12 +222,12 @@ namespace EvviTo.Controls.GSTR
                     CreditCess += dsGSTR2AutoFilled.CreditDebits.Where(x => (x.CTIN != null || x.NoteNum != null || x.NoteValue != null) && x.NoteType == "C" && x.CDNApplicableTo == "IMPS" && !string.IsNullOrEmpty(x.CheckSum)).Sum(t => t?.InvCessAmt ?? 0);
                 }
 
-                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
                 {
                     DebitIgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPS").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     DebitCess += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPS").Sum(t => t?.InvCessAmt ?? 0) ?? 0;
                 }
-                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
                 {
                     CreditIgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPS").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     CreditCess += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "IMPS").Sum(t => t?.InvCessAmt ?? 0) ?? 0;
@@ -271,14 +268,14 @@ namespace EvviTo.Controls.GSTR
                     CreditCess += dsGSTR2AutoFilled.CreditDebits.Where(x => (x.CTIN != null || x.NoteNum != null || x.NoteValue != null) && x.NoteType == "C" && (x.CDNApplicableTo == "B2B Reverse Charge" || x.CDNApplicableTo == "B2BUR") && !string.IsNullOrEmpty(x.CheckSum)).Sum(t => t?.InvCessAmt ?? 0);
                 }
 
-                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
                 {
                     DebitIgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     DebitCgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR").Sum(t => t?.CGSTAmt ?? 0) ?? 0;
                     DebitSgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR").Sum(t => t?.SGSTAmt ?? 0) ?? 0;
                     DebitCess += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR").Sum(t => t?.InvCessAmt ?? 0) ?? 0;
                 }
-                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
                 {
                     CreditIgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR").Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     CreditCgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => x.AdvAdApplicableTo == "B2B Reverse Charge" || x.AdvAdApplicableTo == "B2BUR").Sum(t => t?.CGSTAmt ?? 0) ?? 0;
@@ -323,7 +320,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 //Advance Paid on Reverse Charge
-                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
                 {
                     DebitIgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => (x.AdvAdApplicableTo == "B2B" || string.IsNullOrEmpty(x.AdvAdApplicableTo))).Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     DebitCgst += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => (x.AdvAdApplicableTo == "B2B" || string.IsNullOrEmpty(x.AdvAdApplicableTo))).Sum(t => t?.CGSTAmt ?? 0) ?? 0;
@@ -331,7 +328,7 @@ namespace EvviTo.Controls.GSTR
                     DebitCess += dsGSTR2AutoFilled.AdvTaxPaidForReverseCharge?.Where(x => (x.AdvAdApplicableTo == "B2B" || string.IsNullOrEmpty(x.AdvAdApplicableTo))).Sum(t => t?.InvCessAmt ?? 0) ?? 0;
                 }
                 //Advance Adjusted for Reverse Charge
-                if (dsGSTR2AutoFilled?.AdvTaxPaidForReverseCharge?.Count > 0)
+                if (dsGSTR2AutoFilled?.AdvanceAdjustedForReverseCharge?.Count > 0)
                 {
                     CreditIgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => (x.AdvAdApplicableTo == "B2B" || string.IsNullOrEmpty(x.AdvAdApplicableTo))).Sum(t => t?.IGSTAmt ?? 0) ?? 0;
                     CreditCgst += dsGSTR2AutoFilled.AdvanceAdjustedForReverseCharge?.Where(x => (x.AdvAdApplicableTo == "B2B" || string.IsNullOrEmpty(x.AdvAdApplicableTo))).Sum(t => t?.CGSTAmt ?? 0) ?? 0;
