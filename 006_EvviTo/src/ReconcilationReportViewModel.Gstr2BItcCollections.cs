@@ -196,8 +196,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// This filters on the same "B2B - Invoices (Amendment)" heading as B2BA, so both
-        /// properties return the same rows.
+        /// Rows whose heading is exactly "B2B - Invoices", the original invoices that B2BA's
+        /// amended rows stand beside.
         /// </summary>
         public IEnumerable<ItcAvailableSumry> B2B
         {
@@ -211,14 +211,14 @@ namespace EvviTo
 
                 try
                 {
-                    var tmp = ItcAvailableSumryReconcile.Where(x => (x.Heading == "B2B - Invoices (Amendment)"));
+                    var tmp = ItcAvailableSumryReconcile.Where(x => (x.Heading == "B2B - Invoices"));
                     if (tmp == null)
                     {
                         return null;
                     }
                     else
                     {
-                        itms = new ObservableCollection<ItcAvailableSumry>(ItcAvailableSumryReconcile.Where(x => (x.Heading == "B2B - Invoices (Amendment)" )));
+                        itms = new ObservableCollection<ItcAvailableSumry>(ItcAvailableSumryReconcile.Where(x => (x.Heading == "B2B - Invoices" )));
                     }
 
                     return itms;
@@ -232,8 +232,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// This filters on the same heading as B2BDA, "B2B - Debit notes (Amendment)", so both
-        /// return the same rows.
+        /// Rows whose heading is exactly "B2B - Debit notes", the original debit notes beside
+        /// B2BDA's amended rows.
         /// </summary>
         public IEnumerable<ItcAvailableSumry> B2BD
         {
@@ -247,14 +247,14 @@ namespace EvviTo
 
                 try
                 {
-                    var tmp = ItcAvailableSumryReconcile.Where(x => (x.Heading == "B2B - Debit notes (Amendment)"));
+                    var tmp = ItcAvailableSumryReconcile.Where(x => (x.Heading == "B2B - Debit notes"));
                     if (tmp == null)
                     {
                         return null;
                     }
                     else
                     {
-                        itms = new ObservableCollection<ItcAvailableSumry>(ItcAvailableSumryReconcile.Where(x => ( x.Heading == "B2B - Debit notes (Amendment)")));
+                        itms = new ObservableCollection<ItcAvailableSumry>(ItcAvailableSumryReconcile.Where(x => ( x.Heading == "B2B - Debit notes")));
                     }
 
                     return itms;
@@ -268,8 +268,8 @@ namespace EvviTo
             }
         }
         /// <summary>
-        /// This filters on the same heading as ISDA, "ISD - Invoices (Amendment)", so both return
-        /// the same rows.
+        /// Rows whose heading is exactly "ISD - Invoices", the original distributor invoices beside
+        /// ISDA's amended rows.
         /// </summary>
         public IEnumerable<ItcAvailableSumry> ISD
         {
@@ -282,14 +282,14 @@ namespace EvviTo
                 }
                 try
                 {
-                    var tmp = ItcAvailableSumryReconcile.Where(x => ( x.Heading == "ISD - Invoices (Amendment)"));
+                    var tmp = ItcAvailableSumryReconcile.Where(x => ( x.Heading == "ISD - Invoices"));
                     if (tmp == null)
                     {
                         return null;
                     }
                     else
                     {
-                        itms = new ObservableCollection<ItcAvailableSumry>(ItcAvailableSumryReconcile.Where(x => ( x.Heading == "ISD - Invoices (Amendment)")));
+                        itms = new ObservableCollection<ItcAvailableSumry>(ItcAvailableSumryReconcile.Where(x => ( x.Heading == "ISD - Invoices")));
                     }
 
                     return itms;
