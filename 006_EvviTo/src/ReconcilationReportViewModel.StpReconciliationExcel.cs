@@ -50,6 +50,7 @@ namespace EvviTo
                 foreach (string ReturnMonth in FilingPeriodList)
                 {
                     {
+                        IWorkbook workbook = null;
                         #region 
                         using (var gstr2b_dbContext = new GSTR2BContext())
                         {
@@ -233,7 +234,7 @@ namespace EvviTo
                                                 }
 
 
-                                                await CreateReportWithPxlateAsync();
+                                                workbook = await CreateReportWithPxlateAsync();
                                             }
 
                                         }
@@ -244,9 +245,10 @@ namespace EvviTo
                             }
                         }
 
-                        // The workbook is created and saved even when the checks above did not
-                        // build a report. The saved file then holds one empty sheet.
-                        IWorkbook workbook = new ExcelEngine().Excel.Workbooks.Create(1);
+                        // Only a report built by the checks above is saved; a period that
+                        // built none writes no file.
+                        if (workbook == null)
+                            continue;
 
                         SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 
