@@ -338,8 +338,8 @@ namespace EvviTo
                                 }
                             }
 
-                            // Each filing month owns a block of three consecutive rows on
-                            // whichever sheet worksheet1 last pointed to, starting at row 7 for
+                            // Each filing month owns a block of three consecutive rows on the
+                            // offset-liability sheet (sheet 3), starting at row 7 for
                             // April and stepping by 3 per month up to 40 for March. For example,
                             // "11" maps to 28, so its rows are 28 to 30. A month code outside
                             // 01–12 leaves row3 at its previous value.
@@ -388,6 +388,7 @@ namespace EvviTo
 
                             if (gstr7ret != null && gstr7ret.offsetliability != null && gstr7ret.offsetliability.Count > 0)
                             {
+                                worksheet1 = workbook.Worksheets[3];
                                 ReturnMonth = SharedLists.MonthList.FirstOrDefault(x => x.Code == fp.Substring(0, 2)).Name;
                                 worksheet1.Range["B" + row3].Text = retfileData.FirstOrDefault(x => x.RetPeriod == ReturnMonth)?.RetDate?.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) ?? "";
                                 worksheet1.Range["D" + row3].Value2 = gstr7ret?.offsetliability.Sum(x => x.IGST_AIgst) ?? 0;
