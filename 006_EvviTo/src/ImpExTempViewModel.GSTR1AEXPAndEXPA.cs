@@ -89,7 +89,8 @@ namespace EvviTo
                 double dblIGSTTotal = 0;
                 foreach (DataRow draType in dtType.Rows)
                 {
-                    dblRate = "";
+                    // null, not "": a first row with a blank rate is then imported too, at rate 0.
+                    dblRate = null;
                     dblIGSTTotal = 0;
                     dblTaxableVal = 0;
                     // F5 to F7 are wrapped in Isnull so that blank optional cells in the group key
@@ -120,8 +121,8 @@ namespace EvviTo
                     // insert with TaxableValue 150.
                     foreach (DataRow dr in drIGSTs)
                     {
-                        // dblRate is reset to an empty string for each group, so the first row of
-                        // every group always passes this check.
+                        // dblRate is reset to null for each group, so the first row of every
+                        // group always passes this check.
                         if (dblRate != dr[8].ToString())
                         {
                             // Skips an invoice whose ExportType and InvoiceNo already exist for
@@ -138,13 +139,13 @@ namespace EvviTo
                                     // Sums F10 over all rows of this group whose rate equals this
                                     // row's rate. The sum is skipped, leaving 0, when this row's
                                     // own taxable cell is blank.
-                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F10)", "F9=" + dr[8].ToString()) ?? 0);
+                                    dblTaxableVal = (double) (dtNew.Compute("Sum(F10)", dr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + dr[8].ToString()) ?? 0);
                                 }
                                 if (dr[10].ToString() != null && dr[10].ToString() != "")
                                 {
                                     // F11 is summed the same way and is stored as cess, not IGST.
                                     // IGST is derived from rate and taxable value below.
-                                    dblIGSTTotal = (double) (dtNew.Compute("Sum(F11)", "F9=" + dr[8].ToString()) ?? 0);
+                                    dblIGSTTotal = (double) (dtNew.Compute("Sum(F11)", dr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + dr[8].ToString()) ?? 0);
                                 }
 
                                 cmdGSTIdVal = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
