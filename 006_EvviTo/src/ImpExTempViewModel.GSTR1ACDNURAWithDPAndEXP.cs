@@ -342,7 +342,8 @@ namespace EvviTo
                 double dblCessAmt = 0;
                 foreach (DataRow dtdr in dt.Rows)
                 {
-                    dblRate = "";
+                    // null, not "": a first row with a blank rate is then imported too, at rate 0.
+                    dblRate = null;
                     dblCessAmt = 0;
                     dblTaxableVal = 0;
                     DataRow[] rs;
@@ -371,11 +372,11 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 if (dr[8].ToString() != null && dr[8].ToString() != "")
                                 {
-                                    dblTaxableVal = (double)dt2.Compute("Sum(F9)", "F8=" + dr[7].ToString() ?? "");
+                                    dblTaxableVal = (double)dt2.Compute("Sum(F9)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString());
                                 }
                                 if (dr[9].ToString() != null && dr[9].ToString() != "")
                                 {
-                                    dblCessAmt = (double)dt2.Compute("Sum(F10)", "F8=" + dr[7].ToString() ?? "");
+                                    dblCessAmt = (double)dt2.Compute("Sum(F10)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString());
                                 }
                                 cmd = new MySqlCommand(@"Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt)", cnGST);
                                 cmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
@@ -498,7 +499,7 @@ namespace EvviTo
                 tempdata.DefaultView.Sort = "F8 Asc";
                 foreach (DataRow dtdr in dt.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     dblTaxableVal = 0;
                     DataRow[] rs;
                     // Here F1 to F4 are compared without Isnull, so a row with a blank in any of
@@ -524,7 +525,7 @@ namespace EvviTo
                                 {
                                     // This sums F9 over the invoice's rows at the current rate, so
                                     // 5/200 and 5/300 give a taxable value of 500 at rate 5.
-                                    dblTaxableVal = (double)dt2.Compute("Sum(F9)", "F8=" + dr[7].ToString() ?? "");
+                                    dblTaxableVal = (double)dt2.Compute("Sum(F9)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString());
                                 }
                                 cmd = new MySqlCommand(@"Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt)", cnGST);
                                 cmd.Parameters.AddWithValue("@Gstr1Id", gstr1Id);
