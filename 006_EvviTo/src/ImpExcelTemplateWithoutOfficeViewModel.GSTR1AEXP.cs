@@ -98,8 +98,9 @@ namespace EvviTo
                 foreach (DataRow dr in distExpTable.Rows)
                 {
                     // These are reset for each invoice so that a rate or total never carries over
-                    // from the previous invoice.
-                    dblRate = "";
+                    // from the previous invoice. null, not "": a first row with a blank rate is
+                    // then imported too, at rate 0.
+                    dblRate = null;
                     igstAmt = 0.0;
                     dblTaxableVal = 0.0;
 
@@ -147,13 +148,13 @@ namespace EvviTo
                                 // Taxable value is the sum of F9 over this invoice's rows that
                                 // carry the same rate. For example, two rows at rate 18 with 1000
                                 // and 500 give 1500.
-                                dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F9)", "F8=" + drexp[7].ToString() ?? ""));
+                                dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F9)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString()));
                             }
                             if (drexp[9].ToString() != null && drexp[9].ToString() != "")
                             {
                                 // F10 is summed the same way. Despite the variable name, this
                                 // total is stored as InvCessAmt below, not as IGST.
-                                igstAmt = Convert.ToDouble(dtSum.Compute("Sum(F10)", "F8=" + drexp[7].ToString() ?? ""));
+                                igstAmt = Convert.ToDouble(dtSum.Compute("Sum(F10)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString()));
                             }
 
 
@@ -298,7 +299,7 @@ namespace EvviTo
 
                 foreach (DataRow dr in distExpTable.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     dblTaxableVal = 0.0;
 
                     //Find the records from the excel based on 
@@ -335,7 +336,7 @@ namespace EvviTo
 
                             if (drexp[8].ToString() != null && drexp[8].ToString() != "")
                             {
-                                dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F9)", "F8=" + drexp[7].ToString() ?? ""));
+                                dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F9)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString()));
                             }
 
                             mycommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt)", cnGST);
@@ -472,7 +473,7 @@ namespace EvviTo
 
                 foreach (DataRow dr in distExpTable.Rows)
                 {
-                    dblRate = "";
+                    dblRate = null;
                     igstAmt = 0.0;
                     dblTaxableVal = 0.0;
 
@@ -515,12 +516,12 @@ namespace EvviTo
                             {
                                 // Taxable value is the sum of F10 over rows with the same rate in
                                 // F9.
-                                dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F10)", "F9=" + drexp[8].ToString() ?? ""));
+                                dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F10)", drexp[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drexp[8].ToString()));
                             }
                             if (drexp[10].ToString() != null && drexp[10].ToString() != "")
                             {
                                 // The F11 total is stored as InvCessAmt.
-                                igstAmt = Convert.ToDouble(dtSum.Compute("Sum(F11)", "F9=" + drexp[8].ToString() ?? ""));
+                                igstAmt = Convert.ToDouble(dtSum.Compute("Sum(F11)", drexp[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drexp[8].ToString()));
                             }
 
                             mycommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
