@@ -254,6 +254,25 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1AExpSheetsOfEachLayout_FirstLineWithBlankRate_IsSavedAtRateZero()
+        {
+            var may = new DateTime(2024, 5, 10);
+            vm.AppendON = true;
+            Assert.True(vm.ImpGSTR1AexpWithoutDP(Sheet(
+                new object[] { "WPAY", "E-1", may, 2000d, "INBOM4", "SB-1", null, null, 100d, null },
+                new object[] { "WPAY", "E-1", may, 2000d, "INBOM4", "SB-1", null, 18d, 1000d, null })));
+            Assert.True(vm.ImpGSTR1AexpOld(Sheet(
+                new object[] { "WPAY", "E-2", may, 2000d, "INBOM4", "SB-2", null, null, 100d },
+                new object[] { "WPAY", "E-2", may, 2000d, "INBOM4", "SB-2", null, 18d, 1000d })));
+            Assert.True(vm.ImpGSTR1AexpWithDP(Sheet(
+                new object[] { "WPAY", "E-3", may, 2000d, "INBOM4", "SB-3", null, null, null, 100d, null },
+                new object[] { "WPAY", "E-3", may, 2000d, "INBOM4", "SB-3", null, null, 18d, 1000d, null })));
+
+            Assert.Equal(new[] { ("E-1", 0d, 100d, 0d), ("E-1", 18d, 1000d, 180d), ("E-2", 0d, 100d, 0d), ("E-2", 18d, 1000d, 180d), ("E-3", 0d, 100d, 0d), ("E-3", 18d, 1000d, 180d) },
+                Query("SELECT InvoiceNo, Rate, TaxableValue, IGSTAmt FROM formgstr1exportinv ORDER BY InvoiceNo, Rate").Rows.Cast<DataRow>().Select(r => ((string)r[0], (double)r[1], (double)r[2], (double)r[3])));
+        }
+
+        [Fact]
         public void Gstr1AEcoSheet_OperatorOnTwoRowsWithBlankCess_SavesOneRow_MissingSectionIsNoError()
         {
             var eco = Sheet(
