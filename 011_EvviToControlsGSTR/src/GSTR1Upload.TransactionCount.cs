@@ -35,25 +35,25 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 //Total B2B invoice.  
-                Count = Count + _DataSource?.B2BAInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.B2BAInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total B2B invoice.  
-                Count = Count + _DataSource?.B2BInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.B2BInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total B2CL invoice.  
-                Count = Count + _DataSource?.B2CLAInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.B2CLAInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total B2CL invoice.  
-                Count = Count + _DataSource?.B2CLInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.B2CLInvs?.Where(x => !string.IsNullOrEmpty(x.InvoiceNum))?.Count() ?? 0);
             }
             catch { }
             // B2CS rows have no invoice number, so a row counts once its place of supply is filled
@@ -61,38 +61,38 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 //Total B2CS invoice.  
-                Count = Count + _DataSource?.B2CS?.Where(x => !string.IsNullOrEmpty(x.POS))?.Count() ?? 0;
+                Count = Count + (_DataSource?.B2CS?.Where(x => !string.IsNullOrEmpty(x.POS))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total B2CSA invoice.  
-                Count = Count + _DataSource?.B2CSA?.Where(x => !string.IsNullOrEmpty(x.POS))?.Count() ?? 0;
+                Count = Count + (_DataSource?.B2CSA?.Where(x => !string.IsNullOrEmpty(x.POS))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total Credit/Debit note invoice.  
-                Count = Count + _DataSource?.CreditDebitsRegDealer?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.CreditDebitsRegDealer?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total Credit/Debit ArNote invoice.  
-                Count = Count + _DataSource?.CreditDebitsRegDealerAmedment?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.CreditDebitsRegDealerAmedment?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0);
             }
             catch { }
 
             try
             {
                 //Total Urd Credit/Debit note invoice.  
-                Count = Count + _DataSource?.CreditDebitsUnRegDealer?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.CreditDebitsUnRegDealer?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total Urd Credit/Debit ArNote invoice.  
-                Count = Count + _DataSource?.CreditDebitsUnRegDealerAmedment?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0;
+                Count = Count + (_DataSource?.CreditDebitsUnRegDealerAmedment?.Where(x => !string.IsNullOrEmpty(x.NoteNum))?.Count() ?? 0);
             }
             catch { }
             // A document row counts if its document number is above zero or either serial number
@@ -100,7 +100,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 //Total Documents Issued.  
-                Count = Count + _DataSource?.DocIssued?.Where(x => x.DocumentNo>0 || x.FromSerailNo!=null || x.ToSerialNo!=null)?.Count() ?? 0;
+                Count = Count + (_DataSource?.DocIssued?.Where(x => x.DocumentNo>0 || x.FromSerailNo!=null || x.ToSerialNo!=null)?.Count() ?? 0);
             }
             catch { }
 
@@ -108,14 +108,14 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 //Total Export.  
-                Count = Count + _DataSource?.Export?.Where(x => (x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null))?.Count() ?? 0;
+                Count = Count + (_DataSource?.Export?.Where(x => (x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null))?.Count() ?? 0);
             }
             catch { }
 
             try
             {
                 //Total Export.  
-                Count = Count + _DataSource?.ExportAmedment?.Where(x => (x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null))?.Count() ?? 0;
+                Count = Count + (_DataSource?.ExportAmedment?.Where(x => (x.ExportType != null || x.InvoiceNo != null || x.Rate != null || x.InvoiceValue != null))?.Count() ?? 0);
             }
             catch { }
             // An HSN row counts if any one of its value, quantity, code, description or taxable
@@ -123,7 +123,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 //Total Hsn Sac.  
-                Count = Count + _DataSource?.HsnSac?.Where(x => x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)?.Count() ?? 0;
+                Count = Count + (_DataSource?.HsnSac?.Where(x => x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)?.Count() ?? 0);
             }
             catch { }
             // Summary HSN schedules are counted only in one of two cases. Case one: the year
@@ -140,9 +140,9 @@ namespace EvviTo.Controls.GSTR
                 try
                 {
                     //Total HsnB2B.  
-                    Count = Count + _DataSource?.HsnB2BSummary?.Where(x => x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.HsnB2BSummary?.Where(x => x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)?.Count() ?? 0);
                     //Total HsnB2C.  
-                    Count = Count + _DataSource?.HsnB2CSummary?.Where(x => x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.HsnB2CSummary?.Where(x => x.TotalValue != null || x.Quantity != null || x.HsnSac != null || x.Description != null || x.TaxableValue != null)?.Count() ?? 0);
                 }
                 catch { }
             }
@@ -151,25 +151,25 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 //Total Tax Liab.  
-                Count = Count + _DataSource?.TaxLiabilities?.Where(x =>!string.IsNullOrEmpty(x.POS) ||  !string.IsNullOrEmpty(x.SupplyType) ||  x.AdvanceReceivedAmt.HasValue)?.Count() ?? 0;
+                Count = Count + (_DataSource?.TaxLiabilities?.Where(x =>!string.IsNullOrEmpty(x.POS) ||  !string.IsNullOrEmpty(x.SupplyType) ||  x.AdvanceReceivedAmt.HasValue)?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total Tax Liab.  
-                Count = Count + _DataSource?.TaxLiabilitiesAmedment?.Where(x => !string.IsNullOrEmpty(x.POS) || !string.IsNullOrEmpty(x.SupplyType) || x.AdvanceReceivedAmt.HasValue)?.Count() ?? 0;
+                Count = Count + (_DataSource?.TaxLiabilitiesAmedment?.Where(x => !string.IsNullOrEmpty(x.POS) || !string.IsNullOrEmpty(x.SupplyType) || x.AdvanceReceivedAmt.HasValue)?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total Tax Paid.  
-                Count = Count + _DataSource?.taxPaid?.Where(x => !string.IsNullOrEmpty(x.POS) || !string.IsNullOrEmpty(x.SupplyType) || x.AdvanceAdjustedAmount.HasValue)?.Count() ?? 0;
+                Count = Count + (_DataSource?.taxPaid?.Where(x => !string.IsNullOrEmpty(x.POS) || !string.IsNullOrEmpty(x.SupplyType) || x.AdvanceAdjustedAmount.HasValue)?.Count() ?? 0);
             }
             catch { }
             try
             {
                 //Total Tax Paid.  
-                Count = Count + _DataSource?.taxPaidAmedment?.Where(x => !string.IsNullOrEmpty(x.POS) || !string.IsNullOrEmpty(x.SupplyType) || x.AdvanceAdjustedAmount.HasValue)?.Count() ?? 0;
+                Count = Count + (_DataSource?.taxPaidAmedment?.Where(x => !string.IsNullOrEmpty(x.POS) || !string.IsNullOrEmpty(x.SupplyType) || x.AdvanceAdjustedAmount.HasValue)?.Count() ?? 0);
             }
             catch { }
 
@@ -180,14 +180,14 @@ namespace EvviTo.Controls.GSTR
                 try
                 {
                     //Total SupEcoSec52Detail.  
-                    Count = Count + _DataSource?.SupEcoSec52Detail?.Where(x => x.ETIN != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.SupEcoSec52Detail?.Where(x => x.ETIN != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total SupEcoSec9Of5Detail.  
-                    Count = Count + _DataSource?.SupEcoSec9Of5Detail?.Where(x => x.ETIN != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.SupEcoSec9Of5Detail?.Where(x => x.ETIN != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0);
                 }
                 catch { }
 
@@ -195,42 +195,42 @@ namespace EvviTo.Controls.GSTR
                 try
                 {
                     //Total SupEcoASec52Detail.  
-                    Count = Count + _DataSource?.SupEcoASec52Detail?.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.SupEcoASec52Detail?.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total SupEcoASec9Of5Detail.  
-                    Count = Count + _DataSource?.SupEcoASec9Of5Detail?.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.SupEcoASec9Of5Detail?.Where(x => x.ETIN != null || x.OrginalEtin != null || x.SupplierVal != null || x.IGSTAmt != null || x.CGSTAmt != null || x.SGSTAmt != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomB2bDetail.  
-                    Count = Count + _DataSource?.EcomB2bDetail?.Where(x => x.RTIN != null || x.STIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomB2bDetail?.Where(x => x.RTIN != null || x.STIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomB2cDetail.  
-                    Count = Count + _DataSource?.EcomB2cDetail?.Where(x => x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomB2cDetail?.Where(x => x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomUrpToBDetail.  
-                    Count = Count + _DataSource?.EcomUrpToBDetail?.Where(x => x.RTIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomUrpToBDetail?.Where(x => x.RTIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomUrpToCDetail.  
-                    Count = Count + _DataSource?.EcomUrpToCDetail?.Where(x => x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomUrpToCDetail?.Where(x => x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0);
                 }
                 catch { }
 
@@ -239,28 +239,28 @@ namespace EvviTo.Controls.GSTR
                 try
                 {
                     //Total EcomB2baDetail.  
-                    Count = Count + _DataSource?.EcomB2baDetail?.Where(x => x.OriginalInvNo != null || x.RTIN != null || x.STIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomB2baDetail?.Where(x => x.OriginalInvNo != null || x.RTIN != null || x.STIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomB2caDetail.  
-                    Count = Count + _DataSource?.EcomB2caDetail?.Where(x => x.OriginalMonth != null || x.OriginalSTIN != null || x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomB2caDetail?.Where(x => x.OriginalMonth != null || x.OriginalSTIN != null || x.STIN != null || x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomUrpToBaDetail.  
-                    Count = Count + _DataSource?.EcomUrpToBaDetail?.Where(x => x.OriginalInvNo != null || x.OriginalRTIN != null || x.RTIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomUrpToBaDetail?.Where(x => x.OriginalInvNo != null || x.OriginalRTIN != null || x.RTIN != null || x.SupplierInvoiceVal != null || x.InvNo != null || x.InvoiceType != null)?.Count() ?? 0);
                 }
                 catch { }
 
                 try
                 {
                     //Total EcomUrpToCaDetail.  
-                    Count = Count + _DataSource?.EcomUrpToCaDetail?.Where(x => x.OriginalMonth != null  || x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0;
+                    Count = Count + (_DataSource?.EcomUrpToCaDetail?.Where(x => x.OriginalMonth != null  || x.POS != null || x.SupplyType != null || x.TaxableValue != null)?.Count() ?? 0);
                 }
                 catch { }
             }
