@@ -27,6 +27,8 @@ namespace EvviTo.Controls.GSTR
             // The method is async void, so callers cannot await it or see its exceptions. Every
             // failure below, including bad FY parsing and database errors, ends in the catch at
             // the bottom and is only logged.
+            // Callers bump SummaryLoadCallNo before each call, so this is the number of this load.
+            int CallNo = SummaryLoadCallNo;
             try
             {
                 // Awaiting here hands control back to the caller before any of the checks or
@@ -71,6 +73,13 @@ namespace EvviTo.Controls.GSTR
 
                 // Get Download data record
                 var gstr1DownloadData = await DatabaseContext.dbGstr1.Where(x => x.ClientId == TaxPayerID && x.FormName != "GSTR1A" && x.ViewMode == "Download Data" && x.FilingPeriod == FilingPeriod).FirstOrDefaultAsync();
+
+                // A newer load started while these queries were awaited; it fills the panel, so
+                // this one adds nothing.
+                if (CallNo != SummaryLoadCallNo)
+                {
+                    return;
+                }
 
                 // B2B         
                 GSTRSummaryPanelModel B2BTotalSummary = GSTR1Tools.GetB2bSummary(gstr1SavedData, IncludeRejectedDeletedRecord, IncludeReverseChargeRecord);
