@@ -48,6 +48,8 @@ namespace EvviTo.Controls.GSTR
         /// </summary>
         internal async void LoadSummary(bool IncludeRejectedDeletedRecord = false, bool IncludeReverseChargeRecord = false, bool DataScheduleOnly = false)
         {
+            // Callers bump SummaryLoadCallNo before each call, so this is the number of this load.
+            int CallNo = SummaryLoadCallNo;
             try
             {
                 // A Month of "00" returns before anything is cleared, so the rows from the
@@ -90,6 +92,12 @@ namespace EvviTo.Controls.GSTR
                 // together would throw. A null result means no downloaded data: only saved rows
                 // are shown and no mismatch flags are set.
                 EvviTo.Core.Gstr1 d = await DatabaseContext.dbGstr1.Where(x => x.ClientId == TaxPayerID && x.FormName == "GSTR1A" && x.ViewMode == "Download Data" && x.FilingPeriod == FilingPeriod).FirstOrDefaultAsync();
+                // A newer load started while these queries were awaited; it fills the panel, so
+                // this one adds nothing.
+                if (CallNo != SummaryLoadCallNo)
+                {
+                    return;
+                }
                 // The B2B call receives both include switches. The downloaded side below receives
                 // the same values, so both rows are filtered alike.
                 var b2bSummary = EvviTo.Core.GSTR1ATools.GetB2bSummary(gstr1SavedData, IncludeRejectedDeletedRecord, IncludeReverseChargeRecord);
