@@ -170,6 +170,7 @@ namespace EvviTo.Controls.GSTR
         {
             try
             {
+                SummaryLoadCallNo++;
                 // An unchecked or missing checkbox counts as false, so a null IsChecked never
                 // reaches the summary.
                 LoadSummary(chkIncludeRejectPending?.IsChecked == true, chkIncludeRCMRecord?.IsChecked == true, chkDataScheduleOnly?.IsChecked == true);
