@@ -152,6 +152,7 @@ namespace EvviTo.Controls.GSTR
         {
             try
             {
+                SummaryLoadCallNo++;
                 // A checkbox that is null or has an indeterminate state counts as unchecked.
                 LoadSummary(chkIncludeRejectPending?.IsChecked ?? false, chkIncludeRCMRecord?.IsChecked ?? false, chkDataScheduleOnly?.IsChecked ?? false);
             }
