@@ -533,6 +533,46 @@ namespace EvviTo
                 }
             }
         }
+
+        /// <summary>
+        /// The form UserPassword is stored in: "PBKDF2$" iterations "$" salt "$" PBKDF2-SHA256 hash (salt
+        /// and hash Base64). An empty password, or a value already in this form, is returned as it is,
+        /// so saving a row again does not hash its hash.
+        /// </summary>
+        public static string HashPassword(string password)
+        {
+            if (string.IsNullOrEmpty(password) || IsPasswordHash(password))
+                return password;
+            using (var pbkdf2 = new System.Security.Cryptography.Rfc2898DeriveBytes(password, 16, 100000, System.Security.Cryptography.HashAlgorithmName.SHA256))
+            {
+                return "PBKDF2$100000$" + Convert.ToBase64String(pbkdf2.Salt) + "$" + Convert.ToBase64String(pbkdf2.GetBytes(32));
+            }
+        }
+
+        /// <summary>
+        /// Whether the password typed matches UserPassword. A stored value not in the hashed form
+        /// (saved before passwords were hashed) is compared as it is.
+        /// </summary>
+        public bool PasswordMatches(string password)
+        {
+            if (!IsPasswordHash(UserPassword))
+                return string.Equals(UserPassword, password);
+            string[] parts = UserPassword.Split('$');
+            byte[] expected = Convert.FromBase64String(parts[3]);
+            using (var pbkdf2 = new System.Security.Cryptography.Rfc2898DeriveBytes(password ?? "", Convert.FromBase64String(parts[2]), int.Parse(parts[1]), System.Security.Cryptography.HashAlgorithmName.SHA256))
+            {
+                byte[] actual = pbkdf2.GetBytes(expected.Length);
+                int diff = 0;
+                for (int i = 0; i < expected.Length; i++)
+                    diff |= expected[i] ^ actual[i];
+                return diff == 0;
+            }
+        }
+
+        private static bool IsPasswordHash(string value)
+        {
+            return value != null && System.Text.RegularExpressions.Regex.IsMatch(value, @"^PBKDF2\$[1-9][0-9]{0,8}\$[A-Za-z0-9+/]{22}==\$[A-Za-z0-9+/]{43}=$");
+        }
         #region INotifyPropertyChanged Members
 
         [field: NonSerializedAttribute()]
