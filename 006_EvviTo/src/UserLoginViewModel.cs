@@ -158,7 +158,7 @@ namespace EvviTo
                     }
                     else
                     {
-                        int Count = await CI.dbUserManagement.Where(x => x.UserName == UserID && x.UserPassword == _Password).CountAsync();
+                        int Count = (await CI.dbUserManagement.Where(x => x.UserName == UserID).ToListAsync()).Count(x => x.PasswordMatches(_Password));
 
                         if (Count > 0)
                         {
