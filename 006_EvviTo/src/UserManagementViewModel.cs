@@ -86,7 +86,7 @@ namespace EvviTo
                         newRecord.UserName = "Admin";
                         newRecord.AllowDeletion = 1;
                         newRecord.DeletionPassword = "";
-                        newRecord.UserPassword = "Admin";
+                        newRecord.UserPassword = UserManagement.HashPassword("Admin");
                         newRecord.UserLevel = "Admin";
                         newRecord.GroupPermission = "";
                         db.dbUserManagement.Add(newRecord);
@@ -355,6 +355,7 @@ namespace EvviTo
                 using (var db = new MainContext())
                 {
                     UserManagement rec = args.RowData as UserManagement;
+                    rec.UserPassword = UserManagement.HashPassword(rec.UserPassword);
                     if (rec.UID == 0)
                     {
                         db.dbUserManagement.Add(rec);
