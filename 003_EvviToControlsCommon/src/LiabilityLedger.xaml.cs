@@ -182,9 +182,9 @@ namespace EvviTo.Controls.Common
                 sfLedgerDetail.PrintSettings.PrintPageHeaderHeight = 100;
                 ParserContext context = null;
                 string templateString = string.Empty;
-                // The header is built as XAML text with GSTIN, TaxPayerName and TradeName spliced
-                // in through string.Format; a value containing XAML markup characters, or a brace
-                // in the fixed text, would break the parse or the format.
+                // The header is built as XAML text with GSTIN, TaxPayerName and TradeName escaped
+                // and spliced in through string.Format; a brace in the fixed text would break the
+                // format.
                 templateString = string.Format(@"<DataTemplate><Grid><Grid.ColumnDefinitions><ColumnDefinition Width=""100""/><ColumnDefinition Width=""Auto""/></Grid.ColumnDefinitions>"
                                              + @"<Grid.RowDefinitions><RowDefinition Height=""Auto""/> <RowDefinition Height=""Auto""/><RowDefinition Height=""Auto""/><RowDefinition Height=""Auto""/></Grid.RowDefinitions>"
                                              + @"<TextBlock Grid.Row=""0"" Grid.Column=""0"" Grid.ColumnSpan=""2"" Text=""Liability Ledger Details""  FontSize=""18""  FontWeight=""Bold""   HorizontalAlignment=""Center""/>"
@@ -193,7 +193,7 @@ namespace EvviTo.Controls.Common
                                              + @"<TextBlock Grid.Row=""2"" Grid.Column=""0"" Text=""Legal Name :"" FontSize=""14""  FontWeight=""Bold""  HorizontalAlignment=""Left""></TextBlock>"
                                              + @"<TextBlock Grid.Row=""2"" Grid.Column=""1"" Text=""{1}"" FontSize=""14""  FontWeight=""Bold""  HorizontalAlignment=""Left""></TextBlock>"
                                              + @"<TextBlock Grid.Row=""3"" Grid.Column=""0"" Text=""Trade Name""  FontSize=""14""  FontWeight=""Bold""  HorizontalAlignment=""Left""></TextBlock>"
-                                             + @"<TextBlock Grid.Row=""3"" Grid.Column=""1"" Text=""{2}"" FontSize=""14""  FontWeight=""Bold""  HorizontalAlignment=""Left""></TextBlock></Grid></DataTemplate>",GSTIN, TaxPayerName,TradeName);
+                                             + @"<TextBlock Grid.Row=""3"" Grid.Column=""1"" Text=""{2}"" FontSize=""14""  FontWeight=""Bold""  HorizontalAlignment=""Left""></TextBlock></Grid></DataTemplate>",System.Security.SecurityElement.Escape(GSTIN), System.Security.SecurityElement.Escape(TaxPayerName),System.Security.SecurityElement.Escape(TradeName));
 
                 // ASCII encoding turns any non-ASCII character in the taxpayer names into '?' in
                 // the printed header.
