@@ -148,6 +148,7 @@ namespace EvviTo.Controls
                         new ListCodeItem {Name="Waiver Scheme u/s 128A : Waiver Scheme For Order",Code="ADJWO"},
                         new ListCodeItem {Name="DOT,PENALTY AND TCBND MFY : Adjudication-Multiple FY DOT,Penalty and TCBND",Code="AMDPT"},
                         new ListCodeItem {Name="DOT AND TCBND MFY : Adjudication-Multiple FY DOT and TCBND",Code="AMDTC"},
+                        new ListCodeItem {Name="PENALTY AND TCBND MFY : Adjudication-Multiple FY Penalty and TCBND",Code="AMPTC"},
                         new ListCodeItem {Name="REMANDED AND APPEAL FOR MFY : Adjudication-Appeal Effects for MFY",Code="AMYAE"},
                         new ListCodeItem {Name="DOT AND PENALTY MFY : Adjudication-Multiple FY DOT and Penalty",Code="AMYDP"},
                         new ListCodeItem {Name="DETERMINATION OF TAX MFY : Adjudication-Multiple FY Determination of Tax",Code="AMYDT"},
