@@ -138,6 +138,8 @@ namespace EvviTo.API
                 IsSuccess = IsSuccess,
                 TxnOutcome = AU.ErrCode + " " + AU.OutcomeMsg,
                 RespObj = gstr9AJSonobj,
+                TokenNumber = TokenNo,
+                EstimatedTime = EstTime,
                 ErrorCode = AU.ErrCode,
                 RestResponseStatusCode = StatusCode
             };
