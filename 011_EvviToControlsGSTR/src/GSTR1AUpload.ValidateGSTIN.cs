@@ -138,25 +138,6 @@ namespace EvviTo.Controls.GSTR
                                     // instead of being added twice. Saving now also keeps the
                                     // entry if a later step throws.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // Case-insensitive substring test on the portal status.
-                                    // "Cancelled", "CANCELLED" and "Inactive" all match; "Active"
-                                    // does not, because it lacks the letters "INACTIVE". A null
-                                    // status becomes "" and matches nothing, so the column stays
-                                    // at 1.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        // Overrides the 1 set above, so a number the portal knows
-                                        // but reports as cancelled or inactive still counts as
-                                        // failed.
-                                        item.CtinValidationFlag = 2;
-                                        // Flags the row for the grouping step, which gathers "V"
-                                        // rows into their own group.
-                                        item.ctlUploadFlag = "V";
-                                        // Example: a status of "Cancelled" gives "GSTIN Status is
-                                        // Cancelled".
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                    }
                                 }
                                 else
                                 {
@@ -174,6 +155,24 @@ namespace EvviTo.Controls.GSTR
                                     // above.
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // Case-insensitive substring test on the portal status.
+                                // "Cancelled", "CANCELLED" and "Inactive" all match; "Active"
+                                // does not, because it lacks the letters "INACTIVE". A null
+                                // status becomes "" and matches nothing, so the column stays
+                                // at 1.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    // Overrides the 1 set above, so a number the portal knows
+                                    // but reports as cancelled or inactive still counts as
+                                    // failed.
+                                    item.CtinValidationFlag = 2;
+                                    // Flags the row for the grouping step, which gathers "V"
+                                    // rows into their own group.
+                                    item.ctlUploadFlag = "V";
+                                    // Example: a status of "Cancelled" gives "GSTIN Status is
+                                    // Cancelled".
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                 }
                             }
                             else
@@ -240,15 +239,6 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTINNew.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.dbGSTINMasterList.Add(dbGSTINNew);
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        // Only the e-commerce column is marked 2; the CTIN flag
-                                        // set earlier on this row is left as it was.
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                    }
                                 }
                                 else
                                 {
@@ -260,6 +250,14 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    // Only the e-commerce column is marked 2; the CTIN flag
+                                    // set earlier on this row is left as it was.
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                 }
                             }
                             else
@@ -374,17 +372,6 @@ namespace EvviTo.Controls.GSTR
                                     // Saved immediately, so a repeat of this number in a later row
                                     // updates this entry instead of adding another.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same substring test on the status as in B2B.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CtinValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        this.AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "");
-                                    }
                                 }
                                 else
                                 {
@@ -397,6 +384,16 @@ namespace EvviTo.Controls.GSTR
                                     // The whole entry is written back with its refreshed names.
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same substring test on the status as in B2B.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CtinValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    this.AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                 }
                             }
                             else
@@ -445,18 +442,6 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTINNew.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.dbGSTINMasterList.Add(dbGSTINNew);
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // A cancelled or inactive e-commerce number marks only the
-                                    // e-commerce column as 2.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        this.AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "");
-                                    }
                                 }
                                 else
                                 {
@@ -468,6 +453,17 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // A cancelled or inactive e-commerce number marks only the
+                                // e-commerce column as 2.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    this.AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                 }
                             }
                             else
@@ -571,17 +567,6 @@ namespace EvviTo.Controls.GSTR
                                     // Saved immediately, so a repeated number later in the pass is
                                     // found rather than added again.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same case-insensitive substring test on the status.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        this.AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum, item.POS, ErrorDescription, "", "");
-                                    }
                                 }
                                 else
                                 {
@@ -594,6 +579,16 @@ namespace EvviTo.Controls.GSTR
                                     // The whole entry is written back with the refreshed names.
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same case-insensitive substring test on the status.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    this.AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                 }
                             }
                             else
@@ -690,17 +685,6 @@ namespace EvviTo.Controls.GSTR
                                     // Saved immediately, so a repeat of this number is found by
                                     // the next lookup.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same status test as in the other schedules.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        this.AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, ErrorDescription, "", "");
-                                    }
                                 }
                                 else
                                 {
@@ -712,6 +696,16 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same status test as in the other schedules.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    this.AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, ErrorDescription, "", "");
                                 }
                             }
                             else
@@ -809,17 +803,6 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTINNew.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.dbGSTINMasterList.Add(dbGSTINNew);
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same case-insensitive status test.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        this.AddErrorToValidationErrorList("B2CS", "", "", item.POS, ErrorDescription, "", "");
-                                    }
                                 }
                                 else
                                 {
@@ -831,6 +814,16 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same case-insensitive status test.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    this.AddErrorToValidationErrorList("B2CS", "", "", item.POS, ErrorDescription, "", "");
                                 }
                             }
                             else
@@ -926,17 +919,6 @@ namespace EvviTo.Controls.GSTR
                                     // Saved immediately, so a repeat of this number later in the
                                     // pass is found.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same status test.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        this.AddErrorToValidationErrorList("B2CSA", "", "", item.POS, ErrorDescription, "", "");
-                                    }
                                 }
                                 else
                                 {
@@ -948,6 +930,16 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same status test.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    this.AddErrorToValidationErrorList("B2CSA", "", "", item.POS, ErrorDescription, "", "");
                                 }
                             }
                             else
@@ -1047,14 +1039,6 @@ namespace EvviTo.Controls.GSTR
                                     // Saved immediately, so the same counterparty on a later note
                                     // updates this entry.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same status test as for invoices.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CGSTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                    }
                                 }
                                 else
                                 {
@@ -1066,6 +1050,13 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same status test as for invoices.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CGSTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                 }
                             }
                             else
@@ -1169,14 +1160,6 @@ namespace EvviTo.Controls.GSTR
                                     // Saved immediately, so a repeat of this number later in the
                                     // pass is found.
                                     this.SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The same status test.
-                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CGSTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                    }
                                 }
                                 else
                                 {
@@ -1188,6 +1171,13 @@ namespace EvviTo.Controls.GSTR
                                         dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                     this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                     this.SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                // The same status test.
+                                if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CGSTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                 }
                             }
                             else
@@ -1303,14 +1293,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a repeat of this number later in
                                         // the pass is found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        // The same status test as in the other schedules.
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1322,6 +1304,13 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    // The same status test as in the other schedules.
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1422,13 +1411,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a repeat of this number later in
                                         // the pass is found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1440,6 +1422,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1539,13 +1527,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so the original-number lookup below
                                         // finds this entry if both numbers are the same.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1557,6 +1538,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1611,14 +1598,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        // The same status test as for ETIN.
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.OrginalEtinValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1630,6 +1609,13 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    // The same status test as for ETIN.
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.OrginalEtinValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1726,13 +1712,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so the original-number lookup below
                                         // can find this entry.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1744,6 +1723,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1797,13 +1782,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.OrginalEtinValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1815,6 +1793,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.OrginalEtinValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1913,13 +1897,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so the STIN lookup below finds this
                                         // entry if both numbers are the same.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -1931,6 +1908,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -1982,13 +1965,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2000,6 +1976,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -2096,13 +2078,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2114,6 +2089,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -2209,13 +2190,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2227,6 +2201,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -2322,13 +2302,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so the STIN lookup below finds this
                                         // entry if both numbers are the same.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2340,6 +2313,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -2390,13 +2369,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2408,6 +2380,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -2504,13 +2482,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2522,6 +2493,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
@@ -2617,13 +2594,6 @@ namespace EvviTo.Controls.GSTR
                                         // Saved immediately, so a later repeat of this number is
                                         // found.
                                         this.SearchTaxPayerDBContext.SaveChanges();
-
-                                        if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
-                                        }
                                     }
                                     else
                                     {
@@ -2635,6 +2605,12 @@ namespace EvviTo.Controls.GSTR
                                             dbGSTIN.TraderName = objResponse?.RespObj?.BusinessLegalName ?? "";
                                         this.SearchTaxPayerDBContext.Entry(dbGSTIN).State = System.Data.Entity.EntityState.Modified;
                                         this.SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    if ((objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("INACTIVE") || (objResponse?.RespObj?.GSTNStatus ?? "").ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = $"GSTIN Status is {objResponse?.RespObj?.GSTNStatus ?? ""}";
                                     }
                                 }
                                 else
