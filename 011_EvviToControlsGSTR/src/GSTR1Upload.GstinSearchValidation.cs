@@ -22,8 +22,8 @@ namespace EvviTo.Controls.GSTR
         /// Checks each tax ID field on every return table against the taxpayer search, one schedule
         /// after another. A row is checked unless it is flagged U, and only its non-empty IDs are
         /// searched. When the search succeeds, the display name is stored on the row and the
-        /// client's master row is inserted or refreshed. When the search fails, or a newly inserted
-        /// ID has an inactive or cancelled status, four things happen: the field's flag is set to
+        /// client's master row is inserted or refreshed. When the search fails, or a found ID has
+        /// an inactive or cancelled status, four things happen: the field's flag is set to
         /// 2, the row's ctlUploadFlag to V, a message is appended and an entry goes to the
         /// validation error list. Any schedule with a failing row is grouped by ctlUploadFlag and
         /// its tabs turn red. The awaits resume on the captured UI context, and the code sets
@@ -102,11 +102,11 @@ namespace EvviTo.Controls.GSTR
                             TaxPayerResp = await TPSearch.SearchTaxPayer();
 
                             // IsSuccess means the search returned the ID. A found ID can still
-                            // fail on its status in the insert branch below.
+                            // fail on its status below.
                             if (TaxPayerResp.IsSuccess)
                             {
-                                // Flag 1 means found. Only the status test in the insert branch
-                                // overwrites it with 2.
+                                // Flag 1 means found. Only the status test below overwrites it
+                                // with 2.
                                 item.CtinValidationFlag = 1;
                                 // Display name rule used throughout: TradeName when non-empty,
                                 // otherwise BusinessLegalName, otherwise an empty string. A null
@@ -157,25 +157,6 @@ namespace EvviTo.Controls.GSTR
                                     // branch, so each client ends with one master row per ID. Rows
                                     // saved before an exception later in the pass stay saved.
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    // The status test runs only in this insert branch, after the
-                                    // new master row has already been saved as verified. An ID
-                                    // found in the master, including one inserted by an earlier
-                                    // row of this run, goes through the update branch, which has
-                                    // no status test, and keeps flag 1.
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    // Upper-cased substring match. "Cancelled" becomes "CANCELLED"
-                                    // and matches CANCEL, and "Inactive" matches INACTIVE.
-                                    // "Active" becomes "ACTIVE", which contains neither. A null
-                                    // status was turned into an empty string above and never
-                                    // matches.
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CtinValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                    }
-
                                 }
                                 else
                                 {
@@ -201,6 +182,21 @@ namespace EvviTo.Controls.GSTR
                                     SearchTaxPayerDBContext.SaveChanges();
 
                                 }
+                                // The status test runs after either branch has saved the
+                                // master row as verified, so an ID already in the master is
+                                // tested as well as a newly inserted one.
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                // Upper-cased substring match. "Cancelled" becomes "CANCELLED"
+                                // and matches CANCEL, and "Inactive" matches INACTIVE.
+                                // "Active" becomes "ACTIVE", which contains neither. A null
+                                // status was turned into an empty string above and never
+                                // matches.
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CtinValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                }
                                 //If it was not verified in AppServer then it should shows server error
                             }
                             else
@@ -214,8 +210,7 @@ namespace EvviTo.Controls.GSTR
                             }
 
                             // One reporting step covers both ways the buyer ID can fail above: a
-                            // failed search, or a newly inserted ID with an inactive or cancelled
-                            // status.
+                            // failed search, or a found ID with an inactive or cancelled status.
                             if (item.CtinValidationFlag == 2)
                             {
                                 // Appended, not assigned. A row that fails both checks carries
@@ -272,17 +267,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        // Either check can set the shared row flag to V. Nothing
-                                        // in this method sets it back, so a row stays V for the
-                                        // rest of the pass once one check fails.
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                    }
                                 }
                                 else
                                 {
@@ -299,6 +283,16 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    // Either check can set the shared row flag to V. Nothing
+                                    // in this method sets it back, so a row stays V for the
+                                    // rest of the pass once one check fails.
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -410,18 +404,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CtinValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
-                                    }
-
                                 }
                                 else
                                 {
@@ -438,6 +420,16 @@ namespace EvviTo.Controls.GSTR
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
 
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CtinValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -492,17 +484,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
-                                    }
                                 }
                                 else
                                 {
@@ -518,6 +499,16 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    AddErrorToValidationErrorList("B2BA", item.CTIN, item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -613,17 +604,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum,item.POS, ErrorDescription, "", "", 0.0);
-                                    }
                                 }
                                 else
                                 {
@@ -640,6 +620,16 @@ namespace EvviTo.Controls.GSTR
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
 
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    AddErrorToValidationErrorList("B2CL", "", item.InvoiceNum,item.POS, ErrorDescription, "", "", 0.0);
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -733,18 +723,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
-                                    }
-
                                 }
                                 else
                                 {
@@ -761,6 +739,16 @@ namespace EvviTo.Controls.GSTR
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
 
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    AddErrorToValidationErrorList("B2CLA", "", item.InvoiceNum, item.POS, ErrorDescription, "", "", 0.0);
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -856,18 +844,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        AddErrorToValidationErrorList("B2CS", "", "", item.POS, ErrorDescription, "", "", 0.0);
-                                    }
-
                                 }
                                 else
                                 {
@@ -883,6 +859,16 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    AddErrorToValidationErrorList("B2CS", "", "", item.POS, ErrorDescription, "", "", 0.0);
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -975,18 +961,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.EcomCTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        item.ErrorMessage = item.ErrorMessage + ErrorDescription;
-                                        blnValid = false;
-                                        AddErrorToValidationErrorList("B2CSA", "", "", item.POS, ErrorDescription, "", "", 0.0);
-                                    }
-
                                 }
                                 else
                                 {
@@ -1002,6 +976,16 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.EcomCTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
+                                    item.ErrorMessage = item.ErrorMessage + ErrorDescription;
+                                    blnValid = false;
+                                    AddErrorToValidationErrorList("B2CSA", "", "", item.POS, ErrorDescription, "", "", 0.0);
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -1096,14 +1080,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CGSTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                    }
                                 }
                                 else
                                 {
@@ -1120,6 +1096,13 @@ namespace EvviTo.Controls.GSTR
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
 
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CGSTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -1216,15 +1199,6 @@ namespace EvviTo.Controls.GSTR
                                     }
                                     SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                     SearchTaxPayerDBContext.SaveChanges();
-
-                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                    {
-                                        item.CGSTINValidationFlag = 2;
-                                        item.ctlUploadFlag = "V";
-                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                    }
-
                                 }
                                 else
                                 {
@@ -1241,6 +1215,13 @@ namespace EvviTo.Controls.GSTR
                                     SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                     SearchTaxPayerDBContext.SaveChanges();
 
+                                }
+                                var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                {
+                                    item.CGSTINValidationFlag = 2;
+                                    item.ctlUploadFlag = "V";
+                                    ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                 }
                                 //If it was not verified in AppServer then it should shows server error
                             }
@@ -1352,15 +1333,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -1377,6 +1349,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -1476,15 +1455,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -1501,6 +1471,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -1598,15 +1575,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -1623,6 +1591,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -1678,15 +1653,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.OrginalEtinValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -1703,6 +1669,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.OrginalEtinValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -1801,17 +1774,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.ETINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
-
-
                                     }
                                     else
                                     {
@@ -1827,6 +1789,13 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.ETINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -1879,15 +1848,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.OrginalEtinValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -1904,6 +1864,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.OrginalEtinValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2007,15 +1974,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -2032,6 +1990,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2086,17 +2051,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
-
-
                                     }
                                     else
                                     {
@@ -2113,6 +2067,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2211,15 +2172,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -2236,6 +2188,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2333,15 +2292,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -2357,6 +2307,13 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2456,15 +2413,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -2481,6 +2429,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2534,17 +2489,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
-
-
                                     }
                                     else
                                     {
@@ -2561,6 +2505,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2660,15 +2611,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.STINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -2685,6 +2627,13 @@ namespace EvviTo.Controls.GSTR
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
 
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.STINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
@@ -2781,15 +2730,6 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.dbGSTINMasterList.Add(gSTINMasterList);
                                         SearchTaxPayerDBContext.SaveChanges();
-
-                                        var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
-                                        if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
-                                        {
-                                            item.RTINValidationFlag = 2;
-                                            item.ctlUploadFlag = "V";
-                                            ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
-                                        }
-
                                     }
                                     else
                                     {
@@ -2805,6 +2745,13 @@ namespace EvviTo.Controls.GSTR
                                         }
                                         SearchTaxPayerDBContext.Entry(DBGstinMasterList).State = System.Data.Entity.EntityState.Modified;
                                         SearchTaxPayerDBContext.SaveChanges();
+                                    }
+                                    var GSTNStatus = TaxPayerResp?.RespObj?.GSTNStatus ?? "";
+                                    if (GSTNStatus.ToUpper().Contains("INACTIVE") || GSTNStatus.ToUpper().Contains("CANCEL"))
+                                    {
+                                        item.RTINValidationFlag = 2;
+                                        item.ctlUploadFlag = "V";
+                                        ErrorDescription = string.Format("GSTIN Status is {0}", TaxPayerResp?.RespObj?.GSTNStatus ?? "");
                                     }
                                     //If it was not verified in AppServer then it should shows server error
                                 }
