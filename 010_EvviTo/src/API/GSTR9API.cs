@@ -114,7 +114,7 @@ namespace EvviTo.API
                         else
                         {
                             // Only filled when the data came back directly. On a token reply
-                            // RespObj stays null, and the token appears only in TxnOutcome.
+                            // RespObj stays null, and the token is in TokenNumber and TxnOutcome.
                             GstrSummaryJSonobj = JsonConvert.DeserializeObject<GSTR9Json>(strResponseJson, EvviTo.API.APITools.jsonSettings);
                             OutcomeMsg = "Downloaded Summary for " + Period + " Successful.";
                         }
@@ -136,7 +136,7 @@ namespace EvviTo.API
             ApiSession.LogAPITxn(logArgs);
             // TxnOutcome joins the error code and the message with a space, so on success it
             // starts with whatever ErrCode holds.
-            return new TxnRespWithObj<GSTR9Json> { IsSuccess = IsSuccess, TxnOutcome = logArgs.ErrCode + " " + logArgs.OutcomeMsg, RespObj = GstrSummaryJSonobj, ErrorCode = logArgs.ErrCode, RestResponseStatusCode = statusCode };
+            return new TxnRespWithObj<GSTR9Json> { IsSuccess = IsSuccess, TxnOutcome = logArgs.ErrCode + " " + logArgs.OutcomeMsg, RespObj = GstrSummaryJSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime, ErrorCode = logArgs.ErrCode, RestResponseStatusCode = statusCode };
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace EvviTo.API
                         else
                         {
                             // RespObj is left null when a token is returned, so callers must check
-                            // TxnOutcome for the token.
+                            // TokenNumber for the token.
                             HsnDataJSonobj = JsonConvert.DeserializeObject<GSTR9R1R1AHsnDataJson>(strResponseJson, APITools.jsonSettings);
                             OutcomeMsg = "Downloaded R1R1A HSN Data Successful.";
                         }
@@ -529,7 +529,7 @@ namespace EvviTo.API
                 logArgs = APITools.SetAPITxnLogArgs(ApiSession.TxnID, APIAction, IsSuccess, FormNo, ReturnPeriod, APITitle, txnResp.TxnOutcome, "", "");
 
             ApiSession.LogAPITxn(logArgs);
-            return new TxnRespWithObj<GSTR9R1R1AHsnDataJson> { IsSuccess = IsSuccess, TxnOutcome = logArgs.ErrCode + " " + logArgs.OutcomeMsg, RespObj = HsnDataJSonobj, ErrorCode = logArgs.ErrCode, RestResponseStatusCode = statusCode };
+            return new TxnRespWithObj<GSTR9R1R1AHsnDataJson> { IsSuccess = IsSuccess, TxnOutcome = logArgs.ErrCode + " " + logArgs.OutcomeMsg, RespObj = HsnDataJSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime, ErrorCode = logArgs.ErrCode, RestResponseStatusCode = statusCode };
         }
     }
 }
