@@ -164,7 +164,7 @@ namespace EvviTo.API
                         // The portal answers either with the data itself or with a token for a
                         // later download. Detection is a plain substring test on the decrypted
                         // JSON. On the token path Success stays true while RespObj remains null,
-                        // so callers must check TokenNo in the outcome rather than assume data.
+                        // so callers must check TokenNumber rather than assume data.
                         if (strresponnseJson.Contains("\"token\":"))
                         {
                             TxnTokenResp tknObj = JsonConvert.DeserializeObject<TxnTokenResp>(strresponnseJson, APITools.jsonSettings);
@@ -195,7 +195,7 @@ namespace EvviTo.API
             ApiSession.LogAPITxn(LogArgs);
             // TxnOutcome is the error code and message joined by a space. With no error code it
             // starts with a space.
-            TxnRespWithObj<GSTR9CJson> resp = new TxnRespWithObj<GSTR9CJson>() { IsSuccess = Success, TxnOutcome = LogArgs.ErrCode + " " + LogArgs.OutcomeMsg, RespObj = gstr9CJSonobj, ErrorCode = LogArgs.ErrCode, RestResponseStatusCode = StatusCode };
+            TxnRespWithObj<GSTR9CJson> resp = new TxnRespWithObj<GSTR9CJson>() { IsSuccess = Success, TxnOutcome = LogArgs.ErrCode + " " + LogArgs.OutcomeMsg, RespObj = gstr9CJSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime, ErrorCode = LogArgs.ErrCode, RestResponseStatusCode = StatusCode };
             return resp;
         }
 
@@ -415,7 +415,7 @@ namespace EvviTo.API
                 }
             }
             ApiSession.LogAPITxn(LogArgs);
-            TxnRespWithObj<GSTR9ToGSTR9CJson> resp = new TxnRespWithObj<GSTR9ToGSTR9CJson>() { IsSuccess = Success, TxnOutcome = LogArgs.ErrCode + " " + LogArgs.OutcomeMsg, RespObj = gstr9CJSonobj, ErrorCode = LogArgs.ErrCode, RestResponseStatusCode = StatusCode };
+            TxnRespWithObj<GSTR9ToGSTR9CJson> resp = new TxnRespWithObj<GSTR9ToGSTR9CJson>() { IsSuccess = Success, TxnOutcome = LogArgs.ErrCode + " " + LogArgs.OutcomeMsg, RespObj = gstr9CJSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime, ErrorCode = LogArgs.ErrCode, RestResponseStatusCode = StatusCode };
             return resp;
         }
 
