@@ -40,7 +40,7 @@ namespace EvviTo.API
 
         /// <summary>
         /// Fetches CMP-08 records and parses them into CMP08Json. On a token reply RespObj stays
-        /// null and the token and wait appear in the outcome.
+        /// null and the token and wait appear in TokenNumber, EstimatedTime and the outcome.
         /// </summary>
         public static async Task<TxnRespWithObj<CMP08Json>> GetCMP08DataScheduleAsync(APISession ApiSession, string APITitle, string Gstin, string Period, bool LogResponseJson = false)
         {
@@ -140,7 +140,7 @@ namespace EvviTo.API
                 #endregion get Response
             }
             ApiSession.LogAPITxn(tl);
-            return new TxnRespWithObj<CMP08Json>() { IsSuccess = IsSuccess, TxnOutcome = tl.ErrCode + " " + tl.OutcomeMsg, RespObj = cmp08JSonobj, ErrorCode = tl.ErrCode, RestResponseStatusCode = RestResponseStatusCode };
+            return new TxnRespWithObj<CMP08Json>() { IsSuccess = IsSuccess, TxnOutcome = tl.ErrCode + " " + tl.OutcomeMsg, RespObj = cmp08JSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime, ErrorCode = tl.ErrCode, RestResponseStatusCode = RestResponseStatusCode };
         }
 
         /// <summary>
