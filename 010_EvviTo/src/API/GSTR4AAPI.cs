@@ -94,7 +94,8 @@ namespace EvviTo.API
 
                         // A reply containing a "token" field means the portal is preparing the
                         // data asynchronously. In that case no data object is returned, only a
-                        // token and an estimated wait, which the outcome message reports.
+                        // token and an estimated wait, in TokenNumber, EstimatedTime and the
+                        // outcome message.
                         if (jsondecrdata.Contains("\"token\":"))
                         {
                             var objTokenResp = JsonConvert.DeserializeObject<TxnTokenResp>(jsondecrdata, APITools.jsonSettings);
@@ -135,6 +136,8 @@ namespace EvviTo.API
                 IsSuccess = blnsuccess,
                 TxnOutcome = txnLogArgs.ErrCode + " " + txnLogArgs.OutcomeMsg,
                 RespObj = objGSTR4AJson,
+                TokenNumber = strTokenNo,
+                EstimatedTime = strEstTime,
                 ErrorCode = txnLogArgs.ErrCode,
                 RestResponseStatusCode = restCode
             };
