@@ -120,7 +120,7 @@ namespace EvviTo.API
 
                         // A "token" field means the data will be ready later. RespObj stays null
                         // and the token and estimated minutes are passed on through the log
-                        // arguments.
+                        // arguments and returned in TokenNumber and EstimatedTime.
                         if (jsondecrdata.Contains("\"token\":"))
                         {
                             var objTokenResp = JsonConvert.DeserializeObject<TxnTokenResp>(jsondecrdata, APITools.jsonSettings);
@@ -153,6 +153,8 @@ namespace EvviTo.API
                 IsSuccess = blnsuccess,
                 TxnOutcome = txnLogArgs.ErrCode + " " + txnLogArgs.OutcomeMsg,
                 RespObj = objGSTR4Json,
+                TokenNumber = strTokenNo,
+                EstimatedTime = strEstTime,
                 ErrorCode = txnLogArgs.ErrCode,
                 RestResponseStatusCode = restCode
             };
@@ -253,6 +255,8 @@ namespace EvviTo.API
                 IsSuccess = blnsuccess,
                 TxnOutcome = txnLogArgs.ErrCode + " " + txnLogArgs.OutcomeMsg,
                 RespObj = objGSTR4Json,
+                TokenNumber = strTokenNo,
+                EstimatedTime = strEstTime,
                 ErrorCode = txnLogArgs.ErrCode,
                 RestResponseStatusCode = restCode
             };
@@ -350,6 +354,8 @@ namespace EvviTo.API
                 IsSuccess = blnsuccess,
                 TxnOutcome = txnLogArgs.ErrCode + " " + txnLogArgs.OutcomeMsg,
                 RespObj = objGSTR4Json,
+                TokenNumber = strTokenNo,
+                EstimatedTime = strEstTime,
                 ErrorCode = txnLogArgs.ErrCode,
                 RestResponseStatusCode = restCode
             };
@@ -448,6 +454,8 @@ namespace EvviTo.API
                 IsSuccess = blnsuccess,
                 TxnOutcome = txnLogArgs.ErrCode + " " + txnLogArgs.OutcomeMsg,
                 RespObj = objGSTR4Json,
+                TokenNumber = strTokenNo,
+                EstimatedTime = strEstTime,
                 ErrorCode = txnLogArgs.ErrCode,
                 RestResponseStatusCode = restCode
             };
