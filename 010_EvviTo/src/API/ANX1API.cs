@@ -207,7 +207,7 @@ namespace EvviTo.API
             // Reached on every path, so each call is logged exactly once with the last log args
             // that were set.
             ApiSession.LogAPITxn(tLogArgs);
-            var TxnResponseObj = new TxnRespWithObj<ANX1Json>() { IsSuccess = retbool, TxnOutcome = tLogArgs.ErrCode + " " + tLogArgs.OutcomeMsg, RespObj = anx1JSonobj };
+            var TxnResponseObj = new TxnRespWithObj<ANX1Json>() { IsSuccess = retbool, TxnOutcome = tLogArgs.ErrCode + " " + tLogArgs.OutcomeMsg, RespObj = anx1JSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime };
             return TxnResponseObj;
         }
 
