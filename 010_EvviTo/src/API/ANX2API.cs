@@ -124,8 +124,8 @@ namespace EvviTo.API
 
         /// <summary>
         /// Fetches one ANX-2 schedule. Returns either the parsed data, or, when the server replies
-        /// with a token, a null RespObj and the token and wait time in the outcome. Empty optional
-        /// strings mean "do not send that query parameter".
+        /// with a token, a null RespObj and the token and wait time in TokenNumber, EstimatedTime
+        /// and the outcome. Empty optional strings mean "do not send that query parameter".
         /// </summary>
         public static async Task<TxnRespWithObj<ANX2Json>> GetAnx2DataScheduleAsync(APISession ApiSession, string APIAction, string APITitle, string Gstin, string ReturnPeriod,
             string DocumentAction = "", string CGstin = "", bool LogResponseJson = false, string FromTime="", string LogFileName = "")
@@ -238,7 +238,7 @@ namespace EvviTo.API
             ApiSession.LogAPITxn(tl);
             // The outcome text is built from the final log args, so it reflects the decrypt
             // result, not just the HTTP scan.
-            return new TxnRespWithObj<ANX2Json>() { IsSuccess = IsSuccess, TxnOutcome = tl.ErrCode + " " + tl.OutcomeMsg, RespObj = anx2JSonobj };
+            return new TxnRespWithObj<ANX2Json>() { IsSuccess = IsSuccess, TxnOutcome = tl.ErrCode + " " + tl.OutcomeMsg, RespObj = anx2JSonobj, TokenNumber = TokenNo, EstimatedTime = EstTime };
         }
         #endregion GetScheduleData
     }
