@@ -102,6 +102,21 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task Gstr9DownloadAnsweredWithAToken_ReturnsTheTokenAndItsWait()
+        {
+            Server.LargeDownloadThreshold = 0;
+            var tp = await LoggedIn("tp_9", Gstin);
+            await GSTR9API.SaveGstr9Async(tp, "032025", new GSTR9Json { gstin = Gstin, fp = "032025", table5 = new GSTR9Json.Table5() });
+
+            var resp = await GSTR9API.GetGstr9DataScheduleAsync(tp, "TABLE5", "Get Table 5", Gstin, "032025");
+
+            Assert.True(resp.IsSuccess, resp.TxnOutcome);
+            Assert.Null(resp.RespObj);
+            Assert.False(string.IsNullOrEmpty(resp.TokenNumber));
+            Assert.Equal("1", resp.EstimatedTime);
+        }
+
+        [Fact]
         public async Task Get8ADetails_ListsTheInvoicesSuppliersFiledForTheYear()
         {
             var sup = await LoggedIn("sup_9", Supplier);
