@@ -78,9 +78,7 @@ namespace EvviTo
                 double ExpInvCessAmt = 0;
                 foreach (DataRow dr in cdnuraNoteTable.Rows)
                 {
-                    // dblRate and dblTaxableVal are class fields, so they must be reset per note;
-                    // otherwise the previous note's rate would suppress the first line of this
-                    // one.
+                    // dblRate and dblTaxableVal are class fields, so they are reset per note.
                     dblRate = "";
                     ExpInvCessAmt = 0;
                     dblTaxableVal = 0;
@@ -107,9 +105,9 @@ namespace EvviTo
                     foreach (DataRow drCdnura in cdnuraGetData)
                     {
                         // One database line per rate: a repeated rate for the same note is skipped
-                        // because its amounts were already summed into the earlier line. Only
-                        // consecutive repeats are caught, which is why rows were sorted by rate.
-                        if (dblRate != drCdnura[9].ToString())
+                        // because its amounts were already summed into the line of its first row.
+                        // A blank rate counts as a rate of its own.
+                        if (cdnuraGetData.First(r => r[9].ToString() == drCdnura[9].ToString()) == drCdnura)
                         {
                             string strItcCondition = "NoteNum= '" + drCdnura[3].ToString() + "'";
                             // A note number already in the database before this run is skipped
@@ -125,12 +123,12 @@ namespace EvviTo
                                     // Taxable value is the sum of F11 over all of this note's rows
                                     // with the same rate. Example: two rows at rate 18 with 1000
                                     // and 500 give 1500.
-                                    dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F11)", "F10=" + drCdnura[9]));
+                                    dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F11)", drCdnura[9].ToString() == "" ? "F10 IS NULL" : "F10=" + drCdnura[9]));
                                 }
                                 if (drCdnura[11].ToString() != null && drCdnura[11].ToString() != "")
                                 {
                                     // Cess is summed the same way from F12 for the same rate.
-                                    ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F12)", "F10=" + drCdnura[9]));
+                                    ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F12)", drCdnura[9].ToString() == "" ? "F10 IS NULL" : "F10=" + drCdnura[9]));
                                 }
                                 cmdGST = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PlaceOfSupply,LineNo,TaxableValue,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PlaceOfSupply,@LineNo,@TaxableValue,@DifferentialPercent)", cnGST);
                                 cmdGST.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
@@ -276,7 +274,7 @@ namespace EvviTo
                     {
                         // Rate sits at index 11 (F12); taxable value and cess are summed from F13
                         // and F14 for the same rate.
-                        if (dblRate != drCdnura[11].ToString())
+                        if (cdnuraGetData.First(r => r[11].ToString() == drCdnura[11].ToString()) == drCdnura)
                         {
                             string strItcCondition = "NoteNum= '" + drCdnura[5].ToString() + "'";
                             if (cdnuraTable.Select(strItcCondition).Length == 0)
@@ -287,11 +285,11 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 if (drCdnura[12].ToString() != null && drCdnura[12].ToString() != "")
                                 {
-                                    dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F13)", "F12=" + drCdnura[11]));
+                                    dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F13)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
                                 if (drCdnura[13].ToString() != null && drCdnura[13].ToString() != "")
                                 {
-                                    ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F14)", "F12=" + drCdnura[11]));
+                                    ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F14)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
                                 cmdGST = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
                                 cmdGST.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
@@ -413,7 +411,7 @@ namespace EvviTo
                     }
                     foreach (DataRow drCdnura in cdnuraGetData)
                     {
-                        if (dblRate != drCdnura[11].ToString())
+                        if (cdnuraGetData.First(r => r[11].ToString() == drCdnura[11].ToString()) == drCdnura)
                         {
                             string strItcCondition = "NoteNum= '" + drCdnura[5].ToString() + "'";
                             if (cdnuraTable.Select(strItcCondition).Length == 0)
@@ -424,11 +422,11 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 if (drCdnura[12].ToString() != null && drCdnura[12].ToString() != "")
                                 {
-                                    dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F13)", "F12=" + drCdnura[11]));
+                                    dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F13)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
                                 if (drCdnura[13].ToString() != null && drCdnura[13].ToString() != "")
                                 {
-                                    ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F14)", "F12=" + drCdnura[11]));
+                                    ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F14)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
                                 cmdGST = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate,@DifferentialPercent)", cnGST);
                                 cmdGST.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
