@@ -115,12 +115,11 @@ namespace EvviTo
 
                     foreach (DataRow dr in dataRow)
                     {
-                        // A new line is written only when the rate changes from the previous row
-                        // and the note number is not already saved. The saved-note check uses
-                        // dtcdnur, which was loaded once before the loop, so notes inserted during
-                        // this run are not in it. Rows are taken sorted by F10, so rows with the
-                        // same rate are consecutive.
-                        if (dblRate != dr[9].ToString() && dtcdnur.Select("NoteNum= '" + dr[3].ToString() + "'").Length == 0)
+                        // A new line is written only for the first row of each rate (a blank rate
+                        // is a rate of its own) and when the note number is not already saved. The
+                        // saved-note check uses dtcdnur, which was loaded once before the loop, so
+                        // notes inserted during this run are not in it.
+                        if (Array.FindIndex(dataRow, r => r[9].ToString() == dr[9].ToString()) == Array.IndexOf(dataRow, dr) && dtcdnur.Select("NoteNum= '" + dr[3].ToString() + "'").Length == 0)
                         {
                             intLineNo += 1;
                             dblRate = dr[9].ToString();
@@ -132,12 +131,12 @@ namespace EvviTo
                                 // rate in F10. For example, two rows at rate 18 with taxable
                                 // values 1000 and 500 give 1500. F10 through F12 were retyped to
                                 // double in the clone, so Compute returns a double.
-                                dblTaxableVal = (Double)dataTable.Compute("Sum(F11)", "F10=" + dr[9] + "");
+                                dblTaxableVal = (Double)dataTable.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9] + "");
                             }
 
                             if (dr[11].ToString() != null && dr[11].ToString() != "")
                             {
-                                TotalTaxAmt = (Double)dataTable.Compute("Sum(F12)", "F10=" + dr[9] + "");
+                                TotalTaxAmt = (Double)dataTable.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9] + "");
                             }
 
                             MyCommand2 = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PlaceOfSupply,LineNo,TaxableValue,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PlaceOfSupply,@LineNo,@TaxableValue,@DifferentialPercent)", cnGST);
@@ -339,9 +338,9 @@ namespace EvviTo
 
                     foreach (DataRow dr in dataRow)
                     {
-                        // The same new-line rule applies: the rate changes and the note number is
-                        // not already in the table loaded before the loop.
-                        if (dblRate != dr[11].ToString() && dtcdnur.Select("NoteNum= '" + dr[5].ToString() + "'").Length == 0)
+                        // The same new-line rule applies: the first row of its rate and the note
+                        // number not already in the table loaded before the loop.
+                        if (Array.FindIndex(dataRow, r => r[11].ToString() == dr[11].ToString()) == Array.IndexOf(dataRow, dr) && dtcdnur.Select("NoteNum= '" + dr[5].ToString() + "'").Length == 0)
                         {
                             intLineNo += 1;
                             dblRate = dr[11].ToString();
@@ -351,12 +350,12 @@ namespace EvviTo
                             {
                                 // This sums taxable value F13 over the group's rows that have the
                                 // same rate F12.
-                                dblTaxableVal = (Double)dataTable.Compute("Sum(F13)", "F12=" + dr[11] + "");
+                                dblTaxableVal = (Double)dataTable.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
 
                             if (dr[13].ToString() != null && dr[13].ToString() != "")
                             {
-                                TotalTaxAmt = (Double)dataTable.Compute("Sum(F14)", "F12=" + dr[11] + "");
+                                TotalTaxAmt = (Double)dataTable.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
 
 
@@ -538,7 +537,7 @@ namespace EvviTo
 
                     foreach (DataRow dr in dataRow)
                     {
-                        if (dblRate != dr[11].ToString() && dtcdnur.Select("NoteNum= '" + dr[5].ToString() + "'").Length == 0)
+                        if (Array.FindIndex(dataRow, r => r[11].ToString() == dr[11].ToString()) == Array.IndexOf(dataRow, dr) && dtcdnur.Select("NoteNum= '" + dr[5].ToString() + "'").Length == 0)
                         {
                             intLineNo += 1;
                             dblRate = dr[11].ToString();
@@ -546,12 +545,12 @@ namespace EvviTo
                             dblTaxableVal = 0;
                             if (dr[12].ToString() != null && dr[12].ToString() != "")
                             {
-                                dblTaxableVal = (Double)dataTable.Compute("Sum(F13)", "F12=" + dr[11] + "");
+                                dblTaxableVal = (Double)dataTable.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
 
                             if (dr[13].ToString() != null && dr[13].ToString() != "")
                             {
-                                TotalTaxAmt = (Double)dataTable.Compute("Sum(F14)", "F12=" + dr[11] + "");
+                                TotalTaxAmt = (Double)dataTable.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
 
 
