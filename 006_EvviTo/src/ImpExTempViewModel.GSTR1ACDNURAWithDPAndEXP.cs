@@ -134,10 +134,10 @@ namespace EvviTo
 
                     foreach (DataRow dr in rs)
                     {
-                        // Only the first row of each rate triggers an insert. Rows arrive rate by
-                        // rate, so later rows at the same rate are folded into that one insert's
-                        // sums.
-                        if (dblRate != dr[11].ToString())
+                        // Only the first row of each rate (a blank rate is a rate of its own)
+                        // triggers an insert; later rows at the same rate are folded into that one
+                        // insert's sums.
+                        if (Array.FindIndex(rs, r => r[11].ToString() == dr[11].ToString()) == Array.IndexOf(rs, dr))
                         {
                             // The note is skipped when its number already exists for this Gstr1Id.
                             // Only NoteNum is matched, not the note type or date.
@@ -151,11 +151,11 @@ namespace EvviTo
                                 {
                                     // This sums taxable value over all rows of this note at this
                                     // rate. For example, rows 18/1000 and 18/500 give 1500.
-                                    dblTaxableVal = (double)dt2.Compute("Sum(F13)", "F12=" + dr[11].ToString() ?? "");
+                                    dblTaxableVal = (double)dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString());
                                 }
                                 if (dr[13].ToString() != null && dr[13].ToString() != "")
                                 {
-                                    dblCessAmt = (double)dt2.Compute("Sum(F14)", "F12=" + dr[11].ToString() ?? "");
+                                    dblCessAmt = (double)dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString());
                                 }
 
 
