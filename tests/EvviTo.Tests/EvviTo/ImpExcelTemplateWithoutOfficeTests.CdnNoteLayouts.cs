@@ -36,6 +36,25 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1ACdnuraSheetsOfEachLayout_ExportNoteWithBlankRateLines_AreSavedAtRateZero()
+        {
+            vm.AppendON = true;
+            Assert.True(vm.ImpGSTR1AcdnuraWithInvoiceDelinking(Sheet(
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "C-1", "2024-05-20", "C", "96-Other Countries", 1100d, null, null, 100d, null },
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "C-1", "2024-05-20", "C", "96-Other Countries", 1100d, null, 18d, 1000d, null })));
+            Assert.True(vm.ImpGSTR1AcdnuraOld(Sheet(
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "I-0", "2024-04-02", "C-2", "2024-05-20", "C", "01-Sales Return", "96-Other Countries", 1100d, null, 100d, null, "N" },
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "I-0", "2024-04-02", "C-2", "2024-05-20", "C", "01-Sales Return", "96-Other Countries", 1100d, 18d, 1000d, null, "N" })));
+            Assert.True(vm.ImpGSTR1AcdnuraWithDP(Sheet(
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "I-0", "2024-04-02", "C-3", "2024-05-20", "C", "96-Other Countries", 1150d, null, null, 100d, null, "N" },
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "I-0", "2024-04-02", "C-3", "2024-05-20", "C", "96-Other Countries", 1150d, null, 18d, 1000d, null, "N" },
+                new object[] { "EXPWOP", "C-0", "2024-04-20", "I-0", "2024-04-02", "C-3", "2024-05-20", "C", "96-Other Countries", 1150d, null, null, 50d, null, "N" })));
+
+            Assert.Equal(new[] { ("C-1", 0d, 100d, 0d), ("C-1", 18d, 1000d, 180d), ("C-2", 0d, 100d, 0d), ("C-2", 18d, 1000d, 180d), ("C-3", 0d, 150d, 0d), ("C-3", 18d, 1000d, 180d) },
+                Query("SELECT NoteNum, Rate, TaxableValue, IGSTAmt FROM formgstr1cdnura ORDER BY NoteNum, Rate").Rows.Cast<DataRow>().Select(r => ((string)r[0], (double)r[1], (double)r[2], (double)r[3])));
+        }
+
+        [Fact]
         public void Gstr1CdnrOldLayout_BlankRateLineWithCess_AndTwoLinesAtOneRate_SumCessPerRate()
         {
             var may = new DateTime(2024, 5, 20);
