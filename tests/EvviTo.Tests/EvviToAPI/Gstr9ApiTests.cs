@@ -87,33 +87,23 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
-        public async Task Gstr9ADownloadAnsweredWithAToken_ReturnsTheTokenAndItsWait()
+        public async Task Gstr9AndGstr9ADownloadsAnsweredWithAToken_ReturnTheTokenAndItsWait()
         {
             Server.LargeDownloadThreshold = 0;
             var tp = await LoggedIn("tp_9", Gstin);
             await GSTR9AAPI.SaveGstr9AAsync(tp, "032025", new GSTR9AJson { gstin = Gstin, fp = "032025", table5 = new GSTR9AJson.Table5() });
-
-            var resp = await GSTR9AAPI.GetGstr9ADataScheduleAsync(tp, "TABLE5", "Get Table 5", Gstin, "032025");
-
-            Assert.True(resp.IsSuccess, resp.TxnOutcome);
-            Assert.Null(resp.RespObj);
-            Assert.False(string.IsNullOrEmpty(resp.TokenNumber));
-            Assert.Equal("1", resp.EstimatedTime);
-        }
-
-        [Fact]
-        public async Task Gstr9DownloadAnsweredWithAToken_ReturnsTheTokenAndItsWait()
-        {
-            Server.LargeDownloadThreshold = 0;
-            var tp = await LoggedIn("tp_9", Gstin);
             await GSTR9API.SaveGstr9Async(tp, "032025", new GSTR9Json { gstin = Gstin, fp = "032025", table5 = new GSTR9Json.Table5() });
 
-            var resp = await GSTR9API.GetGstr9DataScheduleAsync(tp, "TABLE5", "Get Table 5", Gstin, "032025");
+            var r9A = await GSTR9AAPI.GetGstr9ADataScheduleAsync(tp, "TABLE5", "Get Table 5", Gstin, "032025");
+            var r9 = await GSTR9API.GetGstr9DataScheduleAsync(tp, "TABLE5", "Get Table 5", Gstin, "032025");
 
-            Assert.True(resp.IsSuccess, resp.TxnOutcome);
-            Assert.Null(resp.RespObj);
-            Assert.False(string.IsNullOrEmpty(resp.TokenNumber));
-            Assert.Equal("1", resp.EstimatedTime);
+            foreach (var (ok, outcome, obj, token, wait) in new[] { (r9A.IsSuccess, r9A.TxnOutcome, (object)r9A.RespObj, r9A.TokenNumber, r9A.EstimatedTime), (r9.IsSuccess, r9.TxnOutcome, r9.RespObj, r9.TokenNumber, r9.EstimatedTime) })
+            {
+                Assert.True(ok, outcome);
+                Assert.Null(obj);
+                Assert.False(string.IsNullOrEmpty(token));
+                Assert.Equal("1", wait);
+            }
         }
 
         [Fact]
