@@ -103,27 +103,28 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Each value defaults to 0 when the source value is null. A negative balance
                     // also causes its blocks to be skipped, because the checks require a value
-                    // above zero.
-                    TotalCrIGST = itcCashBalData?.Cash_IgstTax ?? 0;
-                    TotalCrCGST = itcCashBalData?.Cash_CgstTax ?? 0;
-                    TotalCrSGST = itcCashBalData?.Cash_SgstTax ?? 0;
-                    TotalCrCess = itcCashBalData?.Cash_CessTax ?? 0;
-                    TotalCrIGST_INT = itcCashBalData?.Cash_IgstInterest ?? 0;
-                    TotalCrCGST_INT = itcCashBalData?.Cash_CgstInterest ?? 0;
-                    TotalCrSGST_INT = itcCashBalData?.Cash_SgstInterest ?? 0;
-                    TotalCrCess_INT = itcCashBalData?.Cash_CessInterest ?? 0;
-                    TotalCrIGST_Fee = itcCashBalData?.Cash_IgstFee ?? 0;
-                    TotalCrCGST_Fee = itcCashBalData?.Cash_CgstFee ?? 0;
-                    TotalCrSGST_Fee = itcCashBalData?.Cash_SgstFee ?? 0;
-                    TotalCrCess_Fee = itcCashBalData?.Cash_CessFee ?? 0;
-                    TotalCrIGST_Penality = itcCashBalData?.Cash_IgstPenality ?? 0;
-                    TotalCrCGST_Penality = itcCashBalData?.Cash_CgstPenality ?? 0;
-                    TotalCrSGST_Penality = itcCashBalData?.Cash_SgstPenality ?? 0;
-                    TotalCrCess_Penality = itcCashBalData?.Cash_CessPenality ?? 0;
-                    TotalCrIGST_Other = itcCashBalData?.Cash_IgstOther ?? 0;
-                    TotalCrCGST_Other = itcCashBalData?.Cash_CgstOther ?? 0;
-                    TotalCrSGST_Other = itcCashBalData?.Cash_SgstOther ?? 0;
-                    TotalCrCess_Other = itcCashBalData?.Cash_CessOther ?? 0;
+                    // above zero. Each balance is taken in whole units, rounded down, so no Paid
+                    // figure below can be more than the cash the ledger holds.
+                    TotalCrIGST = Math.Floor(itcCashBalData?.Cash_IgstTax ?? 0);
+                    TotalCrCGST = Math.Floor(itcCashBalData?.Cash_CgstTax ?? 0);
+                    TotalCrSGST = Math.Floor(itcCashBalData?.Cash_SgstTax ?? 0);
+                    TotalCrCess = Math.Floor(itcCashBalData?.Cash_CessTax ?? 0);
+                    TotalCrIGST_INT = Math.Floor(itcCashBalData?.Cash_IgstInterest ?? 0);
+                    TotalCrCGST_INT = Math.Floor(itcCashBalData?.Cash_CgstInterest ?? 0);
+                    TotalCrSGST_INT = Math.Floor(itcCashBalData?.Cash_SgstInterest ?? 0);
+                    TotalCrCess_INT = Math.Floor(itcCashBalData?.Cash_CessInterest ?? 0);
+                    TotalCrIGST_Fee = Math.Floor(itcCashBalData?.Cash_IgstFee ?? 0);
+                    TotalCrCGST_Fee = Math.Floor(itcCashBalData?.Cash_CgstFee ?? 0);
+                    TotalCrSGST_Fee = Math.Floor(itcCashBalData?.Cash_SgstFee ?? 0);
+                    TotalCrCess_Fee = Math.Floor(itcCashBalData?.Cash_CessFee ?? 0);
+                    TotalCrIGST_Penality = Math.Floor(itcCashBalData?.Cash_IgstPenality ?? 0);
+                    TotalCrCGST_Penality = Math.Floor(itcCashBalData?.Cash_CgstPenality ?? 0);
+                    TotalCrSGST_Penality = Math.Floor(itcCashBalData?.Cash_SgstPenality ?? 0);
+                    TotalCrCess_Penality = Math.Floor(itcCashBalData?.Cash_CessPenality ?? 0);
+                    TotalCrIGST_Other = Math.Floor(itcCashBalData?.Cash_IgstOther ?? 0);
+                    TotalCrCGST_Other = Math.Floor(itcCashBalData?.Cash_CgstOther ?? 0);
+                    TotalCrSGST_Other = Math.Floor(itcCashBalData?.Cash_SgstOther ?? 0);
+                    TotalCrCess_Other = Math.Floor(itcCashBalData?.Cash_CessOther ?? 0);
                 }
 
                 // Only the first row with code 30002 is taken. Its Paid fields are written in
@@ -197,16 +198,16 @@ namespace EvviTo.Controls.GSTR
                     // over, and the rounded due is paid. In the second, cash and due are exactly
                     // equal, which is a double equality check, so values that differ only by float
                     // noise fall into one of the other cases. In the third, cash is short and all
-                    // of the rounded cash is paid.
+                    // of the cash is paid.
                     if (TotalCrIGST > LIABTotalIGSTTax)
                     {
                         // Rounding is half away from zero, to whole units. For example, 600.5
                         // becomes 601 and 600.4 becomes 600.
                         liability.IGSTTaxPaid = Math.Round(LIABTotalIGSTTax, MidpointRounding.AwayFromZero);
-                        // Cash is reduced by the unrounded due, not by the rounded amount paid.
-                        // Example: cash 1000.4 and due 600.6 give paid = 601, and 399.8 is carried
-                        // on to the offset row for the same head.
-                        TotalCrIGST = TotalCrIGST - LIABTotalIGSTTax;
+                        // Cash is reduced by the rounded amount paid. Example: cash 1000 and due
+                        // 600.6 give paid = 601, and 399 is carried on to the offset row for the
+                        // same head.
+                        TotalCrIGST = TotalCrIGST - (double)liability.IGSTTaxPaid;
                         // After a full payment, this variable holds the rounding difference (paid
                         // minus due), not an outstanding amount. With the figures above it is 601
                         // - 600.6 = 0.4. It is not read again after this point.
@@ -214,22 +215,20 @@ namespace EvviTo.Controls.GSTR
                     }
                     else if (TotalCrIGST == LIABTotalIGSTTax)
                     {
-                        // Cash equals the due, so both are cleared. The paid figure is the rounded
-                        // common value.
+                        // Cash equals the due, so both are cleared. The paid figure is the common
+                        // value.
                         liability.IGSTTaxPaid = Math.Round(TotalCrIGST, MidpointRounding.AwayFromZero);
                         TotalCrIGST = 0;
                         LIABTotalIGSTTax = 0;
                     }
                     else
                     {
-                        // Cash is short, so all of it (rounded) is paid and the rest of the due
-                        // remains. Example: cash 250.5 against due 400 gives paid 251 and
-                        // remaining 400 - 251 = 149. Cash then goes to 0, so nothing of this head
-                        // and component reaches the offset row.
+                        // Cash is short, so all of it is paid and the rest of the due remains.
+                        // Example: cash 250 (a ledger balance of 250.5) against due 400 gives paid
+                        // 250 and remaining 400 - 250 = 150. Cash then goes to 0, so nothing of
+                        // this head and component reaches the offset row.
                         liability.IGSTTaxPaid = Math.Round(TotalCrIGST, MidpointRounding.AwayFromZero);
-                        // The remainder is due minus rounded paid. Because of rounding this can be
-                        // off from due minus cash by up to half a unit, as in the 149 versus 149.5
-                        // above.
+                        // The remainder is due minus paid.
                         LIABTotalIGSTTax = (double)(LIABTotalIGSTTax - liability.IGSTTaxPaid);
                         TotalCrIGST = 0;
                     }
@@ -240,7 +239,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCGST > LIABTotalCGSTTax)
                     {
                         liability.CGSTTaxPaid = Math.Round(LIABTotalCGSTTax, MidpointRounding.AwayFromZero);
-                        TotalCrCGST = TotalCrCGST - LIABTotalCGSTTax;
+                        TotalCrCGST = TotalCrCGST - (double)liability.CGSTTaxPaid;
                         LIABTotalCGSTTax = (double)(liability.CGSTTaxPaid - LIABTotalCGSTTax);
                     }
                     else if (TotalCrCGST == LIABTotalCGSTTax)
@@ -261,7 +260,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrSGST > LIABTotalSGSTTax)
                     {
                         liability.SGSTTaxPaid = Math.Round(LIABTotalSGSTTax, MidpointRounding.AwayFromZero);
-                        TotalCrSGST = TotalCrSGST - LIABTotalSGSTTax;
+                        TotalCrSGST = TotalCrSGST - (double)liability.SGSTTaxPaid;
                         LIABTotalSGSTTax = (double)(liability.SGSTTaxPaid - LIABTotalSGSTTax);
                     }
                     else if (TotalCrSGST == LIABTotalSGSTTax)
@@ -282,7 +281,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCess > LIABTotalCessTax)
                     {
                         liability.CessTaxPaid = Math.Round(LIABTotalCessTax, MidpointRounding.AwayFromZero);
-                        TotalCrCess = TotalCrCess - LIABTotalCessTax;
+                        TotalCrCess = TotalCrCess - (double)liability.CessTaxPaid;
                         LIABTotalCessTax = (double)(liability.CessTaxPaid - LIABTotalCessTax);
                     }
                     else if (TotalCrCess == LIABTotalCessTax)
@@ -305,7 +304,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrIGST_INT > LIABTotalIGSTTAxInterest)
                     {
                         liability.IGSTIntrestPaid = Math.Round(LIABTotalIGSTTAxInterest, MidpointRounding.AwayFromZero);
-                        TotalCrIGST_INT = TotalCrIGST_INT - LIABTotalIGSTTAxInterest;
+                        TotalCrIGST_INT = TotalCrIGST_INT - (double)liability.IGSTIntrestPaid;
                         LIABTotalIGSTTAxInterest = (double)(liability.IGSTIntrestPaid - LIABTotalIGSTTAxInterest);
                     }
                     else if (TotalCrIGST_INT == LIABTotalIGSTTAxInterest)
@@ -326,7 +325,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCGST_INT > LIABTotalCGSTTAxInterest)
                     {
                         liability.CGSTIntrestPaid = Math.Round(LIABTotalCGSTTAxInterest, MidpointRounding.AwayFromZero);
-                        TotalCrCGST_INT = TotalCrCGST_INT - LIABTotalCGSTTAxInterest;
+                        TotalCrCGST_INT = TotalCrCGST_INT - (double)liability.CGSTIntrestPaid;
                         LIABTotalCGSTTAxInterest = (double)(liability.CGSTIntrestPaid - LIABTotalCGSTTAxInterest);
                     }
                     else if (TotalCrCGST_INT == LIABTotalCGSTTAxInterest)
@@ -347,7 +346,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrSGST_INT > LIABTotalSGSTTAxInterest)
                     {
                         liability.SGSTIntrestPaid = Math.Round(LIABTotalSGSTTAxInterest, MidpointRounding.AwayFromZero);
-                        TotalCrSGST_INT = TotalCrSGST_INT - LIABTotalSGSTTAxInterest;
+                        TotalCrSGST_INT = TotalCrSGST_INT - (double)liability.SGSTIntrestPaid;
                         LIABTotalSGSTTAxInterest = (double)(liability.SGSTIntrestPaid - LIABTotalSGSTTAxInterest);
                     }
                     else if (TotalCrSGST_INT == LIABTotalSGSTTAxInterest)
@@ -368,7 +367,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCess_INT > LIABTotalCessTAxInterest)
                     {
                         liability.CessIntrestPaid = Math.Round(LIABTotalCessTAxInterest, MidpointRounding.AwayFromZero);
-                        TotalCrCess_INT = TotalCrCess_INT - LIABTotalCessTAxInterest;
+                        TotalCrCess_INT = TotalCrCess_INT - (double)liability.CessIntrestPaid;
                         LIABTotalCessTAxInterest = (double)(liability.CessIntrestPaid - LIABTotalCessTAxInterest);
                     }
                     else if (TotalCrCess_INT == LIABTotalCessTAxInterest)
@@ -393,7 +392,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrIGST_Penality > LIABTotalIGSTPenalty)
                     {
                         liability.IGSTPenaltyPaid = Math.Round(LIABTotalIGSTPenalty, MidpointRounding.AwayFromZero);
-                        TotalCrIGST_Penality = TotalCrIGST_Penality - LIABTotalIGSTPenalty;
+                        TotalCrIGST_Penality = TotalCrIGST_Penality - (double)liability.IGSTPenaltyPaid;
                         LIABTotalIGSTPenalty = (double)(liability.IGSTPenaltyPaid - LIABTotalIGSTPenalty);
                     }
                     else if (TotalCrIGST_Penality == LIABTotalIGSTPenalty)
@@ -414,7 +413,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCGST_Penality > LIABTotalCGSTPenalty)
                     {
                         liability.CGSTPenaltyPaid = Math.Round(LIABTotalCGSTPenalty, MidpointRounding.AwayFromZero);
-                        TotalCrCGST_Penality = TotalCrCGST_Penality - LIABTotalCGSTPenalty;
+                        TotalCrCGST_Penality = TotalCrCGST_Penality - (double)liability.CGSTPenaltyPaid;
                         LIABTotalCGSTPenalty = (double)(liability.CGSTPenaltyPaid - LIABTotalCGSTPenalty);
                     }
                     else if (TotalCrCGST_Penality == LIABTotalCGSTPenalty)
@@ -435,7 +434,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrSGST_Penality > LIABTotalSGSTPenalty)
                     {
                         liability.SGSTPenaltyPaid = Math.Round(LIABTotalSGSTPenalty, MidpointRounding.AwayFromZero);
-                        TotalCrSGST_Penality = TotalCrSGST_Penality - LIABTotalSGSTPenalty;
+                        TotalCrSGST_Penality = TotalCrSGST_Penality - (double)liability.SGSTPenaltyPaid;
                         LIABTotalSGSTPenalty = (double)(liability.SGSTPenaltyPaid - LIABTotalSGSTPenalty);
                     }
                     else if (TotalCrSGST_Penality == LIABTotalSGSTPenalty)
@@ -456,7 +455,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCess_Penality > LIABTotalCessPenalty)
                     {
                         liability.CessPenaltyPaid = Math.Round(LIABTotalCessPenalty, MidpointRounding.AwayFromZero);
-                        TotalCrCess_Penality = TotalCrCess_Penality - LIABTotalCessPenalty;
+                        TotalCrCess_Penality = TotalCrCess_Penality - (double)liability.CessPenaltyPaid;
                         LIABTotalCessPenalty = (double)(liability.CessPenaltyPaid - LIABTotalCessPenalty);
                     }
                     else if (TotalCrCess_Penality == LIABTotalCessPenalty)
@@ -478,7 +477,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrIGST_Fee > LIABTotalIGSTTAxFees)
                     {
                         liability.IGSTFeesPaid = Math.Round(LIABTotalIGSTTAxFees, MidpointRounding.AwayFromZero);
-                        TotalCrIGST_Fee = TotalCrIGST_Fee - LIABTotalIGSTTAxFees;
+                        TotalCrIGST_Fee = TotalCrIGST_Fee - (double)liability.IGSTFeesPaid;
                         LIABTotalIGSTTAxFees = (double)(liability.IGSTFeesPaid - LIABTotalIGSTTAxFees);
                     }
                     else if (TotalCrIGST_Fee == LIABTotalIGSTTAxFees)
@@ -499,7 +498,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCGST_Fee > LIABTotalCGSTTAxFees)
                     {
                         liability.CGSTFeesPaid = Math.Round(LIABTotalCGSTTAxFees, MidpointRounding.AwayFromZero);
-                        TotalCrCGST_Fee = TotalCrCGST_Fee - LIABTotalCGSTTAxFees;
+                        TotalCrCGST_Fee = TotalCrCGST_Fee - (double)liability.CGSTFeesPaid;
                         LIABTotalCGSTTAxFees = (double)(liability.CGSTFeesPaid - LIABTotalCGSTTAxFees);
                     }
                     else if (TotalCrCGST_Fee == LIABTotalCGSTTAxFees)
@@ -520,7 +519,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrSGST_Fee > LIABTotalSGSTTAxFees)
                     {
                         liability.SGSTFeesPaid = Math.Round(LIABTotalSGSTTAxFees, MidpointRounding.AwayFromZero);
-                        TotalCrSGST_Fee = TotalCrSGST_Fee - LIABTotalSGSTTAxFees;
+                        TotalCrSGST_Fee = TotalCrSGST_Fee - (double)liability.SGSTFeesPaid;
                         LIABTotalSGSTTAxFees = (double)(liability.SGSTFeesPaid - LIABTotalSGSTTAxFees);
                     }
                     else if (TotalCrSGST_Fee == LIABTotalSGSTTAxFees)
@@ -541,7 +540,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCess_Fee > LIABTotalCessTAxFees)
                     {
                         liability.CessFeesPaid = Math.Round(LIABTotalCessTAxFees, MidpointRounding.AwayFromZero);
-                        TotalCrCess_Fee = TotalCrCess_Fee - LIABTotalCessTAxFees;
+                        TotalCrCess_Fee = TotalCrCess_Fee - (double)liability.CessFeesPaid;
                         LIABTotalCessTAxFees = (double)(liability.CessFeesPaid - LIABTotalCessTAxFees);
                     }
                     else if (TotalCrCess_Fee == LIABTotalCessTAxFees)
@@ -564,7 +563,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrIGST_Other > LIABTotalIGSTTAxOther)
                     {
                         liability.IGSTOtherPaid = Math.Round(LIABTotalIGSTTAxOther, MidpointRounding.AwayFromZero);
-                        TotalCrIGST_Other = TotalCrIGST_Other - LIABTotalIGSTTAxOther;
+                        TotalCrIGST_Other = TotalCrIGST_Other - (double)liability.IGSTOtherPaid;
                         LIABTotalIGSTTAxOther = (double)(liability.IGSTOtherPaid - LIABTotalIGSTTAxOther);
                     }
                     else if (TotalCrIGST_Other == LIABTotalIGSTTAxOther)
@@ -585,7 +584,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCGST_Other > LIABTotalCGSTTAxOther)
                     {
                         liability.CGSTOtherPaid = Math.Round(LIABTotalCGSTTAxOther, MidpointRounding.AwayFromZero);
-                        TotalCrCGST_Other = TotalCrCGST_Other - LIABTotalCGSTTAxOther;
+                        TotalCrCGST_Other = TotalCrCGST_Other - (double)liability.CGSTOtherPaid;
                         LIABTotalCGSTTAxOther = (double)(liability.CGSTOtherPaid - LIABTotalCGSTTAxOther);
                     }
                     else if (TotalCrCGST_Other == LIABTotalCGSTTAxOther)
@@ -606,7 +605,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrSGST_Other > LIABTotalSGSTTAxOther)
                     {
                         liability.SGSTOtherPaid = Math.Round(LIABTotalSGSTTAxOther, MidpointRounding.AwayFromZero);
-                        TotalCrSGST_Other = TotalCrSGST_Other - LIABTotalSGSTTAxOther;
+                        TotalCrSGST_Other = TotalCrSGST_Other - (double)liability.SGSTOtherPaid;
                         LIABTotalSGSTTAxOther = (double)(liability.SGSTOtherPaid - LIABTotalSGSTTAxOther);
                     }
                     else if (TotalCrSGST_Other == LIABTotalSGSTTAxOther)
@@ -627,7 +626,7 @@ namespace EvviTo.Controls.GSTR
                     if (TotalCrCess_Other > LIABTotalCessTAxOther)
                     {
                         liability.CessOtherPaid = Math.Round(LIABTotalCessTAxOther, MidpointRounding.AwayFromZero);
-                        TotalCrCess_Other = TotalCrCess_Other - LIABTotalCessTAxOther;
+                        TotalCrCess_Other = TotalCrCess_Other - (double)liability.CessOtherPaid;
                         LIABTotalCessTAxOther = (double)(liability.CessOtherPaid - LIABTotalCessTAxOther);
                     }
                     else if (TotalCrCess_Other == LIABTotalCessTAxOther)
@@ -644,8 +643,8 @@ namespace EvviTo.Controls.GSTR
                     }
                 }
                 // The offset row is paid from whatever is left after the liability row. Example:
-                // cash 1000.4, liability due 600.6 and offset due 500. The liability row gets 601,
-                // 399.8 remains, and the offset row gets 400 with 100 unpaid.
+                // cash 1000, liability due 600.6 and offset due 500. The liability row gets 601,
+                // 399 remains, and the offset row gets 399 with 101 unpaid.
                 if (TotalCrIGST > 0 && TotalIGSTTax > 0)
                 {
                     if (TotalCrIGST > TotalIGSTTax)
@@ -666,8 +665,7 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        // Partial payment: all remaining cash, rounded, is paid and cash is
-                        // cleared.
+                        // Partial payment: all remaining cash is paid and cash is cleared.
                         off.IGSTTaxPaid = Math.Round(TotalCrIGST, MidpointRounding.AwayFromZero);
                         TotalIGSTTax = (double)(TotalIGSTTax - off.IGSTTaxPaid);
                         TotalCrIGST = 0;
