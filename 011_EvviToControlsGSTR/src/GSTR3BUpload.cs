@@ -73,19 +73,21 @@ namespace EvviTo.Controls.GSTR
 					// The tax cash balance is the total balance minus interest, fee, penalty and
 					// other. Interest and fee are tracked separately below, so each cash head is
 					// drawn only for its own kind of liability. For example, a total of 1,000 with
-					// interest 50, fee 20, penalty 0 and other 10 leaves 920 for tax.
-					cashIgst = ((itcCashBalanceDetails?.Cash_IgstTotalBalance).HasValue ? itcCashBalanceDetails.Cash_IgstTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstInterest).HasValue ? itcCashBalanceDetails.Cash_IgstInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstFee).HasValue ? itcCashBalanceDetails.Cash_IgstFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstPenality).HasValue ? itcCashBalanceDetails.Cash_IgstPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstOther).HasValue ? itcCashBalanceDetails.Cash_IgstOther.GetValueOrDefault() : 0.0);
-					cashCgst = ((itcCashBalanceDetails?.Cash_CgstTotalBalance).HasValue ? itcCashBalanceDetails.Cash_CgstTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstInterest).HasValue ? itcCashBalanceDetails.Cash_CgstInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstFee).HasValue ? itcCashBalanceDetails.Cash_CgstFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstPenality).HasValue ? itcCashBalanceDetails.Cash_CgstPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstOther).HasValue ? itcCashBalanceDetails.Cash_CgstOther.GetValueOrDefault() : 0.0);
-					cashSgst = ((itcCashBalanceDetails?.Cash_SgstTotalBalance).HasValue ? itcCashBalanceDetails.Cash_SgstTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstInterest).HasValue ? itcCashBalanceDetails.Cash_SgstInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstFee).HasValue ? itcCashBalanceDetails.Cash_SgstFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstPenality).HasValue ? itcCashBalanceDetails.Cash_SgstPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstOther).HasValue ? itcCashBalanceDetails.Cash_SgstOther.GetValueOrDefault() : 0.0);
-					cashCess = ((itcCashBalanceDetails?.Cash_CessTotalBalance).HasValue ? itcCashBalanceDetails.Cash_CessTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessInterest).HasValue ? itcCashBalanceDetails.Cash_CessInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessFee).HasValue ? itcCashBalanceDetails.Cash_CessFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessPenality).HasValue ? itcCashBalanceDetails.Cash_CessPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessOther).HasValue ? itcCashBalanceDetails.Cash_CessOther.GetValueOrDefault() : 0.0);
-					cashIgstInterest = ((itcCashBalanceDetails?.Cash_IgstInterest).HasValue ? itcCashBalanceDetails.Cash_IgstInterest.GetValueOrDefault() : 0.0);
-					cashCgstInterest = ((itcCashBalanceDetails?.Cash_CgstInterest).HasValue ? itcCashBalanceDetails.Cash_CgstInterest.GetValueOrDefault() : 0.0);
-					cashSgstInterest = ((itcCashBalanceDetails?.Cash_SgstInterest).HasValue ? itcCashBalanceDetails.Cash_SgstInterest.GetValueOrDefault() : 0.0);
-					cashCessInterest = ((itcCashBalanceDetails?.Cash_CessInterest).HasValue ? itcCashBalanceDetails.Cash_CessInterest.GetValueOrDefault() : 0.0);
-					cashIgstFee = ((itcCashBalanceDetails?.Cash_IgstFee).HasValue ? itcCashBalanceDetails.Cash_IgstFee.GetValueOrDefault() : 0.0);
-					cashCgstFee = ((itcCashBalanceDetails?.Cash_CgstFee).HasValue ? itcCashBalanceDetails.Cash_CgstFee.GetValueOrDefault() : 0.0);
-					cashSgstFee = ((itcCashBalanceDetails?.Cash_SgstFee).HasValue ? itcCashBalanceDetails.Cash_SgstFee.GetValueOrDefault() : 0.0);
-					cashCessFee = ((itcCashBalanceDetails?.Cash_CessFee).HasValue ? itcCashBalanceDetails.Cash_CessFee.GetValueOrDefault() : 0.0);
+					// interest 50, fee 20, penalty 0 and other 10 leaves 920 for tax. Each cash
+					// balance is taken in whole rupees, rounded down, so no cash set-off below can
+					// exceed the cash held.
+					cashIgst = Math.Floor(((itcCashBalanceDetails?.Cash_IgstTotalBalance).HasValue ? itcCashBalanceDetails.Cash_IgstTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstInterest).HasValue ? itcCashBalanceDetails.Cash_IgstInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstFee).HasValue ? itcCashBalanceDetails.Cash_IgstFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstPenality).HasValue ? itcCashBalanceDetails.Cash_IgstPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_IgstOther).HasValue ? itcCashBalanceDetails.Cash_IgstOther.GetValueOrDefault() : 0.0));
+					cashCgst = Math.Floor(((itcCashBalanceDetails?.Cash_CgstTotalBalance).HasValue ? itcCashBalanceDetails.Cash_CgstTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstInterest).HasValue ? itcCashBalanceDetails.Cash_CgstInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstFee).HasValue ? itcCashBalanceDetails.Cash_CgstFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstPenality).HasValue ? itcCashBalanceDetails.Cash_CgstPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CgstOther).HasValue ? itcCashBalanceDetails.Cash_CgstOther.GetValueOrDefault() : 0.0));
+					cashSgst = Math.Floor(((itcCashBalanceDetails?.Cash_SgstTotalBalance).HasValue ? itcCashBalanceDetails.Cash_SgstTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstInterest).HasValue ? itcCashBalanceDetails.Cash_SgstInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstFee).HasValue ? itcCashBalanceDetails.Cash_SgstFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstPenality).HasValue ? itcCashBalanceDetails.Cash_SgstPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_SgstOther).HasValue ? itcCashBalanceDetails.Cash_SgstOther.GetValueOrDefault() : 0.0));
+					cashCess = Math.Floor(((itcCashBalanceDetails?.Cash_CessTotalBalance).HasValue ? itcCashBalanceDetails.Cash_CessTotalBalance.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessInterest).HasValue ? itcCashBalanceDetails.Cash_CessInterest.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessFee).HasValue ? itcCashBalanceDetails.Cash_CessFee.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessPenality).HasValue ? itcCashBalanceDetails.Cash_CessPenality.GetValueOrDefault() : 0.0) - ((itcCashBalanceDetails?.Cash_CessOther).HasValue ? itcCashBalanceDetails.Cash_CessOther.GetValueOrDefault() : 0.0));
+					cashIgstInterest = Math.Floor((itcCashBalanceDetails?.Cash_IgstInterest).HasValue ? itcCashBalanceDetails.Cash_IgstInterest.GetValueOrDefault() : 0.0);
+					cashCgstInterest = Math.Floor((itcCashBalanceDetails?.Cash_CgstInterest).HasValue ? itcCashBalanceDetails.Cash_CgstInterest.GetValueOrDefault() : 0.0);
+					cashSgstInterest = Math.Floor((itcCashBalanceDetails?.Cash_SgstInterest).HasValue ? itcCashBalanceDetails.Cash_SgstInterest.GetValueOrDefault() : 0.0);
+					cashCessInterest = Math.Floor((itcCashBalanceDetails?.Cash_CessInterest).HasValue ? itcCashBalanceDetails.Cash_CessInterest.GetValueOrDefault() : 0.0);
+					cashIgstFee = Math.Floor((itcCashBalanceDetails?.Cash_IgstFee).HasValue ? itcCashBalanceDetails.Cash_IgstFee.GetValueOrDefault() : 0.0);
+					cashCgstFee = Math.Floor((itcCashBalanceDetails?.Cash_CgstFee).HasValue ? itcCashBalanceDetails.Cash_CgstFee.GetValueOrDefault() : 0.0);
+					cashSgstFee = Math.Floor((itcCashBalanceDetails?.Cash_SgstFee).HasValue ? itcCashBalanceDetails.Cash_SgstFee.GetValueOrDefault() : 0.0);
+					cashCessFee = Math.Floor((itcCashBalanceDetails?.Cash_CessFee).HasValue ? itcCashBalanceDetails.Cash_CessFee.GetValueOrDefault() : 0.0);
 				}
 				Form3BOffsetLiabilityPanelModel otherLiability = DataSource.OffsetLiability.Where(delegate (Form3BOffsetLiabilityPanelModel x)
 				{
@@ -157,8 +159,7 @@ namespace EvviTo.Controls.GSTR
 				if (reverseChargeLiability != null)
 				{
 					// This uses the same MMYYYY period switch as the other-than-reverse-charge
-					// row. Both rows must read the same column family, or totalPayable would mix
-					// the net and gross figures.
+					// row, so both rows read the same column family.
 					if (!string.IsNullOrEmpty(FilingPeriod) && ((Convert.ToInt32(FilingPeriod.Substring(0, 2)) >= 9 && Convert.ToInt32(FilingPeriod.Substring(2, 4)) == 2024) || Convert.ToInt32(FilingPeriod.Substring(2, 4)) > 2024))
 					{
 						rcmIgstPayable = ((reverseChargeLiability?.IgstNetPayable).HasValue ? reverseChargeLiability.IgstNetPayable.GetValueOrDefault() : 0.0);
@@ -173,10 +174,6 @@ namespace EvviTo.Controls.GSTR
 						rcmSgstPayable = ((reverseChargeLiability?.SgstPayable).HasValue ? reverseChargeLiability.SgstPayable.GetValueOrDefault() : 0.0);
 						rcmCessPayable = ((reverseChargeLiability?.CessPayable).HasValue ? reverseChargeLiability.CessPayable.GetValueOrDefault() : 0.0);
 					}
-					// Reverse-charge tax is added to the cap base even though it is later paid
-					// only from cash and never from credit. This raises the amount of credit that
-					// may be used against the other liability.
-					totalPayable = totalPayable + rcmIgstPayable + rcmCgstPayable + rcmSgstPayable + rcmCessPayable;
 					rcmIgstInterest = ((reverseChargeLiability?.IgstPayableInterest).HasValue ? reverseChargeLiability.IgstPayableInterest.GetValueOrDefault() : 0.0);
 					rcmCgstInterest = ((reverseChargeLiability?.CgstPayableInterest).HasValue ? reverseChargeLiability.CgstPayableInterest.GetValueOrDefault() : 0.0);
 					rcmSgstInterest = ((reverseChargeLiability?.SgstPayableInterest).HasValue ? reverseChargeLiability.SgstPayableInterest.GetValueOrDefault() : 0.0);
@@ -206,7 +203,8 @@ namespace EvviTo.Controls.GSTR
 					reverseChargeLiability.SgstUtilizeItcIgst = 0.0;
 					reverseChargeLiability.SgstUtilizeItcSgst = 0.0;
 				}
-				// The cap is 99% of the combined tax of both rows, rounded half away from zero.
+				// The cap is 99% of the other-than-reverse-charge tax, rounded half away from zero.
+				// Reverse-charge tax is paid only from cash, so it is not part of this total.
 				// For example, a total of 1,050 gives 1,039.5, which rounds to 1,040. Interest and
 				// fees are not part of this total, so they never count toward the cap.
 				maxItcAllowed = Math.Round(totalPayable * 0.99, MidpointRounding.AwayFromZero);
@@ -492,7 +490,7 @@ namespace EvviTo.Controls.GSTR
 						// These writes need reverseChargeLiability, which is set only when that
 						// row exists. Otherwise rcmIgstPayable stays 0 and this block is skipped.
 						reverseChargeLiability.IgstUtilizeCashIgst = Math.Round(rcmIgstPayable, MidpointRounding.AwayFromZero);
-						cashIgst -= rcmIgstPayable;
+						cashIgst -= reverseChargeLiability.IgstUtilizeCashIgst.GetValueOrDefault();
 					}
 					else
 					{
@@ -505,7 +503,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgst > rcmCgstPayable)
 					{
 						reverseChargeLiability.CgstUtilizeCashCgst = Math.Round(rcmCgstPayable, MidpointRounding.AwayFromZero);
-						cashCgst -= rcmCgstPayable;
+						cashCgst -= reverseChargeLiability.CgstUtilizeCashCgst.GetValueOrDefault();
 					}
 					else
 					{
@@ -518,7 +516,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgst > rcmSgstPayable)
 					{
 						reverseChargeLiability.SgstUtilizeCashSgst = Math.Round(rcmSgstPayable, MidpointRounding.AwayFromZero);
-						cashSgst -= rcmSgstPayable;
+						cashSgst -= reverseChargeLiability.SgstUtilizeCashSgst.GetValueOrDefault();
 					}
 					else
 					{
@@ -531,7 +529,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCess > rcmCessPayable)
 					{
 						reverseChargeLiability.CessUtilizeCashCess = Math.Round(rcmCessPayable, MidpointRounding.AwayFromZero);
-						cashCess -= rcmCessPayable;
+						cashCess -= reverseChargeLiability.CessUtilizeCashCess.GetValueOrDefault();
 					}
 					else
 					{
@@ -576,7 +574,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashIgstInterest > rcmIgstInterest)
 					{
 						reverseChargeLiability.IgstUtilizeCashInterest = Math.Round(rcmIgstInterest, MidpointRounding.AwayFromZero);
-						cashIgstInterest -= rcmIgstInterest;
+						cashIgstInterest -= reverseChargeLiability.IgstUtilizeCashInterest.GetValueOrDefault();
 					}
 					else
 					{
@@ -589,7 +587,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstInterest > rcmCgstInterest)
 					{
 						reverseChargeLiability.CgstUtilizeCashInterest = Math.Round(rcmCgstInterest, MidpointRounding.AwayFromZero);
-						cashCgstInterest -= rcmCgstInterest;
+						cashCgstInterest -= reverseChargeLiability.CgstUtilizeCashInterest.GetValueOrDefault();
 					}
 					else
 					{
@@ -602,7 +600,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstInterest > rcmSgstInterest)
 					{
 						reverseChargeLiability.SgstUtilizeCashInterest = Math.Round(rcmSgstInterest, MidpointRounding.AwayFromZero);
-						cashSgstInterest -= rcmSgstInterest;
+						cashSgstInterest -= reverseChargeLiability.SgstUtilizeCashInterest.GetValueOrDefault();
 					}
 					else
 					{
@@ -615,7 +613,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCessInterest > rcmCessInterest)
 					{
 						reverseChargeLiability.CessUtilizeCashInterest = Math.Round(rcmCessInterest, MidpointRounding.AwayFromZero);
-						cashCessInterest -= rcmCessInterest;
+						cashCessInterest -= reverseChargeLiability.CessUtilizeCashInterest.GetValueOrDefault();
 					}
 					else
 					{
@@ -684,7 +682,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashIgstFee > rcmIgstFee)
 					{
 						reverseChargeLiability.IgstUtilizeCashFee = Math.Round(rcmIgstFee, MidpointRounding.AwayFromZero);
-						cashIgstFee -= rcmIgstFee;
+						cashIgstFee -= reverseChargeLiability.IgstUtilizeCashFee.GetValueOrDefault();
 					}
 					else
 					{
@@ -697,7 +695,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstFee > rcmCgstFee)
 					{
 						reverseChargeLiability.CgstUtilizeCashFee = Math.Round(rcmCgstFee, MidpointRounding.AwayFromZero);
-						cashCgstFee -= rcmCgstFee;
+						cashCgstFee -= reverseChargeLiability.CgstUtilizeCashFee.GetValueOrDefault();
 					}
 					else
 					{
@@ -710,7 +708,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstFee > rcmSgstFee)
 					{
 						reverseChargeLiability.SgstUtilizeCashFee = Math.Round(rcmSgstFee, MidpointRounding.AwayFromZero);
-						cashSgstFee -= rcmSgstFee;
+						cashSgstFee -= reverseChargeLiability.SgstUtilizeCashFee.GetValueOrDefault();
 					}
 					else
 					{
@@ -723,7 +721,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCessFee > rcmCessFee)
 					{
 						reverseChargeLiability.CessUtilizeCashFee = Math.Round(rcmCessFee, MidpointRounding.AwayFromZero);
-						cashCessFee -= rcmCessFee;
+						cashCessFee -= reverseChargeLiability.CessUtilizeCashFee.GetValueOrDefault();
 					}
 					else
 					{
