@@ -31,10 +31,10 @@ namespace EvviTo.Controls.GSTR
                 // block adds the amount it has just written to its row.
                 double TotalTaxPaid_AfterImplicateNewITC = 0;
                 // This is the cap on credit use when ApplyNewITCRule86B is set. It equals 99% of
-                // the total tax of both rows, rounded.
+                // the forward tax, rounded.
                 double TotalTaxPaidForCalc = 0;
-                // This sums the forward and reverse-charge tax. Interest and fees are not
-                // included, so they never affect the cap.
+                // This sums the forward tax. Reverse-charge tax is paid only from cash, and
+                // interest and fees are not included, so they never affect the cap.
                 double sumtxbl = 0;
 
                 double ITCIgstBalance = 0;
@@ -66,22 +66,23 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Cash available for tax is the total balance minus interest, fee, penalty and
                     // other. Example: a total of 1000 with 50 interest, 20 fee, 0 penalty and 30
-                    // other leaves 900 for IGST tax.
-                    Cash_Igst = (cashBalance?.Cash_IgstTotalBalance ?? 0) - (cashBalance?.Cash_IgstInterest ?? 0) - (cashBalance?.Cash_IgstFee ?? 0) - (cashBalance?.Cash_IgstPenality ?? 0) - (cashBalance?.Cash_IgstOther ?? 0);
-                    Cash_Cgst = (cashBalance?.Cash_CgstTotalBalance ?? 0) - (cashBalance?.Cash_CgstInterest ?? 0) - (cashBalance?.Cash_CgstFee ?? 0) - (cashBalance?.Cash_CgstPenality ?? 0) - (cashBalance?.Cash_CgstOther ?? 0);
-                    Cash_Sgst = (cashBalance?.Cash_SgstTotalBalance ?? 0) - (cashBalance?.Cash_SgstInterest ?? 0) - (cashBalance?.Cash_SgstFee ?? 0) - (cashBalance?.Cash_SgstPenality ?? 0) - (cashBalance?.Cash_SgstOther ?? 0);
-                    Cash_Cess = (cashBalance?.Cash_CessTotalBalance ?? 0) - (cashBalance?.Cash_CessInterest ?? 0) - (cashBalance?.Cash_CessFee ?? 0) - (cashBalance?.Cash_CessPenality ?? 0) - (cashBalance?.Cash_CessOther ?? 0);
+                    // other leaves 900 for IGST tax. Each cash amount is taken in whole rupees,
+                    // rounded down, so no cash set-off below can exceed the cash held.
+                    Cash_Igst = Math.Floor((cashBalance?.Cash_IgstTotalBalance ?? 0) - (cashBalance?.Cash_IgstInterest ?? 0) - (cashBalance?.Cash_IgstFee ?? 0) - (cashBalance?.Cash_IgstPenality ?? 0) - (cashBalance?.Cash_IgstOther ?? 0));
+                    Cash_Cgst = Math.Floor((cashBalance?.Cash_CgstTotalBalance ?? 0) - (cashBalance?.Cash_CgstInterest ?? 0) - (cashBalance?.Cash_CgstFee ?? 0) - (cashBalance?.Cash_CgstPenality ?? 0) - (cashBalance?.Cash_CgstOther ?? 0));
+                    Cash_Sgst = Math.Floor((cashBalance?.Cash_SgstTotalBalance ?? 0) - (cashBalance?.Cash_SgstInterest ?? 0) - (cashBalance?.Cash_SgstFee ?? 0) - (cashBalance?.Cash_SgstPenality ?? 0) - (cashBalance?.Cash_SgstOther ?? 0));
+                    Cash_Cess = Math.Floor((cashBalance?.Cash_CessTotalBalance ?? 0) - (cashBalance?.Cash_CessInterest ?? 0) - (cashBalance?.Cash_CessFee ?? 0) - (cashBalance?.Cash_CessPenality ?? 0) - (cashBalance?.Cash_CessOther ?? 0));
 
                     // The cash kept for interest and for fees is tracked on its own. Interest can
                     // only pay interest, and fees can only pay fees, in the steps below.
-                    Cash_IgstInt = cashBalance?.Cash_IgstInterest ?? 0;
-                    Cash_CgstInt = cashBalance?.Cash_CgstInterest ?? 0;
-                    Cash_SgstInt = cashBalance?.Cash_SgstInterest ?? 0;
-                    Cash_CessInt = cashBalance?.Cash_CessInterest ?? 0;
-                    Cash_IgstFee = cashBalance?.Cash_IgstFee ?? 0;
-                    Cash_CgstFee = cashBalance?.Cash_CgstFee ?? 0;
-                    Cash_SgstFee = cashBalance?.Cash_SgstFee ?? 0;
-                    Cash_CessFee = cashBalance?.Cash_CessFee ?? 0;
+                    Cash_IgstInt = Math.Floor(cashBalance?.Cash_IgstInterest ?? 0);
+                    Cash_CgstInt = Math.Floor(cashBalance?.Cash_CgstInterest ?? 0);
+                    Cash_SgstInt = Math.Floor(cashBalance?.Cash_SgstInterest ?? 0);
+                    Cash_CessInt = Math.Floor(cashBalance?.Cash_CessInterest ?? 0);
+                    Cash_IgstFee = Math.Floor(cashBalance?.Cash_IgstFee ?? 0);
+                    Cash_CgstFee = Math.Floor(cashBalance?.Cash_CgstFee ?? 0);
+                    Cash_SgstFee = Math.Floor(cashBalance?.Cash_SgstFee ?? 0);
+                    Cash_CessFee = Math.Floor(cashBalance?.Cash_CessFee ?? 0);
                 }
 
                 // The row is matched by a case-insensitive prefix of its description. Only the
@@ -191,10 +192,6 @@ namespace EvviTo.Controls.GSTR
                         rcSgstPayable = r?.SgstPayable ?? 0;
                         rcCessPayable = r?.CessPayable ?? 0;
                     }
-
-                    // Reverse-charge tax counts toward the cap even though it is paid only from
-                    // cash.
-                    sumtxbl += rcIgstPayable + rcCgstPayable + rcSgstPayable + rcCessPayable;
 
                     rcIgstInterest = r?.IgstPayableInterest ?? 0;
                     rcCgstInterest = r?.CgstPayableInterest ?? 0;
@@ -1139,7 +1136,7 @@ namespace EvviTo.Controls.GSTR
                     if (Cash_Igst > rcIgstPayable)
                     {
                         r.IgstUtilizeCashIgst = Math.Round(rcIgstPayable, MidpointRounding.AwayFromZero);
-                        Cash_Igst -= rcIgstPayable;
+                        Cash_Igst -= r.IgstUtilizeCashIgst ?? 0;
                     }
                     else if (Cash_Igst == rcIgstPayable)
                     {
@@ -1163,7 +1160,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the liability, so the CGST liability is paid in full and
                         // the rest of the cash carries forward.
                         r.CgstUtilizeCashCgst = Math.Round(rcCgstPayable, MidpointRounding.AwayFromZero);
-                        Cash_Cgst -= rcCgstPayable;
+                        Cash_Cgst -= r.CgstUtilizeCashCgst ?? 0;
                     }
                     else if (Cash_Cgst == rcCgstPayable)
                     {
@@ -1186,7 +1183,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the liability, so the SGST liability is paid in full and
                         // the rest of the cash carries forward.
                         r.SgstUtilizeCashSgst = Math.Round(rcSgstPayable, MidpointRounding.AwayFromZero);
-                        Cash_Sgst -= rcSgstPayable;
+                        Cash_Sgst -= r.SgstUtilizeCashSgst ?? 0;
                     }
                     else if (Cash_Sgst == rcSgstPayable)
                     {
@@ -1209,7 +1206,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the liability, so the cess liability is paid in full and
                         // the rest of the cash carries forward.
                         r.CessUtilizeCashCess = Math.Round(rcCessPayable, MidpointRounding.AwayFromZero);
-                        Cash_Cess -= rcCessPayable;
+                        Cash_Cess -= r.CessUtilizeCashCess ?? 0;
                     }
                     else if (Cash_Cess == rcCessPayable)
                     {
@@ -1341,7 +1338,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the interest, so the interest is paid in full and the rest
                         // carries to the forward interest.
                         r.IgstUtilizeCashInterest = Math.Round(rcIgstInterest, MidpointRounding.AwayFromZero);
-                        Cash_IgstInt -= rcIgstInterest;
+                        Cash_IgstInt -= r.IgstUtilizeCashInterest ?? 0;
                     }
                     else if (Cash_IgstInt == rcIgstInterest)
                     {
@@ -1365,7 +1362,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the interest, so it is paid in full and the rest carries
                         // forward.
                         r.CgstUtilizeCashInterest = Math.Round(rcCgstInterest, MidpointRounding.AwayFromZero);
-                        Cash_CgstInt -= rcCgstInterest;
+                        Cash_CgstInt -= r.CgstUtilizeCashInterest ?? 0;
                     }
                     else if (Cash_CgstInt == rcCgstInterest)
                     {
@@ -1389,7 +1386,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the interest, so it is paid in full and the rest carries
                         // forward.
                         r.SgstUtilizeCashInterest = Math.Round(rcSgstInterest, MidpointRounding.AwayFromZero);
-                        Cash_SgstInt -= rcSgstInterest;
+                        Cash_SgstInt -= r.SgstUtilizeCashInterest ?? 0;
                     }
                     else if (Cash_SgstInt == rcSgstInterest)
                     {
@@ -1413,7 +1410,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the interest, so it is paid in full and the rest carries
                         // forward.
                         r.CessUtilizeCashInterest = Math.Round(rcCessInterest, MidpointRounding.AwayFromZero);
-                        Cash_CessInt -= rcCessInterest;
+                        Cash_CessInt -= r.CessUtilizeCashInterest ?? 0;
                     }
                     else if (Cash_CessInt == rcCessInterest)
                     {
@@ -1529,7 +1526,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the fee, so the fee is paid in full and the rest of the fee
                         // cash carries forward.
                         r.IgstUtilizeCashFee = Math.Round(rcIgstFee, MidpointRounding.AwayFromZero);
-                        Cash_IgstFee -= rcIgstFee;
+                        Cash_IgstFee -= r.IgstUtilizeCashFee ?? 0;
                     }
                     else if (Cash_IgstInt == rcIgstFee)
                     {
@@ -1553,7 +1550,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the fee, so it is paid in full and the rest carries
                         // forward.
                         r.CgstUtilizeCashFee = Math.Round(rcCgstFee, MidpointRounding.AwayFromZero);
-                        Cash_CgstFee -= rcCgstFee;
+                        Cash_CgstFee -= r.CgstUtilizeCashFee ?? 0;
                     }
                     else if (Cash_CgstFee == rcCgstFee)
                     {
@@ -1576,7 +1573,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the fee, so it is paid in full and the rest carries
                         // forward.
                         r.SgstUtilizeCashFee = Math.Round(rcSgstFee, MidpointRounding.AwayFromZero);
-                        Cash_SgstFee -= rcSgstFee;
+                        Cash_SgstFee -= r.SgstUtilizeCashFee ?? 0;
                     }
                     else if (Cash_SgstFee == rcSgstFee)
                     {
@@ -1599,7 +1596,7 @@ namespace EvviTo.Controls.GSTR
                         // Cash exceeds the fee, so it is paid in full and the rest carries
                         // forward.
                         r.CessUtilizeCashFee = Math.Round(rcCessFee, MidpointRounding.AwayFromZero);
-                        Cash_CessFee -= rcCessFee;
+                        Cash_CessFee -= r.CessUtilizeCashFee ?? 0;
                     }
                     else if (Cash_CessFee == rcCessFee)
                     {
