@@ -77,19 +77,21 @@ namespace EvviTo.Controls.GSTR
                     // Cash usable for tax is the total cash balance minus the parts held for
                     // interest, fee, penalty and other. For example, a total of 1000 with 100
                     // interest, 50 fee and nothing else leaves 850. Interest and fee are kept
-                    // separately below so they can pay only interest and fee.
-                    ITCItotBal = (aITCcashBalance?.Cash_IgstTotalBalance ?? 0) - (aITCcashBalance?.Cash_IgstInterest ?? 0) - (aITCcashBalance?.Cash_IgstFee ?? 0) - (aITCcashBalance?.Cash_IgstPenality ?? 0) - (aITCcashBalance?.Cash_IgstOther ?? 0);
-                    ITCcTotBal = (aITCcashBalance?.Cash_CgstTotalBalance ?? 0) - (aITCcashBalance?.Cash_CgstInterest ?? 0) - (aITCcashBalance?.Cash_CgstFee ?? 0) - (aITCcashBalance?.Cash_CgstPenality ?? 0) - (aITCcashBalance?.Cash_CgstOther ?? 0);
-                    ITCsTotBal = (aITCcashBalance?.Cash_SgstTotalBalance ?? 0) - (aITCcashBalance?.Cash_SgstInterest ?? 0) - (aITCcashBalance?.Cash_SgstFee ?? 0) - (aITCcashBalance?.Cash_SgstPenality ?? 0) - (aITCcashBalance?.Cash_SgstOther ?? 0);
-                    ITCCsTotBal = (aITCcashBalance?.Cash_CessTotalBalance ?? 0) - (aITCcashBalance?.Cash_CessInterest ?? 0) - (aITCcashBalance?.Cash_CessFee ?? 0) - (aITCcashBalance?.Cash_CessPenality ?? 0) - (aITCcashBalance?.Cash_CessOther ?? 0);
-                    ITCiInt = aITCcashBalance?.Cash_IgstInterest ?? 0;
-                    ITCcInt = aITCcashBalance?.Cash_CgstInterest ?? 0;
-                    ITCsInt = aITCcashBalance?.Cash_SgstInterest ?? 0;
-                    ITCCsInt = aITCcashBalance?.Cash_CessInterest ?? 0;
-                    ITCiFee = aITCcashBalance?.Cash_IgstFee ?? 0;
-                    ITCcFee = aITCcashBalance?.Cash_CgstFee ?? 0;
-                    ITCsFee = aITCcashBalance?.Cash_SgstFee ?? 0;
-                    ITCCsFee = aITCcashBalance?.Cash_CessFee ?? 0;
+                    // separately below so they can pay only interest and fee. Each cash amount is
+                    // taken in whole rupees, rounded down, so no cash set-off can exceed the cash
+                    // held.
+                    ITCItotBal = Math.Floor((aITCcashBalance?.Cash_IgstTotalBalance ?? 0) - (aITCcashBalance?.Cash_IgstInterest ?? 0) - (aITCcashBalance?.Cash_IgstFee ?? 0) - (aITCcashBalance?.Cash_IgstPenality ?? 0) - (aITCcashBalance?.Cash_IgstOther ?? 0));
+                    ITCcTotBal = Math.Floor((aITCcashBalance?.Cash_CgstTotalBalance ?? 0) - (aITCcashBalance?.Cash_CgstInterest ?? 0) - (aITCcashBalance?.Cash_CgstFee ?? 0) - (aITCcashBalance?.Cash_CgstPenality ?? 0) - (aITCcashBalance?.Cash_CgstOther ?? 0));
+                    ITCsTotBal = Math.Floor((aITCcashBalance?.Cash_SgstTotalBalance ?? 0) - (aITCcashBalance?.Cash_SgstInterest ?? 0) - (aITCcashBalance?.Cash_SgstFee ?? 0) - (aITCcashBalance?.Cash_SgstPenality ?? 0) - (aITCcashBalance?.Cash_SgstOther ?? 0));
+                    ITCCsTotBal = Math.Floor((aITCcashBalance?.Cash_CessTotalBalance ?? 0) - (aITCcashBalance?.Cash_CessInterest ?? 0) - (aITCcashBalance?.Cash_CessFee ?? 0) - (aITCcashBalance?.Cash_CessPenality ?? 0) - (aITCcashBalance?.Cash_CessOther ?? 0));
+                    ITCiInt = Math.Floor(aITCcashBalance?.Cash_IgstInterest ?? 0);
+                    ITCcInt = Math.Floor(aITCcashBalance?.Cash_CgstInterest ?? 0);
+                    ITCsInt = Math.Floor(aITCcashBalance?.Cash_SgstInterest ?? 0);
+                    ITCCsInt = Math.Floor(aITCcashBalance?.Cash_CessInterest ?? 0);
+                    ITCiFee = Math.Floor(aITCcashBalance?.Cash_IgstFee ?? 0);
+                    ITCcFee = Math.Floor(aITCcashBalance?.Cash_CgstFee ?? 0);
+                    ITCsFee = Math.Floor(aITCcashBalance?.Cash_SgstFee ?? 0);
+                    ITCCsFee = Math.Floor(aITCcashBalance?.Cash_CessFee ?? 0);
                 }
                 // The regular liability row is matched by a case-insensitive description prefix.
                 // If it is absent, all credit steps below that write to aOffsetLiability throw
@@ -117,9 +119,8 @@ namespace EvviTo.Controls.GSTR
                         taxSG = aOffsetLiability?.SgstPayable ?? 0;
                         taxCS = aOffsetLiability?.CessPayable ?? 0;
                     }
-                    // balTax adds regular and reverse charge tax together. The 99% cap is
-                    // therefore based on all tax due, even though credit only pays the regular
-                    // row.
+                    // balTax holds the regular row's tax only. Credit pays only this row, so
+                    // the 99% cap is based on it and not on the reverse charge tax.
                     balTax = taxIG + taxCG + taxSG + taxCS;
                     FilingIntIG = aOffsetLiability?.IgstPayableInterest ?? 0;
                     FilingIntCG = aOffsetLiability?.CgstPayableInterest ?? 0;
@@ -173,9 +174,6 @@ namespace EvviTo.Controls.GSTR
                         TaxSg = aRevLiability?.SgstPayable ?? 0;
                         TaxCs = aRevLiability?.CessPayable ?? 0;
                     }
-                    // Adding to balTax with += keeps the regular row's tax, which was already
-                    // summed above.
-                    balTax += TaxIg + TaxCg + TaxSg + TaxCs;
                     IntIG = aRevLiability?.IgstPayableInterest ?? 0;
                     IntCG = aRevLiability?.CgstPayableInterest ?? 0;
                     IntSG = aRevLiability?.SgstPayableInterest ?? 0;
@@ -207,7 +205,7 @@ namespace EvviTo.Controls.GSTR
                     aRevLiability.SgstUtilizeItcIgst = 0.0;
                     aRevLiability.SgstUtilizeItcSgst = 0.0;
                 }
-                // Ninety-nine percent of the combined tax from both rows, rounded to whole rupees,
+                // Ninety-nine percent of the regular row's tax, rounded to whole rupees,
                 // is the most credit that may be used when ApplyNewITCRule86B is set. For example,
                 // a balTax of 12345 gives 12221.55, which is stored as 12222. Limit is compared
                 // against this cap before each credit step.
@@ -1033,7 +1031,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCItotBal > TaxIg)
                     {
                         aRevLiability.IgstUtilizeCashIgst = Math.Round(TaxIg, MidpointRounding.AwayFromZero);
-                        ITCItotBal -= TaxIg;
+                        ITCItotBal -= aRevLiability.IgstUtilizeCashIgst ?? 0;
                     }
                     else if (ITCItotBal == TaxIg)
                     {
@@ -1051,7 +1049,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCcTotBal > TaxCg)
                     {
                         aRevLiability.CgstUtilizeCashCgst = Math.Round(TaxCg, MidpointRounding.AwayFromZero);
-                        ITCcTotBal -= TaxCg;
+                        ITCcTotBal -= aRevLiability.CgstUtilizeCashCgst ?? 0;
                     }
                     else if (ITCcTotBal == TaxCg)
                     {
@@ -1069,7 +1067,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCsTotBal > TaxSg)
                     {
                         aRevLiability.SgstUtilizeCashSgst = Math.Round(TaxSg, MidpointRounding.AwayFromZero);
-                        ITCsTotBal -= TaxSg;
+                        ITCsTotBal -= aRevLiability.SgstUtilizeCashSgst ?? 0;
                     }
                     else if (ITCsTotBal == TaxSg)
                     {
@@ -1087,7 +1085,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCCsTotBal > TaxCs)
                     {
                         aRevLiability.CessUtilizeCashCess = Math.Round(TaxCs, MidpointRounding.AwayFromZero);
-                        ITCCsTotBal -= TaxCs;
+                        ITCCsTotBal -= aRevLiability.CessUtilizeCashCess ?? 0;
                     }
                     else if (ITCCsTotBal == TaxCs)
                     {
@@ -1195,7 +1193,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCiInt > IntIG)
                     {
                         aRevLiability.IgstUtilizeCashInterest = Math.Round(IntIG, MidpointRounding.AwayFromZero);
-                        ITCiInt = ITCiInt - IntIG;
+                        ITCiInt = ITCiInt - (aRevLiability.IgstUtilizeCashInterest ?? 0);
                     }
                     else if (ITCiInt == IntIG)
                     {
@@ -1213,7 +1211,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCcInt > IntCG)
                     {
                         aRevLiability.CgstUtilizeCashInterest = Math.Round(IntCG, MidpointRounding.AwayFromZero);
-                        ITCcInt = ITCcInt - IntCG;
+                        ITCcInt = ITCcInt - (aRevLiability.CgstUtilizeCashInterest ?? 0);
                     }
                     else if (ITCcInt == IntCG)
                     {
@@ -1231,7 +1229,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCsInt > IntSG)
                     {
                         aRevLiability.SgstUtilizeCashInterest = Math.Round(IntSG, MidpointRounding.AwayFromZero);
-                        ITCsInt = ITCsInt - IntSG;
+                        ITCsInt = ITCsInt - (aRevLiability.SgstUtilizeCashInterest ?? 0);
                     }
                     else if (ITCsInt == IntSG)
                     {
@@ -1249,7 +1247,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCCsInt > IntCS)
                     {
                         aRevLiability.CessUtilizeCashInterest = Math.Round(IntCS, MidpointRounding.AwayFromZero);
-                        ITCCsInt = ITCCsInt - IntCS;
+                        ITCCsInt = ITCCsInt - (aRevLiability.CessUtilizeCashInterest ?? 0);
                     }
                     else if (ITCCsInt == IntCS)
                     {
@@ -1269,7 +1267,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCiFee > FeeIG)
                     {
                         aRevLiability.IgstUtilizeCashFee = Math.Round(FeeIG, MidpointRounding.AwayFromZero);
-                        ITCiFee -= FeeIG;
+                        ITCiFee -= aRevLiability.IgstUtilizeCashFee ?? 0;
                     }
                     else if (ITCiInt == FeeIG)
                     {
@@ -1287,7 +1285,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCcFee > FeeCG)
                     {
                         aRevLiability.CgstUtilizeCashFee = Math.Round(FeeCG, MidpointRounding.AwayFromZero);
-                        ITCcFee -= FeeCG;
+                        ITCcFee -= aRevLiability.CgstUtilizeCashFee ?? 0;
                     }
                     else if (ITCcFee == FeeCG)
                     {
@@ -1305,7 +1303,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCsFee > FeeSG)
                     {
                         aRevLiability.SgstUtilizeCashFee = Math.Round(FeeSG, MidpointRounding.AwayFromZero);
-                        ITCsFee -= FeeSG;
+                        ITCsFee -= aRevLiability.SgstUtilizeCashFee ?? 0;
                     }
                     else if (ITCsFee == FeeSG)
                     {
@@ -1323,7 +1321,7 @@ namespace EvviTo.Controls.GSTR
                     if (ITCCsFee > FeeCS)
                     {
                         aRevLiability.CessUtilizeCashFee = Math.Round(FeeCS, MidpointRounding.AwayFromZero);
-                        ITCCsFee -= FeeCS;
+                        ITCCsFee -= aRevLiability.CessUtilizeCashFee ?? 0;
                     }
                     else if (ITCCsFee == FeeCS)
                     {
