@@ -30,9 +30,9 @@ namespace EvviTo.Controls.GSTR
         /// Auto-fills the offset panel for the two liability rows: reverse-charge tax paid in cash
         /// first, then credit on the other-than-reverse-charge tax, then cash for any remaining
         /// tax, interest and late fee. When ApplyNewITCRule86B is set, total credit used is capped
-        /// at 99% of the combined tax payable. Every utilisation field on both rows is overwritten,
-        /// so earlier manual entries are lost. GetBalancePayable runs only after every field has
-        /// been written.
+        /// at 99% of the other-than-reverse-charge tax payable. Every utilisation field on both
+        /// rows is overwritten, so earlier manual entries are lost. GetBalancePayable runs only
+        /// after every field has been written.
         /// </summary>
         private void AutoSetOffWithNewITCRuleOptimize()
         {
@@ -40,8 +40,8 @@ namespace EvviTo.Controls.GSTR
             // failure keep those values, and GetBalancePayable is not called for that run.
             try
             {
-                // Despite its name, this is the sum of tax payable on both rows, not a credit
-                // balance. Only the 99% cap is derived from it.
+                // Despite its name, this is the other-than-reverse-charge tax payable, not a
+                // credit balance. Only the 99% cap is derived from it.
                 double _totalITC = 0.0;
                 double _maxITCLimit = 0.0;
                 // Running total of credit assigned on the other-than-reverse-charge row. Each
@@ -123,21 +123,22 @@ namespace EvviTo.Controls.GSTR
                     // and other are removed. Example: total 10,000, interest 500, fee 200, penalty
                     // 0, other 300 leaves 9,000 for tax. The result can be negative when the parts
                     // exceed the total; every later cash step then skips the head because it
-                    // requires a positive pool.
-                    _remIPnlty = (cashbalancedetails?.Cash_IgstTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_IgstInterest ?? 0.0) - (cashbalancedetails?.Cash_IgstFee ?? 0.0) - (cashbalancedetails?.Cash_IgstPenality ?? 0.0) - (cashbalancedetails?.Cash_IgstOther ?? 0.0);
-                    _remCPnlty = (cashbalancedetails?.Cash_CgstTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_CgstInterest ?? 0.0) - (cashbalancedetails?.Cash_CgstFee ?? 0.0) - (cashbalancedetails?.Cash_CgstPenality ?? 0.0) - (cashbalancedetails?.Cash_CgstOther ?? 0.0);
-                    _remSPnlty = (cashbalancedetails?.Cash_SgstTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_SgstInterest ?? 0.0) - (cashbalancedetails?.Cash_SgstFee ?? 0.0) - (cashbalancedetails?.Cash_SgstPenality ?? 0.0) - (cashbalancedetails?.Cash_SgstOther ?? 0.0);
-                    _remCsPnlty = (cashbalancedetails?.Cash_CessTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_CessInterest ?? 0.0) - (cashbalancedetails?.Cash_CessFee ?? 0.0) - (cashbalancedetails?.Cash_CessPenality ?? 0.0) - (cashbalancedetails?.Cash_CessOther ?? 0.0);
+                    // requires a positive pool. Every pool is taken in whole units, rounded down,
+                    // so no cash utilisation can exceed the cash held.
+                    _remIPnlty = Math.Floor((cashbalancedetails?.Cash_IgstTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_IgstInterest ?? 0.0) - (cashbalancedetails?.Cash_IgstFee ?? 0.0) - (cashbalancedetails?.Cash_IgstPenality ?? 0.0) - (cashbalancedetails?.Cash_IgstOther ?? 0.0));
+                    _remCPnlty = Math.Floor((cashbalancedetails?.Cash_CgstTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_CgstInterest ?? 0.0) - (cashbalancedetails?.Cash_CgstFee ?? 0.0) - (cashbalancedetails?.Cash_CgstPenality ?? 0.0) - (cashbalancedetails?.Cash_CgstOther ?? 0.0));
+                    _remSPnlty = Math.Floor((cashbalancedetails?.Cash_SgstTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_SgstInterest ?? 0.0) - (cashbalancedetails?.Cash_SgstFee ?? 0.0) - (cashbalancedetails?.Cash_SgstPenality ?? 0.0) - (cashbalancedetails?.Cash_SgstOther ?? 0.0));
+                    _remCsPnlty = Math.Floor((cashbalancedetails?.Cash_CessTotalBalance ?? 0.0) - (cashbalancedetails?.Cash_CessInterest ?? 0.0) - (cashbalancedetails?.Cash_CessFee ?? 0.0) - (cashbalancedetails?.Cash_CessPenality ?? 0.0) - (cashbalancedetails?.Cash_CessOther ?? 0.0));
 
                     // Interest and fee cash are taken as recorded, without subtracting anything.
-                    _remIIntPltd = cashbalancedetails?.Cash_IgstInterest ?? 0.0;
-                    _remCIntPltd = cashbalancedetails?.Cash_CgstInterest ?? 0.0;
-                    _remSIntPltd = cashbalancedetails?.Cash_SgstInterest ?? 0.0;
-                    _remCsIntPltd = cashbalancedetails?.Cash_CessInterest ?? 0.0;
-                    _remIFee = cashbalancedetails?.Cash_IgstFee ?? 0.0;
-                    _remCFee = cashbalancedetails?.Cash_CgstFee ?? 0.0;
-                    _remSFee = cashbalancedetails?.Cash_SgstFee ?? 0.0;
-                    _remCsFee = cashbalancedetails?.Cash_CessFee ?? 0.0;
+                    _remIIntPltd = Math.Floor(cashbalancedetails?.Cash_IgstInterest ?? 0.0);
+                    _remCIntPltd = Math.Floor(cashbalancedetails?.Cash_CgstInterest ?? 0.0);
+                    _remSIntPltd = Math.Floor(cashbalancedetails?.Cash_SgstInterest ?? 0.0);
+                    _remCsIntPltd = Math.Floor(cashbalancedetails?.Cash_CessInterest ?? 0.0);
+                    _remIFee = Math.Floor(cashbalancedetails?.Cash_IgstFee ?? 0.0);
+                    _remCFee = Math.Floor(cashbalancedetails?.Cash_CgstFee ?? 0.0);
+                    _remSFee = Math.Floor(cashbalancedetails?.Cash_SgstFee ?? 0.0);
+                    _remCsFee = Math.Floor(cashbalancedetails?.Cash_CessFee ?? 0.0);
                 }
 
                 // The row is matched by a case-insensitive prefix of its description. Only the
@@ -169,9 +170,8 @@ namespace EvviTo.Controls.GSTR
                         _cessPayableOtherThanRevCharge1 = (form3BOffsetLiabilityPanelModel?.CessPayable ?? 0.0);
                     }
 
-                    // This first adds the other-than-reverse-charge tax to the cap base.
-                    // Reverse-charge tax is added at 188, so the 99% cap is taken on both rows
-                    // together.
+                    // Only the other-than-reverse-charge tax makes the cap base. Reverse-charge
+                    // tax is paid only from cash, so it is not added.
                     _totalITC = _igstPayableOtherThanRevCharge1 + _cgstPayableOtherThanRevCharge1 + _sgstPayableOtherThanRevCharge1 + _cessPayableOtherThanRevCharge1;
 
                     // Interest and late fee are read from the payable columns whatever the filing
@@ -233,11 +233,6 @@ namespace EvviTo.Controls.GSTR
                         _cessPayableOtherThanRevCharge = (form3BOffsetLiabilityPanelModel2?.CessPayable ?? 0.0);
                     }
 
-                    // Adds reverse-charge tax to the cap base, so the 99% figure covers both rows.
-                    // Example: 80,000 other than reverse charge plus 20,000 reverse charge gives
-                    // 100,000, and the cap at 444 becomes 99,000.
-                    _totalITC = _totalITC + _igstPayableOtherThanRevCharge + _cgstPayableOtherThanRevCharge + _sgstPayableOtherThanRevCharge + _cessPayableOtherThanRevCharge;
-
                     _remIIntPltd1 = (form3BOffsetLiabilityPanelModel2?.IgstPayableInterest ?? 0.0);
                     _remCIntPltd1 = (form3BOffsetLiabilityPanelModel2?.CgstPayableInterest ?? 0.0);
                     _remSIntPltd1 = (form3BOffsetLiabilityPanelModel2?.SgstPayableInterest ?? 0.0);
@@ -284,10 +279,9 @@ namespace EvviTo.Controls.GSTR
                     if (_remIPnlty > _igstPayableOtherThanRevCharge)
                     {
                         // Amounts are rounded to whole units with halves away from zero, so
-                        // 1,234.5 becomes 1,235. The pool, though, is reduced by the unrounded
-                        // figure.
+                        // 1,234.5 becomes 1,235. The pool is reduced by the rounded figure.
                         form3BOffsetLiabilityPanelModel2.IgstUtilizeCashIgst = Math.Round(_igstPayableOtherThanRevCharge, MidpointRounding.AwayFromZero);
-                        _remIPnlty -= _igstPayableOtherThanRevCharge;
+                        _remIPnlty -= form3BOffsetLiabilityPanelModel2.IgstUtilizeCashIgst ?? 0.0;
                     }
                     else if (_remIPnlty == _igstPayableOtherThanRevCharge)
                     {
@@ -306,7 +300,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remCPnlty > _cgstPayableOtherThanRevCharge)
                     {
                         form3BOffsetLiabilityPanelModel2.CgstUtilizeCashCgst = Math.Round(_cgstPayableOtherThanRevCharge, MidpointRounding.AwayFromZero);
-                        _remCPnlty -= _cgstPayableOtherThanRevCharge;
+                        _remCPnlty -= form3BOffsetLiabilityPanelModel2.CgstUtilizeCashCgst ?? 0.0;
                     }
                     else if (_remCPnlty == _cgstPayableOtherThanRevCharge)
                     {
@@ -325,7 +319,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remSPnlty > _sgstPayableOtherThanRevCharge)
                     {
                         form3BOffsetLiabilityPanelModel2.SgstUtilizeCashSgst = Math.Round(_sgstPayableOtherThanRevCharge, MidpointRounding.AwayFromZero);
-                        _remSPnlty -= _sgstPayableOtherThanRevCharge;
+                        _remSPnlty -= form3BOffsetLiabilityPanelModel2.SgstUtilizeCashSgst ?? 0.0;
                     }
                     else if (_remSPnlty == _sgstPayableOtherThanRevCharge)
                     {
@@ -344,7 +338,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remCsPnlty > _cessPayableOtherThanRevCharge)
                     {
                         form3BOffsetLiabilityPanelModel2.CessUtilizeCashCess = Math.Round(_cessPayableOtherThanRevCharge, MidpointRounding.AwayFromZero);
-                        _remCsPnlty -= _cessPayableOtherThanRevCharge;
+                        _remCsPnlty -= form3BOffsetLiabilityPanelModel2.CessUtilizeCashCess ?? 0.0;
                     }
                     else if (_remCsPnlty == _cessPayableOtherThanRevCharge)
                     {
@@ -366,7 +360,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remIIntPltd > _remIIntPltd1)
                     {
                         form3BOffsetLiabilityPanelModel2.IgstUtilizeCashInterest = Math.Round(_remIIntPltd1, MidpointRounding.AwayFromZero);
-                        _remIIntPltd -= _remIIntPltd1;
+                        _remIIntPltd -= form3BOffsetLiabilityPanelModel2.IgstUtilizeCashInterest ?? 0.0;
                     }
                     else if (_remIIntPltd == _remIIntPltd1)
                     {
@@ -386,7 +380,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remCIntPltd > _remCIntPltd1)
                     {
                         form3BOffsetLiabilityPanelModel2.CgstUtilizeCashInterest = Math.Round(_remCIntPltd1, MidpointRounding.AwayFromZero);
-                        _remCIntPltd -= _remCIntPltd1;
+                        _remCIntPltd -= form3BOffsetLiabilityPanelModel2.CgstUtilizeCashInterest ?? 0.0;
                     }
                     else if (_remCIntPltd == _remCIntPltd1)
                     {
@@ -406,7 +400,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remSIntPltd > _remSIntPltd1)
                     {
                         form3BOffsetLiabilityPanelModel2.SgstUtilizeCashInterest = Math.Round(_remSIntPltd1, MidpointRounding.AwayFromZero);
-                        _remSIntPltd -= _remSIntPltd1;
+                        _remSIntPltd -= form3BOffsetLiabilityPanelModel2.SgstUtilizeCashInterest ?? 0.0;
                     }
                     else if (_remSIntPltd == _remSIntPltd1)
                     {
@@ -426,7 +420,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remCsIntPltd > _remCsIntPltd1)
                     {
                         form3BOffsetLiabilityPanelModel2.CessUtilizeCashInterest = Math.Round(_remCsIntPltd1, MidpointRounding.AwayFromZero);
-                        _remCsIntPltd -= _remCsIntPltd1;
+                        _remCsIntPltd -= form3BOffsetLiabilityPanelModel2.CessUtilizeCashInterest ?? 0.0;
                     }
                     else if (_remCsIntPltd == _remCsIntPltd1)
                     {
@@ -447,7 +441,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remIFee > _remIFee1)
                     {
                         form3BOffsetLiabilityPanelModel2.IgstUtilizeCashFee = Math.Round(_remIFee1, MidpointRounding.AwayFromZero);
-                        _remIFee -= _remIFee1;
+                        _remIFee -= form3BOffsetLiabilityPanelModel2.IgstUtilizeCashFee ?? 0.0;
                     }
                     else if (_remIFee == _remIFee1)
                     {
@@ -467,7 +461,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remCFee > _remCFee1)
                     {
                         form3BOffsetLiabilityPanelModel2.CgstUtilizeCashFee = Math.Round(_remCFee1, MidpointRounding.AwayFromZero);
-                        _remCFee -= _remCFee1;
+                        _remCFee -= form3BOffsetLiabilityPanelModel2.CgstUtilizeCashFee ?? 0.0;
                     }
                     else if (_remCFee == _remCFee1)
                     {
@@ -487,7 +481,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remSFee > _remSFee1)
                     {
                         form3BOffsetLiabilityPanelModel2.SgstUtilizeCashFee = Math.Round(_remSFee1, MidpointRounding.AwayFromZero);
-                        _remSFee -= _remSFee1;
+                        _remSFee -= form3BOffsetLiabilityPanelModel2.SgstUtilizeCashFee ?? 0.0;
                     }
                     else if (_remSFee == _remSFee1)
                     {
@@ -507,7 +501,7 @@ namespace EvviTo.Controls.GSTR
                     if (_remCsFee > _remCsFee1)
                     {
                         form3BOffsetLiabilityPanelModel2.CessUtilizeCashFee = Math.Round(_remCsFee1, MidpointRounding.AwayFromZero);
-                        _remCsFee -= _remCsFee1;
+                        _remCsFee -= form3BOffsetLiabilityPanelModel2.CessUtilizeCashFee ?? 0.0;
                     }
                     else if (_remCsFee == _remCsFee1)
                     {
