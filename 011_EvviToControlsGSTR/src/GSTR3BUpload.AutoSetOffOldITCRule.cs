@@ -56,25 +56,26 @@ namespace EvviTo.Controls.GSTR
                     // penalty and other portions, so those portions are never spent on tax. For
                     // example, a total of 1000 with interest 100, fee 50, penalty 0 and other 0
                     // leaves 850 for IGST tax. The result can be negative, in which case the "> 0"
-                    // guards below skip cash use for that head.
-                    cashIgst = Convert.ToDouble(itcDetails?.Cash_IgstTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_IgstInterest ?? 0) -
-                        Convert.ToDouble(itcDetails?.Cash_IgstFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_IgstPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_IgstOther ?? 0);
-                    cashCgst = Convert.ToDouble(itcDetails?.Cash_CgstTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_CgstInterest ?? 0) -
-                        Convert.ToDouble(itcDetails?.Cash_CgstFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_CgstPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_CgstOther ?? 0);
-                    cashSgst = Convert.ToDouble(itcDetails?.Cash_SgstTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_SgstInterest ?? 0) -
-                        Convert.ToDouble(itcDetails?.Cash_SgstFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_SgstPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_SgstOther ?? 0);
-                    cashCess = Convert.ToDouble(itcDetails?.Cash_CessTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_CessInterest ?? 0) -
-                        Convert.ToDouble(itcDetails?.Cash_CessFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_CessPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_CessOther ?? 0);
+                    // guards below skip cash use for that head. Each cash amount is taken in whole
+                    // rupees, rounded down, so no cash use below can exceed the cash held.
+                    cashIgst = Math.Floor(Convert.ToDouble(itcDetails?.Cash_IgstTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_IgstInterest ?? 0) -
+                        Convert.ToDouble(itcDetails?.Cash_IgstFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_IgstPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_IgstOther ?? 0));
+                    cashCgst = Math.Floor(Convert.ToDouble(itcDetails?.Cash_CgstTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_CgstInterest ?? 0) -
+                        Convert.ToDouble(itcDetails?.Cash_CgstFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_CgstPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_CgstOther ?? 0));
+                    cashSgst = Math.Floor(Convert.ToDouble(itcDetails?.Cash_SgstTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_SgstInterest ?? 0) -
+                        Convert.ToDouble(itcDetails?.Cash_SgstFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_SgstPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_SgstOther ?? 0));
+                    cashCess = Math.Floor(Convert.ToDouble(itcDetails?.Cash_CessTotalBalance ?? 0) - Convert.ToDouble(itcDetails?.Cash_CessInterest ?? 0) -
+                        Convert.ToDouble(itcDetails?.Cash_CessFee ?? 0) - Convert.ToDouble(itcDetails?.Cash_CessPenality ?? 0) - Convert.ToDouble(itcDetails?.Cash_CessOther ?? 0));
                     // Interest and fee cash are kept in their own pools and are only ever used
                     // against interest and fee liabilities of the same head.
-                    cashIGSTInterest = Convert.ToDouble(itcDetails?.Cash_IgstInterest ?? 0);
-                    cashCGSTInterest = Convert.ToDouble(itcDetails?.Cash_CgstInterest ?? 0);
-                    cashSGSTInterest = Convert.ToDouble(itcDetails?.Cash_SgstInterest ?? 0);
-                    cashCESSInterest = Convert.ToDouble(itcDetails?.Cash_CessInterest ?? 0);
-                    cashIGSTFee = Convert.ToDouble(itcDetails?.Cash_IgstFee ?? 0);
-                    cashCGSTFee = Convert.ToDouble(itcDetails?.Cash_CgstFee ?? 0);
-                    cashSGSTFee = Convert.ToDouble(itcDetails?.Cash_SgstFee ?? 0);
-                    cashCESSFee = Convert.ToDouble(itcDetails?.Cash_CessFee ?? 0);
+                    cashIGSTInterest = Math.Floor(Convert.ToDouble(itcDetails?.Cash_IgstInterest ?? 0));
+                    cashCGSTInterest = Math.Floor(Convert.ToDouble(itcDetails?.Cash_CgstInterest ?? 0));
+                    cashSGSTInterest = Math.Floor(Convert.ToDouble(itcDetails?.Cash_SgstInterest ?? 0));
+                    cashCESSInterest = Math.Floor(Convert.ToDouble(itcDetails?.Cash_CessInterest ?? 0));
+                    cashIGSTFee = Math.Floor(Convert.ToDouble(itcDetails?.Cash_IgstFee ?? 0));
+                    cashCGSTFee = Math.Floor(Convert.ToDouble(itcDetails?.Cash_CgstFee ?? 0));
+                    cashSGSTFee = Math.Floor(Convert.ToDouble(itcDetails?.Cash_SgstFee ?? 0));
+                    cashCESSFee = Math.Floor(Convert.ToDouble(itcDetails?.Cash_CessFee ?? 0));
                 }
 
 
@@ -433,7 +434,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashIgst > payableIgstRS)
                     {
                         Reverse.IgstUtilizeCashIgst = Math.Round(payableIgstRS, MidpointRounding.AwayFromZero);
-                        cashIgst -= payableIgstRS;
+                        cashIgst -= Reverse.IgstUtilizeCashIgst ?? 0;
                     }
                     else if (cashIgst == payableIgstRS)
                     {
@@ -456,7 +457,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCgst > payableCgstRS)
                     {
                         Reverse.CgstUtilizeCashCgst = Math.Round(payableCgstRS, MidpointRounding.AwayFromZero);
-                        cashCgst -= payableCgstRS;
+                        cashCgst -= Reverse.CgstUtilizeCashCgst ?? 0;
                     }
                     else if (cashCgst == payableCgstRS)
                     {
@@ -476,7 +477,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashSgst > payableSgstRS)
                     {
                         Reverse.SgstUtilizeCashSgst = Math.Round(payableSgstRS, MidpointRounding.AwayFromZero);
-                        cashSgst -= payableSgstRS;
+                        cashSgst -= Reverse.SgstUtilizeCashSgst ?? 0;
                     }
                     else if (cashSgst == payableSgstRS)
                     {
@@ -496,7 +497,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCess > payableCessRS)
                     {
                         Reverse.CessUtilizeCashCess = Math.Round(payableCessRS, MidpointRounding.AwayFromZero);
-                        cashCess -= payableCessRS;
+                        cashCess -= Reverse.CessUtilizeCashCess ?? 0;
                     }
                     else if (cashCess == payableCessRS)
                     {
@@ -613,7 +614,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashIGSTInterest > payableIGSTInterestRS)
                     {
                         Reverse.IgstUtilizeCashInterest = Math.Round(payableIGSTInterestRS, MidpointRounding.AwayFromZero);
-                        cashIGSTInterest -= payableIGSTInterestRS;
+                        cashIGSTInterest -= Reverse.IgstUtilizeCashInterest ?? 0;
                     }
                     else if (cashIGSTInterest == payableIGSTInterestRS)
                     {
@@ -632,7 +633,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCGSTInterest > payableCGSTInterestRS)
                     {
                         Reverse.CgstUtilizeCashInterest = Math.Round(payableCGSTInterestRS, MidpointRounding.AwayFromZero);
-                        cashCGSTInterest -= payableCGSTInterestRS;
+                        cashCGSTInterest -= Reverse.CgstUtilizeCashInterest ?? 0;
                     }
                     else if (cashCGSTInterest == payableCGSTInterestRS)
                     {
@@ -651,7 +652,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashSGSTInterest > payableSGSTInterestRS)
                     {
                         Reverse.SgstUtilizeCashInterest = Math.Round(payableSGSTInterestRS, MidpointRounding.AwayFromZero);
-                        cashSGSTInterest -= payableSGSTInterestRS;
+                        cashSGSTInterest -= Reverse.SgstUtilizeCashInterest ?? 0;
                     }
                     else if (cashSGSTInterest == payableSGSTInterestRS)
                     {
@@ -670,7 +671,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCESSInterest > payableCESSInterestRS)
                     {
                         Reverse.CessUtilizeCashInterest = Math.Round(payableCESSInterestRS, MidpointRounding.AwayFromZero);
-                        cashCESSInterest -= payableCESSInterestRS;
+                        cashCESSInterest -= Reverse.CessUtilizeCashInterest ?? 0;
                     }
                     else if (cashCESSInterest == payableCESSInterestRS)
                     {
@@ -771,7 +772,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashIGSTFee > payableIGSTFeeRS)
                     {
                         Reverse.IgstUtilizeCashFee = Math.Round(payableIGSTFeeRS, MidpointRounding.AwayFromZero);
-                        cashIGSTFee -= payableIGSTFeeRS;
+                        cashIGSTFee -= Reverse.IgstUtilizeCashFee ?? 0;
                     }
                     else if (cashIGSTInterest == payableIGSTFeeRS)
                     {
@@ -791,7 +792,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCGSTFee > payableCGSTFeeRS)
                     {
                         Reverse.CgstUtilizeCashFee = Math.Round(payableCGSTFeeRS, MidpointRounding.AwayFromZero);
-                        cashCGSTFee -= payableCGSTFeeRS;
+                        cashCGSTFee -= Reverse.CgstUtilizeCashFee ?? 0;
                     }
                     else if (cashCGSTFee == payableCGSTFeeRS)
                     {
@@ -811,7 +812,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashSGSTFee > payableSGSTFeeRS)
                     {
                         Reverse.SgstUtilizeCashFee = Math.Round(payableSGSTFeeRS, MidpointRounding.AwayFromZero);
-                        cashSGSTFee -= payableSGSTFeeRS;
+                        cashSGSTFee -= Reverse.SgstUtilizeCashFee ?? 0;
                     }
                     else if (cashSGSTFee == payableSGSTFeeRS)
                     {
@@ -831,7 +832,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCESSFee > payableCESSFeeRS)
                     {
                         Reverse.CessUtilizeCashFee = Math.Round(payableCESSFeeRS, MidpointRounding.AwayFromZero);
-                        cashCESSFee -= payableCESSFeeRS;
+                        cashCESSFee -= Reverse.CessUtilizeCashFee ?? 0;
                     }
                     else if (cashCESSFee == payableCESSFeeRS)
                     {
