@@ -41,9 +41,7 @@ namespace EvviTo.Controls.GSTR
             dataItem.ViewMode = "Download Data";
 
             this.ProgressPanel.progressText = $"Requesting Cash  Balance Details Data...";
-            // The request uses this.FilingPeriod, not the ReturnPeriod argument, which only feeds
-            // dataItem.
-            var apiRespObj = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, this.FilingPeriod);
+            var apiRespObj = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
 
             if (apiRespObj.IsSuccess)
             {
