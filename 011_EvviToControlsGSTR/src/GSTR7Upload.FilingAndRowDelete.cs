@@ -78,7 +78,7 @@ namespace EvviTo.Controls.GSTR
 		public async Task<TxnRespWithObj<ITCCashBalanceDetails>> GetItcCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
 		{
 			ProgressPanel.progressText = "Communicating with server...";
-			var txnResp = await GetCashItcBalanceDetailsDataAsync(ApiSession, FilingPeriod);
+			var txnResp = await GetCashItcBalanceDetailsDataAsync(ApiSession, ReturnPeriod);
 
 			return txnResp;
 		}
