@@ -40,8 +40,7 @@ namespace EvviTo.Controls.GSTR
 
 
         /// <summary>
-        /// Wraps the ledger call with the current record's Gstr9Id and GSTIN. The ReturnPeriod
-        /// parameter is not used. The request sends FilingPeriod instead.
+        /// Wraps the ledger call for ReturnPeriod with the current record's Gstr9Id and GSTIN.
         /// </summary>
         public async Task<TxnRespWithObj<ItcCashBalanceDetails>> GetItcCashBalanceDataAsync(APISession ApiSession, string ReturnPeriod)
         {
@@ -53,7 +52,7 @@ namespace EvviTo.Controls.GSTR
             dataITCCashBalance.GSTIN = DataSource.GSTIN;
 
             ProgressPanel.progressText = "Requesting Cash  Balance Details Data...";
-            var txnResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, FilingPeriod);
+            var txnResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
             if (txnResp.IsSuccess)
             {
                 // On success the detail is mapped into a new object that is tagged with this
