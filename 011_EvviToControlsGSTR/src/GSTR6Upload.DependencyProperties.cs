@@ -177,7 +177,7 @@ public partial class GSTR6Upload : ApiUCBase
             // This text stays in the progress panel while the await below is pending. This method
             // never clears or changes it afterwards.
             ProgressPanel.progressText = "Requesting Cash  Balance Details Data...";
-            var apiResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, FilingPeriod);
+            var apiResp = await LedgerAPI.GetCashITCBalanceAsync(ApiSession, ReturnPeriod);
             if (apiResp.IsSuccess)
             {
                 // The portal response is copied into respTxp in place. This keeps the Gstr6Id and
