@@ -33,29 +33,30 @@ namespace EvviTo.Controls.GSTR
 
                 double tmpCGT1 = 0, tmpSGT1 = 0, tmpIGT1 = 0, tmpCesT1 = 0, tmpCGI1 = 0, tmpSGI1 = 0, tmpIGI1 = 0, tmpCessI1 = 0, tmpCGF1 = 0, tmpSGF1 = 0, tmpIGF1 = 0, tmpCessF1 = 0, tmpCGP1 = 0, tmpSGP1 = 0, tmpIGP1 = 0, tmpCessP1 = 0, tmpCGO1 = 0, tmpSGO1 = 0, tmpIGO1 = 0, tmpCessO1 = 0;
                 // The ?? 0 turns a missing balance field into zero cash, which then fails the > 0
-                // test of every block below.
+                // test of every block below. Each balance is taken in whole units, rounded down,
+                // so no PaidByCash figure can exceed the cash held.
                 if(this.ItcCashBalDetails != null)
                 {
-                    tmpCGT1 = this.ItcCashBalDetails?.Cash_CgstTax ?? 0;
-                    tmpSGT1 = this.ItcCashBalDetails?.Cash_SgstTax ?? 0;
-                    tmpIGT1 = this.ItcCashBalDetails?.Cash_IgstTax ?? 0;
-                    tmpCesT1 = this.ItcCashBalDetails?.Cash_CessTax ?? 0;
-                    tmpCGI1 = this.ItcCashBalDetails?.Cash_CgstInterest ?? 0;
-                    tmpSGI1 = this.ItcCashBalDetails?.Cash_SgstInterest ?? 0;
-                    tmpIGI1 = this.ItcCashBalDetails?.Cash_IgstInterest ?? 0;
-                    tmpCessI1 = this.ItcCashBalDetails?.Cash_CessInterest ?? 0;
-                    tmpCGF1 = this.ItcCashBalDetails?.Cash_CgstFee ?? 0;
-                    tmpSGF1 = this.ItcCashBalDetails?.Cash_SgstFee ?? 0;
-                    tmpIGF1 = this.ItcCashBalDetails?.Cash_IgstFee ?? 0;
-                    tmpCessF1 = this.ItcCashBalDetails?.Cash_CessFee ?? 0;
-                    tmpCGP1 = this.ItcCashBalDetails?.Cash_CgstPenality ?? 0;
-                    tmpSGP1 = this.ItcCashBalDetails?.Cash_SgstPenality ?? 0;
-                    tmpIGP1 = this.ItcCashBalDetails?.Cash_IgstPenality ?? 0;
-                    tmpCessP1 = this.ItcCashBalDetails?.Cash_CessPenality ?? 0;
-                    tmpCGO1 = this.ItcCashBalDetails?.Cash_CgstOther ?? 0;
-                    tmpSGO1 = this.ItcCashBalDetails?.Cash_SgstOther ?? 0;
-                    tmpIGO1 = this.ItcCashBalDetails?.Cash_IgstOther ?? 0;
-                    tmpCessO1 = this.ItcCashBalDetails?.Cash_CessOther ?? 0;
+                    tmpCGT1 = Math.Floor(this.ItcCashBalDetails?.Cash_CgstTax ?? 0);
+                    tmpSGT1 = Math.Floor(this.ItcCashBalDetails?.Cash_SgstTax ?? 0);
+                    tmpIGT1 = Math.Floor(this.ItcCashBalDetails?.Cash_IgstTax ?? 0);
+                    tmpCesT1 = Math.Floor(this.ItcCashBalDetails?.Cash_CessTax ?? 0);
+                    tmpCGI1 = Math.Floor(this.ItcCashBalDetails?.Cash_CgstInterest ?? 0);
+                    tmpSGI1 = Math.Floor(this.ItcCashBalDetails?.Cash_SgstInterest ?? 0);
+                    tmpIGI1 = Math.Floor(this.ItcCashBalDetails?.Cash_IgstInterest ?? 0);
+                    tmpCessI1 = Math.Floor(this.ItcCashBalDetails?.Cash_CessInterest ?? 0);
+                    tmpCGF1 = Math.Floor(this.ItcCashBalDetails?.Cash_CgstFee ?? 0);
+                    tmpSGF1 = Math.Floor(this.ItcCashBalDetails?.Cash_SgstFee ?? 0);
+                    tmpIGF1 = Math.Floor(this.ItcCashBalDetails?.Cash_IgstFee ?? 0);
+                    tmpCessF1 = Math.Floor(this.ItcCashBalDetails?.Cash_CessFee ?? 0);
+                    tmpCGP1 = Math.Floor(this.ItcCashBalDetails?.Cash_CgstPenality ?? 0);
+                    tmpSGP1 = Math.Floor(this.ItcCashBalDetails?.Cash_SgstPenality ?? 0);
+                    tmpIGP1 = Math.Floor(this.ItcCashBalDetails?.Cash_IgstPenality ?? 0);
+                    tmpCessP1 = Math.Floor(this.ItcCashBalDetails?.Cash_CessPenality ?? 0);
+                    tmpCGO1 = Math.Floor(this.ItcCashBalDetails?.Cash_CgstOther ?? 0);
+                    tmpSGO1 = Math.Floor(this.ItcCashBalDetails?.Cash_SgstOther ?? 0);
+                    tmpIGO1 = Math.Floor(this.ItcCashBalDetails?.Cash_IgstOther ?? 0);
+                    tmpCessO1 = Math.Floor(this.ItcCashBalDetails?.Cash_CessOther ?? 0);
                 }
                 #endregion
 
@@ -133,10 +134,9 @@ namespace EvviTo.Controls.GSTR
                         // from zero, so 2.5 becomes 3 and not 2. For example, a due of 600.4
                         // records 600 as paid.
                         TaxPayableAndOffsetDetailsRevCharge.CgstTaxPaidByCash = Math.Round(CgstTaxPayable1, MidpointRounding.AwayFromZero);
-                        // The pot is reduced by the unrounded due, not by the rounded amount paid.
-                        // With cash 1000 and a due of 600.4, the pot keeps 399.6 for the second
-                        // pass, not 400.
-                        tmpCGT1 -= CgstTaxPayable1;
+                        // The pot is reduced by the rounded amount paid. With cash 1000 and a due
+                        // of 600.4, the pot keeps 400 for the second pass.
+                        tmpCGT1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstTaxPaidByCash;
                         // The local due keeps only the rounding difference: 600.4 - 600 leaves
                         // 0.4. This local value is not read again in this handler, because the
                         // totals below sum the model's fields.
@@ -144,11 +144,10 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        // When cash falls short, all of the remaining cash is recorded, rounded. A
-                        // balance of 250.5 records 251, which is more than the cash held. A
-                        // balance of 250.4 records 250.
+                        // When cash falls short, all of the remaining cash is recorded. A balance
+                        // of 250.5 is taken as 250 and records 250.
                         TaxPayableAndOffsetDetailsRevCharge.CgstTaxPaidByCash = Math.Round(tmpCGT1, MidpointRounding.AwayFromZero);
-                        // The due now holds the part left unpaid, for example 600.4 - 251 = 349.4.
+                        // The due now holds the part left unpaid, for example 600.4 - 250 = 350.4.
                         // The pot is emptied on the next line, so nothing further is paid from
                         // this pot in either pass.
                         CgstTaxPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstTaxPaidByCash;
@@ -162,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpSGT1 >= SgstTaxPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.SgstTaxPaidByCash = Math.Round(SgstTaxPayable1, MidpointRounding.AwayFromZero);
-                        tmpSGT1 -= SgstTaxPayable1;
+                        tmpSGT1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstTaxPaidByCash;
                         SgstTaxPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstTaxPaidByCash;
                     }
                     else
@@ -177,7 +176,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpIGT1 >= IgstTaxPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.IgstTaxPaidByCash = Math.Round(IgstTaxPayable1, MidpointRounding.AwayFromZero);
-                        tmpIGT1 -= IgstTaxPayable1;
+                        tmpIGT1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstTaxPaidByCash;
                         IgstTaxPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstTaxPaidByCash;
                     }
                     else
@@ -192,7 +191,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCesT1 >= CessTaxPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CessTaxPaidByCash = Math.Round(CessTaxPayable1, MidpointRounding.AwayFromZero);
-                        tmpCesT1 -= CessTaxPayable1;
+                        tmpCesT1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessTaxPaidByCash;
                         CessTaxPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessTaxPaidByCash;
                     }
                     else
@@ -209,7 +208,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCGI1 >= CgstInterestPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CgstInterestPaidByCash = Math.Round(CgstInterestPayable1, MidpointRounding.AwayFromZero);
-                        tmpCGI1 -= CgstInterestPayable1;
+                        tmpCGI1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstInterestPaidByCash;
                         CgstInterestPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstInterestPaidByCash;
                     }
                     else
@@ -224,7 +223,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpSGI1 >= SgstInterestPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.SgstInterestPaidByCash = Math.Round(SgstInterestPayable1, MidpointRounding.AwayFromZero);
-                        tmpSGI1 -= SgstInterestPayable1;
+                        tmpSGI1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstInterestPaidByCash;
                         SgstInterestPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstInterestPaidByCash;
                     }
                     else
@@ -239,7 +238,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpIGI1 >= IgstInterestPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.IgstInterestPaidByCash = Math.Round(IgstInterestPayable1, MidpointRounding.AwayFromZero);
-                        tmpIGI1 -= IgstInterestPayable1;
+                        tmpIGI1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstInterestPaidByCash;
                         IgstInterestPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstInterestPaidByCash;
                     }
                     else
@@ -254,7 +253,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCessI1 >= CessInterestPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CessInterestPaidByCash = Math.Round(CessInterestPayable1, MidpointRounding.AwayFromZero);
-                        tmpCessI1 -= CessInterestPayable1;
+                        tmpCessI1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessInterestPaidByCash;
                         CessInterestPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessInterestPaidByCash;
                     }
                     else
@@ -270,7 +269,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCGP1 >= CgstPenaltyPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CgstPenaltyPaidByCash = Math.Round(CgstPenaltyPayable1, MidpointRounding.AwayFromZero);
-                        tmpCGP1 -= CgstPenaltyPayable1;
+                        tmpCGP1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstPenaltyPaidByCash;
                         CgstPenaltyPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstPenaltyPaidByCash;
                     }
                     else
@@ -285,7 +284,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpSGP1 >= SgstPenaltyPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.SgstPenaltyPaidByCash = Math.Round(SgstPenaltyPayable1, MidpointRounding.AwayFromZero);
-                        tmpSGP1 -= SgstPenaltyPayable1;
+                        tmpSGP1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstPenaltyPaidByCash;
                         SgstPenaltyPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstPenaltyPaidByCash;
                     }
                     else
@@ -300,7 +299,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpIGP1 >= IgstPenaltyPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.IgstPenaltyPaidByCash = Math.Round(IgstPenaltyPayable1, MidpointRounding.AwayFromZero);
-                        tmpIGP1 -= IgstPenaltyPayable1;
+                        tmpIGP1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstPenaltyPaidByCash;
                         IgstPenaltyPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstPenaltyPaidByCash;
                     }
                     else
@@ -315,7 +314,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCessP1 >= CessPenaltyPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CessPenaltyPaidByCash = Math.Round(CessPenaltyPayable1, MidpointRounding.AwayFromZero);
-                        tmpCessP1 -= CessPenaltyPayable1;
+                        tmpCessP1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessPenaltyPaidByCash;
                         CessPenaltyPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessPenaltyPaidByCash;
                     }
                     else
@@ -332,7 +331,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCGF1 >= CgstLateFeePayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CgstLateFeePaidByCash = Math.Round(CgstLateFeePayable1, MidpointRounding.AwayFromZero);
-                        tmpCGF1 -= CgstLateFeePayable1;
+                        tmpCGF1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstLateFeePaidByCash;
                         CgstLateFeePayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstLateFeePaidByCash;
                     }
                     else
@@ -347,7 +346,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpSGF1 >= SgstLateFeePayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.SgstLateFeePaidByCash = Math.Round(SgstLateFeePayable1, MidpointRounding.AwayFromZero);
-                        tmpSGF1 -= SgstLateFeePayable1;
+                        tmpSGF1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstLateFeePaidByCash;
                         SgstLateFeePayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstLateFeePaidByCash;
                     }
                     else
@@ -362,7 +361,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpIGF1 >= IgstLateFeePayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.IgstLateFeePaidByCash = Math.Round(IgstLateFeePayable1, MidpointRounding.AwayFromZero);
-                        tmpIGF1 -= IgstLateFeePayable1;
+                        tmpIGF1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstLateFeePaidByCash;
                         IgstLateFeePayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessLateFeePaidByCash;
                     }
                     else
@@ -377,7 +376,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCessF1 >= CessLateFeePayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CessLateFeePaidByCash = Math.Round(CessLateFeePayable1, MidpointRounding.AwayFromZero);
-                        tmpCessF1 -= CessLateFeePayable1;
+                        tmpCessF1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessLateFeePaidByCash;
                         CessLateFeePayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessLateFeePaidByCash;
                     }
                     else
@@ -393,7 +392,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCGO1 >= CgstOthersPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CgstOthersPaidByCash = Math.Round(CgstOthersPayable1, MidpointRounding.AwayFromZero);
-                        tmpCGO1 -= CgstOthersPayable1;
+                        tmpCGO1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstOthersPaidByCash;
                         CgstOthersPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CgstOthersPaidByCash;
                     }
                     else
@@ -408,7 +407,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpSGO1 >= SgstOthersPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.SgstOthersPaidByCash = Math.Round(SgstOthersPayable1, MidpointRounding.AwayFromZero);
-                        tmpSGO1 -= SgstOthersPayable1;
+                        tmpSGO1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstOthersPaidByCash;
                         SgstOthersPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.SgstOthersPaidByCash;
                     }
                     else
@@ -423,7 +422,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpIGO1 >= IgstOthersPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.IgstOthersPaidByCash = Math.Round(IgstOthersPayable1, MidpointRounding.AwayFromZero);
-                        tmpIGO1 -= IgstOthersPayable1;
+                        tmpIGO1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstOthersPaidByCash;
                         IgstOthersPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.IgstOthersPaidByCash;
                     }
                     else
@@ -438,7 +437,7 @@ namespace EvviTo.Controls.GSTR
                     if (tmpCessO1 >= CessOthersPayable1)
                     {
                         TaxPayableAndOffsetDetailsRevCharge.CessOthersPaidByCash = Math.Round(CessOthersPayable1, MidpointRounding.AwayFromZero);
-                        tmpCessO1 -= CessOthersPayable1;
+                        tmpCessO1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessOthersPaidByCash;
                         CessOthersPayable1 -= (double)TaxPayableAndOffsetDetailsRevCharge.CessOthersPaidByCash;
                     }
                     else
@@ -472,16 +471,15 @@ namespace EvviTo.Controls.GSTR
 
                 // Second pass. It starts from whatever the reverse-charge pass left in each tmp
                 // pot. For example, CGST tax cash of 1000 against a reverse-charge due of 600.4
-                // leaves 399.6 here. Against an other-than-reverse-charge due of 500, the else
-                // branch then records Math.Round(399.6) = 400 paid, and the pot drops to 0. If the
-                // two passes were swapped, the reverse-charge dues would only get the leftovers.
+                // leaves 400 here. Against an other-than-reverse-charge due of 500, the else
+                // branch then records 400 paid, and the pot drops to 0. If the two passes were
+                // swapped, the reverse-charge dues would only get the leftovers.
                 if (tmpCGT1 > 0 && CgstTaxPayable > 0)
                 {
                     if (tmpCGT1 >= CgstTaxPayable)
                     {
-                        // Rounding and the pot reduction follow the same rule as in the first
-                        // pass. The pot loses the unrounded due, and the model records the due
-                        // rounded away from zero.
+                        // The model records the due rounded away from zero, as in the first pass.
+                        // The pot is not read after this pass.
                         TaxPayableAndOffsetDetailsOtherThanRevCharge.CgstTaxPaidByCash = Math.Round(CgstTaxPayable, MidpointRounding.AwayFromZero);
                         tmpCGT1 -= CgstTaxPayable;
                         CgstTaxPayable -= (double)TaxPayableAndOffsetDetailsOtherThanRevCharge.CgstTaxPaidByCash;
