@@ -26,31 +26,33 @@ namespace EvviTo.Controls.GSTR
                 // pass.
                 double itcIgst = 0, itcCgst = 0, itcSgst = 0, itcCess = 0, itcIgstInterest = 0, itcCgstInterest = 0, itcSgstInterest = 0, itcCessInterest = 0, itcIgstFee = 0, itcCgstFee = 0, itcSgstFee = 0, itcCessFees = 0, itcIgstPenalty = 0, itcCgstPenalty = 0, itcSgstPenalty = 0, itcCessPenalty = 0, itcIgstOther = 0, itcCgstOther = 0, itcSgstOther = 0, itcCessOther = 0;
                 // The ?. and ?? 0 inside this block still matter for nullable balance fields: a
-                // null balance is treated as 0, which makes that head skip allocation.
+                // null balance is treated as 0, which makes that head skip allocation. Each
+                // balance is taken in whole units, rounded down, so no paid field can exceed the
+                // balance held.
                 if (objItcCashBalDetails != null)
                 {
-                    itcIgst = objItcCashBalDetails?.Cash_IgstTax ?? 0;
-                    itcCgst = objItcCashBalDetails?.Cash_CgstTax ?? 0;
-                    itcSgst = objItcCashBalDetails?.Cash_SgstTax ?? 0;
-                    itcCess = objItcCashBalDetails?.Cash_CessTax ?? 0;
-                    itcIgstInterest = objItcCashBalDetails?.Cash_IgstInterest ?? 0;
-                    itcCgstInterest = objItcCashBalDetails?.Cash_CgstInterest ?? 0;
-                    itcSgstInterest = objItcCashBalDetails?.Cash_SgstInterest ?? 0;
-                    itcCessInterest = objItcCashBalDetails?.Cash_CessInterest ?? 0;
-                    itcIgstFee = objItcCashBalDetails?.Cash_IgstFee ?? 0;
-                    itcCgstFee = objItcCashBalDetails?.Cash_CgstFee ?? 0;
-                    itcSgstFee = objItcCashBalDetails?.Cash_SgstFee ?? 0;
+                    itcIgst = System.Math.Floor(objItcCashBalDetails?.Cash_IgstTax ?? 0);
+                    itcCgst = System.Math.Floor(objItcCashBalDetails?.Cash_CgstTax ?? 0);
+                    itcSgst = System.Math.Floor(objItcCashBalDetails?.Cash_SgstTax ?? 0);
+                    itcCess = System.Math.Floor(objItcCashBalDetails?.Cash_CessTax ?? 0);
+                    itcIgstInterest = System.Math.Floor(objItcCashBalDetails?.Cash_IgstInterest ?? 0);
+                    itcCgstInterest = System.Math.Floor(objItcCashBalDetails?.Cash_CgstInterest ?? 0);
+                    itcSgstInterest = System.Math.Floor(objItcCashBalDetails?.Cash_SgstInterest ?? 0);
+                    itcCessInterest = System.Math.Floor(objItcCashBalDetails?.Cash_CessInterest ?? 0);
+                    itcIgstFee = System.Math.Floor(objItcCashBalDetails?.Cash_IgstFee ?? 0);
+                    itcCgstFee = System.Math.Floor(objItcCashBalDetails?.Cash_CgstFee ?? 0);
+                    itcSgstFee = System.Math.Floor(objItcCashBalDetails?.Cash_SgstFee ?? 0);
                     // Note the differing spelling of the fee and penalty source fields (CessFee,
                     // ...Penality); they must match the balance type as written.
-                    itcCessFees = objItcCashBalDetails?.Cash_CessFee ?? 0;
-                    itcIgstPenalty = objItcCashBalDetails?.Cash_IgstPenality ?? 0;
-                    itcCgstPenalty = objItcCashBalDetails?.Cash_CgstPenality ?? 0;
-                    itcSgstPenalty = objItcCashBalDetails?.Cash_SgstPenality ?? 0;
-                    itcCessPenalty = objItcCashBalDetails?.Cash_CessPenality ?? 0;
-                    itcIgstOther = objItcCashBalDetails?.Cash_IgstOther ?? 0;
-                    itcCgstOther = objItcCashBalDetails?.Cash_CgstOther ?? 0;
-                    itcSgstOther = objItcCashBalDetails?.Cash_SgstOther ?? 0;
-                    itcCessOther = objItcCashBalDetails?.Cash_CessOther ?? 0;
+                    itcCessFees = System.Math.Floor(objItcCashBalDetails?.Cash_CessFee ?? 0);
+                    itcIgstPenalty = System.Math.Floor(objItcCashBalDetails?.Cash_IgstPenality ?? 0);
+                    itcCgstPenalty = System.Math.Floor(objItcCashBalDetails?.Cash_CgstPenality ?? 0);
+                    itcSgstPenalty = System.Math.Floor(objItcCashBalDetails?.Cash_SgstPenality ?? 0);
+                    itcCessPenalty = System.Math.Floor(objItcCashBalDetails?.Cash_CessPenality ?? 0);
+                    itcIgstOther = System.Math.Floor(objItcCashBalDetails?.Cash_IgstOther ?? 0);
+                    itcCgstOther = System.Math.Floor(objItcCashBalDetails?.Cash_CgstOther ?? 0);
+                    itcSgstOther = System.Math.Floor(objItcCashBalDetails?.Cash_SgstOther ?? 0);
+                    itcCessOther = System.Math.Floor(objItcCashBalDetails?.Cash_CessOther ?? 0);
                 }
                 // Row lookup is case-insensitive through ToUpper and matches on prefix, so a
                 // description with trailing text still matches. A null description becomes "" and
@@ -127,14 +129,12 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The balance covers the liability. Paid becomes the liability rounded half
                     // away from zero, for example 1234.5 becomes 1235. The balance drops by the
-                    // unrounded liability, so 2000 minus 1234.5 leaves 765.5 for the other row.
+                    // rounded paid amount, so 2000 minus 1235 leaves 765 for the other row.
                     if (itcIgst > rigst)
                     {
                         // The rounded paid amount can exceed the unrounded liability by up to 0.5.
-                        // The remainder arithmetic uses the unrounded figure, not the rounded paid
-                        // value.
                         objFold.IGSTTaxPaid = System.Math.Round(rigst, System.MidpointRounding.AwayFromZero);
-                        itcIgst -= rigst;
+                        itcIgst -= objFold.IGSTTaxPaid ?? 0;
                         rigst -= rigst;
                     }
                     else if (itcIgst == rigst)
@@ -146,8 +146,8 @@ namespace EvviTo.Controls.GSTR
                     else
                     {
                         objFold.IGSTTaxPaid = System.Math.Round(itcIgst, System.MidpointRounding.AwayFromZero);
-                        // Here the rounded paid value is subtracted, unlike the first branch. The
-                        // ?? 0 only satisfies the nullable paid field, since it was just assigned.
+                        // Here the paid value is subtracted from the liability. The ?? 0 only
+                        // satisfies the nullable paid field, since it was just assigned.
                         rigst -= objFold.IGSTTaxPaid ?? 0;
                         itcIgst = 0;
                     }
@@ -158,7 +158,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCgst > rcgst)
                     {
                         objFold.CGSTTaxPaid = System.Math.Round(rcgst, System.MidpointRounding.AwayFromZero);
-                        itcCgst -= rcgst;
+                        itcCgst -= objFold.CGSTTaxPaid ?? 0;
                         rcgst -= rcgst;
                     }
                     else if (itcCgst == rcgst)
@@ -180,7 +180,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcSgst > rsgst)
                     {
                         objFold.SGSTTaxPaid = System.Math.Round(rsgst, System.MidpointRounding.AwayFromZero);
-                        itcSgst -= rsgst;
+                        itcSgst -= objFold.SGSTTaxPaid ?? 0;
                         rsgst -= rsgst;
                     }
                     else if (itcSgst == rsgst)
@@ -202,7 +202,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCess > rcess)
                     {
                         objFold.CessTaxPaid = System.Math.Round(rcess, System.MidpointRounding.AwayFromZero);
-                        itcCess -= rcess;
+                        itcCess -= objFold.CessTaxPaid ?? 0;
                         rcess -= rcess;
                     }
                     else if (itcCess == rcess)
@@ -225,7 +225,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcIgstInterest > rIgstInterest)
                     {
                         objFold.IGSTIntrestPaid = System.Math.Round(rIgstInterest, System.MidpointRounding.AwayFromZero);
-                        itcIgstInterest -= rIgstInterest;
+                        itcIgstInterest -= objFold.IGSTIntrestPaid ?? 0;
                         rIgstInterest -= rIgstInterest;
                     }
                     else if (itcIgstInterest == rIgstInterest)
@@ -246,7 +246,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCgstInterest > rCgstInterest)
                     {
                         objFold.CGSTIntrestPaid = System.Math.Round(rCgstInterest, System.MidpointRounding.AwayFromZero);
-                        itcCgstInterest -= rCgstInterest;
+                        itcCgstInterest -= objFold.CGSTIntrestPaid ?? 0;
                         rCgstInterest -= rCgstInterest;
                     }
                     else if (itcCgstInterest == rCgstInterest)
@@ -267,7 +267,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcSgstInterest > rSgstInterest)
                     {
                         objFold.SGSTIntrestPaid = System.Math.Round(rSgstInterest, System.MidpointRounding.AwayFromZero);
-                        itcSgstInterest -= rSgstInterest;
+                        itcSgstInterest -= objFold.SGSTIntrestPaid ?? 0;
                         rSgstInterest -= rSgstInterest;
                     }
                     else if (itcSgstInterest == rSgstInterest)
@@ -288,7 +288,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCessInterest > rCessInterest)
                     {
                         objFold.CessIntrestPaid = System.Math.Round(rCessInterest, System.MidpointRounding.AwayFromZero);
-                        itcCessInterest -= rCessInterest;
+                        itcCessInterest -= objFold.CessIntrestPaid ?? 0;
                         rCessInterest -= rCessInterest;
                     }
                     else if (itcCessInterest == rCessInterest)
@@ -312,7 +312,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcIgstPenalty > rIgstPenalty)
                     {
                         objFold.IGSTPenaltyPaid = System.Math.Round(rIgstPenalty, System.MidpointRounding.AwayFromZero);
-                        itcIgstPenalty -= rIgstPenalty;
+                        itcIgstPenalty -= objFold.IGSTPenaltyPaid ?? 0;
                         rIgstPenalty -= rIgstPenalty;
                     }
                     else if (itcIgstPenalty == rIgstPenalty)
@@ -333,7 +333,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCgstPenalty > rCgstPenalty)
                     {
                         objFold.CGSTPenaltyPaid = System.Math.Round(rCgstPenalty, System.MidpointRounding.AwayFromZero);
-                        itcCgstPenalty -= rCgstPenalty;
+                        itcCgstPenalty -= objFold.CGSTPenaltyPaid ?? 0;
                         rCgstPenalty -= rCgstPenalty;
                     }
                     else if (itcCgstPenalty == rCgstPenalty)
@@ -354,7 +354,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcSgstPenalty > rSgstPenalty)
                     {
                         objFold.SGSTPenaltyPaid = System.Math.Round(rSgstPenalty, System.MidpointRounding.AwayFromZero);
-                        itcSgstPenalty -= rSgstPenalty;
+                        itcSgstPenalty -= objFold.SGSTPenaltyPaid ?? 0;
                         rSgstPenalty -= rSgstPenalty;
                     }
                     else if (itcSgstPenalty == rSgstPenalty)
@@ -375,7 +375,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCessPenalty > rCessPenalty)
                     {
                         objFold.CessPenaltyPaid = System.Math.Round(rCessPenalty, System.MidpointRounding.AwayFromZero);
-                        itcCessPenalty -= rCessPenalty;
+                        itcCessPenalty -= objFold.CessPenaltyPaid ?? 0;
                         rCessPenalty -= rCessPenalty;
                     }
                     else if (itcCessPenalty == rCessPenalty)
@@ -397,7 +397,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcIgstFee > rIgstFee)
                     {
                         objFold.IGSTFeesPaid = System.Math.Round(rIgstFee, System.MidpointRounding.AwayFromZero);
-                        itcIgstFee -= rIgstFee;
+                        itcIgstFee -= objFold.IGSTFeesPaid ?? 0;
                         rIgstFee -= rIgstFee;
                     }
                     else if (itcIgstFee == rIgstFee)
@@ -418,7 +418,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCgstFee > rCgstFee)
                     {
                         objFold.CGSTFeesPaid = System.Math.Round(rCgstFee, System.MidpointRounding.AwayFromZero);
-                        itcCgstFee -= rCgstFee;
+                        itcCgstFee -= objFold.CGSTFeesPaid ?? 0;
                         rCgstFee -= rCgstFee;
                     }
                     else if (itcCgstFee == rCgstFee)
@@ -439,7 +439,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcSgstFee > rSgstFee)
                     {
                         objFold.SGSTFeesPaid = System.Math.Round(rSgstFee, System.MidpointRounding.AwayFromZero);
-                        itcSgstFee -= rSgstFee;
+                        itcSgstFee -= objFold.SGSTFeesPaid ?? 0;
                         rSgstFee -= rSgstFee;
                     }
                     else if (itcSgstFee == rSgstFee)
@@ -462,7 +462,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCessFees > rCessFees)
                     {
                         objFold.CessFeesPaid = System.Math.Round(rCessFees, System.MidpointRounding.AwayFromZero);
-                        itcCessFees -= rCessFees;
+                        itcCessFees -= objFold.CessFeesPaid ?? 0;
                         rCessFees -= rCessFees;
                     }
                     else if (itcCessFees == rCessFees)
@@ -485,7 +485,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcIgstOther > rIgstOther)
                     {
                         objFold.IGSTOtherPaid = System.Math.Round(rIgstOther, System.MidpointRounding.AwayFromZero);
-                        itcIgstOther -= rIgstOther;
+                        itcIgstOther -= objFold.IGSTOtherPaid ?? 0;
                         rIgstOther -= rIgstOther;
                     }
                     else if (itcIgstOther == rIgstOther)
@@ -506,7 +506,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCgstOther > rCgstOther)
                     {
                         objFold.CGSTOtherPaid = System.Math.Round(rCgstOther, System.MidpointRounding.AwayFromZero);
-                        itcCgstOther -= rCgstOther;
+                        itcCgstOther -= objFold.CGSTOtherPaid ?? 0;
                         rCgstOther -= rCgstOther;
                     }
                     else if (itcCgstOther == rCgstOther)
@@ -527,7 +527,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcSgstOther > rSgstOther)
                     {
                         objFold.SGSTOtherPaid = System.Math.Round(rSgstOther, System.MidpointRounding.AwayFromZero);
-                        itcSgstOther -= rSgstOther;
+                        itcSgstOther -= objFold.SGSTOtherPaid ?? 0;
                         rSgstOther -= rSgstOther;
                     }
                     else if (itcSgstOther == rSgstOther)
@@ -548,7 +548,7 @@ namespace EvviTo.Controls.GSTR
                     if (itcCessOther > rCessOther)
                     {
                         objFold.CessOtherPaid = System.Math.Round(rCessOther, System.MidpointRounding.AwayFromZero);
-                        itcCessOther -= rCessOther;
+                        itcCessOther -= objFold.CessOtherPaid ?? 0;
                         rCessOther -= rCessOther;
                     }
                     else if (itcCessOther == rCessOther)
@@ -586,9 +586,8 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        // When short, the other row is paid the rounded remainder. For example, a
-                        // balance of 300.5 pays 301 (half away from zero), slightly more than the
-                        // balance held.
+                        // When short, the other row is paid the remainder. For example, a balance
+                        // of 300.5 is taken as 300 and pays 300, never more than the balance held.
                         objOth.IGSTTaxPaid = System.Math.Round(itcIgst, System.MidpointRounding.AwayFromZero);
                         oigst -= objOth.IGSTTaxPaid ?? 0;
                         itcIgst = 0;
