@@ -35,19 +35,20 @@ namespace EvviTo.Controls.GSTR
                 double cashSgstLateBalance = 0;
                 // Each cash balance starts at zero and stays zero when the ledger details are
                 // missing. Every pairing below then fails its "> 0" test and no Paid value is
-                // written.
+                // written. Each balance is taken in whole units, rounded down, so no Paid value
+                // can exceed the cash held.
                 if (ItcCashBalDetails != null)
                 {
-                    cashCgstBalance = ItcCashBalDetails?.Cash_CgstTax ?? 0;
-                    cashSgstBalance = ItcCashBalDetails?.Cash_SgstTax ?? 0;
-                    cashIgstBalance = ItcCashBalDetails?.Cash_IgstTax ?? 0;
-                    cashCessBalance = ItcCashBalDetails?.Cash_CessTax ?? 0;
-                    cashCgstIntBalance = ItcCashBalDetails?.Cash_CgstInterest ?? 0;
-                    cashSgstIntBalance = ItcCashBalDetails?.Cash_SgstInterest ?? 0;
-                    cashIgstIntBalance = ItcCashBalDetails?.Cash_IgstInterest ?? 0;
-                    cashCessIntBalance = ItcCashBalDetails?.Cash_CessInterest ?? 0;
-                    cashCgstLateBalance = ItcCashBalDetails?.Cash_CgstFee ?? 0;
-                    cashSgstLateBalance = ItcCashBalDetails?.Cash_SgstFee ?? 0;
+                    cashCgstBalance = Math.Floor(ItcCashBalDetails?.Cash_CgstTax ?? 0);
+                    cashSgstBalance = Math.Floor(ItcCashBalDetails?.Cash_SgstTax ?? 0);
+                    cashIgstBalance = Math.Floor(ItcCashBalDetails?.Cash_IgstTax ?? 0);
+                    cashCessBalance = Math.Floor(ItcCashBalDetails?.Cash_CessTax ?? 0);
+                    cashCgstIntBalance = Math.Floor(ItcCashBalDetails?.Cash_CgstInterest ?? 0);
+                    cashSgstIntBalance = Math.Floor(ItcCashBalDetails?.Cash_SgstInterest ?? 0);
+                    cashIgstIntBalance = Math.Floor(ItcCashBalDetails?.Cash_IgstInterest ?? 0);
+                    cashCessIntBalance = Math.Floor(ItcCashBalDetails?.Cash_CessInterest ?? 0);
+                    cashCgstLateBalance = Math.Floor(ItcCashBalDetails?.Cash_CgstFee ?? 0);
+                    cashSgstLateBalance = Math.Floor(ItcCashBalDetails?.Cash_SgstFee ?? 0);
                     // Cash IGST and cess fee are read here only. No IGST or cess late-fee set-off
                     // exists below, so only CGST and SGST late fees are paid.
                     var cashIgstLateBalance_API = ItcCashBalDetails?.Cash_IgstFee ?? 0;
@@ -116,13 +117,13 @@ namespace EvviTo.Controls.GSTR
                     if (cashCgstBalance >= apiCgstBalance_RevChrg)
                     {
                         OffsetDetailRevCharge.CgstPaid = Math.Round(apiCgstBalance_RevChrg, MidpointRounding.AwayFromZero);
-                        cashCgstBalance = cashCgstBalance - apiCgstBalance_RevChrg;
+                        cashCgstBalance = cashCgstBalance - (double)OffsetDetailRevCharge.CgstPaid;
                         apiCgstBalance_RevChrg = (double)(OffsetDetailRevCharge.CgstPaid - apiCgstBalance_RevChrg);
                     }
                     else
                     {
-                        // When cash is short, all of it is paid, rounded half away from zero.
-                        // Example: payable 500, cash 120.5 gives paid 121 and 379 still owed.
+                        // When cash is short, all of it is paid. Example: payable 500, cash 120
+                        // (a balance of 120.5) gives paid 120 and 380 still owed.
                         OffsetDetailRevCharge.CgstPaid = Math.Round(cashCgstBalance, MidpointRounding.AwayFromZero);
                         apiCgstBalance_RevChrg = (double)(apiCgstBalance_RevChrg - OffsetDetailRevCharge.CgstPaid);
                         // Cash for this head is used up, so the regular CGST block further down is
@@ -138,7 +139,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashSgstBalance >= apiScgstBalance_RevChrg)
                     {
                         OffsetDetailRevCharge.SgstPaid = Math.Round(apiScgstBalance_RevChrg, MidpointRounding.AwayFromZero);
-                        cashSgstBalance = cashSgstBalance - apiScgstBalance_RevChrg;
+                        cashSgstBalance = cashSgstBalance - (double)OffsetDetailRevCharge.SgstPaid;
                         apiScgstBalance_RevChrg = (double)(OffsetDetailRevCharge.SgstPaid - apiScgstBalance_RevChrg);
                     }
                     else
@@ -154,7 +155,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashIgstBalance >= apiIgstBalance_RevChrg)
                     {
                         OffsetDetailRevCharge.IgstPaid = Math.Round(apiIgstBalance_RevChrg, MidpointRounding.AwayFromZero);
-                        cashIgstBalance = cashIgstBalance - apiIgstBalance_RevChrg;
+                        cashIgstBalance = cashIgstBalance - (double)OffsetDetailRevCharge.IgstPaid;
                         apiIgstBalance_RevChrg = (double)(OffsetDetailRevCharge.IgstPaid - apiIgstBalance_RevChrg);
                     }
                     else
@@ -170,7 +171,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCessBalance >= apiCessBalance_RevChrg)
                     {
                         OffsetDetailRevCharge.CessPaid = Math.Round(apiCessBalance_RevChrg, MidpointRounding.AwayFromZero);
-                        cashCessBalance = cashCessBalance - apiCessBalance_RevChrg;
+                        cashCessBalance = cashCessBalance - (double)OffsetDetailRevCharge.CessPaid;
                         apiCessBalance_RevChrg = (double)(OffsetDetailRevCharge.CessPaid - apiCessBalance_RevChrg);
                     }
                     else
@@ -188,7 +189,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCgstIntBalance >= apiCgstIntBal_RevChrg)
                     {
                         OffsetDetailRevCharge.CgstInterestPaid = Math.Round(apiCgstIntBal_RevChrg, MidpointRounding.AwayFromZero);
-                        cashCgstIntBalance = cashCgstIntBalance - apiCgstIntBal_RevChrg;
+                        cashCgstIntBalance = cashCgstIntBalance - (double)OffsetDetailRevCharge.CgstInterestPaid;
                         apiCgstIntBal_RevChrg = (double)(OffsetDetailRevCharge.CgstInterestPaid - apiCgstIntBal_RevChrg);
                     }
                     else
@@ -204,7 +205,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashSgstIntBalance >= apiScgstIntBal_RevChrg)
                     {
                         OffsetDetailRevCharge.SgstInterestPaid = Math.Round(apiScgstIntBal_RevChrg, MidpointRounding.AwayFromZero);
-                        cashSgstIntBalance = cashSgstIntBalance - apiScgstIntBal_RevChrg;
+                        cashSgstIntBalance = cashSgstIntBalance - (double)OffsetDetailRevCharge.SgstInterestPaid;
                         apiScgstIntBal_RevChrg = (double)(OffsetDetailRevCharge.SgstInterestPaid - apiScgstIntBal_RevChrg);
                     }
                     else
@@ -220,7 +221,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashIgstIntBalance >= apiIgstIntBal_RevChrg)
                     {
                         OffsetDetailRevCharge.IgstInterestPaid = Math.Round(apiIgstIntBal_RevChrg, MidpointRounding.AwayFromZero);
-                        cashIgstIntBalance = cashIgstIntBalance - apiIgstIntBal_RevChrg;
+                        cashIgstIntBalance = cashIgstIntBalance - (double)OffsetDetailRevCharge.IgstInterestPaid;
                         apiIgstIntBal_RevChrg = (double)(OffsetDetailRevCharge.IgstInterestPaid - apiIgstIntBal_RevChrg);
                     }
                     else
@@ -236,7 +237,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCessIntBalance >= apiCessIntBal_RevChrg)
                     {
                         OffsetDetailRevCharge.CessInterestPaid = Math.Round(apiCessIntBal_RevChrg, MidpointRounding.AwayFromZero);
-                        cashCessIntBalance = cashCessIntBalance - apiCessIntBal_RevChrg;
+                        cashCessIntBalance = cashCessIntBalance - (double)OffsetDetailRevCharge.CessInterestPaid;
                         apiCessIntBal_RevChrg = (double)(OffsetDetailRevCharge.CessInterestPaid - apiCessIntBal_RevChrg);
                     }
                     else
@@ -254,7 +255,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashCgstLateBalance >= apiCgstLateBal_RevChrg)
                     {
                         OffsetDetailRevCharge.CgstLateFeePaid = Math.Round(apiCgstLateBal_RevChrg, MidpointRounding.AwayFromZero);
-                        cashCgstLateBalance = cashCgstLateBalance - apiCgstLateBal_RevChrg;
+                        cashCgstLateBalance = cashCgstLateBalance - (double)OffsetDetailRevCharge.CgstLateFeePaid;
                         apiCgstLateBal_RevChrg = (double)(OffsetDetailRevCharge.CgstLateFeePaid - apiCgstLateBal_RevChrg);
                     }
                     else
@@ -270,7 +271,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashSgstLateBalance >= apiSgstLateBal_RevChrg)
                     {
                         OffsetDetailRevCharge.SgstLateFeePaid = Math.Round(apiSgstLateBal_RevChrg, MidpointRounding.AwayFromZero);
-                        cashSgstLateBalance = cashSgstLateBalance - apiSgstLateBal_RevChrg;
+                        cashSgstLateBalance = cashSgstLateBalance - (double)OffsetDetailRevCharge.SgstLateFeePaid;
                         apiSgstLateBal_RevChrg = (double)(OffsetDetailRevCharge.SgstLateFeePaid - apiSgstLateBal_RevChrg);
                     }
                     else
