@@ -56,20 +56,21 @@ namespace EvviTo.Controls.GSTR
 				double secondCgstOther = 0.0;
 				double secondSgstOther = 0.0;
 				// With no cash balance loaded, every cash head stays zero and no Paid field is
-				// written, but the totals below are still recomputed.
+				// written, but the totals below are still recomputed. Each balance is taken in
+				// whole rupees, rounded down, so no Paid figure can exceed the cash held.
 				ItcCashBalanceDetails itcCashBalDetails = this.ItcCashBalDetails;
 				if (itcCashBalDetails != null)
 				{
-					cashCgstTax = itcCashBalDetails.Cash_CgstTax ?? 0.0;
-					cashSgstTax = itcCashBalDetails.Cash_SgstTax ?? 0.0;
-					cashCgstInterest = itcCashBalDetails.Cash_CgstInterest ?? 0.0;
-					cashSgstInterest = itcCashBalDetails.Cash_SgstInterest ?? 0.0;
-					cashCgstFee = itcCashBalDetails.Cash_CgstFee ?? 0.0;
-					cashSgstFee = itcCashBalDetails.Cash_SgstFee ?? 0.0;
-					cashCgstPenalty = itcCashBalDetails.Cash_CgstPenality ?? 0.0;
-					cashSgstPenalty = itcCashBalDetails.Cash_SgstPenality ?? 0.0;
-					cashCgstOther = itcCashBalDetails.Cash_CgstOther ?? 0.0;
-					cashSgstOther = itcCashBalDetails.Cash_SgstOther ?? 0.0;
+					cashCgstTax = Math.Floor(itcCashBalDetails.Cash_CgstTax ?? 0.0);
+					cashSgstTax = Math.Floor(itcCashBalDetails.Cash_SgstTax ?? 0.0);
+					cashCgstInterest = Math.Floor(itcCashBalDetails.Cash_CgstInterest ?? 0.0);
+					cashSgstInterest = Math.Floor(itcCashBalDetails.Cash_SgstInterest ?? 0.0);
+					cashCgstFee = Math.Floor(itcCashBalDetails.Cash_CgstFee ?? 0.0);
+					cashSgstFee = Math.Floor(itcCashBalDetails.Cash_SgstFee ?? 0.0);
+					cashCgstPenalty = Math.Floor(itcCashBalDetails.Cash_CgstPenality ?? 0.0);
+					cashSgstPenalty = Math.Floor(itcCashBalDetails.Cash_SgstPenality ?? 0.0);
+					cashCgstOther = Math.Floor(itcCashBalDetails.Cash_CgstOther ?? 0.0);
+					cashSgstOther = Math.Floor(itcCashBalDetails.Cash_SgstOther ?? 0.0);
 				}
 				// If several rows share this code, FirstOrDefault takes the first one and the
 				// others are left alone.
@@ -113,11 +114,11 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstTax >= secondCgstTax)
 					{
 						// The amount recorded as paid is rounded to whole rupees, with .5 rounded
-						// away from zero, but the cash is reduced by the unrounded amount. For
-						// example, 100.4 owed with 200 in cash records 100 paid, leaves 99.6 in
-						// cash, and sets the owed local to 100 - 100.4 = -0.4.
+						// away from zero, and the cash is reduced by that amount. For example,
+						// 100.4 owed with 200 in cash records 100 paid, leaves 100 in cash, and
+						// sets the owed local to 100 - 100.4 = -0.4.
 						secondLiability.CgstTaxPaid = Math.Round(secondCgstTax, MidpointRounding.AwayFromZero);
-						cashCgstTax -= secondCgstTax;
+						cashCgstTax -= secondLiability.CgstTaxPaid.Value;
 						// After full payment the local holds only the rounding difference, not
 						// zero. Because later steps for this row do not read it again, it does not
 						// affect them.
@@ -125,9 +126,9 @@ namespace EvviTo.Controls.GSTR
 					}
 					else
 					{
-						// Cash is short here, so all of the cash, rounded, is recorded as paid.
-						// For example, 50.6 in cash against 100 owed records 51 paid and leaves 49
-						// owed.
+						// Cash is short here, so all of the cash is recorded as paid. For example,
+						// 50 in cash (a balance of 50.6) against 100 owed records 50 paid and
+						// leaves 50 owed.
 						secondLiability.CgstTaxPaid = Math.Round(cashCgstTax, MidpointRounding.AwayFromZero);
 						secondCgstTax -= secondLiability.CgstTaxPaid.Value;
 						// The cash head is spent, so the matching head on the 30002 row will fail
@@ -140,7 +141,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstTax >= secondSgstTax)
 					{
 						secondLiability.SgstTaxPaid = Math.Round(secondSgstTax, MidpointRounding.AwayFromZero);
-						cashSgstTax -= secondSgstTax;
+						cashSgstTax -= secondLiability.SgstTaxPaid.Value;
 						secondSgstTax = secondLiability.SgstTaxPaid.Value - secondSgstTax;
 					}
 					else
@@ -155,7 +156,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstInterest >= secondCgstInterest)
 					{
 						secondLiability.CgstIntrestPaid = Math.Round(secondCgstInterest, MidpointRounding.AwayFromZero);
-						cashCgstInterest -= secondCgstInterest;
+						cashCgstInterest -= secondLiability.CgstIntrestPaid.Value;
 						secondCgstInterest = secondLiability.CgstIntrestPaid.Value - secondCgstInterest;
 					}
 					else
@@ -170,7 +171,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstInterest >= secondSgstInterest)
 					{
 						secondLiability.SgstInterestPaid = Math.Round(secondSgstInterest, MidpointRounding.AwayFromZero);
-						cashSgstInterest -= secondSgstInterest;
+						cashSgstInterest -= secondLiability.SgstInterestPaid.Value;
 						secondSgstInterest = secondLiability.SgstInterestPaid.Value - secondSgstInterest;
 					}
 					else
@@ -185,7 +186,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstPenalty >= secondCgstPenalty)
 					{
 						secondLiability.CgstPenaltyPaid = Math.Round(secondCgstPenalty, MidpointRounding.AwayFromZero);
-						cashCgstPenalty -= secondCgstPenalty;
+						cashCgstPenalty -= secondLiability.CgstPenaltyPaid.Value;
 						secondCgstPenalty = secondLiability.CgstPenaltyPaid.Value - secondCgstPenalty;
 					}
 					else
@@ -200,7 +201,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstPenalty >= secondSgstPenalty)
 					{
 						secondLiability.SgstPenaltyPaid = Math.Round(secondSgstPenalty, MidpointRounding.AwayFromZero);
-						cashSgstPenalty -= secondSgstPenalty;
+						cashSgstPenalty -= secondLiability.SgstPenaltyPaid.Value;
 						secondSgstPenalty = secondLiability.SgstPenaltyPaid.Value - secondSgstPenalty;
 					}
 					else
@@ -215,7 +216,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstFee >= secondCgstFees)
 					{
 						secondLiability.CgstFeesPaid = Math.Round(secondCgstFees, MidpointRounding.AwayFromZero);
-						cashCgstFee -= secondCgstFees;
+						cashCgstFee -= secondLiability.CgstFeesPaid.Value;
 						secondCgstFees = secondLiability.CgstFeesPaid.Value - secondCgstFees;
 					}
 					else
@@ -230,7 +231,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstFee >= secondSgstFees)
 					{
 						secondLiability.SgstFeesPaid = Math.Round(secondSgstFees, MidpointRounding.AwayFromZero);
-						cashSgstFee -= secondSgstFees;
+						cashSgstFee -= secondLiability.SgstFeesPaid.Value;
 						secondSgstFees = secondLiability.SgstFeesPaid.Value - secondSgstFees;
 					}
 					else
@@ -245,7 +246,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashCgstOther >= secondCgstOther)
 					{
 						secondLiability.CgstOtherPaid = Math.Round(secondCgstOther, MidpointRounding.AwayFromZero);
-						cashCgstOther -= secondCgstOther;
+						cashCgstOther -= secondLiability.CgstOtherPaid.Value;
 						secondCgstOther = secondLiability.CgstOtherPaid.Value - secondCgstOther;
 					}
 					else
@@ -260,7 +261,7 @@ namespace EvviTo.Controls.GSTR
 					if (cashSgstOther >= secondSgstOther)
 					{
 						secondLiability.SgstOtherPaid = Math.Round(secondSgstOther, MidpointRounding.AwayFromZero);
-						cashSgstOther -= secondSgstOther;
+						cashSgstOther -= secondLiability.SgstOtherPaid.Value;
 						secondSgstOther = secondLiability.SgstOtherPaid.Value - secondSgstOther;
 					}
 					else
@@ -281,22 +282,21 @@ namespace EvviTo.Controls.GSTR
 					secondLiability.SgstTotalPayable = secondLiability?.SgstTaxPayable.GetValueOrDefault() + secondLiability?.SgstInterestPayable.GetValueOrDefault() + secondLiability?.SgstFeesPayable.GetValueOrDefault() + secondLiability?.SgstPenaltyPayable.GetValueOrDefault() + secondLiability?.SgstOtherPayable.GetValueOrDefault();
 					secondLiability.SgstTotalPaid = secondLiability?.SgstTaxPaid.GetValueOrDefault() + secondLiability?.SgstInterestPaid.GetValueOrDefault() + secondLiability?.SgstFeesPaid.GetValueOrDefault() + secondLiability?.SgstPenaltyPaid.GetValueOrDefault() + secondLiability?.SgstOtherPaid.GetValueOrDefault();
 				}
-				// Cash here is what remains after the 30003 row was paid, still unrounded, so
-				// small rounding remainders can carry over into this row.
+				// Cash here is what remains after the 30003 row was paid, in whole rupees.
 				if (cashCgstTax > 0.0 && firstCgstTax > 0.0)
 				{
 					if (cashCgstTax >= firstCgstTax)
 					{
 						// Same rounding as on the 30003 row: the amount paid is rounded away from
-						// zero, and the cash is reduced by the exact amount owed.
+						// zero. The cash left is not read after this row.
 						firstLiability.CgstTaxPaid = Math.Round(firstCgstTax, MidpointRounding.AwayFromZero);
 						cashCgstTax -= firstCgstTax;
 						firstCgstTax = firstLiability.CgstTaxPaid.Value - firstCgstTax;
 					}
 					else
 					{
-						// With partial cash, the rounded cash is recorded as paid. For example,
-						// 0.5 left in cash against 10 owed records 1 paid and leaves 9 owed.
+						// With partial cash, all of the cash is recorded as paid. For example, 5
+						// left in cash against 10 owed records 5 paid and leaves 5 owed.
 						firstLiability.CgstTaxPaid = Math.Round(cashCgstTax, MidpointRounding.AwayFromZero);
 						firstCgstTax -= firstLiability.CgstTaxPaid.Value;
 						cashCgstTax = 0.0;
