@@ -39,19 +39,21 @@ namespace EvviTo.Controls.GSTR
                 double cashBalCgstTax = 0, cashBalSgstTax = 0, cashBalCgstInterest = 0, cashBalSgstInterest = 0, cashBalCgstFee = 0, cashBalSgstFee = 0,
                     cashBalCgstPenality = 0, cashBalSgstPenality = 0, cashBalCgstOther = 0, cashBalSgstOther = 0;
                 // Each missing cash balance becomes zero, which leaves the matching head unpaid.
+                // Each balance is taken in whole rupees, rounded down, so no Paid figure can
+                // exceed the cash held.
                 var itcCashBal = ItcCashBalDetails;
                 if (itcCashBal != null)
                 {
-                    cashBalCgstTax = itcCashBal.Cash_CgstTax ?? 0;
-                    cashBalSgstTax = itcCashBal.Cash_SgstTax ?? 0;
-                    cashBalCgstInterest = itcCashBal.Cash_CgstInterest ?? 0;
-                    cashBalSgstInterest = itcCashBal.Cash_SgstInterest ?? 0;
-                    cashBalCgstFee = itcCashBal.Cash_CgstFee ?? 0;
-                    cashBalSgstFee = itcCashBal.Cash_SgstFee ?? 0;
-                    cashBalCgstPenality = itcCashBal.Cash_CgstPenality ?? 0;
-                    cashBalSgstPenality = itcCashBal.Cash_SgstPenality ?? 0;
-                    cashBalCgstOther = itcCashBal.Cash_CgstOther ?? 0;
-                    cashBalSgstOther = itcCashBal.Cash_SgstOther ?? 0;
+                    cashBalCgstTax = Math.Floor(itcCashBal.Cash_CgstTax ?? 0);
+                    cashBalSgstTax = Math.Floor(itcCashBal.Cash_SgstTax ?? 0);
+                    cashBalCgstInterest = Math.Floor(itcCashBal.Cash_CgstInterest ?? 0);
+                    cashBalSgstInterest = Math.Floor(itcCashBal.Cash_SgstInterest ?? 0);
+                    cashBalCgstFee = Math.Floor(itcCashBal.Cash_CgstFee ?? 0);
+                    cashBalSgstFee = Math.Floor(itcCashBal.Cash_SgstFee ?? 0);
+                    cashBalCgstPenality = Math.Floor(itcCashBal.Cash_CgstPenality ?? 0);
+                    cashBalSgstPenality = Math.Floor(itcCashBal.Cash_SgstPenality ?? 0);
+                    cashBalCgstOther = Math.Floor(itcCashBal.Cash_CgstOther ?? 0);
+                    cashBalSgstOther = Math.Floor(itcCashBal.Cash_SgstOther ?? 0);
                 }
 
                 // These locals are working copies of the payable amounts. Writing to them does not
@@ -99,15 +101,15 @@ namespace EvviTo.Controls.GSTR
                 // Each head runs the same pattern. It is skipped unless both the cash and the
                 // liability are positive, so a zero or negative value on either side leaves that
                 // head's Paid field as it was. When cash covers the liability, Paid is the
-                // liability rounded half away from zero, and the cash drops by the unrounded
-                // liability. Example: cash 500.6 and liability 100.5 give Paid 101 and cash 400.1.
-                // Otherwise Paid is the rounded cash and the cash goes to zero.
+                // liability rounded half away from zero, and the cash drops by Paid. Example:
+                // cash 500 (a balance of 500.6) and liability 100.5 give Paid 101 and cash 399.
+                // Otherwise Paid is all of the cash and the cash goes to zero.
                 if ((cashBalCgstTax > 0) && (taxPayUnsetCgstTax > 0))
                 {
                     if (cashBalCgstTax >= taxPayUnsetCgstTax)
                     {
                         taxPayUnSetExp.CgstTaxPaid = Math.Round(taxPayUnsetCgstTax, MidpointRounding.AwayFromZero);
-                        cashBalCgstTax = cashBalCgstTax - taxPayUnsetCgstTax;
+                        cashBalCgstTax = cashBalCgstTax - (double)taxPayUnSetExp.CgstTaxPaid;
                         // After full coverage, the local liability holds the gap between the
                         // rounded Paid and the unrounded liability, not zero. For 100.4 owed, Paid
                         // is 100 and the local becomes -0.4. These locals are not read again after
@@ -118,8 +120,7 @@ namespace EvviTo.Controls.GSTR
                     {
                         taxPayUnSetExp.CgstTaxPaid = Math.Round(cashBalCgstTax, MidpointRounding.AwayFromZero);
                         // After partial coverage, the remaining amount is the liability minus the
-                        // rounded cash. Example: 300 owed and 120.6 cash give Paid 121 and 179
-                        // remaining.
+                        // cash. Example: 300 owed and 120 cash give Paid 120 and 180 remaining.
                         taxPayUnsetCgstTax = (double)(taxPayUnsetCgstTax - taxPayUnSetExp.CgstTaxPaid);
                         // Setting the cash to zero stops the matching head on the demand row from
                         // drawing on it later.
@@ -134,7 +135,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalSgstTax >= taxPayUnsetSgstTax)
                     {
                         taxPayUnSetExp.SgstTaxPaid = Math.Round(taxPayUnsetSgstTax, MidpointRounding.AwayFromZero);
-                        cashBalSgstTax = cashBalSgstTax - taxPayUnsetSgstTax;
+                        cashBalSgstTax = cashBalSgstTax - (double)taxPayUnSetExp.SgstTaxPaid;
                         taxPayUnsetSgstTax = (double)(taxPayUnSetExp.SgstTaxPaid - taxPayUnsetSgstTax);
                     }
                     else
@@ -150,7 +151,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalCgstInterest >= taxPayUnsetCgstInterest)
                     {
                         taxPayUnSetExp.CgstIntrestPaid = Math.Round(taxPayUnsetCgstInterest, MidpointRounding.AwayFromZero);
-                        cashBalCgstInterest = cashBalCgstInterest - taxPayUnsetCgstInterest;
+                        cashBalCgstInterest = cashBalCgstInterest - (double)taxPayUnSetExp.CgstIntrestPaid;
                         taxPayUnsetCgstInterest = (double)(taxPayUnSetExp.CgstIntrestPaid - taxPayUnsetCgstInterest);
                     }
                     else
@@ -166,7 +167,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalSgstInterest >= taxPayUnsetSgstInterest)
                     {
                         taxPayUnSetExp.SgstInterestPaid = Math.Round(taxPayUnsetSgstInterest, MidpointRounding.AwayFromZero);
-                        cashBalSgstInterest = cashBalSgstInterest - taxPayUnsetSgstInterest;
+                        cashBalSgstInterest = cashBalSgstInterest - (double)taxPayUnSetExp.SgstInterestPaid;
                         taxPayUnsetSgstInterest = (double)(taxPayUnSetExp.SgstInterestPaid - taxPayUnsetSgstInterest);
                     }
                     else
@@ -182,7 +183,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalCgstPenality >= taxPayUnsetCgstPenality)
                     {
                         taxPayUnSetExp.CgstPenaltyPaid = Math.Round(taxPayUnsetCgstPenality, MidpointRounding.AwayFromZero);
-                        cashBalCgstPenality = cashBalCgstPenality - taxPayUnsetCgstPenality;
+                        cashBalCgstPenality = cashBalCgstPenality - (double)taxPayUnSetExp.CgstPenaltyPaid;
                         taxPayUnsetCgstPenality = (double)(taxPayUnSetExp.CgstPenaltyPaid - taxPayUnsetCgstPenality);
                     }
                     else
@@ -198,7 +199,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalSgstPenality >= taxPayUnsetSgstPenality)
                     {
                         taxPayUnSetExp.SgstPenaltyPaid = Math.Round(taxPayUnsetSgstPenality, MidpointRounding.AwayFromZero);
-                        cashBalSgstPenality = cashBalSgstPenality - taxPayUnsetSgstPenality;
+                        cashBalSgstPenality = cashBalSgstPenality - (double)taxPayUnSetExp.SgstPenaltyPaid;
                         taxPayUnsetSgstPenality = (double)(taxPayUnSetExp.SgstPenaltyPaid - taxPayUnsetSgstPenality);
                     }
                     else
@@ -214,7 +215,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalCgstFee >= taxPayUnsetCgstFee)
                     {
                         taxPayUnSetExp.CgstFeesPaid = Math.Round(taxPayUnsetCgstFee, MidpointRounding.AwayFromZero);
-                        cashBalCgstFee = cashBalCgstFee - taxPayUnsetCgstFee;
+                        cashBalCgstFee = cashBalCgstFee - (double)taxPayUnSetExp.CgstFeesPaid;
                         taxPayUnsetCgstFee = (double)(taxPayUnSetExp.CgstFeesPaid - taxPayUnsetCgstFee);
                     }
                     else
@@ -230,7 +231,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalSgstFee >= taxPayUnsetSgstFee)
                     {
                         taxPayUnSetExp.SgstFeesPaid = Math.Round(taxPayUnsetSgstFee, MidpointRounding.AwayFromZero);
-                        cashBalSgstFee = cashBalSgstFee - taxPayUnsetSgstFee;
+                        cashBalSgstFee = cashBalSgstFee - (double)taxPayUnSetExp.SgstFeesPaid;
                         taxPayUnsetSgstFee = (double)(taxPayUnSetExp.SgstFeesPaid - taxPayUnsetSgstFee);
                     }
                     else
@@ -246,7 +247,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalCgstOther >= taxPayUnsetCgstOther)
                     {
                         taxPayUnSetExp.CgstOtherPaid = Math.Round(taxPayUnsetCgstOther, MidpointRounding.AwayFromZero);
-                        cashBalCgstOther = cashBalCgstOther - taxPayUnsetCgstOther;
+                        cashBalCgstOther = cashBalCgstOther - (double)taxPayUnSetExp.CgstOtherPaid;
                         taxPayUnsetCgstOther = (double)(taxPayUnSetExp.CgstOtherPaid - taxPayUnsetCgstOther);
                     }
                     else
@@ -262,7 +263,7 @@ namespace EvviTo.Controls.GSTR
                     if (cashBalSgstOther >= taxPayUnsetSgstOther)
                     {
                         taxPayUnSetExp.SgstOtherPaid = Math.Round(taxPayUnsetSgstOther, MidpointRounding.AwayFromZero);
-                        cashBalSgstOther = cashBalSgstOther - taxPayUnsetSgstOther;
+                        cashBalSgstOther = cashBalSgstOther - (double)taxPayUnSetExp.SgstOtherPaid;
                         taxPayUnsetSgstOther = (double)(taxPayUnSetExp.SgstOtherPaid - taxPayUnsetSgstOther);
                     }
                     else
@@ -285,9 +286,7 @@ namespace EvviTo.Controls.GSTR
                     taxPayUnSetExp.SgstTotalPaid = (taxPayUnSetExp?.SgstTaxPaid ?? 0) + (taxPayUnSetExp?.SgstInterestPaid ?? 0) + (taxPayUnSetExp?.SgstFeesPaid ?? 0) + (taxPayUnSetExp?.SgstPenaltyPaid ?? 0) + (taxPayUnSetExp?.SgstOtherPaid ?? 0);
                 }
 
-                // The demand row is offset with whatever cash the unsettled row left. Cash that
-                // dropped by an unrounded amount can differ from the sum of the rounded Paid
-                // values by a fraction.
+                // The demand row is offset with whatever cash the unsettled row left.
                 if ((cashBalCgstTax > 0) && (taxPayDemandCgstTax > 0))
                 {
                     if (cashBalCgstTax >= taxPayDemandCgstTax)
