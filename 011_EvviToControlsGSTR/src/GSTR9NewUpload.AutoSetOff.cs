@@ -116,21 +116,22 @@ namespace EvviTo.Controls.GSTR
                 double itcOtherPayableSgst = 0;
 
                 // A null balance object leaves every cash figure at zero. Then no "> 0" guard
-                // below passes, and neither row's paid fields are written.
+                // below passes, and neither row's paid fields are written. Each balance is taken
+                // in whole rupees, rounded down, so no paid figure can exceed the cash held.
                 var itcCash = ItcCashBalDetails;
 
                 if (itcCash != null)
                 {
-                    cashTaxCgst = itcCash?.Cash_CgstTax ?? 0;
-                    cashTaxSgst = itcCash?.Cash_SgstTax ?? 0;
-                    cashTaxInterestCgst = itcCash?.Cash_CgstInterest ?? 0;
-                    cashTaxInterestSgst = itcCash?.Cash_SgstInterest ?? 0;
-                    cashTaxFeesCgst = itcCash?.Cash_CgstFee ?? 0;
-                    cashTaxFeesSgst = itcCash?.Cash_SgstFee ?? 0;
-                    cashTaxPenaltyCgst = itcCash?.Cash_CgstPenality ?? 0;
-                    cashTaxPenaltySgst = itcCash?.Cash_SgstPenality ?? 0;
-                    cashTaxOtherCgst = itcCash?.Cash_CgstOther ?? 0;
-                    cashTaxOtherSgst = itcCash?.Cash_SgstOther ?? 0;
+                    cashTaxCgst = Math.Floor(itcCash?.Cash_CgstTax ?? 0);
+                    cashTaxSgst = Math.Floor(itcCash?.Cash_SgstTax ?? 0);
+                    cashTaxInterestCgst = Math.Floor(itcCash?.Cash_CgstInterest ?? 0);
+                    cashTaxInterestSgst = Math.Floor(itcCash?.Cash_SgstInterest ?? 0);
+                    cashTaxFeesCgst = Math.Floor(itcCash?.Cash_CgstFee ?? 0);
+                    cashTaxFeesSgst = Math.Floor(itcCash?.Cash_SgstFee ?? 0);
+                    cashTaxPenaltyCgst = Math.Floor(itcCash?.Cash_CgstPenality ?? 0);
+                    cashTaxPenaltySgst = Math.Floor(itcCash?.Cash_SgstPenality ?? 0);
+                    cashTaxOtherCgst = Math.Floor(itcCash?.Cash_CgstOther ?? 0);
+                    cashTaxOtherSgst = Math.Floor(itcCash?.Cash_SgstOther ?? 0);
 
                 }
 
@@ -179,15 +180,14 @@ namespace EvviTo.Controls.GSTR
                     if (itcTaxPayableCgst > 0)
                     {
                         // When cash covers the whole payable, the payable is paid in full and the
-                        // cash keeps the unrounded difference. For example, cash 1000.40 against
-                        // payable 600.60 sets paid to 601 and leaves 399.80 of cash for the 30002
-                        // row.
+                        // cash drops by the amount paid. For example, cash 1000 against payable
+                        // 600.60 sets paid to 601 and leaves 399 of cash for the 30002 row.
                         if (cashTaxCgst >= itcTaxPayableCgst)
                         {
                             // AwayFromZero makes an exact half round up for positive amounts, so
                             // 600.5 becomes 601. The default banker's rounding would give 600.
                             ITC.CgstTaxPaid = Math.Round(itcTaxPayableCgst, MidpointRounding.AwayFromZero);
-                            cashTaxCgst -= itcTaxPayableCgst;
+                            cashTaxCgst -= (double)ITC.CgstTaxPaid;
                             // This local is not read again on this row, and the 30002 pass uses
                             // its own payable locals. Its value (paid minus payable, 0.40 in the
                             // example above) therefore has no effect on what is written.
@@ -195,10 +195,10 @@ namespace EvviTo.Controls.GSTR
                         }
                         else
                         {
-                            // When cash is short, the rounded cash is the paid amount and the cash
-                            // for this head drops to zero, so the same head on the 30002 row gets
-                            // nothing. For example, cash 250.50 against payable 400 gives paid
-                            // 251. The rounded figure can sit up to 0.5 above the actual balance.
+                            // When cash is short, the cash is the paid amount and the cash for
+                            // this head drops to zero, so the same head on the 30002 row gets
+                            // nothing. For example, cash 250 (a balance of 250.50) against payable
+                            // 400 gives paid 250.
                             ITC.CgstTaxPaid = Math.Round(cashTaxCgst, MidpointRounding.AwayFromZero);
                             itcTaxPayableCgst = (double)(itcTaxPayableCgst - ITC.CgstTaxPaid);
                             cashTaxCgst = 0;
@@ -216,7 +216,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxSgst >= itcTaxPayableSgst)
                         {
                             ITC.SgstTaxPaid = Math.Round(itcTaxPayableSgst, MidpointRounding.AwayFromZero);
-                            cashTaxSgst -= itcTaxPayableSgst;
+                            cashTaxSgst -= (double)ITC.SgstTaxPaid;
                             itcTaxPayableSgst = (double)(ITC.SgstTaxPaid - itcTaxPayableSgst);
                         }
                         else
@@ -237,7 +237,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxInterestCgst >= itcInterestPayableCgst)
                         {
                             ITC.CgstIntrestPaid = Math.Round(itcInterestPayableCgst, MidpointRounding.AwayFromZero);
-                            cashTaxInterestCgst -= itcInterestPayableCgst;
+                            cashTaxInterestCgst -= (double)ITC.CgstIntrestPaid;
                             itcInterestPayableCgst = (double)(ITC.CgstIntrestPaid - itcInterestPayableCgst);
                         }
                         else
@@ -256,7 +256,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxInterestSgst >= itcInterestPayableSgst)
                         {
                             ITC.SgstInterestPaid = Math.Round(itcInterestPayableSgst, MidpointRounding.AwayFromZero);
-                            cashTaxInterestSgst -= itcInterestPayableSgst;
+                            cashTaxInterestSgst -= (double)ITC.SgstInterestPaid;
                             itcInterestPayableSgst = (double)(ITC.SgstInterestPaid - itcInterestPayableSgst);
                         }
                         else
@@ -277,7 +277,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxPenaltyCgst >= itcPenaltyPayableCgst)
                         {
                             ITC.CgstPenaltyPaid = Math.Round(itcPenaltyPayableCgst, MidpointRounding.AwayFromZero);
-                            cashTaxPenaltyCgst -= itcPenaltyPayableCgst;
+                            cashTaxPenaltyCgst -= (double)ITC.CgstPenaltyPaid;
                             itcPenaltyPayableCgst = (double)(ITC.CgstPenaltyPaid - itcPenaltyPayableCgst);
                         }
                         else
@@ -296,7 +296,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxPenaltySgst >= itcPenaltyPayableSgst)
                         {
                             ITC.SgstPenaltyPaid = Math.Round(itcPenaltyPayableSgst, MidpointRounding.AwayFromZero);
-                            cashTaxPenaltySgst -= itcPenaltyPayableSgst;
+                            cashTaxPenaltySgst -= (double)ITC.SgstPenaltyPaid;
                             itcPenaltyPayableSgst = (double)(ITC.SgstPenaltyPaid - itcPenaltyPayableSgst);
                         }
                         else
@@ -315,7 +315,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxFeesCgst >= itcFeesPayableCgst)
                         {
                             ITC.CgstFeesPaid = Math.Round(itcFeesPayableCgst, MidpointRounding.AwayFromZero);
-                            cashTaxFeesCgst -= itcFeesPayableCgst;
+                            cashTaxFeesCgst -= (double)ITC.CgstFeesPaid;
                             itcFeesPayableCgst = (double)(ITC.CgstFeesPaid - itcFeesPayableCgst);
                         }
                         else
@@ -334,7 +334,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxFeesSgst >= itcFeesPayableSgst)
                         {
                             ITC.SgstFeesPaid = Math.Round(itcFeesPayableSgst, MidpointRounding.AwayFromZero);
-                            cashTaxFeesSgst -= itcFeesPayableSgst;
+                            cashTaxFeesSgst -= (double)ITC.SgstFeesPaid;
                             itcFeesPayableSgst = (double)(ITC.SgstFeesPaid - itcFeesPayableSgst);
                         }
                         else
@@ -355,7 +355,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxOtherCgst >= itcOtherPayableCgst)
                         {
                             ITC.CgstOtherPaid = Math.Round(itcOtherPayableCgst, MidpointRounding.AwayFromZero);
-                            cashTaxOtherCgst -= itcOtherPayableCgst;
+                            cashTaxOtherCgst -= (double)ITC.CgstOtherPaid;
                             itcOtherPayableCgst = (double)(ITC.CgstOtherPaid - itcOtherPayableCgst);
                         }
                         else
@@ -374,7 +374,7 @@ namespace EvviTo.Controls.GSTR
                         if (cashTaxOtherSgst >= itcOtherPayableSgst)
                         {
                             ITC.SgstOtherPaid = Math.Round(itcOtherPayableSgst, MidpointRounding.AwayFromZero);
-                            cashTaxOtherSgst -= itcOtherPayableSgst;
+                            cashTaxOtherSgst -= (double)ITC.SgstOtherPaid;
                             itcOtherPayableSgst = (double)(ITC.SgstOtherPaid - itcOtherPayableSgst);
                         }
                         else
