@@ -115,8 +115,8 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     // One row is added per distinct Ctin, trade name and rate
                                     // within a single quarter. The amounts on it are summed over
-                                    // the whole Ctin, so these rows are interim and are merged
-                                    // again after the loop.
+                                    // that Ctin's rows at that rate; these rows are interim and are
+                                    // merged again after the loop.
                                     var finalB2bOr = new B2borInvoices()
                                     {
                                         Ctin = b2b?.Ctin ?? "",
@@ -125,26 +125,26 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CessAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CessAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCess)?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCess)?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CessAmount) ?? 0),
-                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CgstAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CgstAmount) ?? 0),
-                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.IgstAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.IgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlIgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlIgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.IgstAmount) ?? 0),
-                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.SgstAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.SgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlSgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlSgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.SgstAmount) ?? 0),
-                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0)
+                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.CessAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CessAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCess)?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCess)?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.CgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlCgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.IgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.IgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlIgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlIgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.SgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.SgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlSgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlSgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.SgstAmount) ?? 0),
+                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.DtlTaxableValue) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "N")?.Sum(x => x.TaxableValue) ?? 0)
                                     };
 
                                     lstB2bOr.Add(finalB2bOr);
@@ -161,7 +161,7 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     // Amended invoices are added as their own rows, without
                                     // netting against notes. They are combined with the other rows
-                                    // for the same Ctin in the final merge.
+                                    // for the same Ctin and rate in the final merge.
                                     var finalB2bOr = new B2borInvoices()
                                     {
                                         Ctin = b2b?.Ctin ?? "",
@@ -170,11 +170,11 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CessAmount) ?? 0),
-                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CgstAmount) ?? 0),
-                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.IgstAmount) ?? 0),
-                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.SgstAmount) ?? 0),
-                                        TaxableValue = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.TaxableValue) ?? 0)
+                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.SgstAmount) ?? 0),
+                                        TaxableValue = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.TaxableValue) ?? 0)
                                     };
 
                                     lstB2bOr.Add(finalB2bOr);
@@ -199,26 +199,26 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CessAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CessAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCess) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCess) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CessAmount) ?? 0),
-                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.CgstAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CgstAmount) ?? 0),
-                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.IgstAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.IgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlIgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlIgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.IgstAmount) ?? 0),
-                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin)?.Sum(x => x.SgstAmount) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.SgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlSgst) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlSgst) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.SgstAmount) ?? 0),
-                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0) +
-                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) +
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) -
-                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0)
+                                        CessAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.CessAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CessAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCess) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCess) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.CgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlCgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.IgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.IgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlIgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlIgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate)?.Sum(x => x.SgstAmount) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.SgstAmount) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlSgst) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlSgst) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.SgstAmount) ?? 0),
+                                        TaxableValue = (data?.B2B?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0) +
+                            (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0) - (data?.CDNR?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) +
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.DtlTaxableValue) ?? 0) -
+                            (data?.CDNRA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate && x.CounterPartyFilingStatus == "Y")?.Sum(x => x.TaxableValue) ?? 0)
                                     };
 
                                     lstB2br.Add(finalB2bRe);
@@ -241,11 +241,11 @@ namespace EvviTo.Controls.GSTR
                                         Rate = b2b?.Rate ?? 0,
                                         Gstr4AnnualId = Gstr4AnnualId,
                                         TradeName = b2b?.CtinTradeName ?? "",
-                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CessAmount) ?? 0),
-                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CgstAmount) ?? 0),
-                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.IgstAmount) ?? 0),
-                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.SgstAmount) ?? 0),
-                                        TaxableValue = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.TaxableValue) ?? 0)
+                                        CessAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CessAmount) ?? 0),
+                                        CgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CgstAmount) ?? 0),
+                                        IgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.IgstAmount) ?? 0),
+                                        SgstAmount = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.SgstAmount) ?? 0),
+                                        TaxableValue = (data?.B2BA?.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.TaxableValue) ?? 0)
                                     };
 
                                     lstB2br.Add(finalB2bRe);
@@ -283,7 +283,7 @@ namespace EvviTo.Controls.GSTR
                         {
                             // In the final merge, one row is created per distinct Ctin and rate
                             // across all four quarters. Each amount is the sum of every interim
-                            // row for that Ctin, and tax heads are rounded to two places. For
+                            // row for that Ctin and rate, and tax heads are rounded to two places. For
                             // example, quarterly CGST of 10.005 and 20.001 gives
                             // Math.Round(30.006, 2) = 30.01.
                             foreach (var b2b in lstB2bOr?.Select(x => new
@@ -299,11 +299,11 @@ namespace EvviTo.Controls.GSTR
                                     Checksum = "",
                                     Rate = b2b?.Rate ?? 0,
                                     Gstr4AnnualId = Gstr4AnnualId,
-                                    CessAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CessAmount) ?? 0, 2),
-                                    CgstAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CgstAmount) ?? 0, 2),
-                                    IgstAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.IgstAmount) ?? 0, 2),
-                                    SgstAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.SgstAmount) ?? 0, 2),
-                                    TaxableValue = lstB2bOr.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.TaxableValue) ?? 0
+                                    CessAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CessAmount) ?? 0, 2),
+                                    CgstAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CgstAmount) ?? 0, 2),
+                                    IgstAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.IgstAmount) ?? 0, 2),
+                                    SgstAmount = Math.Round(lstB2bOr.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.SgstAmount) ?? 0, 2),
+                                    TaxableValue = lstB2bOr.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.TaxableValue) ?? 0
                                 };
 
                                 DataSource.B2BOR.Add(finalB2bOr);
@@ -327,11 +327,11 @@ namespace EvviTo.Controls.GSTR
                                     Checksum = "",
                                     Rate = b2b?.Rate ?? 0,
                                     Gstr4AnnualId = Gstr4AnnualId,
-                                    CessAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CessAmount) ?? 0, 2),
-                                    CgstAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.CgstAmount) ?? 0, 2),
-                                    IgstAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.IgstAmount) ?? 0, 2),
-                                    SgstAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.SgstAmount) ?? 0, 2),
-                                    TaxableValue = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin).Sum(x => x.TaxableValue) ?? 0, 2)
+                                    CessAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CessAmount) ?? 0, 2),
+                                    CgstAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.CgstAmount) ?? 0, 2),
+                                    IgstAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.IgstAmount) ?? 0, 2),
+                                    SgstAmount = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.SgstAmount) ?? 0, 2),
+                                    TaxableValue = Math.Round(lstB2br.Where(x => x.Ctin == b2b.Ctin && x.Rate == b2b.Rate).Sum(x => x.TaxableValue) ?? 0, 2)
                                 };
 
                                 DataSource.B2BR.Add(finalB2bRe);
