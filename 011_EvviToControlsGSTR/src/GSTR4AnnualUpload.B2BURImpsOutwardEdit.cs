@@ -88,14 +88,12 @@ namespace EvviTo.Controls.GSTR
                     }
                     else
                     {
-                        // With no place of supply, the first two characters of the counterparty
-                        // PAN stand in for it.
+                        // With no place of supply, the supply type stands in for it: "INTRA"
+                        // takes the central/state split, any other value integrated tax.
                         if (string.IsNullOrEmpty(PlaceOfSupply.ToString()))
                         {
 
-                            // A PAN shorter than two characters, including the empty default,
-                            // makes Substring throw, and the error is logged and shown.
-                            if (GSTIN.Substring(0, 2) != PAN?.ToString()?.Substring(0, 2))
+                            if (SupplyType != "INTRA")
                             {
                                 dataGrid.View.GetItemProperties().SetValue(SelectedItem, Math.Round((double)Rate * (taxablevalue / 100), 2), "IgstAmount");
                                 dataGrid.View.GetItemProperties().SetValue(SelectedItem, null, "CgstAmount");
