@@ -114,23 +114,23 @@ namespace EvviTo.Controls.GSTR
                     // ctlUploadFlag so the flagged rows collect in their own group.
                     if (!Validation)
                     {
-                        TabTXOS.Foreground = Brushes.Red;
-                        sftxos.ShowGroupDropArea = true;
-                        sftxos.AutoExpandGroups = false;
-                        sftxos.GroupColumnDescriptions.Clear();
-                        sftxos.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                        TabTXOSA.Foreground = Brushes.Red;
+                        sftxosa.ShowGroupDropArea = true;
+                        sftxosa.AutoExpandGroups = false;
+                        sftxosa.GroupColumnDescriptions.Clear();
+                        sftxosa.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                         // Takes the last group, on the assumption that the "V" group sorts after
                         // the empty and "U" groups. AutoExpandGroups is off, so only this group is
                         // opened.
-                        var group = sftxos.View.Groups[sftxos.View.Groups.Count - 1] as Syncfusion.Data.Group;
-                        sftxos.ExpandGroup(group);
+                        var group = sftxosa.View.Groups[sftxosa.View.Groups.Count - 1] as Syncfusion.Data.Group;
+                        sftxosa.ExpandGroup(group);
                     }
                     else
                     {
                         // When every row passes, the tab brush goes back to black and grouping is
                         // removed. This undoes a red, grouped state left by an earlier run.
-                        TabTXOS.Foreground = Brushes.Black;
-                        sftxos.GroupColumnDescriptions.Clear();
+                        TabTXOSA.Foreground = Brushes.Black;
+                        sftxosa.GroupColumnDescriptions.Clear();
                     }
                 }
             }
@@ -279,9 +279,8 @@ namespace EvviTo.Controls.GSTR
             }
         }
         /// <summary>
-        /// Applies the advance-tax rules to the amendment rows. Results are shown on the same tab
-        /// and grid as the advance-tax rows, so this pass and ValidateAT each regroup sfAT and set
-        /// the TabAT colour.
+        /// Applies the advance-tax rules to the amendment rows. Results are shown on the amendment
+        /// tab and grid, TabATA and sfATA.
         /// </summary>
         public async void ValidateATA()
         {
@@ -387,21 +386,21 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
                     // The tab colour and grouping reflect only the rows checked in this pass. They
-                    // overwrite whatever ValidateAT last set on sfAT and TabAT.
+                    // are set on TabATA and sfATA and leave what ValidateAT set on TabAT and sfAT.
                     if (!Validation)
                     {
-                        TabAT.Foreground = Brushes.Red;
-                        sfAT.ShowGroupDropArea = true;
-                        sfAT.AutoExpandGroups = false;
-                        sfAT.GroupColumnDescriptions.Clear();
-                        sfAT.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
-                        var group = sfAT.View.Groups[sfAT.View.Groups.Count - 1] as Syncfusion.Data.Group;
-                        sfAT.ExpandGroup(group);
+                        TabATA.Foreground = Brushes.Red;
+                        sfATA.ShowGroupDropArea = true;
+                        sfATA.AutoExpandGroups = false;
+                        sfATA.GroupColumnDescriptions.Clear();
+                        sfATA.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                        var group = sfATA.View.Groups[sfATA.View.Groups.Count - 1] as Syncfusion.Data.Group;
+                        sfATA.ExpandGroup(group);
                     }
                     else
                     {
-                        TabAT.Foreground = Brushes.Black;
-                        sfAT.GroupColumnDescriptions.Clear();
+                        TabATA.Foreground = Brushes.Black;
+                        sfATA.GroupColumnDescriptions.Clear();
                     }
                 }
             }
