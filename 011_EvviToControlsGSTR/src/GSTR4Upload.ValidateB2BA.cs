@@ -460,11 +460,11 @@ namespace EvviTo.Controls.GSTR
                     // together. The drop area is shown so the user can change the grouping.
                     if (stage == false)
                     {
-                        TabB2B.Foreground = Brushes.Red;
-                        sfb2binv.ShowGroupDropArea = true;
-                        sfb2binv.AutoExpandGroups = false;
-                        sfb2binv.GroupColumnDescriptions.Clear();
-                        sfb2binv.GroupColumnDescriptions.Add(new GroupColumnDescription()
+                        TabB2BA.Foreground = Brushes.Red;
+                        sfb2bainv.ShowGroupDropArea = true;
+                        sfb2bainv.AutoExpandGroups = false;
+                        sfb2bainv.GroupColumnDescriptions.Clear();
+                        sfb2bainv.GroupColumnDescriptions.Add(new GroupColumnDescription()
                         {
                             ColumnName = "ctlUploadFlag"
                         });
@@ -473,15 +473,15 @@ namespace EvviTo.Controls.GSTR
                         Group group = null;
                         // Only the last group by index is expanded, and the others stay collapsed
                         // because AutoExpandGroups is off.
-                        group = sfb2binv.View.Groups[sfb2binv.View.Groups.Count - 1] as Group;
-                        sfb2binv.ExpandGroup(group);
+                        group = sfb2bainv.View.Groups[sfb2bainv.View.Groups.Count - 1] as Group;
+                        sfb2bainv.ExpandGroup(group);
                     }
                     else
                     {
                         // When every row passes, the tab goes back to black and any earlier
                         // grouping is removed.
-                        TabB2B.Foreground = Brushes.Black;
-                        sfb2binv.GroupColumnDescriptions.Clear();
+                        TabB2BA.Foreground = Brushes.Black;
+                        sfb2bainv.GroupColumnDescriptions.Clear();
                     }
                 }
             }
