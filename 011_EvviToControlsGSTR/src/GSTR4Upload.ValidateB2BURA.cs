@@ -331,25 +331,25 @@ namespace EvviTo.Controls.GSTR
                     // collapsed, then the last group is expanded to show the failed rows.
                     if (HasError == false)
                     {
-                        TabB2BUR.Foreground = Brushes.Red;
-                        sfb2bur.ShowGroupDropArea = true;
-                        sfb2bur.AutoExpandGroups = false;
-                        sfb2bur.GroupColumnDescriptions.Clear();
-                        sfb2bur.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                        TabB2BURA.Foreground = Brushes.Red;
+                        sfb2bura.ShowGroupDropArea = true;
+                        sfb2bura.AutoExpandGroups = false;
+                        sfb2bura.GroupColumnDescriptions.Clear();
+                        sfb2bura.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                         Group grp = null;
                         // This takes the last group to be the "V" group, which follows from
                         // sorting after the empty and "U" keys. If the grid has no groups, the
                         // index is -1 and the catch is hit.
-                        grp = sfb2bur.View.Groups[sfb2bur.View.Groups.Count - 1] as Group;
-                        sfb2bur.ExpandGroup(grp);
+                        grp = sfb2bura.View.Groups[sfb2bura.View.Groups.Count - 1] as Group;
+                        sfb2bura.ExpandGroup(grp);
                     }
                     else
                     {
                         // With no failures the tab goes back to black and grouping is removed. If
                         // the list is empty or null, neither branch runs and the tab keeps its
                         // earlier state.
-                        TabB2BUR.Foreground = Brushes.Black;
-                        sfb2bur.GroupColumnDescriptions.Clear();
+                        TabB2BURA.Foreground = Brushes.Black;
+                        sfb2bura.GroupColumnDescriptions.Clear();
                     }
                 }
             }
