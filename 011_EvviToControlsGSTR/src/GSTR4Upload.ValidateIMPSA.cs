@@ -328,26 +328,26 @@ namespace EvviTo.Controls.GSTR
                         // decides the final tab colour and grouping.
                         if (!result)
                         {
-                            TabImps.Foreground = Brushes.Red;
-                            sfimps.ShowGroupDropArea = true;
-                            sfimps.AutoExpandGroups = false;
-                            sfimps.GroupColumnDescriptions.Clear();
+                            TabImpsa.Foreground = Brushes.Red;
+                            sfimpsa.ShowGroupDropArea = true;
+                            sfimpsa.AutoExpandGroups = false;
+                            sfimpsa.GroupColumnDescriptions.Clear();
                             // Grouping by ctlUploadFlag places faulty rows ("V") in their own
                             // group.
-                            sfimps.GroupColumnDescriptions.Add(new GroupColumnDescription { ColumnName = "ctlUploadFlag" });
+                            sfimpsa.GroupColumnDescriptions.Add(new GroupColumnDescription { ColumnName = "ctlUploadFlag" });
                             Syncfusion.Data.Group group = null;
                             // Expands the last group in the view. This assumes that group holds
                             // the "V" rows, which depends on how the grid sorts its groups. An
                             // empty Groups collection makes the index -1 and throws.
-                            group = (this.sfimps.View.Groups[this.sfimps.View.Groups.Count - 1] as Syncfusion.Data.Group);
-                            sfimps.ExpandGroup(group);
+                            group = (this.sfimpsa.View.Groups[this.sfimpsa.View.Groups.Count - 1] as Syncfusion.Data.Group);
+                            sfimpsa.ExpandGroup(group);
                         }
                         else
                         {
                             // Black and ungrouped is reached only while no row has failed, because
                             // result is never set back to true once a row fails.
-                            TabImps.Foreground = Brushes.Black;
-                            sfimps.GroupColumnDescriptions.Clear();
+                            TabImpsa.Foreground = Brushes.Black;
+                            sfimpsa.GroupColumnDescriptions.Clear();
                         }
                     }
                 }
