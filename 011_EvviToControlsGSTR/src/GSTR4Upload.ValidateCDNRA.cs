@@ -524,21 +524,21 @@ namespace EvviTo.Controls.GSTR
                     // and only the last group is opened.
                     if (!isValidated)
                     {
-                        TabCDNR.Foreground = System.Windows.Media.Brushes.Red;
-                        sfcdninv.ShowGroupDropArea = true;
-                        sfcdninv.AutoExpandGroups = false;
-                        sfcdninv.GroupColumnDescriptions.Clear();
-                        sfcdninv.GroupColumnDescriptions.Add(new GroupColumnDescription()
+                        TabCDNRA.Foreground = System.Windows.Media.Brushes.Red;
+                        sfcdnainv.ShowGroupDropArea = true;
+                        sfcdnainv.AutoExpandGroups = false;
+                        sfcdnainv.GroupColumnDescriptions.Clear();
+                        sfcdnainv.GroupColumnDescriptions.Add(new GroupColumnDescription()
                         { ColumnName = "ctlUploadFlag" });
-                        var LastGroup = sfcdninv.View.Groups[(sfcdninv.View.Groups.Count - 1)] as Group;
-                        sfcdninv.ExpandGroup(LastGroup);
+                        var LastGroup = sfcdnainv.View.Groups[(sfcdnainv.View.Groups.Count - 1)] as Group;
+                        sfcdnainv.ExpandGroup(LastGroup);
                     }
                     else
                     {
                         // When every row passes, the tab returns to black and the grouping is
                         // removed, so the grid shows a flat list again.
-                        TabCDNR.Foreground = System.Windows.Media.Brushes.Black;
-                        sfcdninv.GroupColumnDescriptions.Clear();
+                        TabCDNRA.Foreground = System.Windows.Media.Brushes.Black;
+                        sfcdnainv.GroupColumnDescriptions.Clear();
                     }
                 }
 
