@@ -379,24 +379,24 @@ namespace EvviTo.Controls.GSTR
                     // header red and groups the grid by row status.
                     if (c1 == false)
                     {
-                        TabCDNUR.Foreground = Brushes.Red;
-                        sfcdnurinv.ShowGroupDropArea = true;
-                        sfcdnurinv.AutoExpandGroups = false;
-                        sfcdnurinv.GroupColumnDescriptions.Clear();
-                        sfcdnurinv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
+                        TabCDNURA.Foreground = Brushes.Red;
+                        sfcdnurainv.ShowGroupDropArea = true;
+                        sfcdnurainv.AutoExpandGroups = false;
+                        sfcdnurainv.GroupColumnDescriptions.Clear();
+                        sfcdnurainv.GroupColumnDescriptions.Add(new GroupColumnDescription() { ColumnName = "ctlUploadFlag" });
                         Group group = null;
                         // Grouping is on ctlUploadFlag, and flagged rows hold "V" while passing
                         // rows hold "". Expanding the last group is meant to open the flagged rows
                         // while the other groups stay collapsed, because AutoExpandGroups is off.
-                        group = sfcdnurinv.View.Groups[sfcdnurinv.View.Groups.Count - 1] as Group;
-                        sfcdnurinv.ExpandGroup(group);
+                        group = sfcdnurainv.View.Groups[sfcdnurainv.View.Groups.Count - 1] as Group;
+                        sfcdnurainv.ExpandGroup(group);
                     }
                     else
                     {
                         // When all rows pass, the grouping is removed and the tab header returns
                         // to black.
-                        TabCDNUR.Foreground = Brushes.Black;
-                        sfcdnurinv.GroupColumnDescriptions.Clear();
+                        TabCDNURA.Foreground = Brushes.Black;
+                        sfcdnurainv.GroupColumnDescriptions.Clear();
                     }
 
                 }
