@@ -487,19 +487,19 @@ namespace EvviTo.Controls.GSTR
 
                         }
 
-                        // The result is shown on the same tab and grid as the adjusted-advance
-                        // rows, so whichever method runs last sets the tab colour and grouping.
+                        // The result is shown on the amendment tab and grid; the adjusted-advance
+                        // tab and grid keep their own colour and grouping.
                         if (!blnAtAmendmentValid)
                         {
-                            TabAtadj.Foreground = System.Windows.Media.Brushes.Red;
+                            TabAtAadj.Foreground = System.Windows.Media.Brushes.Red;
 
                             #region modidfying Groups for display
 
-                            sfAdadj.ShowGroupDropArea = true;
-                            sfAdadj.AutoExpandGroups = false;
+                            sfATAadj.ShowGroupDropArea = true;
+                            sfATAadj.AutoExpandGroups = false;
 
-                            sfAdadj.GroupColumnDescriptions.Clear();
-                            sfAdadj.GroupColumnDescriptions.Add(new GroupColumnDescription()
+                            sfATAadj.GroupColumnDescriptions.Clear();
+                            sfATAadj.GroupColumnDescriptions.Add(new GroupColumnDescription()
                             {
                                 ColumnName = "ctlUploadFlag"
                             });
@@ -508,15 +508,15 @@ namespace EvviTo.Controls.GSTR
                             Group group = null;
                             // Expands the last group, which is expected to be the "V" group
                             // because it sorts after the empty key.
-                            group = sfAdadj.View.Groups[sfAdadj.View.Groups.Count - 1] as Group;
-                            sfAdadj.ExpandGroup(group);
+                            group = sfATAadj.View.Groups[sfATAadj.View.Groups.Count - 1] as Group;
+                            sfATAadj.ExpandGroup(group);
 
                             #endregion
                         }
                         else
                         {
-                            TabAtadj.Foreground = System.Windows.Media.Brushes.Black;
-                            sfAdadj.GroupColumnDescriptions.Clear();
+                            TabAtAadj.Foreground = System.Windows.Media.Brushes.Black;
+                            sfATAadj.GroupColumnDescriptions.Clear();
 
                         }
                     }
