@@ -311,12 +311,12 @@ namespace EvviTo.Controls.GSTR
                     {
                         if (isd != null)
                         {
-                            foreach (var isd_invoice in isd.elglst)
+                            // A report may carry only one of the two lists; the other is null.
+                            foreach (var isd_invoice in isd.elglst ?? Enumerable.Empty<Gstr6Json.Isd.Elglst>())
                             {
-                                // ISD rows are selected by their existing error code and message,
-                                // not by any field of the eligible or ineligible entries being
-                                // iterated.
-                                var lstInvs = DataSource.Isd.Where(x => x.ErrorCode == isd.error_cd && x.ErrorMessage == isd.error_msg).ToList();
+                                // ISD rows are matched by list type, counterparty GSTIN and
+                                // document number of the reported entry.
+                                var lstInvs = DataSource.Isd.Where(x => x.DocumentListType == "Eligible" && (x.GSTIN ?? "") == (isd_invoice.cpty ?? "") && isd_invoice.doclst.Any(d => d.docnum == (x.DocumentNum ?? ""))).ToList();
                                 if (lstInvs != null)
                                 {
                                     foreach (var item in lstInvs)
@@ -329,9 +329,9 @@ namespace EvviTo.Controls.GSTR
                             }
                             // The ineligible list is processed in the same way as the eligible
                             // list above.
-                            foreach (var isd_invoice in isd.inelglst)
+                            foreach (var isd_invoice in isd.inelglst ?? Enumerable.Empty<Gstr6Json.Isd.Inelglst>())
                             {
-                                var lstInvs = DataSource.Isd.Where(x => x.ErrorCode == isd.error_cd && x.ErrorMessage == isd.error_msg).ToList();
+                                var lstInvs = DataSource.Isd.Where(x => x.DocumentListType == "Ineligible" && (x.GSTIN ?? "") == (isd_invoice.cpty ?? "") && isd_invoice.doclst.Any(d => d.docnum == (x.DocumentNum ?? ""))).ToList();
                                 if (lstInvs != null)
                                 {
                                     foreach (var item in lstInvs)
