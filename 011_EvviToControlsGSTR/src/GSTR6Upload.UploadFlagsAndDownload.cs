@@ -507,8 +507,11 @@ namespace EvviTo.Controls.GSTR
                 return new TxnRespWithTransAndRefID() { IsSuccess = false, ReferenceID = "", TransactionID = "", TxnOutcome = "Error - Generated file not as per schema. Check Schema validation Error." };
             }
 
-            // This sends dataFile in both modes. In offset mode, dataFile was never filled and
-            // offsetFile was the payload that passed validation.
+            // Each mode sends the payload that passed its validation above.
+            if (blnOffSet == true)
+            {
+                return await SharedAPI.RetSaveAsync(GstSession, "GSTR6", FilingPeriod, offsetFile);
+            }
             return await GSTR6API.SaveGstr6sync(GstSession, FilingPeriod, dataFile);
         }
 
