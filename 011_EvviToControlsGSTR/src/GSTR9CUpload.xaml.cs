@@ -358,9 +358,12 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(FilingPeriodProperty, value); }
         }
 
+        private string savingFilingPeriod;
+
         /// <summary>
         /// Runs whenever the period changes. Unsaved edits are written first, so the reload below
-        /// does not discard them.
+        /// does not discard them. FilingPeriod already holds the new value, so the status save is
+        /// given the old period's key explicitly.
         /// </summary>
         static async void FilingPeriodCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -368,7 +371,9 @@ namespace EvviTo.Controls.GSTR
             if (obj.IsFormDataChanged)
             {
                 obj.SaveReturnStatusDataBegin?.Invoke(obj, null);
+                obj.savingFilingPeriod = e.OldValue as string;
                 await obj.SaveReturnStatusData();
+                obj.savingFilingPeriod = null;
                 obj.SaveReturnStatusDataCompleted?.Invoke(obj, null);
                 obj.SaveDataBegin?.Invoke(obj, null);
                 await obj.SaveGSTR9CData();
