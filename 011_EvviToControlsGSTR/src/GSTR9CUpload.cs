@@ -186,7 +186,8 @@ namespace EvviTo.Controls.GSTR
                 // Every stored status row for this client, period and form is deleted and then
                 // rewritten from DataSourceReturnStatus. The in-memory collection is therefore the
                 // full record. Anything missing from it is lost on save.
-                var currentData = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9C").ToList());
+                string period = savingFilingPeriod ?? FilingPeriod;
+                var currentData = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == period && s.FormName == "GSTR9C").ToList());
                 // currentData is a newly constructed collection and is never null. This branch
                 // always runs, even when the collection is empty.
                 if (currentData != null)
