@@ -326,6 +326,8 @@ namespace EvviTo.Controls.GSTR
             set { SetValue(FilingPeriodProperty, value); }
         }
 
+        private string savingFilingPeriod;
+
         /// <summary>
         /// this function call when filing period Property is changed.
         /// </summary>
@@ -335,11 +337,14 @@ namespace EvviTo.Controls.GSTR
         {
             GSTR9CUploadNew GSTR9CUploadNew = (GSTR9CUploadNew)d;
             // Pending edits belong to the period being left, so they are saved before the new
-            // period's data is loaded.
+            // period's data is loaded. FilingPeriod already holds the new value, so the status
+            // save is given the old period's key explicitly.
             if (GSTR9CUploadNew.IsFormDataChanged)
             {
                 GSTR9CUploadNew.SaveReturnStatusDataBegin?.Invoke(GSTR9CUploadNew, null);
+                GSTR9CUploadNew.savingFilingPeriod = e.OldValue as string;
                 await GSTR9CUploadNew.SaveReturnStatusData();
+                GSTR9CUploadNew.savingFilingPeriod = null;
                 GSTR9CUploadNew.SaveReturnStatusDataCompleted?.Invoke(GSTR9CUploadNew, null);
                 GSTR9CUploadNew.SaveDataBegin?.Invoke(GSTR9CUploadNew, null);
                 await GSTR9CUploadNew.SaveGSTR9CData();
