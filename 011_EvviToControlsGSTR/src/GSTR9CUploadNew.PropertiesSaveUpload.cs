@@ -476,7 +476,8 @@ namespace EvviTo.Controls.GSTR
                 tx = DatabaseReturnStatusContext.Database.BeginTransaction();
                 // Only the GSTR9C records of this client and filing period are selected. Records
                 // of other forms or periods in the same table are left as they are.
-                ObservableCollection<ReturnStatusModel> dbFilledFormDetail = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == FilingPeriod && s.FormName == "GSTR9C").ToList());
+                string period = savingFilingPeriod ?? FilingPeriod;
+                ObservableCollection<ReturnStatusModel> dbFilledFormDetail = new ObservableCollection<ReturnStatusModel>(DatabaseReturnStatusContext.dbReturnStatusDetail.Where(s => s.ClientId == TaxPayerID && s.FilingPeriod == period && s.FormName == "GSTR9C").ToList());
                 if (dbFilledFormDetail != null)
                 {
                     // The saved records are deleted inside the transaction before
