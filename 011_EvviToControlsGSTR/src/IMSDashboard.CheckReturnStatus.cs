@@ -55,10 +55,9 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 else
                                 {
-                                    // A failed GEN2B call marks the request checked, so it is not
-                                    // retried. A failed call for other request types resets the
-                                    // flag to 0 instead.
-                                    RetStatus.CheckedFlag = 1;
+                                    // A failed GEN2B call resets the flag to 0, as for other
+                                    // request types, so the next click polls it again.
+                                    RetStatus.CheckedFlag = 0;
                                 }
                             }
                             else if(RetStatus.RefID == lstReferenceID?.FirstOrDefault())
@@ -121,7 +120,7 @@ namespace EvviTo.Controls.GSTR
                                 }
                                 else
                                 {
-                                    RetStatus.CheckedFlag = 1;
+                                    RetStatus.CheckedFlag = 0;
                                 }
                             }
                             else
