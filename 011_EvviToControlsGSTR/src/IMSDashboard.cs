@@ -69,16 +69,17 @@ namespace EvviTo.Controls.GSTR
                                     case "IMPGSezaDetail":
                                     case "EcomDetails":
                                     case "EcomaDetails":
+                                    case "AllOtherItcSummaryDetail":
+                                    case "InwardSuppIsdSummaryDetail":
+                                    case "ImpgSummaryDetail":
                                         // Marking the entry as Deleted only changes its state in
                                         // the context. Nothing is written to the database until
-                                        // the context is saved elsewhere.
-                                        if(trans.Id > 0)
-                                        DatabaseContext.Entry(trans).State = System.Data.Entity.EntityState.Deleted;
+                                        // the context is saved elsewhere. An unsaved row (Id 0)
+                                        // is detached instead, so no later save inserts it.
+                                        DatabaseContext.Entry(trans).State = trans.Id > 0 ? System.Data.Entity.EntityState.Deleted : System.Data.Entity.EntityState.Detached;
                                         break;
 
                                 }
-                                // Only rows with an Id above zero are removed from the grid.
-                                if(trans.Id>0)
                                 data.Remove(trans);
                                 // The short delay yields to the dispatcher between removals, so
                                 // the grid can refresh as rows go.
@@ -115,13 +116,14 @@ namespace EvviTo.Controls.GSTR
                                 case "IMPGSezaDetail":
                                 case "EcomDetails":
                                 case "EcomaDetails":
-                                    if (item.Id > 0)
-                                        DatabaseContext.Entry(item).State = System.Data.Entity.EntityState.Deleted;
+                                case "AllOtherItcSummaryDetail":
+                                case "InwardSuppIsdSummaryDetail":
+                                case "ImpgSummaryDetail":
+                                    DatabaseContext.Entry(item).State = item.Id > 0 ? System.Data.Entity.EntityState.Deleted : System.Data.Entity.EntityState.Detached;
                                     break;
 
                             }
-                            if (item.Id > 0)
-                                data.Remove(item);
+                            data.Remove(item);
                             await Task.Delay(10);
                         }
                     }
