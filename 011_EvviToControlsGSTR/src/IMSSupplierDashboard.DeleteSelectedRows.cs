@@ -72,9 +72,12 @@ namespace EvviTo.Controls.GSTR
                                 case "SupEcomaURP2BAInv":
                                     {
                                         // A row with Id of zero or less has not been saved yet, so
-                                        // it gets no database delete and is only a grid row.
+                                        // it gets no database delete; it is detached instead, so
+                                        // no later save inserts it.
                                         if (row.Id > 0)
                                             isDeleteInvoice = true;
+                                        else
+                                            DatabaseContext.Entry(row).State = System.Data.Entity.EntityState.Detached;
                                         break;
                                     }
                                 default:
@@ -133,6 +136,8 @@ namespace EvviTo.Controls.GSTR
                                 {
                                     if (selectedItem.Id > 0)
                                         isDeleteInvoice = true;
+                                    else
+                                        DatabaseContext.Entry(selectedItem).State = System.Data.Entity.EntityState.Detached;
                                     break;
                                 }
                             default:
