@@ -167,7 +167,7 @@ namespace WAProAPI.Controls
                         SelectedNumbers.Add(item.phoneNumber);
                     }
                 }
-                (this.Parent as Window).Close();
+                Window.GetWindow(this).Close();
             }
         }
         private async void btnGetChatDetails_Click(object sender, RoutedEventArgs e)
