@@ -397,7 +397,7 @@ namespace WAProAPI.Controls
             return null;
         }
 
-        public static async Task ShowSendMsgControl(string BaseURL = "")
+        public static async Task ShowSendMsgControl(string BaseURL = "", string MobileNos = "")
         {
             Window LoginWinow = new Window
             {
@@ -408,7 +408,7 @@ namespace WAProAPI.Controls
                 WindowState = WindowState.Maximized,
                 WindowStartupLocation = WindowStartupLocation.CenterScreen,
                 ShowActivated = true,
-                Content = new SendWAProMessage() { WhatsAppBaseURL = BaseURL, MobileNos = "919999999999" }
+                Content = new SendWAProMessage() { WhatsAppBaseURL = BaseURL, MobileNos = MobileNos }
             };
             // The method does not return until the user closes the send window, because ShowDialog
             // blocks.
