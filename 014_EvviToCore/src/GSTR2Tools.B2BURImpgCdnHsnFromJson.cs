@@ -7,8 +7,8 @@ namespace EvviTo.Core
     public static partial class GSTR2Tools
     {
         /// <summary>
-        /// Builds one row per invoice of unregistered suppliers and replaces gstr2.B2burs with
-        /// them. The return value equals the number of rows added.
+        /// Builds one row per item line of each invoice of unregistered suppliers and replaces
+        /// gstr2.B2burs with them. The return value counts invoices, not rows.
         /// </summary>
         public static int ExtractB2BURFromJSon(Gstr2Json jGSTR2, Gstr2 gstr2)
         {
@@ -24,27 +24,26 @@ namespace EvviTo.Core
                 {
                     foreach (Gstr2Json.B2bur.Inv2 invoice in b2Bur.inv)
                     {
-                        Gstr2.B2BUr invoiceDataRow = new Gstr2.B2BUr();
-                        // Missing text fields become empty strings and missing numbers become 0,
-                        // so the grid never holds null for these columns.
-                        invoiceDataRow.ActionFlag = invoice?.flag ?? "";
-                        invoiceDataRow.CheckSum = invoice?.chksum ?? "";
-                        invoiceDataRow.InvoiceNum = invoice?.inum ?? "";
-                        // idt is read directly into a DateTime, so an absent date arrives as
-                        // whatever default the JSON model holds.
-                        DateTime invoiceDate = invoice.idt;
-                        invoiceDataRow.InvoiceDate = invoiceDate;
-                        invoiceDataRow.InvoiceValue = invoice?.val ?? 0;
-                        invoiceDataRow.SupplyType = invoice?.sply_ty ?? "";
-                        invoiceDataRow.POS = invoice?.pos ?? "";
                         // The item loop reads invoice.itms without a null check, so every invoice
                         // here must carry an items list.
                         foreach (Gstr2Json.B2bur.Inv2.Itm2 item in invoice.itms)
                         {
+                            Gstr2.B2BUr invoiceDataRow = new Gstr2.B2BUr();
+                            // Missing text fields become empty strings and missing numbers become
+                            // 0, so the grid never holds null for these columns.
+                            invoiceDataRow.ActionFlag = invoice?.flag ?? "";
+                            invoiceDataRow.CheckSum = invoice?.chksum ?? "";
+                            invoiceDataRow.InvoiceNum = invoice?.inum ?? "";
+                            // idt is read directly into a DateTime, so an absent date arrives as
+                            // whatever default the JSON model holds.
+                            DateTime invoiceDate = invoice.idt;
+                            invoiceDataRow.InvoiceDate = invoiceDate;
+                            invoiceDataRow.InvoiceValue = invoice?.val ?? 0;
+                            invoiceDataRow.SupplyType = invoice?.sply_ty ?? "";
+                            invoiceDataRow.POS = invoice?.pos ?? "";
                             invoiceDataRow.LineNo = item?.num ?? 0;
                             // Item details and ITC blocks are optional per item. When one is
-                            // absent, those columns keep their previous values rather than being
-                            // reset.
+                            // absent, those columns keep their defaults.
                             if (item.itm_det != null)
                             {
                                 invoiceDataRow.Rate = item.itm_det?.rt ?? 0;
@@ -62,10 +61,10 @@ namespace EvviTo.Core
                                 invoiceDataRow.TotalITCAvailableIGST = item.itc?.tx_i ?? 0;
                                 invoiceDataRow.ITCEligibilityType = item.itc?.elg ?? "";
                             }
+                            b2bUrInvoices.Add(invoiceDataRow);
                         }
-                        // Exactly one row is added per invoice, so rowCount and the collection
-                        // size stay equal in this section.
-                        b2bUrInvoices.Add(invoiceDataRow);
+                        // The count goes up once per invoice. An invoice with two items adds two
+                        // rows and 1 to the count.
                         rowCount++;
                     }
                 }
