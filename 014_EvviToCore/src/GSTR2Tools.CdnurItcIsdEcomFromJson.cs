@@ -174,8 +174,11 @@ namespace EvviTo.Core
                         itcReversalInv.OtherSGSTAmt = itcRvsl.other?.samt ?? 0;
                         itcReversalInv.OtherInvCessAmt = itcRvsl.other?.csamt ?? 0;
                     }
+                    ITCReversalInvoices.Add(itcReversalInv);
+                    JsonInvoiceCount++;
                 }
             }
+            gstr2.ItcReversal = ITCReversalInvoices;
             return JsonInvoiceCount;
         }
 
