@@ -168,8 +168,7 @@ namespace EvviTo.Core
                         jitm8.itm_det.samt = inv?.SGSTAmt ?? 0;
                         jitm8.itm_det.csamt = inv?.InvCessAmt ?? 0;
                         jitm8.itm_det.iamt = inv?.IGSTAmt ?? 0;
-                        // The rate is truncated to an integer, e.g. 2.5 becomes 2.
-                        jitm8.itm_det.rt = (int)(inv?.Rate ?? 0);
+                        jitm8.itm_det.rt = inv?.Rate ?? 0;
                         jCDNUR.itms.Add(jitm8);
                         srno = srno + 1;
                     }
