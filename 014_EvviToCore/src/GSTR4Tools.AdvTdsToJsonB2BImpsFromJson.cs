@@ -361,7 +361,8 @@ namespace EvviTo.Core
         }
 
         /// <summary>
-        /// Builds one row per unregistered-purchase invoice. gstr4.B2burs is always replaced.
+        /// Builds one row per item line of each unregistered-purchase invoice. gstr4.B2burs is
+        /// always replaced.
         /// </summary>
         public static int ExtractB2BURFromJSon(Gstr4Json jGSTR4, Gstr4 gstr4)
         {
@@ -371,21 +372,20 @@ namespace EvviTo.Core
             {
                 foreach (var b2bur in jGSTR4.b2bur)
                 {
-                    Gstr4.B2BUr b2bUr = new Gstr4.B2BUr();
-
-                    b2bUr.ActionFlag = b2bur?.flag ?? "";
-                    b2bUr.CheckSum = b2bur?.chksum ?? "";
-                    b2bUr.InvoiceNum = b2bur?.inum ?? "";
-                    b2bUr.InvoiceDate = b2bur.idt;
-                    b2bUr.InvoiceValue = b2bur?.val != null ? b2bur?.val : 0;
-                    b2bUr.SupplyType = b2bur?.sply_ty ?? "";
-                    b2bUr.POS = b2bur?.pos ?? "";
-
-                    // Every item writes into the same row, so only the last item's line number and
-                    // amounts survive. For example, items numbered 1 and 2 leave LineNo 2. A null
-                    // itms throws here, unlike the B2B import.
+                    // Each item gets its own row carrying the invoice fields. A null itms throws
+                    // here, unlike the B2B import.
                     foreach (var itm in b2bur.itms)
                     {
+                        Gstr4.B2BUr b2bUr = new Gstr4.B2BUr();
+
+                        b2bUr.ActionFlag = b2bur?.flag ?? "";
+                        b2bUr.CheckSum = b2bur?.chksum ?? "";
+                        b2bUr.InvoiceNum = b2bur?.inum ?? "";
+                        b2bUr.InvoiceDate = b2bur.idt;
+                        b2bUr.InvoiceValue = b2bur?.val != null ? b2bur?.val : 0;
+                        b2bUr.SupplyType = b2bur?.sply_ty ?? "";
+                        b2bUr.POS = b2bur?.pos ?? "";
+
                         b2bUr.LineNo = (itm?.num != null) ? itm?.num : 0;
 
                         if (itm.itm_det != null)
@@ -397,9 +397,9 @@ namespace EvviTo.Core
                             b2bUr.SGSTAmt = itm.itm_det?.samt != null ? itm.itm_det?.samt : 0;
                             b2bUr.InvCessAmt = itm.itm_det?.csamt != null ? itm.itm_det?.csamt : 0;
                         }
-                    }
 
-                    b2bUrs.Add(b2bUr);
+                        b2bUrs.Add(b2bUr);
+                    }
 
                     i++;
                 }
@@ -412,8 +412,8 @@ namespace EvviTo.Core
 
         /// <summary>
         /// The amended counterpart of the unregistered import. It carries the original invoice
-        /// number and date, and only the last item survives in the same way; gstr4.B2burAs is
-        /// always replaced.
+        /// number and date, and gives one row per item in the same way; gstr4.B2burAs is always
+        /// replaced.
         /// </summary>
         public static int ExtractB2BURAFromJSon(Gstr4Json jGSTR4, Gstr4 gstr4)
         {
@@ -423,22 +423,22 @@ namespace EvviTo.Core
             {
                 foreach (var b2bura in jGSTR4.b2bura)
                 {
-                    Gstr4.B2BUrA b2bUrA = new Gstr4.B2BUrA();
-
-                    b2bUrA.ActionFlag = b2bura?.flag ?? "";
-                    b2bUrA.CheckSum = b2bura?.chksum ?? "";
-                    b2bUrA.OriginalInvoiceNum = b2bura?.oinum ?? "";
-                    b2bUrA.OriginalInvoiceDate = b2bura.oidt;
-                    b2bUrA.InvoiceNum = b2bura?.inum ?? "";
-                    b2bUrA.InvoiceDate = b2bura.idt;
-                    b2bUrA.InvoiceValue = b2bura?.val != null ? b2bura?.val : 0;
-                    b2bUrA.SupplyType = b2bura?.sply_ty ?? "";
-                    b2bUrA.POS = b2bura?.pos ?? "";
-
-                    // As in the unregistered import, a later item overwrites an earlier one and a
-                    // null itms throws.
+                    // As in the unregistered import, each item gets its own row and a null itms
+                    // throws.
                     foreach (var itm in b2bura.itms)
                     {
+                        Gstr4.B2BUrA b2bUrA = new Gstr4.B2BUrA();
+
+                        b2bUrA.ActionFlag = b2bura?.flag ?? "";
+                        b2bUrA.CheckSum = b2bura?.chksum ?? "";
+                        b2bUrA.OriginalInvoiceNum = b2bura?.oinum ?? "";
+                        b2bUrA.OriginalInvoiceDate = b2bura.oidt;
+                        b2bUrA.InvoiceNum = b2bura?.inum ?? "";
+                        b2bUrA.InvoiceDate = b2bura.idt;
+                        b2bUrA.InvoiceValue = b2bura?.val != null ? b2bura?.val : 0;
+                        b2bUrA.SupplyType = b2bura?.sply_ty ?? "";
+                        b2bUrA.POS = b2bura?.pos ?? "";
+
                         b2bUrA.LineNo = (itm?.num != null) ? itm?.num : 0;
 
                         if (itm.itm_det != null)
@@ -450,9 +450,9 @@ namespace EvviTo.Core
                             b2bUrA.SGSTAmt = itm.itm_det?.samt != null ? itm.itm_det?.samt : 0;
                             b2bUrA.InvCessAmt = itm.itm_det?.csamt != null ? itm.itm_det?.csamt : 0;
                         }
-                    }
 
-                    b2bUrAs.Add(b2bUrA);
+                        b2bUrAs.Add(b2bUrA);
+                    }
 
                     i++;
                 }
