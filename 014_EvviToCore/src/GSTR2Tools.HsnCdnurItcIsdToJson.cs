@@ -109,7 +109,7 @@ namespace EvviTo.Core
 						gstr2cdnuritm.itm_det.samt = lineitem?.SGSTAmt ?? 0;
 						gstr2cdnuritm.itm_det.csamt = lineitem?.InvCessAmt ?? 0;
 						gstr2cdnuritm.itm_det.iamt = lineitem?.IGSTAmt ?? 0;
-						gstr2cdnuritm.itm_det.rt = (int)(lineitem?.Rate ?? 0);
+						gstr2cdnuritm.itm_det.rt = lineitem?.Rate ?? 0;
 						gstr2cdnur.itms.Add(gstr2cdnuritm);
 						serialnumber++;
 					}
