@@ -105,5 +105,52 @@ namespace EvviTo.Tests.EvviToCore
             Assert.Equal(new[] { 1, 2 }, note.itms.Select(i => i.num));
             Assert.Equal(new[] { 1, 2 }, jGstr4.cdnur.Single().itms.Select(i => i.num));   // a zero LineNo takes the running number
         }
+
+        [Fact]
+        public void UnregisteredPurchasesAndAmendments_ReadBackFromPortalJson_OneRowPerLine()
+        {
+            var date = new DateTime(2024, 6, 5);
+            var gstr4 = new Gstr4
+            {
+                B2burs = new ObservableCollection<Gstr4.B2BUr>
+                {
+                    new Gstr4.B2BUr { InvoiceNum = "U-1", InvoiceDate = date, InvoiceValue = 1740, POS = "27", SupplyType = "INTRA", LineNo = 1, Rate = 18, TaxableValue = 1000, ctlUploadFlag = "" },
+                    new Gstr4.B2BUr { InvoiceNum = "U-1", InvoiceDate = date, InvoiceValue = 1740, POS = "27", SupplyType = "INTRA", LineNo = 2, Rate = 12, TaxableValue = 500, ctlUploadFlag = "" },
+                },
+                B2burAs = new ObservableCollection<Gstr4.B2BUrA>
+                {
+                    new Gstr4.B2BUrA { OriginalInvoiceNum = "U-0", OriginalInvoiceDate = date, InvoiceNum = "UA-1", InvoiceDate = date, InvoiceValue = 1740, POS = "27", LineNo = 1, Rate = 18, TaxableValue = 1000, ctlUploadFlag = "" },
+                    new Gstr4.B2BUrA { OriginalInvoiceNum = "U-0", OriginalInvoiceDate = date, InvoiceNum = "UA-1", InvoiceDate = date, InvoiceValue = 1740, POS = "27", LineNo = 2, Rate = 12, TaxableValue = 500, ctlUploadFlag = "" },
+                },
+            };
+            var jGstr4 = new Gstr4Json();
+            GSTR4Tools.AssignB2BURtoJson(gstr4, jGstr4);
+            GSTR4Tools.AssignB2BURAtoJson(gstr4, jGstr4);
+            var read = JsonConvert.DeserializeObject<Gstr4Json>(JsonConvert.SerializeObject(jGstr4, APITools.jsonSettings), APITools.jsonSettings);
+
+            var back = new Gstr4();
+            GSTR4Tools.ExtractB2BURFromJSon(read, back);
+            GSTR4Tools.ExtractB2BURAFromJSon(read, back);
+
+            Assert.Equal(new double?[] { 1000, 500 }, back.B2burs.Select(r => r.TaxableValue));
+            Assert.Equal(new double?[] { 1000, 500 }, back.B2burAs.Select(r => r.TaxableValue));
+        }
+
+        [Fact]
+        public void UnregisteredNoteAtAFractionalRate_IsSentAtThatRate()
+        {
+            var gstr4 = new Gstr4
+            {
+                CreditDebitsUnregister = new ObservableCollection<Gstr4.CDNur>
+                {
+                    new Gstr4.CDNur { NoteNum = "CU-2", NoteDate = new DateTime(2024, 6, 12), NoteType = "C", InvoiceType = "B2CL", NoteValue = 102.5, LineNo = 1, Rate = 2.5, TaxableValue = 100, ctlUploadFlag = "" },
+                },
+            };
+            var jGstr4 = new Gstr4Json();
+
+            GSTR4Tools.AssignCdnUrtoJson(gstr4, jGstr4);
+
+            Assert.Equal(2.5, jGstr4.cdnur.Single().itms.Single().itm_det.rt);
+        }
     }
 }

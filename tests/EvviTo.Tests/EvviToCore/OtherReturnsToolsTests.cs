@@ -179,6 +179,48 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void Gstr2_UnregisteredInvoiceLinesAndCreditReversals_AreReadBackFromTheJson()
+        {
+            var date = new DateTime(2024, 7, 1);
+            var gstr2 = new Gstr2
+            {
+                B2burs = new ObservableCollection<Gstr2.B2BUr>
+                {
+                    new Gstr2.B2BUr { InvoiceNum = "U-1", InvoiceDate = date, InvoiceValue = 1740, POS = "07", SupplyType = "INTRA", ctlUploadFlag = "", LineNo = 1, Rate = 18, TaxableValue = 1000, CGSTAmt = 90, SGSTAmt = 90 },
+                    new Gstr2.B2BUr { InvoiceNum = "U-1", InvoiceDate = date, InvoiceValue = 1740, POS = "07", SupplyType = "INTRA", ctlUploadFlag = "", LineNo = 2, Rate = 12, TaxableValue = 500, CGSTAmt = 30, SGSTAmt = 30 },
+                },
+                ItcReversal = new ObservableCollection<Gstr2.ITCReversal> { new Gstr2.ITCReversal { Rule372CGSTAmt = 40, Rule372SGSTAmt = 40, ctlUploadFlag = "" } },
+            };
+            var json = new Gstr2Json();
+            GSTR2Tools.AssignB2BURtoJson(gstr2, json);
+            GSTR2Tools.AssignITCReversaltoJson(gstr2, json);
+
+            var back = new Gstr2();
+            GSTR2Tools.ExtractB2BURFromJSon(json, back);
+
+            Assert.Equal(1, GSTR2Tools.ExtractITCReversalFromJSon(json, back));
+            Assert.Equal(new double?[] { 1000, 500 }, back.B2burs.Select(r => r.TaxableValue));   // each line keeps its own row
+            Assert.Equal(40, back.ItcReversal.Single().Rule372CGSTAmt);
+        }
+
+        [Fact]
+        public void Gstr2_UnregisteredNoteAtAFractionalRate_IsSentAtThatRate()
+        {
+            var gstr2 = new Gstr2
+            {
+                CreditDebitsUnregister = new ObservableCollection<Gstr2.CDNur>
+                {
+                    new Gstr2.CDNur { NoteType = "C", NoteNum = "CU-1", NoteDate = new DateTime(2024, 7, 2), NoteValue = 102.5, ctlUploadFlag = "", LineNo = 1, Rate = 2.5, TaxableValue = 100, IGSTAmt = 2.5 },
+                },
+            };
+            var json = new Gstr2Json();
+
+            GSTR2Tools.AssignCdnUrtoJson(gstr2, json);
+
+            Assert.Equal(2.5, json.cdnur.Single().itms.Single().itm_det.rt);
+        }
+
+        [Fact]
         public void Gstr2_ReturnSummary_NilTotalsSurviveTheJsonAndReadBack()
         {
             var gstr2Return = new Gstr2Return
