@@ -93,7 +93,7 @@ namespace EvviTo.Controls.GSTR
                         DataSource.TdsTcsSummaryData?.Clear();
 
                         // The lists below collect per-quarter rows from all matched statements.
-                        // They are merged by Ctin only after every quarter has been read.
+                        // They are merged by Ctin and rate once every quarter has been read.
                         List<B2borInvoices> lstB2bOr = new List<B2borInvoices>();
                         List<B2brInvoices> lstB2br = new List<B2brInvoices>();
                         List<TDSTCSSummary> lstTdsTcs = new List<TDSTCSSummary>();
