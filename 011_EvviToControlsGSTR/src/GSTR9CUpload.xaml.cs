@@ -312,8 +312,9 @@ namespace EvviTo.Controls.GSTR
             // Re-checks the license against the newly chosen year. The result replaces
             // LicenseVersion.
             obj.LicenseVersion = Shared.CheckFYLicenseAvailable(obj.LicenseYear, obj.FY, obj.LicenseVersion);
-            // The save runs before FilingPeriod is reassigned. Each step is awaited, so the status
-            // record is written before the return data, and both are written before any reload.
+            // When the period changed, FilingPeriodCallBack has already saved the edits under the
+            // old period, so this save runs only when it stayed the same. Each step is awaited, so
+            // the status record is written before the return data.
             if (obj.IsFormDataChanged && obj.FilingPeriod == oldPeriod)
             {
                 obj.SaveReturnStatusDataBegin?.Invoke(obj, null);
