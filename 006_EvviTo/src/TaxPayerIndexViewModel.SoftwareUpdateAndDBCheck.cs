@@ -124,7 +124,7 @@ namespace EvviTo
             {
                 Logger.Debug("Entered MiddleNameLostFocus");
                 TextBox txt = sender as TextBox;
-                AuthPersonInfo.FatherFirstName = txt.Text;
+                AuthPersonInfo.FatherMiddleName = txt.Text;
                 Logger.Debug("Exited MiddleNameLostFocus");
             }
             catch (Exception ex)
