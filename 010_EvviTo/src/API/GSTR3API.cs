@@ -134,7 +134,7 @@ namespace EvviTo.API
             return new TxnRespWithObj<Gstr3Json>()
             {
                 IsSuccess = Flag,
-                TxnOutcome = strOutcome,
+                TxnOutcome = txnerrargs.OutcomeMsg,
                 RespObj = gstr3JSonobj,
                 ErrorCode = txnerrargs.ErrCode,
                 RestResponseStatusCode = respStatusCode
