@@ -89,7 +89,7 @@ namespace EvviTo.API
             return new TxnRespWithObj<EvviTo.JsonModels.RetStatusByAckNoJson>
             {
                 IsSuccess = IsSuccess,
-                TxnOutcome = strOutcome,
+                TxnOutcome = ex1_Log.OutcomeMsg,
                 RespObj = arn_resp,
                 ErrorCode = ex1_Log.ErrCode,
                 RestResponseStatusCode = RespStatusCode
@@ -169,7 +169,7 @@ namespace EvviTo.API
             return new TxnRespWithObj<EvviTo.JsonModels.TDSDetailJson>
             {
                 IsSuccess = IsSuccess,
-                TxnOutcome = strOutcome,
+                TxnOutcome = ex1_Log.OutcomeMsg,
                 RespObj = tdsDetail,
                 ErrorCode = ex1_Log.ErrCode,
                 RestResponseStatusCode = RespStatusCode
@@ -246,7 +246,7 @@ namespace EvviTo.API
             return new TxnRespWithObj<EvviTo.JsonModels.AdvTaxDetailJson>
             {
                 IsSuccess = IsSuccess,
-                TxnOutcome = strOutcome,
+                TxnOutcome = ex1_Log.OutcomeMsg,
                 RespObj = advTax,
                 ErrorCode = ex1_Log.ErrCode,
                 RestResponseStatusCode = RespStatusCode
@@ -325,7 +325,7 @@ namespace EvviTo.API
             return new TxnRespWithObj<EvviTo.JsonModels.PartialITCDetailJson>
             {
                 IsSuccess = IsSuccess,
-                TxnOutcome = strOutcome,
+                TxnOutcome = ex1_Log.OutcomeMsg,
                 RespObj = partialITCDetail,
                 ErrorCode = ex1_Log.ErrCode,
                 RestResponseStatusCode = RespStatusCode
