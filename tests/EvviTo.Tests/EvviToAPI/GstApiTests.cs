@@ -166,6 +166,19 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task Gstr3AndTrackArnErrorReplies_ReachCallerAsOutcome()
+        {
+            var session = await LoggedInSession();
+
+            var gstr3 = await GSTR3API.GetGstr3DataAsync(session, "GET_DATA", "Get GSTR3", Gstin, Period, "GET_DATA", "", "");
+            var arn = await ReturnAPI.TrackARNAsync(session, Gstin, "AA270424000001X");
+
+            Assert.Equal((false, "RET13509"), (gstr3.IsSuccess, gstr3.ErrorCode));
+            Assert.StartsWith("No data found for GET_DATA", gstr3.TxnOutcome);
+            Assert.Equal((false, "RET11417", "No record found for the ARN AA270424000001X"), (arn.IsSuccess, arn.ErrorCode, arn.TxnOutcome));
+        }
+
+        [Fact]
         public async Task CashLedger_IsReadIntoItsEntries()
         {
             Server.SetLedger(Gstin, "CASH", "{\"gstin\":\"" + Gstin + "\",\"tr\":[" +
