@@ -48,9 +48,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var sgrid = sender as SfDataGrid;
-                // Uses the first selected row, not necessarily the row whose cell was edited;
-                // throws on an empty selection, which the catch reports.
-                var SfGrid = sgrid?.SelectedItems[0] as B2BInv;
+                // Uses the row of the current cell, the one whose cell was edited, whatever rows
+                // are selected.
+                var SfGrid = sgrid?.CurrentCellInfo?.RowData as B2BInv;
 
                 if (SfGrid == null) return;
                
@@ -79,10 +79,11 @@ namespace EvviTo.Controls.GSTR
                         List<B2BInv> lstB2BData = new List<B2BInv>();
                         // Copies the action to every row with the same supplier GSTIN and invoice
                         // number, compared trimmed and case-insensitively, skipping rows whose
-                        // ctlUploadFlag is set; the edited row is included.
+                        // ctlUploadFlag is set; the edited row is included. Rows with no GSTIN or
+                        // invoice number never match.
                         lstB2BData = new List<B2BInv>(this.B2BMatchData.Where(x =>
-                       x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() &&
-                       x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper()
+                       x.CTIN?.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() &&
+                       x.InvoiceNum?.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper()
                       && x.ctlUploadFlag == "").ToList());
                         for (var i = 0; i < lstB2BData.Count; i++)
                         {
@@ -128,9 +129,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The first two characters of a GSTIN are the state code; when the supplier's
                     // state differs from this GSTIN's, the whole tax goes to IGST, otherwise it is
-                    // split equally into CGST and SGST. Throws if either GSTIN is shorter than two
-                    // characters, and the catch then reports it and leaves the row unchanged.
-                    if ((GSTIN.Substring(0, 2).ToString()) != (CTIN?.ToString()?.Substring(0, 2)))
+                    // split equally into CGST and SGST. A supplier GSTIN shorter than two
+                    // characters gives null, which never equals a state code, so it takes IGST.
+                    if ((GSTIN.Substring(0, 2).ToString()) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         sgrid.View.GetItemProperties().SetValue(SfGrid, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
                         sgrid.View.GetItemProperties().SetValue(SfGrid, null, "CGSTAmt");
