@@ -39,9 +39,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid GridB2BInvoice = sender as SfDataGrid;
-                // The edited row is taken from the first selected item. An empty selection throws
-                // and ends up in the catch below.
-                B2BInv SelectedInvoice = GridB2BInvoice.SelectedItems[0] as B2BInv;
+                // The edited row is taken from the current cell, whatever rows are selected.
+                B2BInv SelectedInvoice = GridB2BInvoice.CurrentCellInfo.RowData as B2BInv;
                 if (SelectedInvoice == null) { return; }
 
                 string CTIN = SelectedInvoice?.CTIN ?? "";
@@ -70,8 +69,8 @@ namespace EvviTo.Controls.GSTR
                     // The action is copied to every row of the same supplier and invoice number,
                     // compared case-insensitively and ignoring surrounding spaces. Only rows whose
                     // ctlUploadFlag is empty are included, so a multi-rate invoice carries one
-                    // action across all its lines.
-                    TotalInvoices = new List<B2BInv>(B2BNotInGSTAutoFillData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag=="").ToList());
+                    // action across all its lines. Rows with no GSTIN or invoice number never match.
+                    TotalInvoices = new List<B2BInv>(B2BNotInGSTAutoFillData.Where(x => x.CTIN?.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.InvoiceNum?.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag=="").ToList());
 
                     for (int i = 0; i < TotalInvoices.Count; i++)
                     {
@@ -116,8 +115,8 @@ namespace EvviTo.Controls.GSTR
                 // Inter-state vs intra-state is decided by the first two characters of the user's
                 // GSTIN against the supplier's CTIN. If they differ, the whole tax goes to IGST.
                 // If they match, it is split equally into CGST and SGST. A CTIN shorter than two
-                // characters throws here, and the outer catch reports it, so no amounts change.
-                if (base.GSTIN.Substring(0, 2).ToString() != CTIN?.ToString()?.Substring(0, 2).ToString())
+                // characters gives null, which never equals a state code, so it takes IGST.
+                if (base.GSTIN.Substring(0, 2).ToString() != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                 {
                    
                         // Example: TaxableValue 1000 at Rate 18 gives IGST 180.00 and TotalAmount
