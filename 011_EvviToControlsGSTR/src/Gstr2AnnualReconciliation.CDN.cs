@@ -185,9 +185,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var dataGrid = sender as Syncfusion.UI.Xaml.Grid.SfDataGrid;
-                // Throws if no row is selected. The catch at the end reports it, so the edit
-                // simply has no side effects.
-                var SelectedSource = dataGrid.SelectedItems[0] as EvviTo.Core.Gstr2.CreditDebit;
+                // The row of the current cell, the one whose cell was edited, whatever rows are
+                // selected.
+                var SelectedSource = dataGrid.CurrentCellInfo.RowData as EvviTo.Core.Gstr2.CreditDebit;
                 if (SelectedSource == null)
                 {
                     return;
@@ -216,10 +216,11 @@ namespace EvviTo.Controls.GSTR
                     }
                     List<EvviTo.Core.Gstr2.CreditDebit> SameData = new List<EvviTo.Core.Gstr2.CreditDebit>();
                     // The action is copied to every row with the same CTIN, note number and note
-                    // date, so all item lines of one note share a single action.
+                    // date, so all item lines of one note share a single action. Rows with no
+                    // GSTIN or note number never match.
                     SameData = CDNMatchData.Where(x =>
                     {
-                        if (x.CTIN.ToString().Trim().ToUpper() == SelCTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == SelNoteNum.ToString().Trim().ToUpper() && x.NoteDate == SelNoteDate)
+                        if (x.CTIN?.ToString().Trim().ToUpper() == SelCTIN.ToString().Trim().ToUpper() && x.NoteNum?.ToString().Trim().ToUpper() == SelNoteNum.ToString().Trim().ToUpper() && x.NoteDate == SelNoteDate)
                         { return true; }
                         else { return false; }
                     }).ToList().ToList();
@@ -263,9 +264,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     // A GSTIN begins with a two-digit state code. A different code from the user's
                     // own means an inter-state supply, taxed wholly as IGST. The same code means
-                    // CGST and SGST, half each. A CTIN shorter than two characters makes Substring
-                    // throw, and the catch reports it and leaves the old amounts on the row.
-                    if (base.GSTIN.Substring(0, 2) != SelCTIN?.ToString()?.Substring(0, 2))
+                    // CGST and SGST, half each. A CTIN shorter than two characters gives null,
+                    // which never equals a state code, so it takes IGST.
+                    if (base.GSTIN.Substring(0, 2) != (SelCTIN.Length >= 2 ? SelCTIN.Substring(0, 2) : null))
                     {
                         // Taxable 1000 at rate 18 gives IGST 180.00 and a total of 1180 plus cess.
                         // The CGST and SGST cells are set to null, not 0.
@@ -303,7 +304,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 var dataGrid = sender as Syncfusion.UI.Xaml.Grid.SfDataGrid;
-                var SelectedSource = dataGrid.SelectedItems[0] as EvviTo.Core.Gstr2.CreditDebit;
+                var SelectedSource = dataGrid.CurrentCellInfo.RowData as EvviTo.Core.Gstr2.CreditDebit;
                 if (SelectedSource == null)
                 {
                     return;
@@ -331,7 +332,7 @@ namespace EvviTo.Controls.GSTR
                     // the matched grid keep their own action.
                     SameData = CDNMismatchData.Where(x =>
                     {
-                        if (x.CTIN.ToString().Trim().ToUpper() == SelCTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == SelNoteNum.ToString().Trim().ToUpper() && x.NoteDate == SelNoteDate)
+                        if (x.CTIN?.ToString().Trim().ToUpper() == SelCTIN.ToString().Trim().ToUpper() && x.NoteNum?.ToString().Trim().ToUpper() == SelNoteNum.ToString().Trim().ToUpper() && x.NoteDate == SelNoteDate)
                         { return true; }
                         else { return false; }
                     }).ToList().ToList();
@@ -366,9 +367,8 @@ namespace EvviTo.Controls.GSTR
                 }
                 if (dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" || dataGrid.CurrentColumn.MappingName == "CTIN")
                 {
-                    // Same state-code rule as the matched grid. A short or empty CTIN throws, and
-                    // the row is left unchanged.
-                    if (base.GSTIN.Substring(0, 2) != SelCTIN?.ToString()?.Substring(0, 2))
+                    // Same state-code rule as the matched grid. A short or empty CTIN takes IGST.
+                    if (base.GSTIN.Substring(0, 2) != (SelCTIN.Length >= 2 ? SelCTIN.Substring(0, 2) : null))
                     {
                         dataGrid.View.GetItemProperties().SetValue(SelectedSource, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(SelectedSource, null, "CGSTAmt");
