@@ -74,8 +74,8 @@ namespace EvviTo.Controls.GSTR
                     var AmendedCell = new List<CreditDebit>();
                     // Rows belong to the same note when the trimmed, upper-cased CTIN and note
                     // number match and the note date is equal. So "ab12 " and "AB12" are treated
-                    // as one note.
-                    AmendedCell = new List<CreditDebit>(CDNNotInSavedData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == Notenum.ToString().Trim().ToUpper() && x.NoteDate == NoteDate).ToList());
+                    // as one note. Rows with no GSTIN or note number never match.
+                    AmendedCell = new List<CreditDebit>(CDNNotInSavedData.Where(x => x.CTIN?.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.NoteNum?.ToString().Trim().ToUpper() == Notenum.ToString().Trim().ToUpper() && x.NoteDate == NoteDate).ToList());
 
                     //Mark action in Records whick in CreditDebit Table
                     for (int i = 0; i < AmendedCell.Count; i++)//Get the amended cell on each Card
@@ -209,8 +209,9 @@ namespace EvviTo.Controls.GSTR
                     // When the first two characters of the business GSTIN and the supplier CTIN
                     // differ, the whole tax goes to IGST. When they match, it is split equally
                     // between CGST and SGST. For example, 1000 at rate 18 gives IGST 180 and a
-                    // total of 1180 plus cess. In the same state it gives CGST 90 and SGST 90.
-                    if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                    // total of 1180 plus cess. In the same state it gives CGST 90 and SGST 90. A
+                    // CTIN shorter than two characters gives null, so it takes IGST.
+                    if (GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         sfGrid.View.GetItemProperties().SetValue(CDN, Math.Round((TaxableValue * (Rate / 100)), 2), "IGSTAmt");
                         // The unused tax columns are set to null rather than 0, so the grid shows
@@ -241,8 +242,8 @@ namespace EvviTo.Controls.GSTR
         }
         /// <summary>
         /// Handles edits in the grid of register notes that are missing from the portal data. The
-        /// row comes from the first selected item rather than the current cell. An action mark is
-        /// spread to matching rows, but nothing is added to any database.
+        /// row comes from the current cell. An action mark is spread to matching rows, but nothing
+        /// is added to any database.
         /// </summary>
         private void CurrentCellEndEditCDNNotInGstAutoFillEvent(object sender, CurrentCellEndEditEventArgs e)
         {
@@ -250,7 +251,7 @@ namespace EvviTo.Controls.GSTR
             {
                 SfDataGrid sfGrid = sender as SfDataGrid;
 
-                CreditDebit CDN = sfGrid.SelectedItems[0] as CreditDebit;
+                CreditDebit CDN = sfGrid.CurrentCellInfo.RowData as CreditDebit;
                 if (CDN == null)
                 {
                     return;
@@ -279,7 +280,7 @@ namespace EvviTo.Controls.GSTR
                         var AmendedCell = new List<CreditDebit>();
                         // This uses the same matching rule as the other grid: trimmed, upper-cased
                         // CTIN and note number, and equal note date.
-                        AmendedCell = new List<CreditDebit>(CDNNotInGSTAutoFillData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.NoteNum.ToString().Trim().ToUpper() == Notenum.ToString().Trim().ToUpper() && x.NoteDate == NoteDate).ToList());
+                        AmendedCell = new List<CreditDebit>(CDNNotInGSTAutoFillData.Where(x => x.CTIN?.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.NoteNum?.ToString().Trim().ToUpper() == Notenum.ToString().Trim().ToUpper() && x.NoteDate == NoteDate).ToList());
 
                         //Mark action in Records whick in CreditDebit Table
                         for (int i = 0; i < AmendedCell.Count; i++)//Get the amended cell on each Card
@@ -325,7 +326,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     // This is the same state test and IGST or CGST/SGST split as in the other
                     // grid.
-                    if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                    if (GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         sfGrid.View.GetItemProperties().SetValue(CDN, Math.Round((TaxableValue) * (Rate / 100), 2), "IGSTAmt");
                         sfGrid.View.GetItemProperties().SetValue(CDN, null, "CGSTAmt");
@@ -380,7 +381,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid cmt = (SfDataGrid)sender;
-                    var selectedData = cmt.SelectedItems[0];
+                    var selectedData = cmt.CurrentCellInfo.RowData;
                     // A cell that is already null is left as it is, but the handler is still
                     // replayed.
                     if (cmt.View.GetPropertyAccessProvider().GetValue(selectedData, cmt.CurrentColumn.MappingName) != null)
@@ -414,7 +415,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid cmt = (SfDataGrid)sender;
-                    var selectedData = cmt.SelectedItems[0];
+                    var selectedData = cmt.CurrentCellInfo.RowData;
                     if (cmt.View.GetPropertyAccessProvider().GetValue(selectedData, cmt.CurrentColumn.MappingName) != null)
                     {
                         var currentColumn = cmt.CurrentColumn.MappingName;
@@ -443,7 +444,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid cmt = (SfDataGrid)sender;
-                    var selectedData = cmt.SelectedItems[0];
+                    var selectedData = cmt.CurrentCellInfo.RowData;
                     if (cmt.View.GetPropertyAccessProvider().GetValue(selectedData, cmt.CurrentColumn.MappingName) != null)
                     {
                         var currentColumn = cmt.CurrentColumn.MappingName;
@@ -472,7 +473,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     SfDataGrid cmt = (SfDataGrid)sender;
-                    var selectedData = cmt.SelectedItems[0];
+                    var selectedData = cmt.CurrentCellInfo.RowData;
                     if (cmt.View.GetPropertyAccessProvider().GetValue(selectedData, cmt.CurrentColumn.MappingName) != null)
                     {
                         var currentColumn = cmt.CurrentColumn.MappingName;
