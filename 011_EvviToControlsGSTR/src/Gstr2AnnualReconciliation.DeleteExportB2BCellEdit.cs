@@ -211,15 +211,15 @@ namespace EvviTo.Controls.GSTR
         #region B2B Mis-Match Invoices
         /// <summary>
         /// Recalculates dependent columns after a cell edit in the B2B mismatch grid. The row comes
-        /// from the first selected item, so it is assumed that the edited row is also selected. Any
-        /// exception is reported, and a failed recalculation leaves the row half updated.
+        /// from the current cell. Any exception is reported, and a failed recalculation leaves the
+        /// row half updated.
         /// </summary>
         private void CurrentCellEndEditB2bMisMatchInvEvent(object sender, CurrentCellEndEditEventArgs e)
         {
             try
             {
                 SfDataGrid sfGrid = sender as SfDataGrid;
-                B2BInv record = sfGrid.SelectedItems[0] as B2BInv;
+                B2BInv record = sfGrid.CurrentCellInfo.RowData as B2BInv;
                 if (record != null)
                 {
                     var CTIN = record?.CTIN ?? "";
@@ -249,8 +249,8 @@ namespace EvviTo.Controls.GSTR
                             // invoice number are matched after trimming and ignoring case, so
                             // "ab12 " matches "AB12". Lines already marked for upload (a non-empty
                             // ctlUploadFlag) keep their flag. A row whose CTIN or InvoiceNum is
-                            // null throws here.
-                            Temp = B2BMismatchData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper()).ToList().Where(x => x.ctlUploadFlag == "").ToList();
+                            // null never matches.
+                            Temp = B2BMismatchData.Where(x => x.CTIN?.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.InvoiceNum?.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper()).ToList().Where(x => x.ctlUploadFlag == "").ToList();
                             for (int i = 0; i < Temp.Count(); i++)
                             {
                                 Temp[i].ActionFlag = ActionFlag;
@@ -301,8 +301,8 @@ namespace EvviTo.Controls.GSTR
                         // If the first two characters (the state code) of the company GSTIN and
                         // the supplier CTIN differ, the supply counts as inter-state and only IGST
                         // applies. Otherwise the tax is split equally between CGST and SGST. A
-                        // CTIN shorter than two characters throws, and the throw is reported.
-                        if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                        // CTIN shorter than two characters gives null, so it takes IGST.
+                        if (GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                         {
                             // Inter-state example: taxable 1000 at rate 18 gives IGST 180.00 and a
                             // total of 1180 plus cess.
@@ -372,7 +372,7 @@ namespace EvviTo.Controls.GSTR
                             return;
                         }
                         List<B2BInv> Temp = new List<B2BInv>();
-                        Temp = B2BNotInSavedData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper()).ToList().Where(x => x.ctlUploadFlag == "").ToList();
+                        Temp = B2BNotInSavedData.Where(x => x.CTIN?.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() && x.InvoiceNum?.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper()).ToList().Where(x => x.ctlUploadFlag == "").ToList();
                         for (int i = 0; i < Temp.Count(); i++)
                         {
                             Temp[i].ActionFlag = ActionFlag;
@@ -495,7 +495,7 @@ namespace EvviTo.Controls.GSTR
                         || sfGrid?.CurrentColumn?.MappingName == "TaxableValue"
                         || sfGrid?.CurrentColumn?.MappingName == "CTIN")
                     {
-                        if (GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                        if (GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                         {
                             sfGrid.View.GetItemProperties().SetValue(record, Math.Round(TaxableValue * (Rate / 100), 2), "IGSTAmt");
                             sfGrid.View.GetItemProperties().SetValue(record, null, "CGSTAmt");
