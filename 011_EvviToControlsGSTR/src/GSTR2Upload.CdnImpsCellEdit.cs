@@ -56,11 +56,11 @@ namespace EvviTo.Controls.GSTR
                 double dTCessAmt = rowCell?.InvCessAmt ?? 0;
                 // Copies the chosen action to every import row with the same invoice number and
                 // date. Numbers are compared ignoring case and surrounding spaces. Only rows whose
-                // upload flag is null or empty are changed.
+                // upload flag is null or empty are changed; rows with no number never match.
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr2.ImportService> objects = new List<Gstr2.ImportService>();
-                    objects = DataSource.ImportServices.Where(x => x.InvoiceNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() &&
+                    objects = DataSource.ImportServices.Where(x => x.InvoiceNum?.ToUpper().Trim() == EntryNo.ToUpper().Trim() &&
                         x.InvoiceDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < objects.Count; i++)
                     {
@@ -145,10 +145,11 @@ namespace EvviTo.Controls.GSTR
                     {
                         // Copies the action to every note with the same CTIN, note number and
                         // date. Comparison ignores case and surrounding spaces. Unlike the import
-                        // grid, the upload flag is not checked here.
+                        // grid, the upload flag is not checked here. Rows with no CTIN or note
+                        // number never match.
                         List<Gstr2.CreditDebit> objects = new List<Gstr2.CreditDebit>();
-                        objects = DataSource.CreditDebits.Where(x => x.CTIN.ToUpper().Trim() == CTIN.ToUpper().Trim() &&
-                            x.NoteNum.ToUpper().Trim() == Notenum.ToUpper().Trim() && x.NoteDate == NoteDate).ToList();
+                        objects = DataSource.CreditDebits.Where(x => x.CTIN?.ToUpper().Trim() == CTIN.ToUpper().Trim() &&
+                            x.NoteNum?.ToUpper().Trim() == Notenum.ToUpper().Trim() && x.NoteDate == NoteDate).ToList();
                         for (int i = 0; i < objects.Count; i++)
                         {
                             objects[i].ActionFlag = ActFlg;
@@ -192,8 +193,8 @@ namespace EvviTo.Controls.GSTR
                     // The first two GSTIN characters are the state code. A different code from the
                     // counterparty means inter-state, with IGST only. The same code means
                     // intra-state, with the rate split equally between CGST and SGST. A CTIN
-                    // shorter than two characters throws, and nothing is recomputed.
-                    if (this.GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                    // shorter than two characters gives null, so it takes IGST.
+                    if (this.GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         // The unused components are set to null, not zero, so only one tax scheme
                         // holds values.
@@ -273,10 +274,11 @@ namespace EvviTo.Controls.GSTR
                     else
                     {
                         // Matches on CTIN, note number and date, ignoring case and surrounding
-                        // spaces. The upload flag is not checked.
+                        // spaces. The upload flag is not checked. Rows with no CTIN or note number
+                        // never match.
                         List<Gstr2.CreditDebitAmendment> objects = new List<Gstr2.CreditDebitAmendment>();
-                        objects = DataSource.CreditDebitsAmendment.Where(x => x.CTIN.ToUpper().Trim() == CTIN.ToUpper().Trim() &&
-                            x.NoteNum.ToUpper().Trim() == Notenum.ToUpper().Trim() && x.NoteDate == NoteDate).ToList();
+                        objects = DataSource.CreditDebitsAmendment.Where(x => x.CTIN?.ToUpper().Trim() == CTIN.ToUpper().Trim() &&
+                            x.NoteNum?.ToUpper().Trim() == Notenum.ToUpper().Trim() && x.NoteDate == NoteDate).ToList();
                         for (int i = 0; i < objects.Count; i++)
                         {
                             objects[i].ActionFlag = ActFlg;
@@ -299,8 +301,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     // Compares the state codes, the first two GSTIN characters, to choose IGST for
                     // inter-state or an equal CGST/SGST split for intra-state. For example, 500 at
-                    // 12 gives IGST 60, or CGST 30 and SGST 30.
-                    if (this.GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                    // 12 gives IGST 60, or CGST 30 and SGST 30. A CTIN shorter than two
+                    // characters gives null, so it takes IGST.
+                    if (this.GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         dataGrid.View.GetItemProperties().SetValue(rowCell, Math.Round((dTTVal * (dTRate / 100)), 2), "IGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(rowCell, null, "CGSTAmt");
@@ -355,12 +358,12 @@ namespace EvviTo.Controls.GSTR
                 
                 // With no counterparty identifier available, matching uses only the note number
                 // and date, ignoring case and surrounding spaces. Only rows whose upload flag is
-                // null or empty are updated.
+                // null or empty are updated; rows with no note number never match.
                 if (dataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr2.CDNur> objects = new List<Gstr2.CDNur>();
                     objects = DataSource.CreditDebitsUnregister.Where(x =>
-                        x.NoteNum.ToUpper().Trim() == Notenum.ToUpper().Trim() && 
+                        x.NoteNum?.ToUpper().Trim() == Notenum.ToUpper().Trim() && 
                         x.NoteDate == NoteDate && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < objects.Count; i++)
                     {
@@ -376,12 +379,12 @@ namespace EvviTo.Controls.GSTR
                         (rowCell?.CGSTAmt ?? 0) + (rowCell?.SGSTAmt ?? 0) + dTCessAmt, "TotalAmount");
                 }
                 if (dataGrid.CurrentColumn.MappingName == "Rate" || dataGrid.CurrentColumn.MappingName == "TaxableValue" ||
-                    dataGrid.CurrentColumn.MappingName == "CTIN")
+                    dataGrid.CurrentColumn.MappingName == "RTIN")
                 {
                     // A different state code gives IGST only; the same state code gives an equal
-                    // CGST/SGST split. An empty or one-character RTIN throws here, and no amounts
-                    // change.
-                    if (this.GSTIN.Substring(0, 2) != CTIN?.ToString().Substring(0, 2))
+                    // CGST/SGST split. An empty or one-character RTIN gives null here, so it takes
+                    // IGST.
+                    if (this.GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         dataGrid.View.GetItemProperties().SetValue(rowCell, Math.Round((dTTVal * (dtRate / 100)), 2), "IGSTAmt");
                         dataGrid.View.GetItemProperties().SetValue(rowCell, null, "CGSTAmt");
