@@ -198,8 +198,8 @@ namespace EvviTo.Controls.GSTR
                     // Inter-state test: the first two characters of the taxpayer's GSTIN and the
                     // supplier CTIN are compared; a differing prefix puts the whole tax into IGST,
                     // a matching one splits it equally into CGST and SGST. A CTIN shorter than two
-                    // characters throws here and the empty catch leaves the row unchanged.
-                    if (this.GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                    // characters gives null, so it takes IGST.
+                    if (this.GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         // Tax is TaxableValue × Rate/100 rounded to 2 places, e.g. 1000 at 18
                         // gives IGST 180.00 and TotalAmount 1180 plus cess. The CGST and SGST
@@ -311,7 +311,7 @@ namespace EvviTo.Controls.GSTR
 
                     // Same state-code split as for B2B rows: a differing two-character GSTIN
                     // prefix means IGST only, a matching one means equal CGST and SGST halves.
-                    if (this.GSTIN.Substring(0, 2) != CTIN?.ToString()?.Substring(0, 2))
+                    if (this.GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         double example = _TaxableValue * ((_Rate / 100));
                         dataGrid.View.GetItemProperties().SetValue(gInv, Math.Round(example, 2), "IGSTAmt");
@@ -376,8 +376,8 @@ namespace EvviTo.Controls.GSTR
                     // Unregistered purchases have no supplier GSTIN, so rows are grouped by
                     // invoice number, compared trimmed and case-insensitively, plus the exact
                     // invoice date. Only rows whose ctlUploadFlag is null or empty take the
-                    // action.
-                    FilteredData = DataSource.B2burs.Where(x => x.InvoiceNum.ToUpper().Trim() == InvNo.ToUpper().Trim() && (x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
+                    // action; rows with no invoice number never match.
+                    FilteredData = DataSource.B2burs.Where(x => x.InvoiceNum?.ToUpper().Trim() == InvNo.ToUpper().Trim() && (x.InvoiceDate == InvDate && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
@@ -467,8 +467,9 @@ namespace EvviTo.Controls.GSTR
                     List<Gstr2.ImportGoods> FilteredData = new List<Gstr2.ImportGoods>();
                     // Import rows are grouped by bill of entry number, trimmed and
                     // case-insensitive, plus the exact date. As with unregistered purchases, the
-                    // match requires a null or empty ctlUploadFlag.
-                    FilteredData = DataSource.importGoods.Where(x => x.EntryBillNum.ToUpper().Trim() == EntryNo.ToUpper().Trim() && (x.EntryBillDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
+                    // match requires a null or empty ctlUploadFlag; rows with no bill number
+                    // never match.
+                    FilteredData = DataSource.importGoods.Where(x => x.EntryBillNum?.ToUpper().Trim() == EntryNo.ToUpper().Trim() && (x.EntryBillDate == EntryDate && string.IsNullOrEmpty(x.ctlUploadFlag))).ToList();
 
                     for (int i = 0; i < FilteredData.Count; i++)
                     {
