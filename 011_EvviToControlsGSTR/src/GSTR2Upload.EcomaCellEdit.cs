@@ -118,8 +118,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The first two characters of a GSTIN are compared. If they differ, the full
                     // rate goes to IGST. If they match, it is split equally between CGST and SGST.
-                    // For example, 1000 at 18 gives IGST 180, or CGST 90 and SGST 90.
-                    if (base.GSTIN.Substring(0, 2) != Ctin?.ToString()?.Substring(0, 2))
+                    // For example, 1000 at 18 gives IGST 180, or CGST 90 and SGST 90. A CTIN
+                    // shorter than two characters gives null, so it takes IGST.
+                    if (base.GSTIN.Substring(0, 2) != (Ctin.Length >= 2 ? Ctin.Substring(0, 2) : null))
                     {
                         DG.View.GetItemProperties().SetValue(ecom, Math.Round(taxVal * (rate / 100), 2), "IGSTAmt");
                         DG.View.GetItemProperties().SetValue(ecom, null, "CGSTAmt");
