@@ -485,9 +485,9 @@ namespace EvviTo.Controls.GSTR
                 {
                     // The first two characters of a GSTIN are the state code. When they differ the
                     // supply is inter-state and all tax goes to IGST; otherwise it is split
-                    // equally between CGST and SGST. A CTIN shorter than two characters throws,
-                    // and the exception is swallowed.
-                    if (this.GSTIN.Substring(0, 2) != CTIN.ToString()?.Substring(0, 2))
+                    // equally between CGST and SGST. A CTIN shorter than two characters gives
+                    // null, so it takes IGST.
+                    if (this.GSTIN.Substring(0, 2) != (CTIN.Length >= 2 ? CTIN.Substring(0, 2) : null))
                     {
                         // IGST is the taxable value times the rate, rounded to 2 places. For
                         // example, 1000 at 18 gives 180, so TotalAmount is 1180 plus cess. CGST
