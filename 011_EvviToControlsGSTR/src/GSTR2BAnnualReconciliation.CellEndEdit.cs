@@ -28,11 +28,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                // The row is taken from the first selected item, not from the event arguments.
-                // This assumes the edited row is also the selected one. With no selection the
-                // indexer throws, and the catch below logs the exception, so no totals are
-                // written.
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                // The row is taken from the current cell, not from the event arguments, so it is
+                // the edited row whatever rows are selected.
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 // Only the five amount columns feed the totals. Edits to any other column end here
@@ -58,9 +56,8 @@ namespace EvviTo.Controls.GSTR
             }
             catch (Exception ex)
             {
-                // Any failure during the recalculation, including the empty-selection case, is
-                // only logged. The edit itself stays in the row, but the totals keep their
-                // previous values.
+                // Any failure during the recalculation is only logged. The edit itself stays in
+                // the row, but the totals keep their previous values.
                 Logger.Error(ex);
             }
         }
@@ -69,7 +66,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 if (grid.CurrentColumn.MappingName == "TaxableValue" ||
@@ -111,7 +108,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 if (grid.CurrentColumn.MappingName == "TaxableValue" ||
@@ -152,7 +149,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 // The column list matches the import sums below: CGST and SGST edits are not
@@ -180,7 +177,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 // This uses the same three columns as the import partial-match handler. The rule
@@ -208,7 +205,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 // This is the same three-column rule as the other import handlers.
@@ -246,7 +243,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 // Amended B2B rows use the full five-head sum, the same as the B2B grids.
@@ -275,7 +272,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 if (grid.CurrentColumn.MappingName == "TaxableValue" ||
@@ -312,7 +309,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 if (grid.CurrentColumn.MappingName == "TaxableValue" ||
@@ -349,7 +346,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 // Credit and debit note rows are summed the same way as invoices. The amounts are
@@ -380,7 +377,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 if (grid.CurrentColumn.MappingName == "TaxableValue" ||
@@ -417,7 +414,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid grid = sender as SfDataGrid;
-                AnnualPurchaseRegisterInfo item = grid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                AnnualPurchaseRegisterInfo item = grid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (item == null)
                     return;
                 if (grid.CurrentColumn.MappingName == "TaxableValue" ||
