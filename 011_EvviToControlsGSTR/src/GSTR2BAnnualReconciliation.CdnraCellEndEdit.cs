@@ -22,10 +22,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
-                // The row comes from the first selected item, not from the edited cell's row. With
-                // no selection, the indexer throws and the catch below logs it. If the sender is
-                // not an SfDataGrid, the null dereference is logged the same way.
-                var record = dataGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                // The row comes from the edited cell, whatever rows are selected. If the sender
+                // is not an SfDataGrid, the null dereference is logged by the catch below.
+                var record = dataGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (record == null) return;
 
                 // Only edits to the taxable value or one of the four tax heads change the totals.
@@ -70,7 +69,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
-                var record = dataGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var record = dataGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (record == null) return;
 
                 if (dataGrid.CurrentColumn.MappingName == "TaxableValue" ||
@@ -113,7 +112,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid dataGrid = sender as SfDataGrid;
-                var record = dataGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var record = dataGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (record == null) return;
                 if (dataGrid.CurrentColumn.MappingName == "TaxableValue" ||
                     dataGrid.CurrentColumn.MappingName == "Igst" ||
