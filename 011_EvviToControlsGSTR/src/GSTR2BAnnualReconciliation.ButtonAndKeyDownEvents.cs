@@ -93,9 +93,8 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dataGrid = (SfDataGrid)sender;
-                    // Only the first selected row is cleared, even when several rows are selected.
-                    // With no selection the index throws, and the catch below only logs it.
-                    object record = dataGrid.SelectedItems[0];
+                    // The current cell's row is cleared, whatever rows are selected.
+                    object record = dataGrid.CurrentCellInfo.RowData;
                     // A cell that is already null is left untouched, but the re-match below still
                     // runs for it.
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(record, dataGrid.CurrentColumn.MappingName) != null)
@@ -146,7 +145,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dataGrid = (SfDataGrid)sender;
-                    object record = dataGrid.SelectedItems[0];
+                    object record = dataGrid.CurrentCellInfo.RowData;
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(record, dataGrid.CurrentColumn.MappingName) != null)
                     {
                         string mappingName = dataGrid.CurrentColumn.MappingName;
@@ -190,7 +189,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dataGrid = (SfDataGrid)sender;
-                    object record = dataGrid.SelectedItems[0];
+                    object record = dataGrid.CurrentCellInfo.RowData;
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(record, dataGrid.CurrentColumn.MappingName) != null)
                     {
                         string mappingName = dataGrid.CurrentColumn.MappingName;
@@ -234,7 +233,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dataGrid = (SfDataGrid)sender;
-                    object record = dataGrid.SelectedItems[0];
+                    object record = dataGrid.CurrentCellInfo.RowData;
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(record, dataGrid.CurrentColumn.MappingName) != null)
                     {
                         string mappingName = dataGrid.CurrentColumn.MappingName;
@@ -278,7 +277,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dataGrid = (SfDataGrid)sender;
-                    object record = dataGrid.SelectedItems[0];
+                    object record = dataGrid.CurrentCellInfo.RowData;
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(record, dataGrid.CurrentColumn.MappingName) != null)
                     {
                         string mappingName = dataGrid.CurrentColumn.MappingName;
@@ -322,7 +321,7 @@ namespace EvviTo.Controls.GSTR
                 if (e.Key == Key.Delete)
                 {
                     var dataGrid = (SfDataGrid)sender;
-                    object record = dataGrid.SelectedItems[0];
+                    object record = dataGrid.CurrentCellInfo.RowData;
                     if (dataGrid.View.GetPropertyAccessProvider().GetValue(record, dataGrid.CurrentColumn.MappingName) != null)
                     {
                         string mappingName = dataGrid.CurrentColumn.MappingName;
