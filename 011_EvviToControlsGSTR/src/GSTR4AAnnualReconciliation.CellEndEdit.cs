@@ -16,7 +16,7 @@ namespace EvviTo.Controls.GSTR
         {
         }
         /// <summary>
-        /// Recomputes TotalAmount and TotalTax for the selected row after a taxable value or tax
+        /// Recomputes TotalAmount and TotalTax for the edited row after a taxable value or tax
         /// cell is edited in this grid.
         /// </summary>
         private void CurrentCellEndEditB2bPartialMatchInvEvent(object sender, CurrentCellEndEditEventArgs e)
@@ -24,10 +24,9 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                // Uses the first selected item, not the edited cell's row, so the totals follow
-                // the selection. An empty selection throws here and the catch below logs it.
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
-                // A selected item of any other type gives null and leaves the totals untouched.
+                // Uses the edited cell's row, whatever rows are selected.
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
+                // A row of any other type gives null and leaves the totals untouched.
                 if (SelectedRow == null) return;
                 // Only these five columns feed the totals; edits to any other column return
                 // without recalculating.
@@ -63,7 +62,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -102,7 +101,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -137,9 +136,8 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                // The row comes from the first selected item; an empty selection throws and is
-                // logged below.
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                // The row comes from the edited cell.
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -167,7 +165,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -205,7 +203,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -242,8 +240,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                // An empty selection throws here and is logged by the catch.
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -269,7 +266,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -307,7 +304,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -342,8 +339,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                // An empty selection throws here and is logged by the catch.
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -371,7 +367,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
@@ -409,7 +405,7 @@ namespace EvviTo.Controls.GSTR
             try
             {
                 SfDataGrid SenderGrid = sender as SfDataGrid;
-                var SelectedRow = SenderGrid.SelectedItems[0] as AnnualPurchaseRegisterInfo;
+                var SelectedRow = SenderGrid.CurrentCellInfo.RowData as AnnualPurchaseRegisterInfo;
                 if (SelectedRow == null) return;
                 if (SenderGrid.CurrentColumn.MappingName == "TaxableValue" || SenderGrid.CurrentColumn.MappingName == "Igst" || SenderGrid.CurrentColumn.MappingName == "Cgst" || SenderGrid.CurrentColumn.MappingName == "Sgst" || SenderGrid.CurrentColumn.MappingName == "Cess")
                 {
