@@ -93,9 +93,9 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 var sfGrid = (SfDataGrid)sender;
-                // Only the first selected row is cleared, even when several rows are selected.
-                // With no selection or no current column this throws, and the catch below logs it.
-                var item = sfGrid.SelectedItems[0];
+                // The current cell's row is cleared, whatever rows are selected. With no current
+                // cell or column this throws, and the catch below logs it.
+                var item = sfGrid.CurrentCellInfo.RowData;
 
                 // Writing happens only when the cell holds a value, so Delete on an empty cell
                 // leaves the row as it is. The end-edit handler still runs either way.
@@ -143,7 +143,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 var sfGrid = (SfDataGrid)sender;
-                var item = sfGrid.SelectedItems[0];
+                var item = sfGrid.CurrentCellInfo.RowData;
 
                 if (sfGrid.View.GetPropertyAccessProvider().GetValue(item, sfGrid.CurrentColumn.MappingName) != null)
                 {
@@ -185,7 +185,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 var sfGrid = (SfDataGrid)sender;
-                var item = sfGrid.SelectedItems[0];
+                var item = sfGrid.CurrentCellInfo.RowData;
 
                 if (sfGrid.View.GetPropertyAccessProvider().GetValue(item, sfGrid.CurrentColumn.MappingName) != null)
                 {
@@ -227,7 +227,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 var sfGrid = (SfDataGrid)sender;
-                var item = sfGrid.SelectedItems[0];
+                var item = sfGrid.CurrentCellInfo.RowData;
 
                 if (sfGrid.View.GetPropertyAccessProvider().GetValue(item, sfGrid.CurrentColumn.MappingName) != null)
                 {
@@ -270,7 +270,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 var sfGrid = (SfDataGrid)sender;
-                var item = sfGrid.SelectedItems[0];
+                var item = sfGrid.CurrentCellInfo.RowData;
 
                 if (sfGrid.View.GetPropertyAccessProvider().GetValue(item, sfGrid.CurrentColumn.MappingName) != null)
                 {
@@ -312,7 +312,7 @@ namespace EvviTo.Controls.GSTR
                 }
 
                 var sfGrid = (SfDataGrid)sender;
-                var item = sfGrid.SelectedItems[0];
+                var item = sfGrid.CurrentCellInfo.RowData;
 
                 if (sfGrid.View.GetPropertyAccessProvider().GetValue(item, sfGrid.CurrentColumn.MappingName) != null)
                 {
