@@ -71,8 +71,10 @@ namespace EvviTo.Controls.GSTR
 						select x)
 					{
 						// Clearing first stops messages from piling up across runs, because
-						// failures are appended below.
+						// failures are appended below, and an earlier run's "V" is cleared so a
+						// now valid row is not flagged again.
 						itemB2bOR.ErrorMessage = "";
+						if (itemB2bOR.ctlUploadFlag == "V") itemB2bOR.ctlUploadFlag = "";
 						TPSearch.SearchGSTIN = itemB2bOR.Ctin;
 						output = await TPSearch.SearchTaxPayer();
 						if (output.IsSuccess)
@@ -134,8 +136,8 @@ namespace EvviTo.Controls.GSTR
 							itemB2bOR.ctlUploadFlag = "V";
 							ErrorDescription = output.TxnOutcome;
 						}
-						// This tests the row's flag, not this lookup's result, so a row already
-						// marked "V" before this run is also reported and counted as invalid.
+						// The flag was cleared above, so only a row whose lookup failed in this
+						// run is "V" here, and ErrorDescription holds that lookup's outcome.
 						if (itemB2bOR.ctlUploadFlag == "V")
 						{
 							itemB2bOR.ErrorMessage += ErrorDescription;
@@ -184,6 +186,7 @@ namespace EvviTo.Controls.GSTR
 						select x)
 					{
 						itemB2BR.ErrorMessage = "";
+						if (itemB2BR.ctlUploadFlag == "V") itemB2BR.ctlUploadFlag = "";
 						TPSearch.SearchGSTIN = itemB2BR.Ctin;
 						output = await TPSearch.SearchTaxPayer();
 						if (output.IsSuccess)
