@@ -306,7 +306,7 @@ namespace EvviTo.Controls.GSTR
                                 ErrorDescription =  "EcomCTIN -"+TaxPayerResp.TxnOutcome;
                             }
 
-                            if (item.ctlUploadFlag == "V")
+                            if (item.EcomCTINValidationFlag == 2)
                             {
                                 item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                 blnValid = false;
@@ -1113,7 +1113,7 @@ namespace EvviTo.Controls.GSTR
                                 ErrorDescription = TaxPayerResp.TxnOutcome;
                             }
 
-                            if (item.ctlUploadFlag == "V")
+                            if (item.CGSTINValidationFlag == 2)
                             {
                                 item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                 blnValid = false;
@@ -1232,7 +1232,7 @@ namespace EvviTo.Controls.GSTR
                                 ErrorDescription = TaxPayerResp.TxnOutcome;
                             }
 
-                            if (item.ctlUploadFlag == "V")
+                            if (item.CGSTINValidationFlag == 2)
                             {
                                 item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                 blnValid = false;
@@ -1366,7 +1366,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -1488,7 +1488,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -1608,7 +1608,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -1686,7 +1686,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.OrginalEtinValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -1806,7 +1806,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -1881,7 +1881,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.OrginalEtinValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2007,7 +2007,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2084,7 +2084,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2205,7 +2205,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2324,7 +2324,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2446,7 +2446,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2522,7 +2522,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2644,7 +2644,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
@@ -2762,7 +2762,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = TaxPayerResp.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
                                     blnValid = false;
