@@ -1067,9 +1067,9 @@ namespace EvviTo.Controls.GSTR
                                 ErrorDescription = objResponse.TxnOutcome;
                             }
 
-                            // Both failure paths above leave the row at "V"; this records the
+                            // Both failure paths above set the column flag to 2; this records the
                             // error for either.
-                            if (item.ctlUploadFlag == "V")
+                            if (item.CGSTINValidationFlag == 2)
                             {
                                 item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1187,7 +1187,7 @@ namespace EvviTo.Controls.GSTR
                                 ErrorDescription = objResponse.TxnOutcome;
                             }
 
-                            if (item.ctlUploadFlag == "V")
+                            if (item.CGSTINValidationFlag == 2)
                             {
                                 item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1321,7 +1321,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1439,7 +1439,7 @@ namespace EvviTo.Controls.GSTR
                                 }
 
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1555,7 +1555,7 @@ namespace EvviTo.Controls.GSTR
                                 }
 
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1627,7 +1627,7 @@ namespace EvviTo.Controls.GSTR
                                 }
 
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.OrginalEtinValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1740,7 +1740,7 @@ namespace EvviTo.Controls.GSTR
                                 }
 
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.ETINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1808,7 +1808,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.OrginalEtinValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1924,7 +1924,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -1990,7 +1990,7 @@ namespace EvviTo.Controls.GSTR
                                     item.STINValidationFlag = 2; item.ctlUploadFlag = "V";
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -2105,7 +2105,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -2217,7 +2217,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -2329,7 +2329,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -2395,7 +2395,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -2509,7 +2509,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.STINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
@@ -2621,7 +2621,7 @@ namespace EvviTo.Controls.GSTR
                                     ErrorDescription = objResponse.TxnOutcome;
                                 }
 
-                                if (item.ctlUploadFlag == "V")
+                                if (item.RTINValidationFlag == 2)
                                 {
                                     item.ErrorMessage = item.ErrorMessage + ErrorDescription;
 
