@@ -16,37 +16,15 @@ namespace EvviTo.Controls.GSTR
     public partial class GSTR4AnnualUpload : ApiUCBase
     {
         /// <summary>
-        /// Click handler: zeroes the Table 5 summary, loads this client's quarterly CMP-08
-        /// statements for the financial year, and after confirmation adds them into the summary and
-        /// saves.
+        /// Click handler: loads this client's quarterly CMP-08 statements for the financial year,
+        /// and after confirmation zeroes the Table 5 summary, adds them into it and saves.
         /// </summary>
         private async void btnFillFromCMP08_Click(object sender, RoutedEventArgs e)
         {
             try
 
             {
-                // The summary is zeroed before any query or prompt, so answering No or finding no
-                // statements still leaves it at zero in memory; only the save persists it.
                 ProgressPanel.inProgress = true;
-                Table5_CmpSmry.InterestCessAmount = 0;
-                Table5_CmpSmry.InterestCgstAmount = 0;
-                Table5_CmpSmry.InterestIgstAmount = 0;
-                Table5_CmpSmry.InterestSgstAmount = 0;
-                Table5_CmpSmry.InwardSupplyCessAmount = 0;
-                Table5_CmpSmry.InwardSupplyCgstAmount = 0;
-                Table5_CmpSmry.InwardSupplyIgstAmount = 0;
-                Table5_CmpSmry.InwardSupplySgstAmount = 0;
-                Table5_CmpSmry.InwardSupplyTaxableValue = 0;
-                Table5_CmpSmry.OutSupplyCessAmount = 0;
-                Table5_CmpSmry.OutSupplyCgstAmount = 0;
-                Table5_CmpSmry.OutSupplyIgstAmount = 0;
-                Table5_CmpSmry.OutSupplySgstAmount = 0;
-                Table5_CmpSmry.OutSupplyTaxableValue = 0;
-                Table5_CmpSmry.TaxPaymentCessAmount = 0;
-                Table5_CmpSmry.TaxPaymentCgstAmount = 0;
-                Table5_CmpSmry.TaxPaymentIgstAmount = 0;
-                Table5_CmpSmry.TaxPaymentSgstAmount = 0;
-                Table5_CmpSmry.TaxPaymentTaxableValue = 0;
                 ProgressPanel.inProgress = true;
                 ProgressPanel.progressText = "Fetching CMP-08 Data...";
                 // The short delays yield to the dispatcher so the progress text can repaint before
@@ -63,6 +41,27 @@ namespace EvviTo.Controls.GSTR
                         ProgressPanel.inProgress = false;
                         return;
                     }
+                    // The summary is zeroed only after the user answers Yes, so answering No or
+                    // finding no statements leaves it as it was.
+                    Table5_CmpSmry.InterestCessAmount = 0;
+                    Table5_CmpSmry.InterestCgstAmount = 0;
+                    Table5_CmpSmry.InterestIgstAmount = 0;
+                    Table5_CmpSmry.InterestSgstAmount = 0;
+                    Table5_CmpSmry.InwardSupplyCessAmount = 0;
+                    Table5_CmpSmry.InwardSupplyCgstAmount = 0;
+                    Table5_CmpSmry.InwardSupplyIgstAmount = 0;
+                    Table5_CmpSmry.InwardSupplySgstAmount = 0;
+                    Table5_CmpSmry.InwardSupplyTaxableValue = 0;
+                    Table5_CmpSmry.OutSupplyCessAmount = 0;
+                    Table5_CmpSmry.OutSupplyCgstAmount = 0;
+                    Table5_CmpSmry.OutSupplyIgstAmount = 0;
+                    Table5_CmpSmry.OutSupplySgstAmount = 0;
+                    Table5_CmpSmry.OutSupplyTaxableValue = 0;
+                    Table5_CmpSmry.TaxPaymentCessAmount = 0;
+                    Table5_CmpSmry.TaxPaymentCgstAmount = 0;
+                    Table5_CmpSmry.TaxPaymentIgstAmount = 0;
+                    Table5_CmpSmry.TaxPaymentSgstAmount = 0;
+                    Table5_CmpSmry.TaxPaymentTaxableValue = 0;
 
                     // Every matching row is added, so duplicate rows for one quarter are counted
                     // twice.
