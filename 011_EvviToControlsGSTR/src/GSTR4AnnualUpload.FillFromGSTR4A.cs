@@ -58,11 +58,12 @@ namespace EvviTo.Controls.GSTR
                 // asked; only the schedule marks are refreshed.
                 if (gstr4AList != null && gstr4AList.Count > 0)
                 {
-                    // Choosing No returns inside the try block. That return skips the reset of
-                    // inProgress below, because that reset is outside the try.
+                    // Choosing No returns inside the try block, so inProgress is reset here
+                    // before that return skips the reset below.
                     if (MessageBox.Show("This will delete data from B2BOR, B2BR and TDS/TCS Summary and Fill it from GSTR-4A. Do you want to Continue?", "Fill From GSTR-4A", MessageBoxButton.YesNo, MessageBoxImage.Question)
                         == MessageBoxResult.No)
                     {
+                        ProgressPanel.inProgress = false;
                         return;
                     }
                     else
@@ -376,8 +377,8 @@ namespace EvviTo.Controls.GSTR
                 Logger.DBError(ex, ProgressPanel);
 
             }
-            // Reached after success or a logged error, but not after the early return when the
-            // user declines.
+            // Reached after success or a logged error; the early return when the user declines
+            // resets it itself.
             ProgressPanel.inProgress = false;
         }
 
