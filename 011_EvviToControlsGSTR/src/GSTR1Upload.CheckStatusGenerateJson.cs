@@ -186,7 +186,8 @@ namespace EvviTo.Controls.GSTR
                 if (DataSourceReturnStatus != null)
                 {
                     // When exactly one reference ID is selected, only the matching row is queried.
-                    // Every other unchecked row is marked 1 without a portal call.
+                    // Every other unchecked row that already holds a status from an earlier check
+                    // is marked 1 without a portal call; a row never checked stays open.
                     if (lstReferenceID != null && (lstReferenceID?.Count() ?? 0) == 1)
                     {
                         foreach (ReturnStatusModel RetStatus in DataSourceReturnStatus?.Where(x => x.CheckedFlag != 1))
@@ -218,7 +219,7 @@ namespace EvviTo.Controls.GSTR
                                     RetStatus.CheckedFlag = 0;
                                 }
                             }
-                            else
+                            else if (!string.IsNullOrEmpty(RetStatus.StatusCode))
                             {
                                 RetStatus.CheckedFlag = 1;
                             }
