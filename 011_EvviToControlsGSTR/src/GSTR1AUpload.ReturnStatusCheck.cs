@@ -194,8 +194,9 @@ namespace EvviTo.Controls.GSTR
                 if (DataSourceReturnStatus != null)
                 {
                     // When exactly one reference ID is selected, only the record with that RefID
-                    // is queried. Every other unchecked record is flagged as checked, so it is
-                    // skipped in this run and in later runs until the flag is cleared.
+                    // is queried. Every other unchecked record that already holds a status from an
+                    // earlier check is flagged as checked, so it is skipped in this run and in
+                    // later runs until the flag is cleared; a record never checked stays open.
                     if (lstReferenceID != null && lstReferenceID?.Count() == 1)
                     {
                         foreach (ReturnStatusModel RetStatus in DataSourceReturnStatus?.Where(x => x.CheckedFlag != 1))
@@ -231,7 +232,7 @@ namespace EvviTo.Controls.GSTR
                                 }
 
                             }
-                            else
+                            else if (!string.IsNullOrEmpty(RetStatus.StatusCode))
                             {
                                 RetStatus.CheckedFlag = 1;
                             }
