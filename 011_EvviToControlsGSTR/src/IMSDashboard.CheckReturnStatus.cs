@@ -26,7 +26,8 @@ namespace EvviTo.Controls.GSTR
                 if(DataSourceReturnStatus != null)
                 {
                     // With exactly one reference ID listed, only the matching request is polled.
-                    // Every other unchecked non-GEN2B request is marked checked without a call.
+                    // Every other unchecked non-GEN2B request that already holds a status from an
+                    // earlier poll is marked checked without a call; one never polled stays open.
                     if(lstReferenceID != null && lstReferenceID?.Count() == 1)
                     {                        
                         // Requests with CheckedFlag 1 are skipped, so once a request has a status
@@ -91,10 +92,11 @@ namespace EvviTo.Controls.GSTR
                                     RetStatus.CheckedFlag = 0;
                                 }                                
                              }
-                            else
+                            else if (!string.IsNullOrEmpty(RetStatus.StatusCode))
                             {
-                                // Requests other than the listed reference are marked checked, so
-                                // later clicks skip them even when the reference list changes.
+                                // Polled requests other than the listed reference are marked
+                                // checked, so later clicks skip them even when the reference list
+                                // changes.
                                 RetStatus.CheckedFlag = 1;
                             }
                         }                        
