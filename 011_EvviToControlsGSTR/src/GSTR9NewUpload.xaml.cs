@@ -304,10 +304,10 @@ namespace EvviTo.Controls.GSTR
         {
             GSTR9NewUpload GSTR9NewUpload = ((GSTR9NewUpload)d);
             // The period is always "03" followed by the FY text from index 5 on; for FY
-            // "2023-2024" that gives "032024". FY must be at least 6 characters or Substring
-            // throws.
+            // "2023-2024" that gives "032024". A null or shorter FY keeps the period, so the
+            // button check below still runs.
             string oldPeriod = GSTR9NewUpload.FilingPeriod;
-            GSTR9NewUpload.FilingPeriod = "03" + GSTR9NewUpload.FY.Substring(5);
+            GSTR9NewUpload.FilingPeriod = GSTR9NewUpload.FY?.Length >= 5 ? "03" + GSTR9NewUpload.FY.Substring(5) : oldPeriod;
             // The licence check receives the current LicenseVersion and its result replaces it, so
             // the version depends on the value left by the previous FY.
             GSTR9NewUpload.LicenseVersion = Shared.CheckFYLicenseAvailable(GSTR9NewUpload.LicenseYear, GSTR9NewUpload.FY, GSTR9NewUpload.LicenseVersion);
