@@ -447,10 +447,12 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var app = (GSTR4AUpload)d;
+            if (app.FY == null || app.FY.Length < 5)
+                return;
 
             // The period is "03" followed by everything from the sixth character of FY on, so an
-            // FY shaped like "abcd-ef" gives "03ef". FY must have at least five characters or
-            // Substring throws, and nothing here catches that.
+            // FY shaped like "abcd-ef" gives "03ef". A null or shorter FY returns above, so
+            // Substring never throws here.
             string oldPeriod = app.FilingPeriod;
             app.FilingPeriod = "03" + app.FY.Substring(5);
 
