@@ -206,10 +206,12 @@ namespace EvviTo.Controls.GSTR
 		private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			GSTR4AnnualUpload obj = (GSTR4AnnualUpload)(object)d;
+			if (obj.FY == null || obj.FY.Length < 5)
+				return;
 			// Builds the period as "03" plus everything from index 5 of FY on, so FY is expected
 			// to carry at least five characters before the part kept. A value shaped like
-			// "AAAA-BB" gives "03BB". A FY shorter than five characters throws
-			// ArgumentOutOfRangeException here, and exactly five gives just "03".
+			// "AAAA-BB" gives "03BB". A null or shorter FY returns above, and exactly five gives
+			// just "03".
 			string oldPeriod = obj.FilingPeriod;
 			obj.FilingPeriod = "03" + obj.FY.Substring(5);
 			// Recomputed on every FY change, so LicenseYear and LicenseVersion must be set before
