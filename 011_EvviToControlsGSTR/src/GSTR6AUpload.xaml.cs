@@ -333,8 +333,10 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR6AUpload gstr6AUpload = (GSTR6AUpload)d;
-            // Substring(5) takes everything after "YYYY-". FY must therefore be at least 5
-            // characters long, or this throws.
+            if (gstr6AUpload.FY == null || gstr6AUpload.FY.Length < 5)
+                return;
+            // Substring(5) takes everything after "YYYY-". A null or shorter FY returns above,
+            // leaving the period as it was.
             string oldPeriod = gstr6AUpload.FilingPeriod;
             gstr6AUpload.FilingPeriod = "03" + gstr6AUpload.FY.Substring(5);
             if (gstr6AUpload.IsFormDataChanged && gstr6AUpload.FilingPeriod == oldPeriod)
