@@ -102,6 +102,8 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var sheetsControl = ((GSTR4Upload)d);
+            if (sheetsControl.FY == null || sheetsControl.FY.Length < 5)
+                return;
 
             // Setting FilingPeriod raises FilingPeriodCallBack, which can save and reload before
             // the ReturnPeriodForFiling mapping below has run.
