@@ -129,11 +129,13 @@ namespace EvviTo.Controls.GSTR
         static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var Itc04upload = (ITC04Upload)d;
+            if (Itc04upload.FY == null || Itc04upload.FY.Length < 4)
+                return;
 
             string oldPeriod = Itc04upload.FilingPeriod;
             Itc04upload.FilingPeriod = Shared.GetReturnFilingPeriod(Itc04upload.Month, Itc04upload.FY);
-            // FY must hold at least four characters, or Substring throws. The stored period is
-            // Month followed directly by those four characters.
+            // A null or shorter FY returns above. The stored period is Month followed directly
+            // by FY's first four characters.
             Itc04upload.ReturnFilingPeriod = Itc04upload.Month + Itc04upload.FY.Substring(0, 4);
             Itc04upload.LicenseVersion = Shared.CheckFYLicenseAvailable(Itc04upload.LicenseYear, Itc04upload.FY, Itc04upload.LicenseVersion);
 
