@@ -31,6 +31,8 @@ namespace EvviTo.Controls.GSTR
         private static async void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR1Upload obj = (GSTR1Upload)d;
+            if (obj.FY == null || obj.FY.Length < 4)
+                return;
             string oldPeriod = obj.FilingPeriod;
 
             // "00" is used as a no-month value. FilingPeriod is left unchanged in that case, so
