@@ -164,6 +164,8 @@ namespace EvviTo.Controls.GSTR
         private async static void FYCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             GSTR1AUpload sender = (GSTR1AUpload)d;
+            if (sender.FY == null || sender.FY.Length < 4)
+                return;
             string oldPeriod = sender.FilingPeriod;
             // Month "00" means no month is chosen, so the filing period is kept as it was.
             if (sender.Month != "00")
@@ -197,7 +199,8 @@ namespace EvviTo.Controls.GSTR
             {
                 sender.GstSession.ReturnFilingFY = sender.FY;
                 // Year is read from the first four characters of FY, so FY must start with a
-                // four-digit year such as "2025-2026"; a shorter or non-numeric value throws here.
+                // four-digit year such as "2025-2026"; a shorter one returns at the top, and a
+                // non-numeric one throws here.
                 if (Convert.ToInt16(sender.FY.Substring(0, 4)) > 2024 && sender.FilingPeriod != "042025" && sender.IsHSNBifurcationInR1andR1AImplementedInProduction == true)
                 {
                     sender.HSNDetailsNew.Visibility = Visibility.Collapsed;
