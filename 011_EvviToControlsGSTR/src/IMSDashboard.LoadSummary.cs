@@ -575,13 +575,12 @@ namespace EvviTo.Controls.GSTR
                         Heading = ImpgsezaSummary.Heading,
                         ViewMode = "Current Position"
                     };
-                    // This section's live counts read ImpgSezInvs, the same list used for the
-                    // IMPGSEZ section above. With equal live inputs, both sections' Current
-                    // Position rows show the same numbers.
-                    currentPosition.AcceptedCount = DataSource?.ImpgSezInvs?.Where(x => x.ActionFlag == "A").Count() ?? 0;
-                    currentPosition.NoActionCount = DataSource?.ImpgSezInvs?.Where(x => x.ActionFlag == "N" || string.IsNullOrEmpty(x.ActionFlag)).Count() ?? 0;
-                    currentPosition.PendingCount = DataSource?.ImpgSezInvs?.Where(x => x.ActionFlag == "P").Count() ?? 0;
-                    currentPosition.RejectedCount = DataSource?.ImpgSezInvs?.Where(x => x.ActionFlag == "R").Count() ?? 0;
+                    // This section's live counts read ImpgSezaInvs, the amended SEZ import list,
+                    // kept separate from the ImpgSezInvs list of the IMPGSEZ section above.
+                    currentPosition.AcceptedCount = DataSource?.ImpgSezaInvs?.Where(x => x.ActionFlag == "A").Count() ?? 0;
+                    currentPosition.NoActionCount = DataSource?.ImpgSezaInvs?.Where(x => x.ActionFlag == "N" || string.IsNullOrEmpty(x.ActionFlag)).Count() ?? 0;
+                    currentPosition.PendingCount = DataSource?.ImpgSezaInvs?.Where(x => x.ActionFlag == "P").Count() ?? 0;
+                    currentPosition.RejectedCount = DataSource?.ImpgSezaInvs?.Where(x => x.ActionFlag == "R").Count() ?? 0;
 
                     if (currentPosition.AcceptedCount != summary.AcceptedCount)
                     {
