@@ -169,11 +169,12 @@ namespace EvviTo.Core
 
                         inv.itms = new List<Gstr1Json.B2ba.B2baInv.B2baItm>();
                         itms_Counter = 1;
-                        // Items are matched on number, date and buyer only, without the
-                        // upload-flag filter, so rows already marked "U" can appear here.
+                        // Items are matched on number, date and buyer, leaving out rows
+                        // already marked "U", as the invoice query does.
                         foreach (var b2baItm in gstr1.B2BAInvs
                               .Where(x => x.InvoiceNum == b2baInv.InvoiceNum
                                    && x.InvoiceDate == b2baInv.InvoiceDate
+                                   && x.ctlUploadFlag != "U"
                                    && x.CTIN == b2baCTin)
                             .OrderBy(x => x.LineNo))
                         {
