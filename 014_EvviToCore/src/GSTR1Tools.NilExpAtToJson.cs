@@ -121,7 +121,8 @@ namespace EvviTo.Core
                         expinv1.itms = new List<Gstr1Json.Exp.Inv3.Itm4>();
 
                         foreach (var item in gstr1.Export
-                            .Where(x => x.InvoiceNo == expinv?.InvoiceNo
+                            .Where(x => x.ctlUploadFlag != "U"
+                                     && x.InvoiceNo == expinv?.InvoiceNo
                                      && x.InvoiceDate == expinv.InvoiceDate
                                      && x.ShippingBillNo == expinv.ShippingBillNo
                                      && x.ShippingBillDate == expinv.ShippingBillDate
