@@ -79,8 +79,9 @@ namespace EvviTo.Core
                     cdnura.itms = new List<Gstr1AJson.Cdnura.CdnuraItm>();
                     j = 1;
                     // Items are matched to the note by original number and date, note number, date
-                    // and type, then ordered by LineNo so item numbering is stable.
-                    foreach (var x in gstr1A.CreditDebitsUnRegDealerAmedment.Where(x => x.OriginalNoteNum == cdnura1.OriginalNoteNum && x.OriginalNoteDate == cdnura1.OriginalNoteDate && x.NoteNum == cdnura1.NoteNum && x.NoteDate == cdnura1.NoteDate && x.NoteType == cdnura1.NoteType).OrderBy(x => x.LineNo))
+                    // and type, leaving out uploaded rows, then ordered by LineNo so item
+                    // numbering is stable.
+                    foreach (var x in gstr1A.CreditDebitsUnRegDealerAmedment.Where(x => x.ctlUploadFlag != "U" && x.OriginalNoteNum == cdnura1.OriginalNoteNum && x.OriginalNoteDate == cdnura1.OriginalNoteDate && x.NoteNum == cdnura1.NoteNum && x.NoteDate == cdnura1.NoteDate && x.NoteType == cdnura1.NoteType).OrderBy(x => x.LineNo))
                     {
                         Gstr1AJson.Cdnura.CdnuraItm cdnura_Itm = new Gstr1AJson.Cdnura.CdnuraItm();
 
