@@ -87,9 +87,9 @@ namespace EvviTo.Core
 
                         jSupplies.itms = new List<Gstr1AJson.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems>();
                         int ItemCounter = 1;
-                        // Items are matched on RTIN, invoice number, type and date only, so the
-                        // invoice entry gets its full item list.
-                        foreach (Gstr1.DBEcomUrpToBDetail Item1 in gstr1A.EcomUrpToBDetail.Where(x => x.RTIN == RTIN && x.InvNo == Invoices.InvNo && x.InvoiceType == Invoices.InvoiceType && x.InvoiceDate == Invoices.InvoiceDate)
+                        // Items are matched on RTIN, invoice number, type and date, leaving out
+                        // rows already marked "U", so the invoice entry gets its pending items.
+                        foreach (Gstr1.DBEcomUrpToBDetail Item1 in gstr1A.EcomUrpToBDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == RTIN && x.InvNo == Invoices.InvNo && x.InvoiceType == Invoices.InvoiceType && x.InvoiceDate == Invoices.InvoiceDate)
                             .OrderBy(x => x.SrNo))
                         {
                             Gstr1AJson.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems invItem1 = new Gstr1AJson.EcomDetail.EcomURP2B.URP2BInvDetail.InvItems();
@@ -283,7 +283,7 @@ namespace EvviTo.Core
                         // Original invoice fields are not matched here, so items of all amendments
                         // sharing the new number, type and date are placed under each of those
                         // entries.
-                        foreach (Gstr1.DBEcomB2baDetail Item1 in gstr1A.EcomB2baDetail.Where(x => x.RTIN == B2bTin.RTIN && x.STIN == B2bTin.STIN && x.InvNo == Invoices.InvNo && x.InvoiceType == Invoices.InvoiceType && x.InvoiceDate == Invoices.InvoiceDate)
+                        foreach (Gstr1.DBEcomB2baDetail Item1 in gstr1A.EcomB2baDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == B2bTin.RTIN && x.STIN == B2bTin.STIN && x.InvNo == Invoices.InvNo && x.InvoiceType == Invoices.InvoiceType && x.InvoiceDate == Invoices.InvoiceDate)
                             .OrderBy(x => x.SrNo))
                         {
                             Gstr1AJson.EcomaDetail.EcomB2ba.Inv.Itm jItms1 = new Gstr1AJson.EcomaDetail.EcomB2ba.Inv.Itm();
