@@ -186,9 +186,8 @@ namespace EvviTo.Core
 
                         int itemCount = 1;
                         
-                        // Unlike the invoice query, this one has no "U" filter, so items of an
-                        // invoice that are already marked "U" are still added and flagged.
-                        foreach (var item in gstr1A.EcomUrpToBaDetail.Where(x => x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN
+                        // As in the invoice query, items already marked "U" are left out.
+                        foreach (var item in gstr1A.EcomUrpToBaDetail.Where(x => x.ctlUploadFlag != "U" && x.RTIN == urp2baTin.RTIN && x.OriginalRTIN == urp2baTin.OriginalRTIN
                                         && x.InvoiceType == jUrp2bInv.InvoiceType && x.InvoiceDate == jUrp2bInv.InvoiceDate
                                         && x.InvNo == jUrp2bInv.InvNo).OrderBy(x => x.SrNo))
                         {
