@@ -240,6 +240,45 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
+        public void AmendedAndEcomLines_UploadedLineBesideANewOne_OnlyTheNewLineIsSent()
+        {
+            // Each invoice or note holds line 1 already uploaded ("U", 1000) and line 2 added since (500).
+            DateTime d = new DateTime(2024, 4, 5), od = new DateTime(2024, 3, 5);
+            Func<int, string> up = line => line == 1 ? "U" : "";
+            Func<int, double> tx = line => line == 1 ? 1000 : 500;
+            var lines = new[] { 1, 2 };
+            var gstr1 = new Gstr1
+            {
+                B2BAInvs = new ObservableCollection<Gstr1.B2BAInv>(lines.Select(l => new Gstr1.B2BAInv { CTIN = "29AABCR1718E1ZL", InvoiceNum = "A-1", InvoiceDate = d, OriginalInvoiceNum = "O-1", OriginalInvoiceDate = od, InvoiceType = "R", POS = "29", LineNo = l, Rate = 18, TaxableValue = tx(l), ctlUploadFlag = up(l) })),
+                Export = new ObservableCollection<Gstr1.ExportInv>(lines.Select(l => new Gstr1.ExportInv { ExportType = "WPAY", InvoiceNo = "E-1", InvoiceDate = d, Rate = l == 1 ? 18 : 12, TaxableValue = tx(l), ctlUploadFlag = up(l) })),
+            };
+            var gstr1A = new Gstr1
+            {
+                CreditDebitsUnRegDealerAmedment = new ObservableCollection<Gstr1.CreditDebitUnRegistredDealerAmedment>(lines.Select(l => new Gstr1.CreditDebitUnRegistredDealerAmedment { OriginalNoteNum = "CN-0", OriginalNoteDate = od, NoteNum = "CN-1", NoteDate = d, NoteType = "C", Type = "B2CL", LineNo = l, Rate = 18, TaxableValue = tx(l), ctlUploadFlag = up(l) })),
+                EcomUrpToBDetail = new ObservableCollection<Gstr1.DBEcomUrpToBDetail>(lines.Select(l => new Gstr1.DBEcomUrpToBDetail { RTIN = "29AABCR1718E1ZL", InvNo = "U-1", InvoiceDate = d, InvoiceType = "R", SrNo = l, Rate = 18, TaxableValue = tx(l), ctlUploadFlag = up(l) })),
+                EcomB2baDetail = new ObservableCollection<Gstr1.DBEcomB2baDetail>(lines.Select(l => new Gstr1.DBEcomB2baDetail { RTIN = "29AABCR1718E1ZL", STIN = "27AAAAA0000A1Z5", InvNo = "A-1", OriginalInvNo = "O-1", InvoiceDate = d, OriginalInvoiceDate = od, InvoiceType = "R", SrNo = l, Rate = 18, TaxableValue = tx(l), ctlUploadFlag = up(l) })),
+                EcomUrpToBaDetail = new ObservableCollection<Gstr1.DBEcomUrpToBaDetail>(lines.Select(l => new Gstr1.DBEcomUrpToBaDetail { RTIN = "29AABCR1718E1ZL", OriginalRTIN = "29AABCR1718E1ZL", InvNo = "A-2", InvoiceDate = d, InvoiceType = "R", SrNo = l, Rate = 18, TaxableValue = tx(l), ctlUploadFlag = up(l) })),
+            };
+            var jGstr1 = new Gstr1Json();
+            var jGstr1A = new Gstr1AJson();
+            int processed = 0, processedA = 0;
+
+            GSTR1Tools.AssignB2BAtoJson(gstr1, jGstr1, ref processed, 500);
+            GSTR1Tools.AssignExptoJson(gstr1, jGstr1, ref processed, 500);
+            GSTR1ATools.AssignCdnUrAtoJson(gstr1A, jGstr1A, ref processedA, 500);
+            GSTR1ATools.AssignEcomURP2BtoJson(gstr1A, jGstr1A, ref processedA, 500);
+            GSTR1ATools.AssignEcomaB2BatoJson(gstr1A, jGstr1A, ref processedA, 500);
+            GSTR1ATools.AssignEcomaURP2BatoJson(gstr1A, jGstr1A, ref processedA, 500);
+
+            Assert.Equal(new[] { 500.0, 500.0 }, new[] { jGstr1.b2ba.Single().inv.Single().itms.Single().itm_det.txval, jGstr1.exp.Single().inv.Single().itms.Single().txval });
+            Assert.Equal(new[] { 500.0, 500.0, 500.0, 500.0 }, new[]
+            {
+                jGstr1A.cdnura.Single().itms.Single().itm_det.txval, jGstr1A.ecom.urp2b.Single().inv.Single().itms.Single().itm_det.txval,
+                jGstr1A.ecoma.b2ba.Single().inv.Single().itms.Single().itm_det.txval, jGstr1A.ecoma.urp2ba.Single().inv.Single().itms.Single().itm_det.txval,
+            });
+        }
+
+        [Fact]
         public void NilSummary_TwoSupplyTypesWithTheSameAmounts_BothAddToTheTotal()
         {
             var ret = new Gstr1 { Nil = new ObservableCollection<Gstr1.NilSupply>
