@@ -69,9 +69,8 @@ namespace EvviTo.Controls.GSTR
             {
                 var sfDataGrid = sender as Syncfusion.UI.Xaml.Grid.SfDataGrid;
 
-                // In cell selection the edited row comes from the first selected cell, otherwise
-                // from the first selected item; an empty selection throws and lands in the catch.
-                var objJwToMfgCr = (sfDataGrid.SelectionUnit == Syncfusion.UI.Xaml.Grid.GridSelectionUnit.Cell ? sfDataGrid.GetSelectedCells()[0].RowData : sfDataGrid.SelectedItems[0]) as EvviTo.Core.Itc04.JobWorkertoManufacturing;
+                // The edited row comes from the current cell, whatever rows are selected.
+                var objJwToMfgCr = sfDataGrid.CurrentCellInfo?.RowData as EvviTo.Core.Itc04.JobWorkertoManufacturing;
                 if (objJwToMfgCr == null) { return; }
                 // Rows flagged "U" keep their marker; any other row has it cleared and the tab
                 // header reset to black.
