@@ -481,12 +481,8 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
 
-                // With cell selection the edited row is read from the first selected cell;
-                // otherwise it is read from the first selected item. An empty selection throws
-                // here and is caught and logged below.
-                JobWorkertoManufacturingTable5A selectedRow = grid.SelectionUnit == GridSelectionUnit.Cell ?
-                    grid.GetSelectedCells()[0].RowData as JobWorkertoManufacturingTable5A :
-                    grid.SelectedItems[0] as JobWorkertoManufacturingTable5A;
+                // The edited row is read from the current cell, whatever rows are selected.
+                JobWorkertoManufacturingTable5A selectedRow = grid.CurrentCellInfo?.RowData as JobWorkertoManufacturingTable5A;
 
                 if (selectedRow == null)
                     return;
@@ -561,9 +557,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
 
-                JobWorkertoManufacturingTable5B selectedRow = grid.SelectionUnit == GridSelectionUnit.Cell ?
-                    grid.GetSelectedCells()[0].RowData as JobWorkertoManufacturingTable5B :
-                    grid.SelectedItems[0] as JobWorkertoManufacturingTable5B;
+                JobWorkertoManufacturingTable5B selectedRow = grid.CurrentCellInfo?.RowData as JobWorkertoManufacturingTable5B;
 
                 if (selectedRow == null)
                     return;
@@ -593,9 +587,7 @@ namespace EvviTo.Controls.GSTR
             {
                 var grid = sender as SfDataGrid;
 
-                JobWorkertoManufacturingTable5C selectedRow = grid.SelectionUnit == GridSelectionUnit.Cell ?
-                    grid.GetSelectedCells()[0].RowData as JobWorkertoManufacturingTable5C :
-                    grid.SelectedItems[0] as JobWorkertoManufacturingTable5C;
+                JobWorkertoManufacturingTable5C selectedRow = grid.CurrentCellInfo?.RowData as JobWorkertoManufacturingTable5C;
 
                 if (selectedRow == null)
                     return;
