@@ -171,12 +171,8 @@ namespace EvviTo.Controls.GSTR
                     }
 
                     var dataGrid = (SfDataGrid) sender;
-                    // In cell selection mode the row comes from the first selected cell, otherwise
-                    // from the first selected item. With nothing selected the indexer throws, and
-                    // the catch below logs it.
-                    var itemsSource = dataGrid.SelectionUnit == GridSelectionUnit.Cell
-                        ? dataGrid.GetSelectedCells()[0].RowData
-                        : dataGrid.SelectedItems[0];
+                    // The row comes from the current cell, whatever rows are selected.
+                    var itemsSource = dataGrid.CurrentCellInfo?.RowData;
 
                     // Only a column whose value is not already null is written. Pressing Delete
                     // clears the current cell, not the row.
