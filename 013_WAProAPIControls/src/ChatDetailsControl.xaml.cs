@@ -103,8 +103,9 @@ namespace WAProAPI.Controls
 			InitializeComponent();
             LayoutRoot.DataContext = this;
             // This runs inside the constructor, so only a value from the control's own XAML is
-            // seen here. A value the host sets or binds later never reaches APIMethods.BaseURL. An
-            // empty URL leaves the shared BaseURL unchanged.
+            // seen here. A value the host sets or binds later reaches APIMethods.BaseURL through
+            // the connection check that runs before each API call. An empty URL leaves the shared
+            // BaseURL unchanged.
             if (!string.IsNullOrEmpty(this.WhatsAppBaseURL))
 			{
 				APIMethods.BaseURL = this.WhatsAppBaseURL;
