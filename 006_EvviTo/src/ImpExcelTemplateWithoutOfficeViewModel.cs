@@ -219,16 +219,16 @@ namespace EvviTo
 
                             dblTaxableVal = 0;
                             dblInvCessAmt = 0;
-                            if (rowRev[11].ToString() != null && rowRev[11].ToString() != "")
+                            if (!Convert.IsDBNull(dtinvDataRowSort.Compute("Sum(F12)", "F11=" + rowRev[10].ToString() + "")))
                             {
                                 // The taxable value is the total over all rows of the invoice at
                                 // this rate. For example, 600 and 400 at 18 percent give 1000.
                                 dblTaxableVal = (double)dtinvDataRowSort.Compute("Sum(F12)", "F11=" + rowRev[10].ToString() + "");
                             }
-                            if (rowRev[12].ToString() != null && rowRev[12].ToString() != "")
+                            if (!Convert.IsDBNull(dtinvDataRowSort.Compute("Sum(F13)", "F11=" + rowRev[10].ToString() + "")))
                             {
-                                // Cess is summed the same way per rate. When the first row of a
-                                // rate has an empty cess cell, cess stays zero for the whole rate.
+                                // Cess is summed the same way per rate. Only when no row of a
+                                // rate has a cess value does cess stay zero for that rate.
                                 dblInvCessAmt = (double)dtinvDataRowSort.Compute("Sum(F13)", "F11=" + rowRev[10].ToString() + "");
                             }
                             
@@ -529,13 +529,13 @@ namespace EvviTo
 
                             dblInvCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (rowRev[10].ToString() != null && rowRev[10].ToString() != "")
+                            if (!Convert.IsDBNull(tmpdtb2bTempTable.Compute("Sum(F11)", "F10=" + rowRev[9].ToString() + "")))
                             {
                                 // The taxable value is summed over every row of the invoice at
                                 // this rate, not just the adjacent ones.
                                 dblTaxableVal = (double)tmpdtb2bTempTable.Compute("Sum(F11)", "F10=" + rowRev[9].ToString() + "");
                             }
-                            if (rowRev[11].ToString() != null && rowRev[11].ToString() != "")
+                            if (!Convert.IsDBNull(tmpdtb2bTempTable.Compute("Sum(F12)", "F10=" + rowRev[9].ToString() + "")))
                             {
                                 dblInvCessAmt = (double)tmpdtb2bTempTable.Compute("Sum(F12)", "F10=" + rowRev[9].ToString() + "");
                             }
