@@ -128,7 +128,7 @@ namespace EvviTo
                                 dblRate = dr1[8].ToString();
                                 CessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (dr1[9].ToString() != null && dr1[9].ToString() != "")
+                                if (!Convert.IsDBNull(dtDistinct.Compute("Sum(F10)", "F9=" + dr1[8].ToString())))
                                 {
                                     // The taxable value is the sum of F10 over every sheet row of
                                     // this invoice with this rate. The sheet rows at 10% with
@@ -137,7 +137,7 @@ namespace EvviTo
                                     dblTaxableVal = Convert.ToDouble(dtDistinct.Compute("Sum(F10)", "F9=" + dr1[8].ToString()));
                                 }
 
-                                if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtDistinct.Compute("Sum(F11)", "F9=" + dr1[8].ToString())))
                                 {
                                     // Cess is summed the same way as the taxable value, over all
                                     // rows of this invoice that share the rate.
