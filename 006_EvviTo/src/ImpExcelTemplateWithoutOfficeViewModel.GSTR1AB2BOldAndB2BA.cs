@@ -141,9 +141,9 @@ namespace EvviTo
                                 slno = slno + 1;
                                 dblRate = rowB2B[8].ToString();
                                 dblCessAmt = 0; dblTaxableVal = 0;
-                                if (rowB2B[9].ToString() != null && rowB2B[9].ToString() != "")
+                                if (!Convert.IsDBNull(dtTemp.Compute("Sum(F10)", "F9=" + rowB2B[8])))
                                     dblTaxableVal = (double)dtTemp.Compute("Sum(F10)", "F9=" + rowB2B[8]);
-                                if (rowB2B[10].ToString() != null && rowB2B[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtTemp.Compute("Sum(F11)", "F9=" + rowB2B[8])))
                                     dblCessAmt = (double)dtTemp.Compute("Sum(F11)", "F9=" + rowB2B[8]);
 
                                 cmd = new MySqlCommand("Insert Into formgstr1b2binv (Gstr1Id,CTIN,InvoiceNum,InvoiceDate,InvoiceValue,POS,ReverseCharge,EcomCTIN,InvoiceType,LineNo,Rate,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@CTIN,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@ReverseCharge,@EcomCTIN,@InvoiceType,@LineNo,@Rate,@TaxableValue,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt);", cnGST);
