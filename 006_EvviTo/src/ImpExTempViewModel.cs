@@ -240,13 +240,13 @@ namespace EvviTo
                             dblRate = dr[8].ToString();
                             IvCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr[9].ToString() != null && dr[9].ToString() != "")
+                            if (!Convert.IsDBNull(dt34.Compute("Sum(F10)", "F9=" + dr[8].ToString())))
                             {
                                 // Sums taxable value over every row of the invoice at this rate,
                                 // e.g. two rows of 1000 and 500 at rate 18 give 1500.
                                 dblTaxableVal = (double)dt34.Compute("Sum(F10)", "F9=" + dr[8].ToString());
                             }
-                            if (dr[10].ToString() != null && dr[10].ToString() != "")
+                            if (!Convert.IsDBNull(dt34.Compute("Sum(F11)", "F9=" + dr[8].ToString())))
                             {
                                 IvCessAmt = (double)dt34.Compute("Sum(F11)", "F9=" + dr[8].ToString());
                             }
@@ -521,13 +521,13 @@ namespace EvviTo
                             dblRate = dr[9].ToString();
                             IvCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr[10].ToString() != null && dr[10].ToString() != "")
+                            if (!Convert.IsDBNull(dt34.Compute("Sum(F11)", "F10=" + dr[9].ToString())))
                             {
                                 // Taxable value for this rate, e.g. 1000 and 500 at rate 12 give
                                 // 1500.
                                 dblTaxableVal = (double)dt34.Compute("Sum(F11)", "F10=" + dr[9].ToString());
                             }
-                            if (dr[11].ToString() != null && dr[11].ToString() != "")
+                            if (!Convert.IsDBNull(dt34.Compute("Sum(F12)", "F10=" + dr[9].ToString())))
                             {
                                 IvCessAmt = (double)dt34.Compute("Sum(F12)", "F10=" + dr[9].ToString());
                             }
