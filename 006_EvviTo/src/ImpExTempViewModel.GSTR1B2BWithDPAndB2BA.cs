@@ -163,18 +163,18 @@ namespace EvviTo
                                 dblRate = row[10].ToString();
                                 dblTaxableVal = 0;
                                 dblRateCess = 0;
-                                if ((row[11].ToString() != null) && (row[11].ToString() != ""))
+                                if (!Convert.IsDBNull(dtExcelRated.Compute("Sum(F12)", "F11=" + row[10].ToString() ?? "")))
                                 {
                                     // Sum of taxable value over all rows of this rate in the
-                                    // invoice. Example: 1000 and 500 at 18 give 1500. A blank
-                                    // taxable cell on the first row leaves the value at 0.
+                                    // invoice. Example: 1000 and 500 at 18 give 1500. It stays 0
+                                    // only when no row of the rate has a taxable value.
                                     dblTaxableVal = (Double)dtExcelRated.Compute("Sum(F12)", "F11=" + row[10].ToString() ?? "");
                                 }
-                                if ((row[12].ToString() != null) && (row[12].ToString() != ""))
+                                if (!Convert.IsDBNull(dtExcelRated.Compute("Sum(F13)", "F11=" + row[10].ToString() ?? "")))
                                 {
-                                    // Cess is summed the same way, per rate. A blank cess cell on
-                                    // the first row of a rate leaves cess at 0 even if later rows
-                                    // carry cess.
+                                    // Cess is summed the same way, per rate, also when the first
+                                    // row of a rate has a blank cess cell and later rows carry
+                                    // cess.
                                     dblRateCess = (Double)dtExcelRated.Compute("Sum(F13)", "F11=" + row[10].ToString() ?? "");
                                 }
                                 cmdgstin = new MySqlCommand("Insert Into formgstr1b2binv (Gstr1Id,CTIN,InvoiceNum,InvoiceDate,InvoiceValue" +
