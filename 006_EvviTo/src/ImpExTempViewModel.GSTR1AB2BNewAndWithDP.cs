@@ -157,7 +157,7 @@ namespace EvviTo
                                 dblRate = row[9].ToString();
                                 DblInvCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (row[10].ToString() != null && row[10].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F11)", "F10=" + row[9].ToString() + "")))
                                 {
                                     // Sums taxable value over every row of this invoice with the
                                     // current rate. For example, two rows at rate 18 with 1000 and
@@ -165,10 +165,10 @@ namespace EvviTo
                                     dblTaxableVal = Convert.ToDouble(dt.Compute("Sum(F11)", "F10=" + row[9].ToString() + ""));
                                 }
 
-                                if (row[11].ToString() != null && row[11].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F12)", "F10=" + row[9].ToString() + "")))
                                 {
-                                    // Cess is summed per rate in the same way; a blank cess cell
-                                    // on the first row of a rate leaves it at 0.
+                                    // Cess is summed per rate in the same way; it stays 0 only
+                                    // when no row of the rate has a cess value.
                                     DblInvCessAmt = Convert.ToDouble(dt.Compute("Sum(F12)", "F10=" + row[9].ToString() + ""));
                                 }
 
@@ -437,14 +437,14 @@ namespace EvviTo
                                 dblRate = row[10].ToString();
                                 dblTaxableVal = 0;
                                 DblInvCessAmt = 0;
-                                if (row[11].ToString() != null && row[11].ToString() != "")
+                                if (!Convert.IsDBNull(saveImport.Compute("Sum(F12)", "F11=" + row[10].ToString() + "")))
                                 {
                                     // The sum runs over the sorted per-invoice table, so it covers
                                     // only this invoice's rows at this rate.
                                     dblTaxableVal = Convert.ToDouble(saveImport.Compute("Sum(F12)", "F11=" + row[10].ToString() + ""));
                                 }
 
-                                if (row[12].ToString() != null && row[12].ToString() != "")
+                                if (!Convert.IsDBNull(saveImport.Compute("Sum(F13)", "F11=" + row[10].ToString() + "")))
                                 {
                                     DblInvCessAmt = Convert.ToDouble(saveImport.Compute("Sum(F13)", "F11=" + row[10].ToString() + ""));
                                 }
