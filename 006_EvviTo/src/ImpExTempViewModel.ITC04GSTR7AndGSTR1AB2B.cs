@@ -525,9 +525,9 @@ namespace EvviTo
                             // Sums taxable value and the F11 column over every row of this invoice
                             // at this rate. For example, two rows at 18 with values 100 and 50
                             // give 150. The F11 sum is then stored as cess, not as IGST.
-                            if (drr[9].ToString() != null && drr[9].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F10)", "F9=" + drr[8].ToString())))
                                 dblTaxableVal = (double)dtTemp.Compute("Sum(F10)", "F9=" + drr[8].ToString());
-                            if (drr[10].ToString() != null && drr[10].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F11)", "F9=" + drr[8].ToString())))
                                 dblIGST = (double)dtTemp.Compute("Sum(F11)", "F9=" + drr[8].ToString());
 
                             cmd = new MySqlCommand("Insert Into formgstr1b2binv (Gstr1Id,CTIN,InvoiceNum,InvoiceDate,InvoiceValue,POS,ReverseCharge,EcomCTIN,InvoiceType,LineNo,Rate,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) " +
