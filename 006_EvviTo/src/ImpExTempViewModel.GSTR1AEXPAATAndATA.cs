@@ -115,9 +115,9 @@ namespace EvviTo
                             dblRate = dtDataRow[10].ToString();
                             dblCess = 0;
                             dblTaxableVal = 0;
-                            // When both F12 and F13 are filled, the F13 sum overwrites the F12
-                            // sum. For example, with rate 18, F12 lines of 600 and 400, and F13
-                            // empty, the taxable value is 1000.
+                            // F12 is summed as the taxable value and F13 as the cess. For
+                            // example, with rate 18, F12 lines of 600 and 400, and F13 empty, the
+                            // taxable value is 1000.
                             if (dtDataRow[11].ToString() != null && dtDataRow[11].ToString() != "")
                             {
                                 // The rate is placed into the filter unquoted, so it is matched as
@@ -126,7 +126,7 @@ namespace EvviTo
                             }
                             if (dtDataRow[12].ToString() != null && dtDataRow[12].ToString() != "")
                             {
-                                dblTaxableVal = (double)dtbl2.Compute("Sum(F13)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "");
+                                dblCess = (double)dtbl2.Compute("Sum(F13)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "");
                             }
 
                             selCmd = new MySqlCommand("Insert Into formgstr1exportinvamedment (Gstr1Id,ExportType,OriginalInvoiceNo,OriginalInvoiceDate,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@OriginalInvoiceNo,@OriginalInvoiceDate,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
@@ -185,7 +185,7 @@ namespace EvviTo
                             // IGST = rate × taxable / 100 × applicable % (blank = 1); for example 18 and 1000 gives 180.
                             // Export amendments only ever fill IGST, never CGST or SGST.
                             selCmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100 * dblApplicablePct);
-                            // Always 0 here: dblCess is reset and never read from the sheet.
+                            // Cess is the F13 sum for this rate, or 0.
                             selCmd.Parameters.AddWithValue("@InvCessAmt", dblCess);
                             // A blank, single-space or "0" differential percent is stored as NULL
                             // rather than 0.
