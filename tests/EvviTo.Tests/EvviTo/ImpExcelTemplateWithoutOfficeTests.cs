@@ -209,6 +209,20 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1B2bWithDP_FirstLineOfARateWithBlankTaxableOrCess_SumsTheRatesOtherLines()
+        {
+            var may = new DateTime(2024, 5, 10);
+            Assert.True(vm.ImpGSTR1b2bWithDP(Sheet(
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2005d, "29-Karnataka", "N", null, "Regular B2B", null, 5d, null, null },
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2005d, "29-Karnataka", "N", null, "Regular B2B", null, 5d, 400d, null },
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2005d, "29-Karnataka", "N", null, "Regular B2B", null, 18d, 1000d, null },
+                new object[] { "29AABCS1429B1ZB", "Sun", "B-1", may, 2005d, "29-Karnataka", "N", null, "Regular B2B", null, 18d, 500d, 15d })));
+
+            Assert.Equal(new[] { (5d, 400d, 20d, 0d), (18d, 1500d, 270d, 15d) }, Saved("GSTR1").Rows.Cast<DataRow>()
+                .Select(r => ((double)r["Rate"], (double)r["TaxableValue"], (double)r["IGSTAmt"], (double)r["InvCessAmt"])));
+        }
+
+        [Fact]
         public void Gstr1CdnrNotes_IntraStateSupplyAttractingIgst_StoresIgst_AndNumbersLinesPerNote()
         {
             var may = new DateTime(2024, 5, 20);
