@@ -148,13 +148,13 @@ namespace EvviTo
                             // example, two rows at rate 18 with 600 and 400 give a taxable value
                             // of 1000. The rate is placed unquoted in the filter, so it must be
                             // numeric.
-                            if (dtrow[12].ToString() != null && dtrow[12].ToString() != "")
+                            if (!Convert.IsDBNull(subDt.Compute("Sum(F13)", ("F12=" + dtrow[11].ToString()) ?? "")))
                             {
                                 dblTaxableVal = Convert.ToDouble(subDt.Compute("Sum(F13)", ("F12=" + dtrow[11].ToString()) ?? ""));
                             }
-                            // Cess for the line is summed the same way from F14. It stays 0 when
-                            // the current row's cess cell is blank.
-                            if (dtrow[13].ToString() != null && dtrow[13].ToString() != "")
+                            // Cess for the line is summed the same way from F14. It stays 0 only
+                            // when no row of the rate has a cess value.
+                            if (!Convert.IsDBNull(subDt.Compute("Sum(F14)", ("F12=" + dtrow[11].ToString()) ?? "")))
                             {
                                 d = Convert.ToDouble(subDt.Compute("Sum(F14)", ("F12=" + dtrow[11].ToString()) ?? ""));
                             }
@@ -441,14 +441,14 @@ namespace EvviTo
                             d = 0;
                             dblTaxableVal = 0;
 
-                            if (dtrow[13].ToString() != null && dtrow[13].ToString() != "")
+                            if (!Convert.IsDBNull(subDt.Compute("Sum(F14)", ("F13=" + dtrow[12].ToString()) ?? "")))
                             {
                                 // Taxable value is summed from F14 and cess from F15, both
                                 // filtered by the F13 rate. For example, rows at rate 5 with 200
                                 // and 300 give a taxable value of 500.
                                 dblTaxableVal = Convert.ToDouble(subDt.Compute("Sum(F14)", ("F13=" + dtrow[12].ToString()) ?? ""));
                             }
-                            if (dtrow[14].ToString() != null && dtrow[14].ToString() != "")
+                            if (!Convert.IsDBNull(subDt.Compute("Sum(F15)", ("F13=" + dtrow[12].ToString() ?? ""))))
                             {
                                 d = Convert.ToDouble(subDt.Compute("Sum(F15)", ("F13=" + dtrow[12].ToString() ?? "")));
                             }
