@@ -126,7 +126,7 @@ namespace EvviTo
                                 dblRate = dr[7].ToString();
                                 intCess = 0;
                                 dblTaxableVal = 0;
-                                if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                if (!Convert.IsDBNull(filtered.Compute("Sum(F9)", "F8=" + dr[7].ToString() + "")))
                                 {
                                     // Taxable value is the sum of F9 over every row of this
                                     // invoice group that has the same rate. For example, two lines
@@ -134,7 +134,7 @@ namespace EvviTo
                                     // double so that Sum adds numbers rather than failing on text.
                                     dblTaxableVal = (double)filtered.Compute("Sum(F9)", "F8=" + dr[7].ToString() + "");
                                 }
-                                if (dr[9].ToString() != null && dr[9].ToString() != "")
+                                if (!Convert.IsDBNull(filtered.Compute("Sum(F10)", "F8=" + dr[7].ToString() + "")))
                                 {
                                     intCess = (double)filtered.Compute("Sum(F10)", "F8=" + dr[7].ToString() + "");
                                 }
@@ -337,14 +337,14 @@ namespace EvviTo
                             intCess = 0;
                             dblTaxableVal = 0;
 
-                            if (dr1[3].ToString() != null && dr1[3].ToString() != "")
+                            if (!Convert.IsDBNull(filtered.Compute("Sum(F4)", "F3=" + dr1[2].ToString() + "")))
                             {
                                 // This sums F4 over all rows with this place of supply and rate.
                                 // The filter "F3=rate" compares numerically because filtered
                                 // retypes F3 as double.
                                 dblTaxableVal = (double)filtered.Compute("Sum(F4)", "F3=" + dr1[2].ToString() + "");
                             }
-                            if (dr1[4].ToString() != null && dr1[4].ToString() != "")
+                            if (!Convert.IsDBNull(filtered.Compute("Sum(F5)", "F3=" + dr1[2].ToString() + "")))
                             {
                                 intCess = (double)filtered.Compute("Sum(F5)", "F3=" + dr1[2].ToString() + "");
                             }
@@ -536,14 +536,14 @@ namespace EvviTo
                             intCess = 0;
                             dblTaxableVal = 0;
 
-                            if (dr1[4].ToString() != null && dr1[4].ToString() != "")
+                            if (!Convert.IsDBNull(filtered.Compute("Sum(F5)", "F4=" + dr1[3].ToString() + "")))
                             {
                                 // This sums F5 as the taxable value for the rate held in F4. Those
                                 // columns are retyped as double in filtered so that the Sum and
                                 // the numeric filter work.
                                 dblTaxableVal = (double)filtered.Compute("Sum(F5)", "F4=" + dr1[3].ToString() + "");
                             }
-                            if (dr1[5].ToString() != null && dr1[5].ToString() != "")
+                            if (!Convert.IsDBNull(filtered.Compute("Sum(F6)", "F4=" + dr1[3].ToString() + "")))
                             {
                                 intCess = (double)filtered.Compute("Sum(F6)", "F4=" + dr1[3].ToString() + "");
                             }
