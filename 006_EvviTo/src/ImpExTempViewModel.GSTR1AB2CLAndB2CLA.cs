@@ -149,17 +149,17 @@ namespace EvviTo
                             dblRate = dr[4].ToString();
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr[5].ToString() != null && dr[5].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F6)", "F5=" + dr[4].ToString() + "")))
                             {
                                 // Sums taxable value over every line in the group with this rate.
                                 // Example: two lines at rate 18 with 1000 and 500 give 1500.
                                 dblTaxableVal = Convert.ToDouble(dtTemp.Compute("Sum(F6)", "F5=" + dr[4].ToString() + ""));
                             }
 
-                            if (dr[6].ToString() != null && dr[6].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F7)", "F5=" + dr[4].ToString() + "")))
                             {
-                                // Cess is summed over the same rate lines only when this line has
-                                // a cess cell; otherwise it stays 0.
+                                // Cess is summed over the same rate lines; it stays 0 only when
+                                // none of them has a cess value.
                                 dblCessAmt = Convert.ToDouble(dtTemp.Compute("Sum(F7)", "F5=" + dr[4].ToString() + ""));
                             }
 
@@ -334,14 +334,14 @@ namespace EvviTo
                             dblRate = dr[5].ToString();
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr[6].ToString() != null && dr[6].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F7)", "F6=" + dr[5].ToString() + "")))
                             {
                                 // Example: rate 12 lines with taxable 200 and 300 give 500, and
                                 // integrated tax of 60.
                                 dblTaxableVal = Convert.ToDouble(dtTemp.Compute("Sum(F7)", "F6=" + dr[5].ToString() + ""));
                             }
 
-                            if (dr[7].ToString() != null && dr[7].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F8)", "F6=" + dr[5].ToString() + "")))
                             {
                                 dblCessAmt = Convert.ToDouble(dtTemp.Compute("Sum(F8)", "F6=" + dr[5].ToString() + ""));
                             }
@@ -535,14 +535,14 @@ namespace EvviTo
                             dblRate = dr[6].ToString();
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr[7].ToString() != null && dr[7].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F8)", "F7=" + dr[6].ToString() + "")))
                             {
                                 // Taxable value and cess are summed over lines of this group that
                                 // share the rate in F7.
                                 dblTaxableVal = Convert.ToDouble(dtTemp.Compute("Sum(F8)", "F7=" + dr[6].ToString() + ""));
                             }
 
-                            if (dr[8].ToString() != null && dr[8].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F9)", "F7=" + dr[6].ToString() + "")))
                             {
                                 dblCessAmt = Convert.ToDouble(dtTemp.Compute("Sum(F9)", "F7=" + dr[6].ToString() + ""));
                             }
