@@ -174,9 +174,9 @@ namespace EvviTo
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
 
-                            if (row1[5].ToString() != null && row1[5].ToString() != "")
+                            if (!Convert.IsDBNull(TempTbl.Compute("Sum(F6)", "F5=" + row1[4].ToString() ?? "")))
                                 dblTaxableVal = (double)TempTbl.Compute("Sum(F6)", "F5=" + row1[4].ToString() ?? "");
-                            if (row1[6].ToString() != null && row1[6].ToString() != "")
+                            if (!Convert.IsDBNull(TempTbl.Compute("Sum(F7)", "F5=" + row1[4].ToString() ?? "")))
                                 dblCessAmt = (double)TempTbl.Compute("Sum(F7)", "F5=" + row1[4].ToString() ?? "");
 
                             cmdGST = new MySqlCommand(@"Insert Into formgstr1b2csainv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,
@@ -395,9 +395,9 @@ namespace EvviTo
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
 
-                            if (row1[6].ToString() != null && row1[6].ToString() != "")
+                            if (!Convert.IsDBNull(TempTbl.Compute("Sum(F7)", "F6=" + row1[5].ToString() ?? "")))
                                 dblTaxableVal = (double)TempTbl.Compute("Sum(F7)", "F6=" + row1[5].ToString() ?? "");
-                            if (row1[7].ToString() != null && row1[7].ToString() != "")
+                            if (!Convert.IsDBNull(TempTbl.Compute("Sum(F8)", "F6=" + row1[5].ToString() ?? "")))
                                 dblCessAmt = (double)TempTbl.Compute("Sum(F8)", "F6=" + row1[5].ToString() ?? "");
 
                             cmdGST = new MySqlCommand(@"Insert Into formgstr1b2csainv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,
