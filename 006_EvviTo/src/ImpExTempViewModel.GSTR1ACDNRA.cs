@@ -140,10 +140,10 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 // Taxable value is the sum over every row of this note with the
                                 // same rate. For example, 18% rows of 1000 and 500 give 1500.
-                                if (dr1[13].ToString() != null && dr1[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxRateWise.Compute("Sum(F14)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString())))
                                     dblTaxableVal = (double)dtTaxRateWise.Compute("Sum(F14)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
-                                if (dr1[14].ToString() != null && dr1[14].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxRateWise.Compute("Sum(F15)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString())))
                                     dblCess = (double)dtTaxRateWise.Compute("Sum(F15)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
 
@@ -452,10 +452,10 @@ namespace EvviTo
                                 dblRate = dr1[12].ToString();
                                 dblCess = 0;
                                 dblTaxableVal = 0;
-                                if (dr1[13].ToString() != null && dr1[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxRateWise.Compute("Sum(F14)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString())))
                                     dblTaxableVal = (double)dtTaxRateWise.Compute("Sum(F14)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
-                                if (dr1[14].ToString() != null && dr1[14].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxRateWise.Compute("Sum(F15)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString())))
                                     dblCess = (double)dtTaxRateWise.Compute("Sum(F15)", dr1[12].ToString() == "" ? "F13 IS NULL" : "F13=" + dr1[12].ToString());
 
                                 cmdGST = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,Reason,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo)" +
