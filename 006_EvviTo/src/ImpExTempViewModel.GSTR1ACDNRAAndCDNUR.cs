@@ -144,13 +144,13 @@ namespace EvviTo
 
                             dblRate = row[12].ToString();
                             dblInvCessAmt = 0; dblTaxableVal = 0;
-                            if (row[13].ToString() != null && row[13].ToString() != "")
+                            if (!Convert.IsDBNull(GetDataToCompute.Compute("Sum(F14)", row[12].ToString() == "" ? "F13 IS NULL" : "F13=" + row[12].ToString())))
                             {
                                 // This sums every row of the note at this rate. For example, two
                                 // rows at 18 with taxable values 100 and 50 give 150.
                                 dblTaxableVal = (double)GetDataToCompute.Compute("Sum(F14)", row[12].ToString() == "" ? "F13 IS NULL" : "F13=" + row[12].ToString());
                             }
-                            if (row[14].ToString() != null && row[14].ToString() != "")
+                            if (!Convert.IsDBNull(GetDataToCompute.Compute("Sum(F15)", row[12].ToString() == "" ? "F13 IS NULL" : "F13=" + row[12].ToString())))
                             {
                                 dblInvCessAmt = (double)GetDataToCompute.Compute("Sum(F15)", row[12].ToString() == "" ? "F13 IS NULL" : "F13=" + row[12].ToString());
                             }
@@ -663,14 +663,13 @@ namespace EvviTo
 
                             dblRate = row[9].ToString();
                             dblInvCessAmt = 0; dblTaxableVal = 0;
-                            if (row[10].ToString() != null && row[10].ToString() != "")
+                            if (!Convert.IsDBNull(GetDataToCompute.Compute("Sum(F11)", row[9].ToString() == "" ? "F10 IS NULL" : "F10=" + row[9].ToString())))
                             {
                                 // Unlike the delinking layout, negative amounts are included in
-                                // this sum. A rate with no matching numeric rows makes the cast
-                                // fail, which is caught by the catch block below.
+                                // this sum. A rate with no numeric value in any row keeps 0.
                                 dblTaxableVal = (double)GetDataToCompute.Compute("Sum(F11)", row[9].ToString() == "" ? "F10 IS NULL" : "F10=" + row[9].ToString());
                             }
-                            if (row[11].ToString() != null && row[11].ToString() != "")
+                            if (!Convert.IsDBNull(GetDataToCompute.Compute("Sum(F12)", row[9].ToString() == "" ? "F10 IS NULL" : "F10=" + row[9].ToString())))
                             {
                                 dblInvCessAmt = (double)GetDataToCompute.Compute("Sum(F12)", row[9].ToString() == "" ? "F10 IS NULL" : "F10=" + row[9].ToString());
                             }
