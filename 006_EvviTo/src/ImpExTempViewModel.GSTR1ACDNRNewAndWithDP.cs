@@ -177,14 +177,14 @@ namespace EvviTo
                                 dblRate = dr[10].ToString();
                                 dblCESS = 0;
                                 dblTaxableVal = 0;
-                                if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                if (!Convert.IsDBNull(tablecGSTIN.Compute("Sum(F12)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString())))
                                 {
                                     // Sums taxable value across all of the note's rows that share
                                     // this rate. For example, two 18% rows of 1000 and 500 give
                                     // 1500.
                                     dblTaxableVal = (double)tablecGSTIN.Compute("Sum(F12)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                 }
-                                if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                if (!Convert.IsDBNull(tablecGSTIN.Compute("Sum(F13)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString())))
                                 {
                                     dblCESS = (double)tablecGSTIN.Compute("Sum(F13)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                 }
@@ -483,7 +483,7 @@ namespace EvviTo
                                         dblRate = dr[10].ToString();
                                         dblCESS = 0;
                                         dblTaxableVal = 0;
-                                        if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                        if (!Convert.IsDBNull(tablecGSTIN.Compute("Sum(F12)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString())))
                                         {
                                             // Sums taxable value across the note's rows that share
                                             // this rate.
@@ -491,7 +491,7 @@ namespace EvviTo
                                                 (double)
                                                 tablecGSTIN.Compute("Sum(F12)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                         }
-                                        if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                        if (!Convert.IsDBNull(tablecGSTIN.Compute("Sum(F13)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString())))
                                         {
                                             dblCESS = (double) tablecGSTIN.Compute("Sum(F13)", dr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr[10].ToString());
                                         }
