@@ -108,11 +108,11 @@ namespace EvviTo
                                 dblInvCess = 0.00;
                                 dblTaxableVal = 0.00;
 
-                                if (drow[11].ToString() != null && drow[11].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F12)", drow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drow[10].ToString())))
                                 {
                                     dblTaxableVal = (Double)dt.Compute("Sum(F12)", drow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drow[10].ToString());
                                 }
-                                if (drow[12].ToString() != null && drow[12].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F13)", drow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drow[10].ToString())))
                                 {
                                     dblInvCess = (Double)dt.Compute("Sum(F13)", drow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drow[10].ToString());
                                 }
