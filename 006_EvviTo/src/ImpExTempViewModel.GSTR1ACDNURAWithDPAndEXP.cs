@@ -147,13 +147,13 @@ namespace EvviTo
                                 dblRate = dr[11].ToString();
                                 dblCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString())))
                                 {
                                     // This sums taxable value over all rows of this note at this
                                     // rate. For example, rows 18/1000 and 18/500 give 1500.
                                     dblTaxableVal = (double)dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString());
                                 }
-                                if (dr[13].ToString() != null && dr[13].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString())))
                                 {
                                     dblCessAmt = (double)dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString());
                                 }
@@ -370,11 +370,11 @@ namespace EvviTo
                                 dblRate = dr[7].ToString();
                                 dblCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F9)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString())))
                                 {
                                     dblTaxableVal = (double)dt2.Compute("Sum(F9)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString());
                                 }
-                                if (dr[9].ToString() != null && dr[9].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F10)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString())))
                                 {
                                     dblCessAmt = (double)dt2.Compute("Sum(F10)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString());
                                 }
@@ -521,7 +521,7 @@ namespace EvviTo
                             {
                                 dblRate = dr[7].ToString();
                                 dblTaxableVal = 0;
-                                if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F9)", dr[7].ToString() == "" ? "F8 IS NULL" : "F8=" + dr[7].ToString())))
                                 {
                                     // This sums F9 over the invoice's rows at the current rate, so
                                     // 5/200 and 5/300 give a taxable value of 500 at rate 5.
