@@ -125,9 +125,9 @@ namespace EvviTo
                                 cnt = cnt + 1;
                             dblRate = dr1[9].ToString();
                             totalVal = 0; dblTaxableVal = 0;
-                            if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                            if (!Convert.IsDBNull(dtImportSD.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString())))
                                 dblTaxableVal = (double)dtImportSD.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
-                            if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                            if (!Convert.IsDBNull(dtImportSD.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString())))
                                 totalVal = (double)dtImportSD.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
                             cmdGSTDB = new MySqlCommand("Insert Into formgstr1cdnur (Gstr1Id,Type,NoteType,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate,@DifferentialPercent)", cnGST);
                             cmdGSTDB.Parameters.AddWithValue("@Gstr1Id", result);
@@ -312,9 +312,9 @@ namespace EvviTo
                                 cnt = cnt + 1;
                                 dblRate = dr1[9].ToString();
                                 totalVal = 0; dblTaxableVal = 0;
-                                if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtImportSD.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString())))
                                     dblTaxableVal = (double)dtImportSD.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
-                                if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                                if (!Convert.IsDBNull(dtImportSD.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString())))
                                     totalVal = (double)dtImportSD.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString());
                                 cmdGSTDB = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PlaceOfSupply,LineNo,TaxableValue,DifferentialPercent) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PlaceOfSupply,@LineNo,@TaxableValue,@DifferentialPercent)", cnGST);
                                 cmdGSTDB.Parameters.AddWithValue("@Gstr1Id", result);
@@ -472,9 +472,9 @@ namespace EvviTo
                                 cnt = cnt + 1;
                                 dblRate = dr1[11].ToString();
                                 totalVal = 0; dblTaxableVal = 0;
-                                if (dr1[12].ToString() != null && dr1[12].ToString() != "")
+                                if (!Convert.IsDBNull(dtImportSD.Compute("Sum(F13)", dr1[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr1[11].ToString())))
                                     dblTaxableVal = (double)dtImportSD.Compute("Sum(F13)", dr1[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr1[11].ToString());
-                                if (dr1[13].ToString() != null && dr1[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtImportSD.Compute("Sum(F14)", dr1[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr1[11].ToString())))
                                     totalVal = (double)dtImportSD.Compute("Sum(F14)", dr1[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr1[11].ToString());
                                 cmdGSTDB = new MySqlCommand("Insert Into formgstr1cdnura (Gstr1Id,Type,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,Reasoncode,TotalNoteValue,Rate,IGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,OrginalInvoiceNum,OrginalInvoiceDate) values (@Gstr1Id,@Type,@NoteType,@OriginalNoteNum,@OriginalNoteDate,@NoteNum,@NoteDate,@ReasonCode,@TotalNoteValue,@Rate,@IGSTAmt,@InvCessAmt,@PreGSTRegime,@LineNo,@TaxableValue,@OrginalInvoiceNum,@OrginalInvoiceDate)", cnGST);
                                 cmdGSTDB.Parameters.AddWithValue("@Gstr1Id", result);
