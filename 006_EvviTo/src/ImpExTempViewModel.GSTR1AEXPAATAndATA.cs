@@ -118,13 +118,13 @@ namespace EvviTo
                             // F12 is summed as the taxable value and F13 as the cess. For
                             // example, with rate 18, F12 lines of 600 and 400, and F13 empty, the
                             // taxable value is 1000.
-                            if (dtDataRow[11].ToString() != null && dtDataRow[11].ToString() != "")
+                            if (!Convert.IsDBNull(dtbl2.Compute("Sum(F12)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "")))
                             {
                                 // The rate is placed into the filter unquoted, so it is matched as
                                 // a number against the double F11 column.
                                 dblTaxableVal = (double)dtbl2.Compute("Sum(F12)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "");
                             }
-                            if (dtDataRow[12].ToString() != null && dtDataRow[12].ToString() != "")
+                            if (!Convert.IsDBNull(dtbl2.Compute("Sum(F13)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "")))
                             {
                                 dblCess = (double)dtbl2.Compute("Sum(F13)", dtDataRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dtDataRow[10].ToString() + "");
                             }
