@@ -134,14 +134,14 @@ namespace EvviTo
                                 dblRate = dr[8].ToString();
                                 dblIGSTTotal = 0;
                                 dblTaxableVal = 0;
-                                if (dr[9].ToString() != null && dr[9].ToString() != "")
+                                if (!Convert.IsDBNull(dtNew.Compute("Sum(F10)", dr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + dr[8].ToString())))
                                 {
                                     // Sums F10 over all rows of this group whose rate equals this
-                                    // row's rate. The sum is skipped, leaving 0, when this row's
-                                    // own taxable cell is blank.
+                                    // row's rate. It stays 0 only when no row of the rate has a
+                                    // taxable value.
                                     dblTaxableVal = (double) (dtNew.Compute("Sum(F10)", dr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + dr[8].ToString()) ?? 0);
                                 }
-                                if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtNew.Compute("Sum(F11)", dr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + dr[8].ToString())))
                                 {
                                     // F11 is summed the same way and is stored as cess, not IGST.
                                     // IGST is derived from rate and taxable value below.
@@ -356,14 +356,14 @@ namespace EvviTo
                                 dblRate = dr[9].ToString();
                                 dblIGSTTotal = 0;
                                 dblTaxableVal = 0;
-                                if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                     // Sums F11 across this group's rows whose F10 rate equals this
-                                    // row's rate. The sum runs only when this row's taxable cell
-                                    // is filled.
+                                    // row's rate. It stays 0 only when no row of the rate has a
+                                    // taxable value.
                                     dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
-                                if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                if (!Convert.IsDBNull(dtNew.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                     // F12 is totalled into InvCessAmt. As in the exp import, IGST
                                     // is not taken from the sheet but computed from rate and
@@ -532,11 +532,11 @@ namespace EvviTo
                             {
                                 dblRate = dr[9].ToString();
                                 dblTaxableVal = 0;
-                                if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                     dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
-                                if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                     dblTaxableVal = (double) (dtNew.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()) ?? 0);
                                 }
