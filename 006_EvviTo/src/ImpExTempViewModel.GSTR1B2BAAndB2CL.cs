@@ -153,9 +153,9 @@ namespace EvviTo
                                 // rate. For example, two rows at rate 18 with 1000 and 500 give
                                 // 1500. The filter puts the rate text straight into the
                                 // expression, so it must be a plain number.
-                                if (dr[13].ToString() != null && dr[13].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F14)", "F13=" + dr[12].ToString() + "")))
                                     dblTaxableVal = (Double)dt1.Compute("Sum(F14)", "F13=" + dr[12].ToString() + "");
-                                if (dr[14].ToString() != null && dr[14].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F15)", "F13=" + dr[12].ToString() + "")))
                                     Amount = (Double)dt1.Compute("Sum(F15)", "F13=" + dr[12].ToString() + "");
 
                                 cmdGSTR1 = new MySqlCommand("Insert Into formgstr1b2bainv (Gstr1Id,CTIN,OriginalInvoiceNum,OriginalInvoiceDate,InvoiceNum,InvoiceDate," +
@@ -466,9 +466,9 @@ namespace EvviTo
 
                                 Amount = 0;
                                 dblTaxableVal = 0;
-                                if (dr[5].ToString() != null && dr[5].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F6)", "F5=" + dr[4].ToString() + "")))
                                     dblTaxableVal = (Double)dt1.Compute("Sum(F6)", "F5=" + dr[4].ToString() + "");
-                                if (dr[6].ToString() != null && dr[6].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F7)", "F5=" + dr[4].ToString() + "")))
                                     Amount = (Double)dt1.Compute("Sum(F7)", "F5=" + dr[4].ToString() + "");
                                 cmdGSTR1 = new MySqlCommand("Insert Into formgstr1b2clinv (Gstr1Id,InvoiceNum,InvoiceDate,InvoiceValue,POS,EcomCTIN,LineNo,TaxableValue,Rate,IGSTAmt,InvCessAmt) values (@Gstr1Id,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@EcomCTIN,@LineNo,@TaxableValue,@Rate,@IGSTAmt,@InvCessAmt)", cnGST);
                                 cmdGSTR1.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
@@ -625,9 +625,9 @@ namespace EvviTo
 
                                 Amount = 0;
                                 dblTaxableVal = 0;
-                                if (dr[6].ToString() != null && dr[6].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F7)", "F6=" + dr[5].ToString() + "")))
                                     dblTaxableVal = (Double)dt1.Compute("Sum(F7)", "F6=" + dr[5].ToString() + "");
-                                if (dr[7].ToString() != null && dr[7].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F8)", "F6=" + dr[5].ToString() + "")))
                                     Amount = (Double)dt1.Compute("Sum(F8)", "F6=" + dr[5].ToString() + "");
                                 cmdGSTR1 = new MySqlCommand("Insert Into formgstr1b2clinv (Gstr1Id,InvoiceNum,InvoiceDate,InvoiceValue,POS,EcomCTIN,LineNo,TaxableValue,Rate,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@EcomCTIN,@LineNo,@TaxableValue,@Rate,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
                                 cmdGSTR1.Parameters.AddWithValue("@Gstr1Id", Gstr1Id);
