@@ -496,13 +496,13 @@ namespace EvviTo
                                 dblRate = row[11].ToString();
                                 dblRateCess = 0;
                                 dblTaxableVal = 0;
-                                if ((row[12].ToString() != null) && (row[12].ToString() != ""))
+                                if (!Convert.IsDBNull(dtExcelRate.Compute("Sum(F13)", "F12=" + row[11].ToString() ?? "")))
                                 {
                                     // Sum of taxable value for this rate within the amended
                                     // invoice. Example: 200 and 300 at 12 give 500.
                                     dblTaxableVal = (Double)dtExcelRate.Compute("Sum(F13)", "F12=" + row[11].ToString() ?? "");
                                 }
-                                if ((row[13].ToString() != null) && (row[13].ToString() != ""))
+                                if (!Convert.IsDBNull(dtExcelRate.Compute("Sum(F14)", "F12=" + row[11].ToString() ?? "")))
                                 {
                                     dblRateCess = (Double)dtExcelRate.Compute("Sum(F14)", "F12=" + row[11].ToString() ?? "");
                                 }
