@@ -161,14 +161,14 @@ namespace EvviTo
                                 Cess = 0;
                                 dblTaxableVal = 0;
 
-                                if (dr[7].ToString() != null && dr[7].ToString() != "")
+                                if (!Convert.IsDBNull(test.Compute("Sum(F8)", "F7=" + dr[6].ToString())))
                                 {
                                     // This sums taxable value over all rows of this invoice group
                                     // with the same rate. For example, rows 1000 and 500 at rate
                                     // 18 give 1500.
                                     dblTaxableVal = (double)test.Compute("Sum(F8)", "F7=" + dr[6].ToString());
                                 }
-                                if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                if (!Convert.IsDBNull(test.Compute("Sum(F9)", "F7=" + dr[6].ToString())))
                                 {
                                     Cess = (double)test.Compute("Sum(F9)", "F7=" + dr[6].ToString());
                                 }
@@ -369,11 +369,11 @@ namespace EvviTo
                                 dblRate = dr[7].ToString();
                                 dblTaxableVal = 0;
                                 Cess = 0;
-                                if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                if (!Convert.IsDBNull(test.Compute("Sum(F9)", "F8=" + dr[7].ToString())))
                                 {
                                     dblTaxableVal = (double)test.Compute("Sum(F9)", "F8=" + dr[7].ToString());
                                 }
-                                if (dr[9].ToString() != null && dr[9].ToString() != "")
+                                if (!Convert.IsDBNull(test.Compute("Sum(F10)", "F8=" + dr[7].ToString())))
                                 {
                                     Cess = (double)test.Compute("Sum(F10)", "F8=" + dr[7].ToString());
                                 }
@@ -637,13 +637,13 @@ namespace EvviTo
                             dblRate = dr[2].ToString();
                             Cess = 0;
                             dblTaxableVal = 0;
-                            if (dr[3].ToString() != null && dr[3].ToString() != "")
+                            if (!Convert.IsDBNull(test.Compute("Sum(F4)", "F3=" + dr[2].ToString())))
                             {
                                 // test holds only this group's rows, so the sum is over this POS
                                 // and rate. For example, 200 + 300 at rate 5 gives 500.
                                 dblTaxableVal = (double)test.Compute("Sum(F4)", "F3=" + dr[2].ToString());
                             }
-                            if (dr[4].ToString() != null && dr[4].ToString() != "")
+                            if (!Convert.IsDBNull(test.Compute("Sum(F5)", "F3=" + dr[2].ToString())))
                             {
                                 Cess = (double)test.Compute("Sum(F5)", "F3=" + dr[2].ToString());
                             }
