@@ -177,14 +177,14 @@ namespace EvviTo
                             dblRate = @row[5].ToString();
                             dblIgstAmt = 0;
                             dblTaxableVal = 0;
-                            if ((@row[6].ToString() != null) && @row[6].ToString() != "")
+                            if (!Convert.IsDBNull(NewIInv.Compute("Sum(F7)", "F6=" + @row[5].ToString() ?? "")))
                             {
                                 // The sum covers only the rows of this month, place and rate
                                 // group, because NewIInv holds just those rows. The numeric column
                                 // type set above is what makes Sum work.
                                 dblTaxableVal = Convert.ToDouble(NewIInv.Compute("Sum(F7)", "F6=" + @row[5].ToString() ?? ""));
                             }
-                            if ((@row[7].ToString() != null) && @row[7].ToString() != "")
+                            if (!Convert.IsDBNull(NewIInv.Compute("Sum(F8)", "F6=" + @row[5].ToString() ?? "")))
                             {
                                 dblIgstAmt = Convert.ToDouble(NewIInv.Compute("Sum(F8)", "F6=" + @row[5].ToString() ?? ""));
                             }
@@ -411,11 +411,11 @@ namespace EvviTo
                             dblRate = @row[10].ToString();
                             dblIgstAmt = 0;
                             dblTaxableVal = 0;
-                            if ((@row[11].ToString() != null) && @row[11].ToString() != "")
+                            if (!Convert.IsDBNull(NewInv.Compute("Sum(F12)", "F11=" + row[10].ToString() ?? "")))
                             {
                                 dblTaxableVal = Convert.ToDouble(NewInv.Compute("Sum(F12)", "F11=" + row[10].ToString() ?? ""));
                             }
-                            if ((@row[12].ToString() != null) && @row[12].ToString() != "")
+                            if (!Convert.IsDBNull(NewInv.Compute("Sum(F13)", "F11=" + row[10].ToString() ?? "")))
                             {
                                 dblIgstAmt = Convert.ToDouble(NewInv.Compute("Sum(F13)", "F11=" + row[10].ToString() ?? ""));
                             }
