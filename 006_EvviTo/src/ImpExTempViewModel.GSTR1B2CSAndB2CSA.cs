@@ -157,10 +157,9 @@ namespace EvviTo
                             dblInvCessAmt = 0;
                             dblTaxableVal = 0;
 
-                            // The sum is taken only when the first row of the group has a taxable
-                            // value. If that first cell is blank, the value stays 0 even when
-                            // later rows in the group are filled.
-                            if (drb2cs[4].ToString() != null && drb2cs[4].ToString() != "")
+                            // The sum is taken when any row of the group has a taxable value,
+                            // also when the first row's cell is blank.
+                            if (!Convert.IsDBNull(dtb2cs.Compute("Sum(F5)", "F4=" + drb2cs[3].ToString() ?? "")))
                             {
                                 // dtb2cs holds only this group's rows and has F4/F5 retyped as
                                 // double, so Sum(F5) filtered on F4 totals the taxable value for
@@ -170,7 +169,7 @@ namespace EvviTo
                                 // failed.
                                 dblTaxableVal = (double)dtb2cs.Compute("Sum(F5)", "F4=" + drb2cs[3].ToString() ?? "");
                             }
-                            if (drb2cs[5].ToString() != null && drb2cs[5].ToString() != "")
+                            if (!Convert.IsDBNull(dtb2cs.Compute("Sum(F6)", "F4=" + drb2cs[3].ToString() ?? "")))
                             {
                                 dblInvCessAmt = (double)dtb2cs.Compute("Sum(F6)", "F4=" + drb2cs[3].ToString() ?? "");
                             }
@@ -433,13 +432,13 @@ namespace EvviTo
                             dblInvCessAmt = 0;
                             dblTaxableVal = 0;
 
-                            if (drb2cs[5].ToString() != null && drb2cs[5].ToString() != "")
+                            if (!Convert.IsDBNull(dtb2cs.Compute("Sum(F6)", "F5=" + drb2cs[4].ToString() ?? "")))
                             {
                                 // F5 and F6 are summed over the group filtered by rate F5, and
                                 // they hold the taxable value and the cess.
                                 dblTaxableVal = (double)dtb2cs.Compute("Sum(F6)", "F5=" + drb2cs[4].ToString() ?? "");
                             }
-                            if (drb2cs[6].ToString() != null && drb2cs[6].ToString() != "")
+                            if (!Convert.IsDBNull(dtb2cs.Compute("Sum(F7)", "F5=" + drb2cs[4].ToString() ?? "")))
                             {
                                 dblInvCessAmt = (double)dtb2cs.Compute("Sum(F7)", "F5=" + drb2cs[4].ToString() ?? "");
                             }
