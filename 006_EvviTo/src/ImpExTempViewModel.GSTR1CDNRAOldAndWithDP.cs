@@ -144,9 +144,9 @@ namespace EvviTo
                                 dblRate = drT[12].ToString();
                                 taxval1 = 0;
                                 dblTaxableVal = 0;
-                                if (drT[13].ToString() != null && drT[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxes.Compute("Sum(F14)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString())))
                                     dblTaxableVal = (double)dtTaxes.Compute("Sum(F14)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
-                                if (drT[14].ToString() != null && drT[14].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxes.Compute("Sum(F15)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString())))
                                     taxval1 = (double)dtTaxes.Compute("Sum(F15)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
 
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,Reason,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo)" +
@@ -377,9 +377,9 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 // Same per-rate sums as the old layout. Example: rate 5 with 2000
                                 // and 1000 gives a taxable value of 3000.
-                                if (drT[13].ToString() != null && drT[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxes.Compute("Sum(F14)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString())))
                                     dblTaxableVal = (double)dtTaxes.Compute("Sum(F14)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
-                                if (drT[14].ToString() != null && drT[14].ToString() != "")
+                                if (!Convert.IsDBNull(dtTaxes.Compute("Sum(F15)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString())))
                                     taxval1 = (double)dtTaxes.Compute("Sum(F15)", drT[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drT[12].ToString());
 
                                 cmd = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo,DifferentialPercent)" +
