@@ -155,13 +155,13 @@ namespace EvviTo
                                 dblQuantity = 0;
                                 dblTaxableVal = 0;
 
-                                if (msDtr[9].ToString() != null && msDtr[9].ToString() != "")
+                                if (!Convert.IsDBNull(processed.Compute("Sum(F10)", msDtr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + msDtr[8].ToString())))
                                 {
                                     // Sums the taxable value of every row in this group with the
                                     // same rate. With two rows of 500 at rate 18, this gives 1000.
                                     dblTaxableVal = (double)processed.Compute("Sum(F10)", msDtr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + msDtr[8].ToString());
                                 }
-                                if (msDtr[10].ToString() != null && msDtr[10].ToString() != "")
+                                if (!Convert.IsDBNull(processed.Compute("Sum(F11)", msDtr[8].ToString() == "" ? "F9 IS NULL" : "F9=" + msDtr[8].ToString())))
                                 {
                                     // The cess total is summed the same way and is stored as
                                     // InvCessAmt.
@@ -433,13 +433,13 @@ namespace EvviTo
                             dblQuantity = 0;
                             dblTaxableVal = 0;
 
-                            if (msDtr[11].ToString() != null && msDtr[11].ToString() != "")
+                            if (!Convert.IsDBNull(processed.Compute("Sum(F12)", msDtr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + msDtr[10].ToString())))
                             {
                                 // As in the older layout, the stored TaxableValue and the tax
                                 // amounts both use this per-rate sum of F12.
                                 dblTaxableVal = (double)processed.Compute("Sum(F12)", msDtr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + msDtr[10].ToString());
                             }
-                            if (msDtr[12].ToString() != null && msDtr[12].ToString() != "")
+                            if (!Convert.IsDBNull(processed.Compute("Sum(F13)", msDtr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + msDtr[10].ToString())))
                             {
                                 dblQuantity = (double)processed.Compute("Sum(F13)", msDtr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + msDtr[10].ToString());
                             }
