@@ -151,14 +151,14 @@ namespace EvviTo
                             dblRate = invdr[10].ToString();
                             intTxble = 0;
                             dblTaxableVal = 0;
-                            if (invdr[11].ToString() != null && invdr[11].ToString() != "")
+                            if (!Convert.IsDBNull(dtInvFltr.Compute("Sum(F12)", invdr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + invdr[10].ToString())))
                             {
                                 // The taxable value is the sum of F12 over all rows of this note
                                 // with the same rate; for example, two rows of 1000 and 500 at
                                 // rate 18 give 1500.
                                 dblTaxableVal = (double)dtInvFltr.Compute("Sum(F12)", invdr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + invdr[10].ToString());
                             }
-                            if (invdr[12].ToString() != null && invdr[12].ToString() != "")
+                            if (!Convert.IsDBNull(dtInvFltr.Compute("Sum(F13)", invdr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + invdr[10].ToString())))
                             {
                                 // The cess sum is passed to the command as InvCessAmt.
                                 intTxble = (double)dtInvFltr.Compute("Sum(F13)", invdr[10].ToString() == "" ? "F11 IS NULL" : "F11=" + invdr[10].ToString());
@@ -443,13 +443,13 @@ namespace EvviTo
                             dblRate = invdr[12].ToString();
                             intTxble = 0;
                             dblTaxableVal = 0;
-                            if (invdr[13].ToString() != null && invdr[13].ToString() != "")
+                            if (!Convert.IsDBNull(dtInvFltr.Compute("Sum(F14)", invdr[12].ToString() == "" ? "F13 IS NULL" : "F13=" + invdr[12].ToString())))
                             {
                                 // The taxable value and cess are summed over this note's rows that
                                 // have the same rate in F13.
                                 dblTaxableVal = (double)dtInvFltr.Compute("Sum(F14)", invdr[12].ToString() == "" ? "F13 IS NULL" : "F13=" + invdr[12].ToString());
                             }
-                            if (invdr[14].ToString() != null && invdr[14].ToString() != "")
+                            if (!Convert.IsDBNull(dtInvFltr.Compute("Sum(F15)", invdr[12].ToString() == "" ? "F13 IS NULL" : "F13=" + invdr[12].ToString())))
                             {
                                 intTxble = (double)dtInvFltr.Compute("Sum(F15)", invdr[12].ToString() == "" ? "F13 IS NULL" : "F13=" + invdr[12].ToString());
                             }
