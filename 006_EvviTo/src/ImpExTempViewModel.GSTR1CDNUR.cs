@@ -369,17 +369,16 @@ namespace EvviTo
                                 dblRate = dr[9].ToString();
                                 dblInvVal = 0.0;
                                 dblTaxableVal = 0.0;
-                                if ((dr[10].ToString() == null) || (dr[10].ToString() == ""))
+                                if (Convert.IsDBNull(dtCaseProd.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                 }
                                 else
                                 {
                                     // Unlike the first layout, the result is cast to double
-                                    // directly. This throws when no row matches, and the whole
-                                    // import then fails. Negative values are included in the sum.
+                                    // directly. Negative values are included in the sum.
                                     dblTaxableVal = (double)dtCaseProd.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString());
                                 }
-                                if ((dr[11].ToString() == null) || (dr[11].ToString() == ""))
+                                if (Convert.IsDBNull(dtCaseProd.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                 }
                                 else
@@ -457,7 +456,7 @@ namespace EvviTo
         /// <summary>
         /// Imports the "cdnur$" layout that has a differential percentage in F9, with F8 as the
         /// note value. Otherwise it follows the older layout, including the direct casts of the
-        /// sums, which throw when no row matches.
+        /// sums.
         /// </summary>
         public bool ImpGSTR1cdnurWithDP()
         {
@@ -552,14 +551,14 @@ namespace EvviTo
                                 dblRate = dr[9].ToString();
                                 dblInvVal = 0.0;
                                 dblTaxableVal = 0.0;
-                                if ((dr[10].ToString() == null) || (dr[10].ToString() == ""))
+                                if (Convert.IsDBNull(dtCaseProd.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                 }
                                 else
                                 {
                                     dblTaxableVal = (double)dtCaseProd.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString());
                                 }
-                                if ((dr[11].ToString() == null) || (dr[11].ToString() == ""))
+                                if (Convert.IsDBNull(dtCaseProd.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                 }
                                 else
