@@ -125,7 +125,7 @@ namespace EvviTo
                             dblRate = dr[9].ToString();
                             TotalTaxAmt = 0.00;
                             dblTaxableVal = 0;
-                            if (dr[10].ToString() != null && dr[10].ToString() != "")
+                            if (!Convert.IsDBNull(dataTable.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9] + "")))
                             {
                                 // The sum covers every row of this note group that has the same
                                 // rate in F10. For example, two rows at rate 18 with taxable
@@ -134,7 +134,7 @@ namespace EvviTo
                                 dblTaxableVal = (Double)dataTable.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9] + "");
                             }
 
-                            if (dr[11].ToString() != null && dr[11].ToString() != "")
+                            if (!Convert.IsDBNull(dataTable.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9] + "")))
                             {
                                 TotalTaxAmt = (Double)dataTable.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9] + "");
                             }
@@ -346,14 +346,14 @@ namespace EvviTo
                             dblRate = dr[11].ToString();
                             TotalTaxAmt = 0.00;
                             dblTaxableVal = 0;
-                            if (dr[12].ToString() != null && dr[12].ToString() != "")
+                            if (!Convert.IsDBNull(dataTable.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "")))
                             {
                                 // This sums taxable value F13 over the group's rows that have the
                                 // same rate F12.
                                 dblTaxableVal = (Double)dataTable.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
 
-                            if (dr[13].ToString() != null && dr[13].ToString() != "")
+                            if (!Convert.IsDBNull(dataTable.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "")))
                             {
                                 TotalTaxAmt = (Double)dataTable.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
@@ -543,12 +543,12 @@ namespace EvviTo
                             dblRate = dr[11].ToString();
                             TotalTaxAmt = 0.00;
                             dblTaxableVal = 0;
-                            if (dr[12].ToString() != null && dr[12].ToString() != "")
+                            if (!Convert.IsDBNull(dataTable.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "")))
                             {
                                 dblTaxableVal = (Double)dataTable.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
 
-                            if (dr[13].ToString() != null && dr[13].ToString() != "")
+                            if (!Convert.IsDBNull(dataTable.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "")))
                             {
                                 TotalTaxAmt = (Double)dataTable.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11] + "");
                             }
