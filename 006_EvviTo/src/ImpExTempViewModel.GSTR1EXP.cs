@@ -126,9 +126,9 @@ namespace EvviTo
                             dblRate = foundRow1[7].ToString();
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (foundRow1[8].ToString() != null && foundRow1[8].ToString() != "")
+                            if (!Convert.IsDBNull(foundRowt.Compute("Sum(F9)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString())))
                             { dblTaxableVal = (double)foundRowt.Compute("Sum(F9)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString()); }
-                            if (foundRow1[9].ToString() != null && foundRow1[9].ToString() != "")
+                            if (!Convert.IsDBNull(foundRowt.Compute("Sum(F10)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString())))
                             { dblCessAmt = (double)foundRowt.Compute("Sum(F10)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString()); }
 
                             myCommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt)", cnGST);
@@ -286,7 +286,7 @@ namespace EvviTo
                             dblRate = foundRow1[7].ToString();
                            
                             dblTaxableVal = 0;
-                            if (foundRow1[8].ToString() != null && foundRow1[8].ToString() != "")
+                            if (!Convert.IsDBNull(foundRowt.Compute("Sum(F9)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString())))
                             { dblTaxableVal = (double)foundRowt.Compute("Sum(F9)", foundRow1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + foundRow1[7].ToString()); }
                         
                             myCommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt)", cnGST);
@@ -434,9 +434,9 @@ namespace EvviTo
                             dblRate = foundRow1[8].ToString();
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (foundRow1[9].ToString() != null && foundRow1[9].ToString() != "")
+                            if (!Convert.IsDBNull(foundRowt.Compute("Sum(F10)", foundRow1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + foundRow1[8].ToString())))
                             { dblTaxableVal = (double)foundRowt.Compute("Sum(F10)", foundRow1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + foundRow1[8].ToString()); }
-                            if (foundRow1[10].ToString() != null && foundRow1[10].ToString() != "")
+                            if (!Convert.IsDBNull(foundRowt.Compute("Sum(F11)", foundRow1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + foundRow1[8].ToString())))
                             { dblCessAmt = (double)foundRowt.Compute("Sum(F11)", foundRow1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + foundRow1[8].ToString()); }
 
                             myCommand = new MySqlCommand("Insert Into formgstr1exportinv (Gstr1Id,ExportType,InvoiceNo,InvoiceDate,InvoiceValue,ShippingBillNo,ShippingBillDate,ShippingBillPortCode,Rate,TaxableValue,IGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@ExportType,@InvoiceNo,@InvoiceDate,@InvoiceValue,@ShippingBillNo,@ShippingBillDate,@ShippingBillPortCode,@Rate,@TaxableValue,@IGSTAmt,@InvCessAmt,@DifferentialPercent)", cnGST);
