@@ -127,16 +127,16 @@ namespace EvviTo
                                     dblRate = dr2[9].ToString();
                                     Cessvalue1expA = 0.00;
                                     dblTaxableVal = 0.00;
-                                    // ToString on a cell never returns null, so only the empty
-                                    // check matters. A blank taxable cell leaves the total at 0.
-                                    if ((dr2[10].ToString() != null) && (dr2[10].ToString() != ""))
+                                    // The total stays 0 only when no row at this rate has a
+                                    // taxable value.
+                                    if (!Convert.IsDBNull(dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "")))
                                     {
                                         // Totals every row of this invoice at the same rate. For
                                         // example, two rows at rate 18 with taxable values 100 and
                                         // 50 give 150.
                                         dblTaxableVal = (Double)dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                     }
-                                    if ((dr2[11].ToString() != null) && (dr2[11].ToString() != ""))
+                                    if (!Convert.IsDBNull(dt8.Compute("Sum(F12)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "")))
                                     {
                                         // Cess is summed the same way. For example, 2.5 and 1.5 at
                                         // one rate give 4.
@@ -321,14 +321,13 @@ namespace EvviTo
                             {
                                 dblRate = dr2[9].ToString();
                                 dblTaxableVal = 0.00;
-                                // A blank taxable cell leaves the total at 0. Otherwise every row
-                                // at this rate is summed, for example 100 and 50 at rate 12 give
-                                // 150.
-                                if ((dr2[10].ToString() != null) && (dr2[10].ToString() != ""))
+                                // Every row at this rate is summed, for example 100 and 50 at rate
+                                // 12 give 150. The total stays 0 only when none has a value.
+                                if (!Convert.IsDBNull(dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "")))
                                 {
                                     dblTaxableVal = (Double)dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                 }
-                                if ((dr2[10].ToString() != null) && (dr2[10].ToString() != ""))
+                                if (!Convert.IsDBNull(dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "")))
                                 {
                                     dblTaxableVal = (Double)dt8.Compute("Sum(F11)", dr2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr2[9] + "");
                                 }
@@ -505,13 +504,13 @@ namespace EvviTo
                                 dblRate = dr2[10].ToString();
                                 Cessvalue1expA = 0.00;
                                 dblTaxableVal = 0.00;
-                                if ((dr2[11].ToString() != null) && (dr2[11].ToString() != ""))
+                                if (!Convert.IsDBNull(dt8.Compute("Sum(F12)", dr2[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr2[10] + "")))
                                 {
                                     // For example, rows at rate 18 with taxable values 200 and 100
                                     // give a taxable value of 300.
                                     dblTaxableVal = (Double)dt8.Compute("Sum(F12)", dr2[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr2[10] + "");
                                 }
-                                if ((dr2[12].ToString() != null) && (dr2[12].ToString() != ""))
+                                if (!Convert.IsDBNull(dt8.Compute("Sum(F13)", dr2[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr2[10] + "")))
                                 {
                                     // For example, cess values 5 and 3 at one rate give 8.
                                     Cessvalue1expA = (Double)dt8.Compute("Sum(F13)", dr2[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr2[10] + "");
