@@ -127,7 +127,7 @@ namespace EvviTo
                                     dTotalItcavailable_CGST = 0;
                                     dTotalItcavailable_SGST = 0;
                                     dTotalItcavailable_Cess = 0;
-                                    if (dr3[10].ToString() != null && dr3[10].ToString() != "")
+                                    if (!Convert.IsDBNull(dtnew.Compute("Sum(F11)", "F10=" + dr3[9].ToString())))
                                     {
                                         // Compute sums F11 over this note's rows whose F10 rate
                                         // equals the current row's rate, so each note gets one
@@ -136,26 +136,26 @@ namespace EvviTo
                                         // value of 150.
                                         dblTaxableVal = (double)dtnew.Compute("Sum(F11)", "F10=" + dr3[9].ToString());
                                     }
-                                    if (dr3[14].ToString() != null && dr3[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtnew.Compute("Sum(F15)", "F10=" + dr3[9].ToString())))
                                     {
                                         Cess_Amt = (double)dtnew.Compute("Sum(F15)", "F10=" + dr3[9].ToString());
                                     }
-                                    if (dr3[16].ToString() != null && dr3[16].ToString() != "")
+                                    if (!Convert.IsDBNull(dtnew.Compute("Sum(F17)", "F10=" + dr3[9].ToString())))
                                     {
                                         dTotalItcavailable_IGST = (double)dtnew.Compute("Sum(F17)", "F10=" + dr3[9].ToString());
                                     }
 
-                                    if (dr3[17].ToString() != null && dr3[17].ToString() != "")
+                                    if (!Convert.IsDBNull(dtnew.Compute("Sum(F18)", "F10=" + dr3[9].ToString())))
                                     {
                                         dTotalItcavailable_CGST = (double)dtnew.Compute("Sum(F18)", "F10=" + dr3[9].ToString());
                                     }
 
-                                    if (dr3[18].ToString() != null && dr3[18].ToString() != "")
+                                    if (!Convert.IsDBNull(dtnew.Compute("Sum(F19)", "F10=" + dr3[9].ToString())))
                                     {
                                         dTotalItcavailable_SGST = (double)dtnew.Compute("Sum(F19)", "F10=" + dr3[9].ToString());
                                     }
 
-                                    if (dr3[19].ToString() != null && dr3[19].ToString() != "")
+                                    if (!Convert.IsDBNull(dtnew.Compute("Sum(F20)", "F10=" + dr3[9].ToString())))
                                     {
                                         dTotalItcavailable_Cess = (double)dtnew.Compute("Sum(F20)", "F10=" + dr3[9].ToString());
                                     }
