@@ -141,22 +141,22 @@ namespace EvviTo
                                 // Rate is recorded only after the duplicate check, so the first
                                 // non-duplicate row of a rate performs the insert.
                                 dblRate = item1[4].ToString();
-                                if (item1[5].ToString() != null && item1[5].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F6)", "F5=" + item1[4].ToString() + "")))
                                 {
                                     // Sums are taken over the whole group for this rate. A sum is
-                                    // computed only when the current row has a value in that
-                                    // column; otherwise the total stays 0.
+                                    // computed when any row of the rate has a value in that
+                                    // column; otherwise the total is not changed.
                                     dblTaxableVal = Convert.ToDouble(dt.Compute("Sum(F6)", "F5=" + item1[4].ToString() + ""));
                                 }
-                                if (item1[7].ToString() != null && item1[7].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F8)", "F5=" + item1[4].ToString() + "")))
                                 {
                                     dblAmount = Convert.ToDouble(dt.Compute("Sum(F8)", "F5=" + item1[4].ToString() + ""));
                                 }
-                                if (item1[9].ToString() != null && item1[9].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F10)", "F5=" + item1[4].ToString() + "")))
                                 {
                                     itcigst = Convert.ToDouble(dt.Compute("Sum(F10)", "F5=" + item1[4].ToString() + ""));
                                 }
-                                if (item1[10].ToString() != null && item1[10].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F11)", "F5=" + item1[4].ToString() + "")))
                                 {
                                     itccess = Convert.ToDouble(dt.Compute("Sum(F11)", "F5=" + item1[4].ToString() + ""));
                                 }
@@ -365,21 +365,21 @@ namespace EvviTo
                                     continue;
                                 }
                                 dblRate = item1[6].ToString();
-                                if (item1[7].ToString() != null && item1[7].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F8)", "F7=" + item1[6].ToString() + "")))
                                 {
-                                    // A sum is computed only when the current row has a value in
-                                    // that column; otherwise it stays 0.
+                                    // A sum is computed when any row of the rate has a value in
+                                    // that column; otherwise it is not changed.
                                     dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F8)", "F7=" + item1[6].ToString() + ""));
                                 }
-                                if (item1[9].ToString() != null && item1[9].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F10)", "F7=" + item1[6].ToString() + "")))
                                 {
                                     dblAmount = Convert.ToDouble(dt1.Compute("Sum(F10)", "F7=" + item1[6].ToString() + ""));
                                 }
-                                if (item1[11].ToString() != null && item1[11].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F12)", "F7=" + item1[6].ToString() + "")))
                                 {
                                     itcigst = Convert.ToDouble(dt1.Compute("Sum(F12)", "F7=" + item1[6].ToString() + ""));
                                 }
-                                if (item1[12].ToString() != null && item1[12].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F13)", "F7=" + item1[6].ToString() + "")))
                                 {
                                     itccess = Convert.ToDouble(dt1.Compute("Sum(F13)", "F7=" + item1[6].ToString() + ""));
                                 }
@@ -601,29 +601,29 @@ namespace EvviTo
 
                                 dblRate1 = item1[10].ToString();
                                 dblTaxableVal = 0; dblAmount = 0; itcigst = 0; itcsgst = 0; itccgst = 0; itccess = 0;
-                                if (item1[11].ToString() != null && item1[11].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F12)", "F11=" + item1[10].ToString() + "")))
                                 {
-                                    // ITC sums are computed only when the current row has a value
+                                    // ITC sums are computed when any row of the rate has a value
                                     // in that column; tax amounts below are always summed.
                                     dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F12)", "F11=" + item1[10].ToString() + ""));
                                 }
-                                if (item1[15].ToString() != null && item1[15].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F16)", "F11=" + item1[10].ToString() + "")))
                                 {
                                     dblAmount = Convert.ToDouble(dt1.Compute("Sum(F16)", "F11=" + item1[10].ToString() + ""));
                                 }
-                                if (item1[17].ToString() != null && item1[17].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F18)", "F11=" + item1[10].ToString() + "")))
                                 {
                                     itcigst = Convert.ToDouble(dt1.Compute("Sum(F18)", "F11=" + item1[10].ToString() + ""));
                                 }
-                                if (item1[18].ToString() != null && item1[18].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F19)", "F11=" + item1[10].ToString() + "")))
                                 {
                                     itcsgst = Convert.ToDouble(dt1.Compute("Sum(F19)", "F11=" + item1[10].ToString() + ""));
                                 }
-                                if (item1[19].ToString() != null && item1[19].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F20)", "F11=" + item1[10].ToString() + "")))
                                 {
                                     itccgst = Convert.ToDouble(dt1.Compute("Sum(F20)", "F11=" + item1[10].ToString() + ""));
                                 }
-                                if (item1[20].ToString() != null && item1[20].ToString() != "")
+                                if (!Convert.IsDBNull(dt1.Compute("Sum(F21)", "F11=" + item1[10].ToString() + "")))
                                 {
                                     itccess = Convert.ToDouble(dt1.Compute("Sum(F21)", "F11=" + item1[10].ToString() + ""));
                                 }
