@@ -125,32 +125,32 @@ namespace EvviTo
                                 if (dbtGSTR2.Select("CTIN = '" + dr2[0].ToString().Replace("'", "''") + "' AND InvoiceNum= '"+dr2[1].ToString().Replace("'", "''") + "'").Length == 0 )
                                     {
                                     dblRate = dr2[7].ToString();
-                                    if (dr2[8].ToString() != null && dr2[8].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F9)", "F8=" + dr2[7].ToString() + "")))
                                     {
                                         // Sums every row of this invoice group at the current
                                         // rate. For example, two lines at rate 18 with taxable 600
-                                        // and 400 store one row with TaxableValue 1000. The sum
-                                        // only runs when the first row of the run has a value in
-                                        // this column, so otherwise the earlier value is kept.
+                                        // and 400 store one row with TaxableValue 1000. When no row
+                                        // at this rate has a value in this column, the earlier value
+                                        // is kept.
                                         dblTaxableVal = (double)dtSep.Compute("Sum(F9)", "F8=" + dr2[7].ToString() + "");
                                     }
-                                    if (dr2[12].ToString() != null && dr2[12].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F13)", "F8=" + dr2[7].ToString() + "")))
                                     {
                                         dblCESS = (double)dtSep.Compute("Sum(F13)", "F8=" + dr2[7].ToString() + "");
                                     }
-                                    if (dr2[14].ToString() != null && dr2[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F15)", "F8=" + dr2[7].ToString() + "")))
                                     {
                                         invoiceTotalIGST = (double)dtSep.Compute("Sum(F15)", "F8=" + dr2[7].ToString() + "");
                                     }
-                                    if (dr2[15].ToString() != null && dr2[15].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F16)", "F8=" + dr2[7].ToString() + "")))
                                     {
                                         invoiceTotalCGST = (double)dtSep.Compute("Sum(F16)", "F8=" + dr2[7].ToString() + "");
                                     }
-                                    if (dr2[16].ToString() != null && dr2[16].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F17)", "F8=" + dr2[7].ToString() + "")))
                                     {
                                         invoiceTotalSGST = (double)dtSep.Compute("Sum(F17)", "F8=" + dr2[7].ToString() + "");
                                     }
-                                    if (dr2[17].ToString() != null && dr2[17].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F18)", "F8=" + dr2[7].ToString() + "")))
                                     {
                                         invoiceTotalCess = (double)dtSep.Compute("Sum(F18)", "F8=" + dr2[7].ToString() + "");
                                     }
@@ -414,27 +414,27 @@ namespace EvviTo
                                 if (dbtGSTR2.Select("InvoiceNum= '" + dr2[1].ToString().Replace("'", "''") + "' AND POS= " + dr2[4].ToString().PadLeft(2, '0').Substring(0, 2) + "").Length == 0)
                                 {
                                     dblRate = dr2[6].ToString();
-                                    if (dr2[7].ToString() != null && dr2[7].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F8)", "F7=" + dr2[6].ToString() + "")))
                                     {
                                         dblTaxableVal = (double)dtSep.Compute("Sum(F8)", "F7=" + dr2[6].ToString() + "");
                                     }
-                                    if (dr2[11].ToString() != null && dr2[11].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F12)", "F7=" + dr2[6].ToString() + "")))
                                     {
                                         dblCESS = (double)dtSep.Compute("Sum(F12)", "F7=" + dr2[6].ToString() + "");
                                     }
-                                    if (dr2[13].ToString() != null && dr2[13].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F14)", "F7=" + dr2[6].ToString() + "")))
                                     {
                                         invoiceTotalIGST = (double)dtSep.Compute("Sum(F14)", "F7=" + dr2[6].ToString() + "");
                                     }
-                                    if (dr2[14].ToString() != null && dr2[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F15)", "F7=" + dr2[6].ToString() + "")))
                                     {
                                         invoiceTotalCGST = (double)dtSep.Compute("Sum(F15)", "F7=" + dr2[6].ToString() + "");
                                     }
-                                    if (dr2[15].ToString() != null && dr2[15].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F16)", "F7=" + dr2[6].ToString() + "")))
                                     {
                                         invoiceTotalSGST = (double)dtSep.Compute("Sum(F16)", "F7=" + dr2[6].ToString() + "");
                                     }
-                                    if (dr2[16].ToString() != null && dr2[16].ToString() != "")
+                                    if (!Convert.IsDBNull(dtSep.Compute("Sum(F17)", "F7=" + dr2[6].ToString() + "")))
                                     {
                                         invoiceTotalCess = (double)dtSep.Compute("Sum(F17)", "F7=" + dr2[6].ToString() + "");
                                     }
