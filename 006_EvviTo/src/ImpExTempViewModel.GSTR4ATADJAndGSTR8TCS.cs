@@ -141,17 +141,17 @@ namespace EvviTo
                                     strTemp = dr1[4].ToString();
 
                                     // Each sum covers every row of the group with this rate. A sum
-                                    // is only taken when the current row's cell is filled. The
-                                    // totals are reset to zero at the start of each group.
-                                    if (dr1[5].ToString() != "")
+                                    // is taken when any of those rows has a value in the column.
+                                    // The totals are reset to zero at the start of each group.
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F6)", "F5=" + dr1[4].ToString())))
                                         dblTaxableVal = Convert.ToDouble(boundTable.Compute("Sum(F6)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[6].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F7)", "F5=" + dr1[4].ToString())))
                                         dblIGSTAmt = Convert.ToDouble(boundTable.Compute("Sum(F7)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[7].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F8)", "F5=" + dr1[4].ToString())))
                                         dblCGSTAmt = Convert.ToDouble(boundTable.Compute("Sum(F8)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[8].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F9)", "F5=" + dr1[4].ToString())))
                                         dblSGSTAmt = Convert.ToDouble(boundTable.Compute("Sum(F9)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[9].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F10)", "F5=" + dr1[4].ToString())))
                                         dblIGSTCess = Convert.ToDouble(boundTable.Compute("Sum(F10)", "F5=" + dr1[4].ToString()));
 
                                     cmd = new MySqlCommand("Insert Into formgstr4advtaxpaidamedment (Gstr4Id,OriginalMonth,POS,Rate,SupplyType,AdvanceReceivedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr4Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceReceivedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
@@ -339,15 +339,15 @@ namespace EvviTo
                                 {
                                     strTemp = dr1[2].ToString();
 
-                                    if (dr1[3].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F4)", "F3=" + dr1[2].ToString())))
                                         dblTaxableVal = Convert.ToDouble(boundTable.Compute("Sum(F4)", "F3=" + dr1[2].ToString()));
-                                    if (dr1[4].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F5)", "F3=" + dr1[2].ToString())))
                                         dblTotIGST = Convert.ToDouble(boundTable.Compute("Sum(F5)", "F3=" + dr1[2].ToString()));
-                                    if (dr1[5].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F6)", "F3=" + dr1[2].ToString())))
                                         dblTotCGST = Convert.ToDouble(boundTable.Compute("Sum(F6)", "F3=" + dr1[2].ToString()));
-                                    if (dr1[6].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F7)", "F3=" + dr1[2].ToString())))
                                         dblTotSGST = Convert.ToDouble(boundTable.Compute("Sum(F7)", "F3=" + dr1[2].ToString()));
-                                    if (dr1[7].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F8)", "F3=" + dr1[2].ToString())))
                                         dblTotCESS = Convert.ToDouble(boundTable.Compute("Sum(F8)", "F3=" + dr1[2].ToString()));
 
                                     cmd = new MySqlCommand("Insert Into formgstr4advtaxadjusted (Gstr4Id,POS,Rate,SupplyType,AdvanceAdjustedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr4Id,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
@@ -504,15 +504,15 @@ namespace EvviTo
                                 {
                                     strTemp = dr1[4].ToString();
 
-                                    if (dr1[5].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F6)", "F5=" + dr1[4].ToString())))
                                         dblTaxableVal = Convert.ToDouble(boundTable.Compute("Sum(F6)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[6].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F7)", "F5=" + dr1[4].ToString())))
                                         dblIGSTAmt = Convert.ToDouble(boundTable.Compute("Sum(F7)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[7].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F8)", "F5=" + dr1[4].ToString())))
                                         dblCGSTAmt = Convert.ToDouble(boundTable.Compute("Sum(F8)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[8].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F9)", "F5=" + dr1[4].ToString())))
                                         dblSGSTAmt = Convert.ToDouble(boundTable.Compute("Sum(F9)", "F5=" + dr1[4].ToString()));
-                                    if (dr1[9].ToString() != "")
+                                    if (!Convert.IsDBNull(boundTable.Compute("Sum(F10)", "F5=" + dr1[4].ToString())))
                                         dblIGSTCess = Convert.ToDouble(boundTable.Compute("Sum(F10)", "F5=" + dr1[4].ToString()));
 
                                     cmd = new MySqlCommand("Insert Into formgstr4advtaxadjustedamedment (Gstr4Id,OriginalMonth,POS,Rate,SupplyType,AdvanceAdjustedAmt,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr4Id,@OriginalMonth,@POS,@Rate,@SupplyType,@AdvanceAdjustedAmt,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt)", cnGST);
