@@ -138,7 +138,7 @@ namespace EvviTo
                                 {
                                     dblRate = dr[7].ToString();
                                     
-                                    if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F9)", "F8=" + dr[7].ToString() + "")))
                                     {
                                         // The sum covers every row of this one invoice (dtTemp)
                                         // with the same rate. For example, two rows at rate 18
@@ -147,22 +147,22 @@ namespace EvviTo
                                         dblTaxableVal = Convert.ToDouble(dtTemp.Compute("Sum(F9)", "F8=" + dr[7].ToString() + "")); 
                                     }
 
-                                    if (dr[9].ToString() != null && dr[9].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F10)", "F8=" + dr[7].ToString() + "")))
                                     {
                                         dblIGST = Convert.ToDouble(dtTemp.Compute("Sum(F10)", "F8=" + dr[7].ToString() + ""));
                                     }
                                
-                                    if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F11)", "F8=" + dr[7].ToString() + "")))
                                     {
                                         dblCGST = Convert.ToDouble(dtTemp.Compute("Sum(F11)", "F8=" + dr[7].ToString() + ""));
                                     }
                                  
-                                    if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F12)", "F8=" + dr[7].ToString() + "")))
                                     {
                                         dblSGST = Convert.ToDouble(dtTemp.Compute("Sum(F12)", "F8=" + dr[7].ToString() + ""));
                                     }
                                  
-                                    if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F13)", "F8=" + dr[7].ToString() + "")))
                                     {
                                         dblCess = Convert.ToDouble(dtTemp.Compute("Sum(F13)", "F8=" + dr[7].ToString() + ""));
                                     }
@@ -371,27 +371,27 @@ namespace EvviTo
                                 {
                                     dblRate = dr[9].ToString();
 
-                                    if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F11)", "F10=" + dr[9].ToString() + "")))
                                     {
                                         dblTaxableVal = Convert.ToDouble(dtTemp.Compute("Sum(F11)", "F10=" + dr[9].ToString() + ""));
                                     }
 
-                                    if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F12)", "F10=" + dr[9].ToString() + "")))
                                     {
                                         dblIGST = Convert.ToDouble(dtTemp.Compute("Sum(F12)", "F10=" + dr[9].ToString() + ""));
                                     }
 
-                                    if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F13)", "F10=" + dr[9].ToString() + "")))
                                     {
                                         dblCGST = Convert.ToDouble(dtTemp.Compute("Sum(F13)", "F10=" + dr[9].ToString() + ""));
                                     }
 
-                                    if (dr[13].ToString() != null && dr[13].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F14)", "F10=" + dr[9].ToString() + "")))
                                     {
                                         dblSGST = Convert.ToDouble(dtTemp.Compute("Sum(F14)", "F10=" + dr[9].ToString() + ""));
                                     }
 
-                                    if (dr[14].ToString() != null && dr[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F15)", "F10=" + dr[9].ToString() + "")))
                                     {
                                         dblCess = Convert.ToDouble(dtTemp.Compute("Sum(F15)", "F10=" + dr[9].ToString() + ""));
                                     }
@@ -594,7 +594,7 @@ namespace EvviTo
                                 {
                                     dblRate = dr[5].ToString();
 
-                                    if (dr[6].ToString() != null && dr[6].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F7)", "F6=" + dr[5].ToString() + "")))
                                     {
                                         // As in the B2B sheet, this sums every row of the invoice
                                         // at this rate, e.g. taxable 200 and 300 at rate 5 give
@@ -602,22 +602,22 @@ namespace EvviTo
                                         dblTaxableVal = Convert.ToDouble(dtTemp.Compute("Sum(F7)", "F6=" + dr[5].ToString() + ""));
                                     }
 
-                                    if (dr[7].ToString() != null && dr[7].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F8)", "F6=" + dr[5].ToString() + "")))
                                     {
                                         dblIGST = Convert.ToDouble(dtTemp.Compute("Sum(F8)", "F6=" + dr[5].ToString() + ""));
                                     }
 
-                                    if (dr[8].ToString() != null && dr[8].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F9)", "F6=" + dr[5].ToString() + "")))
                                     {
                                         dblCGST = Convert.ToDouble(dtTemp.Compute("Sum(F9)", "F6=" + dr[5].ToString() + ""));
                                     }
 
-                                    if (dr[9].ToString() != null && dr[9].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F10)", "F6=" + dr[5].ToString() + "")))
                                     {
                                         dblSGST = Convert.ToDouble(dtTemp.Compute("Sum(F10)", "F6=" + dr[5].ToString() + ""));
                                     }
 
-                                    if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTemp.Compute("Sum(F11)", "F6=" + dr[5].ToString() + "")))
                                     {
                                         dblCess = Convert.ToDouble(dtTemp.Compute("Sum(F11)", "F6=" + dr[5].ToString() + ""));
                                     }
