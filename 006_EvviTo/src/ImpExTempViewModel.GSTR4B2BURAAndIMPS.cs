@@ -131,30 +131,29 @@ namespace EvviTo
                                 if (dblrow.Length == 0)
                                 {
                                     dblRate = drRowData[7].ToString();
-                                    // ToString() on a DataRow cell never returns null, so this
-                                    // test amounts to a non-blank check. A blank amount keeps the
-                                    // value from the previous rate of the same invoice, because
-                                    // the running totals are reset only per invoice.
-                                    if (drRowData[8].ToString() != null && drRowData[8].ToString() != "")
+                                    // An amount that no row of this rate has keeps the value
+                                    // from the previous rate of the same invoice, because the
+                                    // running totals are reset only per invoice.
+                                    if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F9)", "F8=" + drRowData[7].ToString() + "")))
                                     {
                                         // The rate is put into the filter expression as a number
                                         // literal. For example, rows at F8=5 with F9 values 100
                                         // and 50 give a taxable value of 150.
                                         dblTaxableVal = Convert.ToDouble(dtAllInv.Compute("Sum(F9)", "F8=" + drRowData[7].ToString() + ""));
                                     }
-                                    if (drRowData[9].ToString() != null && drRowData[9].ToString() != "")
+                                    if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F10)", "F8=" + drRowData[7].ToString() + "")))
                                     {
                                         dblIGSTAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F10)", "F8=" + drRowData[7].ToString() + ""));
                                     }
-                                    if (drRowData[10].ToString() != null && drRowData[10].ToString() != "")
+                                    if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F11)", "F8=" + drRowData[7].ToString() + "")))
                                     {
                                         dblCGSTAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F11)", "F8=" + drRowData[7].ToString() + ""));
                                     }
-                                    if (drRowData[11].ToString() != null && drRowData[11].ToString() != "")
+                                    if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F12)", "F8=" + drRowData[7].ToString() + "")))
                                     {
                                         dblSGSTAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F12)", "F8=" + drRowData[7].ToString() + ""));
                                     }
-                                    if (drRowData[12].ToString() != null && drRowData[12].ToString() != "")
+                                    if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F13)", "F8=" + drRowData[7].ToString() + "")))
                                     {
                                         dblInvCessAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F13)", "F8=" + drRowData[7].ToString() + ""));
                                     }
@@ -342,15 +341,15 @@ namespace EvviTo
                                 }
 
                                 dblRate = drRowData[4].ToString();
-                                if (drRowData[5].ToString() != null && drRowData[5].ToString() != "")
+                                if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F6)", "F5=" + drRowData[4].ToString() + "")))
                                 {
                                     dblTaxableVal = Convert.ToDouble(dtAllInv.Compute("Sum(F6)", "F5=" + drRowData[4].ToString() + ""));
                                 }
-                                if (drRowData[6].ToString() != null && drRowData[6].ToString() != "")
+                                if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F7)", "F5=" + drRowData[4].ToString() + "")))
                                 {
                                     dblIGSTAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F7)", "F5=" + drRowData[4].ToString() + ""));
                                 }
-                                if (drRowData[7].ToString() != null && drRowData[7].ToString() != "")
+                                if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F8)", "F5=" + drRowData[4].ToString() + "")))
                                 {
                                     dblInvCessAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F8)", "F5=" + drRowData[4].ToString() + ""));
                                 }
@@ -496,15 +495,15 @@ namespace EvviTo
                                 }
 
                                 dblRate = drRowData[6].ToString();
-                                if (drRowData[7].ToString() != null && drRowData[7].ToString() != "")
+                                if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F8)", "F7=" + drRowData[6].ToString() + "")))
                                 {
                                     dblTaxableVal = Convert.ToDouble(dtAllInv.Compute("Sum(F8)", "F7=" + drRowData[6].ToString() + ""));
                                 }
-                                if (drRowData[8].ToString() != null && drRowData[8].ToString() != "")
+                                if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F9)", "F7=" + drRowData[6].ToString() + "")))
                                 {
                                     dblIGSTAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F9)", "F7=" + drRowData[6].ToString() + ""));
                                 }
-                                if (drRowData[9].ToString() != null && drRowData[9].ToString() != "")
+                                if (!Convert.IsDBNull(dtAllInv.Compute("Sum(F10)", "F7=" + drRowData[6].ToString() + "")))
                                 {
                                     dblInvCessAmt = Convert.ToDouble(dtAllInv.Compute("Sum(F10)", "F7=" + drRowData[6].ToString() + ""));
                                 }
