@@ -128,7 +128,7 @@ namespace EvviTo
                             if (dblRate != dr_[11].ToString() && dtMySql.Select("CTIN = '" + dr_[1].ToString() + "' AND NoteNum= '" + dr_[2].ToString() + "'").Length == 0)
                             {
                                 dblRate = dr_[11].ToString();
-                                if (dr_[12].ToString() != null && dr_[12].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F13)", "F12=" + dr_[11].ToString() + "")))
                                 {
                                     // Each amount is the sum over all rows in the group with the
                                     // same rate. For example, taxable values 100 and 50 at rate 5
@@ -136,19 +136,19 @@ namespace EvviTo
                                     // the rate must be numeric.
                                     dblTaxableVal = (double)datatable.Compute("Sum(F13)", "F12=" + dr_[11].ToString() + "");
                                 }
-                                if (dr_[13].ToString() != null && dr_[13].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F14)", "F12=" + dr_[11].ToString() + "")))
                                 {
                                     dblIgstAmt = (double)datatable.Compute("Sum(F14)", "F12=" + dr_[11].ToString() + "");
                                 }
-                                if (dr_[14].ToString() != null && dr_[14].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F15)", "F12=" + dr_[11].ToString() + "")))
                                 {
                                     dblCgstAmt = (double)datatable.Compute("Sum(F15)", "F12=" + dr_[11].ToString() + "");
                                 }
-                                if (dr_[15].ToString() != null && dr_[15].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F16)", "F12=" + dr_[11].ToString() + "")))
                                 {
                                     dblSgstAmt = (double)datatable.Compute("Sum(F16)", "F12=" + dr_[11].ToString() + "");
                                 }
-                                if (dr_[16].ToString() != null && dr_[16].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F17)", "F12=" + dr_[11].ToString() + "")))
                                 {
                                     dblIncessAmt = (double)datatable.Compute("Sum(F17)", "F12=" + dr_[11].ToString() + "");
                                 }
@@ -349,26 +349,26 @@ namespace EvviTo
                             if (dblRate != dr_[13].ToString() && dtMySql.Select("CTIN = '" + dr_[1].ToString() + "' AND NoteNum= '" + dr_[4].ToString() + "'").Length == 0)
                             {
                                 dblRate = dr_[13].ToString();
-                                if (dr_[14].ToString() != null && dr_[14].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F15)", "F14=" + dr_[13].ToString() + "")))
                                 {
                                     // The sums cover the rows of the current group at this rate.
                                     // For example, IGST amounts of 9 and 18 at rate 18 are stored
                                     // as 27.
                                     dblTaxableVal = (double)datatable.Compute("Sum(F15)", "F14=" + dr_[13].ToString() + "");
                                 }
-                                if (dr_[15].ToString() != null && dr_[15].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F16)", "F14=" + dr_[13].ToString() + "")))
                                 {
                                     dblIgstAmt = (double)datatable.Compute("Sum(F16)", "F14=" + dr_[13].ToString() + "");
                                 }
-                                if (dr_[16].ToString() != null && dr_[16].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F17)", "F14=" + dr_[13].ToString() + "")))
                                 {
                                     dblCgstAmt = (double)datatable.Compute("Sum(F17)", "F14=" + dr_[13].ToString() + "");
                                 }
-                                if (dr_[17].ToString() != null && dr_[17].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F18)", "F14=" + dr_[13].ToString() + "")))
                                 {
                                     dblSgstAmt = (double)datatable.Compute("Sum(F18)", "F14=" + dr_[13].ToString() + "");
                                 }
-                                if (dr_[18].ToString() != null && dr_[18].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F19)", "F14=" + dr_[13].ToString() + "")))
                                 {
                                     dblIncessAmt = (double)datatable.Compute("Sum(F19)", "F14=" + dr_[13].ToString() + "");
                                 }
@@ -561,26 +561,26 @@ namespace EvviTo
                             if (dblRate != dr_[9].ToString() && dtMySql.Select("NoteNum = '" + dr_[0].ToString() + "'").Length == 0)
                             {
                                 dblRate = dr_[9].ToString();
-                                if (dr_[10].ToString() != null && dr_[10].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F11)", "F10=" + dr_[9] + "")))
                                 {
                                     // The rate is put into the filter unquoted. For example,
                                     // "F10=12" sums the taxable values of all group rows at 12
                                     // percent.
                                     dblTaxableVal = (double)datatable.Compute("Sum(F11)", "F10=" + dr_[9] + "");
                                 }
-                                if (dr_[11].ToString() != null && dr_[11].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F12)", "F10=" + dr_[9] + "")))
                                 {
                                     dblIgstAmt = (double)datatable.Compute("Sum(F12)", "F10=" + dr_[9] + "");
                                 }
-                                if (dr_[12].ToString() != null && dr_[12].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F13)", "F10=" + dr_[9] + "")))
                                 {
                                     dblCgstAmt = (double)datatable.Compute("Sum(F13)", "F10=" + dr_[9] + "");
                                 }
-                                if (dr_[13].ToString() != null && dr_[13].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F14)", "F10=" + dr_[9] + "")))
                                 {
                                     dblSgstAmt = (double)datatable.Compute("Sum(F14)", "F10=" + dr_[9] + "");
                                 }
-                                if (dr_[14].ToString() != null && dr_[14].ToString() != "")
+                                if (!Convert.IsDBNull(datatable.Compute("Sum(F15)", "F10=" + dr_[9] + "")))
                                 {
                                     dblIncessAmt = (double)datatable.Compute("Sum(F15)", "F10=" + dr_[9] + "");
                                 }
