@@ -122,26 +122,26 @@ namespace EvviTo
                                 if (dtgstr4cdnura.Select("NoteNum = '" + drRow[3].ToString() + "'").Length == 0)
                                 {
                                     dblRate = drRow[11].ToString();
-                                    if (drRow[12].ToString() != null & drRow[12].ToString() != "")
+                                    if (!Convert.IsDBNull(dtinvoice.Compute("Sum(F13)", "F12=" + drRow[11] + "")))
                                     {
                                         // This sums taxable value over every row of this note that
                                         // has the same rate. For example, two rows at 18 with 600
                                         // and 400 give 1000.
                                         dblTaxableVal = Convert.ToDouble(dtinvoice.Compute("Sum(F13)", "F12=" + drRow[11] + ""));
                                     }
-                                    if (drRow[13].ToString() != null & drRow[13].ToString() != "")
+                                    if (!Convert.IsDBNull(dtinvoice.Compute("Sum(F14)", "F12=" + drRow[11] + "")))
                                     {
                                         dblIGSTAmt = Convert.ToDouble(dtinvoice.Compute("Sum(F14)", "F12=" + drRow[11] + ""));
                                     }
-                                    if (drRow[14].ToString() != null & drRow[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtinvoice.Compute("Sum(F15)", "F12=" + drRow[11] + "")))
                                     {
                                         dblCGSTAMT = Convert.ToDouble(dtinvoice.Compute("Sum(F15)", "F12=" + drRow[11] + ""));
                                     }
-                                    if (drRow[15].ToString() != null & drRow[15].ToString() != "")
+                                    if (!Convert.IsDBNull(dtinvoice.Compute("Sum(F16)", "F12=" + drRow[11] + "")))
                                     {
                                         dblSGSTAmt = Convert.ToDouble(dtinvoice.Compute("Sum(F16)", "F12=" + drRow[11] + ""));
                                     }
-                                    if (drRow[16].ToString() != null & drRow[16].ToString() != "")
+                                    if (!Convert.IsDBNull(dtinvoice.Compute("Sum(F17)", "F12=" + drRow[11] + "")))
                                     {
                                         dblInvCessAmt = Convert.ToDouble(dtinvoice.Compute("Sum(F17)", "F12=" + drRow[11] + ""));
                                     }
@@ -601,7 +601,7 @@ namespace EvviTo
                                 if (dtgstr4b2bb4b2bb4.Select("POS = " + drRow[0].ToString().PadLeft(2, '0').Substring(0, 2) + " AND Rate= " + drRow[2] + "").Length == 0)
                                 {
                                     dblRateVal = drRow[2].ToString();
-                                    if (drRow[3].ToString() != null & drRow[3].ToString() != "")
+                                    if (!Convert.IsDBNull(dtInvoice.Compute("Sum(F4)", "F3=" + drRow[2] + "")))
                                     {
                                         // This sums the advance received over all rows of the
                                         // group at this rate. The IGST, CGST, SGST and cess
@@ -609,19 +609,19 @@ namespace EvviTo
                                         // recomputed.
                                         dblTaxableVal = Convert.ToDouble(dtInvoice.Compute("Sum(F4)", "F3=" + drRow[2] + ""));
                                     }
-                                    if (drRow[4].ToString() != null & drRow[4].ToString() != "")
+                                    if (!Convert.IsDBNull(dtInvoice.Compute("Sum(F5)", "F3=" + drRow[2] + "")))
                                     {
                                         dblIGSTAmt = Convert.ToDouble(dtInvoice.Compute("Sum(F5)", "F3=" + drRow[2] + ""));
                                     }
-                                    if (drRow[5].ToString() != null & drRow[5].ToString() != "")
+                                    if (!Convert.IsDBNull(dtInvoice.Compute("Sum(F6)", "F3=" + drRow[2] + "")))
                                     {
                                         dblCGSTAmt = Convert.ToDouble(dtInvoice.Compute("Sum(F6)", "F3=" + drRow[2] + ""));
                                     }
-                                    if (drRow[6].ToString() != null & drRow[6].ToString() != "")
+                                    if (!Convert.IsDBNull(dtInvoice.Compute("Sum(F7)", "F3=" + drRow[2] + "")))
                                     {
                                         dblSGSTAMT = Convert.ToDouble(dtInvoice.Compute("Sum(F7)", "F3=" + drRow[2] + ""));
                                     }
-                                    if (drRow[7].ToString() != null & drRow[7].ToString() != "")
+                                    if (!Convert.IsDBNull(dtInvoice.Compute("Sum(F8)", "F3=" + drRow[2] + "")))
                                     {
                                         dblCessAmt = Convert.ToDouble(dtInvoice.Compute("Sum(F8)", "F3=" + drRow[2] + ""));
                                     }
