@@ -129,7 +129,7 @@ namespace EvviTo
                                 dblRate = DR1[12].ToString();
                                 dblIRTaxableVal = 0;
                                 dblTaxableVal = 0;
-                                if (DR1[13].ToString() != null && DR1[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtClone.Compute("Sum(F14)", "F13=" + DR1[12].ToString() + "")))
                                 {
                                     // Adds up F14 over the group's rows whose F13 equals this
                                     // rate. The clone types F13 to F15 as double, so the sum is
@@ -137,7 +137,7 @@ namespace EvviTo
                                     // with 18 at 1000 and 18 at 500 give 1500.
                                     dblTaxableVal = Convert.ToDouble(dtClone.Compute("Sum(F14)", "F13=" + DR1[12].ToString() + ""));
                                 }
-                                if (DR1[14].ToString() != null && DR1[14].ToString() != "")
+                                if (!Convert.IsDBNull(dtClone.Compute("Sum(F15)", "F13=" + DR1[12].ToString() + "")))
                                 {
                                     // The F15 sum is kept as the line's cess amount (InvCessAmt),
                                     // even though the variable is named as a taxable value.
@@ -410,11 +410,11 @@ namespace EvviTo
                                 dblRate = DR1[4].ToString();
                                 dblIRTaxableVal = 0;
                                 dblTaxableVal = 0;
-                                if (DR1[5].ToString() != null && DR1[5].ToString() != "")
+                                if (!Convert.IsDBNull(dtClone.Compute("Sum(F6)", "F5=" + DR1[4].ToString() + "")))
                                 {
                                     dblTaxableVal = Convert.ToDouble(dtClone.Compute("Sum(F6)", "F5=" + DR1[4].ToString() + ""));
                                 }
-                                if (DR1[6].ToString() != null && DR1[6].ToString() != "")
+                                if (!Convert.IsDBNull(dtClone.Compute("Sum(F7)", "F5=" + DR1[4].ToString() + "")))
                                 {
                                     dblIRTaxableVal = Convert.ToDouble(dtClone.Compute("Sum(F7)", "F5=" + DR1[4].ToString() + ""));
                                 }
@@ -541,13 +541,13 @@ namespace EvviTo
                                 dblRate = DR1[5].ToString();
                                 dblIRTaxableVal = 0;
                                 dblTaxableVal = 0;
-                                if (DR1[6].ToString() != null && DR1[6].ToString() != "")
+                                if (!Convert.IsDBNull(dtClone.Compute("Sum(F7)", "F6=" + DR1[5].ToString() + "")))
                                 {
                                     // Column F6 is the rate in this layout and F7 the taxable
                                     // value. For example, 5% rows of 800 and 200 sum to 1000.
                                     dblTaxableVal = Convert.ToDouble(dtClone.Compute("Sum(F7)", "F6=" + DR1[5].ToString() + ""));
                                 }
-                                if (DR1[7].ToString() != null && DR1[7].ToString() != "")
+                                if (!Convert.IsDBNull(dtClone.Compute("Sum(F8)", "F6=" + DR1[5].ToString() + "")))
                                 {
                                     dblIRTaxableVal = Convert.ToDouble(dtClone.Compute("Sum(F8)", "F6=" + DR1[5].ToString() + ""));
                                 }
