@@ -398,9 +398,9 @@ namespace EvviTo
                                 slno = slno + 1;
                                 dblRate = rowB2Ba[11].ToString();
                                 dblCessAmt = 0; dblTaxableVal = 0;
-                                if (rowB2Ba[12].ToString() != null && rowB2Ba[12].ToString() != "")
+                                if (!Convert.IsDBNull(dtTemp.Compute("Sum(F13)", "F12=" + rowB2Ba[11])))
                                     dblTaxableVal = (double)dtTemp.Compute("Sum(F13)", "F12=" + rowB2Ba[11]);
-                                if (rowB2Ba[13].ToString() != null && rowB2Ba[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtTemp.Compute("Sum(F14)", "F12=" + rowB2Ba[11])))
                                     dblCessAmt = (double)dtTemp.Compute("Sum(F14)", "F12=" + rowB2Ba[11]);
 
                                 cmd = new MySqlCommand("Insert Into formgstr1b2bainv (Gstr1Id,CTIN,OriginalInvoiceNum,OriginalInvoiceDate,InvoiceNum,InvoiceDate,InvoiceValue,POS,ReverseCharge,EcomCTIN,InvoiceType,LineNo,Rate,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@CTIN,@OriginalInvoiceNum,@OriginalInvoiceDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@ReverseCharge,@EcomCTIN,@InvoiceType,@LineNo,@Rate,@TaxableValue,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt);", cnGST);
