@@ -142,7 +142,7 @@ namespace EvviTo
                                 dblRate = r[6].ToString();
                                 dblInvTotal = 0;
                                 dblTaxableVal = 0;
-                                if (r[7].ToString() != null && r[7].ToString() != "")
+                                if (!Convert.IsDBNull(drdtB2CLA.Compute("Sum(F8)", "F7=" + r[6].ToString() + "")))
                                 {
 
                                     // Sums taxable value over every group row with this rate, for
@@ -150,7 +150,7 @@ namespace EvviTo
                                     // makes the filter "F7=" invalid and throws.
                                     dblTaxableVal = (double)drdtB2CLA.Compute("Sum(F8)", "F7=" + r[6].ToString() + "");
                                 }
-                                if (r[8].ToString() != null && r[8].ToString() != "")
+                                if (!Convert.IsDBNull(drdtB2CLA.Compute("Sum(F9)", "F7=" + r[6].ToString() + "")))
                                 {
 
                                     dblInvTotal = (double)drdtB2CLA.Compute("Sum(F9)", "F7=" + r[6].ToString() + "");
@@ -350,14 +350,14 @@ namespace EvviTo
                                 dblRate = r[7].ToString();
                                 dblInvTotal = 0;
                                 dblTaxableVal = 0;
-                                if (r[8].ToString() != null && r[8].ToString() != "")
+                                if (!Convert.IsDBNull(drdtB2CLA.Compute("Sum(F9)", "F8=" + r[7].ToString() + "")))
                                 {
 
                                     // Sums taxable value over the group rows that have this rate;
                                     // for example, 2000 and 1000 at rate 12 give 3000.
                                     dblTaxableVal = (double)drdtB2CLA.Compute("Sum(F9)", "F8=" + r[7].ToString() + "");
                                 }
-                                if (r[9].ToString() != null && r[9].ToString() != "")
+                                if (!Convert.IsDBNull(drdtB2CLA.Compute("Sum(F10)", "F8=" + r[7].ToString() + "")))
                                 {
 
                                     dblInvTotal = (double)drdtB2CLA.Compute("Sum(F10)", "F8=" + r[7].ToString() + "");
@@ -602,13 +602,13 @@ namespace EvviTo
                             dblRate = r[2].ToString();
                             dblInvTotal = 0;
                             dblTaxableVal = 0;
-                            if (r[3].ToString() != null && r[3].ToString() != "")
+                            if (!Convert.IsDBNull(drdtb2cs.Compute("Sum(F4)", "F3=" + r[2].ToString() + "")))
                             {
                                 // Sums taxable value for this rate within the place group; for
                                 // example, 400 + 600 at rate 5 gives 1000.
                                 dblTaxableVal = (double)drdtb2cs.Compute("Sum(F4)", "F3=" + r[2].ToString() + "");
                             }
-                            if (r[4].ToString() != null && r[4].ToString() != "")
+                            if (!Convert.IsDBNull(drdtb2cs.Compute("Sum(F5)", "F3=" + r[2].ToString() + "")))
                             {
                                 dblInvTotal = (double)drdtb2cs.Compute("Sum(F5)", "F3=" + r[2].ToString() + "");
                             }
