@@ -185,17 +185,17 @@ namespace EvviTo
                             dblRate = dr1[5].ToString();
                             dblDiffAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr1[6].ToString() != null && dr1[6].ToString() != "")
+                            if (!Convert.IsDBNull(dtcopy.Compute("Sum(F7)", "F6=" + dr1[5].ToString())))
                             {
                                 // Taxable value is the sum of F7 over every row in the group with
-                                // this rate. For example, 1000 and 500 at rate 18 store 1500. If
-                                // the first row's F7 is blank, the total stays 0.
+                                // this rate. For example, 1000 and 500 at rate 18 store 1500. The
+                                // total stays 0 only when no row of the rate has a value in F7.
                                 dblTaxableVal = Convert.ToDouble(dtcopy.Compute("Sum(F7)", "F6=" + dr1[5].ToString()));
                             }
-                            if (dr1[7].ToString() != null && dr1[7].ToString() != "")
+                            if (!Convert.IsDBNull(dtcopy.Compute("Sum(F8)", "F6=" + dr1[5].ToString())))
                             {
-                                // Cess is summed from F8 the same way, and only when the first
-                                // row's F8 is not blank.
+                                // Cess is summed from F8 the same way, also when the first row's
+                                // F8 is blank.
                                 dblDiffAmt = Convert.ToDouble(dtcopy.Compute("Sum(F8)", "F6=" + dr1[5].ToString()));
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1b2csainv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,OriginalMonth,DifferentialPercent) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@OriginalMonth,@DifferentialPercent) ", cnGST);
@@ -431,13 +431,13 @@ namespace EvviTo
                             dblRate = dr1[10].ToString();
                             dblDiffAmt = 0;
                             dblTaxableVal = 0;
-                            if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                            if (!Convert.IsDBNull(dtcopy.Compute("Sum(F12)", "F11=" + dr1[10].ToString())))
                             {
                                 // Taxable value is the sum of F12 over this note's rows with the
                                 // same rate in F11.
                                 dblTaxableVal = Convert.ToDouble(dtcopy.Compute("Sum(F12)", "F11=" + dr1[10].ToString()));
                             }
-                            if (dr1[12].ToString() != null && dr1[12].ToString() != "")
+                            if (!Convert.IsDBNull(dtcopy.Compute("Sum(F13)", "F11=" + dr1[10].ToString())))
                             {
                                 dblDiffAmt = Convert.ToDouble(dtcopy.Compute("Sum(F13)", "F11=" + dr1[10].ToString()));
                             }
