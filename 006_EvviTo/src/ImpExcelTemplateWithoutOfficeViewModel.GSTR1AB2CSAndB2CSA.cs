@@ -122,7 +122,7 @@ namespace EvviTo
                             dblRate = resultrow[3].ToString();
                             taxAmt = 0;
                             dblTaxableVal = 0;
-                            if (resultrow[4].ToString() != null && resultrow[4].ToString() != "")
+                            if (!Convert.IsDBNull(newdt.Compute("Sum(F5)", "F4=" + resultrow[3].ToString() + "")))
                             {
                                 // newdt holds only rows with this F2 and F4, so this is the
                                 // taxable total for one place and rate. For example, rows of 1000
@@ -130,7 +130,7 @@ namespace EvviTo
                                 dblTaxableVal = Convert.ToDouble(newdt.Compute("Sum(F5)", "F4=" + resultrow[3].ToString() + ""));
                             }
 
-                            if (resultrow[5].ToString() != null && resultrow[5].ToString() != "")
+                            if (!Convert.IsDBNull(newdt.Compute("Sum(F6)", "F4=" + resultrow[3].ToString() + "")))
                             {
                                 taxAmt = Convert.ToDouble(newdt.Compute("Sum(F6)", "F4=" + resultrow[3].ToString() + ""));
                             }
@@ -380,7 +380,7 @@ namespace EvviTo
                             dblRate = resultrow[4].ToString();
                             taxAmt = 0;
                             dblTaxableVal = 0;
-                            if (resultrow[5].ToString() != null && resultrow[5].ToString() != "")
+                            if (!Convert.IsDBNull(newdt.Compute("Sum(F6)", "F5=" + resultrow[4].ToString() + "")))
                             {
                                 // The taxable value is summed from F6 and cess from F7 over rows
                                 // with this rate, which here are already limited to one year,
@@ -388,7 +388,7 @@ namespace EvviTo
                                 dblTaxableVal = Convert.ToDouble(newdt.Compute("Sum(F6)", "F5=" + resultrow[4].ToString() + ""));
                             }
 
-                            if (resultrow[6].ToString() != null && resultrow[6].ToString() != "")
+                            if (!Convert.IsDBNull(newdt.Compute("Sum(F7)", "F5=" + resultrow[4].ToString() + "")))
                             {
                                 taxAmt = Convert.ToDouble(newdt.Compute("Sum(F7)", "F5=" + resultrow[4].ToString() + ""));
                             }
