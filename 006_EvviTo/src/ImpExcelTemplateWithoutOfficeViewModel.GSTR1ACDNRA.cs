@@ -179,9 +179,9 @@ namespace EvviTo
                                 // Taxable value and cess are the sums over every row in the note
                                 // with the same rate. Example: two rows at 18 with taxable values
                                 // 1000 and 500 give 1500.
-                                if (drin[13].ToString() != null && drin[13].ToString() != "")
+                                if (!Convert.IsDBNull(newcdnNoteTbl.Compute("Sum(F14)", drin[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drin[12].ToString())))
                                     dblTaxableVal = (double)newcdnNoteTbl.Compute("Sum(F14)", drin[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drin[12].ToString());
-                                if (drin[14].ToString() != null && drin[14].ToString() != "")
+                                if (!Convert.IsDBNull(newcdnNoteTbl.Compute("Sum(F15)", drin[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drin[12].ToString())))
                                     dblCess = (double)newcdnNoteTbl.Compute("Sum(F15)", drin[12].ToString() == "" ? "F13 IS NULL" : "F13=" + drin[12].ToString());
 
                                 double dblApplicablePct = (drin[11].ToString() == "" || drin[11].ToString() == " " || drin[11].ToString() == "0") ? 1 : Convert.ToDouble(drin[11]);
