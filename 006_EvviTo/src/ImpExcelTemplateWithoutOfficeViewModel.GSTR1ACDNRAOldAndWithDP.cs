@@ -149,17 +149,17 @@ namespace EvviTo
                             dbltotalCessAmt = 00.00;
                             dblTaxableVal = 00;
 
-                            if (rows[13].ToString() != null && rows[13].ToString() != "")
+                            if (!Convert.IsDBNull(DtFilTable.Compute("Sum(F14)", "F13=" + rows[12].ToString() + "" + "")))
                             {
                                 // Taxable value is the sum of all group lines at this rate.
                                 // Example: two 18 lines of 1000 and 500 give 1500.
                                 dblTaxableVal = Convert.ToDouble(DtFilTable.Compute("Sum(F14)", "F13=" + rows[12].ToString() + "" + ""));
                             }
-                            if (rows[14].ToString() != null && rows[14].ToString() != "")
+                            if (!Convert.IsDBNull(DtFilTable.Compute("Sum(F15)", "F13=" + rows[12].ToString() + "" + "")))
                             {
-                                // Cess is summed the same way as taxable value. If this line's
-                                // cess cell is blank, it stays 0 even when other lines at the same
-                                // rate carry cess.
+                                // Cess is summed the same way as taxable value, also when this
+                                // line's cess cell is blank and other lines at the same rate carry
+                                // cess.
                                 dbltotalCessAmt = Convert.ToDouble(DtFilTable.Compute("Sum(F15)", "F13=" + rows[12].ToString() + "" + ""));
                             }
                             cmd = new MySqlCommand("Insert Into formgstr1cdnra (Gstr1Id,CGSTIN,NoteType,OriginalNoteNum,OriginalNoteDate,NoteNum,NoteDate,InvoiceNum,InvoiceDate,Reason,InvoiceValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,PreGSTRegime,LineNo,TaxableValue,CDNApplicableTo)" +
@@ -416,11 +416,11 @@ namespace EvviTo
                             dbltotalCessAmt = 00.00;
                             dblTaxableVal = 00;
 
-                            if (rows[13].ToString() != null && rows[13].ToString() != "")
+                            if (!Convert.IsDBNull(DtFilTable.Compute("Sum(F14)", "F13=" + rows[12].ToString() + "" + "")))
                             {
                                 dblTaxableVal = Convert.ToDouble(DtFilTable.Compute("Sum(F14)", "F13=" + rows[12].ToString() + "" + ""));
                             }
-                            if (rows[14].ToString() != null && rows[14].ToString() != "")
+                            if (!Convert.IsDBNull(DtFilTable.Compute("Sum(F15)", "F13=" + rows[12].ToString() + "" + "")))
                             {
                                 dbltotalCessAmt = Convert.ToDouble(DtFilTable.Compute("Sum(F15)", "F13=" + rows[12].ToString() + "" + ""));
                             }
