@@ -392,13 +392,13 @@ namespace EvviTo
                             dblRate = taxRow[10].ToString();
                             Cess = 0;
                             dblTaxableVal = 0;
-                            if (taxRow[11].ToString() != null && taxRow[11].ToString() != "")
+                            if (!Convert.IsDBNull(CDN.Compute("Sum(F12)", taxRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + taxRow[10].ToString())))
                             {
                                 // F11 is numeric in CDN, so this sums F12 for every row in the
                                 // group with the same rate.
                                 dblTaxableVal = (double)CDN.Compute("Sum(F12)", taxRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + taxRow[10].ToString());
                             }
-                            if (taxRow[12].ToString() != null && taxRow[12].ToString() != "")
+                            if (!Convert.IsDBNull(CDN.Compute("Sum(F13)", taxRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + taxRow[10].ToString())))
                             {
                                 Cess = (double)CDN.Compute("Sum(F13)", taxRow[10].ToString() == "" ? "F11 IS NULL" : "F11=" + taxRow[10].ToString());
                             }
