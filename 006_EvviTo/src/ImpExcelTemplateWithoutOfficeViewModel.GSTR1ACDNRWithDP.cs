@@ -127,9 +127,9 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 // Sums over the note's rows at this rate: rows of 1000 and 500 at
                                 // 12 give a taxable value of 1500.
-                                if (drin[11].ToString() != null && drin[11].ToString() != "")
+                                if (!Convert.IsDBNull(newcdnNoteTbl.Compute("Sum(F12)", drin[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drin[10].ToString())))
                                     dblTaxableVal = (double)newcdnNoteTbl.Compute("Sum(F12)", drin[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drin[10].ToString());
-                                if (drin[12].ToString() != null && drin[12].ToString() != "")
+                                if (!Convert.IsDBNull(newcdnNoteTbl.Compute("Sum(F13)", drin[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drin[10].ToString())))
                                     dblCess = (double)newcdnNoteTbl.Compute("Sum(F13)", drin[10].ToString() == "" ? "F11 IS NULL" : "F11=" + drin[10].ToString());
 
                                 double dblApplicablePct = (drin[9].ToString() == "" || drin[9].ToString() == " " || drin[9].ToString() == "0") ? 1 : Convert.ToDouble(drin[9]);
