@@ -368,13 +368,13 @@ namespace EvviTo
                             dblCess = 0;
                             dblTaxableVal = 0;
 
-                            if (r2[10].ToString() != null && r2[10].ToString() != "")
+                            if (!Convert.IsDBNull(fltdr.Compute("Sum(F11)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString())))
                             {
                                 // Taxable value and cess are summed per rate across the group
                                 // without a sign filter, so negative cells reduce the total.
                                 dblTaxableVal = (double)fltdr.Compute("Sum(F11)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
-                            if (r2[11].ToString() != null && r2[11].ToString() != "")
+                            if (!Convert.IsDBNull(fltdr.Compute("Sum(F12)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString())))
                             {
                                 dblCess = (double)fltdr.Compute("Sum(F12)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
@@ -533,11 +533,11 @@ namespace EvviTo
                             dblCess = 0;
                             dblTaxableVal = 0;
 
-                            if (r2[10].ToString() != null && r2[10].ToString() != "")
+                            if (!Convert.IsDBNull(filterdr.Compute("Sum(F11)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString())))
                             {
                                 dblTaxableVal = (double)filterdr.Compute("Sum(F11)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
-                            if (r2[11].ToString() != null && r2[11].ToString() != "")
+                            if (!Convert.IsDBNull(filterdr.Compute("Sum(F12)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString())))
                             {
                                 dblCess = (double)filterdr.Compute("Sum(F12)", r2[9].ToString() == "" ? "F10 IS NULL" : "F10=" + r2[9].ToString());
                             }
