@@ -118,14 +118,14 @@ namespace EvviTo
                                 dblRate = drCdnura[9].ToString();
                                 ExpInvCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (drCdnura[10].ToString() != null && drCdnura[10].ToString() != "")
+                                if (!Convert.IsDBNull(cdnuraTable1.Compute("Sum(F11)", drCdnura[9].ToString() == "" ? "F10 IS NULL" : "F10=" + drCdnura[9])))
                                 {
                                     // Taxable value is the sum of F11 over all of this note's rows
                                     // with the same rate. Example: two rows at rate 18 with 1000
                                     // and 500 give 1500.
                                     dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F11)", drCdnura[9].ToString() == "" ? "F10 IS NULL" : "F10=" + drCdnura[9]));
                                 }
-                                if (drCdnura[11].ToString() != null && drCdnura[11].ToString() != "")
+                                if (!Convert.IsDBNull(cdnuraTable1.Compute("Sum(F12)", drCdnura[9].ToString() == "" ? "F10 IS NULL" : "F10=" + drCdnura[9])))
                                 {
                                     // Cess is summed the same way from F12 for the same rate.
                                     ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F12)", drCdnura[9].ToString() == "" ? "F10 IS NULL" : "F10=" + drCdnura[9]));
@@ -283,11 +283,11 @@ namespace EvviTo
                                 dblRate = drCdnura[11].ToString();
                                 ExpInvCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (drCdnura[12].ToString() != null && drCdnura[12].ToString() != "")
+                                if (!Convert.IsDBNull(cdnuraTable1.Compute("Sum(F13)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11])))
                                 {
                                     dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F13)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
-                                if (drCdnura[13].ToString() != null && drCdnura[13].ToString() != "")
+                                if (!Convert.IsDBNull(cdnuraTable1.Compute("Sum(F14)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11])))
                                 {
                                     ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F14)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
@@ -420,11 +420,11 @@ namespace EvviTo
                                 dblRate = drCdnura[11].ToString();
                                 ExpInvCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (drCdnura[12].ToString() != null && drCdnura[12].ToString() != "")
+                                if (!Convert.IsDBNull(cdnuraTable1.Compute("Sum(F13)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11])))
                                 {
                                     dblTaxableVal = Convert.ToDouble(cdnuraTable1.Compute("Sum(F13)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
-                                if (drCdnura[13].ToString() != null && drCdnura[13].ToString() != "")
+                                if (!Convert.IsDBNull(cdnuraTable1.Compute("Sum(F14)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11])))
                                 {
                                     ExpInvCessAmt = Convert.ToDouble(cdnuraTable1.Compute("Sum(F14)", drCdnura[11].ToString() == "" ? "F12 IS NULL" : "F12=" + drCdnura[11]));
                                 }
