@@ -143,14 +143,14 @@ namespace EvviTo
                             dblTaxableVal = 0.0;
 
 
-                            if (drexp[8].ToString() != null && drexp[8].ToString() != "")
+                            if (!Convert.IsDBNull(dtSum.Compute("Sum(F9)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString())))
                             {
                                 // Taxable value is the sum of F9 over this invoice's rows that
                                 // carry the same rate. For example, two rows at rate 18 with 1000
                                 // and 500 give 1500.
                                 dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F9)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString()));
                             }
-                            if (drexp[9].ToString() != null && drexp[9].ToString() != "")
+                            if (!Convert.IsDBNull(dtSum.Compute("Sum(F10)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString())))
                             {
                                 // F10 is summed the same way. Despite the variable name, this
                                 // total is stored as InvCessAmt below, not as IGST.
@@ -334,7 +334,7 @@ namespace EvviTo
                             dblRate = drexp[7].ToString();
                             dblTaxableVal = 0.0;
 
-                            if (drexp[8].ToString() != null && drexp[8].ToString() != "")
+                            if (!Convert.IsDBNull(dtSum.Compute("Sum(F9)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString())))
                             {
                                 dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F9)", drexp[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drexp[7].ToString()));
                             }
@@ -512,13 +512,13 @@ namespace EvviTo
                             dblTaxableVal = 0.0;
 
 
-                            if (drexp[9].ToString() != null && drexp[9].ToString() != "")
+                            if (!Convert.IsDBNull(dtSum.Compute("Sum(F10)", drexp[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drexp[8].ToString())))
                             {
                                 // Taxable value is the sum of F10 over rows with the same rate in
                                 // F9.
                                 dblTaxableVal = Convert.ToDouble(dtSum.Compute("Sum(F10)", drexp[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drexp[8].ToString()));
                             }
-                            if (drexp[10].ToString() != null && drexp[10].ToString() != "")
+                            if (!Convert.IsDBNull(dtSum.Compute("Sum(F11)", drexp[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drexp[8].ToString())))
                             {
                                 // The F11 total is stored as InvCessAmt.
                                 igstAmt = Convert.ToDouble(dtSum.Compute("Sum(F11)", drexp[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drexp[8].ToString()));
