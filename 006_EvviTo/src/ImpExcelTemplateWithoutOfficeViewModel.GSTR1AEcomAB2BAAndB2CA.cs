@@ -145,20 +145,20 @@ namespace EvviTo
                                 dblInvCessAmt = 0;
                                 dblTaxableVal = 0;
 
-                                if (drsale[12].ToString() != null && drsale[12].ToString() != "")
+                                if (!Convert.IsDBNull(_importRate.Compute("Sum(F13)", "F12=" + drsale[11].ToString() ?? "")))
                                 {
                                     // This sums the taxable value of every row in the group that
                                     // has this rate. For example, two 18% lines of 600 and 400
-                                    // give 1000. If the current row's own F13 is blank, the total
-                                    // stays 0 even when other rows have values.
+                                    // give 1000. The total stays 0 only when no row of the rate has
+                                    // a value in F13.
                                     dblTaxableVal = (double)_importRate.Compute("Sum(F13)", "F12=" + drsale[11].ToString() ?? "");
                                 }
 
-                                if (drsale[13].ToString() != null && drsale[13].ToString() != "")
+                                if (!Convert.IsDBNull(_importRate.Compute("Sum(F14)", "F12=" + drsale[11].ToString() ?? "")))
                                 {
                                     // Cess is totalled per rate in the same way as the taxable
-                                    // value. A Sum over only nulls yields DBNull, and the cast
-                                    // then throws.
+                                    // value. A Sum over only nulls yields DBNull, and cess then
+                                    // stays 0.
                                     dblInvCessAmt = (double)_importRate.Compute("Sum(F14)", "F12=" + drsale[11].ToString() ?? "");
                                 }
 
@@ -506,12 +506,12 @@ namespace EvviTo
                                     dblInvCessAmt = 0;
                                     dblTaxableVal = 0;
 
-                                    if (drsale[6].ToString() != null && drsale[6].ToString() != "")
+                                    if (!Convert.IsDBNull(_importRate.Compute("Sum(F7)", "F6=" + drsale[5].ToString() ?? "")))
                                     {
                                         dblTaxableVal = (double)_importRate.Compute("Sum(F7)", "F6=" + drsale[5].ToString() ?? "");
                                     }
 
-                                    if (drsale[7].ToString() != null && drsale[7].ToString() != "")
+                                    if (!Convert.IsDBNull(_importRate.Compute("Sum(F8)", "F6=" + drsale[5].ToString() ?? "")))
                                     {
                                         dblInvCessAmt = (double)_importRate.Compute("Sum(F8)", "F6=" + drsale[5].ToString() ?? "");
                                     }
@@ -579,12 +579,12 @@ namespace EvviTo
                                     dblInvCessAmt = 0;
                                     dblTaxableVal = 0;
 
-                                    if (drsale[6].ToString() != null && drsale[6].ToString() != "")
+                                    if (!Convert.IsDBNull(_importRate.Compute("Sum(F7)", "F6=" + drsale[5].ToString() ?? "")))
                                     {
                                         dblTaxableVal = (double)_importRate.Compute("Sum(F7)", "F6=" + drsale[5].ToString() ?? "");
                                     }
 
-                                    if (drsale[7].ToString() != null && drsale[7].ToString() != "")
+                                    if (!Convert.IsDBNull(_importRate.Compute("Sum(F8)", "F6=" + drsale[5].ToString() ?? "")))
                                     {
                                         dblInvCessAmt = (double)_importRate.Compute("Sum(F8)", "F6=" + drsale[5].ToString() ?? "");
                                     }
