@@ -342,14 +342,14 @@ namespace EvviTo
                             dblRate = dr[9].ToString();
                             F12 = 0;
                             dblTaxableVal = 0;
-                            if (dr[10].ToString() != null && dr[10].ToString() != "")
+                            if (!Convert.IsDBNull(sortedTable.Compute("Sum(F11)", "F10=" + dr[9].ToString() + "")))
                             {
                                 // Sums taxable value over every line of this invoice with the same
                                 // rate. For example, lines of 1000 and 500 at rate 18 give a
                                 // TaxableValue of 1500.
                                 dblTaxableVal = (double)sortedTable.Compute("Sum(F11)", "F10=" + dr[9].ToString() + "");
                             }
-                            if (dr[11].ToString() != null && dr[11].ToString() != "")
+                            if (!Convert.IsDBNull(sortedTable.Compute("Sum(F12)", "F10=" + dr[9].ToString() + "")))
                             {
                                 F12 = (double)sortedTable.Compute("Sum(F12)", "F10=" + dr[9].ToString() + "");
                             }
@@ -708,13 +708,13 @@ namespace EvviTo
                             dblRate = dr[3].ToString();
                             F12 = 0;
                             dblTaxableVal = 0;
-                            if (dr[4].ToString() != null && dr[4].ToString() != "")
+                            if (!Convert.IsDBNull(sortedTable.Compute("Sum(F5)", "F4=" + dr[3].ToString() + "")))
                             {
                                 // Sums over the whole group for this rate. This is the same
                                 // folding that the B2B amendment does per invoice.
                                 dblTaxableVal = (double)sortedTable.Compute("Sum(F5)", "F4=" + dr[3].ToString() + "");
                             }
-                            if (dr[5].ToString() != null && dr[5].ToString() != "")
+                            if (!Convert.IsDBNull(sortedTable.Compute("Sum(F6)", "F4=" + dr[3].ToString() + "")))
                             {
                                 F12 = (double)sortedTable.Compute("Sum(F6)", "F4=" + dr[3].ToString() + "");
                             }
