@@ -140,7 +140,7 @@ namespace EvviTo
                                 dblRate = dr5[9].ToString();
                                 dblTaxableVal = 0;
                                 disblCessAmt = 0.00;
-                                if (dr5[10].ToString() != null && dr5[10].ToString() != "")
+                                if (!Convert.IsDBNull(ecobb2b.Compute("Sum(F11)", "F10=" + dr5[9].ToString() ?? "")))
                                 {
                                     // Adds up the taxable values of every row in this invoice that
                                     // has the same rate. For example, two rows at 18 with values
@@ -149,7 +149,7 @@ namespace EvviTo
                                     dblTaxableVal = (double)ecobb2b.Compute("Sum(F11)", "F10=" + dr5[9].ToString() ?? "");
                                 }
 
-                                if (dr5[11].ToString() != null && dr5[11].ToString() != "")
+                                if (!Convert.IsDBNull(ecobb2b.Compute("Sum(F12)", "F10=" + dr5[9].ToString() ?? "")))
                                 {
                                     disblCessAmt = (double)ecobb2b.Compute("Sum(F12)", "F10=" + dr5[9].ToString() ?? "");
                                 }
@@ -448,13 +448,13 @@ namespace EvviTo
                             dblcessamt = 0.00;
                             dblTaxableVal = 0;
 
-                            if (drecoB2C[3].ToString() != null && drecoB2C[3].ToString() != "")
+                            if (!Convert.IsDBNull(dtdrarreco.Compute("Sum(F4)", "F5=" + drecoB2C[4].ToString() ?? "")))
                             {
                                 // The total taxable value of the group at this rate. For example,
                                 // rows of 200 and 300 at rate 5 give 500.
                                 dblTaxableVal = (double)dtdrarreco.Compute("Sum(F4)", "F5=" + drecoB2C[4].ToString() ?? "");
                             }
-                            if (drecoB2C[5].ToString() != null && drecoB2C[5].ToString() != "")
+                            if (!Convert.IsDBNull(dtdrarreco.Compute("Sum(F6)", "F5=" + drecoB2C[4].ToString() ?? "")))
                             {
                                 dblcessamt = (double)dtdrarreco.Compute("Sum(F6)", "F5=" + drecoB2C[4].ToString() ?? "");
                             }
