@@ -145,14 +145,14 @@ namespace EvviTo
                             dblTaxableVal = 0;
                             InvCESS = 0;
 
-                            if (varinvoice[8].ToString() != null && varinvoice[8].ToString() != "")
+                            if (!Convert.IsDBNull(sortedDT.Compute("Sum(F9)", "F8=" + varinvoice[7].ToString() + "")))
                             {
                                 // Adds up the taxable value of all rows in this invoice group that
                                 // have this rate. For example, rows of 1000 and 500 at rate 18
                                 // give a single line of 1500.
                                 dblTaxableVal = (double)sortedDT.Compute("Sum(F9)", "F8=" + varinvoice[7].ToString() + "");
                             }
-                            if (varinvoice[9].ToString() != null && varinvoice[9].ToString() != "")
+                            if (!Convert.IsDBNull(sortedDT.Compute("Sum(F10)", "F8=" + varinvoice[7].ToString() + "")))
                             {
                                 InvCESS = (double)sortedDT.Compute("Sum(F10)", "F8=" + varinvoice[7].ToString() + "");
                             }
@@ -450,14 +450,14 @@ namespace EvviTo
                         InvCESS = 0;
                         dblTaxableVal = 0;
 
-                        if (varinvoice[1].ToString() != null && varinvoice[1].ToString() != "")
+                        if (!Convert.IsDBNull(dtFiltered.Compute("Sum(F2)", "F3=" + varinvoice[2].ToString())))
                         {
                             // Sums the taxable value over the whole group for this rate. Since
                             // every row in the group shares that rate, the result is the group
                             // total.
                             dblTaxableVal = (double)dtFiltered.Compute("Sum(F2)", "F3=" + varinvoice[2].ToString());
                         }
-                        if (varinvoice[3].ToString() != null && varinvoice[3].ToString() != "")
+                        if (!Convert.IsDBNull(dtFiltered.Compute("Sum(F4)", "F3=" + varinvoice[2].ToString())))
                         {
                             InvCESS = (double)dtFiltered.Compute("Sum(F4)", "F3=" + varinvoice[2].ToString());
                         }
