@@ -124,9 +124,9 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 dblCessAmt = 0;
 
-                                if (row[13].ToString() != null && row[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtCopy.Compute("Sum(F14)", "F13=" + row[12].ToString() + "")))
                                 { dblTaxableVal = ((Double)dtCopy.Compute("Sum(F14)", "F13=" + row[12].ToString() + "")); }
-                                if (row[14].ToString() != null && row[14].ToString() != "")
+                                if (!Convert.IsDBNull(dtCopy.Compute("Sum(F15)", "F13=" + row[12].ToString() + "")))
                                 { dblCessAmt = ((Double)dtCopy.Compute("Sum(F15)", "F13=" + row[12].ToString() + "")); }
 
                                 cmd = new MySqlCommand("Insert Into formgstr1b2bainv (Gstr1Id,CTIN,OriginalInvoiceNum,OriginalInvoiceDate,InvoiceNum,InvoiceDate,InvoiceValue,POS,ReverseCharge,EcomCTIN,InvoiceType,LineNo,Rate,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,DifferentialPercent) values (@Gstr1Id,@CTIN,@OriginalInvoiceNum,@OriginalInvoiceDate,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@ReverseCharge,@EcomCTIN,@InvoiceType,@LineNo,@Rate,@TaxableValue,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@DifferentialPercent);", cnGST);
@@ -411,9 +411,9 @@ namespace EvviTo
                                 dblRate = row[4].ToString();
                                 dblTaxableVal = 0;
                                 dbCessAmt = 0;
-                                if (row[5].ToString() != null && row[5].ToString() != "")
+                                if (!Convert.IsDBNull(dtCopy.Compute("Sum(F6)", "F5=" + row[4].ToString() + "")))
                                 { dblTaxableVal = ((Double)dtCopy.Compute("Sum(F6)", "F5=" + row[4].ToString() + "")); }
-                                if (row[6].ToString() != null && row[6].ToString() != "")
+                                if (!Convert.IsDBNull(dtCopy.Compute("Sum(F7)", "F5=" + row[4].ToString() + "")))
                                 { dbCessAmt = ((Double)dtCopy.Compute("Sum(F7)", "F5=" + row[4].ToString() + "")); }
 
                                 cmd = new MySqlCommand("Insert Into formgstr1b2clinv (Gstr1Id,InvoiceNum,InvoiceDate,InvoiceValue,POS,EcomCTIN,LineNo,TaxableValue,Rate,IGSTAmt,InvCessAmt) values (@Gstr1Id,@InvoiceNum,@InvoiceDate,@InvoiceValue,@POS,@EcomCTIN,@LineNo,@TaxableValue,@Rate,@IGSTAmt,@InvCessAmt)", cnGST);
@@ -554,9 +554,9 @@ namespace EvviTo
                                 dblRate = row[5].ToString();
                                 dblTaxableVal = 0;
                                 dbCessAmt = 0;
-                                if (row[6].ToString() != null && row[6].ToString() != "")
+                                if (!Convert.IsDBNull(dtCopy.Compute("Sum(F7)", "F6=" + row[5].ToString() + "")))
                                 { dblTaxableVal = ((Double)dtCopy.Compute("Sum(F7)", "F6=" + row[5].ToString() + "")); }
-                                if (row[7].ToString() != null && row[7].ToString() != "")
+                                if (!Convert.IsDBNull(dtCopy.Compute("Sum(F8)", "F6=" + row[5].ToString() + "")))
                                 { dbCessAmt = ((Double)dtCopy.Compute("Sum(F8)", "F6=" + row[5].ToString() + "")); }
 
                                 double dblApplicablePct = (row[4].ToString() == "" || row[4].ToString() == " " || row[4].ToString() == "0") ? 1 : Convert.ToDouble(row[4]);
