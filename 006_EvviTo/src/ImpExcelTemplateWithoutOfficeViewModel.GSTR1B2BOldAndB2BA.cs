@@ -446,12 +446,12 @@ namespace EvviTo
                                 dblRate = dr1[11].ToString();
                                 CessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (dr1[12].ToString() != null && dr1[12].ToString() != "")
+                                if (!Convert.IsDBNull(dtDistinct.Compute("Sum(F13)", "F12=" + dr1[11].ToString())))
                                 {
                                     dblTaxableVal = Convert.ToDouble(dtDistinct.Compute("Sum(F13)", "F12=" + dr1[11].ToString()));
                                 }
 
-                                if (dr1[13].ToString() != null && dr1[13].ToString() != "")
+                                if (!Convert.IsDBNull(dtDistinct.Compute("Sum(F14)", "F12=" + dr1[11].ToString())))
                                 {
                                     CessAmt = Convert.ToDouble(dtDistinct.Compute("Sum(F14)", "F12=" + dr1[11].ToString()));
                                 }
