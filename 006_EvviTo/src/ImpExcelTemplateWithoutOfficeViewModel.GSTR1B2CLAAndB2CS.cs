@@ -129,7 +129,7 @@ namespace EvviTo
 
                             doutcess = 0;
                             dblTaxableVal = 0;
-                            if (rw1[7].ToString() != null && rw1[7].ToString() != "")
+                            if (!Convert.IsDBNull(tempdt.Compute("Sum(F8)", "F7=" + rw1[6].ToString())))
                             {
                                 // Sums the taxable value of all rows in this group at the current
                                 // rate. For example, two rows at rate 18 with values 1000 and 500
@@ -137,7 +137,7 @@ namespace EvviTo
                                 // Compute throws.
                                 dblTaxableVal = (double)tempdt.Compute("Sum(F8)", "F7=" + rw1[6].ToString());
                             }
-                            if (rw1[8].ToString() != null && rw1[8].ToString() != "")
+                            if (!Convert.IsDBNull(tempdt.Compute("Sum(F9)", "F7=" + rw1[6].ToString())))
                             {
                                 doutcess = (double)tempdt.Compute("Sum(F9)", "F7=" + rw1[6].ToString());
                             }
@@ -311,11 +311,11 @@ namespace EvviTo
 
                             doutcess = 0;
                             dblTaxableVal = 0;
-                            if (rw1[8].ToString() != null && rw1[8].ToString() != "")
+                            if (!Convert.IsDBNull(tempdt.Compute("Sum(F9)", "F8=" + rw1[7].ToString())))
                             {
                                 dblTaxableVal = (double)tempdt.Compute("Sum(F9)", "F8=" + rw1[7].ToString());
                             }
-                            if (rw1[9].ToString() != null && rw1[9].ToString() != "")
+                            if (!Convert.IsDBNull(tempdt.Compute("Sum(F10)", "F8=" + rw1[7].ToString())))
                             {
                                 doutcess = (double)tempdt.Compute("Sum(F10)", "F8=" + rw1[7].ToString());
                             }
@@ -536,14 +536,14 @@ namespace EvviTo
 
                             doutcess = 0;
                             dblTaxableVal = 0;
-                            if (rw1[3].ToString() != null && rw1[3].ToString() != "")
+                            if (!Convert.IsDBNull(tempdt.Compute("Sum(F4)", "F3=" + rw1[2].ToString())))
                             {
                                 // tempdt holds only this pair's rows, so the sum is the total
                                 // taxable value for the place and rate. For example, rows of 200
                                 // and 300 at rate 5 give 500.
                                 dblTaxableVal = (double)tempdt.Compute("Sum(F4)", "F3=" + rw1[2].ToString());
                             }
-                            if (rw1[4].ToString() != null && rw1[4].ToString() != "")
+                            if (!Convert.IsDBNull(tempdt.Compute("Sum(F5)", "F3=" + rw1[2].ToString())))
                             {
                                 doutcess = (double)tempdt.Compute("Sum(F5)", "F3=" + rw1[2].ToString());
                             }
