@@ -151,7 +151,7 @@ namespace EvviTo
 							igstAmount = 0;
 							dblTaxableVal = 0;
 
-							if (b2csa[6].ToString() != null && b2csa[6].ToString() != "")
+							if (!Convert.IsDBNull(tmpdt.Compute("Sum(F7)", "F6=" + b2csa[5].ToString() + "" ?? "")))
 							{
 								// The sum covers every row of this F2/F3/F6 group with the same
 								// rate, so one database row is written per rate and group. Because
@@ -159,7 +159,7 @@ namespace EvviTo
 								// rate are skipped.
 								dblTaxableVal = Convert.ToDouble(tmpdt.Compute("Sum(F7)", "F6=" + b2csa[5].ToString() + "" ?? ""));
 							}
-							if (b2csa[7].ToString() != null && b2csa[7].ToString() != "")
+							if (!Convert.IsDBNull(tmpdt.Compute("Sum(F8)", "F6=" + b2csa[5].ToString() + "" ?? "")))
 							{
 								// F8 is summed the same way and stored as the cess amount
 								// (InvCessAmt), not as IGST, despite the variable name.
@@ -378,13 +378,13 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                         igstAmount = 0;
                         dblTaxableVal = 0;
 
-                        if (cdnr[11].ToString() != null && cdnr[11].ToString() != "")
+                        if (!Convert.IsDBNull(tmpdt.Compute("Sum(F12)", "F11=" + cdnr[10].ToString() + "" ?? "")))
                         {
                             // Taxable values are summed over all rows of this note with the same
                             // rate, giving one database line per rate.
                             dblTaxableVal = Convert.ToDouble(tmpdt.Compute("Sum(F12)", "F11=" + cdnr[10].ToString() + "" ?? ""));
                         }
-                        if (cdnr[12].ToString() != null && cdnr[12].ToString() != "")
+                        if (!Convert.IsDBNull(tmpdt.Compute("Sum(F13)", "F11=" + cdnr[10].ToString() + "" ?? "")))
                         {
                             igstAmount = Convert.ToDouble(tmpdt.Compute("Sum(F13)", "F11=" + cdnr[10].ToString() + "" ?? ""));
                         }
