@@ -117,9 +117,9 @@ namespace EvviTo {
 							dblRate = dr[3].ToString();
 							invCessAmt = 0;
 							dblTaxableVal = 0;
-							if (dr[4].ToString() != null && dr[4].ToString() != "")
+							if (!Convert.IsDBNull(S1.Compute("Sum(F5)", "F4=" + dr[3].ToString() + "")))
 								dblTaxableVal = Convert.ToDouble(S1.Compute("Sum(F5)", "F4=" + dr[3].ToString() + ""));
-							if (dr[5].ToString() != null && dr[5].ToString() != "")
+							if (!Convert.IsDBNull(S1.Compute("Sum(F6)", "F4=" + dr[3].ToString() + "")))
 								invCessAmt = Convert.ToDouble(S1.Compute("Sum(F6)", "F4=" + dr[3].ToString() + ""));
 							double dblApplicablePct = (dr[2].ToString() == "" || dr[2].ToString() == " " || dr[2].ToString() == "0") ? 1 : Convert.ToDouble(dr[2]);
 							cmd = new MySqlCommand("Insert Into formgstr1b2csinv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,DifferentialPercent) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@DifferentialPercent) ", cnGST);
@@ -311,9 +311,9 @@ namespace EvviTo {
 							dblRate = dr[4].ToString();
 							invCessAmt = 0;
 							dblTaxableVal = 0;
-							if (dr[5].ToString() != null && dr[5].ToString() != "")
+							if (!Convert.IsDBNull(S1.Compute("Sum(F6)", "F5=" + dr[4].ToString() + "")))
 								dblTaxableVal = Convert.ToDouble(S1.Compute("Sum(F6)", "F5=" + dr[4].ToString() + ""));
-							if (dr[6].ToString() != null && dr[6].ToString() != "")
+							if (!Convert.IsDBNull(S1.Compute("Sum(F7)", "F5=" + dr[4].ToString() + "")))
 								invCessAmt = Convert.ToDouble(S1.Compute("Sum(F7)", "F5=" + dr[4].ToString() + ""));
 							cmd = new MySqlCommand("Insert Into formgstr1b2csainv (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,EcomCTIN,InvCessAmt,EcomType,POS,OriginalMonth) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@EcomCTIN,@InvCessAmt,@EcomType,@POS,@OriginalMonth) ", cnGST);
 							cmd.Parameters.AddWithValue("@Gstr1Id", ret);
