@@ -111,13 +111,13 @@ namespace EvviTo
                         {
                             lnNo = lnNo + 1;
                             dblRate = dt3[12].ToString(); dblCess = 0; dblTaxableVal = 0;
-                            if (dt3[13].ToString() != null && dt3[13].ToString() != "")
+                            if (!Convert.IsDBNull(table2.Compute("Sum(F14)", "F13=" + dt3[12].ToString() + "")))
                             {
                                 // Adds up the taxable values of this note's rows at the same rate.
                                 // For example, two 18% rows of 1000 and 500 give 1500.
                                 dblTaxableVal = (double)table2.Compute("Sum(F14)", "F13=" + dt3[12].ToString() + "");
                             }
-                            if (dt3[14].ToString() != null && dt3[14].ToString() != "")
+                            if (!Convert.IsDBNull(table2.Compute("Sum(F15)", "F13=" + dt3[12].ToString() + "")))
                             {
                                 dblCess = (double)table2.Compute("Sum(F15)", "F13=" + dt3[12].ToString() + "");
                             }
@@ -345,13 +345,13 @@ namespace EvviTo
                         {
                             lnNo = lnNo + 1;
                             dblRate = dt3[12].ToString(); dblCess = 0; dblTaxableVal = 0;
-                            if (dt3[13].ToString() != null && dt3[13].ToString() != "")
+                            if (!Convert.IsDBNull(table2.Compute("Sum(F14)", "F13=" + dt3[12].ToString() + "")))
                             {
                                 // Sum of taxable values at this rate for the note, for example
                                 // 1000 + 500 = 1500 at 18%.
                                 dblTaxableVal = (double)table2.Compute("Sum(F14)", "F13=" + dt3[12].ToString() + "");
                             }
-                            if (dt3[14].ToString() != null && dt3[14].ToString() != "")
+                            if (!Convert.IsDBNull(table2.Compute("Sum(F15)", "F13=" + dt3[12].ToString() + "")))
                             {
                                 dblCess = (double)table2.Compute("Sum(F15)", "F13=" + dt3[12].ToString() + "");
                             }
