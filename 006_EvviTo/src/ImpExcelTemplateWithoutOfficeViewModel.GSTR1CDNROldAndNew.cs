@@ -378,14 +378,14 @@ namespace EvviTo
                             dblRate = dr1[10].ToString();
                             excessRec = 0;
                             dblTaxableVal = 0;
-                            if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                            if (!Convert.IsDBNull(newTable.Compute("Sum(F12)", (dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString()))))
                             {
                                 // Per-rate totals are summed here, but dblTaxableVal is not
                                 // reassigned later, so these summed values are what get stored in
                                 // this layout.
                                 dblTaxableVal = (double)newTable.Compute("Sum(F12)", (dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString()));
                             }
-                            if (dr1[12].ToString() != null && dr1[12].ToString() != "")
+                            if (!Convert.IsDBNull(newTable.Compute("Sum(F13)", (dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString()))))
                             {
                                 excessRec = (double)newTable.Compute("Sum(F13)", (dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString()));
                             }
