@@ -150,7 +150,7 @@ namespace EvviTo
                                 dblInvoiceCessAmt = 0;
                                 dblTaxableVal = 0;
 
-                                if (Error[11].ToString() != null && Error[11].ToString() != "")
+                                if (!Convert.IsDBNull(aCopied.Compute("Sum(F12)", Error[10].ToString() == "" ? "F11 IS NULL" : "F11=" + Error[10].ToString())))
                                 {
                                     // Taxable value is the sum of F12 over all rows of this note
                                     // that have the same rate. Example: two rows at rate 18 with
@@ -158,7 +158,7 @@ namespace EvviTo
                                     // way.
                                     dblTaxableVal = (double)(aCopied.Compute("Sum(F12)", Error[10].ToString() == "" ? "F11 IS NULL" : "F11=" + Error[10].ToString()));
                                 }
-                                if (Error[12].ToString() != null && Error[12].ToString() != "")
+                                if (!Convert.IsDBNull(aCopied.Compute("Sum(F13)", Error[10].ToString() == "" ? "F11 IS NULL" : "F11=" + Error[10].ToString())))
                                 {
                                     dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F13)", Error[10].ToString() == "" ? "F11 IS NULL" : "F11=" + Error[10].ToString()));
                                 }
@@ -457,13 +457,13 @@ namespace EvviTo
                                 dblInvoiceCessAmt = 0;
                                 dblTaxableVal = 0;
 
-                                if (Error[13].ToString() != null && Error[13].ToString() != "")
+                                if (!Convert.IsDBNull(aCopied.Compute("Sum(F14)", Error[12].ToString() == "" ? "F13 IS NULL" : "F13=" + Error[12].ToString())))
                                 {
                                     // Sums F14 over this note's rows at the same rate, and F15 for
                                     // cess, in the same way as the CDNR taxable total.
                                     dblTaxableVal = (double)(aCopied.Compute("Sum(F14)", Error[12].ToString() == "" ? "F13 IS NULL" : "F13=" + Error[12].ToString()));
                                 }
-                                if (Error[14].ToString() != null && Error[14].ToString() != "")
+                                if (!Convert.IsDBNull(aCopied.Compute("Sum(F15)", Error[12].ToString() == "" ? "F13 IS NULL" : "F13=" + Error[12].ToString())))
                                 {
                                     dblInvoiceCessAmt = (double)(aCopied.Compute("Sum(F15)", Error[12].ToString() == "" ? "F13 IS NULL" : "F13=" + Error[12].ToString()));
                                 }
