@@ -386,14 +386,13 @@ namespace EvviTo
                                 dblCessAmt = 0.00;
                                 dblTaxableVal = 0.00;
 
-                                if (item[10].ToString() != null && item[10].ToString() != "")
+                                if (!Convert.IsDBNull(tblUploadedcdnur1.Compute("Sum(F11)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString())))
                                 {
-                                    // Unlike the delinking import, this sum has no DBNull guard,
-                                    // so the cast throws if no row matches and the section fails
-                                    // into the catch block.
+                                    // Unlike the delinking import, this sum has no filter on the
+                                    // sign, so negative values are included.
                                     dblTaxableVal = (double)tblUploadedcdnur1.Compute("Sum(F11)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
-                                if (item[11].ToString() != null && item[11].ToString() != "")
+                                if (!Convert.IsDBNull(tblUploadedcdnur1.Compute("Sum(F12)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString())))
                                 {
                                     dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
@@ -558,13 +557,12 @@ namespace EvviTo
                                 dblCessAmt = 0.00;
                                 dblTaxableVal = 0.00;
 
-                                if (item[10].ToString() != null && item[10].ToString() != "")
+                                if (!Convert.IsDBNull(tblUploadedcdnur1.Compute("Sum(F11)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString())))
                                 {
-                                    // This cast has no DBNull guard, so a filter that matches no
-                                    // row throws and the whole section fails.
+                                    // The taxable value stays 0 when no row of this rate has one.
                                     dblTaxableVal = (double)tblUploadedcdnur1.Compute("Sum(F11)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
-                                if (item[11].ToString() != null && item[11].ToString() != "")
+                                if (!Convert.IsDBNull(tblUploadedcdnur1.Compute("Sum(F12)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString())))
                                 {
                                     dblCessAmt = (double)tblUploadedcdnur1.Compute("Sum(F12)", item[9].ToString() == "" ? "F10 IS NULL" : "F10=" + item[9].ToString());
                                 }
