@@ -140,14 +140,14 @@ namespace EvviTo
                                 dblRate = dr[9].ToString();
                                 dblCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                     // Adds the taxable value of every row in this header group
                                     // with the same rate. For example, two rows at rate 18 with
                                     // values 100 and 50 give 150.
                                     dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F11)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()));
                                 }
-                                if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString())))
                                 {
                                     dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F12)", dr[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr[9].ToString()));
                                 }
@@ -353,11 +353,11 @@ namespace EvviTo
                                 dblTaxableVal = 0;
                                 // F13 holds the taxable value and F12 the rate in this layout. The
                                 // sum is taken over rows of this group at the current rate.
-                                if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString())))
                                 {
                                     dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
-                                if (dr[13].ToString() != null && dr[13].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString())))
                                 {
                                     dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
@@ -537,11 +537,11 @@ namespace EvviTo
                                 dblRate = dr[11].ToString();
                                 dblCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (dr[12].ToString() != null && dr[12].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString())))
                                 {
                                     dblTaxableVal = Convert.ToDouble(dt2.Compute("Sum(F13)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
-                                if (dr[13].ToString() != null && dr[13].ToString() != "")
+                                if (!Convert.IsDBNull(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString())))
                                 {
                                     dblCessAmt = Convert.ToDouble(dt2.Compute("Sum(F14)", dr[11].ToString() == "" ? "F12 IS NULL" : "F12=" + dr[11].ToString()));
                                 }
