@@ -121,7 +121,7 @@ namespace EvviTo
 								dblRate = drr1[7].ToString();
 								impExpCessAmount = 0.0;
 								dblTaxableVal = 0;
-								if ((drr1[8].ToString() != null && drr1[8].ToString() != ""))
+								if (!Convert.IsDBNull(dtm.Compute("Sum(F9)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString())))
 								{
 									// The sum covers every row of this invoice group with the same
 									// F8. For example, rows at rate 18 with F9 of 1000 and 500
@@ -129,7 +129,7 @@ namespace EvviTo
 									// 100 = 270.
 									dblTaxableVal = (double)dtm.Compute("Sum(F9)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString());
 								}
-								if ((drr1[9].ToString() != null && drr1[9].ToString() != ""))
+								if (!Convert.IsDBNull(dtm.Compute("Sum(F10)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString())))
 								{
 									impExpCessAmount = (double)dtm.Compute("Sum(F10)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString());
 								}
@@ -291,7 +291,7 @@ namespace EvviTo
 
 								dblRate = drr1[7].ToString();
 								dblTaxableVal = 0;
-								if ((drr1[8].ToString() != null && drr1[8].ToString() != ""))
+								if (!Convert.IsDBNull(dtm.Compute("Sum(F9)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString())))
 								{
 									dblTaxableVal = (double)dtm.Compute("Sum(F9)", drr1[7].ToString() == "" ? "F8 IS NULL" : "F8=" + drr1[7].ToString());
 								}
@@ -448,11 +448,11 @@ namespace EvviTo
 								dblRate = drr1[8].ToString();
 								impExpCessAmount = 0.0;
 								dblTaxableVal = 0;
-								if ((drr1[9].ToString() != null && drr1[9].ToString() != ""))
+								if (!Convert.IsDBNull(dtm.Compute("Sum(F10)", drr1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drr1[8].ToString())))
 								{
 									dblTaxableVal = (double)dtm.Compute("Sum(F10)", drr1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drr1[8].ToString());
 								}
-								if ((drr1[10].ToString() != null && drr1[10].ToString() != ""))
+								if (!Convert.IsDBNull(dtm.Compute("Sum(F11)", drr1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drr1[8].ToString())))
 								{
 									impExpCessAmount = (double)dtm.Compute("Sum(F11)", drr1[8].ToString() == "" ? "F9 IS NULL" : "F9=" + drr1[8].ToString());
 								}
