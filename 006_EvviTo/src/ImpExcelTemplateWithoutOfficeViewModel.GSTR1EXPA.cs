@@ -104,7 +104,7 @@ namespace EvviTo
                             dblRate = dr1[9].ToString();
                             dlTax = 0;
                             dblTaxableVal = 0;
-                            if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                            if (!Convert.IsDBNull(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + "")))
                             {
                                 // Sums the taxable value of every row in this group with the same
                                 // rate, not only consecutive ones. For example, two rows at 18
@@ -112,10 +112,10 @@ namespace EvviTo
                                 dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
-                            if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                            if (!Convert.IsDBNull(dt1.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + "")))
                             {
-                                // Cess is summed the same way, per rate within the group. The
-                                // row's own cell only decides whether the sum is taken at all.
+                                // Cess is summed the same way, per rate within the group. It
+                                // stays 0 only when no row of the rate has a cess value.
                                 dlTax = Convert.ToDouble(dt1.Compute("Sum(F12)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
@@ -263,14 +263,14 @@ namespace EvviTo
                             dblRate = dr1[9].ToString();
 
                             dblTaxableVal = 0;
-                            if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                            if (!Convert.IsDBNull(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + "")))
                             {
                                 // Taxable value summed over all rows of this group that share the
                                 // rate in F10.
                                 dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
                             }
-                            if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                            if (!Convert.IsDBNull(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + "")))
                             {
                                 dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F11)", dr1[9].ToString() == "" ? "F10 IS NULL" : "F10=" + dr1[9].ToString() + ""));
 
@@ -412,14 +412,14 @@ namespace EvviTo
                             dblRate = dr1[10].ToString();
                             dlTax = 0;
                             dblTaxableVal = 0;
-                            if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                            if (!Convert.IsDBNull(dt1.Compute("Sum(F12)", dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString() + "")))
                             {
                                 // Taxable value summed over the group's rows with this rate. For
                                 // example, 100 and 300 at rate 5 give 400.
                                 dblTaxableVal = Convert.ToDouble(dt1.Compute("Sum(F12)", dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString() + ""));
 
                             }
-                            if (dr1[12].ToString() != null && dr1[12].ToString() != "")
+                            if (!Convert.IsDBNull(dt1.Compute("Sum(F13)", dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString() + "")))
                             {
                                 // Cess summed per rate within the group, taken from F13.
                                 dlTax = Convert.ToDouble(dt1.Compute("Sum(F13)", dr1[10].ToString() == "" ? "F11 IS NULL" : "F11=" + dr1[10].ToString() + ""));
