@@ -131,7 +131,7 @@ namespace EvviTo
                             dblRate = drd[11].ToString();
                             dblCessAmt = 0;
                             dblTaxableVal = 0;
-                            if (drd[12].ToString() != null && drd[12].ToString() != "")
+                            if (!Convert.IsDBNull(dtrate.Compute("Sum(F13)", "F12=" + drd[11].ToString())))
                             {
                                 // Adds up the taxable value of every row in the group that has
                                 // this rate. Rates 18, 18 and 5 over values 100, 50 and 40 give a
@@ -140,7 +140,7 @@ namespace EvviTo
                                 // double, so the filter and the sum are numeric.
                                 dblTaxableVal = (double)dtrate.Compute("Sum(F13)", "F12=" + drd[11].ToString());
                             }
-                            if (drd[13].ToString() != null && drd[13].ToString() != "")
+                            if (!Convert.IsDBNull(dtrate.Compute("Sum(F14)", "F12=" + drd[11].ToString())))
                             {
                                 dblCessAmt = (double)dtrate.Compute("Sum(F14)", "F12=" + drd[11].ToString());
                             }
@@ -497,13 +497,13 @@ namespace EvviTo
                                     dblRate = drd[5].ToString();
                                     dblCessAmt = 0;
                                     dblTaxableVal = 0;
-                                    if (drd[6].ToString() != null && drd[6].ToString() != "")
+                                    if (!Convert.IsDBNull(dtrate.Compute("Sum(F7)", "F6=" + drd[5].ToString() + "")))
                                     {
                                         // Adds up the F7 values in the group that share this row's
                                         // F6 rate. The cess in F8 is summed the same way.
                                         dblTaxableVal = (double)dtrate.Compute("Sum(F7)", "F6=" + drd[5].ToString() + "");
                                     }
-                                    if (drd[7].ToString() != null && drd[7].ToString() != "")
+                                    if (!Convert.IsDBNull(dtrate.Compute("Sum(F8)", "F6=" + drd[5].ToString() + "")))
                                     {
                                         dblCessAmt = (double)dtrate.Compute("Sum(F8)", "F6=" + drd[5].ToString() + "");
                                     }
@@ -576,11 +576,11 @@ namespace EvviTo
                                     dblRate = drd[5].ToString();
                                     dblCessAmt = 0;
                                     dblTaxableVal = 0;
-                                    if (drd[6].ToString() != null && drd[6].ToString() != "")
+                                    if (!Convert.IsDBNull(dtrate.Compute("Sum(F7)", "F6=" + drd[5].ToString() + "")))
                                     {
                                         dblTaxableVal = (double)dtrate.Compute("Sum(F7)", "F6=" + drd[5].ToString() + "");
                                     }
-                                    if (drd[7].ToString() != null && drd[7].ToString() != "")
+                                    if (!Convert.IsDBNull(dtrate.Compute("Sum(F8)", "F6=" + drd[5].ToString() + "")))
                                     {
                                         dblCessAmt = (double)dtrate.Compute("Sum(F8)", "F6=" + drd[5].ToString() + "");
                                     }
