@@ -137,7 +137,7 @@ namespace EvviTo
                                 dblRate = myRow2[9].ToString();
                                 dblCessAmt = 0;
                                 dblTaxableVal = 0;
-                                if (myRow2[10].ToString() != null && myRow2[10].ToString() != "")
+                                if (!Convert.IsDBNull(uniqueHSNCols2.Compute("Sum(F11)", "F10=" +  myRow2[9].ToString())))
                                 {
                                     // Sums the taxable value of every row in this group at this
                                     // rate. For example, rows at rate 18 worth 1000 and 500 give
@@ -145,7 +145,7 @@ namespace EvviTo
                                     // and SGST on an intra-state supply.
                                     dblTaxableVal = (double)uniqueHSNCols2.Compute("Sum(F11)", "F10=" +  myRow2[9].ToString());
                                 }
-                                if (myRow2[11].ToString() != null && myRow2[11].ToString() != "")
+                                if (!Convert.IsDBNull(uniqueHSNCols2.Compute("Sum(F12)", "F10=" + myRow2[9].ToString())))
                                 {
                                     dblCessAmt = (double)uniqueHSNCols2.Compute("Sum(F12)", "F10=" + myRow2[9].ToString());
                                 }
@@ -482,7 +482,7 @@ namespace EvviTo
                                     dblRate = myRow2[3].ToString();
                                     dblCessAmt = 0;
                                     dblTaxableVal = 0;
-                                    if (myRow2[4].ToString() != null && myRow2[4].ToString() != "")
+                                    if (!Convert.IsDBNull(uniqueHSNCols.Compute("Sum(F5)", "F4=" + myRow2[3].ToString() + "")))
                                     {
                                         // Sums the taxable value of this group's rows at this
                                         // rate. For example, 2000 and 1000 at rate 12 give 3000,
@@ -490,7 +490,7 @@ namespace EvviTo
                                         dblTaxableVal = (double)uniqueHSNCols.Compute("Sum(F5)", "F4=" + myRow2[3].ToString() + "");
 
                                     }
-                                    if (myRow2[5].ToString() != null && myRow2[5].ToString() != "")
+                                    if (!Convert.IsDBNull(uniqueHSNCols.Compute("Sum(F6)", "F4=" + myRow2[3].ToString() + "")))
                                     {
                                         dblCessAmt = (double)uniqueHSNCols.Compute("Sum(F6)", "F4=" + myRow2[3].ToString() + "");
                                     }
@@ -552,12 +552,12 @@ namespace EvviTo
                                     dblRate = myRow2[3].ToString();
                                     dblCessAmt = 0;
                                     dblTaxableVal = 0;
-                                    if (myRow2[4].ToString() != null && myRow2[4].ToString() != "")
+                                    if (!Convert.IsDBNull(uniqueHSNCols.Compute("Sum(F5)", "F4=" + myRow2[3].ToString() + "")))
                                     {
                                         dblTaxableVal = (double)uniqueHSNCols.Compute("Sum(F5)", "F4=" + myRow2[3].ToString() + "");
 
                                     }
-                                    if (myRow2[5].ToString() != null && myRow2[5].ToString() != "")
+                                    if (!Convert.IsDBNull(uniqueHSNCols.Compute("Sum(F6)", "F4=" + myRow2[3].ToString() + "")))
                                     {
                                         dblCessAmt = (double)uniqueHSNCols.Compute("Sum(F6)", "F4=" + myRow2[3].ToString() + "");
                                     }
