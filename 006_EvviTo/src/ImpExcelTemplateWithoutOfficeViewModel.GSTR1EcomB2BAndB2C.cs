@@ -135,14 +135,14 @@ namespace EvviTo
                                 dblRate = dr[9].ToString();
                                 dblTaxableVal = 0;
                                 dblCess = 0;
-                                if (dr[10].ToString() != null && dr[10].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F11)", "F10=" + dr[9].ToString() + "" ?? "")))
                                 {
                                     // Taxable value and cess are totals over this invoice's rows
                                     // at the same rate. For example, two rows at rate 18 with
                                     // values 100 and 50 store 150.
                                     dblTaxableVal = (double)dt.Compute("Sum(F11)", "F10=" + dr[9].ToString() + "" ?? "");
                                 }
-                                if (dr[11].ToString() != null && dr[11].ToString() != "")
+                                if (!Convert.IsDBNull(dt.Compute("Sum(F12)", "F10=" + dr[9].ToString() + "" ?? "")))
                                 {
                                     dblCess = (double)dt.Compute("Sum(F12)", "F10=" + dr[9].ToString() + "" ?? "");
                                 }
@@ -453,13 +453,13 @@ namespace EvviTo
                             dblRate = dr[4].ToString();
                             dblCess = 0;
                             dblTaxableVal = 0;
-                            if (dr[3].ToString() != null && dr[3].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F4)", "F5=" + dr[4].ToString() + "" ?? "")))
                             {
                                 // The totals come from all rows of this group at the row's rate.
                                 // For example, amounts 200 and 300 at rate 5 store 500 taxable.
                                 dblTaxableVal = (double)dtTemp.Compute("Sum(F4)", "F5=" + dr[4].ToString() + "" ?? "");
                             }
-                            if (dr[5].ToString() != null && dr[5].ToString() != "")
+                            if (!Convert.IsDBNull(dtTemp.Compute("Sum(F6)", "F5=" + dr[4].ToString() + "" ?? "")))
                             {
                                 dblCess = (double)dtTemp.Compute("Sum(F6)", "F5=" + dr[4].ToString() + "" ?? "");
                             }
