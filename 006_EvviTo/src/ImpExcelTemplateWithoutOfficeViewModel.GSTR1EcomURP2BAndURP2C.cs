@@ -134,9 +134,9 @@ namespace EvviTo
                             // The F9 sum is scoped to sortedDt, which holds only the current
                             // group, so the total is per group and rate. For example, two lines at
                             // rate 18 with values 1000 and 500 give a taxable value of 1500.
-                            if (rL1[8].ToString() != null && rL1[8].ToString() != "") { dblTaxableVal = Convert.ToDouble(sortedDt.Compute("Sum(F9)", "F8=" + rL1[7].ToString())); }
+                            if (!Convert.IsDBNull(sortedDt.Compute("Sum(F9)", "F8=" + rL1[7].ToString()))) { dblTaxableVal = Convert.ToDouble(sortedDt.Compute("Sum(F9)", "F8=" + rL1[7].ToString())); }
 
-                            if (rL1[9].ToString() != null && rL1[9].ToString() != "") { dblCessAmt = Convert.ToDouble(sortedDt.Compute("Sum(F10)", "F8=" + rL1[7].ToString())); }
+                            if (!Convert.IsDBNull(sortedDt.Compute("Sum(F10)", "F8=" + rL1[7].ToString()))) { dblCessAmt = Convert.ToDouble(sortedDt.Compute("Sum(F10)", "F8=" + rL1[7].ToString())); }
 
                             cmd = new MySqlCommand("Insert Into formgstr1ecomurptobdetail (Gstr1Id,RTIN,InvNo,InvoiceDate,SupplierInvoiceVal,POS,SupplyType,InvoiceType,SrNo,Rate,TaxableValue,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt) values (@Gstr1Id,@RTIN,@InvNo,@InvoiceDate,@SupplierInvoiceVal,@POS,@SupplyType,@InvoiceType,@SrNo,@Rate,@TaxableValue,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt);", cnGST);
 
@@ -433,9 +433,9 @@ namespace EvviTo
 
                             // The sum covers only temp, which holds just this group. For example,
                             // taxable values 200 and 300 at rate 5 give 500.
-                            if (rL1[1].ToString() != null && rL1[1].ToString() != "") { dblTaxableVal = Convert.ToDouble(temp.Compute("Sum(F2)", "F3=" + rL1[2].ToString())); }
+                            if (!Convert.IsDBNull(temp.Compute("Sum(F2)", "F3=" + rL1[2].ToString()))) { dblTaxableVal = Convert.ToDouble(temp.Compute("Sum(F2)", "F3=" + rL1[2].ToString())); }
 
-                            if (rL1[3].ToString() != null && rL1[3].ToString() != "") { dblCessAmt = Convert.ToDouble(temp.Compute("Sum(F4)", "F3=" + rL1[2].ToString())); }
+                            if (!Convert.IsDBNull(temp.Compute("Sum(F4)", "F3=" + rL1[2].ToString()))) { dblCessAmt = Convert.ToDouble(temp.Compute("Sum(F4)", "F3=" + rL1[2].ToString())); }
 
                             cmd = new MySqlCommand("Insert Into formgstr1ecomurptocdetail (Gstr1Id,SupplyType,TaxableValue,Rate,IGSTAmt,CGSTAmt,SGSTAmt,InvCessAmt,POS) values (@Gstr1Id,@SupplyType,@TaxableValue,@Rate,@IGSTAmt,@CGSTAmt,@SGSTAmt,@InvCessAmt,@POS) ", cnGST);
 
