@@ -158,31 +158,31 @@ namespace EvviTo
                                 {
                                     StrRate = dr1[10].ToString();
                                     dblTaxableVal = 0; dblIGST = 0; dblITCIGST = 0; dblITCCGST = 0; dblITCSGST = 0; dblITCCess = 0; dblIGTmp = 0; dblCGTmp = 0; dblSGTmp = 0;
-                                    if (dr1[11].ToString() != null && dr1[11].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F12)", "F11=" + dr1[10].ToString())))
                                     {
                                         // Each sum is taken over every row of the note group with
-                                        // this rate, not just the current row. It is only computed
-                                        // when the current row's cell is non-empty; otherwise the
-                                        // value reset for this rate is used.
+                                        // this rate, not just the current row. When no row of the
+                                        // rate has a value in the column, the value reset for this
+                                        // rate is used.
                                         dblTaxableVal = Convert.ToDouble(dtTmp.Compute("Sum(F12)", "F11=" + dr1[10].ToString()));
                                     }
-                                    if (dr1[15].ToString() != null && dr1[15].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F16)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblIGST = Convert.ToDouble(dtTmp.Compute("Sum(F16)", "F11=" + dr1[10].ToString()));
                                     }
-                                    if (dr1[17].ToString() != null && dr1[17].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F18)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblITCIGST = Convert.ToDouble(dtTmp.Compute("Sum(F18)", "F11=" + dr1[10].ToString()));
                                     }
-                                    if (dr1[18].ToString() != null && dr1[18].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F19)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblITCCGST = Convert.ToDouble(dtTmp.Compute("Sum(F19)", "F11=" + dr1[10].ToString()));
                                     }
-                                    if (dr1[19].ToString() != null && dr1[19].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F20)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblITCSGST = Convert.ToDouble(dtTmp.Compute("Sum(F20)", "F11=" + dr1[10].ToString()));
                                     }
-                                    if (dr1[20].ToString() != null && dr1[20].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F21)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblITCCess = Convert.ToDouble(dtTmp.Compute("Sum(F21)", "F11=" + dr1[10].ToString()));
                                     }
@@ -236,19 +236,19 @@ namespace EvviTo
                                     mcGST2.Parameters.AddWithValue("@Reason", dr1[7]);
                                     // A blank note value is stored as 0.
                                     mcGST2.Parameters.AddWithValue("@NoteValue", Convert.ToDouble(string.IsNullOrEmpty(dr1[9].ToString()) ? 0 : dr1[9]));
-                                    if (dr1[12].ToString() != null && dr1[12].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F13)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblIGTmp = Convert.ToDouble(dtTmp.Compute("Sum(F13)", "F11=" + dr1[10].ToString()));
                                     }
 
                                     mcGST2.Parameters.AddWithValue("@IGSTAmt", dblIGTmp);
-                                    if (dr1[13].ToString() != null && dr1[13].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F14)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblCGTmp = Convert.ToDouble(dtTmp.Compute("Sum(F14)", "F11=" + dr1[10].ToString()));
                                     }
 
                                     mcGST2.Parameters.AddWithValue("@CGSTAmt", dblCGTmp);
-                                    if (dr1[14].ToString() != null && dr1[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F15)", "F11=" + dr1[10].ToString())))
                                     {
                                         dblSGTmp = Convert.ToDouble(dtTmp.Compute("Sum(F15)", "F11=" + dr1[10].ToString()));
                                     }
@@ -469,32 +469,32 @@ namespace EvviTo
                                 {
                                     dblRate = dr1[9].ToString();
                                     dblTaxableVal = 0; dblIGST = 0; dblITCIGST = 0; dblITCCGST = 0; dblITCSGST = 0; dblITCCess = 0; dblIGTmp = 0; dblCGTmp = 0; dblSGTmp = 0;
-                                    if (dr1[10].ToString() != null && dr1[10].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F11)", "F10=" + dr1[9].ToString())))
                                     {
                                         dblTaxableVal = Convert.ToDouble(dtTmp.Compute("Sum(F11)", "F10=" + dr1[9].ToString()));
                                     }
 
-                                    if (dr1[14].ToString() != null && dr1[14].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F15)", "F10=" + dr1[9].ToString())))
                                     {
                                         dblIGST = Convert.ToDouble(dtTmp.Compute("Sum(F15)", "F10=" + dr1[9].ToString()));
                                     }
 
-                                    if (dr1[16].ToString() != null && dr1[16].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F17)", "F10=" + dr1[9].ToString())))
                                     {
                                         dblITCIGST = Convert.ToDouble(dtTmp.Compute("Sum(F17)", "F10=" + dr1[9].ToString()));
                                     }
 
-                                    if (dr1[17].ToString() != null && dr1[17].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F18)", "F10=" + dr1[9].ToString())))
                                     {
                                         dblITCCGST = Convert.ToDouble(dtTmp.Compute("Sum(F18)", "F10=" + dr1[9].ToString()));
                                     }
 
-                                    if (dr1[18].ToString() != null && dr1[18].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F19)", "F10=" + dr1[9].ToString())))
                                     {
                                         dblITCSGST = Convert.ToDouble(dtTmp.Compute("Sum(F19)", "F10=" + dr1[9].ToString()));
                                     }
 
-                                    if (dr1[19].ToString() != null && dr1[19].ToString() != "")
+                                    if (!Convert.IsDBNull(dtTmp.Compute("Sum(F20)", "F10=" + dr1[9].ToString())))
                                     {
                                         dblITCCess = Convert.ToDouble(dtTmp.Compute("Sum(F20)", "F10=" + dr1[9].ToString()));
                                     }
