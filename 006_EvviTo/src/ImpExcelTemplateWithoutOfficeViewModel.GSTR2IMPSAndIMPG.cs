@@ -147,7 +147,7 @@ namespace EvviTo
                                 dblRate = dr2[4].ToString();
                                 dblTaxableVal = 0; tivacess = 0; taiipamt = 0; taiicamt = 0;
 
-                                if (dr2[5].ToString() != null && dr2[5].ToString() != "")
+                                if (!Convert.IsDBNull(dtimps_itemwise.Compute("Sum(F6)", "F5=" + dr2[4].ToString() + "")))
                                 {
                                     // The rate is inserted into the filter unquoted, so F5 is
                                     // compared as a number. Each sum covers every row of the group
@@ -155,15 +155,15 @@ namespace EvviTo
                                     // 1000.
                                     dblTaxableVal = Convert.ToDouble(dtimps_itemwise.Compute("Sum(F6)", "F5=" + dr2[4].ToString() + ""));
                                 }
-                                if (dr2[7].ToString() != null && dr2[7].ToString() != "")
+                                if (!Convert.IsDBNull(dtimps_itemwise.Compute("Sum(F8)", "F5=" + dr2[4].ToString() + "")))
                                 {
                                     tivacess = Convert.ToDouble(dtimps_itemwise.Compute("Sum(F8)", "F5=" + dr2[4].ToString() + ""));
                                 }
-                                if (dr2[9].ToString() != null && dr2[9].ToString() != "")
+                                if (!Convert.IsDBNull(dtimps_itemwise.Compute("Sum(F10)", "F5=" + dr2[4].ToString() + "")))
                                 {
                                     taiipamt = Convert.ToDouble(dtimps_itemwise.Compute("Sum(F10)", "F5=" + dr2[4].ToString() + ""));
                                 }
-                                if (dr2[10].ToString() != null && dr2[10].ToString() != "")
+                                if (!Convert.IsDBNull(dtimps_itemwise.Compute("Sum(F11)", "F5=" + dr2[4].ToString() + "")))
                                 {
                                     taiicamt = Convert.ToDouble(dtimps_itemwise.Compute("Sum(F11)", "F5=" + dr2[4].ToString() + ""));
                                 }
@@ -370,21 +370,21 @@ namespace EvviTo
                                 dblRate = dr2[6].ToString();
                                 dblTaxableVal = 0; tivacess = 0; taiipamt = 0; taiicamt = 0;
 
-                                if (dr2[7].ToString() != null && dr2[7].ToString() != "")
+                                if (!Convert.IsDBNull(dtimpg_itemwise.Compute("Sum(F8)", "F7=" + dr2[6].ToString() + "")))
                                 {
                                     // The unquoted rate compares F7 numerically. The sum covers
                                     // all rows of the group at this rate.
                                     dblTaxableVal = Convert.ToDouble(dtimpg_itemwise.Compute("Sum(F8)", "F7=" + dr2[6].ToString() + ""));
                                 }
-                                if (dr2[9].ToString() != null && dr2[9].ToString() != "")
+                                if (!Convert.IsDBNull(dtimpg_itemwise.Compute("Sum(F10)", "F7=" + dr2[6].ToString() + "")))
                                 {
                                     tivacess = Convert.ToDouble(dtimpg_itemwise.Compute("Sum(F10)", "F7=" + dr2[6].ToString() + ""));
                                 }
-                                if (dr2[11].ToString() != null && dr2[11].ToString() != "")
+                                if (!Convert.IsDBNull(dtimpg_itemwise.Compute("Sum(F12)", "F7=" + dr2[6].ToString() + "")))
                                 {
                                     taiipamt = Convert.ToDouble(dtimpg_itemwise.Compute("Sum(F12)", "F7=" + dr2[6].ToString() + ""));
                                 }
-                                if (dr2[12].ToString() != null && dr2[12].ToString() != "")
+                                if (!Convert.IsDBNull(dtimpg_itemwise.Compute("Sum(F13)", "F7=" + dr2[6].ToString() + "")))
                                 {
                                     taiicamt = Convert.ToDouble(dtimpg_itemwise.Compute("Sum(F13)", "F7=" + dr2[6].ToString() + ""));
                                 }
