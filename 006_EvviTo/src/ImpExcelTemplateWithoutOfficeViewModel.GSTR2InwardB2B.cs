@@ -95,8 +95,7 @@ namespace EvviTo
                 // groups.
                 DataTable dtCTIN = dtExcel1.DefaultView.ToTable(true, new string[] { "F1", "F2", "F3", "F4", "F5", "F6", "F7", "F14" });
                 // These totals are reset for every invoice group and again for every rate, so a
-                // rate whose first row has an empty cell stores 0 for it, because each Compute
-                // assignment is guarded by that row's own cell.
+                // rate with no value in a column in any of its rows stores 0 for it.
                 double cessAmt = 0.0, igstAmt_ITC = 0.0, cgstAmt_ITC = 0.0, sgstAmt_ITC = 0.0, cessAmt_ITC = 0.0, igstAmt = 0.0, cgstAmt = 0.0, sgstAmt = 0.0;
                 foreach (DataRow dr_CTIN in dtCTIN.Rows)
                 {
@@ -171,22 +170,22 @@ namespace EvviTo
                                     dblTaxableVal = 0; cessAmt = 0; igstAmt_ITC = 0; cgstAmt_ITC = 0; sgstAmt_ITC = 0; cessAmt_ITC = 0; igstAmt = 0; cgstAmt = 0; sgstAmt = 0;
 
 
-                                    if (dr_rate[8].ToString() != null && dr_rate[8].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F9)", "F8=" + dr_rate[7])))
                                         dblTaxableVal = (double)drCopy.Compute("Sum(F9)", "F8=" + dr_rate[7]);
 
-                                    if (dr_rate[12].ToString() != null && dr_rate[12].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F13)", "F8=" + dr_rate[7])))
                                         cessAmt = (double)drCopy.Compute("Sum(F13)", "F8=" + dr_rate[7]);
 
-                                    if (dr_rate[14].ToString() != null && dr_rate[14].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F15)", "F8=" + dr_rate[7])))
                                         igstAmt_ITC = (double)drCopy.Compute("Sum(F15)", "F8=" + dr_rate[7]);
 
-                                    if (dr_rate[15].ToString() != null && dr_rate[15].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F16)", "F8=" + dr_rate[7])))
                                         cgstAmt_ITC = (double)drCopy.Compute("Sum(F16)", "F8=" + dr_rate[7]);
 
-                                    if (dr_rate[16].ToString() != null && dr_rate[16].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F17)", "F8=" + dr_rate[7])))
                                         sgstAmt_ITC = (double)drCopy.Compute("Sum(F17)", "F8=" + dr_rate[7]);
 
-                                    if (dr_rate[17].ToString() != null && dr_rate[17].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F18)", "F8=" + dr_rate[7])))
                                         cessAmt_ITC = (double)drCopy.Compute("Sum(F18)", "F8=" + dr_rate[7]);
 
 
@@ -263,15 +262,15 @@ namespace EvviTo
                                         cmd.Parameters.AddWithValue("@InvoiceType", "");
                                     }
 
-                                    if (dr_rate[9].ToString() != null && dr_rate[9].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F10)", "F8=" + dr_rate[7])))
                                         igstAmt = (double)drCopy.Compute("Sum(F10)", "F8=" + dr_rate[7]);
                                     cmd.Parameters.AddWithValue("@IGSTAmt", igstAmt);
 
-                                    if (dr_rate[10].ToString() != null && dr_rate[10].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F11)", "F8=" + dr_rate[7])))
                                         cgstAmt = (double)drCopy.Compute("Sum(F11)", "F8=" + dr_rate[7]);
                                     cmd.Parameters.AddWithValue("@CGSTAmt", cgstAmt);
 
-                                    if (dr_rate[11].ToString() != null && dr_rate[11].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F12)", "F8=" + dr_rate[7])))
                                         sgstAmt = (double)drCopy.Compute("Sum(F12)", "F8=" + dr_rate[7]);
                                     cmd.Parameters.AddWithValue("@SGSTAmt", sgstAmt);
 
@@ -489,22 +488,22 @@ namespace EvviTo
                                     dblRate = dr_rate[6].ToString();
                                     dblTaxableVal = 0; cessAmt = 0; igstAmt_ITC = 0; cgstAmt_ITC = 0; sgstAmt_ITC = 0; cessAmt_ITC = 0; igstAmt = 0; cgstAmt = 0; sgstAmt = 0;
 
-                                    if (dr_rate[7].ToString() != null && dr_rate[7].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F8)", "F7=" + dr_rate[6])))
                                         dblTaxableVal = (double)drCopy.Compute("Sum(F8)", "F7=" + dr_rate[6]);
 
-                                    if (dr_rate[11].ToString() != null && dr_rate[11].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F12)", "F7=" + dr_rate[6])))
                                         cessAmt = (double)drCopy.Compute("Sum(F12)", "F7=" + dr_rate[6]);
 
-                                    if (dr_rate[13].ToString() != null && dr_rate[13].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F14)", "F7=" + dr_rate[6])))
                                         igstAmt_ITC = (double)drCopy.Compute("Sum(F14)", "F7=" + dr_rate[6]);
 
-                                    if (dr_rate[14].ToString() != null && dr_rate[14].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F15)", "F7=" + dr_rate[6])))
                                         cgstAmt_ITC = (double)drCopy.Compute("Sum(F15)", "F7=" + dr_rate[6]);
 
-                                    if (dr_rate[15].ToString() != null && dr_rate[15].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F16)", "F7=" + dr_rate[6])))
                                         sgstAmt_ITC = (double)drCopy.Compute("Sum(F16)", "F7=" + dr_rate[6]);
 
-                                    if (dr_rate[16].ToString() != null && dr_rate[16].ToString() != "")
+                                    if (!Convert.IsDBNull(drCopy.Compute("Sum(F17)", "F7=" + dr_rate[6])))
                                         cessAmt_ITC = (double)drCopy.Compute("Sum(F17)", "F7=" + dr_rate[6]);
 
                                     cmd = new MySqlCommand("Insert Into formgstr2b2bur " +
