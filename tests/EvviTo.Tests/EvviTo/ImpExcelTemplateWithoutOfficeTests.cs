@@ -223,6 +223,22 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1B2clAndCdnrSheets_FirstLineOfARateWithBlankCess_SumsTheRatesOtherLines()
+        {
+            var may = new DateTime(2024, 5, 12);
+            Assert.True(vm.ImpGSTR1b2clold(Sheet(
+                new object[] { "L-1", may, 300500d, "29-Karnataka", 18d, 250000d, null, null },
+                new object[] { "L-1", may, 300500d, "29-Karnataka", 18d, 50000d, 500d, null })));
+            Assert.True(vm.ImpGSTR1cdnrWithPosAndReverseCharge(Sheet(
+                new object[] { "27AADCB2230M1Z3", "Moon", "N-1", may, "C", "27-Maharashtra", "N", "Regular B2B", 1785d, null, 18d, 1000d, null },
+                new object[] { "27AADCB2230M1Z3", "Moon", "N-1", may, "C", "27-Maharashtra", "N", "Regular B2B", 1785d, null, 18d, 500d, 15d })));
+
+            var b2cl = Query("SELECT TaxableValue, InvCessAmt FROM formgstr1b2clinv").Rows.Cast<DataRow>().Single();
+            var note = Query("SELECT TaxableValue, InvCessAmt FROM formgstr1cdnr").Rows.Cast<DataRow>().Single();
+            Assert.Equal((300000d, 500d, 1500d, 15d), ((double)b2cl[0], (double)b2cl[1], (double)note[0], (double)note[1]));
+        }
+
+        [Fact]
         public void Gstr1CdnrNotes_IntraStateSupplyAttractingIgst_StoresIgst_AndNumbersLinesPerNote()
         {
             var may = new DateTime(2024, 5, 20);
