@@ -50,12 +50,12 @@ namespace EvviTo.Core
                         // Table 17 is created on the first kept row and then holds the sum of the
                         // totals over all payable rows.
                         jGSTR9C.gstr9cdata.audited_data.table17.central_tax = jGSTR9C.gstr9cdata.audited_data.table17.central_tax ?? new GSTR9CJson.GSTR9CData.GSTR9CAuditedData.Table17.LateFeeDetail();
-                        // Payable and paid both add up the paid totals.
-                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpyble += t.cgst.tot;
+                        // Payable adds tax, interest and fee from the payable fields; paid adds the paid totals.
+                        jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpyble += Math.Round(x?.CgstTaxPayable ?? 0, 2) + Math.Round(x?.CgstInterestPayable ?? 0, 2) + Math.Round(x?.CgstFeesPayable ?? 0, 2);
                         jGSTR9C.gstr9cdata.audited_data.table17.central_tax.txpaid += t.cgst.tot;
 
                         jGSTR9C.gstr9cdata.audited_data.table17.state_tax = jGSTR9C.gstr9cdata.audited_data.table17.state_tax ?? new GSTR9CJson.GSTR9CData.GSTR9CAuditedData.Table17.LateFeeDetail();
-                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpyble += t.sgst.tot;
+                        jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpyble += Math.Round(x?.SgstTaxPayable ?? 0, 2) + Math.Round(x?.SgstInterestPayable ?? 0, 2) + Math.Round(x?.SgstFeesPayable ?? 0, 2);
                         jGSTR9C.gstr9cdata.audited_data.table17.state_tax.txpaid += t.sgst.tot;
                     }
                 }
