@@ -224,7 +224,7 @@ namespace EvviTo.Core
                 if (jIMS.reqtyp == "RESET")
                     objList = Ims.B2BCDNR.Where(x => x.NoteType == "D" && !string.IsNullOrEmpty(x.PrevActionFlag) && ActionFlagAllowedList.Contains(x.PrevActionFlag)).ToList();
                 else
-                    objList = Ims.B2BCDNR.Where(x => x.NoteType == "D" && !string.IsNullOrEmpty(x.ActionFlag) && !string.IsNullOrEmpty(x.PrevActionFlag) && x.ActionFlag != x.PrevActionFlag && ActionFlagAllowedList.Contains(x.ActionFlag)).ToList();
+                    objList = Ims.B2BCDNR.Where(x => x.NoteType == "D" && !string.IsNullOrEmpty(x.ActionFlag) && x.ActionFlag != x.PrevActionFlag && ActionFlagAllowedList.Contains(x.ActionFlag)).ToList();
 
                 if (objList != null)
                 {
@@ -294,7 +294,7 @@ namespace EvviTo.Core
                 jIMS.invdata.b2bdna = new List<IMSJson.InvoiceData.B2BCdnraDetail>();
                 List<IMSModel.B2BCreditDebitAmendment> objList;
                 // A reset takes every debit note amendment whose previous action is allowed.
-                // Otherwise, unlike plain debit notes, an amendment with no previous action is
+                // Otherwise, as for plain debit notes, an amendment with no previous action is
                 // still sent, provided its current action is allowed and differs from the previous
                 // one.
                 if (jIMS.reqtyp == "RESET")
