@@ -60,14 +60,14 @@ namespace EvviTo.Tests.EvviToCore
         }
 
         [Fact]
-        public void OffsetLiability_Table17_SumsEveryPayableRow()
+        public void OffsetLiability_Table17_SumsEveryPayableRow_PayableFromThePayableFields()
         {
             var gstr9C = new Gstr9C
             {
                 TaxPayableAndOffsetLiabilityDetails = new ObservableCollection<Gstr9C.TaxPayableAndOffsetLiability>
                 {
                     new Gstr9C.TaxPayableAndOffsetLiability { CgstTaxPayable = 100, CgstTaxPaid = 100, SgstTaxPayable = 100, SgstTaxPaid = 100 },
-                    new Gstr9C.TaxPayableAndOffsetLiability { CgstFeesPayable = 50, CgstFeesPaid = 50, SgstFeesPayable = 50, SgstFeesPaid = 50 },
+                    new Gstr9C.TaxPayableAndOffsetLiability { CgstFeesPayable = 80, CgstFeesPaid = 50, SgstFeesPayable = 80, SgstFeesPaid = 50 },   // 30 each left unpaid
                 },
             };
             var jGstr9C = new GSTR9CJson { gstr9cdata = new GSTR9CJson.GSTR9CData { audited_data = new GSTR9CJson.GSTR9CData.GSTR9CAuditedData() } };
@@ -76,8 +76,8 @@ namespace EvviTo.Tests.EvviToCore
 
             var data = jGstr9C.gstr9cdata.audited_data;
             Assert.Equal(2, data.offset.Count);
-            Assert.Equal((150.0, 150.0), (data.table17.central_tax.txpyble, data.table17.central_tax.txpaid));
-            Assert.Equal((150.0, 150.0), (data.table17.state_tax.txpyble, data.table17.state_tax.txpaid));
+            Assert.Equal((180.0, 150.0), (data.table17.central_tax.txpyble, data.table17.central_tax.txpaid));
+            Assert.Equal((180.0, 150.0), (data.table17.state_tax.txpyble, data.table17.state_tax.txpaid));
         }
 
         [Fact]
