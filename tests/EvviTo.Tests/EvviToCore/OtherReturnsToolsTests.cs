@@ -304,5 +304,24 @@ namespace EvviTo.Tests.EvviToCore
 
             Assert.Equal("N-1", notes.Single().NoteNum);
         }
+
+        [Fact]
+        public void Ims_DebitNoteGivenItsFirstAction_IsSavedWithPreviousStatusN()
+        {
+            var ims = new IMSModel
+            {
+                B2BCDNR = new ObservableCollection<IMSModel.B2BCreditDebit>
+                {
+                    new IMSModel.B2BCreditDebit { NoteType = "D", NoteNum = "DN-1", ActionFlag = "A", PrevActionFlag = "" },
+                    new IMSModel.B2BCreditDebit { NoteType = "D", NoteNum = "DN-2", ActionFlag = "R", PrevActionFlag = "R" },   // unchanged: not sent
+                },
+            };
+            var jIms = new IMSJson { reqtyp = "SAVE" };
+            int processed = 0;
+
+            Assert.Equal(1, IMSTool.AssignB2BDNToJson(ims, jIms, ref processed, 500));
+            var dn = jIms.invdata.b2bdn.Single();
+            Assert.Equal(("DN-1", "A", "N"), (dn.nt_num, dn.action, dn.prev_status));
+        }
     }
 }
