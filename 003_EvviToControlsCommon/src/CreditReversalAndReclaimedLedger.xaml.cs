@@ -294,7 +294,10 @@ namespace EvviTo.Controls.Common
                     xlWorkBook.Close();
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Export to Excel failed: " + ex.Message);
+            }
 
             // Runs on success, cancel and error alike, so the busy indicator never stays on.
             ProgressPanel.inProgress = false;
