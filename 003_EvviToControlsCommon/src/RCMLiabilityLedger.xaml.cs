@@ -305,7 +305,7 @@ namespace EvviTo.Controls.Common
                     IWorkbook xlWorkBook;
 
                     // The template is opened from a path relative to the working directory; if it
-                    // is missing the exception is swallowed and nothing is saved.
+                    // is missing the export fails with a message and nothing is saved.
                     xlWorkBook = excelEngine.Excel.Workbooks.Open("Templates\\RCM Liability Statement.xlsx.xlsx");
                     IWorksheet xlWorkSheet = xlWorkBook.Worksheets[0];
 
@@ -390,9 +390,9 @@ namespace EvviTo.Controls.Common
                     xlWorkBook.Close();
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show("Export to Excel failed: " + ex.Message);
             }
 
             // Set Progress panel properties
