@@ -222,12 +222,12 @@ namespace EvviTo.Controls.Common
                 //Save the workbook to the selected file
                 excelWorkBook.SaveAs(saveFileDialogLedger.FileName);
 
-                // The success message appears only when SaveAs returns; any exception is swallowed
-                // without a message.
+                // The success message appears only when SaveAs returns; any exception shows a
+                // failure message instead.
                 MessageBox.Show("Export to Excel Successful");
             }
-            catch
-            { }
+            catch (Exception ex)
+            { MessageBox.Show("Export to Excel failed: " + ex.Message); }
         }
         /// <summary>
         /// Paints stacked header cells sky blue with black text and marks them handled so the
