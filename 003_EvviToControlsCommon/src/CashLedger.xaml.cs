@@ -205,9 +205,9 @@ namespace EvviTo.Controls.Common
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                //ignore
+                MessageBox.Show("Export to Excel failed: " + ex.Message);
             }
         }
 
