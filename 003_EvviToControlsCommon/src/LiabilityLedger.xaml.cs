@@ -266,7 +266,7 @@ namespace EvviTo.Controls.Common
                     }
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { MessageBox.Show("Export to Excel failed: " + ex.Message); }
         }
 
         /// <summary>
