@@ -269,7 +269,7 @@ namespace EvviTo.Controls.Common
 
             }
 
-            catch { }
+            catch (Exception ex) { MessageBox.Show("Export to Excel failed: " + ex.Message); }
         }
 
     }
