@@ -95,7 +95,7 @@ namespace EvviTo.Controls.Common
 
         /// <summary>
         /// Exports the grid view to a workbook, saves it to the chosen file, and offers to open it.
-        /// Errors are swallowed.
+        /// Errors are shown in a message box.
         /// </summary>
         private void Export_Click(object sender, RoutedEventArgs e)
         {
@@ -136,7 +136,7 @@ namespace EvviTo.Controls.Common
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show("Export to Excel failed: " + ex.Message); }
         }
 
         /// <summary>
