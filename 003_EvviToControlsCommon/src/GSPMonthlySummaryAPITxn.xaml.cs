@@ -97,7 +97,7 @@ namespace EvviTo.Controls.Common
 
         /// <summary>
         /// Exports what the grid view currently shows to a workbook, saves it where the user
-        /// chooses, and offers to open it. Any error is swallowed silently.
+        /// chooses, and offers to open it. Any error is shown in a message box.
         /// </summary>
         private void Export_Click(object sender, RoutedEventArgs e)
         {
@@ -139,7 +139,7 @@ namespace EvviTo.Controls.Common
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show("Export to Excel failed: " + ex.Message); }
         }
 
         /// <summary>
