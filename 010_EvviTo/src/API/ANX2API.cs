@@ -208,7 +208,7 @@ namespace EvviTo.API
                             }
                             else
                             {
-                                File.WriteAllText(LogFileName, strResponse);
+                                try { File.WriteAllText(LogFileName, strResponse); } catch { }
                             }
                         }
                         // A large result is not returned inline; the server sends a token and an
