@@ -132,7 +132,7 @@ namespace EvviTo.API
                         {
                             // A caller-supplied path takes priority over the default EINVOICE
                             // folder.
-                            File.WriteAllBytes(LogFileName, responseFile);
+                            try { File.WriteAllBytes(LogFileName, responseFile); } catch { }
                         }
                         else
                         {
