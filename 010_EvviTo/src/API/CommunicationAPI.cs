@@ -361,7 +361,7 @@ namespace EvviTo.API
                             if(!string.IsNullOrEmpty(LogFileName))
                             {
                                 // An explicit file name overwrites any existing file at that path.
-                                File.WriteAllText(LogFileName, plTxt);
+                                try { File.WriteAllText(LogFileName, plTxt); } catch { }
                             }
                             else
                             {
@@ -465,7 +465,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, plTxt);
+                                try { File.WriteAllText(LogFileName, plTxt); } catch { }
                             }
                             else
                             {
