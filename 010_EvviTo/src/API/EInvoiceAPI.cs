@@ -58,7 +58,7 @@ namespace EvviTo.API
 
                     if (LogResponseJson)
                     {
-                        if (!string.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, decryptJson);
+                        if (!string.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, decryptJson); } catch { } }
                         else
                         {
                             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper())) Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper());
@@ -148,7 +148,7 @@ namespace EvviTo.API
 
                     if (LogResponseJson)
                     {
-                        if (!string.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, decryptJson);
+                        if (!string.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, decryptJson); } catch { } }
                         else
                         {
                             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper())) Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper());
@@ -242,7 +242,7 @@ namespace EvviTo.API
 
                     if (LogResponseJson)
                     {
-                        if (!string.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, decryptJson);
+                        if (!string.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, decryptJson); } catch { } }
                         else
                         {
                             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper())) Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper());
@@ -470,7 +470,7 @@ namespace EvviTo.API
 
                     if (LogResponseJson)
                     {
-                        if (!string.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, decryptJson);
+                        if (!string.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, decryptJson); } catch { } }
                         else
                         {
                             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper())) Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper());
@@ -620,7 +620,7 @@ namespace EvviTo.API
 
                     if (LogResponseJson)
                     {
-                        if (!string.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, decryptJson);
+                        if (!string.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, decryptJson); } catch { } }
                         else
                         {
                             if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper())) Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + FormNo.ToUpper());
