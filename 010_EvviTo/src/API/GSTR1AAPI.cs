@@ -526,7 +526,7 @@ namespace EvviTo.API
                                respPayloadData);
                             }
                             else
-                                File.WriteAllText(LogFileName, respPayloadData);
+                                try { File.WriteAllText(LogFileName, respPayloadData); } catch { }
                         }
                         gstr1AJSonobj = JsonConvert.DeserializeObject<Gstr1ADeclarationJson>(respPayloadData, APITools.jsonSettings);
                         // No token handling is done here; TokenNo and EstTime stay empty.
