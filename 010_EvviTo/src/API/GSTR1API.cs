@@ -502,7 +502,7 @@ namespace EvviTo.API
                         // file. Otherwise the default folder under the application base is used.
                         if (!String.IsNullOrEmpty(LogFileName))
                         {
-                            File.WriteAllText(LogFileName, DecData);
+                            try { File.WriteAllText(LogFileName, DecData); } catch { }
                         }
                         else
                         {
@@ -631,7 +631,7 @@ namespace EvviTo.API
                     {
                         if (!String.IsNullOrEmpty(LogFileName))
                         {
-                            File.WriteAllText(LogFileName, DecData);
+                            try { File.WriteAllText(LogFileName, DecData); } catch { }
                         }
                         else
                         {
