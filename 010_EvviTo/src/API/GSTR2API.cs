@@ -398,7 +398,7 @@ namespace EvviTo.API
                             // Its directory must already exist.
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, strpayload);
+                                try { File.WriteAllText(LogFileName, strpayload); } catch { }
                             }
                             else
                             {
@@ -535,7 +535,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, strpayload);
+                                try { File.WriteAllText(LogFileName, strpayload); } catch { }
                             }
                             else
                             {
