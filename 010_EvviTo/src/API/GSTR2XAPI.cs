@@ -101,7 +101,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, strpayload);
+                                try { File.WriteAllText(LogFileName, strpayload); } catch { }
                             }
                             else
                             {
