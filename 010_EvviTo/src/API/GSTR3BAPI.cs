@@ -268,7 +268,7 @@ namespace EvviTo.API
                         string ResponseJson = SharedAPI.DecryptResp(ApiSession, ApiResp.Content);
                         if (LogResponseJson)
                         {
-                            if (!String.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, ResponseJson);
+                            if (!String.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, ResponseJson); } catch { } }
                             else SharedAPI.LogJson("DownloadData_Json", ApiSession, FormNo, APIAction, Period, ResponseJson);
                         }
                         if (ResponseJson.Contains("\"token\":"))
