@@ -77,7 +77,7 @@ namespace EvviTo.API
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
                                 // A caller-supplied LogFileName is overwritten on every call.
-                                File.WriteAllText(LogFileName, jsondecrdata);
+                                try { File.WriteAllText(LogFileName, jsondecrdata); } catch { }
                             }
                             else
                             {
