@@ -106,7 +106,7 @@ namespace EvviTo.API
                             {
                                 // A given LogFileName is overwritten. The default name uses the
                                 // 12-hour "hh" format, so two calls can produce the same name.
-                                File.WriteAllText(LogFileName, jsondecrdata);
+                                try { File.WriteAllText(LogFileName, jsondecrdata); } catch { }
                             }
                             else
                             {
@@ -211,7 +211,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, jsondecrdata);
+                                try { File.WriteAllText(LogFileName, jsondecrdata); } catch { }
                             }
                             else
                             {
@@ -311,7 +311,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, jsondecrdata);
+                                try { File.WriteAllText(LogFileName, jsondecrdata); } catch { }
                             }
                             else
                             {
@@ -411,7 +411,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                File.WriteAllText(LogFileName, jsondecrdata);
+                                try { File.WriteAllText(LogFileName, jsondecrdata); } catch { }
                             }
                             else
                             {
