@@ -69,7 +69,7 @@ namespace EvviTo.API
                             {
                                 // Writes straight to the path the caller gave; no folder is
                                 // created, so the directory must already exist.
-                                File.WriteAllText(LogFileName, unEncResp);
+                                try { File.WriteAllText(LogFileName, unEncResp); } catch { }
                             }
                             else
                             {
