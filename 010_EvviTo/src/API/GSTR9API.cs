@@ -493,7 +493,7 @@ namespace EvviTo.API
                             // DownloadData_Json folder is skipped. Its directory must already
                             // exist.
                             if (!string.IsNullOrEmpty(LogFileName))
-                                System.IO.File.WriteAllText(LogFileName, strResponseJson);
+                                try { System.IO.File.WriteAllText(LogFileName, strResponseJson); } catch { }
                             else
                             {
                                 if (!System.IO.Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "DownloadData_Json"))
