@@ -71,7 +71,7 @@ namespace EvviTo.API
                             {
                                 // With a caller-supplied path, the decrypted JSON is written as
                                 // given and any existing file is replaced.
-                                System.IO.File.WriteAllText(LogFileName, raw_data);
+                                try { System.IO.File.WriteAllText(LogFileName, raw_data); } catch { }
                             }
                             else
                             {
@@ -153,7 +153,7 @@ namespace EvviTo.API
                         {
                             if (!string.IsNullOrEmpty(LogFileName))
                             {
-                                System.IO.File.WriteAllText(LogFileName, raw_data);
+                                try { System.IO.File.WriteAllText(LogFileName, raw_data); } catch { }
                             }
                             else
                             {
