@@ -334,8 +334,8 @@ namespace EvviTo.API
                     var errResp = JsonConvert.DeserializeObject<RespPlWoSign>(queryResult.Content);
 
 
-                    // The body is saved only after a successful scan and parse. Any IO error here
-                    // is caught below and reported as a failed call.
+                    // The body is saved only after a successful scan and parse. An IO error on the
+                    // default file is caught below and reported as a failed call.
                     if (LogResponseJson)
                     {
                         // With no file name given, files go to DownloadData_Json under the base
@@ -354,7 +354,7 @@ namespace EvviTo.API
                         {
                             // The directory of LogFileName is not created here and must already
                             // exist.
-                            File.WriteAllText(LogFileName, queryResult.Content);
+                            try { File.WriteAllText(LogFileName, queryResult.Content); } catch { }
                         }
                     }
 
@@ -813,8 +813,8 @@ namespace EvviTo.API
                     var errResp = JsonConvert.DeserializeObject<RespPlWoSign>(queryResult.Content);
 
 
-                    // Saving happens only after a successful scan. A write error is caught below
-                    // and fails the call.
+                    // Saving happens only after a successful scan. A write error on the default file
+                    // is caught below and fails the call.
                     if (LogResponseJson)
                     {
                         if (string.IsNullOrEmpty(LogFileName))
@@ -829,7 +829,7 @@ namespace EvviTo.API
                         {
                             // LogFileName is a full path. Its folder must exist, and the file is
                             // replaced on every call.
-                            File.WriteAllText(LogFileName, queryResult.Content);
+                            try { File.WriteAllText(LogFileName, queryResult.Content); } catch { }
                         }
                     }
 
@@ -1348,7 +1348,7 @@ namespace EvviTo.API
                             }
                             else
                             {
-                                File.WriteAllText(LogFileName, queryResult.Content);
+                                try { File.WriteAllText(LogFileName, queryResult.Content); } catch { }
                             }
                         }
 
@@ -1360,7 +1360,7 @@ namespace EvviTo.API
                     }
                     catch
                     {
-                        // Parse errors and IO errors both end here with the decryption message.
+                        // Parse errors and default-file IO errors both end here with the decryption message.
                         APISuccess = false;
                         ResultMsg = Properties.Resources.DecryptionError;
                     }
