@@ -186,7 +186,7 @@ namespace EvviTo.API
                     {
                         if (!string.IsNullOrEmpty(LogFileName))
                         {
-                            File.WriteAllText(LogFileName, jsonReplyDecrypted);
+                            try { File.WriteAllText(LogFileName, jsonReplyDecrypted); } catch { }
                         }
                         else
                         {
@@ -285,7 +285,7 @@ namespace EvviTo.API
                     {
                         if (!string.IsNullOrEmpty(LogFileName))
                         {
-                            File.WriteAllText(LogFileName, jsonReplyDecrypted);
+                            try { File.WriteAllText(LogFileName, jsonReplyDecrypted); } catch { }
                         }
                         else
                         {
@@ -308,7 +308,7 @@ namespace EvviTo.API
                 }
                 catch (Exception ex)
                 {
-                    // Only a failure in parsing the envelope, decrypting or writing the file
+                    // Only a failure in parsing the envelope, decrypting or writing the default file
                     // clears isSuccess.
                     isSuccess = false;
                     OutcomeMessage = EvviTo.API.Properties.Resources.DecryptionError;
