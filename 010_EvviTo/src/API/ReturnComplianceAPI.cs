@@ -211,7 +211,7 @@ namespace EvviTo.API
                     {
                         if (!string.IsNullOrEmpty(LogFileName))
                         {
-                            File.WriteAllText(LogFileName, jsonReplyDecrypted);
+                            try { File.WriteAllText(LogFileName, jsonReplyDecrypted); } catch { }
                         }
                         else
                         {
@@ -312,7 +312,7 @@ namespace EvviTo.API
                     {
                         if (!string.IsNullOrEmpty(LogFileName))
                         {
-                            File.WriteAllText(LogFileName, jsonReplyDecrypted);
+                            try { File.WriteAllText(LogFileName, jsonReplyDecrypted); } catch { }
                         }
                         else
                         {
