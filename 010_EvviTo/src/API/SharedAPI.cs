@@ -376,7 +376,7 @@ namespace EvviTo.API
                         DecData = DecryptResp(ApiSession, ApiResp.Content);
                         if (LogResponseJson)
                         {
-                            if (!String.IsNullOrEmpty(LogFileName)) File.WriteAllText(LogFileName, DecData);
+                            if (!String.IsNullOrEmpty(LogFileName)) { try { File.WriteAllText(LogFileName, DecData); } catch { } }
                             else LogJson("DownloadData_Json", ApiSession, FormNo, APIAction, ReturnPeriod, DecData);
                         }
                         LogOutcomeMsg = SuccessMsg;
