@@ -48,6 +48,22 @@ namespace EvviTo.Tests.GenerateUDIN
             }
         }
 
+        [Fact]
+        public void BrowserThatFailsToStart_ReachesTheCallerWithItsCause()
+        {
+            // Chromium takes the flag from the environment and exits at once after printing its version.
+            Environment.SetEnvironmentVariable("CHROME_EXTRA_FLAGS", "--version");
+            try
+            {
+                var ex = Record.Exception(() => new DriverforAutomation());
+                Assert.StartsWith("session not created", ex?.Message);
+            }
+            finally
+            {
+                ShutDownDriverStartedHere();
+            }
+        }
+
         // Generate leaves the browser open for the member: the chromedriver this process started is asked
         // to shut down, which closes its browser.
         static void ShutDownDriverStartedHere()
