@@ -179,6 +179,19 @@ namespace EvviTo.Tests.EvviToAPI
         }
 
         [Fact]
+        public async Task Anx2Download_LogFileInAMissingFolder_StillReturnsTheData()
+        {
+            var session = await LoggedInSession();
+            await ANX2API.SaveAnx2Async(session, Period, new ANX2Json { gstin = Gstin, rtnprd = Period });
+
+            var got = await ANX2API.GetAnx2DataScheduleAsync(session, "GET", "ANX2 - Get", Gstin, Period, LogResponseJson: true,
+                LogFileName: System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "anx2.json"));
+
+            Assert.True(got.IsSuccess, got.TxnOutcome);
+            Assert.Equal(Gstin, got.RespObj.gstin);
+        }
+
+        [Fact]
         public async Task CashLedger_IsReadIntoItsEntries()
         {
             Server.SetLedger(Gstin, "CASH", "{\"gstin\":\"" + Gstin + "\",\"tr\":[" +
