@@ -116,14 +116,14 @@ namespace EvviTo
                     }
                     else
                     {
-                        // With zero or one row the first entry is taken directly. An empty list
-                        // throws here, and the catch block below logs that and shows it to the
-                        // user.
-                        processGstr2BId = Gstr2BIdItemList[0].Code;
+                        // With one row its id is taken directly; with none the id is 0, so no id
+                        // from an earlier run is carried into the section queries.
+                        processGstr2BId = Gstr2BIdItemList.Select(x => x.Code).FirstOrDefault();
                     }
 
                     // Each section query filters on the processGstr2BId left by the step before
-                    // it, so these steps must stay in this order.
+                    // it, so these steps must stay in this order. A section with no rows leaves
+                    // the id as it is.
                     var gstr2B_B2BAScetion = from b2bsummary in gstr2BContext.CpB2baSummys
                                              where (b2bsummary.Gstr2B.FilingPeriod == TransactionMonth) && (b2bsummary.Gstr2BId == processGstr2BId)
                                              select b2bsummary;
@@ -141,7 +141,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
@@ -163,7 +163,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
@@ -185,7 +185,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
@@ -207,7 +207,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
@@ -229,7 +229,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
@@ -251,7 +251,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
@@ -276,7 +276,7 @@ namespace EvviTo
 
                         processGstr2BId = Gstr2BIdItemList.Where(x => x.Code == dlgListModelGstr2b.Selection.Code).Select(x => x.Code).FirstOrDefault();
                     }
-                    else
+                    else if (Gstr2BIdItemList.Count == 1)
                     {
                         processGstr2BId = Gstr2BIdItemList[0].Code;
                     }
