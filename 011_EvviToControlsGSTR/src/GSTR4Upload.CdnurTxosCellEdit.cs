@@ -60,13 +60,13 @@ namespace EvviTo.Controls.GSTR
                 if (_sfDataGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Core.Gstr4.CDNur> ids = new List<Core.Gstr4.CDNur>();
-                    // Only rows whose ctlUploadFlag is still null are matched. The edited row
-                    // itself was just set to "" or kept as "U" above, so it is never in this list.
+                    // Only rows whose ctlUploadFlag is null or "" (edited) are matched; rows
+                    // marked "U" keep their own flag.
                     ids = DataSource.CreditDebitsUnregister.Where(x =>
                     {
                         if (x.NoteNum == Notenum && x.NoteDate == NoteDate)
                         {
-                            if (x.ctlUploadFlag == null)
+                            if (string.IsNullOrEmpty(x.ctlUploadFlag))
                             {
                                 return true;
                             }
@@ -168,12 +168,12 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Core.Gstr4.CDNurA> ids = new List<Core.Gstr4.CDNurA>();
                     // The action flag is shared only with amendment rows of the same note number
-                    // and date whose flag is still null.
+                    // and date whose flag is null or "".
                     ids = DataSource.CDNURA.Where(x =>
                     {
                         if (x.NoteNum == Notenum && x.NoteDate == NoteDate)
                         {
-                            if (x.ctlUploadFlag == null)
+                            if (string.IsNullOrEmpty(x.ctlUploadFlag))
                             {
                                 return true;
                             }
