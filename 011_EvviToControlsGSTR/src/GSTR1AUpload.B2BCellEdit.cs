@@ -76,14 +76,13 @@ namespace EvviTo.Controls.GSTR
                 double tValue = b2BInv?.TaxableValue ?? 0;
                 double cess = b2BInv?.InvCessAmt ?? 0;
                 // Changing the action flag on one line copies it to every line with the same CTIN
-                // and invoice number whose ctlUploadFlag is null. Lines whose flag is "" or "U"
-                // are not touched. The edited row itself has "" or "U" by now, so it is skipped,
-                // but it already holds the new value.
+                // and invoice number whose ctlUploadFlag is null or "". Lines whose flag is "U"
+                // are not touched; the edited row already holds the new value.
                 if (sfGrid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Core.Gstr1.B2BInv> b2BInvs = new List<Core.Gstr1.B2BInv>();
                     b2BInvs = new List<Core.Gstr1.B2BInv>(DataSource.B2BInvs.Where(x => 
-                    x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList());
+                    x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int j = 0; j < b2BInvs.Count; j++)
                     {
                         b2BInvs[j].ActionFlag = actionFlag;
@@ -335,7 +334,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Core.Gstr1.B2BAInv> b2BInvs = new List<Core.Gstr1.B2BAInv>();
                     b2BInvs = new List<Core.Gstr1.B2BAInv>(DataSource.B2BAInvs.Where(x =>
-                    x.CTIN == CTIN && x.InvoiceNum == InvNo && x.ctlUploadFlag == null).ToList());
+                    x.CTIN == CTIN && x.InvoiceNum == InvNo && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int j = 0; j < b2BInvs.Count; j++)
                     {
                         b2BInvs[j].ActionFlag = actionFlag;
