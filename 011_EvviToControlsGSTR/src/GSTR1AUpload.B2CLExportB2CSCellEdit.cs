@@ -90,7 +90,7 @@ namespace EvviTo.Controls.GSTR
                     // those keys receive the same action flag as the edited row.
                     List<Gstr1.B2CLInv> CurrentGridList = new List<Gstr1.B2CLInv>();
                     CurrentGridList = new List<Gstr1.B2CLInv>(this.DataSource.B2CLInvs.Where(x => x.POS == POS && x.InvoiceNum == InvNo 
-                    && x.ctlUploadFlag == null).ToList());
+                    && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < CurrentGridList.Count; i++)
                     {
                         CurrentGridList[i].ActionFlag = ActionFlag;
@@ -193,7 +193,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr1.B2CLAInv> CurrentGridList = new List<Gstr1.B2CLAInv>();
                     CurrentGridList = new List<Gstr1.B2CLAInv>(this.DataSource.B2CLAInvs.Where(x => x.POS == POS && x.InvoiceNum == InvNo 
-                    && x.ctlUploadFlag == null).ToList());
+                    && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < CurrentGridList.Count; i++)
                     {
                         CurrentGridList[i].ActionFlag = ActionFlag;
@@ -269,13 +269,13 @@ namespace EvviTo.Controls.GSTR
                 double TaxableValue = DataSource?.TaxableValue ?? 0;
                 double InvCessAmt = DataSource?.InvCessAmt ?? 0;
                 // A new action flag is copied to every row of the same export type and invoice
-                // number whose upload flag is still null, so all lines of one invoice stay
-                // consistent; rows already marked or cleared are left alone.
+                // number whose upload flag is null or "", so all lines of one invoice stay
+                // consistent; rows already marked "U" are left alone.
                 if (Grid.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr1.ExportInv> CurrentGridList = new List<Gstr1.ExportInv>();
                     CurrentGridList = new List<Gstr1.ExportInv>(this.DataSource.Export.Where(x => x.ExportType == exporttype && x.InvoiceNo == InvNo 
-                    && x.ctlUploadFlag == null).ToList());
+                    && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < CurrentGridList.Count; i++)
                     {
                         CurrentGridList[i].ActionFlag = ActionFlag;
@@ -366,7 +366,7 @@ namespace EvviTo.Controls.GSTR
                 {
                     List<Gstr1.ExportInvAmedment> CurrentGridList = new List<Gstr1.ExportInvAmedment>();
                     CurrentGridList = new List<Gstr1.ExportInvAmedment>(this.DataSource.ExportAmedment.Where(x => x.ExportType == exporttype && x.InvoiceNo == InvNo 
-                    && x.ctlUploadFlag ==null).ToList());
+                    && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < CurrentGridList.Count; i++)
                     {
                         CurrentGridList[i].ActionFlag = ActionFlag;
