@@ -203,12 +203,12 @@ namespace EvviTo.Controls.GSTR
                 if (cell.CurrentColumn.MappingName == "ActionFlag")
                 {
                     // Rows sharing the counterparty GSTIN and note number form one note. Only rows
-                    // whose upload flag is null take the new action flag, so rows already flagged
-                    // "U" or "" keep their own flag.
+                    // whose upload flag is null or "" take the new action flag, so rows already
+                    // flagged "U" keep their own flag.
                     List<Gstr1.CreditDebitRegistredDealer> result = new List<Gstr1.CreditDebitRegistredDealer>();
                     result = new List<Gstr1.CreditDebitRegistredDealer>(DataSource.CreditDebitsRegDealer.Where(
                         x => x.CGSTIN == CTIN && x.NoteNum == Notenum &&
-                             x.ctlUploadFlag == null).ToList());
+                             string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < result.Count; i++)
                     {
                         result[i].ActionFlag = ActionFlag;
@@ -319,14 +319,14 @@ namespace EvviTo.Controls.GSTR
                         }
                     }
                 }
-                // Passes the action flag only to rows of the same note whose upload flag is null,
-                // matched by GSTIN and note number.
+                // Passes the action flag only to rows of the same note whose upload flag is null
+                // or "", matched by GSTIN and note number.
                 if (cell.CurrentColumn.MappingName == "ActionFlag")
                 {
                     List<Gstr1.CreditDebitRegistredDealerAmendment> result = new List<Gstr1.CreditDebitRegistredDealerAmendment>();
                     result = new List<Gstr1.CreditDebitRegistredDealerAmendment>(DataSource.CreditDebitsRegDealerAmedment.Where(
                       x => x.CGSTIN == CTIN && x.NoteNum == Notenum &&
-                           x.ctlUploadFlag == null).ToList());
+                           string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < result.Count; i++)
                     {
                         result[i].ActionFlag = ActionFlag;
@@ -412,7 +412,7 @@ namespace EvviTo.Controls.GSTR
                     List<Gstr1.CreditDebitUnRegistredDealer> result = new List<Gstr1.CreditDebitUnRegistredDealer>();
                     result = new List<Gstr1.CreditDebitUnRegistredDealer>(DataSource.CreditDebitsUnRegDealer.Where(
                      x => x.Type == Type && x.NoteNum == NoteNum &&
-                          x.ctlUploadFlag == null).ToList());
+                          string.IsNullOrEmpty(x.ctlUploadFlag)).ToList());
                     for (int i = 0; i < result.Count; i++)
                     {
                         result[i].ActionFlag = ActionFlag;
