@@ -62,7 +62,7 @@ namespace EvviTo.Controls.GSTR
                         // skipped and keep their own flag. A null CTIN or InvoiceNum on any row
                         // throws here, and the catch reports it.
                         b2bRecords = B2BMismatchData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() &&
-                        x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
+                        x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                         for (int i = 0; i < b2bRecords.Count; i++)
                         {
                             b2bRecords[i].ActionFlag = ActionFlag;
@@ -153,7 +153,7 @@ namespace EvviTo.Controls.GSTR
 
                     List<Gstr1.B2BInv> b2bRecords = new List<Gstr1.B2BInv>();
                     b2bRecords = B2BNotInSavedData.Where(x => x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper() &&
-                    x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
+                    x.InvoiceNum.ToString().Trim().ToUpper() == InvNo.ToString().Trim().ToUpper() && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
                     for (int i = 0; i < b2bRecords.Count; i++)
                     {
                         b2bRecords[i].ActionFlag = ActionFlag;
