@@ -307,7 +307,7 @@ namespace EvviTo.Controls.GSTR
                         // All rate lines of an invoice therefore carry one action.
                         List<EvviTo.Core.Gstr1.B2BInv> lstB2Binv = new List<EvviTo.Core.Gstr1.B2BInv>();
                         lstB2Binv = B2BNotInDownloadData.Where(x => (x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper())
-                                    && ((x.InvoiceNum ?? "").Trim().ToUpper()) == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
+                                    && ((x.InvoiceNum ?? "").Trim().ToUpper()) == InvNo.ToString().Trim().ToUpper() && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
 
                         for (int i = 0; i < lstB2Binv.Count; i++)
                         {
@@ -399,7 +399,7 @@ namespace EvviTo.Controls.GSTR
                         // The action is propagated only within the matched data, so rows of the
                         // same invoice in other grids keep their own flag.
                         lstB2Binv = B2BMatchData.Where(x => (x.CTIN.ToString().Trim().ToUpper() == CTIN.ToString().Trim().ToUpper())
-                                    && (x.InvoiceNum.ToString().Trim().ToUpper()) == InvNo.ToString().Trim().ToUpper() && x.ctlUploadFlag == "").ToList();
+                                    && (x.InvoiceNum.ToString().Trim().ToUpper()) == InvNo.ToString().Trim().ToUpper() && string.IsNullOrEmpty(x.ctlUploadFlag)).ToList();
 
                         for (int i = 0; i < lstB2Binv.Count; i++)
                         {
