@@ -28,6 +28,7 @@ namespace EvviTo
         #region Amendment in GSTR1 of outward supplies
         public bool ImpGSTR1AataWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 //advance tax received  15
@@ -80,6 +81,7 @@ namespace EvviTo
                 }
                 // Unless appending, all rows for this return are cleared except those flagged 'U'.
                 // Uploaded rows survive a re-import and then suppress duplicates below.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliabilityamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -197,10 +199,12 @@ namespace EvviTo
                 }
                 // Reaching this point means every qualifying row was inserted or skipped as a
                 // duplicate.
+                tx.Commit();
                 return true;
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure ends the whole sheet import. The section tag is added to strError so
                 // the caller can report which sheets failed.
                 Logger.DBError(err, prgBar);
@@ -235,6 +239,7 @@ namespace EvviTo
             // This reads the layout without a differential-percentage column, where column 0 is
             // place of supply, 1 is rate, 2 is amount and 3 is cess. It inserts into
             // formgstr1taxpaid.
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [atadj$] Where [F1] IS NOT NULL", con);
@@ -275,6 +280,7 @@ namespace EvviTo
 
                     iStatId = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -341,10 +347,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(err, prgBar);
                 strError += "ATADJ,";
                 return false;
@@ -355,6 +363,7 @@ namespace EvviTo
         {
             // This reads the layout with a differential-percentage column, where column 0 is place
             // of supply, 1 is differential %, 2 is rate, 3 is amount and 4 is cess.
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [atadj$] Where [F1] IS NOT NULL", con);
@@ -395,6 +404,7 @@ namespace EvviTo
 
                     iStatId = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -462,10 +472,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(err, prgBar);
                 strError += "ATADJ,";
                 return false;
@@ -494,6 +506,7 @@ namespace EvviTo
             // This reads the amendment layout without a differential-percentage column, where
             // column 0 is financial year, 1 is original month, 2 is place of supply, 3 is rate, 4
             // is amount and 5 is cess.
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [atadja$] Where [F3] IS NOT NULL", con);
@@ -535,6 +548,7 @@ namespace EvviTo
 
                     iStatId = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -627,10 +641,12 @@ namespace EvviTo
                         }//end IF
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(err, prgBar);
                 // The ATADJA tag marks this sheet as failed in strError.
                 strError += "ATADJA,";
