@@ -20,10 +20,11 @@ namespace EvviTo
         /// <summary>
         /// Imports the amended advance-adjustment sheet into formgstr1taxpaidamedment for the
         /// client's GSTR1A return. Returns false and appends "ATADJA," to strError on any
-        /// exception. Rows inserted before the failure stay in the table.
+        /// exception. Rows inserted before the failure are rolled back, and so is the delete.
         /// </summary>
         public bool ImpGSTR1AatadjaWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 this.da = new OleDbDataAdapter("select * from [atadja$] Where [F3] IS NOT NULL", con);
@@ -69,6 +70,7 @@ namespace EvviTo
                 }
                 // In replace mode, rows flagged 'U' are kept, so an earlier upload is not lost.
                 // NULL needs its own test because '<>' is never true for NULL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //Delete formgstr1taxpaidamedment
@@ -196,10 +198,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATADJA,";
                 return false;
@@ -212,6 +216,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Aexemp()
         {
+            MySqlTransaction tx = null;
             try
             {
                 this.da = new OleDbDataAdapter("select * from [exemp$] Where [F1] IS NOT NULL", con);
@@ -250,6 +255,7 @@ namespace EvviTo
                 }
                 // Unlike the other tables, this delete does not spare rows flagged 'U'. There is
                 // also no duplicate check below, so append mode adds the rows again.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //Delete formgstr1nilsupply
@@ -300,10 +306,12 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXEMP,";
                 return false;
@@ -361,6 +369,7 @@ namespace EvviTo
         //BEFORE MAY 2021
         public bool ImpGSTR1AhsnWithRateBeforeMay2021()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -412,6 +421,7 @@ namespace EvviTo
                     gstr1Id = mysqlcmd.ExecuteScalar();
 
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //Delete formgstr1hsnsummary
@@ -521,10 +531,12 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN,";
                 return false;
@@ -537,6 +549,7 @@ namespace EvviTo
 
         public bool ImpGSTR1AhsnWithoutRate()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -585,6 +598,7 @@ namespace EvviTo
                     gstr1Id = mysqlcmd.ExecuteScalar();
 
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //Delete formgstr1hsnsummary
@@ -671,10 +685,12 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN,";
                 return false;
