@@ -19,11 +19,12 @@ namespace EvviTo
         /// <summary>
         /// Imports the b2ba sheet in the layout without a differential percent column. It writes
         /// one formgstr1b2bainv row per invoice and tax rate, with taxable value and cess summed
-        /// over that rate. Returns false and sets strError to "B2BA," on any exception. Rows
-        /// inserted before the failure stay in the table, because no transaction is opened here.
+        /// over that rate. Returns false and sets strError to "B2BA," on any exception. The delete
+        /// and the rows inserted before the failure are rolled back.
         /// </summary>
         public bool ImpGSTR1Ab2baold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Reads the sheet with generic column names F1, F2 and so on, so every later
@@ -75,6 +76,7 @@ namespace EvviTo
                 }
                 // In replace mode, earlier rows for this header are removed first. Rows flagged
                 // 'U' are kept, and so are their invoices, through the duplicate check below.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCmd = new MySqlCommand("Delete from formgstr1b2bainv  where Gstr1Id=@vGstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -333,10 +335,12 @@ namespace EvviTo
 
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception Ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(Ex, prgBar);
                 strError = "B2BA,";
                 return false;
@@ -349,6 +353,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2baWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2ba$] WHERE ([F1] IS NOT NULL AND [F1] <> 'GSTIN/UIN of Recipient') and [F4] IS NOT NULL  order by [F5]", con);
@@ -387,6 +392,7 @@ namespace EvviTo
                     myCmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     vGstr1Id = myCmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCmd = new MySqlCommand("Delete from formgstr1b2bainv  where Gstr1Id=@vGstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -614,10 +620,12 @@ namespace EvviTo
 
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception Ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(Ex, prgBar);
                 strError = "B2BA,";
                 return false;
