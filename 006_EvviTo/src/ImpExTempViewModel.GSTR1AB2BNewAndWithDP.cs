@@ -50,6 +50,7 @@ namespace EvviTo
         MySqlConnection cnGST = null;
         public bool ImpGSTR1Ab2bNew()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The filter drops the repeated column-title row and rows with no invoice date.
@@ -88,6 +89,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // When not appending, earlier rows of this return are deleted except those
@@ -325,12 +327,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception e)
             {
-                // Any failure stops the whole import and returns false. Rows already inserted
-                // stay, since no transaction wraps the inserts. strError carries the section name
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops the whole import and returns false. The delete and the inserts
+                // share one transaction, which is rolled back. strError carries the section name
                 // for the caller.
                 Logger.DBError(e, prgBar);
                 strError = "B2B,";
@@ -344,6 +348,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2bWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtExceldt = new DataTable();
@@ -377,6 +382,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -588,10 +594,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception e)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(e, prgBar);
                 strError = "B2B,";
                 return false;
