@@ -13,6 +13,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1Ab2claWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cla$] WHERE [F5] IS NOT NULL  order by [F4]", con);
@@ -57,6 +58,7 @@ namespace EvviTo
                 // Outside append mode this clears earlier imported rows. Rows flagged 'U'
                 // (uploaded) are kept; NULL must be tested separately because "<> 'U'" is never
                 // true for NULL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     command = new MySqlCommand("Delete from formgstr1b2clainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -189,12 +191,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ext)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error, records the section tag in strError, and returns
-                // false. Rows inserted before the failure stay in the database.
+                // false. Rows inserted before the failure are rolled back, and so is the delete.
                 Logger.DBError(ext, prgBar);
                 strError += "B2CLA,";
                 return false;
@@ -228,6 +232,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2csold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cs$] WHERE TRIM(F4) IS NOT NULL AND (TRIM(F2) IS NOT NULL AND [F2] Not like 'Place Of Supply%')", con);
@@ -271,6 +276,7 @@ namespace EvviTo
                     command.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = command.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     command = new MySqlCommand("Delete from formgstr1b2csinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -418,10 +424,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ext)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ext, prgBar);
                 strError += "B2CS,";
                 return false;
@@ -430,6 +438,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2csWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cs$] WHERE TRIM(F5) IS NOT NULL AND (TRIM(F2) IS NOT NULL AND [F2] Not like 'Place Of Supply%')", con);
@@ -472,6 +481,7 @@ namespace EvviTo
                     command.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = command.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     command = new MySqlCommand("Delete from formgstr1b2csinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -616,10 +626,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ext)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ext, prgBar);
                 strError += "B2CS,";
                 return false;
