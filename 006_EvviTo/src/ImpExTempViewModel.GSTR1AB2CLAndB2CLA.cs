@@ -21,10 +21,11 @@ namespace EvviTo
         /// Imports the b2cl sheet in the layout without a differential-percent column. Columns
         /// read: F1 invoice number, F2 date, F3 invoice value, F4 place of supply, F5 rate, F6
         /// taxable value, F7 cess, F8 e-commerce GSTIN. Returns false and appends "B2CLA," to
-        /// strError on any exception; rows already inserted stay in the database.
+        /// strError on any exception; rows already inserted are rolled back, and so is the delete.
         /// </summary>
         public bool ImpGSTR1Ab2clold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cl$] WHERE [F1] IS NOT NULL  order by [F1]", con);
@@ -78,6 +79,7 @@ namespace EvviTo
                 }
                 // In replace mode, earlier rows for this header are removed first, except rows
                 // flagged 'U', which survive every import.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -221,10 +223,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CLA,";
                 return false;
@@ -237,6 +241,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2clWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cl$] WHERE [F1] IS NOT NULL  order by [F1]", con);
@@ -278,6 +283,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     objGstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -400,10 +406,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CLA,";
                 return false;
@@ -436,6 +444,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2claold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cla$] WHERE [F5] IS NOT NULL  order by [F4]", con);
@@ -479,6 +488,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     objGstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -610,10 +620,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CLA,";
                 return false;
