@@ -16,6 +16,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2csaold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2csa$] WHERE F6 IS NOT NULL AND (TRIM(F3) IS NOT NULL AND [F3] Not like '%Place Of Supply%') AND [F5] NOT like '%Rate%'", con);
@@ -72,6 +73,7 @@ namespace EvviTo
 
                 // Without append mode, earlier imported rows for this return are removed before
                 // import. Rows flagged 'U' are kept.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1b2csainv  where Gstr1Id=" + objID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -240,10 +242,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CSA,";
                 return false;
@@ -260,6 +264,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2csaWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2csa$] WHERE F7 IS NOT NULL AND (TRIM(F3) IS NOT NULL AND [F3] Not like '%Place Of Supply%') AND [F6] NOT like '%Rate%'", con);
@@ -310,6 +315,7 @@ namespace EvviTo
 
                 #region Data not uploaded case clear records
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1b2csainv  where Gstr1Id=" + objID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -459,10 +465,12 @@ namespace EvviTo
                 }
 
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CSA,";
                 return false;
