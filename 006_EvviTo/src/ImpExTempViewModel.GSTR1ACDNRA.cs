@@ -21,6 +21,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnraWithPosAndReverseCharge()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Only data rows are read. The repeated header row is dropped by its F1 caption,
@@ -70,6 +71,7 @@ namespace EvviTo
 
                 // Rows flagged 'U' are kept even when not appending. The NULL test is needed
                 // because NULL <> 'U' is not true in SQL and would leave unflagged rows in place.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -327,18 +329,20 @@ namespace EvviTo
                                 else
                                     cmdGST.Parameters.AddWithValue("@DifferentialPercent", Convert.ToDouble(String.IsNullOrEmpty(dr1[11].ToString()) ? 0 : dr1[11]));
 
-                                // Each row is committed on its own. A failure on a later note
-                                // leaves the earlier inserts in place.
+                                // A failure on a later note rolls back the earlier inserts and the
+                                // delete.
                                 cmdGST.ExecuteNonQuery();
                             }
                         }
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged and "CDNRA," is appended to the running error list for the
                 // caller.
                 Logger.DBError(ex, prgBar);
@@ -354,6 +358,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnraOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnra$] Where ([F1] IS NOT NULL AND [F1] <> 'GSTIN/UIN of Recipient') AND([F8] IS NOT NULL) order by [F7]", con);
@@ -393,6 +398,7 @@ namespace EvviTo
                     objresult = cmdGST.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -570,10 +576,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNRA,";
                 return false;
