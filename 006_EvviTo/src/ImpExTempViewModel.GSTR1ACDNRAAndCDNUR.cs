@@ -29,6 +29,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnraWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The header row is dropped by its F1 text, and rows without a note number in F8
@@ -76,6 +77,7 @@ namespace EvviTo
 
                 // A fresh import (AppendON false) clears earlier lines of this period, but lines
                 // flagged 'U' are kept.
+                tx = cnGST.BeginTransaction();
                 if (!(AppendON))
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -293,12 +295,14 @@ namespace EvviTo
                     };
 
                 };//dt For loop
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // The error is logged, and the sheet tag is appended so the caller can list the
-                // sheets that failed. Lines already inserted are not undone here.
+                // sheets that failed. Lines already inserted are rolled back, and so is the delete.
                 Logger.DBError(ex, this.prgBar);
                 strError = strError + "CDNRA,";
                 return false;
@@ -346,6 +350,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnurWithInvoiceDelinking()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The header row is excluded by its F3 text "Note Date", and rows without a note
@@ -390,6 +395,7 @@ namespace EvviTo
                     vchGstr1Id = cmdGST.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!(AppendON))
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -547,10 +553,12 @@ namespace EvviTo
                     };
 
                 };//dt For loop
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = strError + "CDNUR,";
                 return false;
@@ -564,6 +572,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnurOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Only the header row whose F3 reads "Note/Refund Voucher date" is removed.
@@ -608,6 +617,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (!(AppendON))
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -731,10 +741,12 @@ namespace EvviTo
                     };
 
                 };//dt For loop
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = strError + "CDNUR,";
                 return false;
