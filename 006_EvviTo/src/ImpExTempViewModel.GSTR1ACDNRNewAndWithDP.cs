@@ -22,6 +22,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnrNew()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -91,6 +92,7 @@ namespace EvviTo
 
                 // Unless appending, lines from earlier imports are cleared first. Lines flagged
                 // 'U' are kept, so they survive a re-import.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
 
@@ -334,12 +336,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error, adds "CDNR," to the error list and returns false.
-                // Lines inserted before the failure are not undone here.
+                // Lines inserted before the failure are rolled back, and so is the delete.
                 Logger.DBError(ex,prgBar);
                 strError = strError + "CDNR,";
                 return false;
@@ -354,6 +358,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnrWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -408,6 +413,7 @@ namespace EvviTo
                 }
                 // Unless appending, lines from earlier imports are cleared first. Lines flagged
                 // 'U' are kept.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     Cmd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=" + gstr1Id  + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -639,14 +645,16 @@ namespace EvviTo
                             }
                         }
 
+                        tx.Commit();
                         return true;
 
 
             }
             catch (Exception ex)
             {Logger.DBError(ex,prgBar);
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error, flags CDNR and returns false. Earlier inserts are
-                // not undone here.
+                // rolled back, and so is the delete.
                 strError = strError + "CDNR,";
                 return false;
             }
