@@ -11,6 +11,7 @@ namespace EvviTo
         //Gstr1A CDNR Import New Sheet
         public bool ImpGSTR1AcdnrWithPosAndReverseCharge()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnr$] Where ([F1] IS NOT NULL AND [F1] <> 'GSTIN/UIN of Recipient') AND([F4] IS NOT NULL) order by [F3]", con);
@@ -53,6 +54,7 @@ namespace EvviTo
 
                     FormGstr1       = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -258,10 +260,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception Ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(Ex, prgBar);
                 strError += "CDNR" + ",";
                 return false;
@@ -270,6 +274,7 @@ namespace EvviTo
         //Gstr1A CDNR Import Old Sheet
         public bool ImpGSTR1AcdnrOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnr$] Where ([F1] IS NOT NULL AND [F1] <> 'GSTIN/UIN of Recipient') AND([F5] IS NOT NULL) order by [F4]", con);
@@ -312,6 +317,7 @@ namespace EvviTo
 
                     FormGstr1 = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -465,10 +471,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception Ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(Ex, prgBar);
                 strError += "CDNR" + ",";
                 return false;
