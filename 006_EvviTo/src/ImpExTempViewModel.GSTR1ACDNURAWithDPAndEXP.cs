@@ -26,11 +26,11 @@ namespace EvviTo
         /// <summary>
         /// Imports the cdnura sheet into formgstr1cdnura under the GSTR1A header row for this
         /// client and period. It returns false after logging and appending "CDNURA," to strError if
-        /// any step throws. Rows inserted before the failure stay in place because no transaction
-        /// is used.
+        /// any step throws. The delete and the rows inserted before the failure are rolled back.
         /// </summary>
         public bool ImpGSTR1AcdnuraWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Requiring F7 to be filled skips blank lines. Excluding the literal 'Revised
@@ -82,6 +82,7 @@ namespace EvviTo
 
                 // Unless appending, the rows not yet uploaded are removed first. Rows flagged 'U'
                 // are kept and still count as existing in the duplicate check below.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -238,10 +239,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNURA,";
                 return false;
@@ -285,6 +288,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AexpWithoutDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Excluding the 'Export Type' heading keeps the header row out of the data.
@@ -322,6 +326,7 @@ namespace EvviTo
                     gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=" + gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -430,10 +435,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXP,";
                 return false;
@@ -447,6 +454,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AexpOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [exp$] Where ([F1] IS NOT NULL AND [F1] <> 'Export Type')", con);
@@ -483,6 +491,7 @@ namespace EvviTo
                     gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=" + gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -576,10 +585,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXP,";
                 return false;
