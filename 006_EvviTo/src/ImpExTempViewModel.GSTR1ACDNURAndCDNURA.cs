@@ -16,10 +16,11 @@ namespace EvviTo
         /// <summary>
         /// Imports unregistered credit/debit notes from the cdnur sheet in the layout that has a
         /// differential percentage column. It returns false and appends CDNUR to strError on any
-        /// failure. Rows inserted before a failure stay stored.
+        /// failure. Rows inserted before a failure are rolled back, and so is the delete.
         /// </summary>
         public bool ImpGSTR1AcdnurWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The header row is excluded by its date caption. Rows without a type in F1 or
@@ -63,6 +64,7 @@ namespace EvviTo
                     cmdGSTDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     result = cmdGSTDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // In replace mode, earlier notes for this return are removed, except rows
@@ -181,10 +183,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged, and the sheet name is added to the error list shown to
                 // the caller.
                 Logger.DBError(ex, prgBar);
@@ -231,6 +235,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnuraWithInvoiceDelinking()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The header row is excluded by its Revised Note Date caption. Ordering by the
@@ -270,6 +275,7 @@ namespace EvviTo
                     cmdGSTDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     result = cmdGSTDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTDB = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -371,10 +377,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNURA,";
                 return false;
@@ -387,6 +395,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnuraOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The header row is excluded by its revised note date caption. Ordering by F6
@@ -426,6 +435,7 @@ namespace EvviTo
                     cmdGSTDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     result = cmdGSTDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTDB = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -523,10 +533,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNURA,";
                 return false;
