@@ -17,6 +17,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1AexpaWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Leaves out blank rows, the column header row ('Export Type') and the summary
@@ -55,6 +56,7 @@ namespace EvviTo
                     Gstr1Id = selCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Replace mode keeps rows flagged 'U' and removes all others. The IS NULL test
@@ -207,12 +209,14 @@ namespace EvviTo
                     }
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure ends the whole sheet. Rows inserted before the failure stay in the
-                // database, and "EXPA," is appended to the error list.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure ends the whole sheet. Rows inserted before the failure are rolled
+                // back with the delete, and "EXPA," is appended to the error list.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXPA,";
                 return false;
@@ -249,6 +253,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Aatold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [at$] Where [F1] IS NOT NULL", con);
@@ -281,6 +286,7 @@ namespace EvviTo
                     Gstr1Id = selCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     selCmd = new MySqlCommand("Delete from formgstr1taxliability  where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -346,10 +352,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "AT,";
                 return false;
@@ -361,6 +369,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AatWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [at$] Where [F1] IS NOT NULL", con);
@@ -393,6 +402,7 @@ namespace EvviTo
                     Gstr1Id = selCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     selCmd = new MySqlCommand("Delete from formgstr1taxliability  where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -459,10 +469,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "AT,";
                 return false;
@@ -500,6 +512,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Aataold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [ata$] Where [F3] IS NOT NULL", con);
@@ -536,6 +549,7 @@ namespace EvviTo
                     Gstr1Id = selCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     selCmd = new MySqlCommand("Delete from formgstr1taxliabilityamedment  where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -630,10 +644,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATA,";
                 return false;
