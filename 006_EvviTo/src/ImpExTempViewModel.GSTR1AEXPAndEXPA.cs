@@ -27,6 +27,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AexpWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The sheet is read without a header row, so columns arrive as F1, F2 and so on.
@@ -66,6 +67,7 @@ namespace EvviTo
                     GSTIdVal = cmdGSTIdVal.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // A plain <> test drops NULLs, so the IS NULL branch is needed to also clear
@@ -218,12 +220,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error, adds "EXP," to strError and returns false. Rows
-                // already inserted before the failure stay in the database.
+                // already inserted before the failure are rolled back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXP,";
                 return false;
@@ -268,6 +272,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AexpaWithoutDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Both the heading row and the 'Summary For EXPA' row are excluded by their F1
@@ -303,6 +308,7 @@ namespace EvviTo
                     GSTIdVal = cmdGSTIdVal.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Clears earlier rows for this return unless appending. Rows flagged 'U' are
@@ -434,11 +440,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // A failure adds "EXPA," to strError. Rows inserted before it remain.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // A failure adds "EXPA," to strError. Rows inserted before it are rolled back, and
+                // so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXPA,";
                 return false;
@@ -451,6 +460,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AexpaOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [expa$] Where ([F1] IS NOT NULL AND [F1] <> 'Export Type' AND [F1] <>'Summary For EXPA')", con);
@@ -484,6 +494,7 @@ namespace EvviTo
                     GSTIdVal = cmdGSTIdVal.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // The same clearing rule applies here: rows with a NULL or non-'U' flag go,
@@ -604,10 +615,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXPA,";
                 return false;
