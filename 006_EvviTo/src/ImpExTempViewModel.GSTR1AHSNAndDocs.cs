@@ -22,6 +22,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AhsnWithRateFromMay2021()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows with no code in F1 or no unit in F3 are dropped, and so is the header row,
@@ -78,6 +79,7 @@ namespace EvviTo
                 // Unless appending, old summary rows for this header are removed first. Rows
                 // flagged 'U' are kept. The IS NULL test is needed because "<> 'U'" is not true
                 // for a NULL flag, so unflagged rows would otherwise survive.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     com = new MySqlCommand("Delete from formgstr1hsnsummary  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -156,13 +158,15 @@ namespace EvviTo
 
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // A failure logs the error and appends this sheet's tag to the comma-separated
-                // error list. Rows inserted before the exception stay in place, since these
-                // statements run without a transaction.
+                // error list. The delete and the rows inserted before the exception are rolled
+                // back.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN" + ",";
                 return false;
@@ -174,6 +178,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ahsnb2b()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // As in the overall sheet, this skips blank-code rows, blank-unit rows and the
@@ -219,6 +224,7 @@ namespace EvviTo
 
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Rows flagged 'U' survive the reset. A NULL flag is tested separately because
@@ -286,10 +292,12 @@ namespace EvviTo
 
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN(B2B)" + ",";
                 return false;
@@ -301,6 +309,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ahsnb2c()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [hsn(b2c)$] Where ([F1] IS NOT NULL And [F3] IS NOT NULL AND [F3] <> 'UQC')", con);
@@ -344,6 +353,7 @@ namespace EvviTo
 
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Rows flagged 'U' are kept, and a NULL flag is matched explicitly.
@@ -411,10 +421,12 @@ namespace EvviTo
 
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN(B2C)" + ",";
                 return false;
@@ -426,6 +438,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Adocs()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Sorting by document name keeps rows of the same kind next to each other. The
@@ -474,6 +487,7 @@ namespace EvviTo
 
                 // This reset removes every document row for the header, with no upload-flag
                 // exception like the one used for the code summaries.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
 
@@ -585,10 +599,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "DOCS" + ",";
                 return false;
