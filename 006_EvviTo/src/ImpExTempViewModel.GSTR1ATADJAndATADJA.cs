@@ -26,6 +26,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1atadjold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Only rows with a value in the first column are read. Blank spacer rows never
@@ -71,6 +72,7 @@ namespace EvviTo
                 // In replace mode, existing rows are cleared first. Rows flagged 'U' are kept, and
                 // so are rows whose flag is null only if it differs from 'U'; a null flag row is
                 // deleted.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -145,17 +147,18 @@ namespace EvviTo
                             cmd.Parameters.AddWithValue("@AdvanceAdjustedAmount", dblTaxableVal);
                             cmd.Parameters.AddWithValue("@InvCessAmt", Convert.ToDouble(string.IsNullOrEmpty(dr[3].ToString()) ? 0 : dr[3]));
 
-                            // Each row is committed on its own, with no transaction. Rows inserted
-                            // before a later failure stay in the table.
+                            // Rows inserted before a later failure are rolled back with the delete.
                             cmd.ExecuteNonQuery();
                         }
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // The error is logged and the sheet name is recorded. The caller learns of the
                 // failure only through the false return and strError.
                 Logger.DBError(ex, prgBar);
@@ -170,6 +173,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1atadjWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [atadj$] Where [F1] IS NOT NULL", con);
@@ -206,6 +210,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -280,10 +285,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATADJ,";
                 return false;
@@ -323,6 +330,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1atadjaold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [atadja$] Where [F3] IS NOT NULL", con);
@@ -362,6 +370,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -470,10 +479,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATADJA,";
                 return false;
@@ -486,6 +497,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1atadjaWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [atadja$] Where [F3] IS NOT NULL", con);
@@ -523,6 +535,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -629,10 +642,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATADJA,";
                 return false;
