@@ -22,6 +22,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1atold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [at$] Where [F1] IS NOT NULL", con);
@@ -67,6 +68,7 @@ namespace EvviTo
                 // flagged 'U' are always kept, and so are rows with any non-null flag equal to
                 // 'U'. Rows with a NULL flag are deleted, which is why the IS NULL test is needed:
                 // '<>' on NULL is never true.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliability  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -148,13 +150,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure stops the import at the current row. Rows inserted before the
-                // failure stay in the table, since no transaction is used. "AT," is appended to
-                // the error list the caller reads.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops the import at the current row. The delete and the rows inserted
+                // before the failure are rolled back. "AT," is appended to the error list the
+                // caller reads.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "AT,";
                 return false;
@@ -167,6 +171,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1atWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [at$] Where [F1] IS NOT NULL", con);
@@ -203,6 +208,7 @@ namespace EvviTo
                     cntSav = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliability  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -279,10 +285,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "AT,";
                 return false;
@@ -317,6 +325,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ataold()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -357,6 +366,7 @@ namespace EvviTo
                     cntSav = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliabilityamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -465,10 +475,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATA,";
                 return false;
@@ -480,6 +492,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ataWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -518,6 +531,7 @@ namespace EvviTo
                     cntSav = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliabilityamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -623,10 +637,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATA,";
                 return false;
