@@ -21,6 +21,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1b2baWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Reads the amended B2B sheet. The filter drops the repeated column-title row and
@@ -69,6 +70,7 @@ namespace EvviTo
 
                 // When replacing rather than appending, only rows not flagged 'U' are deleted.
                 // Uploaded rows stay and are then matched by the duplicate check below.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTR1 = new MySqlCommand("Delete from formgstr1b2bainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -315,8 +317,8 @@ namespace EvviTo
                                     {
                                         cmdGSTR1.Parameters.AddWithValue("@DifferentialPercent", (Convert.ToDouble(string.IsNullOrEmpty(dr[9].ToString()) ? 0 : dr[9])));
                                     }
-                                    // Each line is committed on its own. No transaction is used,
-                                    // so lines inserted before a failure stay in the table.
+                                    // Lines inserted before a failure are rolled back with the
+                                    // delete.
                                     cmdGSTR1.ExecuteNonQuery();
                                 }
                             }
@@ -324,13 +326,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged, strError is set to "B2BA," (replacing any earlier value),
-                // and false is returned. The header and any lines already written are not rolled
-                // back.
+                // and false is returned. The header stays; the delete and any lines already written
+                // are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = "B2BA,";
                 return false;
@@ -363,6 +367,7 @@ namespace EvviTo
 
         public bool ImpGSTR1b2clold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cl$] WHERE [F1] IS NOT NULL " +
@@ -405,6 +410,7 @@ namespace EvviTo
                     Gstr1Id = cmdGSTR1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTR1 = new MySqlCommand("Delete from formgstr1b2clinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -514,10 +520,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Appends to strError, so earlier import failures listed there are kept.
                 strError += "B2CLA,";
@@ -527,6 +535,7 @@ namespace EvviTo
 
         public bool ImpGSTR1b2clWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cl$] WHERE [F1] IS NOT NULL " +
@@ -567,6 +576,7 @@ namespace EvviTo
                     Gstr1Id = cmdGSTR1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTR1 = new MySqlCommand("Delete from formgstr1b2clinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -679,10 +689,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CLA,";
                 return false;
