@@ -13,6 +13,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1b2bWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtExcel = null;
@@ -81,6 +82,7 @@ namespace EvviTo
                 // In replace mode, existing invoices for this return are cleared first, except
                 // rows flagged 'U'. Those kept rows then block re-import of the same invoice
                 // through the existence check below.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdgstin = new MySqlCommand("Delete from formgstr1b2binv " +
@@ -332,19 +334,20 @@ namespace EvviTo
                                         cmdgstin.Parameters.AddWithValue("@DifferentialPercent", null);
                                     else
                                         cmdgstin.Parameters.AddWithValue("@DifferentialPercent", Convert.ToDouble(string.IsNullOrEmpty(row[7].ToString()) ? 0 : row[7]));
-                                    // Each line is committed on its own with no enclosing
-                                    // transaction. If a later row throws, the lines already
-                                    // inserted stay.
+                                    // If a later row throws, the lines already inserted are rolled
+                                    // back with the delete.
                                     cmdgstin.ExecuteNonQuery();
                                 }
                             }
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged and reported by appending the section tag to strError. The
                 // caller gets false rather than an exception.
                 Logger.DBError(ex, prgBar);
@@ -377,6 +380,7 @@ namespace EvviTo
 
         public bool ImpGSTR1b2baold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Amendment sheet: rows are ordered by revised invoice number, and rows with no
@@ -419,6 +423,7 @@ namespace EvviTo
                     cmdgstin.Parameters.AddWithValue("@FormName", "GSTR1");
                     objGstr1Id = cmdgstin.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // In replace mode, existing amendment lines are cleared except uploaded rows
@@ -652,19 +657,20 @@ namespace EvviTo
                                     cmdgstin.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                                     cmdgstin.Parameters.AddWithValue("@InvCessAmt", dblRateCess);
 
-                                    // Inserted one line at a time with no transaction. Lines
-                                    // written before a failure are kept, and strError gets
-                                    // "B2BA,".
+                                    // Lines written before a failure are rolled back with the
+                                    // delete, and strError gets "B2BA,".
                                     cmdgstin.ExecuteNonQuery();
                                 }
                             }
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2BA,";
                 return false;
