@@ -17,12 +17,13 @@ namespace EvviTo
         /// Imports the B2CLA sheet in the layout without a differential-percent column: F7 is the
         /// rate, F8 the taxable value, F9 the cess and F10 the e-commerce GSTIN. It returns false
         /// and appends "B2CLA," to strError on any exception, and rows inserted before the failure
-        /// stay in the database.
+        /// are rolled back, as is the delete.
         /// </summary>
         public bool ImpGSTR1b2claold()
         {
            
 
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cla$] WHERE [F5] IS NOT NULL  order by [F4]", con);
@@ -79,6 +80,7 @@ namespace EvviTo
 
                 // In replace mode only rows not flagged 'U' are deleted, so uploaded rows survive
                 // and later block reimport of the same POS and invoice.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clainv " +
@@ -246,10 +248,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception sErr)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(sErr, prgBar);
                 strError = strError + "B2CLA,";
                 return false;
@@ -265,6 +269,7 @@ namespace EvviTo
         {
 
 
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2cla$] WHERE [F5] IS NOT NULL  order by [F4]", con);
@@ -307,6 +312,7 @@ namespace EvviTo
                     Gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clainv " +
@@ -465,10 +471,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception sErr)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(sErr, prgBar);
                 strError = strError + "B2CLA,";
                 return false;
@@ -508,6 +516,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2csold()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -566,6 +575,7 @@ namespace EvviTo
                     Gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2csinv " +
@@ -720,11 +730,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception sErr)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(sErr, prgBar);
                 strError = strError + "B2CS,";
                 return false;
