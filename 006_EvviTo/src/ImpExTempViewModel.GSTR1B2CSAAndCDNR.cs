@@ -13,6 +13,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1b2csaWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Header rows are dropped by excluding the column captions "Place Of Supply" and
@@ -63,6 +64,7 @@ namespace EvviTo
                     Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // In replace mode, only rows not yet uploaded are removed. Uploaded rows ('U')
@@ -269,12 +271,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex1)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error, adds "B2CSA," to the error list and returns false.
-                // Inserts made before the failure stay in place because no transaction is used.
+                // The delete and the inserts made before the failure are rolled back.
                 Logger.DBError(ex1, prgBar);
                 strError += "B2CSA,";
                 return false;
@@ -322,6 +326,7 @@ namespace EvviTo
 
         public bool ImpGSTR1cdnrWithPosAndReverseCharge()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows are limited to data rows that have a note number (F4), and the header
@@ -359,6 +364,7 @@ namespace EvviTo
                     Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST); cmd.Parameters.AddWithValue("@Gstr1Id", Id); cmd.ExecuteNonQuery();
@@ -587,12 +593,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex1)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // A failure here adds "CDNR," to the error list. Rows inserted before the failure
-                // are kept.
+                // are rolled back, and so is the delete.
                 Logger.DBError(ex1, prgBar);
                 strError += "CDNR,";
                 return false;
