@@ -16,10 +16,11 @@ namespace EvviTo
         /// <summary>
         /// This imports the B2CS sheet in the layout that carries a differential-percentage column.
         /// It returns false, and appends "B2CS," to strError, on any failure. Rows inserted before
-        /// that failure are not rolled back.
+        /// that failure are rolled back, and so is the delete.
         /// </summary>
         public bool ImpGSTR1b2csWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Header rows are dropped by their "Place Of Supply" text, and rows without a
@@ -83,6 +84,7 @@ namespace EvviTo
 
                 // Unless appending, earlier imported rows are cleared first. Rows flagged 'U' are
                 // kept, and the duplicate check below then skips any group that matches them.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //Delete Data from formgstr1b2csinv
@@ -238,10 +240,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CS,";
                 return false;
@@ -279,6 +283,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2csaold()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Header rows are excluded by their POS and rate caption text.
@@ -332,6 +337,7 @@ namespace EvviTo
                     objvalue = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //Delete Data from formgstr1b2csainv
@@ -496,10 +502,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CSA,";
                 return false;
