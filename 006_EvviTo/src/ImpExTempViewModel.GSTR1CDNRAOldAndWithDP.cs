@@ -17,11 +17,12 @@ namespace EvviTo
         /// <summary>
         /// Imports the amended credit/debit note sheet "cdnra" (layout without a
         /// differential-percent column) into formgstr1cdnra under the client's saved GSTR1 header
-        /// for the period. Returns false and appends "CDNRA," to strError on any exception. Rows
-        /// already inserted stay, because no transaction wraps the inserts.
+        /// for the period. Returns false and appends "CDNRA," to strError on any exception. The
+        /// delete and the rows already inserted are rolled back.
         /// </summary>
         public bool ImpGSTR1cdnraOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Skips blank rows and the repeated header row whose first cell is the column
@@ -72,6 +73,7 @@ namespace EvviTo
                 }
                 // A replace import clears earlier notes for this return but keeps rows flagged 'U'
                 // (ctlUploadFlag).
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -262,10 +264,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 this.strError = this.strError + "CDNRA,";
                 return false;
@@ -278,6 +282,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnraWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnra$] Where ([F1] IS NOT NULL AND [F1] <> 'GSTIN/UIN of Recipient') AND([F8] IS NOT NULL) order by [F7]", con);
@@ -319,6 +324,7 @@ namespace EvviTo
                     sValue = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -479,10 +485,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 this.strError = this.strError + "CDNRA,";
               
