@@ -19,10 +19,11 @@ namespace EvviTo
         /// <summary>
         /// Imports the older cdnr sheet layout (GSTIN in F1, note number in F4, rate in F9, taxable
         /// value in F10, cess in F11). Returns false and appends "CDNR," to strError on any
-        /// failure, so partial inserts already executed stay in the database.
+        /// failure, after rolling back the delete and the inserts already executed.
         /// </summary>
         public bool ImpGSTR1cdnrOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Drops the repeated header row and rows without a note date (F5), and orders by
@@ -76,6 +77,7 @@ namespace EvviTo
                 // In replace mode only notes not yet uploaded are removed. Rows flagged 'U'
                 // survive and then block re-import of the same GSTIN and note number through the
                 // check below.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
 
@@ -303,10 +305,12 @@ namespace EvviTo
                 }
 
 
+                tx.Commit();
                 return true;
             }
             catch (Exception sqlEx_t)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // The failure is logged against the progress bar. The sheet name is added to
                 // strError so the caller can report which sections failed.
                 Logger.DBError(sqlEx_t, prgBar);
@@ -322,6 +326,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnrNew()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Here the note date is F6 and the note number is F5. Rows without a note date are
@@ -368,6 +373,7 @@ namespace EvviTo
                     objGstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
 
@@ -565,10 +571,12 @@ namespace EvviTo
                 }
 
 
+                tx.Commit();
                 return true;
             }
             catch (Exception sqlEx_t)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(sqlEx_t, prgBar);
                 strError += "CDNR,";
                 return false;
