@@ -21,6 +21,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnrWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Reads the cdnr sheet, skipping blank rows and the repeated header row whose
@@ -76,6 +77,7 @@ namespace EvviTo
                 }
                 // In replace mode, notes already marked as uploaded ('U') are kept, and every
                 // other note under this return is deleted before the import.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     DBCommand = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -276,12 +278,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure stops the import of this sheet, and the rows inserted so far are
-                // kept. The sheet name is added to the error list, and the method returns false.
+                // rolled back with the delete. The sheet name is added to the error list, and the
+                // method returns false.
                 Logger.DBError(ex, prgBar);
                 strError += "CDNR,";
                 return false;
@@ -333,6 +338,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnraWithPosAndReverseCharge()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnra$] Where ([F1] IS NOT NULL AND [F1] <> 'GSTIN/UIN of Recipient') AND([F6] IS NOT NULL) order by [F5]", con);
@@ -379,6 +385,7 @@ namespace EvviTo
                 }
                 // In replace mode the uploaded ('U') amendments are kept, and the rest under this
                 // return are deleted.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     DBCommand = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -624,10 +631,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNRA,";
                 return false;
