@@ -12,10 +12,12 @@ namespace EvviTo
         /// <summary>
         /// Imports the "cdnur$" sheet in the layout with columns F1..F10, where F8 is the rate.
         /// Returns true when every note is written, and false after logging any exception and
-        /// appending "CDNUR," to strError; rows inserted before the failure stay in the table.
+        /// appending "CDNUR," to strError; rows inserted before the failure are rolled back, and so
+        /// is the delete.
         /// </summary>
         public bool ImpGSTR1cdnurWithInvoiceDelinking()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Keeps only rows with a type in F1 and a date in F3, and drops the header row
@@ -67,6 +69,7 @@ namespace EvviTo
                 // In replace mode, removes earlier notes for this return except those whose
                 // ctlUploadFlag is 'U'. Those rows stay, and the NoteNum check below then keeps
                 // them from being imported again.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -255,10 +258,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
@@ -272,6 +277,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnurOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // In this layout the header row is identified by F3 being 'Note/Refund Voucher
@@ -311,6 +317,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -443,10 +450,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
@@ -460,6 +469,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnurWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnur$] Where [F1] IS NOT NULL AND ([F3] IS NOT NULL AND [F3] <> 'Note/Refund Voucher date') order by [F2]", con);
@@ -497,6 +507,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -630,10 +641,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
