@@ -17,6 +17,7 @@ namespace EvviTo
         #region GSTR1cdnua
         public bool ImpGSTR1cdnuraWithInvoiceDelinking()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // This reads the newer sheet layout, in which F5 holds the revised note date. Rows
@@ -63,6 +64,7 @@ namespace EvviTo
 
                 // When the import is not in append mode, previously imported rows are removed
                 // first. Rows flagged 'U' are always kept.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     MyCommand2 = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + gst1ID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -235,13 +237,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
 
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error, appends "CDNURA," to the error list and returns
-                // false. Rows inserted before the failure remain, because no transaction is used.
+                // false. The delete and the rows inserted before the failure are rolled back.
                 Logger.DBError(ex, prgBar);
                 this.strError += "CDNURA,";
                 return false;
@@ -254,6 +258,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnuraOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Header rows are skipped by comparing F7 with its caption text. Rows are ordered
@@ -292,6 +297,7 @@ namespace EvviTo
                     gst1ID = MyCommand2.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     MyCommand2 = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + gst1ID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -440,11 +446,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
 
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 this.strError += "CDNURA,";
                 return false;
@@ -457,6 +465,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnuraWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [cdnura$] Where [F1] IS NOT NULL AND ([F7] IS NOT NULL AND [F7] <> 'Revised Note/Refund Voucher date') order by [F6]", con);
@@ -493,6 +502,7 @@ namespace EvviTo
                     gst1ID = MyCommand2.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     MyCommand2 = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + gst1ID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -642,11 +652,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
 
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 this.strError += "CDNURA,";
                 return false;
