@@ -20,6 +20,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1expWithoutDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Columns are addressed by position as F1, F2 and so on. Rows with an empty first
@@ -63,6 +64,7 @@ namespace EvviTo
                 // Unless appending, earlier export rows for this return are removed first. Rows
                 // flagged 'U' in ctlUploadFlag are kept; a NULL flag has to be named explicitly
                 // because NULL <> 'U' is not true in SQL.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -195,12 +197,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure is logged and "EXP," is appended to strError. Rows inserted before
-                // the failure stay in the database, because no transaction is used.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure is logged and "EXP," is appended to strError. The delete and the rows
+                // inserted before the failure are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXP,";
                 return false;
@@ -209,6 +213,7 @@ namespace EvviTo
 
         public bool ImpGSTR1expOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [exp$] Where ([F1] IS NOT NULL AND [F1] <> 'Export Type')", con);
@@ -242,6 +247,7 @@ namespace EvviTo
                     Gstr1Id = myCommand.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -340,10 +346,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXP,";
                 return false;
@@ -352,6 +360,7 @@ namespace EvviTo
 
         public bool ImpGSTR1expWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [exp$] Where ([F1] IS NOT NULL AND [F1] <> 'Export Type')", con);
@@ -385,6 +394,7 @@ namespace EvviTo
                     Gstr1Id = myCommand.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -503,10 +513,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXP,";
                 return false;
