@@ -18,6 +18,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1expaWithoutDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Columns are read by position as F1, F2 and so on. The filter drops blank rows,
@@ -64,6 +65,7 @@ namespace EvviTo
 
                 // When not appending, earlier rows for this return are removed before import, but
                 // rows flagged 'U' are kept.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // The IS NULL test is needed because "ctlUploadFlag <> 'U'" is unknown for
@@ -212,9 +214,8 @@ namespace EvviTo
                                     cmd.Parameters.AddWithValue("@IGSTAmt", (Convert.ToDouble(dblRate) * dblTaxableVal) / 100);
                                
                                     cmd.Parameters.AddWithValue("@InvCessAmt", (Cessvalue1expA));
-                                    // Each insert is committed on its own, with no transaction
-                                    // around the loop. If a later row fails, rows already inserted
-                                    // stay in the table.
+                                    // If a later row fails, rows already inserted are rolled back
+                                    // with the delete.
                                     cmd.ExecuteNonQuery();
                                     dblRate = dr2[9].ToString();
                                 }
@@ -222,11 +223,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure, whether reading the sheet, parsing a date or inserting, ends the
                 // whole import here.
                 Logger.DBError(err, prgBar);
@@ -242,6 +245,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1expaOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [expa$] Where ([F1] IS NOT NULL AND [F1] <> 'Export Type' AND [F1] <>'Summary For EXPA')", con);
@@ -278,6 +282,7 @@ namespace EvviTo
                     gstr1id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinvamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -399,11 +404,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(err, prgBar);
                 strError = strError + "EXPA" + ",";
                 return false;
@@ -416,6 +423,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1expaWithDP()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [expa$] Where ([F1] IS NOT NULL AND [F1] <> 'Export Type' AND [F1] <>'Summary For EXPA')", con);
@@ -452,6 +460,7 @@ namespace EvviTo
                     gstr1id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinvamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -595,11 +604,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception err)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(err, prgBar);
                 strError = strError + "EXPA" + ",";
                 return false;
