@@ -18,6 +18,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1hsnb2b()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The sheet is read through OleDb with F1..F11 column names. The WHERE clause
@@ -70,6 +71,7 @@ namespace EvviTo
                 // Unless appending, earlier summary rows for this return are removed. Rows flagged
                 // 'U' in ctlUploadFlag are kept. A null flag has to be tested separately, because
                 // "<> 'U'" is never true for NULL.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1hsnb2bsummary  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -152,13 +154,15 @@ namespace EvviTo
 
                 #endregion
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged and "HSN(B2B)," is appended to strError, so the caller can
-                // list the failed sheets. Rows inserted before the failure stay, because no
-                // transaction is used.
+                // list the failed sheets. The delete and the rows inserted before the failure are
+                // rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN(B2B),";
                 return false;
@@ -171,6 +175,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1hsnb2c()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select [F1],[F2],[F3],[F4],[F5],[F6],[F7],[F8],[F9],[F10],[F11] from [hsn(b2c)$] Where ([F1] <>'' And [F1] IS NOT NULL And [F3] IS NOT NULL AND [F3] <> 'UQC')", con);
@@ -212,6 +217,7 @@ namespace EvviTo
                 #endregion
 
                 #region Delete HSNData
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows flagged 'U' survive the clear here too, as in the B2B import.
@@ -279,10 +285,12 @@ namespace EvviTo
 
                 #endregion
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The "HSN(B2C)," marker tells the caller this sheet failed.
                 strError = strError + "HSN(B2C),";
@@ -299,6 +307,7 @@ namespace EvviTo
         public bool ImpGSTR1docs()
         {
             string SNo = "";
+            MySqlTransaction tx = null;
             try
             {
                 // Ordering by F1 is what lets the SNo comparison below detect a run of the same
@@ -346,6 +355,7 @@ namespace EvviTo
                 #endregion
 
                 #region Delete DocsData
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Unlike the HSN imports, this clears every docs row for the return and
@@ -453,13 +463,15 @@ namespace EvviTo
                 }
                 #endregion
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
-                // "DOCS," is appended to strError on failure. Rows already inserted are not rolled
-                // back.
+                // "DOCS," is appended to strError on failure. Rows already inserted are rolled
+                // back, and so is the delete.
                 strError = strError + "DOCS,";
                 return false;
             }
