@@ -17,11 +17,11 @@ namespace EvviTo
     {
         /// <summary>
         /// Imports the advance tax adjustment sheet into formgstr2taxpaid for the current client
-        /// and filing period. Rows are inserted one command at a time, so rows written before a
-        /// failure stay in the database.
+        /// and filing period. The delete and the rows written before a failure are rolled back.
         /// </summary>
         public bool ImpGSTR2atadj()
         {
+            MySqlTransaction tx = null;
             try
             {
                 //Fetch data from the file.
@@ -54,6 +54,7 @@ namespace EvviTo
                     cmGST.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     iRes = cmGST.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Replace mode deletes only rows not flagged 'U'; rows flagged 'U' survive the
@@ -135,9 +136,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -152,6 +155,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2itcr()
         {
+            MySqlTransaction tx = null;
             try
             {
                 //Fetch data from the file.
@@ -179,6 +183,7 @@ namespace EvviTo
                     iRes = cmGST.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Replace mode deletes every reversal row for the header, with no upload-flag
@@ -281,9 +286,11 @@ namespace EvviTo
                 cmGST.Parameters.AddWithValue("@OtherSGSTAmt", dOtherSGST);
                 cmGST.Parameters.AddWithValue("@OtherInvCessAmt", dOtherInvCess);
                 cmGST.ExecuteNonQuery();
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -299,6 +306,7 @@ namespace EvviTo
         public bool ImpITC04Mfg_to_JW()
         //To save the imported excel data in database
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Mfg_to_JW$]", con);
@@ -323,6 +331,7 @@ namespace EvviTo
                     iRes = cmGST.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmGST = new MySqlCommand("Delete from formitc04manufacturetojobworker  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -397,10 +406,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return (true);
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The error text names the section so the caller can report which sheet failed.
                 strError = "Manufacture to Job Worker,"; return (false);
