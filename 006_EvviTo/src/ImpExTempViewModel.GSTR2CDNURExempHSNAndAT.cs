@@ -12,6 +12,7 @@ namespace EvviTo
     {
         public bool ImpGSTR2cdnur()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows with an empty F1 are dropped. Ordering by F10 keeps equal rates adjacent,
@@ -43,6 +44,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     SaveID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Unless appending, earlier rows for this return are cleared, but rows whose
@@ -318,10 +320,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Failures are logged and strError is set for the caller to show.
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
@@ -330,6 +334,7 @@ namespace EvviTo
         }
         public bool ImpGSTR2exemp()
         {
+            MySqlTransaction tx = null;
             try
             {
                 OleDbDataAdapter da = new OleDbDataAdapter("select * from [exemp$] Where [F1] IS NOT NULL", con);
@@ -356,6 +361,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     SaveID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Unless appending, every nil-rated row for this return is cleared; this table
@@ -406,10 +412,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -417,6 +425,7 @@ namespace EvviTo
         }
         public bool ImpGSTR2hsnsum()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows without a description in F2 are dropped. Rows without an HSN code are kept
@@ -444,6 +453,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     SaveID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Unless appending, earlier code-summary rows are cleared, but rows flagged
@@ -542,10 +552,12 @@ namespace EvviTo
                         cmd.ExecuteNonQuery();
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -553,6 +565,7 @@ namespace EvviTo
         }
         public bool ImpGSTR2at()
         {
+            MySqlTransaction tx = null;
             try
             {
                 OleDbDataAdapter da = new OleDbDataAdapter("select * from [at$] Where [F1] IS NOT NULL", con);
@@ -578,6 +591,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     SaveID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Unless appending, earlier advance-tax rows are cleared, but rows flagged 'U'
@@ -661,10 +675,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
