@@ -13,6 +13,7 @@ namespace EvviTo
     {
         public bool ImpGSTR2imps()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Only rows with a value in F1 are read, ordered by F5 (the rate), so rows sharing
@@ -50,6 +51,7 @@ namespace EvviTo
                 // In replace mode, every row not flagged 'U' is removed, including rows whose flag
                 // is NULL. Rows flagged 'U' survive and are then matched by the duplicate check
                 // below, so they are never inserted twice.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     query = new MySqlCommand("Delete from formgstr2importservice  where Gstr2Id=@Gstr2Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -259,9 +261,11 @@ namespace EvviTo
 
 
 
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 //Handle the error
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
@@ -273,6 +277,7 @@ namespace EvviTo
 
         public bool ImpGSTR2impg()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows need a bill of entry number in F2 and are ordered by F7 (the rate), so
@@ -301,6 +306,7 @@ namespace EvviTo
                     query.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     gstr2Id = query.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     query = new MySqlCommand("Delete from formgstr2importgoods  where Gstr2Id=@Gstr2Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -487,9 +493,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 //Handle the error
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
@@ -500,6 +508,7 @@ namespace EvviTo
 
         public bool ImpGSTR2cdnr()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows need a supplier GSTIN in F1 and are ordered by F11 (the rate), so equal
@@ -529,6 +538,7 @@ namespace EvviTo
                     query.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     gstr2Id = query.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     query = new MySqlCommand("Delete from formgstr2cdn  where Gstr2Id=@Gstr2Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -775,9 +785,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 //Handle the error
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
