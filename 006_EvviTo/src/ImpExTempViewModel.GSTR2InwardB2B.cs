@@ -17,11 +17,12 @@ namespace EvviTo
     {
         /// <summary>
         /// Imports the registered-supplier sheet into formgstr2b2binv for the current client and
-        /// filing period. Every row is written straight to the connection with no enclosing
-        /// transaction, so a failure part way leaves the earlier rows in place.
+        /// filing period. The delete and the inserts share one transaction, so a failure part way
+        /// restores the earlier rows.
         /// </summary>
         public bool ImpGSTR2b2b()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [b2b$] WHERE [F1] IS NOT NULL order by [F8]", con);
@@ -55,6 +56,7 @@ namespace EvviTo
                 // Without append, previously imported rows for this return are replaced. Rows
                 // flagged 'U' are kept, and because they stay in dbtGSTR2 their invoices are not
                 // re-inserted.
+                tx = cnGST.BeginTransaction();
                 if (!this.AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr2b2binv  where Gstr2Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -314,9 +316,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception exc)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Errors are logged and reported through strError. The method still returns true,
                 // so callers must check strError to detect failure.
                 Logger.DBError(exc, prgBar);
@@ -332,6 +336,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2b2bur()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows without an invoice number in F2 are dropped. Ordering by the rate column F7
@@ -358,6 +363,7 @@ namespace EvviTo
                     id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!this.AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr2b2bur  where Gstr2Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -575,9 +581,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception exc)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(exc, prgBar);
                 strError = "Error in Importing the excel file.";
             }
