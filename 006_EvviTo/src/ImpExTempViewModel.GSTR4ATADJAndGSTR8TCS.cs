@@ -19,6 +19,7 @@ namespace EvviTo
         {
             MySqlCommand cmd = new MySqlCommand();
 
+            MySqlTransaction tx = null;
             try
             {
                 // Only rows with a quarter in F1 are read, ordered by rate (F5), so rows sharing a
@@ -66,6 +67,7 @@ namespace EvviTo
                 }
 
                 //Delete if data not U upload flag
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows already flagged 'U' are kept. The explicit IS NULL test is needed
@@ -223,9 +225,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Failures are logged and reported through strError. The method still returns
                 // true, so callers must check strError.
                 Logger.DBError(ex, prgBar);
@@ -238,6 +242,7 @@ namespace EvviTo
         {
             MySqlCommand cmd = new MySqlCommand();
 
+            MySqlTransaction tx = null;
             try
             {
                 // In this sheet F1 is the place of supply, F2 the supply type and F3 the rate.
@@ -275,6 +280,7 @@ namespace EvviTo
                 }
 
                 //Delete if data not U upload flag
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4advtaxadjusted where Gstr4Id=@Gstr4Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -386,9 +392,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Errors are only visible through strError; the method always returns true.
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
@@ -400,6 +408,7 @@ namespace EvviTo
         {
             MySqlCommand cmd = new MySqlCommand();
 
+            MySqlTransaction tx = null;
             try
             {
                 // Here F2 must be filled rather than F1. Rows are sorted by rate (F5) so equal
@@ -443,6 +452,7 @@ namespace EvviTo
                 }
 
                 //Delete if data not U upload flag
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows flagged 'U' are kept, and NULL flags need the explicit IS NULL test to
@@ -580,9 +590,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -594,6 +606,7 @@ namespace EvviTo
         #region GSTR8 TCS data Import
         public bool ImpGSTR83TCS()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The whole sheet is read with no filter. Template heading rows are skipped by
@@ -632,6 +645,7 @@ namespace EvviTo
                 }
 
                 //Delete if data not U upload flag
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Only rows that are not flagged 'U' are removed. NULL flags are matched
@@ -670,10 +684,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Unlike the GSTR-4 sections, this method returns false on failure, and strError
                 // names the failing sheet followed by a comma.
