@@ -21,6 +21,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR44ABB2B()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [4-A&B(B2B)$] WHERE [F1] IS NOT NULL order by [F8]", con);
@@ -60,6 +61,7 @@ namespace EvviTo
                 // Without append mode, earlier rows not yet flagged 'U' are removed first; rows
                 // flagged 'U' always stay, and their invoices are then skipped by the duplicate
                 // check below.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4b2binv  where Gstr4Id=@Gstr4Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -252,12 +254,14 @@ namespace EvviTo
                         }
                     }
                 }//foreach (DataRow dr1 in D1.Rows)   
+                tx.Commit();
             }
             catch (Exception ex)
             {
-                // Any failure stops the import of this sheet, but rows already inserted stay,
-                // since no transaction is used. The caller learns of the failure only through
-                // strError, because true is always returned.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops the import of this sheet, and the delete and the rows already
+                // inserted are rolled back. The caller learns of the failure only through strError,
+                // because true is always returned.
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -273,6 +277,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR45AB2BA()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows are ordered by F10, the rate column of this sheet, so same-rate rows of one
@@ -307,6 +312,7 @@ namespace EvviTo
                     rawGstr4Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4b2bainv  where Gstr4Id=@Gstr4Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -481,9 +487,11 @@ namespace EvviTo
                         }
                     }
                 }//foreach (DataRow dr1 in D1.Rows)   
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -498,6 +506,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR44CB2BUR()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [4C(B2BUR)$] WHERE [F2] IS NOT NULL order by [F6]", con);
@@ -530,6 +539,7 @@ namespace EvviTo
                     rawGstr4Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4b2bur  where Gstr4Id=@Gstr4Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -675,9 +685,11 @@ namespace EvviTo
                         }
                     }
                 }//foreach (DataRow dr1 in D1.Rows)      
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
