@@ -17,6 +17,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR45AB2BURA()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Sorting on F8 keeps equal rates next to each other, so the dblRate check further
@@ -55,6 +56,7 @@ namespace EvviTo
                 // With append off, earlier rows for this header are cleared, except rows whose
                 // ctlUploadFlag is 'U'. The NULL test is required because a NULL flag would
                 // otherwise fail the <> comparison and the row would be kept.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTR4 = new MySqlCommand("Delete from formgstr4b2bura  where Gstr4Id=" + GSTR4Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -226,9 +228,11 @@ namespace EvviTo
 
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -243,6 +247,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR44DIMPS()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows are ordered by rate so that the change check on dblRate finds each rate in
@@ -273,6 +278,7 @@ namespace EvviTo
                     cmdGSTR4.Parameters.AddWithValue("@CurrentGrossTurnOver", 0);
                     GSTR4Id = cmdGSTR4.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTR4 = new MySqlCommand("Delete from formgstr4importservice  where Gstr4Id=" + GSTR4Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -384,9 +390,11 @@ namespace EvviTo
 
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -400,6 +408,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR45AIMPSA()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [5A(IMPSA)$] Where[F1] IS NOT NULL order by [F7]", con);
@@ -428,6 +437,7 @@ namespace EvviTo
                     cmdGSTR4.Parameters.AddWithValue("@CurrentGrossTurnOver", 0);
                     GSTR4Id = cmdGSTR4.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGSTR4 = new MySqlCommand("Delete from formgstr4importserviceamedment  where Gstr4Id=" + GSTR4Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -549,9 +559,11 @@ namespace EvviTo
 
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
