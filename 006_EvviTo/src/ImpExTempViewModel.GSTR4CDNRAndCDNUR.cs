@@ -18,6 +18,7 @@ namespace EvviTo
         /// </summary>
         public Boolean ImpGSTR45BCDNR()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The filter on F2 drops blank rows. Sorting by F12 keeps rows with the same rate
@@ -58,6 +59,7 @@ namespace EvviTo
                 // Replace mode removes only rows not yet marked 'U'. Uploaded rows stay, and
                 // because dtMySql is loaded afterwards, notes already uploaded are still skipped
                 // below.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4cdn  where Gstr4Id=@Gstr4Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -234,17 +236,18 @@ namespace EvviTo
                                 cmd.Parameters.AddWithValue("@Rate", dblRate);
                                 cmd.Parameters.AddWithValue("@TaxableValue", dblTaxableVal);
                                 cmd.Parameters.AddWithValue("@InvCessAmt", dblIncessAmt);
-                                // Each insert runs on its own, outside any transaction. If a later
-                                // row fails, rows already inserted and the earlier delete are
-                                // kept.
+                                // If a later row fails, rows already inserted and the earlier
+                                // delete are rolled back.
                                 cmd.ExecuteNonQuery();   
                             }
                         }
                     }
                 }                
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -258,6 +261,7 @@ namespace EvviTo
         /// </summary>
         public Boolean ImpGSTR45CCDNRA()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows with a blank F3, the original note number, are dropped. Sorting by F14, the
@@ -288,6 +292,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@CurrentGrossTurnOver", 0);
                     ID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Replace mode clears only rows not yet marked 'U' in formgstr4cdna.
@@ -460,9 +465,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -475,6 +482,7 @@ namespace EvviTo
         /// </summary>
         public Boolean ImpGSTR45BCDNUR()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows are kept by note number, F1, and sorted by rate, F10. The rate loop relies
@@ -505,6 +513,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@CurrentGrossTurnOver", 0);
                     ID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4cdnur  where Gstr4Id=@Gstr4Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -668,9 +677,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
