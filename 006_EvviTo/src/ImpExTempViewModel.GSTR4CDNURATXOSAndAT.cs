@@ -11,6 +11,7 @@ namespace EvviTo
         public bool ImpGSTR45CCDNURA()
         {
 
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [5C(CDNURA)$] Where[F1] IS NOT NULL order by [F12]", con);
@@ -49,6 +50,7 @@ namespace EvviTo
 
                     Gstr4Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Without append, existing rows for this return are replaced. Rows flagged 'U'
@@ -269,9 +271,11 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -283,6 +287,7 @@ namespace EvviTo
 
         public bool ImpGSTR46TXOS()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [6(TXOS)$] Where[F2] IS NOT NULL", con);
@@ -318,6 +323,7 @@ namespace EvviTo
 
                     Gstr4Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4taxoutsupply  where Gstr4Id=" + Gstr4Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -356,9 +362,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
 
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";
@@ -370,6 +378,7 @@ namespace EvviTo
         public bool ImpGSTR47TXOSA()
         {
 
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [7(TXOSA)$] Where[F4] IS NOT NULL", con);
@@ -409,6 +418,7 @@ namespace EvviTo
                     Gstr4Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4taxoutsupplyamedment  where Gstr4Id=" + Gstr4Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -481,9 +491,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
 
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";
@@ -494,6 +506,7 @@ namespace EvviTo
         public bool ImpGSTR48AAT()
         {
 
+            MySqlTransaction tx = null;
             try
             {
                 OleDbDataAdapter daAdvTax = new OleDbDataAdapter("select * from [8A(AT)$] Where [F1] IS NOT NULL order by [F3]", con);
@@ -532,6 +545,7 @@ namespace EvviTo
                     Gstr4Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr4advtaxpaid where Gstr4Id=" + Gstr4Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -664,11 +678,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
 
             catch (Exception ex)
             {
 
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";
 
