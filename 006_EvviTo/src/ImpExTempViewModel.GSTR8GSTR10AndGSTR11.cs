@@ -19,12 +19,12 @@ namespace EvviTo
 
         /// <summary>
         /// Imports the "4 Amend" sheet into formgstr8tcsa under this client and period's saved
-        /// GSTR-8 header. Returns false and sets strError to the sheet name if anything throws.
-        /// Rows inserted before the failure stay in the table, because no transaction wraps the
-        /// loop.
+        /// GSTR-8 header. Returns false and sets strError to the sheet name if anything throws. The
+        /// delete and the rows inserted before the failure are rolled back.
         /// </summary>
         public bool ImpGSTR84Amend()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // The adapter, connection and DataSet are shared fields, so each import replaces
@@ -70,6 +70,7 @@ namespace EvviTo
                 // Without append mode, earlier rows for this header are cleared first. Rows
                 // flagged 'U' are kept, and the IS NULL test is needed because <> alone never
                 // matches NULL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand(
@@ -162,10 +163,12 @@ namespace EvviTo
                             cmd.ExecuteNonQuery();
                         }
                     }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // strError ends in a comma so the caller can join the names of several failed
                 // sheets into one list.
                 Logger.DBError(ex, prgBar);
@@ -180,6 +183,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR8SuppliersMaster()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Suppliers Master$]", con);
@@ -214,6 +218,7 @@ namespace EvviTo
 
                 // Without append mode, this deletes every formgstr8 row carrying this Gstr8Id,
                 // with no upload-flag test as the other sheets use.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr8  where Gstr8Id=@Gstr8Id", cnGST);
@@ -240,10 +245,12 @@ namespace EvviTo
                         }
                     }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Suppliers Master,";
                 return false;
@@ -260,6 +267,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR10Invoice_Available()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Invoice_Available$]", con);
@@ -294,6 +302,7 @@ namespace EvviTo
 
                 // Clears only rows not yet uploaded, so data already sent with flag 'U' survives a
                 // re-import.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand(
@@ -345,10 +354,12 @@ namespace EvviTo
                         }
                     }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Invoice Available,";
                 return false;
@@ -362,6 +373,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR10Inv_Not_AvailwithGSTIN()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Inv_ Not_Avail (with GSTIN)$]", con);
@@ -395,6 +407,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand(
@@ -432,10 +445,12 @@ namespace EvviTo
                         }
                     }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Invoice Not Available With GSTIN,";
                 return false;
@@ -449,6 +464,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR10Inv_Not_AvailWithoutGSTIN()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Inv_Not_Avail (Without GSTIN)$]", con);
@@ -482,6 +498,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand(
@@ -515,10 +532,12 @@ namespace EvviTo
                         cmd.ExecuteNonQuery();
                     }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Invoice Not Available Without GSTIN,";
                 return false;
@@ -535,6 +554,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR113A()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [3A$]", con);
@@ -568,6 +588,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand(
@@ -609,10 +630,12 @@ namespace EvviTo
                         }
                     }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "3A,";
                 return false;
@@ -625,6 +648,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR113B()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [3B$]", con);
@@ -658,6 +682,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand(
@@ -696,10 +721,12 @@ namespace EvviTo
                         }
                     }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "3B,";
                 return false;
