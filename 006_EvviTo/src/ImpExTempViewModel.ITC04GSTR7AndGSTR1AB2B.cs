@@ -25,10 +25,12 @@ namespace EvviTo
         /// <summary>
         /// Reads the JW_to_Mfg sheet of the open workbook and saves each data row under the
         /// client's saved ITC-04 return for this filing period. It returns false and sets strError
-        /// if anything throws. Rows inserted before the failure stay in the database.
+        /// if anything throws. Rows inserted before the failure are rolled back, and so is the
+        /// delete.
         /// </summary>
         public bool ImpITC04JW_to_Mfg()
         {        
+            MySqlTransaction tx = null;
             try
             {
 
@@ -59,6 +61,7 @@ namespace EvviTo
                     ObjItcid = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // When the user is not appending, earlier rows are cleared first. Rows flagged
@@ -182,10 +185,12 @@ namespace EvviTo
 
                     }
                 }                    
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Job Worker to Manufacture,";
                 return false;
@@ -198,6 +203,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR73TDS()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -224,6 +230,7 @@ namespace EvviTo
                     objGstr7 = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr7tds  where Gstr7Id=@Gstr7Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -252,10 +259,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "TDS,";
                 return false;
@@ -268,6 +277,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR74Amend()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -297,6 +307,7 @@ namespace EvviTo
                     objGstr7 = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr7tdsa  where Gstr7Id=@Gstr7Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -362,10 +373,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "TDSA,";
                 return false;
@@ -416,6 +429,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2bOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Rows are sorted by invoice number, so that line numbers restart on each new
@@ -452,6 +466,7 @@ namespace EvviTo
 
                     objGstr1 = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -671,10 +686,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2B,";
                 return false;
