@@ -23,11 +23,12 @@ namespace EvviTo
     {
         /// <summary>
         /// Imports the "Table 4" sheet into the goods-sent-to-job-worker table. Returns false and
-        /// sets strError to the section name on any failure; rows inserted before the failure stay,
-        /// as there is no transaction.
+        /// sets strError to the section name on any failure; the delete and the rows inserted
+        /// before the failure are rolled back.
         /// </summary>
         public bool ImpITC04Table4()
         {
+            MySqlTransaction tx = null;
             try
             {       
                 da = new OleDbDataAdapter("select * from [Table 4$]", con);
@@ -59,6 +60,7 @@ namespace EvviTo
                 // Without append mode, rows already marked uploaded ('U') are kept and all others
                 // for this header are removed before the sheet is re-imported. A NULL flag must be
                 // tested on its own because the inequality alone does not match NULL.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formitc04manufacturetojobworker  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -141,10 +143,12 @@ namespace EvviTo
 
                 }              
                 // Reaching here means every data row up to the first blank one was inserted.
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // All exceptions are logged and turned into a false result so the caller can
                 // collect the failing sections in strError.
                 Logger.DBError(ex, prgBar);
@@ -160,6 +164,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpITC04Table5A()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Table 5A$]", con);
@@ -184,6 +189,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     result1 = cmd.ExecuteScalar();
                 }                
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formitc04jobworkertomanufacturetable5a  where ItcId=@ItcId and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -259,11 +265,13 @@ namespace EvviTo
 
                 }
                
+                    tx.Commit();
                     return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The section name ends with a comma so several failing sections can be joined in
                 // one message.
@@ -277,6 +285,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpITC04Table5B()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Table 5B$]", con);
@@ -302,6 +311,7 @@ namespace EvviTo
                     result1 = cmd.ExecuteScalar();
                 }
                
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Only not-yet-uploaded rows of Table 5B for this header are cleared; the
@@ -367,11 +377,13 @@ namespace EvviTo
 
                 }
                 
+                    tx.Commit();
                     return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Table 5B,";
                 return false;
@@ -383,6 +395,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpITC04Table5C()
         {
+            MySqlTransaction tx = null;
             try
             {
                 da = new OleDbDataAdapter("select * from [Table 5C$]", con);
@@ -408,6 +421,7 @@ namespace EvviTo
                     result1 = cmd.ExecuteScalar();
                 }
                 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Clears only rows of Table 5C that are not marked uploaded, unless append
@@ -474,11 +488,13 @@ namespace EvviTo
 
                 }
                 
+                    tx.Commit();
                     return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Marks Table 5C as the failing section for the caller's error summary.
                 strError = "Table 5C,";
