@@ -119,6 +119,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2bOld()
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtbs = null;
@@ -177,6 +178,7 @@ namespace EvviTo
 
                 // Without append mode, lines for this return are cleared first, but lines flagged
                 // 'U' stay so that invoices already uploaded are kept.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd_ = new MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -396,12 +398,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure stops the import midway; lines already inserted stay, since no
-                // transaction wraps them. strError is overwritten, not appended to.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops the import midway; the delete and the lines already inserted
+                // are rolled back. strError is overwritten, not appended to.
                 Logger.DBError(ex, prgBar);
                 strError = "B2B" + ",";
                 return false;
@@ -415,6 +419,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2bNew()
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtbs = null;
@@ -468,6 +473,7 @@ namespace EvviTo
                     Gstr1Id = cmd_.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd_ = new MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -662,10 +668,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2B" + ",";
                 return false;
