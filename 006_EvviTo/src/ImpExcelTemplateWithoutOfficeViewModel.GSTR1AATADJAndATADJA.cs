@@ -17,6 +17,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Aatadjold(DataTable atadjMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadj = new DataTable();
@@ -50,6 +51,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Without append mode, earlier rows are cleared except those flagged 'U'. NULL
@@ -120,10 +122,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "ATADJ,";
                 return false;
@@ -135,6 +139,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AatadjWithDP(DataTable atadjMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadj = new DataTable();
@@ -162,6 +167,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -228,10 +234,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "ATADJ,";
                 return false;
@@ -273,6 +281,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Aatadjaold(DataTable atadjaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadja = new DataTable();
@@ -305,6 +314,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -400,10 +410,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "ATADJA,";
                 return false;
@@ -415,6 +427,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AatadjaWithDP(DataTable atadjaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadja = new DataTable();
@@ -443,6 +456,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -537,10 +551,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "ATADJA,";
                 return false;
