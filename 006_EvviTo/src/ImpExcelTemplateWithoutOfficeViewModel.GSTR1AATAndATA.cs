@@ -23,11 +23,12 @@ namespace EvviTo
         /// <summary>
         /// Imports the advance-received sheet in the layout without a differential-percent column:
         /// column 0 is place of supply, 1 rate, 2 advance amount, 3 cess. It returns false and adds
-        /// "AT," to strError on any failure. Rows inserted before the failure stay in the database,
-        /// because no transaction wraps the inserts.
+        /// "AT," to strError on any failure. The delete and the rows inserted before the failure
+        /// are rolled back.
         /// </summary>
         public bool ImpGSTR1Aatold(DataTable atMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjTable = new DataTable();
@@ -63,6 +64,7 @@ namespace EvviTo
                     cmdDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1ID = cmdDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Without append mode, existing rows are cleared except those flagged 'U'. The
@@ -147,10 +149,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "AT,";
                 return false;
@@ -163,6 +167,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AatWithDP(DataTable atMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjTable = new DataTable();
@@ -191,6 +196,7 @@ namespace EvviTo
                     cmdDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1ID = cmdDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdDB = new MySqlCommand("Delete from formgstr1taxliability  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -262,10 +268,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "AT,";
                 return false;
@@ -307,6 +315,7 @@ namespace EvviTo
         public bool ImpGSTR1Aataold(DataTable ataMainTable)
 
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjTable = new DataTable();
@@ -339,6 +348,7 @@ namespace EvviTo
                     cmdDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1ID = cmdDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // This delete works the same way as for the main sheet, applied to the
@@ -452,10 +462,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATA,";
                 return false;
@@ -468,6 +480,7 @@ namespace EvviTo
         public bool ImpGSTR1AataWithDP(DataTable ataMainTable)
 
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjTable = new DataTable();
@@ -498,6 +511,7 @@ namespace EvviTo
                     cmdDB.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1ID = cmdDB.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdDB = new MySqlCommand("Delete from formgstr1taxliabilityamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -601,10 +615,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "ATA,";
                 return false;
