@@ -24,6 +24,7 @@ namespace EvviTo
         // ---------------------------------------------------------------
         public bool ImpGSTR1Ab2baWithDP(DataTable b2baMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtB2ba = new DataTable();
@@ -61,6 +62,7 @@ namespace EvviTo
                 }
                 // In replace mode, clears earlier lines except those flagged 'U'. Rows with a NULL
                 // flag must be listed explicitly, because "<> 'U'" alone does not match NULL.
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2bainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -286,13 +288,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure ends the import and returns false. Rows inserted before the failure
-                // stay in the database, because no transaction is used. Note that this assigns
-                // strError rather than appending to it.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure ends the import and returns false. The delete and the rows inserted
+                // before the failure are rolled back. Note that this assigns strError rather than
+                // appending to it.
                 Logger.DBError(ex, prgBar);
                 strError = "B2BA,";
                 return false;
@@ -330,6 +334,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2clold(DataTable b2clMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtb2cl = new DataTable();
@@ -361,6 +366,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     GstID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -453,10 +459,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CL,";
                 return false;
@@ -465,6 +473,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2clWithDP(DataTable b2clMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtb2cl = new DataTable();
@@ -494,6 +503,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     GstID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -590,10 +600,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // This logs "B2CLA" even though this importer handles the b2cl sheet.
                 strError += "B2CLA,";
