@@ -22,6 +22,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2bOld(System.Data.DataTable b2bMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable b2bTable = new System.Data.DataTable();
@@ -64,6 +65,7 @@ namespace EvviTo
                 // Unless appending, existing rows for the period are removed before import, except
                 // those flagged 'U'. The kept rows stay in the duplicate snapshot, so their
                 // invoices are not imported again.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -262,12 +264,15 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged and the section name is added to strError, so the caller
-                // can list the sections that failed. Rows already inserted are not rolled back.
+                // can list the sections that failed. Rows already inserted are rolled back, and so
+                // is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = "B2B,";
                 return false;
@@ -296,6 +301,7 @@ namespace EvviTo
         }
         public bool ImpGSTR1Ab2baold(System.Data.DataTable b2baMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable b2baTable = new System.Data.DataTable();
@@ -332,6 +338,7 @@ namespace EvviTo
                     Gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2bainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -517,10 +524,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2BA,";
                 return false;
