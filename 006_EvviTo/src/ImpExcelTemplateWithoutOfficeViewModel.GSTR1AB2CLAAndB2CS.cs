@@ -23,6 +23,7 @@ namespace EvviTo
         #region B2CLA Import 
         public bool ImpGSTR1Ab2claold(DataTable b2claMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 #region Local Variables
@@ -65,6 +66,7 @@ namespace EvviTo
                 // A fresh import replaces existing rows for this header, but rows flagged 'U' are
                 // kept. With AppendON set, nothing is deleted and new rows are added next to the
                 // old ones.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1b2clainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -234,11 +236,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CLA" + ",";
                 return false;
@@ -253,6 +257,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ab2claWithDP(DataTable b2claMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 #region Local Variables
@@ -289,6 +294,7 @@ namespace EvviTo
 
                 #endregion
                 #region Delete Records from Tables
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1b2clainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -444,11 +450,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CLA" + ",";
                 return false;
@@ -490,6 +498,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2csold(DataTable b2csMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 #region Local Variables
@@ -537,6 +546,7 @@ namespace EvviTo
 
                 #endregion
                 #region Delete Records from Tables
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1b2csinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -682,10 +692,12 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CS" + ",";
                 return false;
