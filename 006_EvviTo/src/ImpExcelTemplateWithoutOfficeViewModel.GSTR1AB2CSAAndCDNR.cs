@@ -30,6 +30,7 @@ namespace EvviTo
 
         public bool ImpGSTR1Ab2csaWithDP(DataTable b2csaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2csaTable = new DataTable();
@@ -82,6 +83,7 @@ namespace EvviTo
 
                 // A fresh import replaces earlier rows for this header, but rows flagged 'U' in
                 // ctlUploadFlag are kept. Rows with a NULL flag are deleted as well.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2csainv  where Gstr1Id=" + gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -274,13 +276,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // A failure in any step is logged, and "B2CSA," is appended to strError so the
-                // caller can list the failed sections. Rows inserted before the failure stay in
-                // the table.
+                // caller can list the failed sections. Rows inserted before the failure are rolled
+                // back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CSA,";
                 return false;
@@ -332,6 +336,7 @@ namespace EvviTo
 
         public bool ImpGSTR1AcdnrWithPosAndReverseCharge(DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnsaTable = new DataTable();
@@ -368,6 +373,7 @@ namespace EvviTo
                     gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // As in B2CSA, a fresh import deletes the existing note rows except those
@@ -612,13 +618,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Any failure marks CDNR in strError and returns false. Rows inserted before the
-                // failure are kept.
+                // failure are rolled back, and so is the delete.
                 strError = strError + "CDNR,";
                 return false;
             }
