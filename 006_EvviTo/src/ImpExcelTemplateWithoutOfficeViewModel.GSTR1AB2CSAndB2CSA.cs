@@ -13,6 +13,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1Ab2csWithDP(DataTable b2csMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtb2cs = new DataTable();
@@ -57,6 +58,7 @@ namespace EvviTo
                 }
                 // Rows flagged 'U' are kept even when not appending. Only rows without that flag
                 // are replaced.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     /* Delete only DB Saved Data */
@@ -208,10 +210,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged and "B2CS," is added to strError for the caller to report.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CS,";
@@ -246,6 +250,7 @@ namespace EvviTo
         }
         public bool ImpGSTR1Ab2csaold(DataTable b2csaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtb2csa = new DataTable();
@@ -286,6 +291,7 @@ namespace EvviTo
                     valueGST = cmdGST.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     /* Delete only DB Saved Data */
@@ -452,10 +458,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Failures add "B2CSA," to strError and return false.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CSA,";
