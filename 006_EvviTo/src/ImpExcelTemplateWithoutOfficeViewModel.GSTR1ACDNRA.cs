@@ -56,6 +56,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnraWithPosAndReverseCharge(DataTable cdnaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable newcdnaTbl = new DataTable();
@@ -104,6 +105,7 @@ namespace EvviTo
 
                 // Unless appending, earlier rows for this header are cleared, but rows flagged 'U'
                 // are kept.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -359,12 +361,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure logs the error and adds this section's name to strError; rows
-                // inserted before the failure stay, since nothing runs in a transaction.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure logs the error and adds this section's name to strError; the delete
+                // and the rows inserted before the failure are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNRA" + ",";
                 return false;
