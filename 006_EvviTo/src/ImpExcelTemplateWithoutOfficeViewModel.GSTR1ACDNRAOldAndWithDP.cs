@@ -24,6 +24,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnraOld(DataTable cdnaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable mainTable = new DataTable();
@@ -67,6 +68,7 @@ namespace EvviTo
                     v = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Replace mode clears the period's notes but keeps rows flagged 'U'. The NULL
@@ -296,14 +298,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
-                // Rows inserted before the failure stay in the table, because no transaction is
-                // used. "CDNRA," is appended to strError so the caller can list the failed
-                // sections.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // The delete and the rows inserted before the failure are rolled back. "CDNRA," is
+                // appended to strError so the caller can list the failed sections.
                 Logger.DBError(ex, prgBar);
                 strError += "CDNRA,";
                 return false;
@@ -316,6 +319,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnraWithDP(DataTable cdnaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable mainTable = new DataTable();
@@ -350,6 +354,7 @@ namespace EvviTo
                     v = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=" + v + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -551,11 +556,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNRA,";
                 return false;
