@@ -35,6 +35,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnrOld(DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable CDNs = new DataTable();
@@ -77,6 +78,7 @@ namespace EvviTo
                     data = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // In replace mode this clears earlier note rows, but rows flagged 'U' are
@@ -281,12 +283,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // On any failure this section is reported in strError and false is returned. No
-                // transaction is used, so rows inserted before the error stay in the table.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // On any failure this section is reported in strError and false is returned. The
+                // delete and the rows inserted before the error are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError += "CDNR,";
                 return false;
@@ -300,6 +304,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnrNew(DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable CDNs = new DataTable();
@@ -336,6 +341,7 @@ namespace EvviTo
                     data = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -513,10 +519,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNR,";
                 return false;
