@@ -18,6 +18,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnrWithDP(DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable newcdnTbl = new DataTable();
@@ -57,6 +58,7 @@ namespace EvviTo
                     gstr1Id = myCommand.ExecuteScalar();
                 }
                 // Unless appending, clears this header's rows except those flagged 'U'.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -240,10 +242,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNR" + ",";
                 return false;
