@@ -44,11 +44,12 @@ namespace EvviTo
         /// into formgstr1cdnur. Columns are F1 type, F2 note number, F3 note date, F4 note type, F5
         /// place of supply, F6 note value, F7 differential percent, F8 rate, F9 taxable value and
         /// F10 cess. It writes one row per distinct rate within a note. Any exception is logged,
-        /// "CDNUR," is appended to strError and false is returned, so a failure part-way leaves the
-        /// rows inserted so far in place.
+        /// "CDNUR," is appended to strError and false is returned, and a failure part-way rolls
+        /// back the delete and the rows inserted so far.
         /// </summary>
         public bool ImpGSTR1AcdnurWithInvoiceDelinking(DataTable cdnurMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tblFilter = new DataTable();
@@ -95,6 +96,7 @@ namespace EvviTo
                 }
                 // In replace mode only rows not flagged 'U' are removed, so rows carrying that
                 // flag survive a re-import.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -261,10 +263,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
@@ -279,6 +283,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnurOld(DataTable cdnurMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tblFilter = new DataTable();
@@ -316,6 +321,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -431,10 +437,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
@@ -448,6 +456,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnurWithDP(DataTable cdnurMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tblFilter = new DataTable();
@@ -484,6 +493,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -604,10 +614,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
