@@ -18,6 +18,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1AcdnuraWithInvoiceDelinking(DataTable cdnuraMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnuraTab = new DataTable();
@@ -59,6 +60,7 @@ namespace EvviTo
                 // Without append mode, earlier rows for this header are cleared, but rows flagged
                 // 'U' are kept. Those kept rows still block re-import of the same note number
                 // through the NoteNum check below.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -187,13 +189,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception e)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure logs the error and adds "CDNURA," to strError so the caller can list
-                // failed sections. Rows inserted before the failure stay saved, since no
-                // transaction wraps them.
+                // failed sections. The delete and the rows inserted before the failure are rolled
+                // back.
                 Logger.DBError(e, prgBar);
                 strError = strError + "CDNURA,";
                 return false;
@@ -206,6 +210,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnuraOld(DataTable cdnuraMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnuraTab = new DataTable();
@@ -236,6 +241,7 @@ namespace EvviTo
                     cmdGST.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmdGST.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -334,10 +340,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception e)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(e, prgBar);
                 strError = strError + "CDNURA,";
                 return false;
@@ -349,6 +357,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AcdnuraWithDP(DataTable cdnuraMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnuraTab = new DataTable();
@@ -377,6 +386,7 @@ namespace EvviTo
                     cmdGST.Parameters.AddWithValue("@FormName", "GSTR1A");
                     Gstr1Id = cmdGST.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -476,10 +486,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception e)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(e, prgBar);
                 strError = strError + "CDNURA,";
                 return false;
