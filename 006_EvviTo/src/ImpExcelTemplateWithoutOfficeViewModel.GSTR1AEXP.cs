@@ -14,6 +14,7 @@ namespace EvviTo
         public bool ImpGSTR1AexpWithoutDP(DataTable expMainTable)
         {
 
+            MySqlTransaction tx = null;
             try
             {
                 DataTable expTable = new DataTable();
@@ -62,6 +63,7 @@ namespace EvviTo
                 // When the sheet replaces the data instead of appending, only rows not yet
                 // uploaded are removed. The explicit IS NULL test is needed because "<> 'U'" is
                 // not true for a NULL flag, so those rows would otherwise survive.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     mycommand = new MySqlCommand("Delete from formgstr1exportinv " +
@@ -218,13 +220,15 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
-                // Any failure is logged and "EXP," is added to the error list. Rows inserted
-                // before the failure stay in the table.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure is logged and "EXP," is added to the error list. Rows inserted before
+                // the failure are rolled back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError += "EXP,";
                 return false;
@@ -235,6 +239,7 @@ namespace EvviTo
         public bool ImpGSTR1AexpOld(DataTable expMainTable)
         {
 
+            MySqlTransaction tx = null;
             try
             {
                 DataTable expTable = new DataTable();
@@ -272,6 +277,7 @@ namespace EvviTo
                     objGstr1ID = mycommand.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     mycommand = new MySqlCommand("Delete from formgstr1exportinv " +
@@ -392,11 +398,13 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "EXP,";
                 return false;
@@ -408,6 +416,7 @@ namespace EvviTo
         public bool ImpGSTR1AexpWithDP(DataTable expMainTable)
         {
 
+            MySqlTransaction tx = null;
             try
             {
                 DataTable expTable = new DataTable();
@@ -444,6 +453,7 @@ namespace EvviTo
                     objGstr1ID = mycommand.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     mycommand = new MySqlCommand("Delete from formgstr1exportinv " +
@@ -586,11 +596,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "EXP,";
                 return false;
