@@ -34,6 +34,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ASupEcoSec9Of5(DataTable ecoMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dt = new DataTable();
@@ -90,6 +91,7 @@ namespace EvviTo
                 // Replace mode removes every row not yet uploaded. A NULL flag is named explicitly
                 // because "<> 'U'" is not true for NULL in SQL, so those rows would otherwise
                 // survive. Rows flagged 'U' are always kept.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     new MySqlCommand("Delete from formgstr1supecosec9of5detail "
@@ -170,10 +172,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "SupEcoSec9Of5,";
                 return false;
@@ -208,6 +212,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ASupEcoaSec52(DataTable ecoaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dt = new DataTable();
@@ -255,6 +260,7 @@ namespace EvviTo
                     cmdMySql.Parameters.AddWithValue("@FormName", "GSTR1A");
                     obj = cmdMySql.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     new MySqlCommand("Delete from formgstr1supecoasec52detail "
@@ -372,10 +378,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "SupEcoaSec52,";
                 return false;
@@ -388,6 +396,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ASupEcoaSec9Of5(DataTable ecoaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dt = new DataTable();
@@ -435,6 +444,7 @@ namespace EvviTo
                     cmdMySql.Parameters.AddWithValue("@FormName", "GSTR1A");
                     obj = cmdMySql.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Only rows not flagged 'U' are deleted. NULL flags are matched explicitly so
@@ -545,10 +555,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "SupEcoaSec9Of5,";
                 return false;
