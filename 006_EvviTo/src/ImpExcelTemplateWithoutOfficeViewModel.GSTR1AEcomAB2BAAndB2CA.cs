@@ -24,6 +24,7 @@ namespace EvviTo
         #region GST1A
         public bool ImpGSTR1AEcomAB2BA(DataTable ecoab2bMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable _import = new DataTable();
@@ -68,6 +69,7 @@ namespace EvviTo
                 // On a replace import, existing detail rows are removed except those flagged 'U'.
                 // Rows with a null flag are removed too, because a comparison with NULL never
                 // matches on its own.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     command = new MySqlCommand("Delete from formgstr1ecomb2badetail  where Gstr1Id=" + Gstr1ID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -333,10 +335,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The error marker overwrites any earlier strError. The B2C import appends to it
                 // instead.
@@ -370,6 +374,7 @@ namespace EvviTo
 
         public bool ImpGSTR1AEcomAB2CA(DataTable ecoab2cMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable _import = new DataTable();
@@ -414,6 +419,7 @@ namespace EvviTo
                     Gstr1ID = command.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     command = new MySqlCommand("Delete from formgstr1ecomb2cadetail  where Gstr1Id=" + Gstr1ID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -639,10 +645,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The B2C marker is appended, so it is kept alongside any B2B error already
                 // recorded.
