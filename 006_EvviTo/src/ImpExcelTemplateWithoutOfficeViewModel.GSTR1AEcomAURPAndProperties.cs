@@ -221,6 +221,7 @@ namespace EvviTo
 
         public bool ImpGSTR1AEcomAURP2BA(DataTable ecoaurp2baMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -266,6 +267,7 @@ namespace EvviTo
                 // In replace mode only rows whose ctlUploadFlag is not 'U' are removed. Rows
                 // already marked as uploaded survive, and the duplicate check below keeps them
                 // from being imported a second time.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomurptobadetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -529,10 +531,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "ECOMAURP2BA,";
                 return false;
@@ -559,6 +563,7 @@ namespace EvviTo
 
         public bool ImpGSTR1AECOMAURP2CA(DataTable ecoaurp2caMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtecoaurp2ca = new DataTable();
@@ -609,6 +614,7 @@ namespace EvviTo
 
                 // Same rule as the B2B amendment: rows flagged 'U' are kept and all others are
                 // replaced.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomurptocadetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -769,12 +775,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure above ends the whole sheet. Rows inserted before the failure stay in
-                // the table, because no transaction is used.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure above ends the whole sheet. The delete and the rows inserted before
+                // the failure are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError += "ECOMAURP2CA,";
                 return false;
