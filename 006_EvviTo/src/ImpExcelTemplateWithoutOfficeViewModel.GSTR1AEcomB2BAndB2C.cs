@@ -27,8 +27,10 @@ namespace EvviTo
         public bool ImpGSTR1AEcomB2B(DataTable ecomb2bMainTable)
         {
             // Imports the e-commerce B2B sheet into formgstr1ecomb2bdetail for this client and
-            // period. Returns true on success; on any exception it logs the error, sets strError
-            // to "B2B," and returns false, leaving rows inserted before the failure in place.
+            // period. Returns true on success; on any exception it logs the error, sets strError to
+            // "B2B," and returns false, after rolling back the delete and the rows inserted before
+            // the failure.
+            MySqlTransaction tx = null;
             try
             {
                 DataTable ecomDt = new DataTable();
@@ -69,6 +71,7 @@ namespace EvviTo
                 // In replace mode, rows whose ctlUploadFlag is 'U' are kept and every other row is
                 // removed, including those with a NULL flag. The "or IS NULL" part is needed
                 // because "<> 'U'" alone is never true for NULL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomb2bdetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -319,10 +322,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2B,";
                 return false;
@@ -346,6 +351,7 @@ namespace EvviTo
         }
         public bool ImpGSTR1AEcomB2C(DataTable ecob2cMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable ecobb2c = new DataTable();
@@ -387,6 +393,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1A"); gstr1ID = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomb2cdetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -509,10 +516,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Appends to strError so that failures from earlier sections stay listed.
                 strError = strError + "EcomB2C,";
