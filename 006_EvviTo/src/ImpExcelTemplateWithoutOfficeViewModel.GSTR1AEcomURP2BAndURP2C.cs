@@ -22,6 +22,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AEcomURP2B(DataTable ecomurp2bMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 var tblB2BMain = new DataTable();
@@ -71,6 +72,7 @@ namespace EvviTo
                 // Without append mode, earlier detail rows are removed, except rows flagged 'U',
                 // which stay. Because this runs before dtexisting is loaded, the kept 'U' rows
                 // still block re-import of the same invoice.
+                tx = cnGST.BeginTransaction();
                 if(!(AppendON))
                 {
                     mySqlCmd = new MySqlCommand("Delete from formgstr1ecomurptobdetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -304,10 +306,12 @@ namespace EvviTo
                     }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = "ECOMURP2B,";
                 return false;
@@ -339,6 +343,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AEcomURP2C(DataTable urp2cMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 var tblURP2CMain = new DataTable();
@@ -390,6 +395,7 @@ namespace EvviTo
                     count = mySqlCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!(AppendON))
                 {
                     mySqlCmd = new MySqlCommand("Delete from formgstr1ecomurptocdetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -514,10 +520,12 @@ namespace EvviTo
                         mySqlCmd.ExecuteNonQuery();
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError += "ECOMURP2C,";
                 return false;
