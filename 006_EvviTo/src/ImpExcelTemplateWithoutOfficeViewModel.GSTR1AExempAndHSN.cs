@@ -16,6 +16,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1Aexemp()
         {
+            MySqlTransaction tx = null;
             try
             {
                 Syncfusion.XlsIO.IWorksheet worksheet = wb.Worksheets["exemp"];
@@ -69,6 +70,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     // Without append, every nil/exempt row of this return is removed before the
@@ -128,13 +130,15 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch(Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Failures are logged and the sheet tag appended to strError, so the caller can
-                // list every failed sheet. Rows inserted before the error stay, since no
-                // transaction is used.
+                // list every failed sheet. The delete and the rows inserted before the error are
+                // rolled back.
                 Logger.DBError(ex, prgBar);
                 strError += "EXEMP,";
                 return false;
@@ -186,6 +190,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AhsnWithRateBeforeMay2021(System.Data.DataTable hsnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable hsnTable = new System.Data.DataTable();
@@ -232,6 +237,7 @@ namespace EvviTo
                     gstr1Id = cmdQry.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     // Without append, rows flagged 'U' in ctlUploadFlag are kept and all others
@@ -342,10 +348,12 @@ namespace EvviTo
                     cmdQry.ExecuteNonQuery();
                 }
 
+                tx.Commit();
                 return true;
             }
             catch(Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN,";
                 return false;
@@ -357,6 +365,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1AhsnWithoutRate(System.Data.DataTable hsnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable hsnTable = new System.Data.DataTable();
@@ -392,6 +401,7 @@ namespace EvviTo
                     gstr1Id = cmdQry.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     cmdQry = new MySqlCommand("Delete from formgstr1hsnsummary  where Gstr1Id=" + gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -484,10 +494,12 @@ namespace EvviTo
                     cmdQry.ExecuteNonQuery();
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN,";
                 return false;
@@ -496,6 +508,7 @@ namespace EvviTo
 
         public bool ImpGSTR1AhsnWithRateFromMay2021(System.Data.DataTable hsnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable hsnTable = new System.Data.DataTable();
@@ -542,6 +555,7 @@ namespace EvviTo
                     gstr1Id = cmdQry.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (this.AppendON == false)
                 {
                     cmdQry = new MySqlCommand("Delete from formgstr1hsnsummary  where Gstr1Id=" + gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -613,10 +627,12 @@ namespace EvviTo
                     cmdQry.ExecuteNonQuery();
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN,";
                 return false;
