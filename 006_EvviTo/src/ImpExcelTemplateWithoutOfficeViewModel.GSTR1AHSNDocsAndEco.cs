@@ -21,6 +21,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ahsnb2b()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet iWs = wb.Worksheets["hsn(b2b)"];
@@ -83,6 +84,7 @@ namespace EvviTo
                 // In replace mode, only rows whose ctlUploadFlag is not 'U' are deleted. Rows
                 // already marked 'U' stay, and rows with a NULL flag are deleted too, because "<>
                 // 'U'" alone does not match NULL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     mycmd = new MySqlCommand("Delete from formgstr1hsnb2bsummary  where Gstr1Id=" + obj1 + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -152,10 +154,12 @@ namespace EvviTo
                     mycmd.ExecuteNonQuery();
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN-B2B,";
                 return false;
@@ -169,6 +173,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Ahsnb2c()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet iWs = wb.Worksheets["hsn(b2c)"];
@@ -216,6 +221,7 @@ namespace EvviTo
                     mycmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     obj1 = mycmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Rows with ctlUploadFlag 'U' are kept, and NULL-flag rows are deleted.
@@ -275,10 +281,12 @@ namespace EvviTo
                     mycmd.ExecuteNonQuery();
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN-B2C,";
                 return false;
@@ -291,6 +299,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1Adocs()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet iWs = wb.Worksheets["docs"];
@@ -336,6 +345,7 @@ namespace EvviTo
                 }
                 // Unlike the other sheets, this delete has no ctlUploadFlag condition. In replace
                 // mode every docs row of the return is removed.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     mycmd = new MySqlCommand("Delete from formgstr1docissued  where Gstr1Id=" + obj1 + "", cnGST);
@@ -418,10 +428,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "DOCS,";
                 return false;
@@ -451,6 +463,7 @@ namespace EvviTo
 
         public bool ImpGSTR1ASupEcoSec52(DataTable ecoMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtSupEcoSec52Data = new DataTable();
@@ -494,6 +507,7 @@ namespace EvviTo
                     mycmd.Parameters.AddWithValue("@FormName", "GSTR1A");
                     obj1 = mycmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Rows already flagged 'U' survive replace mode. The existence check further
@@ -580,10 +594,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "SupEcoSec52,";
                 return false;
