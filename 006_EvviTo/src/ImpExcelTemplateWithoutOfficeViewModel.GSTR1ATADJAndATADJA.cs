@@ -20,6 +20,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1atadjold(DataTable atadjMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjTable = new DataTable();
@@ -62,6 +63,7 @@ namespace EvviTo
                 // When not appending, all rows of this return are removed except those flagged
                 // 'U'. The IS NULL test is needed because a NULL flag would not satisfy <> 'U'.
                 // The 'U' rows survive, and the check below then skips sheet rows that match them.
+                tx = cnGST.BeginTransaction();
                 if (AppendON != true)
                 {
                     myCmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=" + idRet + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -100,7 +102,7 @@ namespace EvviTo
                             else { this.dblRate = "0"; }
                             // A blank cell counts as 0. A non-numeric cell throws FormatException,
                             // which ends the import at that row. Rows already inserted before that
-                            // point remain in the table.
+                            // point are rolled back, and so is the delete.
                             this.dblTaxableVal = Convert.ToDouble((string.IsNullOrEmpty(dR[2].ToString())) ? 0 : dR[2]);
 
                             // The place of supply is reduced to a two-character code. For example,
@@ -137,12 +139,15 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged, and the section tag is appended to strError. The method
-                // then returns false, and rows inserted before the failure are kept.
+                // then returns false, and rows inserted before the failure are rolled back with the
+                // delete.
                 Logger.DBError(ex, this.prgBar);
                 this.strError += "ATADJ,";
                 return false;
@@ -151,6 +156,7 @@ namespace EvviTo
 
         public bool ImpGSTR1atadjWithDP(DataTable atadjMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjTable = new DataTable();
@@ -182,6 +188,7 @@ namespace EvviTo
                     idRet = myCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON != true)
                 {
                     myCmd = new MySqlCommand("Delete from formgstr1taxpaid  where Gstr1Id=" + idRet + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -251,10 +258,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 this.strError += "ATADJ,";
                 return false;
@@ -293,6 +302,7 @@ namespace EvviTo
         
         public bool ImpGSTR1atadjaold(DataTable atadjaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjaTable = new DataTable();
@@ -328,6 +338,7 @@ namespace EvviTo
                     idRet = myCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON != true)
                 {
                     myCmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=" + idRet + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -428,10 +439,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 this.strError += "ATADJA,";
                 return false;
@@ -440,6 +453,7 @@ namespace EvviTo
 
         public bool ImpGSTR1atadjaWithDP(DataTable atadjaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable atadjaTable = new DataTable();
@@ -473,6 +487,7 @@ namespace EvviTo
                     idRet = myCmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON != true)
                 {
                     myCmd = new MySqlCommand("Delete from formgstr1taxpaidamedment  where Gstr1Id=" + idRet + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -569,10 +584,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 this.strError += "ATADJA,";
                 return false;
