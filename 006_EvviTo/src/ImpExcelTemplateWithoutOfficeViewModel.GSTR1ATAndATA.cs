@@ -25,11 +25,12 @@ namespace EvviTo
         /// <summary>
         /// Imports the advances-received sheet laid out without an applicable-% column. Columns are
         /// F1 place of supply, F2 rate, F3 advance amount, F4 cess. It returns false, logs the
-        /// error and appends "AT," to strError on any failure, and rows inserted before the failure
-        /// stay in place because no transaction wraps them.
+        /// error and appends "AT," to strError on any failure, and the delete and the rows inserted
+        /// before the failure are rolled back.
         /// </summary>
         public bool ImpGSTR1atold(DataTable atMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtExcel = new DataTable();
@@ -70,6 +71,7 @@ namespace EvviTo
                 // In replace mode, old rows for this return are deleted except those flagged 'U'.
                 // The IS NULL test is needed because a NULL flag fails "<> 'U'" in SQL and would
                 // otherwise survive the delete.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliability  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -143,11 +145,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError += "AT,";
                 return false;
@@ -160,6 +164,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1atWithDP(DataTable atMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtExcel = new DataTable();
@@ -189,6 +194,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
 
@@ -258,11 +264,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError += "AT,";
                 return false;
@@ -302,6 +310,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ataold(DataTable ataMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtExcel = new DataTable();
@@ -336,6 +345,7 @@ namespace EvviTo
                     rowID = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
 
@@ -433,10 +443,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError += "ATA,";
                 return false;
@@ -449,6 +461,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1ataWithDP(DataTable ataMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtExcel = new DataTable();
@@ -479,6 +492,7 @@ namespace EvviTo
                     rowID = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1taxliabilityamedment  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -575,10 +589,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError += "ATA,";
                 return false;
