@@ -13,6 +13,7 @@ namespace EvviTo
         //B2BA
         public bool ImpGSTR1b2baWithDP(System.Data.DataTable b2baMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable dtResult = new DataTable();
@@ -52,6 +53,7 @@ namespace EvviTo
                 }
                 // When not appending, this clears earlier imported lines. Rows flagged 'U' stay,
                 // and a NULL flag needs its own test because NULL <> 'U' is not true in SQL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2bainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -270,12 +272,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure stops the whole sheet, leaving the lines inserted so far in place.
-                // The method then reports false with the sheet tag in strError.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops the whole sheet, rolling back the delete and the lines inserted
+                // so far. The method then reports false with the sheet tag in strError.
                 Logger.DBError(ex, prgBar);
                 strError = "B2BA" + ",";
                 return false;
@@ -317,6 +321,7 @@ namespace EvviTo
 
         public bool ImpGSTR1b2clold(System.Data.DataTable b2clMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable dtResult = new DataTable();
@@ -351,6 +356,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     result = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
 
@@ -450,10 +456,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The sheet tag is appended, so several failed sheets accumulate in strError.
                 strError += "B2CL" + ",";
@@ -462,6 +470,7 @@ namespace EvviTo
         }
         public bool ImpGSTR1b2clWithDP(System.Data.DataTable b2clMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 System.Data.DataTable dtResult = new DataTable();
@@ -494,6 +503,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     result = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
 
@@ -598,10 +608,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "B2CLA" + ",";
                 return false;
