@@ -18,6 +18,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1b2bOld(DataTable b2bMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tb;
@@ -58,6 +59,7 @@ namespace EvviTo
                 }
                 // In replace mode, only lines not flagged 'U' are removed. Lines carrying that
                 // flag stay, and the duplicate check below then skips them.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //delete the existing records with same filing period
@@ -311,10 +313,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The error names the section that failed, so the caller can gather a list of
                 // failed sections.
@@ -358,6 +362,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2baold(DataTable b2baMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tb;
@@ -390,6 +395,7 @@ namespace EvviTo
 
                     Gstr1Id = cmdGST.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     //delete the existing records with same filing period
@@ -615,10 +621,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2BA,";
                 return false;
