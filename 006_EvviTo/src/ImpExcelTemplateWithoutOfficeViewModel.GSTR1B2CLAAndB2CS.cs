@@ -16,6 +16,7 @@ namespace EvviTo
         #region GSTR1_B2CLA
         public bool ImpGSTR1b2claold(DataTable b2claMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2claTable = new DataTable();
@@ -57,6 +58,7 @@ namespace EvviTo
 
                 // When replacing rather than appending, only lines not flagged 'U' are removed, so
                 // lines already marked as uploaded survive a re-import.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -207,12 +209,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure, including a bad date or number in one row, stops the rest of the
-                // sheet. Rows already inserted stay in the table, because no transaction is used.
+                // sheet. The delete and the rows already inserted are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CLA,";
                 return false;
@@ -225,6 +229,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2claWithDP(DataTable b2claMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2claTable = new DataTable();
@@ -255,6 +260,7 @@ namespace EvviTo
                     gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2clainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -390,10 +396,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "B2CLA,";
                 return false;
@@ -430,6 +438,7 @@ namespace EvviTo
 
         public bool ImpGSTR1b2csold(DataTable b2csMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2csTable = new DataTable();
@@ -472,6 +481,7 @@ namespace EvviTo
                     gstr1Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1b2csinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -613,10 +623,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Errors are logged, and "B2CS," is added to strError so the caller can report
                 // which sheet failed.
                 Logger.DBError(ex, prgBar);
