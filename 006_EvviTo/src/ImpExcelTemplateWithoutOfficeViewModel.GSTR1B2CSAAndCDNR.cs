@@ -15,6 +15,7 @@ namespace EvviTo
 #region B2CSA//---------------------------------START CODE B2CSA---------------
 		public bool ImpGSTR1b2csaWithDP(DataTable b2csaMainTable)
 		{
+			MySqlTransaction tx = null;
 			try
 			{
 				DataTable b2csaTable1 = new DataTable();
@@ -57,6 +58,7 @@ namespace EvviTo
 					cmd.Parameters.AddWithValue("@FormName", "GSTR1");
 					Gstr1Id = cmd.ExecuteScalar();
 				}
+				tx = cnGST.BeginTransaction();
 				if (AppendON != true)
 				{
 					// In replace mode, earlier rows for this filing are cleared. Rows flagged 'U'
@@ -240,12 +242,14 @@ namespace EvviTo
 						}
 					}
 				}
+				tx.Commit();
 				return true;
 			}
 			catch (Exception ex)
 			{
-				// Any failure is logged and "B2CSA," is added to the error list. Rows inserted
-				// before the failure stay, because no transaction is used.
+				if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+				// Any failure is logged and "B2CSA," is added to the error list. The delete and the rows
+				// inserted before the failure are rolled back.
 				Logger.DBError(ex, prgBar);
 				strError = strError + "B2CSA,";
 				return false;
@@ -289,6 +293,7 @@ for (int colInd = 0; colInd < cdnrTmpTable.Columns.Count; colInd++)
 //-----------------------CODE CDNR IMPORT FUNCTION WITH POS AND REVERSE CHARGE START HERE-------------------
 public bool ImpGSTR1cdnrWithPosAndReverseCharge(DataTable cdnMainTable)
 {
+ MySqlTransaction tx = null;
  try
     {
 // Header rows and rows without a note number are dropped. Sorting by F3 keeps each note's rows
@@ -323,6 +328,7 @@ cmd = new MySqlCommand("Select Gstr1Id from FormGstr1 where ClientId=@ClientId a
             cmd.Parameters.AddWithValue("@FormName", "GSTR1");
             Gstr1Id = cmd.ExecuteScalar();
         }
+        tx = cnGST.BeginTransaction();
         if (AppendON != true)
         {
             cmd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -550,10 +556,12 @@ string rowFilter = "Isnull(F1,'')= '" + cdnheaders[0].ToString() + "' AND Isnull
                     }
                     }
                     }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+            if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
             Logger.DBError(ex, prgBar);
             strError = strError + "CDNR,";
             return false;
