@@ -30,6 +30,7 @@ namespace EvviTo {
 	public partial class ImpExcelTemplateWithoutOfficeViewModel : Workspace, INotifyPropertyChanged {
 		//B2CS
 		public bool ImpGSTR1b2csWithDP(DataTable b2csMainTable) {
+			MySqlTransaction tx = null;
 			try {
 				DataTable dt = new DataTable();
 				// Header and blank rows are dropped before grouping. If nothing remains,
@@ -67,6 +68,7 @@ namespace EvviTo {
 					ret = cmd.ExecuteScalar();
 				}
 
+				tx = cnGST.BeginTransaction();
 				if (AppendON == false) {
 					// Unless appending, existing rows are replaced, except those flagged 'U',
 					// which are always kept.
@@ -179,8 +181,10 @@ namespace EvviTo {
 						}
 					}
 				}
+				tx.Commit();
 				return true;
 			} catch (Exception ex) {
+				if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
 				Logger.DBError(ex, prgBar);
 				// Failed sections are appended to strError as a comma-separated list for reporting
 				// after the import.
@@ -206,6 +210,7 @@ namespace EvviTo {
 			return true;
 		}
 		public bool ImpGSTR1b2csaold(DataTable b2csaMainTable) {
+			MySqlTransaction tx = null;
 			try {
 				DataTable dt = new DataTable();
 				// Rows whose place of supply or rate holds header text are excluded, so only data
@@ -239,6 +244,7 @@ namespace EvviTo {
 					ret = cmd.ExecuteScalar();
 				}
 
+				tx = cnGST.BeginTransaction();
 				if (AppendON == false) {
 					cmd = new MySqlCommand("Delete from formgstr1b2csainv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
 					cmd.Parameters.AddWithValue("@Gstr1Id", ret);
@@ -356,8 +362,10 @@ namespace EvviTo {
 						}
 					}
 				}
+				tx.Commit();
 				return true;
 			} catch (Exception ex) {
+				if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
 				Logger.DBError(ex, prgBar);
 				strError = strError + "B2CSA,";
 				return false;
