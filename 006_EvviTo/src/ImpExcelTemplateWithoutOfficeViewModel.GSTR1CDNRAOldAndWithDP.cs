@@ -16,6 +16,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1cdnraOld(DataTable cdnaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnraTable = new DataTable();
@@ -56,6 +57,7 @@ namespace EvviTo
                 }
                 // In replace mode, earlier lines for this header are removed first. Lines flagged
                 // 'U' are kept, and so are their note numbers in the duplicate check below.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -244,13 +246,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any error ends the whole sheet. It is logged, "CDNRA," is appended to the error
-                // list and false is returned. Lines inserted before the error stay in the table,
-                // because no transaction wraps them.
+                // list and false is returned. The delete and the lines inserted before the error
+                // are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError += "CDNRA,";
                 return false;
@@ -263,6 +267,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnraWithDP(DataTable cdnaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnraTable = new DataTable();
@@ -296,6 +301,7 @@ namespace EvviTo
                     result = myCommand.ExecuteScalar();
                 }
                 // In replace mode, lines not flagged 'U' are deleted before importing.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     myCommand = new MySqlCommand("Delete from formgstr1cdnra where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -480,12 +486,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // On any error the failure is logged, "CDNRA," is recorded and false is returned.
-                // Inserts already made are kept.
+                // Inserts already made are rolled back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError += "CDNRA,";
                 return false;
