@@ -21,10 +21,11 @@ namespace EvviTo
         /// recipient GSTIN, F2 invoice number, F3 invoice date, F4 note number, F5 note date, F6
         /// note type, F8 place of supply, F9 rate, F10 taxable value, F11 cess, F12 pre-GST flag).
         /// Returns false and appends "CDNR," to strError on any exception; rows inserted before the
-        /// failure stay in the table.
+        /// failure are rolled back, and so is the delete.
         /// </summary>
         public bool ImpGSTR1cdnrOld(DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -75,6 +76,7 @@ namespace EvviTo
 
                 // Unless appending, every note line for this return is removed except those
                 // flagged 'U', so uploaded lines survive a re-import.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=" + MainID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -263,10 +265,12 @@ namespace EvviTo
                     }
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNR" + ",";
                 return false;
@@ -280,6 +284,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnrNew(DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -323,6 +328,7 @@ namespace EvviTo
 
                 // Lines not flagged 'U' are cleared only when not appending, the same as for the
                 // old layout.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=" + MainID + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -495,10 +501,12 @@ namespace EvviTo
                     }
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNR" + ",";
                 return false;
