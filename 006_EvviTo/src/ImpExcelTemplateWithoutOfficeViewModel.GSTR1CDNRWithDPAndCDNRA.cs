@@ -23,6 +23,7 @@ namespace EvviTo
 
         public bool ImpGSTR1cdnrWithDP(System.Data.DataTable cdnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 #region DATATABLE
@@ -75,6 +76,7 @@ namespace EvviTo
                 // When not appending, earlier notes for this return are cleared first. Rows
                 // flagged 'U' are kept, and a NULL flag counts as not uploaded because NULL <> 'U'
                 // is never true in SQL.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     objUpd = new MySqlCommand("Delete from formgstr1cdnr where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -289,12 +291,15 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Any failure is logged and "CDNR," is appended to strError so the caller can list
-                // the failed sections. Rows inserted before the failure stay in the table.
+                // the failed sections. Rows inserted before the failure are rolled back, and so is
+                // the delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNR,";
                 return false;
@@ -350,6 +355,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnraWithPosAndReverseCharge(System.Data.DataTable cdnaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 #region DATATABLE
@@ -394,6 +400,7 @@ namespace EvviTo
                 #endregion
 
                 #region DELETE
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // When not appending, only formgstr1cdnra rows that are not flagged 'U' are
@@ -644,12 +651,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Logs the failure and adds "CDNRA," to strError. Notes inserted before the
-                // failure remain.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Logs the failure and adds "CDNRA," to strError. Notes inserted before the failure
+                // are rolled back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "CDNRA,";
                 return false;
