@@ -39,6 +39,7 @@ namespace EvviTo
         /// <returns>Data Tables</returns>
         public bool ImpGSTR1cdnurWithInvoiceDelinking(DataTable cdnurMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tblcdnurDelinking = new DataTable();
@@ -88,6 +89,7 @@ namespace EvviTo
                     Gstr1Id8 = cmdcdnurGSTR1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Without append, every note not flagged 'U' is removed first, so re-importing
@@ -263,12 +265,14 @@ namespace EvviTo
 
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure stops this section, logs it and appends "CDNUR," to strError. Rows
-                // already inserted stay in the database because no transaction is used.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops this section, logs it and appends "CDNUR," to strError. The
+                // delete and the rows already inserted are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
@@ -290,6 +294,7 @@ namespace EvviTo
         /// <returns>Data Tables</returns>
         public bool ImpGSTR1cdnurOld(DataTable cdnurMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tblcdnurDelinking = new DataTable();
@@ -331,6 +336,7 @@ namespace EvviTo
                     Gstr1Id2 = cmdcdnurGSTR1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdcdnurGSTR1 = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -440,10 +446,12 @@ namespace EvviTo
 
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
@@ -464,6 +472,7 @@ namespace EvviTo
         /// <returns>Data Tables</returns>
         public bool ImpGSTR1cdnurWithDP(DataTable cdnurMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable tblcdnurDelinking = new DataTable();
@@ -501,6 +510,7 @@ namespace EvviTo
                     Gstr1Id3 = cmdcdnurGSTR1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdcdnurGSTR1 = new MySqlCommand("Delete from formgstr1cdnur where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -613,10 +623,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNUR,";
                 return false;
