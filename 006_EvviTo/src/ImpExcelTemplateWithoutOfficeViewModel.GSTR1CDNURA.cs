@@ -23,6 +23,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnuraWithInvoiceDelinking(DataTable cdnuraMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnuraFiltered = new DataTable();
@@ -67,6 +68,7 @@ namespace EvviTo
                 // When not appending, every note for this header is removed except rows flagged
                 // 'U'. Those rows survive and are then skipped as existing by the note-number
                 // check.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -242,10 +244,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Callers read strError to report which sections failed.
                 strError += "CDNURA,";
@@ -260,6 +264,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnuraOld(DataTable cdnuraMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnuraFiltered = new DataTable();
@@ -292,6 +297,7 @@ namespace EvviTo
                     o = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -433,10 +439,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNURA,";
                 return false;
@@ -450,6 +458,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1cdnuraWithDP(DataTable cdnuraMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable cdnuraFiltered = new DataTable();
@@ -480,6 +489,7 @@ namespace EvviTo
                     o = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1cdnura where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -627,10 +637,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "CDNURA,";
                 return false;
