@@ -21,6 +21,7 @@ namespace EvviTo
 	{
 		public bool ImpGSTR1expWithoutDP(DataTable expMainTable)
 		{
+			MySqlTransaction tx = null;
 			try
 			{
 				DataTable filterTable = new DataTable();
@@ -56,6 +57,7 @@ namespace EvviTo
 					cmdMySql.Parameters.AddWithValue("@FormName", "GSTR1");
 					Gstr1Id = cmdMySql.ExecuteScalar();
 				}
+				tx = cnGST.BeginTransaction();
 				if (!AppendON)
 				{
 					// In replace mode, only rows not flagged 'U' are deleted. Rows flagged 'U'
@@ -197,12 +199,14 @@ namespace EvviTo
 					}
 
 				}
+				tx.Commit();
 				return true;
 			}
 			catch (Exception ex)
 			{
-				// Any failure records "EXP," in strError and returns false. Rows already inserted
-				// before the failure stay in the table, because no transaction is used.
+				if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+				// Any failure records "EXP," in strError and returns false. The delete and the rows inserted
+				// before the failure are rolled back.
 				Logger.DBError(ex, prgBar);
 				strError = strError + "EXP,";
 				return false;
@@ -216,6 +220,7 @@ namespace EvviTo
 		/// </summary>
 		public bool ImpGSTR1expOld(DataTable expMainTable)
 		{
+			MySqlTransaction tx = null;
 			try
 			{
 				DataTable filterTable = new DataTable();
@@ -246,6 +251,7 @@ namespace EvviTo
 					cmdMySql.Parameters.AddWithValue("@FormName", "GSTR1");
 					Gstr1Id = cmdMySql.ExecuteScalar();
 				}
+				tx = cnGST.BeginTransaction();
 				if (!AppendON)
 				{
 					cmdMySql = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -353,10 +359,12 @@ namespace EvviTo
 					}
 
 				}
+				tx.Commit();
 				return true;
 			}
 			catch (Exception ex)
 			{
+				if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
 				Logger.DBError(ex, prgBar);
 				strError = strError + "EXP,";
 				return false;
@@ -369,6 +377,7 @@ namespace EvviTo
 		/// </summary>
 		public bool ImpGSTR1expWithDP(DataTable expMainTable)
 		{
+			MySqlTransaction tx = null;
 			try
 			{
 				DataTable filterTable = new DataTable();
@@ -400,6 +409,7 @@ namespace EvviTo
 					cmdMySql.Parameters.AddWithValue("@FormName", "GSTR1");
 					Gstr1Id = cmdMySql.ExecuteScalar();
 				};
+				tx = cnGST.BeginTransaction();
 				if (!AppendON)
 				{
 					cmdMySql = new MySqlCommand("Delete from formgstr1exportinv  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -525,10 +535,12 @@ namespace EvviTo
 					}
 
 				}
+				tx.Commit();
 				return true;
 			}
 			catch (Exception ex)
 			{
+				if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
 				Logger.DBError(ex, prgBar);
 				strError = strError + "EXP,";
 				return false;
