@@ -15,6 +15,7 @@ namespace EvviTo
         #region gstr1 part
         public bool ImpGSTR1expaWithoutDP(DataTable expaMainTable, string formName = "GSTR1")
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -52,6 +53,7 @@ namespace EvviTo
                 }
                 // Without append mode, earlier rows for this return are cleared first. Rows whose
                 // ctlUploadFlag is 'U' are kept; every other value, including NULL, is deleted.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinvamedment  where Gstr1Id=" + out_txnid + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -174,14 +176,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // The failure is logged and "EXPA," is appended so the caller can list the failed
-                // sheets. There is no transaction, so rows inserted before the exception stay in
-                // the table.
+                // sheets. The delete and the rows inserted before the exception are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXPA,";
                 return false;
@@ -194,6 +197,7 @@ namespace EvviTo
         /// <returns>whether import is success or failed.</returns>
         public bool ImpGSTR1expaOld(DataTable expaMainTable, string formName = "GSTR1")
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -222,6 +226,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", formName);
                     out_txnid = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinvamedment  where Gstr1Id=" + out_txnid + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -325,12 +330,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
-                // Logged and marked "EXPA,". Rows already inserted remain.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Logged and marked "EXPA,". Rows already inserted are rolled back, and so is the
+                // delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXPA,";
                 return false;
@@ -339,6 +347,7 @@ namespace EvviTo
 
         public bool ImpGSTR1expaWithDP(DataTable expaMainTable, string formName = "GSTR1")
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -368,6 +377,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", formName);
                     out_txnid = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1exportinvamedment  where Gstr1Id=" + out_txnid + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -484,12 +494,15 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
-                // Logged and marked "EXPA,". There is no rollback of rows already inserted.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Logged and marked "EXPA,". Rows already inserted are rolled back, and so is the
+                // delete.
                 Logger.DBError(ex, prgBar);
                 strError = strError + "EXPA,";
                 return false;
