@@ -28,6 +28,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1SupEcoSec9Of5(DataTable ecoMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable gstEcoTable = new DataTable();
@@ -71,6 +72,7 @@ namespace EvviTo
 
                 // Replace mode. Rows flagged 'U' survive the delete, and the duplicate check below
                 // then skips matching sheet rows so they are not inserted twice.
+                tx = cnGST.BeginTransaction();
                 if(AppendON == false)
                 {
                     MySqlCommand cmdDelete = new MySqlCommand("Delete from formgstr1supecosec9of5detail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -135,10 +137,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "SupEcoSec9Of5,";
                 return false;
@@ -169,6 +173,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1SupEcoaSec52(DataTable ecoaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable gstEcoaTable = new DataTable();
@@ -201,6 +206,7 @@ namespace EvviTo
                     objGSTR1Id = cmdAddGstr1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     MySqlCommand cmdDelete = new MySqlCommand("Delete from formgstr1supecoasec52detail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -302,10 +308,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "SupEcoaSec52,";
                 return false;
@@ -318,6 +326,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1SupEcoaSec9Of5(DataTable ecoaMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable gstEcoaTable = new DataTable();
@@ -348,6 +357,7 @@ namespace EvviTo
                     objGSTR1Id = cmdAddGstr1.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     MySqlCommand cmdDelete = new MySqlCommand("Delete from formgstr1supecoasec9of5detail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -424,10 +434,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "SupEcoaSec9Of5,";
                 return false;
