@@ -20,6 +20,7 @@ namespace EvviTo
 
             String strqry = "";
 
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dt = new DataTable();
@@ -64,6 +65,7 @@ namespace EvviTo
 
                 // A replace import first removes this period's rows except those flagged 'U'. A
                 // NULL flag is tested on its own because `<> 'U'` is not true for NULL in SQL.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1ecomb2badetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -322,11 +324,13 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception Ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(Ex,prgBar);
                 // This method assigns strError, which replaces the error text left by earlier
                 // sheets. ImpGSTR1EcomAB2CA appends to it instead.
@@ -358,6 +362,7 @@ namespace EvviTo
         {
             string strqry = "";
 
+            MySqlTransaction tx = null;
             try
             {
               
@@ -406,6 +411,7 @@ namespace EvviTo
                 }
 
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmdGST = new MySqlCommand("Delete from formgstr1ecomb2cadetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -644,11 +650,13 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception Ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(Ex,prgBar);
                 strError += "ECOMAB2CA,";
                 return false;
