@@ -35,6 +35,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1EcomAURP2BA(DataTable ecoaurp2baMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2baMainTable2 = new DataTable();
@@ -69,6 +70,7 @@ namespace EvviTo
                     mysqlCmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     Gstr1Id = mysqlCmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // A replace import removes earlier rows but keeps those flagged 'U'. IS NULL
@@ -316,13 +318,15 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception currError)
             {
-                // Any failure is logged and returns false. Rows already inserted stay, because no
-                // transaction wraps the inserts. This method replaces strError, while the
-                // ecoaurp2c import appends to it.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure is logged and returns false. The delete and the rows already inserted
+                // are rolled back. This method replaces strError, while the ecoaurp2c import
+                // appends to it.
                 Logger.DBError(currError, prgBar);
                 strError = "ECOMAURP2BA,";
                 return false;
@@ -353,6 +357,7 @@ namespace EvviTo
 
         public bool ImpGSTR1ECOMAURP2CA(DataTable ecoaurp2caMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable ecoaurp2caMainTable2 = new DataTable();
@@ -397,6 +402,7 @@ namespace EvviTo
                     mysqlCmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     Gstr1Id = mysqlCmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     mysqlCmd = new MySqlCommand("Delete from formgstr1ecomurptocadetail  where Gstr1Id=" + Gstr1Id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", this.cnGST);
@@ -611,12 +617,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception currError)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Failure is logged, the sheet tag is appended to strError, and false is returned.
-                // Rows inserted before the error remain.
+                // Rows inserted before the error are rolled back, and so is the delete.
                 Logger.DBError(currError, prgBar);
                 strError += "ECOMAURP2CA,";
                 return false;
