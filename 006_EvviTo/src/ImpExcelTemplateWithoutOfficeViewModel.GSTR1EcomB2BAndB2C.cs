@@ -23,6 +23,7 @@ namespace EvviTo
         {
             DataTable ecomb2bTable = new DataTable();
             MySqlDataAdapter da = new MySqlDataAdapter();
+            MySqlTransaction tx = null;
             try
             {
                 #region LOAD DATA INTO DATATABLE
@@ -63,6 +64,7 @@ namespace EvviTo
 
                 // Without append mode, all existing rows for this return are removed except those
                 // flagged 'U'. Those rows stay and still count in the duplicate check below.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomb2bdetail  where Gstr1Id=" + Gstr1id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -307,13 +309,14 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure ends the whole sheet import. Rows already inserted stay in place,
-                // because no transaction wraps the inserts. The sheet name is recorded in strError
-                // for the caller.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure ends the whole sheet import. The delete and the rows already inserted
+                // are rolled back. The sheet name is recorded in strError for the caller.
                 Logger.DBError(ex, prgBar);
                 strError = "B2B,";
                 return false;
@@ -343,6 +346,7 @@ namespace EvviTo
         {
             DataTable dtb2cTable = new DataTable();
             MySqlDataAdapter da = new MySqlDataAdapter();
+            MySqlTransaction tx = null;
             try
             {
                 #region LOAD DATA INTO DATATABLE
@@ -391,6 +395,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@FormName", "GSTR1");
                     Gstr1id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomb2cdetail  where Gstr1Id=" + Gstr1id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -516,10 +521,12 @@ namespace EvviTo
                     }
                 }
                 #endregion
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // Unlike the B2B handler, this one appends to strError, so a single run can report
                 // several sheets that failed.
