@@ -22,6 +22,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1EcomURP2B(DataTable ecomurp2bMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtecomurp2b = new DataTable();
@@ -61,6 +62,7 @@ namespace EvviTo
                     exeScal = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Unless appending, earlier rows for this return are removed. Rows flagged 'U'
@@ -286,10 +288,12 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex,prgBar);
                 // This method sets strError with '=', so it replaces any earlier failure text,
                 // while the URP2C import adds to it with '+='.
@@ -315,6 +319,7 @@ namespace EvviTo
 
         public bool ImpGSTR1EcomURP2C(DataTable urp2cMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtb2c = new DataTable();
@@ -359,6 +364,7 @@ namespace EvviTo
                     exeScal = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1ecomurptocdetail  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -482,10 +488,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "ECOMURP2C,";
                 return false;
