@@ -20,6 +20,7 @@ namespace EvviTo
     {
         public bool ImpGSTR1exemp()
         {
+            MySqlTransaction tx = null;
             try
             {
                 Syncfusion.XlsIO.IWorksheet WsInwardSupplies = wb.Worksheets["exemp"];
@@ -77,9 +78,9 @@ namespace EvviTo
                     Gstr1ID = cmd.ExecuteScalar();
                 }
                 // Without append mode, the nil/exempt rows already saved for this return are
-                // replaced by the sheet's rows. This delete and the inserts below are not in a
-                // transaction, so a failure part way through leaves the old rows deleted and only
-                // some new ones written.
+                // replaced by the sheet's rows. This delete and the inserts below share one
+                // transaction, so a failure part way through keeps the old rows.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1nilsupply  where Gstr1Id=@Gstr1Id", cnGST);
@@ -132,10 +133,12 @@ namespace EvviTo
                         cmd.ExecuteNonQuery();
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // strError collects the names of the failed sections, separated by commas, for the
                 // caller to report. The method returns false and does not throw.
@@ -196,6 +199,7 @@ namespace EvviTo
 
         public bool ImpGSTR1hsnWithRateBeforeMay2021(DataTable hsnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtInward = new DataTable();
@@ -236,6 +240,7 @@ namespace EvviTo
 
                     Gstr1ID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // When not appending, clear the previous summary for this return. Rows flagged
@@ -348,10 +353,12 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@InvCessAmt", dCessAmt);
                     cmd.ExecuteNonQuery();
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN,";
                 return false;
@@ -360,6 +367,7 @@ namespace EvviTo
 
         public bool ImpGSTR1hsnWithoutRate(DataTable hsnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtInward = new DataTable();
@@ -401,6 +409,7 @@ namespace EvviTo
 
                     Gstr1ID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1hsnsummary  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -486,10 +495,12 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@InvCessAmt", dCessAmt);
                     cmd.ExecuteNonQuery();
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN,";
                 return false;
@@ -498,6 +509,7 @@ namespace EvviTo
 
         public bool ImpGSTR1hsnWithRateFromMay2021(DataTable hsnMainTable)
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable dtInward = new DataTable();
@@ -537,6 +549,7 @@ namespace EvviTo
 
                     Gstr1ID = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr1hsnsummary  where Gstr1Id=@Gstr1Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -614,10 +627,12 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@Rate", Convert.ToDouble(string.IsNullOrEmpty(sel[2].ToString()) ? 0 : sel[2]));
                     cmd.ExecuteNonQuery();
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError += "HSN,";
                 return false;
