@@ -35,6 +35,7 @@ namespace EvviTo
             // return header, clear earlier rows unless appending, then insert. Any exception,
             // including an empty sheet, is logged, the sheet tag is added to strError and false is
             // returned, so the other sheets can still be imported.
+            MySqlTransaction tx = null;
             try
             {
                 // The workbook must already be open in wb, and the sheet name must match exactly.
@@ -100,6 +101,7 @@ namespace EvviTo
 
                     gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows whose ctlUploadFlag is 'U' survive a re-import. When AppendON is set
@@ -182,10 +184,12 @@ namespace EvviTo
 
                     cmd.ExecuteNonQuery();
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN-B2B,";
                 return false;
@@ -201,6 +205,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1hsnb2c()
         {
+            MySqlTransaction tx = null;
             try
             {
                 var ws = wb.Worksheets["hsn(b2c)"];
@@ -253,6 +258,7 @@ namespace EvviTo
 
                     gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Only rows without the 'U' upload flag are removed before re-import.
@@ -324,10 +330,12 @@ namespace EvviTo
                     cmd.ExecuteNonQuery();
 
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "HSN-B2C,";
                 return false;
@@ -344,6 +352,7 @@ namespace EvviTo
         {
             // Imports the docs sheet into formgstr1docissued, one row per document range. A
             // failure adds "DOCS" to strError.
+            MySqlTransaction tx = null;
             try
             {
                 var ws = wb.Worksheets["docs"];
@@ -388,6 +397,7 @@ namespace EvviTo
 
                     gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Unlike the other tables, every docs row for this return is deleted, whatever
@@ -473,10 +483,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "DOCS,";
                 return false;
@@ -524,6 +536,7 @@ namespace EvviTo
             // Rows whose nature of supply is not exactly 'Liable to collect tax u/s 52(TCS)' after
             // trimming are ignored. No such rows leaves the table empty, so nothing is inserted
             // and saved rows are cleared as usual.
+            MySqlTransaction tx = null;
             try
             {
                 // Select the rows liable to collect tax u/s 52
@@ -573,6 +586,7 @@ namespace EvviTo
 
                     gstr1Id = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // ETIN rows flagged 'U' are kept. They stay in dtInvMaster below and block a
@@ -665,9 +679,11 @@ namespace EvviTo
 
                 }
 
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = strError + "SupEcoSec52,";
                 return false;
