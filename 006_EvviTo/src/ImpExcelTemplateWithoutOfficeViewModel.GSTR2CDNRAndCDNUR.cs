@@ -23,6 +23,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2cdnr()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet md = wb.Worksheets["cdnr"];
@@ -76,6 +77,7 @@ namespace EvviTo
 
                 // In replace mode, existing notes for the return are removed except those flagged
                 // 'U', which are kept and later block re-import of the same note.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     mcGST2 = new MySqlCommand("Delete from formgstr2cdn  where Gstr2Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -339,9 +341,11 @@ namespace EvviTo
                     }
                 }
                 
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";                
             }
@@ -359,6 +363,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2cdnur()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet md = wb.Worksheets["cdnur"];
@@ -401,6 +406,7 @@ namespace EvviTo
                     id = mcGST2.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     mcGST2 = new MySqlCommand("Delete from formgstr2cdnur  where Gstr2Id=" + id + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -645,9 +651,11 @@ namespace EvviTo
                 }
                 
 
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";                
             }
