@@ -26,6 +26,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2exemp()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet exemp = wb.Worksheets["exemp"];
@@ -74,6 +75,7 @@ namespace EvviTo
 
                 // In replace mode, every nil/exempt row for the header is removed before the
                 // import. This table has no upload-flag guard, unlike the other three.
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmdGSTR2 = new MySqlCommand("Delete from formgstr2nildata  where Gstr2Id=" + Gstr2Id + "", cnGST);
@@ -116,9 +118,11 @@ namespace EvviTo
                         cmdGSTR2.ExecuteNonQuery();
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -135,6 +139,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2hsnsum()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet hsnsum = wb.Worksheets["hsnsum"];
@@ -174,6 +179,7 @@ namespace EvviTo
                     Gstr2Id = cmdGSTR2.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // In replace mode, rows flagged 'U' are kept, and so are rows with a NULL flag
@@ -292,9 +298,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -312,6 +320,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2at()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet at = wb.Worksheets["at"];
@@ -346,6 +355,7 @@ namespace EvviTo
                     Gstr2Id = cmdGSTR2.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Same replace rule as the HSN table: rows flagged 'U' survive the delete.
@@ -428,9 +438,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -447,6 +459,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2atadj()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet atadj = wb.Worksheets["atadj"];
@@ -480,6 +493,7 @@ namespace EvviTo
                     cmdGSTR2.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     Gstr2Id = cmdGSTR2.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Rows flagged 'U' survive the delete, as they do for the liability table.
@@ -552,9 +566,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
