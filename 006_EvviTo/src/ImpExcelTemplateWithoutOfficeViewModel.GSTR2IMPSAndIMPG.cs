@@ -22,6 +22,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2imps()
         {
+            MySqlTransaction tx = null;
             try
             {
 
@@ -62,6 +63,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     obj = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows flagged 'U' survive a replace. The IS NULL test is needed because a
@@ -262,11 +264,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // The error is logged and reported through strError only. Rows inserted before the
-                // failure stay in the database.
+                // failure are rolled back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -278,6 +282,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2impg()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet impsheet = wb.Worksheets["impg"];
@@ -306,6 +311,7 @@ namespace EvviTo
                     cmd.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     obj = cmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // Rows flagged 'U' are kept, and a NULL flag is tested separately because <>
@@ -496,11 +502,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 // Failures stop the whole sheet import midway. Rows inserted before the exception
-                // are kept.
+                // are rolled back, and so is the delete.
                 Logger.DBError(ex, prgBar);
                 strError = "Error in Importing the excel file.";
             }
