@@ -364,6 +364,7 @@ namespace EvviTo
         /// </summary>
         public Boolean ImpITC04Table4()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet worksheet = wb.Worksheets["Table 4"];
@@ -394,6 +395,7 @@ namespace EvviTo
                     cmdE.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     retItcId = cmdE.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     // This is the same replace rule as in Mfg_to_JW: rows flagged 'U' are kept,
@@ -462,11 +464,13 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Manufacture to Job Worker,";
                 return false;
