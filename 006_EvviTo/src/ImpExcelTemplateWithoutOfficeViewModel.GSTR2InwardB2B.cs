@@ -27,6 +27,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2b2b()
         {
+            MySqlTransaction tx = null;
             try
             {
                 // Columns are addressed by position. They are renamed F1, F2 and so on because the
@@ -73,6 +74,7 @@ namespace EvviTo
                     intGstr2Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     // Replace mode deletes only rows that are not marked 'U'. Uploaded invoices
@@ -357,11 +359,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
-                // Any failure stops the rest of the sheet. Rows that were already inserted stay,
-                // because no transaction is used.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure stops the rest of the sheet. The delete and the rows already inserted
+                // are rolled back.
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";
             }
@@ -376,6 +380,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR2b2bur()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet workSheet = wb.Worksheets["b2bur"];
@@ -414,6 +419,7 @@ namespace EvviTo
                     intGstr2Id = cmd.ExecuteScalar();
                 }
 
+                tx = cnGST.BeginTransaction();
                 if (AppendON == false)
                 {
                     cmd = new MySqlCommand("Delete from formgstr2b2bur " + " where Gstr2Id=@Gstr2Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -639,9 +645,11 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, this.prgBar);
                 strError = "Error in Importing the excel file.";
             }
