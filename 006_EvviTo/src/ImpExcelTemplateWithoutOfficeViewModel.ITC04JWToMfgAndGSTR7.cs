@@ -152,6 +152,7 @@ namespace EvviTo
         }
         public bool ImpGSTR73TDS()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet wsData = wb.Worksheets["3 TDS"];
@@ -185,6 +186,7 @@ namespace EvviTo
                 }
 
                 //Clear uploaded data
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr7tds  where Gstr7Id=@Gstr7Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -245,10 +247,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "TDS,";
                 return false;
@@ -256,6 +260,7 @@ namespace EvviTo
         }
         public bool ImpGSTR74Amend()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet wsData = wb.Worksheets["4 Amend"];
@@ -291,6 +296,7 @@ namespace EvviTo
                     Gstr7Id = cmd.ExecuteScalar();
                 }
                 //Clear uploaded data
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd = new MySqlCommand("Delete from formgstr7tdsa  where Gstr7Id=@Gstr7Id and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -434,10 +440,12 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "TDSA,";
                 return false;
