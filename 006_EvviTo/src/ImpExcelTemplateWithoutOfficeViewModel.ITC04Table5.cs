@@ -173,6 +173,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpITC04Table5B()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet Worksheet = wb.Worksheets["Table 5B"];
@@ -201,6 +202,7 @@ namespace EvviTo
                 }
                 // Rows flagged 'U' for ctlUploadFlag survive the replace. Every other row for this
                 // ItcId is deleted before the import.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd1 = new MySqlCommand("Delete from formitc04jobworkertomanufacturetable5b " +
@@ -270,11 +272,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "Table 5B,";
                 return false;
@@ -288,6 +292,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpITC04Table5C()
         {
+            MySqlTransaction tx = null;
             try
             {
                 IWorksheet Worksheet = wb.Worksheets["Table 5C"];
@@ -314,8 +319,9 @@ namespace EvviTo
                     cmd1.Parameters.AddWithValue("@ViewMode", "Saved Data");
                     InsID = cmd1.ExecuteScalar();
                 }
-                // Unless appending is on, rows not flagged 'U' are cleared first and are not
+                // Unless appending is on, rows not flagged 'U' are cleared first. They are
                 // restored if the import fails later.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     cmd1 = new MySqlCommand("Delete from formitc04jobworkertomanufacturetable5c " +
@@ -379,11 +385,13 @@ namespace EvviTo
                         }
                     }
                 }
+                tx.Commit();
                 return true;
 
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 // The trailing comma lets the caller join the names of several failed sheets into
                 // one message.
