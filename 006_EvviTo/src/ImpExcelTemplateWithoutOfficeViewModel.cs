@@ -87,6 +87,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2bWithDP(DataTable b2bMainTable, string formName = "GSTR1")
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2bTempTable = new DataTable();
@@ -134,6 +135,7 @@ namespace EvviTo
                 }
                 // Without append mode, earlier B2B rows of this return are replaced. Rows flagged
                 // 'U' are kept, so invoices marked uploaded survive a re-import.
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     objCmd = new MySql.Data.MySqlClient.MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=" + objScalar + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -410,12 +412,14 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
-                // Any failure is logged and reported through strError as "B2B,". Rows already
-                // inserted stay in place, because no transaction wraps the import.
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
+                // Any failure is logged and reported through strError as "B2B,". The delete and the
+                // rows already inserted are rolled back.
                 Logger.DBError(ex, prgBar);
                 strError = "B2B,";
                 return false;
@@ -428,6 +432,7 @@ namespace EvviTo
         /// </summary>
         public bool ImpGSTR1b2bNew(DataTable b2bMainTable, string formName = "GSTR1")
         {
+            MySqlTransaction tx = null;
             try
             {
                 DataTable b2bTempTable = new DataTable();
@@ -466,6 +471,7 @@ namespace EvviTo
 
                     objScalar = objCmd.ExecuteScalar();
                 }
+                tx = cnGST.BeginTransaction();
                 if (!AppendON)
                 {
                     objCmd = new MySql.Data.MySqlClient.MySqlCommand("Delete from formgstr1b2binv  where Gstr1Id=" + objScalar + " and (ctlUploadFlag <> 'U' or ctlUploadFlag IS NULL)", cnGST);
@@ -675,10 +681,12 @@ namespace EvviTo
                     }
                 }
 
+                tx.Commit();
                 return true;
             }
             catch (Exception ex)
             {
+                if (tx != null) { try { tx.Rollback(); } catch (Exception) { } }
                 Logger.DBError(ex, prgBar);
                 strError = "B2B,";
                 return false;
