@@ -196,6 +196,22 @@ namespace EvviTo.Tests.EvviToProgram
         }
 
         [Fact]
+        public void Gstr1B2bAndCdnurSheets_ReimportFailingOnALaterRow_KeepsTheSavedRows()
+        {
+            object[] Inv(string no, string date) => new object[] { "29AABCS1429B1ZB", "Sun", no, date, 1180d, "29-Karnataka", "N", null, "Regular B2B", null, 18d, 1000d, null };
+            object[] Note(string no, string date) => new object[] { "B2CL", no, date, "C", "29-Karnataka", 1180d, null, 18d, 1000d, null };
+            vm.AppendON = false;
+            Assert.True(vm.ImpGSTR1b2bWithDP(Sheet(Inv("B-1", "2024-05-10"))));
+            Assert.True(vm.ImpGSTR1cdnurWithInvoiceDelinking(Sheet(Note("N-1", "2024-05-20"))));
+
+            Assert.False(vm.ImpGSTR1b2bWithDP(Sheet(Inv("B-2", "2024-05-10"), Inv("B-3", "10th May"))));
+            Assert.False(vm.ImpGSTR1cdnurWithInvoiceDelinking(Sheet(Note("N-2", "2024-05-20"), Note("N-3", "20th May"))));
+
+            Assert.Equal(new[] { "B-1", "N-1" }, Query("SELECT InvoiceNum FROM formgstr1b2binv UNION ALL SELECT NoteNum FROM formgstr1cdnur")
+                .Rows.Cast<DataRow>().Select(r => (string)r[0]));
+        }
+
+        [Fact]
         public void Gstr1B2bReceiverNameLayout_RateRepeatedAfterAnotherRate_SavesOneLinePerRate()
         {
             var may = new DateTime(2024, 5, 10);
